@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+namespace STATMGRLib
+{
+	/// <summary>
+	/// Hidden from COM; used only for .NET subscriptions.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _IStatMgrAppEvents_AppShutdownEventHandler();
+}

@@ -1,0 +1,10 @@
+namespace Siemens.Automation.PMC.Business
+{
+    public class BridgeFwsx
+    {
+        /// <summary>
+        /// Holds no state.
+        /// </summary>
+        public BridgeFwsx() { }
+    }
+}

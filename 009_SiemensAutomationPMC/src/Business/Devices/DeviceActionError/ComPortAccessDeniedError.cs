@@ -1,0 +1,24 @@
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Protocols.Modbus;
+using Siemens.Automation.PMC.Properties;
+
+namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
+{
+    /// <summary>
+    /// The COM-Port is unavailable for transferring in read or write direction
+    /// </summary>
+    public class ComPortAccessDeniedError : ModbusRelatedDeviceActionError
+    {
+        public override string Text
+        {
+            // {0} is the device text and {1} the "cannot process" phrase. Maps to the
+            // ComPortAccessDenied call state.
+            get { return string.Format(DeviceAction.FeedbackComposer.FormatNewline(Resource.ErrorMsgComPortAccessDenied_CAT_MESSAGE), DeviceAction.Device.Text, DeviceAction.FeedbackComposer.ActionCannotProcess); }
+        }
+
+        public override CallStateEnum CallStateEquivalent
+        {
+            get{return CallStateEnum.ComPortAccessDenied;}
+        }
+    }
+}

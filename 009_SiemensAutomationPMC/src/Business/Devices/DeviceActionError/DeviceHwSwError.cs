@@ -1,0 +1,20 @@
+using ResCnt = Siemens.Automation.PMC.Business.PropertyTypes.MethodBasedWatchedPropertyType;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Business.Devices.PAC4200;
+using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
+
+namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
+{
+    class DeviceHwSwError : DeviceActionError
+    {
+        public override string Text
+        {
+            get
+            {
+                // The hardware/software issue message takes the device name and the "cannot
+                // process" text as format arguments.
+                return string.Format(DeviceAction.FeedbackComposer.FormatNewline(Resource.ErrorMsgDeviceHwSwIssue_CAT_MESSAGE), DeviceAction.Device.Text, DeviceAction.FeedbackComposer.ActionCannotProcess);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Properties;
+
+namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
+{
+    /// <summary>
+    /// Flash error
+    /// This error occurs if the device flash could not be programmed
+    /// </summary>
+    public class FlashError : DeviceActionError
+    {
+        #region Members
+        public override string Text
+        {
+            // {0} is the device text and {1} the "cannot process" phrase.
+            get { return string.Format(DeviceAction.FeedbackComposer.FormatNewline(Resource.ErrorMsgUpdateFlashError_CAT_MESSAGE),DeviceAction.Device.Text, DeviceAction.FeedbackComposer.ActionCannotProcess); }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using Siemens.Automation.PMC.Business.PropertyTypes;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Business.Devices.PAC4200.Action;
+using Siemens.Automation.PMC.Communication;
+using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
+
+namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
+{
+    public class InvalidBaudrateError : DeviceActionError
+    {
+        public override string Text
+        {
+            get
+            {
+                // No format arguments are passed. The resource text is returned after newline
+                // formatting only.
+                return DeviceAction.FeedbackComposer.FormatNewline(Resource.ErrorMsgBaudrateNotSupported);
+            }
+        }
+    }
+}

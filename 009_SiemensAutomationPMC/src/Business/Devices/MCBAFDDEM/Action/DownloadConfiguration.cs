@@ -1,0 +1,85 @@
+using System;
+using System.Reflection;
+using log4net;
+using Siemens.Automation.PMC.Common.Action;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Common.Action.Manager;
+using DevExpress.XtraSplashScreen;
+using Siemens.Automation.PMC.UI.Forms.Script;
+using Siemens.Automation.PMC.UI.UserControl;
+using Siemens.Automation.PMC.UI.UserControl.Report.ReportForms;
+using Siemens.Automation.PMC.UI.UserControl.Tabbed;
+using Siemens.Automation.PMC.Business.UI.Tray;
+using DC = Siemens.Automation.PMC.Common.DebugConstants;
+using Siemens.Automation.PMC.Business.Actions;
+using Siemens.Automation.PMC.Business.UI.UserControl;
+using Siemens.Automation.PMC.Business.Devices.PAC3100;
+using DevExpress.XtraBars;
+using Siemens.Automation.PMC.Common;
+using Siemens.Automation.PMC.Common.DeviceHandle;
+using CE = Siemens.Automation.PMC.Business.Action.Communication;
+using CS = Siemens.Automation.PMC.Business.Action.Session;
+using CD = Siemens.Automation.PMC.Business.Action.Device;
+using CC = Siemens.Automation.PMC.Common.Utility;
+using Siemens.Automation.PMC.Business.Action;
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Common.DeviceHandle.Session;
+using Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Device;
+using Siemens.Automation.PMC.Business.Devices.SipmVII.Action;
+using Action = System.Action;
+using Siemens.Automation.PMC.Common.Datebase;
+using Siemens.Automation.PMC.Common.Syntax.Ini;
+using Siemens.Automation.PMC.Common.DeviceHandle.Communication;
+using Siemens.Automation.PMC.Common.Communication;
+using Siemens.Automation.PMC.Protocols.Parameter;
+using Siemens.Automation.PMC.Protocols;
+
+namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
+{
+    /// <summary>
+    /// Device action that hands its whole work to DownloadConfigurationStrategy.
+    /// </summary>
+    public class DownloadConfiguration : MCBAFDDEMDeviceAction
+	{
+		#region private vars
+        private static readonly ILog SLogger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        private readonly DeviceActionStrategy m_DownloadConfigurationStrategy;
+
+		#endregion
+
+        #region Ctor
+        public DownloadConfiguration(Device device, string actionText)
+            : base(device, actionText)
+        {
+            // The strategy gets this action and its logger, and uses single-write requests.
+            m_DownloadConfigurationStrategy = new DownloadConfigurationStrategy(this, SLogger, RequestTypeEnum.SingleWrite);
+        }
+
+        #endregion
+
+        #region protected members
+
+        /// <summary>
+        /// Asks for the standard confirmation before the download proceeds.
+        /// </summary>
+        protected override bool Confirmation()
+        {
+            return StandardConfirmation();
+        }
+
+		#region DeviceAction members
+
+        /// <summary>
+        /// All of the download logic lives in the strategy created in the constructor.
+        /// </summary>
+        public override void Execute()
+        {
+            m_DownloadConfigurationStrategy.Execute();
+        }
+
+		#endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,28 @@
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Protocols;
+
+namespace Siemens.Automation.PMC.Business.Devices.PAC3120.Action
+{
+    public class ResetMaximums : PAC3120DeviceAction
+    {
+        public ResetMaximums(Device device, string actionText) : base(device, actionText)
+        {
+        }
+
+        protected override bool Confirmation()
+        {
+            return StandardConfirmation();
+        }
+
+        public override void Execute()
+        {
+            // Either the general or the extrema scope being writable is enough to proceed.
+            if (!CheckWriteProtection(WriteProtectionScopes.General) && !CheckWriteProtection(WriteProtectionScopes.Extrema))
+            {
+                Status.SetError<FirmwareWriteProtectionError>();
+                return;
+            }
+            SendToDevice(new Address(60003), new ActionCommand(new ushort[] { 0 }));
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Protocols;
+
+namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
+{
+    public class ResetMaximums : PAC3220DeviceAction
+    {
+        public ResetMaximums(Device device, string actionText)
+            : base(device, actionText)
+        {
+        }
+
+        protected override bool Confirmation()
+        {
+            return StandardConfirmation();
+        }
+
+        public override void Execute()
+        {
+            ProgressBarDialog.PerformStep(50);
+
+            // As in ResetExtrema, passing either the general or the extrema scope is enough to
+            // continue.
+            if (!CheckWriteProtection(WriteProtectionScopes.General) && !CheckWriteProtection(WriteProtectionScopes.Extrema))
+            {
+                Status.SetError<FirmwareWriteProtectionError>();
+                return;
+            }
+
+
+            // This is the first of the two writes ResetExtrema sends. A reply is awaited here.
+            SendToDevice(new Address(60003), new ActionCommand(0));
+
+            ProgressBarDialog.PerformStep(50);
+        }
+    }
+}

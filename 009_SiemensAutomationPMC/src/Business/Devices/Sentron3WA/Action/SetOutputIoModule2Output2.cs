@@ -1,0 +1,57 @@
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
+using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
+using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.ActionException;
+using Siemens.Automation.PMC.Protocols.ActionResult;
+using Siemens.Automation.PMC.Protocols.BusinessPolicy;
+using Siemens.Automation.PMC.Protocols.ConfigTree;
+
+namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
+{
+    using System;
+
+    /// <summary>
+    /// Sets output 2 of I/O module 2, but only after the write protection check and a user
+    /// confirmation both pass.
+    /// </summary>
+    internal class SetOutputIoModule2Output2 : Sentron3WADeviceAction
+    {
+        public SetOutputIoModule2Output2(Device device, string actionText)
+            : base(device, actionText)
+        {
+        }
+
+        protected override bool Confirmation()
+        {
+            // Write protection is checked before any dialog, so a protected device never prompts
+            // the user.
+            if (!this.CheckWriteProtection())
+            {
+                return false;
+            }
+
+            // Outputs driven by communication get the generic confirmation; other outputs get the
+            // I/O set/reset prompt.
+            if (IsIoConfigOutputSetToCommunication("IoModule_2_DIO_CONF_OUTPUT_2", "IoModule_2_DIO_CONF_OUTPUT_2_IOM_OUT_SIGNAL"))
+                return StandardConfirmation();
+
+            return IoSetResetConfirmation();
+        }
+
+        public override void Execute()
+        {
+            // The high byte 0x02 picks output 2 and the low byte 1 means on; the matching Reset
+            // class sends 0x0200.
+            var setIo = new ushort[]
+            {
+                0x0201,
+            };
+            var callAction = DeviceCommandFactory.SetOutputIoModule2(Device, setIo);
+            ProgressBarDialog.PerformStep(25);
+            // The bar reaches 100 only after SendToDevice returns.
+            this.SendToDevice(callAction.Item1, callAction.Item2);
+            ProgressBarDialog.PerformStep(100);
+        }
+    }
+}

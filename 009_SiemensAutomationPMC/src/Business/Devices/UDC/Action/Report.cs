@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Controls;
+
+namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
+{
+    public class Report : UDCDeviceAction
+    {
+        public Report( Device device, string text ) : base( device, text ) { }
+
+        /// <summary>
+        /// Opens a modal report dialog that blocks until the user closes it.
+        /// </summary>
+        public override void Execute()
+        {
+            var fDialog = new EnergyValueReportDownload( this );
+            fDialog.ShowDialog();
+        }
+    }
+}

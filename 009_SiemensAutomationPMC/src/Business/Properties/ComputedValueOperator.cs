@@ -1,0 +1,13 @@
+namespace Siemens.Automation.PMC.Business.Properties
+{
+    /// <summary>
+    /// Operator combining two channel values into a computed channel.
+    /// </summary>
+    public enum ComputedValueOperator
+    {
+        Addition,
+        Subtraction,
+        Multiplication,
+        Division
+    }
+}

@@ -1,0 +1,13 @@
+using Siemens.Automation.PMC.Business.Devices.DeviceCommandFactory;
+
+namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
+{
+    /// <summary>
+    /// Per-command visibility and execution of breaker actions.
+    /// </summary>
+    public interface IBreakerProperties
+    {
+        bool Visible(SwitchSeoParameter commandParameter);
+        void RunAction(SwitchSeoParameter commandParameter);
+    }
+}

@@ -1,0 +1,47 @@
+using System.Runtime.Remoting.Services;
+using System.Windows.Forms;
+using Siemens.Automation.Online;
+using Siemens.Automation.PMC.Business.DataItems;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
+using Siemens.Automation.PMC.Controls.Utils;
+using Siemens.Automation.PMC.Finders;
+using Siemens.Automation.PMC.Internationalization.Strings;
+using Siemens.Automation.PMC.Runtime;
+using Siemens.Automation.PMC.Service;
+using Siemens.Automation.PMC.Service.Services;
+using Siemens.Automation.PMC.TableElement;
+using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.PMC.Service.SeService;
+using Siemens.Automation.PMC.Security;
+
+namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
+{
+    /// <summary>
+    /// Connection kind of a device; Undefined is the zero default.
+    /// </summary>
+    public enum InterfaceKind
+    {
+        Undefined = 0,           
+        SerialUndefined,
+        Ethernet,
+        Profibus,
+        Step7,
+        Serial,
+        SerialTD500,
+        IrUsbCx01,
+        SerialTD400,
+        Bluetooth
+    }
+
+    /// <summary>
+    /// Hide means the ping result is not shown; the comment treats it as success.
+    /// </summary>
+    internal enum PingResult
+    {
+        Hide=0,         // do not show ping result (always success)
+        Success,        // pinging successful
+        Failed          // pinging not successful
+
+    }
+}

@@ -1,0 +1,29 @@
+namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
+{
+    /// <summary>
+    /// Settings for a PAC3100, which is always serial over RS485.
+    /// </summary>
+    public class DeviceInterfaceSettingsPAC3100 : DeviceInterfaceSettings
+    {
+        internal DeviceInterfaceSettingsPAC3100(Business.IProjectItemHandle handle, InterfaceKind pcInterface)
+            : base(handle)
+        {
+            // With an Ethernet PC interface a gateway is required, because the device has no
+            // Ethernet port.
+            if (pcInterface == InterfaceKind.Ethernet)
+            {
+                IsGatewayRequired = true;
+            }
+
+            this.InterfaceKind = InterfaceKind.Serial;
+
+            AddProperty("RS485_Address", false, false, PropertyCategoryEnum.UseParent);
+            AddProperty("RS485_BaudRate", false, false, PropertyCategoryEnum.UseParent);
+            AddProperty("RS485_BitSettings", false, false, PropertyCategoryEnum.UseParent);
+            AddProperty("RS485_ResponseTime", false, false, PropertyCategoryEnum.UseParent);
+            AddProperty("RS485_Protocol", false, false, PropertyCategoryEnum.UseParent);
+
+            AddDeviceInterfaceRS485();
+        }
+    }
+}

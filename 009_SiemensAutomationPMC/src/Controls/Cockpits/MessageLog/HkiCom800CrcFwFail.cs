@@ -1,0 +1,37 @@
+namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
+{
+    using Siemens.Automation.PMC.Business.Devices.BDS;
+
+    /// <summary>
+    /// Event with no escort values; the message is a fixed resource string.
+    /// </summary>
+    public class HkiCom800CrcFwFail : SnGEvent, ISnGEvent
+    {
+        EventId ISnGEvent.Id
+        {
+            get
+            {
+                return EventId.HkiCom800CrcFwFail;
+            }
+        }
+
+        string ISnGEvent.Mnemonic
+        {
+            get
+            {
+                return "HKI_COM800_CRC_FW_FAIL";
+            }
+        }
+
+        public int[] GetSizesOfParameter()
+        {
+            // No parameters, so the entry's escort values are never read.
+            return new int[] {};
+        }
+
+        public string GetText(MessageLogEntry entry)
+        {
+            return BDSMessages.EventHkiCom800CrcFwFail;
+        }
+    }
+}

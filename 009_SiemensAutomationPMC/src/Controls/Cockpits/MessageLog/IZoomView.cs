@@ -1,0 +1,18 @@
+using DevExpress.Data;
+using DevExpress.XtraEditors;
+using DevExpress.XtraCharts;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Comparer;
+
+namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
+{
+    /// <summary>
+    /// Zoom steps of a chart view.
+    /// </summary>
+    interface IZoomView
+    {
+        void ZoomIn();
+
+        void ZoomOut();
+    }
+}

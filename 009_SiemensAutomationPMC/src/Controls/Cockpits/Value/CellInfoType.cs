@@ -1,0 +1,54 @@
+using System.Drawing.Design;
+using System.Drawing.Text;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Copacabana;
+using Siemens.Automation.PMC.Business.Devices.BatteryDevice;
+using Siemens.Automation.PMC.Business.Devices.PowerMeteringCommunicationDevices;
+using Siemens.Automation.PMC.Controls.Presentation;
+using Siemens.Automation.PMC.Controls.TreeExplorer;
+using Siemens.Automation.PMC.Protocols.Pac;
+using Siemens.Automation.PMC.Business.Properties;
+using log4net;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties.Specific;
+using Siemens.Automation.PMC.Business.Properties.Specific.Enmum;
+using Siemens.Automation.PMC.Controls.Commands;
+using Siemens.Automation.PMC.Controls.Forms;
+using Siemens.Automation.PMC.Controls.Brivoto;
+using Siemens.Automation.PMC.Controls.Reports.DataObjects;
+using Siemens.Automation.PMC.Controls.Reports.Devices;
+using Siemens.Automation.PMC.Controls.Reports.Devices.Mccb;
+using Siemens.Automation.PMC.Controls.Utils;
+
+namespace Siemens.Automation.PMC.Controls.Cockpits.Value
+{
+    /// <summary>
+    /// Tells a value cockpit cell what it displays and how; the device-specific members pick
+    /// special rendering for a single device family.
+    /// </summary>
+    public enum CellInfoType
+    {
+        None,
+        CellText,
+        CellDropDownText,
+        ChannelText,
+        ChannelValue,
+        ChannelTimestamp,
+        ChannelLed,
+        ChannelDropDownLed,
+        PropertyText,
+        PropertyValue,
+        ProgressBar,
+        PropertyValue3WL10Trigger,
+        PropertyValueATC6300Output,
+        /// <summary>
+        /// Shows the property value without converting or formatting it.
+        /// </summary>
+        PropertyValueRaw,
+        Channel3x20Led,
+        ChannelValue3WA
+    };
+}

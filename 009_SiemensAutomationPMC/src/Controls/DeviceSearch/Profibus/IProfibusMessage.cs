@@ -1,0 +1,5 @@
+using Siemens.Automation.PMC.Controls.DeviceSearch.Interfaces;
+
+namespace Siemens.Automation.PMC.Controls.DeviceSearch.Profibus
+{
+}

@@ -1,0 +1,7 @@
+using Siemens.Automation.PMC.Business.Configuration;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business;
+
+namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
+{
+}

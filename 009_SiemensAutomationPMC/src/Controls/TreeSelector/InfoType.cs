@@ -1,0 +1,36 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.ButtonPanel;
+using DevExpress.XtraEditors.Filtering;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraLayout.Utils;
+using Microsoft.Win32;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Controls.Presentation;
+using Siemens.Automation.PMC.Controls.TreeExplorer;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Factories;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Interfaces;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Node;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Cockpit;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Node.DeviceType;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Protection;
+using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Reports;
+using Siemens.Automation.PMC.Controls.TreeExplorer.TreeList;
+using Rectangle = System.Drawing.Rectangle;
+
+namespace Siemens.Automation.PMC.Controls.TreeSelector
+{
+    /// <summary>
+    /// Which attribute of a tree item to show or return.
+    /// </summary>
+    public enum InfoType
+    {
+        Name,
+        Text,
+        FullPath,
+        Guid
+    }
+}

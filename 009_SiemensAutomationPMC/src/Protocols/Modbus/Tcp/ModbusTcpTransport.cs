@@ -1,0 +1,60 @@
+using System;
+using Siemens.Automation.PMC.Protocols.Modbus.Messages.Base;
+using System.Threading;
+using Siemens.Automation.PMC.Protocols.Modbus.Messages;
+namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
+{
+	public class ModbusTcpTransport : ModbusTransport
+	{
+		private readonly object m_Lock = new object();
+		private bool disposed;
+
+		internal ModbusTcpTransport(IModbusTransportDispatcher dispatcher)
+			: base(dispatcher)
+		{
+		}
+
+		public override IModbusResponse EndRequest(IAsyncResult asyncResult)
+		{
+			if (!(asyncResult is IAsyncModbusResponse))
+			{
+				throw new ArgumentException(string.Format("Given parameter is of an invalid type. Only IAsyncResult instances returned from {0}.BeginRequest(...) are allowed.", this.GetType().AssemblyQualifiedName), "asyncResult");
+			}
+			var asyncMessage = (IAsyncModbusResponse)asyncResult;
+			// Waiting inside the lock makes Dispose block until a pending wait finishes, and after
+			// disposal the result is returned without waiting.
+			lock (m_Lock)
+			{
+				if (!disposed)
+				{
+					// The result is returned whether or not the handle was signalled within the
+					// timeout, so it may be unfinished.
+					WaitHandle.WaitAll(new WaitHandle[1] { asyncResult.AsyncWaitHandle }, KernelSettings.Default.TimeoutForModbusTcp * 2);
+				}
+			}
+			return asyncMessage.OperationResult;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			lock (m_Lock)
+			{
+				if (!disposed)
+				{
+					if (disposing)
+					{
+						// Release to the factory happens at most once, guarded by the disposed
+						// flag.
+						if (this.dispatcher != null)
+						{
+							ModbusFactory.ReleaseTcpTransport(this);
+						}
+						this.dispatcher = null;
+					}
+					disposed = true;
+				}
+			}
+		}
+
+	}
+}

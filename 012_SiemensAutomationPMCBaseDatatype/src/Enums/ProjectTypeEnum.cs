@@ -1,0 +1,13 @@
+namespace Siemens.Automation.PMC.Base.Datatypes.Enums
+{
+	public enum ProjectTypeEnum
+	{
+		/// <summary>
+		/// None is 0, so an unset project type is None.
+		/// </summary>
+		None,
+		StandartLibraryProject,
+		CustomLibraryProject,
+		UserProject
+	}
+}

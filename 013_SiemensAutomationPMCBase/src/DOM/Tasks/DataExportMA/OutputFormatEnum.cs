@@ -1,0 +1,15 @@
+namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
+{
+	/// <summary>
+	/// The data output format values.
+	/// </summary>
+	public enum OutputFormatEnum
+	{
+		/// <summary>
+		/// Separate enum with the same values as the other export formats; the types are not
+		/// interchangeable.
+		/// </summary>
+		XML = 0,
+		CSV = 1
+	}
+}

@@ -1,0 +1,10 @@
+namespace Siemens.Automation.PMC.Base.DOMPure.Framework
+{
+    public enum RuleSeverity
+    {
+        Enforce,
+        Error,
+        Ignore,
+        Warn
+    }
+}

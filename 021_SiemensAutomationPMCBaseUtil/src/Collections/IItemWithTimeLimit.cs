@@ -1,0 +1,7 @@
+namespace Siemens.Automation.PMC.Base.Util.Collections
+{
+    public interface IItemWithTimeLimit
+    {
+        int TimeLimitInMS { get; }
+    }
+}

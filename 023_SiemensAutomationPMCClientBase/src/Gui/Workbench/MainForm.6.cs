@@ -1,0 +1,46 @@
+using Janus.Data;
+using System.Reflection;
+using System.Windows.Forms;
+
+using Janus.Windows.GridEX;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.UI.CommandBars;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Layout;
+using log4net.Repository.Hierarchy;
+using Siemens.Automation.PMC.Base.Communication;
+using Siemens.Automation.PMC.Base.Datatypes;
+using Siemens.Automation.PMC.Base.DOM;
+using Siemens.Automation.PMC.Base.MessageBox;
+using Siemens.Automation.PMC.Base.Versioning;
+using Siemens.Automation.PMC.Client.Base.Auth;
+using Siemens.Automation.PMC.Client.Base.Gui.Dialog;
+using Siemens.Automation.PMC.Client.Base.Gui.PanelViews;
+using Siemens.Automation.PMC.Client.Base.Gui.PropertyTable;
+using Siemens.Automation.PMC.Client.Base.IO;
+using Siemens.Automation.PMC.Client.Base.Tools;
+using Siemens.Automation.PMC.Client.Base.Util;
+using Siemens.Automation.PMC.Client.Base.Util.Gui;
+using Siemens.Automation.PMC.Client.Base.Versioning;
+using Siemens.Automation.PMC.Util;
+
+namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
+{
+    public partial class MainForm : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Logger named after the declaring type, so messages from this form can be filtered by
+        /// class name in the log4net configuration.
+        /// </summary>
+        public static readonly ILog logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// Callback signature for setting the progress bar value; the delegate allows the call to
+        /// be marshalled to the UI thread from other threads.
+        /// </summary>
+        public delegate void ProgressBar_SetValueCallback(int value);
+
+    }
+}

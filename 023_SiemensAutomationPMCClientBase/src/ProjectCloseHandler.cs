@@ -1,0 +1,9 @@
+namespace Siemens.Automation.PMC.Client.Base
+{
+    using System;
+
+    /// <summary>
+    /// Raised when the active project is closed.
+    /// </summary>
+    public delegate void ProjectCloseHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,59 @@
+namespace Siemens.Automation.PMC.Driver.PAC3200
+{
+    using System;
+    using System.Windows.Forms;
+    using Siemens.Automation.PMC.Base.Datatypes;
+    using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+    using Siemens.Automation.PMC.Base.Datatypes.Enums;
+    using Siemens.Automation.PMC.Base.Datatypes.Events;
+    using Siemens.Automation.PMC.Base.Datatypes.Presentation;
+    using Siemens.Automation.PMC.Base.Driver;
+
+    /// <summary>
+    /// Plug-in Für den PAC3200 im Einschubmodus
+    /// </summary>
+    public class ProfibusModuleConfig : DeviceModuleConfig
+    {
+        /// <summary>
+        /// Every instance uses a PROFIBUS-specific parameter provider. Subscribing to its
+        /// ConfigurationChanged event lets provider edits reach this config through
+        /// OnParameterProviderChanged.
+        /// </summary>
+        public ProfibusModuleConfig(DriverInfo di)
+            : base(di)
+        {
+            parameterProvider = new ProfibusModuleParameterProvider();
+            parameterProvider.ConfigurationChanged += new EventHandler<ParameterProviderChangedEventArgs>(this.OnParameterProviderChanged);
+        }
+
+        public override string Configuration
+        {
+            get
+            {
+                return base.Configuration;
+            }
+            set
+            {
+                // The base setter runs first so that localization works on the newly applied
+                // configuration. Reversing the order would localize the previous parameter values.
+                base.Configuration = value;
+                // The cast is checked because parameterProvider is a base-class field that could
+                // be replaced. If it is not the PROFIBUS provider, localization is skipped.
+                ProfibusModuleParameterProvider prov = this.parameterProvider as ProfibusModuleParameterProvider;
+                if (prov != null)
+                    prov.LocalizeParameters();
+            }
+        }
+
+        /// <summary>
+        /// Always PROFIBUS, whatever the configuration says.
+        /// </summary>
+        public override Slot1ModuleType DeviceModuleType
+        {
+            get
+            {
+                return Slot1ModuleType.PROFIBUS;
+            }
+        }
+    }
+}

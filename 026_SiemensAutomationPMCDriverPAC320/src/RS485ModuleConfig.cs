@@ -1,0 +1,51 @@
+using System;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Base.Driver;
+using Siemens.Automation.PMC.Base.Driver.Util;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Events;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+
+
+namespace Siemens.Automation.PMC.Driver.PAC3200
+{
+    public class RS485ModuleConfig : DeviceModuleConfig
+    {
+        /// <summary>
+        /// The provider is created here and the config subscribes to its change event, so every
+        /// later call to LocalizeParameters reaches OnParameterProviderChanged.
+        /// </summary>
+        public RS485ModuleConfig(DriverInfo di) : base(di)
+        {
+            // Fix up the device specific parameter stuff
+            parameterProvider = new RS485ModuleParameterProvider();
+            // Register event method for the configuration changed event
+            parameterProvider.ConfigurationChanged += new EventHandler<ParameterProviderChangedEventArgs>(this.OnParameterProviderChanged);
+        }
+
+        public override string Configuration
+        {
+            get
+            {
+                return base.Configuration;
+            }
+            set
+            {
+                // Loading a configuration can replace the stored values, so texts and value lists
+                // are rebuilt afterwards; the cast guards against a provider of another type.
+                base.Configuration = value;
+                RS485ModuleParameterProvider rpp = parameterProvider as RS485ModuleParameterProvider;
+                if (rpp != null)
+                    rpp.LocalizeParameters();
+            }
+        }
+
+        public override Slot1ModuleType DeviceModuleType
+        {
+            get
+            {
+                return Slot1ModuleType.RS485;
+            }
+        }
+    }
+}

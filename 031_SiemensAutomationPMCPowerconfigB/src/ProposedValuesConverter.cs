@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+
+namespace Siemens.Automation.PMC.Powerconfig.Base
+{
+	/// <summary>
+	/// Wrapper class for the default TypeConverter to support proposed Values in the PropertyGrid.
+	/// </summary>
+	public   class ProposedValuesConverter : StringConverter
+	{
+		public   override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+			// Every source type is reported as convertible, not only string.
+			return true;
+		}
+        ///<summary>
+        /// Returns the given value unchanged.
+        ///</summary>
+        public   override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture,  object value, Type destinationType)
+        {
+            // Culture and destinationType are ignored, so a non-string value is returned as-is.
+            return value;
+		}
+	}
+}

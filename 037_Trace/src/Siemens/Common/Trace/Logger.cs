@@ -1,0 +1,76 @@
+using System;
+
+namespace Siemens.Common.Trace
+{
+    /// <summary>
+    /// Simple trace/log utility.
+    /// This class provides some of the functionality of "LoggerImpl" in certain cases (=Log, LogError, 
+    /// LogErrorUnhandledException and LogFn). In cases like audit logging it may not bee appropriate 
+    /// (because this class uses a different logging format etc.), therefor those should use the 
+    /// TraceConcept directly.
+    /// </summary>
+    public static class Logger
+    {
+        #region Public Write-Methods providing trace-concept support
+
+        /// <summary>
+        /// Record a general information for main logging level
+        /// using trace concept.
+        /// </summary>
+        /// <param name="text">text</param>
+        /// <param name="args">OPT: parameters
+        /// NOTE: args is only added in case we are dealing with a simple string to preserve the performance
+        /// of the simple case</param>
+        public static void Log(string text, params object[] args)
+        {
+            LoggerImpl.LOG(null, text, args);
+        }
+
+        /// <summary>
+        /// Record an error for informal error logging level
+        /// using trace concept.
+        /// Allows to write an error message to the logfile/trace in
+        /// case trace is switched ON. In case trace is OFF, the data is
+        /// lost.
+        /// </summary>
+        /// <param name="text">error message</param>
+        /// <param name="args">OPT: parameters
+        /// NOTE: args is only added in case we are dealing with a simple string to preserve the performance
+        /// of the simple case</param>
+        public static void LogError(string text, params object[] args)
+        {
+            LoggerImpl.LOGError(null, text, args);
+        }
+
+        /// <summary>
+        /// Record an Exception during Exception Handling
+        /// for informal error logging level using trace concept.
+        /// 
+        /// Allows to write an error related to unhandled exceptions message to the logfile/trace in
+        /// case trace is switched ON. In case trace is OFF, the data is lost.
+        /// </summary>
+        /// <param name="text">error message</param>
+        /// <param name="args">OPT: parameters
+        /// NOTE: args is only added in case we are dealing with a simple string to preserve the performance
+        /// of the simple case</param>
+        public static void LogErrorUnhandledException(string text, params object[] args)
+        {
+            LoggerImpl.LOGErrorUnhandledException(null, text, args);
+        }
+
+        /// <summary>
+        /// Record a function call using trace concept.
+        /// This is a general entry used by ALL subsequent modules.
+        /// </summary>
+        /// <param name="text">text</param>
+        /// <param name="args">OPT: parameters
+        /// NOTE: args is only added in case we are dealing with a simple string to preserve the performance
+        /// of the simple case</param>
+        public static void LogFn(string text, params object[] args)
+        {
+            LoggerImpl.LOGFn(null, text, args);
+        }
+
+        #endregion
+    }
+}
