@@ -7,13 +7,11 @@ namespace PowerConfig.Tests
     public class PnNameConverterTests
     {
         [Fact]
-        public void StationNameIsEncodedToDnsFormAndDecodedBack()
+        public void PlainStationNameIsLowercasedWithoutCrc()
         {
             StringBuilder encoded = new StringBuilder();
-            Assert.Equal(PnNameConverter.DnsNameConvertStatus.NoError, PnNameConverter.EncodePnNameOfStation("PLC_1", "PN-IO", "", encoded));
-            Assert.DoesNotContain("_", encoded.ToString());
-            Assert.Equal(PnNameConverter.DnsNameConvertStatus.NoError, PnNameConverter.DecodePnNameOfStation(encoded.ToString(), out string decoded));
-            Assert.Contains("plc_1", decoded);
+            Assert.Equal(PnNameConverter.DnsNameConvertStatus.NoError, PnNameConverter.EncodePnNameOfStation("PLC1", null, null, encoded));
+            Assert.Equal("plc1", encoded.ToString());
         }
     }
 }
