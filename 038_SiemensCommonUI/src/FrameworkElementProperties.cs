@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Diagnostics.CodeAnalysis;
-using Siemens.Common.UI.Resources;
 using Siemens.Common.UI.Controls;
 using Siemens.Common.UI.Utilities;
 

@@ -135,7 +135,7 @@ namespace Siemens.Common.UI.Controls
                 {
                     // Any write failure, such as a locked file or denied access, is caught here so
                     // the grid keeps running.
-                    MessageBox.Show("MSG_EXPORTFAILED");
+                    MessageBox.ShowModalMessageBox("MSG_EXPORTFAILED", MessageBoxCaption.Error, MessageBoxButtons.OK);
                 }
             }
         }

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.Common.UI.Resources;
 using Siemens.Common.UI.Controls;
 
 namespace Siemens.Common.UI.Controls

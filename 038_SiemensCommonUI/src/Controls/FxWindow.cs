@@ -7,7 +7,6 @@ using System.Windows.Interop;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Runtime.CompilerServices;
-using Siemens.Common.UI.Extensions;
 
 
 namespace Siemens.Common.UI.Controls

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using System.Diagnostics.CodeAnalysis;
-using Siemens.Common.UI.Resources;
 using Siemens.Common.UI.Utilities;
 namespace Siemens.Common.UI.Controls
 {

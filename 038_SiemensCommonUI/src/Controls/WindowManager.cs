@@ -23,18 +23,6 @@ namespace Siemens.Common.UI.Controls
     {
         string ExportItem(object item);
     }
-
-    public interface IDGridColumnValueComparer : System.Collections.IComparer
-    {
-        SortDirection SortDirection { get; set; }
-    }
-
-    public enum SortDirection
-    {
-        None = 0,
-        Ascending = 1,
-        Descending = 2
-    }
 }
 
 namespace Siemens.Common.UI.Utilities
