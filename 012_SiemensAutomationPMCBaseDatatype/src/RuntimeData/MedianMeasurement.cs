@@ -43,8 +43,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
 		{
 			// Minimum and maximum below 1E-33 in magnitude become 0. For example, -5E-40 gives 0
 			// while 2E-33 is kept. The value itself is passed to the base unclamped.
-			if (Math.Abs(newMinimumValue) < meansZero) newMinimumValue = 0;
-			if (Math.Abs(newMaximumValue) < meansZero) newMaximumValue = 0;
+			if (System.Math.Abs(newMinimumValue) < meansZero) newMinimumValue = 0;
+			if (System.Math.Abs(newMaximumValue) < meansZero) newMaximumValue = 0;
 			this.minimumValue = newMinimumValue;
 			this.maximumValue = newMaximumValue;
 			// This must follow the base constructor, which has already set the type to Current.
