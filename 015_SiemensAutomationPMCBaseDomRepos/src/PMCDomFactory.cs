@@ -45,6 +45,7 @@ namespace Siemens.Automation.PMC.Base.DomRepository
 
             switch (type)
             {
+                case PMCEnumerations.PMCSerialiserType.DotNetBinary:
                 case PMCEnumerations.PMCSerialiserType.PMCProject20BinarySerialiser:
                     serialiser = new PMCProject20BinarySerialiser(content);
                     break;

@@ -19,6 +19,8 @@ namespace Siemens.Automation.PMC.Base.Serialisation
             Driver = 105,
             Content = 106,
             Call = 107,
+            DOM = 108,
+            PMCSFile = 109,
             Unknown = 2147483646
         };
 
@@ -31,6 +33,7 @@ namespace Siemens.Automation.PMC.Base.Serialisation
             None = 0,
             PowerControlProject = 100,
             PowerControlProjectData = 101,
+            PMCProject20 = 102,
             CallingParamtersAndResult = 200,
             Unknown = 2147483646
         };
@@ -42,6 +45,7 @@ namespace Siemens.Automation.PMC.Base.Serialisation
             DotNetXml = 101,
             PmcBinary = 102,
             RemoteMethodCalling = 103,
+            PMCProject20BinarySerialiser = 104,
             Unknown = 2147483646
         };
 
