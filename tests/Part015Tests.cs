@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Siemens.Automation.PMC.Base.DomRepository;
+using Siemens.Automation.PMC.Base.Serialisation;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part015Tests
+    {
+        [Fact]
+        public void ProjectIsSavedAndLoadedBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            List<string> project = new List<string> { "feeder", "meter" };
+
+            IPMCContent saved = PMCDomFactory.SaveProject(project, dir, "project.sip");
+            IPMCContent loaded = PMCDomFactory.LoadProject(dir, "project.sip");
+
+            Assert.Equal(PMCEnumerations.PMCContentType.PMCProject20, loaded.Header.ContentType);
+            Assert.Equal(new Version("2.0.0.0"), loaded.Header.ContentVersion);
+            Assert.NotEqual(Guid.Empty, loaded.Header.ProjectId);
+            Assert.Equal(saved.Header.ProjectId, loaded.Header.ProjectId);
+            Assert.Equal(project, (List<string>)loaded.DestinationData);
+        }
+    }
+}
