@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.Math {
         static FormulaManager(){
              _instance = null;
             // Figure out where the plugin assembly is
-            AssemblyDirectory = new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase)).LocalPath;
+            AssemblyDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             // get name of assembly itself
             AssemblyFullPath = Path.Combine(AssemblyDirectory, assemblyFileName);  
 			logger.Info("AssemblyDirectory: " + AssemblyDirectory);
@@ -319,7 +319,7 @@ namespace Siemens.Automation.PMC.Base.Math {
             CodeDomProvider       comp = new CSharpCodeProvider();
             CompilerParameters    cp   = new CompilerParameters();
 
-            cp.ReferencedAssemblies.Add("system.dll");
+            cp.ReferencedAssemblies.Add("System.dll");
             cp.ReferencedAssemblies.Add("mscorlib.dll");
             cp.ReferencedAssemblies.Add(siemensDataTypesDllPath);
             cp.ReferencedAssemblies.Add(siemensMathDllPath);
