@@ -244,7 +244,7 @@ namespace UdcDeviceStandIn
             string[] select = request.QueryString.GetValues("select")?.SelectMany(s => s.Split(',')).ToArray();
             if (select == null)
             {
-                return new JArray(entries);
+                return new JArray(entries.ToList());
             }
             return new JArray(entries.Select(e => new JObject(((JObject)e).Properties().Where(p => select.Contains(p.Name)))));
         }
