@@ -210,7 +210,7 @@ namespace STATMGRLib
 		public virtual extern void ModifyComponentState(int lVmdID, int lState);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
-		public virtual extern void Notify([In] [MarshalAs(UnmanagedType.Struct)] ref object pvarData);
+		extern void _IStatACEEvents.Notify([In] [MarshalAs(UnmanagedType.Struct)] ref object pvarData);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void GetLocalS7Status(ref int plStatus);
@@ -229,5 +229,21 @@ namespace STATMGRLib
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void SetXDBFileName([MarshalAs(UnmanagedType.BStr)] string bsXDBFileName);
+
+		public virtual extern event _IStatMgrPrxEvents_PrxSuspendEventHandler PrxSuspend;
+
+		public virtual extern event _IStatMgrPrxEvents_PrxResumeEventHandler PrxResume;
+
+		public virtual extern event _IStatMgrCfgEvents_NotifyEventHandler Notify;
+
+		public virtual extern event _IStatMgrCfgEvents_ShowUserMsgDlgEventHandler ShowUserMsgDlg;
+
+		public virtual extern event _IStatMgrCfgEvents_DlgAddComponentEventHandler DlgAddComponent;
+
+		public virtual extern event _IStatMgrAppEvents_AppSuspendEventHandler AppSuspend;
+
+		public virtual extern event _IStatMgrAppEvents_AppResumeEventHandler AppResume;
+
+		public virtual extern event _IStatMgrAppEvents_AppShutdownEventHandler AppShutdown;
 	}
 }

@@ -58,6 +58,9 @@ namespace STATMGRLib
         System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         ArrayList m_aEventSinkHelpers;
         System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        event _IStatMgrAppEvents_AppSuspendEventHandler _IStatMgrAppEvents_Event.AppSuspend { add { add_AppSuspend(value); } remove { remove_AppSuspend(value); } }
+        event _IStatMgrAppEvents_AppResumeEventHandler _IStatMgrAppEvents_Event.AppResume { add { add_AppResume(value); } remove { remove_AppResume(value); } }
+        event _IStatMgrAppEvents_AppShutdownEventHandler _IStatMgrAppEvents_Event.AppShutdown { add { add_AppShutdown(value); } remove { remove_AppShutdown(value); } }
 
         private void Init()
         {

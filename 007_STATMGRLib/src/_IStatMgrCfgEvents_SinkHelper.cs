@@ -61,6 +61,9 @@ namespace STATMGRLib
         System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         ArrayList m_aEventSinkHelpers;
         System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        event _IStatMgrCfgEvents_NotifyEventHandler _IStatMgrCfgEvents_Event.Notify { add { add_Notify(value); } remove { remove_Notify(value); } }
+        event _IStatMgrCfgEvents_ShowUserMsgDlgEventHandler _IStatMgrCfgEvents_Event.ShowUserMsgDlg { add { add_ShowUserMsgDlg(value); } remove { remove_ShowUserMsgDlg(value); } }
+        event _IStatMgrCfgEvents_DlgAddComponentEventHandler _IStatMgrCfgEvents_Event.DlgAddComponent { add { add_DlgAddComponent(value); } remove { remove_DlgAddComponent(value); } }
 
         private void Init()
         {

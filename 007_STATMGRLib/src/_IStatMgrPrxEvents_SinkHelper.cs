@@ -49,6 +49,8 @@ namespace STATMGRLib
         System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         ArrayList m_aEventSinkHelpers;
         System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        event _IStatMgrPrxEvents_PrxSuspendEventHandler _IStatMgrPrxEvents_Event.PrxSuspend { add { add_PrxSuspend(value); } remove { remove_PrxSuspend(value); } }
+        event _IStatMgrPrxEvents_PrxResumeEventHandler _IStatMgrPrxEvents_Event.PrxResume { add { add_PrxResume(value); } remove { remove_PrxResume(value); } }
 
         private void Init()
         {

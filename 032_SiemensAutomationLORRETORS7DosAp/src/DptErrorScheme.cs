@@ -1,4 +1,4 @@
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     /// <summary>
     /// Represents the three Bytes of error information

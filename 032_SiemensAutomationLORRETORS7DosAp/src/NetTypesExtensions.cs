@@ -1,7 +1,7 @@
 /// <summary>
 /// The S7 Protocoll suite supports several types of networks.
 /// </summary>
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     internal static class NetTypesExtensions
     {

@@ -1,4 +1,4 @@
-namespace Siemens.Automation.LORRETOR.S7DosApi {
+namespace Siemens.Automation.PMC.S7DosApi {
     using System;
     using System.Collections.Generic;
     using System.Globalization;

@@ -1,9 +1,8 @@
 using log4net;
 using System;
 using System.Runtime.InteropServices;
-using Siemens.Automation.LORRETOR.S7DosApi.IO;
 
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     public class S7DosDirectProfibusConnection : S7DosConnection
     {

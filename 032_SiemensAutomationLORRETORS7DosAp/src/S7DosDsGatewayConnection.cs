@@ -1,7 +1,6 @@
 using System.Net;
-using Siemens.Automation.LORRETOR.S7DosApi.IO;
 
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     /// <summary>
     /// CSharp wrapper for dsgateway connection - only use in debug/development phase, since distribution of IP address with file is not suited at all

@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     /// <summary>
     /// Represents an S7 Error scheme

@@ -1,6 +1,6 @@
 using System;
 
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     /// <summary>
     /// Represents an error that occurs during communication with S7Dos

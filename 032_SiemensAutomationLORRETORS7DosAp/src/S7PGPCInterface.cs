@@ -7,9 +7,9 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
-using Siemens.Automation.LORRETOR.S7DosApi;
+using Siemens.Automation.PMC.S7DosApi;
 
-namespace Siemens.Automation.LORRETOR.S7DosApi
+namespace Siemens.Automation.PMC.S7DosApi
 {
     /// <summary>
     /// Provides methods to access the PG/PC interface
