@@ -134,8 +134,11 @@ namespace Siemens.Common.Trace
 
             MB  = (int)(LEV_MAIN | LEV_BASE),
             ME  = (int)(LEV_MAIN | LEV_ERROR),
+            EX  = (int)(LEV_DETAIL | LEV_ERROR),
+            H4  = (int)LEV_DETAIL,
 
             MBD  = (int)(LEV_MAIN | LEV_BASE | LEV_DETAIL),
+            MBE  = (int)(LEV_MAIN | LEV_BASE | LEV_ERROR),
             MBDE = (int)(LEV_MAIN | LEV_BASE | LEV_DETAIL | LEV_ERROR),
             MD = (int)(LEV_MAIN | LEV_DETAIL),
             MDE = (int)(LEV_MAIN | LEV_DETAIL | LEV_ERROR),
