@@ -1,0 +1,55 @@
+using System.IO;
+using System.Security;
+using System.Text;
+using CommunicationSettings.Security;
+using dnsservices;
+using Siemens.Automation.PMC.S7DosApi;
+using Siemens.Common.Trace;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class SmallLibrariesTests
+    {
+        [Fact]
+        public void StationNameWithoutCrcIsRefused()
+        {
+            Assert.Equal(PnNameConverter.DnsNameConvertStatus.InvalidCrc, PnNameConverter.DecodePnNameOfStation("plc-1.pn-io", out string decoded));
+            Assert.Equal("plc-1.pn-io", decoded);
+        }
+
+        [Fact]
+        public void SafeStringEncryptPassesTheTextThroughTheNativeLibrary()
+        {
+            SecureString secure = new SecureString();
+            foreach (char c in "geheim")
+                secure.AppendChar(c);
+            Assert.Equal(Encoding.UTF8.GetBytes("geheim"), new SafeString(secure).Encrypt());
+        }
+
+        [Fact]
+        public void DirectProfibusConnectionWritesAndReadsADataSetAndTheLifeListShowsTheSlave()
+        {
+            S7DosDirectProfibusConnection connection = new S7DosDirectProfibusConnection(3, 1000);
+            connection.Connect();
+            try
+            {
+                connection.WriteDataSet(0, 47, "FA01001B");
+                Assert.Equal("FA01001B", connection.ReadDataset(0, 47));
+            }
+            finally
+            {
+                connection.Disconnect();
+            }
+            Assert.False(connection.Connected);
+            Assert.Equal(0, S7DosConnection.GetProfibusLifeList(S7PGPCInterface.GetCurrentAccessPoint())[3]);
+        }
+
+        [Fact]
+        public void TraceLoggerWritesAnEntry()
+        {
+            Logger.Log("access point {0} opened", "S7ONLINE");
+            Assert.Contains("    access point S7ONLINE opened", File.ReadAllText(TraceConcept.TraceFile));
+        }
+    }
+}
