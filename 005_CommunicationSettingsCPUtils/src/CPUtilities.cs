@@ -172,7 +172,7 @@ namespace CommunicationSettings.CPUtils
             {
                 // Clearing the event dictionaries is best effort. Any exception is swallowed, so
                 // unloading always completes.
-                EpaApiEvent evt = EpaApiEvent.evt;
+                EpaApiPluginEvtHandler evt = EpaApiEvent.evt;
                 evt.ClearDictionaries();
             } 
             catch 

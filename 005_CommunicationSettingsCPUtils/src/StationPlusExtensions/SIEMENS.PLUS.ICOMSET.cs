@@ -47,4 +47,18 @@ namespace CommunicationSettings.CPUtils.StationPlusExtensions
         [DispId(2)]
         void disconnect([MarshalAs(UnmanagedType.BStr)] string name, int session_key);
     }
+
+    [ComImport]
+    [Guid("39F166F6-8776-4A0B-CCCC-8DB445093A82")]
+    [CoClass(typeof(COMSETClass))]
+    public interface COMSET : ICOMSET
+    {
+    }
+
+    [ComImport]
+    [Guid("39F166F6-8777-4A0B-A8D8-8DB445093A82")]
+    [CoClass(typeof(EIManagementClass))]
+    public interface EIManagement : IEIManagement
+    {
+    }
 }

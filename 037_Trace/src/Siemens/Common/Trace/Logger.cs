@@ -72,5 +72,69 @@ namespace Siemens.Common.Trace
         }
 
         #endregion
+
+        #region Item, category and level names of the LOG-style calls
+
+        public enum I
+        {
+            I_General      = LoggerImpl.I.D,
+            I_EpaApiPlugIn = LoggerImpl.I.I4
+        }
+
+        public enum C
+        {
+            c_e_Error = LoggerImpl.C.Comset
+        }
+
+        public enum L
+        {
+            L_Raw         = LoggerImpl.L.d,
+            L_Info        = LoggerImpl.L.B,
+            L_usermessage = LoggerImpl.L.D,
+            L_Error       = LoggerImpl.L.E,
+            L_Logsystem   = LoggerImpl.L.ME
+        }
+
+        public static void LOG2(I additionalIdentation, C category, L level, string text, params object[] args)
+        {
+            LoggerImpl.LOG2((LoggerImpl.I)additionalIdentation, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LOG3(I additionalIdentation, C category, L level, string text, params object[] args)
+        {
+            LoggerImpl.LOG3((LoggerImpl.I)additionalIdentation, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LOG3Fb(I additionalIdentation, C category, L level, string text, params object[] args)
+        {
+            LoggerImpl.LOG3Fb((LoggerImpl.I)additionalIdentation, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LOG3Fe(I additionalIdentation, C category, L level, string text, params object[] args)
+        {
+            LoggerImpl.LOG3Fe((LoggerImpl.I)additionalIdentation, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LOG3Fx(I additionalIdentation, C category, L level, string text, params object[] args)
+        {
+            LoggerImpl.LOG3Fx((LoggerImpl.I)additionalIdentation, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void Log(LogLevels level, LogCategories category, LogItems item, string text, params object[] args)
+        {
+            LoggerImpl.LOG((LoggerImpl.I)item, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LogFb(LogLevels level, LogCategories category, LogItems item, string text, params object[] args)
+        {
+            LoggerImpl.LOGFb((LoggerImpl.I)item, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        public static void LogFe(LogLevels level, LogCategories category, LogItems item, string text, params object[] args)
+        {
+            LoggerImpl.LOGFe((LoggerImpl.I)item, (LoggerImpl.C)category, (LoggerImpl.L)level, text, args);
+        }
+
+        #endregion
     }
 }

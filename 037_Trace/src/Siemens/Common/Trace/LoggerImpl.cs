@@ -90,6 +90,16 @@ namespace Siemens.Common.Trace
             I8      = 8,
             I9      = 9,
             I10     = 10 
+            ,
+            Error        = D,
+            FctEnterExit = D,
+            FctParameter = D,
+            FctVerbose   = D,
+            LD           = D,
+            PgApiTrace   = D,
+            _MESSAGE     = D,
+            _VERBOSE     = D,
+            All          = D
         };
 
         /// <summary>
@@ -110,6 +120,12 @@ namespace Siemens.Common.Trace
             CpInf       = 10,      //< CPInfo
             PlgIn       = 11,      //< PlugInMatrix
             D           = 0
+            ,
+            Client      = 0,
+            context     = 0,
+            TRACE       = 0,
+            _PUBLIC     = 0,
+            Other       = 0
         };
 
         /// <summary>
@@ -156,6 +172,20 @@ namespace Siemens.Common.Trace
             bE   = (int)(LEV_BASE_DATA | LEV_ERROR),
             bdE  = (int)(LEV_BASE_DATA | LEV_DETAIL_DATA | LEV_ERROR),
             dE   = (int)(LEV_DETAIL_DATA | LEV_ERROR)       
+            ,
+
+            important          = M,
+            Lib1               = M,
+            LibFlw7            = B,
+            debug              = D,
+            LEVEL_4            = D,
+            _IF_INPUT          = b,
+            _IF_OUTPUT         = d,
+            ERROR              = E,
+            _ERROR             = E,
+            _WARNING           = E,
+            criticalError      = ME,
+            criticalErrorDebug = MDE
         };
 
         #endregion

@@ -77,7 +77,10 @@ namespace Siemens.Common.Trace{
         /// there compares indices and never uses this enum.
         /// </summary>
         LogDev = 0,
-        LogName = 1
+        LogName = 1,
+        EPAAPI_LOGDEVICE = LogDev,
+        EPAAPI_LOGNAME = LogName,
+        Lib = LogDev
     }
 
     /// <summary>
@@ -97,6 +100,18 @@ namespace Siemens.Common.Trace{
 
     public enum ScpLogDev : int{
         ComSet = 0
+    }
+
+    public enum LogLevels : int{
+        L_INFO = LoggerImpl.L.B
+    }
+
+    public enum LogCategories : int{
+        C_EXTERNEVENT = LoggerImpl.C.Comset
+    }
+
+    public enum LogItems : int{
+        I_G = LoggerImpl.I.D
     }
 
     public enum TraceDepth : int{

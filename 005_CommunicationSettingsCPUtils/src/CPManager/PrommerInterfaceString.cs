@@ -1,0 +1,9 @@
+namespace CommunicationSettings.CPUtils.CPManager
+{
+    public enum PrommerInterfaceString
+    {
+        None,
+        Internal,
+        External
+    }
+}

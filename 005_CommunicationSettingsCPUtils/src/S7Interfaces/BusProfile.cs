@@ -1,0 +1,11 @@
+namespace CommunicationSettings.CPUtils.S7Interfaces
+{
+	public enum BusProfile
+	{
+		Current,
+		DP,
+		Standard,
+		Universal,
+		User
+	}
+}

@@ -1,0 +1,6 @@
+namespace CommunicationSettings.CPUtils.S7Interfaces
+{
+	public class ParameterDescription
+	{
+	}
+}
