@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security;
 using System.Text;
+using CommunicationSettings.CPUtils;
 using CommunicationSettings.Security;
 using dnsservices;
 using Siemens.Automation.PMC.S7DosApi;
@@ -43,6 +46,15 @@ namespace PowerConfig.Tests
             }
             Assert.False(connection.Connected);
             Assert.Equal(0, S7DosConnection.GetProfibusLifeList(S7PGPCInterface.GetCurrentAccessPoint())[3]);
+        }
+
+        [Fact]
+        public void AccessPointsAndLogicalDevicesAreListed()
+        {
+            Assert.Equal(new[] { "S7ONLINE", "DPONLINE" }, LogName.GetLogNames().Select(n => n.Name));
+            List<string> logDevices = EpaApiManager.GetLogDevices();
+            Assert.Contains("CP_L2_1:", logDevices);
+            Assert.Contains("TCPIP.1", logDevices);
         }
 
         [Fact]
