@@ -82,7 +82,7 @@ namespace dnsservices
         private const int c_DnsNameCrcLength = 4;
 
         // end of data notation of names coming from C programs
-        private const string c_EodNotation = "\00";
+        private const string c_EodNotation = "\0";
 
         // maximum length of a DNS name
         private const int c_DnsNameMaxLength = 240;
