@@ -90,6 +90,16 @@ namespace Siemens.Common.Trace
             I8      = 8,
             I9      = 9,
             I10     = 10 
+            ,
+            Error        = D,
+            FctEnterExit = D,
+            FctParameter = D,
+            FctVerbose   = D,
+            LD           = D,
+            PgApiTrace   = D,
+            _MESSAGE     = D,
+            _VERBOSE     = D,
+            All          = D
         };
 
         /// <summary>
@@ -110,6 +120,12 @@ namespace Siemens.Common.Trace
             CpInf       = 10,      //< CPInfo
             PlgIn       = 11,      //< PlugInMatrix
             D           = 0
+            ,
+            Client      = 0,
+            context     = 0,
+            TRACE       = 0,
+            _PUBLIC     = 0,
+            Other       = 0
         };
 
         /// <summary>
@@ -134,8 +150,11 @@ namespace Siemens.Common.Trace
 
             MB  = (int)(LEV_MAIN | LEV_BASE),
             ME  = (int)(LEV_MAIN | LEV_ERROR),
+            EX  = (int)(LEV_DETAIL | LEV_ERROR),
+            H4  = (int)LEV_DETAIL,
 
             MBD  = (int)(LEV_MAIN | LEV_BASE | LEV_DETAIL),
+            MBE  = (int)(LEV_MAIN | LEV_BASE | LEV_ERROR),
             MBDE = (int)(LEV_MAIN | LEV_BASE | LEV_DETAIL | LEV_ERROR),
             MD = (int)(LEV_MAIN | LEV_DETAIL),
             MDE = (int)(LEV_MAIN | LEV_DETAIL | LEV_ERROR),
@@ -153,6 +172,20 @@ namespace Siemens.Common.Trace
             bE   = (int)(LEV_BASE_DATA | LEV_ERROR),
             bdE  = (int)(LEV_BASE_DATA | LEV_DETAIL_DATA | LEV_ERROR),
             dE   = (int)(LEV_DETAIL_DATA | LEV_ERROR)       
+            ,
+
+            important          = M,
+            Lib1               = M,
+            LibFlw7            = B,
+            debug              = D,
+            LEVEL_4            = D,
+            _IF_INPUT          = b,
+            _IF_OUTPUT         = d,
+            ERROR              = E,
+            _ERROR             = E,
+            _WARNING           = E,
+            criticalError      = ME,
+            criticalErrorDebug = MDE
         };
 
         #endregion
