@@ -82,7 +82,7 @@ namespace Siemens.Automation.LORRETOR.SetupS7Dos
 
             s_Logger.InfoFormat("Setting registry value HKLM '{0}\\Client' to '1'", path);
             // The value 1 is stored as the string "1", not as a DWORD.
-            subKey.SetValue("Client", 1, RegistryValueKind.String);
+            subKey.SetValue("Client", "1", RegistryValueKind.String);
             return true;
         }
 
