@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Base.Interfaces.Diagram;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using System.Collections.ObjectModel;

@@ -11,13 +11,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Common;
 
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.Heating;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.Electricity;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.Cooling;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.Compressedair;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.Condensatewater;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.NaturalGas;
-using Siemens.Automation.PMC.Base.DOM.ElectricalConnectables.HydraulicOil;
 
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Reporting.ReportCA;

@@ -1,27 +1,17 @@
 using System;
 
-using Siemens.Automation.PMC.Base.Framework.Adapters;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.Util.Exceptions;
 using Siemens.Automation.PMC.Base.Util.IO;
 using Siemens.Automation.PMC.Base.Util.Logging;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Common.IO.Adapter;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.Framework.Tasks;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Runtime.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportD;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Common;
-using Siemens.Automation.PMC.Base.Framework.Reports;
-using Siemens.Automation.PMC.Base.DOM.Tasks.CopyAngles;
-using Siemens.Automation.PMC.Base.Runtime.Framework;
-using Siemens.Automation.PMC.Base.DOM.Tasks.MoveData;
  
-using Siemens.Automation.PMC.Base.Datatypes.Math.Statistics;
 using Siemens.Automation.PMC.Base.Math.Statistics;
 using Siemens.Automation.PMC.Base.Datatypes.Math;
 namespace Siemens.Automation.PMC.Base.Reporting.Datatypes

@@ -3,13 +3,11 @@ using System.Text;
 
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.Datatypes.Math.Statistics;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportD;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Math;
 namespace Siemens.Automation.PMC.Base.Reporting.Datatypes
 {

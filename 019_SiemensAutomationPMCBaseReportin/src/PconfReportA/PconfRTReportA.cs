@@ -9,10 +9,7 @@ using log4net;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 using Siemens.Automation.PMC.Base.Reporting.ReportC;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportC;
-using Siemens.Automation.PMC.Base.Math.Functions;
 using Siemens.Automation.PMC.Base.Reporting.Datatypes;
-using Siemens.Automation.PMC.Base.Reporting.Util;
-using Siemens.Automation.PMC.Base.Datatypes.Values;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 

@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.Datatypes.ClassificationRule;
 using Siemens.Automation.PMC.Base.Reporting.Datatypes;
 
 namespace Siemens.Automation.PMC.Base.Reporting.PconfReportA

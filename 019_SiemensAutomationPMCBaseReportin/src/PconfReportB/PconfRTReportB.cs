@@ -5,10 +5,8 @@ using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportA;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Resources;
-using Siemens.Automation.PMC.Base.Reporting.PconfReport.Tasks;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 using Siemens.Automation.PMC.Base.Reporting.CrystalReports;
-using Siemens.Automation.PMC.Base.Reporting.PconfReportA.PconfReportAContent;
 using System.Reflection;
 
 namespace Siemens.Automation.PMC.Base.Reporting.PconfReportB

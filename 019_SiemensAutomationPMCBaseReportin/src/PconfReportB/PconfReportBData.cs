@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using Siemens.Automation.PMC.Base.Common.DOM.Tasks.PConf;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 using Siemens.Automation.PMC.Base.Reporting.Datatypes;
 using Siemens.Automation.PMC.Base.Resources;
-using Siemens.Automation.PMC.Base.Runtime.Common.Process;
 using Siemens.Automation.PMC.Base.Runtime.Tasks;
-using Siemens.Automation.PMC.Base.Runtime.Tasks.PconfReportB;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportA;
-using Siemens.Automation.PMC.Base.Interfaces.Process.DeviceDataAccess;
-using Siemens.Automation.PMC.Base.Interfaces.Datatypes.Parameter;
 
 namespace Siemens.Automation.PMC.Base.Reporting.PconfReportB
 {

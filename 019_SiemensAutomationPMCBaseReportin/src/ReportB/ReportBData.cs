@@ -2,12 +2,9 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 
-using Siemens.Automation.PMC.Base.Util.Serialization;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 
 using CurveData = Siemens.Automation.PMC.Base.Reporting.Datatypes.CurveWithStats;
-using StrLib = Siemens.Automation.PMC.Base.Util.StringUtil;
-using Siemens.Automation.PMC.Base.Util.Constants;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Math;
 

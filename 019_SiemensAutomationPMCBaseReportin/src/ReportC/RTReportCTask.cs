@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using log4net;
 
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Reporting.Data;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 using Siemens.Automation.PMC.Base.Reporting.ReportA;
 using Siemens.Automation.PMC.Base.Reporting.Datatypes;
@@ -18,12 +17,10 @@ using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportC;
-using Siemens.Automation.PMC.Base.Common.DOM.Tasks.PConf;
 using Siemens.Automation.PMC.Base.Runtime.Tasks;
 using Siemens.Automation.PMC.Base.Runtime.Archiving;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 
-using Siemens.Automation.PMC.Base.Runtime.Tasks.PconfReportB;
 using Siemens.Automation.PMC.Base.Math.Statistics;
 using Siemens.Automation.PMC.Base.Datatypes.Math;
 using Siemens.Automation.PMC.Base.Reporting.DataExportA;

@@ -19,8 +19,8 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
         private string totalCost;
         
         /// <summary>
-        /// The report only tells normal rows apart from all others: NORMAL gives 0 and every other
-        /// row type gives 1.
+        /// The report only tells normal rows apart from all others: a Medium row gives 0 and every
+        /// other row type (cost center) gives 1.
         /// </summary>
         public int RowType
         {
@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
                 // we have only normal and group rows supported
                 switch (rowType)
                 {
-                    case RowTypeEnum.NORMAL: return 0;
+                    case RowTypeEnum.Medium: return 0;
                     default: return 1;
                 }
             }

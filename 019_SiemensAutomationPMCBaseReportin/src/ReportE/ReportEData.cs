@@ -3,19 +3,14 @@ using System.Collections.Generic;
 
 using Siemens.Automation.PMC.Base.Runtime.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.DOM.Tasks.ReportConfiguration;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Resources;
 using Siemens.Automation.PMC.Base.Reporting.Common;
-using Siemens.Automation.PMC.Base.Reporting.ReportE.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.Reporting.Datatypes;
-using Siemens.Automation.PMC.Base.Reporting.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Util.StringFormat;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Reporting.CrystalReports;
-using Siemens.Automation.PMC.Base.DOM.Tasks.ExecutionPredictorConfiguration;
 
 namespace Siemens.Automation.PMC.Base.Reporting.ReportE
 {
