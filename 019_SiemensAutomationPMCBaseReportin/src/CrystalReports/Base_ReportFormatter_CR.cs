@@ -4,6 +4,8 @@ using System.IO;
 
 namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
 {
+    using Datatypes = Siemens.Automation.PMC.Base.Datatypes;
+
 	/// <summary>
 	/// Base for Crystal Reports formatters: subclasses fill the shared dataset in FormatReportData,
 	/// and DoFormat must run before Export or ExportReportingDataSet.

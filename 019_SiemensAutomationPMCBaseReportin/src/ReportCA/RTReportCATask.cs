@@ -7,6 +7,8 @@ using Siemens.Automation.PMC.Base.DOM;
 
 namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
 {
+    using Datatypes = Siemens.Automation.PMC.Base.Datatypes;
+
     /// <summary>
     /// Runtime task that builds the cost-centre report, formats and exports it, then optionally
     /// starts an external program.
