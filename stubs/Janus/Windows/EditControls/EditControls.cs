@@ -1,0 +1,109 @@
+// Stands in for the Janus WinForms controls: Janus.Windows.EditControls, plain Windows Forms buttons, boxes and bars.
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.EditControls
+{
+	public enum ImageHorizontalAlignment { Near, Center, Far }
+
+	public enum FrameStyle { Default, None, NoFrame }
+
+	public enum BackgroundStyle { Default, ControlGroupPanel, ControlLight, Panel, PanelInformation }
+
+	public enum ComboStyle { Combo, DropDownList }
+
+	public class UIButton : Button
+	{
+		public bool ShowFocusRectangle { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+
+		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
+	}
+
+	public class UIGroupBox : GroupBox
+	{
+		public BackgroundStyle BackgroundStyle { get; set; }
+
+		public FrameStyle FrameStyle { get; set; }
+
+		public Icon Icon { get; set; }
+
+		public Image Image { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+	}
+
+	public class UICheckBox : CheckBox
+	{
+		public Icon Icon { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+	}
+
+	public class UIRadioButton : RadioButton
+	{
+		public bool ShowFocusRectangle { get; set; }
+
+		public ImageList ImageList { get; set; }
+
+		public VisualStyleManager VisualStyleManager { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+	}
+
+	public class UIComboBoxItem
+	{
+		public UIComboBoxItem()
+		{
+		}
+
+		public UIComboBoxItem(string text, object value)
+		{
+			Text = text;
+			Value = value;
+		}
+
+		public string Text { get; set; }
+
+		public object Value { get; set; }
+
+		public override string ToString()
+		{
+			return Text;
+		}
+	}
+
+	public class UIComboBox : ComboBox
+	{
+		public ComboStyle ComboStyle
+		{
+			get { return DropDownStyle == ComboBoxStyle.DropDownList ? ComboStyle.DropDownList : ComboStyle.Combo; }
+			set { DropDownStyle = value == ComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
+		}
+
+		public bool ReadOnly
+		{
+			get { return !Enabled; }
+			set { Enabled = !value; }
+		}
+
+		public VisualStyle VisualStyle { get; set; }
+	}
+
+	public class UIProgressBar : ProgressBar
+	{
+		public event System.EventHandler ValueChanged;
+
+		public new int Value
+		{
+			get { return base.Value; }
+			set
+			{
+				base.Value = value;
+				ValueChanged?.Invoke(this, System.EventArgs.Empty);
+			}
+		}
+	}
+}

@@ -1,0 +1,348 @@
+// Stands in for the Janus WinForms controls: GridEX, a DataGridView showing the rows of its data source in the
+// columns of its RootTable, raising the GridEX selection, row and cell events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.CommandBars;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEX : DataGridView
+	{
+		private GridEXTable rootTable;
+		private Point dragStart = Point.Empty;
+
+		public GridEX()
+		{
+			AutoGenerateColumns = false;
+			AllowUserToAddRows = false;
+			ReadOnly = false;
+			base.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+			RootTable = new GridEXTable();
+			SelectedItems = new GridEXSelectedItemCollection(this);
+		}
+
+		public event RowLoadEventHandler FormattingRow;
+
+		public event RowLoadEventHandler LoadingRow;
+
+		public event EditingCellEventHandler EditingCell;
+
+		public event UpdatingCellEventHandler UpdatingCell;
+
+		public new event ColumnActionEventHandler CellValueChanged;
+
+		public event ColumnActionEventHandler ColumnButtonClick;
+
+		public event RowDragEventHandler RowDrag;
+
+		public event RowActionCancelEventHandler ExpandingRow;
+
+		public event RowActionCancelEventHandler CollapsingRow;
+
+		public event DropDownHideEventHandler DropDownHide;
+
+		public GridEXTable RootTable
+		{
+			get { return rootTable; }
+			set
+			{
+				rootTable = value ?? new GridEXTable();
+				rootTable.Changed = RebuildColumns;
+				RebuildColumns();
+			}
+		}
+
+		public GridEXSelectedItemCollection SelectedItems { get; }
+
+		public GridEXLayout DesignTimeLayout { get; set; }
+
+		public List<GridEXLayout> Layouts { get; } = new List<GridEXLayout>();
+
+		public GridEXLayout CurrentLayout { get; set; }
+
+		public UICommandManager CommandManager { get; set; }
+
+		public new BorderStyle BorderStyle { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+
+		public new SelectionMode SelectionMode
+		{
+			get { return MultiSelect ? SelectionMode.MultipleSelection : SelectionMode.SingleSelection; }
+			set { MultiSelect = value == SelectionMode.MultipleSelection; }
+		}
+
+		public new EditMode EditMode
+		{
+			get { return ReadOnly ? EditMode.EditOff : EditMode.EditOn; }
+			set { ReadOnly = value != EditMode.EditOn; }
+		}
+
+		public InheritableBoolean AllowEdit
+		{
+			get { return ReadOnly ? InheritableBoolean.False : InheritableBoolean.True; }
+			set { ReadOnly = value == InheritableBoolean.False; }
+		}
+
+		public InheritableBoolean AllowDelete
+		{
+			get { return AllowUserToDeleteRows ? InheritableBoolean.True : InheritableBoolean.False; }
+			set { AllowUserToDeleteRows = value == InheritableBoolean.True; }
+		}
+
+		public InheritableBoolean ColumnHeaders
+		{
+			get { return ColumnHeadersVisible ? InheritableBoolean.True : InheritableBoolean.False; }
+			set { ColumnHeadersVisible = value != InheritableBoolean.False; }
+		}
+
+		public new ScrollBars ScrollBars
+		{
+			get { return (ScrollBars)(int)base.ScrollBars; }
+			set { base.ScrollBars = (System.Windows.Forms.ScrollBars)(int)value; }
+		}
+
+		public bool GroupByBoxVisible { get; set; }
+
+		public GridEXFormatStyle GroupByBoxFormatStyle { get; } = new GridEXFormatStyle();
+
+		public GridEXFormatStyle SelectedFormatStyle { get; } = new GridEXFormatStyle();
+
+		public HideSelection HideSelection { get; set; }
+
+		public GridLines GridLines { get; set; }
+
+		public bool ColumnAutoResize { get; set; }
+
+		public InheritableBoolean AutomaticSort { get; set; }
+
+		public InheritableBoolean AllowRemoveColumns { get; set; }
+
+		public InheritableBoolean AllowColumnDrag { get; set; }
+
+		public InheritableBoolean AllowChildTableGroups { get; set; }
+
+		public InheritableBoolean AllowCardSizing { get; set; }
+
+		public InheritableBoolean TreeLines { get; set; }
+
+		public View View { get; set; }
+
+		public ImageList ImageList { get; set; }
+
+		public int Indent { get; set; }
+
+		public int GroupIndent { get; set; }
+
+		public int ScrollBarWidth { get; set; }
+
+		public int ErrorImageIndex { get; set; } = -1;
+
+		public bool IsFieldChooserVisible { get; private set; }
+
+		public new GridEXRow CurrentRow => base.CurrentRow == null ? null : new GridEXRow(this, base.CurrentRow.Index);
+
+		public GridEXColumn CurrentColumn => CurrentCell == null ? null : ColumnOf(CurrentCell.ColumnIndex);
+
+		public new int RowCount => Rows.Count;
+
+		public int RecordCount => Rows.Count;
+
+		public void SetDataBinding(object dataSource, string dataMember)
+		{
+			DataMember = dataMember ?? string.Empty;
+			DataSource = dataSource;
+		}
+
+		protected override void OnDataSourceChanged(EventArgs e)
+		{
+			if (rootTable.Columns.Count == 0 && DataSource != null)
+			{
+				RetrieveStructure();
+			}
+			base.OnDataSourceChanged(e);
+		}
+
+		public void RetrieveStructure()
+		{
+			rootTable.Changed = null;
+			rootTable.Columns.Clear();
+			foreach (PropertyDescriptor item in ListBindingHelper.GetListItemProperties(DataSource, DataMember, null))
+			{
+				GridEXColumn gridEXColumn = rootTable.Columns.Add(item.Name, item.PropertyType == typeof(bool) ? ColumnType.CheckBox : ColumnType.Text);
+				gridEXColumn.Type = item.PropertyType;
+			}
+			rootTable.Changed = RebuildColumns;
+			RebuildColumns();
+		}
+
+		public void ClearStructure()
+		{
+			rootTable.Columns.Clear();
+		}
+
+		private void RebuildColumns()
+		{
+			Columns.Clear();
+			foreach (GridEXColumn item in rootTable.Columns)
+			{
+				DataGridViewColumn dataGridViewColumn = item.ColumnType == ColumnType.CheckBox || item.EditType == EditType.CheckBox ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+				dataGridViewColumn.Name = item.Key;
+				dataGridViewColumn.DataPropertyName = item.DataMember ?? item.Key;
+				dataGridViewColumn.HeaderText = item.Caption ?? item.Key;
+				dataGridViewColumn.Width = item.Width;
+				dataGridViewColumn.Visible = item.Visible;
+				dataGridViewColumn.Tag = item;
+				Columns.Add(dataGridViewColumn);
+			}
+		}
+
+		private GridEXColumn ColumnOf(int columnIndex)
+		{
+			return columnIndex >= 0 && columnIndex < Columns.Count ? Columns[columnIndex].Tag as GridEXColumn : null;
+		}
+
+		public GridEXRow GetRow()
+		{
+			return CurrentRow;
+		}
+
+		public GridEXRow GetRow(int position)
+		{
+			return position >= 0 && position < Rows.Count ? new GridEXRow(this, position) : null;
+		}
+
+		public GridEXRow[] GetRows()
+		{
+			GridEXRow[] array = new GridEXRow[Rows.Count];
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = new GridEXRow(this, i);
+			}
+			return array;
+		}
+
+		public object GetValue(string columnKey)
+		{
+			return CurrentRow?.Cells[columnKey]?.Value;
+		}
+
+		public void SetValue(string columnKey, object value)
+		{
+			GridEXCell gridEXCell = CurrentRow?.Cells[columnKey];
+			if (gridEXCell != null)
+			{
+				gridEXCell.Value = value;
+			}
+		}
+
+		public new GridArea HitTest(int x, int y)
+		{
+			DataGridViewHitTestType type = base.HitTest(x, y).Type;
+			return type == DataGridViewHitTestType.ColumnHeader ? GridArea.ColumnHeader : type == DataGridViewHitTestType.RowHeader ? GridArea.RowSelector : type == DataGridViewHitTestType.Cell ? GridArea.Cell : GridArea.Data;
+		}
+
+		public GridEXColumn ColumnFromPoint(int x, int y)
+		{
+			return ColumnOf(base.HitTest(x, y).ColumnIndex);
+		}
+
+		public void UpdateData()
+		{
+			EndEdit();
+		}
+
+		public void ShowFieldChooser()
+		{
+			IsFieldChooserVisible = true;
+		}
+
+		public void HideFieldChooser()
+		{
+			IsFieldChooserVisible = false;
+		}
+
+		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
+		{
+			if (e.RowIndex >= 0 && e.RowIndex < Rows.Count)
+			{
+				GridEXRow gridEXRow = new GridEXRow(this, e.RowIndex);
+				LoadingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
+				FormattingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
+				foreach (GridEXCell item in gridEXRow.Cells)
+				{
+					if (item.FormatStyle != null && Columns.Contains(item.Column.Key))
+					{
+						DataGridViewCellStyle style = Rows[e.RowIndex].Cells[item.Column.Key].Style;
+						style.BackColor = item.FormatStyle.BackColor;
+						style.ForeColor = item.FormatStyle.ForeColor;
+					}
+				}
+			}
+			base.OnRowPrePaint(e);
+		}
+
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			EditingCellEventArgs editingCellEventArgs = new EditingCellEventArgs(ColumnOf(e.ColumnIndex), Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+			EditingCell?.Invoke(this, editingCellEventArgs);
+			e.Cancel = editingCellEventArgs.Cancel;
+			base.OnCellBeginEdit(e);
+		}
+
+		protected override void OnCellParsing(DataGridViewCellParsingEventArgs e)
+		{
+			base.OnCellParsing(e);
+			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.Value);
+			UpdatingCell?.Invoke(this, updatingCellEventArgs);
+			if (updatingCellEventArgs.Cancel || updatingCellEventArgs.Value != e.Value)
+			{
+				e.Value = updatingCellEventArgs.Cancel ? value : updatingCellEventArgs.Value;
+				e.ParsingApplied = true;
+			}
+		}
+
+		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+		{
+			base.OnCellValueChanged(e);
+			if (e.RowIndex >= 0)
+			{
+				CellValueChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex)));
+			}
+		}
+
+		protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+		{
+			base.OnCurrentCellDirtyStateChanged(e);
+			if (IsCurrentCellDirty && CurrentCell is DataGridViewCheckBoxCell)
+			{
+				CommitEdit(DataGridViewDataErrorContexts.Commit);
+			}
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			dragStart = e.Location;
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			Size dragSize = SystemInformation.DragSize;
+			if (e.Button == MouseButtons.Left && (Math.Abs(e.X - dragStart.X) > dragSize.Width || Math.Abs(e.Y - dragStart.Y) > dragSize.Height))
+			{
+				int rowIndex = base.HitTest(dragStart.X, dragStart.Y).RowIndex;
+				dragStart = new Point(-10000, -10000);
+				if (rowIndex >= 0)
+				{
+					RowDrag?.Invoke(this, new RowDragEventArgs(new GridEXRow(this, rowIndex)));
+				}
+			}
+		}
+	}
+}

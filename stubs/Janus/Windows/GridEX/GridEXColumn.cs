@@ -1,0 +1,302 @@
+// Stands in for the Janus WinForms controls: GridEX tables, columns, value lists, sort keys, groups and styles.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEXColumn
+	{
+		private bool visible = true;
+
+		public GridEXColumn()
+		{
+		}
+
+		public GridEXColumn(string key)
+		{
+			Key = key;
+			DataMember = key;
+			Caption = key;
+		}
+
+		public GridEXColumn(string key, ColumnType columnType)
+			: this(key)
+		{
+			ColumnType = columnType;
+		}
+
+		public GridEXTable Table { get; internal set; }
+
+		public string Key { get; set; }
+
+		public string DataMember { get; set; }
+
+		public string Caption { get; set; }
+
+		public string HeaderToolTip { get; set; }
+
+		public Type Type { get; set; }
+
+		public int Width { get; set; } = 100;
+
+		public int Position { get; set; }
+
+		public bool Visible
+		{
+			get { return visible; }
+			set { visible = value; Table?.OnChanged(); }
+		}
+
+		public bool Selectable { get; set; } = true;
+
+		public bool ShowInFieldChooser { get; set; } = true;
+
+		public bool AllowRemove { get; set; }
+
+		public bool LimitToList { get; set; }
+
+		public bool IsPassword { get; set; }
+
+		public char PasswordChar { get; set; }
+
+		public int MaxLength { get; set; }
+
+		public string InputMask { get; set; }
+
+		public string FormatString { get; set; }
+
+		public ColumnType ColumnType { get; set; }
+
+		public EditType EditType { get; set; }
+
+		public EditType FilterEditType { get; set; }
+
+		public TextAlignment TextAlignment { get; set; }
+
+		public ColumnCompareTarget CompareTarget { get; set; }
+
+		public GroupInterval DefaultGroupInterval { get; set; }
+
+		public GridEXValueListItemCollection ValueList { get; } = new GridEXValueListItemCollection();
+
+		public bool HasValueList => ValueList.Count > 0;
+
+		public override string ToString()
+		{
+			return Caption ?? Key;
+		}
+	}
+
+	public class GridEXColumnCollection : Collection<GridEXColumn>
+	{
+		private readonly GridEXTable table;
+
+		internal GridEXColumnCollection(GridEXTable table)
+		{
+			this.table = table;
+		}
+
+		public GridEXColumn this[string key]
+		{
+			get
+			{
+				foreach (GridEXColumn item in this)
+				{
+					if (item.Key == key)
+					{
+						return item;
+					}
+				}
+				return null;
+			}
+		}
+
+		public GridEXColumn Add(string key)
+		{
+			GridEXColumn gridEXColumn = new GridEXColumn(key);
+			Add(gridEXColumn);
+			return gridEXColumn;
+		}
+
+		public GridEXColumn Add(string key, ColumnType columnType)
+		{
+			GridEXColumn gridEXColumn = new GridEXColumn(key, columnType);
+			Add(gridEXColumn);
+			return gridEXColumn;
+		}
+
+		public bool Contains(string key)
+		{
+			return this[key] != null;
+		}
+
+		public void Remove(string key)
+		{
+			Remove(this[key]);
+		}
+
+		protected override void InsertItem(int index, GridEXColumn item)
+		{
+			item.Table = table;
+			item.Position = index;
+			base.InsertItem(index, item);
+			table.OnChanged();
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			table.OnChanged();
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+			table.OnChanged();
+		}
+	}
+
+	public class GridEXValueListItem
+	{
+		public object Value { get; set; }
+
+		public string Text { get; set; }
+
+		public override string ToString()
+		{
+			return Text;
+		}
+	}
+
+	public class GridEXValueListItemCollection : Collection<GridEXValueListItem>
+	{
+		public GridEXValueListItem Add(object value, string text)
+		{
+			GridEXValueListItem gridEXValueListItem = new GridEXValueListItem { Value = value, Text = text };
+			Add(gridEXValueListItem);
+			return gridEXValueListItem;
+		}
+
+		public void PopulateValueList(System.Collections.IEnumerable list, string valueMember, string displayMember)
+		{
+		}
+	}
+
+	public class GridEXSortKey
+	{
+		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder)
+		{
+			Column = column;
+			SortOrder = sortOrder;
+		}
+
+		public GridEXColumn Column { get; }
+
+		public SortOrder SortOrder { get; }
+	}
+
+	public class GridEXGroup
+	{
+		public GridEXGroup(GridEXColumn column)
+		{
+			Column = column;
+		}
+
+		public GridEXColumn Column { get; }
+	}
+
+	public class GridEXFilterCondition
+	{
+		public GridEXFilterCondition()
+		{
+		}
+
+		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value)
+		{
+			Column = column;
+			ConditionOperator = conditionOperator;
+			Value1 = value;
+		}
+
+		public GridEXColumn Column { get; set; }
+
+		public ConditionOperator ConditionOperator { get; set; }
+
+		public object Value1 { get; set; }
+	}
+
+	public class SelfReferencingSettings
+	{
+		public GridEXColumn ParentMember { get; set; }
+
+		public GridEXColumn UniqueKeyMember { get; set; }
+
+		public bool AutoSizeColumnOnExpand { get; set; }
+
+		public int ExpandColumn { get; set; }
+	}
+
+	public class GridEXTable
+	{
+		internal Action Changed;
+
+		public GridEXTable()
+		{
+			Columns = new GridEXColumnCollection(this);
+		}
+
+		public string Key { get; set; }
+
+		public string Caption { get; set; }
+
+		public GridEXColumnCollection Columns { get; }
+
+		public List<GridEXSortKey> SortKeys { get; } = new List<GridEXSortKey>();
+
+		public List<GridEXGroup> Groups { get; } = new List<GridEXGroup>();
+
+		public HierarchicalMode HierarchicalMode { get; set; }
+
+		public SelfReferencingSettings SelfReferencingSettings { get; } = new SelfReferencingSettings();
+
+		public CellLayoutMode CellLayoutMode { get; set; }
+
+		public GridEXFilterCondition FilterCondition { get; set; }
+
+		public void RemoveFilter()
+		{
+			FilterCondition = null;
+		}
+
+		internal void OnChanged()
+		{
+			Changed?.Invoke();
+		}
+	}
+
+	public class GridEXFormatStyle
+	{
+		public Color BackColor { get; set; }
+
+		public Color ForeColor { get; set; }
+
+		public BackgroundGradientMode BackgroundGradientMode { get; set; }
+
+		public Font Font { get; set; }
+	}
+
+	public class GridEXLayout
+	{
+		public string Key { get; set; }
+
+		public object Tag { get; set; }
+
+		public string LayoutString { get; set; }
+
+		public void Update()
+		{
+		}
+	}
+}

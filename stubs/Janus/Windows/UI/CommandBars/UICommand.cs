@@ -1,0 +1,122 @@
+// Stands in for the Janus WinForms controls: UICommand, one menu/toolbar command (a master in the
+// UICommandManager, or an instance of one, joined by Key, on a bar or in a sub menu).
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	public class UICommand : Component
+	{
+		private string text;
+		private InheritableBoolean enabled;
+		private InheritableBoolean visible;
+		private InheritableBoolean isChecked;
+
+		public UICommand()
+			: this(null, null)
+		{
+		}
+
+		public UICommand(string key)
+			: this(key, null)
+		{
+		}
+
+		public UICommand(string key, string text)
+		{
+			Key = key;
+			this.text = text;
+			Commands = new UICommandCollection(OnChanged);
+			if (key == "Separator")
+			{
+				CommandType = CommandType.Separator;
+			}
+		}
+
+		public event CommandEventHandler Click;
+
+		internal event EventHandler Changed;
+
+		public string Key { get; set; }
+
+		public string Name { get; set; }
+
+		public object Tag { get; set; }
+
+		public string Text
+		{
+			get { return text; }
+			set { text = value; OnChanged(); }
+		}
+
+		public string ToolTipText { get; set; }
+
+		public Image Image { get; set; }
+
+		public int ImageIndex { get; set; } = -1;
+
+		public string ImageKey { get; set; }
+
+		public Shortcut Shortcut { get; set; }
+
+		public CommandType CommandType { get; set; }
+
+		public CommandStyle CommandStyle { get; set; }
+
+		public UICommandCollection Commands { get; }
+
+		public UICommandManager CommandManager { get; internal set; }
+
+		public InheritableBoolean Enabled
+		{
+			get { return enabled; }
+			set { enabled = value; OnChanged(); }
+		}
+
+		public InheritableBoolean Visible
+		{
+			get { return visible; }
+			set { visible = value; OnChanged(); }
+		}
+
+		public InheritableBoolean Checked
+		{
+			get { return isChecked; }
+			set { isChecked = value; OnChanged(); }
+		}
+
+		public bool IsEnabled => enabled != InheritableBoolean.False;
+
+		public UICommand Clone()
+		{
+			UICommand uICommand = new UICommand(Key, text);
+			uICommand.Name = Name;
+			uICommand.Tag = Tag;
+			uICommand.Image = Image;
+			uICommand.ImageIndex = ImageIndex;
+			uICommand.CommandType = CommandType;
+			uICommand.CommandStyle = CommandStyle;
+			uICommand.enabled = enabled;
+			uICommand.visible = visible;
+			uICommand.isChecked = isChecked;
+			return uICommand;
+		}
+
+		internal void OnChanged()
+		{
+			Changed?.Invoke(this, EventArgs.Empty);
+		}
+
+		internal void OnClick(CommandEventArgs e)
+		{
+			Click?.Invoke(this, e);
+		}
+
+		public override string ToString()
+		{
+			return Text ?? Key;
+		}
+	}
+}

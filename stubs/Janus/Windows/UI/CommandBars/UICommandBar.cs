@@ -1,0 +1,198 @@
+// Stands in for the Janus WinForms controls: UICommandBar, a menu bar or tool bar showing its commands
+// as a MenuStrip/ToolStrip whose entries raise the manager's CommandClick.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	public class UICommandBar : Control
+	{
+		private UICommandManager commandManager;
+		private ToolStrip strip;
+
+		public UICommandBar()
+		{
+			Commands = new UICommandCollection(Rebuild);
+			Dock = DockStyle.Top;
+		}
+
+		public UICommandCollection Commands { get; }
+
+		public string Key { get; set; }
+
+		public CommandBarType CommandBarType { get; set; }
+
+		public InheritableBoolean AllowClose { get; set; }
+
+		public InheritableBoolean ShowAddRemoveButton { get; set; }
+
+		public InheritableBoolean ShowCustomizeButton { get; set; }
+
+		public int MergeRowOrder { get; set; }
+
+		public CommandStyle CommandsStyle { get; set; }
+
+		public UICommandManager CommandManager
+		{
+			get { return commandManager; }
+			set
+			{
+				commandManager?.bars.Remove(this);
+				commandManager = value;
+				value?.bars.Add(this);
+				Rebuild();
+			}
+		}
+
+		internal void Rebuild()
+		{
+			if (strip == null)
+			{
+				strip = CommandBarType == CommandBarType.ToolBar ? new ToolStrip() : new MenuStrip();
+				strip.Dock = DockStyle.Fill;
+				Controls.Add(strip);
+			}
+			strip.Items.Clear();
+			strip.Items.AddRange(MakeItems(Commands, strip is MenuStrip));
+			Height = strip.PreferredSize.Height;
+			UpdateItems();
+		}
+
+		internal ToolStripItem[] MakeItems(IEnumerable<UICommand> commands, bool menu)
+		{
+			List<ToolStripItem> list = new List<ToolStripItem>();
+			foreach (UICommand item in commands)
+			{
+				UICommand uICommand = commandManager?.Master(item) ?? item;
+				if (item.CommandType == CommandType.Separator || uICommand.CommandType == CommandType.Separator)
+				{
+					list.Add(new ToolStripSeparator());
+					continue;
+				}
+				UICommandCollection children = item.Commands.Count > 0 ? item.Commands : uICommand.Commands;
+				ToolStripItem toolStripItem;
+				if (menu || children.Count > 0)
+				{
+					ToolStripDropDownItem toolStripDropDownItem = menu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
+					toolStripDropDownItem.DropDownItems.AddRange(MakeItems(children, true));
+					toolStripItem = toolStripDropDownItem;
+				}
+				else
+				{
+					toolStripItem = new ToolStripButton();
+				}
+				toolStripItem.Tag = item;
+				toolStripItem.Click += Item_Click;
+				list.Add(toolStripItem);
+			}
+			return list.ToArray();
+		}
+
+		private void Item_Click(object sender, EventArgs e)
+		{
+			ToolStripItem toolStripItem = (ToolStripItem)sender;
+			if (toolStripItem is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.DropDownItems.Count > 0)
+			{
+				return;
+			}
+			commandManager?.OnCommandClick((UICommand)toolStripItem.Tag);
+		}
+
+		internal void UpdateItems()
+		{
+			if (strip != null)
+			{
+				Update(strip.Items, commandManager);
+			}
+		}
+
+		internal static void Update(ToolStripItemCollection items, UICommandManager manager)
+		{
+			foreach (ToolStripItem item in items)
+			{
+				if (!(item.Tag is UICommand uICommand))
+				{
+					continue;
+				}
+				UICommand uICommand2 = manager?.Master(uICommand) ?? uICommand;
+				item.Text = uICommand.Text ?? uICommand2.Text ?? uICommand.Key;
+				item.ToolTipText = uICommand.ToolTipText ?? uICommand2.ToolTipText;
+				item.Image = uICommand.Image ?? uICommand2.Image ?? ImageOf(manager, uICommand2);
+				item.Enabled = uICommand.Enabled != InheritableBoolean.False && uICommand2.Enabled != InheritableBoolean.False;
+				item.Visible = uICommand.Visible != InheritableBoolean.False && uICommand2.Visible != InheritableBoolean.False;
+				bool flag = (uICommand.Checked == InheritableBoolean.Default ? uICommand2.Checked : uICommand.Checked) == InheritableBoolean.True;
+				if (item is ToolStripButton toolStripButton)
+				{
+					toolStripButton.Checked = flag;
+				}
+				if (item is ToolStripMenuItem toolStripMenuItem)
+				{
+					toolStripMenuItem.Checked = flag;
+				}
+				if (item is ToolStripDropDownItem toolStripDropDownItem)
+				{
+					Update(toolStripDropDownItem.DropDownItems, manager);
+				}
+			}
+		}
+
+		private static Image ImageOf(UICommandManager manager, UICommand command)
+		{
+			ImageList imageList = manager?.ImageList;
+			if (imageList == null)
+			{
+				return null;
+			}
+			if (command.ImageKey != null && imageList.Images.ContainsKey(command.ImageKey))
+			{
+				return imageList.Images[command.ImageKey];
+			}
+			return command.ImageIndex >= 0 && command.ImageIndex < imageList.Images.Count ? imageList.Images[command.ImageIndex] : null;
+		}
+	}
+
+	public class UICommandBarCollection : Collection<UICommandBar>
+	{
+		private readonly UICommandManager owner;
+
+		internal UICommandBarCollection(UICommandManager owner)
+		{
+			this.owner = owner;
+		}
+
+		public UICommandBar this[string key]
+		{
+			get
+			{
+				foreach (UICommandBar item in this)
+				{
+					if (item.Key == key)
+					{
+						return item;
+					}
+				}
+				return null;
+			}
+		}
+
+		public void AddRange(UICommandBar[] bars)
+		{
+			foreach (UICommandBar item in bars)
+			{
+				Add(item);
+			}
+		}
+
+		protected override void InsertItem(int index, UICommandBar item)
+		{
+			base.InsertItem(index, item);
+			if (item.CommandManager != owner)
+			{
+				item.CommandManager = owner;
+			}
+		}
+	}
+}

@@ -1,0 +1,67 @@
+// Stands in for the Janus WinForms controls: the list of UICommands of a manager, bar, menu or command.
+using System;
+using System.Collections.ObjectModel;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	public class UICommandCollection : Collection<UICommand>
+	{
+		private readonly Action changed;
+
+		internal UICommandCollection(Action changed)
+		{
+			this.changed = changed;
+		}
+
+		public UICommand this[string key]
+		{
+			get
+			{
+				foreach (UICommand item in this)
+				{
+					if (item.Key == key)
+					{
+						return item;
+					}
+				}
+				return null;
+			}
+		}
+
+		public void AddRange(UICommand[] commands)
+		{
+			foreach (UICommand item in commands)
+			{
+				Add(item);
+			}
+		}
+
+		public bool Contains(string key)
+		{
+			return this[key] != null;
+		}
+
+		public void Remove(string key)
+		{
+			Remove(this[key]);
+		}
+
+		protected override void InsertItem(int index, UICommand item)
+		{
+			base.InsertItem(index, item);
+			changed?.Invoke();
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			changed?.Invoke();
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+			changed?.Invoke();
+		}
+	}
+}

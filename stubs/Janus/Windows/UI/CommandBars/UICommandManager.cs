@@ -1,0 +1,127 @@
+// Stands in for the Janus WinForms controls: UICommandManager, holds the master commands and the bars
+// and raises CommandClick when an entry of a bar or context menu is clicked.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	public class UICommandManager : Component, ISupportInitialize
+	{
+		internal readonly List<UICommandBar> bars = new List<UICommandBar>();
+
+		public UICommandManager()
+		{
+			Commands = new UICommandCollection(Refresh);
+			CommandBars = new UICommandBarCollection(this);
+			ContextMenus = new UIContextMenuCollection(this);
+			EditContextMenu = new EditContextMenu();
+		}
+
+		public UICommandManager(IContainer container)
+			: this()
+		{
+			container?.Add(this);
+		}
+
+		public event CommandEventHandler CommandClick;
+
+		public UICommandCollection Commands { get; }
+
+		public UICommandBarCollection CommandBars { get; }
+
+		public UIContextMenuCollection ContextMenus { get; }
+
+		public EditContextMenu EditContextMenu { get; }
+
+		public UIRebar TopRebar { get; set; }
+
+		public UIRebar BottomRebar { get; set; }
+
+		public UIRebar LeftRebar { get; set; }
+
+		public UIRebar RightRebar { get; set; }
+
+		public Control ContainerControl { get; set; }
+
+		public Guid Id { get; set; }
+
+		public ImageList ImageList { get; set; }
+
+		public ImageList LargeImageList { get; set; }
+
+		public InheritableBoolean ShowAddRemoveButton { get; set; }
+
+		public InheritableBoolean ShowCustomizeButton { get; set; }
+
+		public InheritableBoolean AllowCustomize { get; set; }
+
+		public InheritableBoolean LockCommandBars { get; set; }
+
+		public bool UseThemes { get; set; }
+
+		public string SettingsKey { get; set; }
+
+		public VisualStyleManager VisualStyleManager { get; set; }
+
+		public VisualStyle VisualStyle { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+			Refresh();
+		}
+
+		internal UICommand Master(UICommand command)
+		{
+			return Commands[command.Key] ?? command;
+		}
+
+		internal void Refresh()
+		{
+			foreach (UICommand item in Commands)
+			{
+				item.CommandManager = this;
+				item.Changed -= Command_Changed;
+				item.Changed += Command_Changed;
+			}
+			foreach (UICommandBar bar in bars)
+			{
+				bar.Rebuild();
+			}
+		}
+
+		private void Command_Changed(object sender, EventArgs e)
+		{
+			foreach (UICommandBar bar in bars)
+			{
+				bar.UpdateItems();
+			}
+		}
+
+		internal void OnCommandClick(UICommand command)
+		{
+			UICommand uICommand = Master(command);
+			CommandType commandType = uICommand.CommandType;
+			if (commandType == CommandType.Check || commandType == CommandType.CheckBoxCommand || commandType == CommandType.CheckButton || commandType == CommandType.ToggleButton)
+			{
+				uICommand.Checked = uICommand.Checked == InheritableBoolean.True ? InheritableBoolean.False : InheritableBoolean.True;
+			}
+			CommandEventArgs e = new CommandEventArgs(uICommand);
+			uICommand.OnClick(e);
+			CommandClick?.Invoke(this, e);
+		}
+	}
+
+	public class EditContextMenu
+	{
+		public void SetUseJanusEditMenu(Control control, bool value)
+		{
+		}
+	}
+}

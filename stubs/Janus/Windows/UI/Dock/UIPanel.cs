@@ -1,0 +1,99 @@
+// Stands in for the Janus WinForms controls: UIPanelBase and UIPanel, a dockable panel that shows and hides
+// (Closed) and holds its controls in an UIPanelInnerContainer.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.Dock
+{
+	public class UIPanelBase : Control, ISupportInitialize
+	{
+		private bool closed;
+
+		public Guid Id { get; set; }
+
+		public UIPanelManager PanelManager { get; internal set; }
+
+		public UIPanelGroup Group { get; internal set; }
+
+		public bool Closed
+		{
+			get { return closed; }
+			set
+			{
+				if (closed != value)
+				{
+					closed = value;
+					Visible = !value;
+					PanelManager?.OnPanelClosedChanged(this);
+				}
+			}
+		}
+
+		public bool AutoHide { get; set; }
+
+		public InheritableBoolean CaptionVisible { get; set; }
+
+		public InheritableBoolean CloseButtonVisible { get; set; }
+
+		public InheritableBoolean AutoHideButtonVisible { get; set; }
+
+		public InheritableBoolean AllowPanelDrag { get; set; }
+
+		public InheritableBoolean AllowPanelDrop { get; set; }
+
+		public InheritableBoolean BorderPanel { get; set; }
+
+		public PanelCaptionDisplayMode CaptionDisplayMode { get; set; }
+
+		public CaptionDoubleClickAction CaptionDoubleClickAction { get; set; }
+
+		public ActiveCaptionMode ActiveCaptionMode { get; set; }
+
+		public PanelInnerAreaStyle InnerAreaStyle { get; set; }
+
+		public new void Show()
+		{
+			Closed = false;
+			Group?.Select(this);
+		}
+
+		public void Activate()
+		{
+			Show();
+			Focus();
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+
+	public class UIPanel : UIPanelBase
+	{
+		private UIPanelInnerContainer innerContainer;
+
+		public UIPanelInnerContainer InnerContainer
+		{
+			get { return innerContainer; }
+			set
+			{
+				innerContainer = value;
+				innerContainer.Dock = DockStyle.Fill;
+				Controls.Add(innerContainer);
+			}
+		}
+	}
+
+	public class UIPanelInnerContainer : Panel
+	{
+	}
+
+	public class UIPanelCaptionContainer : Panel
+	{
+	}
+}

@@ -1,0 +1,131 @@
+// Stands in for the Janus WinForms controls: UIPanelGroup, a group of panels shown as tabs (Tab style)
+// or stacked (other styles); raises SelectedPanelChanged.
+using System;
+using System.Collections.ObjectModel;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.Dock
+{
+	public class UIPanelGroup : UIPanelBase
+	{
+		private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+		private UIPanelBase selectedPanel;
+
+		public UIPanelGroup()
+		{
+			Panels = new UIPanelCollection(null, this);
+			tabs.SelectedIndexChanged += Tabs_SelectedIndexChanged;
+		}
+
+		public event PanelActionEventHandler SelectedPanelChanged;
+
+		public UIPanelCollection Panels { get; }
+
+		public PanelGroupStyle GroupStyle { get; set; }
+
+		public bool StaticGroup { get; set; }
+
+		public UIPanelBase SelectedPanel
+		{
+			get { return selectedPanel; }
+			set { Select(value); }
+		}
+
+		internal void Select(UIPanelBase panel)
+		{
+			if (selectedPanel == panel)
+			{
+				return;
+			}
+			selectedPanel = panel;
+			if (panel?.Parent is TabPage tabPage)
+			{
+				tabs.SelectedTab = tabPage;
+			}
+			PanelActionEventArgs e = new PanelActionEventArgs(panel);
+			SelectedPanelChanged?.Invoke(this, e);
+			PanelManager?.OnGroupSelectedPanelChanged(this, panel);
+		}
+
+		private void Tabs_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (tabs.SelectedTab != null && tabs.SelectedTab.Controls.Count > 0)
+			{
+				Select((UIPanelBase)tabs.SelectedTab.Controls[0]);
+			}
+		}
+
+		internal void Arrange(Func<Guid, int> sizeOf)
+		{
+			Controls.Clear();
+			tabs.TabPages.Clear();
+			if (GroupStyle == PanelGroupStyle.Default)
+			{
+				for (int num = Panels.Count - 1; num >= 0; num--)
+				{
+					UIPanelBase uIPanelBase = Panels[num];
+					uIPanelBase.Dock = num == 0 ? DockStyle.Fill : DockStyle.Bottom;
+					if (num > 0 && sizeOf(uIPanelBase.Id) > 0)
+					{
+						uIPanelBase.Height = sizeOf(uIPanelBase.Id);
+					}
+					Controls.Add(uIPanelBase);
+				}
+				return;
+			}
+			foreach (UIPanelBase item in Panels)
+			{
+				TabPage tabPage = new TabPage(item.Text);
+				item.Dock = DockStyle.Fill;
+				tabPage.Controls.Add(item);
+				tabs.TabPages.Add(tabPage);
+			}
+			Controls.Add(tabs);
+			if (selectedPanel?.Parent is TabPage selected)
+			{
+				tabs.SelectedTab = selected;
+			}
+		}
+	}
+
+	public class UIPanelCollection : Collection<UIPanelBase>
+	{
+		private readonly UIPanelManager manager;
+		private readonly UIPanelGroup group;
+
+		internal UIPanelCollection(UIPanelManager manager, UIPanelGroup group)
+		{
+			this.manager = manager;
+			this.group = group;
+		}
+
+		public UIPanelBase this[string name]
+		{
+			get
+			{
+				foreach (UIPanelBase item in this)
+				{
+					if (item.Name == name)
+					{
+						return item;
+					}
+				}
+				return null;
+			}
+		}
+
+		protected override void InsertItem(int index, UIPanelBase item)
+		{
+			base.InsertItem(index, item);
+			item.Group = group;
+			item.PanelManager = manager ?? group?.PanelManager;
+			if (item is UIPanelGroup uIPanelGroup)
+			{
+				foreach (UIPanelBase panel in uIPanelGroup.Panels)
+				{
+					panel.PanelManager = item.PanelManager;
+				}
+			}
+		}
+	}
+}
