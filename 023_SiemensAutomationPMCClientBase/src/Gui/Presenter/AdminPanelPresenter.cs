@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
       {
          this.label = new Label();
          this.label.Dock = DockStyle.Fill;
-         this.label.TextAlign = ContentAlignment.MiddleCenter;
+         this.label.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
          this.adminView = new AdminView();
          base.view = adminView;
          this.adminView.Dock = DockStyle.Fill;

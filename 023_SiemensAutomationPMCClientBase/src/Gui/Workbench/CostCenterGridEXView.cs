@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             GridEX.HideSelection = HideSelection.Highlight;
             // Rows are nested under the row whose Guid equals their ParentID.
             GridEX.RootTable.HierarchicalMode = HierarchicalMode.Parent;
-            GridEX.SelectionMode = SelectionMode.SingleSelection;
+            GridEX.SelectionMode = Janus.Windows.GridEX.SelectionMode.SingleSelection;
         }
         #endregion Datatable
 

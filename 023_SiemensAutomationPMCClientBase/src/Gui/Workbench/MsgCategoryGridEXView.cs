@@ -77,7 +77,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             this.GridEX.HideSelection = HideSelection.HighlightActive;
             // Guid and ParentID give one parent-child collection, drawn as a tree.
             this.GridEX.RootTable.HierarchicalMode = HierarchicalMode.OneParentChildCollection;
-            this.GridEX.SelectionMode = SelectionMode.MultipleSelection;
+            this.GridEX.SelectionMode = Janus.Windows.GridEX.SelectionMode.MultipleSelection;
 
         }
 

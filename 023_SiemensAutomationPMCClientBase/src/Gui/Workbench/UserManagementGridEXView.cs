@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             GridEX.TreeLines = true;
             GridEX.HideSelection = HideSelection.Highlight;
             GridEX.RootTable.HierarchicalMode = HierarchicalMode.SingleCell;
-            GridEX.SelectionMode = SelectionMode.SingleSelection;
+            GridEX.SelectionMode = Janus.Windows.GridEX.SelectionMode.SingleSelection;
         }
         #endregion
 

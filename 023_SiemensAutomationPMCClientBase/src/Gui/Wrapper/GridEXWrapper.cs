@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Wrapper {
                         }
                         // set column editable type
                         if (info.ColumnEditType != ColumnEditType.Default) {
-                            col.EditType = info.ColumnEditType;
+                            col.EditType = (EditType)info.ColumnEditType;
                             if (col.EditType == EditType.Combo || col.EditType == EditType.AutoComplete) {
                                 // Combo and auto-complete cells accept values outside the list.
                                 col.LimitToList = false;

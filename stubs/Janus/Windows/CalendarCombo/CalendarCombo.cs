@@ -10,13 +10,11 @@ namespace Janus.Windows.CalendarCombo
 
 	public enum CalendarDayOfWeek { Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday }
 
-	public class DropDownCalendar
+	public class DropDownCalendar : MonthCalendar
 	{
-		public CalendarDayOfWeek FirstDayOfWeek { get; set; }
+		public new CalendarDayOfWeek FirstDayOfWeek { get; set; }
 
-		public string Name { get; set; }
-
-		public System.Drawing.Size Size { get; set; }
+		public DateTime FirstMonth { get; set; }
 
 		public VisualStyle VisualStyle { get; set; }
 	}

@@ -17,7 +17,7 @@ namespace Janus.Windows.EditControls
 	{
 		public bool ShowFocusRectangle { get; set; }
 
-		public VisualStyle VisualStyle { get; set; }
+		public Janus.Windows.UI.VisualStyle VisualStyle { get; set; }
 
 		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
 	}
@@ -32,7 +32,7 @@ namespace Janus.Windows.EditControls
 
 		public Image Image { get; set; }
 
-		public VisualStyle VisualStyle { get; set; }
+		public Janus.Windows.UI.Dock.PanelVisualStyle VisualStyle { get; set; }
 	}
 
 	public class UICheckBox : CheckBox
@@ -47,6 +47,8 @@ namespace Janus.Windows.EditControls
 		public bool ShowFocusRectangle { get; set; }
 
 		public ImageList ImageList { get; set; }
+
+		public ImageHorizontalAlignment ImageAlignment { get; set; }
 
 		public VisualStyleManager VisualStyleManager { get; set; }
 

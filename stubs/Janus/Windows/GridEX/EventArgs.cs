@@ -89,10 +89,13 @@ namespace Janus.Windows.GridEX
 
 	public class DropDownHideEventArgs : EventArgs
 	{
+		public GridEXColumn Column { get; }
+
 		public bool ValueSelected { get; }
 
-		public DropDownHideEventArgs(bool valueSelected)
+		public DropDownHideEventArgs(GridEXColumn column, bool valueSelected)
 		{
+			Column = column;
 			ValueSelected = valueSelected;
 		}
 	}

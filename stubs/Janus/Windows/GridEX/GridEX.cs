@@ -44,12 +44,165 @@ namespace Janus.Windows.GridEX
 
 		public event DropDownHideEventHandler DropDownHide;
 
+		public event ColumnActionEventHandler ColumnMoved;
+
+		public event ColumnActionEventHandler ColumnVisibleChanged;
+
+		public event EventHandler FieldChooserClosed;
+
+		public GridEXTable[] Tables => new GridEXTable[1] { rootTable };
+
+		public bool KeepRowSettings { get; set; }
+
+		public bool DataChanged { get; set; }
+
+		public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
+
+		public int Row
+		{
+			get { return base.CurrentRow?.Index ?? -1; }
+			set { MoveTo(value); }
+		}
+
+		public int Col => CurrentCell?.ColumnIndex ?? -1;
+
+		public int HorizontalScrollPosition
+		{
+			get { return HorizontalScrollingOffset; }
+			set { HorizontalScrollingOffset = value; }
+		}
+
+		public void BeginInit()
+		{
+			((ISupportInitialize)this).BeginInit();
+		}
+
+		public void EndInit()
+		{
+			((ISupportInitialize)this).EndInit();
+		}
+
+		public void Delete()
+		{
+			foreach (DataGridViewRow item in SelectedRows)
+			{
+				if (!item.IsNewRow)
+				{
+					Rows.Remove(item);
+				}
+			}
+			DataChanged = true;
+		}
+
+		public bool Find(GridEXColumn column, ConditionOperator conditionOperator, object value, int startRow, int direction)
+		{
+			for (int i = startRow < 0 ? 0 : startRow; i >= 0 && i < Rows.Count; i += direction < 0 ? -1 : 1)
+			{
+				object value2 = new GridEXRow(this, i).Cells[column.Key].Value;
+				if (Equals(value2, value) == (conditionOperator != ConditionOperator.NotEqual))
+				{
+					MoveTo(i);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private void MoveTo(int position)
+		{
+			if (position >= 0 && position < Rows.Count)
+			{
+				DataGridViewCell dataGridViewCell = Rows[position].Cells[Math.Max(0, FirstDisplayedColumn())];
+				CurrentCell = dataGridViewCell;
+			}
+		}
+
+		private int FirstDisplayedColumn()
+		{
+			DataGridViewColumn firstColumn = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+			return firstColumn?.Index ?? 0;
+		}
+
+		public void EnsureVisible(int position)
+		{
+			if (position >= 0 && position < Rows.Count)
+			{
+				FirstDisplayedScrollingRowIndex = position;
+			}
+		}
+
+		public int RowPositionFromPoint(int x, int y)
+		{
+			return base.HitTest(x, y).RowIndex;
+		}
+
+		public Rectangle GetCellBounds(int position, GridEXColumn column)
+		{
+			return GetCellDisplayRectangle(Columns.Contains(column.Key) ? Columns[column.Key].Index : 0, position, false);
+		}
+
+		public void CancelCurrentEdit()
+		{
+			CancelEdit();
+		}
+
+		public void AutoSizeColumns()
+		{
+			AutoResizeColumns();
+		}
+
+		public void ExpandRecords()
+		{
+		}
+
+		public void LoadLayoutFile(System.IO.Stream stream)
+		{
+		}
+
+		public void SaveLayoutFile(System.IO.Stream stream)
+		{
+		}
+
+		protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
+		{
+			base.OnColumnDisplayIndexChanged(e);
+			ColumnMoved?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
+		}
+
+		protected override void OnColumnStateChanged(DataGridViewColumnStateChangedEventArgs e)
+		{
+			base.OnColumnStateChanged(e);
+			if (e.StateChanged == DataGridViewElementStates.Visible)
+			{
+				ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
+			}
+		}
+
+		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+		{
+			GridEXColumn gridEXColumn = ColumnOf(e.ColumnIndex);
+			if (gridEXColumn != null && gridEXColumn.ValueList.Count > 0)
+			{
+				foreach (GridEXValueListItem item in gridEXColumn.ValueList)
+				{
+					if (Equals(item.Value, e.Value))
+					{
+						e.Value = item.Text;
+						e.FormattingApplied = true;
+						break;
+					}
+				}
+			}
+			base.OnCellFormatting(e);
+		}
+
 		public GridEXTable RootTable
 		{
 			get { return rootTable; }
 			set
 			{
 				rootTable = value ?? new GridEXTable();
+				rootTable.GridEX = this;
 				rootTable.Changed = RebuildColumns;
 				RebuildColumns();
 			}
@@ -117,17 +270,17 @@ namespace Janus.Windows.GridEX
 
 		public bool ColumnAutoResize { get; set; }
 
-		public InheritableBoolean AutomaticSort { get; set; }
+		public bool AutomaticSort { get; set; }
 
 		public InheritableBoolean AllowRemoveColumns { get; set; }
 
-		public InheritableBoolean AllowColumnDrag { get; set; }
+		public bool AllowColumnDrag { get; set; }
 
-		public InheritableBoolean AllowChildTableGroups { get; set; }
+		public bool AllowChildTableGroups { get; set; }
 
-		public InheritableBoolean AllowCardSizing { get; set; }
+		public bool AllowCardSizing { get; set; }
 
-		public InheritableBoolean TreeLines { get; set; }
+		public bool TreeLines { get; set; }
 
 		public View View { get; set; }
 
@@ -263,6 +416,7 @@ namespace Janus.Windows.GridEX
 		public void HideFieldChooser()
 		{
 			IsFieldChooserVisible = false;
+			FieldChooserClosed?.Invoke(this, EventArgs.Empty);
 		}
 
 		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)

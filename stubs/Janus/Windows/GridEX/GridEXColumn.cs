@@ -27,7 +27,24 @@ namespace Janus.Windows.GridEX
 			ColumnType = columnType;
 		}
 
+		private GridEXValueListItemCollection valueList = new GridEXValueListItemCollection();
+
 		public GridEXTable Table { get; internal set; }
+
+		public GridEX GridEX => Table?.GridEX;
+
+		public TypeCode DataTypeCode => Type.GetTypeCode(Type);
+
+		public GridEXSortKey SortKey => Table?.SortKeys.Find(k => k.Column == this);
+
+		public GridEXGroup Group => Table?.Groups.Find(g => g.Column == this);
+
+		public char MaskPrompt { get; set; }
+
+		public void AutoSize()
+		{
+			GridEX?.AutoResizeColumn(Position);
+		}
 
 		public string Key { get; set; }
 
@@ -53,7 +70,7 @@ namespace Janus.Windows.GridEX
 
 		public bool ShowInFieldChooser { get; set; } = true;
 
-		public bool AllowRemove { get; set; }
+		public InheritableBoolean AllowRemove { get; set; }
 
 		public bool LimitToList { get; set; }
 
@@ -79,9 +96,15 @@ namespace Janus.Windows.GridEX
 
 		public GroupInterval DefaultGroupInterval { get; set; }
 
-		public GridEXValueListItemCollection ValueList { get; } = new GridEXValueListItemCollection();
+		public GridEXValueListItemCollection ValueList => valueList;
 
-		public bool HasValueList => ValueList.Count > 0;
+		public GridEXValueListItemCollection EditValueList
+		{
+			get { return valueList; }
+			set { valueList = value ?? new GridEXValueListItemCollection(); }
+		}
+
+		public bool HasValueList { get; set; }
 
 		public override string ToString()
 		{
@@ -194,7 +217,7 @@ namespace Janus.Windows.GridEX
 
 		public GridEXColumn Column { get; }
 
-		public SortOrder SortOrder { get; }
+		public SortOrder SortOrder { get; set; }
 	}
 
 	public class GridEXGroup
@@ -205,6 +228,23 @@ namespace Janus.Windows.GridEX
 		}
 
 		public GridEXColumn Column { get; }
+
+		public SortOrder SortOrder { get; set; }
+	}
+
+	public class GridEXGroupCollection : List<GridEXGroup>
+	{
+		private readonly GridEXTable table;
+
+		internal GridEXGroupCollection(GridEXTable table)
+		{
+			this.table = table;
+		}
+
+		public void Add(string key)
+		{
+			Add(new GridEXGroup(table.Columns[key]));
+		}
 	}
 
 	public class GridEXFilterCondition
@@ -225,17 +265,28 @@ namespace Janus.Windows.GridEX
 		public ConditionOperator ConditionOperator { get; set; }
 
 		public object Value1 { get; set; }
+
+		public List<KeyValuePair<LogicalOperator, GridEXFilterCondition>> Conditions { get; } = new List<KeyValuePair<LogicalOperator, GridEXFilterCondition>>();
+
+		public void AddCondition(LogicalOperator logicalOperator, GridEXFilterCondition condition)
+		{
+			Conditions.Add(new KeyValuePair<LogicalOperator, GridEXFilterCondition>(logicalOperator, condition));
+		}
 	}
 
 	public class SelfReferencingSettings
 	{
-		public GridEXColumn ParentMember { get; set; }
+		public string ParentDataMember { get; set; }
 
-		public GridEXColumn UniqueKeyMember { get; set; }
+		public string ChildDataMember { get; set; }
 
-		public bool AutoSizeColumnOnExpand { get; set; }
+		public ParentRootMode ParentRootMode { get; set; }
 
-		public int ExpandColumn { get; set; }
+		public object ParentRootValue { get; set; }
+
+		public bool TreatOrphanRowsAsRoot { get; set; }
+
+		public GridEXColumn ExpandColumn { get; set; }
 	}
 
 	public class GridEXTable
@@ -245,17 +296,20 @@ namespace Janus.Windows.GridEX
 		public GridEXTable()
 		{
 			Columns = new GridEXColumnCollection(this);
+			Groups = new GridEXGroupCollection(this);
 		}
 
 		public string Key { get; set; }
 
 		public string Caption { get; set; }
 
+		public GridEX GridEX { get; internal set; }
+
 		public GridEXColumnCollection Columns { get; }
 
 		public List<GridEXSortKey> SortKeys { get; } = new List<GridEXSortKey>();
 
-		public List<GridEXGroup> Groups { get; } = new List<GridEXGroup>();
+		public GridEXGroupCollection Groups { get; }
 
 		public HierarchicalMode HierarchicalMode { get; set; }
 

@@ -85,6 +85,10 @@ namespace Janus.Windows.GridEX
 
 		public bool IsChecked { get; set; }
 
+		public bool Expanded { get; set; }
+
+		public GridEXTable Table => grid.RootTable;
+
 		internal object Read(string member)
 		{
 			object dataRow = DataRow;
@@ -129,6 +133,8 @@ namespace Janus.Windows.GridEX
 		public int Position { get; }
 
 		public RowType RowType => RowType.Record;
+
+		public GridEXTable Table => grid.RootTable;
 
 		public GridEXRow GetRow()
 		{

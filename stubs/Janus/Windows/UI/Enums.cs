@@ -15,6 +15,11 @@ namespace Janus.Windows.UI
 		False
 	}
 
+	public class FormatStyle
+	{
+		public TriState FontBold { get; set; }
+	}
+
 	public enum VisualStyle
 	{
 		Standard,

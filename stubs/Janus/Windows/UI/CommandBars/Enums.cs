@@ -3,9 +3,9 @@ using System;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public enum CommandType { Command, Separator, Check, CheckBoxCommand, CheckButton, ToggleButton, Combo, MDIMenu }
+	public enum CommandType { Command, Separator, SeparatorWithBackGround, Action, Check, CheckBoxCommand, CheckButton, ToggleButton, Combo, MDIMenu }
 
-	public enum CommandStyle { Default, Text, Image, ImageOnly, TextImage, ImageAndText, Check, RadioButton }
+	public enum CommandStyle { Default, Standard, Text, Image, ImageOnly, TextImage, ImageAndText, Check, RadioButton }
 
 	public enum CommandBarType { ToolBar, Menu, MenuBar }
 

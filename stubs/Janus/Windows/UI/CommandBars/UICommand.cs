@@ -67,6 +67,14 @@ namespace Janus.Windows.UI.CommandBars
 
 		public UICommandCollection Commands { get; }
 
+		public CommandMergeType MergeType { get; set; }
+
+		public CommandAlignment Alignment { get; set; }
+
+		public ContentAlignment TextAlignment { get; set; }
+
+		public InheritableBoolean IsEditableControl { get; set; }
+
 		public UICommandManager CommandManager { get; internal set; }
 
 		public InheritableBoolean Enabled
@@ -88,6 +96,30 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		public bool IsEnabled => enabled != InheritableBoolean.False;
+
+		public bool IsChecked
+		{
+			get { return isChecked == InheritableBoolean.True; }
+			set { Checked = value ? InheritableBoolean.True : InheritableBoolean.False; }
+		}
+
+		public bool IsVisible
+		{
+			get { return visible != InheritableBoolean.False; }
+			set { Visible = value ? InheritableBoolean.True : InheritableBoolean.False; }
+		}
+
+		public void InvokeOnClick()
+		{
+			if (CommandManager != null)
+			{
+				CommandManager.OnCommandClick(this);
+			}
+			else
+			{
+				OnClick(new CommandEventArgs(this));
+			}
+		}
 
 		public UICommand Clone()
 		{

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public class UICommandBar : Control
+	public class UICommandBar : Control, System.ComponentModel.ISupportInitialize
 	{
 		private UICommandManager commandManager;
 		private ToolStrip strip;
@@ -34,6 +34,25 @@ namespace Janus.Windows.UI.CommandBars
 		public int MergeRowOrder { get; set; }
 
 		public CommandStyle CommandsStyle { get; set; }
+
+		public InheritableBoolean LockCommandBar { get; set; }
+
+		public InheritableBoolean AllowCustomize { get; set; }
+
+		public bool FullRow { get; set; }
+
+		public InheritableBoolean UseThemes { get; set; }
+
+		public ImageList ImageList { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+			Rebuild();
+		}
 
 		public UICommandManager CommandManager
 		{

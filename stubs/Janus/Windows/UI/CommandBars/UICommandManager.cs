@@ -58,7 +58,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		public InheritableBoolean AllowCustomize { get; set; }
 
-		public InheritableBoolean LockCommandBars { get; set; }
+		public InheritableBoolean AllowClose { get; set; }
 
 		public bool UseThemes { get; set; }
 
@@ -67,6 +67,33 @@ namespace Janus.Windows.UI.CommandBars
 		public VisualStyleManager VisualStyleManager { get; set; }
 
 		public VisualStyle VisualStyle { get; set; }
+
+		private readonly List<UICommand> merged = new List<UICommand>();
+
+		public void MergeCommandManager(UICommandManager commandManager)
+		{
+			UnmergeCommandManager();
+			foreach (UICommand item in commandManager.Commands)
+			{
+				if (!Commands.Contains(item.Key))
+				{
+					merged.Add(item);
+				}
+			}
+			foreach (UICommand item2 in merged)
+			{
+				Commands.Add(item2);
+			}
+		}
+
+		public void UnmergeCommandManager()
+		{
+			foreach (UICommand item in merged)
+			{
+				Commands.Remove(item);
+			}
+			merged.Clear();
+		}
 
 		public void BeginInit()
 		{

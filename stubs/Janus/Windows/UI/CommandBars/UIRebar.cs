@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public class UIRebar : Panel
+	public class UIRebar : Panel, System.ComponentModel.ISupportInitialize
 	{
 		public UIRebar()
 		{
@@ -15,5 +15,13 @@ namespace Janus.Windows.UI.CommandBars
 		public UICommandBarCollection CommandBars { get; }
 
 		public UICommandManager CommandManager { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace Janus.Windows.UI.Dock
 {
-	public enum ActiveCaptionMode { Default, Client, InGroup, OnlyIfDockActive, Panels }
+	public enum ActiveCaptionMode { Default, Never, Client, InGroup, OnlyIfDockActive, Panels }
 
 	public enum CaptionDoubleClickAction { AutoHide, Hide, ShowAutoHideWindow }
 
@@ -14,13 +14,15 @@ namespace Janus.Windows.UI.Dock
 	public enum PanelGroupStyle { Default, Tab, OutlookNavigator, UI30 }
 
 	[Flags]
-	public enum PanelInnerAreaStyle { Control = 0, ControlClientArea = 1, ControlContainerIsVisible = 2, ControlPanel = 4, ControlsContainer = 8, FilledWithControlColor = 16, FlatBorder = 32, UseFormatStyle = 64, WhiteBackground = 128, Workplace = 256 }
+	public enum PanelInnerAreaStyle { Control = 0, ControlClientArea = 1, ControlContainerIsVisible = 2, ControlPanel = 4, ContainerPanel = 512, Window = 1024, ControlsContainer = 8, FilledWithControlColor = 16, FlatBorder = 32, UseFormatStyle = 64, WhiteBackground = 128, Workplace = 256 }
 
 	public enum PanelVisualStyle { Standard, OfficeXP, Office2003, Office2007, VisualStudio2005 }
 
 	public enum ScrollMode { Always, Content, Continuous, Vertical }
 
-	public enum TabDisplayMode { Icon, ImageAndText, ShowImageAndText, Text }
+	public enum PanelDockState { Docked, Floating, AutoHide }
+
+	public enum TabDisplayMode { Never, HideTabs, Icon, ImageAndText, ShowImageAndText, Text }
 
 	public delegate void PanelActionEventHandler(object sender, PanelActionEventArgs e);
 
@@ -56,6 +58,8 @@ namespace Janus.Windows.UI.Dock
 		public UIPanelBase Panel { get; }
 
 		public bool Cancel { get; set; }
+
+		public bool CanDrop { get; set; } = true;
 
 		public PanelDragDropEventArgs(UIPanelBase panel)
 		{

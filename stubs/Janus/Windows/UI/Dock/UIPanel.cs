@@ -2,6 +2,7 @@
 // (Closed) and holds its controls in an UIPanelInnerContainer.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Dock
@@ -33,6 +34,16 @@ namespace Janus.Windows.UI.Dock
 		public bool AutoHide { get; set; }
 
 		public InheritableBoolean CaptionVisible { get; set; }
+
+		public bool ContainerCaption { get; set; }
+
+		public UIPanelCaptionContainer ContainerCaptionControl { get; set; }
+
+		public Size FloatingSize { get; set; }
+
+		public Point FloatingLocation { get; set; }
+
+		public PanelDockState DockState => PanelDockState.Docked;
 
 		public InheritableBoolean CloseButtonVisible { get; set; }
 
@@ -95,5 +106,6 @@ namespace Janus.Windows.UI.Dock
 
 	public class UIPanelCaptionContainer : Panel
 	{
+		public UIPanel Panel { get; set; }
 	}
 }

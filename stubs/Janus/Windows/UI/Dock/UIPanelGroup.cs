@@ -8,7 +8,7 @@ namespace Janus.Windows.UI.Dock
 {
 	public class UIPanelGroup : UIPanelBase
 	{
-		private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+		private readonly TabControl tabs = new TabControl { Dock = System.Windows.Forms.DockStyle.Fill };
 		private UIPanelBase selectedPanel;
 
 		public UIPanelGroup()
@@ -24,6 +24,12 @@ namespace Janus.Windows.UI.Dock
 		public PanelGroupStyle GroupStyle { get; set; }
 
 		public bool StaticGroup { get; set; }
+
+		public TabDisplayMode TabDisplay { get; set; }
+
+		public TabDisplayMode AutoHideTabDisplay { get; set; }
+
+		public PanelDockStyle DockStyle { get; set; }
 
 		public UIPanelBase SelectedPanel
 		{
@@ -64,7 +70,7 @@ namespace Janus.Windows.UI.Dock
 				for (int num = Panels.Count - 1; num >= 0; num--)
 				{
 					UIPanelBase uIPanelBase = Panels[num];
-					uIPanelBase.Dock = num == 0 ? DockStyle.Fill : DockStyle.Bottom;
+					uIPanelBase.Dock = num == 0 ? System.Windows.Forms.DockStyle.Fill : System.Windows.Forms.DockStyle.Bottom;
 					if (num > 0 && sizeOf(uIPanelBase.Id) > 0)
 					{
 						uIPanelBase.Height = sizeOf(uIPanelBase.Id);
@@ -76,7 +82,7 @@ namespace Janus.Windows.UI.Dock
 			foreach (UIPanelBase item in Panels)
 			{
 				TabPage tabPage = new TabPage(item.Text);
-				item.Dock = DockStyle.Fill;
+				item.Dock = System.Windows.Forms.DockStyle.Fill;
 				tabPage.Controls.Add(item);
 				tabs.TabPages.Add(tabPage);
 			}

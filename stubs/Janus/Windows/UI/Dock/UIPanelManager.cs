@@ -54,6 +54,16 @@ namespace Janus.Windows.UI.Dock
 
 		public int SplitterSize { get; set; }
 
+		public bool AllowPanelResize { get; set; }
+
+		public void LoadLayoutFile(System.IO.Stream stream)
+		{
+		}
+
+		public void SaveLayoutFile(System.IO.Stream stream)
+		{
+		}
+
 		public void BeginInit()
 		{
 		}
@@ -176,5 +186,26 @@ namespace Janus.Windows.UI.Dock
 		public PanelCaptionDisplayMode CaptionDisplayMode { get; set; }
 
 		public TabDisplayMode TabDisplay { get; set; }
+
+		public TabStateStyles TabStateStyles { get; } = new TabStateStyles();
+
+		public bool BorderCaption { get; set; }
+
+		public bool BorderPanel { get; set; }
+
+		public bool CaptionVisible { get; set; }
+
+		public bool CloseButtonVisible { get; set; }
+
+		public bool AutoHideButtonVisible { get; set; }
+
+		public CaptionDoubleClickAction CaptionDoubleClickAction { get; set; }
 	}
+
+	public class TabStateStyles
+	{
+		public FormatStyle FormatStyle { get; } = new FormatStyle();
+	}
+
+
 }

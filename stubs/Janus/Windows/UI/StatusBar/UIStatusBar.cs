@@ -16,6 +16,8 @@ namespace Janus.Windows.UI.StatusBar
 
 		public Color BorderColor { get; set; }
 
+		public FormatStyle FormatStyle { get; } = new FormatStyle();
+
 		public StatusBarPanelType PanelType { get; set; }
 
 		public int ProgressBarMinValue { get; set; }
