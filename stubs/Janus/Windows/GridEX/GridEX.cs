@@ -323,7 +323,7 @@ namespace Janus.Windows.GridEX
 		{
 			rootTable.Changed = null;
 			rootTable.Columns.Clear();
-			foreach (PropertyDescriptor item in ListBindingHelper.GetListItemProperties(DataSource, DataMember, null))
+			foreach (PropertyDescriptor item in ListBindingHelper.GetListItemProperties(ListBindingHelper.GetList(DataSource, DataMember)))
 			{
 				GridEXColumn gridEXColumn = rootTable.Columns.Add(item.Name, item.PropertyType == typeof(bool) ? ColumnType.CheckBox : ColumnType.Text);
 				gridEXColumn.Type = item.PropertyType;
