@@ -65,7 +65,7 @@ namespace Janus.Windows.Common
 
 		public string DefaultColorScheme { get; set; }
 
-		public void AddControl(object control, string colorScheme)
+		public void AddControl(Control control, bool value)
 		{
 		}
 	}

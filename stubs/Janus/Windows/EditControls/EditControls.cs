@@ -61,6 +61,12 @@ namespace Janus.Windows.EditControls
 		{
 		}
 
+		public UIComboBoxItem(string text)
+		{
+			Text = text;
+			Value = text;
+		}
+
 		public UIComboBoxItem(string text, object value)
 		{
 			Text = text;
@@ -83,6 +89,12 @@ namespace Janus.Windows.EditControls
 		{
 			get { return DropDownStyle == ComboBoxStyle.DropDownList ? ComboStyle.DropDownList : ComboStyle.Combo; }
 			set { DropDownStyle = value == ComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
+		}
+
+		public new UIComboBoxItem SelectedItem
+		{
+			get { return base.SelectedItem as UIComboBoxItem; }
+			set { base.SelectedItem = value; }
 		}
 
 		public bool ReadOnly

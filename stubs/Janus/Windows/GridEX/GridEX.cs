@@ -294,7 +294,12 @@ namespace Janus.Windows.GridEX
 
 		public int ErrorImageIndex { get; set; } = -1;
 
-		public bool IsFieldChooserVisible { get; private set; }
+		private bool fieldChooserVisible;
+
+		public bool IsFieldChooserVisible()
+		{
+			return fieldChooserVisible;
+		}
 
 		public new GridEXRow CurrentRow => base.CurrentRow == null ? null : new GridEXRow(this, base.CurrentRow.Index);
 
@@ -410,12 +415,12 @@ namespace Janus.Windows.GridEX
 
 		public void ShowFieldChooser()
 		{
-			IsFieldChooserVisible = true;
+			fieldChooserVisible = true;
 		}
 
 		public void HideFieldChooser()
 		{
-			IsFieldChooserVisible = false;
+			fieldChooserVisible = false;
 			FieldChooserClosed?.Invoke(this, EventArgs.Empty);
 		}
 

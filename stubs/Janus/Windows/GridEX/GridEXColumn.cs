@@ -232,6 +232,14 @@ namespace Janus.Windows.GridEX
 		public SortOrder SortOrder { get; set; }
 	}
 
+	public class GridEXSortKeyCollection : List<GridEXSortKey>
+	{
+		public void Add(GridEXColumn column, SortOrder sortOrder)
+		{
+			Add(new GridEXSortKey(column, sortOrder));
+		}
+	}
+
 	public class GridEXGroupCollection : List<GridEXGroup>
 	{
 		private readonly GridEXTable table;
@@ -307,7 +315,7 @@ namespace Janus.Windows.GridEX
 
 		public GridEXColumnCollection Columns { get; }
 
-		public List<GridEXSortKey> SortKeys { get; } = new List<GridEXSortKey>();
+		public GridEXSortKeyCollection SortKeys { get; } = new GridEXSortKeyCollection();
 
 		public GridEXGroupCollection Groups { get; }
 

@@ -95,7 +95,11 @@ namespace Janus.Windows.UI.CommandBars
 			set { isChecked = value; OnChanged(); }
 		}
 
-		public bool IsEnabled => enabled != InheritableBoolean.False;
+		public bool IsEnabled
+		{
+			get { return enabled != InheritableBoolean.False; }
+			set { Enabled = value ? InheritableBoolean.True : InheritableBoolean.False; }
+		}
 
 		public bool IsChecked
 		{

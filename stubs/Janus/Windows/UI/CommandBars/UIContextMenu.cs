@@ -25,6 +25,11 @@ namespace Janus.Windows.UI.CommandBars
 			Show(null, Cursor.Position);
 		}
 
+		public void Show(Control control)
+		{
+			Show(control, control.PointToClient(Cursor.Position));
+		}
+
 		public void Show(Control control, System.Drawing.Point point)
 		{
 			UICommandBar uICommandBar = new UICommandBar();

@@ -18,6 +18,12 @@ namespace Janus.Windows.UI.StatusBar
 
 		public FormatStyle FormatStyle { get; } = new FormatStyle();
 
+		public new StatusBarPanelAutoSize AutoSize
+		{
+			get { return Spring ? StatusBarPanelAutoSize.Spring : StatusBarPanelAutoSize.None; }
+			set { Spring = value == StatusBarPanelAutoSize.Spring; }
+		}
+
 		public StatusBarPanelType PanelType { get; set; }
 
 		public int ProgressBarMinValue { get; set; }
