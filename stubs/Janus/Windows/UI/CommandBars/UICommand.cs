@@ -28,7 +28,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			Key = key;
 			this.text = text;
-			Commands = new UICommandCollection(OnChanged);
+			Commands = new UICommandCollection(() => CommandsChanged?.Invoke(this, EventArgs.Empty));
 			if (key == "Separator")
 			{
 				CommandType = CommandType.Separator;
@@ -38,6 +38,8 @@ namespace Janus.Windows.UI.CommandBars
 		public event CommandEventHandler Click;
 
 		internal event EventHandler Changed;
+
+		internal event EventHandler CommandsChanged;
 
 		public string Key { get; set; }
 

@@ -12,6 +12,7 @@ namespace Janus.Windows.UI.CommandBars
 	{
 		private UICommandManager commandManager;
 		private ToolStrip strip;
+		private bool dirty;
 
 		public UICommandBar()
 		{
@@ -66,8 +67,22 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			if (dirty)
+			{
+				Rebuild();
+			}
+		}
+
 		internal void Rebuild()
 		{
+			dirty = !IsHandleCreated;
+			if (dirty)
+			{
+				return;
+			}
 			if (strip == null)
 			{
 				strip = CommandBarType == CommandBarType.ToolBar ? new ToolStrip() : new MenuStrip();
@@ -104,10 +119,24 @@ namespace Janus.Windows.UI.CommandBars
 					toolStripItem = new ToolStripButton();
 				}
 				toolStripItem.Tag = item;
+				item.Changed -= Instance_Changed;
+				item.Changed += Instance_Changed;
+				item.CommandsChanged -= Instance_CommandsChanged;
+				item.CommandsChanged += Instance_CommandsChanged;
 				toolStripItem.Click += Item_Click;
 				list.Add(toolStripItem);
 			}
 			return list.ToArray();
+		}
+
+		private void Instance_Changed(object sender, EventArgs e)
+		{
+			UpdateItems();
+		}
+
+		private void Instance_CommandsChanged(object sender, EventArgs e)
+		{
+			Rebuild();
 		}
 
 		private void Item_Click(object sender, EventArgs e)

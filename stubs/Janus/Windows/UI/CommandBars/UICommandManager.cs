@@ -36,13 +36,43 @@ namespace Janus.Windows.UI.CommandBars
 
 		public EditContextMenu EditContextMenu { get; }
 
-		public UIRebar TopRebar { get; set; }
+		private UIRebar topRebar;
+		private UIRebar bottomRebar;
+		private UIRebar leftRebar;
+		private UIRebar rightRebar;
 
-		public UIRebar BottomRebar { get; set; }
+		public UIRebar TopRebar
+		{
+			get { return topRebar; }
+			set { topRebar = Docked(value, DockStyle.Top); }
+		}
 
-		public UIRebar LeftRebar { get; set; }
+		public UIRebar BottomRebar
+		{
+			get { return bottomRebar; }
+			set { bottomRebar = Docked(value, DockStyle.Bottom); }
+		}
 
-		public UIRebar RightRebar { get; set; }
+		public UIRebar LeftRebar
+		{
+			get { return leftRebar; }
+			set { leftRebar = Docked(value, DockStyle.Left); }
+		}
+
+		public UIRebar RightRebar
+		{
+			get { return rightRebar; }
+			set { rightRebar = Docked(value, DockStyle.Right); }
+		}
+
+		private static UIRebar Docked(UIRebar rebar, DockStyle dockStyle)
+		{
+			if (rebar != null)
+			{
+				rebar.Dock = dockStyle;
+			}
+			return rebar;
+		}
 
 		public Control ContainerControl { get; set; }
 
@@ -116,7 +146,17 @@ namespace Janus.Windows.UI.CommandBars
 				item.CommandManager = this;
 				item.Changed -= Command_Changed;
 				item.Changed += Command_Changed;
+				item.CommandsChanged -= Commands_Changed;
+				item.CommandsChanged += Commands_Changed;
 			}
+			foreach (UICommandBar bar in bars)
+			{
+				bar.Rebuild();
+			}
+		}
+
+		private void Commands_Changed(object sender, EventArgs e)
+		{
 			foreach (UICommandBar bar in bars)
 			{
 				bar.Rebuild();

@@ -86,7 +86,25 @@ namespace Janus.Windows.UI.Dock
 
 	public class UIPanel : UIPanelBase
 	{
+		private readonly Label caption = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText };
 		private UIPanelInnerContainer innerContainer;
+
+		public UIPanel()
+		{
+			Controls.Add(caption);
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			caption.Text = Text;
+			base.OnTextChanged(e);
+		}
+
+		protected override void OnParentChanged(EventArgs e)
+		{
+			caption.Visible = Group == null && CaptionVisible != InheritableBoolean.False;
+			base.OnParentChanged(e);
+		}
 
 		public UIPanelInnerContainer InnerContainer
 		{
@@ -96,6 +114,7 @@ namespace Janus.Windows.UI.Dock
 				innerContainer = value;
 				innerContainer.Dock = DockStyle.Fill;
 				Controls.Add(innerContainer);
+				innerContainer.BringToFront();
 			}
 		}
 	}

@@ -65,6 +65,10 @@ namespace Janus.Windows.UI.Dock
 		{
 			Controls.Clear();
 			tabs.TabPages.Clear();
+			foreach (UIPanelBase panel in Panels)
+			{
+				(panel as UIPanelGroup)?.Arrange(sizeOf);
+			}
 			if (GroupStyle == PanelGroupStyle.Default)
 			{
 				for (int num = Panels.Count - 1; num >= 0; num--)
