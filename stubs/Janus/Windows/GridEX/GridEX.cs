@@ -181,7 +181,7 @@ namespace Janus.Windows.GridEX
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			GridEXColumn gridEXColumn = ColumnOf(e.ColumnIndex);
-			if (gridEXColumn != null && gridEXColumn.ValueList.Count > 0)
+			if (gridEXColumn != null && gridEXColumn.ValueList.Count > 0 && !(Columns[e.ColumnIndex] is DataGridViewComboBoxColumn))
 			{
 				foreach (GridEXValueListItem item in gridEXColumn.ValueList)
 				{
@@ -348,6 +348,10 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXColumn item in rootTable.Columns)
 			{
 				DataGridViewColumn dataGridViewColumn = item.ColumnType == ColumnType.CheckBox || item.EditType == EditType.CheckBox ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+				if (IsCombo(item))
+				{
+					dataGridViewColumn = new DataGridViewComboBoxColumn { DataSource = item.ValueList, ValueMember = "Value", DisplayMember = "Text", DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
+				}
 				dataGridViewColumn.Name = item.Key;
 				dataGridViewColumn.DataPropertyName = item.DataMember ?? item.Key;
 				dataGridViewColumn.HeaderText = item.Caption ?? item.Key;
@@ -355,6 +359,49 @@ namespace Janus.Windows.GridEX
 				dataGridViewColumn.Visible = item.Visible;
 				dataGridViewColumn.Tag = item;
 				Columns.Add(dataGridViewColumn);
+			}
+		}
+
+		private static bool IsCombo(GridEXColumn column)
+		{
+			return (column.EditType == EditType.Combo || column.EditType == EditType.DropDownList || column.EditType == EditType.MultiColumnDropDownList) && column.ValueList.Count > 0;
+		}
+
+		protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+		{
+			e.ThrowException = false;
+		}
+
+		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+		{
+			base.OnEditingControlShowing(e);
+			if (e.Control is ComboBox comboBox)
+			{
+				comboBox.DropDown -= Combo_DropDown;
+				comboBox.DropDown += Combo_DropDown;
+				comboBox.DropDownClosed -= Combo_DropDownClosed;
+				comboBox.DropDownClosed += Combo_DropDownClosed;
+			}
+		}
+
+		private int dropDownIndex;
+
+		private void Combo_DropDown(object sender, EventArgs e)
+		{
+			dropDownIndex = ((ComboBox)sender).SelectedIndex;
+		}
+
+		private void Combo_DropDownClosed(object sender, EventArgs e)
+		{
+			GridEXColumn gridEXColumn = CurrentCell == null ? null : ColumnOf(CurrentCell.ColumnIndex);
+			bool flag = ((ComboBox)sender).SelectedIndex != dropDownIndex;
+			if (flag)
+			{
+				NotifyCurrentCellDirty(true);
+			}
+			if (gridEXColumn != null)
+			{
+				DropDownHide?.Invoke(this, new DropDownHideEventArgs(gridEXColumn, flag));
 			}
 		}
 
@@ -385,6 +432,10 @@ namespace Janus.Windows.GridEX
 
 		public object GetValue(string columnKey)
 		{
+			if (IsCurrentCellInEditMode && CurrentColumn?.Key == columnKey)
+			{
+				return EditingControl is ComboBox comboBox ? comboBox.SelectedValue : CurrentCell.EditedFormattedValue;
+			}
 			return CurrentRow?.Cells[columnKey]?.Value;
 		}
 

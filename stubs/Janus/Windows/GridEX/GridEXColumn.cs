@@ -28,6 +28,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		private GridEXValueListItemCollection valueList = new GridEXValueListItemCollection();
+		private string caption;
+		private EditType editType;
 
 		public GridEXTable Table { get; internal set; }
 
@@ -50,7 +52,11 @@ namespace Janus.Windows.GridEX
 
 		public string DataMember { get; set; }
 
-		public string Caption { get; set; }
+		public string Caption
+		{
+			get { return caption; }
+			set { caption = value; Table?.OnChanged(); }
+		}
 
 		public string HeaderToolTip { get; set; }
 
@@ -86,7 +92,11 @@ namespace Janus.Windows.GridEX
 
 		public ColumnType ColumnType { get; set; }
 
-		public EditType EditType { get; set; }
+		public EditType EditType
+		{
+			get { return editType; }
+			set { editType = value; Table?.OnChanged(); }
+		}
 
 		public EditType FilterEditType { get; set; }
 
@@ -101,7 +111,7 @@ namespace Janus.Windows.GridEX
 		public GridEXValueListItemCollection EditValueList
 		{
 			get { return valueList; }
-			set { valueList = value ?? new GridEXValueListItemCollection(); }
+			set { valueList = value ?? new GridEXValueListItemCollection(); Table?.OnChanged(); }
 		}
 
 		public bool HasValueList { get; set; }
