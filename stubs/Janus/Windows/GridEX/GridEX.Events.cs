@@ -1,0 +1,175 @@
+// Stands in for the Janus WinForms controls: GridEX raising its row, cell, selection and drag events from the DataGridView ones.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX
+	{
+		protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
+		{
+			base.OnColumnDisplayIndexChanged(e);
+			ColumnMoved?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
+		}
+
+		protected override void OnColumnStateChanged(DataGridViewColumnStateChangedEventArgs e)
+		{
+			base.OnColumnStateChanged(e);
+			if (e.StateChanged == DataGridViewElementStates.Visible)
+			{
+				ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
+			}
+		}
+
+		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+		{
+			GridEXColumn gridEXColumn = ColumnOf(e.ColumnIndex);
+			if (gridEXColumn != null && gridEXColumn.ValueList.Count > 0 && !(Columns[e.ColumnIndex] is DataGridViewComboBoxColumn))
+			{
+				foreach (GridEXValueListItem item in gridEXColumn.ValueList)
+				{
+					if (Equals(item.Value, e.Value))
+					{
+						e.Value = item.Text;
+						e.FormattingApplied = true;
+						break;
+					}
+				}
+			}
+			base.OnCellFormatting(e);
+		}
+
+		protected override void OnDataSourceChanged(EventArgs e)
+		{
+			if (rootTable.Columns.Count == 0 && DataSource != null)
+			{
+				RetrieveStructure();
+			}
+			base.OnDataSourceChanged(e);
+		}
+
+		private static bool IsCombo(GridEXColumn column)
+		{
+			return (column.EditType == EditType.Combo || column.EditType == EditType.DropDownList || column.EditType == EditType.MultiColumnDropDownList) && column.ValueList.Count > 0;
+		}
+
+		protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+		{
+			e.ThrowException = false;
+		}
+
+		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+		{
+			base.OnEditingControlShowing(e);
+			if (e.Control is ComboBox comboBox)
+			{
+				comboBox.DropDown -= Combo_DropDown;
+				comboBox.DropDown += Combo_DropDown;
+				comboBox.DropDownClosed -= Combo_DropDownClosed;
+				comboBox.DropDownClosed += Combo_DropDownClosed;
+			}
+		}
+
+		private int dropDownIndex;
+
+		private void Combo_DropDown(object sender, EventArgs e)
+		{
+			dropDownIndex = ((ComboBox)sender).SelectedIndex;
+		}
+
+		private void Combo_DropDownClosed(object sender, EventArgs e)
+		{
+			GridEXColumn gridEXColumn = CurrentCell == null ? null : ColumnOf(CurrentCell.ColumnIndex);
+			bool flag = ((ComboBox)sender).SelectedIndex != dropDownIndex;
+			if (flag)
+			{
+				NotifyCurrentCellDirty(true);
+			}
+			if (gridEXColumn != null)
+			{
+				DropDownHide?.Invoke(this, new DropDownHideEventArgs(gridEXColumn, flag));
+			}
+		}
+
+		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
+		{
+			if (e.RowIndex >= 0 && e.RowIndex < Rows.Count)
+			{
+				GridEXRow gridEXRow = new GridEXRow(this, e.RowIndex);
+				LoadingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
+				FormattingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
+				foreach (GridEXCell item in gridEXRow.Cells)
+				{
+					if (item.FormatStyle != null && Columns.Contains(item.Column.Key))
+					{
+						DataGridViewCellStyle style = Rows[e.RowIndex].Cells[item.Column.Key].Style;
+						style.BackColor = item.FormatStyle.BackColor;
+						style.ForeColor = item.FormatStyle.ForeColor;
+					}
+				}
+			}
+			base.OnRowPrePaint(e);
+		}
+
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			EditingCellEventArgs editingCellEventArgs = new EditingCellEventArgs(ColumnOf(e.ColumnIndex), Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+			EditingCell?.Invoke(this, editingCellEventArgs);
+			e.Cancel = editingCellEventArgs.Cancel;
+			base.OnCellBeginEdit(e);
+		}
+
+		protected override void OnCellParsing(DataGridViewCellParsingEventArgs e)
+		{
+			base.OnCellParsing(e);
+			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.Value);
+			UpdatingCell?.Invoke(this, updatingCellEventArgs);
+			if (updatingCellEventArgs.Cancel || updatingCellEventArgs.Value != e.Value)
+			{
+				e.Value = updatingCellEventArgs.Cancel ? value : updatingCellEventArgs.Value;
+				e.ParsingApplied = true;
+			}
+		}
+
+		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+		{
+			base.OnCellValueChanged(e);
+			if (e.RowIndex >= 0)
+			{
+				CellValueChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex)));
+			}
+		}
+
+		protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+		{
+			base.OnCurrentCellDirtyStateChanged(e);
+			if (IsCurrentCellDirty && CurrentCell is DataGridViewCheckBoxCell)
+			{
+				CommitEdit(DataGridViewDataErrorContexts.Commit);
+			}
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			dragStart = e.Location;
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			Size dragSize = SystemInformation.DragSize;
+			if (e.Button == MouseButtons.Left && (Math.Abs(e.X - dragStart.X) > dragSize.Width || Math.Abs(e.Y - dragStart.Y) > dragSize.Height))
+			{
+				int rowIndex = base.HitTest(dragStart.X, dragStart.Y).RowIndex;
+				dragStart = new Point(-10000, -10000);
+				if (rowIndex >= 0)
+				{
+					RowDrag?.Invoke(this, new RowDragEventArgs(new GridEXRow(this, rowIndex)));
+				}
+			}
+		}
+	}
+}
