@@ -1,0 +1,64 @@
+// Stands in for DevExpress.Utils appearance and format objects (DevExpress WinForms suite).
+using System.Drawing;
+using DevExpress.Utils.Drawing;
+
+namespace DevExpress.Utils
+{
+    public class AppearanceOptions
+    {
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBackColor { get; set; }
+        public bool UseTextOptions { get; set; }
+        public bool UseImage { get; set; }
+        public bool UseBorderColor { get; set; }
+    }
+
+    public class TextOptions
+    {
+        public HorzAlignment HAlignment { get; set; }
+        public VertAlignment VAlignment { get; set; }
+        public WordWrap WordWrap { get; set; }
+        public Trimming Trimming { get; set; }
+    }
+
+    public class AppearanceObject
+    {
+        public Font Font { get; set; } = System.Windows.Forms.Control.DefaultFont;
+        public Color ForeColor { get; set; }
+        public Color BackColor { get; set; }
+        public Color BackColor2 { get; set; }
+        public Color BorderColor { get; set; }
+        public Image Image { get; set; }
+        public float FontSizeDelta { get; set; }
+        public FontStyle FontStyleDelta { get; set; }
+        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+        public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public TextOptions TextOptions { get; } = new TextOptions();
+        public void DrawString(GraphicsCache cache, string text, Rectangle bounds) => cache.Graphics.DrawString(text, Font, new SolidBrush(ForeColor.IsEmpty ? Color.Black : ForeColor), bounds);
+        public void Assign(AppearanceObject source) { Font = source.Font; ForeColor = source.ForeColor; BackColor = source.BackColor; }
+    }
+
+    public class SerializableAppearanceObject : AppearanceObject { }
+
+    public class FormatInfo
+    {
+        public string FormatString { get; set; } = "";
+        public FormatType FormatType { get; set; }
+        public System.IFormatProvider Format { get; set; }
+        public string GetDisplayText(object val) => val is System.IFormattable f && FormatString != "" ? f.ToString(FormatString.Replace("{0:", "").TrimEnd('}'), Format) : val?.ToString() ?? "";
+    }
+}
+
+namespace DevExpress.Utils.Drawing
+{
+    public class GraphicsCache
+    {
+        public GraphicsCache(Graphics g) { Graphics = g; }
+        public Graphics Graphics { get; }
+        public void FillRectangle(Brush brush, Rectangle r) => Graphics.FillRectangle(brush, r);
+        public void DrawImage(Image image, Rectangle r) => Graphics.DrawImage(image, r);
+        public void DrawImage(Image image, Point p) => Graphics.DrawImage(image, p);
+        public Brush GetSolidBrush(Color color) => new SolidBrush(color);
+    }
+}

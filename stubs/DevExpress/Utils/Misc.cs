@@ -1,0 +1,70 @@
+// Stands in for small DevExpress.Utils helpers (Animation, Win, Menu, LookAndFeel, Data) of the DevExpress WinForms suite.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Animation
+{
+    public abstract class BaseTransition { }
+    public class FadeTransition : BaseTransition { }
+
+    public class Transition
+    {
+        public Control Control { get; set; }
+        public BaseTransition TransitionType { get; set; }
+        public bool ShowWaitingIndicator { get; set; }
+    }
+
+    public class TransitionManager : Component
+    {
+        public TransitionManager() { }
+        public TransitionManager(IContainer container) { container.Add(this); }
+        public List<Transition> Transitions { get; } = new List<Transition>();
+        public int FrameCount { get; set; }
+        public int FrameInterval { get; set; }
+        public bool ShowWaitingIndicator { get; set; }
+        public void StartTransition(Control control) { }
+        public void EndTransition() { }
+    }
+}
+
+namespace DevExpress.Utils.Win
+{
+    public interface IPopupControl
+    {
+        Form PopupWindow { get; }
+    }
+}
+
+namespace DevExpress.LookAndFeel
+{
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+
+    public class UserLookAndFeel
+    {
+        public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
+        public string SkinName { get; set; }
+        public LookAndFeelStyle Style { get; set; }
+        public bool UseDefaultLookAndFeel { get; set; }
+        public bool UseWindowsXPTheme { get; set; }
+        public void SetSkinStyle(string skinName) { SkinName = skinName; }
+    }
+}
+
+namespace DevExpress.Data
+{
+    public enum ColumnSortOrder { None, Ascending, Descending }
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public enum CollectionChangeAction { Add, Remove, Refresh }
+
+    public class SelectionChangedEventArgs : EventArgs
+    {
+        public SelectionChangedEventArgs() { }
+        public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
+        public CollectionChangeAction Action { get; }
+        public int ControllerRow { get; }
+    }
+
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+}

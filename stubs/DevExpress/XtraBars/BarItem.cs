@@ -1,0 +1,194 @@
+// Stands in for DevExpress.XtraBars.BarItem (DevExpress WinForms suite): a command that shows as menu/toolbar entries
+// and raises ItemClick when one of them is clicked.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraBars
+{
+    public class BarItemAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+        public AppearanceObject Pressed { get; } = new AppearanceObject();
+        public AppearanceObject Disabled { get; } = new AppearanceObject();
+    }
+
+    [ToolboxItem(false)]
+    public class BarItem : Component
+    {
+        private string m_Caption = "";
+        private bool m_Enabled = true;
+        private Image m_Glyph;
+        private BarItemVisibility m_Visibility;
+        protected readonly List<ToolStripItem> Views = new List<ToolStripItem>();
+
+        public event ItemClickEventHandler ItemClick;
+        public event ItemClickEventHandler ItemPress;
+        public event ItemClickEventHandler ItemDoubleClick;
+
+        public BarManager Manager { get; set; }
+        public string Name { get; set; }
+        public int Id { get; set; }
+        public object Tag { get; set; }
+        public string Caption { get => m_Caption; set { m_Caption = value ?? ""; Update(); } }
+        public bool Enabled { get => m_Enabled; set { m_Enabled = value; Update(); } }
+        public Image Glyph { get => m_Glyph; set { m_Glyph = value; Update(); } }
+        public Image LargeGlyph { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public DxImageUri ImageUri { get; } = new DxImageUri();
+        public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); } }
+        public BarItemLinkAlignment Alignment { get; set; }
+        public BarItemPaintStyle PaintStyle { get; set; }
+        public Guid CategoryGuid { get; set; }
+        public BarManagerCategory Category { get; set; }
+        public string Hint { get; set; }
+        public string Description { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public BarShortcut ItemShortcut { get; set; }
+        public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
+        public BarItemAppearances ItemInMenuAppearance { get; } = new BarItemAppearances();
+        public bool CausesValidation { get; set; }
+        public int Width { get; set; }
+        public List<BarItemLink> Links { get; } = new List<BarItemLink>();
+        public bool IsVisible => m_Visibility == BarItemVisibility.Always || m_Visibility == BarItemVisibility.OnlyInRuntime;
+
+        public BarItem() { }
+
+        public BarItem(BarManager manager, string caption) : this()
+        {
+            Caption = caption;
+            manager?.Items.Add(this);
+        }
+
+        public void PerformClick() => OnClick(Links.Count > 0 ? Links[0] : null);
+
+        public void Refresh() => Update();
+
+        public void ResetSuperTip() => SuperTip = null;
+
+        protected virtual void OnClick(BarItemLink link)
+        {
+            ItemPress?.Invoke(this, new ItemClickEventArgs(this, link));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+            Manager?.RaiseItemClick(this, link);
+        }
+
+        internal virtual ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            var view = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+            view.Click += (s, e) => OnClick(link);
+            if (view is ToolStripMenuItem mi && ItemShortcut != null && ItemShortcut.Key != Keys.None)
+            {
+                try { mi.ShortcutKeys = ItemShortcut.Key; } catch (InvalidEnumArgumentException) { }
+            }
+            return Track(view);
+        }
+
+        protected ToolStripItem Track(ToolStripItem view)
+        {
+            Views.Add(view);
+            UpdateView(view);
+            return view;
+        }
+
+        protected void Update()
+        {
+            foreach (var view in Views) UpdateView(view);
+        }
+
+        protected virtual void UpdateView(ToolStripItem view)
+        {
+            view.Text = m_Caption;
+            view.Image = m_Glyph;
+            view.Enabled = m_Enabled;
+            view.Visible = IsVisible;
+            view.ToolTipText = SuperTip?.ToString() ?? Hint;
+            view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
+            view.DisplayStyle = view is ToolStripMenuItem || PaintStyle == BarItemPaintStyle.CaptionGlyph || m_Glyph == null || PaintStyle == BarItemPaintStyle.Caption
+                ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Manager?.Items.Remove(this);
+            base.Dispose(disposing);
+        }
+    }
+
+    public class BarItemLink
+    {
+        public BarItemLink(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; item.Links.Add(this); }
+        public BarItem Item { get; }
+        public bool BeginGroup { get; set; }
+        public BarItemPaintStyle PaintStyle { get; set; }
+        public string Caption { get => Item.Caption; set => Item.Caption = value; }
+        public bool Visible { get; set; } = true;
+        public object Data { get; set; }
+        public Rectangle ScreenBounds { get; internal set; }
+        public void Focus() { }
+    }
+
+    public class BarItemLinkCollection : List<BarItemLink>
+    {
+        internal event EventHandler Changed;
+        public BarItemLink Add(BarItem item) => Add(item, false);
+        public BarItemLink Add(BarItem item, bool beginGroup)
+        {
+            var link = new BarItemLink(item, beginGroup);
+            base.Add(link);
+            Changed?.Invoke(this, EventArgs.Empty);
+            return link;
+        }
+        public void AddRange(BarItem[] items) { foreach (var item in items) Add(item); }
+        public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Remove(BarItemLink link) { base.Remove(link); Changed?.Invoke(this, EventArgs.Empty); }
+        public BarItemLink Insert(int index, BarItem item)
+        {
+            var link = new BarItemLink(item, false);
+            base.Insert(index, link);
+            Changed?.Invoke(this, EventArgs.Empty);
+            return link;
+        }
+
+        internal void Fill(ToolStripItemCollection target, bool inMenu)
+        {
+            target.Clear();
+            foreach (var link in this)
+            {
+                if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                target.Add(link.Item.CreateView(link, inMenu));
+            }
+        }
+    }
+
+    public class LinkPersistInfo
+    {
+        public LinkPersistInfo(BarItem item) : this(item, false) { }
+        public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool mostRecentlyUsed, int width)
+            : this(item, beginGroup) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool mostRecentlyUsed, int width, Image glyph, BarItemPaintStyle paintStyle)
+            : this(item, beginGroup) { PaintStyle = paintStyle; }
+        public BarItem Item { get; }
+        public bool BeginGroup { get; set; }
+        public BarItemPaintStyle PaintStyle { get; }
+    }
+
+    public class LinksInfo : List<LinkPersistInfo>
+    {
+        private readonly BarItemLinkCollection m_Links;
+        internal LinksInfo(BarItemLinkCollection links) { m_Links = links; }
+        public new void AddRange(IEnumerable<LinkPersistInfo> infos)
+        {
+            foreach (var info in infos)
+            {
+                Add(info);
+                if (info.Item != null) m_Links.Add(info.Item, info.BeginGroup);
+            }
+        }
+    }
+}

@@ -1,0 +1,231 @@
+// Stands in for the DevExpress.XtraBars item kinds (button, check, sub menu, editor, static text, list) of the
+// DevExpress WinForms suite, shown as ToolStrip items.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars
+{
+    public class BarBaseButtonItem : BarItem
+    {
+        private bool m_Down;
+        public event ItemClickEventHandler DownChanged;
+        public BarBaseButtonItem() { }
+        public BarBaseButtonItem(BarManager manager, string caption) : base(manager, caption) { }
+        public int GroupIndex { get; set; }
+        public bool AllowAllUp { get; set; }
+        public bool Down
+        {
+            get => m_Down;
+            set
+            {
+                if (m_Down == value) return;
+                m_Down = value;
+                Update();
+                OnDownChanged();
+            }
+        }
+        protected virtual void OnDownChanged() => DownChanged?.Invoke(this, new ItemClickEventArgs(this, null));
+        protected virtual bool Toggles => false;
+        protected override void OnClick(BarItemLink link)
+        {
+            if (Toggles) Down = !Down;
+            base.OnClick(link);
+        }
+        protected override void UpdateView(ToolStripItem view)
+        {
+            base.UpdateView(view);
+            if (view is ToolStripMenuItem mi) mi.Checked = m_Down;
+            else if (view is ToolStripButton b) b.Checked = m_Down;
+        }
+    }
+
+    public class BarButtonItem : BarBaseButtonItem
+    {
+        public BarButtonItem() { }
+        public BarButtonItem(BarManager manager, string caption) : base(manager, caption) { }
+        public BarButtonStyle ButtonStyle { get; set; }
+        public bool ActAsDropDown { get; set; }
+        public bool AllowDrawArrow { get; set; }
+        public bool RememberLastCommand { get; set; }
+        public object DropDownControl { get; set; }
+        public bool DropDownEnabled { get; set; } = true;
+        protected override bool Toggles => ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown;
+        protected override void OnClick(BarItemLink link)
+        {
+            if (ActAsDropDown && DropDownControl is PopupMenu popup) { popup.ShowPopup(Cursor.Position); return; }
+            base.OnClick(link);
+        }
+    }
+
+    public class BarCheckItem : BarBaseButtonItem
+    {
+        public event ItemClickEventHandler CheckedChanged;
+        public BarCheckItem() { }
+        public BarCheckItem(BarManager manager) : base(manager, "") { }
+        public BarCheckItem(BarManager manager, bool check) : base(manager, "") { Checked = check; }
+        public bool Checked { get => Down; set => Down = value; }
+        public CheckBoxVisibility CheckBoxVisibility { get; set; }
+        protected override bool Toggles => true;
+        protected override void OnDownChanged()
+        {
+            base.OnDownChanged();
+            CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null));
+        }
+    }
+
+    public enum CheckBoxVisibility { None, BeforeText, AfterText }
+
+    public class BarLinkContainerItem : BarItem
+    {
+        private readonly BarItemLinkCollection m_ItemLinks = new BarItemLinkCollection();
+        private int m_UpdateCount;
+        public BarLinkContainerItem()
+        {
+            LinksPersistInfo = new LinksInfo(m_ItemLinks);
+            m_ItemLinks.Changed += (s, e) => { if (m_UpdateCount == 0) Update(); };
+        }
+        public LinksInfo LinksPersistInfo { get; }
+        public BarItemLinkCollection ItemLinks => m_ItemLinks;
+        public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
+        public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
+        public void ClearLinks() => m_ItemLinks.Clear();
+        public void BeginUpdate() => m_UpdateCount++;
+        public void EndUpdate() { if (--m_UpdateCount == 0) Update(); }
+        public event EventHandler Popup;
+        public event EventHandler CloseUp;
+
+        internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            var view = new ToolStripMenuItem();
+            if (!inMenu)
+            {
+                var button = new ToolStripDropDownButton();
+                button.DropDownOpening += (s, e) => Popup?.Invoke(this, EventArgs.Empty);
+                button.DropDownClosed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+                return Track(button);
+            }
+            view.DropDownOpening += (s, e) => Popup?.Invoke(this, EventArgs.Empty);
+            view.DropDownClosed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+            return Track(view);
+        }
+
+        protected override void UpdateView(ToolStripItem view)
+        {
+            base.UpdateView(view);
+            if (view is ToolStripDropDownItem dd) m_ItemLinks.Fill(dd.DropDownItems, true);
+        }
+    }
+
+    public class BarSubItem : BarLinkContainerItem
+    {
+        public BarSubItem() { }
+        public BarSubItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
+        public MenuDrawMode MenuDrawMode { get; set; }
+    }
+
+    public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }
+
+    public class BarStaticItem : BarItem
+    {
+        public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+        public System.Drawing.StringAlignment TextAlignment { get; set; }
+        public BarStaticItemSize AutoSize { get; set; }
+        public bool AllowRightClickInMenu { get; set; }
+        public int LeftIndent { get; set; }
+        public int RightIndent { get; set; }
+        internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            var label = new ToolStripStatusLabel { Spring = AutoSize == BarStaticItemSize.Spring };
+            label.Click += (s, e) => OnClick(link);
+            return Track(label);
+        }
+    }
+
+
+    public class BarListItem : BarItem
+    {
+        public event ListItemClickEventHandler ListItemClick;
+        public List<string> Strings { get; } = new List<string>();
+        public bool ShowChecks { get; set; }
+        public bool ShowNumbers { get; set; }
+        public int ItemIndex { get; set; } = -1;
+        public int DataIndex { get; set; } = -1;
+        internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            var view = new ToolStripMenuItem();
+            view.DropDownOpening += (s, e) =>
+            {
+                view.DropDownItems.Clear();
+                for (int i = 0; i < Strings.Count; i++)
+                {
+                    int index = i;
+                    var entry = new ToolStripMenuItem(Strings[i]) { Checked = ShowChecks && i == ItemIndex };
+                    entry.Click += (s2, e2) => { ItemIndex = index; ListItemClick?.Invoke(this, new ListItemClickEventArgs(index)); };
+                    view.DropDownItems.Add(entry);
+                }
+            };
+            view.DropDownItems.Add(new ToolStripMenuItem());
+            return Track(view);
+        }
+    }
+
+    public class BarEditItem : BarItem
+    {
+        private object m_EditValue;
+        public event EventHandler EditValueChanged;
+        public event EventHandler ShowingEditor;
+        public event EventHandler HiddenEditor;
+        public BarEditItem() { }
+        public BarEditItem(BarManager manager, RepositoryItem edit) { Edit = edit; manager?.Items.Add(this); }
+        public RepositoryItem Edit { get; set; }
+        public int EditWidth { get; set; } = 100;
+        public int EditHeight { get; set; }
+        public bool AutoFillWidth { get; set; }
+        public object EditValue
+        {
+            get => m_EditValue;
+            set
+            {
+                if (Equals(m_EditValue, value)) return;
+                m_EditValue = value;
+                Update();
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            var items = Edit?.GetListItems();
+            if (items != null)
+            {
+                var combo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = EditWidth };
+                combo.Items.AddRange(items.Cast<object>().ToArray());
+                combo.SelectedIndexChanged += (s, e) => EditValue = Edit.GetListValue(combo.SelectedItem);
+                return Track(combo);
+            }
+            var text = new ToolStripTextBox { Width = EditWidth };
+            text.Leave += (s, e) => EditValue = text.Text;
+            text.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) EditValue = text.Text; };
+            return Track(text);
+        }
+
+        protected override void UpdateView(ToolStripItem view)
+        {
+            var text = view.Text;
+            base.UpdateView(view);
+            if (view is ToolStripComboBox combo)
+            {
+                var display = Edit?.GetDisplayItem(m_EditValue);
+                if (!Equals(combo.SelectedItem, display)) combo.SelectedItem = display;
+            }
+            else if (view is ToolStripTextBox)
+            {
+                view.Text = Convert.ToString(m_EditValue);
+            }
+        }
+    }
+}

@@ -1,0 +1,250 @@
+// Stands in for DevExpress.XtraBars.Docking (DockManager, DockPanel, ControlContainer) of the DevExpress WinForms suite:
+// dock panels are plain panels docked to a side of the form that can be shown and hidden.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars.Docking2010;
+
+namespace DevExpress.XtraBars.Docking
+{
+    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockVisibility { Visible, Hidden, AutoHide }
+
+    public class DockPanelEventArgs : EventArgs
+    {
+        public DockPanelEventArgs(DockPanel panel) { Panel = panel; }
+        public DockPanel Panel { get; }
+    }
+
+    public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
+
+    public class ActivePanelChangedEventArgs : DockPanelEventArgs
+    {
+        public ActivePanelChangedEventArgs(DockPanel panel, DockPanel oldPanel) : base(panel) { OldPanel = oldPanel; }
+        public DockPanel OldPanel { get; }
+    }
+
+    public delegate void ActivePanelChangedEventHandler(object sender, ActivePanelChangedEventArgs e);
+
+    public class CustomHeaderButton : DevExpress.XtraBars.Docking2010.ButtonBase
+    {
+        public CustomHeaderButton() { }
+        public CustomHeaderButton(string caption, Image image, int imageIndex, HorizontalImageLocation imageLocation, ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, DevExpress.Utils.SuperToolTip superTip, bool isChecked, bool isLeft, bool visible, DevExpress.Utils.AppearanceObject appearance, object images, object tag, int groupIndex)
+        { Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+    }
+
+    public class DockingOptions
+    {
+        public bool ShowCaptionImage { get; set; }
+        public bool HideImmediatelyOnAutoHide { get; set; }
+        public bool ShowCloseButton { get; set; } = true;
+        public bool FloatOnDblClick { get; set; } = true;
+    }
+
+    public class SerializationOptions
+    {
+        public bool RestoreDockPanelsText { get; set; } = true;
+    }
+
+    public class ControlContainer : Panel
+    {
+        public ControlContainer() { Dock = DockStyle.Fill; }
+    }
+
+    public class DockPanelOptions
+    {
+        public bool ShowCloseButton { get; set; } = true;
+        public bool ShowAutoHideButton { get; set; } = true;
+        public bool ShowMaximizeButton { get; set; } = true;
+        public bool AllowFloating { get; set; } = true;
+        public bool AllowDockFill { get; set; } = true;
+        public bool FloatOnDblClick { get; set; } = true;
+    }
+
+    public class DockPanel : Panel
+    {
+        private DockingStyle m_Dock = DockingStyle.Left;
+        private DockVisibility m_Visibility;
+        private readonly Label m_Caption = new Label { Dock = DockStyle.Top, Height = 18, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText };
+
+        public DockPanel()
+        {
+            Controls.Add(m_Caption);
+            CustomHeaderButtons = new CustomHeaderButtonCollection(this);
+            Width = 200;
+        }
+
+        public event ButtonEventHandler CustomButtonClick;
+        public event ButtonEventHandler CustomButtonChecked;
+        public event ButtonEventHandler CustomButtonUnchecked;
+        public event DockPanelEventHandler ClosingPanel;
+        public event DockPanelEventHandler ClosedPanel;
+        public event DockPanelEventHandler VisibilityChanged;
+
+        public DockManager DockManager { get; internal set; }
+        public Guid ID { get; set; }
+        public Image Image { get; set; }
+        public Size OriginalSize { get; set; }
+        public Size FloatSize { get; set; }
+        public Point FloatLocation { get; set; }
+        public bool FloatVertical { get; set; }
+        public int SavedIndex { get; set; }
+        public DockingStyle SavedDock { get; set; }
+        public DockPanelOptions Options { get; } = new DockPanelOptions();
+        public CustomHeaderButtonCollection CustomHeaderButtons { get; }
+        public ControlContainer ControlContainer => Controls.OfType<ControlContainer>().FirstOrDefault();
+        public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
+        public new string TabText { get; set; }
+        public string Hint { get; set; }
+
+        public new DockingStyle Dock
+        {
+            get => m_Dock;
+            set
+            {
+                m_Dock = value;
+                base.Dock = value == DockingStyle.Top ? DockStyle.Top : value == DockingStyle.Bottom ? DockStyle.Bottom
+                    : value == DockingStyle.Left ? DockStyle.Left : value == DockingStyle.Right ? DockStyle.Right
+                    : value == DockingStyle.Fill ? DockStyle.Fill : DockStyle.None;
+            }
+        }
+
+        public DockVisibility Visibility
+        {
+            get => m_Visibility;
+            set
+            {
+                if (m_Visibility == value) return;
+                m_Visibility = value;
+                base.Visible = value != DockVisibility.Hidden;
+                VisibilityChanged?.Invoke(this, new DockPanelEventArgs(this));
+            }
+        }
+
+        public new void Show() => Visibility = DockVisibility.Visible;
+        public new void Hide() => Visibility = DockVisibility.Hidden;
+        public void Close()
+        {
+            ClosingPanel?.Invoke(this, new DockPanelEventArgs(this));
+            Hide();
+            ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
+            DockManager?.RaiseClosedPanel(this);
+        }
+
+        internal void RaiseButton(IButton button)
+        {
+            var e = new ButtonEventArgs(button);
+            CustomButtonClick?.Invoke(this, e);
+            if (button.Properties.Style != ButtonStyle.CheckButton) return;
+            if (button.Properties.Checked) CustomButtonChecked?.Invoke(this, e); else CustomButtonUnchecked?.Invoke(this, e);
+        }
+
+        internal void AddHeaderButton(CustomHeaderButton button)
+        {
+            var view = new Button { Dock = DockStyle.Right, Width = 22, Image = button.Image, FlatStyle = FlatStyle.Flat, Visible = button.Visible };
+            view.Click += (s, e) =>
+            {
+                if (button.Style == ButtonStyle.CheckButton) button.Checked = !button.Checked;
+                RaiseButton(button);
+            };
+            m_Caption.Controls.Add(view);
+        }
+    }
+
+    public class CustomHeaderButtonCollection : List<CustomHeaderButton>
+    {
+        private readonly DockPanel m_Owner;
+        internal CustomHeaderButtonCollection(DockPanel owner) { m_Owner = owner; }
+        public new void Add(CustomHeaderButton button) { base.Add(button); m_Owner.AddHeaderButton(button); }
+        public void AddRange(IButton[] buttons) { foreach (var b in buttons.OfType<CustomHeaderButton>()) Add(b); }
+        public new void AddRange(IEnumerable<CustomHeaderButton> buttons) { foreach (var b in buttons) Add(b); }
+    }
+
+    public class DockPanelCollection : List<DockPanel>
+    {
+        public DockPanel this[string text] => this.FirstOrDefault(p => p.Text == text);
+        public DockPanel[] ToArray(bool dummy = false) => base.ToArray();
+    }
+
+    public class DockManager : Component, ISupportInitialize
+    {
+        private ContainerControl m_Form;
+        private DockPanel m_ActivePanel;
+
+        public DockManager() { }
+        public DockManager(IContainer container) { container?.Add(this); }
+
+        public event ActivePanelChangedEventHandler ActivePanelChanged;
+        public event DockPanelEventHandler ClosedPanel;
+        public event DockPanelEventHandler ClosingPanel;
+
+        public DockPanelCollection Panels { get; } = new DockPanelCollection();
+        public DockPanelCollection RootPanels { get; } = new RootPanelCollection();
+        public DockPanelCollection HiddenPanels { get; } = new DockPanelCollection();
+        public List<string> TopZIndexControls { get; } = new List<string>();
+        public DockingOptions DockingOptions { get; } = new DockingOptions();
+        public SerializationOptions SerializationOptions { get; } = new SerializationOptions();
+        public object MenuManager { get; set; }
+        public object Images { get; set; }
+        public int AutoHideSpeed { get; set; }
+        public object Controller { get; set; }
+
+        public ContainerControl Form
+        {
+            get => m_Form;
+            set => m_Form = value;
+        }
+
+        public DockPanel ActivePanel
+        {
+            get => m_ActivePanel;
+            set
+            {
+                if (m_ActivePanel == value) return;
+                var old = m_ActivePanel;
+                m_ActivePanel = value;
+                ActivePanelChanged?.Invoke(this, new ActivePanelChangedEventArgs(value, old));
+            }
+        }
+
+        public DockPanel AddPanel(DockingStyle dock)
+        {
+            var panel = new DockPanel { Dock = dock };
+            Attach(panel);
+            m_Form?.Controls.Add(panel);
+            return panel;
+        }
+
+        internal void Attach(DockPanel panel)
+        {
+            if (Panels.Contains(panel)) return;
+            panel.DockManager = this;
+            Panels.Add(panel);
+            panel.Enter += (s, e) => ActivePanel = panel;
+        }
+
+        internal void RaiseClosedPanel(DockPanel panel) => ClosedPanel?.Invoke(this, new DockPanelEventArgs(panel));
+
+        public void BeginInit() { }
+        public void EndInit()
+        {
+            foreach (var panel in RootPanels.Concat(HiddenPanels).ToList()) Attach(panel);
+            foreach (var panel in HiddenPanels) panel.Visibility = DockVisibility.Hidden;
+        }
+        public void ForceInitialize() => EndInit();
+        public void SaveLayoutToXml(string xmlFile) { }
+        public void SaveLayoutToStream(Stream stream) { }
+        public void RestoreFromXml(string xmlFile) { }
+        public void RestoreFromStream(Stream stream) { }
+        public void RestoreLayoutFromXml(string xmlFile) { }
+        public void RestoreLayoutFromStream(Stream stream) { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+
+        private class RootPanelCollection : DockPanelCollection { }
+    }
+}

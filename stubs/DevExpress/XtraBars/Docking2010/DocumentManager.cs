@@ -1,0 +1,281 @@
+// Stands in for DevExpress.XtraBars.Docking2010 (DocumentManager, tabbed view, documents, header buttons) of the
+// DevExpress WinForms suite: documents are pages of a TabControl filling the container.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraBars.Docking2010.Views;
+
+namespace DevExpress.XtraBars.Docking2010
+{
+    public enum ButtonStyle { PushButton, CheckButton }
+    public enum HorizontalImageLocation { Default, BeforeText, AfterText }
+
+    public class ButtonProperties
+    {
+        public string Caption { get; set; }
+        public bool Checked { get; set; }
+        public ButtonStyle Style { get; set; }
+        public object Tag { get; set; }
+        public bool Visible { get; set; } = true;
+        public bool Enabled { get; set; } = true;
+        public Image Image { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public string ToolTip { get; set; }
+        public int GroupIndex { get; set; }
+    }
+
+    public interface IButton
+    {
+        ButtonProperties Properties { get; }
+    }
+
+    public class ButtonBase : IButton
+    {
+        public ButtonProperties Properties { get; } = new ButtonProperties();
+        public string Caption { get => Properties.Caption; set => Properties.Caption = value; }
+        public bool Checked { get => Properties.Checked; set => Properties.Checked = value; }
+        public ButtonStyle Style { get => Properties.Style; set => Properties.Style = value; }
+        public object Tag { get => Properties.Tag; set => Properties.Tag = value; }
+        public bool Visible { get => Properties.Visible; set => Properties.Visible = value; }
+        public bool Enabled { get => Properties.Enabled; set => Properties.Enabled = value; }
+        public Image Image { get => Properties.Image; set => Properties.Image = value; }
+        public int ImageIndex { get => Properties.ImageIndex; set => Properties.ImageIndex = value; }
+        public string ToolTip { get => Properties.ToolTip; set => Properties.ToolTip = value; }
+        public int GroupIndex { get => Properties.GroupIndex; set => Properties.GroupIndex = value; }
+    }
+
+    public class ButtonEventArgs : EventArgs
+    {
+        public ButtonEventArgs(IButton button) { Button = button; }
+        public IButton Button { get; }
+    }
+
+    public delegate void ButtonEventHandler(object sender, ButtonEventArgs e);
+
+    public class DocumentManager : Component, ISupportInitialize
+    {
+        private BaseView m_View;
+        private ContainerControl m_Container;
+        public DocumentManager() { }
+        public DocumentManager(IContainer container) { container?.Add(this); }
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        public object MenuManager { get; set; }
+        public object Images { get; set; }
+        public DefaultBoolean ShowToolTips { get; set; }
+        public BaseView View { get => m_View; set { m_View = value; if (value != null) value.Manager = this; Attach(); } }
+        public ContainerControl ContainerControl { get => m_Container; set { m_Container = value; Attach(); } }
+        public void BeginInit() { }
+        public void EndInit() => Attach();
+        private void Attach() { if (m_View != null && m_Container != null) m_View.AttachTo(m_Container); }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views
+{
+    public interface IBaseDocumentDefaultProperties
+    {
+        DefaultBoolean AllowClose { get; set; }
+        DefaultBoolean AllowDock { get; set; }
+        DefaultBoolean AllowFloat { get; set; }
+        DefaultBoolean AllowFloatOnDoubleClick { get; set; }
+        DefaultBoolean AllowPin { get; set; }
+        DefaultBoolean ShowPinButton { get; set; }
+    }
+
+    public class DocumentProperties : IBaseDocumentDefaultProperties
+    {
+        public DefaultBoolean AllowClose { get; set; }
+        public DefaultBoolean AllowDock { get; set; }
+        public DefaultBoolean AllowFloat { get; set; }
+        public DefaultBoolean AllowFloatOnDoubleClick { get; set; }
+        public DefaultBoolean AllowPin { get; set; }
+        public DefaultBoolean ShowPinButton { get; set; }
+    }
+
+    public class BaseDocument : Component
+    {
+        public string Caption { get; set; }
+        public string ControlName { get; set; }
+        public string ControlTypeName { get; set; }
+        public Control Control { get; set; }
+        public Form Form => Control as Form;
+        public Image Image { get; set; }
+        public object Tag { get; set; }
+        public Size FloatSize { get; set; }
+        public Point? FloatLocation { get; set; }
+        public bool IsVisible => Control != null && Control.Visible;
+        public DocumentProperties Properties { get; } = new DocumentProperties();
+    }
+
+    public class DocumentEventArgs : EventArgs
+    {
+        public DocumentEventArgs(BaseDocument document) { Document = document; }
+        public BaseDocument Document { get; }
+    }
+
+    public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
+
+    public class DocumentCancelEventArgs : CancelEventArgs
+    {
+        public DocumentCancelEventArgs(BaseDocument document) { Document = document; }
+        public BaseDocument Document { get; }
+    }
+
+    public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
+
+    public class BaseViewController
+    {
+        private readonly BaseView m_View;
+        internal BaseViewController(BaseView view) { m_View = view; }
+        public bool Close(BaseDocument document) => m_View.CloseDocument(document);
+        public void CloseAll() { foreach (var d in m_View.Documents.ToList()) m_View.CloseDocument(d); }
+        public bool Select(BaseDocument document) { m_View.ActivateDocument(document.Control); return true; }
+        public bool Activate(BaseDocument document) => Select(document);
+    }
+
+    public class BaseView : Component, ISupportInitialize
+    {
+        protected readonly TabControl Tabs = new TabControl { Dock = DockStyle.Fill };
+        private BaseDocument m_Active;
+        public BaseView()
+        {
+            Controller = new BaseViewController(this);
+            Tabs.SelectedIndexChanged += (s, e) => ActivateTab();
+        }
+        public event DocumentEventHandler DocumentActivated;
+        public event DocumentEventHandler DocumentAdded;
+        public event DocumentEventHandler DocumentClosed;
+        public event DocumentEventHandler DocumentRemoved;
+        public event DocumentCancelEventHandler DocumentClosing;
+        public event DocumentEventHandler DocumentUnpinned;
+        public event DocumentCancelEventHandler BeginFloating;
+        public event DocumentEventHandler EndFloating;
+        public event DocumentEventHandler EndDocking;
+        public DocumentManager Manager { get; internal set; }
+        public BaseViewController Controller { get; }
+        public List<BaseDocument> Documents { get; } = new DocumentCollection();
+        public List<BaseDocument> FloatDocuments { get; } = new List<BaseDocument>();
+        public BaseDocument ActiveDocument => m_Active;
+        public BaseDocument ActiveFloatDocument => null;
+        public DocumentProperties DocumentProperties { get; } = new DocumentProperties();
+        public LoadingIndicatorProperties LoadingIndicatorProperties { get; } = new LoadingIndicatorProperties();
+
+        internal void AttachTo(ContainerControl container)
+        {
+            if (Tabs.Parent == container) return;
+            container.Controls.Add(Tabs);
+            Tabs.BringToFront();
+            foreach (var d in Documents.Where(d => d.Control != null && FindPage(d) == null).ToList()) AddPage(d);
+        }
+
+        public BaseDocument AddDocument(Control control) => AddDocument(control, control.Text);
+        public BaseDocument AddDocument(Control control, string caption)
+        {
+            var document = CreateDocument();
+            document.Control = control;
+            document.Caption = caption;
+            Documents.Add(document);
+            AddPage(document);
+            DocumentAdded?.Invoke(this, new DocumentEventArgs(document));
+            ActivateDocument(control);
+            return document;
+        }
+
+        protected virtual BaseDocument CreateDocument() => new BaseDocument();
+
+        public void RemoveDocument(Control control)
+        {
+            var document = Documents.FirstOrDefault(d => d.Control == control);
+            if (document == null) return;
+            Documents.Remove(document);
+            var page = FindPage(document);
+            if (page != null) { page.Controls.Clear(); Tabs.TabPages.Remove(page); }
+            DocumentRemoved?.Invoke(this, new DocumentEventArgs(document));
+        }
+
+        public void ActivateDocument(Control control)
+        {
+            var document = Documents.FirstOrDefault(d => d.Control == control);
+            var page = document == null ? null : FindPage(document);
+            if (page != null) Tabs.SelectedTab = page;
+            ActivateTab();
+        }
+
+        internal bool CloseDocument(BaseDocument document)
+        {
+            var e = new DocumentCancelEventArgs(document);
+            DocumentClosing?.Invoke(this, e);
+            if (e.Cancel) return false;
+            RemoveDocument(document.Control);
+            DocumentClosed?.Invoke(this, new DocumentEventArgs(document));
+            (document.Control as Form)?.Close();
+            return true;
+        }
+
+        private void AddPage(BaseDocument document)
+        {
+            var page = new TabPage(document.Caption) { Tag = document };
+            if (document.Control is Form form) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; form.Visible = true; }
+            document.Control.Dock = DockStyle.Fill;
+            page.Controls.Add(document.Control);
+            Tabs.TabPages.Add(page);
+        }
+
+        private TabPage FindPage(BaseDocument document) => Tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == document);
+
+        private void ActivateTab()
+        {
+            var document = Tabs.SelectedTab?.Tag as BaseDocument;
+            if (document == null || document == m_Active) return;
+            m_Active = document;
+            DocumentActivated?.Invoke(this, new DocumentEventArgs(document));
+        }
+
+        public void SaveLayoutToXml(string xmlFile) { }
+        public void SaveLayoutToStream(Stream stream) { }
+        public void RestoreLayoutFromXml(string xmlFile) { }
+        public void RestoreLayoutFromStream(Stream stream) { }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+
+        private class DocumentCollection : List<BaseDocument>
+        {
+            public void AddRange(BaseDocument[] documents) => base.AddRange(documents);
+        }
+    }
+
+    public class LoadingIndicatorProperties
+    {
+        public int ImageToTextDistance { get; set; }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
+{
+    public class Document : BaseDocument { }
+
+    public class DocumentGroup : Component
+    {
+        public List<Document> Items { get; } = new List<Document>();
+    }
+
+    public class TabbedView : BaseView
+    {
+        public TabbedView() { }
+        public TabbedView(IContainer container) { container?.Add(this); }
+        public List<DocumentGroup> DocumentGroups { get; } = new List<DocumentGroup>();
+        protected override BaseDocument CreateDocument() => new Document();
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views.NoDocuments
+{
+    public class Document : BaseDocument { }
+}

@@ -1,0 +1,172 @@
+// Stands in for DevExpress.XtraEditors.BaseEdit and the text/button editors (DevExpress WinForms suite): a control
+// holding an EditValue, shown by a plain inner Windows Forms control, raising EditValueChanging/EditValueChanged.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
+    public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
+    public enum HotTrackSelectMode { SelectItemOnHotTrack, SelectItemOnHotTrackEx, SelectItemOnClick }
+    public enum NavigatorButtonsTextLocation { None, Begin, Center, End }
+
+    public interface IXtraResizableControl
+    {
+        Size MinSize { get; }
+        Size MaxSize { get; }
+        bool IsCaptionVisible { get; }
+        event EventHandler Changed;
+    }
+
+    [ToolboxItem(false)]
+    public class BaseEdit : Control, ISupportInitialize
+    {
+        private object m_EditValue;
+        private RepositoryItem m_Properties;
+        protected Control Inner;
+
+        public BaseEdit() { Size = new Size(100, 20); }
+
+        public event EventHandler EditValueChanged;
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler Modified;
+
+        public RepositoryItem Properties => m_Properties ?? (m_Properties = CreateRepositoryItem());
+        protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
+        public virtual string EditorTypeName => GetType().Name;
+        public object MenuManager { get; set; }
+        public object StyleController { get; set; }
+        public string ToolTip { get; set; }
+        public string ToolTipTitle { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public bool IsModified { get; set; }
+        public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
+        public override string Text { get => Properties.GetDisplayText(m_EditValue); set => EditValue = value; }
+        public BorderStyles BorderStyle { get; set; }
+        public string ErrorText { get; set; }
+
+        public virtual object EditValue
+        {
+            get => m_EditValue;
+            set
+            {
+                if (Equals(m_EditValue, value)) return;
+                if (!Properties.RaiseEditValueChanging(this, m_EditValue, value)) { ShowValue(); return; }
+                var e = new ChangingEventArgs(m_EditValue, value);
+                EditValueChanging?.Invoke(this, e);
+                if (e.Cancel) { ShowValue(); return; }
+                m_EditValue = e.NewValue;
+                IsModified = true;
+                ShowValue();
+                OnEditValueChanged();
+            }
+        }
+
+        protected virtual void OnEditValueChanged()
+        {
+            Properties.RaiseEditValueChanged(this);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            Modified?.Invoke(this, EventArgs.Empty);
+            OnTextChanged(EventArgs.Empty);
+        }
+
+        protected void SetInner(Control inner)
+        {
+            Inner = inner;
+            inner.Dock = DockStyle.Fill;
+            inner.GotFocus += (s, e) => OnGotFocus(e);
+            inner.KeyDown += (s, e) => OnKeyDown(e);
+            inner.KeyPress += (s, e) => OnKeyPress(e);
+            inner.MouseDown += (s, e) => OnMouseDown(e);
+            inner.Click += (s, e) => OnClick(e);
+            Controls.Add(inner);
+        }
+
+        protected virtual void ShowValue() { Invalidate(); }
+        public virtual void SelectAll() { }
+        public bool DoValidate() => true;
+        public void BeginInit() { }
+        public void EndInit() { ShowValue(); }
+        public void Reset() => EditValue = null;
+        public void ShowToolTip() { }
+        public void RefreshEditValue() => ShowValue();
+    }
+
+    public class TextEdit : BaseEdit
+    {
+        private readonly TextBox m_Box = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
+        public TextEdit()
+        {
+            SetInner(m_Box);
+            m_Box.Leave += (s, e) => Commit();
+            m_Box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Commit(); };
+        }
+        public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
+        protected TextBox Box => m_Box;
+        public override string Text { get => m_Box.Text; set { m_Box.Text = value; EditValue = value; } }
+        public int SelectionStart { get => m_Box.SelectionStart; set => m_Box.SelectionStart = value; }
+        public int SelectionLength { get => m_Box.SelectionLength; set => m_Box.SelectionLength = value; }
+        public override void SelectAll() => m_Box.SelectAll();
+        protected virtual void Commit() { if (m_Box.Text != Convert.ToString(EditValue)) EditValue = ParseText(m_Box.Text); }
+        protected virtual object ParseText(string text) => text;
+        protected override void ShowValue()
+        {
+            m_Box.ReadOnly = Properties.ReadOnly;
+            m_Box.PasswordChar = Properties.PasswordChar;
+            var text = Properties.GetDisplayText(EditValue);
+            if (m_Box.Text != text) m_Box.Text = text;
+        }
+    }
+
+    public class ButtonEdit : TextEdit
+    {
+        public ButtonEdit()
+        {
+            var button = new Button { Dock = DockStyle.Right, Width = 20, Text = "…" };
+            button.Click += (s, e) => { if (Properties.Buttons.Count > 0) PerformClick(Properties.Buttons[0]); };
+            Controls.Add(button);
+        }
+        public event ButtonPressedEventHandler ButtonClick;
+        public event ButtonPressedEventHandler ButtonPressed;
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemButtonEdit();
+        public void PerformClick(EditorButton button)
+        {
+            Properties.RaiseButtonPressed(this, button);
+            ButtonPressed?.Invoke(this, new ButtonPressedEventArgs(button));
+            ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
+        }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public MemoEdit() { Box.Multiline = true; Box.ScrollBars = ScrollBars.Vertical; }
+        public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
+    }
+
+    public class SpinEdit : TextEdit
+    {
+        public event SpinEventHandler Spin;
+        public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();
+        public decimal Value { get => Convert.ToDecimal(EditValue ?? 0m); set => EditValue = value; }
+        protected override object ParseText(string text) => decimal.TryParse(text, out var d) ? Clamp(d) : EditValue;
+        private decimal Clamp(decimal d) => Properties.MaxValue > Properties.MinValue ? Math.Min(Properties.MaxValue, Math.Max(Properties.MinValue, d)) : d;
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode != Keys.Up && e.KeyCode != Keys.Down) return;
+            var args = new SpinEventArgs(e.KeyCode == Keys.Up);
+            Spin?.Invoke(this, args);
+            if (!args.Handled) Value = Clamp(Value + (args.IsSpinUp ? Properties.Increment : -Properties.Increment));
+        }
+    }
+}

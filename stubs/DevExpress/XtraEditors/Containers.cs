@@ -1,0 +1,185 @@
+// Stands in for the DevExpress.XtraEditors forms, panels, labels, buttons and list boxes (DevExpress WinForms suite),
+// built on their plain Windows Forms counterparts.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    public class XtraForm : Form
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        public bool AllowFormSkin { get; set; }
+        public string HtmlText { get; set; }
+    }
+
+    public class XtraUserControl : UserControl
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+    }
+
+    public class XtraScrollableControl : ScrollableControl
+    {
+        public XtraScrollableControl() { AutoScroll = true; }
+        public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool FireScrollEventOnMouseWheel { get; set; }
+    }
+
+    public class PanelControl : Panel
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public new BorderStyles BorderStyle { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        public bool ShowCaption { get; set; }
+    }
+
+    public class GroupControl : PanelControl
+    {
+        public GroupControl() { Padding = new Padding(2, 20, 2, 2); }
+        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+        public Locations CaptionLocation { get; set; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
+            TextRenderer.DrawText(e.Graphics, Text, Font, new Point(4, 3), ForeColor);
+        }
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
+    }
+
+    public class LabelControl : Label
+    {
+        public LabelControl() { AutoSize = true; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public LabelAutoSizeMode AutoSizeMode { get; set; }
+        public bool LineVisible { get; set; }
+        public object StyleController { get; set; }
+        public bool AllowHtmlString { get; set; }
+        public string ToolTip { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public string ToolTipTitle { get; set; }
+    }
+
+    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+
+    public class SimpleButton : Button
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public object StyleController { get; set; }
+        public string ToolTip { get; set; }
+        public bool AllowFocus { get; set; } = true;
+        public new ImageLocation ImageLocation { get; set; }
+    }
+
+    public class VScrollBar : System.Windows.Forms.VScrollBar { }
+    public class HScrollBar : System.Windows.Forms.HScrollBar { }
+
+    public class SplitGroupPanel : Panel
+    {
+        public bool ShowCaption { get; set; }
+    }
+
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
+
+    public class SplitContainerControl : Control
+    {
+        private readonly SplitContainer m_Split = new SplitContainer { Dock = DockStyle.Fill };
+        public SplitContainerControl()
+        {
+            Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
+            Panel2 = new SplitGroupPanel { Dock = DockStyle.Fill };
+            m_Split.Panel1.Controls.Add(Panel1);
+            m_Split.Panel2.Controls.Add(Panel2);
+            Controls.Add(m_Split);
+        }
+        public SplitGroupPanel Panel1 { get; }
+        public SplitGroupPanel Panel2 { get; }
+        public bool Horizontal { get => m_Split.Orientation == Orientation.Vertical; set => m_Split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        public int SplitterPosition { get => m_Split.SplitterDistance; set { if (value > 0) try { m_Split.SplitterDistance = value; } catch (InvalidOperationException) { } } }
+        public SplitFixedPanel FixedPanel { get; set; }
+        public bool IsSplitterFixed { get => m_Split.IsSplitterFixed; set => m_Split.IsSplitterFixed = value; }
+        public bool Collapsed { get => m_Split.Panel2Collapsed; set => m_Split.Panel2Collapsed = value; }
+        public event EventHandler SplitterPositionChanged { add => m_Split.SplitterMoved += (s, e) => value(s, e); remove { } }
+    }
+
+    public class ListBoxControl : ListBox
+    {
+        public new BorderStyles BorderStyle { get; set; }
+        public object StyleController { get; set; }
+        public bool HotTrackItems { get; set; }
+        public HotTrackSelectMode HotTrackSelectMode { get; set; }
+        public bool HighlightedItemStyle { get; set; }
+        public bool ShowFocusRect { get; set; }
+    }
+
+    public class ImageListBoxControl : ListBoxControl
+    {
+        public object ImageList { get; set; }
+    }
+
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
+        public CheckedListBoxControl()
+        {
+            base.ItemCheck += (s, e) => BeginInvokeSafe(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, GetItemCheckState(e.Index))));
+        }
+        private void BeginInvokeSafe(Action action) { if (IsHandleCreated) BeginInvoke(action); else action(); }
+        public new BorderStyles BorderStyle { get; set; }
+        public bool HighlightedItemStyle { get; set; }
+        public bool ShowFocusRect { get; set; }
+        public new CheckedListBoxItemCollection Items => new CheckedListBoxItemCollection(this);
+        public object StyleController { get; set; }
+    }
+
+    public class CheckedListBoxItemCollection
+    {
+        private readonly CheckedListBox m_Box;
+        internal CheckedListBoxItemCollection(CheckedListBox box) { m_Box = box; }
+        public int Count => m_Box.Items.Count;
+        public CheckedListBoxItem this[int index] => (CheckedListBoxItem)m_Box.Items[index];
+        public void Add(object value) => Add(value as CheckedListBoxItem ?? new CheckedListBoxItem(value));
+        public void Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
+        public void Add(CheckedListBoxItem item) => m_Box.Items.Add(item, item.CheckState);
+        public void AddRange(CheckedListBoxItem[] items) { foreach (var i in items) Add(i); }
+        public void Clear() => m_Box.Items.Clear();
+        public IEnumerator<CheckedListBoxItem> GetEnumerator() => m_Box.Items.Cast<CheckedListBoxItem>().GetEnumerator();
+    }
+
+    public static class XtraMessageBox
+    {
+        public static DialogResult Show(string text) => MessageBox.Show(text);
+        public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(IWin32Window owner, string text) => MessageBox.Show(owner, text);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
+    }
+
+    public class StyleController : Component
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+    }
+}
+
+namespace DevExpress.XtraEditors.DXErrorProvider
+{
+    public enum ErrorType { None, Default, Information, Warning, Critical, User1 }
+
+    public class DXErrorProvider : ErrorProvider
+    {
+        public DXErrorProvider() { }
+        public DXErrorProvider(IContainer container) : base(container) { }
+        public void SetError(Control control, string text, ErrorType type) => SetError(control, text);
+        public void ClearErrors() => Clear();
+        public bool HasErrors { get; set; }
+    }
+}
