@@ -1,0 +1,472 @@
+// Stands in for DevExpress.XtraTreeList.TreeList (DevExpress WinForms suite): a tree of nodes, filled from a data
+// source (key/parent fields or virtual data) or by code, shown by a plain TreeView and raising focus/expand/check events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.ViewInfo;
+
+namespace DevExpress.XtraTreeList.Columns
+{
+    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowSort { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowInExpressionEditor { get; set; } = true; }
+
+    public class TreeListColumn : Component
+    {
+        public string Name { get; set; }
+        public string FieldName { get; set; } = "";
+        public string Caption { get; set; }
+        public bool Visible { get; set; }
+        public int VisibleIndex { get; set; } = -1;
+        public int Width { get; set; } = 75;
+        public int MinWidth { get; set; }
+        public int AbsoluteIndex { get; internal set; }
+        public RepositoryItem ColumnEdit { get; set; }
+        public Type ColumnType { get; set; }
+        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public FormatInfo Format { get; } = new FormatInfo();
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+        public int SortIndex { get; set; } = -1;
+        public TreeList TreeList { get; internal set; }
+        public object Tag { get; set; }
+        public void BestFit() { }
+    }
+
+    public class TreeListColumnCollection : List<TreeListColumn>
+    {
+        private readonly TreeList m_TreeList;
+        internal TreeListColumnCollection(TreeList treeList) { m_TreeList = treeList; }
+        public new void Add(TreeListColumn column) { column.TreeList = m_TreeList; column.AbsoluteIndex = Count; base.Add(column); }
+        public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
+        public new void AddRange(IEnumerable<TreeListColumn> columns) { foreach (var c in columns) Add(c); }
+        public TreeListColumn AddField(string fieldName) { var c = new TreeListColumn { FieldName = fieldName, Visible = true }; Add(c); return c; }
+        public TreeListColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName || c.Name == fieldName);
+        public TreeListColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
+        public TreeListColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
+    }
+}
+
+namespace DevExpress.XtraTreeList
+{
+    public enum HitInfoType { None, Cell, Button, SelectImage, StateImage, Column, Row, RowIndicator, Empty, NodeCheckBox }
+
+    public class TreeListHitInfo
+    {
+        public TreeListNode Node { get; internal set; }
+        public TreeListColumn Column { get; internal set; }
+        public HitInfoType HitInfoType { get; internal set; }
+        public Point MousePoint { get; internal set; }
+        public bool InRow => Node != null;
+        public bool InRowCell => Node != null;
+    }
+
+    public class TreeListSelection : List<TreeListNode>
+    {
+        public new void Add(TreeListNode node) { if (!Contains(node)) base.Add(node); }
+        public void Set(TreeListNode node) { Clear(); if (node != null) Add(node); }
+        public void SelectAll() { }
+        public void UnselectAll() => Clear();
+    }
+
+    public class TreeList : Control, ISupportInitialize
+    {
+        public interface IVirtualTreeListData
+        {
+            void VirtualTreeGetChildNodes(VirtualTreeGetChildNodesInfo info);
+            void VirtualTreeGetCellValue(VirtualTreeGetCellValueInfo info);
+            void VirtualTreeSetCellValue(VirtualTreeSetCellValueInfo info);
+        }
+
+        private readonly TreeView m_View = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
+        private readonly Dictionary<TreeListNode, object> m_Records = new Dictionary<TreeListNode, object>();
+        private object m_DataSource;
+        private TreeListNode m_Focused;
+        private int m_NextId;
+        private int m_UpdateCount;
+        private TreeListViewInfo m_ViewInfo;
+
+        public TreeList()
+        {
+            Nodes = new TreeListNodes(this, null);
+            Columns = new TreeListColumnCollection(this);
+            NodesIterator = new TreeListNodesIterator(this);
+            Controls.Add(m_View);
+            m_View.AfterSelect += (s, e) => FocusedNode = e.Node?.Tag as TreeListNode;
+            m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
+            m_View.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
+            m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) SetNodeCheckState(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked, true); };
+            m_View.KeyDown += (s, e) => OnKeyDown(e);
+            m_View.KeyPress += (s, e) => OnKeyPress(e);
+            m_View.MouseDown += (s, e) => OnMouseDown(e);
+            m_View.MouseUp += (s, e) => OnMouseUp(e);
+            m_View.MouseClick += (s, e) => OnMouseClick(e);
+            m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
+            m_View.MouseMove += (s, e) => OnMouseMove(e);
+            m_View.Click += (s, e) => OnClick(e);
+            m_View.ItemDrag += (s, e) => { if (e.Item is TreeNode t && t.Tag is TreeListNode n) DoDragDrop(n, DragDropEffects.All); };
+        }
+
+        public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event NodeEventHandler AfterExpand;
+        public event NodeEventHandler AfterCollapse;
+        public event BeforeCollapseEventHandler BeforeCollapse;
+        public event NodeEventHandler AfterFocusNode;
+        public event CheckNodeEventHandler BeforeCheckNode;
+        public event NodeEventHandler AfterCheckNode;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event CellValueChangedEventHandler CellValueChanging;
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEditForEditing;
+        public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
+        public event GetSelectImageEventHandler GetSelectImage;
+        public event GetSelectImageEventHandler GetStateImage;
+        public event GetPreviewTextEventHandler GetPreviewText;
+        public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
+        public event CustomDrawNodeCheckBoxEventHandler CustomDrawNodeCheckBox;
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event CalcNodeDragImageIndexEventHandler CalcNodeDragImageIndex;
+        public event CompareNodeValuesEventHandler CompareNodeValues;
+        public event NodeChangedEventHandler NodeChanged;
+        public event BeforeDragNodeEventHandler BeforeDragNode;
+        public event CancelEventHandler ShowingEditor;
+        public event EventHandler ShownEditor;
+        public event EventHandler HiddenEditor;
+        public event DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler ValidatingEditor;
+        public event EventHandler SelectionChanged;
+        public event EventHandler TopVisibleNodeIndexChanged;
+        public event EventHandler LayoutUpdated;
+        public event EventHandler VirtualTreeGetChildNodes;
+
+        public TreeListNodes Nodes { get; }
+        public TreeListColumnCollection Columns { get; }
+        public TreeListNodesIterator NodesIterator { get; }
+        public TreeListSelection Selection { get; } = new TreeListSelection();
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public List<object> FormatConditions { get; } = new List<object>();
+        public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
+        public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
+        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsFind OptionsFind { get; } = new TreeListOptionsFind();
+        public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
+        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
+        public TreeListOptionsLayout OptionsLayout { get; } = new TreeListOptionsLayout();
+        public TreeListOptionsNavigation OptionsNavigation { get; } = new TreeListOptionsNavigation();
+        public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        public string KeyFieldName { get; set; } = "ID";
+        public string ParentFieldName { get; set; } = "ParentID";
+        public string ImageIndexFieldName { get; set; } = "ImageIndex";
+        public object RootValue { get; set; } = 0;
+        public object SelectImageList { get; set; }
+        public object StateImageList { get; set; }
+        public object ColumnsImageList { get; set; }
+        public Rectangle CustomizationFormBounds { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public TreeListColumn FocusedColumn { get; set; }
+        public TreeListState State => TreeListState.Regular;
+        public int LeftCoord { get; set; }
+        public object MenuManager { get; set; }
+        public bool IsFindPanelVisible => false;
+        public bool HasFocus => ContainsFocus;
+        public TreeListViewInfo ViewInfo => m_ViewInfo ?? (m_ViewInfo = CreateViewInfo());
+        public object Painter => null;
+        protected virtual TreeListViewInfo CreateViewInfo() => new TreeListViewInfo(this);
+
+        public object DataSource
+        {
+            get => m_DataSource;
+            set { m_DataSource = value; RefreshDataSource(); }
+        }
+
+        public TreeListNode FocusedNode
+        {
+            get => m_Focused;
+            set
+            {
+                if (m_Focused == value) return;
+                var old = m_Focused;
+                m_Focused = value;
+                if (!OptionsSelection.MultiSelect || value == null) Selection.Set(value); else Selection.Add(value);
+                var view = FindView(value);
+                if (view != null && m_View.SelectedNode != view) m_View.SelectedNode = view;
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+                AfterFocusNode?.Invoke(this, new NodeEventArgs(value));
+                SelectionChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
+        public void BeginInit() => m_UpdateCount++;
+        public void EndInit() { if (--m_UpdateCount <= 0) { m_UpdateCount = 0; Rebuild(); } }
+        public void BeginUpdate() => m_UpdateCount++;
+        public void EndUpdate() { if (--m_UpdateCount <= 0) { m_UpdateCount = 0; Rebuild(); } }
+        public void BeginUnboundLoad() => BeginUpdate();
+        public void EndUnboundLoad() => EndUpdate();
+        public void ForceInitialize() => Rebuild();
+        public void LayoutChanged() => Rebuild();
+        public void RefreshNode(TreeListNode node) { var v = FindView(node); if (v != null) UpdateView(v, node); }
+        public void InvalidateNode(TreeListNode node) => RefreshNode(node);
+        public void InvalidateNodes() => Rebuild();
+        public void ExpandAll() { foreach (var n in GetAllNodes()) n.Expanded = true; }
+        public void CollapseAll() { foreach (var n in GetAllNodes()) n.Expanded = false; }
+        public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
+        public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
+        public void ExpandParentNode(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
+        public void ShowEditor() { }
+        public void CloseEditor() { }
+        public void PostEditor() { }
+        public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
+        public void BestFitColumns() { }
+        public void ShowFindPanel() { }
+        public void HideFindPanel() { }
+        public void Print() { }
+        public void ShowPrintPreview() { }
+        public void SelectNode(TreeListNode node) => Selection.Add(node);
+        public void UnselectNode(TreeListNode node) => Selection.Remove(node);
+
+        public List<TreeListNode> GetAllNodes() { var list = new List<TreeListNode>(); Collect(Nodes, list); return list; }
+        public List<TreeListNode> GetAllCheckedNodes() => GetAllNodes().Where(n => n.Checked).ToList();
+        public List<TreeListNode> GetNodeList() => GetAllNodes();
+        private static void Collect(TreeListNodes nodes, List<TreeListNode> list) { foreach (var n in nodes) { list.Add(n); Collect(n.Nodes, list); } }
+        public TreeListNode FindNodeByID(int id) => GetAllNodes().FirstOrDefault(n => n.Id == id);
+        public TreeListNode FindNodeByKeyID(object key) => GetAllNodes().FirstOrDefault(n => Equals(GetNodeValue(n, KeyFieldName), key));
+        public TreeListNode FindNodeByFieldValue(string fieldName, object value) => GetAllNodes().FirstOrDefault(n => Equals(GetNodeValue(n, fieldName), value));
+        public TreeListNode GetNodeByVisibleIndex(int index) => VisibleNodes().ElementAtOrDefault(index);
+        public int GetVisibleIndexByNode(TreeListNode node) => VisibleNodes().ToList().IndexOf(node);
+        private IEnumerable<TreeListNode> VisibleNodes() { var list = new List<TreeListNode>(); Visible(Nodes, list); return list; }
+        private static void Visible(TreeListNodes nodes, List<TreeListNode> list) { foreach (var n in nodes) { list.Add(n); if (n.Expanded) Visible(n.Nodes, list); } }
+        public object GetDataRecordByNode(TreeListNode node) => node != null && m_Records.TryGetValue(node, out var r) ? r : null;
+        public TreeListNode GetNodeByDataRecord(object record) => m_Records.FirstOrDefault(p => ReferenceEquals(p.Value, record)).Key;
+
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode) => AppendNode(nodeData, parentNode, null);
+        public TreeListNode AppendNode(object nodeData, int parentNodeId) => AppendNode(nodeData, FindNodeByID(parentNodeId), null);
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag)
+        {
+            var node = new TreeListNode(m_NextId++, this, parentNode) { Tag = tag };
+            if (nodeData is object[] values) for (int i = 0; i < values.Length && i < Columns.Count; i++) node.Values[Columns[i].FieldName] = values[i];
+            else if (nodeData != null) m_Records[node] = nodeData;
+            (parentNode?.Nodes ?? Nodes).AddNode(node);
+            NodeChanged?.Invoke(this, new NodeChangedEventArgs(node, NodeChangeTypeEnum.Add));
+            if (m_UpdateCount == 0) Rebuild();
+            return node;
+        }
+
+        public void DeleteNode(TreeListNode node)
+        {
+            if (node == null) return;
+            node.Owner.RemoveNode(node);
+            m_Records.Remove(node);
+            Selection.Remove(node);
+            if (m_Focused == node || m_Focused != null && m_Focused.HasAsParent(node)) FocusedNode = null;
+            NodeChanged?.Invoke(this, new NodeChangedEventArgs(node, NodeChangeTypeEnum.Remove));
+            if (m_UpdateCount == 0) Rebuild();
+        }
+
+        public void MoveNode(TreeListNode node, TreeListNode newParent)
+        {
+            node.Owner.RemoveNode(node);
+            node.ParentNode = newParent;
+            (newParent?.Nodes ?? Nodes).AddNode(node);
+            Rebuild();
+        }
+
+        public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);
+        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
+        {
+            var e = new CheckNodeEventArgs(node, node.CheckState, state);
+            BeforeCheckNode?.Invoke(this, e);
+            if (!e.CanCheck) { RefreshNode(node); return; }
+            node.CheckState = e.State;
+            if (recursive || OptionsBehavior.AllowRecursiveNodeChecking) foreach (var child in node.Nodes) child.CheckState = e.State;
+            AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        public object GetNodeValue(TreeListNode node, object column)
+        {
+            var col = column as TreeListColumn ?? (column is int i && i < Columns.Count ? Columns[i] : Columns[Convert.ToString(column)]);
+            var field = col?.FieldName ?? Convert.ToString(column);
+            if (m_DataSource is IVirtualTreeListData && m_Records.TryGetValue(node, out var vrec) && col != null)
+            {
+                var info = new VirtualTreeGetCellValueInfo(vrec, col);
+                ((IVirtualTreeListData)vrec).VirtualTreeGetCellValue(info);
+                return info.CellData;
+            }
+            if (m_Records.TryGetValue(node, out var record) && record != null)
+            {
+                if (record is IVirtualTreeListData v && col != null) { var info = new VirtualTreeGetCellValueInfo(record, col); v.VirtualTreeGetCellValue(info); return info.CellData; }
+                var prop = TypeDescriptor.GetProperties(record)[field];
+                if (prop != null) return prop.GetValue(record);
+            }
+            return node.Values.TryGetValue(field, out var value) ? value : null;
+        }
+
+        public void SetNodeValue(TreeListNode node, object column, object value)
+        {
+            var col = column as TreeListColumn ?? Columns[Convert.ToString(column)];
+            var field = col?.FieldName ?? Convert.ToString(column);
+            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(col, node, value));
+            if (m_Records.TryGetValue(node, out var record) && record is IVirtualTreeListData v && col != null)
+                v.VirtualTreeSetCellValue(new VirtualTreeSetCellValueInfo(record, col, GetNodeValue(node, col), value));
+            else if (record != null && TypeDescriptor.GetProperties(record)[field] is PropertyDescriptor prop && !prop.IsReadOnly) prop.SetValue(record, value);
+            else node.Values[field] = value;
+            RefreshNode(node);
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(col, node, value));
+        }
+
+        public TreeListHitInfo CalcHitInfo(Point pt)
+        {
+            var view = m_View.GetNodeAt(pt);
+            return new TreeListHitInfo { Node = view?.Tag as TreeListNode, MousePoint = pt, HitInfoType = view == null ? HitInfoType.Empty : HitInfoType.Cell, Column = Columns.FirstOrDefault(c => c.Visible) };
+        }
+
+        public void RefreshDataSource()
+        {
+            if (m_DataSource == null) { Rebuild(); return; }
+            var focusedRecord = GetDataRecordByNode(m_Focused);
+            foreach (var n in Nodes.ToList()) Nodes.RemoveNode(n);
+            m_Records.Clear();
+            if (m_DataSource is IVirtualTreeListData virtualRoot) LoadVirtual(virtualRoot, null);
+            else LoadList();
+            Rebuild();
+            if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
+        }
+
+        private void LoadVirtual(object record, TreeListNode parent)
+        {
+            var info = new VirtualTreeGetChildNodesInfo(record);
+            (record as IVirtualTreeListData)?.VirtualTreeGetChildNodes(info);
+            if (info.Children == null) return;
+            foreach (var child in info.Children)
+            {
+                var node = new TreeListNode(m_NextId++, this, parent);
+                m_Records[node] = child;
+                (parent?.Nodes ?? Nodes).AddNode(node);
+                LoadVirtual(child, node);
+            }
+        }
+
+        private void LoadList()
+        {
+            var list = m_DataSource as IList ?? (m_DataSource as IListSource)?.GetList();
+            if (list == null) return;
+            var byKey = new Dictionary<object, TreeListNode>();
+            var pending = new List<KeyValuePair<TreeListNode, object>>();
+            foreach (var record in list)
+            {
+                var props = TypeDescriptor.GetProperties(record);
+                var key = props[KeyFieldName]?.GetValue(record);
+                var parentKey = props[ParentFieldName]?.GetValue(record);
+                var node = new TreeListNode(m_NextId++, this, null);
+                m_Records[node] = record;
+                if (key != null && !byKey.ContainsKey(key)) byKey[key] = node;
+                pending.Add(new KeyValuePair<TreeListNode, object>(node, parentKey));
+            }
+            foreach (var p in pending)
+            {
+                if (p.Value != null && byKey.TryGetValue(p.Value, out var parent) && parent != p.Key) { p.Key.ParentNode = parent; parent.Nodes.AddNode(p.Key); }
+                else Nodes.AddNode(p.Key);
+            }
+        }
+
+        internal void OnNodeExpandedChanged(TreeListNode node)
+        {
+            if (!node.Expanded)
+            {
+                var e = new BeforeCollapseEventArgs(node);
+                BeforeCollapse?.Invoke(this, e);
+            }
+            var view = FindView(node);
+            if (view != null) { if (node.Expanded && !view.IsExpanded) view.Expand(); else if (!node.Expanded && view.IsExpanded) view.Collapse(); }
+            if (node.Expanded) RaiseAfterExpand(node); else RaiseAfterCollapse(node);
+        }
+
+        protected virtual void RaiseAfterExpand(TreeListNode node) => AfterExpand?.Invoke(this, new NodeEventArgs(node));
+        protected virtual void RaiseAfterCollapse(TreeListNode node) => AfterCollapse?.Invoke(this, new NodeEventArgs(node));
+
+        private string GetText(TreeListNode node)
+        {
+            var column = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault() ?? Columns.FirstOrDefault();
+            var value = column != null ? GetNodeValue(node, column) : GetDataRecordByNode(node);
+            return column?.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : Convert.ToString(value ?? node.Tag);
+        }
+
+        private void UpdateView(TreeNode view, TreeListNode node)
+        {
+            view.Text = GetText(node);
+            view.Checked = node.Checked;
+            var e = new GetSelectImageEventArgs(node, node == m_Focused) { NodeImageIndex = node.SelectImageIndex >= 0 ? node.SelectImageIndex : node.ImageIndex };
+            GetSelectImage?.Invoke(this, e);
+            if (e.NodeImageIndex >= 0) { view.ImageIndex = e.NodeImageIndex; view.SelectedImageIndex = e.NodeImageIndex; }
+        }
+
+        private TreeNode FindView(TreeListNode node)
+        {
+            if (node == null) return null;
+            var owner = node.ParentNode == null ? m_View.Nodes : FindView(node.ParentNode)?.Nodes;
+            return owner?.Cast<TreeNode>().FirstOrDefault(t => t.Tag == node);
+        }
+
+        private void Rebuild()
+        {
+            if (m_UpdateCount > 0) return;
+            m_View.CheckBoxes = OptionsView.ShowCheckBoxes;
+            m_View.ShowLines = OptionsView.ShowHorzLines;
+            m_View.ShowRootLines = OptionsView.ShowRoot;
+            m_View.ShowPlusMinus = OptionsView.ShowButtons;
+            m_View.ImageList = SelectImageList as ImageList ?? (SelectImageList is DevExpress.Utils.ImageCollection ic ? (ImageList)ic : null);
+            m_View.BeginUpdate();
+            m_View.Nodes.Clear();
+            Fill(Nodes, m_View.Nodes);
+            m_View.EndUpdate();
+            var focused = FindView(m_Focused);
+            if (focused != null) m_View.SelectedNode = focused;
+            LayoutUpdated?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Fill(TreeListNodes nodes, TreeNodeCollection target)
+        {
+            foreach (var node in nodes)
+            {
+                if (!node.Visible) continue;
+                var view = new TreeNode { Tag = node };
+                UpdateView(view, node);
+                target.Add(view);
+                Fill(node.Nodes, view.Nodes);
+                if (node.Expanded) view.Expand();
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraTreeList.ViewInfo
+{
+    public class RowInfo
+    {
+        public TreeListNode Node { get; set; }
+        public Rectangle Bounds { get; set; }
+        public Rectangle DataBounds { get; set; }
+        public int Level { get; set; }
+    }
+
+    public class TreeListViewInfo
+    {
+        public TreeListViewInfo(TreeList treeList) { TreeList = treeList; }
+        public TreeList TreeList { get; }
+        public List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
+        public int RowHeight { get; set; } = 18;
+        protected virtual Point GetDataBoundsLocation(TreeListNode node, int top) => new Point(0, top);
+        protected virtual void CalcRowIndentInfo(RowInfo ri) { }
+    }
+}
