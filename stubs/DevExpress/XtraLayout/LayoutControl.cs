@@ -1,0 +1,143 @@
+// Stands in for DevExpress.XtraLayout (LayoutControl and its items) of the DevExpress WinForms suite: the controls keep
+// the places the designer gives them; items carry the layout settings and hide their control when made invisible.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraLayout.Utils;
+
+namespace DevExpress.XtraLayout.Utils
+{
+    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+
+    public struct Padding
+    {
+        public Padding(int all) : this(all, all, all, all) { }
+        public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
+        public int Left { get; set; }
+        public int Right { get; set; }
+        public int Top { get; set; }
+        public int Bottom { get; set; }
+        public int All { get => Left; set { Left = Right = Top = Bottom = value; } }
+    }
+}
+
+namespace DevExpress.XtraLayout
+{
+    public enum SizeConstraintsType { Default, SupportHorzAlignment, SupportVertAlignment, Custom }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize, UseDefaultSettings }
+    public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, AutoSize, CustomSize }
+    public enum SplitterItemResizeMode { Default, OnlyParent, AllSiblings }
+
+    public class OptionsItemText { public int TextToControlDistance { get; set; } public TextAlignModeGroup TextAlignMode { get; set; } }
+    public class OptionsPrintBase { public bool AllowPrint { get; set; } = true; public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
+    public class OptionsCustomizationForm { public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
+    public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool DrawItemBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } }
+
+    public class BaseLayoutItem : Component
+    {
+        private LayoutVisibility m_Visibility;
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public string CustomizationFormText { get; set; }
+        public Point Location { get; set; }
+        public Size Size { get; set; }
+        public Size MinSize { get; set; }
+        public Size MaxSize { get; set; }
+        public Size TextSize { get; set; }
+        public bool TextVisible { get; set; } = true;
+        public Locations TextLocation { get; set; }
+        public int TextToControlDistance { get; set; }
+        public DevExpress.XtraLayout.Utils.Padding Padding { get; set; }
+        public DevExpress.XtraLayout.Utils.Padding Spacing { get; set; }
+        public SizeConstraintsType SizeConstraintsType { get; set; }
+        public bool AllowHotTrack { get; set; } = true;
+        public bool TrimClientAreaToControl { get; set; }
+        public int BestFitWeight { get; set; } = 100;
+        public int ImageToTextDistance { get; set; }
+        public object Tag { get; set; }
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+        public OptionsPrintBase OptionsPrint { get; } = new OptionsPrintBase();
+        public LayoutControlGroup Parent { get; internal set; }
+        public LayoutVisibility Visibility { get => m_Visibility; set { m_Visibility = value; OnVisibilityChanged(); } }
+        public bool IsHidden => m_Visibility == LayoutVisibility.Never;
+        protected virtual void OnVisibilityChanged() { }
+        public void BestFit() { }
+    }
+
+    public class LayoutControlItem : BaseLayoutItem
+    {
+        private Control m_Control;
+        public LayoutControlItem() { }
+        public LayoutControlItem(LayoutControl layout, Control control) { Control = control; layout?.Root.Items.Add(this); }
+        public Control Control { get => m_Control; set { m_Control = value; OnVisibilityChanged(); } }
+        public ContentAlignment ControlAlignment { get; set; }
+        public TextAlignModeItem TextAlignMode { get; set; }
+        public Image Image { get; set; }
+        protected override void OnVisibilityChanged() { if (m_Control != null) m_Control.Visible = !IsHidden; }
+    }
+
+    public class EmptySpaceItem : BaseLayoutItem { }
+    public class SimpleSeparator : BaseLayoutItem { }
+    public class SimpleLabelItem : BaseLayoutItem { }
+    public class SplitterItem : BaseLayoutItem { public SplitterItemResizeMode ResizeMode { get; set; } }
+
+    public class LayoutItemCollection : List<BaseLayoutItem>
+    {
+        private readonly LayoutControlGroup m_Owner;
+        internal LayoutItemCollection(LayoutControlGroup owner) { m_Owner = owner; }
+        public new void Add(BaseLayoutItem item) { item.Parent = m_Owner; base.Add(item); }
+        public new void AddRange(IEnumerable<BaseLayoutItem> items) { foreach (var i in items) Add(i); }
+        public BaseLayoutItem this[string name] => Find(i => i.Name == name);
+    }
+
+    public class LayoutControlGroup : BaseLayoutItem
+    {
+        private bool m_Expanded = true;
+        public LayoutControlGroup() { Items = new LayoutItemCollection(this); }
+        public event EventHandler Click;
+        public LayoutItemCollection Items { get; }
+        public int CaptionImageIndex { get; set; } = -1;
+        public Image CaptionImage { get; set; }
+        public DevExpress.XtraLayout.Utils.Padding CaptionImagePadding { get; set; }
+        public bool EnableIndentsWithoutBorders { get; set; }
+        public DevExpress.Utils.Controls.ExpandButtonMode ExpandButtonMode { get; set; }
+        public bool ExpandButtonVisible { get; set; }
+        public bool ExpandOnDoubleClick { get; set; }
+        public bool GroupBordersVisible { get; set; } = true;
+        public GroupElementLocation HeaderButtonsLocation { get; set; }
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceTabPage { get; } = new AppearanceObject();
+        public bool Expanded { get => m_Expanded; set { m_Expanded = value; foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = value && !ci.IsHidden; } }
+        public LayoutControlItem AddItem(string text, Control control) { var item = new LayoutControlItem { Text = text, Control = control }; Items.Add(item); return item; }
+        public LayoutControlGroup AddGroup(string text) { var g = new LayoutControlGroup { Text = text }; Items.Add(g); return g; }
+        protected override void OnVisibilityChanged() { if (Items != null) foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = !IsHidden && !ci.IsHidden; }
+        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
+    }
+
+    public class LayoutControl : ContainerControl, ISupportInitialize
+    {
+        public LayoutControl() { Root = new LayoutControlGroup { Name = "Root", GroupBordersVisible = false }; AutoScroll = true; }
+        public LayoutControlGroup Root { get; set; }
+        public bool AllowCustomization { get; set; }
+        public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
+        public OptionsView OptionsView { get; } = new OptionsView();
+        public OptionsPrintBase OptionsPrint { get; } = new OptionsPrintBase();
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public object Images { get; set; }
+        public object MenuManager { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public void BeginUpdate() { SuspendLayout(); }
+        public void EndUpdate() { ResumeLayout(); }
+        public void BestFit() { }
+        public void SaveLayoutToStream(Stream stream) { }
+        public void RestoreLayoutFromStream(Stream stream) { }
+        public void SaveLayoutToXml(string xmlFile) { }
+        public void RestoreLayoutFromXml(string xmlFile) { }
+    }
+}
