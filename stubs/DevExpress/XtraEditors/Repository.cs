@@ -211,7 +211,7 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
     {
-        public object View { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.GridView View { get; set; } = new DevExpress.XtraGrid.Views.Grid.GridView();
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem

@@ -1,0 +1,207 @@
+// Stands in for DevExpress.XtraGrid.GridControl (DevExpress WinForms suite): holds the data source and views and shows
+// the main view's rows and visible columns in a read-only DataGridView.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid
+{
+    public class ControlNavigator : Control
+    {
+        public bool AllowHtmlTextInToolTip { get; set; }
+        public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
+        public string ToolTip { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public string ToolTipTitle { get; set; }
+    }
+
+    public class GridControl : Control, ISupportInitialize
+    {
+        public const int InvalidRowHandle = int.MinValue + 1;
+        public const int AutoFilterRowHandle = int.MinValue + 2;
+        public const int NewItemRowHandle = int.MinValue + 3;
+        private readonly DataGridView m_Grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoGenerateColumns = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        private object m_DataSource;
+        private BaseView m_MainView;
+        private int m_Init;
+        private bool m_Filling;
+
+        public GridControl()
+        {
+            Controls.Add(m_Grid);
+            m_Grid.VirtualMode = true;
+            m_Grid.CellValueNeeded += (s, e) => { if (m_MainView is ColumnView v && e.ColumnIndex < v.VisibleColumns.Count) e.Value = v.GetRowCellDisplayText(e.RowIndex, v.VisibleColumns[e.ColumnIndex]); };
+            m_Grid.CellFormatting += (s, e) =>
+            {
+                if (!(m_MainView is GridView v) || e.RowIndex < 0 || e.ColumnIndex >= v.VisibleColumns.Count) return;
+                var appearance = new AppearanceObject();
+                v.RaiseCellStyle(e.RowIndex, v.VisibleColumns[e.ColumnIndex], appearance);
+                if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;
+                if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
+            };
+            m_Grid.SelectionChanged += (s, e) =>
+            {
+                if (m_Filling || !(m_MainView is ColumnView v)) return;
+                v.RaiseSelection(m_Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                v.FocusedRowHandle = m_Grid.CurrentRow?.Index ?? InvalidRowHandle;
+            };
+            m_Grid.CellDoubleClick += (s, e) => (m_MainView as GridView)?.RaiseDoubleClick();
+            m_Grid.MouseDown += (s, e) => OnMouseDown(e);
+            m_Grid.MouseUp += (s, e) => { OnMouseUp(e); if (e.Button == MouseButtons.Right) (m_MainView as GridView)?.RaisePopupMenu(e.Location); };
+            m_Grid.MouseClick += (s, e) => OnMouseClick(e);
+            m_Grid.MouseMove += (s, e) => OnMouseMove(e);
+            m_Grid.KeyDown += (s, e) => OnKeyDown(e);
+            m_Grid.DoubleClick += (s, e) => OnDoubleClick(e);
+            m_Grid.Click += (s, e) => OnClick(e);
+        }
+
+        public List<BaseView> ViewCollection { get; } = new ViewList();
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public GridLevelNode LevelTree { get; } = new GridLevelNode();
+        public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+        public bool UseEmbeddedNavigator { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public object MenuManager { get; set; }
+        public bool AllowRestoreSelectionAndFocusedRow { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        public string DataMember { get; set; }
+        public BaseView DefaultView => m_MainView;
+        public BaseView FocusedView { get => m_MainView; set { } }
+
+        public BaseView MainView
+        {
+            get => m_MainView;
+            set { m_MainView = value; if (value != null) { value.GridControl = this; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); } Fill(); }
+        }
+
+        public object DataSource
+        {
+            get => m_DataSource;
+            set { m_DataSource = value; if (m_DataSource is IBindingList b) b.ListChanged += (s, e) => Fill(); Fill(); }
+        }
+
+        public void BeginInit() => m_Init++;
+        public void EndInit() { if (--m_Init <= 0) { m_Init = 0; Fill(); } }
+        public void BeginUpdate() => m_Init++;
+        public void EndUpdate() => EndInit();
+        public void RefreshDataSource() => Fill();
+        public void ForceInitialize() => Fill();
+        public BaseView GetViewAt(Point pt) => m_MainView;
+        public int[] GetSelectedRows() => (m_MainView as ColumnView)?.GetSelectedRows() ?? new int[0];
+        public void ShowPrintPreview() { }
+        public void Print() { }
+        public void ExportToXlsx(string path) { }
+        public void ExportToCsv(string path) { }
+
+        internal IList GetList()
+        {
+            var source = m_DataSource is BindingSource bs ? bs.List : m_DataSource as IList ?? (m_DataSource as IListSource)?.GetList() ?? (m_DataSource as IEnumerable)?.Cast<object>().ToList();
+            return source ?? new object[0];
+        }
+
+        internal void ShowView(BaseView view) { if (view == m_MainView) Fill(); }
+
+        internal void FocusRow(BaseView view, int rowHandle)
+        {
+            if (view != m_MainView || m_Filling || rowHandle < 0 || rowHandle >= m_Grid.RowCount) return;
+            m_Filling = true;
+            try { m_Grid.CurrentCell = m_Grid.Rows[rowHandle].Cells.Count > 0 ? m_Grid.Rows[rowHandle].Cells[0] : null; } catch (InvalidOperationException) { }
+            m_Filling = false;
+        }
+
+        internal GridHitInfo HitTest(BaseView view, Point pt)
+        {
+            var hit = m_Grid.HitTest(pt.X, pt.Y);
+            var columns = (view as ColumnView)?.VisibleColumns;
+            return new GridHitInfo
+            {
+                HitPoint = pt,
+                RowHandle = hit.RowIndex >= 0 ? hit.RowIndex : InvalidRowHandle,
+                Column = columns != null && hit.ColumnIndex >= 0 && hit.ColumnIndex < columns.Count ? columns[hit.ColumnIndex] : null
+            };
+        }
+
+        private void Fill()
+        {
+            if (m_Init > 0 || !(m_MainView is ColumnView view)) return;
+            m_Filling = true;
+            try
+            {
+                if (view.Columns.Count == 0 && view.OptionsBehavior.AutoPopulateColumns) view.PopulateColumns();
+                var columns = view.VisibleColumns;
+                if (m_Grid.Columns.Count != columns.Count || m_Grid.Columns.Cast<DataGridViewColumn>().Where((c, i) => c.HeaderText != columns[i].GetTextCaption()).Any())
+                {
+                    m_Grid.Columns.Clear();
+                    foreach (var c in columns) m_Grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName });
+                }
+                m_Grid.ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
+                m_Grid.MultiSelect = view.OptionsSelection.MultiSelect;
+                m_Grid.RowCount = 0;
+                m_Grid.RowCount = columns.Count == 0 ? 0 : view.RowCount;
+                m_Grid.Invalidate();
+            }
+            finally { m_Filling = false; }
+        }
+
+        private class ViewList : List<BaseView> { public void AddRange(BaseView[] views) => base.AddRange(views); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Layout
+{
+    public enum CardsAlignment { Center, Near, Far }
+    public enum LayoutViewMode { SingleRecord, Row, Column, MultiRow, MultiColumn, Carousel }
+    public enum ScrollBarOrientation { Default, Horizontal, Vertical }
+
+    public class LayoutViewField : DevExpress.XtraLayout.LayoutControlItem
+    {
+        public int EditorPreferredWidth { get; set; }
+        public ContentAlignment ImageAlignment { get; set; }
+    }
+
+    public class LayoutViewCard : DevExpress.XtraLayout.LayoutControlGroup
+    {
+        public GroupElementLocation CaptionImageLocation { get; set; }
+    }
+
+    public class LayoutViewOptionsMultiRecordMode { public int MaxCardColumns { get; set; } public ScrollBarOrientation MultiRowScrollBarOrientation { get; set; } public bool StretchCardToViewWidth { get; set; } }
+
+    public class LayoutView : ColumnView
+    {
+        public LayoutView() { }
+        public LayoutView(GridControl grid) { GridControl = grid; }
+        public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCardCaptionImageEventHandler CustomCardCaptionImage;
+        public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCustomDrawCardCaptionEventHandler CustomDrawCardCaption;
+        public event RowCellCustomDrawEventHandler CustomDrawCardFieldCaption;
+        public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewFieldValueStyleEventHandler CustomFieldValueStyle;
+        public LayoutViewCard TemplateCard { get; set; }
+        public List<DevExpress.XtraLayout.BaseLayoutItem> HiddenItems { get; } = new HiddenItemList();
+        public int CardHorzInterval { get; set; }
+        public int CardVertInterval { get; set; }
+        public Size CardMinSize { get; set; }
+        public int ViewCaptionHeight { get; set; }
+        public LayoutViewOptionsMultiRecordMode OptionsMultiRecordMode { get; } = new LayoutViewOptionsMultiRecordMode();
+        public bool GetSelected(int rowHandle) => IsRowSelected(rowHandle);
+        public void SetCardCollapsed(int rowHandle, bool collapsed) { }
+        private class HiddenItemList : List<DevExpress.XtraLayout.BaseLayoutItem> { public void AddRange(DevExpress.XtraLayout.BaseLayoutItem[] items) => base.AddRange(items); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Layout.Events
+{
+    public class LayoutViewCardCaptionImageEventArgs : EventArgs { public LayoutViewCardCaptionImageEventArgs(int rowHandle) { RowHandle = rowHandle; } public int RowHandle { get; } public int ImageIndex { get; set; } = -1; public Image Image { get; set; } public object ImageList { get; set; } public GroupElementLocation CaptionImageLocation { get; set; } }
+    public delegate void LayoutViewCardCaptionImageEventHandler(object sender, LayoutViewCardCaptionImageEventArgs e);
+    public class LayoutViewCustomDrawCardCaptionEventArgs : EventArgs { public LayoutViewCustomDrawCardCaptionEventArgs(int rowHandle, Graphics g, Rectangle bounds) { RowHandle = rowHandle; Graphics = g; Bounds = bounds; } public int RowHandle { get; } public Graphics Graphics { get; } public Rectangle Bounds { get; } public string CardCaption { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } }
+    public delegate void LayoutViewCustomDrawCardCaptionEventHandler(object sender, LayoutViewCustomDrawCardCaptionEventArgs e);
+    public class LayoutViewFieldValueStyleEventArgs : EventArgs { public LayoutViewFieldValueStyleEventArgs(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column) { RowHandle = rowHandle; Column = column; } public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    public delegate void LayoutViewFieldValueStyleEventHandler(object sender, LayoutViewFieldValueStyleEventArgs e);
+}

@@ -1,0 +1,202 @@
+// Stands in for DevExpress.XtraGrid ColumnView/GridView/LayoutView and GridControl (DevExpress WinForms suite):
+// rows come from the data source, are shown in a DataGridView, and focus/selection/cell events are raised.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class ColumnView : BaseView
+    {
+        private int m_Focused = GridControl.InvalidRowHandle;
+        private readonly List<int> m_Selected = new List<int>();
+        public ColumnView() { Columns = new GridColumnCollection(this); }
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+        public event CancelEventHandler ShowingEditor;
+        public event EventHandler HiddenEditor;
+        public event EventHandler ColumnFilterChanged;
+        public event DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler ValidatingEditor;
+        public event DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler CellValueChanged;
+        public GridColumnCollection Columns { get; }
+        public List<GridColumnSortInfo> SortInfo { get; } = new SortInfoCollection();
+        public ColumnViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
+        public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
+        public ColumnViewOptionsSelection OptionsSelection { get; } = new ColumnViewOptionsSelection();
+        public ColumnViewOptionsView OptionsView { get; } = new ColumnViewOptionsView();
+        public ColumnViewOptionsCustomization OptionsCustomization { get; } = new ColumnViewOptionsCustomization();
+        public ColumnViewOptionsMenu OptionsMenu { get; } = new ColumnViewOptionsMenu();
+        public ColumnViewOptionsLayout OptionsLayout { get; } = new ColumnViewOptionsLayout();
+        public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
+        public ViewAppearances Appearance { get; } = new ViewAppearances();
+        public object Images { get; set; }
+        public string ActiveFilterString { get; set; } = "";
+        public bool ActiveFilterEnabled { get; set; } = true;
+        public GridColumn FocusedColumn { get; set; }
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+        internal IList Rows => GridControl?.GetList() ?? new object[0];
+        public int RowCount => Rows.Count;
+        public int DataRowCount => Rows.Count;
+        public int FocusedRowHandle
+        {
+            get => m_Focused;
+            set
+            {
+                if (m_Focused == value) return;
+                var old = m_Focused;
+                m_Focused = value;
+                if (!OptionsSelection.MultiSelect) { m_Selected.Clear(); if (IsValidRowHandle(value)) m_Selected.Add(value); }
+                GridControl?.FocusRow(this, value);
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(old, value));
+                SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(DevExpress.Data.CollectionChangeAction.Refresh, value));
+            }
+        }
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < RowCount;
+        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
+        public object GetFocusedRow() => GetRow(m_Focused);
+        public int GetRowHandle(int dataSourceIndex) => dataSourceIndex;
+        public int GetDataSourceRowIndex(int rowHandle) => rowHandle;
+        public int GetVisibleRowHandle(int visibleIndex) => visibleIndex;
+        public int GetVisibleIndex(int rowHandle) => rowHandle;
+        public int[] GetSelectedRows() => m_Selected.ToArray();
+        public bool IsRowSelected(int rowHandle) => m_Selected.Contains(rowHandle);
+        public void SelectRow(int rowHandle) { if (!m_Selected.Contains(rowHandle)) m_Selected.Add(rowHandle); }
+        public void UnselectRow(int rowHandle) => m_Selected.Remove(rowHandle);
+        public void ClearSelection() => m_Selected.Clear();
+        public void SelectAll() { m_Selected.Clear(); m_Selected.AddRange(Enumerable.Range(0, RowCount)); }
+        public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName]);
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            var row = GetRow(rowHandle);
+            if (row == null || column == null) return null;
+            if (column.UnboundType != DevExpress.Data.UnboundColumnType.Bound)
+            {
+                var e = new CustomColumnDataEventArgs(column, rowHandle, row, true);
+                CustomUnboundColumnData?.Invoke(this, e);
+                return e.Value;
+            }
+            return TypeDescriptor.GetProperties(row)[column.FieldName]?.GetValue(row);
+        }
+        public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
+        public string GetRowCellDisplayText(int rowHandle, GridColumn column)
+        {
+            var value = GetRowCellValue(rowHandle, column);
+            return column?.ColumnEdit?.GetDisplayText(value) ?? column?.DisplayFormat.GetDisplayText(value) ?? Convert.ToString(value);
+        }
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            var row = GetRow(rowHandle);
+            var prop = row == null || column == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
+            if (prop == null || prop.IsReadOnly) return;
+            prop.SetValue(row, value);
+            CellValueChanged?.Invoke(this, new DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs(rowHandle, column, value));
+            Changed();
+        }
+        public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
+        public void ClearColumnsFilter() { foreach (var c in Columns) c.ClearFilter(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
+        public void PopulateColumns() { var row = GetRow(0); if (row == null) return; foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(row)) if (Columns[p.Name] == null) Columns.AddField(p.Name); }
+        public void BestFitColumns() { }
+        public void ShowEditor() { }
+        public void HideEditor() { }
+        public void CloseEditor() { }
+        public bool PostEditor() => true;
+        public bool UpdateCurrentRow() => true;
+        public void MoveFirst() => FocusedRowHandle = RowCount > 0 ? 0 : GridControl.InvalidRowHandle;
+        public void MoveLast() => FocusedRowHandle = RowCount - 1;
+        public void MoveBy(int delta) => FocusedRowHandle = Math.Max(0, Math.Min(RowCount - 1, FocusedRowHandle + delta));
+        public void ShowFindPanel() { }
+        public void HideFindPanel() { }
+        public bool FindPanelVisible { get; set; }
+        public void CopyToClipboard() { }
+        public void RefreshRow(int rowHandle) => Changed();
+        internal bool RaiseShowingEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
+        internal void RaiseSelection(IEnumerable<int> rows) { m_Selected.Clear(); m_Selected.AddRange(rows); SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(DevExpress.Data.CollectionChangeAction.Refresh, m_Focused)); }
+        internal virtual RepositoryItem GetEdit(int rowHandle, GridColumn column) => column.ColumnEdit;
+        private class SortInfoCollection : List<GridColumnSortInfo> { public void AddRange(GridColumnSortInfo[] items) => base.AddRange(items); public void ClearAndAddRange(GridColumnSortInfo[] items) { Clear(); base.AddRange(items); } }
+    }
+
+    public class CellValueChangedEventArgs : EventArgs { public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; } public int RowHandle { get; } public GridColumn Column { get; } public object Value { get; } }
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum GroupFooterShowMode { Hidden, VisibleIfExpanded, VisibleAlways }
+    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+    public enum GridMenuType { User, Column, Group, Summary, Row }
+
+    public class RowCellStyleEventArgs : EventArgs { public RowCellStyleEventArgs(int rowHandle, GridColumn column, AppearanceObject appearance) { RowHandle = rowHandle; Column = column; Appearance = appearance; } public int RowHandle { get; } public GridColumn Column { get; } public AppearanceObject Appearance { get; } }
+    public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
+    public class RowStyleEventArgs : EventArgs { public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; } public int RowHandle { get; } public AppearanceObject Appearance { get; } public bool HighPriority { get; set; } }
+    public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
+    public class CustomRowCellEditEventArgs : EventArgs { public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem item) { RowHandle = rowHandle; Column = column; RepositoryItem = item; } public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } }
+    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
+    public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(GridMenuType menuType, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo) { MenuType = menuType; HitInfo = hitInfo; } public GridMenuType MenuType { get; } public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo HitInfo { get; } public Point Point => HitInfo?.HitPoint ?? Point.Empty; public bool Allow { get; set; } = true; public object Menu { get; set; } }
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+
+    public class GridView : ColumnView
+    {
+        public GridView() { }
+        public GridView(GridControl grid) { GridControl = grid; }
+        public event RowCellStyleEventHandler RowCellStyle;
+        public event RowStyleEventHandler RowStyle;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
+        public event CustomRowCellEditEventHandler CustomRowCellEditForEditing;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event EventHandler DoubleClick;
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+        public int GroupCount => 0;
+        public List<GridColumn> GroupedColumns { get; } = new List<GridColumn>();
+        public int RowHeight { get; set; } = -1;
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+        public void CollapseAllDetails() { }
+        public void ExpandMasterRow(int rowHandle) { }
+        public void ExpandMasterRow(int rowHandle, int relationIndex) { }
+        public int GetRelationIndex(int rowHandle, string relationName) => -1;
+        public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
+        public bool IsGroupRow(int rowHandle) => false;
+        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => GridControl?.HitTest(this, pt) ?? new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
+        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
+        internal override RepositoryItem GetEdit(int rowHandle, GridColumn column)
+        {
+            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
+            CustomRowCellEdit?.Invoke(this, e);
+            return e.RepositoryItem;
+        }
+        internal void RaiseCellStyle(int rowHandle, GridColumn column, AppearanceObject appearance)
+        {
+            RowStyle?.Invoke(this, new RowStyleEventArgs(rowHandle, appearance));
+            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(rowHandle, column, appearance));
+        }
+        internal void RaiseDoubleClick() => DoubleClick?.Invoke(this, EventArgs.Empty);
+        internal void RaisePopupMenu(Point pt) => PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(GridMenuType.Row, CalcHitInfo(pt)));
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+    public class GridHitInfo
+    {
+        public int RowHandle { get; internal set; } = GridControl.InvalidRowHandle;
+        public GridColumn Column { get; internal set; }
+        public Point HitPoint { get; internal set; }
+        public bool InRow => RowHandle >= 0;
+        public bool InRowCell => RowHandle >= 0 && Column != null;
+        public bool InColumn => RowHandle < 0 && Column != null;
+        public bool IsValid => true;
+    }
+}
