@@ -52,6 +52,12 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
+    public class ObjectInfoArgs
+    {
+        public ObjectState State { get; set; }
+        public Rectangle Bounds { get; set; }
+    }
+
     public class GraphicsCache
     {
         public GraphicsCache(Graphics g) { Graphics = g; }

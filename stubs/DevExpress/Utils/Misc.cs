@@ -14,7 +14,10 @@ namespace DevExpress.Utils.Animation
         public Control Control { get; set; }
         public BaseTransition TransitionType { get; set; }
         public bool ShowWaitingIndicator { get; set; }
+        public WaitingIndicatorProperties WaitingIndicatorProperties { get; } = new WaitingIndicatorProperties();
     }
+
+    public class WaitingIndicatorProperties { public string Caption { get; set; } public string Description { get; set; } }
 
     public class TransitionManager : Component
     {
@@ -24,8 +27,9 @@ namespace DevExpress.Utils.Animation
         public int FrameCount { get; set; }
         public int FrameInterval { get; set; }
         public bool ShowWaitingIndicator { get; set; }
-        public void StartTransition(Control control) { }
-        public void EndTransition() { }
+        public bool IsTransition { get; private set; }
+        public void StartTransition(Control control) { IsTransition = true; }
+        public void EndTransition() { IsTransition = false; }
     }
 }
 

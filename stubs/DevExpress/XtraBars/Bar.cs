@@ -20,6 +20,7 @@ namespace DevExpress.XtraBars
         public bool AllowCollapse { get; set; }
         public bool AllowRename { get; set; }
         public bool RotateWhenVertical { get; set; } = true;
+        public bool DrawSizeGrip { get; set; }
     }
 
     public class Bar
@@ -31,6 +32,7 @@ namespace DevExpress.XtraBars
         public Bar()
         {
             LinksPersistInfo = new LinksInfo(m_ItemLinks);
+            m_ItemLinks.Owner = this;
             m_ItemLinks.Changed += (s, e) => Fill();
         }
 
@@ -68,6 +70,8 @@ namespace DevExpress.XtraBars
         public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
         public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
         public void ApplyDockRowCol() { }
+        public void Merge(Bar bar) { foreach (var link in bar.ItemLinks) m_ItemLinks.Add(link.Item, link.BeginGroup); }
+        public void UnMerge() { }
         public void Reset() { }
 
         internal void Build()

@@ -128,6 +128,9 @@ namespace DevExpress.XtraBars
         public string Caption { get => Item.Caption; set => Item.Caption = value; }
         public bool Visible { get; set; } = true;
         public object Data { get; set; }
+        public object LinkedObject { get; internal set; }
+        public string UserCaption { get; set; }
+        public void PostEditor() { }
         public Rectangle ScreenBounds { get; internal set; }
         public void Focus() { }
     }
@@ -135,6 +138,7 @@ namespace DevExpress.XtraBars
     public class BarItemLinkCollection : List<BarItemLink>
     {
         internal event EventHandler Changed;
+        internal object Owner { get; set; }
         public BarItemLink Add(BarItem item) => Add(item, false);
         public BarItemLink Add(BarItem item, bool beginGroup)
         {
@@ -160,6 +164,7 @@ namespace DevExpress.XtraBars
             foreach (var link in this)
             {
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                link.LinkedObject = Owner;
                 target.Add(link.Item.CreateView(link, inMenu));
             }
         }

@@ -69,6 +69,8 @@ namespace DevExpress.XtraBars
         public BarCheckItem(BarManager manager, bool check) : base(manager, "") { Checked = check; }
         public bool Checked { get => Down; set => Down = value; }
         public CheckBoxVisibility CheckBoxVisibility { get; set; }
+        public bool BindableChecked { get => Checked; set => Checked = value; }
+        public BarCheckStyles CheckStyle { get; set; }
         protected override bool Toggles => true;
         protected override void OnDownChanged()
         {
@@ -78,6 +80,7 @@ namespace DevExpress.XtraBars
     }
 
     public enum CheckBoxVisibility { None, BeforeText, AfterText }
+    public enum BarCheckStyles { Standard, Radio }
 
     public class BarLinkContainerItem : BarItem
     {
@@ -125,6 +128,8 @@ namespace DevExpress.XtraBars
         public BarSubItem() { }
         public BarSubItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
         public MenuDrawMode MenuDrawMode { get; set; }
+        public MenuAppearance MenuAppearance { get; } = new MenuAppearance();
+        public object GetItemData() => null;
     }
 
     public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }
@@ -185,6 +190,7 @@ namespace DevExpress.XtraBars
         public int EditWidth { get; set; } = 100;
         public int EditHeight { get; set; }
         public bool AutoFillWidth { get; set; }
+        public bool AllowHtmlText { get; set; }
         public object EditValue
         {
             get => m_EditValue;

@@ -22,7 +22,7 @@ namespace DevExpress.XtraBars
         private readonly BarItemLinkCollection m_ItemLinks = new BarItemLinkCollection();
         private ContextMenuStrip m_Shown;
 
-        public PopupMenu() { LinksPersistInfo = new LinksInfo(m_ItemLinks); }
+        public PopupMenu() { LinksPersistInfo = new LinksInfo(m_ItemLinks); m_ItemLinks.Owner = this; }
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
 

@@ -8,6 +8,14 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
+namespace DevExpress.XtraEditors.ViewInfo
+{
+    public class BaseEditViewInfo
+    {
+        public Rectangle Bounds { get; set; }
+    }
+}
+
 namespace DevExpress.XtraEditors
 {
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
@@ -61,12 +69,15 @@ namespace DevExpress.XtraEditors
                 var e = new ChangingEventArgs(m_EditValue, value);
                 EditValueChanging?.Invoke(this, e);
                 if (e.Cancel) { ShowValue(); return; }
+                OnEditValueChanging(m_EditValue);
                 m_EditValue = e.NewValue;
                 IsModified = true;
                 ShowValue();
                 OnEditValueChanged();
             }
         }
+
+        protected virtual void OnEditValueChanging(object oldValue) { }
 
         protected virtual void OnEditValueChanged()
         {

@@ -31,6 +31,7 @@ namespace DevExpress.XtraEditors
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool FireScrollEventOnMouseWheel { get; set; }
+        public int ScrollBarSmallChange { get => VerticalScroll.SmallChange; set => VerticalScroll.SmallChange = value; }
     }
 
     public class PanelControl : Panel
@@ -79,7 +80,7 @@ namespace DevExpress.XtraEditors
         public new ImageLocation ImageLocation { get; set; }
     }
 
-    public class VScrollBar : System.Windows.Forms.VScrollBar { }
+    public class VScrollBar : System.Windows.Forms.VScrollBar { public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(); }
     public class HScrollBar : System.Windows.Forms.HScrollBar { }
 
     public class SplitGroupPanel : Panel
@@ -123,6 +124,7 @@ namespace DevExpress.XtraEditors
     public class ImageListBoxControl : ListBoxControl
     {
         public object ImageList { get; set; }
+        public int HotItemIndex => PointToClient(Cursor.Position) is Point p ? IndexFromPoint(p) : -1;
     }
 
     public class CheckedListBoxControl : CheckedListBox

@@ -138,6 +138,8 @@ namespace DevExpress.XtraEditors
         }
         public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemDateEdit();
+        public object OldEditValue { get; private set; }
+        protected override void OnEditValueChanging(object oldValue) => OldEditValue = oldValue;
         public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
         protected override void OnEditValueChanged() { base.OnEditValueChanged(); DateTimeChanged?.Invoke(this, EventArgs.Empty); }
         protected override void ShowValue()

@@ -64,6 +64,9 @@ namespace DevExpress.XtraEditors.Repository
         public bool ValidateOnEnterKey { get; set; }
         public bool AllowNullInput { get; set; } = true;
         public DefaultBoolean AllowHtmlDraw { get; set; }
+        public event CancelEventHandler Validating;
+        public event KeyEventHandler KeyDown;
+        public event KeyPressEventHandler KeyPress;
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -117,6 +120,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public int MaxItemCount { get; set; } = 10;
         public bool AllowRemoveMRUItems { get; set; } = true;
+        public int ActionButtonIndex { get; set; }
     }
 
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
@@ -150,6 +154,9 @@ namespace DevExpress.XtraEditors.Repository
         public object Images { get; set; }
         public int ImageIndexChecked { get; set; } = -1;
         public int ImageIndexUnchecked { get; set; } = -1;
+        public int ImageIndexGrayed { get; set; } = -1;
+        public bool AutoWidth { get; set; }
+        public bool AllowFocused { get; set; } = true;
         internal void RaiseCheckedChanged(object sender) => CheckedChanged?.Invoke(sender, EventArgs.Empty);
     }
 
@@ -297,6 +304,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowValueToolTip { get; set; }
         public int DistanceFromTickToLabel { get; set; }
         public List<TrackBarLabel> Labels { get; } = new List<TrackBarLabel>();
+        public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public Orientation Orientation { get; set; }
         public TickStyle TickStyle { get; set; } = TickStyle.BottomRight;
     }
@@ -305,6 +313,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public List<CheckedListBoxItem> Items { get; } = new List<CheckedListBoxItem>();
         public string SelectAllItemCaption { get; set; } = "";
+        public PopupContainerControl PopupControl { get; set; }
         public bool SelectAllItemVisible { get; set; } = true;
         public char SeparatorChar { get; set; } = ',';
         public object DataSource { get; set; }

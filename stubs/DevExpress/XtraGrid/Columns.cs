@@ -48,6 +48,7 @@ namespace DevExpress.XtraGrid.Columns
         public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
         public int SortIndex { get; set; } = -1;
         public ColumnSortMode SortMode { get; set; }
+        public string FieldNameSortGroup { get; set; }
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public int GroupIndex { get; set; } = -1;
         public object Tag { get; set; }

@@ -22,6 +22,24 @@ namespace DevExpress.XtraGrid
         public string ToolTip { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }
         public string ToolTipTitle { get; set; }
+        public NavigatorButtons Buttons { get; } = new NavigatorButtons();
+    }
+
+    public class NavigatorButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; }
+
+    public class NavigatorButtons
+    {
+        public NavigatorButton First { get; } = new NavigatorButton();
+        public NavigatorButton Last { get; } = new NavigatorButton();
+        public NavigatorButton Next { get; } = new NavigatorButton();
+        public NavigatorButton Prev { get; } = new NavigatorButton();
+        public NavigatorButton Append { get; } = new NavigatorButton();
+        public NavigatorButton Remove { get; } = new NavigatorButton();
+        public NavigatorButton Edit { get; } = new NavigatorButton();
+        public NavigatorButton EndEdit { get; } = new NavigatorButton();
+        public NavigatorButton CancelEdit { get; } = new NavigatorButton();
+        public NavigatorButton NextPage { get; } = new NavigatorButton();
+        public NavigatorButton PrevPage { get; } = new NavigatorButton();
     }
 
     public class GridControl : Control, ISupportInitialize
@@ -55,10 +73,12 @@ namespace DevExpress.XtraGrid
                 v.FocusedRowHandle = m_Grid.CurrentRow?.Index ?? InvalidRowHandle;
             };
             m_Grid.CellDoubleClick += (s, e) => (m_MainView as GridView)?.RaiseDoubleClick();
-            m_Grid.MouseDown += (s, e) => OnMouseDown(e);
+            m_Grid.MouseDown += (s, e) => { OnMouseDown(e); (m_MainView as GridView)?.RaiseMouse("down", e); };
             m_Grid.MouseUp += (s, e) => { OnMouseUp(e); if (e.Button == MouseButtons.Right) (m_MainView as GridView)?.RaisePopupMenu(e.Location); };
             m_Grid.MouseClick += (s, e) => OnMouseClick(e);
-            m_Grid.MouseMove += (s, e) => OnMouseMove(e);
+            m_Grid.MouseMove += (s, e) => { OnMouseMove(e); (m_MainView as GridView)?.RaiseMouse("move", e); };
+            m_Grid.GotFocus += (s, e) => (m_MainView as GridView)?.RaiseFocus(true);
+            m_Grid.LostFocus += (s, e) => (m_MainView as GridView)?.RaiseFocus(false);
             m_Grid.KeyDown += (s, e) => OnKeyDown(e);
             m_Grid.DoubleClick += (s, e) => OnDoubleClick(e);
             m_Grid.Click += (s, e) => OnClick(e);
@@ -72,6 +92,7 @@ namespace DevExpress.XtraGrid
         public ToolTipController ToolTipController { get; set; }
         public object MenuManager { get; set; }
         public bool AllowRestoreSelectionAndFocusedRow { get; set; }
+        public bool ShowOnlyPredefinedDetails { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public string DataMember { get; set; }
         public BaseView DefaultView => m_MainView;
@@ -191,6 +212,9 @@ namespace DevExpress.XtraGrid.Views.Layout
         public int ViewCaptionHeight { get; set; }
         public LayoutViewOptionsMultiRecordMode OptionsMultiRecordMode { get; } = new LayoutViewOptionsMultiRecordMode();
         public bool GetSelected(int rowHandle) => IsRowSelected(rowHandle);
+        public bool GetCardCollapsed(int rowHandle) => false;
+        public object EditingValue { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => GridControl?.HitTest(this, pt) ?? new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
         public void SetCardCollapsed(int rowHandle, bool collapsed) { }
         private class HiddenItemList : List<DevExpress.XtraLayout.BaseLayoutItem> { public void AddRange(DevExpress.XtraLayout.BaseLayoutItem[] items) => base.AddRange(items); }
     }
@@ -200,7 +224,7 @@ namespace DevExpress.XtraGrid.Views.Layout.Events
 {
     public class LayoutViewCardCaptionImageEventArgs : EventArgs { public LayoutViewCardCaptionImageEventArgs(int rowHandle) { RowHandle = rowHandle; } public int RowHandle { get; } public int ImageIndex { get; set; } = -1; public Image Image { get; set; } public object ImageList { get; set; } public GroupElementLocation CaptionImageLocation { get; set; } }
     public delegate void LayoutViewCardCaptionImageEventHandler(object sender, LayoutViewCardCaptionImageEventArgs e);
-    public class LayoutViewCustomDrawCardCaptionEventArgs : EventArgs { public LayoutViewCustomDrawCardCaptionEventArgs(int rowHandle, Graphics g, Rectangle bounds) { RowHandle = rowHandle; Graphics = g; Bounds = bounds; } public int RowHandle { get; } public Graphics Graphics { get; } public Rectangle Bounds { get; } public string CardCaption { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } }
+    public class LayoutViewCustomDrawCardCaptionEventArgs : EventArgs { public LayoutViewCustomDrawCardCaptionEventArgs(int rowHandle, Graphics g, Rectangle bounds) { RowHandle = rowHandle; Graphics = g; Bounds = bounds; Cache = new DevExpress.Utils.Drawing.GraphicsCache(g); } public DevExpress.Utils.Drawing.GraphicsCache Cache { get; } public Rectangle CaptionBounds => Bounds; public int RowHandle { get; } public Graphics Graphics { get; } public Rectangle Bounds { get; } public string CardCaption { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } }
     public delegate void LayoutViewCustomDrawCardCaptionEventHandler(object sender, LayoutViewCustomDrawCardCaptionEventArgs e);
     public class LayoutViewFieldValueStyleEventArgs : EventArgs { public LayoutViewFieldValueStyleEventArgs(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column) { RowHandle = rowHandle; Column = column; } public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     public delegate void LayoutViewFieldValueStyleEventHandler(object sender, LayoutViewFieldValueStyleEventArgs e);

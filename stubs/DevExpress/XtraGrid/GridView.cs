@@ -63,7 +63,7 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < RowCount;
-        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
+        public override object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
         public object GetFocusedRow() => GetRow(m_Focused);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex;
         public int GetDataSourceRowIndex(int rowHandle) => rowHandle;
@@ -157,6 +157,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event EventHandler DoubleClick;
+        public event MouseEventHandler MouseMove;
+        public event MouseEventHandler MouseDown;
+        public event MouseEventHandler MouseUp;
+        public event EventHandler GotFocus;
+        public event EventHandler LostFocus;
+        internal void RaiseMouse(string kind, MouseEventArgs e) { if (kind == "move") MouseMove?.Invoke(this, e); else if (kind == "down") MouseDown?.Invoke(this, e); else MouseUp?.Invoke(this, e); }
+        internal void RaiseFocus(bool got) { if (got) GotFocus?.Invoke(this, EventArgs.Empty); else LostFocus?.Invoke(this, EventArgs.Empty); }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int GroupCount => 0;
         public List<GridColumn> GroupedColumns { get; } = new List<GridColumn>();

@@ -21,6 +21,8 @@ namespace DevExpress.XtraLayout.Utils
         public int Right { get; set; }
         public int Top { get; set; }
         public int Bottom { get; set; }
+        public int Width => Left + Right;
+        public int Height => Top + Bottom;
         public int All { get => Left; set { Left = Right = Top = Bottom = value; } }
     }
 }
@@ -33,9 +35,18 @@ namespace DevExpress.XtraLayout
     public enum SplitterItemResizeMode { Default, OnlyParent, AllSiblings }
 
     public class OptionsItemText { public int TextToControlDistance { get; set; } public TextAlignModeGroup TextAlignMode { get; set; } }
-    public class OptionsPrintBase { public bool AllowPrint { get; set; } = true; public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
-    public class OptionsCustomizationForm { public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
+    public class OptionsPrintBase { public bool AllowPrint { get; set; } = true; public AppearanceObject AppearanceGroupCaption { get; } = new AppearanceObject(); public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
+    public class OptionsCustomizationForm { public bool AllowHandleDeleteKey { get; set; } public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
     public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool DrawItemBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } }
+
+    public class LayoutAppearanceCollection
+    {
+        public AppearanceObject Control { get; } = new AppearanceObject();
+        public AppearanceObject ControlFocused { get; } = new AppearanceObject();
+        public AppearanceObject PageClient { get; } = new AppearanceObject();
+        public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject();
+        public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject();
+    }
 
     public class BaseLayoutItem : Component
     {
@@ -117,6 +128,8 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup AddGroup(string text) { var g = new LayoutControlGroup { Text = text }; Items.Add(g); return g; }
         protected override void OnVisibilityChanged() { if (Items != null) foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = !IsHidden && !ci.IsHidden; }
         internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public class LayoutControl : ContainerControl, ISupportInitialize
@@ -127,7 +140,7 @@ namespace DevExpress.XtraLayout
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public OptionsView OptionsView { get; } = new OptionsView();
         public OptionsPrintBase OptionsPrint { get; } = new OptionsPrintBase();
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
         public object Images { get; set; }
         public object MenuManager { get; set; }
         public void BeginInit() { }

@@ -59,6 +59,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public int Count => m_List.Count;
         public TreeListNode this[int index] => m_List[index];
         public TreeListNode FirstNode => m_List.FirstOrDefault();
+        public TreeListNode AutoFilterNode => m_TreeList.AutoFilter;
         public TreeListNode LastNode => m_List.LastOrDefault();
         public int IndexOf(TreeListNode node) => m_List.IndexOf(node);
         public TreeListNode Add(object nodeData) => m_TreeList.AppendNode(nodeData, ParentNode);

@@ -15,6 +15,7 @@ using DevExpress.XtraTreeList.ViewInfo;
 
 namespace DevExpress.XtraTreeList.Columns
 {
+    public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; }
     public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowSort { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowInExpressionEditor { get; set; } = true; }
 
     public class TreeListColumn : Component
@@ -30,6 +31,9 @@ namespace DevExpress.XtraTreeList.Columns
         public RepositoryItem ColumnEdit { get; set; }
         public Type ColumnType { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
+        public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
+        public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo Format { get; } = new FormatInfo();
@@ -56,7 +60,7 @@ namespace DevExpress.XtraTreeList.Columns
 
 namespace DevExpress.XtraTreeList
 {
-    public enum HitInfoType { None, Cell, Button, SelectImage, StateImage, Column, Row, RowIndicator, Empty, NodeCheckBox }
+    public enum HitInfoType { NewItemRow, AutoFilterRow, None, Cell, Button, SelectImage, StateImage, Column, Row, RowIndicator, Empty, NodeCheckBox }
 
     public class TreeListHitInfo
     {
@@ -64,6 +68,7 @@ namespace DevExpress.XtraTreeList
         public TreeListColumn Column { get; internal set; }
         public HitInfoType HitInfoType { get; internal set; }
         public Point MousePoint { get; internal set; }
+        public Rectangle Bounds { get; internal set; }
         public bool InRow => Node != null;
         public bool InRowCell => Node != null;
     }
@@ -146,6 +151,8 @@ namespace DevExpress.XtraTreeList
         public event EventHandler VirtualTreeGetChildNodes;
 
         public TreeListNodes Nodes { get; }
+        internal TreeListNode AutoFilter => m_AutoFilter ?? (m_AutoFilter = new TreeListNode(-1, this, null));
+        private TreeListNode m_AutoFilter;
         public TreeListColumnCollection Columns { get; }
         public TreeListNodesIterator NodesIterator { get; }
         public TreeListSelection Selection { get; } = new TreeListSelection();
@@ -164,6 +171,10 @@ namespace DevExpress.XtraTreeList
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public string KeyFieldName { get; set; } = "ID";
+        public string ActiveFilterString { get; set; } = "";
+        public int AllNodesCount => GetAllNodes().Count;
+        public TreeListNode GetNodeAt(int x, int y) => GetNodeAt(new Point(x, y));
+        public TreeListNode GetNodeAt(Point pt) => m_View.GetNodeAt(m_View.PointToClient(PointToScreen(pt)))?.Tag as TreeListNode;
         public string ParentFieldName { get; set; } = "ParentID";
         public string ImageIndexFieldName { get; set; } = "ImageIndex";
         public object RootValue { get; set; } = 0;
@@ -452,8 +463,24 @@ namespace DevExpress.XtraTreeList
 
 namespace DevExpress.XtraTreeList.ViewInfo
 {
+    public class ObjectBoundsInfo { public Rectangle Bounds { get; set; } }
+
+    public class ResourceCache
+    {
+        public int LevelWidth { get; set; } = 18;
+        public Size CheckBoxSize { get; set; } = new Size(16, 16);
+        public Size SelectImageSize { get; set; } = new Size(16, 16);
+        public Size StateImageSize { get; set; }
+    }
+
     public class RowInfo
     {
+        public ObjectBoundsInfo IndentInfo { get; } = new ObjectBoundsInfo();
+        public ObjectBoundsInfo IndicatorInfo { get; } = new ObjectBoundsInfo();
+        public Rectangle SelectImageBounds { get; set; }
+        public Rectangle StateImageBounds { get; set; }
+        public Rectangle CheckBounds { get; set; }
+        public Rectangle ButtonBounds { get; set; }
         public TreeListNode Node { get; set; }
         public Rectangle Bounds { get; set; }
         public Rectangle DataBounds { get; set; }
@@ -466,6 +493,12 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public TreeList TreeList { get; }
         public List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
         public int RowHeight { get; set; } = 18;
+        public RowInfo AutoFilterRowInfo { get; set; }
+        public ResourceCache RC { get; } = new ResourceCache();
+        protected bool IsFixedIndent => false;
+        protected int GetViewLevel(int level) => level;
+        protected virtual void CalcSelectImage(RowInfo ri) { }
+        protected virtual void CalcRowIndentItems(RowInfo ri) { }
         protected virtual Point GetDataBoundsLocation(TreeListNode node, int top) => new Point(0, top);
         protected virtual void CalcRowIndentInfo(RowInfo ri) { }
     }

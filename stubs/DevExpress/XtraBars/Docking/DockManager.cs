@@ -34,7 +34,7 @@ namespace DevExpress.XtraBars.Docking
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, HorizontalImageLocation imageLocation, ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, DevExpress.Utils.SuperToolTip superTip, bool isChecked, bool isLeft, bool visible, DevExpress.Utils.AppearanceObject appearance, object images, object tag, int groupIndex)
-        { Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+        { IsChecked = isChecked; Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
     }
 
     public class DockingOptions
@@ -100,6 +100,8 @@ namespace DevExpress.XtraBars.Docking
         public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
         public new string TabText { get; set; }
         public string Hint { get; set; }
+        public bool Tabbed { get; set; }
+        public DockPanel ActiveChild { get; set; }
 
         public new DockingStyle Dock
         {

@@ -39,6 +39,7 @@ namespace DevExpress.XtraBars.Docking2010
         public ButtonProperties Properties { get; } = new ButtonProperties();
         public string Caption { get => Properties.Caption; set => Properties.Caption = value; }
         public bool Checked { get => Properties.Checked; set => Properties.Checked = value; }
+        public bool? IsChecked { get => Properties.Checked; set => Properties.Checked = value ?? false; }
         public ButtonStyle Style { get => Properties.Style; set => Properties.Style = value; }
         public object Tag { get => Properties.Tag; set => Properties.Tag = value; }
         public bool Visible { get => Properties.Visible; set => Properties.Visible = value; }
@@ -259,7 +260,19 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 {
-    public class Document : BaseDocument { }
+    public class Document : BaseDocument
+    {
+        public bool Pinned { get; set; }
+        public bool IsActive { get; internal set; }
+        public DocumentAppearance Appearance { get; } = new DocumentAppearance();
+    }
+
+    public class DocumentAppearance
+    {
+        public AppearanceObject Header { get; } = new AppearanceObject();
+        public AppearanceObject HeaderActive { get; } = new AppearanceObject();
+        public AppearanceObject HeaderSelected { get; } = new AppearanceObject();
+    }
 
     public class DocumentGroup : Component
     {

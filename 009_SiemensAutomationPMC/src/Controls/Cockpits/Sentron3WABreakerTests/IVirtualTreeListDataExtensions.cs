@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.TreeList;
+using static DevExpress.XtraTreeList.TreeList;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 {

@@ -1,4 +1,4 @@
-using DevExpress.XtraTreeList.TreeList;
+using static DevExpress.XtraTreeList.TreeList;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Devices;

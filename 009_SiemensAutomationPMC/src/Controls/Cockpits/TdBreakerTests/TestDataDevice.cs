@@ -11,7 +11,7 @@ using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Properties;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
-using DevExpress.XtraTreeList.TreeList;
+using static DevExpress.XtraTreeList.TreeList;
 using DevExpress.XtraTreeList;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;

@@ -8,7 +8,7 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using System.Xml.Serialization;
-using DevExpress.XtraTreeList.TreeList;
+using static DevExpress.XtraTreeList.TreeList;
 using DevExpress.XtraTreeList;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;

@@ -16,7 +16,7 @@ using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerSettings;
 using Siemens.Automation.PMC.Controls.TestData.SnG;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.TreeList;
+using static DevExpress.XtraTreeList.TreeList;
 using Siemens.Automation.PMC.Business.Principals;
 using Siemens.Automation.PMC.Controls.Scheduler;
 using Siemens.Automation.PMC.Controls.TestData;
