@@ -1,0 +1,159 @@
+// Stands in for DevExpress.XtraCharts.ChartControl (DevExpress WinForms suite): draws its series plainly (lines, points
+// or bars over one scale) and raises its mouse, hit and draw events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraCharts
+{
+    public class ChartText { public string Text { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } }
+
+    public class ChartControl : Control, ISupportInitialize
+    {
+        private static readonly Color[] s_Colors = { Color.RoyalBlue, Color.OrangeRed, Color.SeaGreen, Color.Goldenrod, Color.MediumPurple, Color.SaddleBrown, Color.DeepPink, Color.Teal };
+        private Diagram m_Diagram;
+        private object m_DataSource;
+        private RectangleF m_Plot;
+        private double m_MinX, m_MaxX, m_MinY, m_MaxY;
+
+        public ChartControl()
+        {
+            DoubleBuffered = true;
+            BackColor = Color.White;
+            Series.Changed += (s, e) => Invalidate();
+        }
+
+        public event CustomDrawCrosshairEventHandler CustomDrawCrosshair;
+        public event CustomDrawSeriesPointEventHandler CustomDrawSeriesPoint;
+        public event CustomDrawAxisLabelEventHandler CustomDrawAxisLabel;
+        public event BoundDataChangedEventHandler BoundDataChanged;
+        public event QueryCursorEventHandler QueryCursor;
+        public event HotTrackEventHandler ObjectSelected;
+        public event HotTrackEventHandler ObjectHotTracked;
+
+        public SeriesCollection Series { get; } = new SeriesCollection();
+        public Series[] SeriesSerializable { get => Series.ToArray(); set { Series.Clear(); if (value != null) Series.AddRange(value); } }
+        public SeriesTemplate SeriesTemplate { get; } = new SeriesTemplate();
+        public ChartTitleCollection Titles { get; } = new ChartTitleCollection();
+        public Legend Legend { get; } = new Legend();
+        public CrosshairOptions CrosshairOptions { get; } = new CrosshairOptions();
+        public ToolTipOptions ToolTipOptions { get; } = new ToolTipOptions();
+        public BorderOptions BorderOptions { get; } = new BorderOptions();
+        public PaletteRepository PaletteRepository { get; } = new PaletteRepository();
+        public AnnotationRepository AnnotationRepository { get; } = new AnnotationRepository();
+        public ChartText SmallChartText { get; } = new ChartText();
+        public ChartText EmptyChartText { get; } = new ChartText();
+        public DefaultBoolean CrosshairEnabled { get; set; }
+        public DefaultBoolean ToolTipEnabled { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public bool RefreshDataOnRepaint { get; set; } = true;
+        public bool CacheToMemory { get; set; }
+        public bool RuntimeHitTesting { get; set; }
+        public string PaletteName { get; set; }
+        public int PaletteBaseColorNumber { get; set; }
+        public object DataSource { get => m_DataSource; set { m_DataSource = value; RefreshData(); } }
+
+        public Diagram Diagram
+        {
+            get => m_Diagram ?? (m_Diagram = Series.Any(s => s.View is SwiftPlotSeriesViewBase) || SeriesTemplate.View is SwiftPlotSeriesViewBase ? new SwiftPlotDiagram() : (Diagram)new XYDiagram());
+            set => m_Diagram = value;
+        }
+
+        public void BeginInit() { }
+        public void EndInit() => Invalidate();
+        public void RefreshData() { BoundDataChanged?.Invoke(this, EventArgs.Empty); Invalidate(); }
+        public void ClearCache() { }
+        public PaletteEntry[] GetPaletteEntries(int count) => Enumerable.Range(0, count).Select(i => new PaletteEntry(s_Colors[i % s_Colors.Length])).ToArray();
+        public ChartHitInfo CalcHitInfo(Point point) => CalcHitInfo(point.X, point.Y);
+        public ChartHitInfo CalcHitInfo(int x, int y)
+        {
+            var info = new ChartHitInfo { HitPoint = new Point(x, y), InDiagram = m_Plot.Contains(x, y) };
+            if (Diagram is XYDiagram2D d) info.InPane = info.InDiagram ? d.DefaultPane : null;
+            return info;
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            var hit = CalcHitInfo(e.Location);
+            ObjectSelected?.Invoke(this, new HotTrackEventArgs(hit.InDiagram ? (object)Diagram : this, null, e.Location));
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            var q = new QueryCursorEventArgs(Cursor);
+            QueryCursor?.Invoke(this, q);
+            if (q.Cursor != null && q.Cursor != Cursor) Cursor = q.Cursor;
+            ObjectHotTracked?.Invoke(this, new HotTrackEventArgs(CalcHitInfo(e.Location).InDiagram ? (object)Diagram : this, null, e.Location));
+            if (CrosshairEnabled != DefaultBoolean.False) CustomDrawCrosshair?.Invoke(this, new CustomDrawCrosshairEventArgs());
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var g = e.Graphics;
+            int top = 4;
+            foreach (var title in Titles.Where(t => t.Visible && !string.IsNullOrEmpty(t.Text)))
+            {
+                TextRenderer.DrawText(g, title.Text, title.Font ?? Font, new Rectangle(0, top, Width, 20), Color.Black, TextFormatFlags.HorizontalCenter);
+                top += 20;
+            }
+            m_Plot = new RectangleF(50, top + 6, Math.Max(1, Width - 60), Math.Max(1, Height - top - 36));
+            var data = Series.Where(s => s.Visible).Select(s => new { Series = s, Points = s.GetPoints().Where(p => !p.IsEmpty).ToList() }).ToList();
+            var all = data.SelectMany(d => d.Points).ToList();
+            if (all.Count == 0)
+            {
+                if (!string.IsNullOrEmpty(EmptyChartText.Text)) TextRenderer.DrawText(g, EmptyChartText.Text, Font, ClientRectangle, Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                return;
+            }
+            m_MinX = all.Min(p => p.NumericalArgument); m_MaxX = all.Max(p => p.NumericalArgument);
+            m_MinY = Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Max(p => p.Value);
+            if (m_MaxX <= m_MinX) m_MaxX = m_MinX + 1;
+            if (m_MaxY <= m_MinY) m_MaxY = m_MinY + 1;
+            if (Diagram is XYDiagram2D diagram) diagram.Mapper = ToDiagram;
+            g.DrawRectangle(Pens.Gray, m_Plot.X, m_Plot.Y, m_Plot.Width, m_Plot.Height);
+            g.DrawString(m_MaxY.ToString("G4"), Font, Brushes.Black, 2, m_Plot.Top);
+            g.DrawString(m_MinY.ToString("G4"), Font, Brushes.Black, 2, m_Plot.Bottom - Font.Height);
+            for (int i = 0; i < data.Count; i++)
+            {
+                var view = data[i].Series.View;
+                var color = view.Color.IsEmpty ? s_Colors[i % s_Colors.Length] : view.Color;
+                var pts = data[i].Points.OrderBy(p => p.NumericalArgument).ToList();
+                foreach (var point in pts)
+                {
+                    var args = new CustomDrawSeriesPointEventArgs(data[i].Series, point);
+                    CustomDrawSeriesPoint?.Invoke(this, args);
+                }
+                var screen = pts.Select(p => ToScreen(p.NumericalArgument, p.Value)).ToArray();
+                using (var pen = new Pen(color, Math.Max(1, view.LineStyle.Thickness)))
+                using (var brush = new SolidBrush(color))
+                {
+                    if (view is BarSeriesView)
+                        foreach (var p in screen) g.FillRectangle(brush, p.X - 3, p.Y, 6, Math.Max(1, ToScreen(0, Math.Max(m_MinY, 0)).Y - p.Y));
+                    else if (view is PointSeriesView && !(view is LineSeriesView))
+                        foreach (var p in screen) g.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
+                    else if (screen.Length > 1) g.DrawLines(pen, screen);
+                }
+            }
+        }
+
+        private PointF ToScreen(double x, double y) =>
+            new PointF((float)(m_Plot.Left + (x - m_MinX) / (m_MaxX - m_MinX) * m_Plot.Width), (float)(m_Plot.Bottom - (y - m_MinY) / (m_MaxY - m_MinY) * m_Plot.Height));
+
+        private DiagramCoordinates ToDiagram(Point p)
+        {
+            if (!m_Plot.Contains(p)) return new DiagramCoordinates();
+            var x = m_MinX + (p.X - m_Plot.Left) / m_Plot.Width * (m_MaxX - m_MinX);
+            var y = m_MinY + (m_Plot.Bottom - p.Y) / m_Plot.Height * (m_MaxY - m_MinY);
+            var c = new DiagramCoordinates { IsEmpty = false, NumericalArgument = x, NumericalValue = y, ArgumentValue = x };
+            try { c.DateTimeArgument = DateTime.FromOADate(x); } catch (ArgumentException) { }
+            if (Diagram is XYDiagram2D d) c.Pane = d.DefaultPane;
+            return c;
+        }
+    }
+}

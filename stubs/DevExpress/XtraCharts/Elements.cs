@@ -1,0 +1,375 @@
+// Stands in for the DevExpress.XtraCharts series, points, views, axes, panes, diagrams and annotations
+// (DevExpress WinForms suite): plain data holders that the chart control draws.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraCharts
+{
+    public class ChartElement { public object Tag { get; set; } }
+
+    public class SeriesPoint : ChartElement
+    {
+        public SeriesPoint() { }
+        public SeriesPoint(object argument) { Argument = Convert.ToString(argument); ArgumentValue = argument; }
+        public SeriesPoint(object argument, params double[] values) : this(argument) { Values = values; }
+        public SeriesPoint(object argument, object[] values) : this(argument) { Values = values.Select(Convert.ToDouble).ToArray(); }
+        public SeriesPoint(double argument, params double[] values) : this((object)argument, values) { }
+        public SeriesPoint(DateTime argument, params double[] values) : this((object)argument, values) { }
+        public string Argument { get; set; }
+        public object ArgumentValue { get; private set; }
+        public double[] Values { get; set; } = new double[0];
+        public double NumericalArgument => ArgumentValue is DateTime d ? d.ToOADate() : Convert.ToDouble(ArgumentValue ?? 0);
+        public DateTime DateTimeArgument => ArgumentValue is DateTime d ? d : DateTime.MinValue;
+        public bool IsEmpty => Values.Length == 0;
+        public Color Color { get; set; }
+        public string ToolTipHint { get; set; }
+        public double[] GetValues() => Values;
+        public double Value => Values.Length > 0 ? Values[0] : double.NaN;
+    }
+
+    public class SeriesPointCollection : List<SeriesPoint>
+    {
+        public void AddRange(SeriesPoint[] points) => base.AddRange(points);
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+    }
+
+    public class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } public Color TextColor { get; set; } public DefaultBoolean ResolveOverlappingMode { get; set; } }
+
+    public class SeriesViewBase : ChartElement
+    {
+        public Color Color { get; set; }
+        public LineStyle LineStyle { get; } = new LineStyle();
+        public FillStyle FillStyle { get; } = new FillStyle();
+        public BorderOptions Border { get; } = new BorderOptions();
+        public bool Antialiasing { get; set; }
+        public bool ColorEach { get; set; }
+    }
+
+    public class XYDiagramSeriesViewBase : SeriesViewBase
+    {
+        public Axis2D AxisX { get; set; }
+        public Axis2D AxisY { get; set; }
+        public string AxisXName { get; set; }
+        public string AxisYName { get; set; }
+        public XYDiagramPaneBase Pane { get; set; }
+        public string PaneName { get; set; }
+    }
+
+    public class PointSeriesView : XYDiagramSeriesViewBase { public MarkerOptions PointMarkerOptions { get; } = new MarkerOptions(); }
+    public class MarkerOptions { public int Size { get; set; } = 8; public bool Visible { get; set; } = true; public Color Color { get; set; } }
+    public class LineSeriesView : PointSeriesView { public DefaultBoolean MarkerVisibility { get; set; } public MarkerOptions LineMarkerOptions { get; } = new MarkerOptions(); }
+    public class SwiftPlotSeriesViewBase : XYDiagramSeriesViewBase { }
+    public class SwiftPlotSeriesView : SwiftPlotSeriesViewBase { }
+    public class BarSeriesView : XYDiagramSeriesViewBase { public double BarWidth { get; set; } = 0.6; }
+    public class SideBySideBarSeriesView : BarSeriesView { }
+    public class SideBySideStackedBarSeriesView : BarSeriesView { public object StackedGroup { get; set; } public object StackedGroupSerializable { get; set; } }
+    public class SeriesView : SeriesViewBase { }
+
+    public class Series : ChartElement
+    {
+        public Series() { }
+        public Series(string name, ViewType viewType)
+        {
+            Name = name;
+            View = viewType == ViewType.SwiftPlot ? new SwiftPlotSeriesView() : viewType == ViewType.Line ? new LineSeriesView()
+                : viewType == ViewType.Point ? new PointSeriesView() : viewType == ViewType.SideBySideStackedBar ? new SideBySideStackedBarSeriesView() : (SeriesViewBase)new SideBySideBarSeriesView();
+        }
+        public string Name { get; set; }
+        public SeriesViewBase View { get; set; } = new SideBySideBarSeriesView();
+        public SeriesPointCollection Points { get; } = new SeriesPointCollection();
+        public object DataSource { get; set; }
+        public string ArgumentDataMember { get; set; } = "";
+        public string[] ValueDataMembersSerializable { get; set; } = new string[0];
+        public List<string> ValueDataMembers { get; } = new List<string>();
+        public string ColorDataMember { get; set; }
+        public string ToolTipHintDataMember { get; set; }
+        public ScaleType ArgumentScaleType { get; set; } = ScaleType.Auto;
+        public ScaleType ValueScaleType { get; set; } = ScaleType.Numerical;
+        public bool Visible { get; set; } = true;
+        public bool ShowInLegend { get; set; } = true;
+        public DefaultBoolean LabelsVisibility { get; set; }
+        public SeriesLabelBase Label { get; } = new SeriesLabelBase();
+        public string CrosshairLabelPattern { get; set; }
+        public bool ToolTipEnabled { get; set; }
+        public DefaultBoolean ToolTipEnabledValue { get; set; }
+        public SortingMode SeriesPointsSorting { get; set; }
+        public SortingKey SeriesPointsSortingKey { get; set; }
+        public int SeriesID { get; set; }
+        public string LegendText { get; set; }
+        public DefaultBoolean CrosshairEnabled { get; set; }
+        public IEnumerable<SeriesPoint> GetPoints()
+        {
+            if (DataSource == null) return Points;
+            var list = DataSource as IEnumerable ?? (DataSource as IListSource)?.GetList();
+            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : ValueDataMembersSerializable;
+            return list == null ? Points : list.Cast<object>().Select(item =>
+            {
+                var props = TypeDescriptor.GetProperties(item);
+                var arg = props[ArgumentDataMember]?.GetValue(item);
+                var values = members.Select(m => Convert.ToDouble(props[m]?.GetValue(item) ?? double.NaN)).ToArray();
+                return new SeriesPoint(arg, values);
+            }).ToList();
+        }
+    }
+
+    public class SeriesCollection : List<Series>
+    {
+        internal event EventHandler Changed;
+        public new void Add(Series series) { base.Add(series); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void AddRange(IEnumerable<Series> series) { base.AddRange(series); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Remove(Series series) { base.Remove(series); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
+        public void BeginUpdate() { }
+        public void EndUpdate() => Changed?.Invoke(this, EventArgs.Empty);
+        public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
+    }
+
+    public class Title : ChartElement { public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
+    public class AxisTitle : Title { }
+    public class ChartTitle : Title { public int Indent { get; set; } public ChartTitleDockStyle Dock { get; set; } }
+    public enum ChartTitleDockStyle { Top, Bottom, Left, Right }
+    public class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] titles) => base.AddRange(titles); }
+
+    public class RangeBase
+    {
+        public object MinValue { get; set; }
+        public object MaxValue { get; set; }
+        public double MinValueInternal { get; set; }
+        public double MaxValueInternal { get; set; }
+        public bool Auto { get; set; } = true;
+        public DefaultBoolean AutoSideMargins { get; set; }
+        public double SideMarginsValue { get; set; }
+        public bool AlwaysShowZeroLevel { get; set; }
+        public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
+        public void SetAuto() => Auto = true;
+    }
+    public class WholeAxisRange : RangeBase { }
+    public class VisualAxisRange : RangeBase { }
+    public class AxisRange : RangeBase { }
+
+    public class AxisLabel { public bool Visible { get; set; } = true; public string TextPattern { get; set; } public int Angle { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public bool Staggered { get; set; } }
+    public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
+    public class DateTimeScaleOptions { public DateTimeMeasureUnit MeasureUnit { get; set; } public DateTimeGridAlignment GridAlignment { get; set; } public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
+    public class NumericScaleOptions { public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
+
+    public class ConstantLine : ChartElement
+    {
+        public ConstantLine() { }
+        public ConstantLine(string name) { Name = name; }
+        public ConstantLine(string name, object axisValue) : this(name) { AxisValue = axisValue; }
+        public string Name { get; set; }
+        public object AxisValue { get; set; }
+        public Color Color { get; set; }
+        public LineStyle LineStyle { get; } = new LineStyle();
+        public bool Visible { get; set; } = true;
+        public bool ShowInLegend { get; set; }
+        public bool ShowBehind { get; set; }
+        public ConstantLineTitle Title { get; } = new ConstantLineTitle();
+    }
+    public class ConstantLineTitle : Title { public ConstantLineTitleAlignment Alignment { get; set; } public bool ShowBelowLine { get; set; } }
+
+    public class CustomAxisLabel : ChartElement
+    {
+        public CustomAxisLabel() { }
+        public CustomAxisLabel(string name) { Name = name; }
+        public CustomAxisLabel(string name, object axisValue) : this(name) { AxisValue = axisValue; }
+        public string Name { get; set; }
+        public object AxisValue { get; set; }
+        public object AxisValueSerializable { get; set; }
+        public bool Visible { get; set; } = true;
+        public Color TextColor { get; set; }
+        public Color GridLineColor { get; set; }
+    }
+
+    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); }
+    public class ChartElementNamed : ChartElement { public string Name { get; set; } }
+
+    public class AxisBase : ChartElement
+    {
+        public string Name { get; set; }
+        public int AxisID { get; set; }
+        public AxisTitle Title { get; } = new AxisTitle();
+        public WholeAxisRange WholeRange { get; } = new WholeAxisRange();
+        public VisualAxisRange VisualRange { get; } = new VisualAxisRange();
+        public AxisRange Range { get; } = new AxisRange();
+        public AxisLabel Label { get; } = new AxisLabel();
+        public GridLines GridLines { get; } = new GridLines();
+        public DateTimeScaleOptions DateTimeScaleOptions { get; } = new DateTimeScaleOptions();
+        public NumericScaleOptions NumericScaleOptions { get; } = new NumericScaleOptions();
+        public AxisCollectionBase<ConstantLine> ConstantLines { get; } = new AxisCollectionBase<ConstantLine>();
+        public AxisCollectionBase<CustomAxisLabel> CustomLabels { get; } = new AxisCollectionBase<CustomAxisLabel>();
+        public bool Visible { get; set; } = true;
+        public DefaultBoolean Visibility { get; set; }
+        public AxisAlignment Alignment { get; set; }
+        public Color Color { get; set; }
+        public bool Reverse { get; set; }
+        public bool Logarithmic { get; set; }
+        public object VisibleInPanesSerializable { get; set; }
+        public Dictionary<XYDiagramPaneBase, bool> VisibilityInPanes { get; } = new Dictionary<XYDiagramPaneBase, bool>();
+        public void SetVisibilityInPane(bool visible, XYDiagramPaneBase pane) => VisibilityInPanes[pane] = visible;
+    }
+
+    public class Axis2D : AxisBase { }
+    public class Axis : Axis2D { }
+    public class AxisX : Axis { }
+    public class AxisY : Axis { }
+    public class SecondaryAxisX : AxisX { public SecondaryAxisX() { } public SecondaryAxisX(string name) { Name = name; } }
+    public class SecondaryAxisY : AxisY { public SecondaryAxisY() { } public SecondaryAxisY(string name) { Name = name; } }
+    public class SwiftPlotDiagramAxisXBase : Axis2D { }
+    public class SwiftPlotDiagramAxisYBase : Axis2D { }
+    public class SwiftPlotDiagramAxisX : SwiftPlotDiagramAxisXBase { }
+    public class SwiftPlotDiagramAxisY : SwiftPlotDiagramAxisYBase { }
+    public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisYBase { public SwiftPlotDiagramSecondaryAxisY() { } public SwiftPlotDiagramSecondaryAxisY(string name) { Name = name; } }
+    public class SwiftPlotDiagramSecondaryAxisX : SwiftPlotDiagramAxisXBase { }
+
+    public class ScrollBarOptions { public bool XAxisScrollBarVisible { get; set; } = true; public bool YAxisScrollBarVisible { get; set; } = true; public Color BarColor { get; set; } public int BarThickness { get; set; } }
+    public class ZoomingOptions { public bool UseKeyboard { get; set; } = true; public bool UseMouseWheel { get; set; } = true; public bool UseMouseDoubleClick { get; set; } = true; public double AxisXMaxZoomPercent { get; set; } public double AxisYMaxZoomPercent { get; set; } }
+    public class RangeControlDateTimeGridOptions { public DateTimeMeasureUnit GridAlignment { get; set; } public DateTimeMeasureUnit SnapAlignment { get; set; } public ChartRangeControlClientSnapMode SnapMode { get; set; } public double GridSpacing { get; set; } public double SnapSpacing { get; set; } public string LabelFormat { get; set; } }
+
+    public class XYDiagramPaneBase : ChartElement
+    {
+        public string Name { get; set; }
+        public int PaneID { get; set; }
+        public bool Visible { get; set; } = true;
+        public double Weight { get; set; } = 1;
+        public int SizeInPixels { get; set; } = 100;
+        public PaneSizeMode SizeMode { get; set; }
+        public object Owner { get; internal set; }
+        public bool EnableAxisXZooming { get; set; }
+        public bool EnableAxisYZooming { get; set; }
+        public bool EnableAxisXScrolling { get; set; }
+        public bool EnableAxisYScrolling { get; set; }
+        public ScrollBarOptions ScrollBarOptions { get; } = new ScrollBarOptions();
+        public ZoomingOptions ZoomingOptions { get; } = new ZoomingOptions();
+        public RectangleFillStyle FillStyle { get; } = new RectangleFillStyle();
+        public BorderOptions BorderOptions { get; } = new BorderOptions();
+        public List<Series> AdditionalSeries { get; } = new List<Series>();
+        public Title Title { get; } = new Title();
+        public string[] GetAllNames() => new[] { Name };
+    }
+
+    public class XYDiagramPane : XYDiagramPaneBase { public XYDiagramPane() { } public XYDiagramPane(string name) { Name = name; } }
+    public class XYDiagramDefaultPane : XYDiagramPaneBase { }
+
+    public class DiagramCoordinates
+    {
+        public object ArgumentValue { get; internal set; }
+        public double NumericalArgument { get; internal set; }
+        public double NumericalValue { get; internal set; }
+        public DateTime DateTimeArgument { get; internal set; }
+        public DateTime DateTimeValue { get; internal set; }
+        public string QualitativeArgument { get; internal set; }
+        public bool IsEmpty { get; internal set; } = true;
+        public XYDiagramPaneBase Pane { get; internal set; }
+        public Axis2D AxisX { get; internal set; }
+        public Axis2D AxisY { get; internal set; }
+        public AxisValue GetAxisValue(Axis2D axis) => new AxisValue { NumericalValue = axis == AxisX ? NumericalArgument : NumericalValue, DateTimeValue = DateTimeArgument };
+    }
+    public class AxisValue { public double NumericalValue { get; internal set; } public DateTime DateTimeValue { get; internal set; } }
+
+    public interface IXYDiagram2D { }
+
+    public class Diagram : ChartElement { }
+
+    public class XYDiagram2D : Diagram, IXYDiagram2D
+    {
+        public XYDiagram2D() { DefaultPane.Owner = this; }
+        public XYDiagramDefaultPane DefaultPane { get; } = new XYDiagramDefaultPane();
+        public AxisCollectionBase<XYDiagramPane> Panes { get; } = new AxisCollectionBase<XYDiagramPane>();
+        public bool EnableAxisXZooming { get; set; }
+        public bool EnableAxisYZooming { get; set; }
+        public bool EnableAxisXScrolling { get; set; }
+        public bool EnableAxisYScrolling { get; set; }
+        public int PaneDistance { get; set; } = 10;
+        public ScrollBarOptions ScrollBarOptions { get; } = new ScrollBarOptions();
+        public ZoomingOptions ZoomingOptions { get; } = new ZoomingOptions();
+        public RangeControlDateTimeGridOptions RangeControlDateTimeGridOptions { get; } = new RangeControlDateTimeGridOptions();
+        public DefaultBoolean Rotated { get; set; }
+        internal Func<Point, DiagramCoordinates> Mapper { get; set; }
+        public DiagramCoordinates PointToDiagram(Point p) => Mapper?.Invoke(p) ?? new DiagramCoordinates();
+        public XYDiagramPaneBase FindPane(string name) => name == null ? DefaultPane : (XYDiagramPaneBase)Panes.FirstOrDefault(p => p.Name == name);
+    }
+
+    public class XYDiagram : XYDiagram2D
+    {
+        public AxisX AxisX { get; } = new AxisX();
+        public AxisY AxisY { get; } = new AxisY();
+        public AxisCollectionBase<SecondaryAxisX> SecondaryAxesX { get; } = new AxisCollectionBase<SecondaryAxisX>();
+        public AxisCollectionBase<SecondaryAxisY> SecondaryAxesY { get; } = new AxisCollectionBase<SecondaryAxisY>();
+    }
+
+    public class SwiftPlotDiagram : XYDiagram2D
+    {
+        public SwiftPlotDiagramAxisX AxisX { get; } = new SwiftPlotDiagramAxisX();
+        public SwiftPlotDiagramAxisY AxisY { get; } = new SwiftPlotDiagramAxisY();
+        public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX> SecondaryAxesX { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX>();
+        public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY> SecondaryAxesY { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY>();
+    }
+
+    public class PaletteEntry { public PaletteEntry(Color color) : this(color, color) { } public PaletteEntry(Color color, Color color2) { Color = color; Color2 = color2; } public Color Color { get; set; } public Color Color2 { get; set; } }
+    public class Palette : List<PaletteEntry> { public Palette(string name) { Name = name; } public Palette(string name, PaletteScaleMode scaleMode, PaletteEntry[] entries) : this(name) { ScaleMode = scaleMode; AddRange(entries); } public string Name { get; } public PaletteScaleMode ScaleMode { get; } }
+    public class PaletteRepository : Dictionary<string, Palette> { public void Add(Palette palette) => this[palette.Name] = palette; public void RegisterPalette(Palette palette) => Add(palette); }
+
+    public class AnnotationAnchorPoint { }
+    public class ChartAnchorPoint : AnnotationAnchorPoint { public int X { get; set; } public int Y { get; set; } }
+    public class PaneAnchorPoint : AnnotationAnchorPoint { public XYDiagramPaneBase Pane { get; set; } public AxisCoordinate AxisXCoordinate { get; } = new AxisCoordinate(); public AxisCoordinate AxisYCoordinate { get; } = new AxisCoordinate(); }
+    public class AxisCoordinate { public object AxisValue { get; set; } public Axis2D Axis { get; set; } }
+    public class AnnotationShapePosition { }
+    public class RelativePosition : AnnotationShapePosition { public double Angle { get; set; } public double ConnectorLength { get; set; } }
+    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public int InnerIndents { get; set; } public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
+    public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
+
+    public class Annotation : ChartElement
+    {
+        public string Name { get; set; }
+        public AnnotationAnchorPoint AnchorPoint { get; set; } = new ChartAnchorPoint();
+        public AnnotationShapePosition ShapePosition { get; set; } = new RelativePosition();
+        public AnnotationConnectorStyle ConnectorStyle { get; set; }
+        public ShapeKind ShapeKind { get; set; }
+        public bool Visible { get; set; } = true;
+        public Color BackColor { get; set; }
+        public BorderOptions Border { get; } = new BorderOptions();
+        public bool RuntimeMoving { get; set; }
+        public bool RuntimeAnchoring { get; set; }
+        public bool RuntimeResizing { get; set; }
+        public bool AutoSize { get; set; } = true;
+        public int Width { get; set; }
+        public int Height { get; set; }
+    }
+
+    public class TextAnnotation : Annotation
+    {
+        public TextAnnotation() { }
+        public TextAnnotation(string name) { Name = name; }
+        public TextAnnotation(string name, string text) : this(name) { Text = text; }
+        public string Text { get; set; }
+        public string[] Lines { get; set; }
+        public Font Font { get; set; }
+        public Color TextColor { get; set; }
+        public StringAlignment TextAlignment { get; set; }
+    }
+
+    public class AnnotationRepository : List<Annotation> { public Annotation GetElementByName(string name) => this.FirstOrDefault(a => a.Name == name); }
+
+    public class Legend : ChartElement
+    {
+        public LegendAlignmentHorizontal AlignmentHorizontal { get; set; }
+        public LegendAlignmentVertical AlignmentVertical { get; set; }
+        public LegendDirection Direction { get; set; }
+        public Size MarkerSize { get; set; }
+        public BorderOptions Border { get; } = new BorderOptions();
+        public DefaultBoolean Visibility { get; set; }
+        public bool Visible { get; set; } = true;
+        public bool UseCheckBoxes { get; set; }
+        public Font Font { get; set; }
+        public Color TextColor { get; set; }
+    }
+
+    public class SeriesTemplate : Series { }
+}
