@@ -115,6 +115,8 @@ namespace DevExpress.XtraEditors.Controls
         public void Add(object value) => base.Add(value as ImageComboBoxItem ?? new ImageComboBoxItem(value));
         public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) base.Add(new ImageComboBoxItem(v.ToString(), v)); }
         public void AddEnumWithImageIndex(Type enumType) { int i = 0; foreach (var v in Enum.GetValues(enumType)) base.Add(new ImageComboBoxItem(v.ToString(), v, i++)); }
+        public void AddEnum<T>() => AddEnum(typeof(T));
+        public void AddEnumWithImageIndex<T>() => AddEnumWithImageIndex(typeof(T));
         public ImageComboBoxItem GetItem(object value) => Find(i => Equals(i.Value, value));
         public void BeginUpdate() { }
         public void EndUpdate() { }

@@ -1,0 +1,197 @@
+// Stands in for smaller DevExpress parts the program touches (alerts, splash screen, printing/report helpers, filter
+// criteria, tree list format conditions, accessibility, editor painters and popups) of the DevExpress WinForms suite.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraBars.Alerter
+{
+    public class AlertInfo
+    {
+        public AlertInfo(string caption, string text) { Caption = caption; Text = text; }
+        public AlertInfo(string caption, string text, Image image) : this(caption, text) { Image = image; }
+        public string Caption { get; set; }
+        public string Text { get; set; }
+        public Image Image { get; set; }
+    }
+
+    public class AlertControl : Component
+    {
+        public AlertControl() { }
+        public AlertControl(IContainer container) { container?.Add(this); }
+        public bool AllowHotTrack { get; set; } = true;
+        public int AutoFormDelay { get; set; } = 7000;
+        public void Show(Form owner, AlertInfo info) => Show(owner, info.Caption, info.Text, info.Image);
+        public void Show(Form owner, string caption, string text) => Show(owner, caption, text, null);
+        public void Show(Form owner, string caption, string text, Image image)
+        {
+            var tip = new ToolTip { ToolTipTitle = caption, IsBalloon = false };
+            if (owner != null && owner.IsHandleCreated) tip.Show(text, owner, owner.ClientSize.Width - 250, owner.ClientSize.Height - 80, AutoFormDelay);
+        }
+    }
+}
+
+namespace DevExpress.XtraSplashScreen
+{
+    public class SplashScreenManager : Component
+    {
+        private readonly Form m_Parent;
+        private readonly Type m_FormType;
+        private Form m_Form;
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut) { m_Parent = parentForm; m_FormType = splashFormType; }
+        public bool IsSplashFormVisible => m_Form != null && m_Form.Visible;
+        public void ShowWaitForm()
+        {
+            if (IsSplashFormVisible || m_FormType == null) return;
+            m_Form = (Form)Activator.CreateInstance(m_FormType);
+            m_Form.StartPosition = FormStartPosition.CenterParent;
+            m_Form.Show(m_Parent);
+        }
+        public void CloseWaitForm() { m_Form?.Close(); m_Form = null; }
+        public void SetWaitFormCaption(string caption) { if (m_Form != null) m_Form.Text = caption; }
+        public void SetWaitFormDescription(string description) { }
+    }
+}
+
+namespace DevExpress.XtraPrinting
+{
+    public interface IGraphics
+    {
+        void DrawString(string s, Font font, Brush brush, RectangleF bounds, StringFormat format);
+        SizeF MeasureString(string text, Font font, int width, StringFormat format, GraphicsUnit pageUnit);
+        GraphicsUnit PageUnit { get; }
+    }
+
+    public class PrintingSystemBase : Component { }
+    public class VisualBrick { public string Text { get; set; } public object Value { get; set; } }
+}
+
+namespace DevExpress.XtraPrinting.Native
+{
+    public static class Helper
+    {
+        public static bool IsEmpty(IEnumerable collection) => collection == null || !collection.Cast<object>().Any();
+    }
+}
+
+namespace DevExpress.XtraReports
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class DefaultBindablePropertyAttribute : Attribute
+    {
+        public DefaultBindablePropertyAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+}
+
+namespace DevExpress.XtraReports.UI
+{
+    public class XRControl : Component
+    {
+        public string Name { get; set; }
+        public virtual string Text { get; set; }
+        public Font Font { get; set; }
+        public Color ForeColor { get; set; }
+        public RectangleF BoundsF { get; set; }
+        protected virtual void PutStateToBrick(DevExpress.XtraPrinting.VisualBrick brick, DevExpress.XtraPrinting.PrintingSystemBase ps) { }
+    }
+
+    public class XRLabel : XRControl { public bool Multiline { get; set; } public bool WordWrap { get; set; } = true; public bool CanGrow { get; set; } = true; }
+}
+
+namespace DevExpress.Data.Filtering
+{
+    public abstract class CriteriaOperator
+    {
+        public static CriteriaOperator operator &(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, "And", right);
+        public static CriteriaOperator operator |(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, "Or", right);
+        public static CriteriaOperator operator >=(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, ">=", right);
+        public static CriteriaOperator operator <=(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, "<=", right);
+        public static CriteriaOperator operator >(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, ">", right);
+        public static CriteriaOperator operator <(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, "<", right);
+        public static string ToString(CriteriaOperator criteria) => criteria?.ToString() ?? "";
+    }
+
+    internal class BinaryCriteria : CriteriaOperator
+    {
+        private readonly CriteriaOperator m_Left, m_Right;
+        private readonly string m_Op;
+        public BinaryCriteria(CriteriaOperator left, string op, CriteriaOperator right) { m_Left = left; m_Op = op; m_Right = right; }
+        public override string ToString() => m_Op == "And" || m_Op == "Or" ? $"({m_Left} {m_Op} {m_Right})" : $"{m_Left} {m_Op} {m_Right}";
+    }
+
+    public class OperandProperty : CriteriaOperator
+    {
+        public OperandProperty(string propertyName) { PropertyName = propertyName; }
+        public string PropertyName { get; }
+        public override string ToString() => "[" + PropertyName + "]";
+    }
+
+    public class OperandValue : CriteriaOperator
+    {
+        public OperandValue(object value) { Value = value; }
+        public object Value { get; }
+        public override string ToString() => Value is DateTime d ? "#" + d.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture) + "#" : Value is string s ? "'" + s.Replace("'", "''") + "'" : Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
+    }
+}
+
+namespace DevExpress.XtraTreeList.StyleFormatConditions
+{
+    public enum FormatConditionEnum { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+
+    public class StyleFormatCondition
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool ApplyToRow { get; set; }
+        public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; set; }
+        public DevExpress.XtraGrid.FormatConditionEnum Condition { get; set; }
+        public object Value1 { get; set; }
+        public object Value2 { get; set; }
+        public string Expression { get; set; }
+    }
+}
+
+namespace DevExpress.Accessibility
+{
+    public interface IAccessibleGridRow { string GetValue(); string GetName(); }
+    public interface IAccessibleGrid { int RowCount { get; } IAccessibleGridRow GetRow(int index); }
+}
+
+namespace DevExpress.XtraTreeList.Accessibility
+{
+    public class TreeListAccessibleDataRow : DevExpress.Accessibility.IAccessibleGridRow
+    {
+        public TreeListAccessibleDataRow(TreeList owner, int rowIndex) { TreeList = owner; RowIndex = rowIndex; }
+        public TreeList TreeList { get; }
+        public int RowIndex { get; }
+        public DevExpress.XtraTreeList.Nodes.TreeListNode Node => TreeList.GetNodeByVisibleIndex(RowIndex);
+        public virtual string GetValue() => Node == null ? "" : Convert.ToString(Node.GetValue(0));
+        public virtual string GetName() => GetValue();
+    }
+}
+
+namespace DevExpress.XtraEditors.Drawing
+{
+    public class ControlGraphicsInfoArgs
+    {
+        public ControlGraphicsInfoArgs(object viewInfo, DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds) { ViewInfo = viewInfo; Cache = cache; Bounds = bounds; }
+        public object ViewInfo { get; }
+        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
+        public Graphics Graphics => Cache.Graphics;
+        public Rectangle Bounds { get; }
+    }
+
+    public class BaseEditPainter { public virtual void Draw(ControlGraphicsInfoArgs info) => DrawContent(info); protected virtual void DrawContent(ControlGraphicsInfoArgs info) { } }
+    public class TextEditPainter : BaseEditPainter { }
+    public class ButtonEditPainter : TextEditPainter { }
+}
+
+namespace DevExpress.XtraEditors.Popup
+{
+    public class PopupBaseForm : Form { public PopupBaseForm() { FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; } }
+    public class PopupLookUpEditForm : PopupBaseForm { }
+}
