@@ -14,8 +14,6 @@ using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Docking2010;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Localization;
-using DevExpress.XtraBars.Ribbon.Internal;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting.Native;
 using Siemens.Automation.PMC.Business;

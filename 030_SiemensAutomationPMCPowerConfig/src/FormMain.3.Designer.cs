@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.PowerConfig {
     #region Using Directives
 
     using DevExpress.XtraBars;
-    using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors;
     using Siemens.Automation.PMC.Controls.Diagnostics;
     using Siemens.Automation.PMC.Controls.MeasureDisplay;

@@ -12,7 +12,6 @@ namespace Siemens.Automation.PMC.PowerConfig
     using DevExpress.XtraBars.Docking2010.Views;
     using DevExpress.XtraBars.Docking2010.Views.Tabbed;
     using DevExpress.XtraEditors;
-    using DevExpress.XtraTab;
     using Siemens.Automation.PMC.Business;
     using Siemens.Automation.PMC.Business.Base;
     using Siemens.Automation.PMC.Business.Devices;

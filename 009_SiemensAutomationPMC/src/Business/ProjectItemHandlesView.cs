@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Filtering.Helpers;
 
 namespace Siemens.Automation.PMC.Business
 {

@@ -3,7 +3,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Controls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Helpers;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraTreeList.ViewInfo;
-using DevExpress.XtraTreeList.Menu;
-using DevExpress.XtraTreeList.Data;
 using Siemens.Automation.PMC.Controls;
 
 namespace Siemens.Automation.PMC.Controls

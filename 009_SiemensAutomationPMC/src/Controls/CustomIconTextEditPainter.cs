@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors.Drawing;
-using DevExpress.Utils.Paint;
 using DevExpress.Utils.Drawing;
 
 namespace Siemens.Automation.PMC.Controls

@@ -64,6 +64,8 @@ namespace DevExpress.XtraBars
             manager?.Items.Add(this);
         }
 
+        internal virtual BarItemLink CreateLink(bool beginGroup) => this is BarCheckItem check ? new BarCheckItemLink(check, beginGroup) : new BarItemLink(this, beginGroup);
+
         public void PerformClick() => OnClick(Links.Count > 0 ? Links[0] : null);
 
         public void Refresh() => Update();
@@ -135,6 +137,13 @@ namespace DevExpress.XtraBars
         public void Focus() { }
     }
 
+    public class BarCheckItemLink : BarItemLink
+    {
+        public BarCheckItemLink(BarCheckItem item, bool beginGroup) : base(item, beginGroup) { }
+        public new BarCheckItem Item => (BarCheckItem)base.Item;
+        public bool Checked { get => Item.Checked; set => Item.Checked = value; }
+    }
+
     public class BarItemLinkCollection : List<BarItemLink>
     {
         internal event EventHandler Changed;
@@ -142,7 +151,7 @@ namespace DevExpress.XtraBars
         public BarItemLink Add(BarItem item) => Add(item, false);
         public BarItemLink Add(BarItem item, bool beginGroup)
         {
-            var link = new BarItemLink(item, beginGroup);
+            var link = item.CreateLink(beginGroup);
             base.Add(link);
             Changed?.Invoke(this, EventArgs.Empty);
             return link;
@@ -152,7 +161,7 @@ namespace DevExpress.XtraBars
         public new void Remove(BarItemLink link) { base.Remove(link); Changed?.Invoke(this, EventArgs.Empty); }
         public BarItemLink Insert(int index, BarItem item)
         {
-            var link = new BarItemLink(item, false);
+            var link = item.CreateLink(false);
             base.Insert(index, link);
             Changed?.Invoke(this, EventArgs.Empty);
             return link;

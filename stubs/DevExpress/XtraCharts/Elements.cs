@@ -136,7 +136,7 @@ namespace DevExpress.XtraCharts
     public enum ChartTitleDockStyle { Top, Bottom, Left, Right }
     public class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] titles) => base.AddRange(titles); }
 
-    public class RangeBase
+    public class Range
     {
         public object MinValue { get; set; }
         public object MaxValue { get; set; }
@@ -149,9 +149,9 @@ namespace DevExpress.XtraCharts
         public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
         public void SetAuto() => Auto = true;
     }
-    public class WholeAxisRange : RangeBase { }
-    public class VisualAxisRange : RangeBase { }
-    public class AxisRange : RangeBase { }
+    public class WholeAxisRange : Range { }
+    public class VisualAxisRange : Range { }
+    public class AxisRange : Range { }
 
     public class AxisLabel { public bool Visible { get; set; } = true; public string TextPattern { get; set; } public int Angle { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public bool Staggered { get; set; } }
     public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }

@@ -83,6 +83,15 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
         public virtual void FinalizeOperation() { }
     }
 
+    public class TreeListOperationVisibleNodesStructure : TreeListOperation
+    {
+        private readonly TreeListNodes m_Nodes;
+        public TreeListOperationVisibleNodesStructure(TreeListNodes nodes) { m_Nodes = nodes; }
+        public List<TreeListNode> PrintNodes { get; } = new List<TreeListNode>();
+        public override void Execute(TreeListNode node) { if (node.Visible) PrintNodes.Add(node); }
+        public override bool NeedsVisitChildren(TreeListNode node) => node.Visible && node.Expanded;
+    }
+
     public class TreeListOperationAccumulateNodes : TreeListOperation
     {
         public List<TreeListNode> Nodes { get; } = new List<TreeListNode>();

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ButtonPanel;
-using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout.Utils;
 using Microsoft.Win32;

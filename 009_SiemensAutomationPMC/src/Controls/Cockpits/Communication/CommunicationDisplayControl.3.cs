@@ -21,8 +21,6 @@ using DevExpress.Utils.Drawing;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rendering;
-using DevExpress.XtraVerticalGrid.ViewInfo;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Bluetooth;
 using Siemens.Automation.PMC.Resources;

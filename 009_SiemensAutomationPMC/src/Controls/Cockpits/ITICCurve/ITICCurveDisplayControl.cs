@@ -5,7 +5,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
     using System;
     using System.Collections.Generic;
     using Business.Devices;
-    using DevExpress.Charts.Native;
     using DevExpress.XtraBars;
     using DevExpress.XtraCharts;
     using Business.Devices.PAC4200.Action;

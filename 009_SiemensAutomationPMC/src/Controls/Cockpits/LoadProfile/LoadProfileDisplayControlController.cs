@@ -7,7 +7,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 	using System.Text.RegularExpressions;
 	using System.Windows.Forms;
 
-	using DevExpress.Charts.Native;
 	using DevExpress.Utils;
 	using DevExpress.XtraCharts;
 	using DevExpress.XtraTreeList;

@@ -19,7 +19,6 @@ using Siemens.Automation.PMC.Business.Identification;
 using Siemens.Automation.PMC.Business.MeasureHistory;
 using DevExpress.XtraBars;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Designer;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using Siemens.Automation.PMC.Controls.Cockpits.MeasureableDisplay;

@@ -11,7 +11,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrintingLinks;
 using Siemens.Automation.PMC.Business.Applications;
 using Siemens.Automation.PMC.Business.Applications.ApplicationParameters;
 using Siemens.Automation.PMC.Business.Application.BusinessEventArgs;

@@ -1,0 +1,26 @@
+// Stands in for DevExpress.XtraEditors.Controls.DateControlEx (DevExpress WinForms suite): a calendar (here a
+// MonthCalendar) with a view level (month, year, years, years group) that can be stepped up and down.
+using System;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum DateEditCalendarViewType { MonthInfo, YearInfo, QuarterInfo, YearsInfo, YearsGroupInfo }
+
+    public class DateControlEx : MonthCalendar
+    {
+        private DateEditCalendarViewType m_View;
+        public DateControlEx() { MaxSelectionCount = 366; }
+        public bool ShowTodayButton { get => ShowToday; set => ShowToday = value; }
+        public DateTime DateTime { get => SelectionStart; set => SetSelection(value, value); }
+        public DateEditCalendarViewType View { get => m_View; set => m_View = value; }
+        protected virtual DateEditCalendarViewType DecView() => m_View > DateEditCalendarViewType.MonthInfo ? m_View - 1 : m_View;
+        protected virtual void IncView() { if (m_View < DateEditCalendarViewType.YearsGroupInfo) m_View++; }
+        public void SetSelection(DateTime start, DateTime end)
+        {
+            if (end < start) end = start;
+            try { SelectionRange = new SelectionRange(start.Date, end.Date); } catch (ArgumentException) { SetDate(start.Date); }
+        }
+        public void CreateNormalState() => m_View = DateEditCalendarViewType.MonthInfo;
+    }
+}
