@@ -114,6 +114,7 @@ namespace DevExpress.Data.Filtering
         public static CriteriaOperator operator >(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, ">", right);
         public static CriteriaOperator operator <(CriteriaOperator left, CriteriaOperator right) => new BinaryCriteria(left, "<", right);
         public static string ToString(CriteriaOperator criteria) => criteria?.ToString() ?? "";
+        public static CriteriaOperator Parse(string criteria, params object[] parameters) => new ParsedCriteria(criteria);
     }
 
     internal class BinaryCriteria : CriteriaOperator
@@ -122,6 +123,13 @@ namespace DevExpress.Data.Filtering
         private readonly string m_Op;
         public BinaryCriteria(CriteriaOperator left, string op, CriteriaOperator right) { m_Left = left; m_Op = op; m_Right = right; }
         public override string ToString() => m_Op == "And" || m_Op == "Or" ? $"({m_Left} {m_Op} {m_Right})" : $"{m_Left} {m_Op} {m_Right}";
+    }
+
+    internal class ParsedCriteria : CriteriaOperator
+    {
+        private readonly string m_Text;
+        public ParsedCriteria(string text) { m_Text = text; }
+        public override string ToString() => m_Text;
     }
 
     public class OperandProperty : CriteriaOperator
@@ -193,5 +201,5 @@ namespace DevExpress.XtraEditors.Drawing
 namespace DevExpress.XtraEditors.Popup
 {
     public class PopupBaseForm : Form { public PopupBaseForm() { FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; } }
-    public class PopupLookUpEditForm : PopupBaseForm { }
+    public class PopupLookUpEditForm : PopupBaseForm { public object CurrentValue { get; set; } }
 }

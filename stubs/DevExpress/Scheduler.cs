@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
@@ -115,7 +116,7 @@ namespace DevExpress.XtraScheduler
     {
         public List<TimeScale> Scales { get; } = new List<TimeScale>();
         public bool AllowChangeActiveView { get; set; } = true;
-        public RangeControlAutoAdjustMode AutoAdjustMode { get; set; }
+        public bool AutoAdjustMode { get; set; }
         public RangeControlDataDisplayType DataDisplayType { get; set; }
         public int MinIntervalWidth { get; set; }
         public DateTime RangeMaximum { get; set; } = DateTime.Today.AddMonths(1);
@@ -145,6 +146,7 @@ namespace DevExpress.XtraScheduler
         public DateNavigator() { DateSelected += (s, e) => EditDateModified?.Invoke(this, EventArgs.Empty); }
         public SchedulerControl SchedulerControl { get; set; }
         public DateTime HotDate { get; set; }
-        public bool HighlightTodayCell { get; set; } = true;
+        public DefaultBoolean HighlightTodayCell { get; set; }
+        public Button TodayButton { get; } = new Button();
     }
 }

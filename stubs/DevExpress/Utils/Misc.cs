@@ -6,6 +6,8 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils.Animation
 {
+    using DevExpress.Utils;
+
     public abstract class BaseTransition { }
     public class FadeTransition : BaseTransition { }
 
@@ -17,7 +19,7 @@ namespace DevExpress.Utils.Animation
         public WaitingIndicatorProperties WaitingIndicatorProperties { get; } = new WaitingIndicatorProperties();
     }
 
-    public class WaitingIndicatorProperties { public string Caption { get; set; } public string Description { get; set; } }
+    public class WaitingIndicatorProperties { public string Caption { get; set; } public string Description { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); }
 
     public class TransitionManager : Component
     {

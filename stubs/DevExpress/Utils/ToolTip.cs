@@ -18,7 +18,7 @@ namespace DevExpress.Utils
     public class SuperToolTip
     {
         public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
-        public bool AllowHtmlText { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
         public void Setup(SuperToolTipSetupArgs args) { Items.Clear(); Items.Add(new ToolTipTitleItem { Text = args.Title.Text }); Items.Add(new ToolTipItem { Text = args.Contents.Text }); }
         public override string ToString() => string.Join(Environment.NewLine, Items.ConvertAll(i => i.Text));
     }

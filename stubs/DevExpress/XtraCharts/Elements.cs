@@ -96,8 +96,8 @@ namespace DevExpress.XtraCharts
         public DefaultBoolean LabelsVisibility { get; set; }
         public SeriesLabelBase Label { get; } = new SeriesLabelBase();
         public string CrosshairLabelPattern { get; set; }
-        public bool ToolTipEnabled { get; set; }
-        public DefaultBoolean ToolTipEnabledValue { get; set; }
+        public DefaultBoolean ToolTipEnabled { get; set; }
+        public string ToolTipPointPattern { get; set; }
         public SortingMode SeriesPointsSorting { get; set; }
         public SortingKey SeriesPointsSortingKey { get; set; }
         public int SeriesID { get; set; }
@@ -130,7 +130,7 @@ namespace DevExpress.XtraCharts
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
     }
 
-    public class Title : ChartElement { public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
+    public class Title : ChartElement { public DefaultBoolean Antialiasing { get; set; } public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
     public class AxisTitle : Title { }
     public class ChartTitle : Title { public int Indent { get; set; } public ChartTitleDockStyle Dock { get; set; } }
     public enum ChartTitleDockStyle { Top, Bottom, Left, Right }
@@ -143,18 +143,24 @@ namespace DevExpress.XtraCharts
         public double MinValueInternal { get; set; }
         public double MaxValueInternal { get; set; }
         public bool Auto { get; set; } = true;
-        public DefaultBoolean AutoSideMargins { get; set; }
+        public bool AutoSideMargins { get; set; } = true;
         public double SideMarginsValue { get; set; }
         public bool AlwaysShowZeroLevel { get; set; }
+        public string MinValueSerializable { get => Convert.ToString(MinValue, System.Globalization.CultureInfo.InvariantCulture); set => MinValue = value; }
+        public string MaxValueSerializable { get => Convert.ToString(MaxValue, System.Globalization.CultureInfo.InvariantCulture); set => MaxValue = value; }
+        public bool SideMarginsEnabled { get; set; } = true;
         public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
+        public void SetInternalMinMaxValues(double min, double max) { MinValueInternal = min; MaxValueInternal = max; Auto = false; }
         public void SetAuto() => Auto = true;
     }
     public class WholeAxisRange : Range { }
     public class VisualAxisRange : Range { }
-    public class AxisRange : Range { }
+    public class AxisRange : Range { public Range ScrollingRange { get; } = new Range(); }
 
-    public class AxisLabel { public bool Visible { get; set; } = true; public string TextPattern { get; set; } public int Angle { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public bool Staggered { get; set; } }
-    public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
+    public class ResolveOverlappingOptions { public bool AllowHide { get; set; } = true; public bool AllowRotate { get; set; } = true; public bool AllowStagger { get; set; } = true; public int MinIndent { get; set; } }
+    public class Tickmarks { public bool Visible { get; set; } = true; public bool MinorVisible { get; set; } = true; public int Length { get; set; } = 5; public int MinorLength { get; set; } = 2; public bool CrossAxis { get; set; } }
+    public class AxisLabel { public ResolveOverlappingOptions ResolveOverlappingOptions { get; } = new ResolveOverlappingOptions(); public bool Visible { get; set; } = true; public string TextPattern { get; set; } public int Angle { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public bool Staggered { get; set; } }
+    public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public Color MinorColor { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
     public class DateTimeScaleOptions { public DateTimeMeasureUnit MeasureUnit { get; set; } public DateTimeGridAlignment GridAlignment { get; set; } public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
     public class NumericScaleOptions { public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
 
@@ -187,7 +193,7 @@ namespace DevExpress.XtraCharts
         public Color GridLineColor { get; set; }
     }
 
-    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); }
+    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public bool Remove(ChartElement item) => item is T t && base.Remove(t); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); }
     public class ChartElementNamed : ChartElement { public string Name { get; set; } }
 
     public class AxisBase : ChartElement
@@ -213,6 +219,11 @@ namespace DevExpress.XtraCharts
         public object VisibleInPanesSerializable { get; set; }
         public Dictionary<XYDiagramPaneBase, bool> VisibilityInPanes { get; } = new Dictionary<XYDiagramPaneBase, bool>();
         public void SetVisibilityInPane(bool visible, XYDiagramPaneBase pane) => VisibilityInPanes[pane] = visible;
+        public bool GetVisibilityInPane(XYDiagramPaneBase pane) => !VisibilityInPanes.TryGetValue(pane, out var v) || v;
+        public Tickmarks Tickmarks { get; } = new Tickmarks();
+        public int MinorCount { get; set; } = 2;
+        public bool Interlaced { get; set; }
+        public Color InterlacedColor { get; set; }
     }
 
     public class Axis2D : AxisBase { }
@@ -228,8 +239,8 @@ namespace DevExpress.XtraCharts
     public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisYBase { public SwiftPlotDiagramSecondaryAxisY() { } public SwiftPlotDiagramSecondaryAxisY(string name) { Name = name; } }
     public class SwiftPlotDiagramSecondaryAxisX : SwiftPlotDiagramAxisXBase { }
 
-    public class ScrollBarOptions { public bool XAxisScrollBarVisible { get; set; } = true; public bool YAxisScrollBarVisible { get; set; } = true; public Color BarColor { get; set; } public int BarThickness { get; set; } }
-    public class ZoomingOptions { public bool UseKeyboard { get; set; } = true; public bool UseMouseWheel { get; set; } = true; public bool UseMouseDoubleClick { get; set; } = true; public double AxisXMaxZoomPercent { get; set; } public double AxisYMaxZoomPercent { get; set; } }
+    public class ScrollBarOptions { public Color BackColor { get; set; } public Color BorderColor { get; set; } public bool XAxisScrollBarVisible { get; set; } = true; public bool YAxisScrollBarVisible { get; set; } = true; public Color BarColor { get; set; } public int BarThickness { get; set; } }
+    public class ZoomingOptions { public bool UseTouchDevice { get; set; } = true; public bool UseKeyboardWithMouse { get; set; } = true; public bool UseKeyboard { get; set; } = true; public bool UseMouseWheel { get; set; } = true; public bool UseMouseDoubleClick { get; set; } = true; public double AxisXMaxZoomPercent { get; set; } public double AxisYMaxZoomPercent { get; set; } }
     public class RangeControlDateTimeGridOptions { public DateTimeMeasureUnit GridAlignment { get; set; } public DateTimeMeasureUnit SnapAlignment { get; set; } public ChartRangeControlClientSnapMode SnapMode { get; set; } public double GridSpacing { get; set; } public double SnapSpacing { get; set; } public string LabelFormat { get; set; } }
 
     public class XYDiagramPaneBase : ChartElement
@@ -241,12 +252,13 @@ namespace DevExpress.XtraCharts
         public int SizeInPixels { get; set; } = 100;
         public PaneSizeMode SizeMode { get; set; }
         public object Owner { get; internal set; }
-        public bool EnableAxisXZooming { get; set; }
-        public bool EnableAxisYZooming { get; set; }
-        public bool EnableAxisXScrolling { get; set; }
-        public bool EnableAxisYScrolling { get; set; }
+        public DefaultBoolean EnableAxisXZooming { get; set; }
+        public DefaultBoolean EnableAxisYZooming { get; set; }
+        public DefaultBoolean EnableAxisXScrolling { get; set; }
+        public DefaultBoolean EnableAxisYScrolling { get; set; }
         public ScrollBarOptions ScrollBarOptions { get; } = new ScrollBarOptions();
         public ZoomingOptions ZoomingOptions { get; } = new ZoomingOptions();
+        public Color BackColor { get; set; }
         public RectangleFillStyle FillStyle { get; } = new RectangleFillStyle();
         public BorderOptions BorderOptions { get; } = new BorderOptions();
         public List<Series> AdditionalSeries { get; } = new List<Series>();
@@ -273,11 +285,11 @@ namespace DevExpress.XtraCharts
     }
     public class AxisValue { public double NumericalValue { get; internal set; } public DateTime DateTimeValue { get; internal set; } }
 
-    public interface IXYDiagram2D { }
+    public interface IXYDiagram2D { Axis2D AxisX { get; } Axis2D AxisY { get; } }
 
     public class Diagram : ChartElement { }
 
-    public class XYDiagram2D : Diagram, IXYDiagram2D
+    public abstract class XYDiagram2D : Diagram, IXYDiagram2D
     {
         public XYDiagram2D() { DefaultPane.Owner = this; }
         public XYDiagramDefaultPane DefaultPane { get; } = new XYDiagramDefaultPane();
@@ -293,6 +305,10 @@ namespace DevExpress.XtraCharts
         public DefaultBoolean Rotated { get; set; }
         internal Func<Point, DiagramCoordinates> Mapper { get; set; }
         public DiagramCoordinates PointToDiagram(Point p) => Mapper?.Invoke(p) ?? new DiagramCoordinates();
+        Axis2D IXYDiagram2D.AxisX => GetAxisX();
+        Axis2D IXYDiagram2D.AxisY => GetAxisY();
+        protected abstract Axis2D GetAxisX();
+        protected abstract Axis2D GetAxisY();
         public XYDiagramPaneBase FindPane(string name) => name == null ? DefaultPane : (XYDiagramPaneBase)Panes.FirstOrDefault(p => p.Name == name);
     }
 
@@ -302,6 +318,8 @@ namespace DevExpress.XtraCharts
         public AxisY AxisY { get; } = new AxisY();
         public AxisCollectionBase<SecondaryAxisX> SecondaryAxesX { get; } = new AxisCollectionBase<SecondaryAxisX>();
         public AxisCollectionBase<SecondaryAxisY> SecondaryAxesY { get; } = new AxisCollectionBase<SecondaryAxisY>();
+        protected override Axis2D GetAxisX() => AxisX;
+        protected override Axis2D GetAxisY() => AxisY;
     }
 
     public class SwiftPlotDiagram : XYDiagram2D
@@ -310,6 +328,8 @@ namespace DevExpress.XtraCharts
         public SwiftPlotDiagramAxisY AxisY { get; } = new SwiftPlotDiagramAxisY();
         public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX> SecondaryAxesX { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX>();
         public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY> SecondaryAxesY { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY>();
+        protected override Axis2D GetAxisX() => AxisX;
+        protected override Axis2D GetAxisY() => AxisY;
     }
 
     public class PaletteEntry { public PaletteEntry(Color color) : this(color, color) { } public PaletteEntry(Color color, Color color2) { Color = color; Color2 = color2; } public Color Color { get; set; } public Color Color2 { get; set; } }
@@ -353,6 +373,8 @@ namespace DevExpress.XtraCharts
         public Font Font { get; set; }
         public Color TextColor { get; set; }
         public StringAlignment TextAlignment { get; set; }
+        public System.Windows.Forms.Padding Padding { get; set; }
+        public bool LabelMode { get; set; }
     }
 
     public class AnnotationRepository : List<Annotation> { public Annotation GetElementByName(string name) => this.FirstOrDefault(a => a.Name == name); }

@@ -72,7 +72,7 @@ namespace DevExpress.XtraCharts
     public delegate void HotTrackEventHandler(object sender, HotTrackEventArgs e);
 
     public class QueryCursorEventArgs : EventArgs { public QueryCursorEventArgs(Cursor cursor) { Cursor = cursor; } public Cursor Cursor { get; set; } public CursorType CursorType { get; set; } }
-    public enum CursorType { None, Hand, Grab, ZoomIn, ZoomOut, Default }
+    public enum CursorType { VerticalScroll, HorizontalScroll, None, Hand, Grab, ZoomIn, ZoomOut, Default }
     public delegate void QueryCursorEventHandler(object sender, QueryCursorEventArgs e);
 
     public delegate void BoundDataChangedEventHandler(object sender, EventArgs e);
@@ -91,7 +91,7 @@ namespace DevExpress.XtraCharts
     public class DrawOptions { public Color Color { get; set; } public Color Color2 { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); public FillStyle FillStyle { get; } = new FillStyle(); }
     public delegate void CustomDrawSeriesPointEventHandler(object sender, CustomDrawSeriesPointEventArgs e);
 
-    public class AxisLabelItem { public string Text { get; set; } public object AxisValue { get; set; } public Color TextColor { get; set; } public Font Font { get; set; } }
+    public class AxisLabelItem { public AxisBase Axis { get; set; } public string Text { get; set; } public object AxisValue { get; set; } public Color TextColor { get; set; } public Font Font { get; set; } }
     public class CustomDrawAxisLabelEventArgs : EventArgs { public CustomDrawAxisLabelEventArgs(AxisBase axis, AxisLabelItem item) { Axis = axis; Item = item; } public AxisBase Axis { get; } public AxisLabelItem Item { get; } }
     public delegate void CustomDrawAxisLabelEventHandler(object sender, CustomDrawAxisLabelEventArgs e);
 
@@ -110,7 +110,7 @@ namespace DevExpress.XtraCharts
     public class CrosshairLineElement { public bool Visible { get; set; } = true; public Color Color { get; set; } }
     public delegate void CustomDrawCrosshairEventHandler(object sender, CustomDrawCrosshairEventArgs e);
 
-    public class ChartHitInfo { public Point HitPoint { get; internal set; } public Series Series { get; internal set; } public SeriesPoint SeriesPoint { get; internal set; } public bool InSeries => Series != null; public bool InDiagram { get; internal set; } public XYDiagramPaneBase InPane { get; internal set; } public bool InLegend { get; internal set; } public bool InAxis { get; internal set; } public Axis2D Axis { get; internal set; } public bool InChartTitle { get; internal set; } public bool InAnnotation { get; internal set; } public object Annotation { get; internal set; } public XYDiagramPaneBase Pane => InPane; }
+    public class ChartHitInfo { public Point HitPoint { get; internal set; } public Series Series { get; internal set; } public SeriesPoint SeriesPoint { get; internal set; } public bool InSeries => Series != null; public bool InDiagram { get; internal set; } public XYDiagramPaneBase InPane { get; internal set; } public bool InLegend { get; internal set; } public bool InAxis { get; internal set; } public Axis2D Axis { get; internal set; } public bool InChartTitle { get; internal set; } public bool InAnnotation { get; internal set; } public object Annotation { get; internal set; } public bool InConstantLine { get; internal set; } public ConstantLine ConstantLine { get; internal set; } public XYDiagramPaneBase Pane => InPane; }
 }
 
 namespace DevExpress.XtraCharts.Localization

@@ -13,6 +13,7 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class BaseEditViewInfo
     {
         public Rectangle Bounds { get; set; }
+        public void CalcViewInfo(Graphics g) { }
     }
 }
 

@@ -117,9 +117,11 @@ namespace DevExpress.XtraEditors
         public object StyleController { get; set; }
         public bool HotTrackItems { get; set; }
         public HotTrackSelectMode HotTrackSelectMode { get; set; }
-        public bool HighlightedItemStyle { get; set; }
+        public HighlightStyle HighlightedItemStyle { get; set; }
         public bool ShowFocusRect { get; set; }
     }
+
+    public enum HighlightStyle { Default, Standard, Skinned }
 
     public class ImageListBoxControl : ListBoxControl
     {
@@ -136,7 +138,7 @@ namespace DevExpress.XtraEditors
         }
         private void BeginInvokeSafe(Action action) { if (IsHandleCreated) BeginInvoke(action); else action(); }
         public new BorderStyles BorderStyle { get; set; }
-        public bool HighlightedItemStyle { get; set; }
+        public HighlightStyle HighlightedItemStyle { get; set; }
         public bool ShowFocusRect { get; set; }
         public new CheckedListBoxItemCollection Items => new CheckedListBoxItemCollection(this);
         public object StyleController { get; set; }

@@ -62,7 +62,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool UseSystemPasswordChar { get; set; }
         public CharacterCasing CharacterCasing { get; set; }
         public bool ValidateOnEnterKey { get; set; }
-        public bool AllowNullInput { get; set; } = true;
+        public DefaultBoolean AllowNullInput { get; set; }
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public event CancelEventHandler Validating;
         public event KeyEventHandler KeyDown;
@@ -90,7 +90,7 @@ namespace DevExpress.XtraEditors.Repository
         public event CloseUpEventHandler CloseUp;
         public event EventHandler Closed;
         public bool ImmediatePopup { get; set; }
-        public bool AllowDropDownWhenReadOnly { get; set; }
+        public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool ShowPopupCloseButton { get; set; }
         public int DropDownRows { get; set; } = 7;
         internal bool RaiseQueryPopUp(object sender) { var e = new CancelEventArgs(); QueryPopUp?.Invoke(sender, e); return !e.Cancel; }
@@ -176,7 +176,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
         public CalendarView CalendarView { get; set; }
         public DefaultBoolean VistaDisplayMode { get; set; }
-        public DefaultBoolean ShowClear { get; set; }
+        public bool ShowClear { get; set; } = true;
         public bool ShowToday { get; set; } = true;
         public bool ShowWeekNumbers { get; set; }
         public DateTime MinValue { get; set; }

@@ -24,7 +24,7 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class OptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public bool AllowGroup { get; set; } = true; public bool AllowShowHide { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowCaption { get; set; } = true; }
+    public class OptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public DefaultBoolean AllowGroup { get; set; } public bool AllowShowHide { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowCaption { get; set; } = true; }
     public class OptionsColumnFilter { public bool AllowAutoFilter { get; set; } = true; public bool AllowFilter { get; set; } = true; }
     public class ColumnFilterInfo { public ColumnFilterInfo() { } public ColumnFilterInfo(string filterString) { FilterString = filterString; } public string FilterString { get; set; } = ""; }
 

@@ -17,7 +17,7 @@ namespace DevExpress.XtraGrid
 {
     public class ControlNavigator : Control
     {
-        public bool AllowHtmlTextInToolTip { get; set; }
+        public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
         public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
         public string ToolTip { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }
@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid
         public bool UseEmbeddedNavigator { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public object MenuManager { get; set; }
-        public bool AllowRestoreSelectionAndFocusedRow { get; set; }
+        public DefaultBoolean AllowRestoreSelectionAndFocusedRow { get; set; }
         public bool ShowOnlyPredefinedDetails { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public string DataMember { get; set; }

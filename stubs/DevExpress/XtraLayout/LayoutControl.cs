@@ -39,6 +39,13 @@ namespace DevExpress.XtraLayout
     public class OptionsCustomizationForm { public bool AllowHandleDeleteKey { get; set; } public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
     public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool DrawItemBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } }
 
+    public class TabPageAppearance
+    {
+        public AppearanceObject PageClient { get; } = new AppearanceObject();
+        public AppearanceObject Header { get; } = new AppearanceObject();
+        public AppearanceObject HeaderActive { get; } = new AppearanceObject();
+    }
+
     public class LayoutAppearanceCollection
     {
         public AppearanceObject Control { get; } = new AppearanceObject();
@@ -114,7 +121,7 @@ namespace DevExpress.XtraLayout
         public int CaptionImageIndex { get; set; } = -1;
         public Image CaptionImage { get; set; }
         public DevExpress.XtraLayout.Utils.Padding CaptionImagePadding { get; set; }
-        public bool EnableIndentsWithoutBorders { get; set; }
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public DevExpress.Utils.Controls.ExpandButtonMode ExpandButtonMode { get; set; }
         public bool ExpandButtonVisible { get; set; }
         public bool ExpandOnDoubleClick { get; set; }
@@ -122,7 +129,7 @@ namespace DevExpress.XtraLayout
         public GroupElementLocation HeaderButtonsLocation { get; set; }
         public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceTabPage { get; } = new AppearanceObject();
+        public TabPageAppearance AppearanceTabPage { get; } = new TabPageAppearance();
         public bool Expanded { get => m_Expanded; set { m_Expanded = value; foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = value && !ci.IsHidden; } }
         public LayoutControlItem AddItem(string text, Control control) { var item = new LayoutControlItem { Text = text, Control = control }; Items.Add(item); return item; }
         public LayoutControlGroup AddGroup(string text) { var g = new LayoutControlGroup { Text = text }; Items.Add(g); return g; }

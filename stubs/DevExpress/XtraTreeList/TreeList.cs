@@ -37,7 +37,7 @@ namespace DevExpress.XtraTreeList.Columns
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo Format { get; } = new FormatInfo();
-        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+        public SortOrder SortOrder { get; set; }
         public int SortIndex { get; set; } = -1;
         public TreeList TreeList { get; internal set; }
         public object Tag { get; set; }
@@ -485,13 +485,19 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public Rectangle Bounds { get; set; }
         public Rectangle DataBounds { get; set; }
         public int Level { get; set; }
+        public int VisibleIndex { get; set; }
+    }
+
+    public class RowsInfoCollection : List<RowInfo>
+    {
+        public RowInfo this[TreeListNode node] => Find(r => r.Node == node);
     }
 
     public class TreeListViewInfo
     {
         public TreeListViewInfo(TreeList treeList) { TreeList = treeList; }
         public TreeList TreeList { get; }
-        public List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
+        public RowsInfoCollection RowsInfo { get; } = new RowsInfoCollection();
         public int RowHeight { get; set; } = 18;
         public RowInfo AutoFilterRowInfo { get; set; }
         public ResourceCache RC { get; } = new ResourceCache();

@@ -148,6 +148,7 @@ namespace DevExpress.XtraVerticalGrid
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public VGridViewInfo ViewInfo { get; } = new VGridViewInfo();
         public BaseRow FocusedRow { get; set; }
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
         public int RecordWidth { get; set; }
         public object MenuManager { get; set; }
 

@@ -32,6 +32,7 @@ using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Wizards;
 using DevExpress.XtraGrid.Views.Layout;
 using Siemens.Automation.PMC.Controls.Utils;
+using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using Device = Siemens.Automation.PMC.Business.Devices.Device;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 

@@ -98,6 +98,15 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public DefaultBoolean ShowPinButton { get; set; }
     }
 
+    public class ViewDocumentProperties
+    {
+        public bool AllowClose { get; set; } = true;
+        public bool AllowDock { get; set; } = true;
+        public bool AllowFloat { get; set; } = true;
+        public bool AllowPin { get; set; }
+        public bool ShowPinButton { get; set; }
+    }
+
     public class BaseDocument : Component
     {
         public string Caption { get; set; }
@@ -163,7 +172,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public List<BaseDocument> FloatDocuments { get; } = new List<BaseDocument>();
         public BaseDocument ActiveDocument => m_Active;
         public BaseDocument ActiveFloatDocument => null;
-        public DocumentProperties DocumentProperties { get; } = new DocumentProperties();
+        public ViewDocumentProperties DocumentProperties { get; } = new ViewDocumentProperties();
         public LoadingIndicatorProperties LoadingIndicatorProperties { get; } = new LoadingIndicatorProperties();
 
         internal void AttachTo(ContainerControl container)
@@ -272,6 +281,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         public AppearanceObject Header { get; } = new AppearanceObject();
         public AppearanceObject HeaderActive { get; } = new AppearanceObject();
         public AppearanceObject HeaderSelected { get; } = new AppearanceObject();
+        public void Reset() { }
     }
 
     public class DocumentGroup : Component
