@@ -66,5 +66,15 @@ namespace DevExpress.Utils.Drawing
         public void DrawImage(Image image, Rectangle r) => Graphics.DrawImage(image, r);
         public void DrawImage(Image image, Point p) => Graphics.DrawImage(image, p);
         public Brush GetSolidBrush(Color color) => new SolidBrush(color);
+        public ObjectPainter Paint { get; } = new ObjectPainter();
+    }
+
+    public class ObjectPainter
+    {
+        public void DrawImage(GraphicsCache cache, object images, int index, Rectangle bounds, bool enabled)
+        {
+            var list = images as System.Windows.Forms.ImageList ?? (images is DevExpress.Utils.ImageCollection c ? (System.Windows.Forms.ImageList)c : null);
+            if (list != null && index >= 0 && index < list.Images.Count) cache.Graphics.DrawImage(list.Images[index], bounds);
+        }
     }
 }

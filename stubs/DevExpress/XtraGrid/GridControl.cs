@@ -214,7 +214,11 @@ namespace DevExpress.XtraGrid.Views.Layout
         public bool GetSelected(int rowHandle) => IsRowSelected(rowHandle);
         public bool GetCardCollapsed(int rowHandle) => false;
         public object EditingValue { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => GridControl?.HitTest(this, pt) ?? new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
+        public DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo CalcHitInfo(Point pt)
+        {
+            var hit = GridControl?.HitTest(this, pt);
+            return new DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo { HitPoint = pt, RowHandle = hit?.RowHandle ?? GridControl.InvalidRowHandle, Column = hit?.Column, HitTest = hit?.Column != null ? DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitTest.FieldValue : DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitTest.None };
+        }
         public void SetCardCollapsed(int rowHandle, bool collapsed) { }
         private class HiddenItemList : List<DevExpress.XtraLayout.BaseLayoutItem> { public void AddRange(DevExpress.XtraLayout.BaseLayoutItem[] items) => base.AddRange(items); }
     }
@@ -228,4 +232,19 @@ namespace DevExpress.XtraGrid.Views.Layout.Events
     public delegate void LayoutViewCustomDrawCardCaptionEventHandler(object sender, LayoutViewCustomDrawCardCaptionEventArgs e);
     public class LayoutViewFieldValueStyleEventArgs : EventArgs { public LayoutViewFieldValueStyleEventArgs(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column) { RowHandle = rowHandle; Column = column; } public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     public delegate void LayoutViewFieldValueStyleEventHandler(object sender, LayoutViewFieldValueStyleEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Views.Layout.ViewInfo
+{
+    public enum LayoutViewHitTest { None, Card, CardCaption, FieldCaption, FieldValue, FieldPopupActionArea, LayoutItem, Bounds }
+
+    public class LayoutViewHitInfo
+    {
+        public LayoutViewHitTest HitTest { get; internal set; }
+        public int RowHandle { get; internal set; }
+        public DevExpress.XtraGrid.Columns.GridColumn Column { get; internal set; }
+        public Point HitPoint { get; internal set; }
+        public bool InCard => RowHandle >= 0;
+        public bool InField => Column != null;
+    }
 }
