@@ -190,7 +190,7 @@ namespace DevExpress.XtraBars
         public int EditWidth { get; set; } = 100;
         public int EditHeight { get; set; }
         public bool AutoFillWidth { get; set; }
-        public bool AllowHtmlText { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
         public object EditValue
         {
             get => m_EditValue;

@@ -51,7 +51,7 @@ namespace DevExpress.XtraCharts
         public bool ColorEach { get; set; }
     }
 
-    public class XYDiagramSeriesViewBase : SeriesViewBase
+    public class XYDiagramSeriesViewBase : SeriesView
     {
         public Axis2D AxisX { get; set; }
         public Axis2D AxisY { get; set; }
@@ -130,7 +130,7 @@ namespace DevExpress.XtraCharts
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
     }
 
-    public class Title : ChartElement { public DefaultBoolean Antialiasing { get; set; } public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
+    public class Title : ChartElement { public bool Antialiasing { get; set; } = true; public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
     public class AxisTitle : Title { }
     public class ChartTitle : Title { public int Indent { get; set; } public ChartTitleDockStyle Dock { get; set; } }
     public enum ChartTitleDockStyle { Top, Bottom, Left, Right }

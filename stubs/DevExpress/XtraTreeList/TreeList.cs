@@ -491,6 +491,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
     public class RowsInfoCollection : List<RowInfo>
     {
         public RowInfo this[TreeListNode node] => Find(r => r.Node == node);
+        public List<RowInfo> Rows => this;
     }
 
     public class TreeListViewInfo
