@@ -15,6 +15,18 @@ namespace DevExpress.XtraEditors.ViewInfo
         public Rectangle Bounds { get; set; }
         public void CalcViewInfo(Graphics g) { }
     }
+
+    public class EditorButtonObjectInfoArgs
+    {
+        public EditorButtonObjectInfoArgs(DevExpress.XtraEditors.Controls.EditorButton button, Rectangle bounds) { Button = button; Bounds = bounds; }
+        public DevExpress.XtraEditors.Controls.EditorButton Button { get; }
+        public Rectangle Bounds { get; set; }
+    }
+
+    public class ButtonEditViewInfo : BaseEditViewInfo
+    {
+        public EditorButtonObjectInfoArgs ButtonInfoByButton(DevExpress.XtraEditors.Controls.EditorButton button) => new EditorButtonObjectInfoArgs(button, new Rectangle(Bounds.Right - 18, Bounds.Top, 18, Bounds.Height));
+    }
 }
 
 namespace DevExpress.XtraEditors

@@ -74,6 +74,15 @@ namespace DevExpress.XtraTreeList.Nodes
 
 namespace DevExpress.XtraTreeList.Nodes.Operations
 {
+    public delegate void TreeListOperationDelegate(TreeListNode node);
+
+    internal class TreeListOperationByDelegate : TreeListOperation
+    {
+        private readonly TreeListOperationDelegate m_Action;
+        public TreeListOperationByDelegate(TreeListOperationDelegate action) { m_Action = action; }
+        public override void Execute(TreeListNode node) => m_Action(node);
+    }
+
     public abstract class TreeListOperation
     {
         public abstract void Execute(TreeListNode node);
@@ -108,6 +117,7 @@ namespace DevExpress.XtraTreeList
         private readonly TreeList m_TreeList;
         internal TreeListNodesIterator(TreeList treeList) { m_TreeList = treeList; }
         public void DoOperation(TreeListOperation operation) => DoOperation(operation, m_TreeList.Nodes);
+        public void DoOperation(TreeListOperationDelegate operation) => DoOperation(new TreeListOperationByDelegate(operation), m_TreeList.Nodes);
         public void DoOperation(TreeListOperation operation, TreeListNodes nodes) { Walk(operation, nodes); operation.FinalizeOperation(); }
         public void DoLocalOperation(TreeListOperation operation, TreeListNodes nodes) => DoOperation(operation, nodes);
         private static bool Walk(TreeListOperation operation, TreeListNodes nodes)

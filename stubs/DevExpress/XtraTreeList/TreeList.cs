@@ -148,7 +148,8 @@ namespace DevExpress.XtraTreeList
         public event EventHandler SelectionChanged;
         public event EventHandler TopVisibleNodeIndexChanged;
         public event EventHandler LayoutUpdated;
-        public event EventHandler VirtualTreeGetChildNodes;
+        public event FilterNodeEventHandler FilterNode;
+        public event KeyEventHandler EditorKeyDown;
 
         public TreeListNodes Nodes { get; }
         internal TreeListNode AutoFilter => m_AutoFilter ?? (m_AutoFilter = new TreeListNode(-1, this, null));
@@ -171,6 +172,7 @@ namespace DevExpress.XtraTreeList
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public string KeyFieldName { get; set; } = "ID";
+        public string DataMember { get; set; }
         public string ActiveFilterString { get; set; } = "";
         public int AllNodesCount => GetAllNodes().Count;
         public TreeListNode GetNodeAt(int x, int y) => GetNodeAt(new Point(x, y));
@@ -450,6 +452,7 @@ namespace DevExpress.XtraTreeList
         {
             foreach (var node in nodes)
             {
+                if (!string.IsNullOrEmpty(ActiveFilterString)) FilterNode?.Invoke(this, new FilterNodeEventArgs(node));
                 if (!node.Visible) continue;
                 var view = new TreeNode { Tag = node };
                 UpdateView(view, node);
@@ -473,8 +476,16 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public Size StateImageSize { get; set; }
     }
 
+    public class CellInfo
+    {
+        public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; set; }
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditorViewInfo { get; set; } = new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo();
+        public Rectangle Bounds { get; set; }
+    }
+
     public class RowInfo
     {
+        public List<CellInfo> Cells { get; } = new List<CellInfo> { new CellInfo() };
         public ObjectBoundsInfo IndentInfo { get; } = new ObjectBoundsInfo();
         public ObjectBoundsInfo IndicatorInfo { get; } = new ObjectBoundsInfo();
         public Rectangle SelectImageBounds { get; set; }
