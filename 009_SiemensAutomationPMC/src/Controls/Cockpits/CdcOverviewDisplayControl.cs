@@ -2021,7 +2021,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit repositoryItemPictureEditSwitchState;
 
 		private SiemensToolTip siemensToolTip;
-		private ToolTipController toolTipController;
+		private DevExpress.Utils.ToolTipController toolTipController;
 		private BarManager barManager;
 		private Bar barRight;
 		private BarButtonItem barButtonItemCollapse;

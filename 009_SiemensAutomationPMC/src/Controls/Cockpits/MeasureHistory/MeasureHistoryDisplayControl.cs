@@ -104,7 +104,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         private RepositoryItemProgressBar repositoryItemProgressBar1;
         private LayoutControlGroup layoutControlGroup1;
         private LayoutControlGroup layoutControlGroupChart;
-        private ToolTipController toolTipControllerTreeList;
+        private DevExpress.Utils.ToolTipController toolTipControllerTreeList;
         private TreeListColumn colRegisterAddress;
         private ImageList imageListToast;
         private BarButtonItem barButtonItemCopy;

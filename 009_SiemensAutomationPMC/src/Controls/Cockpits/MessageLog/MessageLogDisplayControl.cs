@@ -73,7 +73,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 		private GridColumn colDisplayName;
 		private GridColumn colValue;
 		private GridColumn colCategoryMessage;
-		private ToolTipController toolTipController;
+		private DevExpress.Utils.ToolTipController toolTipController;
 		private RepositoryItemImageComboBox repositoryItemImageComboBoxDateTime;
 		private SplitterItem splitterItem2;
 		private SplitterItem splitterItem1;
@@ -901,7 +901,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 			colText = new GridColumn();
 			repositoryItemImageComboBoxDateTime = new RepositoryItemImageComboBox();
 			imageListTimestampState = new ImageList(components);
-			toolTipController = new ToolTipController(components);
+			toolTipController = new DevExpress.Utils.ToolTipController(components);
 			rangeControl = new RangeControlScrollable();
 			schedulerControl = new SchedulerControl();
 			barManager = new BarManager(components);
