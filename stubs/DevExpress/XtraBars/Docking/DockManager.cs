@@ -34,7 +34,7 @@ namespace DevExpress.XtraBars.Docking
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, HorizontalImageLocation imageLocation, ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, DevExpress.Utils.SuperToolTip superTip, bool isChecked, bool isLeft, bool visible, DevExpress.Utils.AppearanceObject appearance, object images, object tag, int groupIndex)
-        { IsChecked = isChecked; Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+        { IsChecked = isChecked; Images = images; Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
     }
 
     public class DockingOptions
@@ -96,6 +96,13 @@ namespace DevExpress.XtraBars.Docking
         public DockingStyle SavedDock { get; set; }
         public DockPanelOptions Options { get; } = new DockPanelOptions();
         public CustomHeaderButtonCollection CustomHeaderButtons { get; }
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            // The caption docks first so the container fills the rest below it.
+            if (e.Control != m_Caption) m_Caption.SendToBack();
+        }
+
         public ControlContainer ControlContainer => Controls.OfType<ControlContainer>().FirstOrDefault();
         public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
         public new string TabText { get; set; }
@@ -145,9 +152,15 @@ namespace DevExpress.XtraBars.Docking
             if (button.Properties.Checked) CustomButtonChecked?.Invoke(this, e); else CustomButtonUnchecked?.Invoke(this, e);
         }
 
+        private static Image ImageAt(object images, int index)
+        {
+            var list = images as ImageList ?? (images is DevExpress.Utils.ImageCollection c ? (ImageList)c : null);
+            return list != null && index >= 0 && index < list.Images.Count ? list.Images[index] : null;
+        }
+
         internal void AddHeaderButton(CustomHeaderButton button)
         {
-            var view = new Button { Dock = DockStyle.Right, Width = 22, Image = button.Image, FlatStyle = FlatStyle.Flat, Visible = button.Visible };
+            var view = new Button { Dock = DockStyle.Right, Width = 22, Image = button.Image ?? ImageAt(button.Images, button.ImageIndex), FlatStyle = FlatStyle.Flat, Visible = button.Visible };
             view.Click += (s, e) =>
             {
                 if (button.Style == ButtonStyle.CheckButton) button.Checked = !button.Checked;

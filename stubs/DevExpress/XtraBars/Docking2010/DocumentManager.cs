@@ -48,6 +48,7 @@ namespace DevExpress.XtraBars.Docking2010
         public int ImageIndex { get => Properties.ImageIndex; set => Properties.ImageIndex = value; }
         public string ToolTip { get => Properties.ToolTip; set => Properties.ToolTip = value; }
         public int GroupIndex { get => Properties.GroupIndex; set => Properties.GroupIndex = value; }
+        public object Images { get; set; }
     }
 
     public class ButtonEventArgs : EventArgs
