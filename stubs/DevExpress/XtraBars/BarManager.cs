@@ -96,7 +96,14 @@ namespace DevExpress.XtraBars
         public Form Form
         {
             get => m_Form;
-            set { m_Form = value; if (m_Form != null) m_Form.KeyPreview = true; }
+            set
+            {
+                if (m_Form != null) m_Form.KeyDown -= OnFormKeyDown;
+                m_Form = value;
+                if (m_Form == null) return;
+                m_Form.KeyPreview = true;
+                m_Form.KeyDown += OnFormKeyDown;
+            }
         }
 
         public void BeginInit() => BeginUpdate();
@@ -120,6 +127,16 @@ namespace DevExpress.XtraBars
         public void RestoreFromXml(string xmlFile) { }
         public void RestoreLayoutFromXml(string xmlFile) { }
         public void RestoreLayoutFromRegistry(string path) { }
+
+        private void OnFormKeyDown(object sender, KeyEventArgs e)
+        {
+            var item = Items.FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == e.KeyData && i.Enabled && i.IsVisible);
+            if (item == null) return;
+            var args = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
+            ShortcutItemClick?.Invoke(this, args);
+            e.Handled = true;
+            if (!args.Cancel) item.PerformClick();
+        }
 
         internal void RaiseItemClick(BarItem item, BarItemLink link)
         {

@@ -82,8 +82,14 @@ namespace DevExpress.XtraGrid
             m_Grid.KeyDown += (s, e) => OnKeyDown(e);
             m_Grid.DoubleClick += (s, e) => OnDoubleClick(e);
             m_Grid.Click += (s, e) => OnClick(e);
+            m_Grid.DragEnter += (s, e) => OnDragEnter(e);
+            m_Grid.DragOver += (s, e) => OnDragOver(e);
+            m_Grid.DragDrop += (s, e) => OnDragDrop(e);
+            m_Grid.DragLeave += (s, e) => OnDragLeave(e);
+            m_Grid.MouseLeave += (s, e) => OnMouseLeave(e);
         }
 
+        public override bool AllowDrop { get => base.AllowDrop; set { base.AllowDrop = value; m_Grid.AllowDrop = value; } }
         public List<BaseView> ViewCollection { get; } = new ViewList();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public GridLevelNode LevelTree { get; } = new GridLevelNode();

@@ -71,7 +71,24 @@ namespace DevExpress.XtraTreeList
             m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
             m_View.MouseMove += (s, e) => OnMouseMove(e);
             m_View.Click += (s, e) => OnClick(e);
-            m_View.ItemDrag += (s, e) => { if (e.Item is TreeNode t && t.Tag is TreeListNode n) DoDragDrop(n, DragDropEffects.All); };
+            m_View.ItemDrag += (s, e) =>
+            {
+                if (!(e.Item is TreeNode t) || !(t.Tag is TreeListNode n)) return;
+                var args = new BeforeDragNodeEventArgs(n);
+                BeforeDragNode?.Invoke(this, args);
+                if (args.CanDrag) DoDragDrop(n, DragDropEffects.All);
+            };
+            m_View.DragEnter += (s, e) => OnDragEnter(e);
+            m_View.DragOver += (s, e) =>
+            {
+                OnDragOver(e);
+                var node = GetNodeAt(PointToClient(new Point(e.X, e.Y)));
+                if (node != null) CalcNodeDragImageIndex?.Invoke(this, new CalcNodeDragImageIndexEventArgs(node, PointToClient(new Point(e.X, e.Y)), e));
+            };
+            m_View.DragDrop += (s, e) => OnDragDrop(e);
+            m_View.DragLeave += (s, e) => OnDragLeave(e);
+            m_View.MouseEnter += (s, e) => OnMouseEnter(e);
+            m_View.MouseLeave += (s, e) => OnMouseLeave(e);
         }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
@@ -107,6 +124,7 @@ namespace DevExpress.XtraTreeList
         public event KeyEventHandler EditorKeyDown;
 
         public TreeListNodes Nodes { get; }
+        public override bool AllowDrop { get => base.AllowDrop; set { base.AllowDrop = value; m_View.AllowDrop = value; } }
         internal TreeListNode AutoFilter => m_AutoFilter ?? (m_AutoFilter = new TreeListNode(-1, this, null));
         private TreeListNode m_AutoFilter;
         public TreeListColumnCollection Columns { get; }
