@@ -92,6 +92,7 @@ namespace DevExpress.XtraBars
 
         protected ToolStripItem Track(ToolStripItem view)
         {
+            Views.RemoveAll(v => v.IsDisposed);
             Views.Add(view);
             UpdateView(view);
             return view;
@@ -169,7 +170,10 @@ namespace DevExpress.XtraBars
 
         internal void Fill(ToolStripItemCollection target, bool inMenu)
         {
+            var old = new List<ToolStripItem>();
+            foreach (ToolStripItem item in target) old.Add(item);
             target.Clear();
+            foreach (var item in old) item.Dispose();
             foreach (var link in this)
             {
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
