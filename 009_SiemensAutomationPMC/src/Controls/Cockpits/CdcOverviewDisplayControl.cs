@@ -20,7 +20,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Blending;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraGrid.Views.Layout.Events;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -32,8 +31,8 @@ using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Wizards;
 using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using Siemens.Automation.PMC.Controls.Utils;
+using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using Device = Siemens.Automation.PMC.Business.Devices.Device;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 
@@ -2022,7 +2021,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit repositoryItemPictureEditSwitchState;
 
 		private SiemensToolTip siemensToolTip;
-		private ToolTipController toolTipController;
+		private DevExpress.Utils.ToolTipController toolTipController;
 		private BarManager barManager;
 		private Bar barRight;
 		private BarButtonItem barButtonItemCollapse;
