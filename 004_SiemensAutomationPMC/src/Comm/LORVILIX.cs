@@ -97,7 +97,9 @@ namespace Siemens.Automation.PMC.Comm
         State_Rx4720Len,
         State_Rx4720Packet,
         State_RxAckNack,
-        State_RxSubnetFirst
+        State_RxSubnetFirst,
+        State_Timeout,
+        State_Delay
     }
     public struct SBDEPacket
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Timers;
 
 namespace Siemens.Automation.PMC.Comm
 {
@@ -7,6 +8,571 @@ namespace Siemens.Automation.PMC.Comm
 	/// Summary description for BufferEmptyEventHandler.
 	/// </summary>
 	public delegate void BufferEmptyEventHandler(object PortClass, EventArgs e);
+
+	/// <summary>
+	/// Base of all ports. Protocols queue framed requests in TxPktQ; the Ta timer sends them one
+	/// at a time, the subclass says through GetResponseInfo how many reply bytes to read first,
+	/// and ByteReceipt hands each read to the Rx stage named by its receive state. When the queue
+	/// runs dry the BufferEmpty listeners are asked for the next poll cycle.
+	/// </summary>
+	public abstract class Port : LLI, IDisposable
+	{
+		public enum LogLevel
+		{
+			EVERYTHING,
+			DEBUG,
+			INFO,
+			ALWAYS,
+			NONE,
+			INFORMATION = INFO
+		}
+
+		public enum ConnectionModes
+		{
+			ModeNormal,
+			ModeDemo
+		}
+
+		public enum Faults
+		{
+			Invalid_Data = 3
+		}
+
+		public enum ComStatus
+		{
+			INVALID_PACKET = 3
+		}
+
+		public enum ChangeCommPortTimes
+		{
+			Lowest = 1
+		}
+
+		public enum SetParity
+		{
+			None = 0,
+			Odd = 1,
+			Even = 2
+		}
+
+		protected const byte ACK = 0x06;
+		protected const byte NAK = 0x15;
+		protected const uint NoResponse = 4;
+
+		public event BufferEmptyEventHandler BufferEmpty;
+
+		public string Name;
+		public int PortID;
+		public PortTypes PortType;
+		public ConnectionTypes ConnectionType;
+		public SEAbusConfig Config;
+		public SEAbusStatus Status;
+		public PortConfig PConfig;
+		public MODEM M;
+		public string TheNumber;
+		public int PollCycle;
+		public bool PausePoll;
+		public bool Paused;
+		public LogLevel Logging = LogLevel.NONE;
+		public System.Collections.Queue TxPktQ = System.Collections.Queue.Synchronized(new System.Collections.Queue());
+
+		protected byte[] RxBuffer = new byte[4096];
+		protected uint RxBufferPtr;
+		protected uint SocketRxBufferPtr;
+		protected byte[] PktFrame = new byte[4096];
+		protected ushort PktFrameEnd;
+		protected RawPacket IncomingPkt;
+		protected ValidPacket ReqPkt;
+		protected LLICallback CallBack;
+		protected object CallBackParm;
+		protected object CallBackParm2;
+		protected IsPktValid IsValid;
+
+		private System.Timers.Timer Ta;
+		private int TaState;
+		private System.IO.Stream Stream;
+		private System.Net.Sockets.TcpClient Client;
+		private RcvState RxState;
+		private uint RxLength;
+		private int RxSeq;
+
+		protected Port(ConnectionTypes ConnectionType)
+		{
+			this.ConnectionType = ConnectionType;
+			Config.Ta = 50;
+			Config.Tc = 1000;
+			Config.TDemo = 100;
+			PConfig.Dcb.BaudRate = 9600;
+			PConfig.Dcb.ByteSize = 8;
+			Ta = new System.Timers.Timer();
+			Ta.AutoReset = false;
+			Ta.Elapsed += new ElapsedEventHandler(TaElapsed);
+		}
+
+		#region Configuration
+		public virtual void SetPortConfig(PortConfig P)
+		{
+			PConfig = P;
+			UpdateName();
+		}
+
+		public void SetPortConfig(uint Baud, ushort PortNumber)
+		{
+			PConfig.Dcb.BaudRate = Baud;
+			PConfig.Port = PortNumber;
+			SetPortConfig(PConfig);
+		}
+
+		public void SetPortConfig(System.Net.IPAddress IPAddr, ushort IPPort)
+		{
+			PConfig.IPAddr = IPAddr;
+			PConfig.HostName = IPAddr.ToString();
+			PConfig.IPPort = IPPort;
+			SetPortConfig(PConfig);
+		}
+
+		public void SetPortConfig(string Path, string HostName, string Username, string Password)
+		{
+			PConfig.Path = Path;
+			PConfig.HostName = HostName;
+			PConfig.Username = Username;
+			PConfig.Password = Password;
+			SetPortConfig(PConfig);
+		}
+
+		public void SetConfig(SEAbusConfig C)
+		{
+			Config = C;
+		}
+
+		protected virtual void UpdateName()
+		{
+			if (ConnectionType == ConnectionTypes.Socket)
+			{
+				Name = PortType + " " + PConfig.HostName + ":" + PConfig.IPPort;
+			}
+			else
+			{
+				Name = PortType + " COM" + PConfig.Port;
+			}
+		}
+
+		public void SetLogLevel(LogLevel L)
+		{
+			Logging = L;
+		}
+		#endregion
+
+		#region Start / stop
+		/// <summary>
+		/// Opens the link (a serial line or a TCP connection) and starts the send timer. In demo
+		/// mode no link is opened.
+		/// </summary>
+		public virtual void Startup()
+		{
+			CloseLink();
+			if (Config.Mode != (int)ConnectionModes.ModeDemo)
+			{
+				if (ConnectionType == ConnectionTypes.Socket)
+				{
+					Client = new System.Net.Sockets.TcpClient();
+					Client.Connect(PConfig.IPAddr, PConfig.IPPort);
+					PConfig.Sock = Client.Client;
+					Stream = Client.GetStream();
+				}
+				else if (ConnectionType == ConnectionTypes.COMPort)
+				{
+					SerialPort S = new SerialPort("COM" + PConfig.Port, (int)PConfig.Dcb.BaudRate, (Parity)PConfig.Dcb.Parity, PConfig.Dcb.ByteSize, StopBits.One);
+					S.Open();
+					PConfig.Serial = S;
+					Stream = S.BaseStream;
+				}
+				if (Stream != null)
+				{
+					Stream.ReadTimeout = Config.Tc;
+				}
+			}
+			SetT(Config.Ta, 1);
+		}
+
+		public void Pause()
+		{
+			PausePoll = true;
+		}
+
+		public void Resume()
+		{
+			PausePoll = false;
+			if (Paused)
+			{
+				Paused = false;
+				SetT(Config.Ta, 1);
+			}
+		}
+
+		/// <summary>
+		/// Drops what has been received and not yet read.
+		/// </summary>
+		public void Flush()
+		{
+			if (PConfig.Serial != null && PConfig.Serial.IsOpen)
+			{
+				PConfig.Serial.DiscardInBuffer();
+			}
+			RxBufferPtr = 0;
+			SocketRxBufferPtr = 0;
+		}
+
+		public virtual void Dispose()
+		{
+			StopT();
+			CloseLink();
+		}
+
+		private void CloseLink()
+		{
+			++RxSeq;
+			if (Client != null)
+			{
+				Client.Close();
+				Client = null;
+			}
+			if (PConfig.Serial != null)
+			{
+				PConfig.Serial.Close();
+				PConfig.Serial = null;
+			}
+			Stream = null;
+		}
+		#endregion
+
+		#region Timers
+		/// <summary>
+		/// Arms the send timer to fire once after Time milliseconds. State tells what the wait is
+		/// for (a timeout, a delay or the next transfer).
+		/// </summary>
+		protected void SetT(int Time, int State)
+		{
+			TaState = State;
+			Ta.Stop();
+			Ta.Interval = Time > 0 ? Time : 1;
+			Ta.Start();
+		}
+
+		protected void StopT()
+		{
+			Ta.Stop();
+		}
+
+		private void TaElapsed(object source, ElapsedEventArgs e)
+		{
+			TaCall(source, e);
+		}
+
+		/// <summary>
+		/// Sends the next queued packet. An empty queue ends a poll cycle: the listeners refill it.
+		/// </summary>
+		protected virtual void TaCall(object source, ElapsedEventArgs e)
+		{
+			try
+			{
+				if (PausePoll)
+				{
+					Paused = true;
+					return;
+				}
+				if (TxPktQ.Count == 0)
+				{
+					++PollCycle;
+					CallBufferEmptyCallbacks();
+				}
+				if (TxPktQ.Count == 0)
+				{
+					SetT(Config.Ta, 1);
+					return;
+				}
+				ValidPacket P = (ValidPacket)TxPktQ.Dequeue();
+				CallBack = P.CallBack;
+				CallBackParm = P.CallBackParm;
+				CallBackParm2 = P.CallBackParm2;
+				IsValid = P.IsValid;
+				Status.Name = P.Name;
+				Status.QDepth = (ulong)TxPktQ.Count;
+				ReqPkt = P;
+
+				int c = 0;
+				RcvState G = RcvState.State_Unknown;
+				GetResponseInfo(P, ref c, ref G);
+
+				if (Config.Mode == (int)ConnectionModes.ModeDemo)
+				{
+					++Status.TxPacketCount;
+					if (P.Response)
+					{
+						SetT(Config.TDemo, 1);
+						TaState = -1;
+					}
+					else
+					{
+						SetT(Config.Ta, 1);
+					}
+					return;
+				}
+				if (!Send(P.Byte, c, G) || c == 0)
+				{
+					SetT(Config.Ta, 1);
+				}
+			}
+			catch (Exception ex)
+			{
+				LogWriteEntry(LogLevel.ALWAYS, "TaCall: " + ex, System.Diagnostics.EventLogEntryType.Error);
+				SetT(Config.Ta, 1);
+			}
+		}
+
+		/// <summary>
+		/// The reply did not come within Tc: the requester gets error 4 and the next packet is sent
+		/// after Ta.
+		/// </summary>
+		protected virtual void TcCall(object source, ElapsedEventArgs e)
+		{
+			++Status.NoResponseCount;
+			LogWriteEntry(LogLevel.DEBUG, "No response to " + Status.Name, System.Diagnostics.EventLogEntryType.Warning);
+			LLICallback CB = CallBack;
+			SetT(Config.Ta, 1);
+			if (CB != null)
+			{
+				RawPacket P = new RawPacket();
+				P.Data = new byte[267];
+				CB(P, NoResponse, CallBackParm, CallBackParm2, new byte[0]);
+			}
+		}
+
+		/// <summary>
+		/// Demo mode: the reply is made up by GetDemoData from the request bytes.
+		/// </summary>
+		protected virtual void TDemoCall(object source, ElapsedEventArgs e)
+		{
+			RawPacket P = new RawPacket();
+			P.Data = new byte[267];
+			memcpy(ref P.Data, ReqPkt.Byte, Math.Min(ReqPkt.Byte.Length, 267));
+			GetDemoData(ref P, (int)ReqPkt.DeviceType, ReqPkt.DeviceTypeName);
+			++Status.RxPacketCount;
+			LLICallback CB = CallBack;
+			SetT(Config.Ta, 1);
+			if (CB != null)
+			{
+				CB(P, 0, CallBackParm, CallBackParm2, ReqPkt.Byte);
+			}
+		}
+
+		public void CallBufferEmptyCallbacks()
+		{
+			BufferEmptyEventHandler H = BufferEmpty;
+			if (H != null)
+			{
+				H(this, EventArgs.Empty);
+			}
+		}
+		#endregion
+
+		#region Transfer
+		/// <summary>
+		/// Writes Buf to the link, then reads RcvLen reply bytes into RxBuffer and hands them to
+		/// the stage named by RS. False when the write failed.
+		/// </summary>
+		protected bool Send(byte[] Buf, int RcvLen, RcvState RS)
+		{
+			try
+			{
+				if (Stream == null)
+				{
+					throw new InvalidOperationException("Port not open");
+				}
+				if (PConfig.Serial != null)
+				{
+					PConfig.Serial.DiscardInBuffer();
+				}
+				Stream.Write(Buf, 0, Buf.Length);
+				++Status.TxPacketCount;
+			}
+			catch (Exception ex)
+			{
+				++Status.OtherErrorCount;
+				LogWriteEntry(LogLevel.DEBUG, "Send failed: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
+				return false;
+			}
+			if (RcvLen > 0)
+			{
+				ByteReceipt(RcvLen, RS);
+			}
+			return true;
+		}
+
+		protected void ByteReceipt(int Len, RcvState RS)
+		{
+			ByteReceipt((uint)Len, RS);
+		}
+
+		/// <summary>
+		/// Reads Len bytes into RxBuffer (from its start) on a pool thread; when all are in, the
+		/// Rx stage for RS runs; when the link stays silent for Tc, TcCall runs.
+		/// </summary>
+		protected void ByteReceipt(uint Len, RcvState RS)
+		{
+			RxState = RS;
+			RxLength = Len;
+			RxBufferPtr = 0;
+			int Seq = ++RxSeq;
+			System.IO.Stream S = Stream;
+			System.Threading.ThreadPool.QueueUserWorkItem(delegate
+			{
+				try
+				{
+					while (RxBufferPtr < RxLength)
+					{
+						int n = S.Read(RxBuffer, (int)RxBufferPtr, (int)(RxLength - RxBufferPtr));
+						if (n <= 0)
+						{
+							throw new System.IO.IOException("Connection closed");
+						}
+						RxBufferPtr += (uint)n;
+					}
+				}
+				catch (Exception)
+				{
+					if (Seq == RxSeq)
+					{
+						TcCall(this, null);
+					}
+					return;
+				}
+				if (Seq == RxSeq)
+				{
+					Receive(RxState, 0, RxLength);
+				}
+			});
+		}
+
+		private void Receive(RcvState RS, uint Err, uint numBytes)
+		{
+			switch (RS)
+			{
+				case RcvState.State_RxFirst:
+					RxFirst(Err, numBytes);
+					break;
+				case RcvState.State_RxLen:
+					RxLen(Err, numBytes);
+					break;
+				case RcvState.State_RxPacket:
+					RxPacket(Err, numBytes);
+					break;
+				case RcvState.State_Rx4720Len:
+					Rx4720Len(Err, numBytes);
+					break;
+				case RcvState.State_Rx4720Packet:
+					Rx4720Packet(Err, numBytes);
+					break;
+				case RcvState.State_RxAckNack:
+					RxAckNack(Err, numBytes);
+					break;
+				case RcvState.State_RxSubnetFirst:
+					RxSubnetFirst(Err, numBytes);
+					break;
+			}
+		}
+		#endregion
+
+		#region Logging
+		public void LogWriteEntry(LogLevel Level, string Msg)
+		{
+			LogWriteEntry(Level, Msg, System.Diagnostics.EventLogEntryType.Information);
+		}
+
+		public void LogWriteEntry(LogLevel Level, string Msg, System.Diagnostics.EventLogEntryType ET)
+		{
+			if (Logging == LogLevel.NONE || Level < Logging)
+			{
+				return;
+			}
+			System.Diagnostics.Trace.WriteLine(Environment.TickCount + " Port: " + Name + " " + ET + " " + Msg);
+		}
+
+		/// <summary>
+		/// Hands one transfer to the communication monitor; here it is logged.
+		/// </summary>
+		protected void MonitorSend(DateTime Time, int Tick, uint Len, byte[] Data, int Offset, bool Received, byte Protocol, string ProtocolName, object Device, bool Valid, bool Error)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder(ProtocolName + (Received ? " Rx:" : " Tx:"));
+			for (int i = Offset; i < Offset + Len && i < Data.Length; i++)
+			{
+				sb.AppendFormat(" {0:X2}", Data[i]);
+			}
+			LogWriteEntry(LogLevel.DEBUG, sb.ToString());
+		}
+		#endregion
+
+		#region Byte order helpers
+		public static void SetShortSwap(ref byte[] Dest, int Offset, short Val)
+		{
+			SetUShortSwap(ref Dest, Offset, (ushort)Val);
+		}
+
+		public static void SetUShortSwap(ref byte[] Dest, int Offset, ushort Val)
+		{
+			Dest[Offset + 0] = (byte)(Val / 0x100);
+			Dest[Offset + 1] = (byte)(Val % 0x100);
+		}
+
+		public static void SetIntSwap(ref byte[] Dest, int Offset, int Val)
+		{
+			uint U = (uint)Val;
+			Dest[Offset + 0] = (byte)(U >> 24);
+			Dest[Offset + 1] = (byte)(U >> 16);
+			Dest[Offset + 2] = (byte)(U >> 8);
+			Dest[Offset + 3] = (byte)U;
+		}
+
+		public static void SetFloatSwap(ref byte[] Dest, int Offset, float Val)
+		{
+			SetIntSwap(ref Dest, Offset, BitConverter.ToInt32(BitConverter.GetBytes(Val), 0));
+		}
+		#endregion
+
+		public abstract void GetResponseInfo(ValidPacket Pkt, ref int nRcvLen, ref RcvState RS);
+
+		public virtual void RxFirst(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void RxLen(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void RxPacket(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void Rx4720Len(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void Rx4720Packet(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void RxAckNack(uint Err, uint numBytes)
+		{
+		}
+
+		public virtual void RxSubnetFirst(uint Err, uint numBytes)
+		{
+		}
+
+		protected virtual void GetDemoData(ref RawPacket P, int DType, string DeviceTypeName)
+		{
+		}
+	}
 
 	/// <summary>
 	/// Values start at 0 in declaration order, so COMPort is 0 and Wireless is 5.

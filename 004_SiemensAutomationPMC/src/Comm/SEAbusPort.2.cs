@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Util;
 
 namespace Siemens.Automation.PMC.Comm
 {

@@ -46,7 +46,7 @@ namespace Siemens.Automation.PMC.Comm
 			LogWriteEntry((Port.LogLevel)DEV_FLAG, "SYMAX RxPacket called.  Err = " + Err + " numBytes = " + numBytes, System.Diagnostics.EventLogEntryType.Information);
 
 			RawPacket P = new RawPacket();
-			AdvCallBackType f;
+			LLICallback f;
 			if(Err != 0)
 			{
 				Status.DataErrorCount ++;

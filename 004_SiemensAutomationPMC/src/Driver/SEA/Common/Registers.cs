@@ -2,17 +2,6 @@ using System;
 
 namespace Siemens.Automation.PMC.Driver.SEA.Common
 {
-	//******************* Base Enums, needed for all registry types ********
-	public enum RegTypeEnum
-	{
-		ENUM_NONE = 0,
-		ENUM_REGSTRING = 1,
-		ENUM_REGINT = 2 ,
-		ENUM_REGFLOAT = 3 ,
-		ENUM_REGSTATUS = 4 ,
-		ENUM_REGTIME = 5,
-		ENUM_REGMODE = 6
-	}
 
 	#region RegType Class
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Siemens.Automation.PMC.DAL.CommonTypes;
 using System.Data; 
 using System.Data.SqlClient; 
 using System.Data.SqlTypes;

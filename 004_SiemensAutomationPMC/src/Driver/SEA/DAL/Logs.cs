@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using sxc.utils;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 
 namespace Siemens.Automation.PMC.Driver.SEA.DAL

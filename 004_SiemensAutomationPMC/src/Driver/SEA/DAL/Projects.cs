@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Data;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Collections;
 using System.Diagnostics;

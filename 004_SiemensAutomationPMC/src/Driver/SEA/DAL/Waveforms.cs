@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 
                 //This fills up the temp table in DB with these Device
                 //Ids.
-                nRet = m_DAO.RunSP( ds, "sp_InsertToTemp", p_SqlParams, 1);
+                nRet = m_DAO.RunSP( ds, "sp_InsertToTemp", p_SqlParams, 1, (SqlTransaction)null);
 				if((nRet != 0))
 				{
 					nRet = m_DAO.RunSP("sp_Get_Waveform_Data", null, ref dr);
@@ -290,7 +290,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				p_SqlParams[15].SourceColumn = "Offset";
 				p_SqlParams[16].SourceColumn = "Counter";
 
-				nRet = m_DAO.RunSP( i_dsLogData, "sp_Add_Waveforms", p_SqlParams, 1);
+				nRet = m_DAO.RunSP( i_dsLogData, "sp_Add_Waveforms", p_SqlParams, 1, (SqlTransaction)null);
 			}
 			catch( Exception e)
 			{
