@@ -1,12 +1,10 @@
 using System;
 using System.Text;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Driver.ComponentModel;
 using System.ServiceProcess;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.Timers;
-using Cti.Util;
 using System.Data;
 using System.Data.SqlClient;
 using Siemens.Automation.PMC.Base.Datatypes;

@@ -4,7 +4,6 @@ using System.Messaging;
 using System.Data.SqlClient;
 using log4net;
 using log4net.Config;
-using Siemens.Automation.PMC.Driver.Base;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 

@@ -3,7 +3,6 @@ using System;
 using System.Messaging;
 using System.Runtime.Remoting;
 
-using Siemens.Automation.PMC.Base.Util.Windows;
 using Siemens.Automation.PMC.Driver;
 using Siemens.Automation.PMC.Base.Datatypes;
 

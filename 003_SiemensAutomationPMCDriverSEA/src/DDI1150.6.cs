@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Driver.SEA.DAL;
 
 namespace Siemens.Automation.PMC.Driver.SEA {
         public partial class DDI1150 : DDI {
-		public static RegInfoList RegInfos;
 		
 		/// <summary>
 		/// Formats a decoded value for display according to the register type; types not listed

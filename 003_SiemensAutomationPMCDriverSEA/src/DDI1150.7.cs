@@ -10,9 +10,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		private	const	int	OUTBUFSIZE = 1000;
 		private	const	int	CONFIGMESSAGECOUNT = 62;
 	
-		public	static	RegInfoList RegInfos;
 		public	static	RegPktInfoList RegPktInfos;
-		public static PktInfoList PktInfos;
 
 		/// <summary> 
 		///Polled routine builds outbound packets.

@@ -1,11 +1,4 @@
 using System;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DataTypes;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase.DebugTypes;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase.INIFile;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase.Work;
-using Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase.Work.SourceOfExecution;
-using  Siemens.Automation.PMC.SQAProductSpecific.DriverCommon.DriverBase.TextOperation;
 using System.Security.Permissions;
 using Siemens.Automation.PMC.Driver.SEA;
 
@@ -22,18 +15,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		#region private data
 
 		#region private constants
-		private const int OUTBUFSIZE = 1000;
-		private const int CONFIGMESSAGECOUNT = 62;
 		#endregion
 
 		#region  public static data
-		/// <summary>
-		/// Shared by every DDI1150 instance; each register description is stored once here and read
-		/// by InitReg in every instance.
-		/// </summary>
-		public static RegInfoList RegInfos;
-		public static RegPktInfoList RegPktInfos;
-		public static PktInfoList PktInfos;
 		#endregion
 
 

@@ -6,16 +6,12 @@ using System.Diagnostics;
 using System.Resources;
 
 using Siemens.Automation.PMC.Driver.SEA.DAL;
-using Siemens.Automation.PMC.Driver.SEA.DAL.DB;
-using Siemens.Automation.PMC.Belrerio;
-using Siemens.Automation.PMC.HMI.Tools;
 
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver;
 using Siemens.Automation.PMC.Base;
-using EPwrDev;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {

@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
-using Miscellaneous;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {

@@ -9,7 +9,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// through the DDI base class, so the table is built once per process, not per device.
     /// </summary>
     [Serializable]
-    public class DDI4720 : DDI
+    public partial class DDI4720 : DDI
     {
         /// <summary>
         /// Fills RegInfos with one entry per register index from 0 to MAX_SREGNUM_4720 - 1. It then

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Siemens.Automation.PMC.Diag;
 using Siemens.Automation.PMC.Comm;
 
 namespace Siemens.Automation.PMC.Driver.SEA

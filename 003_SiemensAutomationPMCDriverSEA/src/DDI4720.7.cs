@@ -5,7 +5,6 @@ using System.Messaging;
 using System.Runtime.Remoting;
 using System.Text.RegularExpressions;
 
-using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver;
 

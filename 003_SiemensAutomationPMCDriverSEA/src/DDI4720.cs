@@ -2,7 +2,6 @@ using System.Collections;
 
 namespace Siemens.Automation.PMC.Driver.SEA{
 
-    [System.Serializable]
     public partial class DDI4720:DDI
     {
         #region Constant & data members & properties

@@ -9,7 +9,6 @@ using System.Security.Permissions;
 
 using Siemens.Automation.PMC.Comm;
 
-using DriverUtil;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 

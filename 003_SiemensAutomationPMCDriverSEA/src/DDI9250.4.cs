@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Base.DOM;
 using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Driver.SEA.Tools;
 
 
 namespace Siemens.Automation.PMC.Driver.SEA

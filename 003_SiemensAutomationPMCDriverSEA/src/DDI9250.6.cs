@@ -9,7 +9,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 {
 	public partial class DDI9250 : DDI
 	{
-		public static RegInfoList RegInfos;
 		public static RegPktInfoList MBRegPktInfos;
 
 		/// <summary>

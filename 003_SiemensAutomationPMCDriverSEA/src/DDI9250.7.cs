@@ -6,11 +6,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 {
 	public partial class DDI9250 : DDI
 	{
-		/// <summary>
-		/// Shared by every instance. InitStaticRegInfo fills it, and DBRegCheck indexes it by
-		/// RegEnum position.
-		/// </summary>
-		public static RegInfoList RegInfos;
 		public class MBRegPktInfo : RegPktInfo
 		{
 			public UInt16 RegNum;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Data;
 using log4net;
 
 namespace Siemens.Automation.PMC.Driver.SEA
@@ -11,9 +10,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
     public partial class DDI9250: DDI
     {
         private const int NUMREGS_PER_SETPOINT = 6;
-        public static RegInfoList RegInfos;
 
-        public static RegPktInfoList MBRegPktInfos;
 
         /// <summary>
         /// Registers the shared metadata for slot R only once; a later call for a slot already

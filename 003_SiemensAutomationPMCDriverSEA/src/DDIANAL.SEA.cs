@@ -3,11 +3,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	using System;
 	using Siemens.Automation.PMC.Base;
 	using Siemens.Automation.PMC.Base.DOM;
-	using Siemens.Automation.PMC.Base.SEA;
 	using log4net;
 	using S = Siemens.Automation.PMC.Driver.SEA;
-	using DT = Siemens.Automation.PMC.Driver.SEA.DDICategory;
-	using B = Siemens.Automation.PMC.Driver.SEA.BufType;
 
 	//************************************************************
 	// CLASS DDIAnalyzer
@@ -78,7 +75,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		} //CLASS CHRegPktInfo
 		//- - - PUBLIC - - -
 		//- - - PRIVATE - - -
-		private int LastTypeUsed;
 		enum DataTypes:ushort 
 		{
 			Char,
@@ -216,7 +212,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		};
 
 		//
-		public static RegInfoList RegInfos;
 
 		//*************************************************************
 		// WAVE

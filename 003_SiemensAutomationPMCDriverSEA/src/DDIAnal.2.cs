@@ -8,7 +8,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	/// </summary>
 	///
 	[Serializable]
-	public class DDIAnal :	DDI
+	public partial class DDIAnal :	DDI
 	{
 
 		#region StaticRegInfoTable

@@ -11,9 +11,7 @@ using System.Runtime.Remoting.Contexts;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.BaseElement;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Datapoint;
 
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Driver.SEA.DAL;

@@ -7,7 +7,6 @@ using System.Runtime.Remoting.Lifetime;
 using System.Diagnostics;
 
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.IMA;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM;

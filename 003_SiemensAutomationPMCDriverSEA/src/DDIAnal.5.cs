@@ -7,7 +7,6 @@ using log4net;
 using log4net.Config;
 
 using Siemens.Automation.PMC;
-using Siemens.Automation.PMC.DOM;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {

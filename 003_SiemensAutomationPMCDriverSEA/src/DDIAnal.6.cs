@@ -3,10 +3,8 @@ using Siemens.Automation.PMC.Driver.SEA;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-	[Serializable]
-	public class DDIAnal : DDI
+	public partial class DDIAnal : DDI
 	{
-		public static RegInfoList RegInfos;
 		public override void SprintfdValue(Register R, double V, out string Buf)
 		{
 			switch (R.Info.Type)

@@ -9,7 +9,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 	{
 		public static RegPktInfoList RegPktInfos;
-		public static PktInfoList PktInfos;
 
 		public override void Poll ()
 

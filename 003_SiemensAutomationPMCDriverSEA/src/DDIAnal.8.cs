@@ -6,8 +6,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
     #region class DDIAnal definition
 
-    [global::System.Serializable]
-    public class DDIAnal : DDI
+    public partial class DDIAnal : DDI
     {
         #region Enumeration
         /// <summary>

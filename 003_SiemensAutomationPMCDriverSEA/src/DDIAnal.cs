@@ -10,17 +10,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	/// when the DDI comes in analyzing mode (Debug window etc...). When the DDI
 	/// is running online, it uses the Special_DDI class.
 	/// </summary>
-	[Serializable]
 	public partial class DDIAnal : DDI
 	{
 
 		//All the registers used by this Special DDI
-		public static RegInfoList RegInfos;
-		/// <summary>
-		/// Shared by all instances, since they are static.
-		/// </summary>
-		public static RegPktInfoList RegPktInfos;
-		public static PktInfoList PktInfos;
 	
 		// This variable is used by the Auto intialize of the Register
 		private int LastTypeUsed;

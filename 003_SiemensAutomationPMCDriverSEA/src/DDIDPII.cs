@@ -9,7 +9,6 @@ using System.Text;
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
-using DatabaseUtilities;
 using System.Runtime.Remoting;
 
 using Siemens.Automation.PMC.Comm;

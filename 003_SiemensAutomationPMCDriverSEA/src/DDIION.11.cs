@@ -6,7 +6,6 @@ using log4net;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Datatypes.Language;
 using Siemens.Automation.PMC.Base.Util;
 
 namespace Siemens.Automation.PMC.Driver.SEA

@@ -3,7 +3,6 @@ using System;
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
-using Siemens.Automation.PMC.Driver.SEA.Eventlog;
 
 
 namespace Siemens.Automation.PMC.Driver.SEA

@@ -3,8 +3,6 @@ using System.Text;
 using System.Messaging;
 using System.Diagnostics;
 using System.Security.Principal;
-using Siemens.Automation.PMC.Util;
-using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Datatypes;

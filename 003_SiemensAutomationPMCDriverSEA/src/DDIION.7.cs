@@ -4,16 +4,8 @@ using Siemens.Automation.PMC.Base;
 
 namespace Siemens.Automation.PMC.Driver.SEA {
 	[Serializable]
-	public class DDIION : Siemens.Automation.PMC.Driver.DDI 
+	public partial class DDIION : DDI 
 	{
-		public const int MAX_MGRS = 100;
-
-		private const int IONTYPE_AnyButPulse = 15;
-		private const int IONTYPE_Profile = 17;
-
-		public RegPktInfoList RegPktInfos;
-		public IONCfg IONInfo;
-		public IONCfgRW IONInfoRW;
 
 
 		/// <summary>

@@ -9,17 +9,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// definitions for device types 17 and 54. DBRegCheck compares the stored rows for type 17 with
     /// RegInfos. Both return a status string rather than throwing.
     /// </summary>
-    [Serializable]
-    public class DDIION : DDI
+    public partial class DDIION : DDI
     {
-        /// <summary>
-        /// This list must be filled before DBRegAdd or DBRegCheck runs. Both methods index it
-        /// directly from 0 to 26145 and use its Name, DDEName, Category and RegType.
-        /// </summary>
-        public static RegInfoList RegInfos;
-        private const int IONTYPE_Numeric = 10;
-        private const int IONTYPE_Profile = 0x11;
-        private const int IONTYPE_Pulse = 11;
 
         /// <summary>
         /// This sets up the lookup rows and then replaces all register rows for types 17 and 54. On

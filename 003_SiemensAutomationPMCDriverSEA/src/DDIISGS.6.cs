@@ -16,21 +16,13 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 public partial class DDIISGS : DDI {
 
 // Define register information
-static public RegInfoList RegInfos;
 
 // Define packet register information
 static public RegPktInfoList RegPktInfos;
 
 // Packet info contains transaction types, and send and receive number of bytes
-static public PktInfoList PktInfos;
 
-private byte TripRead = 0;  // TripRead counts from 0 to 7.  Selects one of eight trip records.
-private bool ReadingTrip = false;
-private byte WaveIRead = 0; // WaveIRead should be one of two values, 0 - A, or 1 - B
-private bool ReadingWaveI = false;
-private byte WaveBRead = 0; // WaveBRead counts from 0 to 14.
 private int NextWavePt = 0;
-private bool ReadingWaveB = false;
 
 public override void SprintfdValue(Register R, double V, out String Buf) {
     StringBuilder SB = new StringBuilder();

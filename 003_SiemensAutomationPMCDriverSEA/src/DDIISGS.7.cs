@@ -9,7 +9,6 @@ using System.Threading;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting;
 using log4net;
-using Siemens.Automation.PMC.Driver.LORVILIX;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
@@ -17,7 +16,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	{
 		#region Static Database Updater
 
-		public static RegInfoList RegInfos;
 
 		/// <summary>
 		/// Writes the protocol, connectivity, port table, connection type and device type rows,

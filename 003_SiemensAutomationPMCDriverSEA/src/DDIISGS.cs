@@ -3,17 +3,6 @@ using System.Messaging;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Driver.Backup;
-using Siemens.Automation.PMC.Base.Driver.Backup.Component;
-using Siemens.Automation.PMC.Base.Driver.Config;
-using Siemens.Automation.PMC.Base.Driver.Database;
-using Siemens.Automation.PMC.Base.Driver.Flash;
-using Siemens.Automation.PMC.Base.Driver.IO;
-using Siemens.Automation.PMC.Base.Driver.IO.Stream;
-using Siemens.Automation.PMC.Base.Driver.Master;
-using Siemens.Automation.PMC.Base.Driver.Message;
-using Siemens.Automation.PMC.Base.Driver.Software;
-using Siemens.Automation.PMC.Base.Driver.Utility;
 using Siemens.Automation.PMC.Base.Util;
 
 namespace Siemens.Automation.PMC.Driver.SEA
@@ -26,16 +15,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
   [Serializable()]
   public partial class DDIISGS : DDI
   {
-    public static RegInfoList RegInfos;
-    public static RegPktInfoList RegPktInfos;
-    public static PktInfoList PktInfos;
-    private byte TripRead;
-    private bool ReadingTrip;
-    private byte WaveIRead;
-    private bool ReadingWaveI;
-    private byte WaveBRead;
-    private int NextWavePt;
-    private bool ReadingWaveB;
     
     /// <summary>
     /// Integer division by 100 keeps only the hundreds digit of register 60, so any value from 300

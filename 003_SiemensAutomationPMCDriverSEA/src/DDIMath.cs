@@ -4,7 +4,6 @@ using Siemens.Automation.PMC;
 using System.Data.SqlClient;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
-using Siemens.Automation.PMC.Driver.SEA.DAL.DTO;
 using System.Diagnostics;
 using System.Text;
 

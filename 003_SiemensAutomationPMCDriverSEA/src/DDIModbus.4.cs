@@ -15,7 +15,7 @@ using Siemens.Automation.PMC.Driver.SEA;
 namespace Siemens.Automation.PMC.Driver.SEA
 {
 	[Serializable]
-	public class DDIModbus : DDI
+	public partial class DDIModbus : DDI
 	{
 
 		public class MBRegPktInfo : RegPktInfo

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Siemens.Automation.PMC.Base.DataTypes;
-using Datatbl = Siemens.Automation.PMC.Base.DataTypes.SEA_DDITables;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Driver.SEA;

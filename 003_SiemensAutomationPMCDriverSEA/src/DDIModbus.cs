@@ -7,12 +7,9 @@ namespace Siemens.Automation.PMC.Driver.SEA {
     using System.Data.SqlClient;
     using Siemens.Automation.PMC.Comm;
     using Siemens.Automation.PMC.Base.DOM;
-    using Siemens.Automation.PMC.Driver.SEA.EventLogging;
     using System.Xml;
 
-    [Serializable]
     public partial class DDIModbus : DDI {
-        private const int SPRINTF_LEN = 50;
 
         // Device Registers on Modbus RTU Communications Protocol
         private const int TCSI_745 = 56391;      // W1 or W2 phase current (mult 10) (D230); power system dependent
@@ -77,16 +74,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
         /// </summary>
         private const int ARRAY_INCREMENT = 1000;
 
-        /// <summary>
-        /// RegInfos collection for holding the all the register infos of a particular device.
-        /// </summary>
-        public RegInfoList RegInfos;
 
-        /// <summary>
-        /// MBRegPktInfos collection for holding the ModbusRegisterPaketInfo of a particular device.
-        /// By default, it wil allow one thousand of registers as specified in the constant ARRAY_INCREMENT
-        /// </summary>
-        public RegPktInfoList MBRegPktInfos;
 
         /// <summary>
         /// private property for knowing what is the size of the array - 
@@ -94,10 +82,6 @@ namespace Siemens.Automation.PMC.Driver.SEA {
         /// </summary>
         private int ModbusRegsArraySize;
 
-        /// <summary>
-        /// property for determining the Mode - True for Int32/Floating Point mode and FALSE for FIXED32 mode
-        /// </summary>
-        private bool Mode32;
 
         /// <summary>
         /// file name of the template the registers were last read from

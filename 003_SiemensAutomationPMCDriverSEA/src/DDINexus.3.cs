@@ -10,9 +10,8 @@ using Siemens.Automation.PMC.Driver.SEA.DAL;
 namespace Siemens.Automation.PMC.Driver.SEA
 {
     [Serializable]
-    public class DDINexus : DDI
+    public partial class DDINexus : DDI
     {
-        public static RegInfoList RegInfos;
         public static MBRegInfoList MBRegInfos;
 
         private void AEMSetup()

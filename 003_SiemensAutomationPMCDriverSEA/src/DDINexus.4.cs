@@ -3,9 +3,7 @@ using System.Data.SqlClient;
 using log4net;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Driver.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Driver.LORVILIX;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
@@ -68,7 +66,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 this.Length = Length;
             }
         }
-        public static RegInfoList RegInfos;
 
         // Special list used only by Nexus to replace MBRegInfos, because Nexus simulation is huge
         // Since the Register Data Types no longer exist as fields in the DOMI, they have to have an enumeration of their own

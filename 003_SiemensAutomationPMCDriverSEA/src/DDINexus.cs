@@ -2,19 +2,11 @@ using System;
 using System.Drawing;
 using System.Runtime.Serialization.Formatters.Binary;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.DOM.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes;
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-    [Serializable()]
     public partial class DDINexus : DDI
     {
-        /// <summary>
-        /// Shared by every DDINexus instance; each index holds one register description, filled
-        /// once and then reused by all connections.
-        /// </summary>
-        static public RegInfoList RegInfos;
-        static public MBRegInfoList MBRegInfos;
         static public void InitStaticReg(String Name, String DDEName, int R, ushort Size, ushort Type, RegCategories Cat)
         {
             // First call for an index wins; later calls with different names, size or type are

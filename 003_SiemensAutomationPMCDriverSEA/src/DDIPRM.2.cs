@@ -1,13 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO.Ports;
-using Siemens.Automation.PMC.Driver.MBMaster;
 using Siemens.Automation.PMC.Driver;
-using Siemens.Automation.PMC.Driver.Datatypes;
 using log4net;
-using Siemens.Automation.PMC.Util.ErrorHandling;
-using Siemens.Automation.PMC.Driver.Datatypes.DOMCommon;
-using Siemens.Automation.PMC.Util;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
@@ -17,7 +12,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// that only deserializes instances must still call InitStaticRegInfo before the table is used.
     /// </summary>
     [Serializable]
-    public class DDIPRM : DDI
+    public partial class DDIPRM : DDI
     {
         /// <summary>
         /// Fills the shared, static RegInfos table that every instance of this driver reads. The

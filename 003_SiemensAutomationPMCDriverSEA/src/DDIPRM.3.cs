@@ -1,7 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Driver.SEA.LLI;
-using Siemens.Automation.PMC.Base.Driver.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Datatypes;
 
 namespace Siemens.Automation.PMC.Driver.SEA {
     public partial class DDIPRM : DDI {

@@ -5,7 +5,6 @@ using System.Data.SqlClient ;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-    [Serializable]
 
     public partial class DDIPRM : DDI
     {

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.DOM;
 
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Driver.SEA;
@@ -15,7 +14,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	public partial class DDIPRM : DDI
 	{
         #region "Attributes"
-        public static RegInfoList RegInfos;    
         #endregion
 		
         #region "Method"

@@ -1,36 +1,17 @@
 using System;
 
-using Siemens.Automation.PMC.Base.Datatypes.SEA;
 
-using SEA = Siemens.Automation.PMC.Base.Datatypes.SEA;
 
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-    [Serializable]
     public partial class DDIPRM : DDI
     {
         #region Static implementation (only used once per service port instance)
 
-        /// <summary>
-        /// Max stations
-        /// </summary>
-        private const int MAXSS = 864;
 
-        /// <summary>
-        /// Registry names
-        /// </summary>
-        public static RegInfoList RegInfos;
 
-        /// <summary>
-        /// Registry spec driver names
-        /// </summary>
-        public static RegPktInfoList RegPktInfos;
 
-        /// <summary>
-        /// Pkt infos
-        /// </summary>
-        public static PktInfoList PktInfos;
 
         /// <summary>
         /// Fills the shared table entry for register number R only once; later calls for an R that

@@ -13,7 +13,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// it only has to be built once.
     /// </summary>
     [Serializable]
-    public class DDIQuad4 : DDI
+    public partial class DDIQuad4 : DDI
     {
         /// <summary>
         /// Fills the static register table with 714 entries, one per index from 0 to 713. Each call

@@ -8,9 +8,6 @@ using System.Windows.Forms;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-	using RegInfoList = DDI.RegInfoList;
-	using RegPktInfo = DDI.RegPktInfo;
-	using PktInfo = DDI.PktInfo;
 
 	public partial class DDIQuad4 : DDI
 	{
@@ -126,7 +123,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		}
 
 		// Static member variables
-		public static RegInfoList RegInfos;
 		public static PSIRegPktInfoList PSIRegPktInfos;
 		public static PSIPktInfoList PSIPktInfos;
 
@@ -466,7 +462,7 @@ String[] UOMNames = new String[]
 		/// This describes one packet slot: the command byte, the command number, the table, and the
 		/// table size as blocks and bytes.
 		/// </summary>
-		public class PSIPktInfo : DDI.PktInfo
+		public class PSIPktInfo : PktInfo
 		{
 			public byte Cmd;
 			public byte CmdNum;

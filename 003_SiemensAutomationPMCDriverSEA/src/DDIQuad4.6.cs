@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Driver.LORVILIX;
 using Siemens.Automation.PMC.Base.Util;
 
 namespace Siemens.Automation.PMC.Driver.SEA
@@ -7,8 +6,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	/// <summary>
 	/// Summary description for QuadCom registers.
 	/// </summary>
-	[Serializable]
-	public class DDIQuad4 : DDI
+	public partial class DDIQuad4 : DDI
 	{
 		/// <summary>
 		/// Enumeration of register types for QuadCom.

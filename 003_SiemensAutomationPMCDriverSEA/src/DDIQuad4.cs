@@ -1,12 +1,8 @@
 using System;
 using log4net;
-using Siemens.Automation.PMC.SystemIOPack.Device.Configuration.Attributes;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Datatypes.SDMTypes;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.DriverLib.EthernetAccessLine;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.Base.UtilForOi;
 
 
 
@@ -15,21 +11,12 @@ using Siemens.Automation.PMC.Base.UtilForOi;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-  [System.Serializable]
   public partial class DDIQuad4: DDI
   {
-      /// <summary>
-      /// Shared by all instances; filled through InitStaticReg.
-      /// </summary>
-      public static RegInfoList RegInfos;                        //dictionary of RegisterInfo objects (including global ones) identified by a RegID
 
       //pointer to the global Reginfo object definition for each PSI packet                                                        
-      public static PSIRegPktInfoList PSIRegPktInfos;     //dictionary of PSIReg-based packet pointers (identified by a PktID)
     //pointer to a PSI packet type                                                        
-      public static PSIPktInfoList PSIPktInfos;
 
-      private ushort NumDispItems; //Group Size
-      private ushort DispItemCountdown;
 
 
       /// <summary>

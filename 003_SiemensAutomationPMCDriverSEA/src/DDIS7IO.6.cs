@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Driver.SEA.LowLevelIntf;
 using log4net;
 
 namespace Siemens.Automation.PMC.Driver.SEA

@@ -1,13 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Registry;
-using Siemens.Automation.PMC.Driver.InternalBase.Datatypes;
-using Siemens.Automation.PMC.Driver.InternalBase.Driver;
-using Siemens.Automation.PMC.Driver.InternalBase.Driver.Proxy;
-using Siemens.Automation.PMC.Driver.InternalBase.Util;
-using Siemens.Automation.PMC.Driver.InternalBase.Driver.DeviceAccess;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Driver.SEA.LLI;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
@@ -15,11 +8,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
     public partial class DDIS7IO : DDI
     {
         //驱动和DDE的静态寄存器列表,有几路连接就有几个这样的static变
-        public static RegInfoList RegInfos;
         //驱动和DDE的共用更新列表
-        public static RegPktInfoList RegPktInfos;
         //驱动和DDE的附加更新消息列表
-        public static PktInfoList PktInfos;
         /// <summary>
         /// Creates the shared description for slot R only when that slot is still null, so later
         /// calls with the same R keep the first description and ignore their arguments.

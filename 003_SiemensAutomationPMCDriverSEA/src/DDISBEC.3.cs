@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Comm;
-using Siemens.Automation.PMC.Data;
 using System.Diagnostics;
 
 namespace Siemens.Automation.PMC.Driver.SEA

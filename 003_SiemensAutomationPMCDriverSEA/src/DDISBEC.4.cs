@@ -7,7 +7,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	/// through to the DDI base class.
 	/// </summary>
 	[Serializable]
-	public class DDISBEC: DDI
+	public partial class DDISBEC: DDI
 	{
 		/// <summary>
 		/// string representation of value in R

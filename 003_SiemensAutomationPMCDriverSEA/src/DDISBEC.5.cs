@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO.Ports;
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
 
 using Siemens.Automation.PMC.Comm;
@@ -20,7 +19,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
         public static RegPktInfoList RegPktInfos;
 
-        public static PktInfoList PktInfos;
 
         // Methods
         public override void SprintfdValue(Register R, double V, out string Buf)

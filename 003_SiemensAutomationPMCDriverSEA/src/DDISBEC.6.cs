@@ -234,7 +234,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			NumPkts,			// = 100
 		}
 
-		public static RegInfoList RegInfos = null;
 
 		/// <summary>
 		/// Seeds the protocol, connectivity, port table, connection type and device type rows, then

@@ -1,5 +1,3 @@
-using Siemens.Automation.PMC.Driver.DDI;
-using Siemens.Automation.PMC.Driver.LLI;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {

@@ -3,12 +3,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
     using System;
     using System.Runtime.Remoting;
 
-    [Serializable]
     public partial class DDISBEC : DDI
     {
-        public static RegInfoList RegInfos;
-        public static RegPktInfoList RegPktInfos;
-        public static PktInfoList PktInfos;
 
         public static void InitStaticReg(string Name, string DDEName, int R, ushort Size, ushort Type, RegCategories Cat)
         {

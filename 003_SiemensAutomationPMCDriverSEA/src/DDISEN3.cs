@@ -9,7 +9,6 @@ using System;
 using Siemens.Automation.PMC.Comm;
 using System.Data.SqlClient;
 using Siemens.Automation.PMC.Driver.SEA.DAL;
-using Siemens.Automation.PMC.Driver.SEA.GLOBAL_CONSTS;
 using Siemens.Automation.PMC.Driver.SEA.Utils;
 
 

@@ -5,8 +5,6 @@ using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Driver;
-using DDI;
-using LLAPI;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {

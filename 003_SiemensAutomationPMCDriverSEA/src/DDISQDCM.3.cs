@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Siemens.Automation.PMC.Driver.LORVILIX;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
 

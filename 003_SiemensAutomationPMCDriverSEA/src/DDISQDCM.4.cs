@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// Formats it does not handle itself go to the base DDI class.
     /// </summary>
     [Serializable]
-    public class DDISQDCM : DDI
+    public partial class DDISQDCM : DDI
     {
         private byte LastID;
         #region Constructors

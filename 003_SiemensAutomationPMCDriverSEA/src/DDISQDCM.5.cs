@@ -5,7 +5,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 {
 	public partial class DDISQDCM: Siemens.Automation.PMC.Driver.SEA.DDI
 	{
-		static public RegInfoList RegInfos;
 		static public SQDRegPktInfoList SQDRegPktInfos;
 
 		public override void SprintfdValue(Register R, double V, out string Buf)

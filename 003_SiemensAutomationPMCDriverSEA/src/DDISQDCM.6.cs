@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 {
 	public partial class DDISQDCM : DDI
 	{
-		public class SQDRegPktInfo : DDI.RegPktInfo
+		public class SQDRegPktInfo : RegPktInfo
 		{
 			public short RegNum;
 
@@ -114,11 +114,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		}
 
 
-		public static RegInfoList RegInfos;
 
-		public static SQDRegPktInfoList SQDRegPktInfos;
 
-		private byte LastID;
 
 		public override void Receive(RawPacket Pkt, uint Err, object P1, object P2, byte[] Frm)
 		{

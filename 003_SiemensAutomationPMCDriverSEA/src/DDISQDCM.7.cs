@@ -1,6 +1,4 @@
-using Siemens.Automation.PMC.Driver.LLI;
 using System.IO.Ports;
-using Siemens.Automation.PMC.Driver.Util;
 using Siemens.Automation.PMC.Driver;
 
 namespace Siemens.Automation.PMC.Driver.SEA

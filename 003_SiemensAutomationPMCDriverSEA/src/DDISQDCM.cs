@@ -8,12 +8,9 @@ using DOM = Siemens.Automation.PMC.Base.DOM;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-    [Serializable]
     public partial class DDISQDCM : DDI
     {
-        public static RegInfoList RegInfos;
 
-        public static SQDRegPktInfoList SQDRegPktInfos;
 
 
         static public void InitStaticReg(string Name, string DDEName, int R, 
@@ -37,6 +34,5 @@ namespace Siemens.Automation.PMC.Driver.SEA
             aReg.RegID = R;
         }
 
-        byte LastID;
      }
 }

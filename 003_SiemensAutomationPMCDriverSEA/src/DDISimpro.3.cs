@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 	using System;
 	using System.Xml.Serialization;
 	using Siemens.Automation.PMC.Base;
-using Siemens.Automation.PMC.Driver.Base;
 
 
 	public partial class DDISimpro : DDI {

@@ -11,31 +11,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	{
 		#region MEMBERS
 
-		/// <summary>
-		/// To hold all the register info specific to this device. Remember this member
-		/// is static, so that it is the same for all devices in the simulation.
-		/// </summary>
-		public static RegInfoList RegInfos;
 
-		/// <summary>
-		/// To hold the number of the log that this device has last attempted to read.
-		/// </summary>
-		private int LastEvent;
 
-		/// <summary>
-		/// To hold the number of pending messages waiting for responses.
-		/// </summary>
-		private int PendingEvent;
 
-		/// <summary>
-		/// To hold the number of the log that this device has last attempted to read.
-		/// </summary>
-		private int LastWave;
 
-		/// <summary>
-		/// To hold the number of pending messages waiting for responses.
-		/// </summary>
-		private int PendingWave;
 
 
 		#endregion

@@ -21,7 +21,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
         //***** Global Tables
         //******************************************************************
 		
-        public static RegInfoList RegInfos;
         /// <summary>
         /// Per-register packet layout, indexed in step with Regs and RegInfos; Poll and Receive
         /// cast each entry to MBRegPktInfo.

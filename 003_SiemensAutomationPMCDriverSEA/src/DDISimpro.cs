@@ -10,24 +10,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// <summary>
     /// Driver class
     /// </summary>
-    [Serializable]
     public partial class DDISimpro : DDI
     {
-        /// <summary>
-        /// static information about registers
-        /// </summary>
-        public static RegInfoList RegInfos;
-        /// <summary>
-        /// Static information about packets for MemoryBus
-        /// </summary>
-        public static RegPktInfoList MBRegPktInfos;
-        /// <summary>
-        /// Event and wave numbers are kept per driver instance, unlike the static register tables.
-        /// </summary>
-        private int LastEvent;
-        private int PendingEvent;
-        private int LastWave;
-        private int PendingWave;
 
 
         /// <summary>

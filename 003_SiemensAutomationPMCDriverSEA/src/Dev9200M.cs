@@ -1,10 +1,8 @@
-using Siemens.Automation.PMC.Base.DOM.DDI;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Driver.SEA.FTMemTables;
 namespace Siemens.Automation.PMC.Driver.SEA
 {
     public class Dev9200M : Device

@@ -6,11 +6,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 {
 	public partial class DDISBEC : DDI
 	{
-		/// <summary>
-		/// Shared by every instance of the class; nameable flags set here change entries other
-		/// instances also read.
-		/// </summary>
-		public static RegInfoList RegInfos = null;
 		
 		
 		private void InitRegInfo()

@@ -12,7 +12,6 @@ using Siemens.Automation.PMC.Driver.SEA;
 
 namespace Siemens.Automation.PMC.Driver.SEA
 {
-	[Serializable]
 		public partial class DDIION: DDI
 	{
 		private const Int32 MaxTimers  = 20;
@@ -89,26 +88,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
       #endregion
 
 # region Additional for 840D
-		// This struct mirrors the one in snipcfgI;  copy locally 
-		[ StructLayout( LayoutKind.Sequential)]
-		public struct IONCfg {
-			public Int32	NumMgrs;
-			public Int32	NumMods;
-			public Int32	NumRepAddrMax;
-			public ushort	NumInspAddrMax;
-			public ushort	NumInspData;
-			public ushort	MaxAlarmLog;
-			public ushort	MaxUserLog;
-			public ushort	MaxInputLog;
-			public ushort	MaxActualOldest;
-			public ushort	MaxCycleSamples;
-			public ushort	MaxNoOfCorr;
-			/// <summary>
-			/// Keeps the ushort run at an even count of 8 so Reserved starts on a 4-byte boundary.
-			/// </summary>
-			public ushort	Reserved1;
-			public Int32	Reserved;
-		};
 
 		// We need bigger buffers than normally allocated.
 		// IONInfo is used for reading config and incoming events.
@@ -116,42 +95,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		public DDIION.IONCfg IONInfo = new DDIION.IONCfg(	);
 
 		/// <summary>
-		/// Frame packet size used both as the initial framePktLen and as the length of the pad
-		/// array in IONCfgRW, so the two always agree.
+		/// Frame packet size; parsing stops at this offset.
 		/// </summary>
 		const int MAXFRAMEPKT = 4116;
 
-		// We need bigger buffers than normally allocated.
-		// IONInfo is used for writing config.
-		[ StructLayout( LayoutKind.Sequential)]
-		public struct IONCfgRW {
-			byte	framePad;
-			byte	apduOverhead;
-			UInt16	framePktLen;
-			IONCfg	ionCfg;
-			byte	framePktData;
-			byte[]	pad;
-
-			/// <summary>
-			/// Structs cannot declare a parameterless constructor in this language version, so the
-			/// int argument only selects this constructor and is ignored.
-			/// </summary>
-			public IONCfgRW(int dummy)
-			{
-				framePad = 0;
-				apduOverhead = 0;
-				framePktLen = MAXFRAMEPKT;
-				ionCfg = new IONCfg();
-				framePktData = 0;
-				// Allocates a fresh MAXFRAMEPKT-byte pad for every instance; default(IONCfgRW)
-				// leaves pad null.
-				pad = new byte[MAXFRAMEPKT];
-			}
-		}
       // We need bigger buffers than normally allocated.
       // IONInfo is used for writing config.
       [NonSerialized()]
-      public DDIION.IONCfgRW IONInfoRW = new DDIION.IONCfgRW(0);
+      public DDIION.IONCfgRW IONInfoRW = new DDIION.IONCfgRW();
 		#endregion
 
       #region Additional for 810 

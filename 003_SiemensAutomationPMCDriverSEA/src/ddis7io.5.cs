@@ -8,7 +8,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
     public partial class DDIS7IO : DDI
     {
-        public static RegInfoList RegInfos;
         public static RegPktInfoList RegPktInfos;
         public static PktInfoList PktInfos;
 

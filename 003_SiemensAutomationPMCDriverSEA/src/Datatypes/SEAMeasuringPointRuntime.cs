@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.Base.DOM.Runtime;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.Datatypes.Enums; 
-using Siemens.Automation.PMC.Base.DOM.Configuration;
 using Siemens.Automation.PMC.Driver.SEA.Datatypes;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
