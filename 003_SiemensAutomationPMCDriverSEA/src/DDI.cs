@@ -70,7 +70,39 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 		static TraceSwitch m_TraceSwitchDDI = new TraceSwitch("TraceSwitchDDI","DDI Trace Switch");
 
-		public enum LogLevel{EVERYTHING, DEBUG, INFO, ALWAYS, NONE};
+		public enum LogLevel{EVERYTHING, DEBUG, INFO, ALWAYS, NONE, ERROR = ALWAYS};
+
+		/// <summary>
+		/// Event ids (log categories) of the driver's own log entries.
+		/// </summary>
+		public enum DriverEventId : short
+		{
+			ENTER_DO_CALLBACKS = 600,
+			ENTER_DO_CALLBACKS_NOTO = 601,
+			ENTER_DO_CALLBACKS_TO = 602,
+			CALLBACK_EXCEPTION = 603
+		}
+
+		/// <summary>
+		/// Codes of R.Info.Type that the default formatting understands: the DDIBaseDataTypes,
+		/// plus STDBOOL for explicit TRUE/FALSE strings.
+		/// </summary>
+		private static class RegTypes
+		{
+			public const ushort TCHAR = (ushort)DDIBaseDataTypes.Char;
+			public const ushort BYTE = (ushort)DDIBaseDataTypes.UChar;
+			public const ushort SHORT = (ushort)DDIBaseDataTypes.Short;
+			public const ushort USHORT = (ushort)DDIBaseDataTypes.UShort;
+			public const ushort INT = (ushort)DDIBaseDataTypes.Int;
+			public const ushort UINT = (ushort)DDIBaseDataTypes.UInt;
+			public const ushort STRING = (ushort)DDIBaseDataTypes.String;
+			public const ushort DISCRETE = (ushort)DDIBaseDataTypes.TDiscrete;
+			public const ushort FLOAT = (ushort)DDIBaseDataTypes.Float;
+			public const ushort DOUBLE = (ushort)DDIBaseDataTypes.Double;
+			public const ushort BF = (ushort)DDIBaseDataTypes.TBitField;
+			public const ushort DATETIME = (ushort)DDIBaseDataTypes.TimeType;
+			public const ushort STDBOOL = 15;
+		}
 		public enum LogType{Waveforms, Snapshots, PacketIO, IONInfo};
 
 		public abstract void Poll();
@@ -101,7 +133,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			//EventLogEntryType.Information: no used
 			//DeviceID: Device ID
 			//(Port.LogCategory) category
-			P.MonitorLogSend (DateTime.Now, Environment.TickCount, "Device: " + Name + " Type: " + TypeName + "\r\n" + Msg , Level, EventLogEntryType.Information, DeviceID, (Port.LogCategory)Cat);
+			P.MonitorLogSend (DateTime.Now, Environment.TickCount, "Device: " + Name + " Type: " + TypeName + "\r\n" + Msg , (Port.LogLevel)Level, EventLogEntryType.Information, DeviceID, (Port.LogCategory)Cat);
 
 			// EVERYTHING and NONE have no case here, so those messages go only to the monitor log
 			// above and never to log4net.

@@ -712,7 +712,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
                     // Fill a dataset with the trend lists to pass off to the database manager to store.
                     DataSet dataSet1 = new DataSet("Trend");
-                    dataSet1.Tables.Add("tblRTTrend"); dataSet1.Tables["tblRTTrend"].Columns.Add("TrendID", Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("TrendName", Type.GetType("System.String")); dataSet1.Tables["tblRTTrend"].Columns.Add("DeviceID", Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("RegisterID", Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("Threshold", Type.GetType("System.Double"));
+                    dataSet1.Tables.Add("tblRTTrend"); dataSet1.Tables["tblRTTrend"].Columns.Add("TrendID", System.Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("TrendName", System.Type.GetType("System.String")); dataSet1.Tables["tblRTTrend"].Columns.Add("DeviceID", System.Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("RegisterID", System.Type.GetType("System.Int32")); dataSet1.Tables["tblRTTrend"].Columns.Add("Threshold", System.Type.GetType("System.Double"));
                     DataRow dataRow1;
                     for (Int32 i = 0; i < tTL.Count; i++) {
                         dataRow1 = dataSet1.Tables["tblRTTrend"].NewRow();
@@ -724,7 +724,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
                     // The database manager is reached over remoting only when the database is in
                     // use and at least one default trend exists.
-                    if (DDI.UseAEM_DB) {
+                    if (UseAEM_DB) {
                         // Register the client side remoting object used by the DALayer in the driver.
                         DAL.DBMgr.RegisterClientSideRemoting();
 

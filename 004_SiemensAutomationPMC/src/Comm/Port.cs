@@ -48,6 +48,14 @@ namespace Siemens.Automation.PMC.Comm
 			Lowest = 1
 		}
 
+		/// <summary>
+		/// Category of a monitor log entry (the DDI log category numbers).
+		/// </summary>
+		public enum LogCategory : short
+		{
+			General = 0
+		}
+
 		public enum SetParity
 		{
 			None = 0,
@@ -73,6 +81,7 @@ namespace Siemens.Automation.PMC.Comm
 		public int PollCycle;
 		public bool PausePoll;
 		public bool Paused;
+		public long PriorityAddress = -1;
 		public LogLevel Logging = LogLevel.NONE;
 		public System.Collections.Queue TxPktQ = System.Collections.Queue.Synchronized(new System.Collections.Queue());
 
@@ -510,7 +519,23 @@ namespace Siemens.Automation.PMC.Comm
 			}
 			LogWriteEntry(LogLevel.DEBUG, sb.ToString());
 		}
+
+		/// <summary>
+		/// Hands a device log entry to the communication monitor; here it is logged.
+		/// </summary>
+		public void MonitorLogSend(DateTime Time, int Tick, string Msg, LogLevel Level, System.Diagnostics.EventLogEntryType ET, int DeviceID, LogCategory Cat)
+		{
+			LogWriteEntry(Level, "Device " + DeviceID + " (" + (short)Cat + "): " + Msg, ET);
+		}
 		#endregion
+
+		/// <summary>
+		/// Serves the device at Address ahead of the others: the next poll requests go to it.
+		/// </summary>
+		public void HighPriority(long Address)
+		{
+			PriorityAddress = Address;
+		}
 
 		#region Byte order helpers
 		public static void SetShortSwap(ref byte[] Dest, int Offset, short Val)
@@ -662,6 +687,8 @@ namespace Siemens.Automation.PMC.Comm
         SENTRON3WL          = 406,
         SENTRON3VL          = 407,
         PAC3200M            = 408,
+        eModbus             = CUSTOM,
+        GENERIC_MODBUS_UNIT = CUSTOM,
         LAST_MODBUS_TYPE  = 599,
         
         FIRST_SYMAX_TYPE    = 600,
