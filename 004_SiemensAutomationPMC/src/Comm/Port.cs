@@ -390,7 +390,7 @@ namespace Siemens.Automation.PMC.Comm
 		/// Writes Buf to the link, then reads RcvLen reply bytes into RxBuffer and hands them to
 		/// the stage named by RS. False when the write failed.
 		/// </summary>
-		protected bool Send(byte[] Buf, int RcvLen, RcvState RS)
+		public bool Send(byte[] Buf, int RcvLen, RcvState RS)
 		{
 			try
 			{
