@@ -99,6 +99,7 @@ namespace Siemens.Automation.PMC.Comm
 
 		private System.Timers.Timer Ta;
 		private int TaState;
+		private const int DemoReply = -1;
 		private System.IO.Stream Stream;
 		private System.Net.Sockets.TcpClient Client;
 		private RcvState RxState;
@@ -275,6 +276,12 @@ namespace Siemens.Automation.PMC.Comm
 
 		private void TaElapsed(object source, ElapsedEventArgs e)
 		{
+			if (TaState == DemoReply)
+			{
+				TaState = 1;
+				TDemoCall(source, e);
+				return;
+			}
 			TaCall(source, e);
 		}
 
@@ -318,8 +325,7 @@ namespace Siemens.Automation.PMC.Comm
 					++Status.TxPacketCount;
 					if (P.Response)
 					{
-						SetT(Config.TDemo, 1);
-						TaState = -1;
+						SetT(Config.TDemo, DemoReply);
 					}
 					else
 					{
