@@ -29,8 +29,7 @@ namespace Siemens.Automation.PMC.Comm
 
 		public enum ConnectionModes
 		{
-			ModeNormal,
-			ModeDemo
+			ModeDemo = 1
 		}
 
 		public enum Faults
@@ -53,13 +52,10 @@ namespace Siemens.Automation.PMC.Comm
 		/// </summary>
 		public enum LogCategory : short
 		{
-			General = 0
 		}
 
 		public enum SetParity
 		{
-			None = 0,
-			Odd = 1,
 			Even = 2
 		}
 
