@@ -204,7 +204,7 @@ namespace Siemens.Automation.PMC.Base.Properties
             // failure path.
             string dateFormat = (string)ParameterSet["DateFormat"].ConvertToString();
             string errorMsg = ParameterSet.GetErrorMessage(this, "WrongDateFormat");
-            errMsg = String.Format(errorMsg, dateFormat);
+            errMsg = string.Format(errorMsg, dateFormat);
             return Value;
         }
     }

@@ -4,10 +4,7 @@ using System.Resources;
 using System.Runtime.Serialization;
 using log4net;
 using System.Xml.Serialization;
-using Siemens.Automation.PMC.Base.Datatypes.TypeDeclarations;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Properties;
-using Siemens.Automation.PMC.Base.Datatypes.Properties.Types;
 using Siemens.Automation.PMC.Base.Properties;
 
 namespace Siemens.Automation.PMC.Base.Properties

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
-using Siemens.Automation.PMC.Base.DOMPure.FrameworkPure;
 
 namespace Siemens.Automation.PMC.Base.Properties
 {
@@ -124,7 +123,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// Converts a text string to a valid device time value and
 		/// returns a validation error message if necessary.
 		/// </summary>
-		public override object ConvertFromString(string text, out String errMsg)
+		public override object ConvertFromString(string text, out string errMsg)
 		{
 			// TryParse uses the current culture, so the text accepted depends on the user's
 			// locale.
@@ -133,7 +132,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 			if (!success)
 			{
 				string ErrorMessage = ParameterSet.GetErrorMessage(this, "WrongTimeFormat");
-				errMsg = String.Format(ErrorMessage, "hh:mm:ss");
+				errMsg = string.Format(ErrorMessage, "hh:mm:ss");
 				// On failure the current value is returned unchanged, so the caller does not see
 				// the bad input applied.
 				return Value;

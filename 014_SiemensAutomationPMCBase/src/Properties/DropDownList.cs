@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -28,9 +27,9 @@ namespace Siemens.Automation.PMC.Base.Properties
             if (context != null)
             {
                 DropDownList prop = null;
-                if (context.PropertyDescriptor is ParameterDescriptor)
+                if (context.PropertyDescriptor is ParameterPropertyDescriptor)
                 {
-                    ParameterDescriptor paramDesc = context.PropertyDescriptor as ParameterDescriptor;
+                    ParameterPropertyDescriptor paramDesc = context.PropertyDescriptor as ParameterPropertyDescriptor;
                     prop = paramDesc.Property as DropDownList;
                 }
                 if (prop != null)
@@ -96,9 +95,9 @@ namespace Siemens.Automation.PMC.Base.Properties
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             DropDownList prop = null;
-            if (context.PropertyDescriptor is ParameterDescriptor)
+            if (context.PropertyDescriptor is ParameterPropertyDescriptor)
             {
-                ParameterDescriptor paramDesc = context.PropertyDescriptor as ParameterDescriptor;
+                ParameterPropertyDescriptor paramDesc = context.PropertyDescriptor as ParameterPropertyDescriptor;
                 prop = paramDesc.Property as DropDownList;
             }
 
@@ -318,7 +317,7 @@ namespace Siemens.Automation.PMC.Base.Properties
             object result = ConvertFromString(text);
             if (result == null)
             {
-                errMsg = String.Format("Der Wert \"{0}\" steht nicht zur Auswahl", text);
+                errMsg = string.Format("Der Wert \"{0}\" steht nicht zur Auswahl", text);
             }
             else
             {

@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Base.Properties
                 errMsgTemplate = ParameterSet.GetErrorMessage(this, "WrongFloatFormat");
                 // Both error templates receive the arguments MinValue, MaxValue and then the
                 // offending text or value, in that order.
-                errMsg = String.Format(errMsgTemplate, MinValue, MaxValue, text);
+                errMsg = string.Format(errMsgTemplate, MinValue, MaxValue, text);
                 return Value;
             }
             // Test, ob Wert innerhalb von Maximal- und Minim-Grenze
@@ -117,7 +117,7 @@ namespace Siemens.Automation.PMC.Base.Properties
                 value > MaxValue)
             {
                 errMsgTemplate = ParameterSet.GetErrorMessage(this, "InvalidFloatValue");
-                errMsg = String.Format(errMsgTemplate, MinValue, MaxValue, value);
+                errMsg = string.Format(errMsgTemplate, MinValue, MaxValue, value);
                 return Value;
             }
             // The rule check runs against this property before the new value is stored, so it sees

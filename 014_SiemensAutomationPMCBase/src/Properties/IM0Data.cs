@@ -1,8 +1,6 @@
 using System;
 using log4net;
 
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Documentation;
-using Siemens.Automation.PMC.Base.Datatypes.Constants;
 
 using System.Text;
 using System.Net;

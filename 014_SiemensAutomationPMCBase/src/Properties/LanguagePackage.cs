@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
-using Siemens.Automation.PMC.Base.Datatypes.Entities.Devices;
 
 namespace Siemens.Automation.PMC.Base.Properties
 {

@@ -372,10 +372,10 @@ namespace Siemens.Automation.PMC.Base.Properties
                 if (pd.IsBrowsable)
                 {
                     List<Parameter> parameters = GetCategory(pd.Category);
-                    // Every browsable descriptor is expected to be a ParameterDescriptor; any
+                    // Every browsable descriptor is expected to be a ParameterPropertyDescriptor; any
                     // other type makes the Property access below throw.
-                    ParameterDescriptor parameterDescriptor = pd as ParameterDescriptor;
-                    List<ParameterDescriptor> parameterList = new List<ParameterDescriptor>();
+                    ParameterPropertyDescriptor parameterDescriptor = pd as ParameterPropertyDescriptor;
+                    List<ParameterPropertyDescriptor> parameterList = new List<ParameterPropertyDescriptor>();
                     if (parameterDescriptor.Property.Properties.Count > 0)
                     {
                         parameters.Add(new Parameter(pd.DisplayName, "", level, true));
@@ -387,9 +387,9 @@ namespace Siemens.Automation.PMC.Base.Properties
                     else
                     {
                         string sValue = "";
-                        if (pd is ParameterDescriptor)
+                        if (pd is ParameterPropertyDescriptor)
                         {
-                            sValue = (pd as ParameterDescriptor).Property.ConvertToString();
+                            sValue = (pd as ParameterPropertyDescriptor).Property.ConvertToString();
                         }
                         else
                         {

@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		public override PropertyDescriptorCollection GetProperties()
 		{
-			var propertyList = new List<ParameterDescriptor>();
+			var propertyList = new List<ParameterPropertyDescriptor>();
 			// Throws NullReferenceException if Root was never set.
 			var children = Root.Properties;
 			foreach (var child in children)

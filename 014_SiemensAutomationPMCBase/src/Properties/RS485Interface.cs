@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Net;
 using System.Net.Sockets;
-using Siemens.Automation.PMC.Base.Datatypes.Entities.Devices;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 
 namespace Siemens.Automation.PMC.Base.Properties

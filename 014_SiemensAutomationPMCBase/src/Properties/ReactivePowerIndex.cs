@@ -2,10 +2,7 @@ using System.Resources;
 using System.Runtime.Serialization;
 using log4net;
 using System.Xml.Serialization;
-using Siemens.Automation.PMC.Base.Datatypes.TypeDeclarations;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Properties;
-using Siemens.Automation.PMC.Base.Datatypes.Properties.Types;
 
 namespace Siemens.Automation.PMC.Base.Properties
 {

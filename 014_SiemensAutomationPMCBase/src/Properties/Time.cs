@@ -88,7 +88,7 @@ namespace Siemens.Automation.PMC.Base.Properties
             return Convert.ToInt32 ( this.Value ).ToString ( );
         }
 
-        public override object ConvertFromString ( string text, out String errMsg )
+        public override object ConvertFromString ( string text, out string errMsg )
         {
             int zahl = 0;
             bool ok = int.TryParse ( text, out zahl );
@@ -103,7 +103,7 @@ namespace Siemens.Automation.PMC.Base.Properties
                 // On failure the result is null and errMsg carries the rejected text, so callers
                 // must check errMsg rather than the result. For example, "12a" fails, while "-5"
                 // parses.
-                errMsg = String.Format ( "Der Wert \"{0}\" ist falsch", text );
+                errMsg = string.Format ( "Der Wert \"{0}\" ist falsch", text );
                 return null;
             }
         }

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Siemens.Automation.PMC.Base.Datatypes.Entities.Devices;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 
 namespace Siemens.Automation.PMC.Base.Properties

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using log4net;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Properties;
 
 namespace Siemens.Automation.PMC.Base.Properties
 {

@@ -7,11 +7,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Extensions;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 {

@@ -10,9 +10,6 @@ using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Properties;
-using Siemens.Automation.PMC.Base.DOMPure.Devices;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Security;
 using Siemens.Automation.PMC.Base.Util;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Framework

@@ -4,9 +4,7 @@ using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Datatypes;
 
-using Siemens.Automation.PMC.Base.DOMPure.Common.Interfaces;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Commands
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Base.DOMPure.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;

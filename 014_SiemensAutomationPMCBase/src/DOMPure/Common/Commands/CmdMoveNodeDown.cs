@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOMPure.Commands;
-using Siemens.Automation.PMC.Base.DOMPure.FrameworkPure;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Commands
 {

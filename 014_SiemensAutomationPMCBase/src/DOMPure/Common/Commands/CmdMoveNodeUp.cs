@@ -1,6 +1,5 @@
 #region namespaces
 
-using Siemens.Automation.PMC.Base.DOMPure.Common.Types;
 using System;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;

@@ -1,8 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
-using Siemens.Automation.PMC.Base.DOMPure.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
-using Siemens.Automation.PMC.Base.DOMPure.FrameworkPure;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Commands
 {

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 
-using Siemens.Automation.PMC.Base.Datatypes.Configuration;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
@@ -15,7 +14,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
-using Siemens.Automation.PMC.Base.InterfacesPure.Configuration;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using log4net;
 

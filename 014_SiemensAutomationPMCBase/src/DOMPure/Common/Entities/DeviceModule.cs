@@ -7,12 +7,10 @@ using System.Text;
 
 using log4net;
 
-using Siemens.Automation.PMC.Base.Datatypes.Config;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Doc;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 

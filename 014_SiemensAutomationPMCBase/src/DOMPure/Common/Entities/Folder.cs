@@ -1,13 +1,10 @@
 using System;
 using System.Runtime.Serialization;
-using Siemens.Automation.PMC.Base.Datatypes.Configuration;
 using Siemens.Automation.PMC.Base.InterfacesPure;
-using Siemens.Automation.PMC.Base.InterfacesPure.Configuration;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
-using Siemens.Automation.PMC.Base.Util.Reflection;
 
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities

@@ -1,15 +1,12 @@
 using System;
 using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.FrameworkPure;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using log4net;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Datatypes.Args;
 using Siemens.Automation.PMC.Base.InterfacesPure;
-using Siemens.Automation.PMC.Base.DOMPure.Properties;
 using Siemens.Automation.PMC.Base.Properties;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.Datatypes.Types;
 using Siemens.Automation.PMC.Base.Properties;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities

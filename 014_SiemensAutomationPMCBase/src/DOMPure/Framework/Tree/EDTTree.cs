@@ -2,8 +2,6 @@ using log4net;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Symbols;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.HardwareDatabase;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using System.Reflection;
 using System.Runtime.Serialization;

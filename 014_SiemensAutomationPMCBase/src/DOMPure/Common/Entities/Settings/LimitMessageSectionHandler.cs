@@ -1,5 +1,4 @@
 using System.Configuration;
-using Siemens.Automation.PMC.Base.Datatypes.FrameworkKernel;
 using log4net;
 
 namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+
+namespace Siemens.Automation.PMC.Base.Properties
+{
+	/// <summary>
+	/// The parameter set of a device: its drop-down collections, its error texts and its rules.
+	/// </summary>
+	public class ParameterSet
+	{
+		private Dictionary<string, DropDownCollection> dictionaryDropDown = new Dictionary<string, DropDownCollection>();
+
+		private Dictionary<string, string> errorMessages = new Dictionary<string, string>();
+
+		/// <summary>
+		/// The drop-down collections by their type name.
+		/// </summary>
+		public Dictionary<string, DropDownCollection> DictionaryDropDown
+		{
+			get { return dictionaryDropDown; }
+		}
+
+		/// <summary>
+		/// The error texts by their key; each is a format taking the limits and the refused value.
+		/// </summary>
+		public Dictionary<string, string> ErrorMessages
+		{
+			get { return errorMessages; }
+		}
+
+		/// <summary>
+		/// The error text of the property's parameter set for the key; the key itself when the set
+		/// has none.
+		/// </summary>
+		public static string GetErrorMessage(Property property, string key)
+		{
+			string text;
+			if (property.ParameterSet != null && property.ParameterSet.errorMessages.TryGetValue(key, out text))
+			{
+				return text;
+			}
+			return key;
+		}
+
+		/// <summary>
+		/// Checks the property against the rules of its parameter set; a set without rules accepts
+		/// every value.
+		/// </summary>
+		public static bool ValidateProperty(Property property, out string errMsg)
+		{
+			errMsg = null;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Siemens.Automation.PMC.Base.Properties
+{
+	/// <summary>
+	/// One parameter of a device parameter set: a value with its text form, its transport form
+	/// (16-bit words) and its crumbs (bytes).
+	/// </summary>
+	[DataContract(Name = "Property")]
+	public class Property
+	{
+		/// <summary>
+		/// Lays the integer types over their bytes; B0 is the lowest byte on the host.
+		/// </summary>
+		[StructLayout(LayoutKind.Explicit)]
+		public struct Union
+		{
+			[FieldOffset(0)] public byte B0;
+			[FieldOffset(1)] public byte B1;
+			[FieldOffset(2)] public byte B2;
+			[FieldOffset(3)] public byte B3;
+			[FieldOffset(0)] public ushort UShort;
+			[FieldOffset(0)] public int Int;
+			[FieldOffset(0)] public uint UInt;
+			[FieldOffset(0)] public float Float;
+		}
+
+		[DataMember(Name = "Value")]
+		private object m_Value;
+
+		private List<Property> m_Properties = new List<Property>();
+
+		public Property()
+		{
+			Init();
+		}
+
+		[XmlAttribute, DataMember(Name = "Name")]
+		public string Name { get; set; }
+
+		[XmlAttribute, DataMember(Name = "Type")]
+		public string Type { get; set; }
+
+		[XmlAttribute]
+		public string Text { get; set; }
+
+		[XmlAttribute]
+		public string Description { get; set; }
+
+		[XmlAttribute]
+		public string CategoryText { get; set; }
+
+		[XmlIgnore, Browsable(false)]
+		public Type PropertyType { get; set; }
+
+		[XmlIgnore, Browsable(false)]
+		public Type ColumnType { get; set; }
+
+		[XmlIgnore, Browsable(false)]
+		public ParameterSet ParameterSet { get; set; }
+
+		[XmlIgnore, Browsable(false)]
+		public List<Property> Properties
+		{
+			get { return m_Properties; }
+		}
+
+		[XmlIgnore]
+		public virtual object Value
+		{
+			get { return m_Value; }
+			set { m_Value = value; }
+		}
+
+		[XmlIgnore, Browsable(false)]
+		public virtual ushort[] TransportValue
+		{
+			get { return TransportValueInt; }
+			set { TransportValueInt = value; }
+		}
+
+		[XmlIgnore, Browsable(false)]
+		public virtual byte[] Crumbs
+		{
+			get { return CrumbsInt; }
+			set { CrumbsInt = value; }
+		}
+
+		[XmlIgnore, Browsable(false)]
+		public virtual int CrumbCount
+		{
+			get { return 4; }
+		}
+
+		/// <summary>
+		/// The value as two words, high word first.
+		/// </summary>
+		protected ushort[] TransportValueInt
+		{
+			get
+			{
+				Union u = new Union();
+				u.Int = Convert.ToInt32(Value);
+				return ToWords(u);
+			}
+			set { Value = FromWords(value).Int; }
+		}
+
+		protected ushort[] TransportValueUInt32
+		{
+			get
+			{
+				Union u = new Union();
+				u.UInt = Convert.ToUInt32(Value);
+				return ToWords(u);
+			}
+			set { Value = FromWords(value).UInt; }
+		}
+
+		protected ushort[] TransportValueFloat
+		{
+			get
+			{
+				Union u = new Union();
+				u.Float = Convert.ToSingle(Value);
+				return ToWords(u);
+			}
+			set { Value = FromWords(value).Float; }
+		}
+
+		/// <summary>
+		/// The value as four bytes, highest byte first.
+		/// </summary>
+		protected byte[] CrumbsInt
+		{
+			get
+			{
+				Union u = new Union();
+				u.Int = Convert.ToInt32(Value);
+				return new byte[] { u.B3, u.B2, u.B1, u.B0 };
+			}
+			set { Value = FromBytes(value).Int; }
+		}
+
+		protected byte[] CrumbsUInt32
+		{
+			get
+			{
+				Union u = new Union();
+				u.UInt = Convert.ToUInt32(Value);
+				return new byte[] { u.B3, u.B2, u.B1, u.B0 };
+			}
+			set { Value = FromBytes(value).UInt; }
+		}
+
+		private static ushort[] ToWords(Union u)
+		{
+			Union hi = new Union();
+			hi.B1 = u.B3;
+			hi.B0 = u.B2;
+			Union lo = new Union();
+			lo.B1 = u.B1;
+			lo.B0 = u.B0;
+			return new ushort[] { hi.UShort, lo.UShort };
+		}
+
+		private static Union FromWords(ushort[] words)
+		{
+			Union hi = new Union();
+			hi.UShort = words[0];
+			Union lo = new Union();
+			lo.UShort = words[1];
+			Union u = new Union();
+			u.B3 = hi.B1;
+			u.B2 = hi.B0;
+			u.B1 = lo.B1;
+			u.B0 = lo.B0;
+			return u;
+		}
+
+		private static Union FromBytes(byte[] bytes)
+		{
+			Union u = new Union();
+			u.B3 = bytes[0];
+			u.B2 = bytes[1];
+			u.B1 = bytes[2];
+			u.B0 = bytes[3];
+			return u;
+		}
+
+		protected virtual void Init()
+		{
+			PropertyType = typeof(int);
+			ColumnType = typeof(string);
+		}
+
+		public virtual object GetValue()
+		{
+			return Value;
+		}
+
+		public virtual void SetValue(object value)
+		{
+			Value = value;
+		}
+
+		public virtual void AdjustParameterSet()
+		{
+		}
+
+		public virtual object CrumbsToValue(byte[] crumbs)
+		{
+			return FromBytes(crumbs).Int;
+		}
+
+		public virtual string ConvertToString()
+		{
+			return ConvertToString(Value);
+		}
+
+		public virtual string ConvertToString(object value)
+		{
+			return Convert.ToString(value);
+		}
+
+		public virtual object ConvertFromString(string text)
+		{
+			string errMsg = null;
+			object retVal = ConvertFromString(text, out errMsg);
+			if (errMsg != null)
+			{
+				ShowErrorMessage(errMsg);
+			}
+			return retVal;
+		}
+
+		public virtual object ConvertFromString(string text, out string errMsg)
+		{
+			errMsg = null;
+			return Convert.ChangeType(text, PropertyType);
+		}
+
+		public virtual object ConvertToColumnContent()
+		{
+			return ConvertToString();
+		}
+
+		public virtual object ConvertFromColumnContent(object value)
+		{
+			return ConvertFromString(value as string);
+		}
+
+		public virtual void FillPropertyList(List<ParameterPropertyDescriptor> propertyList)
+		{
+			propertyList.Add(new ParameterPropertyDescriptor(this, Name, null));
+		}
+
+		/// <summary>
+		/// Refused texts are reported through the log; the property keeps its value.
+		/// </summary>
+		protected void ShowErrorMessage(string errMsg)
+		{
+			log4net.LogManager.GetLogger(typeof(Property)).Warn(errMsg);
+		}
+	}
+}
