@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using Siemens.Automation.PMC.Base.Properties;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part014Tests
+    {
+        // What a property grid hands a type converter: the descriptor of the edited parameter.
+        private class GridContext : ITypeDescriptorContext
+        {
+            public PropertyDescriptor PropertyDescriptor { get; set; }
+            public IContainer Container { get { return null; } }
+            public object Instance { get { return null; } }
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() { return true; }
+            public object GetService(Type serviceType) { return null; }
+        }
+
+        private static GridContext ContextOf(Property parameter)
+        {
+            return new GridContext { PropertyDescriptor = new ParameterPropertyDescriptor(parameter, parameter.Name, null) };
+        }
+
+        [Fact]
+        public void PropertyTypeConverterTurnsParameterTextIntoValueAndBack()
+        {
+            Float power = new Float { Name = "Power", MinValue = 0f, MaxValue = 100f };
+            GridContext context = ContextOf(power);
+            PropertyTypeConverter converter = new PropertyTypeConverter();
+
+            object value = converter.ConvertFrom(context, CultureInfo.InvariantCulture, 42.5f.ToString(CultureInfo.CurrentCulture));
+
+            Assert.Equal(42.5f, value);
+            Assert.Equal(42.5f.ToString(CultureInfo.CurrentCulture), converter.ConvertTo(context, CultureInfo.InvariantCulture, value, typeof(string)));
+        }
+
+        [Fact]
+        public void FloatRefusesTextOutsideItsLimitsAndKeepsItsValue()
+        {
+            Float power = new Float { Name = "Power", MinValue = 0f, MaxValue = 100f, Value = 7f };
+            string errMsg;
+
+            Assert.Equal(7f, power.ConvertFromString("150", out errMsg));
+            Assert.Equal("InvalidFloatValue", errMsg);
+            Assert.Equal(7f, power.ConvertFromString("abc", out errMsg));
+            Assert.Equal("WrongFloatFormat", errMsg);
+        }
+    }
+}
