@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Base.Properties
                 return value;
             }
 
-            errMsg = String.Format("Der Wert \"{0}\" ist falsch", text);
+            errMsg = string.Format("Der Wert \"{0}\" ist falsch", text);
             return null;
         }
     }

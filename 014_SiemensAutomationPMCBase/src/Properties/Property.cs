@@ -158,6 +158,66 @@ namespace Siemens.Automation.PMC.Base.Properties
 			set { Value = FromBytes(value).UInt; }
 		}
 
+		/// <summary>
+		/// The value as one word.
+		/// </summary>
+		protected ushort[] TransportValueUShort
+		{
+			get { return new ushort[] { Convert.ToUInt16(Value) }; }
+			set { Value = value[0]; }
+		}
+
+		/// <summary>
+		/// The value as two bytes, high byte first.
+		/// </summary>
+		protected byte[] CrumbsUShort
+		{
+			get
+			{
+				Union u = new Union();
+				u.UShort = Convert.ToUInt16(Value);
+				return new byte[] { u.B1, u.B0 };
+			}
+			set { Value = CrumbsToUShort(value); }
+		}
+
+		public static ushort CrumbsToUShort(byte[] crumbs)
+		{
+			Union u = new Union();
+			u.B1 = crumbs[0];
+			u.B0 = crumbs[1];
+			return u.UShort;
+		}
+
+		/// <summary>
+		/// One character per byte; the text ends at the first zero byte.
+		/// </summary>
+		public static string CrumbsToText(byte[] crumbs)
+		{
+			System.Text.StringBuilder text = new System.Text.StringBuilder(crumbs.Length);
+			foreach (byte crumb in crumbs)
+			{
+				if (crumb == 0)
+				{
+					break;
+				}
+				text.Append((char)crumb);
+			}
+			return text.ToString();
+		}
+
+		/// <summary>
+		/// The parameter a property grid edits, from the descriptor of the context.
+		/// </summary>
+		public static Property GetContextProperty(ITypeDescriptorContext context)
+		{
+			if (context != null && context.PropertyDescriptor is ParameterPropertyDescriptor)
+			{
+				return (context.PropertyDescriptor as ParameterPropertyDescriptor).Property;
+			}
+			return null;
+		}
+
 		private static ushort[] ToWords(Union u)
 		{
 			Union hi = new Union();

@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
-			Property prop = GetProperty(context);
+			Property prop = Property.GetContextProperty(context);
 			if (prop != null && destinationType == typeof(string))
 			{
 				return prop.ConvertToString(value);
@@ -40,21 +40,12 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
-			Property prop = GetProperty(context);
+			Property prop = Property.GetContextProperty(context);
 			if (prop != null && value is string)
 			{
 				return prop.ConvertFromString(value as string);
 			}
 			return base.ConvertFrom(context, culture, value);
-		}
-
-		private static Property GetProperty(ITypeDescriptorContext context)
-		{
-			if (context != null && context.PropertyDescriptor is ParameterPropertyDescriptor)
-			{
-				return (context.PropertyDescriptor as ParameterPropertyDescriptor).Property;
-			}
-			return null;
 		}
 	}
 }

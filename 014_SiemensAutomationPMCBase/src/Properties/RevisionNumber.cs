@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			Union u = new Union();
 			u.Int = value;
-			string retVal = String.Format("{0}{1}.{2}.{3}", (char)u.B3, u.B2, u.B1, u.B0);
+			string retVal = string.Format("{0}{1}.{2}.{3}", (char)u.B3, u.B2, u.B1, u.B0);
 
 			return retVal;
 		}
@@ -127,7 +127,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 			}
 			else
 			{
-				errMsg = String.Format("Der Wert \"{0}\" ist falsch", text);
+				errMsg = string.Format("Der Wert \"{0}\" ist falsch", text);
 				return null;
 			}
 		}
