@@ -27,7 +27,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void PropertyTypeConverterTurnsParameterTextIntoValueAndBack()
         {
-            Float power = new Float { Name = "Power", MinValue = 0f, MaxValue = 100f };
+            Float power = new Float { Name = "Power", MinValue = 0f, MaxValue = 100f, ParameterSet = new ParameterSet() };
             GridContext context = ContextOf(power);
             PropertyTypeConverter converter = new PropertyTypeConverter();
 

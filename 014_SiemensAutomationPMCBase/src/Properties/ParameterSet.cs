@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace Siemens.Automation.PMC.Base.Properties
 {
@@ -42,13 +44,24 @@ namespace Siemens.Automation.PMC.Base.Properties
 		}
 
 		/// <summary>
-		/// Checks the property against the rules of its parameter set; a set without rules accepts
+		/// Checks the property against the rules of the parameter set; a set without rules accepts
 		/// every value.
 		/// </summary>
-		public static bool ValidateProperty(Property property, out string errMsg)
+		public virtual bool ValidateProperty(Property property, out string errMsg)
 		{
 			errMsg = null;
 			return true;
+		}
+
+		/// <summary>
+		/// Reads a parameter set from its XML file with the serializer of the derived set.
+		/// </summary>
+		protected static ParameterSet Open(string filename, XmlSerializer ser)
+		{
+			using (Stream stream = File.OpenRead(filename))
+			{
+				return (ParameterSet)ser.Deserialize(stream);
+			}
 		}
 	}
 }

@@ -8,6 +8,7 @@ using log4net;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Util;

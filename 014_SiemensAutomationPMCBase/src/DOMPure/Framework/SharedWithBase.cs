@@ -4,3 +4,7 @@ global using CloneBehaviour = Siemens.Automation.PMC.Base.DOM.Framework.CloneBeh
 global using CloneBehaviourEnum = Siemens.Automation.PMC.Base.DOM.Framework.CloneBehaviourEnum;
 global using MakesTheObjectDirty = Siemens.Automation.PMC.Base.DOM.Framework.MakesTheObjectDirty;
 global using ShouldFireProperyChanged = Siemens.Automation.PMC.Base.DOM.Framework.ShouldFireProperyChanged;
+global using ObjectLibraryElement = Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.ObjectLibraryElement;
+global using SystemMessageElement = Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.SystemMessageElement;
+global using CommandBase = Siemens.Automation.PMC.Base.DOM.Framework.CommandBase;
+global using IDGenerator = Siemens.Automation.PMC.Base.DOM.Framework.IDGenerator;

@@ -13,6 +13,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using log4net;
