@@ -1,10 +1,7 @@
 // Types DOMPure shares with the DOM generation (013, Siemens.Automation.PMC.Base): built once there.
-global using ResourceText = Siemens.Automation.PMC.Base.DOM.Framework.ResourceText;
 global using CloneBehaviour = Siemens.Automation.PMC.Base.DOM.Framework.CloneBehaviour;
 global using CloneBehaviourEnum = Siemens.Automation.PMC.Base.DOM.Framework.CloneBehaviourEnum;
 global using MakesTheObjectDirty = Siemens.Automation.PMC.Base.DOM.Framework.MakesTheObjectDirty;
 global using ShouldFireProperyChanged = Siemens.Automation.PMC.Base.DOM.Framework.ShouldFireProperyChanged;
 global using ObjectLibraryElement = Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.ObjectLibraryElement;
 global using SystemMessageElement = Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.SystemMessageElement;
-global using CommandBase = Siemens.Automation.PMC.Base.DOM.Framework.CommandBase;
-global using IDGenerator = Siemens.Automation.PMC.Base.DOM.Framework.IDGenerator;
