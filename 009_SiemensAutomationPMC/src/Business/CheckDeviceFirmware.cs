@@ -4,7 +4,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Update;
-using Siemens.Automation.PMC.Business.WebService;
 using Siemens.Automation.PMC.Utils;
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Update;
-using Siemens.Automation.PMC.Business.Update.Modbus;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business

@@ -3,7 +3,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Utils;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.SIEPAC;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.ATC;
 using Siemens.Automation.PMC.Business.Devices.UDC;
-using Siemens.Automation.PMC.Business.ErrorHandling;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.COM;
-using Siemens.Automation.PMC.Business.Devices.GeneralDevice;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.Devices.SIERS485;
 using Siemens.Automation.PMC.Business.Devices.UDC;
-using Siemens.Automation.PMC.Business.Devices.XCollect;
-using Siemens.Automation.PMC.Business.ErrorHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 

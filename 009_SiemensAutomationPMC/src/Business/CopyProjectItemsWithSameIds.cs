@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Siemens.Automation.PMC.DiagReceiver;
 
 using DeviceId = System.Guid;
 using ObjectIdAsString = System.String;

@@ -1,8 +1,6 @@
-using Siemens.Automation.PMC.Scheduler;
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Resources.Language;
 
 namespace Siemens.Automation.PMC.Business
 {

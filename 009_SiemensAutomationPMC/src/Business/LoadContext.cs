@@ -1,16 +1,8 @@
 using System;
-using Siemens.Automation.PMC.Business.Database;
-using Siemens.Automation.PMC.Business.ProjectData;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Business.Database.Entities;
-using Siemens.Automation.PMC.Business.Database.Entities.Global;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.Pac;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.Pac.Docu;
 using Siemens.Automation.PMC.Business.Devices.TD;
-using Siemens.Automation.PMC.Business.Devices.TD.TD500;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.Pac.Communication;
 
 namespace Siemens.Automation.PMC.Business
 {

@@ -5,18 +5,11 @@ using System.Threading;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
-using Siemens.Automation.PMC.Business.Util;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.SnG;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.Pac.Docu;
-using Siemens.Automation.PMC.Business.Database;
-using Siemens.Automation.PMC.Business.Database.Entities;
-using Siemens.Automation.PMC.Business.Database.Entities.Devices.Pac;
-using Siemens.Automation.PMC.Business.Database.Entities.Global;
 
 namespace Siemens.Automation.PMC.Business
 {

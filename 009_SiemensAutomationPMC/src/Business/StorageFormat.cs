@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Resources.Language;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business

@@ -1,6 +1,5 @@
 namespace Siemens.Automation.PMC.Controls
 {
-    using Siemens.Automation.PMC.Controls.Cockpits.DeviceMonitoring;
 
     /// <summary>
     /// Supports pausing and resuming when IsStoppable is true.

@@ -1,13 +1,9 @@
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.Controls.Utils;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Utils;
-using Siemens.Automation.PMC.Controls.Utils.Extensions;
-using Siemens.Automation.PMC.Log;
-using Siemens.Automation.PMC.Log.Enums;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;

@@ -15,9 +15,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Formatters;
-using Siemens.Automation.PMC.Domain.Reports;
-using Siemens.Automation.PMC.Globalization;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls;

@@ -9,11 +9,6 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.CustomTrigger;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Runtime;
-using Siemens.Automation.PMC.Business.UserSettings;
-using Siemens.Automation.PMC.Controls.FileDialogs;
-using Siemens.Automation.PMC.Controls.MeasuringCockpit;
-using Siemens.Automation.PMC.Controls.Properties;
 using Siemens.Automation.PMC.Runtime;
 using static Siemens.Automation.PMC.Controls.FileDialogs.IPInformationBox;
 

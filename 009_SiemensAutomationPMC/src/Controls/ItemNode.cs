@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Domain.Reports;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls;

@@ -6,7 +6,6 @@ namespace Siemens.Automation.PMC.Controls
   using Siemens.Automation.PMC.Business;
   using Siemens.Automation.PMC.Business.Properties;
   using Siemens.Automation.PMC.Runtime;
-  using Siemens.Automation.PMC.Resources;
 
   [DebuggerDisplay("Name = {Name}")]
   public class ItemNodeLine

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Business.Configuration;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Copacabana

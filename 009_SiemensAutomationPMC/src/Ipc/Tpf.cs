@@ -15,7 +15,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Logging;
-using Siemens.Automation.PMC.Utils.Renaming;
 
 namespace Siemens.Automation.PMC.Ipc
 {

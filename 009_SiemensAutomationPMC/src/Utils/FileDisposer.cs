@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Siemens.Automation.PMC.Language;
 
 namespace Siemens.Automation.PMC.Utils
 {

@@ -1,8 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Commands
 {
     using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
-    using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.Common.ValueObject;
-    using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.Overview;
     using Siemens.Automation.PMC.Properties;
     using System.Collections.Generic;
 

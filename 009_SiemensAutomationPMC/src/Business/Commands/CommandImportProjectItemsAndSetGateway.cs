@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Common;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Automation.PMC.Business.Objects;
 using Siemens.Automation.PMC.Business.SimarisImport;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;

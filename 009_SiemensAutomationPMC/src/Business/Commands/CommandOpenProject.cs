@@ -1,8 +1,6 @@
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Navigation;
-using Siemens.Automation.PMC.Runtime.Communication.UdcClient;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Serialize;
 
 using System;
 using System.IO;
@@ -11,12 +9,7 @@ using System.Reflection;
 using NET = System.Net;
 
 using log4net;
-using Siemens.Automation.PMC.Business.Tasks;
-using Siemens.Automation.PMC.Utils.WaitIndicator;
-using Siemens.Automation.PMC.Project;
-using Siemens.Automation.PMC.Runtime.Communication.ProfiNet;
 using SD = System.Diagnostics;
-using Siemens.Automation.PMC.Runtime.Communication.S7;
 using System.Windows.Forms;
 
 namespace Siemens.Automation.PMC.Business.Commands

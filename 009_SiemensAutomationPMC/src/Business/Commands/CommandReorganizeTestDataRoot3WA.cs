@@ -1,8 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Commands
 {
-    using Siemens.Automation.PMC.Business.Telegrams.Common.Body.ReadValue;
     using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
-    using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.Overview;
     using Siemens.Automation.PMC.Properties;
     using System.Linq;
     using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using log4net;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Project;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.WaitIndicator;
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base.Language;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -1,7 +1,6 @@
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Navigation;
-using Siemens.Automation.PMC.Project;
 using Siemens.Automation.PMC.Utils;
 using log4net;
 using System.Reflection;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
 
 namespace Siemens.Automation.PMC.Business.Commands

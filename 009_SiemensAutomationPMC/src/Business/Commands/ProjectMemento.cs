@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.Tags;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;

@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Business.Communication
 {
     using Siemens.Automation.PMC.Business.Devices;
     using Siemens.Automation.PMC.Business.Devices.BDS.Action;
-    using Siemens.Automation.PMC.Business.Devices.Factories;
     using Siemens.Automation.PMC.Business.Devices.PAC5100.Modbus;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Protocols;

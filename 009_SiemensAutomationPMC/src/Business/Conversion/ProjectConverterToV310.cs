@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Common.Logging;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Common.Logging;
 using System;
 using System.IO.Packaging;
 using System.Xml.Linq;

@@ -5,7 +5,6 @@ using System.Xml.XPath;
 using Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.InMemoryProject;
 
 namespace Siemens.Automation.PMC.Business.Conversion
 {

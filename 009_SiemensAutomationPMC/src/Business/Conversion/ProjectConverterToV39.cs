@@ -4,7 +4,6 @@ using System.IO.Packaging;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper;
-using Siemens.Automation.PMC.Extensions;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Conversion

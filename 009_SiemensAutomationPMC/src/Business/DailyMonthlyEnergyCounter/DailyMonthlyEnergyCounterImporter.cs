@@ -2,7 +2,6 @@ using Siemens.Automation.PMC.Business.CsvExportImport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.VariosParam.TaskPlanner;
 using System;
 using System.Globalization;
 using System.IO;

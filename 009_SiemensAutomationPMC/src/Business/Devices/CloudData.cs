@@ -6,7 +6,6 @@ using System.ServiceModel.Security;
 using System.Xml.Linq;
 using log4net;
 using log4net.Util;
-using Siemens.Automation.PMC.Business.Methods;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices

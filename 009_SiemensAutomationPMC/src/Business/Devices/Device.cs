@@ -4,7 +4,6 @@ using System.IO.Ports;
 using log4net;
 using Siemens.Automation.PMC.Business.Communication;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Security.Roles;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
@@ -16,16 +15,12 @@ using TypeId = Siemens.Automation.PMC.Business.TypeId;
 using System.Reflection;
 using System.Net;
 using Siemens.Automation.PMC.Ipc;
-using Siemens.Automation.PMC.Business.Properties.Profibus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using System.Timers;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
-using Siemens.Automation.PMC.Business.Properties.Security.Enums;
-using Siemens.Automation.PMC.Business.Properties.Security.Tags.Util;
-using Siemens.Automation.PMC.Business.Properties.TypeConverters.LimitProvider;
 namespace Siemens.Automation.PMC.Business.Devices
 {
     [System.Diagnostics.DebuggerDisplay("Name = {Name} Text = {Text}")]

@@ -1,5 +1,4 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Updates;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Profibus;

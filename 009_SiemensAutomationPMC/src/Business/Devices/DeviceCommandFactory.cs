@@ -1,22 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Automation.PMC.Business.Devices.Communication.DevicePortMapping;
-using Siemens.Automation.PMC.Business.Devices.Communication.IO;
-using Siemens.Automation.PMC.Business.Devices.Communication.IO.Udc;
-using Siemens.Automation.PMC.Business.Devices.PAC2200.Datapoints;
-using Siemens.Automation.PMC.Business.Devices.PAC3200.Datapoints;
-using Siemens.Automation.PMC.Business.Devices.PAC4200.Datapoints;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
-using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Datapoints;
-using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Datapoints;
-using Siemens.Automation.PMC.Business.Devices.TD.Datapoints;
-using Siemens.Automation.PMC.Business.Devices.TD.Common;
-using Siemens.Automation.PMC.Business.Devices.TD.Modbus;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Structure;
-using Siemens.Automation.PMC.Common.Bce;
 using Siemens.Automation.PMC.Protocols;
 using Address = Siemens.Automation.PMC.Protocols.Address;
 

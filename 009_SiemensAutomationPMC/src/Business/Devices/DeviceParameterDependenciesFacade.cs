@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.ParameterSetItemClass;
 using Siemens.Automation.PMC.Business.Properties.TagExpressions;
 
 namespace Siemens.Automation.PMC.Business.Devices

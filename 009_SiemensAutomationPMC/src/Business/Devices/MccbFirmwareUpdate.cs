@@ -1,7 +1,5 @@
 using log4net;
-using Siemens.Automation.PMC.CommunicationManagement;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.StaticData;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils.Converter;

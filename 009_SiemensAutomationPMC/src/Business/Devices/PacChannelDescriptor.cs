@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base.CXControls;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Business.Communication;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.GenericException;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.FlexibleAccess;
 using Siemens.Automation.PMC.Protocols.Modbus;

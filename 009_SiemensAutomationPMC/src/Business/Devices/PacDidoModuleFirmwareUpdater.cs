@@ -1,10 +1,6 @@
 using System.ServiceModel;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Core.Comm.Communication;
-using Siemens.Automation.PMC.Core.Comm.Frame.Record.Type;
-using Siemens.Automation.PMC.Core.Comm.Process;
-using Siemens.Automation.PMC.Framework.Version;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Business.Properties.ParameterSetItemClass;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

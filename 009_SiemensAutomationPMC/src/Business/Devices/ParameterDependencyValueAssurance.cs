@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Business.Properties.ParameterSetItemClass;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

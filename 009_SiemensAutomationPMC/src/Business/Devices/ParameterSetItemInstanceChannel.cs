@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using JetBrains.Annotations;
-using Siemens.Automation.PMC.Base.DOM.CX;
 using Siemens.Automation.PMC.Business.Properties;
 using System.Linq;
 using Siemens.Automation.PMC.Runtime;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Parameters;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

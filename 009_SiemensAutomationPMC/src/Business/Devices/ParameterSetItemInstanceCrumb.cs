@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using log4net;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Communication;
 using Siemens.Automation.PMC.Runtime;
 using System.Runtime.CompilerServices;
 

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using JetBrains.Annotations;
-using Siemens.Automation.PMC.Base.DOM.CX;
 
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;

@@ -1,5 +1,4 @@
 using System.Globalization;
-using Siemens.Automation.PMC.Base.DOM.CX;
 
 
 using System.Text;
@@ -8,9 +7,7 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using JetBrains.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.UI.PropertyEditors;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Base.DOM.CX.PropertyEditors;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

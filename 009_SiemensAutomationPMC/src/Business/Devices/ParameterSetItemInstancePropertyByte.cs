@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Parameters;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 

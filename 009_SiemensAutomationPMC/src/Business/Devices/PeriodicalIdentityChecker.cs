@@ -2,7 +2,6 @@ using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Business.Methods;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices

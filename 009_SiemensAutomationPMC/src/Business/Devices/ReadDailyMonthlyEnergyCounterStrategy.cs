@@ -1,6 +1,5 @@
 using log4net;
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
-using Siemens.Automation.PMC.Business.Devices.PAC5200;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using System;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.PAC5200;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using log4net;
 using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
-using Siemens.Automation.PMC.Business.Interfaces;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices

@@ -10,27 +10,14 @@ using IO = System.IO;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.DP.Actions;
-using Siemens.Automation.PMC.Protocols.DP;
-using Siemens.Automation.PMC.Communication.Channel.TCP;
-using Siemens.Automation.PMC.Communication.Device.DP;
-using Siemens.Automation.PMC.Communication.Device.DP.DCP;
 
-using Siemens.Automation.PMC.Control;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Devices.FileServices;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Business.Devices.DSP800;
-using Siemens.Automation.PMC.Business.Devices.S7.DDD;
-using Siemens.Automation.PMC.Business.FileHandle;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.XmlDeviceServices.XMLDefinition;
-using Siemens.Automation.PMC.Utils.Xml;
-using Siemens.Automation.Base.DOMPure.XML;
 using Siemens.Automation.PMC.Business.Devices.TD400;
-using Siemens.Automation.PMC.DeviceCommunication;
 
 
 namespace Siemens.Automation.PMC.Business.Devices

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Graphics;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.ProjectItemManagement;
 
 namespace Siemens.Automation.PMC.Business.Notification {
     /// <summary>

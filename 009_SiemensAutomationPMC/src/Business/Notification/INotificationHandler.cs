@@ -3,15 +3,9 @@ namespace Siemens.Automation.PMC.Business.Notification
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Controls;
     using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
-    using Siemens.Automation.PMC.Controls.Cockpits.TestDataRoot;
     using Siemens.Automation.PMC.Controls.Navigation;
     using System;
     using Siemens.Automation.PMC.Business.Commands;
-    using Siemens.Automation.PMC.Base.XmlResources;
-    using Siemens.Automation.PMC.Base.XmlResources.Generator;
-    using Siemens.Automation.PMC.Base.XmlResources.Types;
-    using Siemens.Automation.PMC.Base.XmlResources.Types.Attributes;
-    using Siemens.Automation.PMC.Base.XmlResources.Types.Types;
 
     /// <summary>
     /// Central hub for project lifecycle, item and test data notifications; disposing it ends event

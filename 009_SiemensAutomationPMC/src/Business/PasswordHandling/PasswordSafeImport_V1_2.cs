@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Siemens.Automation.PMC.SiInfoUser;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Siemens.Automation.PMC.Business.PasswordHandling.ExportImport;

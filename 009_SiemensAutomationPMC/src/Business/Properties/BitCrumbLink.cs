@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 
-using Siemens.Automation.PMC.Base.Attributes;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.TreeSelector;
 

@@ -1,7 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Properties
 {
     using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-    using Siemens.Automation.PMC.Business.Properties.Value;
     using Siemens.Automation.PMC.Business.Devices;
     using System;
     using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Xml.Serialization;
 
-using Siemens.Automation.PMC.Business.Dal;
 using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.TreeSelector;

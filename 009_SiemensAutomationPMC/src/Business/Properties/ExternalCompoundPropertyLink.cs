@@ -8,9 +8,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.BDS;
-using Siemens.Automation.PMC.Business.Enumerations;
 using Siemens.Automation.PMC.Controls.TreeSelector;
-using Siemens.Automation.PMC.DataDictionaries;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Properties

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.BDS;
-using Siemens.Automation.PMC.Business.Enumerations;
 using Siemens.Automation.PMC.Controls.TreeSelector;
 using Siemens.Automation.PMC.Utils;
 

@@ -1,7 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Properties
 {
     using Siemens.Automation.PMC.Business.Devices;
-    using Siemens.Automation.PMC.Business.Utils;
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Runtime;
 

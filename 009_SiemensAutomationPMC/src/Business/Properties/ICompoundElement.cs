@@ -1,6 +1,5 @@
 namespace Siemens.Automation.PMC.Business.Properties
 {
-    using Siemens.Automation.PMC.Business.Utils;
     using Siemens.Automation.PMC.Protocols;
 
     /// <summary>

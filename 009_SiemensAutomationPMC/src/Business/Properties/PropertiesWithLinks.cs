@@ -7,9 +7,7 @@ namespace Siemens.Automation.PMC.Business.Properties
     using System.Xml.Serialization;
     using Siemens.Automation.PMC.Business.Devices;
     using Siemens.Automation.PMC.Business.Devices.BDS;
-    using Siemens.Automation.PMC.Business.ParameterSets;
     using Siemens.Automation.PMC.Controls.TreeSelector;
-    using Siemens.Automation.PMC.Globals;
     using Siemens.Automation.PMC.Utils;
     /// <summary>
     /// Link entry that mirrors a BitCrumb held in another device's parameter set. It is persisted

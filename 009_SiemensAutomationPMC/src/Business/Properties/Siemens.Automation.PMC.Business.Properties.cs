@@ -11,10 +11,8 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.PAC3200;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
 using Siemens.Automation.PMC.Business.Properties.TagExpressions;
-using Siemens.Automation.PMC.Business.PropertySignaller;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Contracts;
 using AutomationTagNames = Siemens.Automation.PMC.UdcClient.AutomationTagNames;
 
 namespace Siemens.Automation.PMC.Business.Properties

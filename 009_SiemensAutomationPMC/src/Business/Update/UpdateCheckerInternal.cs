@@ -4,13 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Siemens.Automation.PMC.Common.Product.Exposure;
-using Siemens.Automation.PMC.Common.Product.Exposure.Constants;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.BCL.Business.CL;
-using Siemens.Automation.PMC.Launcher;
 
 namespace Siemens.Automation.PMC.Business.Update
 {

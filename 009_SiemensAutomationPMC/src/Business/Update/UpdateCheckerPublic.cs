@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Globalization;
-using Siemens.Automation.PMC.Common.Product.Exposure;
-using Siemens.Automation.PMC.Common.Product.Exposure.Constants;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.BCL.Business.CL;
 
 namespace Siemens.Automation.PMC.Business.Update
 {

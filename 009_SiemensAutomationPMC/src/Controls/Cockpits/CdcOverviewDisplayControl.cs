@@ -30,7 +30,6 @@ using Siemens.Automation.PMC.Business.Devices.CDC;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Wizards;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using Siemens.Automation.PMC.Controls.Utils;

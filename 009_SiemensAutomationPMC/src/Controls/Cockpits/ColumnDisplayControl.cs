@@ -11,9 +11,7 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Utils;
-using Siemens.Automation.PMC.Core;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.UI.GraphicalSystemView;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits

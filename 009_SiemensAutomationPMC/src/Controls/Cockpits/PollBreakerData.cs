@@ -12,7 +12,6 @@ using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Table;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;

@@ -14,7 +14,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
     using Siemens.Automation.PMC.Business.Notification;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Business;
-    using Siemens.Automation.PMC.Controls.Cockpits.PorProgress;
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Properties;
     using Siemens.Automation.PMC.Runtime;

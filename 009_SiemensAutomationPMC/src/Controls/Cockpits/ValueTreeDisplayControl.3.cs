@@ -10,10 +10,7 @@ using System.Windows.Forms;
 
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.Drv;
-using Siemens.Automation.PMC.Business.Elect;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.DevicesView;
 using DevExpress.Utils;
 using DevExpress.XtraCharts;
 

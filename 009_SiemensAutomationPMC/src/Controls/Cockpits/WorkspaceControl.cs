@@ -12,13 +12,10 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Common;
-using Siemens.Automation.PMC.Controls.DevExpressExtensions;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Controls.Utils;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.FeatureToggle;
-using Siemens.Automation.PMC.Utils.Licensing;
 using log4net;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using Siemens.Automation.PMC.Utils.ValueValidation;
 using Siemens.Automation.PMC.Business.Devices.ATC6300;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;

@@ -1,8 +1,4 @@
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Controls.PlugIn.AdvancedEditor;
-using Siemens.Automation.PMC.Controls.PlugIn.DeviceManagement;
-using Siemens.Automation.PMC.Controls.PlugIn.ScadaWatch;
-using Siemens.Automation.PMC.Controls.PlugIn.WaveformWatch;
 
 namespace Siemens.Automation.PMC.Controls.Navigation
 {

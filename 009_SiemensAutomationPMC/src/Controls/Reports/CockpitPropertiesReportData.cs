@@ -6,7 +6,6 @@ namespace Siemens.Automation.PMC.Controls.Reports
 
     using DevExpress.XtraTreeList.Nodes;
 
-    using Siemens.Automation.PMC.Business.Device;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Controls.TreeExplorer;
     using Siemens.Automation.PMC.Properties;

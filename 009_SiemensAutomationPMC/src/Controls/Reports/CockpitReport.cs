@@ -8,7 +8,6 @@ using DevExpress.XtraReports.UI;
 
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Controls.Cockpits;
-using Siemens.Automation.PMC.Controls.Controls;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Reports

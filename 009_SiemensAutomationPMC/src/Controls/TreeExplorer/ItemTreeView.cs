@@ -6,10 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.OpennessDatamodel;
-using Siemens.Automation.PMC.Api.OpennessApi;
 using Siemens.Automation.PMC.S7DosApi;
-using Siemens.Automation.PMC.UdcClient.ClientComponents;
 
 namespace Siemens.Automation.PMC.Controls.TreeExplorer
 {

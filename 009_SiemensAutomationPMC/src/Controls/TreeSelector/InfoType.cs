@@ -9,16 +9,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout.Utils;
 using Microsoft.Win32;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Controls.Presentation;
 using Siemens.Automation.PMC.Controls.TreeExplorer;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Factories;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Interfaces;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Node;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Cockpit;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Node.DeviceType;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Protection;
-using Siemens.Automation.PMC.Controls.TreeExplorer.Node.Reports;
-using Siemens.Automation.PMC.Controls.TreeExplorer.TreeList;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace Siemens.Automation.PMC.Controls.TreeSelector

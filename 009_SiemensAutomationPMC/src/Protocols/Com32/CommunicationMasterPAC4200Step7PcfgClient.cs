@@ -7,7 +7,6 @@ namespace Siemens.Automation.PMC.Protocols.Com32
 {
     using System;
 
-    using Siemens.Automation.PMC.Base.Utilities;
     using Siemens.Automation.PMC.Protocols.Modbus;
     using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Linq;
 using System.ServiceModel;
 using System.Security.Permissions;
-using Siemens.Automation.PMC.Compact.ProtocolData.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Profibus;
 using Siemens.Automation.PMC.Protocols.Parameter;

@@ -5,7 +5,6 @@ using System.Text;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Region;
 using Siemens.Automation.PMC.Protocols.Parameter;
 
 using System.Xml.Linq;

@@ -5,7 +5,6 @@ using System.IO.Packaging;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Siemens.Automation.PMC.Contract;
 using Siemens.Automation.PMC.Utils;
 
 #endregion

@@ -1,8 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Devices.ATC6300 {
    using Siemens.Automation.PMC.Annotations;
    using Siemens.Automation.PMC.Business.Properties;
-   using Siemens.Automation.PMC.Communication.ExtendedFunctions;
-   using Siemens.Automation.PMC.Communication.Properties;
    using Siemens.Automation.PMC.Properties;
    using Siemens.Automation.PMC.Utils;
    using System;

@@ -9,7 +9,6 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6500
     using Siemens.Automation.PMC.Annotations;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Utils;
-    using Siemens.Automation.PMC.Utils.DeviceSupport;
 
     /// <summary>
     /// Device model for the ATC6500; the parameter set is shared by all instances and loaded once

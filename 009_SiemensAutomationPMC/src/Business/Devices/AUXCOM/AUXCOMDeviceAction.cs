@@ -1,7 +1,6 @@
 using Siemens.Automation.PMC.Business.Devices.CDC.Modbus;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Protocols.IMData;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
 using System.Windows.Forms;

@@ -2,10 +2,8 @@ using System;
 using System.Resources;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.DAQ;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.FdtProtocols;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.CDC.Action;
-using Siemens.Automation.PMC.Business.Devices.CDC.Properties.CDC;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
 

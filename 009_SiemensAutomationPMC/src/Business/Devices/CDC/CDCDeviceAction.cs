@@ -1,7 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices.CDC.Modbus;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.DataAccess;
-using Siemens.Automation.PMC.MessageDispatcherLib;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DSP800.Action;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Protocols.Communication;
 using Siemens.Automation.PMC.Utils;
 using Handle = Siemens.Automation.PMC.Base.DOMPure.ObjectHandle;
 

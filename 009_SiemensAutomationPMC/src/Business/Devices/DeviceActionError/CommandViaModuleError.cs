@@ -1,6 +1,5 @@
 using ResCnt = Siemens.Automation.PMC.Business.PropertyTypes.MethodBasedWatchedPropertyType;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError

@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.FeedbackComposer;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 

@@ -1,7 +1,6 @@
 using ResCnt = Siemens.Automation.PMC.Business.PropertyTypes.MethodBasedWatchedPropertyType;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
-using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
 {

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.PAC4200.KeyTerm;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError

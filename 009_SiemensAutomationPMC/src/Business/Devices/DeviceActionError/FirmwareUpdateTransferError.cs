@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
-using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
 {

@@ -1,8 +1,5 @@
-using Siemens.Automation.PMC.Business.PropertyTypes;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Action;
-using Siemens.Automation.PMC.Communication;
-using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
 {

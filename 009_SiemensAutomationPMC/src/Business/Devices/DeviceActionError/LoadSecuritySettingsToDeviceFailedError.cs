@@ -1,6 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Action;
-using Siemens.Automation.PMC.Business.Devices.TeSys.Action;
-using Siemens.Automation.PMC.Communication;
 using Siemens.Automation.PMC.Properties;
 using System;
 

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.FeedbackComposer;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Properties;
 

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Devices.Action.ImportExport;
 using Siemens.Automation.PMC.Properties;
 using DC = Siemens.Automation.PMC.Common.DebugConstants;
 

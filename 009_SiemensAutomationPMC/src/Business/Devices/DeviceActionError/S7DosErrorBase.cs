@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.FeedbackComposer;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError

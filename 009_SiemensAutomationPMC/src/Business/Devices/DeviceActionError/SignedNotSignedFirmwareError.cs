@@ -1,6 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Device;
-using Siemens.Automation.PMC.Common.DeviceHandle;
 using Siemens.Automation.PMC.Properties;
 using log4net;
 using System.Reflection;

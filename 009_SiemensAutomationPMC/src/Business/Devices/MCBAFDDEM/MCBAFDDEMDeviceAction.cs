@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.HardwareIO.Ports;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 

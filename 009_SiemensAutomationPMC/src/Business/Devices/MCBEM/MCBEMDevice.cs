@@ -2,14 +2,10 @@ using System;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Access;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.PropertyGrid;
-using Siemens.Automation.PMC.DomPure.Attributes;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Enums;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCBEM
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices.BDS.FlexibleAccess;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;
-using Siemens.Automation.PMC.Business.Devices.BDS.Modbus;
-using Siemens.Automation.PMC.Business.Interface;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols.Modbus;

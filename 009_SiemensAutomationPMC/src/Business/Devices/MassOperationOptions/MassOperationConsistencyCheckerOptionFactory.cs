@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.ParametersSets;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.MassOperationOptions

@@ -1,8 +1,6 @@
 using NodaTime;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.DeviceModuleExtension;
-using Siemens.Automation.PMC.SDoS;
 
 namespace Siemens.Automation.PMC.Business.Devices.MasterData
 {

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Communication.CacheMgr;
-using Siemens.Automation.PMC.Resources.Localisation.ZZZLocalizationBasis;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC1020 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Siemens.Automation.PMC.Business.Constants;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC1600.Modbus;
 using Siemens.Automation.PMC.Business.PasswordHandling;

@@ -2,16 +2,9 @@ using System;
 
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.DOM.Pure.Interfaces;
-using Siemens.Automation.PMC.Business.Event.Data;
-using Siemens.Automation.PMC.Business.Interfaces;
-using Siemens.Automation.PMC.Common.Handle;
-using Siemens.Automation.PMC.Common.Handle.Interfaces;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.BackwardCompatibility;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.Implementation;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3100

@@ -6,23 +6,17 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Business.Communication;
-using Siemens.Automation.PMC.Business.DescriptionStructures;
-using Siemens.Automation.PMC.Business.Messages;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet;
-using Siemens.Automation.PMC.Generics;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Base.DOMPure;
-using Siemens.Automation.PMC.Cloud;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.Tags;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.RepositoryFileNames;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200
 {

@@ -2,22 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Business.Messages;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.CommServerWS;
-using Siemens.Automation.PMC.ProjectModel;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Communication;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet;
-using Siemens.Automation.PMC.OPC;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Tags;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.RepositoryFileNames;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200
 {

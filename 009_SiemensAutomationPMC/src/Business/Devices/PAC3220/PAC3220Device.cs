@@ -9,12 +9,8 @@ using System.Threading.Tasks;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Communication;
-using Siemens.Automation.PMC.Business.Communication.Serialization;
-using Siemens.Automation.PMC.Business.Database;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Protocols.Seabus.Model;
-using Siemens.Automation.PMC.Common.Utility;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 

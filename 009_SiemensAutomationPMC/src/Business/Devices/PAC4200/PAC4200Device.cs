@@ -5,12 +5,9 @@ using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.Communication.Util;
 using Siemens.Automation.PMC.Business.Communication;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Series;
-using Siemens.Automation.PMC.Resources;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 

@@ -1,24 +1,11 @@
 using System;
 using System.IO.Ports;
-using Siemens.Automation.PMC.Business.ComDriver;
-using Siemens.Automation.PMC.Business.ComDriver.DPV1;
-using Siemens.Automation.PMC.Business.ComDriver.FDT_Device_DTM_19;
-using Siemens.Automation.PMC.Business.ComDriver.v_2;
-using Siemens.Automation.PMC.Business.Feedback;
-using Siemens.Automation.PMC.Business.Profile;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Utils;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.ServiceClient.C20C10.UdcClient;
-using Siemens.Automation.PMC.ServiceClient.S7DOS;
 using Siemens.Automation.PMC.Utils;
 using log4net;
-using Siemens.Automation.PMC.Tasks.Strategies;
-using Siemens.Automation.PMC.Tasks.v_2;
-using Siemens.Automation.PMC.ServiceClient.S7DOS.v_2;
-using Siemens.Automation.PMC.ServiceClient.S7DOS.v_2.Export;
 using PMC;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200

@@ -3,9 +3,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100
   using System.Diagnostics.CodeAnalysis;
   using System.Xml.Serialization;
 
-  using Siemens.Automation.PMC.Business.DataSetSchemaTypes;
-  using Siemens.Automation.PMC.Business.Translations;
-  using Siemens.Automation.PMC.Schema;
   using Siemens.Automation.PMC.Utils;
 
   /// <summary>

@@ -3,13 +3,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.Connection;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC5100.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
-using Siemens.Automation.PMC.Control;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 

@@ -5,7 +5,6 @@ using System.Reflection;
 
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.S7PAC;
 using Siemens.Automation.PMC.Business.Devices.PAC5100.Modbus;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;

@@ -1,16 +1,11 @@
 using System;
 using System.Threading.Tasks;
-using Siemens.Automation.PMC.Business.Messages;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Communication;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.PropertiesEditor;
-using Siemens.Automation.PMC.ProjectModel;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.RepositoryFileNames;
 
 namespace Siemens.Automation.PMC.Business.Devices.SEM3
 {

@@ -3,11 +3,7 @@ using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Communication;
-using Siemens.Automation.PMC.DeviceFunctions;
-using Siemens.Automation.PMC.DeviceFunctions.Representation;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Representation;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Protocols;
 

@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Siemens.Automation.PMC.Business.ProductLibrary;
-using Siemens.Automation.PMC.Business.System;
-using Siemens.Automation.PMC.Business.UsedDevices;
-using Siemens.Automation.PMC.Business.UsedDevices.Action;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus;

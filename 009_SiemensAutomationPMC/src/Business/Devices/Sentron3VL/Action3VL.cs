@@ -1,9 +1,5 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.DeviceProtocolInfoNS;
-using Siemens.Automation.PMC.SDoS;
-using Siemens.Automation.PMC.Business.Networking;
-using Siemens.Automation.PMC.Business.MessageBroker;
 using NodaTime;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using System.IO.Ports;

@@ -1,10 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Devices.Tags;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.DevicesBase;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
-using Siemens.Automation.PMC.Business.Devices.Sentron3WA.CXProtocol;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.License;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;

@@ -1,12 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Siemens.Automation.PMC.Business.Components;
-using Siemens.Automation.PMC.Business.Components.Contract;
-using Siemens.Automation.PMC.Business.Devices.Common;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Business.Common;
 
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL

@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using System;
 using System.Text;
-using Siemens.Automation.PMC.Utils.Tracing;
 using Siemens.Automation.PMC.Properties;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Commands;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Interfaces;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Utils;

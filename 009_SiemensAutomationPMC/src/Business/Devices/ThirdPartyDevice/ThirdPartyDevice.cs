@@ -6,9 +6,6 @@ using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.DeviceFunctions;
-using Siemens.Automation.PMC.DeviceFunctions.Representation;
-using Siemens.Automation.PMC.Representation;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice

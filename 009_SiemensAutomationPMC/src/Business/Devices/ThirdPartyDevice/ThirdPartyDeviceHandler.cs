@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.DeviceFunctions.Representation;
-using Siemens.Automation.PMC.Representation;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice

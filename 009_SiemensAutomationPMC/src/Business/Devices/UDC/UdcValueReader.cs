@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.UdcClient.Commands;
 using Siemens.Automation.PMC.UdcClient.Contexts;
 using Siemens.Automation.PMC.UdcClient.Models.Responses;
 using Siemens.Automation.PMC.UdcClient.Queries;
-using Siemens.Automation.PMC.UdcClient.Queries.QueryFilters;
 using Siemens.Automation.PMC.UdcClient.Queries.UriData;
 
 

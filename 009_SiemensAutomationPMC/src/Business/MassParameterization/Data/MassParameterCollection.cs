@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using DevExpress.XtraPrinting.Native;
 using log4net;
-using Siemens.Automation.PMC.Business.Base;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Core.IpsModificationEvents;
-using Siemens.Automation.PMC.Core.Protocols.Upl;
 
 namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
 {

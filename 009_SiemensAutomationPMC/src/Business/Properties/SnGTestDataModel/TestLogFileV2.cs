@@ -4,9 +4,6 @@ using System.Text;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
-using Siemens.Automation.PMC.Business.ProDiaFile;
-using Siemens.Automation.PMC.Business.ProDiaFile.Offline;
-using Siemens.Automation.PMC.Core.Protocols.Upl;
 using Siemens.Automation.PMC.Protocols.Modbus;
 
 namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel

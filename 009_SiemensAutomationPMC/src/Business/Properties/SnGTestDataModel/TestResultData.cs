@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
-using Siemens.Automation.PMC.Controls.Views.BreakerSettings.TestTab.Sentron3WA;
 
 namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
 {

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.Devices.Sentron.Order_Number;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL10;
 using Siemens.Automation.PMC.Properties;
 using System;

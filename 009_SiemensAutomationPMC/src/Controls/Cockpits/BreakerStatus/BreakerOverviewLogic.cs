@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Distribution.DataTransportExtension;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.Cockpits;
 using Siemens.Automation.PMC.Runtime;

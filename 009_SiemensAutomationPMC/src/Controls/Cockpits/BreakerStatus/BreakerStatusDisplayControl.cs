@@ -7,15 +7,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
     using System.Windows.Forms;
 
     using Siemens.Automation.PMC.Business;
-    using Siemens.Automation.PMC.Business.Devices.Cockpits;
     using Siemens.Automation.PMC.Business.Devices;
-    using Siemens.Automation.PMC.Business.Devices.Cockpits.Internals;
     using Siemens.Automation.PMC.Business.Properties.Cockpits;
     using Siemens.Automation.PMC.Business.Properties;
-    using Siemens.Automation.PMC.Project;
     using Siemens.Automation.PMC.Runtime;
     using Siemens.Automation.PMC.Utils;
-    using Siemens.Automation.PMC.Controls.Trend;
     using System.Collections.Generic;
     using System.Drawing.Imaging;
 

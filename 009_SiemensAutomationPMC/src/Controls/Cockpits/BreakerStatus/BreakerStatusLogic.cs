@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.Sentron3VL;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL;
-using Siemens.Automation.PMC.Business.Distribution.DataTransportExtension;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.Cockpits;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;

@@ -1,7 +1,5 @@
 namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 {
-    using Siemens.Automation.PMC.Business.Devices.Cockpits;
-    using Siemens.Automation.PMC.Business.Devices.Cockpits.Internals;
     using Siemens.Automation.PMC.Business.Devices.MCCB;
     using Siemens.Automation.PMC.Business.Properties;
     using System;

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Distribution.DataTransportExtension;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.DeviceCommandFactory;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 {

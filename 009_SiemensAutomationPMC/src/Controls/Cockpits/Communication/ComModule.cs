@@ -1,10 +1,5 @@
-using Siemens.Automation.PMC.Business.Comparer;
-using Siemens.Automation.PMC.Business.DataItems;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Finders;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.Security;
-using Siemens.Automation.PMC.Service.Services;
 using Siemens.Automation.PMC.Utils;
 
 

@@ -1,19 +1,10 @@
 using System.Runtime.Remoting.Services;
 using System.Windows.Forms;
-using Siemens.Automation.Online;
-using Siemens.Automation.PMC.Business.DataItems;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
 using Siemens.Automation.PMC.Controls.Utils;
-using Siemens.Automation.PMC.Finders;
-using Siemens.Automation.PMC.Internationalization.Strings;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.Service;
-using Siemens.Automation.PMC.Service.Services;
-using Siemens.Automation.PMC.TableElement;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Service.SeService;
-using Siemens.Automation.PMC.Security;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

@@ -6,10 +6,6 @@ using log4net;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Units;
-using Siemens.Automation.PMC.Extensions;
-using Siemens.Automation.PMC.GuiData.Views.Products;
-using Siemens.Automation.PMC.InstantCommuncationPackage;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

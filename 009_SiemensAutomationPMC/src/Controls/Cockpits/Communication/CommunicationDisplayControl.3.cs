@@ -5,14 +5,7 @@ using System.Reflection;
 using DevExpress.XtraScheduler;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Messages;
-using Siemens.Automation.PMC.Business.Modbus;
-using Siemens.Automation.PMC.Business.Objects;
-using Siemens.Automation.PMC.Business.Objects.Static.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.Dialogs;
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.DialogsLowLevel;
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.UserControls;
 using Message = Siemens.Automation.PMC.Business.Messages.Message;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 using System.Windows.Forms;
@@ -25,10 +18,8 @@ using DevExpress.XtraVerticalGrid.Rendering;
 using DevExpress.XtraVerticalGrid.ViewInfo;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Bluetooth;
-using Siemens.Automation.PMC.Resources;
 using Siemens.Automation.PMC.UdcClient;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Business.Properties.Validation;
 using System.Linq.Expressions;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication

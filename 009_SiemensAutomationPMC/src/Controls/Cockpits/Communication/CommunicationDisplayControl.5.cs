@@ -5,11 +5,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
     using DevExpress.XtraVerticalGrid;
     using DevExpress.XtraVerticalGrid.Rows;
     using log4net;
-    using Siemens.Automation.PMC.ControlExtensions.Configuration;
-    using Siemens.Automation.PMC.ControlExtensions.Parameters;
-    using Siemens.Automation.PMC.Controls.Dialog;
-    using Siemens.Automation.PMC.DataBaseAccess;
-    using Siemens.Automation.PMC.Data.Parameters;
     using Siemens.Automation.PMC.Utils;
     using System;
     using System.Collections.Generic;

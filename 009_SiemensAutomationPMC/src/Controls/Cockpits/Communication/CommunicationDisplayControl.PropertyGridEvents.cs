@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.CockpitItems;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

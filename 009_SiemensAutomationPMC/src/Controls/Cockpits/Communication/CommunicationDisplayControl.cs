@@ -10,12 +10,7 @@ using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Events;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.Base;
-using Siemens.Automation.PMC.Controls.Events;
-using Siemens.Automation.PMC.Controls.Windows;
-using Siemens.Automation.PMC.Resources;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.LogHandling;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

@@ -1,8 +1,6 @@
 using log4net;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.DeviceInterface;
-using Siemens.Automation.PMC.Controls.Cockpits.Communication.Gateway;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Utils;
 using System;

@@ -8,7 +8,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
     using Siemens.Automation.PMC.Business.Commands;
     using Siemens.Automation.PMC.Business.Devices;
     using Siemens.Automation.PMC.Business.Devices.PAC1600;
-    using Siemens.Automation.PMC.Business.Interfaces;
     using Siemens.Automation.PMC.Business.Properties;
 
     using Resource = Siemens.Automation.PMC.Properties.Resource;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.Converter;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.Browser;
-using Siemens.Automation.PMC.Business.Parameters;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;

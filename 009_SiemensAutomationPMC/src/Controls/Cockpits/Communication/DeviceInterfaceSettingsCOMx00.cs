@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Parameters;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication

@@ -1,9 +1,5 @@
-using Siemens.Automation.PMC.Base.DotNetExtensions;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.Cockpits.Workflows.DeviceManagement;
-using Siemens.Automation.PMC.ControlsUtil.Base;
-using Siemens.Automation.PMC.CXLibrary.Base.Devices;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,4 @@
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Controls.Cockpits.Workflows.DeviceManagement;
-using Siemens.Automation.PMC.ControlsUtil.Base;
-using Siemens.Automation.PMC.CXLibrary.Base.Devices;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

@@ -1,7 +1,5 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Cockpits.Workflows.DeviceManagement;
-using Siemens.Automation.PMC.CXLibrary.Base.Devices;
 using System;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Controls.Cockpits.Workflows.DeviceManagement;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

@@ -12,7 +12,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Notification;
-using Siemens.Automation.PMC.Internal.Localization;
 using Siemens.Automation.PMC.Utils;
 
 

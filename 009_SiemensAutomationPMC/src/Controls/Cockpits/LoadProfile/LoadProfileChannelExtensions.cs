@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.DataPresentation.LoadProfile;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 

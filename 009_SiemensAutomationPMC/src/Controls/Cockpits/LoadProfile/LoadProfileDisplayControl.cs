@@ -24,7 +24,6 @@ using Siemens.Automation.PMC.Business.Devices.PAC4200;
 using Siemens.Automation.PMC.Business.LoadProfile;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Controls.ProjectTree;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using DefaultBoolean = DevExpress.Utils.DefaultBoolean;

@@ -16,12 +16,7 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.MeasureHistory;
 using Siemens.Automation.PMC.Controls.Utils;
-using Siemens.Automation.PMC.Controls.Utils.Windows.Forms.Print;
-using Siemens.Automation.PMC.EventBus;
-using Siemens.Automation.PMC.EventBus.EventArgs;
-using Siemens.Automation.PMC.EventBus.Subscribers;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.UIThreadDispatcher;
 using Point = System.Drawing.Point;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory

@@ -15,22 +15,12 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
-using Siemens.Automation.PMC.Business.Identification;
 using Siemens.Automation.PMC.Business.MeasureHistory;
 using DevExpress.XtraBars;
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Designer;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
-using Siemens.Automation.PMC.Controls.Cockpits.MeasureableDisplay;
-using Siemens.Automation.PMC.Controls.Cockpits.Reporting;
-using Siemens.Automation.PMC.Controls.Cockpits.Reporting.Actions;
-using Siemens.Automation.PMC.GUI;
-using Siemens.Automation.PMC.Apps.CockpitTabExtensionApp.Views;
-using Siemens.Automation.PMC.Controls.Reporting;
-using Siemens.Automation.PMC.Framework;
-using Siemens.Automation.PMC.Framework.Tools;
-using Siemens.DDP.Meta.Concept;
 namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
 {
     public partial class MeasureHistoryDisplayControl : DisplayControl

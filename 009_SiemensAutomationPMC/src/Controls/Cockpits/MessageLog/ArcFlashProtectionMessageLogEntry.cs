@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.BDS;
-using Siemens.Automation.PMC.Core.Registration;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 {

@@ -3,7 +3,6 @@ using MnemonicIdentifyer = System.String;
 using EventKeyIdentifyer = System.UInt32;
 using EventTextIdentifyer = System.String;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.Events;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 {

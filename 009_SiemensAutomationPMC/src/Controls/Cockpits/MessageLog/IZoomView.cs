@@ -2,7 +2,6 @@ using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraCharts;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Comparer;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Diagnostics;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Constants;
-using Siemens.Automation.PMC.Interfaces;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;

@@ -3,9 +3,7 @@ using System.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.Engine;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Properties;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Controls;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Core.Extensions;
 using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Resources;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.Texts;
-using Siemens.Automation.PMC.Controls.Cockpits.Common;
-using Siemens.Automation.PMC.Controls.Cockpits.Exceptions;
 using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security

@@ -2,14 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL;
-using Siemens.Automation.PMC.Diag;
-using Siemens.Automation.PMC.Diag.Messages;
-using Siemens.Automation.PMC.Dm.Channels;
-using Siemens.Automation.PMC.Dm.Channels.Diag;
-using Siemens.Automation.PMC.Dm.Channels.Udc;
-using Siemens.Automation.PMC.Dm.Topology;
-using Siemens.Automation.PMC.ErrorHandling;
-using Siemens.Automation.PMC.Interfaces;
 using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Business.DataItems;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 {

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.S7;
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Runtime;

@@ -1,7 +1,6 @@
 using DevExpress.XtraLayout;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Editors;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 using System;

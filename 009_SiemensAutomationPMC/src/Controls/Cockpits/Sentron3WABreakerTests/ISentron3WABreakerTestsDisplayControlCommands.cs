@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Tagging;
 
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests

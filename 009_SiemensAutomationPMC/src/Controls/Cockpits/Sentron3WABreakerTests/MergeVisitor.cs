@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 {

@@ -9,18 +9,14 @@ using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Communication;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
-using Siemens.Automation.PMC.Business.Commands.CommandGetOrReadProcess;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
-using Siemens.Automation.PMC.Business.GlobalData;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 using System.Timers;
 using log4net;
-using Siemens.Automation.PMC.Framework.LibraryBar;
 
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Threading;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
-using Siemens.Automation.PMC.Business.Profinet;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using Siemens.Automation.PMC.Utils;
 using Properties = Siemens.Automation.PMC.Properties;
 

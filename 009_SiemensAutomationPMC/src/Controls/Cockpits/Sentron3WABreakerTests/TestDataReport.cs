@@ -12,7 +12,6 @@ using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
-using Siemens.Automation.PMC.DocGeneration;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests

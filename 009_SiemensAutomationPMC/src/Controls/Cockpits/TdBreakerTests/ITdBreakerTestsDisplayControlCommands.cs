@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Business.Tagging;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.TD;
 using Siemens.Automation.PMC.Business.Devices;

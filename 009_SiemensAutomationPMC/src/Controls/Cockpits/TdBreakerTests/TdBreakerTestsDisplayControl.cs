@@ -8,7 +8,6 @@ using Siemens.Automation.PMC.Business.Devices.TD.Action;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces;
-using Siemens.Automation.PMC.ElementCenter.LoggingAccess;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 using System;

@@ -12,15 +12,11 @@ using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.TD;
 using Siemens.Automation.PMC.Business.Devices.TD.Action;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces;
-using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces.DataFetcher;
-using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces.SynchroniseTdTestData;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
-using Siemens.Automation.PMC.Utils.Collections.Observable;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 {

@@ -8,7 +8,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.TD;
 using Siemens.Automation.PMC.Business.Devices.TD.Action;
-using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces.ExportIntoNode.TestData;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests

@@ -1,7 +1,6 @@
 using Siemens.Automation.PMC.Business.Devices.TD;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.Runtime.IRuntimeInfoExtensions;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 {

@@ -5,7 +5,6 @@ using System.Text;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices.MasterData;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.HistoryManager;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Properties;
@@ -15,7 +14,6 @@ using DevExpress.XtraTreeList.TreeList;
 using DevExpress.XtraTreeList;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;
-using Siemens.Automation.PMC.Business.Devices.MCCB.Action.Base;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests {
   /// <summary>

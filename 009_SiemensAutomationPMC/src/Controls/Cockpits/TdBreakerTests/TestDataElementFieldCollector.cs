@@ -3,7 +3,6 @@ using System.Linq;
 using CultureInfo = System.Threading.Thread;
 using Siemens.Automation.PMC.Business.Devices.TD;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 

@@ -12,7 +12,6 @@ using DevExpress.XtraTreeList.TreeList;
 using DevExpress.XtraTreeList;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;
-using Siemens.Automation.PMC.Business.Devices.MCCB.Action.Base;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests {
   /// <summary>

@@ -6,8 +6,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;
-using Siemens.Automation.PMC.Business.Devices.MCCB.Action.Base;
-using Siemens.Automation.PMC.Business.Devices.TechnologyClasses;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 

@@ -1,25 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Siemens.Automation.PMC.Base.Trace;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.GroupsAndUsers;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Controls.Commands;
-using Siemens.Automation.PMC.Controls.Commands.Contexts;
-using Siemens.Automation.PMC.Controls.Converters;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Controls.Cockpits.BreakerSettings;
-using Siemens.Automation.PMC.Controls.TestData.SnG;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.TreeList;
-using Siemens.Automation.PMC.Business.Principals;
-using Siemens.Automation.PMC.Controls.Scheduler;
-using Siemens.Automation.PMC.Controls.TestData;
 using CDressPropertyCollection = System.Collections.Generic.List<Siemens.Automation.PMC.Business.Properties.IParameterSetItem>;
 using TestDataResultType = Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestResultStructure.ResultEvaluationType;
 

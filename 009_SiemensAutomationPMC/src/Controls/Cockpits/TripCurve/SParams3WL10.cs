@@ -1,7 +1,3 @@
-using Siemens.Automation.PMC.Base.Common;
-using Siemens.Automation.PMC.Lib.CockpitDefinition;
-using Siemens.Automation.PMC.Model.Base;
-using Siemens.Automation.PMC.UDC.Base;
 using System;
 using System.Linq;
 

@@ -1,7 +1,5 @@
 using DevExpress.XtraCharts;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Protocols.Pac;
-using Siemens.Automation.PMC.Business.Properties.Specific;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;

@@ -2,7 +2,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.Communication;
-using Siemens.Automation.PMC.Controls.InformationDisplayPane;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve

@@ -15,7 +15,6 @@ using Siemens.Automation.PMC.Business.Devices.Sentron3WL;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.Communication;
-using Siemens.Automation.PMC.Controls.InformationDisplayPane;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;

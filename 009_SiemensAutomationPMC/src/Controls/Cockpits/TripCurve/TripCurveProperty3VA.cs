@@ -3,7 +3,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 	using System.Linq;
 	using Siemens.Automation.PMC.Business.Devices.MCCB;
 	using Siemens.Automation.PMC.Business.Properties;
-	using Siemens.Automation.PMC.Controls.Utilities;
 	using Siemens.Automation.PMC.Copacabana;
 	using Siemens.Automation.PMC.Utils;
 

@@ -3,7 +3,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 	using System;
 	using Siemens.Automation.PMC.Business.Devices.Sentron3WL10;
 	using Siemens.Automation.PMC.Business.Properties;
-	using Siemens.Automation.PMC.Controls.Utilities;
 	using Siemens.Automation.PMC.Copacabana;
 
 	/// <summary>

@@ -1,8 +1,6 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Specific;
-using Siemens.Automation.PMC.Business.Properties.Specific.Enmum;
 using Siemens.Automation.PMC.Copacabana;
 using log4net;
 

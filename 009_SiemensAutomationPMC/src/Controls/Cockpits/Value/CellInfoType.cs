@@ -5,22 +5,10 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Copacabana;
-using Siemens.Automation.PMC.Business.Devices.BatteryDevice;
-using Siemens.Automation.PMC.Business.Devices.PowerMeteringCommunicationDevices;
-using Siemens.Automation.PMC.Controls.Presentation;
 using Siemens.Automation.PMC.Controls.TreeExplorer;
-using Siemens.Automation.PMC.Protocols.Pac;
 using Siemens.Automation.PMC.Business.Properties;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Properties.Specific;
-using Siemens.Automation.PMC.Business.Properties.Specific.Enmum;
-using Siemens.Automation.PMC.Controls.Commands;
-using Siemens.Automation.PMC.Controls.Forms;
-using Siemens.Automation.PMC.Controls.Brivoto;
-using Siemens.Automation.PMC.Controls.Reports.DataObjects;
-using Siemens.Automation.PMC.Controls.Reports.Devices;
-using Siemens.Automation.PMC.Controls.Reports.Devices.Mccb;
 using Siemens.Automation.PMC.Controls.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Value

@@ -15,7 +15,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Callback;
 using DevExpress.XtraBars;
 
-using Siemens.Automation.PMC.Controls.Common;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraCharts;
-using Siemens.Automation.PMC.Business.DataObject;
 using DevExpress.XtraGrid.Columns;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action;
 

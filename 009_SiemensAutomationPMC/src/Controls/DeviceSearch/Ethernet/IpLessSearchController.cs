@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages;
-using Siemens.Automation.PMC.Helper;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 using System;

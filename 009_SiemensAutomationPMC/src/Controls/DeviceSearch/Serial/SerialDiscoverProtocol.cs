@@ -5,7 +5,6 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using System.Globalization;
     using System.Text;
 
-    using Base.Logging;
 
     using Business;
     using log4net;
@@ -20,7 +19,6 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using Business.Devices.PAC1500;
     using Business.Devices.PAC1500.Action;
     using Business.Devices.PAC1500.Modbus;
-    using Base.Communication.FdtTransport;
     using Business.Properties.TypeConverters;
     using Protocols.Modbus;
     using Serial.Common;

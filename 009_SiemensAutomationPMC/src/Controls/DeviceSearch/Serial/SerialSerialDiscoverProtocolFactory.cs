@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Common.Discover;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway;
 
 namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial

@@ -1,6 +1,5 @@
 using log4net;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.Configuration;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Configuration;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business;
 

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Protocols.Pac;
 using Siemens.Automation.PMC.Business.Properties;
 using TcpParameters = Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet.ActiveTcpParametersReader.TcpParameters;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 using log4net;
 

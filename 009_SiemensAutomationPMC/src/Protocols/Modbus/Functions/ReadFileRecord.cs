@@ -4,8 +4,6 @@ using System.Text;
 
 using log4net;
 
-using Siemens.Automation.PMC.Protocols.Modbus.Interfaces;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using System.IO;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus.Functions

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 {

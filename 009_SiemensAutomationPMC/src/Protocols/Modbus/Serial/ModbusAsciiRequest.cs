@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Messages.ModbusMessage;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Utils.Logging.Logger;
 using Siemens.Automation.PMC.Utils.ModbusLogger;

@@ -1,6 +1,4 @@
-using Siemens.Automation.PMC.Messages.ModbusMessage;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Logging.Logger;
 using Siemens.Automation.PMC.Utils.ModbusLogger;

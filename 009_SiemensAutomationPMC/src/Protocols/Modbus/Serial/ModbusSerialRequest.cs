@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using log4net;
-using Siemens.Automation.PMC.Messages.ModbusMessage;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using Siemens.Automation.PMC.Utils;

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Protocols.Modbus.TCP;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 {

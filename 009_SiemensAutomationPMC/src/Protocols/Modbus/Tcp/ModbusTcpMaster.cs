@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Parameter;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Model;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 {

@@ -1,7 +1,5 @@
 using System;
-using Siemens.Automation.PMC.Protocols.Modbus.Messages.Base;
 using System.Threading;
-using Siemens.Automation.PMC.Protocols.Modbus.Messages;
 namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 {
 	public class ModbusTcpTransport : ModbusTransport

@@ -2,10 +2,6 @@ using log4net;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
-using Siemens.Automation.PMC.DataModel.Logging;
-using Siemens.Automation.PMC.Diagnosis.Configuration.Trace;
-using Siemens.Automation.PMC.Diagnosis.Mapping.Configuration.Messages;
-using Siemens.Automation.PMC.Diagnosis.MessageLogger;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Properties;
 

@@ -1,7 +1,6 @@
 using log4net;
 using System;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.DataModel.Logging;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
 

@@ -5,7 +5,6 @@ using log4net;
 
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Plugin.ATC_Manager;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 

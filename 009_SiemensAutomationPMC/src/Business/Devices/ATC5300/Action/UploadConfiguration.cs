@@ -1,9 +1,7 @@
 using log4net;
-using Siemens.Automation.PMC.Business.CxConfig;
 using Siemens.Automation.PMC.Business.Properties;
 using System.Reflection;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.VariosParam;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC5300.Action
 {

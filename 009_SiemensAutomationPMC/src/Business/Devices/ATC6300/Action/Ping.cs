@@ -1,6 +1,5 @@
 using log4net;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.ATC;
 using System;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;

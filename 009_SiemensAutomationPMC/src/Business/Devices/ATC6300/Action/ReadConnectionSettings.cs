@@ -1,6 +1,4 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Licences;
-using Siemens.Automation.PMC.Configuration;
 using Siemens.Automation.PMC.Controls;
 using System;
 using System.Reflection;

@@ -1,8 +1,6 @@
 using log4net;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.ATC;
 using System;
-using Siemens.Automation.PMC.Config;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action
 {

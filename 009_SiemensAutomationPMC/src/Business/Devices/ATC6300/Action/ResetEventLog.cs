@@ -1,6 +1,5 @@
 using log4net;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.ATC;
 using System;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.ATC660ADE;
-using Siemens.Automation.PMC.Business.Devices.ATC660ADE.RemoteVariables;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.Specific;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Protocols;
 

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.ATC660ADE.CommandMenu;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action
 {

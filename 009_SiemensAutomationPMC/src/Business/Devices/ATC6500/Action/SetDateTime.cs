@@ -1,7 +1,5 @@
 using System;
-using Siemens.Automation.PMC.Business.Devices.ATC660ADE.CommandMenu;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Utils.DependencyInjection;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action
 {

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Business.Devices.ATC660ADE.RemoteVariables;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action

@@ -1,6 +1,4 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.AUXCOM.Management;
-using Siemens.Automation.PMC.Configurators;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols.Parameter;

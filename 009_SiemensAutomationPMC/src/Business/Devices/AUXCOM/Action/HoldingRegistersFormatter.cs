@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Siemens.Automation.PMC.Business.Devices.PAC3100.Parameters;
 using DuplicateSiGMA.Parameter;
 namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
 {

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Protocols.IMData;
 using Siemens.Automation.PMC.Protocols.Modbus;
 
 namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action

@@ -1,5 +1,4 @@
 using System.Threading;
-using Siemens.Automation.PMC.DeviceFramework;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 

@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Business.Devices.Base;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Controls;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Siemens.Automation.PMC.Trace;
 using static Siemens.Automation.PMC.Business.Devices.BDS.BdsDeviceAction;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls;

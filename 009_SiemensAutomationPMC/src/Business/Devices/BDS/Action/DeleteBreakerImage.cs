@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.Base;
 using System.Windows.Forms;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.Action

@@ -4,8 +4,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices.MCCB.Action;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Commands;
-using Siemens.Automation.PMC.Controls.DeviceDesigns;
 using Siemens.Automation.PMC.Controls.DeviceSearch;
 using Siemens.Automation.PMC.Protocols;
 

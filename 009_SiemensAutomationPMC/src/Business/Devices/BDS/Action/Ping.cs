@@ -1,5 +1,4 @@
 using System.Linq;
-using Siemens.Automation.PMC.Business.Devices.Base;
 
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.Action

@@ -1,7 +1,6 @@
 using System;
 using log4net;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.DeviceSettings;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.Base;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 

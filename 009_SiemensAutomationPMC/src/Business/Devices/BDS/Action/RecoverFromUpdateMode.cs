@@ -1,5 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.Base;
-using Siemens.Automation.PMC.Business.Devices.BDS.ModuleCapableDevice;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.Action

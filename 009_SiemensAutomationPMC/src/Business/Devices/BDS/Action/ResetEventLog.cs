@@ -1,5 +1,3 @@
-using Siemens.Automation.PMC.Business.Device.Et;
-using Siemens.Automation.PMC.Business.Devices.Dp.Action;
 using Siemens.Automation.PMC.Protocols;
 using log4net;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Devices.Base;
-using Siemens.Automation.PMC.Business.Devices.BDS.ModuleCapableDevice;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;

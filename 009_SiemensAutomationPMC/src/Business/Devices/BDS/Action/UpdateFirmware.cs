@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Devices.Base;
-using Siemens.Automation.PMC.Business.Devices.BDS.ModuleCapableDevice;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Protocols.Modbus;

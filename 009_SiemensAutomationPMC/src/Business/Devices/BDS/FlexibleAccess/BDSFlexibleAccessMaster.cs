@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Profibus;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.FlexibleAccess
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Threading;
-using Siemens.Automation.PMC.Business.Action;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.DataModel;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action

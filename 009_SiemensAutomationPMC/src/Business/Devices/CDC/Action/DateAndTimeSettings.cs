@@ -1,14 +1,12 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
-using Siemens.Automation.PMC.Utils.Extension;
 using Siemens.Automation.PMC.Properties;
 using Resources = Siemens.Automation.PMC.Properties.Resource;
 

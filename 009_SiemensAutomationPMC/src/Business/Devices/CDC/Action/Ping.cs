@@ -1,18 +1,10 @@
 using System;
 using System.Linq;
 
-using Siemens.Automation.PMC.Controls.PropertyGrid.Model;
-using Siemens.Automation.PMC.Devices;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
-using Siemens.Automation.PMC.Business.Common.Product;
-using Siemens.Automation.PMC.Business.Devices.IM0Data;
-using Siemens.Automation.PMC.Business.Devices.IM0DataUtility;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Controls.PropertyGrid;
-using Siemens.Automation.PMC.Controls.PropertyGrid.Helper;
-using Siemens.Automation.PMC.Business.Devices.Protocol;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
 {

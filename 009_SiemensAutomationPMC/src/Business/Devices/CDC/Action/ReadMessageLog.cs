@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Automation.PMC.Business.Action;
 using Siemens.Automation.PMC.Business.Communication;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Extension;
 using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action

@@ -1,7 +1,5 @@
 using System.Threading;
-using Siemens.Automation.PMC.Business.Action;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Items.Mapping;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action

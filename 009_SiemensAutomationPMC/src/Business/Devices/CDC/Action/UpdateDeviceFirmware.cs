@@ -11,28 +11,19 @@ using System.Reflection;
 using System.Net.NetworkInformation;
 
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.License;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.Launcher;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.CDC;
-using Siemens.Automation.PMC.Business.Devices.Exceptions;
-using Siemens.Automation.PMC.Business.Help;
-using Siemens.Automation.PMC.Communication.Tool.Modbus;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Properties;
 
-using Siemens.Automation.PMC.Contracts.OfflineService;
-using Siemens.Automation.PMC.Contracts.OfflineServiceClient;
 
 using Siemens.Automation.PMC.Protocols.Bluetooth;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Utils.Progressbar.Controls;
 
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Topology.Updater;
 using log4net;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action

@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.Controllers;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Business.Devices.CDC.Action

@@ -2,7 +2,6 @@ using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.PacSSecFunction;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using System;

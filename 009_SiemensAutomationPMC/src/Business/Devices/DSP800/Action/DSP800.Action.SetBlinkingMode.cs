@@ -2,8 +2,6 @@ using System;
 using System.Threading;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.Common;
-using Siemens.Automation.PMC.Protocols.MgpFcData;
 
 namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
 {

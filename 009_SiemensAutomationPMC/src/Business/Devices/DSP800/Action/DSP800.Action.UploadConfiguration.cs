@@ -4,14 +4,7 @@ using Siemens.Automation.PMC.Controls;
 using System;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.Common;
-using Siemens.Automation.PMC.Protocols.Modbus.DataElements;
-using Siemens.Automation.PMC.Protocols.MgpFcData;
-using Siemens.Automation.PMC.Protocols.MgpFcData.SADDataElements;
 using Siemens.Automation.PMC.Protocols.Dcp;
-using Siemens.Automation.PMC.Protocols.Dcp.DataElements;
-using Siemens.Automation.PMC.Security;
-using Siemens.Automation.PMC.Business.CSDFile;
 using log4net;
 using System.Reflection;
 

@@ -1,7 +1,6 @@
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.PacSSecFunction;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using System;

@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.PacSSecFunction;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

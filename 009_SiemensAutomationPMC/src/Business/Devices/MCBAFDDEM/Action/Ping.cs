@@ -1,10 +1,6 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.PMC.Action;
-using Siemens.Automation.PMC.Business.Devices.VirtualElement;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.DataObjects;
-using Siemens.Automation.PMC.Protocols.Modbus.Register;
 using System;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 

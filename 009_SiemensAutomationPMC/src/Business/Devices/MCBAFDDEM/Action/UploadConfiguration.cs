@@ -1,31 +1,15 @@
 using System.Reflection;
 using log4net;
-using Siemens.Automation.PMC.Common.Action.Manager;
-using Siemens.Automation.PMC.UI.UserControl;
-using Siemens.Automation.PMC.UI.UserControl.Report.ReportForms;
-using Siemens.Automation.PMC.UI.Forms.Report;
-using Siemens.Automation.PMC.UI.UserControl.Tabbed;
 using Siemens.Automation.PMC.Business.Properties;
 using CC = Siemens.Automation.PMC.Common.Utility;
 using System.Windows.Forms;
 using System;
-using Siemens.Automation.PMC.Common.Action;
-using Siemens.Automation.PMC.UI.Forms.Communication;
-using Siemens.Automation.PMC.Common.Communication;
-using Siemens.Automation.PMC.Common.DeviceHandle;
-using Siemens.Automation.PMC.Action.Undoable;
-using Siemens.Automation.PMC.UI.UserControl.Environment;
-using Siemens.Automation.PMC.LogicUnit.Mode;
-using Siemens.Automation.PMC.Business.UI.Tray;
 using ucr = Siemens.Automation.PMC.UI.Properties.Resource;
 using DEA = Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using CT = Siemens.Automation.PMC.Business.Action.StartForm;
-using Siemens.Automation.PMC.Business.Action;
-using Siemens.Automation.PMC.Common.DeviceHandle.DomainBase;
 using Siemens.Automation.PMC.Business.Devices;
 using I18n = Siemens.Automation.PMC.Business.Properties.Resources;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Common.DeviceHandle.Containment;
 using System.ServiceModel.Channels;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action

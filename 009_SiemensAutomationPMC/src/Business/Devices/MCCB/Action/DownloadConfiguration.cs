@@ -1,7 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {
     using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-    using Siemens.Automation.PMC.Business.Devices.MCCBX00.Action;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Controls;
     using Siemens.Automation.PMC.Properties;

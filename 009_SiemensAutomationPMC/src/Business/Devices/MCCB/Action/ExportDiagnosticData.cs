@@ -1,7 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {
     using Siemens.Automation.PMC.Business.Devices.MCCB.Action._Helper.ExportDiagnosticData;
-    using Siemens.Automation.PMC.Runtime.Diagnostics;
     using System;
 
     /// <remarks>

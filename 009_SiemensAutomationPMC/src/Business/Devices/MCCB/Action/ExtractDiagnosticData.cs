@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Siemens.Automation.PMC.Business.Devices.BDS.Modbus;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Dialogs;
-using Siemens.Automation.PMC.Controls.WindowManager;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;

@@ -4,7 +4,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Utils;
 using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Business.Devices.BDS.FlexibleAccess;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
@@ -17,7 +16,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Address = Siemens.Automation.PMC.Protocols.Address;
-using Siemens.Automation.PMC.Business.SobAPI;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {

@@ -1,10 +1,5 @@
 using System;
-using Siemens.Automation.PMC.Base.SettingsService;
-using Siemens.Automation.PMC.Business.Settings;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.CommunicationAdavancedParameter;
-using Siemens.Automation.PMC.Business.Language;
-using Siemens.Automation.PMC.Protocols.Actions;
 using Siemens.Automation.PMC.Protocols;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base;

@@ -1,7 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.CommunicationManagement;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;

@@ -7,12 +7,10 @@ using log4net;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.Cockpits.InspectTestTripDetails;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {

@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {
     using Siemens.Automation.PMC.Business.Communication;
     using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-    using Siemens.Automation.PMC.Business.Devices.MCCBX00.Action;
     using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
     using Siemens.Automation.PMC.Properties;
     using Siemens.Automation.PMC.Protocols;

@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
-using Siemens.Automation.PMC.Business.StaticData;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.FileHandling;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {

@@ -1,7 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Structural;
-using Siemens.Automation.PMC.Threading;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {

@@ -3,13 +3,10 @@ using System;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 {
-    using Siemens.Automation.PMC.Business.Devices.Actuator3RS17.Action;
     using Siemens.Automation.PMC.Business.Properties;
-    using Siemens.Automation.PMC.Controls.SetBlinkingBoxControl;
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Protocols.Parameter;
     using Siemens.Automation.PMC.Runtime;
-    using Siemens.Automation.PMC.Runtime.GridTableStates;
 
     /// <summary>
     /// PMCRT_IMPLEMENTED CMD_BLINKINGMODE

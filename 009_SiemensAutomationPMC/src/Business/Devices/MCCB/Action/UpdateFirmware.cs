@@ -2,13 +2,9 @@ using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.ImporterExporter.CSV.V1_0;
-using Siemens.Automation.PMC.Business.Model.Device.FirmwareVersion;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.DOM.Core;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.SerialLineFraming;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.MCCBX00.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols.Parameter;

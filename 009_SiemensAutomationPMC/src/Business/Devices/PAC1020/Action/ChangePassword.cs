@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.FrameworkBase.SystemBase.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 

@@ -8,11 +8,9 @@ using Siemens.Automation.PMC.Business.Devices.PAC2200_3200TActionHelpers;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.FWUpdateComposer;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Enums;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC1020.Action
 {

@@ -4,7 +4,6 @@ using log4net;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Resources.Strings;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC1500.Action
 {

@@ -1,11 +1,8 @@
 using System;
-using Siemens.Automation.PMC.Business.Feedback;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Utils;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Tasks;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC1600.Action

@@ -1,7 +1,5 @@
 using System;
 using log4net;
-using Siemens.Automation.PMC.Business.ComDriver;
-using Siemens.Automation.PMC.Business.Profile;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
@@ -9,7 +7,6 @@ using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business.Properties;
 
 
-using Siemens.Automation.PMC.Tasks.v_2;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC1600.Action
 {

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Actions;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using System.Threading;

@@ -2,7 +2,6 @@ using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.PAC2200_3200TActionHelpers;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.ServicesAndMonitors.FileServices;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Protocols;

@@ -1,9 +1,7 @@
 using log4net;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC3100.Modbus;
-using Siemens.Automation.PMC.Business.Health;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.DAO.Domain.Log;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

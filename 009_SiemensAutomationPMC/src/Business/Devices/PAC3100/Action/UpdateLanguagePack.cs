@@ -8,9 +8,7 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Service.CompressionTool;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Extensions;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
 {

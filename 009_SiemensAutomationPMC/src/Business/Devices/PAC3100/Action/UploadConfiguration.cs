@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using Siemens.Automation.PMC.Business.ProductLibrary;
-using Siemens.Automation.PMC.Business.Report;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;

@@ -5,15 +5,11 @@ using System.Linq;
 using System.Threading;
 
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Interfaces;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
-using Siemens.Automation.PMC.Utils.UdcClientImplementation;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.Implementation;
-using Siemens.Automation.PMC.Utils.Udc;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3120.Action
 {

@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Business.Configuration;
-using Siemens.Automation.PMC.Business.Configuration.MassOperations;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;

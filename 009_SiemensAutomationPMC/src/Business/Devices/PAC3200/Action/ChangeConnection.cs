@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Protocols;
 using System.ServiceModel.Channels;
 using NodaTime;
 

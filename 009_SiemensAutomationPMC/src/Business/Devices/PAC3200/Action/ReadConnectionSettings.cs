@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action {
     using System;
     using System.Reflection;
     using log4net;
-    using Siemens.Automation.PMC.Business.Devices.PAC3000.Action;
     using Siemens.Automation.PMC.Controls;
 
     public class ReadConnectionSettings : PAC3200DeviceAction, IConnectionProperties {

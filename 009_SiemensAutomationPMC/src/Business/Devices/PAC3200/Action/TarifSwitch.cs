@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.PasswordHandling;
-using Siemens.Automation.PMC.Business.Protocols;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;

@@ -1,12 +1,10 @@
 using System;
-using Siemens.Automation.PMC.Business.Protocols;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using NodaTime;
 using System.Net;
-using Siemens.Automation.PMC.Controls.Dialogs.Model;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
 {

@@ -4,8 +4,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action {
     using System.Windows.Forms;
     using Siemens.Automation.PMC.Annotations;
     using Siemens.Automation.PMC.Business.Devices;
-    using Siemens.Automation.PMC.Business.Devices.PAC3000.Action;
-    using Siemens.Automation.PMC.Business.Devices.PAC3200.Action.Strategies;
     using Siemens.Automation.PMC.Controls.MassOperations;
 
     /// <summary>

@@ -1,5 +1,4 @@
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action {
-    using Siemens.Automation.PMC.Business.Devices.PAC3200.Action.Strategies;
     using Siemens.Automation.PMC.Business.Properties;
 
     public class UpdateModuleNConductorFirmware : PAC3200DeviceAction, IFirmwareFileProvider, IFirmwareFilePath {

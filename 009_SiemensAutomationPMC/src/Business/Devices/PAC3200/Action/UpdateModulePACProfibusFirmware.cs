@@ -3,8 +3,6 @@ using System.IO;
 using System.Threading;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Base.DOMPure;
-using Siemens.Automation.PMC.Business.Devices.ModulePAC.Action;
-using Siemens.Automation.PMC.Business.PacCommon.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

@@ -3,10 +3,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Business.Devices.Model;
-using Siemens.Automation.PMC.Business.Protocols.Api.CarryOut;
-using Siemens.Automation.PMC.Business.Protocols.Modbus;
-using Siemens.Automation.PMC.Business.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
@@ -15,7 +11,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Controls.Dialogs.Model;
 using NodaTime;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action

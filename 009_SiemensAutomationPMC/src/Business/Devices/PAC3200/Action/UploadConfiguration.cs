@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.DOMPure;
-using Siemens.Automation.PMC.Business.Devices.PAC3200.ManageEthernetInterface;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Devices.Ethernet;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

@@ -1,6 +1,5 @@
 using log4net;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.Managers;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action {
     /// <summary>

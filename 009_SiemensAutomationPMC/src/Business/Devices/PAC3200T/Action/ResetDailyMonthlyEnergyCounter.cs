@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.Xml;
 
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Business.DeviceChannels;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;

@@ -1,5 +1,4 @@
 using Protocols = Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Business.Devices.PAC3200T.PAC3200TDeviceActionHelpers;
 using Siemens.Automation.PMC.Controls;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.Controls.MessageBoxes;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Properties;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Base.Utilities;
 using System;
 using System.Linq;
 using System.Drawing;
@@ -7,7 +6,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
 using System.Threading;
-using Siemens.Automation.PMC.Business.Protocols.LLDP;
 using System.Net.NetworkInformation;
 using log4net;
 using System.Reflection;

@@ -5,8 +5,6 @@ using Siemens.Automation.PMC.Protocols.Parameter;
 using System;
 using System.Reflection;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Business.Protocols.ICMP;
-using Siemens.Automation.PMC.Business.Protocols.S7PROFINET;
 using System.Net.NetworkInformation;
 using GPB = Siemens.Automation.PMC.Protocols.GPB;
 

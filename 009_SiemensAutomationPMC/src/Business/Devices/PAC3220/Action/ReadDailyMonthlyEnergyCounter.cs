@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls.ProgressBar;
 using System;
 
 

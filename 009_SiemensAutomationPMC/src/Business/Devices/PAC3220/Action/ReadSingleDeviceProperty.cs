@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Holders;
 using Siemens.Automation.PMC.Business.Properties;
 using log4net;
 

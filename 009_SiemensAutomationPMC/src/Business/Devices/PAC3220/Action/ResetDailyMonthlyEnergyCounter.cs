@@ -1,7 +1,6 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.ProgressBar;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 {

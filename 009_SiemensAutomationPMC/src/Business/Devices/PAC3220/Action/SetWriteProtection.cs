@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Collections;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;
 using Siemens.Automation.PMC.Protocols;

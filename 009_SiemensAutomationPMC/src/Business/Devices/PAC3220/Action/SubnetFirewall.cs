@@ -1,7 +1,5 @@
-using Siemens.Automation.PMC.Business.Capabilities;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Collections;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;
 using Siemens.Automation.PMC.Protocols;

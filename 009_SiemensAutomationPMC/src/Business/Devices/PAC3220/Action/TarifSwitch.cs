@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Size;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

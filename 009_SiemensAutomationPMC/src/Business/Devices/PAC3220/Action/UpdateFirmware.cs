@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Capabilities;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC2200_3200TActionHelpers;
 using Siemens.Automation.PMC.Business.Properties;
@@ -12,7 +11,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using log4net;
-using Siemens.Automation.PMC.Utils.Loggers;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 {

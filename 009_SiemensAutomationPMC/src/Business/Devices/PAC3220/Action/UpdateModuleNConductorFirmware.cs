@@ -1,12 +1,8 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.FeaturePackageHandling;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Security;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.DOM.Adapter;
-using Siemens.Automation.PMC.Filetransfer;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using System;

@@ -5,16 +5,11 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Utils.Converter;
-using Siemens.Automation.PMC.Business.Security;
-using Siemens.Automation.PMC.Filetransfer;
 using Siemens.Automation.PMC.Utils;
 using System.Threading;
 using System.Security.Cryptography;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.FeaturePackageHandling;
-using Siemens.Automation.PMC.Business.Displays;
-using Siemens.Automation.PMC.Business.ErrorHandling;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 {

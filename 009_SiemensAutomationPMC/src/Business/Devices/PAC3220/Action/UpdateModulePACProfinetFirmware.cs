@@ -1,11 +1,7 @@
 using System;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.PAC3220.Interfaces;
-using Siemens.Automation.PMC.Business.Files;
-using Siemens.Automation.PMC.Business.Network;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Handling;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.PAC3220.Parameter.SP2466_009.Profinet;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action {
 	/// <summary>

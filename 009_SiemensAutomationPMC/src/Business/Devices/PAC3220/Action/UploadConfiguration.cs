@@ -5,12 +5,10 @@ using System.Text;
 using System.Drawing;
 
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Parameter;
-using Siemens.Automation.PMC.UI.Wizard;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
 

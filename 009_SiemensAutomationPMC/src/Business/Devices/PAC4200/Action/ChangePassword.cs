@@ -1,7 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.PasswordHandling;
-using Siemens.Automation.PMC.Common.Localization;
 using Siemens.Automation.PMC.Controls;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action

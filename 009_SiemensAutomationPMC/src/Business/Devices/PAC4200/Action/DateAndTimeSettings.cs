@@ -6,12 +6,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Controls;
     using Siemens.Automation.PMC.Controls.MassOperations;
-    using Siemens.Automation.PMC.Gui.DeviceTreeContextMenuActions;
     using Siemens.Automation.PMC.Properties;
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Utils;
     using Siemens.Automation.PMC.Utils.Converter;
-    using Siemens.Automation.PMC.Gui.MassOperation;
     using System.Windows.Forms;
 
     /// <summary>

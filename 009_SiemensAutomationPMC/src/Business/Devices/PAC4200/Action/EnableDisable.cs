@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Business.Base.Parser;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
-using Siemens.Automation.PMC.Business.Protocols.Soap;
 using Siemens.Automation.PMC.Controls.Dialogs;
 using Siemens.Automation.PMC.Controls.Dialogs.Factories;
-using Siemens.Automation.PMC.Controls.Forms;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 

@@ -3,21 +3,13 @@ using System;
 using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Base;
-using Siemens.Automation.PMC.Business.Feedback;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Utils;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Tasks;
-using Siemens.Automation.PMC.Tasks.v_2;
 using Siemens.Automation.PMC.Utils;
 using PMC;
-using Siemens.Automation.PMC.ServiceClient.S7DOS.v_2;
-using Siemens.Automation.PMC.Business.ComDriver.v_2;
-using Siemens.Automation.PMC.Business.ComDriver;
-using Siemens.Automation.PMC.Business.Feedback.v_2;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Log;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Protocols.Soap;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Business.Properties;
 

@@ -1,10 +1,8 @@
-using Siemens.Automation.PMC.Business.UploadDownload;
 using Siemens.Automation.PMC.Controls;
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Business.Protocols.Soap;
 using Siemens.Automation.PMC.Utils.Converter;
 using Siemens.Automation.PMC.Business.Properties;
 

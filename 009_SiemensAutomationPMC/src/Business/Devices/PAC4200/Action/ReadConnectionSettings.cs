@@ -1,7 +1,5 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.Strategies;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.Cockpits.Diagnosis.DeviceDiagnosis;
 using System;
 using System.Reflection;
 

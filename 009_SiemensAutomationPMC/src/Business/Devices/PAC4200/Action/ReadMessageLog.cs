@@ -6,15 +6,12 @@ using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Data;
-using Siemens.Automation.PMC.DataServices;
-using Siemens.Automation.PMC.Main.Helpers;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils.Converter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Automation.PMC.Base.Utils.Extensions;
 using System.Collections;
 using System.Globalization;
 

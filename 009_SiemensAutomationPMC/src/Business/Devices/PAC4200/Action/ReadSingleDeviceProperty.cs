@@ -1,5 +1,4 @@
 using log4net;
-using Siemens.Automation.PMC.Business.Devices.Strategies;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using System.Collections.Generic;

@@ -2,12 +2,7 @@ using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Cx.Common.Address;
-using Siemens.Automation.PMC.Cx.Common.Domain;
-using Siemens.Automation.PMC.Cx.Common.Domain.Enum;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Controls.Forms;
-using Siemens.Automation.PMC.Controls.Forms.ParameterForms;
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {
 	/// <summary>

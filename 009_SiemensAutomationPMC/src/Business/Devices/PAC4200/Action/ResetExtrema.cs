@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Cx.CommonResource;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action

@@ -1,13 +1,8 @@
-using Siemens.Automation.PMC.Base.DomPure.FileSystem;
-using Siemens.Automation.PMC.Base.DomPure.Language;
-using Siemens.Automation.PMC.Base.Foundation.Device.SystemFile;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.PasswordHandling;
-using Siemens.Automation.PMC.Business.Versions;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.Base;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Utils;
 using System;

@@ -6,9 +6,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Properties.Config;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.BigEnough;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

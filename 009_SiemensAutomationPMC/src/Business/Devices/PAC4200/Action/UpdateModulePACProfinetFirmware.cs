@@ -7,25 +7,13 @@ using System.Text;
 using System.Threading;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.MasterSlaveCommunication;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.SystemFile;
-using Siemens.Automation.PMC.Common.Localization;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.DevExpress;
-using Siemens.Automation.PMC.Kernel.DeviceAccessLayer.PDI.DataObject;
-using Siemens.Automation.PMC.Kernel.DeviceAccessLayer.PDI.DataObject.Result;
-using Siemens.Automation.PMC.Kernel.DeviceInformationLayer.PDI.DataObject;
-using Siemens.Automation.PMC.Kernel.DomainDefinition.SystemFile;
-using Siemens.Automation.PMC.Kernel.UdcInterface.Communication.DataObject;
-using Siemens.Automation.PMC.Logging;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.Master;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Configuration;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

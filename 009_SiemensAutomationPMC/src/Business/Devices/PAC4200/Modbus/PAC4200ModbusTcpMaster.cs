@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Protocols;
 using System.Collections.Generic;
 using log4net;
 using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using log4net;
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
 {

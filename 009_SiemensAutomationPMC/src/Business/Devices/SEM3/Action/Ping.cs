@@ -1,7 +1,5 @@
 using System;
-using Siemens.Automation.PMC.Business.Helper;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Resources.Strings;
 
 namespace Siemens.Automation.PMC.Business.Devices.SEM3.Action
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Siemens.Automation.PMC.Business.Devices.V1000.IM1;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;

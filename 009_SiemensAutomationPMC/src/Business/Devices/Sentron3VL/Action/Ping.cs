@@ -1,20 +1,13 @@
 using System;
-using Siemens.Automation.PMC.Base.Helpers;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Udc;
 using Siemens.Automation.PMC.Base;
-using Siemens.Automation.PMC.ExportInterface.Properties;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.File.Protection;
-using Siemens.Automation.PMC.Business.IO;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Controls.EditorControls;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Protocols.UDC;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
 {

@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.TiaCommunication;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

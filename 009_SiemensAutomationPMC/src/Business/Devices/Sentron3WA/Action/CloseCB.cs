@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Dialogs.ProgressBar;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action

@@ -1,8 +1,6 @@
 using System;
-using Siemens.Automation.PMC.Base.PluginManagement;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
-using Siemens.Automation.PMC.Base.Dom;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

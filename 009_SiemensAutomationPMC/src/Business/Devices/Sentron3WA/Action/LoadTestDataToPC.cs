@@ -2,7 +2,6 @@ using System.Threading;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
-using Siemens.Automation.PMC.Business.Utilities;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 

@@ -2,10 +2,6 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Protocols.ActionException;
-using Siemens.Automation.PMC.Protocols.ActionResult;
-using Siemens.Automation.PMC.Protocols.BusinessPolicy;
-using Siemens.Automation.PMC.Protocols.ConfigTree;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Software;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 {

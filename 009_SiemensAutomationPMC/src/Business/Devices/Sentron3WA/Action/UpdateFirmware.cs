@@ -8,14 +8,11 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.DOMPure;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Bluetooth;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using Siemens.Automation.PMC.Protocols.Modbus.Functions.ExceptionCode_0x02;
-using Siemens.Automation.PMC.Protocols.Modbus.Functions.WriteRequests;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action

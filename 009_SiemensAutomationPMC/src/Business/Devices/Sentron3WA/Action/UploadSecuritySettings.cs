@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Business.Devices.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 

@@ -7,7 +7,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Business.Scripting;
 using System.Text.RegularExpressions;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Business.Properties;

@@ -2,7 +2,6 @@
 
 using System;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Business.Actions;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Business.Properties;

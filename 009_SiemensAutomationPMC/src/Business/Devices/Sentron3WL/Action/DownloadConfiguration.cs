@@ -7,7 +7,6 @@ using log4net;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
-using Siemens.Automation.PMC.Tags;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action

@@ -14,7 +14,6 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 	using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 	using System.Linq;
 	using Siemens.Automation.PMC.Controls;
-	using Siemens.Automation.PMC.Controls.DefineItems.DataSource;
 	using System.Text.RegularExpressions;
 	using System.Configuration;
 	#endregion

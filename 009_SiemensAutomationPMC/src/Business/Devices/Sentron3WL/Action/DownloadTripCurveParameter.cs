@@ -1,6 +1,5 @@
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 {
-    using Siemens.Automation.PMC.Business.Configuration;
     using Siemens.Automation.PMC.Business.Devices;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Protocols;

@@ -1,12 +1,8 @@
 using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Interactives;
-using Siemens.Automation.PMC.Business.Languages;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Settings.CoreSettings;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.UI.Dialogs;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 {

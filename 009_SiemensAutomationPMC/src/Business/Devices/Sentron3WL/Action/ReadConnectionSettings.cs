@@ -4,7 +4,6 @@ using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Protocols.Modbus.Registers;
 using System;
 using System.Linq;
 using System.Linq;

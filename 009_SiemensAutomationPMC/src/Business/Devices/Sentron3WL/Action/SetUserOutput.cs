@@ -1,10 +1,7 @@
 using System;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.Communication;
-using Siemens.Automation.PMC.Shared;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Business.Actions;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using System.Threading;
 

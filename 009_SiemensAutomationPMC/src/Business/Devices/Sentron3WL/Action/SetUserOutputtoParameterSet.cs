@@ -2,12 +2,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 {
     using System;
     using Siemens.Automation.PMC.Base;
-    using Siemens.Automation.PMC.Business.Interactives;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Protocols;
-    using Siemens.Automation.PMC.UI.Dialogs;
-    using Siemens.Automation.PMC.Business.Languages;
-    using Siemens.Automation.PMC.Business.Settings.CoreSettings;
     using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 
     /// <summary>

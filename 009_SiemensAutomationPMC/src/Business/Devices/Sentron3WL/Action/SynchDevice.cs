@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Business.Actions;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Protocols;

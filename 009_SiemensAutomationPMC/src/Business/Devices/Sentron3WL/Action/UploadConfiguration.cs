@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Protocols.Modbus;
-using Siemens.Automation.PMC.Business.Actions;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Protocols;
 using System;

@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Device;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
 {

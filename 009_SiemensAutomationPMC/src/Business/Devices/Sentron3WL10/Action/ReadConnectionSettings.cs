@@ -1,5 +1,3 @@
-using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action.Base;
-using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action.Interface;
 using Siemens.Automation.PMC.Controls;
 using System;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Business.Devices.Visitors;
 using Siemens.Automation.PMC.Protocols.Parameter;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;

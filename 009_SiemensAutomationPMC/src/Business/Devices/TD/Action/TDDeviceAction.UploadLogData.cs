@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests;
-using Siemens.Automation.PMC.Controls.Cockpits.TestDataRoot;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

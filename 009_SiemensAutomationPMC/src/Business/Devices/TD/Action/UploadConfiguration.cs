@@ -1,10 +1,8 @@
 using System;
 using System.Net.Mime;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base.Connection;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Control;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;

@@ -3,18 +3,12 @@ using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.TD400.Action._Helper;
-using Siemens.Automation.PMC.Business.Devices.TD400.Protocol;
-using Siemens.Automation.PMC.Business.Devices.Transaction;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.MassOperations;
-using Siemens.Automation.PMC.Modes;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
-using Siemens.Automation.PMC.UDC;
-using Siemens.Automation.PMC.UDC.Access;
-using Siemens.Automation.PMC.UDC.Enums;
 
 namespace Siemens.Automation.PMC.Business.Devices.TD400.Action
 {

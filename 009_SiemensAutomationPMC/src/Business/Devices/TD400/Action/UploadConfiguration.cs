@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using log4net;
 using Siemens.Automation.PMC.Common;
-using Siemens.Automation.PMC.Kom2;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Business.Devices.TD400.Action

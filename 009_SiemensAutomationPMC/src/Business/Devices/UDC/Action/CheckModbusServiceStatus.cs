@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.Devices.DeviceExchangeActions;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.UDC.Action

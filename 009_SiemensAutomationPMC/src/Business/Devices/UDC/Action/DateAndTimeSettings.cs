@@ -1,12 +1,10 @@
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Business.WorkflowElements;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.UdcClient.Commands;
-using Siemens.Automation.PMC.UdcClient.DependencyInjection;
 using Siemens.Automation.PMC.Utils.Converter;
 using System;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.UdcClient;
 using Siemens.Automation.PMC.UdcClient.Commands;
-using Siemens.Automation.PMC.UdcClient.Models.Resources;
 
 namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Business.Communications;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;

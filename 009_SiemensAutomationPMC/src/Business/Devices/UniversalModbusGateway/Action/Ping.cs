@@ -5,8 +5,6 @@ using System.IO.Ports;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.S7DOS.Sinamics;
-using Siemens.Automation.PMC.Business.Devices.DeviceActionError.DEVICECREATIONMESSAGES;
 using System.Net;
 using System.Net.NetworkInformation;
 

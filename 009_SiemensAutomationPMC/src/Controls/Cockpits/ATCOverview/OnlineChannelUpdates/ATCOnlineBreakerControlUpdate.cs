@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Units;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
 using Siemens.Automation.PMC.Runtime;
 

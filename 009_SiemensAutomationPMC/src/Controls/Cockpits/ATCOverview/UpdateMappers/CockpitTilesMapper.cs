@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Finders;
 using Siemens.Automation.PMC.Utils;
 using log4net;
 

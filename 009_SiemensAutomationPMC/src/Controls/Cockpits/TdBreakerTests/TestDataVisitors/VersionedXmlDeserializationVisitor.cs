@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MasterData;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestData;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;

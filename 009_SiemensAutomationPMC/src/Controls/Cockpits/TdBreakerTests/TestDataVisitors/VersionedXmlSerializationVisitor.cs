@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestData;
 using Siemens.Automation.PMC.Protocols;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataVisitors

@@ -1,12 +1,8 @@
 using System.IO.Ports;
 using log4net;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.Configuration;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Devices.PowerMeteringCommunicationDevices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.Specific;
-using Siemens.Automation.PMC.Business.Properties.Specific.Enmum;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Common;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway;

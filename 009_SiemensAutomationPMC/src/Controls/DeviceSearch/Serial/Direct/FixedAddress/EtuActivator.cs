@@ -4,7 +4,6 @@ using System.Linq;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.TD;
-using Siemens.Automation.PMC.Business.ProtocolProperties.Serial.FixedAddress;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests._Interfaces;

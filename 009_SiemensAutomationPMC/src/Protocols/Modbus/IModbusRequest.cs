@@ -1,0 +1,15 @@
+namespace Siemens.Automation.PMC.Protocols.Modbus
+{
+    public interface IModbusRequest
+    {
+        int ResponseTimeout { get; }
+
+        byte SlaveId { get; }
+
+        byte[] PduFrame { get; }
+
+        bool NoResponse { get; }
+
+        IModbusResponse Parse(WriteThroughStream network);
+    }
+}

@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Net;
+using Siemens.Automation.PMC.Protocols.Modbus.Serial;
+using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
+using Siemens.Automation.PMC.Protocols.Seabus;
+
+namespace Siemens.Automation.PMC.Protocols.Modbus
+{
+    /// <summary>
+    /// Creates transports and masters. Transports to the same end point or port share one dispatcher,
+    /// which is disposed when its last transport is released.
+    /// </summary>
+    public static class ModbusFactory
+    {
+        private static readonly object m_Lock = new object();
+        private static readonly Dictionary<string, IModbusTransportDispatcher> m_Dispatchers = new Dictionary<string, IModbusTransportDispatcher>();
+
+        public static ModbusTcpTransport CreateModbusTcpTransport(IPAddress ipAddress, int port, int timeout)
+        {
+            lock (m_Lock)
+            {
+                string key = "ModbusTcp:" + ipAddress + ":" + port;
+                IModbusTransportDispatcher dispatcher;
+                if (!m_Dispatchers.TryGetValue(key, out dispatcher))
+                {
+                    dispatcher = new ModbusTcpTransportDispatcher(new TcpClientAdapter(new IPEndPoint(ipAddress, port), key), timeout);
+                    m_Dispatchers.Add(key, dispatcher);
+                }
+                var transport = new ModbusTcpTransport(dispatcher);
+                dispatcher.AddTransport(transport);
+                return transport;
+            }
+        }
+
+        public static ModbusSerialTransport CreateModbusRtuTransport(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
+        {
+            lock (m_Lock)
+            {
+                string key = "ModbusRtu:" + portName;
+                IModbusTransportDispatcher dispatcher;
+                if (!m_Dispatchers.TryGetValue(key, out dispatcher))
+                {
+                    dispatcher = new ModbusSerialTransportDispatcher(new SerialPortAdapter(new SerialPort(portName, baudRate, parity, dataBits, stopBits), key));
+                    m_Dispatchers.Add(key, dispatcher);
+                }
+                var transport = new ModbusSerialTransport(dispatcher);
+                dispatcher.AddTransport(transport);
+                return transport;
+            }
+        }
+
+        public static ModbusTcpMaster CreateTcpMaster(byte slaveId, IModbusTransport transport)
+        {
+            return new ModbusTcpMaster(slaveId, transport);
+        }
+
+        public static ModbusSerialMaster CreateSerialMaster(byte slaveId, IModbusTransport transport)
+        {
+            return new ModbusSerialMaster(slaveId, transport);
+        }
+
+        public static void ReleaseTcpTransport(ModbusTcpTransport transport)
+        {
+            Release(transport, transport.dispatcher);
+        }
+
+        public static void ReleaseSerialTransport(ModbusSerialTransport transport)
+        {
+            Release(transport, transport.dispatcher);
+        }
+
+        public static void ReleaseSeabusTcpTransport(SeabusTransport transport)
+        {
+            Release(transport, transport.dispatcher);
+        }
+
+        public static void ReleaseSeabusRtuTransport(SeabusTransport transport)
+        {
+            Release(transport, transport.dispatcher);
+        }
+
+        private static void Release(IModbusTransport transport, IModbusTransportDispatcher dispatcher)
+        {
+            lock (m_Lock)
+            {
+                dispatcher.RemoveTransport(transport);
+                if (dispatcher.TransportCount > 0) return;
+                foreach (var entry in m_Dispatchers)
+                {
+                    if (entry.Value == dispatcher)
+                    {
+                        m_Dispatchers.Remove(entry.Key);
+                        break;
+                    }
+                }
+                dispatcher.Dispose();
+            }
+        }
+    }
+}
