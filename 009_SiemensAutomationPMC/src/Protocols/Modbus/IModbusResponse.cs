@@ -10,5 +10,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         /// The returned PDU from the Modbus slave, including the function code.
         /// </summary>
         byte[] ResponseData { get; }
+
+        int ResponsePduLength { get; }
     }
 }

@@ -50,16 +50,6 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             }
         }
 
-        public static ModbusTcpMaster CreateTcpMaster(byte slaveId, IModbusTransport transport)
-        {
-            return new ModbusTcpMaster(slaveId, transport);
-        }
-
-        public static ModbusSerialMaster CreateSerialMaster(byte slaveId, IModbusTransport transport)
-        {
-            return new ModbusSerialMaster(slaveId, transport);
-        }
-
         public static void ReleaseTcpTransport(ModbusTcpTransport transport)
         {
             Release(transport, transport.dispatcher);

@@ -15,6 +15,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
         /// against it.
         /// </summary>
         protected const int MaxPduFrameSize = 253;
+        /// <summary>
+        /// Serial line data field after the slave address: the PDU and the two CRC bytes (256 byte ADU).
+        /// </summary>
+        protected const int SerialDataFieldLength = MaxPduFrameSize + 2;
         protected bool noResponse;
 		protected IWriteThroughStream network;
 		protected byte[] buffer;
