@@ -10,6 +10,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
 
         bool NoResponse { get; }
 
+        int NumberOfRegisters { get; }
+
         IModbusResponse Parse(WriteThroughStream network);
     }
 }

@@ -15,6 +15,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
     {
         private static readonly object m_Lock = new object();
         private static readonly Dictionary<string, IModbusTransportDispatcher> m_Dispatchers = new Dictionary<string, IModbusTransportDispatcher>();
+        private static readonly Dictionary<IModbusTransport, IModbusTransportDispatcher> m_Transports = new Dictionary<IModbusTransport, IModbusTransportDispatcher>();
 
         public static ModbusTcpTransport CreateModbusTcpTransport(IPAddress ipAddress, int port, int timeout)
         {
@@ -29,6 +30,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                 }
                 var transport = new ModbusTcpTransport(dispatcher);
                 dispatcher.AddTransport(transport);
+                m_Transports.Add(transport, dispatcher);
                 return transport;
             }
         }
@@ -46,34 +48,38 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                 }
                 var transport = new ModbusSerialTransport(dispatcher);
                 dispatcher.AddTransport(transport);
+                m_Transports.Add(transport, dispatcher);
                 return transport;
             }
         }
 
         public static void ReleaseTcpTransport(ModbusTcpTransport transport)
         {
-            Release(transport, transport.dispatcher);
+            Release(transport);
         }
 
         public static void ReleaseSerialTransport(ModbusSerialTransport transport)
         {
-            Release(transport, transport.dispatcher);
+            Release(transport);
         }
 
         public static void ReleaseSeabusTcpTransport(SeabusTransport transport)
         {
-            Release(transport, transport.dispatcher);
+            Release(transport);
         }
 
         public static void ReleaseSeabusRtuTransport(SeabusTransport transport)
         {
-            Release(transport, transport.dispatcher);
+            Release(transport);
         }
 
-        private static void Release(IModbusTransport transport, IModbusTransportDispatcher dispatcher)
+        private static void Release(IModbusTransport transport)
         {
             lock (m_Lock)
             {
+                IModbusTransportDispatcher dispatcher;
+                if (!m_Transports.TryGetValue(transport, out dispatcher)) return;
+                m_Transports.Remove(transport);
                 dispatcher.RemoveTransport(transport);
                 if (dispatcher.TransportCount > 0) return;
                 foreach (var entry in m_Dispatchers)

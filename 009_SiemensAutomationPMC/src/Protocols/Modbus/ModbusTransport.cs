@@ -4,7 +4,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
 {
     public abstract class ModbusTransport : IModbusTransport, IDisposable
     {
-        protected internal IModbusTransportDispatcher dispatcher;
+        protected IModbusTransportDispatcher dispatcher;
 
         protected ModbusTransport(IModbusTransportDispatcher dispatcher)
         {

@@ -32,9 +32,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
 
         protected readonly AutoResetEvent waitOnRead = new AutoResetEvent(false);
 
-        private byte[] readBuffer;
+        protected byte[] readBuffer;
+        protected readonly object readBufferLock = new object();
         private int virtualFrameBegin;
-        private int readPosition;
+        protected int readPosition;
         private int virtualFrameEnd;
 
         #endregion fields
@@ -45,6 +46,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         {
             get { return networkId; }
         }
+
+        /// <summary>
+        /// Registers expected in the reply of the request being sent; lets an adapter tell when a reply is complete.
+        /// </summary>
+        public int NumberOfRegisters { get; set; }
 
         #endregion properties
 
@@ -103,7 +109,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         {
             get
             {
-                lock (readBuffer)
+                lock (readBufferLock)
                 {
                     return virtualFrameEnd - virtualFrameBegin;
                 }
@@ -119,7 +125,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         {
             get
             {
-                lock (readBuffer)
+                lock (readBufferLock)
                 {
                     return readPosition - virtualFrameBegin;
                 }
@@ -142,7 +148,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                 throw new InvalidOperationException("seek outside of buffer end");
             }
 
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 switch (origin)
                 {
@@ -213,7 +219,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             }
             int bytesRead = 0;
             int bytesAvailable;
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 bytesAvailable = BytesAvailable();
             }
@@ -229,12 +235,12 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                     throw new TimeoutException();
                 }
                 if (logger.IsDebugEnabled) logger.Debug("Read: ...data available");
-                lock (readBuffer)
+                lock (readBufferLock)
                 {
                     bytesAvailable = BytesAvailable();
                 }
             }
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 bytesRead = bytesAvailable > count ? count : bytesAvailable;
                 if (bytesRead > 0)
@@ -252,7 +258,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         /// </summary>
         public override void Flush()
         {
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 readPosition = 0;
                 virtualFrameEnd = 0;
@@ -269,7 +275,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         protected void FillBuffer(byte[] data, int offset, int count)
         {
             if (count > readBuffer.Length) throw new InvalidOperationException("");
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 if ((count + virtualFrameEnd) > readBuffer.Length)
                 {
@@ -295,9 +301,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             OnDataAvailable(count);
         }
 
-        private int BytesAvailable()
+        protected int BytesAvailable()
         {
-            lock (readBuffer)
+            lock (readBufferLock)
             {
                 return virtualFrameEnd - readPosition;
             }
@@ -347,6 +353,15 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             {
                 DataAvailableEvent(this, new DataAvailableEventArgs(count));
             }
+        }
+
+        /// <summary>
+        /// Reads one byte; 0 when none came.
+        /// </summary>
+        public byte ReadOneByte()
+        {
+            byte[] one = new byte[1];
+            return Read(one, 0, 1) == 1 ? one[0] : (byte)0;
         }
 
         public abstract int InfiniteTimeout { get; }

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
         /// <param name="callState">Call state.</param>
         /// <param name="exceptionCode">Error code.</param>
         /// <param name="responsePdu">The response bytes without the header.</param>
-        public ModbusResponse(CallStateEnum callState, ModbusExceptionEnum exceptionCode, byte[] ResponseData)
+        public ModbusResponse(CallStateEnum callState, ModbusExceptionEnum exceptionCode, byte[] ResponseData = null)
         {
             this.callState = callState;
             this.exceptionCode = exceptionCode;
@@ -39,7 +39,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
         /// </summary>
         /// <param name="callState">Call state.</param>
         /// <param name="responsePdu">The response bytes without the header.</param>
-        public ModbusResponse(CallStateEnum callState, byte[] responsePdu)
+        public ModbusResponse(CallStateEnum callState, byte[] responsePdu = null)
             : this(callState, ModbusExceptionEnum.None, responsePdu)
         {
         }

@@ -1,4 +1,5 @@
 using System;
+using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 {

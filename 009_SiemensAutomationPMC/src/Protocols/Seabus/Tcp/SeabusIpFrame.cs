@@ -1,6 +1,7 @@
 namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
 {
     using Siemens.Automation.PMC.Protocols.Modbus;
+    using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
     public class SeabusIpFrame
     {

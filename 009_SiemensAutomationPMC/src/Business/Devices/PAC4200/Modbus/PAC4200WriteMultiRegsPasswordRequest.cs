@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
+using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using log4net;
 

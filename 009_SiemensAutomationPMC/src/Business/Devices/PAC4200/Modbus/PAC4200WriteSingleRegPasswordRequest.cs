@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
+using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Siemens.Automation.PMC.Protocols.Modbus.Util;
 
 namespace Siemens.Automation.PMC.Protocols.Bluetooth.ModbusFrames.ModbusFrameBuilders
 {

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Siemens.Automation.PMC.Utils
+{
+    public static class IEnumerableExtensions
+    {
+        /// <summary>
+        /// Joins the items with the separator, each shown by format when given, else by its ToString.
+        /// </summary>
+        public static string ToString<T>(this IEnumerable<T> items, string separator, Func<T, string> format = null)
+        {
+            return string.Join(separator, items.Select(x => format != null ? format(x) : Convert.ToString(x)));
+        }
+    }
+}
