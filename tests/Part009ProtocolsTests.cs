@@ -1,0 +1,53 @@
+using Siemens.Automation.PMC.Protocols.Modbus;
+using Siemens.Automation.PMC.Protocols.Modbus.Functions;
+using Siemens.Automation.PMC.Protocols.Modbus.Serial;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part009ProtocolsTests
+    {
+        /// <summary>Network stream holding bytes a slave sent.</summary>
+        private class ReceivedStream : WriteThroughStream
+        {
+            public ReceivedStream(params byte[] received) : base("test", 256)
+            {
+                FillBuffer(received, 0, received.Length);
+            }
+
+            public override void Write(byte[] buffer, int offset, int count) { }
+
+            public override int InfiniteTimeout { get { return -1; } }
+        }
+
+        [Fact]
+        public void RtuFrameCarriesSlaveIdPduAndCrc()
+        {
+            var frame = new ModbusRtuFrame(new ReadHoldingRegistersRequest(1, 1000, 0, 10)).NetworkFrame;
+
+            Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x00, 0x00, 0x0A, 0xC5, 0xCD }, frame);
+            Assert.True(ModbusRtuFrame.IsCrcCorrect(frame, 0, frame.Length));
+            frame[3] ^= 1;
+            Assert.False(ModbusRtuFrame.IsCrcCorrect(frame, 0, frame.Length));
+        }
+
+        [Fact]
+        public void HoldingRegistersReplyIsParsed()
+        {
+            var response = new ReadHoldingRegistersRequest(1, 1000, 0, 2)
+                .Parse(new ReceivedStream(0x03, 0x04, 0x00, 0x01, 0x12, 0x34));
+
+            Assert.Equal(CallStateEnum.Finished, response.CallState);
+            Assert.Equal(new ushort[] { 1, 0x1234 }, ((IModbusResponseWithData<ushort[]>)response).Result);
+        }
+
+        [Fact]
+        public void ExceptionReplyEndsAsModbusException()
+        {
+            var response = new ReadHoldingRegistersRequest(1, 1000, 0, 2).Parse(new ReceivedStream(0x83, 0x02));
+
+            Assert.Equal(CallStateEnum.ModbusException, response.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalDataAddress, response.ExceptionCode);
+        }
+    }
+}
