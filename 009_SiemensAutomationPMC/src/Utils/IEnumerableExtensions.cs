@@ -13,5 +13,13 @@ namespace Siemens.Automation.PMC.Utils
         {
             return string.Join(separator, items.Select(x => format != null ? format(x) : Convert.ToString(x)));
         }
+
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (T item in items)
+            {
+                action(item);
+            }
+        }
     }
 }
