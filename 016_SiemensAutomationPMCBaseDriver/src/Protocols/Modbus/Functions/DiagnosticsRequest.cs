@@ -116,7 +116,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions {
         // data holds exactly the bytes consumed for this response.
         byte[] data = new byte[readPosition];
         Array.Copy(buffer, data, readPosition);
-        parsedResponse = new ModbusResponseWithData<ushort>(CallStateEnum.Finished, ModbusExceptionEnum.None, data, value);
+        parsedResponse = new ModbusResponseWithData<ushort>(CallStateEnum.Finished, ModbusExceptionEnum.NotAvailable, data, value);
         keepReadPosition = false;
       }
       catch (TimeoutException)

@@ -223,8 +223,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial {
 
               if (ConnectionStateChangedEvent != null)
               {
-                // PROGRAMMINGONLINE is raised only when this call opened the port itself.
-                ConnectionStateChangedEvent(this, new ConnectionStateChangedEventArgs(true, CommunicationStateEnum.PROGRAMMINGONLINE));
+                // Connected is raised only when this call opened the port itself.
+                ConnectionStateChangedEvent(this, new ConnectionStateChangedEventArgs(true, CommunicationStateEnum.Connected));
               }
 
               carryOn = false;

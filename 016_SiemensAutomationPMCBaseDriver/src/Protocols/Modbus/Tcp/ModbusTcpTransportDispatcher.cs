@@ -816,13 +816,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
         {
             switch (e.CommunicationState)
             {
-                case CommunicationStateEnum.Canceled:
+                case CommunicationStateEnum.Undefined:
                     break;
-                case CommunicationStateEnum.Online:
+                case CommunicationStateEnum.Connected:
                     break;
-                case CommunicationStateEnum.Offline:
+                case CommunicationStateEnum.Disconnected:
                     break;
-                case CommunicationStateEnum.SemiOnline:
+                case CommunicationStateEnum.Broken:
                     break;
             }
         }

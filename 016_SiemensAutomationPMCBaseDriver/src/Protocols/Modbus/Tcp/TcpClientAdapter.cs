@@ -344,7 +344,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
           logger.Debug("ReadProcessing: connected.");
         }
 
-        OnConnectionStateChangedEvent(CommunicationStateEnum.COMMUNICATION_STATE_ONLINE);
+        OnConnectionStateChangedEvent(CommunicationStateEnum.Connected);
 
         while (doRead && connected)
         {
@@ -538,11 +538,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
           logger.Debug("ReadProcessing: socket closed.");
         }
 
-        OnConnectionStateChangedEvent(CommunicationStateEnum.COMMUNICATION_STATE_OFFLINE);
+        OnConnectionStateChangedEvent(CommunicationStateEnum.Disconnected);
       }
 
       // Reached only when doRead was cleared while the thread was outside the receive wait.
-      OnConnectionStateChangedEvent(CommunicationStateEnum.COMMUNICATION_STATE_OFFLINE);
+      OnConnectionStateChangedEvent(CommunicationStateEnum.Disconnected);
       lock (socketLock)
       {
         if (socket != null)
@@ -595,7 +595,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
       // Raised on the read thread, so handlers run there and not on the UI thread.
       if (ConnectionStateChangedEvent != null)
       {
-        ConnectionStateChangedEvent(this, new ConnectionStateChangedEventArgs(communicationState == CommunicationStateEnum.COMMUNICATION_STATE_ONLINE, communicationState));
+        ConnectionStateChangedEvent(this, new ConnectionStateChangedEventArgs(communicationState == CommunicationStateEnum.Connected, communicationState));
       }
     }
 

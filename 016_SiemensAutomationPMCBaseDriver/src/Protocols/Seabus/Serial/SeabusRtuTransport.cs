@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Util;
-using Siemens.Automation.PMC.Base.Driver.Protocols.JbusModbus.Util;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial;
 using Siemens.Automation.PMC.Base.Driver.Helpers;
 

@@ -782,11 +782,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                     {
                         break;
                     }
-                case Datatypes.Enums.CommunicationStateEnum.Error:
+                case Datatypes.Enums.CommunicationStateEnum.Broken:
                     {
                         break;
                     }
-                case Datatypes.Enums.CommunicationStateEnum.CommunicationError:
+                case Datatypes.Enums.CommunicationStateEnum.Undefined:
                     {
                         break;
                     }
