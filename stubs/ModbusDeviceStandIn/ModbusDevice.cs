@@ -1,0 +1,204 @@
+// Stands in for a meter answering Modbus TCP (the device that 016's and 009's Modbus stacks and the drivers talk to).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace ModbusDeviceStandIn
+{
+    /// <summary>
+    /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
+    /// 0x01 read coils, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
+    /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id.
+    /// An address not in the map gets exception 02, another function code exception 01.
+    /// Requests for another unit id get no answer (as behind a gateway with no such device).
+    /// </summary>
+    public class ModbusDevice : IDisposable
+    {
+        public readonly Dictionary<ushort, ushort> HoldingRegisters = new Dictionary<ushort, ushort>();
+        public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
+        public readonly Dictionary<ushort, bool> Coils = new Dictionary<ushort, bool>();
+        public byte[] SlaveIdData = new byte[0];
+        public byte UnitId = 1;
+
+        private readonly TcpListener m_Listener;
+        private readonly object m_Lock = new object();
+
+        public ModbusDevice(int port)
+        {
+            m_Listener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+        /// <summary>
+        /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
+        /// "slaveid HEXBYTES", "unit ID"; '#' starts a comment.
+        /// </summary>
+        public void Load(TextReader map)
+        {
+            string line;
+            while ((line = map.ReadLine()) != null)
+            {
+                string[] parts = line.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length < 2) continue;
+                switch (parts[0].ToLowerInvariant())
+                {
+                    case "holding": HoldingRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
+                    case "input": InputRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
+                    case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
+                    case "unit": UnitId = byte.Parse(parts[1]); break;
+                    case "slaveid":
+                        SlaveIdData = new byte[parts.Length - 1];
+                        for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
+                        break;
+                    default: throw new FormatException("Unknown map entry: " + line);
+                }
+            }
+        }
+
+        public void Start()
+        {
+            m_Listener.Start();
+            new Thread(AcceptLoop) { IsBackground = true, Name = "ModbusDevice accept" }.Start();
+        }
+
+        public void Dispose()
+        {
+            m_Listener.Stop();
+        }
+
+        private void AcceptLoop()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = m_Listener.AcceptTcpClient();
+                    new Thread(() => Serve(client)) { IsBackground = true, Name = "ModbusDevice client" }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            using (client)
+            using (NetworkStream stream = client.GetStream())
+            {
+                byte[] header = new byte[7];
+                try
+                {
+                    while (ReadFully(stream, header, 7))
+                    {
+                        byte[] pdu = new byte[header[4] * 256 + header[5] - 1];
+                        if (!ReadFully(stream, pdu, pdu.Length)) break;
+                        if (header[6] != UnitId || pdu.Length == 0) continue;
+                        byte[] answer = Answer(pdu);
+                        byte[] adu = new byte[7 + answer.Length];
+                        Array.Copy(header, adu, 4);
+                        adu[4] = (byte)((answer.Length + 1) >> 8);
+                        adu[5] = (byte)(answer.Length + 1);
+                        adu[6] = header[6];
+                        Array.Copy(answer, 0, adu, 7, answer.Length);
+                        stream.Write(adu, 0, adu.Length);
+                    }
+                }
+                catch (IOException) { }
+            }
+        }
+
+        private static bool ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int got = 0;
+            while (got < count)
+            {
+                int n = stream.Read(buffer, got, count - got);
+                if (n == 0) return false;
+                got += n;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The response PDU for a request PDU.
+        /// </summary>
+        public byte[] Answer(byte[] pdu)
+        {
+            byte function = pdu[0];
+            ushort address = pdu.Length >= 3 ? (ushort)(pdu[1] << 8 | pdu[2]) : (ushort)0;
+            ushort count = pdu.Length >= 5 ? (ushort)(pdu[3] << 8 | pdu[4]) : (ushort)0;
+            lock (m_Lock)
+            {
+                switch (function)
+                {
+                    case 0x01:
+                        {
+                            byte[] result = new byte[2 + (count + 7) / 8];
+                            result[0] = function;
+                            result[1] = (byte)(result.Length - 2);
+                            for (int i = 0; i < count; i++)
+                            {
+                                bool value;
+                                if (!Coils.TryGetValue((ushort)(address + i), out value)) return Exception(function, 0x02);
+                                if (value) result[2 + i / 8] |= (byte)(1 << (i % 8));
+                            }
+                            return result;
+                        }
+                    case 0x03:
+                    case 0x04:
+                        {
+                            Dictionary<ushort, ushort> registers = function == 0x03 ? HoldingRegisters : InputRegisters;
+                            byte[] result = new byte[2 + 2 * count];
+                            result[0] = function;
+                            result[1] = (byte)(2 * count);
+                            for (int i = 0; i < count; i++)
+                            {
+                                ushort value;
+                                if (!registers.TryGetValue((ushort)(address + i), out value)) return Exception(function, 0x02);
+                                result[2 + 2 * i] = (byte)(value >> 8);
+                                result[3 + 2 * i] = (byte)value;
+                            }
+                            return result;
+                        }
+                    case 0x05:
+                        if (!Coils.ContainsKey(address)) return Exception(function, 0x02);
+                        Coils[address] = pdu[3] == 0xFF;
+                        return (byte[])pdu.Clone();
+                    case 0x06:
+                        if (!HoldingRegisters.ContainsKey(address)) return Exception(function, 0x02);
+                        HoldingRegisters[address] = count;
+                        return (byte[])pdu.Clone();
+                    case 0x10:
+                        for (int i = 0; i < count; i++)
+                        {
+                            if (!HoldingRegisters.ContainsKey((ushort)(address + i))) return Exception(function, 0x02);
+                        }
+                        for (int i = 0; i < count; i++)
+                        {
+                            HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
+                        }
+                        return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
+                    case 0x11:
+                        {
+                            byte[] result = new byte[2 + SlaveIdData.Length];
+                            result[0] = function;
+                            result[1] = (byte)SlaveIdData.Length;
+                            Array.Copy(SlaveIdData, 0, result, 2, SlaveIdData.Length);
+                            return result;
+                        }
+                    default:
+                        return Exception(function, 0x01);
+                }
+            }
+        }
+
+        private static byte[] Exception(byte function, byte code)
+        {
+            return new byte[] { (byte)(function | 0x80), code };
+        }
+    }
+}
