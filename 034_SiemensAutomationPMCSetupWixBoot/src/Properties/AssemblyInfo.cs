@@ -1,0 +1,4 @@
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Siemens.Automation.PMC.SetupWixBootstrapperApplication;
+
+[assembly: BootstrapperApplication(typeof(BootstrapperApplicationPowerConfig))]
