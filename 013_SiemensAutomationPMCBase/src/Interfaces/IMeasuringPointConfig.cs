@@ -3,14 +3,8 @@ using System.ComponentModel;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Datatypes.DeviceCommands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.Measurements.RawMessages;
-using Siemens.Automation.PMC.Base.DOM.Measurements;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
-using Siemens.Automation.PMC.Base.DOM.Common.Project;
-using Siemens.Automation.PMC.Base.Util.Common.Entities.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 
 namespace Siemens.Automation.PMC.Base.Interfaces

@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;

@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;

@@ -2,7 +2,6 @@ using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.Runtime.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;

@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
-using Siemens.Automation.PMC.Base.Util.Common.Entities;
 
 namespace Siemens.Automation.PMC.Base.Interfaces
 {

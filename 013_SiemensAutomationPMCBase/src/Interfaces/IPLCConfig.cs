@@ -2,11 +2,7 @@ using System.Collections.ObjectModel;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOM.Common.Project;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Measurements;
-using Siemens.Automation.PMC.Base.DOM.Drivers.SpecialDevices;
-using Siemens.Automation.PMC.Base.Util.Common.Entities.Tree;
 
 namespace Siemens.Automation.PMC.Base.Interfaces
 {

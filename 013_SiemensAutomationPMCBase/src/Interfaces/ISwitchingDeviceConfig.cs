@@ -1,9 +1,6 @@
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOM.Measurements;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Common.Project;
-using Siemens.Automation.PMC.Base.Util.Common.Entities.Tree;
 
 namespace Siemens.Automation.PMC.Base.Interfaces
 {

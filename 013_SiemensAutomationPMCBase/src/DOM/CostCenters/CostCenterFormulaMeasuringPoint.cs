@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.Util;
 using System.Reflection;
 using log4net;

@@ -4,11 +4,9 @@ using System.Reflection;
 
 using Siemens.Automation.PMC.Base.Datatypes.CostCenters;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.Datatypes.KPIs;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.Math.Arithmetic;
 using Siemens.Automation.PMC.Base.Math;
 using Siemens.Automation.PMC.Base.Util;
 using log4net;

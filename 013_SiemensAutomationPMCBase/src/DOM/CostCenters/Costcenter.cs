@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Math;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Data;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
 namespace Siemens.Automation.PMC.Base.DOM.CostCenters {

@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOM.Configuration;
 using Siemens.Automation.PMC.Base.Datatypes;
 
 namespace Siemens.Automation.PMC.Base.DOM.CostCenters

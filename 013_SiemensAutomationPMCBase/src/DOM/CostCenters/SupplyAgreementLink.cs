@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.CloneUtil;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.CostCenters

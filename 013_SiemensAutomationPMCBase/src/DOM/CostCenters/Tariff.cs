@@ -4,7 +4,6 @@ using System.Text;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Util;
 using System.Resources;
-using Siemens.Automation.PMC.Base.DOM.Util;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 

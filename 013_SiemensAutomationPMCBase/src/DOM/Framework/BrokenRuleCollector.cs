@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Events;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.Util.Extensions;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
-using Siemens.Automation.PMC.Base.DOM.Framework.RulesAbstract;
 using log4net;
 using System.Runtime.Serialization;
 

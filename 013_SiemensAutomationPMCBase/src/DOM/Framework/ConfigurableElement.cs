@@ -10,8 +10,8 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Framework.RulesAbstract;
 using System.Collections;
+using PropertyChangedEventArgs = Siemens.Automation.PMC.Base.Datatypes.Events.PropertyChangedEventArgs;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework
 {

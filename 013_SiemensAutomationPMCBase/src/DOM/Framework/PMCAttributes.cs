@@ -5,9 +5,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
     /// <summary>
     /// Attribute to denote the properties which makes the <see cref="ProjectBase"/>  dirty when changed.
     /// </summary>
-    public class MakesTheObjectDirty: Attribute
+    public class MakesTheObjectDirtyAttribute: Attribute
     {
-        public MakesTheObjectDirty()
+        public MakesTheObjectDirtyAttribute()
             : base()
         {
         }
@@ -31,14 +31,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
     /// Attribute to denote the behaviour when a field is cloned.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
-    public class CloneBehaviour : Attribute
+    public class CloneBehaviourAttribute : Attribute
     {
         /// <summary>
         /// Tells field-by-field cloning what to do with this field.
         /// </summary>
         public readonly CloneBehaviourEnum Behaviour;
 
-        public CloneBehaviour(CloneBehaviourEnum behaviour)
+        public CloneBehaviourAttribute(CloneBehaviourEnum behaviour)
             : base()
         {
             Behaviour = behaviour;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.Util.Log;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework
 {

@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Resources;
 using Siemens.Automation.PMC.Base.Serialisation;
 using Siemens.Automation.PMC.Base.Util;
 

@@ -1,6 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Attributes;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;

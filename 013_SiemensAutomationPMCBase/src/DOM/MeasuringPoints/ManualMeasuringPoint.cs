@@ -16,7 +16,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 
-using Siemens.Automation.PMC.Base.Datatypes.UI.Graphical;
 
 using Siemens.Automation.PMC.Base.DOM.Runtime.Util;
 

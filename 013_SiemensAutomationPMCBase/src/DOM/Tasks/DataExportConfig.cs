@@ -3,18 +3,13 @@ using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Serialisation;
-using Siemens.Automation.PMC.Base.DOM.Common.XmlSerialisation;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using log4net;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.SpecialTypes.PropertyFilterExpression;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.SignalTemplates;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.ExportImportMata;
-using Siemens.Automation.PMC.Base.DomRepository.Base;
 
 namespace Siemens.Automation.PMC.Base.DOM.Tasks
 {

@@ -1,9 +1,7 @@
 using System;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Frame;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Framework.General;
 
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Util.IO;

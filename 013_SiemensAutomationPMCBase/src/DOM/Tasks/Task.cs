@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tasks;
 using log4net;

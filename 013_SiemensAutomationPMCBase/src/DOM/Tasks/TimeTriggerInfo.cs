@@ -4,7 +4,6 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
     using System.Text;
 
     using log4net;
-    using Siemens.Automation.PMC.Base.Datatypes.API.Ids;
     using Siemens.Automation.PMC.Base.Datatypes.Enums;
     using Siemens.Automation.PMC.Base.Datatypes.Enums.Tasks;
     using Siemens.Automation.PMC.Base.DOM.Common;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.Datatypes.Collections;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 

@@ -8,8 +8,6 @@ using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DOM.Options;
-using Siemens.Automation.PMC.Base.Configuration;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Runtime.Archiving;

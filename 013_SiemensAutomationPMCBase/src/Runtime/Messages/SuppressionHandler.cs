@@ -4,8 +4,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Common.Messages;
-using Siemens.Automation.PMC.Base.Runtime.MeasuringAndProcessing;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using log4net;

@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Entity;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {

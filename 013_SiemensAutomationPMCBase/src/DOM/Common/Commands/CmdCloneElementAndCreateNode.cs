@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {
 	using System;
 	using Siemens.Automation.PMC.Base.DOM.Framework;
-	using Siemens.Automation.PMC.Base.Datatypes.Data.Abstracts;
 	using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 	using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 	using Siemens.Automation.PMC.Base.DOM.CostCenters;

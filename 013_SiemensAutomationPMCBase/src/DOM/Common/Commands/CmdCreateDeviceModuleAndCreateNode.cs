@@ -1,7 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common;

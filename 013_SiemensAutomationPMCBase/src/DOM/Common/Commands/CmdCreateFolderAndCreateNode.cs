@@ -1,9 +1,7 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Helpers;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {

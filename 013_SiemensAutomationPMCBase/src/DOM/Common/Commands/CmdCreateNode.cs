@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Configuration;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Commands;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 

@@ -3,7 +3,6 @@ using System.IO;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Configuration;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {

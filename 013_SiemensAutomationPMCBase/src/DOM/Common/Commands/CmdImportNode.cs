@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 
-using Siemens.Automation.PMC.Base.DOM.Energy;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
-using Siemens.Automation.PMC.Base.Datatypes.Data;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;

@@ -2,7 +2,6 @@ using System;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.UnitConversion;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands

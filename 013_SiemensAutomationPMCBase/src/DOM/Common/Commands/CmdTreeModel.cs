@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using System.Runtime.Serialization.Formatters.Binary;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Asset;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Muws;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands

@@ -4,7 +4,6 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Base.DOM.Framework.Marking;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 {

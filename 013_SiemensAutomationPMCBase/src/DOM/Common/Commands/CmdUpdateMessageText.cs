@@ -1,6 +1,5 @@
 using System.Globalization;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.Datatypes.Attributes;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 

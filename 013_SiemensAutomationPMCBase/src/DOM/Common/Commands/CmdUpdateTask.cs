@@ -4,7 +4,6 @@ using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
-using Siemens.Automation.PMC.Base.DOM.Framework.Serialization;
 using Siemens.Automation.PMC.Base.Datatypes;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Commands

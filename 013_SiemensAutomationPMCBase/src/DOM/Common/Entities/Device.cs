@@ -321,7 +321,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // Clears any messages the new driver config already holds, so the copied messages
             // below are the only ones and no key is added twice.
             RemoveAllConfiguredMessages();
-            ReadOnlyDictionary<int, IRawMessageConfig> rawMessages = this.DeviceConfig.RawMessages;
+            Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, IRawMessageConfig> rawMessages = this.DeviceConfig.RawMessages;
             Message message;
             foreach (Message rawMessage in from.configuredStateMessages.Values)
             {
@@ -341,7 +341,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // Expects configuredStateMessages to be empty: an existing message with the same ID
             // makes the Add in AddConfiguredMessage throw.
-            ReadOnlyDictionary<int, IRawMessageConfig> rawMessages = this.DeviceConfig.RawMessages;
+            Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, IRawMessageConfig> rawMessages = this.DeviceConfig.RawMessages;
             Message message;
 
             foreach (IRawMessageConfig msgConfig in rawMessages.Values)
@@ -397,19 +397,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             }
         }
 
-        public ReadOnlyDictionary<int, MeasuringPoint> AssignedMeasuringPoints
+        public Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, MeasuringPoint> AssignedMeasuringPoints
         {
             get
             {
-                return ReadOnlyDictionary<int, MeasuringPoint>.ReadOnly(this.assignedMeasuringPoints);
+                return Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, MeasuringPoint>.ReadOnly(this.assignedMeasuringPoints);
             }
         }
 
-        public ReadOnlyDictionary<int, DeviceModule> AssignedDeviceModules
+        public Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, DeviceModule> AssignedDeviceModules
         {
             get
             {
-                return ReadOnlyDictionary<int, DeviceModule>.ReadOnly(this.assignedDeviceModules);
+                return Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, DeviceModule>.ReadOnly(this.assignedDeviceModules);
             }
         }
 
@@ -695,9 +695,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <summary>
         /// Gets the configured state messages in this device.
         /// </summary>
-        public override ReadOnlyDictionary<int, Message> Messages
+        public override Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, Message> Messages
         {
-            get { return ReadOnlyDictionary<int, Message>.ReadOnly(this.configuredStateMessages); }
+            get { return Siemens.Automation.PMC.Base.DOM.Framework.ReadOnlyDictionary<int, Message>.ReadOnly(this.configuredStateMessages); }
         }
 
         /// <summary>

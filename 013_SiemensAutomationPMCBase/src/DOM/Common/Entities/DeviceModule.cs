@@ -9,12 +9,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
 	using log4net;
 
-	using Siemens.Automation.PMC.Base.Datatypes.API.Exceptions;
-	using Siemens.Automation.PMC.Base.Datatypes.Configurations;
 	using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-	using Siemens.Automation.PMC.Base.Datatypes.EntityDetails;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
-	using Siemens.Automation.PMC.Base.Datatypes.Enums.Edition;
 	using Siemens.Automation.PMC.Base.Datatypes.Events;
 	using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 	using Siemens.Automation.PMC.Base.DOM.Framework;

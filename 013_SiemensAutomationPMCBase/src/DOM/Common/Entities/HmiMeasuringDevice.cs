@@ -2,11 +2,8 @@ using System;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOM.MeasuringPoints.Online;
-using Siemens.Automation.PMC.Base.DOM.Common.Online;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.DOM.Modules;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities

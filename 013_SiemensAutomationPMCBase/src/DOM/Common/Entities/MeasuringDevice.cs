@@ -2,26 +2,16 @@ using System;
 using System.Reflection;
 using System.Xml.Serialization;
 using log4net;
-using Siemens.Automation.PMC.Base.DOM.Common.Devices;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.SerializationSurrogates;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.Utils;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.Datatypes.Resources;
-using Siemens.Automation.PMC.Base.DomRepository.DO;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Interfaces.DAC;
-using Siemens.Automation.PMC.Base.Interfaces.DAC.BusinessObject;
-using Siemens.Automation.PMC.Base.Serialisation.Util;
-using Siemens.Automation.PMC.Base.Serialisation.Sirius;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Util.Extensions;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 
 

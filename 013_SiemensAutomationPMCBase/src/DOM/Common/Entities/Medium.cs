@@ -6,12 +6,9 @@ using System.Reflection;
 using log4net;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Common.Actions;
-using Siemens.Automation.PMC.Base.DOM.Framework.Actions;
 
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DomRepository.Datatypes;
 using Siemens.Automation.PMC.Base.DomRepository;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities

@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using System.Collections.Generic;
 using System.Text;
-using Siemens.Automation.PMC.Base.Datatypes.Bitfield;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 {

@@ -6,13 +6,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
     using log4net;
 
     using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
-    using Siemens.Automation.PMC.Base.Datatypes.API.Ids;
 	using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
 	using Siemens.Automation.PMC.Base.DOM.Framework;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Document;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Rules;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Signals;
 	using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
     /// <summary>

@@ -12,8 +12,6 @@ using System.Collections.ObjectModel;
 using Siemens.Automation.PMC.Base.DOM.Tasks.Misc;
 using System.Collections;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.Tracer;
-using Siemens.Automation.PMC.Base.DOM.HardwareDescription;
 
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tasks;

@@ -14,7 +14,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Math.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
@@ -1164,6 +1163,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 fromServerDB = value;
             }
+        }
+
+        /// <summary>
+        /// A project is never cloned.
+        /// </summary>
+        public override ConfigurableElement PMCClone()
+        {
+            throw new NotSupportedException("The method or operation is not supported for this class.");
         }
 
         /// <summary>

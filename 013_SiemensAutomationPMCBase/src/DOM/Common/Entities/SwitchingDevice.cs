@@ -7,7 +7,6 @@ using System.Reflection;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Datatypes.Plants;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities

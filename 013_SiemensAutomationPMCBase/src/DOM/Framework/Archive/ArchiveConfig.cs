@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using log4net.Core;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Archive;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework.Archive
 {

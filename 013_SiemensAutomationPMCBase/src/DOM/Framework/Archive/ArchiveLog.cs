@@ -1,7 +1,6 @@
 using System;
 
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Attributes;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using log4net;

@@ -5,7 +5,6 @@ using System.Reflection;
 using Microsoft.CSharp;
 using Microsoft.VisualBasic;
 using System.CodeDom.Compiler;
-using Siemens.Automation.PMC.Base.Util.Helpers;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework.PluginManager
 {

@@ -5,9 +5,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.Conditions;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.Datatypes.ApplicationSettings;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 {

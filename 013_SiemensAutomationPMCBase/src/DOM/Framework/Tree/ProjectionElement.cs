@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using System.Windows.Forms;
 using System.Drawing;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Datatypes.Drivers.EventArgs;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 {

@@ -5,23 +5,11 @@ using System.Xml.Serialization;
 
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Link;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
-using Siemens.Automation.PMC.Base.DOM.Framework.Report;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Common.DataProcessElements.Task;
-using Siemens.Automation.PMC.Base.DOM.Common.DataProcessElements.Task.Compare;
-using Siemens.Automation.PMC.Base.DOM.Common.DataProcessElements.Task.Averaging;
-using Siemens.Automation.PMC.Base.DOM.Common.DataProcessElements.Task.Calculation;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Frame;
-using Siemens.Automation.PMC.Base.DOM.Framework.General;
 
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DOM.Coststatus;
-using Siemens.Automation.PMC.Base.Datatypes.Repository;
-using Siemens.Automation.PMC.Base.Util.Trace;
-using Siemens.Automation.PMC.Base.Userrights;
 using Siemens.Automation.PMC.Base.Resources;
 
 

@@ -13,7 +13,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.Util;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.DOM.Common;

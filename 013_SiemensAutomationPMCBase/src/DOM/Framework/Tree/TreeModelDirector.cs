@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Tree.TreeModel.TreeNodes;
 using log4net;
 
 using Siemens.Automation.PMC.Base.Datatypes.Events;

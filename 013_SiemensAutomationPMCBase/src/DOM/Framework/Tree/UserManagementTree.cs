@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Interfaces;
 
 namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 {

@@ -1,7 +1,5 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.CloneUtil;
-using Siemens.Automation.PMC.Base.DOM.Framework.Exceptions;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities

@@ -1,16 +1,12 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Editors;
-using Siemens.Automation.PMC.Base.Localization;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Util;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Tasks.ConnectRawdata;
 using log4net;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Common;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA

@@ -6,9 +6,7 @@ using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.Datatypes.SpecialTypes.PropertyFilterExpression;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DomRepository.Base;
 using Siemens.Automation.PMC.Base.Serialisation;
 
 namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA

@@ -6,9 +6,7 @@ using System.Threading;
 using System.Globalization;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Frame;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Framework.General;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 
 

@@ -1,9 +1,7 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Exceptions;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using log4net;
-using Siemens.Automation.PMC.Base.DOM.User;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 
