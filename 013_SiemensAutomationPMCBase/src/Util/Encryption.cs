@@ -41,10 +41,10 @@ namespace Siemens.Automation.PMC.Base.Util
 
             switch (encrType)
             {
-                case CryptoServiceProviderEnum.DES:
+                case CryptoServiceProviderEnum.DESCryptoServiceProvider:
                     encrProvider = new DESCryptoServiceProvider();
                      encrProvider.Key = encKeyDES; break;
-                case CryptoServiceProviderEnum.TripleDES:
+                case CryptoServiceProviderEnum.TripleDESCryptoServiceProvider:
                 default:
                     encrProvider = new TripleDESCryptoServiceProvider();
                     encrProvider.Key = encKeyTripleDES;break;
@@ -76,10 +76,10 @@ namespace Siemens.Automation.PMC.Base.Util
 
             switch (encrType)
             {
-                case CryptoServiceProviderEnum.DES:
+                case CryptoServiceProviderEnum.DESCryptoServiceProvider:
                     encrProvider = new DESCryptoServiceProvider();
                      encrProvider.Key = encKeyDES; break;
-                case CryptoServiceProviderEnum.TripleDES:
+                case CryptoServiceProviderEnum.TripleDESCryptoServiceProvider:
                 default:
                     encrProvider = new TripleDESCryptoServiceProvider();
                     encrProvider.Key = encKeyTripleDES;break;

@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 addTax = value;
                 // Modified is set even when the new value equals the old one.
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.SingleFieldAddTax.ToString(), oldAddTax, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.AddTax.ToString(), oldAddTax, value);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 double oldTax = tax;
                 tax = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.SingleFieldTax.ToString(), oldTax, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Tax.ToString(), oldTax, value);
             }
         }
 

@@ -86,19 +86,19 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
             // the image shown.
             if (mpBase is MeasuringPoint)
             {
-                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.PhysicalMP;
+                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.MeasuringPoint;
             }
             else if (mpBase is VirtualMeasuringPoint)
             {
-                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.VirtualMP;
+                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.VirtualMeasurinPoint;
             }
             else if (mpBase is ManualMeasuringPoint)
             {
-                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.ManualMP;
+                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.ManualMeasurinPoint;
             }
             else if (mpBase is FormulaMeasuringPoint)
             {
-                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.FormulatMP;
+                this.measuringPointLinkType = MeasuringPointLinkTypeEnum.FormularMeasurinPoint;
             }
             else
             {

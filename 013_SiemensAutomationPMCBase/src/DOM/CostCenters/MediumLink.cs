@@ -157,7 +157,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 // Modified is set and the event fired even when the same parent is assigned again.
                 this.parent = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PARENT.ToString(), oldParent, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Parent.ToString(), oldParent, value);
             }
             get
             {

@@ -237,7 +237,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 // Marks the link as modified but does not raise the parent-change notification of
                 // Dirty.
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PARENT_OBJECT.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Parent.ToString(), oldValue, value);
             }
         }
 
@@ -292,7 +292,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 // The event still reports the raw value.
                 this.validFrom = Util.DateTimeHelpers.UnspecifiedToLocal(value);
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.VALID_FROM.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.ValidFrom.ToString(), oldValue, value);
             }
         }
 
@@ -309,7 +309,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 DateTime oldValue = this.validTo;
                 this.validTo = Util.DateTimeHelpers.UnspecifiedToLocal(value);
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.VALID_TO.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.ValidTo.ToString(), oldValue, value);
             }
         }
         #endregion

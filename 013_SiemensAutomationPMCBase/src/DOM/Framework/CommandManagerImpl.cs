@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 						}
 						break;
 					//Drag and drop Copy
-					case TreeModelCommandEnum.Copy:
+					case TreeModelCommandEnum.Clone:
 						cmd = CmdCloneNode.Create(destinationProject, dstParameters.DstTreeModel, dstParameters.DstParentNode, srcParameters.SrcNode,
 													genericParameters.ExecuteCommandForSubNodes, true, genericParameters.NavigationObject);
 						break;
@@ -338,13 +338,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 				// HardwareTree, EmsDataTransfer into an EDTTree, or anything into a
 				// CostcenterTree. Other combinations fall through to false.
 				if ((srcParameters.SrcProjectGuid == destinationProject.Guid && srcParameters.SrcTreeModelType == dstParameters.DstTreeModel.Type) ||
-					(srcParameters.SrcProjectGuid == destinationProject.Guid && ((srcParameters.SrcTreeModelType == Datatypes.Enums.Tree.TreeTypeEnum.Hardware && dstParameters.DstTreeModel is HardwareTree) || (srcParameters.SrcTreeModelType == Datatypes.Enums.Tree.TreeTypeEnum.EmsDataTransfer && dstParameters.DstTreeModel is EDTTree))) ||
+					(srcParameters.SrcProjectGuid == destinationProject.Guid && ((srcParameters.SrcTreeModelType == Datatypes.Enums.Tree.TreeTypeEnum.HW && dstParameters.DstTreeModel is HardwareTree) || (srcParameters.SrcTreeModelType == Datatypes.Enums.Tree.TreeTypeEnum.EmsDataTransfer && dstParameters.DstTreeModel is EDTTree))) ||
 					(srcParameters.SrcProjectGuid == destinationProject.Guid && (dstParameters.DstTreeModel is CostcenterTree)))
 				{
 					return dstParameters.DstTreeModel.IsAllowedMove(srcParameters.SrcNode, srcParameters.SrcNode, dstParameters.DstParentNode);
 				}
 			}
-			else if (treeModelCommandEnum == TreeModelCommandEnum.Copy)
+			else if (treeModelCommandEnum == TreeModelCommandEnum.Clone)
 			{
 				//prevent to be moved into itself
 				if (ReferenceEquals(srcParameters.SrcNode.Data, dstParameters.DstParentNode.Data))
@@ -398,9 +398,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			if (srcProjectGuid == destinationProject.Guid)
 			{
 				if (srcTreeModelType == dstTreeModel.Type ||
-					(srcTreeModelType == TreeTypeEnum.Hardware && dstTreeModel is HardwareTree) ||
+					(srcTreeModelType == TreeTypeEnum.HW && dstTreeModel is HardwareTree) ||
 					(srcTreeModelType == TreeTypeEnum.EmsDataTransfer && dstTreeModel is EDTTree) ||
-					((srcTreeModelType == TreeTypeEnum.Hardware || srcTreeModelType == TreeTypeEnum.EmsDataTransfer) && dstTreeModel is CostcenterTree))
+					((srcTreeModelType == TreeTypeEnum.HW || srcTreeModelType == TreeTypeEnum.EmsDataTransfer) && dstTreeModel is CostcenterTree))
 				{
 					return TreeModelCommandEnum.Move;
 				}
@@ -409,10 +409,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			{
 				if (srcTreeModelType == dstTreeModel.Type)
 				{
-					return TreeModelCommandEnum.Copy;
+					return TreeModelCommandEnum.Clone;
 				}
 			}
-			return TreeModelCommandEnum.None;
+			return TreeModelCommandEnum.NotAllowed;
 		}
 	}
 }

@@ -462,7 +462,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 
         protected void FirePropertyChangeEvent(string propertyName, object propertyOldValue, object propertyNewValue)
         {
-            this.FirePropertyChangeEvent(ChangeTypeEnum.Change, propertyName, propertyOldValue, propertyNewValue, null);
+            this.FirePropertyChangeEvent(ChangeTypeEnum.Replace, propertyName, propertyOldValue, propertyNewValue, null);
         }
 
         /// <summary>

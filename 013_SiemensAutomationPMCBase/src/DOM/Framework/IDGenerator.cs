@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			}
 			else
 			{
-				if (direction == IDGeneratorDirection.Upwards)
+				if (direction == IDGeneratorDirection.Increment)
 				{
 					// Up from 2 gives 3, then 4; downward counting gives 1, then 0.
 					lastAllocatedID++;

@@ -237,7 +237,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             if (this.propertyChanged != null)
             {
                 this.propertyChanged(this, new PropertyChangedEventArgs(
-                    ChangeTypeEnum.Modify,
+                    ChangeTypeEnum.Replace,
                     cultureInfoName,
                     oldText, 
                     newText,

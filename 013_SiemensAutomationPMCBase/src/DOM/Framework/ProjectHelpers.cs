@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			timeTasks = new List<Task>(tasks.Count);
 			foreach (Task task in tasks)
 			{
-				if (task.Activate && (task.TriggerType == TriggerTypeEnum.eTaskTriggerTypeTimeTriggered))
+				if (task.Activate && (task.TriggerType == TriggerTypeEnum.Time))
 				{
 					timeTasks.Add(task);
 				}
@@ -46,7 +46,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			eventTasks = new List<Task>(tasks.Count);
 			foreach (Task task in tasks)
 			{
-				if (task.Activate && (task.TriggerType == TriggerTypeEnum.eTaskTriggerTypeEventTriggered))
+				if (task.Activate && (task.TriggerType == TriggerTypeEnum.Event))
 				{
 					eventTasks.Add(task);
 				}

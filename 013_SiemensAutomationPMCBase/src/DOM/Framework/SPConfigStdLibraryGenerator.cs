@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 
                 // check if the device is a measuring (power) device or a network module device 
                 // the name is the same so no need to test the device again
-                if (driverInfo.DeviceType == DeviceEntityTypeEnum.MeasuringDevices)
+                if (driverInfo.DeviceType == DeviceEntityTypeEnum.MeasuringDevice)
                 {
                     // Create concrete implementations of PAC, Sirius devices
                     // The constant objects of driverInfo instatiates this objects
@@ -121,7 +121,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 
                 // Create concrete implementations of PAC network modules 
                 // The constant objects of driverInfo instatiates this objects
-                if (driverInfo.DeviceType == DeviceEntityTypeEnum.DeviceModules)
+                if (driverInfo.DeviceType == DeviceEntityTypeEnum.DeviceModule)
                 {               
                     // Device modules are kept unique by DriverInfoGuid, so a second driver entry
                     // with the same info GUID adds nothing.

@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             medium = new Medium(text.GetText(cultureInfo), "Electricity", MediumTypeEnum.Electricity, 0);
             stdLib.AddEntity(medium);
             text = new ResourceText("StandardLibraryWorkUnit");
-            workUnit = new WorkUnit(text.GetText(cultureInfo), "workingUnit", StandardUnitEnum.empty, QuantityPrefixEnum.empty, "", null, 1.0);
+            workUnit = new WorkUnit(text.GetText(cultureInfo), "workingUnit", StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "", null, 1.0);
             stdLib.AddEntity(workUnit);
             text = new ResourceText("StandardLibraryMeasuringPoint");
             measuringPoint = new MeasuringPoint(text.GetText(cultureInfo), "MeasuringPoint", AcquisitionPriorityEnum.periodic, SubstituteValueTypeEnum.eReplaceValueWithSubstituteValue, 0);
@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             folder = new Folder(text.GetText(cultureInfo), "Folder");
             stdLib.AddEntity(folder);
             text = new ResourceText("StandardLibraryCapacityUnit");
-            capacityUnit = new CapacityUnit(text.GetText(cultureInfo), "capacityUnit", StandardUnitEnum.empty, QuantityPrefixEnum.empty, "", null, 1.0);
+            capacityUnit = new CapacityUnit(text.GetText(cultureInfo), "capacityUnit", StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "", null, 1.0);
             stdLib.AddEntity(capacityUnit);
             text = new ResourceText("StandardLibraryFormulaMeasuringPoint");
             costCenterFormulaMeasuringPoint = new CostCenterFormulaMeasuringPoint(text.GetText(cultureInfo), "formulaMeasuringPoint");
@@ -104,7 +104,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                 // appear in no tree.
                 switch (driverInfo.DeviceType)
                 {
-                    case DeviceEntityTypeEnum.PLC:
+                    case DeviceEntityTypeEnum.Plc:
                         PLC plcDevice = CreatePlcDevice(driverInfo);
                         // The Create methods return null when construction throws, so a broken
                         // driver is logged and skipped instead of aborting the whole library.
@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                             measuringDevices.Add(measuringDevice);
                         }
                         break;
-                    case DeviceEntityTypeEnum.SwitchingDevice:
+                    case DeviceEntityTypeEnum.Switch:
                         SwitchingDevice switchingDevice = CreateSwitchingDevice(driverInfo);
                         if (switchingDevice != null)
                         {

@@ -92,7 +92,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             // so each message type must map to its own ID.
             this.RawSystemMessages.Add(licensePointsAlarmRawMessage.IDFromProvider, licensePointsAlarmRawMessage);
 
-            SystemRawMessage downloadStartedRawMessage = new SystemRawMessage("DownloadStarted", "Project download is started", MessageCategoryTypeEnum.Information, SystemMessageTypeEnum.DownloadStarting);
+            SystemRawMessage downloadStartedRawMessage = new SystemRawMessage("DownloadStarted", "Project download is started", MessageCategoryTypeEnum.Info, SystemMessageTypeEnum.DownloadStarted);
             this.RawSystemMessages.Add(downloadStartedRawMessage.IDFromProvider, downloadStartedRawMessage);
 
             SystemRawMessage downloadStoppedRawMessage = new SystemRawMessage("DownloadFinished", "Project download is finished", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.DownloadFinished);
@@ -101,22 +101,22 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             SystemRawMessage downloadFailedRawMessage = new SystemRawMessage("DownloadFailed", "Project download failed", MessageCategoryTypeEnum.Alarm, SystemMessageTypeEnum.DownloadFailed);
             this.RawSystemMessages.Add(downloadFailedRawMessage.IDFromProvider, downloadFailedRawMessage);
 
-            SystemRawMessage archiveWarningRawMessage = new SystemRawMessage("ArchiveWarning", "Archive space fell below warning level", MessageCategoryTypeEnum.Information, SystemMessageTypeEnum.ArchiveWarning);
+            SystemRawMessage archiveWarningRawMessage = new SystemRawMessage("ArchiveWarning", "Archive space fell below warning level", MessageCategoryTypeEnum.Info, SystemMessageTypeEnum.ArchiveWarning);
             this.RawSystemMessages.Add(archiveWarningRawMessage.IDFromProvider, archiveWarningRawMessage);
 
             SystemRawMessage archiveAlarmRawMessage = new SystemRawMessage("ArchiveAlarm", "Archive space fell below alarm level", MessageCategoryTypeEnum.Alarm, SystemMessageTypeEnum.ArchiveAlarm);
             this.RawSystemMessages.Add(archiveAlarmRawMessage.IDFromProvider, archiveAlarmRawMessage);
 
-            SystemRawMessage ediSrvStartedMessageStrRawMessage = new SystemRawMessage("EDIServerStarted", "EDI Server started", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.EdiServerStarted);
+            SystemRawMessage ediSrvStartedMessageStrRawMessage = new SystemRawMessage("EDIServerStarted", "EDI Server started", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.EDIServerStartUp);
             this.RawSystemMessages.Add(ediSrvStartedMessageStrRawMessage.IDFromProvider, ediSrvStartedMessageStrRawMessage);
 
-            SystemRawMessage ediSrvShutDownMessageStrRawMessage = new SystemRawMessage("EDIServerShutDown", "EDI Server shutdown", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.EdiServerShutDown);
+            SystemRawMessage ediSrvShutDownMessageStrRawMessage = new SystemRawMessage("EDIServerShutDown", "EDI Server shutdown", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.EDIServerShutDown);
             this.RawSystemMessages.Add(ediSrvShutDownMessageStrRawMessage.IDFromProvider, ediSrvShutDownMessageStrRawMessage);
 
             SystemRawMessage taskExecSuccMavMessageStrRawMessage = new SystemRawMessage("TaskExecutionSuccessful", "Task execution successful", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.TaskExecutionSuccessful);
             this.RawSystemMessages.Add(taskExecSuccMavMessageStrRawMessage.IDFromProvider, taskExecSuccMavMessageStrRawMessage);
 
-            SystemRawMessage taskExecFailedMavMessageStrRawMessage = new SystemRawMessage("TaskExecutionFailed", "Task execution failed", MessageCategoryTypeEnum.Information, SystemMessageTypeEnum.TaskExecutionFailed);
+            SystemRawMessage taskExecFailedMavMessageStrRawMessage = new SystemRawMessage("TaskExecutionFailed", "Task execution failed", MessageCategoryTypeEnum.Info, SystemMessageTypeEnum.TaskExecutionFailed);
             this.RawSystemMessages.Add(taskExecFailedMavMessageStrRawMessage.IDFromProvider, taskExecFailedMavMessageStrRawMessage);
 
             SystemRawMessage msgSupprOnMsgStrRawMessage = new SystemRawMessage("MessageSuppressionOn", "Message suppression on", MessageCategoryTypeEnum.Event, SystemMessageTypeEnum.MessageSuppressionOn);

@@ -474,7 +474,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
             get
             {
                 // Only a fixed substitute value is supported; assigning any other type throws.
-                return SubstituteValueTypeEnum.SubValFixed;
+                return SubstituteValueTypeEnum.SubstitueValue;
             }
             set
             {

@@ -84,21 +84,21 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
 			// Defaults 90/80/20/10 satisfy all three ordering rules, so a new set starts with no
 			// broken rules. Changing one default must keep upper alarm > upper warning > lower
 			// warning > lower alarm.
-			this.upperAlarm = new Limit(measuringPoint, "", "", LimitTypeEnum.AlarmUpper, 90.0);
+			this.upperAlarm = new Limit(measuringPoint, "", "", LimitTypeEnum.LimitUpperAlarm, 90.0);
 			// Every limit must be wired the same way: subscribe to its changes, then register its
 			// broken rules with this set, or its edits and errors would not reach the set.
 			this.upperAlarm.PropertyChanged += OnLimitPropertyChanged;
 			BrokenRules.AddMemberBrokenRules(this.upperAlarm);
 
-			this.upperWarning = new Limit(measuringPoint, "", "", LimitTypeEnum.WarningUpper, 80.0);
+			this.upperWarning = new Limit(measuringPoint, "", "", LimitTypeEnum.LimitUpperWarning, 80.0);
 			this.upperWarning.PropertyChanged += OnLimitPropertyChanged;
 			BrokenRules.AddMemberBrokenRules(this.upperWarning);
 
-			this.lowerWarning = new Limit(measuringPoint, "", "", LimitTypeEnum.WarningLower, 20.0);
+			this.lowerWarning = new Limit(measuringPoint, "", "", LimitTypeEnum.LimitLowerWarning, 20.0);
 			this.lowerWarning.PropertyChanged += OnLimitPropertyChanged;
 			BrokenRules.AddMemberBrokenRules(this.lowerWarning);
 
-			this.lowerAlarm = new Limit(measuringPoint, "", "", LimitTypeEnum.AlarmLower, 10.0);
+			this.lowerAlarm = new Limit(measuringPoint, "", "", LimitTypeEnum.LimitLowerAlarm, 10.0);
 			this.lowerAlarm.PropertyChanged += OnLimitPropertyChanged;
 			BrokenRules.AddMemberBrokenRules(this.lowerAlarm);
 		}

@@ -299,7 +299,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
             void OnMessagePropertyChanged(object sender, PropertyChangedEventArgs e)
             {
                 Modified = true;
-                if (e.propertyName == EntityPropertyEnum.MessageActive.ToString())
+                if (e.propertyName == EntityPropertyEnum.Active.ToString())
                 {
                     MessageTask mappingMessageTask = MappingReadingCycleLimitToMessageTask(message.ID);
                     // For MessageActive changes the arguments are expected to be
@@ -796,7 +796,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 double oldValue = scaleMinValue;
                 scaleMinValue = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ScaleMinValue.ToString(), oldValue, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.MinValue.ToString(), oldValue, value);
             }
         }
 
@@ -811,7 +811,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 double oldValue = scaleMaxValue;
                 scaleMaxValue = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ScaleMaxValue.ToString(), oldValue, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.MaxValue.ToString(), oldValue, value);
             }
         }      
 

@@ -255,7 +255,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                                       ? value.DriverInfo
                                       : null;
                     Modified = true;
-                    FirePropertyChangeEvent(EntityPropertyEnum.ent_device.ToString(), oldDevice, value);
+                    FirePropertyChangeEvent(EntityPropertyEnum.Device.ToString(), oldDevice, value);
                 }
             }
         }
@@ -357,7 +357,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 object oldValue = this.archived;
                 this.archived = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ent_measuringPointArchived.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Archived.ToString(), oldValue, value);
             }
         }
 
@@ -633,7 +633,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 Object oldValue = this.Configuration;
                 this.configuration = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ent_measuringPointConfiguration.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Configuration.ToString(), oldValue, value);
             }
         }
 
@@ -682,13 +682,13 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 Object oldValue = this.AcquisitionPriority;
                 this.acquisitionPriority = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ent_measuringPointAcquisitionPriority.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.AcquisitionPriority.ToString(), oldValue, value);
             }
         }
 
         public void ConfigurationPropertyChanged(object propertyOldValue, object propertyNewValue)
         {
-            PropertyChangedEventArgs args = new PropertyChangedEventArgs(ChangeTypeEnum.change, EntityPropertyEnum.ent_measuringPointConfiguration.ToString(), propertyOldValue, propertyNewValue, null);
+            PropertyChangedEventArgs args = new PropertyChangedEventArgs(ChangeTypeEnum.Replace, EntityPropertyEnum.Configuration.ToString(), propertyOldValue, propertyNewValue, null);
             // Throws a NullReferenceException when nobody is subscribed, because the delegate is
             // called without a null check.
             MPConfigurationPropertyChangedDelegate(this, args);
@@ -711,7 +711,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 Object oldValue = this.SubstituteValueFixed;
                 this.substituteValueFixed = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ent_measuringPointSubstituteValueFixed.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.SubstituteValueFixed.ToString(), oldValue, value);
             }
         }
 
@@ -728,7 +728,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 Object oldValue = this.SubstituteValueType;
                 this.substituteValueType = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ent_measuringPointSubstituteValueType.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.SubstituteValueType.ToString(), oldValue, value);
             }
         }
 

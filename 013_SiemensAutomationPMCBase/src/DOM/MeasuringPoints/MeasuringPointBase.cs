@@ -169,7 +169,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 documentation = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPDocumentationPropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.Documentation.ToString(), oldValue, value );
             }
         }
 
@@ -189,7 +189,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 active = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPActivePropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.Active.ToString(), oldValue, value );
             }
         }
 
@@ -219,7 +219,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 if( value == null )
                 {
                     // Set it to the default unit from the NullMedium
-                    if( unit.Type == UnitTypeEnum.UnitTypeCapacity )
+                    if( unit.Type == UnitTypeEnum.Capacity )
                     {
                         unit = NullMedium.NullCapacityBaseUnit;
                     }
@@ -242,7 +242,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
 
                 FirePropertyChangeEvent
                 (
-                    EntityPropertyEnum.MPUnitPropertyName.ToString(),
+                    EntityPropertyEnum.Unit.ToString(),
                     oldValue,
                     value
                 );
@@ -263,7 +263,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
             {
                 if( Downloaded )
                 {
-                    throw new Datatypes.Exceptions.ObjectDownloadedAndPropertyCannotBeChangedException( EntityPropertyEnum.MPMediumPropertyName.ToString(), this.Name );
+                    throw new Datatypes.Exceptions.ObjectDownloadedAndPropertyCannotBeChangedException( EntityPropertyEnum.Medium.ToString(), this.Name );
                 }
 
                 // Set it to NullMedium() in case its null
@@ -288,7 +288,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
 
                 FirePropertyChangeEvent
                 (
-                    EntityPropertyEnum.MPMediumPropertyName.ToString(),
+                    EntityPropertyEnum.Medium.ToString(),
                     oldValue,
                     value
                 );
@@ -584,7 +584,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
             {
                 // The fallback keeps the unit's kind, so a capacity point gets the null capacity
                 // unit and any other point gets the null work unit.
-                if( Unit.Type == UnitTypeEnum.UnitTypeCapacity )
+                if( Unit.Type == UnitTypeEnum.Capacity )
                 {
                     //Set to the default Capacity
                     Unit = ProjectBase.NullMedium.CapacityBaseUnits[ 0 ];

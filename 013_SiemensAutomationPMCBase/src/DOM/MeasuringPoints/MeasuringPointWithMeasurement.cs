@@ -150,7 +150,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 this.hysteresisType = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPHysteresisTypePropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.HysteresisType.ToString(), oldValue, value );
             }
         }
 
@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 this.hysteresisValue = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPHysteresisValuePropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.HysteresisValue.ToString(), oldValue, value );
             }
         }
 
@@ -220,7 +220,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 this.useRingBuffer = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPUseRingBufferPropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.UseRingBuffer.ToString(), oldValue, value );
             }
         }
 
@@ -252,7 +252,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 this.scaleMinValue = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPScaleMinimumValuePropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.MinValue.ToString(), oldValue, value );
             }
         }
 
@@ -272,7 +272,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 this.scaleMaxValue = value;
 
                 Modified = true;
-                FirePropertyChangeEvent( EntityPropertyEnum.MPScaleMaximumValuePropertyName.ToString(), oldValue, value );
+                FirePropertyChangeEvent( EntityPropertyEnum.MaxValue.ToString(), oldValue, value );
             }
         }
 
@@ -504,7 +504,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
         private static bool CheckHysteresisValueRelativeMustBeWholeNumber( object entity )
         {
             MeasuringPointWithMeasurement mp = entity as MeasuringPointWithMeasurement;
-            if( mp.HysteresisType == HysteresisTypeEnum.HysteresisTypeRelative )
+            if( mp.HysteresisType == HysteresisTypeEnum.Relative )
             {
                 // This only applies to relative hysteresis. For example 2.5 leaves a fraction of
                 // 0.5 and fails, while 3.0 passes. Absolute hysteresis may be fractional.

@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints {
                 double oldValue = this.SubstituteValueFixed;
                 this.substituteValueFixed = value;
                 base.Modified = true;
-                base.FirePropertyChangeEvent(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Substitutevaluefixed .ToString(), oldValue, value);
+                base.FirePropertyChangeEvent(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.SubstituteValueFixed .ToString(), oldValue, value);
             }
         }
 
@@ -310,7 +310,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints {
         /// </summary>
         public Siemens.Automation.PMC.Base.Datatypes.Enums.SubstituteValueTypeEnum SubstituteValueType {
             get {
-                return Siemens.Automation.PMC.Base.Datatypes.Enums.SubstituteValueTypeEnum.Fixed;
+                return Siemens.Automation.PMC.Base.Datatypes.Enums.SubstituteValueTypeEnum.SubstitueValue;
             }
             set {
                 throw new NotSupportedException();

@@ -73,7 +73,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
                     logger.Info("Download start " + SubsystemName + "...");
                     DownloadStartSub();
                     oldState = state;
-                    state = SubsystemStateEnum.DownloadInProgress;
+                    state = SubsystemStateEnum.Downloading;
                     logger.Info("Download start " + SubsystemName + " successful.");
                 }
                 catch (Exception ex)
@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
                     // DownloadEnd are still allowed afterwards. The exception is still rethrown to
                     // the caller.
                     oldState = state;
-                    state = SubsystemStateEnum.DownloadInProgress;
+                    state = SubsystemStateEnum.Downloading;
                     throw;
                 }
             }
@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
         {
             lock (this)
             {
-                if (state != SubsystemStateEnum.DownloadInProgress)
+                if (state != SubsystemStateEnum.Downloading)
                 {
                     throw new InvalidStateException("Calling DownloadEnd only allowed from download state. Current state: " + state);
                 }
@@ -188,7 +188,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
             {
                 // Update may run several times within one download and does not change the state.
                 // Only DownloadEnd leaves DownloadInProgress.
-                if (state != SubsystemStateEnum.DownloadInProgress)
+                if (state != SubsystemStateEnum.Downloading)
                 {
                     throw new InvalidStateException("Calling Update only allowed from downloading state. Current state: " + state);
                 }

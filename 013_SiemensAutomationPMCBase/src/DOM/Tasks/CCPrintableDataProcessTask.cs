@@ -228,7 +228,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                 var oldValue = this.title;
                 this.title = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.Title.ToString(), oldValue, this.title);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.PrintTitle.ToString(), oldValue, this.title);
             }
         }
 

@@ -240,7 +240,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
             DataProcessTask task = entity as DataProcessTask;
             // The entity is cast with "as" and used without a null check, so this rule must only
             // be run against DataProcessTask instances.
-            if (task.TimeFrame.TimeFrameEnum == TimeFrameEnum.UserSpecifiedPeriod && task.TimeFrame.TimeFrameEnd <= task.timeFrame.TimeFrameStart)
+            if (task.TimeFrame.TimeFrameEnum == TimeFrameEnum.UserDefined && task.TimeFrame.TimeFrameEnd <= task.timeFrame.TimeFrameStart)
             {
                 return false;
             }

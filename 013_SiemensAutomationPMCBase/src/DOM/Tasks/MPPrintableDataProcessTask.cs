@@ -48,7 +48,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 				string text = this.title;
 				this.title = value;
 				base.Modified = true;
-				FirePropertyChangeEvent(EntityPropertyEnum.Title.ToString(), text, this.title);
+				FirePropertyChangeEvent(EntityPropertyEnum.PrintTitle.ToString(), text, this.title);
 			}
 		}
 		public bool UseDefaultPrintablePageSettings

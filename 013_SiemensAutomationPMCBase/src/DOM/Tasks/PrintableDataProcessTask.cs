@@ -185,7 +185,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                 string oldTitle = title;
                 title = value;
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.Title.ToString(), oldTitle, title);
+                FirePropertyChangeEvent(EntityPropertyEnum.PrintTitle.ToString(), oldTitle, title);
             }
         }
 

@@ -108,22 +108,22 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                             case LimitStateEnum.LowerWarning:
                                 // Only the alarm limit is left; the value is still at or below
                                 // lowerWarning, so that message stays active.
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                             case LimitStateEnum.UpperAlarm:
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperWarning:
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UndefinedNorminal:
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
@@ -131,19 +131,19 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                         switch (newState)
                         {
                             case LimitStateEnum.LowerAlarm:
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperAlarm:
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperWarning:
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UndefinedNorminal:
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
@@ -151,24 +151,24 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                         switch (newState)
                         {
                             case LimitStateEnum.LowerAlarm:
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.LowerWarning:
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperWarning:
                                 // The value is still at or above upperWarning, so only the alarm
                                 // message goes out.
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                             case LimitStateEnum.UndefinedNorminal:
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
@@ -176,19 +176,19 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                         switch (newState)
                         {
                             case LimitStateEnum.LowerAlarm:
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.LowerWarning:
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperAlarm:
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UndefinedNorminal:
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.InMsgsOutAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
@@ -198,18 +198,18 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                             case LimitStateEnum.LowerAlarm:
                                 // Entering LowerAlarm also passes lowerWarning, so the warning
                                 // comes in first and the alarm second.
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, lowerAlarm, LimitTypeEnum.LowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.LowerWarning:
-                                sender(newValue, lowerWarning, LimitTypeEnum.LowerWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperAlarm:
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
-                                sender(newValue, upperAlarm, LimitTypeEnum.UpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                             case LimitStateEnum.UpperWarning:
-                                sender(newValue, upperWarning, LimitTypeEnum.UpperWarning, MessageStateTypeEnum.OutMsgsInAck);
+                                sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                         }
                         break;
@@ -258,13 +258,13 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
             switch (state)
             {
                 case LimitStateEnum.LowerAlarm:
-                    return LimitTypeEnum.LowerAlarm;
+                    return LimitTypeEnum.LimitLowerAlarm;
                 case LimitStateEnum.LowerWarning:
-                    return LimitTypeEnum.LowerWarning;
+                    return LimitTypeEnum.LimitLowerWarning;
                 case LimitStateEnum.UpperAlarm:
-                    return LimitTypeEnum.UpperAlarm;
+                    return LimitTypeEnum.LimitUpperAlarm;
                 case LimitStateEnum.UpperWarning:
-                    return LimitTypeEnum.UpperWarning;
+                    return LimitTypeEnum.LimitUpperWarning;
                 default:
                     throw new ArgumentException("No type for this: "+state);
             }

@@ -56,8 +56,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
             // values; the tariff's current values are passed to the update commands as well.
             if (updateObjectValidity)
             {
-                this.cmdUpdateValidTo = CmdUpdateProperty.Create(project, this.tariffToBeAdded, EntityPropertyEnum.VALID_TO.ToString(), this.supplierAgreement.ValidTo, this.tariffToBeAdded.ValidTo, null);
-                this.cmdUpdateValidFrom = CmdUpdateProperty.Create(project, this.tariffToBeAdded, EntityPropertyEnum.VALID_FROM.ToString(), this.supplierAgreement.ValidFrom, this.tariffToBeAdded.ValidFrom, null);
+                this.cmdUpdateValidTo = CmdUpdateProperty.Create(project, this.tariffToBeAdded, EntityPropertyEnum.ValidTo.ToString(), this.supplierAgreement.ValidTo, this.tariffToBeAdded.ValidTo, null);
+                this.cmdUpdateValidFrom = CmdUpdateProperty.Create(project, this.tariffToBeAdded, EntityPropertyEnum.ValidFrom.ToString(), this.supplierAgreement.ValidFrom, this.tariffToBeAdded.ValidFrom, null);
             }
         }
 

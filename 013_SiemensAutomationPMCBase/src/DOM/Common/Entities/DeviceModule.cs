@@ -204,7 +204,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				var oldValue = this.Documentation;
 				this.documentation = value;
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleDocumentation.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Documentation.ToString(), oldValue, value);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				var oldValue = this.DeviceModuleConfig.Configuration;
 				this.DeviceModuleConfig.Configuration = value;
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleConfiguration.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Configuration.ToString(), oldValue, value);
 			}
 		}
 
@@ -282,7 +282,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				}
 
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleDemoMode.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.DemoMode.ToString(), oldValue, value);
 			}
 		}
 		
@@ -362,7 +362,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				this.device = value;
 				// Unlike the other setters this does not set Modified, so reassigning the owning
 				// device alone does not make the module dirty.
-				this.FirePropertyChangeEvent(EntityPropertyEnum.DeviceModuleDevice.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Device.ToString(), oldValue, value);
 			}
 		}
 

@@ -90,7 +90,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             this.active = switchingDevice.Active;
         }
 
-        private SwitchingDeviceAssemblyTechniqueEnum assemblyTechnique = SwitchingDeviceAssemblyTechniqueEnum.None;
+        private SwitchingDeviceAssemblyTechniqueEnum assemblyTechnique = SwitchingDeviceAssemblyTechniqueEnum.Undefined;
 
         public SwitchingDeviceAssemblyTechniqueEnum AssemblyTechnique
         {

@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 // values; the event fires even when the new value equals the old one.
                 DeviceWiringTypeEnum oldValue = this.wiringType;
                 wiringType = value;
-                FirePropertyChangeEvent(EntityPropertyEnum.DeviceWiringType.ToString(), oldValue, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.WiringType.ToString(), oldValue, value);
             }
         }
 

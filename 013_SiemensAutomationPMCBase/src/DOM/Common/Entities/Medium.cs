@@ -295,12 +295,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // The two checks are independent; a unit whose type is neither capacity nor work is in
             // no list but is still bound to this medium below.
-            if (unit.Type == UnitTypeEnum.CapacityUnit)
+            if (unit.Type == UnitTypeEnum.Capacity)
             {
                 capacityBaseUnits.Add((CapacityUnit) unit);
             }
 
-            if (unit.Type == UnitTypeEnum.WorkUnit)
+            if (unit.Type == UnitTypeEnum.Work)
             {
                 workingBaseUnits.Add((WorkUnit) unit);
             }
@@ -321,14 +321,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <param name="unit">The unit which shall be removed.</param>
         public void RemoveBaseUnit(Unit unit)
         {
-            if (unit.Type == UnitTypeEnum.CapacityUnit)
+            if (unit.Type == UnitTypeEnum.Capacity)
             {
                 // Removing a unit that is not in the list leaves the list unchanged, but the
                 // unit's medium is still cleared below.
                 capacityBaseUnits.Remove((CapacityUnit) unit);
             }
 
-            if (unit.Type == UnitTypeEnum.WorkUnit)
+            if (unit.Type == UnitTypeEnum.Work)
             {
                 workingBaseUnits.Remove((WorkUnit) unit);
             }

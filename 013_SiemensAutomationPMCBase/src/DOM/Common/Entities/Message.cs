@@ -328,7 +328,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
                 // The old value is the previous category, resolved before the event fires.
                 this.FirePropertyChangeEvent(
-                    EntityPropertyEnum.MESSAGECATEGORY.ToString(),
+                    EntityPropertyEnum.MessageCategory.ToString(),
                     previousStrategy.Category,
                     value);
             }
@@ -510,7 +510,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 object oldVal = this.active;
                 this.active = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ACTIVE.ToString(), oldVal, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.Active.ToString(), oldVal, value);
             }
         }
 
@@ -522,7 +522,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 object oldVal = this.suppressed;
                 this.suppressed = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.SUPPRESSED.ToString(), oldVal, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.Suppressed.ToString(), oldVal, value);
             }
         }
         
@@ -547,7 +547,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 object oldVal = this.priority;
                 this.priority = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.PRIORITY.ToString(), oldVal, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.Priority.ToString(), oldVal, value);
             }
         }
 
@@ -611,11 +611,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 if (this.messageSuppresorTaskCameIn == null)
                 {
-                    this.messageSuppresorTaskCameIn = new MessageSuppressorTask(this.ID, MessageStateTypeEnum.CAMEIN, "CameIn SuppressorTask", "suppress camein messages");
+                    this.messageSuppresorTaskCameIn = new MessageSuppressorTask(this.ID, MessageStateTypeEnum.CameIn, "CameIn SuppressorTask", "suppress camein messages");
                 }
                 if (this.messageSuppresorTaskWendOut == null)
                 {
-                    this.messageSuppresorTaskWendOut = new MessageSuppressorTask(this.ID, MessageStateTypeEnum.WENTOUT, "WendOut SuppressorTask", "suppress wendout messages");
+                    this.messageSuppresorTaskWendOut = new MessageSuppressorTask(this.ID, MessageStateTypeEnum.WentOut, "WendOut SuppressorTask", "suppress wendout messages");
                 }
 
                 this.messageSuppresorTaskCameIn.SuppressedMessageList = value;

@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// </summary>
         [ CloneBehaviour(CloneBehaviourEnum.None)]
 
-        private MessageCategoryTypeEnum type                    = MessageCategoryTypeEnum.CustomMessage;
+        private MessageCategoryTypeEnum type                    = MessageCategoryTypeEnum.Custom;
 
         #region Constructors
         /// <summary>
@@ -319,7 +319,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             switch(messageStateType)
             {
-                case Siemens.Automation.PMC.Base.Datatypes.Enums.Messages.MessageStateTypeEnum.Acknowledge:
+                case Siemens.Automation.PMC.Base.Datatypes.Enums.Messages.MessageStateTypeEnum.Acknowledged:
                     return StateAcknowledgment;
 
                 case Siemens.Automation.PMC.Base.Datatypes.Enums.Messages.MessageStateTypeEnum.CameIn:
@@ -364,8 +364,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // NoMessage and CustomMessage are the only non-default types; every other type
                 // counts as predefined.
-                return !(this.type == MessageCategoryTypeEnum.NoMessage ||
-                    this.type == MessageCategoryTypeEnum.CustomMessage);
+                return !(this.type == MessageCategoryTypeEnum.None ||
+                    this.type == MessageCategoryTypeEnum.Custom);
             }
         }
         #endregion
@@ -414,7 +414,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
                 messageState    = new MessageState(type, mspe.ColorForeground, mspe.ColorBackground);
                 
-                if(type == MessageStateTypeEnum.Acknowledge)
+                if(type == MessageStateTypeEnum.Acknowledged)
                 {
                     this.stateAcknowledgment = messageState;
                 }
@@ -531,13 +531,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
         #region Constructors
         public NullMessageCategory()
-            : base(MessageCategoryTypeEnum.NoMessage)
+            : base(MessageCategoryTypeEnum.None)
         {
             stateCameIn               = new MessageState(MessageStateTypeEnum.CameIn,
                 Color.Black, Color.White);
             stateWentOut              = new MessageState(MessageStateTypeEnum.WentOut,
                 Color.Black, Color.White);
-            stateAcknowledgment       = new MessageState(MessageStateTypeEnum.Acknowledge,
+            stateAcknowledgment       = new MessageState(MessageStateTypeEnum.Acknowledged,
                 Color.Black, Color.White);
         }
         #endregion

@@ -19,8 +19,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         public NullCapacityUnit(NullWorkUnit nullWorkUnit, double factorToWorkUnit)
             : base("NullCapacityUnit" , 
                 "",
-                StandardUnitEnum.Unknown,
-                QuantityPrefixEnum.None,
+                StandardUnitEnum.Undefined,
+                QuantityPrefixEnum.none,
                 "",
                 null, 
                 1.0, 

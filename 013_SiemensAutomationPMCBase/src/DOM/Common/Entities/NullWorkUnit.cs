@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         private static ResourceText localizedName = new ResourceText("NullUnitName");
 
         public NullWorkUnit() :
-            base("NullWorkUnit", "", Datatypes.Enums.StandardUnitEnum.None, Datatypes.Enums.QuantityPrefixEnum.Unity, "", null, 1)
+            base("NullWorkUnit", "", Datatypes.Enums.StandardUnitEnum.Undefined, Datatypes.Enums.QuantityPrefixEnum.none, "", null, 1)
         {
         }
 

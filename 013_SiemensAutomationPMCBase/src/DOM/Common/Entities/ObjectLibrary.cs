@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		{
 			IList<TreeModel> list = new List<TreeModel>();
 
-			var hardwareTreeModel = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Hardware, this.ProductType, ProjectTypeEnum.CustomLibraryProject, this) as HardwareTree;
+			var hardwareTreeModel = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, this.ProductType, ProjectTypeEnum.CustomLibraryProject, this) as HardwareTree;
 			// The Lost and Found folder is removed from the library hardware tree, so only this
 			// one hardware tree is exposed.
 			hardwareTreeModel.RemoveLostAndFoundFolder();
@@ -155,7 +155,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 			get
 			{
 				// Returns null if the director holds no hardware tree or one of another type.
-				return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.Hardware) as HardwareTree;
+				return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.HW) as HardwareTree;
 			}
 		}
 	}

@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // A new project always starts offline; the tree models created below are also always
             // requested with the offline project type.
-            projectType = ProjectTypeEnum.Offline;
+            projectType = ProjectTypeEnum.UserProject;
             MessageCategories.CreateDefaultMessageCategories();
 
             // The director has to exist before the default entities are added, because the trees
@@ -93,14 +93,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // median day task.
             backupFullTask.TimeTrigger.Alzheimer = true;
             backupFullTask.TimeTrigger.FirstExecutionDate = new DateTime(2000, 1, 2, 1, 0, 0, DateTimeKind.Local);
-            backupFullTask.TimeTrigger.PeriodType = PeriodTypeEnum.Weekly;
+            backupFullTask.TimeTrigger.PeriodType = PeriodTypeEnum.RunWeekly;
             AddEntity(backupFullTask);
 
             BackupDiffTask backupDiffTask = new BackupDiffTask();
             backupDiffTask.Activate = true;
             backupDiffTask.TimeTrigger.Alzheimer = true;
             backupDiffTask.TimeTrigger.FirstExecutionDate = new DateTime(2000, 1, 1, 2, 0, 0, DateTimeKind.Local);
-            backupDiffTask.TimeTrigger.PeriodType = PeriodTypeEnum.Daily;
+            backupDiffTask.TimeTrigger.PeriodType = PeriodTypeEnum.RunDaily;
             AddEntity(backupDiffTask);
 
             BackupLogTask backupLogTask = new BackupLogTask();
@@ -108,14 +108,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             backupLogTask.TimeTrigger.Alzheimer = true;
             // The hourly log backup is anchored at midnight, so its runs fall on the full hour.
             backupLogTask.TimeTrigger.FirstExecutionDate = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Local);
-            backupLogTask.TimeTrigger.PeriodType = PeriodTypeEnum.Hourly;
+            backupLogTask.TimeTrigger.PeriodType = PeriodTypeEnum.RunHourly;
             AddEntity(backupLogTask);
 
             ArchiveSwapOutTask archiveSwapOutTask = new ArchiveSwapOutTask();
             archiveSwapOutTask.Activate = true;
             archiveSwapOutTask.TimeTrigger.Alzheimer = true;
             archiveSwapOutTask.TimeTrigger.FirstExecutionDate = new DateTime(2000, 1, 1, 3, 0, 0, DateTimeKind.Local);
-            archiveSwapOutTask.TimeTrigger.PeriodType = PeriodTypeEnum.Daily;
+            archiveSwapOutTask.TimeTrigger.PeriodType = PeriodTypeEnum.RunDaily;
             AddEntity(archiveSwapOutTask);
 
             MedianDayTask medianDayTask = new MedianDayTask();
@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // This is the only default task with Alzheimer turned off.
             medianDayTask.TimeTrigger.Alzheimer = false;
             medianDayTask.TimeTrigger.FirstExecutionDate = new DateTime(2000, 1, 1, 4, 0, 0, DateTimeKind.Local);
-            medianDayTask.TimeTrigger.PeriodType = PeriodTypeEnum.Daily;
+            medianDayTask.TimeTrigger.PeriodType = PeriodTypeEnum.RunDaily;
             AddEntity(medianDayTask);
             
             // Rules are checked only after all default tasks and message categories exist, so the
@@ -182,7 +182,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 {
                     if (rule.Rule.Severity == RuleSeverity.Error)
                     {
-                        return ProjectDownloadableStateEnum.NotDownloadable;
+                        return ProjectDownloadableStateEnum.NotDownloadable_BrokenRules;
                     }
                 }
 
@@ -202,11 +202,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // The order in which the trees are added here is the order in the returned list, seven
             // entries in all.
             IList<TreeModel> treeModels = new List<TreeModel>();
-            EDTTree edtTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.BackEndAttributes, ProductType, ProjectTypeEnum.Offline, this) as EDTTree;
-            HardwareTree hardwareTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.BackEndHardware, ProductType, ProjectTypeEnum.Offline, this) as HardwareTree;
+            EDTTree edtTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, ProductType, ProjectTypeEnum.UserProject, this) as EDTTree;
+            HardwareTree hardwareTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, ProductType, ProjectTypeEnum.UserProject, this) as HardwareTree;
             // Unlike the other trees, the task tree is rooted at TaskRootElement and not at the
             // project.
-            TaskTree taskTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.TaskView, ProductType, ProjectTypeEnum.Offline, TaskRootElement) as TaskTree;
+            TaskTree taskTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Task, ProductType, ProjectTypeEnum.UserProject, TaskRootElement) as TaskTree;
             // The message categories object is passed for both constructor arguments.
             MessageSystemTree messageSystemTree = new MessageSystemTree(MessageCategories, MessageCategories);
 
@@ -229,7 +229,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         private MediumTree CreateDefaultMediumTree()
         {
             MediumTree tree = TreeModelFactory.CreateTreeModel(
-                TreeTypeEnum.EnergyManagementMediums, ProductType, ProjectTypeEnum.Offline, new MediumTree.RootData(this)) as MediumTree;
+                TreeTypeEnum.Medium, ProductType, ProjectTypeEnum.UserProject, new MediumTree.RootData(this)) as MediumTree;
 
             // All display names come from the culture active at creation time, so a project
             // created in one language keeps those names later.
@@ -245,16 +245,16 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeAmpere");
             // A null reference unit with factor 1.0 makes a base unit. Derived units below name
             // their base unit and a factor, e.g. 5 kA = 5 × 1000 = 5000 A.
-            CapacityUnit electricSupplyAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ElectricCurrent, QuantityPrefixEnum.None, "A", null, 1.0);
+            CapacityUnit electricSupplyAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.A, QuantityPrefixEnum.none, "A", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyAmpere);
             AddEntity(electricSupplyAmpere);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKiloampere");
-            CapacityUnit electricSupplyKiloampere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ElectricCurrent, QuantityPrefixEnum.kilo, "kA", electricSupplyAmpere, 1000.0);
+            CapacityUnit electricSupplyKiloampere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.A, QuantityPrefixEnum.kilo, "kA", electricSupplyAmpere, 1000.0);
             AddEntity(electricSupplyKiloampere);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeAmperehour");
-            WorkUnit electricSupplyAmpereHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "Ah", null, 1.0);
+            WorkUnit electricSupplyAmpereHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "Ah", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyAmpereHour);
             AddEntity(electricSupplyAmpereHour);
 
@@ -275,12 +275,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             //Voltage
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeVoltage");
-            CapacityUnit electricSupplyVoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ElectricPotential, QuantityPrefixEnum.None, "V", null, 1.0);
+            CapacityUnit electricSupplyVoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.V, QuantityPrefixEnum.none, "V", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyVoltage);
             AddEntity(electricSupplyVoltage);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKilovoltage");
-            CapacityUnit electricSupplyKilovoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ElectricPotential, QuantityPrefixEnum.kilo, "kV", electricSupplyVoltage, 1000.0);
+            CapacityUnit electricSupplyKilovoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.V, QuantityPrefixEnum.kilo, "kV", electricSupplyVoltage, 1000.0);
             AddEntity(electricSupplyKilovoltage);
 
             BaseNode node_electricSupplyVoltage = new BaseNode(electricSupplyVoltage);
@@ -289,22 +289,22 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             //electric Power
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKiloWatt");
-            CapacityUnit electricSupplyKiloWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Power, QuantityPrefixEnum.kilo, "kW", null, 1.0);
+            CapacityUnit electricSupplyKiloWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.W, QuantityPrefixEnum.kilo, "kW", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyKiloWatt);
             AddEntity(electricSupplyKiloWatt);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeWatt");
             // The power units use kW as their base, so W has factor 0.001: 2500 W × 0.001 = 2.5
             // kW. 3 MW × 1000 = 3000 kW.
-            CapacityUnit electricSupplyWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Power, QuantityPrefixEnum.None, "W", electricSupplyKiloWatt, 0.001);
+            CapacityUnit electricSupplyWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.W, QuantityPrefixEnum.none, "W", electricSupplyKiloWatt, 0.001);
             AddEntity(electricSupplyWatt);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeMegaWatt");
-            CapacityUnit electricSupplyMegaWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Power, QuantityPrefixEnum.Mega, "MW", electricSupplyKiloWatt, 1000.0);
+            CapacityUnit electricSupplyMegaWatt = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.W, QuantityPrefixEnum.mega, "MW", electricSupplyKiloWatt, 1000.0);
             AddEntity(electricSupplyMegaWatt);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKiloWattHour");
-            WorkUnit electricSupplyKiloWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.kilo, "kWh", null, 1.0);
+            WorkUnit electricSupplyKiloWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.kilo, "kWh", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyKiloWattHour);
             // WorkBaseUnit is set here and then again, to the same unit, below.
             electricSupplyKiloWatt.WorkBaseUnit = electricSupplyKiloWattHour;
@@ -313,11 +313,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeWattHour");
             // Like the power units, the work units use kWh as their base: 1500 Wh × 0.001 = 1.5
             // kWh.
-            WorkUnit electricSupplyWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.None, "Wh", electricSupplyKiloWattHour, 0.001);
+            WorkUnit electricSupplyWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.none, "Wh", electricSupplyKiloWattHour, 0.001);
             AddEntity(electricSupplyWattHour);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeMegaWattHour");
-            WorkUnit electricSupplyMegaWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.Mega, "MWh", electricSupplyKiloWattHour, 1000.0);
+            WorkUnit electricSupplyMegaWattHour = new WorkUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.mega, "MWh", electricSupplyKiloWattHour, 1000.0);
             AddEntity(electricSupplyMegaWattHour);
 
             electricSupplyKiloWattHour.CapacityUnitProp = electricSupplyKiloWatt;
@@ -342,12 +342,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             //electric apparent power
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeVoltageAmpere");
-            CapacityUnit electricSupplyVoltageAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ApparentPower, QuantityPrefixEnum.None, "VA", null, 1.0);
+            CapacityUnit electricSupplyVoltageAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.VA, QuantityPrefixEnum.none, "VA", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyVoltageAmpere);
             AddEntity(electricSupplyVoltageAmpere);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKiloVoltageAmpere");
-            CapacityUnit electricSupplyKiloVoltageAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ApparentPower, QuantityPrefixEnum.kilo, "kVA", electricSupplyVoltageAmpere, 1000.0);
+            CapacityUnit electricSupplyKiloVoltageAmpere = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.VA, QuantityPrefixEnum.kilo, "kVA", electricSupplyVoltageAmpere, 1000.0);
             AddEntity(electricSupplyKiloVoltageAmpere);
 
             BaseNode node_electricSupplyVoltageAmpere = new BaseNode(electricSupplyVoltageAmpere);
@@ -358,18 +358,18 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeVoltageAmpereReaktiv");
             // Reactive power is created with the same StandardUnitEnum value as apparent power;
             // only the symbol differs.
-            CapacityUnit electricSupplyVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ApparentPower, QuantityPrefixEnum.None, "var", null, 1.0);
+            CapacityUnit electricSupplyVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.VA, QuantityPrefixEnum.none, "var", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyVoltageAmpereReaktiv);
             AddEntity(electricSupplyVoltageAmpereReaktiv);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeKiloVoltageAmpereReaktiv");
-            CapacityUnit electricSupplyKiloVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ApparentPower, QuantityPrefixEnum.kilo, "kvar", electricSupplyVoltageAmpereReaktiv, 1000.0);
+            CapacityUnit electricSupplyKiloVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.VA, QuantityPrefixEnum.kilo, "kvar", electricSupplyVoltageAmpereReaktiv, 1000.0);
             AddEntity(electricSupplyKiloVoltageAmpereReaktiv);
             
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeMegaVoltageAmpereReaktiv");
             // Mvar refers directly to var, not to kvar, so its factor is 1,000,000: 2 Mvar =
             // 2,000,000 var.
-            CapacityUnit electricSupplyMegaVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.ApparentPower, QuantityPrefixEnum.Mega, "Mvar", electricSupplyVoltageAmpereReaktiv, 1000000);
+            CapacityUnit electricSupplyMegaVoltageAmpereReaktiv = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.VA, QuantityPrefixEnum.mega, "Mvar", electricSupplyVoltageAmpereReaktiv, 1000000);
             AddEntity(electricSupplyMegaVoltageAmpereReaktiv);
 
             BaseNode node_electricSupplyVoltageAmpereReaktiv = new BaseNode(electricSupplyVoltageAmpereReaktiv);
@@ -381,27 +381,27 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreePowerFactor");
             // The dimensionless quantities have no derived units and each becomes a leaf directly
             // under the medium. The power factor and cos phi have an empty symbol.
-            CapacityUnit electricSupplyPowerFactor = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Dimensionless, QuantityPrefixEnum.None, "", null, 1.0);
+            CapacityUnit electricSupplyPowerFactor = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Unitless, QuantityPrefixEnum.none, "", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyPowerFactor);
             AddEntity(electricSupplyPowerFactor);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeCosPhi");
-             CapacityUnit electricSupplyCosPhi = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Dimensionless, QuantityPrefixEnum.None, "", null, 1.0);
+             CapacityUnit electricSupplyCosPhi = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Unitless, QuantityPrefixEnum.none, "", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyCosPhi);
             AddEntity(electricSupplyCosPhi);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeTotalHarmonicDistortion");
-             CapacityUnit electricSupplyTotalHarmonicDistortion = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Dimensionless, QuantityPrefixEnum.None, "%", null, 1.0);
+             CapacityUnit electricSupplyTotalHarmonicDistortion = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Unitless, QuantityPrefixEnum.none, "%", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyTotalHarmonicDistortion);
             AddEntity(electricSupplyTotalHarmonicDistortion);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeTotalHarmonicsVoltage");
-            CapacityUnit electricSupplyTotalHarmonicsVoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Dimensionless, QuantityPrefixEnum.None, "%", null, 1.0);
+            CapacityUnit electricSupplyTotalHarmonicsVoltage = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Unitless, QuantityPrefixEnum.none, "%", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyTotalHarmonicsVoltage);
             AddEntity(electricSupplyTotalHarmonicsVoltage);
 
             electricSupplyText = new ResourceText("ProjectDefaultMediumTreeTotalHarmonicCurrents");
-            CapacityUnit electricSupplyTotalHarmonicCurrents = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Dimensionless, QuantityPrefixEnum.None, "A", null, 1.0);
+            CapacityUnit electricSupplyTotalHarmonicCurrents = new CapacityUnit(electricSupplyText.GetText(culture), electricSupplyText.GetText(culture), StandardUnitEnum.Unitless, QuantityPrefixEnum.none, "A", null, 1.0);
             electricSupply.AddBaseUnit(electricSupplyTotalHarmonicCurrents);
             AddEntity(electricSupplyTotalHarmonicCurrents);
 
@@ -433,13 +433,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             fluid_GasesText = new ResourceText("ProjectDefaultMediumTreeVolumeLiter");
             WorkUnit fluidGasVolumeLiter = new WorkUnit(fluid_GasesText.GetText(culture), 
-                fluid_GasesText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "l", null, 1.0);
+                fluid_GasesText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "l", null, 1.0);
             fluidGases.AddBaseUnit(fluidGasVolumeLiter);
             AddEntity(fluidGasVolumeLiter);
 
             fluid_GasesText = new ResourceText("ProjectDefaultMediumTreeVolumeLiterPerHour");
             CapacityUnit fluidGasVolumeLiterPerHour = new CapacityUnit(fluid_GasesText.GetText(culture), 
-                fluid_GasesText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "l/h", null, 1.0);
+                fluid_GasesText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "l/h", null, 1.0);
             // Volume flow units carry a factor of 3600 but have no derived units. Liter and cubic
             // meter are both independent base units, with no factor between them.
             fluidGasVolumeLiterPerHour.FactorToWorkUnit = 3600;
@@ -449,13 +449,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             fluid_GasesText = new ResourceText("ProjectDefaultMediumTreeVolumeCubicMeter");
             WorkUnit fluidGasVolumeCubicMeter = new WorkUnit(fluid_GasesText.GetText(culture), 
-                fluid_GasesText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "m³", null, 1.0);
+                fluid_GasesText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "m³", null, 1.0);
             fluidGases.AddBaseUnit(fluidGasVolumeCubicMeter);
             AddEntity(fluidGasVolumeCubicMeter);
 
             fluid_GasesText = new ResourceText("ProjectDefaultMediumTreeVolumeCubicMeterPerHour");
             CapacityUnit fluidGasVolumeCubicMeterPerHour = new CapacityUnit(fluid_GasesText.GetText(culture), 
-                fluid_GasesText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "m³/h", null, 1.0);
+                fluid_GasesText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "m³/h", null, 1.0);
             fluidGasVolumeCubicMeterPerHour.FactorToWorkUnit = 3600;
             fluidGases.AddBaseUnit(fluidGasVolumeCubicMeterPerHour);
             AddEntity(fluidGasVolumeCubicMeterPerHour);
@@ -493,7 +493,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             solidText = new ResourceText("ProjectDefaultMediumTreeKiloGram");
             WorkUnit fluidMaterialMass = new WorkUnit(
-                solidText.GetText(culture), solidText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "kg", null, 1.0);
+                solidText.GetText(culture), solidText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "kg", null, 1.0);
             // Here the unit is registered as an entity before it is added to the medium, the
             // reverse of the electricity section.
             AddEntity(fluidMaterialMass);
@@ -501,12 +501,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             solidText = new ResourceText("ProjectDefaultMediumTreeTonne");
             WorkUnit fluidMaterialMassTon = new WorkUnit(
-                solidText.GetText(culture), solidText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "t", fluidMaterialMass, 1000.0);
+                solidText.GetText(culture), solidText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "t", fluidMaterialMass, 1000.0);
             AddEntity(fluidMaterialMassTon);
             
             solidText = new ResourceText("ProjectDefaultMediumTreeKiloGramPerHout");
             CapacityUnit fluidMaterialMassPerHour = new CapacityUnit(solidText.GetText(culture), 
-                solidText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "kg/h", null, 1.0);
+                solidText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "kg/h", null, 1.0);
             // The kg/h unit is the only capacity unit in this medium and holds the 3600 factor to
             // its work unit.
             AddEntity(fluidMaterialMassPerHour);
@@ -514,7 +514,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             solidText = new ResourceText("ProjectDefaultMediumTreeTonnePerHour");
             CapacityUnit fluidMaterialMassTonPerHour = new CapacityUnit(solidText.GetText(culture), 
-                solidText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "t/h", fluidMaterialMassPerHour, 1000.0);
+                solidText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "t/h", fluidMaterialMassPerHour, 1000.0);
             AddEntity(fluidMaterialMassTonPerHour);
   
             fluidMaterialMass.CapacityUnitProp = fluidMaterialMassPerHour;
@@ -540,13 +540,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // Temperature units have no work unit. K is derived from °C with factor 1.0, so a
             // difference of 5 K maps to 5.
             CapacityUnit heatDegCentigrade = new CapacityUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "°C", null, 1.0);
+                heatText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "°C", null, 1.0);
             heat.AddBaseUnit(heatDegCentigrade);
             AddEntity(heatDegCentigrade);
 
             heatText = new ResourceText("ProjectDefaultMediumTreeTemperatureDifference");
             CapacityUnit heatDegKelvin = new CapacityUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.None, QuantityPrefixEnum.None, "K", heatDegCentigrade, 1.0);
+                heatText.GetText(culture), StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "K", heatDegCentigrade, 1.0);
             AddEntity(heatDegKelvin);
 
 
@@ -554,18 +554,18 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // In heat, W is the base unit and kW is derived from it (factor 1000), the reverse of
             // electricity, where kW is the base.
             CapacityUnit heatWatt = new CapacityUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Power, QuantityPrefixEnum.None, "W", null, 1.0);
+                heatText.GetText(culture), StandardUnitEnum.W, QuantityPrefixEnum.none, "W", null, 1.0);
             heat.AddBaseUnit(heatWatt);
             AddEntity(heatWatt);
 
             heatText = new ResourceText("ProjectDefaultMediumTreeKiloWattHeat");
             CapacityUnit heatKiloWatt = new CapacityUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Power, QuantityPrefixEnum.kilo, "kW", heatWatt, 1000.0);
+                heatText.GetText(culture), StandardUnitEnum.W, QuantityPrefixEnum.kilo, "kW", heatWatt, 1000.0);
             AddEntity(heatKiloWatt);
 
             heatText = new ResourceText("ProjectDefaultMediumTreeWattHourHeat");
             WorkUnit heatWattHour = new WorkUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.None, "Wh", null, 1.0);
+                heatText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.none, "Wh", null, 1.0);
             heat.AddBaseUnit(heatWattHour);
             // CapacityUnitProp is set here and then again, to the same unit, below.
             heatWattHour.CapacityUnitProp = heatWatt;
@@ -573,19 +573,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             heatText = new ResourceText("ProjectDefaultMediumTreeKiloWattHourHeat");
             WorkUnit heatKiloWattHour = new WorkUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.kilo, "kWh", heatWattHour, 1000.0);
+                heatText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.kilo, "kWh", heatWattHour, 1000.0);
             // All heat energy units refer to Wh: 3 kWh × 1000 = 3000 Wh, and 2 MWh × 1,000,000 =
             // 2,000,000 Wh.
             AddEntity(heatKiloWattHour);
 
             heatText = new ResourceText("ProjectDefaultMediumTreeMegaWattHourHeat");
             WorkUnit heatMegaWattHour = new WorkUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.kilo, "MWh", heatWattHour, 1000000.0);
+                heatText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.kilo, "MWh", heatWattHour, 1000000.0);
             AddEntity(heatMegaWattHour);
 
             heatText = new ResourceText("ProjectDefaultMediumTreeKiloWattYearHeat");
             WorkUnit heatKiloWattYear = new WorkUnit(heatText.GetText(culture), 
-                heatText.GetText(culture), StandardUnitEnum.Work, QuantityPrefixEnum.kilo, "kWY", heatWattHour, 8760000.0);
+                heatText.GetText(culture), StandardUnitEnum.Wh, QuantityPrefixEnum.kilo, "kWY", heatWattHour, 8760000.0);
             AddEntity(heatKiloWattYear);
 
             heatWattHour.CapacityUnitProp = heatWatt;
@@ -614,7 +614,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // The tariff tree starts empty, with only the root data wrapping this project.
             TariffTree tree = TreeModelFactory.CreateTreeModel(
-                TreeTypeEnum.EnergyManagementTariffs, ProductType, ProjectTypeEnum.Offline, new TariffTree.RootData(this)) as TariffTree;
+                TreeTypeEnum.Tariff, ProductType, ProjectTypeEnum.UserProject, new TariffTree.RootData(this)) as TariffTree;
 
             return tree;
         }
@@ -624,7 +624,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // The cost-centre tree is rooted at CostcenterRootElement and starts with no nodes
             // added here.
             CostcenterTree tree = TreeModelFactory.CreateTreeModel(
-                TreeTypeEnum.EnergyManagementCostcenters, ProductType, ProjectTypeEnum.Offline, this.CostcenterRootElement) as CostcenterTree;
+                TreeTypeEnum.Costcenter, ProductType, ProjectTypeEnum.UserProject, this.CostcenterRootElement) as CostcenterTree;
 
             return tree;
         }

@@ -1471,7 +1471,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object oldVal = UserVersion;
 				userVersion = value;
                 Modified = true;
-				FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_USERVERSION.ToString(), oldVal, value);
+				FirePropertyChangeEvent(EntityPropertyEnum.UserVersion.ToString(), oldVal, value);
 			}
 		}
 
@@ -1491,7 +1491,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				// Modified.
 				object oldVal = Version;
 				version = value;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_VERSION.ToString(), oldVal, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Version.ToString(), oldVal, value);
 			}
 		}
 
@@ -1512,7 +1512,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object tmpOldValue = storagePath;
                 this.storagePath = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_STORAGE_PATH.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.StoragePath.ToString(),
                     tmpOldValue, value);
             }
         }
@@ -1534,7 +1534,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object tmpOldValue = storageName;
                 this.storageName = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_STORAGE_NAME.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.StorageName.ToString(),
                     tmpOldValue, value);
             }
         }

@@ -276,7 +276,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 String extension = string.Empty;
                 switch (_product)
                 {
-                    case ProductTypeEnum.SENTRON_POWERCONFIG:
+                    case ProductTypeEnum.SPConfig:
                         extension = (persistenceSectionHandler != null ? persistenceSectionHandler.ProjectExtensionSentronPowerconfig : "");
                         break;
                     case ProductTypeEnum.SIMATIC:

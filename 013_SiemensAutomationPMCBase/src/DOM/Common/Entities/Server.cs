@@ -198,7 +198,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 String oldip = ipAddress;
                 ipAddress = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.IPAdress.ToString(), oldip, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.IPAddress.ToString(), oldip, value);
             }
         }
 

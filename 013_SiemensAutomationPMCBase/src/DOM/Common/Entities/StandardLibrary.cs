@@ -28,7 +28,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         public StandardLibrary(ProductTypeEnum inType, string projectName, string projectDescription, string projectStoragePath)
             : base(inType, projectName, projectDescription, projectStoragePath)
         {
-            this.projectType = ProjectTypeEnum.StandardLibrary;
+            this.projectType = ProjectTypeEnum.StandartLibraryProject;
             this.type = ObjectLibraryEnum.Standard;
             // The standard library is always read-only and builds its own tree director over
             // itself.
@@ -56,32 +56,32 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             // Every tree is created for the StandardLibrary project type regardless of this
             // instance's product type.
-            EDTTree edtTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDTTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as EDTTree;
+            EDTTree edtTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as EDTTree;
             // Lost-and-found folders are removed from the EDT and hardware trees, which the
             // standard library does not use.
             edtTree.RemoveLostAndFoundFolder();
 
-            HardwareTree hardwareTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HardwareTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as HardwareTree;
+            HardwareTree hardwareTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as HardwareTree;
             hardwareTree.RemoveLostAndFoundFolder();
 
-            TaskTree taskTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.TaskTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as TaskTree;
+            TaskTree taskTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Task, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as TaskTree;
 
-            MediumTree mediumTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.MediumTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as MediumTree;
+            MediumTree mediumTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Medium, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as MediumTree;
 
-            TariffTree tariffTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.TariffTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as TariffTree;
+            TariffTree tariffTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Tariff, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as TariffTree;
 
             LocalizedFolder fixedUserRoot = new LocalizedFolder("UserManagementTree",
                 "");
             // This folder is given the project reference but is not added to any tree.
             fixedUserRoot.UpdateProjectRef(this);
 
-            UserManagementTree userTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.UserManagementTree, ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as UserManagementTree;  
+            UserManagementTree userTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.UserManagement, ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as UserManagementTree;  
             
             ResourceText adminText = new ResourceText("StandardLibraryUser");
             // The built-in user is named from a resource text in the current culture and placed in
@@ -99,8 +99,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             MessageSystemTree messageSystemTree = new MessageSystemTree(this,MessageCategories);
             
             
-            CostcenterTree costcenterTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.CostcenterTree, this.ProductType,
-                ProjectTypeEnum.StandardLibrary, this) as CostcenterTree;
+            CostcenterTree costcenterTree = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Costcenter, this.ProductType,
+                ProjectTypeEnum.StandartLibraryProject, this) as CostcenterTree;
 
             
             // The order of this list is the order in which the trees are returned to the caller.
@@ -127,7 +127,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         public UserManagementTree UserManagementTree
         {
             // Returns null when the director holds no user management tree.
-            get { return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.UserManagementTree) as UserManagementTree; }
+            get { return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.UserManagement) as UserManagementTree; }
         }
 
     }

@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         [MakesTheObjectDirty]
 		[CloneBehaviour(CloneBehaviourEnum.Deep)]
 		[ShouldFireProperyChanged]
-		private SwitchingDeviceAssemblyTechniqueEnum assemblyTechnique				= SwitchingDeviceAssemblyTechniqueEnum.fixedMounting;
+		private SwitchingDeviceAssemblyTechniqueEnum assemblyTechnique				= SwitchingDeviceAssemblyTechniqueEnum.Fixed;
 
         [MakesTheObjectDirty]
 		[ShouldFireProperyChanged]
@@ -108,7 +108,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         [MakesTheObjectDirty]
 		[ShouldFireProperyChanged]
 		[CloneBehaviour(CloneBehaviourEnum.Deep)]
-		private FuzzyBoolEnum motorDrive = FuzzyBoolEnum.dontKnow;
+		private FuzzyBoolEnum motorDrive = FuzzyBoolEnum.Unknown;
 
         [CloneBehaviour(CloneBehaviourEnum.Deep)]
 		[MakesTheObjectDirty]
@@ -310,7 +310,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 Modified            = true;
                 // This event uses the name from EntityPropertyEnum, while the later setters use
                 // string literals. Listeners must match whichever name each property raises.
-                FirePropertyChangeEvent(EntityPropertyEnum.wiringType.ToString(), backupVal, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.WiringType.ToString(), backupVal, value);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 object backupVal         = switchingDeviceType;
                 switchingDeviceType      = value;
                 Modified            = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.switchingDeviceType.ToString(), backupVal, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.SwitchingDeviceType.ToString(), backupVal, value);
             }
         }
         
@@ -335,7 +335,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // With no switching-device configuration, this reports none instead of throwing,
                 // so callers can always read it.
-                return SwitchingDeviceConfig == null ? SwitchingDeviceTypeEnum.none :
+                return SwitchingDeviceConfig == null ? SwitchingDeviceTypeEnum.Undefined :
                     SwitchingDeviceConfig.SupportedSwitchingDeviceTypes;
             }
         }
@@ -351,7 +351,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 object backupVal         = assemblyTechnique;
                 assemblyTechnique        = value;
                 Modified            = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.assemblyTechnique.ToString(), backupVal, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.AssemblyTechnique.ToString(), backupVal, value);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // With no switching-device configuration, this falls back to none, the same way as
                 // SupportedSwitchingDeviceTypes.
-                return SwitchingDeviceConfig == null ? SwitchingDeviceAssemblyTechniqueEnum.none :
+                return SwitchingDeviceConfig == null ? SwitchingDeviceAssemblyTechniqueEnum.Undefined :
                     SwitchingDeviceConfig.SupportedAssemblyTechniques;
             }
         }
@@ -1561,7 +1561,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         private static bool CheckAssemblyTechniqueMustBeValid(object entity)
         {
             SwitchingDevice e = entity as SwitchingDevice;
-            return (e.AssemblyTechnique != SwitchingDeviceAssemblyTechniqueEnum.none);
+            return (e.AssemblyTechnique != SwitchingDeviceAssemblyTechniqueEnum.Undefined);
 
         }
         /// <summary>
@@ -1574,7 +1574,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // A non-SwitchingDevice argument makes e null, and the next line then throws. The rule
             // is only meant to be run on instances of this class.
             SwitchingDevice e = entity as SwitchingDevice;
-            return (e.SwitchingDeviceType != SwitchingDeviceTypeEnum.none);
+            return (e.SwitchingDeviceType != SwitchingDeviceTypeEnum.Undefined);
             
         }
         #region abstracts

@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// </summary>
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] protected double factorToBaseUnit = 1.0;
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] private string designation = String.Empty;
-        [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] protected UnitTypeEnum type = UnitTypeEnum.Unknown;
+        [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] protected UnitTypeEnum type = UnitTypeEnum.Undefined;
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] private StandardUnitEnum standardUnit;
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] private QuantityPrefixEnum standardUnitPrefix;
        
@@ -84,7 +84,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // With no designation given, the standard unit name is used, except for Free and
                 // Unknown, which keep the empty designation.
-                if (!(standardUnit == StandardUnitEnum.Free || standardUnit == StandardUnitEnum.Unknown))
+                if (!(standardUnit == StandardUnitEnum.Undefined || standardUnit == StandardUnitEnum.Undefined))
                 {
                     this.designation = standardUnit.ToString();
                 }

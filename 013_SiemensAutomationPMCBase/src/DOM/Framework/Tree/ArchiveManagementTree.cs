@@ -26,7 +26,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         {
             ArchiveConfigManager archiveConfigManager = rootData as ArchiveConfigManager;
 
-            type = TreeTypeEnum.ArchiveManagementTree;
+            type = TreeTypeEnum.ArchiveManagement;
             LocalizedFolder lf = new LocalizedFolder("ArchiveLogFolder", "");
             // The folder gets an ID from the manager's generator so it can be looked up by data ID
             // like the other nodes.

@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 
         public CostcenterTree(ConfigurableElement root) : base(root)
         {
-            this.type = TreeTypeEnum.TypeCosterRootTree;
+            this.type = TreeTypeEnum.Costcenter;
         }
 
         private bool IsSaOverAllowedMediumLink(BaseNode parent, BaseNode child)

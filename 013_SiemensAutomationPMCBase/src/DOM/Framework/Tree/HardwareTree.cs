@@ -16,7 +16,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
     public HardwareTree(BaseNode rootNode)
       : base(rootNode) 
     {
-      type = TreeTypeEnum.Hardware;
+      type = TreeTypeEnum.HW;
       
       lostAndFoundFolderNode = new LostAndFoundFolderNode();
       lostAndFoundFolderNode.Data.UpdateProjectRef(rootNode.Data.Project);

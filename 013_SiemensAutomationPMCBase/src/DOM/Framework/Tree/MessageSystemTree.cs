@@ -15,7 +15,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         public MessageSystemTree(ConfigurableElement rootData)
             : base(rootData)
         {
-            this.type = TreeTypeEnum.MessageConfigTree;
+            this.type = TreeTypeEnum.MessageSystemTree;
         }
 
         public MessageSystemTree(ConfigurableElement root, MessageCategories messageCategories)

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         {
             // The tree type is set in the constructor every other constructor chains to, so it is
             // always PROJECTION_TREE.
-            this.type = Datatypes.Enums.Tree.TreeTypeEnum.PROJECTION_TREE;
+            this.type = Datatypes.Enums.Tree.TreeTypeEnum.Projection;
         }
 
         /// <summary>

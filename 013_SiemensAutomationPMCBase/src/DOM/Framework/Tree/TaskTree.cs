@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 
         public TaskTree(BaseNode rootNode) : base(rootNode)
         {
-            this.type = TreeTypeEnum.TaskTree;
+            this.type = TreeTypeEnum.Task;
         }
 
         public TaskTree(ConfigurableElement rootData) : this(new BaseNode(rootData))

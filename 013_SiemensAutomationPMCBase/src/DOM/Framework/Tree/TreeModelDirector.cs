@@ -139,7 +139,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 
         public MessageSystemTree MessageSystemTree
         {
-            get { return GetTreeModel (TreeTypeEnum.MessageSystem) as MessageSystemTree; }
+            get { return GetTreeModel (TreeTypeEnum.MessageSystemTree) as MessageSystemTree; }
         }
 
 

@@ -48,12 +48,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         /// These overloads assume GOOD quality and a timestamp of DateTime.UtcNow.
         /// </summary>
         public DeviceState( int deviceID, int stateID, string text, bool value, CultureInfo ci )
-            : this( deviceID, stateID, text, value, ci, DateTime.UtcNow, QualityEnum.GOOD)
+            : this( deviceID, stateID, text, value, ci, DateTime.UtcNow, QualityEnum.Valid)
         {
         }
 
         public DeviceState( int deviceID, string text, bool value, CultureInfo ci)
-            : this( deviceID, 0, text, value, ci, DateTime.UtcNow, QualityEnum.GOOD)
+            : this( deviceID, 0, text, value, ci, DateTime.UtcNow, QualityEnum.Valid)
         {
         }
 

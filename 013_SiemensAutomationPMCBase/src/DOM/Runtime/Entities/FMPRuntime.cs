@@ -270,7 +270,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     resultList.Add(new MedianMeasurement(
                         this.ID,
                         ts,
-                        QualityEnum.SUBSTITUTE, // Set type to substitute
+                        QualityEnum.SubstitueValue, // Set type to substitute
                         subValue, subValue, subValue,
                         e)
                         );
@@ -281,7 +281,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     resultList.Add(new MedianMeasurement(
                         this.formulaMPConfig.ID,
                         ts,
-                        QualityEnum.GOOD,
+                        QualityEnum.Valid,
                         mean, min, max, e
                         )
                         );
@@ -303,9 +303,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 case SubstituteValueTypeEnum.DISABLED:
                     return formulaMPConfig.SubstituteValueFixed;
-                case SubstituteValueTypeEnum.FIXED:
+                case SubstituteValueTypeEnum.SubstitueValue:
                     return formulaMPConfig.SubstituteValueFixed;
-                case SubstituteValueTypeEnum.LAST:
+                case SubstituteValueTypeEnum.LastValidValue:
                     break;
                 default:
                     return formulaMPConfig.SubstituteValueFixed;

@@ -569,38 +569,38 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.LowerWarning:
                                 {
                                     //remove lower alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 }
                             case LimitStateEnum.OK:
                                 {
                                     //remove lower alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 } 
                             case LimitStateEnum.UpperWarning:
                                 {
                                     //remove lower alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     break;
                                 }
                             case LimitStateEnum.UpperAlarm:
                                 {
                                     //remove lower alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
 
                                     //upper alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 } 
                         }
@@ -611,31 +611,31 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.LowerAlarm:
                                 {
                                     //lower alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 }
                             case LimitStateEnum.OK:
                                 {
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 } 
                             case LimitStateEnum.UpperWarning:
                                 {
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     break;
                                 } 
                             case LimitStateEnum.UpperAlarm:
                                 {
                                     //remove lower warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     //upper alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 } 
                         }
@@ -646,32 +646,32 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.LowerAlarm:
                                 {
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
 
                                     //lower alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 }
                             case LimitStateEnum.LowerWarning:
                                 {
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     break;
                                 } 
                             case LimitStateEnum.UpperWarning:
                                 {
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
 
                                     break;
                                 } 
                             case LimitStateEnum.UpperAlarm:
                                 {
                                     //upper warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
 
                                     //upper alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
 
                                     break;
                                 }
@@ -683,25 +683,25 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.LowerAlarm:
                                 {
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     //lower alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 }
                             case LimitStateEnum.LowerWarning:
                                 {
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     break;
                                 } 
                             case LimitStateEnum.OK:
                                 {
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 } 
                             case LimitStateEnum.UpperWarning:
@@ -712,7 +712,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.UpperAlarm:
                                 {
                                     //upper alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 }
                         }
@@ -729,37 +729,37 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             case LimitStateEnum.LowerAlarm:
                                 {
                                     //remove upper alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     //lower alarm limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(alarmValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerAlarmLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(alarmValue));
                                     break;
                                 }
                             case LimitStateEnum.LowerWarning:
                                 {
                                     //remove upper alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //lower warning limit exceeded
-                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Good, CreateLimitPlaceholderDict(warningValue));
+                                    runtimeMessageProvider.SendNewMessageByProviderID(LowerWarningLimitMessageID, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, CreateLimitPlaceholderDict(warningValue));
                                     break;
                                 } 
                             case LimitStateEnum.OK:
                                 {
                                     //remove upper alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     //remove upper warning
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperWarningLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 } 
                             case LimitStateEnum.UpperWarning:
                                 {
                                     //remove upper alarm
-                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Good, null);
+                                    runtimeMessageProvider.SendNewMessageByProviderID(UpperAlarmLimitMessageID, MessageStateTypeEnum.MsgGood, DateTime.UtcNow, QualityEnum.Valid, null);
                                     break;
                                 } 
                         }
@@ -1010,7 +1010,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 // the old timer until it has been deactivated.
                 if (timerRasterMedians == null)
                 {
-                    timerRasterMedians = RasterTimer.CreateTimer(manualMeasuringPoint.Medium.RasterValue, MeasurementTypeEnum.RasterMedian);
+                    timerRasterMedians = RasterTimer.CreateTimer(manualMeasuringPoint.Medium.RasterValue, MeasurementTypeEnum.MedianRaster);
                     timerRasterMedians.TimerEvent += new RasterTimer.RasterTimerEventHandler(GenerateRasterMedianMeasurement);
                     timerRasterMedians.Start();
                 }  
@@ -1065,8 +1065,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 // The placeholder has values of 0. It is what gets raised when no update is
                 // pending or too few readings exist.
-                medianRaster = new MedianMeasurement(ID, args.EventTime, QualityEnum.Good, rasterMedian, minValue, maxValue,
-                    MeasurementTypeEnum.RasterMedian);
+                medianRaster = new MedianMeasurement(ID, args.EventTime, QualityEnum.Valid, rasterMedian, minValue, maxValue,
+                    MeasurementTypeEnum.MedianRaster);
 
                 // UpdateNeeded starts true and is only cleared here, so in the shown code the
                 // archive recalculation runs on the first tick only.
@@ -1119,7 +1119,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             DateTime rasterStartTime = DateTime.UtcNow;
             // Every minute in the span is enumerated, and only the raster-aligned minutes are
             // kept. Each one gets the same constant average.
-            IList<DateTime> startProdTimes = PeriodicalHelpers.FindAllPointsInTime(startTime, startTime, ToEndTime, PeriodTypeEnum.EveryMinute);
+            IList<DateTime> startProdTimes = PeriodicalHelpers.FindAllPointsInTime(startTime, startTime, ToEndTime, PeriodTypeEnum.RunMinutely);
             IList<MedianMeasurement> rasterMedianMeasurements = new List<MedianMeasurement>();
             foreach (DateTime t in startProdTimes)
             {
@@ -1129,7 +1129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     // whole minute.
                     rasterStartTime = t.AddMilliseconds(-t.Millisecond);
                     rasterStartTime = rasterStartTime.AddSeconds(-rasterStartTime.Second);
-                    rasterMedianMeasurements.Add(new MedianMeasurement(ID, rasterStartTime, QualityEnum.Good, rasterMedian, minValue, maxValue, MeasurementTypeEnum.RasterMedian));
+                    rasterMedianMeasurements.Add(new MedianMeasurement(ID, rasterStartTime, QualityEnum.Valid, rasterMedian, minValue, maxValue, MeasurementTypeEnum.MedianRaster));
                 }
             }
             foreach (MedianMeasurement medianMeasurement in rasterMedianMeasurements)

@@ -117,7 +117,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
 
                 this.currentValueMeasuringPoints.Clear();
                 this.usedMeasuringPoints.Clear();
@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
 
                 this.currentValueMeasuringPoints.Clear();
                 this.usedMeasuringPoints.Clear();
@@ -161,7 +161,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 // this object.
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
 
             usedMeasuringPoints.Clear();
@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 0,
                 0,
                 0,
-                MeasurementTypeEnum.RasterMedian);
+                MeasurementTypeEnum.MedianRaster);
         }
        
         #region VirtualMeasuringPoint Management
@@ -276,7 +276,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 if (this.haveListenersForRaster)
                 {
-                    this.ActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                    this.ActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
                 }
 
                 // Limit checks need the matching input stream even when nobody listens to this
@@ -339,7 +339,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 case Datatypes.Enums.MeasurementTypeEnum.RuntimeMedian:
                     return medianRuntime;
-                case Datatypes.Enums.MeasurementTypeEnum.RasterMedian:
+                case Datatypes.Enums.MeasurementTypeEnum.MedianRaster:
                     return medianRaster;
                 default:
                     throw new System.ArgumentException("Invalid measurement type!");
@@ -354,7 +354,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         {
             switch (virtualMeasuringPoint.SubstituteValueType)
             {
-                case SubstituteValueTypeEnum.Fixed:
+                case SubstituteValueTypeEnum.SubstitueValue:
                     return virtualMeasuringPoint.SubstituteValueFixed;
                 case SubstituteValueTypeEnum.LastValid:
                     // Supporting last valid value does no longer make positive sense
@@ -389,7 +389,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     return;
                 }
 
-                if (forType == MeasurementTypeEnum.RasterMedian && registrationActiveForRaster == true)
+                if (forType == MeasurementTypeEnum.MedianRaster && registrationActiveForRaster == true)
                 {
                     return;
                 }
@@ -421,7 +421,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             registrationActiveForMedian = true;
                         }
                         break;
-                    case MeasurementTypeEnum.RasterMedian:
+                    case MeasurementTypeEnum.MedianRaster:
                         foreach (int usedRuntimeMPID in usedMeasuringPoints)
                         {
                             mp = rtProject.GetMeasuringPointRuntime(usedRuntimeMPID);
@@ -451,7 +451,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     return;
                 }
 
-                if (forType == MeasurementTypeEnum.RasterMedian && registrationActiveForRaster == false)
+                if (forType == MeasurementTypeEnum.MedianRaster && registrationActiveForRaster == false)
                 {
                     return;
                 }
@@ -480,7 +480,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                                 registrationActiveForMedian = false;
                                 break;
-                            case MeasurementTypeEnum.RasterMedian:
+                            case MeasurementTypeEnum.MedianRaster:
                                 mp.RasterMedianMeasurementChanged -= this.OnRasterMedianMeasurementChanged;
 
                                 registrationActiveForRaster = false;
@@ -586,7 +586,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     if (this._RasterMedianMeasurementChanged.GetInvocationList().Length > 0)
                     {
                         this.haveListenersForRaster = true;
-                        this.ActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                        this.ActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
                     }
                 }
             }
@@ -602,7 +602,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                         this.haveListenersForRaster = false;
                         // Raster medians are never limit-checked, so the last listener leaving
                         // always unsubscribes.
-                        this.DeActivateMPRegistrations(MeasurementTypeEnum.RasterMedian);
+                        this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
                     }
                 }
             }
@@ -651,7 +651,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             DateTime timestamp = enumerator.Current.Timestamp;
             // The result starts as Good and drops to the worst input quality. One Bad input makes
             // the result Bad even when the formula succeeds.
-            QualityEnum quality = QualityEnum.Good;
+            QualityEnum quality = QualityEnum.Valid;
             double[] doubleVars = new double[usedMeasuringPoints.Count];
 
             foreach (Measurement measurement in vars)
@@ -699,7 +699,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
             DateTime timestamp = firstMeasurement.Timestamp;
             MeasurementTypeEnum type = firstMeasurement.MeasurementType;
-            QualityEnum quality = QualityEnum.Good;
+            QualityEnum quality = QualityEnum.Valid;
 
             double[] doubleVarsMean = new double[usedMeasuringPoints.Count];
             double[] doubleVarsMin = new double[usedMeasuringPoints.Count];
@@ -891,7 +891,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 (int)lte,
                 mste,
                 System.DateTime.UtcNow,
-                QualityEnum.Good,
+                QualityEnum.Valid,
                 CreateLimitPlaceholderDict(limit, value));
         }
 
@@ -959,7 +959,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         {
             // Work is computed from raster medians queried exclusively, scaled by the medium's
             // raster value.
-            MedianMeasurement[] values = this.archive.GetMeasurements(this.ID, MeasurementTypeEnum.RasterMedian, range, true);
+            MedianMeasurement[] values = this.archive.GetMeasurements(this.ID, MeasurementTypeEnum.MedianRaster, range, true);
             double work = FMPRuntime.GetWorkFlat(values, range, this.Medium.RasterValue);
             return work;
         }

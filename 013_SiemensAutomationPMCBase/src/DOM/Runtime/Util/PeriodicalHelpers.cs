@@ -94,24 +94,24 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Util
             // has cases that FindNextPointInTime does not handle: Once, Minutely and FiveMinutes.
             switch (period)
             {
-                case PeriodTypeEnum.Once:
+                case PeriodTypeEnum.RunOnce:
                     return DateTimeHelpers.FindAllPointsInTimeOnce(t1, t2, tend);
-                case PeriodTypeEnum.Minutely:
+                case PeriodTypeEnum.RunMinutely:
                     return DateTimeHelpers.FindAllPointsInTimeMinutely(t1, t2, tend);
-                case PeriodTypeEnum.FiveMinutes:
+                case PeriodTypeEnum.RunEveryFiveMinutes:
                     // FiveMinutes has no dedicated helper. It uses the general n-minute helper
                     // with n = 5, so another minute step only needs a new case passing its count.
                     return DateTimeHelpers.FindAllPointsInTimeInNumberOfMinutes(t1, t2, tend, 5);
-                case PeriodTypeEnum.Hourly:
+                case PeriodTypeEnum.RunHourly:
                     return DateTimeHelpers.FindAllPointsInTimeHourly(t1, t2, tend);
-                case PeriodTypeEnum.Daily:
+                case PeriodTypeEnum.RunDaily:
                     return DateTimeHelpers.FindAllPointsInTimeDaily(t1, t2, tend);
-                case PeriodTypeEnum.Weekly:
+                case PeriodTypeEnum.RunWeekly:
                     return DateTimeHelpers.FindAllPointsInTimeWeekly(t1,t2,tend);
-                case PeriodTypeEnum.Monthly:
+                case PeriodTypeEnum.RunMonthly:
                     return DateTimeHelpers.FindAllPointsInTimeMonthly(t1,t2,tend);
                 // Yearly maps to the helper named Annually, matching the conversion below.
-                case PeriodTypeEnum.Yearly:
+                case PeriodTypeEnum.RunAnnually:
                     return DateTimeHelpers.FindAllPointsInTimeAnnually(t1,t2,tend);
                 default:
                     throw new PMCException("Unknown PeriodTypeEnum: " + period);
@@ -131,19 +131,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Util
                 switch (cyclePeriod)
                 {
                     case ManualMeasuringPoint.ReadingCyclePeriodEnum.Hourly:
-                        return PeriodTypeEnum.Hourly;
+                        return PeriodTypeEnum.RunHourly;
                     case ManualMeasuringPoint.ReadingCyclePeriodEnum.Daily:
-                        return PeriodTypeEnum.Daily;
+                        return PeriodTypeEnum.RunDaily;
                     case ManualMeasuringPoint.ReadingCyclePeriodEnum.Weekly:
-                        return PeriodTypeEnum.Weekly;
+                        return PeriodTypeEnum.RunWeekly;
                     case ManualMeasuringPoint.ReadingCyclePeriodEnum.Monthly:
-                        return PeriodTypeEnum.Monthly;
+                        return PeriodTypeEnum.RunMonthly;
                     // Annually becomes Yearly; the member names differ between the two enums.
                     case ManualMeasuringPoint.ReadingCyclePeriodEnum.Annually:
-                        return PeriodTypeEnum.Yearly;
+                        return PeriodTypeEnum.RunAnnually;
                 }
                 //Default value
-                return PeriodTypeEnum.Once;
+                return PeriodTypeEnum.RunOnce;
 
         }
     }

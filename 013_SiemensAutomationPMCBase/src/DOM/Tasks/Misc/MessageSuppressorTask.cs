@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.Misc
             this.Activate = true;
             // The task is always active and event triggered, fired by the single message id and
             // state given.
-            this.TriggerType = TriggerTypeEnum.EVENT_TRIGGERED;
+            this.TriggerType = TriggerTypeEnum.Event;
             Dictionary<int, EventTriggerInfo.MessageTrigger> tmp = new Dictionary<int, EventTriggerInfo.MessageTrigger>();
             tmp.Add(this.messageID, new EventTriggerInfo.MessageTrigger(this.messageID, state));
             // The trigger map has exactly one entry, keyed by the activation message id.

@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.Misc
 
             // Message tasks start as time-event tasks whose activation follows the measuring
             // point. A null mmp throws here.
-            this.triggerType = TriggerTypeEnum.TimeEvent;
+            this.triggerType = TriggerTypeEnum.Time;
             this.activate = mmp.Active;
         }
 

@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 doStatistics = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.DoReportAStatistics.ToString(), oldValue, doStatistics);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(), oldValue, doStatistics);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 scaling = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportARelativeScaling.ToString(), oldValue, scaling);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAScalingEnum.ToString(), oldValue, scaling);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 plot = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportAPlot.ToString(), oldValue, plot);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAPlotEnum.ToString(), oldValue, plot);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 overLay = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportAOverlay.ToString(), oldValue, overLay);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAOverlayEnum.ToString(), oldValue, overLay);
             }
         }
         #endregion

@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 doStatistics = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_DoStatistics.ToString(), oldValue, doStatistics);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(), oldValue, doStatistics);
             }
         }
         
@@ -278,7 +278,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 demand = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_Demand.ToString(), oldValue, demand);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportBDemandEnum.ToString(), oldValue, demand);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 demandManualValue = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_DemandManualValue.ToString(), oldValue, demandManualValue);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportBDemandManualValue.ToString(), oldValue, demandManualValue);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 intervalStart = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_IntervalStart.ToString(), oldValue, intervalStart);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportBDemandIntervalStart.ToString(), oldValue, intervalStart);
             }
         }
         
@@ -317,7 +317,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 scalingX = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_ScalingX.ToString(), oldValue, scalingX);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportBScalingXAxis.ToString(), oldValue, scalingX);
             }
         }
         
@@ -330,7 +330,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportB
                 scalingY = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportB_ScalingY.ToString(), oldValue, scalingY);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportBScalingYAxis.ToString(), oldValue, scalingY);
             }
         }
         

@@ -138,7 +138,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportC
                 this.doStatistics = value;
                 this.Modified = true;
 
-                this.FirePropertyChangeEvent(EntityPropertyEnum.DO_STATISTICS.ToString(), oldVal, this.DoStatistics);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(), oldVal, this.DoStatistics);
             }
             get
             {

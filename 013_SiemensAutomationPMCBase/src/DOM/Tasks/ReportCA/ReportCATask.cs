@@ -173,7 +173,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportCA
                 var oldValue = this.representation;
                 this.representation = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.Representation.ToString(), oldValue, this.representation);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportCARepresentation.ToString(), oldValue, this.representation);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportCA
                 var oldValue = this.show;
                 this.show = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.Show.ToString(), oldValue, this.show);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.ReportCAShow.ToString(), oldValue, this.show);
             }
         }
         #endregion

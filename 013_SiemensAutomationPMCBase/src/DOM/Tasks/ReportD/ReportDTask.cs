@@ -160,7 +160,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportD
                 bool oldValue = this.doStatistics;
                 this.doStatistics = value;
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.DoStatistics.ToString(), oldValue, this.doStatistics);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(), oldValue, this.doStatistics);
             }
         }
 

@@ -229,7 +229,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 doStatistics = value;
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.doStatistics.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(),
                                                                               oldValue,
                                                                               doStatistics);
             }
@@ -244,7 +244,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 meanCapacity = (double)value;
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.meanCapacity.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportEMeanCapacity.ToString(),
                                                                               oldValue,
                                                                               meanCapacity);
             }
@@ -270,7 +270,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 capacityUnit.AddUsedByElement(this);
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.unit.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.Unit.ToString(),
                                                                               oldValue,
                                                                               capacityUnit);
             }
