@@ -16,7 +16,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
     /// Holds an agreement as found for a search, with its unit, time range and a priority; a more
     /// negative priority means the link came from a parent further up.
     /// </summary>
-    public class SupplierAgreementHolder : ISupplierAgreementHolder
+    public class SupplierAgreementHolder : ISupplierAgreementHolder, IObjectWithPriority, IObjectWithTimeRange
     {
         private Unit unit;
         private TimeRange timeRange;

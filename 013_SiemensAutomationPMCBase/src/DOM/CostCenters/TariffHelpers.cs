@@ -234,7 +234,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
 
             // A one-time tariff produces a single entry spanning its overlap with the requested
             // range.
-            if (t.Occurence == TimeOccurrence.OneTime)
+            if (t.Occurence == Tariff.RepeatEnum.once)
             {
                 list.Add(
                     new CostsWithValidity(tr.Start, tr.End, t.CostPerUnit, t.TariffPriority, unit));

@@ -21,5 +21,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
         {
             return new ReadOnlyDictionary<TKey, TValue>(dictionary);
         }
+
+        public bool Contains(KeyValuePair<TKey, TValue> item)
+        {
+            return ((ICollection<KeyValuePair<TKey, TValue>>)this).Contains(item);
+        }
     }
 }

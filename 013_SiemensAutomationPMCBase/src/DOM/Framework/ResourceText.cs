@@ -41,7 +41,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
         {
             // When the resource has no entry or an empty one, the ID itself is returned, so
             // callers never receive null or an empty string.
-            string text = Resources.ResourceManager.GetString(stringID, cultureInfo);
+            string text = Siemens.Automation.PMC.Properties.Resources.ResourceManager.GetString(stringID, cultureInfo);
             if(string.IsNullOrEmpty(text))
             {
                 return stringID;

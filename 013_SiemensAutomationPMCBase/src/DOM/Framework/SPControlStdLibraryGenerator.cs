@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             workUnit = new WorkUnit(text.GetText(cultureInfo), "workingUnit", StandardUnitEnum.Undefined, QuantityPrefixEnum.none, "", null, 1.0);
             stdLib.AddEntity(workUnit);
             text = new ResourceText("StandardLibraryMeasuringPoint");
-            measuringPoint = new MeasuringPoint(text.GetText(cultureInfo), "MeasuringPoint", AcquisitionPriorityEnum.periodic, SubstituteValueTypeEnum.eReplaceValueWithSubstituteValue, 0);
+            measuringPoint = new MeasuringPoint(text.GetText(cultureInfo), "MeasuringPoint", AcquisitionPriorityEnum.periodic, SubstituteValueTypeEnum.SubstitueValue, 0);
             stdLib.AddEntity(measuringPoint);
             text = new ResourceText("StandardLibraryVirtualMeasuringPoint");
             // This uses the same fixed second argument as the manual measuring point below, so the

@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
         [MakesTheObjectDirty]
         [ShouldFireProperyChanged]
         [CloneBehaviour(CloneBehaviourEnum.Deep)]
-        private TimeFrameEnum timeFrame = TimeFrameEnum.LAST_DAY;
+        private TimeFrameEnum timeFrame = TimeFrameEnum.Today;
 
         /// <summary>
         /// Creates an instance of the <see cref="TimeFrameInfo"/> object. 
@@ -280,7 +280,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
         {
             // Each branch tests the value of TimeFrameEnum, so any value not listed falls through
             // to the exception.
-            if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_MONTH)
+            if (tfi.TimeFrameEnum == TimeFrameEnum.LastMonth)
             {
                 start = DateTimeHelpers.CreateForStartOfMonth(trigger.AddMonths(-1));
                 end = start.AddMonths(1);
@@ -288,50 +288,50 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                 // month in March runs from 1 February 00:00 to the last tick of 28 or 29 February.
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_WEEK)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.LastWeek)
             {
                 start = DateTimeHelpers.CreateForStartOfWeek(trigger.AddDays(-7));
                 end = start.AddDays(7);
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_YEAR)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.LastYear)
             {
                 start = DateTimeHelpers.CreateForStartOfYear(trigger.AddYears(-1));
                 end = start.AddYears(1);
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_MONTH)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisMonth)
             {
                 start = DateTimeHelpers.CreateForStartOfMonth(trigger);
                 // Periods that are still running end at the trigger time itself, not at the end of
                 // the period.
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_WEEK)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisWeek)
             {
                 start = DateTimeHelpers.CreateForStartOfWeek(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_YEAR)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisYear)
             {
                 start = DateTimeHelpers.CreateForStartOfYear(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_DAY)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.Today)
             {
                 // LAST_DAY covers the trigger's own day from midnight up to the trigger, not the
                 // previous calendar day; YESTERDAY covers the previous day.
                 start = DateTimeHelpers.CreateForStartOfDay(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.CUSTOM)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.UserDefined)
             {
                 // CUSTOM ignores the trigger and returns the stored bounds unchanged, with no
                 // check that start comes before end.
                 start = tfi.TimeFrameStart;
                 end = tfi.TimeFrameEnd;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.YESTERDAY)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.Yesterday)
             {
                 start = DateTimeHelpers.CreateForStartOfDay(trigger.AddDays(-1));
                 end = start.AddDays(1);
@@ -357,50 +357,50 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 
             // This repeats the branches of the overload above, so both must be kept in step when a
             // period is changed or added.
-            if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_MONTH)
+            if (tfi.TimeFrameEnum == TimeFrameEnum.LastMonth)
             {
                 start = DateTimeHelpers.CreateForStartOfMonth(trigger.AddMonths(-1));
                 end = start.AddMonths(1);
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_WEEK)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.LastWeek)
             {
                 start = DateTimeHelpers.CreateForStartOfWeek(trigger.AddDays(-7));
                 end = start.AddDays(7);
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_YEAR)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.LastYear)
             {
                 start = DateTimeHelpers.CreateForStartOfYear(trigger.AddYears(-1));
                 end = start.AddYears(1);
                 end = end.AddTicks(-1);
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_MONTH)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisMonth)
             {
                 start = DateTimeHelpers.CreateForStartOfMonth(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_WEEK)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisWeek)
             {
                 start = DateTimeHelpers.CreateForStartOfWeek(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.THIS_YEAR)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.ThisYear)
             {
                 start = DateTimeHelpers.CreateForStartOfYear(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.LAST_DAY)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.Today)
             {
                 start = DateTimeHelpers.CreateForStartOfDay(trigger);
                 end = trigger;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.CUSTOM)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.UserDefined)
             {
                 start = tfi.TimeFrameStart;
                 end = tfi.TimeFrameEnd;
             }
-            else if (tfi.TimeFrameEnum == TimeFrameEnum.YESTERDAY)
+            else if (tfi.TimeFrameEnum == TimeFrameEnum.Yesterday)
             {
                 start = DateTimeHelpers.CreateForStartOfDay(trigger.AddDays(-1));
                 end = start.AddDays(1);

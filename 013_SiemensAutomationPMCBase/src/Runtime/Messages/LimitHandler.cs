@@ -27,7 +27,7 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
         private double lowerAlarm = Double.MinValue;
         private double upperWarning = Double.MaxValue;
         private double lowerWarning = Double.MinValue;
-        private LimitStateEnum currentState = LimitStateEnum.UndefinedNorminal;
+        private LimitStateEnum currentState = LimitStateEnum.OK;
 
         /// <summary>
         /// The initial state is taken as given and not checked against any value. The first Check
@@ -102,113 +102,113 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                 // enters upperWarning and upperAlarm, so four messages go out.
                 switch (oldState)
                 {
-                    case LimitStateEnum.LowerAlarm:
+                    case LimitStateEnum.LimitLowerAlarm:
                         switch (newState)
                         {
-                            case LimitStateEnum.LowerWarning:
+                            case LimitStateEnum.LimitLowerWarning:
                                 // Only the alarm limit is left; the value is still at or below
                                 // lowerWarning, so that message stays active.
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
-                            case LimitStateEnum.UpperAlarm:
+                            case LimitStateEnum.LimitUpperAlarm:
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperWarning:
+                            case LimitStateEnum.LimitUpperWarning:
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UndefinedNorminal:
+                            case LimitStateEnum.OK:
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
-                    case LimitStateEnum.LowerWarning:
+                    case LimitStateEnum.LimitLowerWarning:
                         switch (newState)
                         {
-                            case LimitStateEnum.LowerAlarm:
+                            case LimitStateEnum.LimitLowerAlarm:
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperAlarm:
+                            case LimitStateEnum.LimitUpperAlarm:
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperWarning:
+                            case LimitStateEnum.LimitUpperWarning:
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UndefinedNorminal:
+                            case LimitStateEnum.OK:
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
-                    case LimitStateEnum.UpperAlarm:
+                    case LimitStateEnum.LimitUpperAlarm:
                         switch (newState)
                         {
-                            case LimitStateEnum.LowerAlarm:
+                            case LimitStateEnum.LimitLowerAlarm:
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.LowerWarning:
+                            case LimitStateEnum.LimitLowerWarning:
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperWarning:
+                            case LimitStateEnum.LimitUpperWarning:
                                 // The value is still at or above upperWarning, so only the alarm
                                 // message goes out.
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
-                            case LimitStateEnum.UndefinedNorminal:
+                            case LimitStateEnum.OK:
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
-                    case LimitStateEnum.UpperWarning:
+                    case LimitStateEnum.LimitUpperWarning:
                         switch (newState)
                         {
-                            case LimitStateEnum.LowerAlarm:
+                            case LimitStateEnum.LimitLowerAlarm:
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.LowerWarning:
+                            case LimitStateEnum.LimitLowerWarning:
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperAlarm:
+                            case LimitStateEnum.LimitUpperAlarm:
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UndefinedNorminal:
+                            case LimitStateEnum.OK:
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.InMsgsOutAck);
                                 break;
                         }
                         break;
-                    case LimitStateEnum.UndefinedNorminal:
+                    case LimitStateEnum.OK:
                         switch (newState)
                         {
-                            case LimitStateEnum.LowerAlarm:
+                            case LimitStateEnum.LimitLowerAlarm:
                                 // Entering LowerAlarm also passes lowerWarning, so the warning
                                 // comes in first and the alarm second.
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, lowerAlarm, LimitTypeEnum.LimitLowerAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.LowerWarning:
+                            case LimitStateEnum.LimitLowerWarning:
                                 sender(newValue, lowerWarning, LimitTypeEnum.LimitLowerWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperAlarm:
+                            case LimitStateEnum.LimitUpperAlarm:
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 sender(newValue, upperAlarm, LimitTypeEnum.LimitUpperAlarm, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
-                            case LimitStateEnum.UpperWarning:
+                            case LimitStateEnum.LimitUpperWarning:
                                 sender(newValue, upperWarning, LimitTypeEnum.LimitUpperWarning, MessageStateTypeEnum.OutMsgsInAck);
                                 break;
                         }
@@ -228,25 +228,25 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
         {
             if (forValue <= lowerAlarm)
             {
-                return LimitStateEnum.LowerAlarm;
+                return LimitStateEnum.LimitLowerAlarm;
             }
 
             if (forValue <= lowerWarning)
             {
-                return LimitStateEnum.LowerWarning;
+                return LimitStateEnum.LimitLowerWarning;
             }
 
             if (forValue >= upperAlarm)
             {
-                return LimitStateEnum.UpperAlarm;
+                return LimitStateEnum.LimitUpperAlarm;
             }
 
             if (forValue >= upperWarning)
             {
-                return LimitStateEnum.UpperWarning;
+                return LimitStateEnum.LimitUpperWarning;
             }
 
-            return LimitStateEnum.UndefinedNorminal;
+            return LimitStateEnum.OK;
         }
 
         /// <summary>
@@ -257,13 +257,13 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
         {
             switch (state)
             {
-                case LimitStateEnum.LowerAlarm:
+                case LimitStateEnum.LimitLowerAlarm:
                     return LimitTypeEnum.LimitLowerAlarm;
-                case LimitStateEnum.LowerWarning:
+                case LimitStateEnum.LimitLowerWarning:
                     return LimitTypeEnum.LimitLowerWarning;
-                case LimitStateEnum.UpperAlarm:
+                case LimitStateEnum.LimitUpperAlarm:
                     return LimitTypeEnum.LimitUpperAlarm;
-                case LimitStateEnum.UpperWarning:
+                case LimitStateEnum.LimitUpperWarning:
                     return LimitTypeEnum.LimitUpperWarning;
                 default:
                     throw new ArgumentException("No type for this: "+state);

@@ -49,7 +49,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 
             // The property command is built only when the flag reports a string change, so Execute
             // and UnExecute must allow it to be null.
-            if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedEventArgs.FlagEnum.ConfigurationStringChanged) != 0)
+            if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedFlags.UpdateConfiguration) != 0)
                 this.cmdUpdateConfigurationString = CmdUpdateProperty.Create(projectBase, device,
                     deviceConfigurationChangeEventArgs.propertyName,
                     deviceConfigurationChangeEventArgs.NewValue,
@@ -58,7 +58,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 
             // New default points are created only when raw points changed and at least one raw
             // point exists.
-            if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedEventArgs.FlagEnum.RawMeasuringPointsChanged) != 0 &&
+            if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedFlags.CreateDefaultMeasuringPoints) != 0 &&
                 device.DeviceConfig.RawMeasuringPoints.Count > 0)
             {
                 // Replacing points that are already assigned is rejected as a whole, so nothing is

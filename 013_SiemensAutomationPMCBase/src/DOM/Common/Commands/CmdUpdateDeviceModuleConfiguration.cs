@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
             this.deviceModule = deviceModule;
             // Only changes that carry the Configuration flag produce an update; with any other
             // flags, Execute and UnExecute do nothing.
-            if ((deviceModuleConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedFlagEnum.Configuration) != DeviceConfigurationChangedFlagEnum.None)
+            if ((deviceModuleConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedFlags.UpdateConfiguration) != 0)
             {
                 // The new and old values are taken from the event arguments, so undo restores the
                 // value from before the change.

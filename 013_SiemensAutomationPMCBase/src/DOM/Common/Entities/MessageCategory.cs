@@ -57,7 +57,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         //the flag needs the at default and should fire an event to save the states
         [ShouldFireProperyChanged]
 
-        private MessageFlags messageAcknowledgeFlags = MessageFlags.MessageCategoryVisible;
+        private MessageFlags messageAcknowledgeFlags = MessageFlags.None;
 
         /// <summary>
         /// The type is fixed at construction and never cloned; the copy constructor leaves it at

@@ -639,7 +639,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             base.AddTypeRules(rulesToCheck);
 
             // and now add the sub type rules
-            rulesToCheck.AddRange(Project.typeRulesList);
+            rulesToCheck.AddRange(typeRulesList);
         }
 
         /// <summary>
@@ -695,7 +695,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             // Up to MAXNUMBEROFPLC controllers (10) pass; an 11th breaks the rule, and only as a
             // warning.
-            if (proj.PLCList.Count > Project.MAXNUMBEROFPLC)
+            if (proj.PLCList.Count > MAXNUMBEROFPLC)
             {
                 return false;
             }

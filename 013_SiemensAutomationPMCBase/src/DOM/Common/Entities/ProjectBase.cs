@@ -345,7 +345,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		/// The productType.
 		/// </summary>
 		[CloneBehaviour(CloneBehaviourEnum.None)]
-		protected ProductTypeEnum productType = ProductTypeEnum.PMCPRODUCT_PV_VISIONPAC_V1;
+		protected ProductTypeEnum productType = ProductTypeEnum.SPControl;
 
 		/// <summary>
 		/// null object containing the the signal source type null

@@ -9,6 +9,7 @@ using Siemens.Automation.PMC.Base.DomRepository;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using log4net;
+using Siemens.Automation.PMC.Base.Serialisation;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 {
@@ -28,7 +29,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         private static Random rdm = new Random();
         private static object syncObject = new object();
         
-        private static ProductTypeEnum _product = ProductTypeEnum.SIMATIC;
+        private static ProductTypeEnum _product = ProductTypeEnum.SPControl;
 
         private static List<CultureInfo> supportedCultureInfos;
 
@@ -61,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		/// culture only when ci is not null, and they never reload libraries that are already
 		/// loaded. OpenProjectBase and CreateProject pass null so that the current culture is kept.
 		/// </summary>
-		public static ProjectFactory Instance(CultureInfo ci)
+		public static ProjectFactory Instance(CultureInfo ci = null)
 		{
 			if (_instance == null) 
 			{
@@ -279,7 +280,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                     case ProductTypeEnum.SPConfig:
                         extension = (persistenceSectionHandler != null ? persistenceSectionHandler.ProjectExtensionSentronPowerconfig : "");
                         break;
-                    case ProductTypeEnum.SIMATIC:
+                    case ProductTypeEnum.SPControl:
                         extension = (persistenceSectionHandler != null ? persistenceSectionHandler.ProjectExtensionSimaticPowercontrol : "");
                         break;
                     default:

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;

@@ -146,7 +146,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA
                 Modified = true;
                 // The event carries the old and new value, so listeners can tell what changed
                 // without keeping their own copy.
-                FirePropertyChangeEvent(EntityPropertyEnum.OutputFormat.ToString(), oldValue, outputFormat);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportAOutputFormat.ToString(), oldValue, outputFormat);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA
                 Modified = true;
                 // The path change is reported under the PathToExportTask property name, not a name
                 // matching this property.
-                FirePropertyChangeEvent(EntityPropertyEnum.PathToExportTask.ToString(), oldValue, pathToExecutable);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportATaskPathToExecutable.ToString(), oldValue, pathToExecutable);
             }
         }
 

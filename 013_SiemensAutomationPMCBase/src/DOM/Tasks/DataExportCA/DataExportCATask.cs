@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA
                 // The task is marked dirty on every assignment, even when the same value is set
                 // again.
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.OutputFormat.ToString(), oldValue, this.outputFormat);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.DataExportCAOutputFormat.ToString(), oldValue, this.outputFormat);
             }
         }
 

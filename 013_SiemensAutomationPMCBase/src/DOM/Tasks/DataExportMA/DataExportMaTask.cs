@@ -268,7 +268,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
                 Modified = true;
                 // The event carries the old and new value; it is raised even when the value did
                 // not change.
-                FirePropertyChangeEvent(EntityPropertyEnum.OutputFormat.ToString(), oldVal, outputFormat);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportMAOutputFormat.ToString(), oldVal, outputFormat);
             }
         }
 
@@ -289,7 +289,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
                 Modified = true;
                 // The event uses the ExternalExePath property id, not a name derived from
                 // PathToExecutable.
-                FirePropertyChangeEvent(EntityPropertyEnum.ExternalExePath.ToString(), oldVal, pathToExecutable);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportMATaskPathToExecutable.ToString(), oldVal, pathToExecutable);
             }
         }
 

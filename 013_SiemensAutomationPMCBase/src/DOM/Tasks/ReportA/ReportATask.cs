@@ -129,7 +129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
         {
             get
             {
-                if (plot == PlotEnum.DateWeekDayTime)
+                if (plot == PlotEnum.Full)
                 {
                     return DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.time];
                 }

@@ -175,7 +175,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportD
                 ScalingXAxis oldValue = this.scalingX;
                 this.scalingX = value;
                 this.Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ScalingX.ToString(), oldValue, this.scalingX);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDScalingXAxis.ToString(), oldValue, this.scalingX);
             }
         }
 
