@@ -303,6 +303,46 @@ namespace Siemens.Automation.PMC.Base.Util
         /// <returns>
         /// The timezone information object of the current Timezone.
         /// </returns>
+        // The system time zones with the local zone first.
+        private static System.Collections.Generic.List<System.TimeZoneInfo> GetSystemTimeZones()
+        {
+            System.Collections.Generic.List<System.TimeZoneInfo> zones = new System.Collections.Generic.List<System.TimeZoneInfo>();
+            zones.Add(System.TimeZoneInfo.Local);
+            zones.AddRange(System.TimeZoneInfo.GetSystemTimeZones());
+            return zones;
+        }
+
+        // build this timezone information from a system time zone, as InitFromTimeZoneKey does
+        // from a registry key: bias is UTC minus local time, the transitions are those of the
+        // adjustment rule in force now.
+        protected void InitFromSystemTimeZone(System.TimeZoneInfo zone)
+        {
+            this.displayName = zone.DisplayName;
+            this.daylightName = zone.DaylightName;
+            this.standardName = zone.StandardName;
+            this.index = 0;
+            this.bias = zone.BaseUtcOffset.Negate();
+            foreach (System.TimeZoneInfo.AdjustmentRule rule in zone.GetAdjustmentRules())
+            {
+                if (rule.DateStart <= DateTime.Today && DateTime.Today <= rule.DateEnd
+                    && !rule.DaylightTransitionStart.IsFixedDateRule)
+                {
+                    this.daylightBias = rule.DaylightDelta.Negate();
+                    System.TimeZoneInfo.TransitionTime toStandard = rule.DaylightTransitionEnd;
+                    this.standardTransitionMonth = toStandard.Month;
+                    this.standardTransitionDayOfWeek = (int)toStandard.DayOfWeek;
+                    this.standardTransitionWeek = toStandard.Week;
+                    this.standardTransitionTimeOfDay = new DateTime(1, 1, 1).Add(toStandard.TimeOfDay.TimeOfDay);
+                    System.TimeZoneInfo.TransitionTime toDaylight = rule.DaylightTransitionStart;
+                    this.daylightTransitionMonth = toDaylight.Month;
+                    this.daylightTransitionDayOfWeek = (int)toDaylight.DayOfWeek;
+                    this.daylightTransitionWeek = toDaylight.Week;
+                    this.daylightTransitionTimeOfDay = new DateTime(1, 1, 1).Add(toDaylight.TimeOfDay.TimeOfDay);
+                }
+            }
+            this.supportsDst = this.standardTransitionMonth != 0;
+        }
+
         public static TimeZoneInfo GetCurrentTimeZoneInfo()
         {
 			// Matching is done on the standard name only, so two registry zones with the same
@@ -337,6 +377,19 @@ namespace Siemens.Automation.PMC.Base.Util
             // a NullReferenceException.
             using (RegistryKey timeZonesKey = Registry.LocalMachine.OpenSubKey(tzones))
             {
+                // Without the Windows registry (Mono) the zones come from the system time zones.
+                if (timeZonesKey == null)
+                {
+                    foreach (System.TimeZoneInfo systemZone in GetSystemTimeZones())
+                    {
+                        if (timeZoneStandardName == systemZone.StandardName)
+                        {
+                            targetZone = new TimeZoneInfo();
+                            targetZone.InitFromSystemTimeZone(systemZone);
+                        }
+                    }
+                    return targetZone;
+                }
                 string[] timeZoneNames = timeZonesKey.GetSubKeyNames();
                 for (int index = 0; index < timeZoneNames.Length; index++)
                 {
@@ -372,7 +425,16 @@ namespace Siemens.Automation.PMC.Base.Util
             string tzones = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Time Zones";
             using (RegistryKey keyTimeZones = Registry.LocalMachine.OpenSubKey(tzones))
             {
-                string[] timeZoneNames = keyTimeZones.GetSubKeyNames();
+                string[] timeZoneNames = keyTimeZones == null ? new string[0] : keyTimeZones.GetSubKeyNames();
+                if (keyTimeZones == null)
+                {
+                    foreach (System.TimeZoneInfo systemZone in GetSystemTimeZones())
+                    {
+                        TimeZoneInfo info = new TimeZoneInfo();
+                        info.InitFromSystemTimeZone(systemZone);
+                        timeZones.Add(info);
+                    }
+                }
                 for (int index = 0; index < timeZoneNames.Length; index++)
                 {
                     RegistryKey timeZoneKey = keyTimeZones.OpenSubKey(timeZoneNames[index]);

@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			deviceDriverList.Clear();
 
 			// Liste im Pfad des Frameworks aufbauen
-			string startDir = Path.GetDirectoryName(Assembly.GetCallingAssembly().CodeBase.Replace("file:///", ""));
+			string startDir = Path.GetDirectoryName(new Uri(Assembly.GetCallingAssembly().CodeBase).LocalPath);
 
 			DirectoryInfo currentDir = new DirectoryInfo(startDir);
 			// Only DLLs in the directory of the calling assembly are scanned; subfolders are not

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             string designation,
             Unit baseUnit,
             double factorToBaseUnit)
-            : base(unitName, unitDescription, UnitTypeEnum.Volumelike, standardUnit, standardUnitPrefix, designation, baseUnit, factorToBaseUnit)   
+            : base(unitName, unitDescription, UnitTypeEnum.Capacity, standardUnit, standardUnitPrefix, designation, baseUnit, factorToBaseUnit)   
         {
             
         }
@@ -86,7 +86,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // Only the type is set here; the other fields keep their defaults until filled in by
             // deserialization.
-            type = UnitTypeEnum.Volumelike;
+            type = UnitTypeEnum.Capacity;
         }
 
         /// <summary>

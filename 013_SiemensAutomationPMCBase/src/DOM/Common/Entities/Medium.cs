@@ -173,7 +173,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <summary>
         /// Gets or sets the type of the medium.
         /// </summary>
-        [EntityProperty(EntityPropertyEnum.MediumType, true, ControlTypeEnum.ComboBox)]
+        [EntityProperty(EntityPropertyEnum.Type, true, ControlTypeEnum.ComboBox)]
         public MediumTypeEnum Type
         {
             get
@@ -186,7 +186,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 MediumTypeEnum oldValue = this.type;
                 this.type = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.MediumType.ToString(), oldValue, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.Type.ToString(), oldValue, value);
             }
         }
 

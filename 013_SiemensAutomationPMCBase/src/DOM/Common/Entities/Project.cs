@@ -149,7 +149,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <summary>
         /// Returns the type of the back end element for this hst element.
         /// </summary>
-        [EntityProperty(EntityPropertyEnum.None, true, ControlTypeEnum.LabelControl)]
+        [EntityProperty(EntityPropertyEnum.None, true, ControlTypeEnum.TextBox)]
         public override ResourceText TypeName
         {
             get

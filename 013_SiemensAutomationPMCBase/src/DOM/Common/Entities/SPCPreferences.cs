@@ -146,7 +146,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities {
             string path = System.Reflection.Assembly.GetCallingAssembly().GetName().CodeBase;
             
             #region evil: in net2 ConfigurationManager should have been able to find the configuration
-            path = path.Replace("file:///", "");
+            path = new Uri(path).LocalPath;
             string activeAssemblyName = System.Reflection.Assembly.GetCallingAssembly().GetName().Name;
             path = path.Replace(activeAssemblyName+".dll", "");
             path = path.Replace(activeAssemblyName+".DLL", "");
