@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOM.Configuration;
 using Siemens.Automation.PMC.Base.Datatypes;
 
 namespace Siemens.Automation.PMC.Base.DOM.CostCenters
@@ -102,7 +101,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 addTax = value;
                 // Modified is set even when the new value equals the old one.
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.SingleFieldAddTax.ToString(), oldAddTax, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.AddTax.ToString(), oldAddTax, value);
             }
         }
 
@@ -130,7 +129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 double oldTax = tax;
                 tax = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.SingleFieldTax.ToString(), oldTax, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Tax.ToString(), oldTax, value);
             }
         }
 

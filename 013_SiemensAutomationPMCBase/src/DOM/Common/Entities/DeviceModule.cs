@@ -9,12 +9,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
 	using log4net;
 
-	using Siemens.Automation.PMC.Base.Datatypes.API.Exceptions;
-	using Siemens.Automation.PMC.Base.Datatypes.Configurations;
 	using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-	using Siemens.Automation.PMC.Base.Datatypes.EntityDetails;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
-	using Siemens.Automation.PMC.Base.Datatypes.Enums.Edition;
 	using Siemens.Automation.PMC.Base.Datatypes.Events;
 	using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 	using Siemens.Automation.PMC.Base.DOM.Framework;
@@ -208,7 +204,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				var oldValue = this.Documentation;
 				this.documentation = value;
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleDocumentation.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Documentation.ToString(), oldValue, value);
 			}
 		}
 
@@ -252,7 +248,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				var oldValue = this.DeviceModuleConfig.Configuration;
 				this.DeviceModuleConfig.Configuration = value;
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleConfiguration.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Configuration.ToString(), oldValue, value);
 			}
 		}
 
@@ -286,7 +282,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				}
 
 				this.Modified = true;
-				this.FirePropertyChangeEvent(EntityPropertyEnum.ModuleDemoMode.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.DemoMode.ToString(), oldValue, value);
 			}
 		}
 		
@@ -366,7 +362,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				this.device = value;
 				// Unlike the other setters this does not set Modified, so reassigning the owning
 				// device alone does not make the module dirty.
-				this.FirePropertyChangeEvent(EntityPropertyEnum.DeviceModuleDevice.ToString(), oldValue, value);
+				this.FirePropertyChangeEvent(EntityPropertyEnum.Device.ToString(), oldValue, value);
 			}
 		}
 

@@ -6,12 +6,9 @@ using System.Reflection;
 using log4net;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Common.Actions;
-using Siemens.Automation.PMC.Base.DOM.Framework.Actions;
 
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DomRepository.Datatypes;
 using Siemens.Automation.PMC.Base.DomRepository;
 
 namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
@@ -176,7 +173,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <summary>
         /// Gets or sets the type of the medium.
         /// </summary>
-        [EntityProperty(EntityPropertyEnum.MediumType, true, ControlTypeEnum.ComboBox)]
+        [EntityProperty(EntityPropertyEnum.Type, true, ControlTypeEnum.ComboBox)]
         public MediumTypeEnum Type
         {
             get
@@ -189,7 +186,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 MediumTypeEnum oldValue = this.type;
                 this.type = value;
                 this.Modified = true;
-                this.FirePropertyChangeEvent(EntityPropertyEnum.MediumType.ToString(), oldValue, value);
+                this.FirePropertyChangeEvent(EntityPropertyEnum.Type.ToString(), oldValue, value);
             }
         }
 
@@ -298,12 +295,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // The two checks are independent; a unit whose type is neither capacity nor work is in
             // no list but is still bound to this medium below.
-            if (unit.Type == UnitTypeEnum.CapacityUnit)
+            if (unit.Type == UnitTypeEnum.Capacity)
             {
                 capacityBaseUnits.Add((CapacityUnit) unit);
             }
 
-            if (unit.Type == UnitTypeEnum.WorkUnit)
+            if (unit.Type == UnitTypeEnum.Work)
             {
                 workingBaseUnits.Add((WorkUnit) unit);
             }
@@ -324,14 +321,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <param name="unit">The unit which shall be removed.</param>
         public void RemoveBaseUnit(Unit unit)
         {
-            if (unit.Type == UnitTypeEnum.CapacityUnit)
+            if (unit.Type == UnitTypeEnum.Capacity)
             {
                 // Removing a unit that is not in the list leaves the list unchanged, but the
                 // unit's medium is still cleared below.
                 capacityBaseUnits.Remove((CapacityUnit) unit);
             }
 
-            if (unit.Type == UnitTypeEnum.WorkUnit)
+            if (unit.Type == UnitTypeEnum.Work)
             {
                 workingBaseUnits.Remove((WorkUnit) unit);
             }

@@ -6,13 +6,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
     using log4net;
 
     using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
-    using Siemens.Automation.PMC.Base.Datatypes.API.Ids;
 	using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
 	using Siemens.Automation.PMC.Base.DOM.Framework;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Document;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Rules;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Signals;
 	using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
     /// <summary>
@@ -132,7 +128,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		{
 			IList<TreeModel> list = new List<TreeModel>();
 
-			var hardwareTreeModel = TreeModelFactory.CreateTreeModel(TreeTypeEnum.Hardware, this.ProductType, ProjectTypeEnum.CustomLibraryProject, this) as HardwareTree;
+			var hardwareTreeModel = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, this.ProductType, ProjectTypeEnum.CustomLibraryProject, this) as HardwareTree;
 			// The Lost and Found folder is removed from the library hardware tree, so only this
 			// one hardware tree is exposed.
 			hardwareTreeModel.RemoveLostAndFoundFolder();
@@ -159,7 +155,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 			get
 			{
 				// Returns null if the director holds no hardware tree or one of another type.
-				return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.Hardware) as HardwareTree;
+				return this.TreeModelDirector.GetTreeModel(TreeTypeEnum.HW) as HardwareTree;
 			}
 		}
 	}

@@ -14,7 +14,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Math.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
@@ -346,7 +345,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		/// The productType.
 		/// </summary>
 		[CloneBehaviour(CloneBehaviourEnum.None)]
-		protected ProductTypeEnum productType = ProductTypeEnum.PMCPRODUCT_PV_VISIONPAC_V1;
+		protected ProductTypeEnum productType = ProductTypeEnum.SPControl;
 
 		/// <summary>
 		/// null object containing the the signal source type null
@@ -1167,6 +1166,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         }
 
         /// <summary>
+        /// A project is never cloned.
+        /// </summary>
+        public override ConfigurableElement PMCClone()
+        {
+            throw new NotSupportedException("The method or operation is not supported for this class.");
+        }
+
+        /// <summary>
         /// Gets the image library. Add all images used here to a special folder so that it can collect them up 
         /// when its serialised
         /// </summary>
@@ -1464,7 +1471,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object oldVal = UserVersion;
 				userVersion = value;
                 Modified = true;
-				FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_USERVERSION.ToString(), oldVal, value);
+				FirePropertyChangeEvent(EntityPropertyEnum.UserVersion.ToString(), oldVal, value);
 			}
 		}
 
@@ -1484,7 +1491,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				// Modified.
 				object oldVal = Version;
 				version = value;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_VERSION.ToString(), oldVal, value);
+                FirePropertyChangeEvent(EntityPropertyEnum.Version.ToString(), oldVal, value);
 			}
 		}
 
@@ -1505,7 +1512,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object tmpOldValue = storagePath;
                 this.storagePath = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_STORAGE_PATH.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.StoragePath.ToString(),
                     tmpOldValue, value);
             }
         }
@@ -1527,7 +1534,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 				object tmpOldValue = storageName;
                 this.storageName = value;
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.PROP_PROJECT_STORAGE_NAME.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.StorageName.ToString(),
                     tmpOldValue, value);
             }
         }

@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Tree.TreeModel.TreeNodes;
 using log4net;
 
 using Siemens.Automation.PMC.Base.Datatypes.Events;
@@ -140,7 +139,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
 
         public MessageSystemTree MessageSystemTree
         {
-            get { return GetTreeModel (TreeTypeEnum.MessageSystem) as MessageSystemTree; }
+            get { return GetTreeModel (TreeTypeEnum.MessageSystemTree) as MessageSystemTree; }
         }
 
 

@@ -1,16 +1,12 @@
 using System;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Editors;
-using Siemens.Automation.PMC.Base.Localization;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Util;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Tasks.ConnectRawdata;
 using log4net;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Common;
 
 
 namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA
@@ -150,7 +146,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA
                 Modified = true;
                 // The event carries the old and new value, so listeners can tell what changed
                 // without keeping their own copy.
-                FirePropertyChangeEvent(EntityPropertyEnum.OutputFormat.ToString(), oldValue, outputFormat);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportAOutputFormat.ToString(), oldValue, outputFormat);
             }
         }
 
@@ -171,7 +167,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA
                 Modified = true;
                 // The path change is reported under the PathToExportTask property name, not a name
                 // matching this property.
-                FirePropertyChangeEvent(EntityPropertyEnum.PathToExportTask.ToString(), oldValue, pathToExecutable);
+                FirePropertyChangeEvent(EntityPropertyEnum.DataExportATaskPathToExecutable.ToString(), oldValue, pathToExecutable);
             }
         }
 

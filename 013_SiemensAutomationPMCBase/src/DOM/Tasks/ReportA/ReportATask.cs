@@ -3,9 +3,6 @@ using System.Reflection;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using log4net;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.References;
-using Siemens.Automation.PMC.Base.DOM.Common.DataProcess;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Globalization;
@@ -132,7 +129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
         {
             get
             {
-                if (plot == PlotEnum.DateWeekDayTime)
+                if (plot == PlotEnum.Full)
                 {
                     return DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.time];
                 }
@@ -180,7 +177,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 doStatistics = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.DoReportAStatistics.ToString(), oldValue, doStatistics);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(), oldValue, doStatistics);
             }
         }
 
@@ -196,7 +193,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 scaling = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportARelativeScaling.ToString(), oldValue, scaling);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAScalingEnum.ToString(), oldValue, scaling);
             }
         }
 
@@ -212,7 +209,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 plot = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportAPlot.ToString(), oldValue, plot);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAPlotEnum.ToString(), oldValue, plot);
             }
         }
 
@@ -260,7 +257,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportA
                 overLay = value;
                 // you have to set this !!!
                 Modified = true;
-                FirePropertyChangeEvent(EntityPropertyEnum.ReportAOverlay.ToString(), oldValue, overLay);
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportAOverlayEnum.ToString(), oldValue, overLay);
             }
         }
         #endregion

@@ -6,9 +6,7 @@ using System.Threading;
 using System.Globalization;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Frame;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Framework.General;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 
 
@@ -231,7 +229,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 doStatistics = value;
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.doStatistics.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportDoStatistics.ToString(),
                                                                               oldValue,
                                                                               doStatistics);
             }
@@ -246,7 +244,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 meanCapacity = (double)value;
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.meanCapacity.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.ReportEMeanCapacity.ToString(),
                                                                               oldValue,
                                                                               meanCapacity);
             }
@@ -272,7 +270,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.ReportE
                 capacityUnit.AddUsedByElement(this);
                 Modified = true;
 
-                FirePropertyChangeEvent(EntityPropertyEnum.unit.ToString(),
+                FirePropertyChangeEvent(EntityPropertyEnum.Unit.ToString(),
                                                                               oldValue,
                                                                               capacityUnit);
             }
