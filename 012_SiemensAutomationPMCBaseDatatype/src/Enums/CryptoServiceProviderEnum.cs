@@ -8,6 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// names.
 		/// </summary>
 		DESCryptoServiceProvider,
-		TripleDESCryptoServiceProvider
+		TripleDESCryptoServiceProvider,
+		Md5
 	}
 }

@@ -51,6 +51,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// <summary>
 		/// a master project object
 		/// </summary>
-		RuntimeProject
+		RuntimeProject,
+		IDisMeasuringPointDevice,
+		SensierEmeter
 	};
 }

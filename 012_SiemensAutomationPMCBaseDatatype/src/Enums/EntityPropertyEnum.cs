@@ -194,6 +194,13 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
         /// <summary>
         /// Last member; new members appended after it leave existing numeric values unchanged.
         /// </summary>
-        Archived
+        Archived,
+        Plc,
+        PLC,
+        PROP_PROJECT_TIMEZONE,
+        CostcenterList,
+        MsgIDTotalString,
+        ProjectType,
+        PhaseID
     }
 }

@@ -8,6 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Current = 0,
 		MedianRuntime = 1,
 		MedianRaster = 2,
-		MedianDay = 3
+		MedianDay = 3,
+		MEAN = 4
 	}
 }

@@ -7,5 +7,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// </summary>
 		SPControl,
 		SPConfig,
+		eProductTypeSinamicsMotor,
 	}
 }

@@ -8,6 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		None,
 		StandartLibraryProject,
 		CustomLibraryProject,
-		UserProject
+		UserProject,
+		Package
 	}
 }

@@ -14,6 +14,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		var = 6,    // Blindleistung
 		Wh  = 7,    // Arbeit
 		varh = 8,   // Elektromagnetische Energie
-		Hz  = 9
+		Hz  = 9,
+		Counter = 10
 	}
 }

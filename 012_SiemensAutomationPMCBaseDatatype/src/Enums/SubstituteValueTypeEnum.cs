@@ -7,5 +7,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// </summary>
 		LastValidValue = 0,
 		SubstitueValue = 1,
+		Default = 2,
+		DISABLED = 3,
 	}
 }

@@ -7,6 +7,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// </summary>
 		Capacity, //Kapazität C=Q/U = As/V 
 		Work, //Arbeit   1 Ws=1 J.
-		Undefined 
+		Undefined ,
+		CounterUnitType
     }
 }

@@ -30,6 +30,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		/// with Entryflag.CameInAcknowledgementRequired
 		/// Task: Limit alarm
 		/// </summary>
-		Alarm
+		Alarm,
+		LimitSystem,
+		Event,
+		Error,
+		ShipMessageCategory
 	}
 }

@@ -7,6 +7,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		/// </summary>
 		High = 1,
 		Medium = 2,
-		Low = 3
+		Low = 3,
+		DEFAULT = 0
 	}
 }

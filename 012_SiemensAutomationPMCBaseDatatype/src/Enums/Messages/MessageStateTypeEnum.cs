@@ -8,6 +8,13 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		CameIn,
 		WentOut,
 		Acknowledged,
-		Deleted
+		Deleted,
+		ON,
+		OFF,
+		Invalid,
+		MsgGood,
+		MsgBad,
+		InMsgsOutAck,
+		OutMsgsInAck
 	}
 }

@@ -20,5 +20,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Tree
 		Tariff = 8,
 		Costcenter = 9,
 		MessageSystemTree = 10,
+		EmsDataTransfer = 11,
 	}
 }
