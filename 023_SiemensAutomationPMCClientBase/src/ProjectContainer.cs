@@ -2,7 +2,6 @@ namespace Siemens.Automation.PMC.Client.Base
 {
   using Siemens.Automation.PMC.Base.Datatypes.Enums;
   using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-  using Siemens.Automation.PMC.Base.DOM.Common.Entities.Pws;
   using Siemens.Automation.PMC.Base.DOM.Framework;
   using Siemens.Automation.PMC.Client.Base;
   using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
@@ -14,7 +13,6 @@ namespace Siemens.Automation.PMC.Client.Base
   using log4net;
   using System.Reflection;
   using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-  using Siemens.Automation.PMC.Client.Base.Gui.Panel;
 
   /// <summary>
   /// Holds the single open project with its name and path, creates, opens, saves and closes it, and

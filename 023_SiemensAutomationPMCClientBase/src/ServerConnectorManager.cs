@@ -23,9 +23,7 @@ using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Math;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.DockPanels;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Utilities;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Client.Base

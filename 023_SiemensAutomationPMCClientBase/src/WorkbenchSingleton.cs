@@ -8,7 +8,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
-using Siemens.Automation.PMC.Client.Base.Gui.Control;
 using global::System.Runtime.InteropServices;
 
 namespace Siemens.Automation.PMC.Client.Base

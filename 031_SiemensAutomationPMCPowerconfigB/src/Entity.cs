@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Datatypes.Base;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Datatypes;
 using PropertyChangedEventArgs = Siemens.Automation.PMC.Base.Datatypes.Events.PropertyChangedEventArgs;

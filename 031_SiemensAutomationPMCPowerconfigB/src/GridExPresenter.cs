@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 
-using Siemens.Automation.PMC.Client.Base.CustomControl;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;

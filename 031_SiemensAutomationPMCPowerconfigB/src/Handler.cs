@@ -1,6 +1,5 @@
 using System;
 
-using Siemens.Automation.PMC.Client.Base.PropertyGrid;
 using Siemens.Automation.PMC.Base.Datatypes;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Net.NetworkInformation;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

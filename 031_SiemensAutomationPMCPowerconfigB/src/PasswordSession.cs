@@ -1,7 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Powerconfig.Base.Strategies;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
-using Siemens.Automation.PMC.Powerconfig.Base.Driver;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

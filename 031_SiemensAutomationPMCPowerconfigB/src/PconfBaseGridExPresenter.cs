@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using System.Data;
 using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Datatypes.Entity.DomNames;
 using System.Collections;
 using Janus.Windows.GridEX;
 using System.Net.NetworkInformation;

@@ -3,13 +3,8 @@ using System.Drawing.Printing;
 
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Client.Base.Communication;
 using Siemens.Automation.PMC.Client.Base;
-using Siemens.Automation.PMC.Client.Base.MTConnector;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Client.Base.Printing;
-using Siemens.Automation.PMC.Client.Base.StatusBar;
-using Siemens.Automation.PMC.Client.Base.DeviceInfo;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

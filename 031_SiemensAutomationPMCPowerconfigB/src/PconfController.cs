@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Collections;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Powerconfig.Base.Strategies;
 using Siemens.Automation.PMC.Base.Interfaces;

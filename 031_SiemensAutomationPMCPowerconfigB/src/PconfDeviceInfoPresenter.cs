@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection;
-using Siemens.Automation.PMC.Powerconfig.Base.Driver;
 using Siemens.Automation.PMC.Base.Interfaces;
 using log4net;
 using System;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.FilterEngine;
 using System.Drawing;
 using Janus.Windows.UI.Dock;
 using Siemens.Automation.PMC.Base;
@@ -14,17 +13,8 @@ using System.Resources;
 using System.Windows;
 using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.Reporting;
-using Siemens.Automation.PMC.Base.Datatypes.Localization.Messaging;
-using Siemens.Automation.PMC.Base.Datatypes.Localization;
-using Siemens.Automation.PMC.Base.Datatypes.Services;
-using Siemens.Automation.PMC.Base.UndoRedoService;
-using Siemens.Automation.PMC.Base.UndoRedoService.Interface;
 using System.ServiceModel;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Base.Helper;
-using Siemens.Automation.PMC.Base.AccessLevelService;
-using Siemens.Automation.PMC.Base.AccessLevelService.Interface;
-using Siemens.Automation.PMC.Base.DriverCommunications;
 using Siemens.Automation.PMC.Base.Util;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base

@@ -11,10 +11,7 @@ using Siemens.Automation.PMC.Base.Reporting;
 
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-using Siemens.Automation.PMC.Client.Base.UserCtrl;
 
-using Siemens.Automation.PMC.Powerconfig.Base.PconfCommands;
-using Siemens.Automation.PMC.Powerconfig.Base.PTViews;
 
 using Siemens.Automation.PMC.Properties;
 

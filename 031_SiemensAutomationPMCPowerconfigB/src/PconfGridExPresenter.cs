@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Client.Base.Controller;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using log4net;
@@ -15,8 +14,6 @@ using System.Net;
 using Janus.Windows.GridEX;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Driver.Connectivity.ParameterWrapper;
-using Siemens.Automation.PMC.Base.DOM.Industry;
 using System.Net.NetworkInformation;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportC;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportB;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Janus.Windows.UI.StatusBar;
 
 using Siemens.Automation.PMC.Client.Base;
-using Siemens.Automation.PMC.Client.Base.Gui.CommandController;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base

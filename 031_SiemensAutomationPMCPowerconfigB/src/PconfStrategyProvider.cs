@@ -5,20 +5,13 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Powerconfig.Resources;
 using Siemens.Automation.PMC.Powerconfig.Base.Strategies;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Datatypes.DOM;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using log4net;
-using Siemens.Automation.PMC.Client.Base.Controller;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Client.Base.Controller.States;
-using Siemens.Automation.PMC.Client.Base.Controller.Presenter;
-using Siemens.Automation.PMC.Base.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Industry;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Client.Base;
-using Siemens.Automation.PMC.Client.Base.Communication;
-using Siemens.Automation.PMC.Client.Base.PConfTreeView;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

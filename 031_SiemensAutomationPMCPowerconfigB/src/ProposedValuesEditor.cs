@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

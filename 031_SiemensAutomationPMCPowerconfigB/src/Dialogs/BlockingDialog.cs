@@ -8,7 +8,6 @@ using Siemens.Automation.PMC.Base.Interfaces;
 
 using log4net;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Backend.Compiling;
 using Siemens.Automation.PMC.Powerconfig.Base;
 using Siemens.Automation.PMC.Properties;
 

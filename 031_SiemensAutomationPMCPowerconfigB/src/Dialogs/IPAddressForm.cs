@@ -6,7 +6,6 @@ using System.Net;
 
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM.Common;
-using Siemens.Automation.PMC.Backend.Compiling;
 using Siemens.Automation.PMC.Powerconfig.Base;
 
 using log4net;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.Utilities;
 using System.Windows.Forms;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies

@@ -3,13 +3,9 @@ using System.Windows.Forms;
 
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.Driver.Common.Adapter;
-using Siemens.Automation.PMC.Base.Driver.Api;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base;
-using Siemens.Automation.PMC.Base.Driver.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Powerconfig.Base.CaptionHandlers;
 
 
 namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies

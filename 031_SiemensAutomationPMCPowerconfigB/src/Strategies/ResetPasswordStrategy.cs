@@ -1,24 +1,16 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.FilterEngine;
 using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Base.DriverCommunications;
-using Siemens.Automation.PMC.Base.Exceptions;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Siemens.Automation.PMC.Powerconfig.Base;
 using System.Xml.Serialization;
 using System.IO.Ports;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.PowerConfig;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.DOM.Common.Interfaces;
-using Siemens.Automation.PMC.Base.Strategy;
-using Siemens.Automation.PMC.Base.Datatypes.Services;
-using Siemens.Automation.PMC.Base.Drivers;
 using Siemens.Automation.PMC.Base.Reporting;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies

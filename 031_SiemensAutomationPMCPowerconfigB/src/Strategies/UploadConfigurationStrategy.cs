@@ -4,24 +4,16 @@ using System.Windows.Forms;
 using System.Threading;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Client.Base;
-using Siemens.Automation.PMC.Powerconfig.Base.Helper;
 using Siemens.Automation.PMC.Powerconfig.Base.Dialogs;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.RemoteAccess.MicroNet;
 using System.Windows.Forms.Design;
-using Siemens.Automation.PMC.Base.Driver.Native.Entities;
-using Siemens.Automation.PMC.Base.Driver.Native;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.Driver.Native.Firmware;
-using Siemens.Automation.PMC.Base.Driver.Native.Parameters;
 using Siemens.Automation.PMC.Base.Util;
 using System.Collections;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Base.DOM.Common.NeutralModules;
-using Siemens.Automation.PMC.Base.Helpers;
 
 
 namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies

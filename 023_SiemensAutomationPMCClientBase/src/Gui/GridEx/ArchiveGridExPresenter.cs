@@ -6,13 +6,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
     using Siemens.Automation.PMC.Base.DOM.Framework;
     using Siemens.Automation.PMC.Base.DOM.Framework.Archive;
     using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-    using Siemens.Automation.PMC.Base.Datatypes.Enums.Hardware;
 
     using Janus.Windows.GridEX;
 
     using System.Windows.Forms;
 
-    using Siemens.Automation.PMC.Base.DOM.Framework.Configuration;
     using Siemens.Automation.PMC.Client.Base.Gui.Wrapper;
     using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 

@@ -5,14 +5,9 @@ using System.Data;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Collections;
-using Siemens.Automation.PMC.Base.DOM.Framework.Project;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOM.System.CostCenter;
-using Siemens.Automation.PMC.Base.DOM.System.Medium;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Util;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 {

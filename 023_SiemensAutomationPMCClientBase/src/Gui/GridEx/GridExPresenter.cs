@@ -9,16 +9,11 @@ using Janus.Windows.GridEX;
 using log4net;
 
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOM.Framework.Collections;
-using Siemens.Automation.PMC.Client.Base.Util;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.ClientSkeletonAdapter.Command;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Framework.Project;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.Datatypes.Threads;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
 using Siemens.Automation.PMC.Properties;

@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
@@ -19,7 +18,6 @@ using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Communication;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Presentation;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx

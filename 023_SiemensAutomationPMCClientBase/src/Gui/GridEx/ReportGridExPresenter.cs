@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Base.DOM.Infrastructure;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportA;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportB;
@@ -16,13 +15,9 @@ using Siemens.Automation.PMC.Base.DOM.Tasks.ReportE;
 using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA;
 using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA;
 using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA;
-using Siemens.Automation.PMC.Base.Datatypes.Utility;
-using Siemens.Automation.PMC.Base.DOM.Data;
 using System.Data;
 using Siemens.Automation.PMC.Base.DOM.Common;
 
-using Siemens.Automation.PMC.Base.DOM.Framework.Commands;
-using Siemens.Automation.PMC.Base.DOM.Common.Reports;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 {

@@ -14,7 +14,6 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
 using Siemens.Automation.PMC.Client.Base.Gui;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.GridEx;
-using Siemens.Automation.PMC.Client.Base.Model;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;

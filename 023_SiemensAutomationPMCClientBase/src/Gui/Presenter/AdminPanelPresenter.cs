@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Command;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs;
 using Janus.Windows.UI.CommandBars;
@@ -10,8 +9,6 @@ using Janus.Windows.UI.CommandBars;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
-using Siemens.Automation.PMC.Base.Communication.Client;
-using Siemens.Automation.PMC.Client.Base.Service.OnlineService;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter 
 {

@@ -11,13 +11,7 @@ using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
 using System.Reflection;
 using log4net;
-using Siemens.Automation.PMC.Client.Base.Helper;
-using Siemens.Automation.PMC.Client.Base.Gui.Common.Validity;
-using Siemens.Automation.PMC.Base.DOM.Elements;
-using Siemens.Automation.PMC.Client.Base.Gui.Element;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Client.Base.Gui.Element.Pconf;
-using Siemens.Automation.PMC.Client.Base.Util;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Communication;
 

@@ -4,13 +4,10 @@ using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
 using Janus.Windows.UI.StatusBar;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Resources;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Client.Base.Gui.ToolbarBuilder;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Resources;
 using Janus.Windows.UI.Tab;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter

@@ -5,7 +5,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
-using Siemens.Automation.PMC.Base.DOM.Common.Commands.Common;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui;
 

@@ -4,8 +4,6 @@ using Janus.Windows.UI.CommandBars;
 using log4net;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
-using Siemens.Automation.PMC.Client.Base.Action;
-using Siemens.Automation.PMC.Client.Base.Gui.Presenter.Interfaces;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 
 // ReSharper disable once CheckNamespace
@@ -13,7 +11,6 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 {
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
-	using Siemens.Automation.PMC.Base.DOM.Framework.Pools;
 
 	/// <summary>
 	/// Side panel that hosts the library trees and a row of buttons, one per library; which buttons

@@ -9,7 +9,6 @@ using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Client.Base.Gui.Dialog;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter {
     /// <summary>

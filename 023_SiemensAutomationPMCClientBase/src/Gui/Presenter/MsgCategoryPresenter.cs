@@ -1,13 +1,5 @@
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base.Datatypes.Visitor;
-using Siemens.Automation.PMC.Base.DOM.Common.DataObjects;
-using Siemens.Automation.PMC.Base.DOM.Framework.Tree.TreeOperation;
-using Siemens.Automation.PMC.Client.Base.Gui.DataBinding;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Controls;
-using Siemens.Automation.PMC.Client.Base.Gui.LifeCycle;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Project;
-using Siemens.Automation.PMC.Base.DOM.Common.DataObjects.Hardware;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 {

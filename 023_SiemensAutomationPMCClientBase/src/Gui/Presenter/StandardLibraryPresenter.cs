@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 
-using Siemens.Automation.PMC.Base.Datatypes.Utility;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 {

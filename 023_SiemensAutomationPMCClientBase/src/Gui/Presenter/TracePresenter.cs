@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base.Communication.Client;
-using Siemens.Automation.PMC.Base.DOM.Devices;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Util.BrokenRulesDialog;
-using Siemens.Automation.PMC.Base.Binding.Presenter;
-using Siemens.Automation.PMC.Base.Math.Formulas;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using System.Collections.ObjectModel;
 using System.Data;

@@ -12,17 +12,13 @@ using Janus.Windows.FilterEditor;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Common.Datatypes;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.ResultViewRepository;
 using Siemens.Automation.PMC.Base.Util.Resources;
 
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Dialogs;
-using Siemens.Automation.PMC.Client.Base.Gui.Renderer;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 

@@ -11,19 +11,15 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
-using Siemens.Automation.PMC.Base.DOM.Common.Configuration;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Common.Commands.Common;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-using Siemens.Automation.PMC.Base.DOM.Framework.CommandManagerImpl;
 
 using Siemens.Automation.PMC.Base.DOM.Common.Commands.UserManagement;
 
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui;
 
-using Siemens.Automation.PMC.Base.DOM.Framework.Util;
 using Siemens.Automation.PMC.Properties;
 
 using Janus.Windows.UI.Dock;

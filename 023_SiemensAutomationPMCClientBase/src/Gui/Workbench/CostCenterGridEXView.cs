@@ -12,7 +12,6 @@ using System.IO;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base.DOM.CostCenters.Costcenter;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

@@ -10,37 +10,11 @@ using System.IO;
 
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Meta;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.Pc.Thyristor;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Contracts;
-using Siemens.Automation.PMC.Base.Datatypes.Services;
-using Siemens.Automation.PMC.Base.Datatypes.Data;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common.System;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common.Device;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common.Module;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common.Module.Motor;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Common.Module.Drive;
-using Siemens.Automation.PMC.Base.Datatypes.Data.PowerMonitor;
-using Siemens.Automation.PMC.Base.Datatypes.Data.PowerMonitor.Configuration;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Reporting;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Reporting.Configuration;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Reporting.Counter;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Multifunction;
-using Siemens.Automation.PMC.Base.Datatypes.Data.ValueHandling;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Trigger;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Measurement;
-using Siemens.Automation.PMC.Base.Datatypes.Data.Calculating;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Main;
-using Siemens.Automation.PMC.Client.Base.Gui.Main.ReportingTraceResults;
-using Siemens.Automation.PMC.Client.Base.Gui.ProjectTree;
-using Siemens.Automation.PMC.Base.Communication.StandardChannel;
-using Siemens.Automation.PMC.Base.Communication.StandardChannel.Messages;
 using System.CodeDom.Compiler;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench

@@ -7,15 +7,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 	using Janus.Windows.UI.Dock;
 	using Janus.Windows.UI.CommandBars;
 	using Janus.Windows.UI.Tab;
-	using Siemens.Automation.PMC.Base.Datatypes.Dom;
-	using Siemens.Automation.PMC.Base.OS;
-	using Siemens.Automation.PMC.Base.Security;
 	using Siemens.Automation.PMC.Base.Datatypes;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
-	using Siemens.Automation.PMC.Base.Datatypes.Util;
-	using Siemens.Automation.PMC.Base.Common.Config;
 	using Siemens.Automation.PMC.Base.Datatypes.Events;
-	using Siemens.Automation.PMC.Base.Dispatch.Commands;
 	using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 	using Siemens.Automation.PMC.Base.DOM.Common;
 	using System.ComponentModel;
@@ -24,7 +18,6 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 	using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 	using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
 	using Siemens.Automation.PMC.Properties;
-	using Siemens.Automation.PMC.Editor;
 
 	/// <summary>
 	/// Summary description for MainForm.

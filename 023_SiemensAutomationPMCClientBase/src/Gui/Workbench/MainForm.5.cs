@@ -9,31 +9,14 @@ using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
 using Siemens.Automation.PMC.Base.Communication;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
-using Siemens.Automation.PMC.Base.DOM.Common.GroupStatus;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Synchronization;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Datatypes.Helpers;
-using Siemens.Automation.PMC.Base.Datatypes.Transportables;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Common;
-using Siemens.Automation.PMC.Base.DOM.Common.Entities.Project;
-using Siemens.Automation.PMC.Base.DOM.Common.GroupStatus.Common;
-using Siemens.Automation.PMC.Base.DOM.Framework.Common;
 using Siemens.Automation.PMC.Base.Math;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Database;
-using Siemens.Automation.PMC.Client.Base.Gui.Filter;
-using Siemens.Automation.PMC.Client.Base.Gui.HWConfig;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-using Siemens.Automation.PMC.Client.Base.Gui.PropertiesWindow;
-using Siemens.Automation.PMC.Client.Base.Gui.TraceControl;
-using Siemens.Automation.PMC.Client.Base.Gui.TRC_Common;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Client.Base.Gui.Model;
-using Siemens.Automation.PMC.Base.Datatypes.Transportables.HWconfig;
-using Siemens.Automation.PMC.Client.Base.Gui.HWConfig.Database;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

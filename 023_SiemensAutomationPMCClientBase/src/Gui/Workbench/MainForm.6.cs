@@ -13,18 +13,6 @@ using log4net.Repository.Hierarchy;
 using Siemens.Automation.PMC.Base.Communication;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.MessageBox;
-using Siemens.Automation.PMC.Base.Versioning;
-using Siemens.Automation.PMC.Client.Base.Auth;
-using Siemens.Automation.PMC.Client.Base.Gui.Dialog;
-using Siemens.Automation.PMC.Client.Base.Gui.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.PropertyTable;
-using Siemens.Automation.PMC.Client.Base.IO;
-using Siemens.Automation.PMC.Client.Base.Tools;
-using Siemens.Automation.PMC.Client.Base.Util;
-using Siemens.Automation.PMC.Client.Base.Util.Gui;
-using Siemens.Automation.PMC.Client.Base.Versioning;
-using Siemens.Automation.PMC.Util;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

@@ -14,16 +14,9 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.Service;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Common.Navigation;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-using Siemens.Automation.PMC.Client.Base.Gui.View.Controls;
-using Siemens.Automation.PMC.Client.Base.Gui.View.Dlgs;
-using Siemens.Automation.PMC.Client.Base.Tools.Factory;
-using Siemens.Automation.PMC.Client.Base.Common;
-using Siemens.Automation.PMC.Client.Base.Communication;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

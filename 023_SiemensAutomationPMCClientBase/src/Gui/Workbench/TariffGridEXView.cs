@@ -13,12 +13,9 @@ using System.Reflection;
 using Siemens.Automation.PMC.Base.Math;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.Common;
-using Siemens.Automation.PMC.Base.DOM.Framework.Versionable;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Common.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Framework.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes;
 
 using Janus.Windows.GridEX;
@@ -30,10 +27,8 @@ using Janus.Windows.UI.StatusBar;
 using Janus.Windows.UI;
 
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Common.Exceptions;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Base.DOM.CostCenters.Tariff;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 
 

@@ -12,9 +12,6 @@ using Janus.Windows.GridEX;
 using Janus.Windows.UI.CommandBars;
 using log4net;
 
-using Siemens.Automation.PMC.Client.Base.Gui.Console;
-using Siemens.Automation.PMC.Client.Base.Gui.Console.Events;
-using Siemens.Automation.PMC.Client.Base.Gui.Console.EventHandlers;
 
 using Siemens.Automation.PMC.Base.DOM.Common;
 

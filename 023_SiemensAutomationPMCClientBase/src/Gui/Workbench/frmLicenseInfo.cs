@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Siemens.Automation.PMC.Client.Base.Gui.Dialog;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

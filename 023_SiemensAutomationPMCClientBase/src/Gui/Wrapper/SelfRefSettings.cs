@@ -3,7 +3,6 @@ using Janus.Windows.GridEX;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Panels;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Wrapper
 {

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.DOM.Addin.Extern;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;

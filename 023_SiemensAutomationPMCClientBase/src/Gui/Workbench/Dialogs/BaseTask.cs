@@ -5,10 +5,7 @@ using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Communication;
-using Siemens.Automation.PMC.Client.Base.Controls.Workbench;
-using Siemens.Automation.PMC.Client.Base.Drawing;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs;
-using Siemens.Automation.PMC.Client.Base.Util;
 using Siemens.Automation.PMC.Base.Util;
 
 using Janus.Windows.GridEX;

@@ -10,10 +10,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 	using Janus.Windows.GridEX;
 	using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 	using Siemens.Automation.PMC.Client.Base.Gui.Common;
-	using Siemens.Automation.PMC.Base.DOM.Variables;
-	using Siemens.Automation.PMC.Base.DOM.Types;
 	using System.Collections.Generic;
-	using Siemens.Automation.PMC.Base.DOM.Variables.Variable;
 	using Siemens.Automation.PMC.Base.DOM.CostCenters;
 	using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 	using Siemens.Automation.PMC.Base.DOM.Framework;

@@ -11,7 +11,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA ;
-using Siemens.Automation.PMC.Base.DOM.Tasks.DataProcessing;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
 using Siemens.Automation . PMC . Client . Base . Gui . Common ;
 

@@ -19,16 +19,12 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.Repository;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.DOM.Tasks.Properties;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportA;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Gui.Repository;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.TreeNodes;
 
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs

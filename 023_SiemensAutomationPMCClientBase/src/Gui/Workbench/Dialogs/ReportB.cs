@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base.DOM.Calculations;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportB;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using System;

@@ -13,12 +13,9 @@ using log4net;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Reports;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Client.Base.Gui.MeasuringPoints;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
 
-using Siemens.Automation.PMC.Base.Util.Helpers;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportCA;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Util.Resources;

@@ -16,7 +16,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.DOM.Tasks;
-using Siemens.Automation.PMC.Base.DOM.Tasks.EMS;
 using Siemens.Automation.PMC.Base.DOM.Tasks.ReportD;
 using Siemens.Automation.PMC.Base.Util.Resources;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;

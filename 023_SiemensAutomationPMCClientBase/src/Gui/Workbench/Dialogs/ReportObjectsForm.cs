@@ -13,9 +13,6 @@ using Siemens.Automation.PMC.Client.Base.Gui;
 using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
-using Siemens.Automation.PMC.Base.DOM.Operations.Change.Project;
-using Siemens.Automation.PMC.Base.DOM.Operations.GUIAction.Project;
-using Siemens.Automation.PMC.Base.DOM.Operations;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 

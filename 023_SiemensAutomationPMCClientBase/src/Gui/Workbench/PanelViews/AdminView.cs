@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
-using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Frames;
 
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews

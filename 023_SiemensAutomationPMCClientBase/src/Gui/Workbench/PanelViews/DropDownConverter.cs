@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 
 using Siemens.Automation.PMC.Base.DOM.Common;
-using Siemens.Automation.PMC.Base.DOM.Common.Validates;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Siemens.Automation.PMC.Client.Base.Gui.Util;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Client.Base.Gui.Logic;
-using Siemens.Automation.PMC.Client.Base.Gui.Util;
-using Siemens.Automation.PMC.Client.Base.Gui.Widget;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

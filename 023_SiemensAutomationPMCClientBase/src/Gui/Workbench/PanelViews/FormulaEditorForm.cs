@@ -14,7 +14,6 @@ using System.Collections.ObjectModel;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
-using Siemens.Automation.PMC.Client.Base.Util;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

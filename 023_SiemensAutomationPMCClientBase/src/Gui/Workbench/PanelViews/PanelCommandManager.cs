@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
-using Siemens.Automation.PMC.Base.Communication.DOM;
 using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Client.Base.Gui.Common;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;

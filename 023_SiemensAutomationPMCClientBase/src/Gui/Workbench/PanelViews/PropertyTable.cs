@@ -8,17 +8,12 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Siemens.Automation.PMC.Base.DOM.Framework.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
-using Siemens.Automation.PMC.Base.DOM.ProductLines;
-using Siemens.Automation.PMC.Client.Base.Services.ProjectContainer;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
-using Siemens.Automation.PMC.Base.Datatypes.ValueObjects.Search;
-using Siemens.Automation.PMC.Base.DOM.CostCenters.Slot;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

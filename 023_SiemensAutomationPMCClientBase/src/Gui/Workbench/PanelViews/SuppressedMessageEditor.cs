@@ -11,8 +11,6 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs;
 
-using Siemens.Automation.PMC.Client.Base.Gui.Console.PanelViews;
-using Siemens.Automation.PMC.Client.Base.Gui.Console;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

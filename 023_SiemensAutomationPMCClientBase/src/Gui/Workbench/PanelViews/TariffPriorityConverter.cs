@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Siemens.Automation.PMC.Base.DOM.Common;
-using Siemens.Automation.PMC.Base.DOM.Common.Validates;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

@@ -4,7 +4,6 @@ using B = System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using Siemens.Automation.PMC.Client.Base.Util.Gui;
 using Siemens.Automation.PMC.Base.Communication;
 using Janus.Windows.CalendarCombo;
 

@@ -9,9 +9,7 @@ using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using System.Windows.Forms.Design;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.DOM.EquipType;
 using System.Collections;
-using Siemens.Automation.PMC.Base.DOM.Helper;
 using Resources = Siemens.Automation.PMC.Client.Base.Properties.Resources;
 
 using System.Windows.Forms;
