@@ -58,6 +58,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         public virtual Janus.Windows.GridEX.GridEXPrintDocument GridPrintDocument
         {
             get { return null; }
+            set { }
         }
 
         public virtual void PrintPreview(Form ownerForm)
