@@ -84,6 +84,19 @@ namespace Siemens.Automation.PMC.Base.Resources
         private ResourceText wordName = new ResourceText("Dictionary_Name");
         private ResourceText wordValue = new ResourceText("Dictionary_Value");
         private ResourceText wordDevice = new ResourceText("Dictionary_Device");
+        private ResourceText wordSource = new ResourceText("Dictionary_Source");
+        private ResourceText wordAccumulator = new ResourceText("Dictionary_Accumulator");
+        private ResourceText wordDemand = new ResourceText("Dictionary_Demand");
+        private ResourceText wordWork = new ResourceText("Dictionary_Work");
+        private ResourceText wordTASKEDITOR_BUTTONOK_OK = new ResourceText("Dictionary_TASKEDITOR_BUTTONOK_OK");
+        private ResourceText wordTASKEDITOR_BUTTONOK_CANCEL = new ResourceText("Dictionary_TASKEDITOR_BUTTONOK_CANCEL");
+        private ResourceText wordVALIDATION_VALUE_EMPTY = new ResourceText("Dictionary_VALIDATION_VALUE_EMPTY");
+        private ResourceText wordCLSDOM_DEVICE_CONFIG = new ResourceText("Dictionary_CLSDOM_DEVICE_CONFIG");
+        private ResourceText wordCHART_START_END = new ResourceText("Dictionary_CHART_START_END");
+        private ResourceText wordCHART_Y_DATA_TITLE = new ResourceText("Dictionary_CHART_Y_DATA_TITLE");
+        private ResourceText wordWORKWEEK = new ResourceText("Dictionary_WORKWEEK");
+        private ResourceText wordCLASS = new ResourceText("Dictionary_CLASS");
+        private ResourceText wordTOTAL = new ResourceText("Dictionary_TOTAL");
 
         /// <summary>
         /// Filled once in the constructor and handed out through Words. A caller that changes it
@@ -155,6 +168,19 @@ namespace Siemens.Automation.PMC.Base.Resources
             words.Add(DOMDictionaryEnum.name, wordName.GetText(actualCultureInfo));
             words.Add(DOMDictionaryEnum.value, wordValue.GetText(actualCultureInfo));
             words.Add(DOMDictionaryEnum.device, wordDevice.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.Source, wordSource.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.Accumulator, wordAccumulator.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.Demand, wordDemand.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.Work, wordWork.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.TASKEDITOR_BUTTONOK_OK, wordTASKEDITOR_BUTTONOK_OK.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.TASKEDITOR_BUTTONOK_CANCEL, wordTASKEDITOR_BUTTONOK_CANCEL.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.VALIDATION_VALUE_EMPTY, wordVALIDATION_VALUE_EMPTY.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.CLSDOM_DEVICE_CONFIG, wordCLSDOM_DEVICE_CONFIG.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.CHART_START_END, wordCHART_START_END.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.CHART_Y_DATA_TITLE, wordCHART_Y_DATA_TITLE.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.WORKWEEK, wordWORKWEEK.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.CLASS, wordCLASS.GetText(actualCultureInfo));
+            words.Add(DOMDictionaryEnum.TOTAL, wordTOTAL.GetText(actualCultureInfo));
         }
 
         #endregion

@@ -62,6 +62,19 @@ namespace Siemens.Automation.PMC.Base.Resources
         category,
         name,
         value,
-        device
+        device,
+        Source,
+        Accumulator,
+        Demand,
+        Work,
+        TASKEDITOR_BUTTONOK_OK,
+        TASKEDITOR_BUTTONOK_CANCEL,
+        VALIDATION_VALUE_EMPTY,
+        CLSDOM_DEVICE_CONFIG,
+        CHART_START_END,
+        CHART_Y_DATA_TITLE,
+        WORKWEEK,
+        CLASS,
+        TOTAL
     }
 }

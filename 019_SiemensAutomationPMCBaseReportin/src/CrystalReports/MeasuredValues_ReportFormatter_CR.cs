@@ -45,9 +45,9 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
         protected const int RANGE_ANUALLY = 4;
 
         protected string //"average"
-            VALUE_AVG = DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Average];
+            VALUE_AVG = DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.averageValue];
         protected string //"limit"
-            VALUE_LIMIT = DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Limit];
+            VALUE_LIMIT = DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.limitValue15min];
 
         #endregion
 
@@ -176,30 +176,30 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
 		protected void StoreDayNames()
 		{
 			this.reportingDataSet.DayNames.AddDayNamesRow(
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Monday], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Tuesday], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Wednesday],
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Thursday], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Friday], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Saturday],
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Sunday]);
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.monday], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.tuesday], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.wednesday],
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.thursday], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.friday], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.saturday],
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.sunday]);
 		}
 
 		protected void StoreMonthNames()
 		{
 			this.reportingDataSet.MonthNames.AddMonthNamesRow(
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.January], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.February], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.March],
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.April], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.May], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.June],
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.July], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.August], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.September],
-				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.October], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.November], 
-                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.December]);
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.january], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.february], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.march],
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.april], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.may], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.june],
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.july], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.august], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.september],
+				DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.october], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.november], 
+                DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.december]);
 		}
 
 		/// <summary>

@@ -26,17 +26,17 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
         /// </summary>
         protected ScalingX ScalingXEnum(PlotEnum plot, OverlayEnum overlay)
         {
-            if (plot==PlotEnum.Overlay)
+            if (plot==PlotEnum.Overlaid)
             {
                 switch (overlay)
                 {
-                    case OverlayEnum.Day:
+                    case OverlayEnum.Daily:
                         return ScalingX.Daily;
-                    case OverlayEnum.Week:
+                    case OverlayEnum.Weekly:
                         return ScalingX.Weekly;
-                    case OverlayEnum.Month:
+                    case OverlayEnum.Monthly:
                         return ScalingX.Monthly;
-                    case OverlayEnum.Year:
+                    case OverlayEnum.Annually:
                         return ScalingX.Annually;
                 }
             }
@@ -138,7 +138,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
             double minScale = 0;
 
             IList<CurveWithStats> curves = reportAData.Curves;
-            if (reportAData.ScalingEnum== ScalingEnum.User)
+            if (reportAData.ScalingEnum== ScalingEnum.Fixed)
             {
                 maxScale = reportAData.ScaleMax;
                 minScale = reportAData.ScaleMin;

@@ -30,13 +30,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
         {
             switch (scalingXBReport)
             {
-                case ScalingXAxis.Day:
+                case ScalingXAxis.Daily:
                     return ScalingX.Daily;                   
-                case ScalingXAxis.Week:
+                case ScalingXAxis.Weekly:
                     return ScalingX.Weekly;                    
-                case ScalingXAxis.Month:
+                case ScalingXAxis.Monthly:
                     return ScalingX.Monthly;
-                case ScalingXAxis.Year:
+                case ScalingXAxis.Annually:
                     return ScalingX.Annually;
                 default:
                     throw new ArgumentOutOfRangeException("Invalid value of ScalingXAxis enum");

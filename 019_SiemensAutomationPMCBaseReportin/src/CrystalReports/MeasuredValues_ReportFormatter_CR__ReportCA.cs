@@ -31,17 +31,17 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
         /// </summary>
         protected ScalingX ScalingXEnum(PlotEnum plot, OverlayEnum overlay)
         {
-            if (plot == PlotEnum.OVERLAY)
+            if (plot == PlotEnum.Overlaid)
             {
                 switch (overlay)
                 {
-                    case OverlayEnum.DAILY:
+                    case OverlayEnum.Daily:
                         return ScalingX.Daily;
-                    case OverlayEnum.WEEKLY:
+                    case OverlayEnum.Weekly:
                         return ScalingX.Weekly;
-                    case OverlayEnum.MONTHLY:
+                    case OverlayEnum.Monthly:
                         return ScalingX.Monthly;
-                    case OverlayEnum.ANNUALLY:
+                    case OverlayEnum.Annually:
                         return ScalingX.Annually;
                 }
             }

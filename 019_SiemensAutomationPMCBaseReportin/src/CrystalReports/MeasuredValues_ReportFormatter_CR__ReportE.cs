@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
          for (int i = 0; i < subDiagram.Count; i++)
          {
             CurveDiagramData curveData = subDiagram[i];
-            IList<Curve> curves = curveData.Curves;
+            IList<CurveWithStats> curves = curveData.Curves;
             DateTime min = curveData.XMin;
             DateTime max = curveData.XMax;
 

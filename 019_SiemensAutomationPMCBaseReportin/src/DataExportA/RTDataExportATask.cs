@@ -176,13 +176,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
                 XmlElement ts = doc.CreateElement("Column0");
                 ts.SetAttribute("Value", values.Key.ToUniversalTime().ToString(cult));
                 ts.SetAttribute("Name", "UniversalTime");
-                ts.SetAttribute("Quality", QualityString(QualityEnum.NONE));
+                ts.SetAttribute("Quality", QualityString(QualityEnum.Valid));
                 rowNode.AppendChild(ts);
 
                 XmlElement tsLT = doc.CreateElement("Column1");
                 tsLT.SetAttribute("Value", values.Key.ToLocalTime().ToString(cult));
                 tsLT.SetAttribute("Name", "LocalTime");
-                tsLT.SetAttribute("Quality", QualityString(QualityEnum.NONE));
+                tsLT.SetAttribute("Quality", QualityString(QualityEnum.Valid));
                 rowNode.AppendChild(tsLT);
 
                 // Value columns start at Column2, because Column0 holds UTC and Column1 holds
@@ -230,7 +230,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
 
             TimeRange tr = new TimeRange(startUTC, endUTC);
             List<int> idList = Helpers.CreateIDList(config.MPList);
-            MedianMeasurement[] mms = archive.GetMeasurements(idList, MeasurementTypeEnum.Period, tr, false);
+            MedianMeasurement[] mms = archive.GetMeasurements(idList, MeasurementTypeEnum.MedianRaster, tr, false);
 
             List<int> mfpIdList = Helpers.CreateIDList(config.FMPList);
 
@@ -239,9 +239,9 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
                 IMeasuringPointRTData mprtData = RTDataSupplier.GetMPRuntimeData(id);
                 // A point in FMPList with no runtime data, or one that cannot supply period
                 // values, is skipped without any message.
-                if (mprtData != null && mprtData.CanSupply(MeasurementTypeEnum.Period))
+                if (mprtData != null && mprtData.CanSupply(MeasurementTypeEnum.MedianRaster))
                 {
-                    MedianMeasurement[] mmsTmp = mprtData.GetMeasurements(MeasurementTypeEnum.Period, tr, false);
+                    MedianMeasurement[] mmsTmp = mprtData.GetMeasurements(MeasurementTypeEnum.MedianRaster, tr, false);
 
                     int oldSize = mms.Length;
                     // Resizes once per point and copies the new values behind the existing ones,
@@ -288,15 +288,15 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
         {
             switch (e)
             {
-                case QualityEnum.BAD:
+                case QualityEnum.Invalid:
                     return "bad";
-                case QualityEnum.NONE:
+                case QualityEnum.Valid:
                     return "good";
-                case QualityEnum.DOWNLOADED:
+                case QualityEnum.Download:
                     return "download";
-                case QualityEnum.LASTVALID:
+                case QualityEnum.LastValidValue:
                     return "lastvalid";
-                case QualityEnum.SUBSTITUTED:
+                case QualityEnum.SubstitueValue:
                     return "substitute";
                 default: return "unknown";
             }

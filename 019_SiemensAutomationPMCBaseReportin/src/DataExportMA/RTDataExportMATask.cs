@@ -187,7 +187,7 @@ public class RTDataExportMATask : RuntimeTask
 		DateTime toUniversal = to.ToUniversalTime();
 		
 		// Closed-open range, so a message stamped exactly at the end belongs to the next period.
-		TimeRange range = new TimeRange(fromUniversal, toUniversal, TimeRangeKind.ClosedOpen);
+		TimeRange range = new TimeRange(fromUniversal, toUniversal, TimeRangeKind.EndExclusive);
 
 		IList<int> ids =
 			Helpers.CreateIDList<ConfigurableElement>(config.ElementsToBeExported);

@@ -211,7 +211,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.Datatypes
             else if (measures[measureIndex].Timestamp > times[timeIndex])
             {
               //measure.Timestamp is bigger, so add it with the previous value and quality Bad
-              newMeas[timeIndex] = new Measurement(curve.SourceID, times[timeIndex], QualityEnum.Bad, value);
+              newMeas[timeIndex] = new Measurement(curve.SourceID, times[timeIndex], QualityEnum.Invalid, value);
               // The measurement is not consumed, since it may match a later grid point.
               measidx = measureIndex; //save the index of measure (we still need to check this measure against the next timestamp
               break;
@@ -223,7 +223,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.Datatypes
           if (measureIndex == measures.Length)
           {
             //no matching timestamp and at end of measures array -> create value 0 with quality Bad
-            newMeas[timeIndex] = new Measurement(curve.SourceID, times[timeIndex], QualityEnum.Bad, 0.0);  
+            newMeas[timeIndex] = new Measurement(curve.SourceID, times[timeIndex], QualityEnum.Invalid, 0.0);  
           }
           
         }

@@ -69,7 +69,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.PconfReportA
                {
                    IDeviceParameter param = paramEnum.Current;
 
-                   if (param.StateProvider.State == Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterState.Hidden)
+                   if (param.StateProvider.State == Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterState.Inactive)
                        continue;
 
                    if (string.IsNullOrEmpty(name))

@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
                 config.ActualCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
                 // Only the Maxima plot shows several measuring points side by side; every other
                 // plot value goes through the overlaid path, which uses a single point.
-                if (config.Plot == PlotEnum.Maxima)
+                if (config.Plot == PlotEnum.Full)
                 {
                     reportFormatter = FormatterFactory.CreateReportAFormatter(CreateWithMultipleMPs());
                 }
@@ -179,7 +179,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
 		    
 		    List<int> list = Helpers.CreateIDList(config.MPList);
 		
-		    MedianMeasurement[] measurementsMPs = archive.GetMeasurements(list,MeasurementTypeEnum.MedianThin,tr,false);
+		    MedianMeasurement[] measurementsMPs = archive.GetMeasurements(list,MeasurementTypeEnum.MedianRaster,tr,false);
 
             IDictionary<int,MedianMeasurement[]> measurements =  Split(measurementsMPs);
 
@@ -189,9 +189,9 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
                 IMeasuringPointRTData rtData = RTDataSupplier.GetMPRuntimeData(FMPid);
                 if (rtData != null)
                 {
-                    if (rtData.CanSupply(MeasurementTypeEnum.MedianThin))
+                    if (rtData.CanSupply(MeasurementTypeEnum.MedianRaster))
                     {
-                        measurements.Add(FMPid, rtData.GetMeasurements(MeasurementTypeEnum.MedianThin, tr, false));
+                        measurements.Add(FMPid, rtData.GetMeasurements(MeasurementTypeEnum.MedianRaster, tr, false));
                     }
                 }
             }
@@ -278,10 +278,10 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
             refineryKeys.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Source]);
             // A null unit makes GetCombinedUnitString return the bare word, so these column keys
             // carry no unit.
-            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Value], null));
-            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Consumption], null));
+            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.value], null));
+            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.consumption], null));
             refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Accumulator], null));
-            refineryKeys.Add(GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.TotalWork], null));
+            refineryKeys.Add(GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null));
 
             ReportAData reportData = new ReportAData(config.Title,
                 config.PrintablePageSettings.HeaderTitle,
@@ -296,7 +296,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
                 config.ChartTitle, 
                 unitString == "" ? "" : "[" + unitString + "]", 
                 config.ChartXDataTitle,
-                GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.TotalWork], null),
+                GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null),
                 "#,##0",
                  "dd/MM/yy HH:mm:ss", curveData,
                  config.DoStatistics, config.ScaleMin, config.ScaleMax, config.Plot, config.Scaling, config.Overlay, start, end, refineryKeys);
@@ -373,10 +373,10 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
             List<string> refineryKeys = new List<string>();
 
             refineryKeys.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Source]);
-            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Value], null));
-            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Consumption], null));
+            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.value], null));
+            refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.consumption], null));
             refineryKeys.Add(GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Accumulator], null));
-            refineryKeys.Add(GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.TotalWork], null));
+            refineryKeys.Add(GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null));
 
             ReportAData reportData = new ReportAData(config.Title,
                 config.PrintablePageSettings.HeaderTitle,
@@ -391,7 +391,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
 				config.ChartTitle, 
                 unitString == "" ? "" : "[" + unitString + "]",
                 config.ChartXDataTitle,
-                GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.TotalWork], null),
+                GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null),
                 "#,##0",
                  "dd/MM/yy HH:mm:ss", dailyMinMaxPlots,
                  config.DoStatistics, config.ScaleMin, config.ScaleMax, config.Plot, config.Scaling, config.Overlay, uStart, uEnd, refineryKeys);
@@ -443,16 +443,16 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
             DateTime localTime = forThis.ToLocalTime();
             switch (oe)
             {
-                case OverlayEnum.Year:
+                case OverlayEnum.Annually:
                     retVal = DateTimeHelpers.CreateForStartOfYear(localTime);
                     break;
-                case OverlayEnum.Day:
+                case OverlayEnum.Daily:
                     retVal = DateTimeHelpers.CreateForStartOfDay(localTime);
                     break;
-                case OverlayEnum.Month:
+                case OverlayEnum.Monthly:
                     retVal = DateTimeHelpers.CreateForStartOfMonth(localTime);
                     break;
-                case OverlayEnum.Week:
+                case OverlayEnum.Weekly:
                     retVal = DateTimeHelpers.CreateForStartOfWeek(localTime);
                     break;
                 default:
@@ -471,22 +471,22 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
             DateTime localTime = forThis.ToLocalTime();
             switch (oe)
             {
-                case OverlayEnum.Year:
+                case OverlayEnum.Annually:
                     DateTime threw = DateTimeHelpers.CreateForStartOfYear(localTime);
                     DateTime nextYear = threw.AddYears(1);
                     retVal = nextYear.AddTicks(-1);
                     break;
-                case OverlayEnum.Day:
+                case OverlayEnum.Daily:
                     DateTime thisDay = DateTimeHelpers.CreateForStartOfDay(localTime);
                     DateTime nextDay = thisDay.AddDays(1D);
                     retVal = nextDay.AddTicks(-1);
                     break;
-                case OverlayEnum.Month:
+                case OverlayEnum.Monthly:
                     DateTime thisMonth = DateTimeHelpers.CreateForStartOfMonth(localTime);
                     DateTime nextMonth = thisMonth.AddMonths(1);
                     retVal = nextMonth.AddTicks(-1);
                     break;
-                case OverlayEnum.Week:
+                case OverlayEnum.Weekly:
                     DateTime thisWeek = DateTimeHelpers.CreateForStartOfWeek(localTime);
                     retVal = thisWeek.AddDays(7D).AddTicks(-1);
                     break;

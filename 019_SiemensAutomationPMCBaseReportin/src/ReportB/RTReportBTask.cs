@@ -97,10 +97,10 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
             DateTime retval;
             switch (oe)
             {
-                case ScalingXAxis.Annual:
+                case ScalingXAxis.Annually:
                     retval = DateTimeHelpers.CreateForStartOfYear(date);
                     break;
-                case ScalingXAxis.Diary:
+                case ScalingXAxis.Daily:
                     retval = DateTimeHelpers.CreateForStartOfDay(date);
                     break;
                 case ScalingXAxis.Monthly:
@@ -126,11 +126,11 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
             DateTime retval;
             switch (oe)
             {
-                case ScalingXAxis.Annual:
+                case ScalingXAxis.Annually:
                     DateTime dt2 = DateTimeHelpers.CreateForStartOfYear(date);
                     retval = dt2.AddYears(1).AddTicks(-1);
                     break;
-                case ScalingXAxis.Diary:
+                case ScalingXAxis.Daily:
                     DateTime dt3 = DateTimeHelpers.CreateForStartOfDay(date);
                     retval = dt3.AddDays(1).AddTicks(-1);
                     break;
@@ -194,15 +194,15 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
             string unitString = RTReportATask.GetUnitString(config.MPList);
             List<string> descriptor = new List<string>();
             descriptor.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Demand]);
-            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.StatisticMean], null));
-            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.StatisticMinimum], null));
-            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.StatisticMaximum], null));
-            descriptor.Add(RTReportATask.GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.StatisticTotalWork], null));
+            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.avgValue], null));
+            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.minValue], null));
+            descriptor.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.maxValue], null));
+            descriptor.Add(RTReportATask.GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null));
 
             return new ReportBData(config.Title, config.PrintablePageSettings.HeaderTitle
                 , config.PrintablePageSettings.HeaderSmallText, config.PrintablePageSettings.HeaderLogo
                 , config.PrintablePageSettings.FooterTextLeft, config.PrintablePageSettings.FooterTextRight, config.PrintablePageSettings.DoPrintPageNumbers, config.PrintablePageSettings.DoPrintDate, dueAt, config.DoStatistics, false, footerMsg, 
-                config.ChartTitle, GetYDataTitle(),config.ChartXDataTitle, RTReportATask.GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.StatisticTotalWork], null), "#,##0", "dd/MM/yy HH:mm:ss", unSortedCurves, 0, BaseStatistics.CalcStatistics(mm, rasterDivider), config.DoStatistics, config.ScalingY, config.ScalingX, start, end, mp.Name + " ["+mp.Unit.Designation+"]", descriptor, mp.Unit.MeasurementsUnit);
+                config.ChartTitle, GetYDataTitle(),config.ChartXDataTitle, RTReportATask.GetTotalWorkString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.totalWork], null), "#,##0", "dd/MM/yy HH:mm:ss", unSortedCurves, 0, BaseStatistics.CalcStatistics(mm, rasterDivider), config.DoStatistics, config.ScalingY, config.ScalingX, start, end, mp.Name + " ["+mp.Unit.Designation+"]", descriptor, mp.Unit.MeasurementsUnit);
         }
 
         private string GetYDataTitle()
@@ -228,7 +228,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
                 demand = config.DemandManualValue;
             }
 
-            if (config.Demand == DemandEnum.Mean)
+            if (config.Demand == DemandEnum.MeanOverAll)
             {
                 demand = BaseStatistics.CalcMean(mms);
             }
@@ -305,12 +305,12 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
                     // rasterValue / 60.0 turns the raster minutes into hours, so 15 gives 0.25.
                     // Integer division would give 0 here.
                     BaseStatisticsValues bsv = BaseStatistics.CalcStatistics(pair.Value.ToArray(), rasterValue / 60.0);
-                    mins.Add(new Measurement(-1, pair.Key, QualityEnum.NoData, bsv.MinValue));
-                    maxs.Add(new Measurement(-1, pair.Key, QualityEnum.NoData, bsv.MaxValue));
+                    mins.Add(new Measurement(-1, pair.Key, QualityEnum.Invalid, bsv.MinValue));
+                    maxs.Add(new Measurement(-1, pair.Key, QualityEnum.Invalid, bsv.MaxValue));
                     // For Absolute, each slot's own mean is used. For Manual and Mean, the single
                     // demand value is repeated, which draws a flat line. For any other Demand
                     // setting, the value is 0.
-                    means.Add(new Measurement(-1, pair.Key, QualityEnum.NoData, config.Demand == DemandEnum.Absolute ? bsv.MeanValue : demand));
+                    means.Add(new Measurement(-1, pair.Key, QualityEnum.Invalid, config.Demand == DemandEnum.Interval ? bsv.MeanValue : demand));
                 }
                 else
                 {
@@ -349,12 +349,12 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
             DateTime end;
             switch (scale)
             {
-                case ScalingXAxis.Annual:
+                case ScalingXAxis.Annually:
                     start = DateTimeHelpers.CreateForStartOfYear(DateTime.Now);
                     DateTime dt = start.AddYears(1);
                     end = dt.AddTicks(-1);
                     break;
-                case ScalingXAxis.Diary:
+                case ScalingXAxis.Daily:
                     start = DateTimeHelpers.CreateForStartOfDay(DateTime.Now);
                     DateTime dt1 = start.AddDays(1);
                     end = dt1.AddTicks(-1);
@@ -400,7 +400,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
         /// </summary>
         private static bool IsMatch(DateTime interval, DateTime actual, ScalingXAxis scale)
         {
-            if (scale == ScalingXAxis.Annual)
+            if (scale == ScalingXAxis.Annually)
             {
                 if (interval.Month != actual.Month)
                 {
@@ -429,7 +429,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
                 return true;
             }
 
-            if (scale == ScalingXAxis.Diary)
+            if (scale == ScalingXAxis.Daily)
             {
                 if (interval.Hour != actual.Hour)
                 {

@@ -80,15 +80,15 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
 
             List<String> legend = new List<String>();
             legend.Add(
-                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.ReportCACCDesignation]);
+                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.costcenterMedium]);
             legend.Add(
-                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.ReportCAQuantity]);
+                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.consumption]);
             legend.Add(
-                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.ReportCASumQuantity]);
+                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.totalConsumption]);
             legend.Add(
-                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.ReportCACost]);
+                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.cost]);
             legend.Add(
-                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.ReportCASumCost]);
+                Resources.DOMDictionary.GetDictionary().Words[Resources.DOMDictionaryEnum.totalCost]);
 
             // Only the first cost centre is used. With an empty list, dataRows stays empty and the
             // report has no rows.

@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
             // With the RT frame, fixed costs are prorated by the share of the validity period that
             // is covered. For example, 30 days of a 365-day validity with FixedCosts 3650 gives
             // 300.
-            if (c.FixedCostsTimeFrame == Costcenter.FixedCostsTimeFrameEnum.RT)
+            if (c.FixedCostsTimeFrame == Costcenter.FixedCostsTimeFrameEnum.ccValidity)
             {
                 DateTime tgTim =  ccTr.End;
                 fixedCosts =(
@@ -70,7 +70,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
                     /
                     (c.ValidTo.Ticks - c.ValidFrom.Ticks);
             }
-            else if (c.FixedCostsTimeFrame == Costcenter.FixedCostsTimeFrameEnum.Year)
+            else if (c.FixedCostsTimeFrame == Costcenter.FixedCostsTimeFrameEnum.oneYear)
             {
                 DateTime tgTim = ccTr.End;
                 double i = (tgTim.Ticks - ccTr.Start.Ticks);
@@ -190,7 +190,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
             Unit destUnit, IList<CostsWithValidity> cwvs, IObjectWithValidity ownr, int mpID, double quota)
         {
             IMeasuringPointRTData mBase = supplier.GetMPRuntimeData(mpID);
-            if (!mBase.CanSupply(MeasurementTypeEnum.MEDIAN_RASTER))
+            if (!mBase.CanSupply(MeasurementTypeEnum.MedianRaster))
             {
                 logger.Error("MP with id " + mpID + " cannot supply median raster values!");  
                 return;

@@ -81,13 +81,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportD
             DateTime utcStart = start.ToUniversalTime();
             DateTime utcEnd = end.ToUniversalTime();
 
-            IDictionary<int, Datatypes.RuntimeData.MedianMeasurement[]> measurements =
+            IDictionary<int, Siemens.Automation.PMC.Base.Datatypes.RuntimeData.MedianMeasurement[]> measurements =
                 RTReportATask.GetAllMeasurements(utcStart, utcEnd, config, archive, RTDataSupplier);
             
             List<Curve> curves = new List<Curve>();
             IDictionary<int, MeasuringPointBase> dict = RTReportATask.CreateDictWithAllIDsAsKeys(config);
             
-            foreach(KeyValuePair<int, Datatypes.RuntimeData.MedianMeasurement[]> kvp in measurements)
+            foreach(KeyValuePair<int, Siemens.Automation.PMC.Base.Datatypes.RuntimeData.MedianMeasurement[]> kvp in measurements)
             {
                 // Every measurement key must exist in the dictionary built from the same config,
                 // or the indexer throws KeyNotFoundException.
@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportD
             List<string> tableHeaderInfosStrings = new List<string>();
             
             tableHeaderInfosStrings.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.CHART_START_END]);
-            tableHeaderInfosStrings.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.MEASURING_POINT],null));
+            tableHeaderInfosStrings.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.measuringPoint],null));
             tableHeaderInfosStrings.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.CHART_Y_DATA_TITLE],null));
 
             // Number and date formats are fixed here, for example a value of 1234.5 renders as

@@ -27,7 +27,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportD
         /// </summary>
         private IList<Curve> curves = null;
 
-        private ScalingXAxis scalingXAxis = null; //Scalingtype
+        private ScalingXAxis scalingXAxis; //Scalingtype
 
         public ScalingXAxis Scaling
         {

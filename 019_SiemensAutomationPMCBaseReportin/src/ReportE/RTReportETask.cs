@@ -471,7 +471,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
             }
 
             List<string> periodStrings = new List<string>();
-            periodStrings.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.TIME]);
+            periodStrings.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.time]);
             periodStrings.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.WORKWEEK], null));
             periodStrings.Add(RTReportATask.GetCombinedUnitString(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.CLASS], null));
 
