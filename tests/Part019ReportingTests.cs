@@ -2,14 +2,83 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+using Siemens.Automation.PMC.Base.Datatypes.Common;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Tasks;
+using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
+using Siemens.Automation.PMC.Base.DOM.Common.Commands;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.DOM.CostCenters;
+using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
+using Siemens.Automation.PMC.Base.DOM.Tasks;
+using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA;
+using Siemens.Automation.PMC.Base.Reporting.Common;
+using Siemens.Automation.PMC.Base.Reporting.DataExportA;
+using Siemens.Automation.PMC.Base.Reporting.DataExportCA;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportA;
 using Siemens.Automation.PMC.Base.Reporting.ReportCA;
+using Siemens.Automation.PMC.Base.Runtime.Archiving;
+using Siemens.Automation.PMC.Base.Runtime.Tasks;
 using Xunit;
 
 namespace PowerConfig.Tests
 {
     public class Part019ReportingTests
     {
+        private static readonly DateTime From = new DateTime(2020, 3, 2, 0, 0, 0, DateTimeKind.Local);
+
+        [Fact]
+        public void CostCenterExportWritesFixedCostsAndTax()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "CC", "", dir);
+            var cc = new Costcenter("Hall", "");
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, cc, null));
+            cc.ValidFrom = new DateTime(2020, 1, 1);
+            cc.ValidTo = new DateTime(2021, 1, 1);
+            cc.FixedCosts = 365;
+            cc.FixedCostsTimeFrame = Costcenter.FixedCostsTimeFrameEnum.oneYear;
+            project.CostcenterRootElement.AddTax = true;
+            project.CostcenterRootElement.Tax = 10;
+            var task = new Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA.DataExportCATask("ca", "");
+            task.OutputFormat = Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA.OutputFormatEnum.CSV;
+            task.OutputFilePath = Path.Combine(dir, "costs");
+            task.TimeFrame.TimeFrameEnum = TimeFrameEnum.UserDefined;
+            task.TimeFrame.TimeFrameStart = From;
+            task.TimeFrame.TimeFrameEnd = From.AddDays(10);
+            task.AddCostcenter(cc);
+            new RTDataExportCATask(task, DueTask.CreateManualDueTask(task, From.AddDays(11)), null).Execute();
+            factory.CloseProject(project);
+
+            string[] csv = File.ReadAllLines(Path.Combine(dir, "costs.csv"));
+            Assert.Equal(new[] { ";Hall;C;;;", ";Tax;C;;;", ";Total cost including tax;C;;;" },
+                csv.Skip(1).Select(l => l.Substring(0, l.LastIndexOf(';', l.LastIndexOf(';') - 1) + 1)).ToArray());
+            Assert.Equal(new[] { 10.0, 1.0, 11.0 }, csv.Skip(1).Select(l => Math.Round(double.Parse(l.Substring(l.LastIndexOf(';') + 1)), 6)).ToArray());
+        }
+
+        [Fact]
+        public void DeviceParameterReportIsExportedThroughTheReportEngine()
+        {
+            Directory.CreateDirectory("Templates");
+            File.WriteAllText(Path.Combine("Templates", "ReportPconfA.rpt"), "");
+            string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            var data = new PconfReportAData("Device: PAC", "t", "c", new Bitmap(20, 10), "", "", false, false, DateTime.Now,
+                new List<string> { "Category", "Name", "Value" }, "PAC",
+                new List<PconfReportAData.ParamValue> { new PconfReportAData.ParamValue("Comm", "IP address", "127.0.0.1") });
+            IReportFormatter formatter = FormatterFactory.CreatePconfReportAFormatter(data);
+            formatter.DoFormat();
+            formatter.Export(ReportExportOptions.CreateOptions(new PconfReportAConfig("PAC", false, output, "P"), DateTime.Now));
+            formatter.DisposeReport();
+            string text = File.ReadAllText(output);
+            Assert.Contains("ReportPconfA.rpt", text);
+            Assert.Contains("IP address\t127.0.0.1", text);
+        }
+
         [Fact]
         public void CostReportRowsOfAMediumAreNormalRowsAndCostCentersGroupRows()
         {
