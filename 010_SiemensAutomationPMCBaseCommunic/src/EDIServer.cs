@@ -11,6 +11,7 @@ using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters;
 
 using log4net;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
 
 namespace Siemens.Automation.PMC.Base.Communication
 {

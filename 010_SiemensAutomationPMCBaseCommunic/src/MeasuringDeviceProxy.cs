@@ -2,15 +2,11 @@ namespace Siemens.Automation.PMC.Base.Communication
 {
 	using System;
 	using System.Collections.Generic;
-	using Siemens.Automation.PMC.Base.DOM.MeasuringDevices;
 	using Siemens.Automation.PMC.Base.DOM;
-	using Siemens.Automation.PMC.Base.DOM.BusNodes;
 	using Siemens.Automation.PMC.Base.DOM.Framework;
 	using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 	using Siemens.Automation.PMC.Base.DOM.Runtime;
 	using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
-	using Siemens.Automation.PMC.Base.DOM.Runtime.Interfaces;
-	using Siemens.Automation.PMC.Base.DOM.Runtime.InternalData;
 	using Siemens.Automation.PMC.Base.Datatypes;
 	using Siemens.Automation.PMC.Base.Datatypes.Enums;
 	using Siemens.Automation.PMC.Base.DOM.Common.Entities;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Util.Consts;
 
 namespace Siemens.Automation.PMC.Base.Communication
 {

@@ -628,7 +628,7 @@ namespace Siemens.Automation.PMC.Base.Communication
 
                     // A closed interval includes both the start and the end time.
                     medianMeasurements = session.HistoricalData.GetMedianMeasurements(entityID, measurementType, new TimeRange(startOfInterval, endOfInterval,
-                                                                                      TimeRangeKind.ClosedInterval), includeBorderValues);
+                                                                                      TimeRangeKind.EndInclusive), includeBorderValues);
 
                     if (logger.IsDebugEnabled)
                     {
@@ -1223,7 +1223,7 @@ namespace Siemens.Automation.PMC.Base.Communication
 
                     // Both interval ends are counted as inside the range.
                     numberMessages = session.HistoricalData.GetMessagesCount(entityID, new TimeRange(startOfInterval, endOfInterval,
-                                                                                         TimeRangeKind.ClosedInterval));
+                                                                                         TimeRangeKind.EndInclusive));
 
                     if (logger.IsInfoEnabled)
                     {
@@ -1295,7 +1295,7 @@ namespace Siemens.Automation.PMC.Base.Communication
                     }
 
                     messages = session.HistoricalData.GetMessages(entityID, new TimeRange(startOfInterval, endOfInterval,
-                                                                  TimeRangeKind.ClosedInterval), maxRows);
+                                                                  TimeRangeKind.EndInclusive), maxRows);
 
                     if (logger.IsInfoEnabled)
                     {
@@ -1805,7 +1805,7 @@ namespace Siemens.Automation.PMC.Base.Communication
                     }
 
                     switchStates = session.HistoricalData.GetSwitchStates(entityID, new TimeRange(startOfInterval, endOfInterval,
-                                                                            TimeRangeKind.ClosedInterval), includeBorderValues);
+                                                                            TimeRangeKind.EndInclusive), includeBorderValues);
 
                     if (logger.IsInfoEnabled)
                     {

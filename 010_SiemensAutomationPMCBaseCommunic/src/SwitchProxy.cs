@@ -5,7 +5,6 @@ namespace Siemens.Automation.PMC.Base.Communication
 
     using log4net;
 
-    using Siemens.Automation.PMC.Base.Communication.Interfaces;
     using Siemens.Automation.PMC.Base.Datatypes;
     using Siemens.Automation.PMC.Base.Datatypes.Enums;
     using Siemens.Automation.PMC.Base.Datatypes.Events;

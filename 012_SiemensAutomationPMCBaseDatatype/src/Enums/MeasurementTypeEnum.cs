@@ -9,6 +9,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		MedianRuntime = 1,
 		MedianRaster = 2,
 		MedianDay = 3,
-		MEAN = 4
+		MEAN = 4,
+		Instant = 5,
+		Processed5_Sec = 6
 	}
 }

@@ -14,6 +14,9 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// </summary>
 		LastValidValue = 0x44,
 		SubstitueValue = 0x48,   
-		Valid = 0x80
+		Valid = 0x80,
+		BAD = 0x01,
+		OUT_OF_SERVICE = 0x10,
+		BAD_OUTOFSERVICE = 0x11
 	}
 }

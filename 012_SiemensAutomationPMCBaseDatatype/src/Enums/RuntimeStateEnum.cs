@@ -8,6 +8,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		OK = 0,
 		Alarm = 1,
 		Offline = 2,
-		Conflict = 3
+		Conflict = 3,
+		NO_COMMUNICATION = 4,
+		INITIALIZING = 5
 	}
 }

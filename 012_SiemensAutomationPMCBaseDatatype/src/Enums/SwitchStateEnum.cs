@@ -21,6 +21,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Frame         = 0x00000020,
 		// Dummy-Status indicates if the switch is switching to one state at the moment
 		TransactionStateToOpen = 0x00000040,
-		TransactionStateToClose = 0x00000080
+		TransactionStateToClose = 0x00000080,
+		INTERMEDIATE = 0x00000100
 	}
 }

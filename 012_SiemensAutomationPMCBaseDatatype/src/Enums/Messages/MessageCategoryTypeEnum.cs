@@ -34,6 +34,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		LimitSystem,
 		Event,
 		Error,
-		ShipMessageCategory
+		ShipMessageCategory,
+		LOGGING
 	}
 }
