@@ -68,10 +68,10 @@ namespace Siemens.Automation.PMC.Base.Communication
             this.mpID = id;
 
             // init notification informations
-            for (int index = 0; index <= (int) MeasurementTypeEnum.Processed5_Sec; index++)
+            for (int index = 0; index <= (int) MeasurementTypeEnum.MedianDay; index++)
             {
                 // The array is indexed by the MeasurementTypeEnum value. Every loop runs from 0
-                // through Processed5_Sec, so that value must stay below the array length of 4.
+                // through MedianDay, so that value must stay below the array length of 4.
                 this.notificationInfo[index] = new MpProxyNotificationInfo();
             }
 
@@ -168,9 +168,9 @@ namespace Siemens.Automation.PMC.Base.Communication
         /// <param name="activate">Indicates if all notifications that are in the set should be activated. True means that they should be activated, False that they should be deactivated</param>
         public override void ActivateAllNotifications(IHmiDataObject dataObject, Boolean activate)
         {
-            // Called without a type, this override always acts on the Instant measurement only.
+            // Called without a type, this override always acts on the Current measurement only.
             // Other types need the overload that takes a MeasurementTypeEnum.
-            ActivateAllNotifications(dataObject, MeasurementTypeEnum.Instant, activate);
+            ActivateAllNotifications(dataObject, MeasurementTypeEnum.Current, activate);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace Siemens.Automation.PMC.Base.Communication
                     // Every measurement type's cached value is cleared along with the
                     // configuration, so all of them are re-read from the server on next access.
                     this.mpConfiguration = null;
-                    for (int rowing = 0; rowing <= (int)MeasurementTypeEnum.Processed5_Sec; rowing++)
+                    for (int rowing = 0; rowing <= (int)MeasurementTypeEnum.MedianDay; rowing++)
                     {
                         this.notificationInfo[rowing].LastMeasurement = null;
                     }
@@ -217,7 +217,7 @@ namespace Siemens.Automation.PMC.Base.Communication
         protected override void Reset()
         {
             base.Reset();
-            for (int index = 0; index <= (int)MeasurementTypeEnum.Processed5_Sec; index++)
+            for (int index = 0; index <= (int)MeasurementTypeEnum.MedianDay; index++)
             {
                 // Each type is handled separately. Only types with listeners and an active
                 // subscription are cancelled, and their delegate counts are kept for reactivation.
@@ -302,9 +302,9 @@ namespace Siemens.Automation.PMC.Base.Communication
         {
             get
             {
-                MpProxyNotificationInfo notifyInfo = this.notificationInfo[(int)MeasurementTypeEnum.Instant];
+                MpProxyNotificationInfo notifyInfo = this.notificationInfo[(int)MeasurementTypeEnum.Current];
 
-                // The cached Instant value is used only while its subscription is active.
+                // The cached Current value is used only while its subscription is active.
                 // Otherwise each read fetches it again and caches the result.
                 if (notifyInfo.LastMeasurement == null || !notifyInfo.Activated)
                     notifyInfo.LastMeasurement = this.SessionDataDistributor.GetCurrentMeasurement(this.mpID);
@@ -461,7 +461,7 @@ namespace Siemens.Automation.PMC.Base.Communication
         {
             // Only types with listeners are resubscribed. Activated takes the server's answer for
             // each type. No project GUID check is made here.
-            for (int index = 0; index <= (int)MeasurementTypeEnum.Processed5_Sec; index++)
+            for (int index = 0; index <= (int)MeasurementTypeEnum.MedianDay; index++)
             {
                 if (this.notificationInfo[index].DelegateCount > 0)
                 {
@@ -478,9 +478,9 @@ namespace Siemens.Automation.PMC.Base.Communication
         /// <param name="measurement">The new measurement value</param>
         public void OnNewMeasurement(Measurement measurement)
         {
-            // Plain measurements always go to the Instant slot, and the cache is updated before
+            // Plain measurements always go to the Current slot, and the cache is updated before
             // the listeners run.
-            MpProxyNotificationInfo notifyInfo = this.notificationInfo[(int)MeasurementTypeEnum.Instant];
+            MpProxyNotificationInfo notifyInfo = this.notificationInfo[(int)MeasurementTypeEnum.Current];
             notifyInfo.LastMeasurement = measurement;
 
             if (this.MeasurementChangedEvent != null)
