@@ -264,7 +264,7 @@ namespace Siemens.Automation.PMC.Base.Communication
             {
                 // An empty Location means a dynamic or in-memory assembly. Everything is skipped
                 // unless Debug is enabled.
-                if (string.IsNullOrEmpty(args.LoadedAssembly.Location))
+                if (args.LoadedAssembly.IsDynamic || string.IsNullOrEmpty(args.LoadedAssembly.Location))
                 {
                     this.Logger.Debug("Created Assembly '" + args.LoadedAssembly.FullName + "' in memory");
                 }
