@@ -29,7 +29,6 @@ using Siemens.Automation.PMC.Business.Devices.CDC;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Wizards;
 using DevExpress.XtraGrid.Views.Layout;
 using Siemens.Automation.PMC.Controls.Utils;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;

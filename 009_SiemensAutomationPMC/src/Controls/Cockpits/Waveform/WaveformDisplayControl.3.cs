@@ -11,16 +11,16 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraPrinting;
+<<<<<<< HEAD
 using Siemens.Automation.PMC.Business.Applications;
 using Siemens.Automation.PMC.Business.Applications.ApplicationParameters;
 using Siemens.Automation.PMC.Business.Application.BusinessEventArgs;
+=======
+using DevExpress.XtraPrintingLinks;
+>>>>>>> h16
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Project;
-using Siemens.Automation.PMC.Controls.Prints;
 using Siemens.Automation.PMC.Controls.Utils;
-using Siemens.Automation.PMC.Localization;
-using Siemens.Automation.PMC.Parameterization.Cockpits.Waveform;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 using DeviceService = Siemens.Automation.PMC.Base.Services.DeviceService;

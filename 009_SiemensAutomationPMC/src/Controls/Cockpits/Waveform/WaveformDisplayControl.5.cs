@@ -14,7 +14,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraBars;
 
-using Siemens.Automation.PMC.Controls.Common;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
 {
