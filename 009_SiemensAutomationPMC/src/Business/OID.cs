@@ -1,0 +1,33 @@
+using System;
+
+namespace Siemens.Automation.PMC.Business
+{
+    /// <summary>
+    /// Identifier of a message log entry: the number the device gives it, with the entry's time
+    /// stamp and whether it is the last entry of a read.
+    /// </summary>
+    public class OID
+    {
+        public OID(uint value)
+        {
+            Value = value;
+        }
+
+        public uint Value { get; private set; }
+
+        public DateTime DateTime { get; set; }
+
+        public bool LastElements { get; set; }
+
+        public override bool Equals(object obj)
+        {
+            OID other = obj as OID;
+            return other != null && other.Value == Value;
+        }
+
+        public override int GetHashCode()
+        {
+            return Value.GetHashCode();
+        }
+    }
+}
