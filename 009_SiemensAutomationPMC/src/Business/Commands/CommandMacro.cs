@@ -3,12 +3,6 @@ using System.Linq;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {
-  public interface ICommandMacro : ICommand
-  {
-    void Add(ICommand command);
-    void AddRange(IEnumerable<ICommand> commands);
-  }
-
   /// <summary>
   /// Runs its commands in order as one command; Undo and Redo only touch the commands that ran.
   /// </summary>
