@@ -9,14 +9,7 @@ using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Properties;
 using DevExpress.XtraTreeList;
-<<<<<<< HEAD
 using static DevExpress.XtraTreeList.TreeList;
-using Siemens.Automation.PMC.Business.Principals;
-using Siemens.Automation.PMC.Controls.Scheduler;
-using Siemens.Automation.PMC.Controls.TestData;
-=======
-using DevExpress.XtraTreeList.TreeList;
->>>>>>> h16
 using CDressPropertyCollection = System.Collections.Generic.List<Siemens.Automation.PMC.Business.Properties.IParameterSetItem>;
 using TestDataResultType = Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestResultStructure.ResultEvaluationType;
 

@@ -11,13 +11,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraPrinting;
-<<<<<<< HEAD
-using Siemens.Automation.PMC.Business.Applications;
-using Siemens.Automation.PMC.Business.Applications.ApplicationParameters;
-using Siemens.Automation.PMC.Business.Application.BusinessEventArgs;
-=======
-using DevExpress.XtraPrintingLinks;
->>>>>>> h16
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Utils;
