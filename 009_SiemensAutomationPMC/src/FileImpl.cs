@@ -1,4 +1,5 @@
 using System.IO;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC

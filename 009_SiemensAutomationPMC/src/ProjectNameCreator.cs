@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.Versioning;
 using System.Text.RegularExpressions;
 using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC

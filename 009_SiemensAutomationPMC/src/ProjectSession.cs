@@ -7,6 +7,7 @@ using System.Threading;
 using log4net;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Utils;
 using System.Windows.Forms;
 using System.Runtime.Versioning;
