@@ -67,7 +67,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 				}
 				// Anything other than OR or EOF belongs to an enclosing rule, such as a closing
 				// parenthesis, so it is handed back to the tokenizer.
-				if ((token.Type != BooleanConstants.OR) && (token.Type != BooleanConstants.EOF))
+				if ((token.Type != BooleanConstants.OR) && (token.Type != BooleanConstants.ENDTOKEN))
 				{
 					tokenizer.PushBack();
 				}
@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 					{
 						Error(token.Value);
 					}
-					if ((token.Type != BooleanConstants.OR) && (token.Type != BooleanConstants.EOF))
+					if ((token.Type != BooleanConstants.OR) && (token.Type != BooleanConstants.ENDTOKEN))
 					{
 						tokenizer.PushBack();
 					}
@@ -142,7 +142,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 				}
 				// Only AND continues the term. OR, a closing parenthesis and anything else are
 				// pushed back for the caller.
-				if ((token.Type != BooleanConstants.AND) && (token.Type != BooleanConstants.EOF))
+				if ((token.Type != BooleanConstants.AND) && (token.Type != BooleanConstants.ENDTOKEN))
 				{
 					tokenizer.PushBack();
 				}
@@ -172,7 +172,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 					{
 						Error(token.Value);
 					}
-					if ((token.Type != BooleanConstants.AND) && (token.Type != BooleanConstants.EOF))
+					if ((token.Type != BooleanConstants.AND) && (token.Type != BooleanConstants.ENDTOKEN))
 					{
 						tokenizer.PushBack();
 					}
