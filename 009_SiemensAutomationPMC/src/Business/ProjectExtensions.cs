@@ -19,6 +19,15 @@ namespace Siemens.Automation.PMC.Business
             return result ?? new NotificationHandlerProjectNullObject();
         }
 
+        /// <summary>
+        /// The provider of the project the handle's index belongs to; a handle outside an index
+        /// gets the null object.
+        /// </summary>
+        internal static INotificationHandlerProjectProvider GetNotificationProvider(this IProjectItemHandle handle)
+        {
+            return (handle != null && handle.Index != null ? handle.Index.Project : null).GetNotificationProvider();
+        }
+
         internal static INotificationHandlerProject GetNotificationHandler(this Project project)
         {
             INotificationHandlerProject result = null;
