@@ -1,4 +1,3 @@
-using InformationFeedback;
 using log4net;
 
 namespace Siemens.Automation.PMC.Business.SimarisImport.SimarisDevices
