@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Business.Commands
     }
 
 
-    protected CommandResult ProcessCollection(MassParameterCollection collection, Action progressAction = null)
+    protected CommandResult ProcessCollection(MassParameterCollection collection, System.Action progressAction = null)
     {
       var handles = new List<IProjectItemHandle>();
 
@@ -118,7 +118,7 @@ namespace Siemens.Automation.PMC.Business.Commands
     }
 
 
-    private Boolean CreateDevice(Action progressAction, MassParameterDevice massParameterDevice, out IProjectItemHandle foundDevice)
+    private Boolean CreateDevice(System.Action progressAction, MassParameterDevice massParameterDevice, out IProjectItemHandle foundDevice)
     {
       foundDevice = CreateNewDevice(massParameterDevice);
       if (foundDevice == null)

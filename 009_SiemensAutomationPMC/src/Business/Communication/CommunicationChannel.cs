@@ -459,7 +459,7 @@ namespace Siemens.Automation.PMC.Business.Communication
         /// Readers only bump a counter and never hold the guard while running, so several reads can
         /// run at once and reads can nest inside each other.
         /// </summary>
-        private void ReadLock(Action action)
+        private void ReadLock(System.Action action)
         {
             try
             {
@@ -481,7 +481,7 @@ namespace Siemens.Automation.PMC.Business.Communication
         /// A writer runs only once no reader is active; it polls every 50 ms and holds the guard
         /// while sleeping, which also keeps new readers from starting.
         /// </summary>
-        private void WriteLock(Action action)
+        private void WriteLock(System.Action action)
         {
             while (true)
             {

@@ -15,7 +15,7 @@ namespace Siemens.Automation.PMC.Business.MassParameterization
 	/// </summary>
 	internal class ParameterCollector
 	{
-		internal MassParameterCollection Collect( IEnumerable<IProjectItemHandle> handles, string projectName, Action progressAction = null )
+		internal MassParameterCollection Collect( IEnumerable<IProjectItemHandle> handles, string projectName, System.Action progressAction = null )
 		{
 			var massParameterCollectionBuilder = new MassParameterCollectionBuilder( projectName, DateTime.Now, System.Threading.Thread.CurrentThread.CurrentCulture );
 			foreach ( var handle in handles ) {

@@ -102,12 +102,12 @@ namespace Siemens.Automation.PMC.Business.Notification
         /// Registers an action run after the interval under the given id; info adds a description
         /// for the delay.
         /// </summary>
-        IDelayDo RegisterDelay(string id, int interval, string info, Action onFinished);
+        IDelayDo RegisterDelay(string id, int interval, string info, System.Action onFinished);
 
         /// <summary>
         /// Same as RegisterDelay but without descriptive info.
         /// </summary>
-        IDelayDo RegisterDelayDo(string id, int interval, Action onFinished);
+        IDelayDo RegisterDelayDo(string id, int interval, System.Action onFinished);
 
         /// <summary>
         /// Starts collecting notifications; dispose the returned object to end recording.

@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Business.MassParameterization.ExportImport
 			});
 		}
             
-		protected void WriteToFile(MassParameterCollection collections, CultureInfo exportCulture, Action progressAction = null)
+		protected void WriteToFile(MassParameterCollection collections, CultureInfo exportCulture, System.Action progressAction = null)
 		{
 			// Column count is 2 + device count, but never below 3; one device gives 3 columns,
 			// five give 7.
