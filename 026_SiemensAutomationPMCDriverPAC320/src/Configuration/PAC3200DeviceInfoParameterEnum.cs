@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base.Driver.Util.Parameter;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
 {

@@ -3,7 +3,6 @@ using System;
 using Microsoft.Scripting.Utils;
 #endif
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Base.Datatypes.Attributes;
 #if !_VS2008
 using System.Resources;
 #else

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Base.DOMPure.Properties;
 using Siemens.Automation.PMC.Base.Properties;
 
 //-----------------------------------------------------------------------------

@@ -1,8 +1,6 @@
 using System.Drawing.Design;
 
-using Siemens.Automation.PMC.Base.Datatypes.DataTypes;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOMPure.Properties;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 
 namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration // namespace unchanged for reasons of compatibility
