@@ -11,7 +11,8 @@ namespace ModbusDeviceStandIn
     /// <summary>
     /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
     /// 0x01 read coils, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
-    /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id.
+    /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
+    /// 0x64 read event memory (the records from the object id on).
     /// An address not in the map gets exception 02, another function code exception 01.
     /// Requests for another unit id get no answer (as behind a gateway with no such device).
     /// </summary>
@@ -21,6 +22,7 @@ namespace ModbusDeviceStandIn
         public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
         public readonly Dictionary<ushort, bool> Coils = new Dictionary<ushort, bool>();
         public byte[] SlaveIdData = new byte[0];
+        public readonly List<byte[]> EventRecords = new List<byte[]>();
         public byte UnitId = 1;
 
         private readonly TcpListener m_Listener;
@@ -35,7 +37,7 @@ namespace ModbusDeviceStandIn
 
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
-        /// "slaveid HEXBYTES", "unit ID"; '#' starts a comment.
+        /// "slaveid HEXBYTES", "event HEXBYTES" (one event memory record), "unit ID"; '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -53,6 +55,11 @@ namespace ModbusDeviceStandIn
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
+                        break;
+                    case "event":
+                        byte[] record = new byte[parts.Length - 1];
+                        for (int i = 1; i < parts.Length; i++) record[i - 1] = Convert.ToByte(parts[i], 16);
+                        EventRecords.Add(record);
                         break;
                     default: throw new FormatException("Unknown map entry: " + line);
                 }
@@ -189,6 +196,25 @@ namespace ModbusDeviceStandIn
                             result[1] = (byte)SlaveIdData.Length;
                             Array.Copy(SlaveIdData, 0, result, 2, SlaveIdData.Length);
                             return result;
+                        }
+                    case 0x64:
+                        {
+                            // request: data log id, data id, object id (4 bytes), number of records;
+                            // answer: byte count, the same seven bytes with the number sent, then per record its length (counting itself) and bytes
+                            if (pdu.Length != 8) return Exception(function, 0x03);
+                            int objectId = pdu[3] << 24 | pdu[4] << 16 | pdu[5] << 8 | pdu[6];
+                            if (objectId > EventRecords.Count) return Exception(function, 0x02);
+                            List<byte> result = new List<byte> { function, 0 };
+                            result.AddRange(new[] { pdu[1], pdu[2], pdu[3], pdu[4], pdu[5], pdu[6], (byte)0 });
+                            int sent = 0;
+                            for (int i = objectId; i < EventRecords.Count && sent < pdu[7]; i++, sent++)
+                            {
+                                result.Add((byte)(EventRecords[i].Length + 1));
+                                result.AddRange(EventRecords[i]);
+                            }
+                            result[8] = (byte)sent;
+                            result[1] = (byte)(result.Count - 2);
+                            return result.ToArray();
                         }
                     default:
                         return Exception(function, 0x01);

@@ -49,14 +49,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 		/// </summary>
 		public override IModbusResponse  Parse(WriteThroughStream currNetwork)
 		{
-			IModbusResponse response = new ModbusResponse(CallStateEnum.ModbusCommunicationReadError);
+			IModbusResponse response = new ModbusResponse(CallStateEnum.CorruptedDataReceived);
 			this.network = currNetwork;
 			bool seek = true; // seek to network stream only if we registered a valid response
 			try
 			{
                 // A fresh buffer is created on every call. Its length is the bound GetValues
                 // checks each record against.
-                buffer = new byte[maximumResponsePduLength];
+                buffer = new byte[253];
 				byte functionCode;
 				byte byteAfterFunctionCode;
 
@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
 						Array.Copy(buffer, valuesBuffer, readPosition);
 
-						response = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Ok, ModbusExceptionEnum.Success, valuesBuffer, values);
+						response = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, (ModbusExceptionEnum)0, valuesBuffer, values);
 						seek = false; // we registered a valid response - do not seek
 
 						break;
@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 						break;
 
 					default:
-						response = new ModbusResponse(CallStateEnum.ModbusCommunicationReadError);
+						response = new ModbusResponse(CallStateEnum.CorruptedDataReceived);
 						seek = false; // we registered a valid response - do not seek
 						break;
 				}
@@ -105,7 +105,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 			catch (TimeoutException)
 			{
 				// Make modbusdriver to call us again.
-				response = new ModbusResponse(CallStateEnum.RequestNotSent);
+				response = new ModbusResponse(CallStateEnum.Timeout);
 			}
 			catch (Exception ex)
 			{

@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
         {
             // Default result for a header, record or value read that fails; those paths return it
             // unchanged and still trigger the rewind.
-            ModbusResponse result = new ModbusResponse(CallStateEnum.CRC_MISMATCH, null);
+            IModbusResponse result = new ModbusResponse(CallStateEnum.CorruptedDataReceived, null);
             network = currNetwork;
             bool ResponseError = true;
             try
@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                         ResponseError = false;
                         return result;
                     default:
-                        result = new ModbusResponse(CallStateEnum.CRC_MISMATCH, null);
+                        result = new ModbusResponse(CallStateEnum.CorruptedDataReceived, null);
                         ResponseError = false;
                         return result;
                 }
@@ -86,14 +86,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                 if (pdu[1] != expectedFunctionCode)
                     return result;
 
-                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.SUCCESS, ModbusExceptionEnum.NONE, pdu, values);
+                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, (ModbusExceptionEnum)0, pdu, values);
                 
                 ResponseError = false;
             }
             catch (TimeoutException)
             {
                 // ResponseError stays true here, so a timeout also rewinds the partly read bytes.
-                result = new ModbusResponse(CallStateEnum.US_TIMEOUT, null);
+                result = new ModbusResponse(CallStateEnum.Timeout, null);
             }
             catch (Exception e)
             {

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                 // despite the Begin/End pair.
                 response = transport.EndRequest(asyncResult);
             }
-            if (response.CallState == CallStateEnum.Successful)
+            if (response.CallState == CallStateEnum.Finished)
             {
                 // A successful response must carry the record list; otherwise this cast throws
                 // InvalidCastException.
@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
                 response = transport.EndRequest(asyncResult);
             }
-            if (response.CallState == CallStateEnum.Successful)
+            if (response.CallState == CallStateEnum.Finished)
             {
                 return (IModbusResponseWithData<IList<byte[]>>)response;
             }

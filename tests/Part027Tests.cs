@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
+using Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part027Pac4200Tests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+
+        public Part027Pac4200Tests()
+        {
+            m_Device.Load(new StringReader("unit 3\nevent 01 02 03\nevent 0A 0B\nevent 0C\n"));
+            m_Device.Start();
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+        }
+
+        private PAC4200ModbusSerialMaster Master()
+        {
+            return new PAC4200ModbusSerialMaster(3, ModbusFactory.CreateModbusPac4200GatewayTransport(IPAddress.Loopback, m_Device.Port));
+        }
+
+        [Fact]
+        public void ReadEventMemoryReturnsTheRecordsFromTheObjectIdOn()
+        {
+            IModbusResponseWithData<IList<byte[]>> response = Master().ReadEventMemory(1, 5);
+            Assert.Equal(CallStateEnum.Finished, response.CallState);
+            Assert.Equal(2, response.Result.Count);
+            Assert.Equal(new byte[] { 0x0A, 0x0B }, response.Result[0]);
+            Assert.Equal(new byte[] { 0x0C }, response.Result[1]);
+        }
+
+        [Fact]
+        public void ReadEventMemoryExceptionResponseKeepsItsCodeAndNoData()
+        {
+            IModbusResponseWithData<IList<byte[]>> response = Master().ReadEventMemory(9, 1);
+            Assert.Equal(CallStateEnum.ModbusException, response.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalDataAddress, response.ExceptionCode);
+            Assert.Null(response.Result);
+        }
+    }
+}
