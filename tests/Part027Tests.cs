@@ -5,6 +5,8 @@ using System.Net;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions;
+using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
+using System.Net.NetworkInformation;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -46,6 +48,22 @@ namespace PowerConfig.Tests
             Assert.Equal(CallStateEnum.ModbusException, response.CallState);
             Assert.Equal(ModbusExceptionEnum.IllegalDataAddress, response.ExceptionCode);
             Assert.Null(response.Result);
+        }
+    
+        [Fact]
+        public void IPlessSearchFindsTheDeviceAndSetsItsAddress()
+        {
+            using (IPlessDevice device = new IPlessDevice())
+            {
+                device.Start();
+                PAC4200BootConfigInfo[] found = new IPless().DiscoverDevices(TimeSpan.FromSeconds(1));
+                Assert.Single(found);
+                Assert.Equal(device.EthernetAddress, found[0].EthernetAddress);
+                Assert.Equal(new byte[] { 127, 0, 0, 1 }, found[0].IpAddress);
+
+                Assert.True(IPless.SetIPAddress(new PhysicalAddress(device.EthernetAddress), IPAddress.Parse("127.0.0.2"), IPAddress.Parse("255.0.0.0"), IPAddress.Any));
+                Assert.Equal(new byte[] { 127, 0, 0, 2 }, new[] { device.LastConfigBoot[20], device.LastConfigBoot[21], device.LastConfigBoot[22], device.LastConfigBoot[23] });
+            }
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using log4net.Repository.Hierarchy;
 using System.Net.NetworkInformation;
 using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
-using Siemens.Automation.PMC.Driver.PAC4200.Devices;
 
 namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
 {
@@ -31,6 +30,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
     ///  lock object for assessing the ipLessSocket 
     /// </summary>
     private static readonly object socketLock = new object();
+
+    /// <summary>
+    /// Where the IP-less messages go: the "IPlessAddress" setting, else the broadcast address.
+    /// </summary>
+    private static readonly IPAddress ipLessAddress = System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"] != null
+      ? IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"]) : IPAddress.Broadcast;
 
     /// <summary>
     /// A few constants used while handling boot messages
@@ -87,7 +92,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
           // Binds the same local port 17009 that the UdpClient-based methods open, so this socket
           // and those clients cannot be bound at the same time.
           ipLessSocket.Bind(new IPEndPoint(IPAddress.Any, 17009));
-          ipLessSocket.Connect(new IPEndPoint(IPAddress.Broadcast, 17008));
+          ipLessSocket.Connect(new IPEndPoint(ipLessAddress, 17008));
           ipLessSocket.ReceiveTimeout = 500;
           ipLessSocket.Blocking = true;
         }
@@ -128,7 +133,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             // when no device answers.
             ipLessDiscoverSocket.Client.ReceiveTimeout = 100;
 
-            IPEndPoint recvEndPoint = new IPEndPoint(IPAddress.Broadcast, 17008);
+            IPEndPoint recvEndPoint = new IPEndPoint(ipLessAddress, 17008);
             IPEndPoint remoteIpEndPoint = null;
 
             if (logger.IsDebugEnabled) logger.Debug("IPless DiscoverDevices sending " + discoverMssg.ToString());
@@ -271,7 +276,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
       queryDeviceSocket.EnableBroadcast = true;
       queryDeviceSocket.Client.ReceiveTimeout = 100;
 
-      IPEndPoint recvEndPoint = new IPEndPoint(IPAddress.Broadcast, 17008);
+      IPEndPoint recvEndPoint = new IPEndPoint(ipLessAddress, 17008);
       IPEndPoint remoteIpEndPoint = null;
 
       if (logger.IsDebugEnabled) logger.Debug("IPless QueryDevice sending " + queryMssg.ToString());
@@ -413,7 +418,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
       configDeviceSocket.EnableBroadcast = true;
       configDeviceSocket.Client.ReceiveTimeout = 100;
 
-      IPEndPoint recvEndPoint = new IPEndPoint(IPAddress.Broadcast, 17008);
+      IPEndPoint recvEndPoint = new IPEndPoint(ipLessAddress, 17008);
       IPEndPoint remoteIpEndPoint = null;
 
       if (logger.IsDebugEnabled) logger.Debug("ConfigBoot send: " + byteArrayToString(resetFirmwareMssg));
@@ -479,7 +484,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
       resetDeviceSocket.EnableBroadcast = true;
       resetDeviceSocket.Client.ReceiveTimeout = 100;
 
-      IPEndPoint recvEndPoint = new IPEndPoint(IPAddress.Broadcast, 17008);
+      IPEndPoint recvEndPoint = new IPEndPoint(ipLessAddress, 17008);
       
       if (logger.IsDebugEnabled) logger.Debug("Reset send: " + byteArrayToString(resetMssg));
       
