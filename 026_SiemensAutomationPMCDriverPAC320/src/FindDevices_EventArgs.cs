@@ -1,4 +1,5 @@
 using System;
+using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {

@@ -31,6 +31,12 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         private static Socket ipLessSocket = null;
              private static readonly object socketLock = new object();
 
+        /// <summary>
+        /// Where the IP-less messages go: the "IPlessAddress" setting, else the broadcast address.
+        /// </summary>
+        private static readonly IPAddress ipLessAddress = System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"] != null
+            ? IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"]) : IPAddress.Broadcast;
+
 
         /// <summary>
         /// Ethernet Broadcast Address
@@ -123,7 +129,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     // Connecting to the broadcast address lets Send be called without a target,
                     // and every telegram goes to the whole subnet. Connect also filters Receive to
                     // datagrams that come from that remote endpoint.
-                    ipLessSocket.Connect(new IPEndPoint(IPAddress.Broadcast, 17008));
+                    ipLessSocket.Connect(new IPEndPoint(ipLessAddress, 17008));
                     // This is the default timeout for a new socket. Each receive loop sets its own
                     // 100 ms timeout again.
                     ipLessSocket.ReceiveTimeout = 500;
