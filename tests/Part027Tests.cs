@@ -17,7 +17,8 @@ namespace PowerConfig.Tests
 
         public Part027Pac4200Tests()
         {
-            m_Device.Load(new StringReader("unit 3\nevent 01 02 03\nevent 0A 0B\nevent 0C\n"));
+            m_Device.Password = 4711;
+            m_Device.Load(new StringReader("unit 3\nholding 300 0\nevent 01 02 03\nevent 0A 0B\nevent 0C\n"));
             m_Device.Start();
         }
 
@@ -50,6 +51,19 @@ namespace PowerConfig.Tests
             Assert.Null(response.Result);
         }
     
+        [Fact]
+        public void PasswordWriteIsRefusedWithAnExceptionResponseForAWrongPassword()
+        {
+            PAC4200ModbusSerialMaster master = Master();
+            IModbusResponse wrong = master.WriteMultipleRegistersWithPassword(300, new ushort[] { 5 }, 1234);
+            Assert.Equal(CallStateEnum.ModbusException, wrong.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalDataValue, wrong.ExceptionCode);
+            Assert.Equal(0, m_Device.HoldingRegisters[300]);
+
+            Assert.Equal(CallStateEnum.Finished, master.WriteMultipleRegistersWithPassword(300, new ushort[] { 5 }, 4711).CallState);
+            Assert.Equal(5, m_Device.HoldingRegisters[300]);
+        }
+
         [Fact]
         public void IPlessSearchFindsTheDeviceAndSetsItsAddress()
         {

@@ -12,7 +12,9 @@ namespace ModbusDeviceStandIn
     /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
     /// 0x01 read coils, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
     /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
-    /// 0x64 read event memory (the records from the object id on).
+    /// 0x64 read event memory (the records from the object id on), 0x67 write multiple registers with
+    /// password (the frame ends in the CRC of the frame with the password in its place; another one
+    /// gets exception 03).
     /// An address not in the map gets exception 02, another function code exception 01.
     /// Requests for another unit id get no answer (as behind a gateway with no such device).
     /// </summary>
@@ -24,6 +26,7 @@ namespace ModbusDeviceStandIn
         public byte[] SlaveIdData = new byte[0];
         public readonly List<byte[]> EventRecords = new List<byte[]>();
         public byte UnitId = 1;
+        public ushort Password;
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
@@ -215,6 +218,28 @@ namespace ModbusDeviceStandIn
                             result[8] = (byte)sent;
                             result[1] = (byte)(result.Count - 2);
                             return result.ToArray();
+                        }
+                    case 0x67:
+                        {
+                            byte[] check = (byte[])pdu.Clone();
+                            check[check.Length - 2] = (byte)(Password >> 8);
+                            check[check.Length - 1] = (byte)Password;
+                            ushort crc = 0xFFFF;
+                            foreach (byte b in check)
+                            {
+                                crc ^= b;
+                                for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? (ushort)((crc >> 1) ^ 0xA001) : (ushort)(crc >> 1);
+                            }
+                            if (pdu[pdu.Length - 2] != (byte)crc || pdu[pdu.Length - 1] != (byte)(crc >> 8)) return Exception(function, 0x03);
+                            for (int i = 0; i < count; i++)
+                            {
+                                if (!HoldingRegisters.ContainsKey((ushort)(address + i))) return Exception(function, 0x02);
+                            }
+                            for (int i = 0; i < count; i++)
+                            {
+                                HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
+                            }
+                            return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
                         }
                     default:
                         return Exception(function, 0x01);
