@@ -11,7 +11,7 @@ using Siemens.Automation.PMC.Base.DOM.Util;
 using Siemens.Automation.PMC.Base.Interfaces.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Base.Util.TFTP;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200

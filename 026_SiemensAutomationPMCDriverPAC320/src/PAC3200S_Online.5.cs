@@ -22,7 +22,7 @@ using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Common.Driver.ManualParameterDownload;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Base.Util.TFTP;
 using SimaticIT.WhiteLists;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Vars;

@@ -7,7 +7,7 @@ using Siemens.Automation.PMC.Base.DOM;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Base.Util.TFTP;
 using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;

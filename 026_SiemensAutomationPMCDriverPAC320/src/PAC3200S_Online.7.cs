@@ -14,7 +14,7 @@ using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Base.Util.TFTP;
  
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {

@@ -14,7 +14,7 @@ using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Driver.PAC3200.Global;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Base.Util.TFTP;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
