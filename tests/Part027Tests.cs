@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
+using Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions;
+using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
+using System.Net.NetworkInformation;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part027Pac4200Tests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+
+        public Part027Pac4200Tests()
+        {
+            m_Device.Password = 4711;
+            m_Device.Load(new StringReader("unit 3\nholding 300 0\nevent 01 02 03\nevent 0A 0B\nevent 0C\n"));
+            m_Device.Start();
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+        }
+
+        private PAC4200ModbusSerialMaster Master()
+        {
+            return new PAC4200ModbusSerialMaster(3, ModbusFactory.CreateModbusPac4200GatewayTransport(IPAddress.Loopback, m_Device.Port));
+        }
+
+        [Fact]
+        public void ReadEventMemoryReturnsTheRecordsFromTheObjectIdOn()
+        {
+            IModbusResponseWithData<IList<byte[]>> response = Master().ReadEventMemory(1, 5);
+            Assert.Equal(CallStateEnum.Finished, response.CallState);
+            Assert.Equal(2, response.Result.Count);
+            Assert.Equal(new byte[] { 0x0A, 0x0B }, response.Result[0]);
+            Assert.Equal(new byte[] { 0x0C }, response.Result[1]);
+        }
+
+        [Fact]
+        public void ReadEventMemoryExceptionResponseKeepsItsCodeAndNoData()
+        {
+            IModbusResponseWithData<IList<byte[]>> response = Master().ReadEventMemory(9, 1);
+            Assert.Equal(CallStateEnum.ModbusException, response.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalDataAddress, response.ExceptionCode);
+            Assert.Null(response.Result);
+        }
+    
+        [Fact]
+        public void PasswordWriteIsRefusedWithAnExceptionResponseForAWrongPassword()
+        {
+            PAC4200ModbusSerialMaster master = Master();
+            IModbusResponse wrong = master.WriteMultipleRegistersWithPassword(300, new ushort[] { 5 }, 1234);
+            Assert.Equal(CallStateEnum.ModbusException, wrong.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalDataValue, wrong.ExceptionCode);
+            Assert.Equal(0, m_Device.HoldingRegisters[300]);
+
+            Assert.Equal(CallStateEnum.Finished, master.WriteMultipleRegistersWithPassword(300, new ushort[] { 5 }, 4711).CallState);
+            Assert.Equal(5, m_Device.HoldingRegisters[300]);
+        }
+
+        [Fact]
+        public void IPlessSearchFindsTheDeviceAndSetsItsAddress()
+        {
+            using (IPlessDevice device = new IPlessDevice())
+            {
+                device.Start();
+                PAC4200BootConfigInfo[] found = new IPless().DiscoverDevices(TimeSpan.FromSeconds(1));
+                Assert.Single(found);
+                Assert.Equal(device.EthernetAddress, found[0].EthernetAddress);
+                Assert.Equal(new byte[] { 127, 0, 0, 1 }, found[0].IpAddress);
+
+                Assert.True(IPless.SetIPAddress(new PhysicalAddress(device.EthernetAddress), IPAddress.Parse("127.0.0.2"), IPAddress.Parse("255.0.0.0"), IPAddress.Any));
+                Assert.Equal(new byte[] { 127, 0, 0, 2 }, new[] { device.LastConfigBoot[20], device.LastConfigBoot[21], device.LastConfigBoot[22], device.LastConfigBoot[23] });
+            }
+        }
+    }
+}
