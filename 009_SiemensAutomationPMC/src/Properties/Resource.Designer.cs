@@ -1,6 +1,18 @@
 namespace Siemens.Automation.PMC.Properties {
     public partial class Resource {
         
+        public static string ConvertError_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("ConvertError_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string ProjectFolderPathSuffix {
+            get {
+                return ResourceManager.GetString("ProjectFolderPathSuffix", resourceCulture);
+            }
+        }
+        
         public static string ErrorMsgEthernetInterfaceNotAvailable_CAT_MESSAGE {
             get {
                 return ResourceManager.GetString("ErrorMsgEthernetInterfaceNotAvailable_CAT_MESSAGE", resourceCulture);

@@ -17,6 +17,16 @@ namespace Siemens.Automation.PMC.Utils
                 .Cast<T>();
         }
 
+        public static bool IsSet<T>(this T value, T flag) where T : struct
+        {
+            return ((Enum)(object)value).HasFlag((Enum)(object)flag);
+        }
+
+        public static TAttribute GetAttributeOfType<TAttribute>(this Enum value) where TAttribute : Attribute
+        {
+            return (TAttribute)value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(TAttribute), false)[0];
+        }
+
         public static T Parse<T>(string value) where T : struct
         {
             return (T)Enum.Parse(typeof(T), value);

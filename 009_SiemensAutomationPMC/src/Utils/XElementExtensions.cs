@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Net;
+using System.Xml.Linq;
+
+namespace Siemens.Automation.PMC.Utils
+{
+    public static class XElementExtensions
+    {
+        public static XElement GetElement(this XElement element, XName name)
+        {
+            return element?.Element(name);
+        }
+
+        public static string GetValue(this XElement element)
+        {
+            return element?.Value;
+        }
+
+        /// <summary>
+        /// A missing element gives default(T).
+        /// </summary>
+        public static T GetValue<T>(this XElement element)
+        {
+            return ConvertTo(element?.Value, default(T));
+        }
+
+        public static string GetAttributeValue(this XElement element, XName name)
+        {
+            return element.Attribute(name)?.Value;
+        }
+
+        public static T GetAttributeValue<T>(this XElement element, XName name, T defaultValue)
+        {
+            return ConvertTo(element.Attribute(name)?.Value, defaultValue);
+        }
+
+        private static T ConvertTo<T>(string value, T defaultValue)
+        {
+            if (value == null || (value.Length == 0 && typeof(T) != typeof(string)))
+            {
+                return defaultValue;
+            }
+            if (typeof(T) == typeof(IPAddress))
+            {
+                return (T)(object)IPAddress.Parse(value);
+            }
+            return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(null, CultureInfo.InvariantCulture, value);
+        }
+    }
+}
