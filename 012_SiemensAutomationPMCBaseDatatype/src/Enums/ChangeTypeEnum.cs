@@ -8,6 +8,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
         Add,
         Remove,
         Replace,
-        Clear
+        Clear,
+        Normal,
+        UpdateProperty,
+        Propertychanged,
+        Change,
     };
 }

@@ -58,6 +58,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// <summary>
 		/// calendar control
 		/// </summary>
-		DateTime
+		DateTime,
+		PropertyWinStringBox,
 }
 }

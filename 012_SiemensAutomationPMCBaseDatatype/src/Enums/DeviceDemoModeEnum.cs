@@ -23,7 +23,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// <summary>
 		/// Sine Mode
 		/// </summary>
-		Sine = 2
+		Sine = 2,
+		Demo = 3,
 	};
 
 }

@@ -53,6 +53,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// </summary>
 		RuntimeProject,
 		IDisMeasuringPointDevice,
-		SensierEmeter
+		SensierEmeter,
+		PACDevice,
+		PACModule,
 	};
 }

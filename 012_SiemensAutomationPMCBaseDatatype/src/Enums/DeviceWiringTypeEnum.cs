@@ -18,6 +18,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// <summary>
 		/// device connected in delta (single phase mode)
 		/// </summary>
-		Delta
+		Delta,
+		TwoWire,
 	};
 }

@@ -201,6 +201,13 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
         CostcenterList,
         MsgIDTotalString,
         ProjectType,
-        PhaseID
+        PhaseID,
+        NotDefined,
+        DeviceAssignedDocumentation,
+        DeviceAssignedActive,
+        DeviceDemoMod,
+        DeviceDriverInfo,
+        DeviceWiringType,
+        ConfigurationFolderInfo,
     }
 }

@@ -7,5 +7,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// </summary>
 		IEC, // V1, V2, V3, VN
 		NAFTA, // VA, VB, VC, VN
+		General,
 	}
 }

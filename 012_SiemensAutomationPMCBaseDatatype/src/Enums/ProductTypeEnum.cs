@@ -8,5 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		SPControl,
 		SPConfig,
 		eProductTypeSinamicsMotor,
+		Sentron,
+		Simatic,
 	}
 }

@@ -9,6 +9,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		StandartLibraryProject,
 		CustomLibraryProject,
 		UserProject,
-		Package
+		Package,
+		Template,
 	}
 }

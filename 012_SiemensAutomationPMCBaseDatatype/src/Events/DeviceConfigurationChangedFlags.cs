@@ -25,7 +25,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Events
 		/// <summary>
 		/// edt
 		/// </summary>
-		UpdateConfiguration = 2
+		UpdateConfiguration = 2,
+		ExternalPropertyChanged = 4,
 	}
 
 }

@@ -13,12 +13,23 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		private Dictionary<string, string> errorMessages = new Dictionary<string, string>();
 
+		private Dictionary<string, PropertyRoot> dictionaryProperties = new Dictionary<string, PropertyRoot>();
+
 		/// <summary>
 		/// The drop-down collections by their type name.
 		/// </summary>
 		public Dictionary<string, DropDownCollection> DictionaryDropDown
 		{
 			get { return dictionaryDropDown; }
+		}
+
+		/// <summary>
+		/// The property trees of the set by their root category.
+		/// </summary>
+		[XmlIgnore]
+		public Dictionary<string, PropertyRoot> DictionaryProperties
+		{
+			get { return dictionaryProperties; }
 		}
 
 		/// <summary>

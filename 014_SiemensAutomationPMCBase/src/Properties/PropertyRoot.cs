@@ -30,6 +30,25 @@ namespace Siemens.Automation.PMC.Base.Properties
 			this.Root = root;
 		}
 
+		/// <summary>
+		/// All properties below the root by their name.
+		/// </summary>
+		public Dictionary<string, Property> CreateDictionary()
+		{
+			Dictionary<string, Property> dictionary = new Dictionary<string, Property>();
+			AddToDictionary(Root, dictionary);
+			return dictionary;
+		}
+
+		private static void AddToDictionary(Property parent, Dictionary<string, Property> dictionary)
+		{
+			foreach (Property child in parent.Properties)
+			{
+				dictionary[child.Name] = child;
+				AddToDictionary(child, dictionary);
+			}
+		}
+
 		#region ICustomTypeDescriptor members
 		/// <summary>
 		/// The attribute filter is ignored; every descriptor is returned whatever attributes are

@@ -21,5 +21,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Tree
 		Costcenter = 9,
 		MessageSystemTree = 10,
 		EmsDataTransfer = 11,
+		DeviceTree = 12,
 	}
 }

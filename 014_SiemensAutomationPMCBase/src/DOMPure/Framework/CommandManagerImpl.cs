@@ -256,7 +256,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                                 dstParameters.DstTreeModel, dstParameters.DstParentNode,
                                 genericParameters.ExecuteCommandForSubNodes, true, genericParameters.NavigationObject);
                         break;
-                    case TreeModelCommandEnum.Copy:
+                    case TreeModelCommandEnum.Clone:
                         command = CmdCloneNode.Create(dstProject,
                             dstParameters.DstTreeModel, dstParameters.DstParentNode,
                             srcParameters.SrcNode, genericParameters.ExecuteCommandForSubNodes, true,genericParameters.NavigationObject);
@@ -305,14 +305,14 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
             {
                 if ((srcTreeModelType == dstTreeModel.Type) ||
                     (srcTreeModelType == TreeTypeEnum.DeviceTree && dstTreeModel is HardwareTree) ||
-                    (srcTreeModelType == TreeTypeEnum.EDTTree && dstTreeModel is EDTTree))
+                    (srcTreeModelType == TreeTypeEnum.EDT && dstTreeModel is EDTTree))
                     return TreeModelCommandEnum.Move;//default possible
             }
             else if ((srcProjectGuid != dstProject.Guid && srcTreeModelType == dstTreeModel.Type))
             {
-                return TreeModelCommandEnum.Copy;//default possible
+                return TreeModelCommandEnum.Clone;//default possible
             }
-            return TreeModelCommandEnum.Undefined;//no default command possible
+            return TreeModelCommandEnum.NotAllowed;//no default command possible
         }
 
 
@@ -332,7 +332,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 if (dstParameters.DstParentNode.IsChildOf(srcParameters.SrcNode))
                     return false;
             }
-            else if (treeModelCommandEnum == TreeModelCommandEnum.Copy)
+            else if (treeModelCommandEnum == TreeModelCommandEnum.Clone)
             {
                 if (Object.ReferenceEquals(srcParameters.SrcNode.Data, dstParameters.DstParentNode.Data))
                     return false;
@@ -344,7 +344,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 // destination are EDT trees.
                 if (srcParameters.SrcProjectType == ProjectTypeEnum.Template &&
                     (srcParameters.SrcProjectGuid != dstProject.Guid &&
-                    (srcParameters.SrcTreeModelType != TreeTypeEnum.EDTTree || dstParameters.DstTreeModel.Type != TreeTypeEnum.EDTTree)))
+                    (srcParameters.SrcTreeModelType != TreeTypeEnum.EDT || dstParameters.DstTreeModel.Type != TreeTypeEnum.EDT)))
                     return false;
 
                 // With matching tree types, only localized folders are refused. Other combinations

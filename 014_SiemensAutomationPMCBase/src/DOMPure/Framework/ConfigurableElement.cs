@@ -126,7 +126,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 		/// </summary>
 		[CloneBehaviour(CloneBehaviourEnum.None)]
         [DataMember(Name = "ConfigurableElementID")]
-		private int iD = ProjectFactory.Instance().NextTempId();
+		private int iD = ProjectFactory.Instance(null).NextTempId();
 
 		/// <summary>
 		/// flag if this configurable element has been downloaded to a controller

@@ -137,7 +137,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         public override String Name
         {
             get { return localizedName.GetText(
-                ProjectFactory.Instance().ActualCultureInfo); }
+                ProjectFactory.Instance(null).ActualCultureInfo); }
             set { throw new NotSupportedException(); }
         }
 

@@ -55,7 +55,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         {
             // This is assigned after the base constructor, so it replaces whatever project type
             // the base set.
-            projectType = ProjectTypeEnum.HardwareProject;
+            projectType = ProjectTypeEnum.UserProject;
 
             treeModelDirector = new TreeModelDirector(this);
 
@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         [EntityProperty(EntityPropertyEnum.ProjectType, true, ControlTypeEnum.TextBox)]
         public override ResourceText TypeName {
             get {
-                return Project.typeName;
+                return typeName;
             }
         }
         #endregion
@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                     foreach (BrokenRule brTmp in brl)
                     {
                         if (brTmp.Rule.Severity == RuleSeverity.Error)
-                            return ProjectDownloadableStateEnum.NonDownloadable;
+                            return ProjectDownloadableStateEnum.NotDownloadable_BrokenRules;
                     }
                     return ProjectDownloadableStateEnum.Downloadable;
                 }
@@ -142,8 +142,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         internal override IList<TreeModel> CreateTreeModels()
         {
             IList<TreeModel> tree = new List<TreeModel>();
-            EDTTree edt = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, ProductType, ProjectTypeEnum.HardwareProject, this) as EDTTree;
-            HardwareTree ht = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HardwareTree, ProductType, ProjectTypeEnum.HardwareProject, this) as HardwareTree;
+            EDTTree edt = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, ProductType, ProjectTypeEnum.UserProject, this) as EDTTree;
+            HardwareTree ht = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, ProductType, ProjectTypeEnum.UserProject, this) as HardwareTree;
             tree.Add(edt);
             tree.Add(ht);
             return tree;

@@ -24,8 +24,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             : base(inType, projectName, projectDescription, projectStoragePath)
         {
             // the folder library is always a standard folder library!
-            projectType = ProjectTypeEnum.StandardProject;
-            type = ObjectLibraryEnum.StandardObjectLibrary;
+            projectType = ProjectTypeEnum.StandartLibraryProject;
+            type = ObjectLibraryEnum.Standard;
             readOnly = true;
 
             treeModelDirector = new TreeModelDirector(this);
@@ -44,8 +44,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             // The trees are always built as a standard project. The EDT tree goes first and the
             // hardware tree second; a result of another type becomes null through "as" and is
             // still added.
-            EDTTree edt = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, ProductType, ProjectTypeEnum.StandardProject, this) as EDTTree;
-            HardwareTree ht = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HardwareTree, ProductType, ProjectTypeEnum.StandardProject, this) as HardwareTree;  
+            EDTTree edt = TreeModelFactory.CreateTreeModel(TreeTypeEnum.EDT, ProductType, ProjectTypeEnum.StandartLibraryProject, this) as EDTTree;
+            HardwareTree ht = TreeModelFactory.CreateTreeModel(TreeTypeEnum.HW, ProductType, ProjectTypeEnum.StandartLibraryProject, this) as HardwareTree;  
             tree.Add(edt);
             tree.Add(ht);
             return tree;

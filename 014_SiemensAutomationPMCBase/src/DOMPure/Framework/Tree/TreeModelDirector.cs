@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework.Tree
         {
             get
             {
-                return GetTreeModel(TreeTypeEnum.ED) as EDTTree;
+                return GetTreeModel(TreeTypeEnum.EDT) as EDTTree;
             }
         }
 

@@ -58,17 +58,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework.Tree
             // Callers must check for null.
             switch (treeType)
             {
-                case TreeTypeEnum.EdtTree:
+                case TreeTypeEnum.EDT:
                     treeModel = new EDTTree(root);
                     break;
-                case TreeTypeEnum.HwTree:
-                    // A SINAMICS hardware tree is built only for Complete and OdParticular
-                    // projects; other project types get null.
-                    if (productType == ProductTypeEnum.SINAMICS && 
-                        (projectType == ProjectTypeEnum.Complete || projectType == ProjectTypeEnum.OdParticular))
-                        treeModel = new NormalHardwareTree(root);
-                    else if (productType == ProductTypeEnum.SINAMICS_SP)
-                        treeModel = new SPConfigHardwareTree(root);
+                case TreeTypeEnum.HW:
+                    treeModel = new NormalHardwareTree(root);
                     break;
                 default:
                     break;
