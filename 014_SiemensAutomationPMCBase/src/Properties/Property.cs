@@ -259,6 +259,34 @@ namespace Siemens.Automation.PMC.Base.Properties
 			ColumnType = typeof(string);
 		}
 
+		/// <summary>
+		/// The value in its text form.
+		/// </summary>
+		[XmlIgnore, Browsable(false)]
+		public string ValueString
+		{
+			get { return ConvertToString(); }
+		}
+
+		private Siemens.Automation.PMC.Base.InterfacesPure.IPropertyStateProvider stateProvider;
+
+		/// <summary>
+		/// The state (range, visibility) of the parameter; created on first read.
+		/// </summary>
+		[XmlIgnore, Browsable(false)]
+		public Siemens.Automation.PMC.Base.InterfacesPure.IPropertyStateProvider StateProvider
+		{
+			get
+			{
+				if (stateProvider == null)
+				{
+					stateProvider = new PropertyStateProvider(this);
+				}
+				return stateProvider;
+			}
+			set { stateProvider = value; }
+		}
+
 		public virtual object GetValue()
 		{
 			return Value;

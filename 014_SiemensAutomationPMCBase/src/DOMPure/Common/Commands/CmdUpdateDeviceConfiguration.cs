@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Commands
 
 			// Only the Configuration flag creates the property update. When that flag is not set,
 			// executing this command changes nothing.
-			if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedEventArgs.StateFlags.Configuration) != DeviceConfigurationChangedEventArgs.StateFlags.None)
+			if ((deviceConfigurationChangeEventArgs.Flags & DeviceConfigurationChangedFlags.UpdateConfiguration) != 0)
 			{//configuration string changed
 				cmdUpdateConfigurationString = CmdUpdateProperty.Create(projectBase, device, deviceConfigurationChangeEventArgs.propertyName, deviceConfigurationChangeEventArgs.NewValue, deviceConfigurationChangeEventArgs.OldValue, navigationObject);
 			}

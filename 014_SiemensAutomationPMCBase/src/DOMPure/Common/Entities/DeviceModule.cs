@@ -552,7 +552,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             {
                 deviceModuleProxy.ModuleConfig.PropertyChanged += OnDevicePropertyChanged;
 
-                IParameterProvider paramProvider = deviceModuleProxy.ModuleConfig.ParameterProvider;
+                IPropertyProvider paramProvider = deviceModuleProxy.ModuleConfig.ParameterProvider;
                 if (paramProvider != null)
                 {
                     // Each call adds the handlers again, and a second subscription makes every
@@ -574,7 +574,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 // prior subscribe is harmless.
                 deviceModuleProxy.ModuleConfig.PropertyChanged -= OnDevicePropertyChanged;
 
-                IParameterProvider paramProvider = deviceModuleProxy.ModuleConfig.ParameterProvider;
+                IPropertyProvider paramProvider = deviceModuleProxy.ModuleConfig.ParameterProvider;
                 if (paramProvider != null)
                 {
                     paramProvider.NameChanged -= OnChangedName;

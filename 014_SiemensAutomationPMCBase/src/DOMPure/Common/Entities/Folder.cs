@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         protected void OnChangedName(object sender, NameChangedEventArgs e)
         {
             this.Name = e.NewName;
-            var res = CmdUpdateProperty.Create(this.Project, this, EntityPropertyEnum.Name.ToString(), e.NewName, e.OldName);
+            var res = CmdUpdateProperty.Create(this.Project, this, EntityPropertyEnum.Name.ToString(), e.NewName, e.OldName, null);
             this.Project.CommandManager.ExecuteCommand(res);
         }
 

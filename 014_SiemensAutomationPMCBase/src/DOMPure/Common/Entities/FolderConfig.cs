@@ -27,7 +27,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 
         private int id = 0;
 
-        private string lastConfiguration = String.Empty;
+        private string lastConfiguration = string.Empty;
 
         /// <summary>
         /// Deserialization through the data contract does not run this constructor.
@@ -116,7 +116,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 
         private void OnConfigurationPropertyChanged(object sender, DeviceConfigurationChangedEventArgs arg)
         {
-            ((IConfig)this).FireChangedDeviceConfiguration(arg);
+            this.FireChangedDeviceConfiguration(arg);
 
         }
 
@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             {
                 // If we don't do this now, we will loose our changes !!!
                 string oldValue = lastConfiguration;
-                ((IConfig)this).FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(
+                this.FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(
                                                                     ChangeTypeEnum.Propertychanged,
                                                                     EntityPropertyEnum.ConfigurationFolderInfo.ToString(),
                                                                     oldValue,
