@@ -1,6 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Properties;
 using Xunit;
 
@@ -47,6 +50,28 @@ namespace PowerConfig.Tests
             Assert.Equal("InvalidFloatValue", errMsg);
             Assert.Equal(7f, power.ConvertFromString("abc", out errMsg));
             Assert.Equal("WrongFloatFormat", errMsg);
+        }
+
+        [Fact]
+        public void ProjectIsSavedAsSplAndOpensAgainWithItsTree()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p014_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectFactory factory = ProjectFactory.Instance(CultureInfo.InvariantCulture);
+
+            Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Plant", "two meters", dir);
+            factory.SaveProjectBase(project);
+            factory.CloseProject(project);
+            Assert.True(File.Exists(Path.Combine(dir, "Plant.spl")));
+
+            Project opened = factory.OpenProject("Plant", dir);
+
+            Assert.Equal(project.Guid, opened.Guid);
+            Assert.Equal("Plant", opened.Name);
+            Assert.Equal(2, opened.TreeModelDirector.TreeModels.Count);
+            Assert.Same(opened, opened.HWTree.Root.Data);
+            Assert.False(opened.Dirty);
+            factory.CloseProject(opened);
         }
     }
 }

@@ -115,7 +115,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             // The calling assembly here is this class's own assembly, because this method is
             // private. The config file is therefore looked up next to this library, not next to
             // the requesting assembly.
-            string location = System.Reflection.Assembly.GetCallingAssembly().GetName().CodeBase;
+            // The code base is a file URI; the configuration file map takes a local path.
+            string location = new Uri(System.Reflection.Assembly.GetCallingAssembly().GetName().CodeBase).LocalPath;
             // Turns the file URI into a plain path. Only the three-slash local form is stripped.
             location = location.Replace("file:///", "");
 
