@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 
             // The lowest byte is shown first. For example, 167772161 (0x0A000001) shows as
             // 001.000.000.010.
-            textBox.Text = String.Format("{0}.{1}.{2}.{3}", parts[3].ToString("000"), parts[2].ToString("000"), parts[1].ToString("000"), parts[0].ToString("000"));
+            textBox.Text = string.Format("{0}.{1}.{2}.{3}", parts[3].ToString("000"), parts[2].ToString("000"), parts[1].ToString("000"), parts[0].ToString("000"));
 
             editorService =
             (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));

@@ -65,6 +65,14 @@ namespace Siemens.Automation.PMC.Base.Properties
 		}
 
 		/// <summary>
+		/// The language package a firmware version belongs to; a set without packages has pack 0 only.
+		/// </summary>
+		public virtual int GetLanguagePack(string version)
+		{
+			return 0;
+		}
+
+		/// <summary>
 		/// Reads a parameter set from its XML file with the serializer of the derived set.
 		/// </summary>
 		protected static ParameterSet Open(string filename, XmlSerializer ser)

@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Runtime.Entities
         /// <param name="value"></param>
         /// <param name="ci"></param>
         public DeviceState(Int32 deviceID, Int32 stateID, string text, bool value, CultureInfo ci)
-            : this(deviceID, stateID, text, value, ci, System.DateTime.UtcNow, QualityEnum.Good)
+            : this(deviceID, stateID, text, value, ci, System.DateTime.UtcNow, QualityEnum.Valid)
         {
         }
 
@@ -87,7 +87,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Runtime.Entities
         /// <param name="value"></param>
         /// <param name="ci"></param>
         public DeviceState(Int32 deviceID, string text, bool value, CultureInfo ci)
-            : this(deviceID, 0, text, value, ci, System.DateTime.UtcNow, QualityEnum.Good)
+            : this(deviceID, 0, text, value, ci, System.DateTime.UtcNow, QualityEnum.Valid)
         {
         }
 
