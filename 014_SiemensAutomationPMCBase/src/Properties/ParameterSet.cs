@@ -18,6 +18,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// <summary>
 		/// The drop-down collections by their type name.
 		/// </summary>
+		[XmlIgnore]
 		public Dictionary<string, DropDownCollection> DictionaryDropDown
 		{
 			get { return dictionaryDropDown; }
@@ -35,6 +36,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// <summary>
 		/// The error texts by their key; each is a format taking the limits and the refused value.
 		/// </summary>
+		[XmlIgnore]
 		public Dictionary<string, string> ErrorMessages
 		{
 			get { return errorMessages; }
