@@ -72,6 +72,7 @@ namespace PowerConfig.Tests
             Assert.Same(opened, opened.HWTree.Root.Data);
             Assert.False(opened.Dirty);
             factory.CloseProject(opened);
+            Directory.Delete(dir, true);
         }
     }
 }
