@@ -13,17 +13,30 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		private Dictionary<string, string> errorMessages = new Dictionary<string, string>();
 
+		private Dictionary<string, PropertyRoot> dictionaryProperties = new Dictionary<string, PropertyRoot>();
+
 		/// <summary>
 		/// The drop-down collections by their type name.
 		/// </summary>
+		[XmlIgnore]
 		public Dictionary<string, DropDownCollection> DictionaryDropDown
 		{
 			get { return dictionaryDropDown; }
 		}
 
 		/// <summary>
+		/// The property trees of the set by their root category.
+		/// </summary>
+		[XmlIgnore]
+		public Dictionary<string, PropertyRoot> DictionaryProperties
+		{
+			get { return dictionaryProperties; }
+		}
+
+		/// <summary>
 		/// The error texts by their key; each is a format taking the limits and the refused value.
 		/// </summary>
+		[XmlIgnore]
 		public Dictionary<string, string> ErrorMessages
 		{
 			get { return errorMessages; }
@@ -51,6 +64,14 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			errMsg = null;
 			return true;
+		}
+
+		/// <summary>
+		/// The language package a firmware version belongs to; a set without packages has pack 0 only.
+		/// </summary>
+		public virtual int GetLanguagePack(string version)
+		{
+			return 0;
 		}
 
 		/// <summary>
