@@ -4,8 +4,8 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Siemens.Automation.LORRETOR.Business;
-using Siemens.Automation.LORRETOR.Business.Properties;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.LORRETOR.Utils;
 
 using System.Text.RegularExpressions;
@@ -72,7 +72,7 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
                         dict = dict.OrderBy(x => x.Key)
                                .ToDictionary(x => x.Key, x => x.Value);
 
-                        string parametersNamespace = Business.Languages.GetResourceNamespace(m_ParameterSetName) + Extractor.NsSeparator;
+                        string parametersNamespace = Languages.GetResourceNamespace(m_ParameterSetName) + Extractor.NsSeparator;
                         XElement texts = pcfg.XPathSelectElement(string.Format("//ns:ParameterSet[@name='{0}']", m_ParameterSetName), xmlNamespaceManager);
 
 

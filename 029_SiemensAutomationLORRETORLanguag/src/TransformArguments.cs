@@ -1,4 +1,4 @@
-using Siemens.Automation.LORRETOR.Business;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.LORRETOR.Utils;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor

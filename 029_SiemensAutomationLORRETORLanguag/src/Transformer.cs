@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
-using Siemens.Automation.LORRETOR.Business;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.LORRETOR.Utils;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor

@@ -1,0 +1,35 @@
+namespace Siemens.Automation.LORRETOR.LanguageExtractor
+{
+    /// <summary>
+    /// Options for the Generate command.
+    /// </summary>
+    internal class GenerateArguments
+    {
+        internal string LanguageXml { get; private set; }
+        internal string LanguageXmlCopa { get; private set; }
+        internal string OutputPath { get; private set; }
+
+        internal GenerateArguments Parse(string[] args)
+        {
+            for (int i = 1; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "-languageXml":
+                        LanguageXml = args[++i];
+                        break;
+
+                    case "-languageXmlCopa":
+                        LanguageXmlCopa = args[++i];
+                        break;
+
+                    case "-outputPath":
+                        OutputPath = args[++i];
+                        break;
+                }
+            }
+
+            return this;
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Xml.Linq;
+using Siemens.Automation.LORRETOR.LanguageExtractor;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part029Tests
+    {
+        private static readonly XNamespace Ns = "http://www.vendor.example/powerconfig/2014/LanguageFile";
+
+        private static string WriteLanguageXml(string dir)
+        {
+            var file = Path.Combine(dir, "in.xml");
+            new XDocument(new XElement(Ns + "LanguageFile", new XElement(Ns + "Language", "en"), new XElement(Ns + "Culture", "GB"),
+                new XElement(Ns + "Assembly", new XAttribute("name", "A.dll"), new XElement(Ns + "Texts",
+                    new XElement(Ns + "Text", new XAttribute("name", "A.Strings___Hello"), new XCData("Hi {0}!")))))).Save(file);
+            return file;
+        }
+
+        private static string NewDir()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "p029_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void TransformPseudoTranslatesTextsAndKeepsPlaceholders()
+        {
+            var dir = NewDir();
+            var output = Path.Combine(dir, "out.xml");
+            Program.Main(new[] { "Transform", "-languageXml", WriteLanguageXml(dir), "-output", output });
+
+            var doc = XDocument.Load(output);
+            Assert.Equal("id", doc.Root.Element(Ns + "Language").Value);
+            Assert.Equal("\u0417\u0438 {0}!", doc.Descendants(Ns + "Text").Single().Value);
+        }
+
+        [Fact]
+        public void GenerateBuildsSatelliteAssemblyReadBack()
+        {
+            var dir = NewDir();
+            Program.Main(new[] { "Generate", "-languageXml", WriteLanguageXml(dir), "-outputPath", dir });
+
+            var assembly = Assembly.LoadFrom(Path.Combine(dir, "en", "A.resources.dll"));
+            using (var set = new ResourceSet(assembly.GetManifestResourceStream("A.Strings.en.resources")))
+                Assert.Equal("Hi {0}!", set.GetString("Hello"));
+        }
+
+        [Fact]
+        public void UnknownCommandPrintsUsage()
+        {
+            var writer = new StringWriter();
+            var old = Console.Out;
+            Console.SetOut(writer);
+            try { Program.Main(new[] { "Frobnicate" }); }
+            finally { Console.SetOut(old); }
+
+            Assert.StartsWith("Usage: LanguageExtractor.exe <command> [options]", writer.ToString());
+        }
+    }
+}
