@@ -53,6 +53,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// </summary>
 		RuntimeProject,
 		IDisMeasuringPointDevice,
-		SensierEmeter
+		SensierEmeter,
+		PAC3200
 	};
 }

@@ -8,5 +8,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		SPControl,
 		SPConfig,
 		eProductTypeSinamicsMotor,
+		PAC3200,
 	}
 }
