@@ -53,7 +53,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// </summary>
 		RuntimeProject,
 		IDisMeasuringPointDevice,
-		SensierEmeter,
-		PAC3200
+		SensierEmeter
 	};
 }

@@ -8,6 +8,5 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		SPControl,
 		SPConfig,
 		eProductTypeSinamicsMotor,
-		PAC3200,
 	}
 }
