@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         protected void OnChangedName(object sender, NameChangedEventArgs e)
         {
             this.Name = e.NewName;
-            var res = CmdUpdateProperty.Create(this.Project, this, EntityPropertyEnum.Name.ToString(), e.NewName, e.OldName);
+            var res = CmdUpdateProperty.Create(this.Project, this, EntityPropertyEnum.Name.ToString(), e.NewName, e.OldName, null);
             this.Project.CommandManager.ExecuteCommand(res);
         }
 
@@ -137,7 +137,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         public override String Name
         {
             get { return localizedName.GetText(
-                ProjectFactory.Instance().ActualCultureInfo); }
+                ProjectFactory.Instance(null).ActualCultureInfo); }
             set { throw new NotSupportedException(); }
         }
 
