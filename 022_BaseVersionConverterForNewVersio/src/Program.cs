@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Xml;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.InterfacesPure;

@@ -56,5 +56,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		SensierEmeter,
 		PACDevice,
 		PACModule,
+		PAC3200,
 	};
 }

@@ -10,5 +10,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		eProductTypeSinamicsMotor,
 		Sentron,
 		Simatic,
+		PAC3200,
 	}
 }

@@ -352,6 +352,16 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 			return dataItem;
 		}
 
+		public ConfigurableElement GetElementByName(string name)
+		{
+			foreach (ConfigurableElement element in allElements.Values)
+			{
+				if (element.Name == name)
+					return element;
+			}
+			return null;
+		}
+
 		public Device GetDeviceByID(int deviceID)
 		{
 			if (this.MeasuringDeviceList.ContainsKey(deviceID))
