@@ -34,60 +34,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
     public partial class MainForm
     {
         #region Properties
-        public bool DownloadSuccess { get; set; }
-        public bool DisplayOnlineValues { get; set; }
-        public bool ProjectWasCreated { get; set; }
-        /// <summary>
-        /// Gets the active online server
-        /// </summary>
-        public EDIServer OnlineServer
-        {
-            // Null whenever no server is connected; the online-value, connect and power-tag paths
-            // all branch on this being null rather than on a separate flag.
-            get { return ServerConnectorMng.OnlineServer; }
-        }
-        public ServerConnectorManager ServerConnectorMng
-        {
-            get
-            {
-                // Always the process-wide singleton, so every caller here shares one connection
-                // state with the rest of the client.
-                return ServerConnectorManager.Singleton;
-            }
-        }
-        public bool DownloadDialogOpen { get; set; }
-        public bool DownloadIsRunning { get; set; }
-        public frmDownload FormDownload
-        {
-            get
-            {
-                return FrmDownload;
-            }
-        }
-        public ProjectContainer ActiveProjectContainer
-        {
-            get
-            {
-                return mainPresenter.ActiveProjectContainer;
-            }
-
-
-        }
         #endregion
 
 
         #region Communication
-        public WorkbenchSingleton MainPresenter
-        {
-            get
-            {
-                return mainPresenter;
-            }
-            set
-            {
-                mainPresenter = value;
-            }
-        }
         /// <summary>
         /// ClearDisplay is handed to unregisterMeasuringPoint; the upload paths pass false with an
         /// immediate restart, so the grid is re-registered without first being wiped.

@@ -8,6 +8,7 @@ using Janus.Windows.UI.CommandBars;
 using log4net;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
+using Siemens.Automation.PMC.Base.DOM.Framework.Messages;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 {

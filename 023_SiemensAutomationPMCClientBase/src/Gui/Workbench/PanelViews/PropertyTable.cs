@@ -8,6 +8,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
+using Siemens.Automation.PMC.Base.DOM.Framework.Messages;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.CostCenters;
