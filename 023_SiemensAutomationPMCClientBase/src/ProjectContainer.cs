@@ -98,9 +98,6 @@ namespace Siemens.Automation.PMC.Client.Base
 
     #region Events
 
-    public delegate void ProjectCreatedHandler(object sender, EventArgs e);
-    public delegate void ProjectSaveHandler(object sender, EventArgs e);
-    public delegate void ProjectCloseHandler(object sender, EventArgs e);
 
     public event ProjectCreatedHandler ProjectCreated;
     public event ProjectSaveHandler ProjectSaved;

@@ -26,9 +26,6 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
     using Siemens.Automation.PMC.Client.Base.Gui.Wrapper;
     using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 
-	public delegate void PconfPrintEventHandler(object sender, EventArgs e);
-	public delegate void PconfPrintPreviewEventHandler(object sender, PrintPreviewEventArgs e);
-
     public partial class PconfBaseGridEXView : ContentViewControl     
     {
         private static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

@@ -25,13 +25,6 @@ using Siemens.Automation.PMC.Base.DOM.Framework;
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {
     /// <summary>
-    /// Defines an event handler for a SelectionChanged event.
-    /// </summary>
-    /// <param name="sender">The object which raises the event.</param>
-    /// <param name="args"></param>
-    public delegate void SelectionChangedHandler(object sender, SelectionChangedEventArgs args);
-
-    /// <summary>
     /// This class manage the refresh of client power configuration datagrid
     /// depending on the selection of the treeview items ( like device, module, submodule.. etc)
     /// </summary>

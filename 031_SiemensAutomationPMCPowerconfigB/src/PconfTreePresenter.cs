@@ -533,7 +533,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         }
         public override bool DoCommand(BaseNode baseNodeOfSource, ProjectTypeEnum projectTypeOfSource,
                TreeTypeEnum treeModelTypeOfSource, Guid projectGuidOfSource, TreeModel treeModelOfSource, bool isInterProcessCommunication,
-               BaseNode baseNodeOfDestination, TreeModel treeModelOfDestination, TreeModelCommandEnum doCommand, bool checkOnly, CommandStateInBulkOperation state)
+               BaseNode baseNodeOfDestination, TreeModel treeModelOfDestination, TreeModelCommandEnum doCommand, bool checkOnly, CommandManagerImpl.CommandStateInBulkOperation state)
         {
             // Before a delete really runs, subscribers must confirm a disconnect; a check-only
             // call skips this.

@@ -124,7 +124,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 TreeModel treeModelOfDestination,
                 TreeModelCommandEnum doCommand,
                 bool checkOnly,
-                CommandStateInBulkOperation state)
+                CommandManagerImpl.CommandStateInBulkOperation state)
         {
             bool ret = false;
             DialogResult dr;
