@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Reporting;
 using Janus.Windows.GridEX;
 using System.Drawing.Printing;
-using PowerconfigResx;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
 {

@@ -11,7 +11,7 @@ using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 {
-    [CommandNames(new String[] { "Disconnect" })]
+    [CommandNames(new String[] { "Disconnect", "ClosingDisconnect" })]
     internal class DisconnectStrategy : DeviceActionStrategy
     {
         public DisconnectStrategy(IDeviceAction action, Device dev) : base(action, dev) { }
