@@ -9,6 +9,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		StandartLibraryProject,
 		CustomLibraryProject,
 		UserProject,
-		Package
+		Package,
+		/// <summary>
+		/// Marks clipboard and drag payloads of the global configuration trees (user management, archives) in 023.
+		/// </summary>
+		GlobalConfigType
 	}
 }

@@ -49,8 +49,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
         private Guid processGuidOfContainer = Guid.Empty;
         private static Guid processGuid = Guid.NewGuid(); // Each Client has its on unique GUID. But all instances of a transfer container belonging to a client have the same GUID.
 
-        private TreeTypeEnum treeModelType = TreeTypeEnum.Unknown;
-        private ProjectTypeEnum projectType = ProjectTypeEnum.Unknown;
+        private TreeTypeEnum treeModelType = TreeTypeEnum.None;
+        private ProjectTypeEnum projectType = ProjectTypeEnum.None;
 
         private Guid projectGuid = Guid.Empty;
         private Guid containerGuid = Guid.Empty; // This guid identifies a single instance of a container. (This is needed because the clipboard events are called for all instances).
@@ -211,11 +211,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 
             treeModelType = treeModel.Type;
             typeOfTreeModel = TypeOfTreeModel.Known;
-            if (treeModel.Type == TreeTypeEnum.Project)
+            if (treeModel.Type == TreeTypeEnum.Projection)
             {
                 typeOfTreeModel = TypeOfTreeModel.Projection;
             }
-            if (treeModel.Type == TreeTypeEnum.ArchiveManager)
+            if (treeModel.Type == TreeTypeEnum.ArchiveManagement)
             {
                 typeOfTreeModel = TypeOfTreeModel.ArchiveManagement;
             }
@@ -224,7 +224,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
                 typeOfTreeModel = TypeOfTreeModel.UserManagement;
             }
             lastTreeModelDict[transferType] = treeModel;
-            projectType = ProjectTypeEnum.Unknown;
+            projectType = ProjectTypeEnum.None;
             if (treeModel.TreeModelDirector != null && treeModel.TreeModelDirector.ProjectBase != null)
             {
                 projectType = treeModel.TreeModelDirector.ProjectBase.ProjectType;
@@ -261,7 +261,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
             StreamOfDeserializedObjects = null;
             cutAction = false;
             treeModelType = TreeTypeEnum.None;
-            projectType = ProjectTypeEnum.Unknown;
+            projectType = ProjectTypeEnum.None;
             projectGuid = Guid.Empty;
             if (listOfObjects.Count > 0)
             {
@@ -380,7 +380,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
             {
                 return false;
             }
-            if (this.ProjectType == ProjectTypeEnum.Unknown)
+            if (this.ProjectType == ProjectTypeEnum.None)
             {
                 return false;
             }
@@ -422,7 +422,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
             {
                 return false;
             }
-            if (this.ProjectType == ProjectTypeEnum.Unknown)
+            if (this.ProjectType == ProjectTypeEnum.None)
             {
                 return false;
             }
@@ -572,7 +572,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
             {
                 return false;
             }
-            if (this.ProjectType == ProjectTypeEnum.StandardLibrary)
+            if (this.ProjectType == ProjectTypeEnum.StandartLibraryProject)
             {
                 return false; // Standard libraries may not be changed, this has to be ckeck by the remote client, and is checked when the data has been deserialized there.
             }

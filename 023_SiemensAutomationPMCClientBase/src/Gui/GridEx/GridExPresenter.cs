@@ -520,7 +520,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 						TreeModelCommandEnum preferred = ((ProjectBase) gridExProjectContainer.Project).CommandManager.GetDefaultDragDrop( tc.TreeModelType, baseNodeOfSouce, baseNodeOfSouce.Data.Project.Guid, this.TreeModel, targetNode ); 
 						switch ( preferred )
 						{
-							case TreeModelCommandEnum.Copy:
+							case TreeModelCommandEnum.Clone:
 								move = DragDropEffects.Copy;
 								break;
 							case TreeModelCommandEnum.Move:
@@ -544,7 +544,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 					}
 
 					if ( e.AllowedEffect.HasFlag( DragDropEffects.Copy ) && this.DoCommand( tc.GetBaseNodes(), tc.ProjectType, tc.TreeModelType, tc.ProjectGuid, tc.GetTreeModel(), 
-					                                    tc.IsInterProcessCommunication(), targetNode, this.TreeModel, TreeModelCommandEnum.Copy, true ) ) {
+					                                    tc.IsInterProcessCommunication(), targetNode, this.TreeModel, TreeModelCommandEnum.Clone, true ) ) {
 						isCopyAllowed = true;
 					}
 
@@ -648,7 +648,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 				} else if ( e.Effect == DragDropEffects.Move ) {
 					DoCommand( tc.GetBaseNodes(), tc.ProjectType, tc.TreeModelType, tc.ProjectGuid, tc.GetTreeModel(), tc.IsInterProcessCommunication(), targetNode, TreeModel, TreeModelCommandEnum.Move, false );
 				} else if ( e.Effect == DragDropEffects.Copy ) {
-					DoCommand( tc.GetBaseNodes(), tc.ProjectType, tc.TreeModelType, tc.ProjectGuid, tc.GetTreeModel(), tc.IsInterProcessCommunication(), targetNode, TreeModel, TreeModelCommandEnum.Copy, false );
+					DoCommand( tc.GetBaseNodes(), tc.ProjectType, tc.TreeModelType, tc.ProjectGuid, tc.GetTreeModel(), tc.IsInterProcessCommunication(), targetNode, TreeModel, TreeModelCommandEnum.Clone, false );
 				}
 			} catch ( Exception ex ) {
 				ExceptionService.Show( ex );

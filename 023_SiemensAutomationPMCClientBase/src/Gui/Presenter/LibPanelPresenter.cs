@@ -670,7 +670,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 						// Asks the tree presenter whether a folder may be added under the selected
 						// node without running the command; the result enables or disables the New
 						// Folder command.
-						if (currentTreePresenter.DoCommand(((CustomLibraryPresenter)currentTreePresenter).NewFolderBaseNodeOfStdLib, ProjectTypeEnum.Standard, TreeTypeEnum.StandardObjektLibrary, projectGuid, activeProjectContainer.Factory.StandardObjectLibrary.HWTree, false,
+						if (currentTreePresenter.DoCommand(((CustomLibraryPresenter)currentTreePresenter).NewFolderBaseNodeOfStdLib, ProjectTypeEnum.StandartLibraryProject, TreeTypeEnum.StandardObjektLibrary, projectGuid, activeProjectContainer.Factory.StandardObjectLibrary.HWTree, false,
 						                                   currentTreePresenter.GetBaseNodeOfTreeNode(currentTreePresenter.SelectedNode), currentTreePresenter.TreeModel, TreeModelCommandEnum.TreeModelCommandAdd, true))
 						{
 							ViewEnableUICommands(MenuCmdNewFolder, true);

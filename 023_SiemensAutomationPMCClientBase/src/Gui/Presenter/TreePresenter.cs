@@ -838,7 +838,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                     // A node without a parent uses the root reactions.
                     bool isRootNode = treeNode.Parent == null ? true : false;
 
-                    ProjectTypeEnum projectType = ProjectTypeEnum.UndefinedProjectType;
+                    ProjectTypeEnum projectType = ProjectTypeEnum.None;
                     Guid projectGuid = Guid.Empty;
                     BaseNode baseNode = GetBaseNodeOfTreeNode(treeNode);
                     if ((baseNode != null) && (baseNode.Data.Project != null))
@@ -848,7 +848,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                     if ((TreeModel.TreeModelDirector != null) && (TreeModel.TreeModelDirector.ProjectBase != null))
                         projectType = TreeModel.TreeModelDirector.ProjectBase.ProjectType;
                     else
-                        projectType = ProjectTypeEnum.UndefinedProjectType;
+                        projectType = ProjectTypeEnum.None;
 
                     bCut = CheckTreeNodeReactions(TreeNodeReactions.Cut, isRootNode);
                     bCopy = CheckTreeNodeReactions(TreeNodeReactions.Copy, isRootNode);
@@ -1578,21 +1578,21 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             // then Within, then Last: three nodes give First, Within, Last, and two give First,
             // Last.
             int pos = 1;
-            CommandManagerImpl.CommandStateInBulkOperation cmdState = CommandManagerImpl.CommandStateInBulkOperation.None;
+            CommandManagerImpl.CommandStateInBulkOperation cmdState = CommandManagerImpl.CommandStateInBulkOperation.Default;
             if (baseNodeListOfSource.Count > 1)
-                cmdState = CommandManagerImpl.CommandStateInBulkOperation.BulkOperationFirst;
+                cmdState = CommandManagerImpl.CommandStateInBulkOperation.First;
 
             foreach (BaseNode baseNodeOfSource in baseNodeListOfSource)
             {
                 bool retVal = false;
 
                 if ((baseNodeListOfSource.Count > 1) && (pos == baseNodeListOfSource.Count))
-                    cmdState = CommandManagerImpl.CommandStateInBulkOperation.BulkOperationLast;
+                    cmdState = CommandManagerImpl.CommandStateInBulkOperation.Last;
 
                 retVal = DoCommand(baseNodeOfSource, projectTypeOfSource, treeModelTypeOfSource, projectGuidOfSource, treeModelOfSource, isInterProcessCommunication, baseNodeOfDestination, treeModelOfDestination, doCommand, checkOnly, cmdState);
 
                 pos++;
-                cmdState = CommandManagerImpl.CommandStateInBulkOperation.BulkOperationWithin;
+                cmdState = CommandManagerImpl.CommandStateInBulkOperation.Middle;
                 // The first failure stops the loop. Commands already done for earlier nodes are
                 // not undone here. An empty list runs nothing and returns true.
                 if (retVal == false)
@@ -1606,7 +1606,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         public bool DoCommand(BaseNode baseNodeOfSource, ProjectTypeEnum projectTypeOfSource, TreeTypeEnum treeModelTypeOfSource, Guid projectGuidOfSource, TreeModel treeModelOfSource, bool isInterProcessCommunication, BaseNode baseNodeOfDestination, TreeModel treeModelOfDestination, TreeModelCommandEnum doCommand, bool checkOnly)
         //****************************************
         {
-            return this.DoCommand(baseNodeOfSource, projectTypeOfSource, treeModelTypeOfSource, projectGuidOfSource, treeModelOfSource, isInterProcessCommunication, baseNodeOfDestination, treeModelOfDestination, doCommand, checkOnly, CommandManagerImpl.CommandStateInBulkOperation.None);
+            return this.DoCommand(baseNodeOfSource, projectTypeOfSource, treeModelTypeOfSource, projectGuidOfSource, treeModelOfSource, isInterProcessCommunication, baseNodeOfDestination, treeModelOfDestination, doCommand, checkOnly, CommandManagerImpl.CommandStateInBulkOperation.Default);
         }
 
         //****************************************
@@ -1642,16 +1642,16 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 // Command values not listed here leave retVal false.
                 switch (doCommand)
                 {
-                    case TreeModelCommandEnum.Copy:
-                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Copy, sourceParameters, destinationParameters, inParameters);
+                    case TreeModelCommandEnum.Clone:
+                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
                         break;
 
-                    case TreeModelCommandEnum.DragDrop:
+                    case TreeModelCommandEnum.Move:
                         // Check mode refuses DragDrop and Delete for data from another process,
                         // but still allows Copy.
                         if (isInterProcessCommunication == true)
                             return false;
-                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.DragDrop, sourceParameters, destinationParameters, inParameters);
+                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
                         break;
 
                     case TreeModelCommandEnum.Delete:
@@ -1673,15 +1673,15 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                         switch (doCommand)
                         {
 
-                            case TreeModelCommandEnum.DragDrop:
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.DragDrop, sourceParameters, destinationParameters, inParameters);
+                            case TreeModelCommandEnum.Move:
+                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
                                 // The destination is expanded so the result is visible. Expand
                                 // ignores a destination that is not displayed.
                                 Expand(FindTreeNode(baseNodeOfDestination));
                                 break;
 
-                            case TreeModelCommandEnum.Copy:
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Copy, sourceParameters, destinationParameters, inParameters);
+                            case TreeModelCommandEnum.Clone:
+                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
                                 Expand(FindTreeNode(baseNodeOfDestination));
                                 break;
 
@@ -1847,7 +1847,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             // A copied element is pasted with the Copy command, and a cut one with DragDrop, which
             // moves it.
             if (clipBoard.CutAction == false)
-                ret = DoCommand(clipBoard.GetBaseNode(), clipBoard.ProjectType, clipBoard.TreeModelType, clipBoard.ProjectGuid, clipBoard.GetTreeModel(), clipBoard.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedNode), TreeModel, TreeModelCommandEnum.Copy, checkOnly);
+                ret = DoCommand(clipBoard.GetBaseNode(), clipBoard.ProjectType, clipBoard.TreeModelType, clipBoard.ProjectGuid, clipBoard.GetTreeModel(), clipBoard.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedNode), TreeModel, TreeModelCommandEnum.Clone, checkOnly);
             else
             {
                 // The system clipboard is cleared before the move runs, whatever its outcome, so a
@@ -1855,7 +1855,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 if (!checkOnly)
                     Clipboard.Clear();
 
-                ret = DoCommand(clipBoard.GetBaseNode(), clipBoard.ProjectType, clipBoard.TreeModelType, clipBoard.ProjectGuid, clipBoard.GetTreeModel(), clipBoard.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedNode), TreeModel, TreeModelCommandEnum.DragDrop, checkOnly);
+                ret = DoCommand(clipBoard.GetBaseNode(), clipBoard.ProjectType, clipBoard.TreeModelType, clipBoard.ProjectGuid, clipBoard.GetTreeModel(), clipBoard.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedNode), TreeModel, TreeModelCommandEnum.Move, checkOnly);
             }
 
             return ret;
@@ -2323,7 +2323,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         {
             TreeNode selectedNode = this.SelectedNode;
 
-            ProjectTypeEnum projectType = ProjectTypeEnum.UndefinedProjectType;
+            ProjectTypeEnum projectType = ProjectTypeEnum.None;
             Guid projectGuid = Guid.Empty;
             BaseNode baseNode = GetBaseNodeOfTreeNode(selectedNode);
             if ((baseNode != null) && (baseNode.Data.Project != null))
@@ -2333,7 +2333,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             if ((TreeModel.TreeModelDirector != null) && (TreeModel.TreeModelDirector.ProjectBase != null))
                 projectType = TreeModel.TreeModelDirector.ProjectBase.ProjectType;
             else
-                projectType = ProjectTypeEnum.UndefinedProjectType;
+                projectType = ProjectTypeEnum.None;
 
             this.DoCommand(GetBaseNodeOfTreeNode(selectedNode), projectType, TreeModel.Type, projectGuid, TreeModel, false, null, TreeModel, TreeModelCommandEnum.Delete, false);
         }
@@ -2531,10 +2531,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                         TreeModelCommandEnum defaultDragDrop = ((ProjectBase)treeProjectContainer.Project).CommandManager.GetDefaultDragDrop(transContainer.TreeModelType, baseNodeSource, baseNodeSource.Data.Project.Guid, TreeModel, baseNodeDestination);
                         switch (defaultDragDrop)
                         {
-                            case TreeModelCommandEnum.Copy:
+                            case TreeModelCommandEnum.Clone:
                                 e.Effect = DragDropEffects.Copy;
                                 break;
-                            case TreeModelCommandEnum.DragDrop:
+                            case TreeModelCommandEnum.Move:
                                 e.Effect = DragDropEffects.Move;
                                 break;
                         }
@@ -2547,7 +2547,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                     // DragDrop command; Copy validates Copy.
                     if ((isInnerProjectMove == false) && (CheckTreeNodeReactions(TreeNodeReactions.DropLink, isRootNode)) && (e.AllowedEffect & DragDropEffects.Link) == DragDropEffects.Link)
                     {
-                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.DragDrop, true))
+                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Move, true))
                         {
                             isValidLink = true;
                         }
@@ -2555,7 +2555,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
                     if ((CheckTreeNodeReactions(TreeNodeReactions.DropMove, isRootNode)) && (e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
                     {
-                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.DragDrop, true))
+                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Move, true))
                         {
                             isValidDropMove = true;
                         }
@@ -2563,7 +2563,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
                     if ((CheckTreeNodeReactions(TreeNodeReactions.DropCopy, isRootNode)) && (e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
                     {
-                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Copy, true))
+                        if (DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Clone, true))
                         {
                             isValidDropCopy = true;
                         }
@@ -2716,15 +2716,15 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 // command; only Copy runs Copy. The command's result is not used here.
                 if (e.Effect == DragDropEffects.Link)
                 {
-                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.DragDrop, false);
+                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Move, false);
                 }
                 else if (e.Effect == DragDropEffects.Move)
                 {
-                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.DragDrop, false);
+                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Move, false);
                 }
                 else if (e.Effect == DragDropEffects.Copy)
                 {
-                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Copy, false);
+                    DoCommand(transContainer.GetBaseNodes(), transContainer.ProjectType, transContainer.TreeModelType, transContainer.ProjectGuid, transContainer.GetTreeModel(), transContainer.IsInterProcessCommunication(), GetBaseNodeOfTreeNode(selectedTreeNode), TreeModel, TreeModelCommandEnum.Clone, false);
                 }
             }
             catch (Exception ex)

@@ -69,8 +69,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             }
             
             // A new user is a copy of the template node into the project's user folder.
-            DoCommand(newUserBaseNodeOfStdLib, ProjectTypeEnum.STANDARD, TreeTypeEnum.UserManagementTree, guid, this.treeProjectContainer.Factory.StandardObjectLibrary.UserManagementTree, false,
-                (this.treeModel as UserManagementTree).UserFolderNode, this.TreeModel, TreeModelCommandEnum.COPY, false);
+            DoCommand(newUserBaseNodeOfStdLib, ProjectTypeEnum.StandartLibraryProject, TreeTypeEnum.UserManagement, guid, this.treeProjectContainer.Factory.StandardObjectLibrary.UserManagementTree, false,
+                (this.treeModel as UserManagementTree).UserFolderNode, this.TreeModel, TreeModelCommandEnum.Clone, false);
         }
         
         public override void CheckMenuAndTriggerEvent(bool externalContextMenu)
@@ -149,7 +149,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             {
                 switch (doCommand)
                 {
-                    case TreeModelCommandEnum.COPY:
+                    case TreeModelCommandEnum.Clone:
                         if (baseNodeOfDestination == null || baseNodeOfSource == null)
                         {
                             return false;
@@ -162,10 +162,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                             ret = true;
                         }
                         break;
-                    case TreeModelCommandEnum.MOVE:
+                    case TreeModelCommandEnum.Move:
                         // do nothing for move operation
                         return false;
-                    case TreeModelCommandEnum.REMOVE:
+                    case TreeModelCommandEnum.Delete:
 
                         if (baseNodeOfSource == null)
                         {
@@ -186,7 +186,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 {
                     switch (doCommand)
                     {
-                        case TreeModelCommandEnum.COPY:
+                        case TreeModelCommandEnum.Clone:
                             // Only users are cloned; groups just show a message and return false.
                             if (baseNodeOfSource.Data is User)
                             {
@@ -209,12 +209,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                                 ret = false;
                             }
                             break;
-                        case TreeModelCommandEnum.MOVE:
+                        case TreeModelCommandEnum.Move:
                             logger.Error("Move command failed");
                             MessageBox.Show("The function or method is not implemented yet!");
                             ret = false;
                             break;
-                        case TreeModelCommandEnum.REMOVE:
+                        case TreeModelCommandEnum.Delete:
 
                             bool hasChildren = baseNodeOfSource.Children.Count > 0;
                             string tempName = "";
