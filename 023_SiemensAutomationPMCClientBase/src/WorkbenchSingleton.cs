@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Client.Base
 				// check in which mode we are. At this place the display appears, so this is the first object have to be created
 				switch (WorkbenchSingleton.ClientMode) {
 					case ClientModeEnum.Powerconfig:
-						ProjectContainer newProject = new ProjectContainer(ProductTypeEnum.CONFIG);
+						ProjectContainer newProject = new ProjectContainer(ProductTypeEnum.SPConfig);
 						this.activeProjectContainer = newProject;
 						return newProject;
 					
@@ -86,7 +86,7 @@ namespace Siemens.Automation.PMC.Client.Base
 					default:
 						// Powercontrol and any mode not listed get a CONTROL project, so an
 						// unknown mode still yields a usable container.
-						return this.activeProjectContainer = new ProjectContainer(ProductTypeEnum.CONTROL);
+						return this.activeProjectContainer = new ProjectContainer(ProductTypeEnum.SPControl);
 				}
 			}
 		}
