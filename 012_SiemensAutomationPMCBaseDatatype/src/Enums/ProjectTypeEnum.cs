@@ -11,5 +11,9 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		UserProject,
 		Package,
 		Template,
+		/// <summary>
+		/// Marks clipboard and drag payloads of the global configuration trees (user management, archives) in 023.
+		/// </summary>
+		GlobalConfigType
 	}
 }
