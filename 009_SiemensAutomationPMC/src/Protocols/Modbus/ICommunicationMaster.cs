@@ -8,7 +8,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
     /// <summary>
     /// A master that talks to one slave over a transport.
     /// </summary>
-    public interface ICommunicationMaster
+    public interface ICommunicationMaster : IDisposable
     {
         IModbusTransport Transport { get; }
 

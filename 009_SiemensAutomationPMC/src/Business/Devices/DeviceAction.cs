@@ -1,0 +1,569 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using log4net;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.MassOperations;
+using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Modbus;
+using Siemens.Automation.PMC.Protocols.Modbus.Functions;
+using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
+using Siemens.Automation.PMC.Protocols.Modbus.Serial;
+using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
+
+namespace Siemens.Automation.PMC.Business.Devices
+{
+    /// <summary>
+    /// Base of every action run on a device: opens the communication, validates the device, asks
+    /// for confirmation, executes (with or without a progress bar) and reports the outcome.
+    /// </summary>
+    public abstract class DeviceAction : IStoppable
+    {
+        protected internal static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        public enum PasswordValidationResult
+        {
+            Valid,
+            Invalid,
+            Cancelled,
+            CommunicationError
+        }
+
+        private IDeviceActionFeedbackComposer m_FeedbackComposer;
+        private ModbusFunctionCaller m_FunctionCaller;
+
+        #region Constructor
+
+        protected DeviceAction(Device device, string text)
+        {
+            Device = device;
+            Text = text;
+            Status = new DeviceActionStatus(this);
+            CheckConfiguration = true;
+            CheckPassword = true;
+            ValidateDevice = true;
+        }
+
+        /// <summary>
+        /// Creates an action without a device, only to reach its overridable members.
+        /// </summary>
+        protected DeviceAction(string dummyText)
+            : this(null, dummyText)
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        public Device Device { get; private set; }
+
+        public string Text { get; set; }
+
+        public DeviceActionStatus Status { get; private set; }
+
+        public IDeviceActionFeedbackComposer FeedbackComposer
+        {
+            get
+            {
+                return m_FeedbackComposer ?? (m_FeedbackComposer = new DeviceActionFeedbackComposerFactory().GetFeedbackComposer(this));
+            }
+        }
+
+        public PercentageProgressBar ProgressBarDialog { get; set; }
+
+        public IModbusTransport Transport { get; set; }
+
+        public ICommunicationMaster Master { get; set; }
+
+        public ModbusRequestProcessor ModbusRequestProcessor { get; set; }
+
+        public ModbusFunctionCaller FunctionCaller
+        {
+            get { return m_FunctionCaller ?? (m_FunctionCaller = new ModbusFunctionCaller()); }
+        }
+
+        public ComInterfaceEnum ComInterfaceEnum { get; set; }
+
+        public EthernetInterface EthernetInterface { get; set; }
+
+        public RSxxxInterface RSxxxInterface { get; set; }
+
+        public string GatewayDeviceName
+        {
+            get { return EthernetInterface != null ? EthernetInterface.GatewayName : string.Empty; }
+        }
+
+        public MassOperationParameterCollection MassOperationParameter { get; set; }
+
+        /// <summary>
+        /// Whether the device configuration is compared with the project during validation.
+        /// </summary>
+        public bool CheckConfiguration { get; set; }
+
+        public bool CheckPassword { get; set; }
+
+        public bool ValidateDevice { get; set; }
+
+        public bool IsQuiet { get; set; }
+
+        public bool DisableProgressBar { get; set; }
+
+        public bool DisableConfirmation { get; set; }
+
+        public bool DisableCommunicationError { get; set; }
+
+        public bool IgnoreReadWriteFailures { get; set; }
+
+        public bool ActionNeedsReactionAfterwards { get; protected set; }
+
+        public virtual bool IsStoppable
+        {
+            get { return true; }
+        }
+
+        public bool IsStopped
+        {
+            get { return Status.IsStopped; }
+        }
+
+        #endregion
+
+        #region Action type lookup
+
+        /// <summary>
+        /// The action class of a device type is the class named like the command in the
+        /// "Action" namespace below the device type's namespace.
+        /// </summary>
+        public static Type GetTypeByCommandName(string commandName, TypeId typeId)
+        {
+            Type deviceType = typeId.ToType();
+            if (deviceType == null)
+            {
+                return null;
+            }
+            string actionNamespace = deviceType.Namespace + ".Action";
+            return Assembly.GetExecutingAssembly().GetLoadableTypes()
+                .FirstOrDefault(type => type.IsClass && !type.IsAbstract && type.Namespace == actionNamespace
+                                        && type.Name == commandName && typeof(DeviceAction).IsAssignableFrom(type));
+        }
+
+        /// <summary>
+        /// Like GetTypeByCommandName, for a command compare id of the form "Group/Name": the last
+        /// part names the action.
+        /// </summary>
+        public static Type GetTypeByCommandCompareId(string compareId, TypeId typeId)
+        {
+            return GetTypeByCommandName(compareId.Split('/').Last(), typeId);
+        }
+
+        #endregion
+
+        #region Communication
+
+        public virtual bool StartCommunication()
+        {
+            Status.Reset();
+            ComInterfaceEnum = Device.GetCommunicationType();
+            switch (ComInterfaceEnum)
+            {
+                case ComInterfaceEnum.Ethernet:
+                    EthernetInterface = Device.GetEthernetInterface();
+                    if (EthernetInterface == null)
+                    {
+                        Status.SetError<EthernetInterfaceIsNotAvailableError>();
+                        return false;
+                    }
+                    Transport = CreateModbusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp);
+                    Master = CreateTcpMaster(255, Transport);
+                    break;
+                case ComInterfaceEnum.SerialRS485:
+                case ComInterfaceEnum.SerialRS232:
+                    RSxxxInterface = Device.GetRSxxxInterface();
+                    if (RSxxxInterface == null)
+                    {
+                        Status.SetError<RS485InterfaceIsNotAvailableError>();
+                        return false;
+                    }
+                    Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
+                        RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
+                    Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
+                    break;
+                default:
+                    Status.SetError<PCInterfaceIsNotSetError>();
+                    return false;
+            }
+
+            if (Master == null)
+            {
+                Status.SetError<PCInterfaceIsNotSetError>();
+                return false;
+            }
+            ModbusRequestProcessor = CreateModbusRequestProcessor(Master);
+            return PrepareCommunication();
+        }
+
+        public virtual void CloseCommunication()
+        {
+            if (Master != null)
+            {
+                Master.Dispose();
+                Master = null;
+            }
+            var tcpTransport = Transport as ModbusTcpTransport;
+            if (tcpTransport != null)
+            {
+                ModbusFactory.ReleaseTcpTransport(tcpTransport);
+            }
+            var serialTransport = Transport as ModbusSerialTransport;
+            if (serialTransport != null)
+            {
+                ModbusFactory.ReleaseSerialTransport(serialTransport);
+            }
+            Transport = null;
+        }
+
+        protected virtual bool PrepareCommunication()
+        {
+            return true;
+        }
+
+        protected ModbusTcpTransport CreateModbusTcpTransport(System.Net.IPAddress ipAddress, int port, int timeout)
+        {
+            return ModbusFactory.CreateModbusTcpTransport(ipAddress, port, timeout);
+        }
+
+        protected virtual ICommunicationMaster CreateTcpMaster(byte modbusAddress, IModbusTransport transport)
+        {
+            return new ModbusTcpMaster(modbusAddress, transport);
+        }
+
+        protected virtual ICommunicationMaster CreateSerialMaster(byte modbusAddress, IModbusTransport transport)
+        {
+            return new ModbusSerialMaster(modbusAddress, transport);
+        }
+
+        protected virtual ICommunicationMaster CreateUsbMaster(IModbusTransport transport)
+        {
+            return null;
+        }
+
+        protected virtual ModbusRequestProcessor CreateModbusRequestProcessor(ICommunicationMaster master)
+        {
+            return new ModbusRequestProcessor(master);
+        }
+
+        public virtual bool ReceiveFromDevice(IAddress address, out ushort[] data)
+        {
+            IModbusResponseWithData<ushort[]> response = FunctionCaller.Read<ushort[]>(Master, address, ModbusFunctionCodes.ReadHoldingRegisters3);
+            if (response == null)
+            {
+                data = null;
+                Status.SetError<ReceivedError>();
+                return false;
+            }
+            data = response.Result;
+            Status.SetFromCallStateEnum(response.CallState);
+            return response.CallState == CallStateEnum.Finished;
+        }
+
+        public virtual bool SendToDevice(IAddress address, ActionCommand command)
+        {
+            IModbusResponse response = FunctionCaller.Write(Master, address, command, ModbusFunctionCodes.WriteMultipleRegisters16);
+            if (response == null)
+            {
+                Status.SetError<SentError>();
+                return false;
+            }
+            Status.SetFromCallStateEnum(response.CallState);
+            return response.CallState == CallStateEnum.Finished;
+        }
+
+        public bool SendToDevice(Tuple<IAddress, ActionCommand> command)
+        {
+            return SendToDevice(command.Item1, command.Item2);
+        }
+
+        public virtual bool SendToDeviceNoResponse(IAddress address, ActionCommand command)
+        {
+            IModbusResponse response = FunctionCaller.Write(Master, address, command, ModbusFunctionCodes.WriteMultipleRegisters16, false);
+            return response != null;
+        }
+
+        /// <summary>
+        /// Runs the given job with the master addressing another slave id, then restores it.
+        /// </summary>
+        public void RunActionWithTemporaryAddress(byte slaveId, System.Action action)
+        {
+            byte oldSlaveId = Master.SlaveId;
+            Master.SlaveId = slaveId;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Master.SlaveId = oldSlaveId;
+            }
+        }
+
+        #endregion
+
+        #region Action sequence
+
+        /// <summary>
+        /// Runs the action: device validation, password check, confirmation, execution and the
+        /// final report.
+        /// </summary>
+        public virtual void ProcessAction()
+        {
+            ActionNeedsReactionAfterwards = false;
+            try
+            {
+                if (ValidateDevice && !DeviceValidation())
+                {
+                    return;
+                }
+                if (CheckPassword && !CheckPasswordRequirement())
+                {
+                    return;
+                }
+                if (!DisableConfirmation && !Confirmation())
+                {
+                    if (!Status.IsCritical)
+                    {
+                        Status.IsCancelled = true;
+                    }
+                    return;
+                }
+
+                if (DisableProgressBar)
+                {
+                    if (ProgressBarDialog == null)
+                    {
+                        ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                    }
+                    Execute();
+                }
+                else
+                {
+                    RunActionProgressBar();
+                }
+            }
+            finally
+            {
+                FinalizeAction();
+            }
+        }
+
+        /// <summary>
+        /// Shows the progress bar dialog and runs Execute in the background until it is done.
+        /// </summary>
+        protected void RunActionProgressBar()
+        {
+            ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+            Exception executeException = null;
+            var worker = new BackgroundWorker();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            worker.DoWork += (sender, e) =>
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                try
+                {
+                    Execute();
+                }
+                catch (Exception ex)
+                {
+                    executeException = ex;
+                }
+            };
+            worker.RunWorkerCompleted += (sender, e) => ProgressBarDialog.Close(DialogResult.OK);
+            ProgressBarDialog.Shown += (sender, e) => worker.RunWorkerAsync();
+            ProgressBarDialog.ShowDialog();
+            if (executeException != null)
+            {
+                logger.Error("Device action " + Text + " failed", executeException);
+                throw new TargetInvocationException(executeException);
+            }
+        }
+
+        /// <summary>
+        /// Checks that the connected device is the one of the project. The default accepts it.
+        /// </summary>
+        public virtual bool DeviceValidation()
+        {
+            return true;
+        }
+
+        protected virtual bool VerifyAction(string orderNumber, string serialNumber)
+        {
+            return true;
+        }
+
+        public virtual bool CheckPasswordRequirement()
+        {
+            return true;
+        }
+
+        public virtual PasswordValidationResult PasswordValidation(string enteredPassword, int count = 0, int sum = 0)
+        {
+            return PasswordValidationResult.Valid;
+        }
+
+        public virtual bool IsInternalNetwork()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Asks the user whether to run the action. The default asks nothing.
+        /// </summary>
+        protected virtual bool Confirmation()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Confirmation of actions that change the device: asks the user to go on.
+        /// </summary>
+        protected bool StandardConfirmation()
+        {
+            if (IsQuiet)
+            {
+                return true;
+            }
+            DialogResult dlgResult = DialogResult.None;
+            DoInMainThread(() => dlgResult = MessageBox.Show(string.Format(PMC.Properties.Resource.InfoActionProcessing, Text), Device.Text,
+                MessageBoxButtons.OKCancel, MessageBoxIcon.Question));
+            return dlgResult == DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The work of the action. The default does nothing: the standard action only holds the
+        /// connection that requests use.
+        /// </summary>
+        public virtual void Execute()
+        {
+        }
+
+        /// <summary>
+        /// Reports the outcome; a failed action shows its communication error unless quiet.
+        /// </summary>
+        protected virtual void FinalizeAction()
+        {
+            if (IsQuiet)
+            {
+                return;
+            }
+            if (Status.IsCritical && !Status.IsCancelled && !Status.IsStopped)
+            {
+                FeedbackComposer.ShowCommunicationError();
+            }
+        }
+
+        public void DoRetry()
+        {
+            Status.Reset();
+            ProcessAction();
+        }
+
+        public virtual List<IDeviceProperty> GetDevicePropertiesToBeWritten()
+        {
+            return Device.ParameterSetProperties.GetAll<IDeviceProperty>().Where(item => item.Active && !item.FilteredBySupportedFirmware()
+                && !item.FilteredBySupportedTags() && !item.FilteredBySupportedConnectionType() && item.CanSend).ToList();
+        }
+
+        public virtual List<IDeviceProperty> GetDevicePropertiesToBeRead()
+        {
+            return Device.ParameterSetProperties.GetAll<IDeviceProperty>().Where(item => item.Active && !item.FilteredBySupportedFirmware()
+                && !item.FilteredBySupportedTags() && !item.FilteredBySupportedConnectionType() && item.CanReceive).ToList();
+        }
+
+        public virtual Tuple<bool, string> GetWriteProtectedInputs()
+        {
+            return new Tuple<bool, string>(false, string.Empty);
+        }
+
+        public string CreateDevicePropertyDump(IEnumerable<IDeviceProperty> deviceProperties)
+        {
+            var dump = new StringBuilder();
+            dump.AppendLine(Text + ":");
+            foreach (IDeviceProperty deviceProperty in deviceProperties)
+            {
+                dump.AppendLine(deviceProperty.Name + " = " + deviceProperty.Value);
+            }
+            return dump.ToString();
+        }
+
+        #endregion
+
+        #region Helpers
+
+        public void DoInMainThread(System.Action action)
+        {
+            if (ProgressBarDialog != null && ProgressBarDialog.IsHandleCreated && ProgressBarDialog.InvokeRequired)
+            {
+                ProgressBarDialog.Invoke(action);
+            }
+            else
+            {
+                action();
+            }
+        }
+
+        public void Wait(int milliseconds)
+        {
+            Thread.Sleep(milliseconds);
+        }
+
+        /// <summary>
+        /// Calls the check every second until it returns true, moving the progress bar from
+        /// startProgress to endProgress; false when the timeout ends first or the user stops.
+        /// </summary>
+        public bool PingWithFunction(Func<bool> check, int startProgress, int endProgress, int timeout = 90000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeout);
+            double progress = startProgress;
+            double step = (endProgress - startProgress) / Math.Max(1d, timeout / 1000d);
+            while (DateTime.Now < end && !Status.IsStopped)
+            {
+                if (check())
+                {
+                    ProgressBarDialog?.SetCurrentProgress(endProgress);
+                    return true;
+                }
+                progress = Math.Min(endProgress, progress + step);
+                ProgressBarDialog?.SetCurrentProgress(progress);
+                Wait(1000);
+            }
+            return false;
+        }
+
+        #endregion
+
+        #region IStoppable
+
+        public void Stop()
+        {
+            Status.IsStopped = true;
+            Master?.StopCommunication();
+        }
+
+        public void Resume()
+        {
+            Master?.ResumeCommunication();
+        }
+
+        #endregion
+    }
+}
