@@ -62,6 +62,14 @@ namespace Siemens.Automation.PMC.Controls
             m_Worker.PerformStep(step);
         }
 
+        /// <summary>
+        /// One unit further.
+        /// </summary>
+        public void PerformStep()
+        {
+            PerformStep(1);
+        }
+
         public void SetCurrentProgress(double progress, string currentOperationText)
         {
             m_Worker.SetCurrentProgress(progress, currentOperationText);

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
@@ -18,6 +18,7 @@ using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
 using Siemens.Automation.PMC.Protocols.Modbus.Serial;
 using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
+using Siemens.Automation.PMC.Utils.Converter;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {
@@ -124,6 +125,16 @@ namespace Siemens.Automation.PMC.Business.Devices
         public bool IgnoreReadWriteFailures { get; set; }
 
         public bool ActionNeedsReactionAfterwards { get; protected set; }
+
+        /// <summary>
+        /// Set by CheckPasswordRequirement when the device asks for a password.
+        /// </summary>
+        public bool PasswordProtected { get; set; }
+
+        /// <summary>
+        /// Whether the action may run although the device differs from the project.
+        /// </summary>
+        public bool DeviceValidationDifferenceIsAllowed { get; set; }
 
         public virtual bool IsStoppable
         {
@@ -332,7 +343,11 @@ namespace Siemens.Automation.PMC.Business.Devices
                 {
                     return;
                 }
-                if (CheckPassword && !CheckPasswordRequirement())
+                if (!CheckBootloaderMode())
+                {
+                    return;
+                }
+                if (CheckPassword && !new PasswordProtectionHandler(this).PrepareExecute())
                 {
                     return;
                 }
@@ -342,6 +357,10 @@ namespace Siemens.Automation.PMC.Business.Devices
                     {
                         Status.IsCancelled = true;
                     }
+                    return;
+                }
+                if (!Prepare())
+                {
                     return;
                 }
 
@@ -403,6 +422,41 @@ namespace Siemens.Automation.PMC.Business.Devices
         public virtual bool DeviceValidation()
         {
             return true;
+        }
+
+        /// <summary>
+        /// A device found in its bootloader stops the actions that need the application.
+        /// The default finds no bootloader.
+        /// </summary>
+        protected virtual bool CheckBootloaderMode()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Runs after the confirmation, before Execute; false stops the action.
+        /// </summary>
+        public virtual bool Prepare()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The identification data (I&amp;M 0) the device holds in the given property.
+        /// </summary>
+        public virtual IMData GetIM0Data(IDeviceProperty imProperty)
+        {
+            ushort[] data;
+            if (imProperty == null || !ReceiveFromDevice(imProperty, out data))
+            {
+                return IMData.NullData;
+            }
+            return IMData.Create(new BigEndianUShortArray(data));
+        }
+
+        public virtual IMData GetDeviceIM0Data()
+        {
+            return GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("IM0Data"));
         }
 
         protected virtual bool VerifyAction(string orderNumber, string serialNumber)

@@ -12,7 +12,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
     /// byte first in each register, the high register first) and byte arrays ("crumbs", the
     /// high byte first). The _BytesSwaped / _RegistersSwapped forms carry the low register first.
     /// </summary>
-    public static class TransportValueConverter
+    public static partial class TransportValueConverter
     {
         /// <summary>
         /// Overlays the bytes B0 (lowest) to B3 of a 16 or 32 bit value.
@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
         /// <summary>
         /// An odd byte count is padded with a zero low byte in the last register.
         /// </summary>
-        public static ushort[] CrumbsToTransportValue(byte[] value)
+        public static ushort[] CrumbsToTransportValue(this byte[] value)
         {
             var registers = new ushort[(value.Length + 1) / 2];
             for (int i = 0; i < value.Length; i++)
@@ -166,42 +166,42 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return (long)ToUnsigned(Swapped(value.Take(4).ToArray()));
         }
 
-        public static ushort[] Int16ToTransportValue(short value)
+        public static ushort[] Int16ToTransportValue(this short value)
         {
             return new[] { (ushort)value };
         }
 
-        public static ushort[] Int16ToTransportValue_BytesSwaped(short value)
+        public static ushort[] Int16ToTransportValue_BytesSwaped(this short value)
         {
             return new[] { (ushort)(((ushort)value << 8) | ((ushort)value >> 8)) };
         }
 
-        public static ushort[] UInt16ToTransportValue(ushort value)
+        public static ushort[] UInt16ToTransportValue(this ushort value)
         {
             return new[] { value };
         }
 
-        public static ushort[] Int32ToTransportValue(int value)
+        public static ushort[] Int32ToTransportValue(this int value)
         {
             return FromUnsigned((uint)value, 2);
         }
 
-        public static ushort[] Int32ToTransportValue_BytesSwaped(int value)
+        public static ushort[] Int32ToTransportValue_BytesSwaped(this int value)
         {
             return Swapped(Int32ToTransportValue(value));
         }
 
-        public static ushort[] UInt32ToTransportValue(uint value)
+        public static ushort[] UInt32ToTransportValue(this uint value)
         {
             return FromUnsigned(value, 2);
         }
 
-        public static ushort[] Int64ToTransportValue(long value)
+        public static ushort[] Int64ToTransportValue(this long value)
         {
             return FromUnsigned((ulong)value, 4);
         }
 
-        public static ushort[] UInt64ToTransportValue(ulong value)
+        public static ushort[] UInt64ToTransportValue(this ulong value)
         {
             return FromUnsigned(value, 4);
         }
@@ -223,7 +223,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return (float)Math.Round(TransportValueToFloat(value), precision);
         }
 
-        public static ushort[] FloatToTransportValue(float value)
+        public static ushort[] FloatToTransportValue(this float value)
         {
             return UInt32ToTransportValue(BitConverter.ToUInt32(BitConverter.GetBytes(value), 0));
         }
@@ -233,7 +233,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return BitConverter.Int64BitsToDouble((long)ToUnsigned(value.Take(4).ToArray()));
         }
 
-        public static ushort[] DoubleToTransportValue(double value)
+        public static ushort[] DoubleToTransportValue(this double value)
         {
             return FromUnsigned((ulong)BitConverter.DoubleToInt64Bits(value), 4);
         }
@@ -242,37 +242,37 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
 
         #region crumbs
 
-        public static byte CrumbsToByte(byte[] value)
+        public static byte CrumbsToByte(this byte[] value)
         {
             return value[0];
         }
 
-        public static sbyte CrumbsToSByte(byte[] value)
+        public static sbyte CrumbsToSByte(this byte[] value)
         {
             return (sbyte)value[0];
         }
 
-        public static short CrumbsToInt16(byte[] value)
+        public static short CrumbsToInt16(this byte[] value)
         {
             return (short)CrumbsToUnsigned(value.Take(2).ToArray());
         }
 
-        public static ushort CrumbsToUInt16(byte[] value)
+        public static ushort CrumbsToUInt16(this byte[] value)
         {
             return (ushort)CrumbsToUnsigned(value.Take(2).ToArray());
         }
 
-        public static ushort CrumbsToUShort(byte[] value)
+        public static ushort CrumbsToUShort(this byte[] value)
         {
             return CrumbsToUInt16(value);
         }
 
-        public static int CrumbsToInt32(byte[] value)
+        public static int CrumbsToInt32(this byte[] value)
         {
             return (int)CrumbsToUnsigned(value.Take(4).ToArray());
         }
 
-        public static uint CrumbsToUInt32(byte[] value)
+        public static uint CrumbsToUInt32(this byte[] value)
         {
             return (uint)CrumbsToUnsigned(value.Take(4).ToArray());
         }
@@ -280,72 +280,82 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
         /// <summary>
         /// Four bytes whose two registers come low register first.
         /// </summary>
-        public static int CrumbsToInt32Swapped(byte[] value)
+        public static int CrumbsToInt32Swapped(this byte[] value)
         {
             return TransportValueToInt32_RegistersSwaped(CrumbsToTransportValue(value.Take(4).ToArray()));
         }
 
-        public static long CrumbsToLong(byte[] value)
+        public static long CrumbsToLong(this byte[] value)
         {
             return (long)CrumbsToUnsigned(value.Take(8).ToArray());
         }
 
-        public static ulong CrumbsToULong(byte[] value)
+        public static ulong CrumbsToULong(this byte[] value)
         {
             return CrumbsToUnsigned(value.Take(8).ToArray());
         }
 
-        public static float CrumbsToFloat(byte[] value)
+        public static float CrumbsToFloat(this byte[] value)
         {
             return BitConverter.ToSingle(BitConverter.GetBytes(CrumbsToUInt32(value)), 0);
         }
 
-        public static byte[] ByteToCrumbs(byte value)
+        public static byte[] ByteToCrumbs(this byte value)
         {
             return new[] { value };
         }
 
-        public static byte[] SByteToCrumbs(sbyte value)
+        public static byte[] SByteToCrumbs(this sbyte value)
         {
             return new[] { (byte)value };
         }
 
-        public static byte[] Int16ToCrumbs(short value)
+        public static byte[] Int16ToCrumbs(this short value)
         {
             return UnsignedToCrumbs((ushort)value, 2);
         }
 
-        public static byte[] UInt16ToCrumbs(ushort value)
+        public static byte[] UInt16ToCrumbs(this ushort value)
         {
             return UnsignedToCrumbs(value, 2);
         }
 
-        public static byte[] Int32ToCrumbs(int value)
+        public static byte[] UShortToCrumbs(this ushort value)
+        {
+            return UInt16ToCrumbs(value);
+        }
+
+        public static byte[] Int32ToCrumbs(this int value)
         {
             return UnsignedToCrumbs((uint)value, 4);
         }
 
-        public static byte[] UInt32ToCrumbs(uint value)
+        public static byte[] IntToCrumbs(this int value)
+        {
+            return Int32ToCrumbs(value);
+        }
+
+        public static byte[] UInt32ToCrumbs(this uint value)
         {
             return UnsignedToCrumbs(value, 4);
         }
 
-        public static byte[] Int64ToCrumbs(long value)
+        public static byte[] Int64ToCrumbs(this long value)
         {
             return UnsignedToCrumbs((ulong)value, 8);
         }
 
-        public static byte[] LongToCrumbs(long value)
+        public static byte[] LongToCrumbs(this long value)
         {
             return Int64ToCrumbs(value);
         }
 
-        public static byte[] ULongToCrumbs(ulong value)
+        public static byte[] ULongToCrumbs(this ulong value)
         {
             return UnsignedToCrumbs(value, 8);
         }
 
-        public static byte[] FloatToCrumbs(float value)
+        public static byte[] FloatToCrumbs(this float value)
         {
             return UInt32ToCrumbs(BitConverter.ToUInt32(BitConverter.GetBytes(value), 0));
         }
@@ -382,7 +392,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return Encoding.ASCII.GetString(crumbs);
         }
 
-        public static string CrumbsToText(byte[] value)
+        public static string CrumbsToText(this byte[] value)
         {
             return Encoding.UTF8.GetString(value).Split('\0')[0];
         }
@@ -523,7 +533,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return UInt32ToTransportValue((uint)(value.ToUniversalTime() - s_Epoch).TotalSeconds);
         }
 
-        public static DateTime CrumbsToDateTime(byte[] value)
+        public static DateTime CrumbsToDateTime(this byte[] value)
         {
             return EpochToDatetime(CrumbsToUInt32(value));
         }
@@ -542,7 +552,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
         /// S7 DATE_AND_TIME: eight BCD bytes year (90..99 = 19xx), month, day, hour, minute,
         /// second, then three digits of milliseconds and the day of the week.
         /// </summary>
-        public static DateTime CrumbsToS7TimeToDateTime(byte[] value)
+        public static DateTime CrumbsToS7TimeToDateTime(this byte[] value)
         {
             int year = FromBcd(value[0]);
             year += year >= 90 ? 1900 : 2000;
