@@ -13,11 +13,13 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Http;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
 using Siemens.Automation.PMC.Protocols.Modbus.Serial;
 using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
 
 namespace Siemens.Automation.PMC.Business.Devices
@@ -103,7 +105,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             get { return EthernetInterface != null ? EthernetInterface.GatewayName : string.Empty; }
         }
 
-        public MassOperationParameterCollection MassOperationParameter { get; set; }
+        internal MassOperationParameterCollection MassOperationParameter { get; set; }
 
         /// <summary>
         /// Whether the device configuration is compared with the project during validation.
@@ -180,9 +182,20 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         #region Communication
 
+        /// <summary>
+        /// Prepares (which interface, which settings) and then opens the connection.
+        /// </summary>
         public virtual bool StartCommunication()
         {
             Status.Reset();
+            return PrepareCommunication() && EstablishCommunication();
+        }
+
+        /// <summary>
+        /// Takes the interface the device is reached by and its settings from the project.
+        /// </summary>
+        protected virtual bool PrepareCommunication()
+        {
             ComInterfaceEnum = Device.GetCommunicationType();
             switch (ComInterfaceEnum)
             {
@@ -193,8 +206,6 @@ namespace Siemens.Automation.PMC.Business.Devices
                         Status.SetError<EthernetInterfaceIsNotAvailableError>();
                         return false;
                     }
-                    Transport = CreateModbusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp);
-                    Master = CreateTcpMaster(255, Transport);
                     break;
                 case ComInterfaceEnum.SerialRS485:
                 case ComInterfaceEnum.SerialRS232:
@@ -204,13 +215,35 @@ namespace Siemens.Automation.PMC.Business.Devices
                         Status.SetError<RS485InterfaceIsNotAvailableError>();
                         return false;
                     }
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the transport of the prepared interface and creates the master on it.
+        /// </summary>
+        protected bool EstablishCommunication()
+        {
+            switch (ComInterfaceEnum)
+            {
+                case ComInterfaceEnum.Ethernet:
+                    Transport = CreateModbusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp);
+                    Master = CreateTcpMaster(255, Transport);
+                    break;
+                case ComInterfaceEnum.SerialRS485:
+                case ComInterfaceEnum.SerialRS232:
                     Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
                         RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
                     Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
                     break;
+                case ComInterfaceEnum.Http:
+                    EthernetInterface = EthernetInterface ?? Device.GetEthernetInterface();
+                    Master = new HttpMaster(EthernetInterface.HostAddress.GetIpAddress().ToString(), Device.Password, KernelSettings.Default.TimeoutForModbusTcp);
+                    break;
                 default:
-                    Status.SetError<PCInterfaceIsNotSetError>();
-                    return false;
+                    Master = null;
+                    break;
             }
 
             if (Master == null)
@@ -219,7 +252,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 return false;
             }
             ModbusRequestProcessor = CreateModbusRequestProcessor(Master);
-            return PrepareCommunication();
+            return true;
         }
 
         public virtual void CloseCommunication()
@@ -240,11 +273,6 @@ namespace Siemens.Automation.PMC.Business.Devices
                 ModbusFactory.ReleaseSerialTransport(serialTransport);
             }
             Transport = null;
-        }
-
-        protected virtual bool PrepareCommunication()
-        {
-            return true;
         }
 
         protected ModbusTcpTransport CreateModbusTcpTransport(System.Net.IPAddress ipAddress, int port, int timeout)
@@ -284,6 +312,22 @@ namespace Siemens.Automation.PMC.Business.Devices
             data = response.Result;
             Status.SetFromCallStateEnum(response.CallState);
             return response.CallState == CallStateEnum.Finished;
+        }
+
+        /// <summary>
+        /// Reads the named device property into the project and returns its value; null when the
+        /// read fails.
+        /// </summary>
+        public object ReceiveFromDevice(string propertyName)
+        {
+            IDeviceProperty property = Device.ParameterSetProperties.Get<IDeviceProperty>(propertyName);
+            ushort[] data;
+            if (property == null || !ReceiveFromDevice(property, out data))
+            {
+                return null;
+            }
+            property.TransportValue = data;
+            return property.Value;
         }
 
         public virtual bool SendToDevice(IAddress address, ActionCommand command)
@@ -581,14 +625,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         /// <summary>
-        /// Calls the check every second until it returns true, moving the progress bar from
+        /// Calls the check every pollInterval milliseconds until it returns true, moving the progress bar from
         /// startProgress to endProgress; false when the timeout ends first or the user stops.
         /// </summary>
-        public bool PingWithFunction(Func<bool> check, int startProgress, int endProgress, int timeout = 90000)
+        public bool PingWithFunction(Func<bool> check, int startProgress, int endProgress, int timeout = 90000, int pollInterval = 1000)
         {
             DateTime end = DateTime.Now.AddMilliseconds(timeout);
             double progress = startProgress;
-            double step = (endProgress - startProgress) / Math.Max(1d, timeout / 1000d);
+            double step = (endProgress - startProgress) / Math.Max(1d, (double)timeout / pollInterval);
             while (DateTime.Now < end && !Status.IsStopped)
             {
                 if (check())
@@ -598,7 +642,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 }
                 progress = Math.Min(endProgress, progress + step);
                 ProgressBarDialog?.SetCurrentProgress(progress);
-                Wait(1000);
+                Wait(pollInterval);
             }
             return false;
         }
