@@ -129,6 +129,16 @@ namespace Siemens.Automation.PMC.Business.Devices
         public bool ActionNeedsReactionAfterwards { get; protected set; }
 
         /// <summary>
+        /// False while the action needs the master for itself (e.g. a firmware transfer).
+        /// </summary>
+        public bool IsOtherCommunicationAllowedOnMaster { get; set; } = true;
+
+        /// <summary>
+        /// Progress steps the action counts for setting up the communication.
+        /// </summary>
+        public int CommunicationSetupSteps { get; set; }
+
+        /// <summary>
         /// Set by CheckPasswordRequirement when the device asks for a password.
         /// </summary>
         public bool PasswordProtected { get; set; }
@@ -291,6 +301,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         protected virtual ICommunicationMaster CreateUsbMaster(IModbusTransport transport)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// PROFIBUS is reached only by the device types that override this.
+        /// </summary>
+        protected virtual ICommunicationMaster CreateProfibusMaster(string deviceReference, string commServerProgId, int timeout)
         {
             return null;
         }
@@ -518,6 +536,14 @@ namespace Siemens.Automation.PMC.Business.Devices
             return PasswordValidationResult.Valid;
         }
 
+        /// <summary>
+        /// Devices protected by a passkey instead of a password check it here.
+        /// </summary>
+        public virtual PasswordValidationResult PasskeyValidation(string currentPasskey, int count = 0)
+        {
+            return PasswordValidationResult.Valid;
+        }
+
         public virtual bool IsInternalNetwork()
         {
             return false;
@@ -581,9 +607,14 @@ namespace Siemens.Automation.PMC.Business.Devices
                 && !item.FilteredBySupportedTags() && !item.FilteredBySupportedConnectionType() && item.CanSend).ToList();
         }
 
-        public virtual List<IDeviceProperty> GetDevicePropertiesToBeRead()
+        public List<IDeviceProperty> GetDevicePropertiesToBeRead()
         {
-            return Device.ParameterSetProperties.GetAll<IDeviceProperty>().Where(item => item.Active && !item.FilteredBySupportedFirmware()
+            return GetDevicePropertiesToBeRead(Device);
+        }
+
+        public virtual List<IDeviceProperty> GetDevicePropertiesToBeRead(Device device)
+        {
+            return device.ParameterSetProperties.GetAll<IDeviceProperty>().Where(item => item.Active && !item.FilteredBySupportedFirmware()
                 && !item.FilteredBySupportedTags() && !item.FilteredBySupportedConnectionType() && item.CanReceive).ToList();
         }
 
