@@ -95,9 +95,9 @@ namespace Siemens.Automation.PMC.Controls
             this.Invoke(() => m_StopButton.Visible = show);
         }
 
-        public void ShowControlBox(bool show)
+        public void ShowControlBox(bool showCancelButton)
         {
-            this.Invoke(() => ControlBox = show);
+            this.Invoke(() => ControlBox = showCancelButton);
         }
 
         public void Close(DialogResult dialogResult)

@@ -67,7 +67,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         #region Properties
 
-        public Device Device { get; private set; }
+        public Device Device { get; set; }
 
         public string Text { get; set; }
 

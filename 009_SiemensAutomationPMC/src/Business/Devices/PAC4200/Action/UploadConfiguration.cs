@@ -62,9 +62,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 		protected override void FinalizeAction()
 		{
 			// Slot occupancy is read here only if no earlier step has filled it.
-			if (SLOT_INFOS == null)
+			if (SlotInfos == null)
 			{
-				SLOT_INFOS = GetSlotOccupancy();
+				SlotInfos = GetSlotOccupancy();
 			}
 			SetDeviceInterfaceFromProfinet(m_OriginalIPAddress, "Slot1_PROFINET", "Slot1_PluggedModule");
 			SetDeviceInterfaceFromProfinet(m_OriginalIPAddress, "Slot2_PROFINET", "Slot2_PluggedModule");
@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 		{
 			// When both slots carry a matching module, slot 2 is applied last and its protocol
 			// wins.
-			foreach (KeyValuePair<int, PacDeviceAction.SlotInfo> item in SLOT_INFOS.Where((KeyValuePair<int, PacDeviceAction.SlotInfo> slotInfo) => slotInfo.Value.ModuleType.IsFiltering()))
+			foreach (KeyValuePair<int, PacDeviceAction.SlotInfo> item in SlotInfos.Where((KeyValuePair<int, PacDeviceAction.SlotInfo> slotInfo) => slotInfo.Value.ModuleType.IsFiltering()))
 			{
 				switch (item.Key)
 				{
