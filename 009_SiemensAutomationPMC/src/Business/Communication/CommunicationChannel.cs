@@ -207,7 +207,7 @@ namespace Siemens.Automation.PMC.Business.Communication
                 // or the block time is over.
                 bool success = currentActionRecord.DeviceAction.StartCommunication();
                 bool checkStatus = !currentActionRecord.DeviceAction.Status.IsProblematic;  // Error in case of UDC client is offline
-                bool initialized = currentActionRecord.DeviceAction.Status.Error.Is<DeviceActionError.InitiatedError>();
+                bool initialized = currentActionRecord.DeviceAction.Status.Error.Is<Devices.DeviceActionError.InitiatedError>();
                 // A problematic status still counts as connected when its error is InitiatedError;
                 // a cancelled status then overrides either outcome.
                 currentActionRecord.CommunicationState = (success && (checkStatus || initialized))

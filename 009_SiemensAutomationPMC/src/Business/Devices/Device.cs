@@ -642,7 +642,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                     .Where(info => info != null).Select(info => (bool)info.GetValue(null, null)).Any(a => a == false);
         }
 
-        internal static void OnAllParameterSetsLoaded(Action action)
+        internal static void OnAllParameterSetsLoaded(System.Action action)
         {
             if (AreAllParameterSetsLoaded())
             {

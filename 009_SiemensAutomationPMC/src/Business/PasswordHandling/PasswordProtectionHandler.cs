@@ -268,7 +268,7 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
                 if (m_DeviceAction.ComInterfaceEnum == ComInterfaceEnum.Step7 ||
                     m_DeviceAction.ComInterfaceEnum == ComInterfaceEnum.S7Dos)
                 {
-                    m_DeviceAction.Status.SetError<DeviceActionError.ProfibusCommunicationDoesNotSupportPasswordProtectedDeviceError>();
+                    m_DeviceAction.Status.SetError<Devices.DeviceActionError.ProfibusCommunicationDoesNotSupportPasswordProtectedDeviceError>();
                     return false;
                 }
 
