@@ -61,6 +61,70 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 10.0, 1.0, 11.0 }, csv.Skip(1).Select(l => Math.Round(double.Parse(l.Substring(l.LastIndexOf(';') + 1)), 6)).ToArray());
         }
 
+        private class MemoryArchive : IMeasurementsArchive
+        {
+            public List<MedianMeasurement> Items = new List<MedianMeasurement>();
+            public MedianMeasurement[] GetMeasurements(IList<int> ids, MeasurementTypeEnum type, TimeRange tr, bool includeBorderValues)
+            {
+                return Items.Where(m => ids.Contains(m.SourceID) && m.Timestamp >= tr.Start && m.Timestamp < tr.End).ToArray();
+            }
+            public MedianMeasurement[] GetMeasurements(int id, MeasurementTypeEnum type, TimeRange tr, bool includeBorderValues)
+            {
+                return GetMeasurements(new[] { id }, type, tr, includeBorderValues);
+            }
+            public bool InsertMedianMeasurement(MedianMeasurement item) { Items.Add(item); return true; }
+            public bool UpdateMedianMeasurement(MedianMeasurement item) { return false; }
+        }
+
+        private static string ExportMeasurements(OutputFormatEnum format, DateTime end)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "MP", "", dir);
+            var task = new DataExportATask("export", "");
+            var archive = new MemoryArchive();
+            for (int i = 1; i <= 2; i++)
+            {
+                var mp = new MeasuringPoint(i == 1 ? "Feed" : "Pump", "");
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, mp, null));
+                task.AddMeasuringPoint(mp);
+                for (int h = 0; h < 3; h++)
+                    archive.InsertMedianMeasurement(new MedianMeasurement(mp.ID, From.AddHours(h).ToUniversalTime(), QualityEnum.Valid,
+                        10 * i + h, 0, 0, MeasurementTypeEnum.MedianRaster));
+            }
+            task.OutputFormat = format;
+            task.OutputFilePath = Path.Combine(dir, "values");
+            task.TimeFrame.TimeFrameEnum = TimeFrameEnum.UserDefined;
+            task.TimeFrame.TimeFrameStart = From;
+            task.TimeFrame.TimeFrameEnd = end;
+            new RTDataExportATask(task, DueTask.CreateManualDueTask(task, From.AddDays(1)), archive, null).Execute();
+            factory.CloseProject(project);
+            return Path.Combine(dir, format == OutputFormatEnum.CSV ? "values.csv" : "values.xml");
+        }
+
+        [Fact]
+        public void MeasurementsOfTwoPointsAreExportedAsCsvAndXml()
+        {
+            string[] csv = File.ReadAllLines(ExportMeasurements(OutputFormatEnum.CSV, From.AddHours(2)));
+            Assert.Equal("Timestamp;Name;Value;Quality", csv[0]);
+            var us = new CultureInfo("en-US");
+            Assert.Equal(new[] { "Feed;10", "Feed;11", "Pump;20", "Pump;21" }.Select((v, k) =>
+                From.AddHours(k % 2).ToUniversalTime().ToString(us) + ";" + v + ";good").ToArray(), csv.Skip(1).ToArray());
+
+            XElement root = XElement.Load(ExportMeasurements(OutputFormatEnum.XML, From.AddHours(2)));
+            Assert.Equal(2, root.Elements("Row").Count());
+            XElement row = root.Elements("Row").First();
+            Assert.Equal(new[] { "UniversalTime", "LocalTime", "Feed", "Pump" }, row.Elements().Select(e => (string)e.Attribute("Name")).ToArray());
+            Assert.Equal(new[] { "10", "20" }, row.Elements().Skip(2).Select(e => (string)e.Attribute("Value")).ToArray());
+        }
+
+        [Fact]
+        public void AnEmptyTimeRangeExportsTheCsvHeaderOnly()
+        {
+            Assert.Equal(new[] { "Timestamp;Name;Value;Quality" }, File.ReadAllLines(ExportMeasurements(OutputFormatEnum.CSV, From)));
+        }
+
         [Fact]
         public void DeviceParameterReportIsExportedThroughTheReportEngine()
         {

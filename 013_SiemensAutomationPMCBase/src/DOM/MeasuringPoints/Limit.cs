@@ -209,7 +209,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
         public LimitRawMessage GetRawMessage()
         {
             LimitMessageSectionHandler lmsh = SPCPreferences.Instance.GetSection(LimitMessageSectionHandler.SECTIONNAME,
-                "Siemens.Automation.PMC.Base.DOM.dll") as LimitMessageSectionHandler;
+                "siemens.automation.pmc.base.dom.dll") as LimitMessageSectionHandler;
            
             LimitRawMessage rawMsg = null;
             foreach (LimitMessageElement lmsge in lmsh.LimitMessageCollection)
