@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Properties;
 using Xunit;
@@ -60,6 +61,9 @@ namespace PowerConfig.Tests
             ProjectFactory factory = ProjectFactory.Instance(CultureInfo.InvariantCulture);
 
             Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Plant", "two meters", dir);
+            project.CommandManager.ExecuteCommand(new CmdCreateFolderAndCreateNode(project, project.HWTree, project.HWTree.Root, null));
+            Folder folder = (Folder)project.HWTree.Root.Children[0].Data;
+            folder.GetFolderConfig().ParameterProvider.SetParameter("Name", (object)"Hall 1");
             factory.SaveProjectBase(project);
             factory.CloseProject(project);
             Assert.True(File.Exists(Path.Combine(dir, "Plant.spl")));
@@ -71,6 +75,9 @@ namespace PowerConfig.Tests
             Assert.Equal(2, opened.TreeModelDirector.TreeModels.Count);
             Assert.Same(opened, opened.HWTree.Root.Data);
             Assert.False(opened.Dirty);
+            Folder openedFolder = Assert.IsType<Folder>(Assert.Single(opened.HWTree.Root.Children).Data);
+            Assert.Equal("Hall 1", openedFolder.Name);
+            Assert.Equal("Hall 1", openedFolder.GetFolderConfig().ParameterProvider.GetParameter("Name").Value);
             factory.CloseProject(opened);
             Directory.Delete(dir, true);
         }

@@ -15,6 +15,18 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		private Dictionary<string, PropertyRoot> dictionaryProperties = new Dictionary<string, PropertyRoot>();
 
+		private List<Property> properties = new List<Property>();
+
+		/// <summary>
+		/// The properties of the file; after reading they stand below the root of key "".
+		/// </summary>
+		[XmlArray("Properties")]
+		[XmlArrayItem(typeof(Property)), XmlArrayItem(typeof(String))]
+		public List<Property> Properties
+		{
+			get { return properties; }
+		}
+
 		/// <summary>
 		/// The drop-down collections by their type name.
 		/// </summary>
@@ -79,10 +91,19 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// </summary>
 		protected static ParameterSet Open(string filename, XmlSerializer ser)
 		{
+			ParameterSet parameterSet;
 			using (Stream stream = File.OpenRead(filename))
 			{
-				return (ParameterSet)ser.Deserialize(stream);
+				parameterSet = (ParameterSet)ser.Deserialize(stream);
 			}
+			PropertyGroup root = new PropertyGroup();
+			foreach (Property property in parameterSet.properties)
+			{
+				property.ParameterSet = parameterSet;
+				root.Properties.Add(property);
+			}
+			parameterSet.dictionaryProperties[""] = new PropertyRoot(root);
+			return parameterSet;
 		}
 	}
 }

@@ -12,6 +12,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 	/// (16-bit words) and its crumbs (bytes).
 	/// </summary>
 	[DataContract(Name = "Property")]
+	[KnownType(typeof(String))]
 	public class Property
 	{
 		/// <summary>
