@@ -215,7 +215,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		#region overriden methods
 		public string ToString()
 		{
-			String[] ID = {
+			string[] ID = {
 				"ManufacturerID", "OrderNumber", "SerialNumber", "HardwareRevision", "FirmwareRevision", "RevisionCounter",
 				"ProfileIdentifier", "ProfileSpecificType", "IMVersion", "IMSupportedData"};
 

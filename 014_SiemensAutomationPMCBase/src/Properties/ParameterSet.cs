@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
@@ -16,6 +17,36 @@ namespace Siemens.Automation.PMC.Base.Properties
 		private Dictionary<string, PropertyRoot> dictionaryProperties = new Dictionary<string, PropertyRoot>();
 
 		private List<Property> properties = new List<Property>();
+
+		private Dictionary<string, DataPoint> dictionaryDataPoints = new Dictionary<string, DataPoint>();
+
+		/// <summary>
+		/// The data points of the device by their selector.
+		/// </summary>
+		[XmlIgnore]
+		public Dictionary<string, DataPoint> DictionaryDataPoints
+		{
+			get { return dictionaryDataPoints; }
+		}
+
+		/// <summary>
+		/// The property of the name from any property tree of the set; null when none has it.
+		/// </summary>
+		public Property this[string name]
+		{
+			get
+			{
+				foreach (PropertyRoot root in dictionaryProperties.Values)
+				{
+					Property property;
+					if (root.CreateDictionary().TryGetValue(name, out property))
+					{
+						return property;
+					}
+				}
+				return null;
+			}
+		}
 
 		/// <summary>
 		/// The properties of the file; after reading they stand below the root of key "".
@@ -76,6 +107,47 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			errMsg = null;
 			return true;
+		}
+
+		/// <summary>
+		/// Adjusts the parameters depending on the changed one; a set without rules adjusts none.
+		/// </summary>
+		public virtual void AdjustParameter(Property property)
+		{
+		}
+
+		/// <summary>
+		/// Whether the device has an RS485 interface; a set without one answers false.
+		/// </summary>
+		public virtual bool HasRS485Interface()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// The device date in the text form of the current culture.
+		/// </summary>
+		public virtual string DeviceDateToString(DateTime date)
+		{
+			return date.ToShortDateString();
+		}
+
+		/// <summary>
+		/// The device time (kept in UTC) in the local time of the current culture.
+		/// </summary>
+		public virtual string DeviceTimeToString(DateTime time)
+		{
+			return UtcToLocal(time).ToLongTimeString();
+		}
+
+		public virtual DateTime LocalToUtc(DateTime time)
+		{
+			return time.ToUniversalTime();
+		}
+
+		public virtual DateTime UtcToLocal(DateTime time)
+		{
+			return DateTime.SpecifyKind(time, DateTimeKind.Utc).ToLocalTime();
 		}
 
 		/// <summary>

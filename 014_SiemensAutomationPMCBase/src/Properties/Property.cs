@@ -56,6 +56,28 @@ namespace Siemens.Automation.PMC.Base.Properties
 		[XmlAttribute]
 		public string CategoryText { get; set; }
 
+		/// <summary>
+		/// The name of the property this one belongs with (a time with its date).
+		/// </summary>
+		[XmlAttribute]
+		public string AssociatedProperty { get; set; }
+
+		/// <summary>
+		/// The data point of the parameter set that carries the property, and the value that
+		/// selects it there.
+		/// </summary>
+		[XmlAttribute]
+		public string ParameterSelector { get; set; }
+
+		[XmlAttribute]
+		public string SelectorValue { get; set; }
+
+		/// <summary>
+		/// The position of the property's first crumb in its compound.
+		/// </summary>
+		[XmlAttribute]
+		public int CrumbPos { get; set; }
+
 		[XmlIgnore, Browsable(false)]
 		public Type PropertyType { get; set; }
 
@@ -188,6 +210,22 @@ namespace Siemens.Automation.PMC.Base.Properties
 			u.B1 = crumbs[0];
 			u.B0 = crumbs[1];
 			return u.UShort;
+		}
+
+		/// <summary>
+		/// Two bytes per word, high byte first.
+		/// </summary>
+		public static byte[] TransportValueToCrumbs(ushort[] transportValue)
+		{
+			byte[] crumbs = new byte[transportValue.Length * 2];
+			Union u = new Union();
+			for (int i = 0; i < transportValue.Length; i++)
+			{
+				u.UShort = transportValue[i];
+				crumbs[2 * i] = u.B1;
+				crumbs[2 * i + 1] = u.B0;
+			}
+			return crumbs;
 		}
 
 		/// <summary>
