@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Base.Driver
     /// <summary>
     /// either switched by Framework or Plug-In
     /// </summary>
-    protected DeviceDemoModeEnum demoMode = DeviceDemoModeEnum.OFF;
+    protected DeviceDemoModeEnum demoMode = DeviceDemoModeEnum.Off;
 
     /// <summary>
     /// either switched by Framework or Plug-In
@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Base.Driver
     /// <summary>
     /// contains the last read/saved configuration by <see cref="DeviceModuleConfig.Configuration"/>
     /// </summary>
-    protected string lastConfiguration = String.Empty;
+    protected string lastConfiguration = string.Empty;
 
 
     /// <summary>
@@ -85,18 +85,18 @@ namespace Siemens.Automation.PMC.Base.Driver
       // Returns an empty string when there is no provider yet or it has no NAME parameter.
       get
       {
-        string value = String.Empty;
+        string value = string.Empty;
         if (parameterProvider != null)
         {
           Property p = null;
-          if (parameterProvider.TryGetParameter(EntityPropertyEnum.NAME.ToString(), out p))
+          if (parameterProvider.TryGetParameter(EntityPropertyEnum.Name.ToString(), out p))
             value = p.Text;
         }
         return value;
       }
       // Does nothing when there is no provider or no NAME parameter, so a name set before
       // Configuration is loaded is lost.
-      set { if (parameterProvider != null) { Property p = null; if (parameterProvider.TryGetParameter(EntityPropertyEnum.NAME.ToString(), out p)) p.Value = value; } }
+      set { if (parameterProvider != null) { Property p = null; if (parameterProvider.TryGetParameter(EntityPropertyEnum.Name.ToString(), out p)) p.Value = value; } }
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ namespace Siemens.Automation.PMC.Base.Driver
     }
     public virtual Slot1ModuleType DeviceModuleType
     {
-      get { return Slot1ModuleType.TYPE_IO_DEVICE; }
+      get { return Slot1ModuleType.Unknown; }
     }
 
     #endregion Property
@@ -212,7 +212,7 @@ namespace Siemens.Automation.PMC.Base.Driver
 
     /// <summary>
     /// callback from <see cref="DeviceModuleConfig.ParameterProvider"/>, fire <see cref="DeviceConfigurationChangedEventArgs"/> with property
-    /// <see cref="EntityPropertyEnum.CONFIGURATION"/>
+    /// <see cref="EntityPropertyEnum.Configuration"/>
     /// </summary>
     /// <param name="sender">instance from class <see cref="PropertyProvider"/></param>
     /// <param name="e">event information</param>
@@ -222,8 +222,8 @@ namespace Siemens.Automation.PMC.Base.Driver
       {
         // Captured before this.Configuration is read below, because that getter overwrites
         // lastConfiguration with the new state.
-        String oldConfiguration = this.lastConfiguration;
-        FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(ChangeTypeEnum.ATTRIBUTE_CHANGED, EntityPropertyEnum.CONFIGURATION.ToString(), oldConfiguration, this.Configuration, null, DeviceConfigurationChangedFlags.HARDWARE));
+        string oldConfiguration = this.lastConfiguration;
+        FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(ChangeTypeEnum.Change, EntityPropertyEnum.Configuration.ToString(), oldConfiguration, this.Configuration, null, DeviceConfigurationChangedFlags.UpdateConfiguration));
       }
     }
     #endregion Callback

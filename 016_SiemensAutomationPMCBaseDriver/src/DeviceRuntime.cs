@@ -33,7 +33,7 @@ namespace Siemens.Automation.PMC.Base.Driver
         }
         public virtual Slot1ModuleType Slot1ModuleType
         {
-            get { return Slot1ModuleType.NONE; }
+            get { return Slot1ModuleType.NotPresent; }
         }
         public virtual IModbusMaster Master
         {

@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util {
         /// </summary>
         /// <returns>the type of the connected module</returns>
         public virtual Slot1ModuleType GetSlot1ModuleType() {
-            return Slot1ModuleType.NONE;
+            return Slot1ModuleType.NotPresent;
         }
 
         /// <summary>
