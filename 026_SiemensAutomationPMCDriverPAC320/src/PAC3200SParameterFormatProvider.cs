@@ -4,9 +4,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Driver.SEA.Enums;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Driver.PAC3200;
 

@@ -6,15 +6,11 @@ using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Datatypes.Drivers.Description;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Datatypes.LLI;
-using Siemens.Automation.PMC.Base.Datatypes.DOM;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Util;
+using ParameterErrorEnum = Siemens.Automation.PMC.Base.Properties.ParameterErrorEnum;
 using Siemens.Automation.PMC.Base.Datatypes;
-using Siemens.Automation.PMC.Powerconfig.Base.Util;
-using Siemens.Automation.PMC.Powerconfig.Base;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -182,27 +178,27 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     StringBuilder errBuilder = new StringBuilder();
                     switch (error)
                     {
-                        case ParameterErrorEnum.ParameterNotFound:
+                        case ParameterErrorEnum.parameterNotFound:
                             errBuilder.Append(string.Format(Resources.errParameterNotFound, name));
                             break;
-                        case ParameterErrorEnum.NameUsedAlready:
+                        case ParameterErrorEnum.nameUsedAlready:
                             errBuilder.Append(string.Format(Resources.errNameUsedAlready, val));
                             break;
-                        case ParameterErrorEnum.ParameterExistsAlready:
+                        case ParameterErrorEnum.parameterExistsAlready:
                             errBuilder.Append(string.Format(Resources.errParameterExistsAlready, name));
                             break;
-                        case ParameterErrorEnum.NameNullOrEmpty:
+                        case ParameterErrorEnum.nameNullOrEmpty:
                             errBuilder.Append(Resources.errNameNullOrEmpty);
                             break;
-                        case ParameterErrorEnum.NameTooLong:
+                        case ParameterErrorEnum.nameTooLong:
                             errBuilder.Append(string.Format(Resources.errNameTooLong, val));
                             break;
-                        case ParameterErrorEnum.NameInvalidCharacters:
+                        case ParameterErrorEnum.nameContainsInvalidCharacters:
                             errBuilder.Append(string.Format(Resources.errNameInvalidCharacters, val));
                             break;
                         // None and any unlisted error value share the generic message, which
                         // carries both the name and the value.
-                        case ParameterErrorEnum.None:
+                        case ParameterErrorEnum.undefined:
                         default:
                             // string.Format would show a null argument as an empty string, so null
                             // is spelled out as "<null>" to keep the message readable.

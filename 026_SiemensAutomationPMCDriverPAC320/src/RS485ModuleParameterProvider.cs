@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Util;
+using ParameterErrorEnum = Siemens.Automation.PMC.Base.Properties.ParameterErrorEnum;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -166,27 +167,27 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     StringBuilder sb = new StringBuilder();
                     switch (error)
                     {
-                        case ParameterErrorEnum.NotFoundErr:
+                        case ParameterErrorEnum.parameterNotFound:
                             sb.Append(String.Format(Properties.Resources.errParameterNotFound, name));
                             break;
-                        case ParameterErrorEnum.UniqueNameErr:
+                        case ParameterErrorEnum.nameUsedAlready:
                             sb.Append(String.Format(Properties.Resources.errNameUsedAlready, val));
                             break;
-                        case ParameterErrorEnum.ExistsErr:
+                        case ParameterErrorEnum.parameterExistsAlready:
                             sb.Append(String.Format(Properties.Resources.errParameterExistsAlready, name));
                             break;
-                        case ParameterErrorEnum.NameNullOrEmptyErr:
+                        case ParameterErrorEnum.nameNullOrEmpty:
                             sb.Append(Properties.Resources.errNameNullOrEmpty);
                             break;
-                        case ParameterErrorEnum.NameTooLongErr:
+                        case ParameterErrorEnum.nameTooLong:
                             sb.Append(String.Format(Properties.Resources.errNameTooLong, val));
                             break;
-                        case ParameterErrorEnum.NameInvalidCharactersErr:
+                        case ParameterErrorEnum.nameContainsInvalidCharacters:
                             sb.Append(String.Format(Properties.Resources.errNameInvalidCharacters, val));
                             break;
                         // Unknown and unlisted errors share one message; a null value is shown as
                         // "<null>" so the format never gets a null argument.
-                        case ParameterErrorEnum.UnknownError:
+                        case ParameterErrorEnum.undefined:
                         default:
                             if (val != null)
                                 sb.Append(String.Format(Properties.Resources.errUnknownError, name, val));
