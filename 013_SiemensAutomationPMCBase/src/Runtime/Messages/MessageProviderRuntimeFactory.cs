@@ -67,7 +67,7 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
       // IDs are handed out counting up from int.MaxValue, and IDs returned by
       // DestroyMessageCollector can be handed out again.
       generator.SetLastAllocatedID(int.MaxValue);
-      generator.Direction = IDGeneratorDirection.Increasing;
+      generator.Direction = IDGeneratorDirection.Increment;
 
       messageCollector = new MessageCollector(generator.GetNextId());
       messageProviderList.Add(messageCollector.ID, (IMessageProviderRuntime)messageCollector);

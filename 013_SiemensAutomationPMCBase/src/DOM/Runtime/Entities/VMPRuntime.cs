@@ -20,7 +20,7 @@ using System.Diagnostics;
 
 namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 {
-    public class VMPRuntime : IMeasuringPointRuntime
+    public class VMPRuntime : IMeasuringPointRuntime, IMessageConfigHolder
     {
         private enum LimitCheckType
         {
@@ -90,8 +90,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             catch (Exception) {
             }
 
-            // The limit state starts as Unknown. The limits themselves are set by Update below.
-            this.limitHandler = new LimitHandler(this.SendMessage, LimitStateEnum.Unknown);
+            // The limit state starts as OK. The limits themselves are set by Update below.
+            this.limitHandler = new LimitHandler(this.SendMessage, LimitStateEnum.OK);
 
             this.Update(vmp);
        }
@@ -116,7 +116,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 this.disposed = true;
 
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
         }
@@ -129,7 +129,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             lock (this)
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
 
                 this.currentValueMeasuringPoints.Clear();
@@ -144,7 +144,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             lock (this)
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
 
                 this.currentValueMeasuringPoints.Clear();
@@ -160,7 +160,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 // deactivation walks that list. With the new list, old sources would keep calling
                 // this object.
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
 
@@ -180,11 +180,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
             if (virtualMeasuringPoint.AreLimitChecksOn())
             {
-                if (virtualMeasuringPoint.ValueType == LimitCheckAgainst.CurrentValue)
+                if (virtualMeasuringPoint.ValueType == LimitCheckAgainst.Current)
                 {
                     limitCheckType = LimitCheckType.Current;
                 }
-                else if (virtualMeasuringPoint.ValueType == LimitCheckAgainst.MedianValue)
+                else if (virtualMeasuringPoint.ValueType == LimitCheckAgainst.MedianRuntime)
                 {
                     limitCheckType = LimitCheckType.Median;
                 }
@@ -215,7 +215,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 {
                     this.currentValueMeasuringPoints.Add(
                         measuringpointID,
-                        new Measurement(measuringpointID, DateTime.UtcNow, QualityEnum.Bad, GetSubstituteValue()));
+                        new Measurement(measuringpointID, DateTime.UtcNow, QualityEnum.BAD, GetSubstituteValue()));
                 }
             }
 
@@ -256,7 +256,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 0,
                 0,
                 0,
-                MeasurementTypeEnum.RuntimeMedian);
+                MeasurementTypeEnum.MedianRuntime);
 
             medianRaster = new MedianMeasurement(
                 ID,
@@ -275,7 +275,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             lock (this)
             {
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.Current);
-                this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRaster);
             }
         }
@@ -295,7 +295,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 if (this.haveListenersForMedian)
                 {
-                    this.ActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                    this.ActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 }
 
                 if (this.haveListenersForRaster)
@@ -312,7 +312,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 if (this.limitCheckType == LimitCheckType.Median)
                 {
-                    this.ActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                    this.ActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                 }
             }
         }
@@ -337,7 +337,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         {
             switch (measurementTypeEnum)
             {
-                case Datatypes.Enums.MeasurementTypeEnum.RuntimeMedian:
+                case Datatypes.Enums.MeasurementTypeEnum.MedianRuntime:
                     return medianRuntime;
                 case Datatypes.Enums.MeasurementTypeEnum.MedianRaster:
                     return medianRaster;
@@ -356,7 +356,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 case SubstituteValueTypeEnum.SubstitueValue:
                     return virtualMeasuringPoint.SubstituteValueFixed;
-                case SubstituteValueTypeEnum.LastValid:
+                case SubstituteValueTypeEnum.LastValidValue:
                     // Supporting last valid value does no longer make positive sense
                     // Better solution: Last valid value calculation
                     logger.Warn("Substitute values: Last valid value is unsupported for now. Using the fixed value: " + virtualMeasuringPoint.SubstituteValueFixed);
@@ -384,7 +384,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     return;
                 }
 
-                if (forType == MeasurementTypeEnum.RuntimeMedian && registrationActiveForMedian == true)
+                if (forType == MeasurementTypeEnum.MedianRuntime && registrationActiveForMedian == true)
                 {
                     return;
                 }
@@ -411,7 +411,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                             registrationActiveForCurrent = true;
                         }
                         break;
-                    case MeasurementTypeEnum.RuntimeMedian:
+                    case MeasurementTypeEnum.MedianRuntime:
                         foreach (int usedRuntimeMPID in usedMeasuringPoints)
                         {
                             mp = rtProject.GetMeasuringPointRuntime(usedRuntimeMPID);
@@ -446,7 +446,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     return;
                 }
 
-                if (forType == MeasurementTypeEnum.RuntimeMedian && registrationActiveForMedian == false)
+                if (forType == MeasurementTypeEnum.MedianRuntime && registrationActiveForMedian == false)
                 {
                     return;
                 }
@@ -475,7 +475,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                                 registrationActiveForCurrent = false;
                                 break;
-                            case MeasurementTypeEnum.RuntimeMedian:
+                            case MeasurementTypeEnum.MedianRuntime:
                                 mp.RuntimeMedianMeasurementChanged -= this.OnMedianMeasurementChanged;
 
                                 registrationActiveForMedian = false;
@@ -549,7 +549,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     if (this._RuntimeMedianMeasurementChanged.GetInvocationList().Length == 1)
                     {
                         this.haveListenersForMedian = true;
-                        this.ActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                        this.ActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                     }
                 }
             }
@@ -567,7 +567,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                         // The subscription is kept while limit checks use median values.
                         if (this.limitCheckType != LimitCheckType.Median)
                         {
-                            this.DeActivateMPRegistrations(MeasurementTypeEnum.RuntimeMedian);
+                            this.DeActivateMPRegistrations(MeasurementTypeEnum.MedianRuntime);
                         }
                     }
                 }
@@ -673,7 +673,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 if (Double.IsNaN(calcValue) || Double.IsInfinity(calcValue))
                 {
                     double substituteValue = GetSubstituteValue();
-                    return new Measurement(ID, timestamp, QualityEnum.Bad, substituteValue);
+                    return new Measurement(ID, timestamp, QualityEnum.BAD, substituteValue);
                 }
 
                 return new Measurement(ID, timestamp, quality, calcValue);
@@ -681,7 +681,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             catch (Exception)
             {
                 double substituteValue = GetSubstituteValue();
-                return new Measurement(ID, timestamp, QualityEnum.Bad, substituteValue);
+                return new Measurement(ID, timestamp, QualityEnum.BAD, substituteValue);
             }
         }
 
@@ -731,7 +731,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 if (validityOfResult == false)
                 {
                     double substituteValue = GetSubstituteValue();
-                    return new MedianMeasurement(ID, timestamp, QualityEnum.Bad, substituteValue, substituteValue, substituteValue, type);
+                    return new MedianMeasurement(ID, timestamp, QualityEnum.BAD, substituteValue, substituteValue, substituteValue, type);
                 }
 
                 return new MedianMeasurement(ID, timestamp, quality, valueMean, valueMin, valueMax, type);
@@ -739,7 +739,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             catch (Exception)
             {
                 double substituteValue = GetSubstituteValue();
-                return new MedianMeasurement(ID, timestamp, QualityEnum.Bad, substituteValue, substituteValue, substituteValue, type);
+                return new MedianMeasurement(ID, timestamp, QualityEnum.BAD, substituteValue, substituteValue, substituteValue, type);
             }
         }
 
