@@ -2,10 +2,15 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
+using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
+using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
+using Siemens.Automation.PMC.Base.Runtime.Messages;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -84,6 +89,26 @@ namespace PowerConfig.Tests
             Assert.Contains(target.EDTTree.Root.Children, n => n.Data.Name == "MP1");
             ProjectFactory.Instance().CloseProject(source);
             ProjectFactory.Instance().CloseProject(target);
+        }
+
+        [Fact]
+        public void LimitMessageOfAManualPointReachesTheGlobalCollector()
+        {
+            Project project = CreateWithMeasuringPoint(NewDir(), "P6");
+            ManualMeasuringPoint mp = project.ManualMeasuringPointList.Values.Single();
+            IMessageConfig alarm = mp.ConfiguredMessages.Values.First();
+            MMPointRuntime runtime = new MMPointRuntime(mp, null);
+            MessageEvent seen = null;
+            ManualResetEvent got = new ManualResetEvent(false);
+            MessageProviderRuntimeFactory.Instance.GlobalMessageCollector.MessageChanged += (s, e) =>
+            {
+                if (e.Message.SourceID == mp.ID) { seen = e.Message; got.Set(); }
+            };
+            runtime.SendNewMessageByProviderID(alarm.IDFromProvider, MessageStateTypeEnum.MsgBad, DateTime.UtcNow, QualityEnum.Valid, null);
+
+            Assert.True(got.WaitOne(5000));
+            Assert.Equal(alarm.IDFromConsumer, seen.MessageID);
+            ProjectFactory.Instance().CloseProject(project);
         }
     }
 }
