@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using log4net;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
@@ -271,7 +270,5 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
             sb.Append(messageProviders.Count);
             return sb.ToString();
         }
-
-        static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
     }
 }
