@@ -12,6 +12,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// <summary>
 		/// OK is 4, after the four limit codes it shares with LimitTypeEnum.
 		/// </summary>
-		OK = 4
+		OK = 4,
+		Unknown
 	}
 }

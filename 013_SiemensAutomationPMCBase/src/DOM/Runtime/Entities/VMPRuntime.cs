@@ -90,8 +90,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             catch (Exception) {
             }
 
-            // The limit state starts as OK. The limits themselves are set by Update below.
-            this.limitHandler = new LimitHandler(this.SendMessage, LimitStateEnum.OK);
+            // The limit state starts as Unknown. The limits themselves are set by Update below.
+            this.limitHandler = new LimitHandler(this.SendMessage, LimitStateEnum.Unknown);
 
             this.Update(vmp);
        }
