@@ -862,7 +862,7 @@ namespace Siemens.Automation.PMC.Client.Base
             bool retVal = false;
             try
             {
-                if (LoginUserHasTheRight(UserRightEnum.UserAdministration))
+                if (LoginUserHasTheRight(UserRightEnum.UserManagement))
                 {
                     UserManagementConfiguration = ServerConnector.Session.DatabaseUserAccess.GetUserManagementConfiguration(null);
                     retVal = true;

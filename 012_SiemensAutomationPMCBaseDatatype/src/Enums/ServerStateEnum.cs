@@ -12,6 +12,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Shutdown = 2,
 		Downloading = 3,
 		Stop = 4,
-		Reset = 5
+		Reset = 5,
+		Offline = 6,
+		INITIALIZED = 7
 	}
 }

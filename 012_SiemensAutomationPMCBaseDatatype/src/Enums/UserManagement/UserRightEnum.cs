@@ -17,6 +17,17 @@ public enum UserRightEnum : short
 		DatabaseWizard = 7,
 		UserManagement = 8,
 		ProjectAccess = 9,
-		ClientOnlineView = 10
+		ClientOnlineView = 10,
+		WriteAccess = 11,
+		UserRole_PowerOperator = 12,
+		DownloadToEdi = 13,
+		CHANGE_USER = 14,
+		User_SETPG = 15,
+		User_MOD = 16,
+		User_UMOD = 17,
+		User_RDMOD = 18,
+		DisableUserManagement = 19,
+		ConfigureArchive = 20,
+		ADMINISTRATOR_ADMIN_SECTION = 21
 	}
 }

@@ -501,7 +501,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 					// Live values cannot be shown while a download runs or while the server is
 					// INITIALIZED or OFFLINE, so the runtime display is stopped and the user
 					// warned.
-					if (DownloadIsRunning || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.INITIALIZED == ServerConnectorMng.ServerState) || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.OFFLINE == ServerConnectorMng.ServerState))
+					if (DownloadIsRunning || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.INITIALIZED == ServerConnectorMng.ServerState) || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.Offline == ServerConnectorMng.ServerState))
 					{
 						if (OnlineDisplayStarted) // Runtime mode is running
 						{

@@ -24,7 +24,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 	/// Grid view listing a project's measuring points, with one data-table row per element and the
 	/// enum columns shown as localized names.
 	/// </summary>
-	public class ProjectGridEXView : Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.GridEXView
+	public class ProjectGridEXView : Siemens.Automation.PMC.Client.Base.Gui.Workbench.GridEXView
 	{
 
 		private System.ComponentModel.IContainer components;

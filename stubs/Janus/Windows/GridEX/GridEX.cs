@@ -363,6 +363,12 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		public GridArea HitTest()
+		{
+			Point point = PointToClient(Cursor.Position);
+			return HitTest(point.X, point.Y);
+		}
+
 		public new GridArea HitTest(int x, int y)
 		{
 			DataGridViewHitTestType type = base.HitTest(x, y).Type;
@@ -382,6 +388,11 @@ namespace Janus.Windows.GridEX
 		public void ShowFieldChooser()
 		{
 			fieldChooserVisible = true;
+		}
+
+		public void ShowFieldChooser(Form parentForm, string caption)
+		{
+			ShowFieldChooser();
 		}
 
 		public void HideFieldChooser()

@@ -29,7 +29,13 @@ namespace Janus.Windows.GridEX
 			set { row.Write(Column.DataMember ?? Column.Key, value); }
 		}
 
-		public string Text => Value?.ToString() ?? string.Empty;
+		private string text;
+
+		public string Text
+		{
+			get { return text ?? Value?.ToString() ?? string.Empty; }
+			set { text = value; }
+		}
 	}
 
 	public class GridEXCellCollection : ReadOnlyCollection<GridEXCell>

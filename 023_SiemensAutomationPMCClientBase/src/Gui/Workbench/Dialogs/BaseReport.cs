@@ -168,12 +168,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 				this.edtOutputFile.Text = this.Task.OutputFilePath;
 				this.edtExecPath.Text = this.Task.ExecPath;
 				this.cbActivateReport.Checked = this.Task.Activate;
-				if (this.Task.TriggerType == TriggerTypeEnum.EventTrigger)
+				if (this.Task.TriggerType == TriggerTypeEnum.Event)
 					this.rbEventTrigger.Checked = true;
 				else
 					this.rbEventTrigger.Checked = false;
 				this.setEventTrigger = rbEventTrigger.Checked;
-				if (this.Task.TriggerType == TriggerTypeEnum.TimeTrigger)
+				if (this.Task.TriggerType == TriggerTypeEnum.Time)
 					this.rbTimeTrigger.Checked = true;
 				else
 					this.rbTimeTrigger.Checked = false;
@@ -242,9 +242,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			this.Task.OutputFilePath = edtOutputFile.Text;
 			this.Task.ExecPath = edtExecPath.Text;
 			if (this.rbEventTrigger.Checked == true)
-				this.Task.TriggerType = TriggerTypeEnum.EventTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Event;
 			else
-				this.Task.TriggerType = TriggerTypeEnum.TimeTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Time;
 			this.Task.TimeFrame.TimeFrameStart = this.clcDefinedStart.Value.ToUniversalTime();
 			this.Task.TimeFrame.TimeFrameEnd = this.clcDefinedEnd.Value.ToUniversalTime();
 			this.Task.TimeTrigger.FirstExecutionDate = this.clcStartTime.Value.ToUniversalTime();
@@ -256,9 +256,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			this.Task.TimeFrame.StretchWhenIncomplete = this.cbStretchIfIncomplete.Checked;
 			this.Task.TimeTrigger.PeriodType = (PeriodTypeEnum)PropertyDictionary.getRawValue(typeof(PeriodTypeEnum), this.cobIntervall.SelectedItem.Text);
 			if (this.rbEventTrigger.Checked == true)
-				this.Task.TriggerType = TriggerTypeEnum.EventTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Event;
 			else
-				this.Task.TriggerType = TriggerTypeEnum.TimeTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Time;
 
 			Dictionary<int, EventTriggerInfo.MessageTrigger> newTriggers = new Dictionary<int, EventTriggerInfo.MessageTrigger>();
 

@@ -93,8 +93,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			base.PopulateAllFields();
 
 			// our data fields
-			rbAutoScaling.Checked = report.Scaling == ScalingEnum.Fullscaling;
-			rbFixedScaling.Checked = report.Scaling == ScalingEnum.Fixedscaling;
+			rbAutoScaling.Checked = report.Scaling == ScalingEnum.Auto;
+			rbFixedScaling.Checked = report.Scaling == ScalingEnum.Fixed;
 			edtScaleMin.Value = report.ScaleMin;
 			edtScaleMax.Value = report.ScaleMax;
 			rbFull.Checked = report.Plot == PlotEnum.Full;
@@ -149,11 +149,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			// our data fields
 			if (rbAutoScaling.Checked)
 			{
-				report.Scaling = ScalingEnum.Fullscaling;
+				report.Scaling = ScalingEnum.Auto;
 			}
 			else 
 			{
-				report.Scaling = ScalingEnum.Fixedscaling;
+				report.Scaling = ScalingEnum.Fixed;
 				// Min and max are written only in fixed mode. In auto mode the task keeps whatever
 				// limits it had before.
 				report.ScaleMin = Convert.ToDouble(edtScaleMin.Value);

@@ -54,8 +54,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 
 
       // first populate all controls with their possible values
-      this.rbAbsolute.Checked = (report.ScalingY == ScalingYAxis.absolutes);
-      this.rbRelative.Checked = (report.ScalingY == ScalingYAxis.relatives);
+      this.rbAbsolute.Checked = (report.ScalingY == ScalingYAxis.Absolute);
+      this.rbRelative.Checked = (report.ScalingY == ScalingYAxis.Relative);
 
       // Items are appended on every call, and the enum value is used directly as the list index.
       // This assumes the localized items come back in the same order as the enum values.
@@ -91,9 +91,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
     public override void StoreAllFieldsIntoObj()
      {
        if (this.rbAbsolute.Checked)
-         report.ScalingY = ScalingYAxis.absolutes;
+         report.ScalingY = ScalingYAxis.Absolute;
        else
-         report.ScalingY = ScalingYAxis.relatives;
+         report.ScalingY = ScalingYAxis.Relative;
        // The enum value is recovered from the localized display text, so a missing selection
        // (SelectedItem null) throws here.
        report.ScalingX = (ScalingXAxis)PropertyDictionary.getRawValue(typeof(ScalingXAxis), this.cobScalingX.SelectedItem.Text);

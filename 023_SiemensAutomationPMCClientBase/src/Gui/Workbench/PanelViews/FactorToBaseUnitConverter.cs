@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Util = Siemens.Automation.PMC.Base.DOM.Helper.Utilities;
 
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews

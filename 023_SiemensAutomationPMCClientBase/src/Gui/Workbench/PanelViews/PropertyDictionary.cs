@@ -223,22 +223,22 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             // Each group flag below is a bool pseudo-property. The EnumAttribute ties it to one
             // UserGroupEnum bit of the MemberOf property, which is loaded above with index -1 and
             // so is never shown directly.
-            EnumAttribute memberOfEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.ADMINISTRATOR);
+            EnumAttribute memberOfEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.Administrator);
             PropertySpec administratorPropSpec = loadProperty("User", "Administrator", typeof(bool), 7, false, null, typeof(UserManagementDropDownConverter), userProperty);
             administratorPropSpec.Attributes.Add(memberOfEnumAttr);
-            EnumAttribute dataSupplierEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.DATASUPPLIER);
+            EnumAttribute dataSupplierEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.DataSupplier);
             PropertySpec dataSupplierPropSpec = loadProperty("User", "DataSupplier", typeof(bool), 8, false, null, typeof(UserManagementDropDownConverter), userProperty);
             dataSupplierPropSpec.Attributes.Add(dataSupplierEnumAttr);
-            EnumAttribute observerEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.OBSERVER);
+            EnumAttribute observerEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.Observer);
             PropertySpec observerpropSpec = loadProperty("User", "Observer", typeof(bool), 9, false, null, typeof(UserManagementDropDownConverter), userProperty);
             observerpropSpec.Attributes.Add(observerEnumAttr);
-            EnumAttribute operatorEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.OPERATOR);
+            EnumAttribute operatorEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.Operator);
             PropertySpec operatorPropSpec = loadProperty("User", "Operator", typeof(bool), 10, false, null, typeof(UserManagementDropDownConverter), userProperty);
             operatorPropSpec.Attributes.Add(operatorEnumAttr);
-            EnumAttribute technologistEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.TECHNOLOGIST);
+            EnumAttribute technologistEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.Technologist);
             PropertySpec technologistPropSpec = loadProperty("User", "Technologist", typeof(bool), 11, false, null, typeof(UserManagementDropDownConverter), userProperty);
             technologistPropSpec.Attributes.Add(technologistEnumAttr);
-            EnumAttribute commissionerEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.COMMISSIONER);
+            EnumAttribute commissionerEnumAttr = new EnumAttribute(typeof(UserGroupEnum), "MemberOf", (int)UserGroupEnum.Commissioner);
             PropertySpec commissionerPropSpec = loadProperty("User", "Commissioner", typeof(bool), 12, false, null, typeof(UserManagementDropDownConverter), userProperty);
             commissionerPropSpec.Attributes.Add(commissionerEnumAttr);
 
@@ -249,34 +249,34 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             loadProperty("UserGroup", "Rights", typeof(string), -1, false, userGroupProperty);
             // Same pattern as the user groups: each right is shown as a yes/no entry mapped to one
             // UserRightEnum value of the hidden Rights property.
-            EnumAttribute rights1EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.FIELD_MONITORING);
+            EnumAttribute rights1EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.Fieldmonitoring);
             PropertySpec fieldMonitoring = loadProperty("UserGroup", "Fieldmonitoring", typeof(bool), 4, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             fieldMonitoring.Attributes.Add(rights1EnumAttr);
-            EnumAttribute rights2EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.MESSAGE_ACKNOWLEDGEMENT);
+            EnumAttribute rights2EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.MessageAcknowledgement);
             PropertySpec messageAcknowledgement = loadProperty("UserGroup", "MessageAcknowledgement", typeof(bool), 5, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             messageAcknowledgement.Attributes.Add(rights2EnumAttr); 
-            EnumAttribute rights3EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.TELE_SWITCHING);
+            EnumAttribute rights3EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.TeleSwitching);
             PropertySpec teleSwitching = loadProperty("UserGroup", "TeleSwitching", typeof(bool), 6, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             teleSwitching.Attributes.Add(rights3EnumAttr); 
-            EnumAttribute rights4EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.ENTER_VALUES_MANUALLY);
+            EnumAttribute rights4EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.EnterValuesManually);
             PropertySpec enterValuesManually = loadProperty("UserGroup", "EnterValuesManually", typeof(bool), 7, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             enterValuesManually.Attributes.Add(rights4EnumAttr);
-            EnumAttribute rights5EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.COUNTER_CHANGE);
+            EnumAttribute rights5EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.CounterChange);
             PropertySpec counterChange = loadProperty("UserGroup", "CounterChange", typeof(bool), 8, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             counterChange.Attributes.Add(rights5EnumAttr); 
-            EnumAttribute rights6EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.TRIGGER_REPORTS_MANUALLY);
+            EnumAttribute rights6EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.TriggerReportsManually);
             PropertySpec triggerReportManually = loadProperty("UserGroup", "TriggerReportsManually", typeof(bool), 9, false, null, typeof(UserManagementDropDownConverter), userGroupProperty);
             triggerReportManually.Attributes.Add(rights6EnumAttr);
-            EnumAttribute rights7EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.DATABASE_WIZARD);
+            EnumAttribute rights7EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.DatabaseWizard);
             PropertySpec databaseWizard = loadProperty("UserGroup", "DatabaseWizard", typeof(bool), 10, false, null,typeof(UserManagementDropDownConverter), userGroupProperty);
             databaseWizard.Attributes.Add(rights7EnumAttr);
-            EnumAttribute rights8EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.USER_MANAGEMENT);
+            EnumAttribute rights8EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.UserManagement);
             PropertySpec userManagement = loadProperty("UserGroup", "UserManagement", typeof(bool), 11, false, null,typeof(UserManagementDropDownConverter), userGroupProperty);
             userManagement.Attributes.Add(rights8EnumAttr);
-            EnumAttribute rights9EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.PROJECT_ACCESS);
+            EnumAttribute rights9EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.ProjectAccess);
             PropertySpec projectAccess = loadProperty("UserGroup", "ProjectAccess", typeof(bool), 12, false, null,typeof(UserManagementDropDownConverter), userGroupProperty);
             projectAccess.Attributes.Add(rights9EnumAttr);
-            EnumAttribute rights10EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.CLIENT_ONLINE_VIEW);
+            EnumAttribute rights10EnumAttr = new EnumAttribute(typeof(UserRightEnum), "Rights", UserRightEnum.ClientOnlineView);
             PropertySpec clientOnlineView = loadProperty("UserGroup", "ClientOnlineView", typeof(bool), 13, false, null,typeof(UserManagementDropDownConverter), userGroupProperty);
             clientOnlineView.Attributes.Add(rights10EnumAttr);
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Framework;
-using Resources = Siemens.Automation.PMC.Client.Base.Properties.Resources;
 
 namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms.Design;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes;
 using System.Collections;
-using Resources = Siemens.Automation.PMC.Client.Base.Properties.Resources;
 
 using System.Windows.Forms;
 

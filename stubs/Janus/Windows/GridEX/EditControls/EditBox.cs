@@ -4,13 +4,16 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX.EditControls
 {
-	public enum ControlStyle { Default, ButtonAppearance }
+	public class ControlStyle
+	{
+		public ButtonAppearance ButtonAppearance { get; set; }
+	}
 
 	public class EditBox : TextBox
 	{
 		public new BorderStyle BorderStyle { get; set; }
 
-		public ControlStyle ControlStyle { get; set; }
+		public ControlStyle ControlStyle { get; } = new ControlStyle();
 
 		public Image Image { get; set; }
 

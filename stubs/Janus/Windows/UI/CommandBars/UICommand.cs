@@ -91,6 +91,8 @@ namespace Janus.Windows.UI.CommandBars
 			set { visible = value; OnChanged(); }
 		}
 
+		public object ControlValue { get; set; }
+
 		public InheritableBoolean Checked
 		{
 			get { return isChecked; }

@@ -46,6 +46,8 @@ namespace Janus.Windows.UI.CommandBars
 
 		public ImageList ImageList { get; set; }
 
+		public ImageList LargeImageList { get; set; }
+
 		public void BeginInit()
 		{
 		}

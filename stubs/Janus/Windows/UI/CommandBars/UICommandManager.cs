@@ -82,6 +82,8 @@ namespace Janus.Windows.UI.CommandBars
 
 		public ImageList LargeImageList { get; set; }
 
+		public System.IO.Stream LayoutStream { get; set; }
+
 		public InheritableBoolean ShowAddRemoveButton { get; set; }
 
 		public InheritableBoolean ShowCustomizeButton { get; set; }
@@ -187,6 +189,10 @@ namespace Janus.Windows.UI.CommandBars
 
 	public class EditContextMenu
 	{
+		public ImageList ImageList { get; set; }
+
+		public ImageList LargeImageList { get; set; }
+
 		public void SetUseJanusEditMenu(Control control, bool value)
 		{
 		}

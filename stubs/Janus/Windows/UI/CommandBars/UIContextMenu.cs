@@ -9,6 +9,10 @@ namespace Janus.Windows.UI.CommandBars
 	{
 		private readonly ContextMenuStrip menu = new ContextMenuStrip();
 
+		public ImageList ImageList { get; set; }
+
+		public ImageList LargeImageList { get; set; }
+
 		public UIContextMenu()
 		{
 			Commands = new UICommandCollection(null);
