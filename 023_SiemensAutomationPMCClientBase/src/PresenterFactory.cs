@@ -278,7 +278,7 @@ namespace Siemens.Automation.PMC.Client.Base
             {
                 // The custom library presenter exists only in the full client. In other modes
                 // getPresenter(CustomLibrary) returns null, so callers must allow for that.
-                if (WorkbenchSingleton.ClientMode == ClientModeEnum.FULL_CLIENT)
+                if (WorkbenchSingleton.ClientMode == WorkbenchSingleton.ClientModeEnum.FULL_CLIENT)
                 {
                     // load customlibrary for hardware presenter
                     if (!this.presenter.ContainsKey(PresenterType.CustomLibrary))

@@ -236,7 +236,7 @@ namespace Siemens.Automation.PMC.Client.Base
                     }
                     else
                     {
-                        return ClientLicenseInfo.LicenseProduct == LicenseProductEnum.UnlimitedPowerTags;
+                        return ClientLicenseInfo.LicenseProduct == LicenseProductEnum.Unlimited;
                     }
                 }
                 catch

@@ -391,7 +391,9 @@ namespace Siemens.Automation.PMC.Client.Base
 		public enum ClientModeEnum
 		{
 			Powercontrol,
-			Powerconfig
+			Powerconfig,
+			PowerMonitor,
+			FULL_CLIENT
 		}
 	}
 }

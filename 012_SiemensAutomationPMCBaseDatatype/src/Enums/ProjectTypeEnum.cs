@@ -14,6 +14,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		/// <summary>
 		/// Marks clipboard and drag payloads of the global configuration trees (user management, archives) in 023.
 		/// </summary>
-		GlobalConfigType
+		GlobalConfigType,
+		EDT
 	}
 }

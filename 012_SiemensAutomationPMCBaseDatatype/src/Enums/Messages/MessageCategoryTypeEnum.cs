@@ -35,6 +35,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		Event,
 		Error,
 		ShipMessageCategory,
-		LOGGING
+		LOGGING,
+		Group
 	}
 }

@@ -12,6 +12,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Tree
 		NotAllowed = 0,
 		Clone = 1,
 		Move = 2,
-		Delete = 3
+		Delete = 3,
+		NewFolder = 4,
+		TreeModelCommandAdd = 5
 	}
 }

@@ -22,5 +22,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Tree
 		MessageSystemTree = 10,
 		EmsDataTransfer = 11,
 		DeviceTree = 12,
+		StandardObjektLibrary = 13,
 	}
 }

@@ -423,7 +423,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 				// The Event was triggered from another tree - do not refresh the gridEx
 				return;
 			}
-			if ( e.propertyChangedEventArgs.ChangeType == ChangeTypeEnum.PropertyChanged  ) {
+			if ( e.propertyChangedEventArgs.ChangeType == ChangeTypeEnum.Propertychanged  ) {
 				DataRow row = null;
 				
 				// Get the Row from the List of DataRows but reduce the Column Set to a list of DataRows

@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
         /// </summary>
         private void GridExModel_TreeNodePropertyChanged(object sender, TreeNodeDataPropertyChangedEventArgs e)
         {
-            if (e.propertyChangedEventArgs.ChangeType == ChangeTypeEnum.Changed)
+            if (e.propertyChangedEventArgs.ChangeType == ChangeTypeEnum.Change)
             {
                 TreeModel model = (TreeModel) sender;
                 DataRow row = null;

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Message = Siemens.Automation.PMC.Base.DOM.Common.Entities.Message;
 using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Base.DOM.Framework;

@@ -127,7 +127,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
             {
                 // Notifications are switched off before the listener is detached, so no new value
                 // reaches a listener that is about to be dropped.
-                this.proxy.ActivateAllNotifications(MeasurementTypeEnum.Value, false);
+                this.proxy.ActivateAllNotifications(MeasurementTypeEnum.Current, false);
                 this.proxy.UnregisterEvents(this.listener);
 
                 this.proxy.Dispose();
@@ -182,7 +182,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                 // IDs as an array.
                 this.proxy = MeasuringValuesProxy.GetInstance(this, server.SessionDataDistributor, mesPointIDs.ToArray());
                 this.proxy.RegisterEvents(this.listener);
-                this.proxy.ActivateAllNotifications(MeasurementTypeEnum.Value, true);
+                this.proxy.ActivateAllNotifications(MeasurementTypeEnum.Current, true);
 
                 Measurement mes;
 
@@ -353,22 +353,22 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 
                 if (dataRow != null)
                 {
-                    if ((sender as Limit).LimitType == LimitTypeEnum.UpperAlarm)
+                    if ((sender as Limit).LimitType == LimitTypeEnum.LimitUpperAlarm)
                     {
                         dataRow["LimitSet.UpperAlarm.LimitValue"] = (sender as Limit).LimitValue;
                         dataRow["LimitSet.UpperAlarm.Active"] = (sender as Limit).Active;
                     }
-                    if ((sender as Limit).LimitType == LimitTypeEnum.UpperWarning)
+                    if ((sender as Limit).LimitType == LimitTypeEnum.LimitUpperWarning)
                     {
                         dataRow["LimitSet.UpperWarning.LimitValue"] = (sender as Limit).LimitValue;
                         dataRow["LimitSet.UpperWarning.Active"] = (sender as Limit).Active;
                     }
-                    if ((sender as Limit).LimitType == LimitTypeEnum.LowerWarning)
+                    if ((sender as Limit).LimitType == LimitTypeEnum.LimitLowerWarning)
                     {
                         dataRow["LimitSet.LowerWarning.LimitValue"] = (sender as Limit).LimitValue;
                         dataRow["LimitSet.LowerWarning.Active"] = (sender as Limit).Active;
                     }
-                    if ((sender as Limit).LimitType == LimitTypeEnum.LowerAlarm)
+                    if ((sender as Limit).LimitType == LimitTypeEnum.LimitLowerAlarm)
                     {
                         dataRow["LimitSet.LowerAlarm.LimitValue"] = (sender as Limit).LimitValue;
                         dataRow["LimitSet.LowerAlarm.Active"] = (sender as Limit).Active;

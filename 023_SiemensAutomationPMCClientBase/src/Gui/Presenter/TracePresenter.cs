@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.DOM.Framework;
+using Rule = Siemens.Automation.PMC.Base.DOM.Framework.Rule;
 using System.Collections.ObjectModel;
 using System.Data;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;

@@ -732,7 +732,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         /// Activates the given Reactions for the given TreeNode.
         /// </summary>
         /// <availability> Available since 3.0 </availability>
-        public void SetTreeNodeReactions(TreeNodeReactions newTreeNodeReactions, bool rootTreeNode)
+        public void SetTreeNodeReactions(TreeNodeReactions newTreeNodeReactions, bool rootTreeNode = false)
         //****************************************
         {
             // Adds flags to the set for root nodes or for other nodes. Flags already set are kept.
@@ -761,7 +761,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         /// deactives all the given TreeNodeReactions.
         /// </summary>
         /// <availability> Available since 3.0 </availability>
-        public void ClearTreeNodeReactions(TreeNodeReactions treeNodeReactionsToClear, bool rootTreeNode)
+        public void ClearTreeNodeReactions(TreeNodeReactions treeNodeReactionsToClear, bool rootTreeNode = false)
         //****************************************
         {
             // Clears only the given bits. Clearing DropMove from DropAll (0x3000) leaves DropCopy
@@ -777,7 +777,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         /// Deactivates all TreeReactions for the given TreeNode.
         /// </summary>
         /// <availability> Available since 3.0 </availability>
-        public void ClearAllTreeNodeReactions(bool rootTreeNode)
+        public void ClearAllTreeNodeReactions(bool rootTreeNode = false)
         //****************************************
         {
             if (rootTreeNode)

@@ -476,7 +476,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 			if (TimerCounter > 2)
 			{
 				TimerCounter = 0;
-				this.onlinemodeCheckTimer.Stop();
+				onlinemodeCheckTimer.Stop();
 				serveralive = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerAlive;
 
 				connected = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerConnected;
@@ -525,7 +525,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 						// NagDialogTime of 5000 trigger on the fifth counted check. If
 						// NagDialogTime is not a multiple of the interval, the counter never
 						// matches.
-						if (this.NagDialogTime == (this.NagDialogCounter * this.onlinemodeCheckTimer.Interval))
+						if (NagDialogTime == (this.NagDialogCounter * onlinemodeCheckTimer.Interval))
 						{
 							this.NagDialogCounter = 0;
 							UpdatePowerTagsDisplay(true);
@@ -534,8 +534,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
 				// The timer is restarted only after all checks, including the message boxes, so a
 				// modal warning does not cause further ticks.
-				if (this.onlinemodeCheckTimer != null)
-					this.onlinemodeCheckTimer.Start();
+				if (onlinemodeCheckTimer != null)
+					onlinemodeCheckTimer.Start();
 			}
 			// Runs on every tick, not only on polling ticks, so the modified flag and icons update
 			// quickly.

@@ -458,7 +458,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         internal void SetOnlineIcons()
         {
             // Outside full-access mode the commands are left exactly as they were.
-            if (WorkbenchSingleton.ClientMode != EClientMode.FULLACCESS)
+            if (WorkbenchSingleton.ClientMode != WorkbenchSingleton.ClientModeEnum.FULL_CLIENT)
                 return;
             
             // Any exception in this block is swallowed, so commands set before the failing step

@@ -464,7 +464,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
         /// <summary>
         /// Returns true only when the project has at least one cost center and the server granted
-        /// no PMC_COSTCENTER add-on. In that case it appends the warning and turns label2 red.
+        /// no Powercost add-on. In that case it appends the warning and turns label2 red.
         /// </summary>
         private bool LicenseAddOnDisplay()
         {
@@ -477,7 +477,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 {
                     switch (license)
                     {
-                        case LicenseAddOnEnum.PMC_COSTCENTER:
+                        case LicenseAddOnEnum.Powercost:
 
                             gotIt = true;
                             break;

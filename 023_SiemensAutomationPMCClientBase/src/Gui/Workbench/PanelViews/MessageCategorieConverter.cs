@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 if (table.Entity is MessageCategory)
                 {
                     MessageCategory messageCategory = (MessageCategory)table.Entity;
-                    if (messageCategory.Type == MessageCategoryTypeEnum.UserDefined)
+                    if (messageCategory.Type == MessageCategoryTypeEnum.Custom)
                         result = true;
                     else
                         result = false;

@@ -703,7 +703,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 }
                 if (prSpec != null)
                 {
-                    if (e.NewValue.Equals(SubstituteValueTypeEnum.TypeFixedValue))
+                    if (e.NewValue.Equals(SubstituteValueTypeEnum.SubstitueValue))
                     {
                         prSpec.Attributes.Add(System.ComponentModel.ReadOnlyAttribute.No);
                     }

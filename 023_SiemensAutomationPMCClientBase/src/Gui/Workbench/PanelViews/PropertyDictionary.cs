@@ -22,6 +22,7 @@ using System.Resources;
 using System.Threading;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.UserManagement;
 using System.ComponentModel;
+using DateTimeEditor = System.ComponentModel.Design.DateTimeEditor;
 
 #endregion
 

@@ -8,6 +8,7 @@ using System.Collections;
 
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Message = Siemens.Automation.PMC.Base.DOM.Common.Entities.Message;
 
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs;
 
