@@ -53,7 +53,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             GridEX.AutomaticSort = false;
 
             // list all types that are to be converted
-            EnumTypeList(typeof(FixedCostsTimeFrameEnum), "FixedCostsTimeFrame");
+            EnumTypeList(typeof(Siemens.Automation.PMC.Base.DOM.CostCenters.Costcenter.FixedCostsTimeFrameEnum), "FixedCostsTimeFrame");
 		}
         #endregion Constructors
 
@@ -315,7 +315,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 // The column stores the enum as a string, so the editor is handed the localized
                 // text the user sees in the grid.
-                e.Value = (string)PropertyDictionary.getLocalizedValue(typeof(FixedCostsTimeFrameEnum), e.Value);
+                e.Value = (string)PropertyDictionary.getLocalizedValue(typeof(Siemens.Automation.PMC.Base.DOM.CostCenters.Costcenter.FixedCostsTimeFrameEnum), e.Value);
             }
         }
     }

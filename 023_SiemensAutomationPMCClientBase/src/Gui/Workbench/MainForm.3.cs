@@ -425,8 +425,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                     // project.
                     ServerConnectorMng.UploadProject.Downloaded = true;
 
-                    MainPresenter.ActiveProjectContainer.Factory.SaveProjectAndCustomObjectLibrary(ServerConnectorMng.UploadProject);
-                    MainPresenter.ActiveProjectContainer.Factory.CloseProject(ServerConnectorMng.UploadProject);
+                    MainPresenter.ActiveProjectContainer.Factory.SaveProjectAndCustomObjectLibrary((Project)ServerConnectorMng.UploadProject);
+                    MainPresenter.ActiveProjectContainer.Factory.CloseProject((Project)ServerConnectorMng.UploadProject);
                     // Reopened from disk through the normal path, so the active container holds
                     // the saved project rather than the in-memory upload.
                     ProjectOpen(StoragePath + @"\" + StorageName + "." + projectSuffix, false);

@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
 			ProgressBar_Open();
 
-			Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter tracePresenter = (Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter)ActiveProjectContainer.PresenterFactory.getPresenter(Siemens.Automation.PMC.Client.Base.Gui.Presenter.PresenterFactory.PresenterType.TracePresenter);
+			Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter tracePresenter = (Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter)ActiveProjectContainer.PresenterFactory.getPresenter(Siemens.Automation.PMC.Client.Base.PresenterFactory.PresenterType.TracePresenter);
 			tracePresenter.Clear();
 			DownloadListener downloadListener = new DownloadListener(tracePresenter, this);
 			DownloadDialogOpen = true;
@@ -477,9 +477,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 			{
 				TimerCounter = 0;
 				onlinemodeCheckTimer.Stop();
-				serveralive = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerAlive;
+				serveralive = ServerConnectorMng.IsOnlineServerAlive;
 
-				connected = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerConnected;
+				connected = ServerConnectorMng.IsOnlineServerConnected;
 				// This reduces to "server not alive", whatever the connection state: the client is
 				// forced offline and runtime display is stopped.
 				if (connected && (!serveralive) || (!connected) && (!serveralive))

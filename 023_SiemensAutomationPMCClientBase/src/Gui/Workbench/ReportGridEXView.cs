@@ -39,7 +39,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             base.SuspendLayout();
             this.GridEX.AllowChildTableGroups = true;
             this.GridEX.AllowRemoveColumns = InheritableBoolean.True;
-            this.GridEX.BorderStyle = BorderStyle.None;
+            this.GridEX.BorderStyle = Janus.Windows.GridEX.BorderStyle.None;
             resources.ApplyResources(this.GridEX, "GridEX");
             resources.ApplyResources(layout, "GridEX_DesignTimeLayout");
             this.GridEX.DesignTimeLayout = layout;

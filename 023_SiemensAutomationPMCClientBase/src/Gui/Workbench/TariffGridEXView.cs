@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             GridEX.AutomaticSort = false;
 
             // List the enum repeat values
-            this.EnumTypeList(typeof(RepeatEnum), "Occurence");
+            this.EnumTypeList(typeof(Tariff.RepeatEnum), "Occurence");
         }
         //======================================================================
         /// <summary>
@@ -380,7 +380,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 // RepeatEnum text while editing.
                 if (e.Value != DBNull.Value)
                 {
-                    e.Value = (string)PropertyDictionary.getLocalizedValue(typeof(RepeatEnum), e.Value);
+                    e.Value = (string)PropertyDictionary.getLocalizedValue(typeof(Tariff.RepeatEnum), e.Value);
                 }
             }
         }

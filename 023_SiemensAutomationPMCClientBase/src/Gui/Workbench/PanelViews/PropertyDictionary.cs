@@ -510,7 +510,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             loadProperty("ManualMeasuringPoint", "InstallationTimestamp", typeof(DateTime), 11, false, typeof(DateTimeEditor), typeof(NotEditableConverter), manualMeasuringPointProperty);
             loadProperty("ManualMeasuringPoint", "LocationInformation", typeof(String), 12, false, manualMeasuringPointProperty);
             loadProperty("ManualMeasuringPoint", "ReadingCycleStart", typeof(DateTime), 13, false, typeof(DateTimeEditor), typeof(NotEditableConverter), manualMeasuringPointProperty);
-            loadProperty("ManualMeasuringPoint", "ReadingCyclePeriod", typeof(ReadingCyclePeriodEnum), 14, false, null, typeof(DropDownConverter), manualMeasuringPointProperty);
+            loadProperty("ManualMeasuringPoint", "ReadingCyclePeriod", typeof(ManualMeasuringPoint.ReadingCyclePeriodEnum), 14, false, null, typeof(DropDownConverter), manualMeasuringPointProperty);
             // Null editor and converter are passed explicitly, which leaves both at their
             // defaults.
             loadProperty("ManualMeasuringPoint", "AlarmLimit", typeof(PropertyTable), 15, false, null, null, manualMeasuringPointProperty);
@@ -528,7 +528,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             loadProperty("Limit", "LimitValue", typeof(double), 1, false, limitProperty);
 
             loadProperty("ReadingCycleLimit", "LimitValue", typeof(double), 1, false, readingCycleLimitProperty);
-            loadProperty("ReadingCycleLimit", "LimitTimeUnit", typeof(ReadingCycleLimit.TimeUnit), 2, false,null, typeof(DropDownConverter), readingCycleLimitProperty);
+            loadProperty("ReadingCycleLimit", "LimitTimeUnit", typeof(ManualMeasuringPoint.ReadingCycleLimit.TimeUnit), 2, false,null, typeof(DropDownConverter), readingCycleLimitProperty);
 
             //UnitType wird dynamisch in der Drop Down Liste angezeigt
             loadProperty("Unit", "Name", typeof(string), 1, false, unitProperty);
