@@ -19,6 +19,8 @@ namespace Janus.Windows.GridEX
 
 	public enum EditType { Default = -1, NoEdit = 0, TextBox = 1, CalendarDropDown = 2, CalendarCombo = 3, Combo = 4, DropDownList = 5, MultiColumnDropDownList = 6, AutoComplete = 7, CheckBox = 8, IntegerUpDown = 9, IntegerUpDownCombo = 10, ValueListUpDown = 11, ValueListUpDownCombo = 12 }
 
+	public enum FilterEditType { Default = -1, NoEdit = 0, TextBox = 1 }
+
 	public enum ConditionOperator { Equal, NotEqual, Contains }
 
 	public enum ColumnType { Text, CheckBox, Image }

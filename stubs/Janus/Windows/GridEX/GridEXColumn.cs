@@ -98,7 +98,7 @@ namespace Janus.Windows.GridEX
 			set { editType = value; Table?.OnChanged(); }
 		}
 
-		public EditType FilterEditType { get; set; }
+		public FilterEditType FilterEditType { get; set; }
 
 		public TextAlignment TextAlignment { get; set; }
 

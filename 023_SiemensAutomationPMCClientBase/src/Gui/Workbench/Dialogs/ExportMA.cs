@@ -161,11 +161,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
             // shown.
             if (isChildVisible == false)
             {
-                Gui.Workbench.ReportObjectsForm treeForm = new Gui.Workbench.ReportObjectsForm();
+                ReportObjectsForm treeForm = new ReportObjectsForm();
                 treeForm.ParentFormular = this;
                 treeForm.TreeModelType1 = ((ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project).EDTTree;
                 treeForm.TreeModelType2 = ((ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project).HWTree;
-                treeForm.TaskMode = Gui.Workbench.ReportObjectsForm.TaskModeEnum.ProjectAndHW;
+                treeForm.TaskMode = ReportObjectsForm.TaskModeEnum.ProjectAndHW;
                 // The dialog moves left by half the window width, and the window is placed against
                 // its right edge at the same top.
                 this.StartPosition = FormStartPosition.Manual;

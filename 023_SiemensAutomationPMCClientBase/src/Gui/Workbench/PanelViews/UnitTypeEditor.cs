@@ -108,7 +108,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                         else if (element is CapacityUnit)
                         {
                             // A capacity unit is offered the medium's work base units.
-                            ReadOnlyCollection<Unit> workUnits = null;
+                            ReadOnlyCollection<WorkUnit> workUnits = null;
                             workUnits = mediumInstance.WorkBaseUnits;
                             units = new ArrayList(workUnits.Count);
                             foreach (Unit unt in workUnits)
