@@ -57,6 +57,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			{return null;}
 		}
 
+		/// <summary>
+		/// Keeps a clone of the task, written back on Cancel and handed to the update command.
+		/// </summary>
+		protected override void CloneTask()
+		{
+			clonedTask = this.Task.PMCClone() as DataProcessTask;
+		}
+
 		#region Main Form Methods - events
 		/// <summary>
 		/// Both radio buttons have AutoCheck off, so Checked still holds the state from before the

@@ -396,7 +396,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
             // The table must exist before PopulateAllFields, which adds rows to it and binds it to
             // the grid.
             CreateDataTable();
-            CloneCATask();          //// Clone this CA Report
+            CloneTask();          //// Clone this CA Report
             PopulateAllFields();
 		}
 
