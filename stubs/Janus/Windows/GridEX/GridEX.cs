@@ -390,15 +390,35 @@ namespace Janus.Windows.GridEX
 			fieldChooserVisible = true;
 		}
 
-		public void ShowFieldChooser(Form parentForm, string caption)
+		private GridEXFieldChooser fieldChooser;
+
+		public GridEXFieldChooser ShowFieldChooser(Form parentForm, string caption)
 		{
 			ShowFieldChooser();
+			fieldChooser = new GridEXFieldChooser { Text = caption, Owner = parentForm, ShowInTaskbar = false };
+			fieldChooser.FormClosed += (sender, e) => { fieldChooser = null; HideFieldChooser(); };
+			fieldChooser.Show();
+			return fieldChooser;
 		}
 
 		public void HideFieldChooser()
 		{
 			fieldChooserVisible = false;
+			GridEXFieldChooser chooser = fieldChooser;
+			fieldChooser = null;
+			if (chooser != null && !chooser.IsDisposed)
+			{
+				chooser.Close();
+			}
 			FieldChooserClosed?.Invoke(this, EventArgs.Empty);
 		}
+	}
+}
+
+namespace Janus.Windows.GridEX
+{
+	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid.</summary>
+	public class GridEXFieldChooser : Form
+	{
 	}
 }

@@ -52,7 +52,11 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXFilterCondition
+	public interface IFilterCondition
+	{
+	}
+
+	public class GridEXFilterCondition : IFilterCondition
 	{
 		public GridEXFilterCondition()
 		{
@@ -122,7 +126,7 @@ namespace Janus.Windows.GridEX
 
 		public CellLayoutMode CellLayoutMode { get; set; }
 
-		public GridEXFilterCondition FilterCondition { get; set; }
+		public IFilterCondition FilterCondition { get; set; }
 
 		public void RemoveFilter()
 		{
