@@ -236,7 +236,7 @@ namespace Siemens.Automation.PMC.Client.Base
                     }
                     else
                     {
-                        return ClientLicenseInfo.LicenseProduct == LicenseProductEnum.UnlimitedPowerTags;
+                        return ClientLicenseInfo.LicenseProduct == LicenseProductEnum.Unlimited;
                     }
                 }
                 catch
@@ -862,7 +862,7 @@ namespace Siemens.Automation.PMC.Client.Base
             bool retVal = false;
             try
             {
-                if (LoginUserHasTheRight(UserRightEnum.UserAdministration))
+                if (LoginUserHasTheRight(UserRightEnum.UserManagement))
                 {
                     UserManagementConfiguration = ServerConnector.Session.DatabaseUserAccess.GetUserManagementConfiguration(null);
                     retVal = true;

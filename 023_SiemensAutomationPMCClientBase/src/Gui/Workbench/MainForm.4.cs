@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
 			ProgressBar_Open();
 
-			Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter tracePresenter = (Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter)ActiveProjectContainer.PresenterFactory.getPresenter(Siemens.Automation.PMC.Client.Base.Gui.Presenter.PresenterFactory.PresenterType.TracePresenter);
+			Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter tracePresenter = (Siemens.Automation.PMC.Client.Base.Gui.Presenter.TracePresenter)ActiveProjectContainer.PresenterFactory.getPresenter(Siemens.Automation.PMC.Client.Base.PresenterFactory.PresenterType.TracePresenter);
 			tracePresenter.Clear();
 			DownloadListener downloadListener = new DownloadListener(tracePresenter, this);
 			DownloadDialogOpen = true;
@@ -476,10 +476,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 			if (TimerCounter > 2)
 			{
 				TimerCounter = 0;
-				this.onlinemodeCheckTimer.Stop();
-				serveralive = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerAlive;
+				onlinemodeCheckTimer.Stop();
+				serveralive = ServerConnectorMng.IsOnlineServerAlive;
 
-				connected = Siemens.Automation.PMC.Client.Base.Communication.ServerConnectorMng.IsOnlineServerConnected;
+				connected = ServerConnectorMng.IsOnlineServerConnected;
 				// This reduces to "server not alive", whatever the connection state: the client is
 				// forced offline and runtime display is stopped.
 				if (connected && (!serveralive) || (!connected) && (!serveralive))
@@ -501,7 +501,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 					// Live values cannot be shown while a download runs or while the server is
 					// INITIALIZED or OFFLINE, so the runtime display is stopped and the user
 					// warned.
-					if (DownloadIsRunning || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.INITIALIZED == ServerConnectorMng.ServerState) || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.OFFLINE == ServerConnectorMng.ServerState))
+					if (DownloadIsRunning || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.INITIALIZED == ServerConnectorMng.ServerState) || (Siemens.Automation.PMC.Base.Datatypes.Enums.ServerStateEnum.Offline == ServerConnectorMng.ServerState))
 					{
 						if (OnlineDisplayStarted) // Runtime mode is running
 						{
@@ -525,7 +525,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 						// NagDialogTime of 5000 trigger on the fifth counted check. If
 						// NagDialogTime is not a multiple of the interval, the counter never
 						// matches.
-						if (this.NagDialogTime == (this.NagDialogCounter * this.onlinemodeCheckTimer.Interval))
+						if (NagDialogTime == (this.NagDialogCounter * onlinemodeCheckTimer.Interval))
 						{
 							this.NagDialogCounter = 0;
 							UpdatePowerTagsDisplay(true);
@@ -534,8 +534,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
 				// The timer is restarted only after all checks, including the message boxes, so a
 				// modal warning does not cause further ticks.
-				if (this.onlinemodeCheckTimer != null)
-					this.onlinemodeCheckTimer.Start();
+				if (onlinemodeCheckTimer != null)
+					onlinemodeCheckTimer.Start();
 			}
 			// Runs on every tick, not only on polling ticks, so the modified flag and icons update
 			// quickly.

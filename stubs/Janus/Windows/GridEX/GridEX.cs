@@ -363,6 +363,12 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		public GridArea HitTest()
+		{
+			Point point = PointToClient(Cursor.Position);
+			return HitTest(point.X, point.Y);
+		}
+
 		public new GridArea HitTest(int x, int y)
 		{
 			DataGridViewHitTestType type = base.HitTest(x, y).Type;
@@ -384,10 +390,35 @@ namespace Janus.Windows.GridEX
 			fieldChooserVisible = true;
 		}
 
+		private GridEXFieldChooser fieldChooser;
+
+		public GridEXFieldChooser ShowFieldChooser(Form parentForm, string caption)
+		{
+			ShowFieldChooser();
+			fieldChooser = new GridEXFieldChooser { Text = caption, Owner = parentForm, ShowInTaskbar = false };
+			fieldChooser.FormClosed += (sender, e) => { fieldChooser = null; HideFieldChooser(); };
+			fieldChooser.Show();
+			return fieldChooser;
+		}
+
 		public void HideFieldChooser()
 		{
 			fieldChooserVisible = false;
+			GridEXFieldChooser chooser = fieldChooser;
+			fieldChooser = null;
+			if (chooser != null && !chooser.IsDisposed)
+			{
+				chooser.Close();
+			}
 			FieldChooserClosed?.Invoke(this, EventArgs.Empty);
 		}
+	}
+}
+
+namespace Janus.Windows.GridEX
+{
+	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid.</summary>
+	public class GridEXFieldChooser : Form
+	{
 	}
 }

@@ -57,6 +57,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			{return null;}
 		}
 
+		/// <summary>
+		/// Keeps a clone of the task, written back on Cancel and handed to the update command.
+		/// </summary>
+		protected override void CloneTask()
+		{
+			clonedTask = this.Task.PMCClone() as DataProcessTask;
+		}
+
 		#region Main Form Methods - events
 		/// <summary>
 		/// Both radio buttons have AutoCheck off, so Checked still holds the state from before the
@@ -168,12 +176,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 				this.edtOutputFile.Text = this.Task.OutputFilePath;
 				this.edtExecPath.Text = this.Task.ExecPath;
 				this.cbActivateReport.Checked = this.Task.Activate;
-				if (this.Task.TriggerType == TriggerTypeEnum.EventTrigger)
+				if (this.Task.TriggerType == TriggerTypeEnum.Event)
 					this.rbEventTrigger.Checked = true;
 				else
 					this.rbEventTrigger.Checked = false;
 				this.setEventTrigger = rbEventTrigger.Checked;
-				if (this.Task.TriggerType == TriggerTypeEnum.TimeTrigger)
+				if (this.Task.TriggerType == TriggerTypeEnum.Time)
 					this.rbTimeTrigger.Checked = true;
 				else
 					this.rbTimeTrigger.Checked = false;
@@ -242,9 +250,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			this.Task.OutputFilePath = edtOutputFile.Text;
 			this.Task.ExecPath = edtExecPath.Text;
 			if (this.rbEventTrigger.Checked == true)
-				this.Task.TriggerType = TriggerTypeEnum.EventTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Event;
 			else
-				this.Task.TriggerType = TriggerTypeEnum.TimeTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Time;
 			this.Task.TimeFrame.TimeFrameStart = this.clcDefinedStart.Value.ToUniversalTime();
 			this.Task.TimeFrame.TimeFrameEnd = this.clcDefinedEnd.Value.ToUniversalTime();
 			this.Task.TimeTrigger.FirstExecutionDate = this.clcStartTime.Value.ToUniversalTime();
@@ -256,9 +264,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			this.Task.TimeFrame.StretchWhenIncomplete = this.cbStretchIfIncomplete.Checked;
 			this.Task.TimeTrigger.PeriodType = (PeriodTypeEnum)PropertyDictionary.getRawValue(typeof(PeriodTypeEnum), this.cobIntervall.SelectedItem.Text);
 			if (this.rbEventTrigger.Checked == true)
-				this.Task.TriggerType = TriggerTypeEnum.EventTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Event;
 			else
-				this.Task.TriggerType = TriggerTypeEnum.TimeTrigger;
+				this.Task.TriggerType = TriggerTypeEnum.Time;
 
 			Dictionary<int, EventTriggerInfo.MessageTrigger> newTriggers = new Dictionary<int, EventTriggerInfo.MessageTrigger>();
 

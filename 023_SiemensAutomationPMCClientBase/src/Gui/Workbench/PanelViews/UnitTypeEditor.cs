@@ -10,7 +10,6 @@ using System.Windows.Forms.Design;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.Datatypes;
 using System.Collections;
-using Resources = Siemens.Automation.PMC.Client.Base.Properties.Resources;
 
 using System.Windows.Forms;
 
@@ -109,7 +108,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                         else if (element is CapacityUnit)
                         {
                             // A capacity unit is offered the medium's work base units.
-                            ReadOnlyCollection<Unit> workUnits = null;
+                            ReadOnlyCollection<WorkUnit> workUnits = null;
                             workUnits = mediumInstance.WorkBaseUnits;
                             units = new ArrayList(workUnits.Count);
                             foreach (Unit unt in workUnits)
