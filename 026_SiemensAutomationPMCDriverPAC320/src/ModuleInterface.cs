@@ -25,6 +25,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 	}
 
 	[Serializable]
+	public enum ProfibusModuleParameterCategoryEnum
+	{
+		CatMiscellaneous,
+		CatCommunication,
+		CatIdentification,
+	}
+
+	[Serializable]
 	public enum ProfibusModuleParameterEnum
 	{
 		Name,

@@ -6,7 +6,6 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
     using Siemens.Automation.PMC.Base.Datatypes.Drivers;
     using Siemens.Automation.PMC.Base.Datatypes.Enums;
     using Siemens.Automation.PMC.Base.Datatypes.Events;
-    using Siemens.Automation.PMC.Base.Datatypes.Presentation;
     using Siemens.Automation.PMC.Base.Driver;
 
     /// <summary>
@@ -52,7 +51,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         {
             get
             {
-                return Slot1ModuleType.PROFIBUS;
+                return Slot1ModuleType.Profibus;
             }
         }
     }

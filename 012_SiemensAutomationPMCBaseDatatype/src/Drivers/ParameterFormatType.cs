@@ -8,6 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Drivers
     Undefined,
     Password,
     ProposedValues,
-    LocalizedStrings
+    LocalizedStrings,
+    ListIndexed
   }
 }

@@ -8,6 +8,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Drivers
   {
     Active,
     ReadOnly,
-    Inactive
+    Inactive,
+    Enabled,
+    Modifiable
   }
 }

@@ -7,5 +7,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Drivers
   {
     Simple,
     Interval,
+    Range,
+    Explicit
   }
 }

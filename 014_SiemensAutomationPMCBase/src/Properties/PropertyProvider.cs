@@ -226,8 +226,13 @@ namespace Siemens.Automation.PMC.Base.Properties
 				parameter.Value = val;
 			}
 			Checker();
+			OnConfigurationChanged(new ParameterProviderChangedEventArgs(true));
+		}
+
+		protected void OnConfigurationChanged(ParameterProviderChangedEventArgs e)
+		{
 			if (ConfigurationChanged != null)
-				ConfigurationChanged(this, new ParameterProviderChangedEventArgs(true));
+				ConfigurationChanged(this, e);
 		}
 
 		public event EventHandler<ParameterProviderChangedEventArgs> ConfigurationChanged;

@@ -14,17 +14,22 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
     /// and the culture their texts are given in. Only the parameters are serialized.
     /// </summary>
     [Serializable]
-    public abstract class DeviceParameterProvider : ISerializable
+    public abstract class DeviceParameterProvider : PropertyProvider, ISerializable
     {
         protected IDictionary<string, IDeviceParameter> parameters = new Dictionary<string, IDeviceParameter>();
         [NonSerialized]
         protected IDictionary<string, string> categories = new Dictionary<string, string>();
         [NonSerialized]
         protected CultureInfo cultureInfo = CultureInfo.CurrentUICulture;
-        [NonSerialized]
-        private EventHandler<ParameterProviderChangedEventArgs> configurationChanged;
 
         protected DeviceParameterProvider()
+        {
+        }
+
+        /// <summary>
+        /// the parameters are built by the constructors of the providers, no parameter set is read
+        /// </summary>
+        protected override void Initialize()
         {
         }
 
@@ -38,15 +43,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
             info.AddValue("parameters", new Dictionary<string, IDeviceParameter>(parameters));
         }
 
-        public virtual CultureInfo CultureInfo
+        public override CultureInfo CultureInfo
         {
             get { return cultureInfo; }
             set { cultureInfo = value; }
         }
 
-        public event EventHandler<ParameterProviderChangedEventArgs> ConfigurationChanged { add { configurationChanged += value; } remove { configurationChanged -= value; } }
-
-        public IDeviceParameter GetParameter(string name)
+        public new IDeviceParameter GetParameter(string name)
         {
             IDeviceParameter parameter;
             parameters.TryGetValue(name, out parameter);
@@ -74,7 +77,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
         /// <summary>
         /// collects the categories of the parameters with their localized texts
         /// </summary>
-        protected void RebuildCategoryList()
+        protected new void RebuildCategoryList()
         {
             categories = new Dictionary<string, string>();
             foreach (IDeviceParameter parameter in parameters.Values)
@@ -86,8 +89,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
 
         protected void FireChangedConfiguration(ParameterProviderChangedEventArgs e)
         {
-            if (configurationChanged != null)
-                configurationChanged(this, e);
+            OnConfigurationChanged(e);
         }
 
         protected virtual void NotifyError(string name, object val, IDeviceParameterProviderErrorHandler errorHandler, ParameterErrorEnum error)
@@ -96,7 +98,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
                 errorHandler.Notify(error + ": " + name);
         }
 
-        public virtual OnlineHelpInfo OnlineHelp(string category)
+        public override OnlineHelpInfo OnlineHelp(string category)
         {
             return new OnlineHelpInfo();
         }

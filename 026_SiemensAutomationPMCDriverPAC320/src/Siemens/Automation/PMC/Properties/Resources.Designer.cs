@@ -803,6 +803,510 @@ namespace Siemens.Automation.PMC.Properties {
                 return ResourceManager.GetString("strWrongPassword", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 19200 baud.
+        /// </summary>
+        internal static string strBaud19200 {
+            get {
+                return ResourceManager.GetString("strBaud19200", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 38400 baud.
+        /// </summary>
+        internal static string strBaud38400 {
+            get {
+                return ResourceManager.GetString("strBaud38400", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 4800 baud.
+        /// </summary>
+        internal static string strBaud4800 {
+            get {
+                return ResourceManager.GetString("strBaud4800", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 9600 baud.
+        /// </summary>
+        internal static string strBaud9600 {
+            get {
+                return ResourceManager.GetString("strBaud9600", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Baud rate.
+        /// </summary>
+        internal static string strBaudRate {
+            get {
+                return ResourceManager.GetString("strBaudRate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The baud rate of the module..
+        /// </summary>
+        internal static string strBaudRate_Desc {
+            get {
+                return ResourceManager.GetString("strBaudRate_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bootloader revision.
+        /// </summary>
+        internal static string strBootloaderRevision {
+            get {
+                return ResourceManager.GetString("strBootloaderRevision", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Communication.
+        /// </summary>
+        internal static string strCommunication {
+            get {
+                return ResourceManager.GetString("strCommunication", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Data bits, parity, stop bits.
+        /// </summary>
+        internal static string strDatabits {
+            get {
+                return ResourceManager.GetString("strDatabits", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 8 data bits, even parity, 1 stop bit.
+        /// </summary>
+        internal static string strDatabits8E1 {
+            get {
+                return ResourceManager.GetString("strDatabits8E1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 8 data bits, no parity, 1 stop bit.
+        /// </summary>
+        internal static string strDatabits8N1 {
+            get {
+                return ResourceManager.GetString("strDatabits8N1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 8 data bits, no parity, 2 stop bits.
+        /// </summary>
+        internal static string strDatabits8N2 {
+            get {
+                return ResourceManager.GetString("strDatabits8N2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 8 data bits, odd parity, 1 stop bit.
+        /// </summary>
+        internal static string strDatabits8O1 {
+            get {
+                return ResourceManager.GetString("strDatabits8O1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The data bits, parity, stop bits of the module..
+        /// </summary>
+        internal static string strDatabits_Desc {
+            get {
+                return ResourceManager.GetString("strDatabits_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Device information.
+        /// </summary>
+        internal static string strDeviceInformation {
+            get {
+                return ResourceManager.GetString("strDeviceInformation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Hardware revision.
+        /// </summary>
+        internal static string strIM0HardwareRevision {
+            get {
+                return ResourceManager.GetString("strIM0HardwareRevision", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The hardware revision of the module..
+        /// </summary>
+        internal static string strIM0HardwareRevision_Desc {
+            get {
+                return ResourceManager.GetString("strIM0HardwareRevision_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to I&M supported.
+        /// </summary>
+        internal static string strIM0ImSupported {
+            get {
+                return ResourceManager.GetString("strIM0ImSupported", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The i&m supported of the module..
+        /// </summary>
+        internal static string strIM0ImSupported_Desc {
+            get {
+                return ResourceManager.GetString("strIM0ImSupported_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to I&M version.
+        /// </summary>
+        internal static string strIM0ImVersion {
+            get {
+                return ResourceManager.GetString("strIM0ImVersion", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The i&m version of the module..
+        /// </summary>
+        internal static string strIM0ImVersion_Desc {
+            get {
+                return ResourceManager.GetString("strIM0ImVersion_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Manufacturer.
+        /// </summary>
+        internal static string strIM0Manufacturer {
+            get {
+                return ResourceManager.GetString("strIM0Manufacturer", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The manufacturer of the module..
+        /// </summary>
+        internal static string strIM0Manufacturer_Desc {
+            get {
+                return ResourceManager.GetString("strIM0Manufacturer_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Order number.
+        /// </summary>
+        internal static string strIM0OrderID {
+            get {
+                return ResourceManager.GetString("strIM0OrderID", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The order number of the module..
+        /// </summary>
+        internal static string strIM0OrderID_Desc {
+            get {
+                return ResourceManager.GetString("strIM0OrderID_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Profile id.
+        /// </summary>
+        internal static string strIM0ProfileId {
+            get {
+                return ResourceManager.GetString("strIM0ProfileId", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The profile id of the module..
+        /// </summary>
+        internal static string strIM0ProfileId_Desc {
+            get {
+                return ResourceManager.GetString("strIM0ProfileId_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Profile specific type.
+        /// </summary>
+        internal static string strIM0ProfileSpecificType {
+            get {
+                return ResourceManager.GetString("strIM0ProfileSpecificType", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The profile specific type of the module..
+        /// </summary>
+        internal static string strIM0ProfileSpecificType_Desc {
+            get {
+                return ResourceManager.GetString("strIM0ProfileSpecificType_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Serial number.
+        /// </summary>
+        internal static string strIM0SerialNumber {
+            get {
+                return ResourceManager.GetString("strIM0SerialNumber", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The serial number of the module..
+        /// </summary>
+        internal static string strIM0SerialNumber_Desc {
+            get {
+                return ResourceManager.GetString("strIM0SerialNumber_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Software revision.
+        /// </summary>
+        internal static string strIM0SoftwareRevision {
+            get {
+                return ResourceManager.GetString("strIM0SoftwareRevision", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The software revision of the module..
+        /// </summary>
+        internal static string strIM0SoftwareRevision_Desc {
+            get {
+                return ResourceManager.GetString("strIM0SoftwareRevision_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Plant designation.
+        /// </summary>
+        internal static string strIM1AKZ {
+            get {
+                return ResourceManager.GetString("strIM1AKZ", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The plant designation of the module..
+        /// </summary>
+        internal static string strIM1AKZ_Desc {
+            get {
+                return ResourceManager.GetString("strIM1AKZ_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Location designation.
+        /// </summary>
+        internal static string strIM1OKZ {
+            get {
+                return ResourceManager.GetString("strIM1OKZ", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The location designation of the module..
+        /// </summary>
+        internal static string strIM1OKZ_Desc {
+            get {
+                return ResourceManager.GetString("strIM1OKZ_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Installation date.
+        /// </summary>
+        internal static string strIM2InstallationDate {
+            get {
+                return ResourceManager.GetString("strIM2InstallationDate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The installation date of the module..
+        /// </summary>
+        internal static string strIM2InstallationDate_Desc {
+            get {
+                return ResourceManager.GetString("strIM2InstallationDate_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Descriptor.
+        /// </summary>
+        internal static string strIM3Descriptor {
+            get {
+                return ResourceManager.GetString("strIM3Descriptor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The descriptor of the module..
+        /// </summary>
+        internal static string strIM3Descriptor_Desc {
+            get {
+                return ResourceManager.GetString("strIM3Descriptor_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Signature.
+        /// </summary>
+        internal static string strIM4Signature {
+            get {
+                return ResourceManager.GetString("strIM4Signature", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The signature of the module..
+        /// </summary>
+        internal static string strIM4Signature_Desc {
+            get {
+                return ResourceManager.GetString("strIM4Signature_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Identification.
+        /// </summary>
+        internal static string strIdentification {
+            get {
+                return ResourceManager.GetString("strIdentification", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Miscellaneous.
+        /// </summary>
+        internal static string strMiscellaneous {
+            get {
+                return ResourceManager.GetString("strMiscellaneous", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        internal static string strName {
+            get {
+                return ResourceManager.GetString("strName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The name of the module..
+        /// </summary>
+        internal static string strName_Desc {
+            get {
+                return ResourceManager.GetString("strName_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to PROFIBUS address.
+        /// </summary>
+        internal static string strProfibusAddress {
+            get {
+                return ResourceManager.GetString("strProfibusAddress", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Modbus RTU.
+        /// </summary>
+        internal static string strProtocolModbusRTU {
+            get {
+                return ResourceManager.GetString("strProtocolModbusRTU", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to SEAbus serial.
+        /// </summary>
+        internal static string strProtocolSEAbusSerial {
+            get {
+                return ResourceManager.GetString("strProtocolSEAbusSerial", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to RS-485 address.
+        /// </summary>
+        internal static string strRS485Address {
+            get {
+                return ResourceManager.GetString("strRS485Address", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The rs-485 address of the module..
+        /// </summary>
+        internal static string strRS485Address_Desc {
+            get {
+                return ResourceManager.GetString("strRS485Address_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to RS-485 protocol.
+        /// </summary>
+        internal static string strRS485Protocol {
+            get {
+                return ResourceManager.GetString("strRS485Protocol", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The rs-485 protocol of the module..
+        /// </summary>
+        internal static string strRS485Protocol_Desc {
+            get {
+                return ResourceManager.GetString("strRS485Protocol_Desc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Response time.
+        /// </summary>
+        internal static string strResponseTime {
+            get {
+                return ResourceManager.GetString("strResponseTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The response time of the module..
+        /// </summary>
+        internal static string strResponseTime_Desc {
+            get {
+                return ResourceManager.GetString("strResponseTime_Desc", resourceCulture);
+            }
+        }
     }
 }
 
