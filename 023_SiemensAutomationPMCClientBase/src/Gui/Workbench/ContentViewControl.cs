@@ -40,6 +40,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         {
         }
 
+        public virtual void Edit()
+        {
+        }
+
         public virtual Janus.Windows.UI.CommandBars.UICommandManager ControlCommandManager
         {
             get { return null; }

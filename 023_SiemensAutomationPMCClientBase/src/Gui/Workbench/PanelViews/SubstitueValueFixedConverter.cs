@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 					// The stored entry is mapped back to its enum value before comparing, since
 					// the table may hold a localized value.
 					object rawValue = PropertyDictionary.getRawValue(typeof(SubstituteValueTypeEnum),sourceObject);
-					if(rawValue.Equals(SubstituteValueTypeEnum.NoFixWanted))
+					if(rawValue.Equals(SubstituteValueTypeEnum.DISABLED))
 					{
 						result = false;
 					}

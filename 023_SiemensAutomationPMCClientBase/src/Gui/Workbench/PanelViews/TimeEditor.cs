@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 {
                     // context.Instance has to be a PropertyPage.PropertyTable, otherwise the cast
                     // throws.
-                    Type type = ((PropertyPage.PropertyTable)context.Instance).Entity;
+                    object type = ((PropertyTable)context.Instance).Entity;
 
                     //Set Calendar Combo
                     CalendarCombo calendarCombo = new CalendarCombo();
