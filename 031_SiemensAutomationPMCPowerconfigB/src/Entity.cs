@@ -101,13 +101,13 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         PropertySpec LoadPropertySpec(IDeviceParameter param)
         {
             PropertySpec propertySpec = null;
-            if(param.StateProvider.State != ParameterState.HIDDEN)
+            if(param.StateProvider.State != ParameterState.Inactive)
             {
                 if(param.FormatProvider != null)
                 {
                     switch(param.FormatProvider.ParameterFormatType)
                     {
-                        case ParameterFormatType.Dictionary:
+                        case ParameterFormatType.LocalizedStrings:
                         {
                             propertySpec = LoadDictionaryPropertySpec(param);
                             break;
@@ -125,7 +125,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                             break;
                         }
 
-                        case ParameterFormatType.None:
+                        case ParameterFormatType.Undefined:
                         {
                             propertySpec = LoadPropertySpecWithNoFormatProvider(param);
                             break;
@@ -179,7 +179,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription);
             }
 
-            if(param.StateProvider.State == ParameterState.READONLY)
+            if(param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -201,7 +201,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             }
 
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, IPAddress.Any, IPAddress.Any, typeof(IPAddressEditor), typeof(AddressConverter));
-            if(param.StateProvider.State == ParameterState.READONLY)
+            if(param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -221,7 +221,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             }
 
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, System.Net.NetworkInformation.PhysicalAddress.None, System.Net.NetworkInformation.PhysicalAddress.None, typeof(MACAddressEditor), typeof(AddressConverter));
-            if (param.StateProvider.State == ParameterState.READONLY)
+            if (param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -234,7 +234,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // the UInt64 conversion path in GetNewParameterValue.
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, 0, 0, typeof(PasswordEditor), typeof(AddressConverter));
             propertySpec.Attributes.Add(PasswordPropertyTextAttribute.Yes);
-            if(param.StateProvider.State == ParameterState.READONLY)
+            if(param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -250,7 +250,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 ValuesContainer.ProposedValuesDictionary.Add(param.Name, (List<object>)param.FormatProvider.ProposedValues);
             }
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, string.Empty, string.Empty, typeof(ProposedValuesEditor), typeof(ProposedValuesConverter));
-            if(param.StateProvider.State == ParameterState.READONLY)
+            if(param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             }
 
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, string.Empty, string.Empty, typeof(LocalizedStringsEditor), typeof(LocalizedStringsConverter));
-            if(param.StateProvider.State == ParameterState.READONLY)
+            if(param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -287,7 +287,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             }
 
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, string.Empty, string.Empty, typeof(LocalizedStringsEditor), typeof(LocalizedStringsConverter));
-            if (param.StateProvider.State == ParameterState.READONLY)
+            if (param.StateProvider.State == ParameterState.ReadOnly)
             {
                 propertySpec.Attributes.Add(ReadOnlyAttribute.Yes);
             }
@@ -564,13 +564,13 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         private object LoadNewValue(IDeviceParameter param, object newValue)
         {
             object loadedValue = null;
-            if (param.StateProvider.State != ParameterState.HIDDEN)
+            if (param.StateProvider.State != ParameterState.Inactive)
             {
                 if (param.FormatProvider != null)
                 {
                     switch (param.FormatProvider.ParameterFormatType)
                     {
-                        case ParameterFormatType.Dictionary:
+                        case ParameterFormatType.LocalizedStrings:
                             {
                                 // The indexer throws if newValue is not a key of this parameter's
                                 // map. GetNewParameterValue only returns keys found in the shared
@@ -591,7 +591,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                                 break;
                             }
 
-                        case ParameterFormatType.None:
+                        case ParameterFormatType.Undefined:
                             {
                                 if (param.PropertyType == typeof(PhysicalAddress))
                                 {

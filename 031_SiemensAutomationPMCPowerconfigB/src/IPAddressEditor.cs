@@ -30,8 +30,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             try
             {
                 // manage IPAddresses dictionary
-                PropertySpecDescriptor propertySpec = context.PropertyDescriptor as PropertySpecDescriptor;
-                // Any failure (no PropertySpecDescriptor, key not in the dictionary) is swallowed
+                Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor propertySpec = context.PropertyDescriptor as Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor;
+                // Any failure (no Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor, key not in the dictionary) is swallowed
                 // and leaves IPAddress.Any, so the box starts empty.
                 ipAddress = ValuesContainer.IPAddressValuesDictionary[propertySpec.Key];
             }

@@ -28,7 +28,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             try
             {
                 // manage MACAddresses dictionary
-                PropertySpecDescriptor propertySpec = context.PropertyDescriptor as PropertySpecDescriptor;
+                Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor propertySpec = context.PropertyDescriptor as Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor;
                 // Missing descriptor or key throws and is swallowed, leaving None so the box
                 // starts empty.
                 macAddress = ValuesContainer.MACAddressValuesDictionary[propertySpec.Key];

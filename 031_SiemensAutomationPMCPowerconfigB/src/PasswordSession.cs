@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// </summary>
         private static void strategy_actionFinished(object sender, FinishedEventArgs e)
         {
-            if (lastExecutedStrategy.getParameter<Boolean>("PasswordRequired")) // the action requires a password
+            if ((bool)lastExecutedStrategy.getParameter<Boolean>("PasswordRequired")) // the action requires a password
             {
                 // A factory reset always ends the session and discards the stored password.
                 if (lastExecutedStrategy.Action.Name == "ResetToFactoryDefaults")

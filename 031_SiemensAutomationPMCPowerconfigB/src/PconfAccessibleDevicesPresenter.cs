@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             public IDictionary<int, Device> DataSource
             {
                 set
-                {   ArrayList a = new ArrayList(value.Values);
+                {   ArrayList a = new ArrayList(new List<Device>(value.Values));
                     // Copies the dictionary values into an array, so the list is a snapshot and
                     // later changes to the project's dictionary are not seen. Only the values are
                     // kept; the integer keys are dropped.
@@ -172,7 +172,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             foreach (KeyValuePair<DriverInfo, IDeviceDriver> driverEntry in driverList)
             {
                 // Only drivers for SeaController devices are asked to scan the network.
-                if (driverEntry.Key.DeviceType == DeviceEntityTypeEnum.SeaController)
+                if (driverEntry.Key.DeviceType == DeviceEntityTypeEnum.MeasuringDevice)
                 {
                     IDeviceScanner scanner = driverEntry.Value.GetScanner();
                     if (scanner != null)

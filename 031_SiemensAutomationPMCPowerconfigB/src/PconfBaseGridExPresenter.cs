@@ -16,6 +16,8 @@ using System.Net;
 using log4net;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using ParameterState = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterState;
+using ParameterFormatType = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType;
 
 
 namespace Siemens.Automation.PMC.Powerconfig.Base
@@ -498,7 +500,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
                     // Invisible parameters get neither a column nor a cell, but their visibility
                     // entry is still recorded above.
-                    if (curParameter.StateProvider.State != ParameterState.Invisible)
+                    if (curParameter.StateProvider.State != ParameterState.Inactive)
                     {
                         // The checks below run in order and the first match wins, so
                         // format-provider rules take precedence over the CLR property type; an
@@ -507,12 +509,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         colInfo = null;
                         #region Speciel
 
-                        if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Enum)
+                        if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.ListIndexed)
                         {
-                            colInfo = new ColumnInfo(ColumnEditType.ComboBox, (Dictionary<object, string>)curParameter.FormatProvider.LocalizedStrings, _showInSelChooser);
+                            colInfo = new ColumnInfo(ColumnEditType.Combo, (Dictionary<object, string>)curParameter.FormatProvider.LocalizedStrings, _showInSelChooser);
                         }
 
-                        if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.NetworkPassword)
+                        if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Password)
                         {
                             colInfo = new ColumnInfo(ColumnEditType.TextBox, _showInSelChooser);
                             colInfo.IsPassword = true;
@@ -527,7 +529,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
                         if (colInfo == null && curParameter.PropertyType == typeof(DateTime))
                         {
-                            colInfo = new ColumnInfo(ColumnEditType.MaskEdit, _showInSelChooser);
+                            colInfo = new ColumnInfo(ColumnEditType.TextBox, _showInSelChooser);
                         }
 
                         if (colInfo == null && curParameter.PropertyType == typeof(IPAddress))
@@ -546,7 +548,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         #endregion
                         if (colInfo == null && curParameter.PropertyType.IsEnum)
                         {
-                            colInfo = new ColumnInfo(ColumnEditType.ComboBox, curParameter.PropertyType, _showInSelChooser);
+                            colInfo = new ColumnInfo(ColumnEditType.Combo, curParameter.PropertyType, _showInSelChooser);
                         }
 
                         if (colInfo == null)
@@ -574,7 +576,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         // column is typed string; the ToShortDateString conversion in
                         // AddDeviceParametersData matches this for DateTime.
                         if (curParameter.PropertyType == typeof(PhysicalAddress) || curParameter.PropertyType == typeof(IPAddress) ||
-                            (curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.NetworkPassword ||
+                            (curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Password ||
                             curParameter.PropertyType == typeof(DateTime)))
                         {
                             colType = typeof(string);
@@ -624,9 +626,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     while (deviceParameters.MoveNext())
                     {
                         IDeviceParameter curParameter = deviceParameters.Current;
-                        if (curParameter.StateProvider.State != ParameterState.Invisible)
+                        if (curParameter.StateProvider.State != ParameterState.Inactive)
                         {
-                            if (curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Enum)
+                            if (curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.ListIndexed)
                             {
                                 // Enum-format values go in unconverted while other values go
                                 // through DeviceParameter.LoadValue, so the raw value must fit the
@@ -661,7 +663,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     while (deviceParameters.MoveNext())
                     {
                         IDeviceParameter curParameter = deviceParameters.Current;
-                        if (curParameter.StateProvider.State != ParameterState.Invisible)
+                        if (curParameter.StateProvider.State != ParameterState.Inactive)
                         {
                             //Make the new row.
                             object paramValue = DeviceParameter.LoadValue(curParameter);

@@ -468,7 +468,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             {
                 this.TreeViewSelectionChanged(sender, e);
 
-                BasePMCObject data = ((Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode)e.Node.Tag).Data;
+                ConfigurableElement data = ((Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode)e.Node.Tag).Data;
                 Siemens.Automation.PMC.Base.DOM.Common.Entities.Device device =
                     (((Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode)e.Node.Tag).Data as Siemens.Automation.PMC.Base.DOM.Common.Entities.Device);
 

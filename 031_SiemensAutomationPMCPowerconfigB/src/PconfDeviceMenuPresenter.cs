@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 testMenuEntry.Key = "pconfDMOnlineServices";
                 testMenuEntry.Parent = "cmdDevice";
                 testMenuEntry.Position = menuEntriesPositions["OnlineServices"];
-                testMenuEntry.Type = MenuEntry.EntryCommandType.Normal;
+                testMenuEntry.Type = MenuEntry.EntryCommandType.Command;
                 testMenuEntry.LocalizedText = Resources.PconfOnlineServicesDeviceMenuItemName;
                 this.deviceMenuEntries.Add(testMenuEntry);
 
@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                        testMenuEntry.Position = menuEntriesPositions[deviceActions.Current.Name];
                    }
                    testMenuEntry.LocalizedText = deviceActions.Current.LocalizedName;
-                   testMenuEntry.Type = MenuEntry.EntryCommandType.Normal;
+                   testMenuEntry.Type = MenuEntry.EntryCommandType.Command;
                    this.deviceMenuEntries.Add(testMenuEntry);
                }
 
@@ -142,21 +142,21 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                testMenuEntry.Key = "pconfDMSep1";
                testMenuEntry.Parent = "cmdDevice";
                testMenuEntry.Position = menuEntriesPositions["Sep1"];
-               testMenuEntry.Type = MenuEntry.EntryCommandType.Seperator;
+               testMenuEntry.Type = MenuEntry.EntryCommandType.Separator;
                this.deviceMenuEntries.Add(testMenuEntry);
 
                testMenuEntry = new MenuEntry(pconfController);
                testMenuEntry.Key = "pconfDMSep2";
                testMenuEntry.Parent = "cmdDevice";
                testMenuEntry.Position = menuEntriesPositions["Sep2"];
-               testMenuEntry.Type = MenuEntry.EntryCommandType.Seperator;
+               testMenuEntry.Type = MenuEntry.EntryCommandType.Separator;
                this.deviceMenuEntries.Add(testMenuEntry);
 
                testMenuEntry = new MenuEntry(pconfController);
                testMenuEntry.Key = "pconfDMSep3";
                testMenuEntry.Parent = "cmdDevice";
                testMenuEntry.Position = menuEntriesPositions["Sep3"];
-               testMenuEntry.Type = MenuEntry.EntryCommandType.Seperator;
+               testMenuEntry.Type = MenuEntry.EntryCommandType.Separator;
                this.deviceMenuEntries.Add(testMenuEntry);
 
                 // Toolbar entries get an empty Position, so their order is the order they are
@@ -167,7 +167,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 toolBarEntry.Key = "pconfToolbarSep";
                 toolBarEntry.Position = "";
                 toolBarEntry.Enabled = true;
-                toolBarEntry.Type = MenuEntry.EntryCommandType.Seperator;
+                toolBarEntry.Type = MenuEntry.EntryCommandType.Separator;
                 this.toolBarEntries.Add(toolBarEntry);
 
                 toolBarEntry = new ToolbarEntry(pconfController);

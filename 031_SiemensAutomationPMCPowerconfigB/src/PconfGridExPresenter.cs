@@ -285,7 +285,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     return;
                 }
 
-                if (deviceParameter.StateProvider.State == ParameterState.STATE_INACTIVE)
+                if (deviceParameter.StateProvider.State == ParameterState.Inactive)
                 {
                     e.Cancel = true;
                 }
@@ -466,7 +466,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 // Password parameters are written as UInt64. Text that is not a whole number
                 // between 0 and UInt64.MaxValue, such as "-1" or letters, cancels the edit.
                 if ((deviceParameter.FormatProvider != null) &&
-                    (deviceParameter.FormatProvider.ParameterFormatType == ParameterFormatType.TYPE_PASSWORD))
+                    (deviceParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Password))
                 {
                     try
                     {

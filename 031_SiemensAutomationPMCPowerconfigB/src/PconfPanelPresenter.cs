@@ -120,7 +120,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 						
 		{	
 			bool success = false;
-			Project rootProject = activeProjectContainer.Project;
+			Siemens.Automation.PMC.Base.DOM.Common.Entities.Project rootProject = activeProjectContainer.Project;
 			// Only entities already present in the tree model get positioned; otherwise false is
 			// returned and the tree is untouched.
 			if(TreePresenter.TreeModel.HasEntity(entity))

@@ -282,7 +282,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            WorkbenchView wv = WorkbenchSingleton.Instance.WorkbenchView;           
+            Siemens.Automation.PMC.Client.Base.Gui.Workbench.MainForm wv = WorkbenchSingleton.Instance.WorkbenchView;           
         }
 
         #endregion

@@ -537,8 +537,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         {
             // Before a delete really runs, subscribers must confirm a disconnect; a check-only
             // call skips this.
-            if ((doCommand == TreeModelCommandEnum.DELETE_FROM_PROJECT) ||
-                (doCommand == TreeModelCommandEnum.DELETE_FROM_PROJECT_AND_TREEVIEW))
+            if ((doCommand == TreeModelCommandEnum.Delete) ||
+                (doCommand == TreeModelCommandEnum.Delete))
             {
                 if (checkOnly == false)
                 {
@@ -680,10 +680,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             Device d = strategy.Device;
             switch (e.Action.Type)
             {
-                case DeviceActionTypeEnum.Communication:
+                case DeviceActionTypeEnum.Connect:
                     return;
-                case DeviceActionTypeEnum.Read:
-                case DeviceActionTypeEnum.Write:
+                case DeviceActionTypeEnum.UploadConfiguration:
+                case DeviceActionTypeEnum.DownloadConfiguration:
                     // A successful read or write means project and device agree; a failed one
                     // marks them Different.
                     state = (e.Status == true) ? ConfigurationState.Equal : ConfigurationState.Different;

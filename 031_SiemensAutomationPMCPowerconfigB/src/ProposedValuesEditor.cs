@@ -25,10 +25,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
 			object[] choices = new object[0];
 			
-			// If the descriptor is not a PropertySpecDescriptor or its key has no proposed values,
+			// If the descriptor is not a Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor or its key has no proposed values,
 			// the list opens empty.
 			try {
-				var property = context.PropertyDescriptor as PropertySpecDescriptor;
+				var property = context.PropertyDescriptor as Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews.PropertyCollection.PropertySpecDescriptor;
 			    choices =new object[ValuesContainer.ProposedValuesDictionary[property.Key].Count];
                 ValuesContainer.ProposedValuesDictionary[property.Key].CopyTo(choices,0);
 			}

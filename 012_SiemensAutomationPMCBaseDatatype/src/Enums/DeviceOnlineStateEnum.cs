@@ -14,6 +14,14 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums {
 		/// <summary>
 		/// device is connected 
 		/// </summary>
-		connected
+		connected,
+
+		// the names the drivers (026) and the Powerconfig presenters (031) read the state by
+		Undefined,
+		Offline = disconnected,
+		Off = disconnected,
+		Online = connected,
+		Connected = connected,
+		RegularConnection = connected
 	};
 }

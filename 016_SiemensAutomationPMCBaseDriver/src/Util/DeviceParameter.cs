@@ -48,5 +48,22 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
         public IParameterFormatProvider FormatProvider { get { return formatProvider; } set { formatProvider = value; } }
         public IParameterStateProvider StateProvider { get { return stateProvider; } }
         public bool IsImportant { get { return isImportant; } }
+
+        // Written from its callers (031 Entity and PconfBaseGridExPresenter): the value as the grids show it, the
+        // localized text of a LocalizedStrings parameter, an address as text, else the value itself.
+        public static object LoadValue(IDeviceParameter parameter)
+        {
+            object value = parameter.Value;
+            if (value == null)
+                return null;
+            if (parameter.FormatProvider != null && parameter.FormatProvider.ParameterFormatType == Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType.LocalizedStrings
+                && parameter.FormatProvider.LocalizedStrings != null && parameter.FormatProvider.LocalizedStrings.ContainsKey(value))
+                return parameter.FormatProvider.LocalizedStrings[value];
+            if (value is System.Net.IPAddress)
+                return value.ToString();
+            if (value is System.Net.NetworkInformation.PhysicalAddress)
+                return BitConverter.ToString(((System.Net.NetworkInformation.PhysicalAddress)value).GetAddressBytes());
+            return value;
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 					//The action would not be run by ActionController
 					//if It's state was "Device is connected"
 					//That's why set it to "Device is not connected"
-					Action.State=DeviceActionStateEnum.StateNotPrepared;
+					Action.State=DeviceActionStateEnum.Init;
 					return retValue;
 				}                                  
 			}

@@ -66,7 +66,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                     if (passwordDialog.DialogResult == DialogResult.Yes)
                     {
                         setParameter("Password", passwordDialog.Password);
-                        action.State = DeviceActionStateEnum.READY;
+                        action.State = DeviceActionStateEnum.Executing;
                         // Only a password typed in the dialog is kept here; the session path
                         // leaves ProvidedDevicePassword unchanged.
                         ProvidedDevicePassword = passwordDialog.Password;
@@ -80,7 +80,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 else
                 {
                     setParameter("Password", PasswordSession.password);
-                    action.State = DeviceActionStateEnum.READY;
+                    action.State = DeviceActionStateEnum.Executing;
                     return true;
                 }
             }

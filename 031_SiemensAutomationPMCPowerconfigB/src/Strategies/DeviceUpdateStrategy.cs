@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			if (fileVersion != null)
 			{
 				// Compare the corresponding versions
-				if (compareVersions(fileVersion, getParameter<byte[]>("DeviceFirmwareBootloderVersion")) != 1)
+				if (compareVersions(fileVersion, (byte[])getParameter<byte[]>("DeviceFirmwareBootloderVersion")) != 1)
 				{
 					DialogResult result = MessageBox.Show(Resources.PconfVersionOlderOrSameMessage, Action.LocalizedName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 					if (result == DialogResult.No)
@@ -240,7 +240,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 
 		private void createBackup()
 		{
-			IDeviceConfig clonedConfig = getParameter<IDeviceConfig>("CurrentDeviceConfig");
+			IDeviceConfig clonedConfig = (IDeviceConfig)getParameter<IDeviceConfig>("CurrentDeviceConfig");
 			// The clone is named after the device with a "_backup" suffix.
 			clonedConfig.Name = Device.Name + "_backup";
 			ProjectBase project = (ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project;

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 DialogResult dialogresult = 
                     MessageBox.Show(Resources.PconfDisconnectDeviceQuestion, 
                                     Resources.PconfDisconnectActionName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                Action.State = DeviceActionStateEnum.PrepareAction;
+                Action.State = DeviceActionStateEnum.Executing;
 
                 return dialogresult == DialogResult.Yes;
             

@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                     Resources.PconfDisconnectActionName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 // State is set to PrepareAction whatever the user answered, but only when the base
                 // preconditions passed.
-                Action.State = DeviceActionStateEnum.PrepareAction;
+                Action.State = DeviceActionStateEnum.Executing;
 
                 return dialogresult == DialogResult.Yes;
             

@@ -26,7 +26,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 DialogResult result = MessageBox.Show(Resources.PconfResetCountersQuestion, Resources.PconfResetCountersActionName,
                                         MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                Action.State = Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionStateEnum.InProcess;                
+                Action.State = Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionStateEnum.Executing;                
                 // Only a Yes answer lets the reset go ahead.
                 return result == DialogResult.Yes;
             }

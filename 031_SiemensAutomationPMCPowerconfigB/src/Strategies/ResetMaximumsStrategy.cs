@@ -26,7 +26,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                                                       MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 // State becomes started before the answer is checked, so it is set even when the
                 // user picks No and false is returned.
-                Action.State = DeviceActionStateEnum.started;
+                Action.State = DeviceActionStateEnum.Executing;
                 return Result == DialogResult.Yes;
             }
             else

@@ -46,7 +46,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             if (returnValue)
             {
                 DialogResult result = MessageBox.Show(Resources.PconfUploadConfigurationQuestion, Resources.PconfUploadConfigurationActionName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                Action.State = Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionStateEnum.Execution;
+                Action.State = Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionStateEnum.Executing;
 
                 returnValue = result == DialogResult.Yes;
             }

@@ -744,6 +744,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             Trace = 7,
             Workspace = 8,
             Pconf = 9,
+            PTView = Pconf,
         }
     }
 }

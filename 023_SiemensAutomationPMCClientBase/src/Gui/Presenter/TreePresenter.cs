@@ -923,6 +923,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             ExpandAll,
             /// <availability> Available since 3.0 </availability>
             CollapsAll,
+            /// <summary>Online menu of a device tree (031 PconfTreePresenter).</summary>
+            ONLINE,
         }
 
         //****************************************

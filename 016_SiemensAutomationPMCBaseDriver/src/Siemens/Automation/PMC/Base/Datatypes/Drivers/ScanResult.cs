@@ -6,7 +6,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Drivers
   /// <summary>
   /// This type is read-only. Its fields are set only in the constructors.
   /// </summary>
-  public class ScanResult : Siemens.Automation.PMC.Base.InterfacesPure.IScanResult
+  public class ScanResult : Siemens.Automation.PMC.Base.InterfacesPure.IScanResult, Siemens.Automation.PMC.Base.Interfaces.IScanResult
   {
     private DeviceScanner deviceScanner = null;
     private DriverInfo driverInfo = null;
