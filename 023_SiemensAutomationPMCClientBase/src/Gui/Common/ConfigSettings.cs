@@ -466,11 +466,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 			switch (WorkbenchSingleton.ClientMode)
 			{ 
 				case WorkbenchSingleton.ClientModeEnum.Powerconfig :                  
-					return Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData) + ConfigSettings.configDirectorySentronPowerconfig + "spl.config";
+					return (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData) + ConfigSettings.configDirectorySentronPowerconfig + "spl.config").Replace('\\', Path.DirectorySeparatorChar);
 
 				case WorkbenchSingleton.ClientModeEnum.Powercontrol:
 				default:
-					return Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData) + ConfigSettings.configDirectorySimaticPowercontrol + "spc.config";
+					return (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData) + ConfigSettings.configDirectorySimaticPowercontrol + "spc.config").Replace('\\', Path.DirectorySeparatorChar);
 			}           
 		}
 
