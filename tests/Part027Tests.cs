@@ -4,6 +4,9 @@ using System.IO;
 using System.Net;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
+using Siemens.Automation.PMC.Base.InterfacesPure;
+using Property = Siemens.Automation.PMC.Base.Properties.Property;
+using ParameterSet = Siemens.Automation.PMC.Base.Properties.ParameterSet;
 using Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions;
 using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
 using System.Net.NetworkInformation;
@@ -78,6 +81,67 @@ namespace PowerConfig.Tests
                 Assert.True(IPless.SetIPAddress(new PhysicalAddress(device.EthernetAddress), IPAddress.Parse("127.0.0.2"), IPAddress.Parse("255.0.0.0"), IPAddress.Any));
                 Assert.Equal(new byte[] { 127, 0, 0, 2 }, new[] { device.LastConfigBoot[20], device.LastConfigBoot[21], device.LastConfigBoot[22], device.LastConfigBoot[23] });
             }
+        }
+            private static Property ParameterFromSet(string name, int address)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<PAC4200ParameterSet><Properties><Property Name=\"" + name + "\" ParameterAddress=\"" + address
+                + "\" RegisterCount=\"2\" CanReadModbus=\"true\" CanWriteModbus=\"true\" /></Properties></PAC4200ParameterSet>");
+            ParameterSet set = PAC4200ParameterSet.Open(file);
+            File.Delete(file);
+            return set[name];
+        }
+
+        private static IRequestInfo Run(PAC4200ModbusRequestProcessor processor, Property property, RequestTypeEnum type)
+        {
+            IRequestInfo request = property.DeviceConnector.RequestInfoProvider.CreateRequestInfo(type);
+            processor.ProcessSingleRequest(request);
+            return request;
+        }
+
+        [Fact]
+        public void ParameterIsReadFromTheDeviceAndWrittenBack()
+        {
+            m_Device.HoldingRegisters[49] = 0;
+            m_Device.HoldingRegisters[50] = 400;
+            Property voltage = ParameterFromSet("PrimaryVoltage", 50);
+            PAC4200ModbusRequestProcessor processor = new PAC4200ModbusRequestProcessor(Master());
+
+            Assert.Equal(RequestStateEnum.Finished, Run(processor, voltage, RequestTypeEnum.Read).RequestState);
+            Assert.Equal(400, voltage.Value);
+
+            voltage.Value = 230;
+            Assert.Equal(RequestStateEnum.Finished, Run(processor, voltage, RequestTypeEnum.Write).RequestState);
+            Assert.Equal(230, m_Device.HoldingRegisters[50]);
+        }
+
+        [Fact]
+        public void ProtectedWriteTakesTheProcessorsPasswordAndAWrongOneChangesNothing()
+        {
+            m_Device.HoldingRegisters[49] = 0;
+            m_Device.HoldingRegisters[50] = 400;
+            Property voltage = ParameterFromSet("PrimaryVoltage", 50);
+            PAC4200ModbusRequestProcessor processor = new PAC4200ModbusRequestProcessor(Master());
+            voltage.Value = 230;
+
+            processor.CurrentPassword = 1234;
+            Assert.Equal(RequestStateEnum.Finished, Run(processor, voltage, RequestTypeEnum.ProtectedWrite).RequestState);
+            Assert.Equal(400, m_Device.HoldingRegisters[50]);
+
+            processor.CurrentPassword = 4711;
+            Assert.Equal(RequestStateEnum.Finished, Run(processor, voltage, RequestTypeEnum.ProtectedWrite).RequestState);
+            Assert.Equal(230, m_Device.HoldingRegisters[50]);
+        }
+
+        [Fact]
+        public void ParameterReadWithoutAnswerEndsInTimeout()
+        {
+            PAC4200ModbusSerialMaster master = new PAC4200ModbusSerialMaster(9, ModbusFactory.CreateModbusPac4200GatewayTransport(IPAddress.Loopback, m_Device.Port));
+            master.ResponseTimeout = 300;
+            Property voltage = ParameterFromSet("PrimaryVoltage", 50);
+
+            Assert.Equal(RequestStateEnum.Timeout, Run(new PAC4200ModbusRequestProcessor(master), voltage, RequestTypeEnum.Read).RequestState);
+            Assert.Null(voltage.Value);
         }
     }
 }

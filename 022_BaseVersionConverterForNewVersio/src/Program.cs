@@ -480,8 +480,8 @@ namespace Base.VersionConverterForNewVersion
             // The text is rebuilt from the parsed bytes, so input such as "010" is normalised to
             // "10" before IPAddress parses it.
             text = string.Format("{0}.{1}.{2}.{3}", binary[0].ToString(), binary[1].ToString(), binary[2].ToString(), binary[3].ToString());
-            IPAddress ipAddress = null;
-            if (!IPAddress.TryParse(text, out ipAddress))
+            System.Net.IPAddress ipAddress = null;
+            if (!System.Net.IPAddress.TryParse(text, out ipAddress))
             {
                 return null;
             }

@@ -7,6 +7,18 @@ namespace Siemens.Automation.PMC.Base.Properties
 	/// </summary>
 	public class EthernetInterface
 	{
-		public IPAddress IPAddress { get; set; }
+		public System.Net.IPAddress IPAddress { get; set; }
+
+		public int Port { get; set; }
+
+		public string DeviceName { get; set; }
+
+		public string Gateway { get; set; }
+
+		public string SubnetMask { get; set; }
+
+		public EthernetProtocol Protocol { get; set; }
+
+		public string ProtocolText { get; set; }
 	}
 }

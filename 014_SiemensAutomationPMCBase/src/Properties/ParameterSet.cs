@@ -49,6 +49,26 @@ namespace Siemens.Automation.PMC.Base.Properties
 		}
 
 		/// <summary>
+		/// All properties of the set by their name.
+		/// </summary>
+		[XmlIgnore]
+		public IDictionary<string, Property> Parameters
+		{
+			get
+			{
+				Dictionary<string, Property> parameters = new Dictionary<string, Property>();
+				foreach (PropertyRoot root in dictionaryProperties.Values)
+				{
+					foreach (KeyValuePair<string, Property> pair in root.CreateDictionary())
+					{
+						parameters[pair.Key] = pair.Value;
+					}
+				}
+				return parameters;
+			}
+		}
+
+		/// <summary>
 		/// The properties of the file; after reading they stand below the root of key "".
 		/// </summary>
 		[XmlArray("Properties")]
@@ -156,6 +176,96 @@ namespace Siemens.Automation.PMC.Base.Properties
 		public virtual int GetLanguagePack(string version)
 		{
 			return 0;
+		}
+
+		/// <summary>
+		/// The Modbus link of the property; a set without registers has none.
+		/// </summary>
+		public virtual DeviceConnector GetDeviceConnector(Property property)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Stores the property's value in the set; a set without rules only takes the value.
+		/// </summary>
+		public virtual void SetValue(Property property)
+		{
+		}
+
+		/// <summary>
+		/// Adjusts the property to the others of the set; a set without rules leaves it.
+		/// </summary>
+		public virtual void AdjustProperty(Property property)
+		{
+		}
+
+		public virtual bool HasEthernetInterface()
+		{
+			return false;
+		}
+
+		public virtual RS485Interface GetRS485Interface()
+		{
+			return null;
+		}
+
+		public virtual void SetRS485Interface(RS485Interface rs485Interface)
+		{
+		}
+
+		public virtual EthernetInterface GetEthernetInterface()
+		{
+			return null;
+		}
+
+		public virtual void SetEthernetInterface(EthernetInterface ethernetInterface)
+		{
+		}
+
+		public virtual System.Net.IPAddress GetIPAddress()
+		{
+			return null;
+		}
+
+		public virtual void SetIPAddress(System.Net.IPAddress address)
+		{
+		}
+
+		/// <summary>
+		/// The port of the device's serial gateway; 0 for a set without one.
+		/// </summary>
+		public virtual int GetPortSerialGateway()
+		{
+			return 0;
+		}
+
+		public virtual int BaudrateFromTransportValue(ushort[] value)
+		{
+			return value[0];
+		}
+
+		public virtual ushort[] BaudrateToTransportValue(int baudRate)
+		{
+			return new ushort[] { (ushort)baudRate };
+		}
+
+		public virtual string BitSettingFromTransportValue(ushort[] value)
+		{
+			return null;
+		}
+
+		public virtual ushort[] BitSettingToTransportValue(string bitSetting)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Range, limits and unit of a measurement channel; a set without channels has none.
+		/// </summary>
+		public virtual ChannelDescriptor GetChannelDescriptor(object channel)
+		{
+			return null;
 		}
 
 		/// <summary>

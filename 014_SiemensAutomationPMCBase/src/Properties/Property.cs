@@ -78,6 +78,63 @@ namespace Siemens.Automation.PMC.Base.Properties
 		[XmlAttribute]
 		public int CrumbPos { get; set; }
 
+		/// <summary>
+		/// The device register of the parameter (1-based, 0: none) and the number of its registers.
+		/// </summary>
+		[XmlAttribute]
+		public int ParameterAddress { get; set; }
+
+		[XmlAttribute]
+		public int RegisterCount { get; set; }
+
+		[XmlAttribute]
+		public bool CanReadModbus { get; set; }
+
+		[XmlAttribute]
+		public bool CanWriteModbus { get; set; }
+
+		private bool m_IsActive = true;
+
+		/// <summary>
+		/// An inactive parameter is neither shown nor exchanged with the device.
+		/// </summary>
+		[XmlAttribute, DefaultValue(true)]
+		public bool IsActive
+		{
+			get { return m_IsActive; }
+			set { m_IsActive = value; }
+		}
+
+		/// <summary>
+		/// (De)activates the property with the properties below it.
+		/// </summary>
+		public void Activate(bool active)
+		{
+			IsActive = active;
+			foreach (Property property in m_Properties)
+			{
+				property.Activate(active);
+			}
+		}
+
+		private DeviceConnector m_DeviceConnector;
+
+		/// <summary>
+		/// The Modbus link of the property, made by its parameter set on first use.
+		/// </summary>
+		[XmlIgnore, Browsable(false)]
+		public DeviceConnector DeviceConnector
+		{
+			get
+			{
+				if (m_DeviceConnector == null && ParameterSet != null)
+				{
+					m_DeviceConnector = ParameterSet.GetDeviceConnector(this);
+				}
+				return m_DeviceConnector;
+			}
+		}
+
 		[XmlIgnore, Browsable(false)]
 		public Type PropertyType { get; set; }
 
@@ -215,6 +272,18 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// <summary>
 		/// Two bytes per word, high byte first.
 		/// </summary>
+		public static int TransportValueToInt(ushort[] transportValue)
+		{
+			return FromWords(transportValue).Int;
+		}
+
+		public static ushort[] IntToTransportValue(int value)
+		{
+			Union u = new Union();
+			u.Int = value;
+			return ToWords(u);
+		}
+
 		public static byte[] TransportValueToCrumbs(ushort[] transportValue)
 		{
 			byte[] crumbs = new byte[transportValue.Length * 2];

@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// <summary>
 		/// Gets the IP address for the serial device gateway.
 		/// </summary>
-		public IPAddress IPAddressSerialGateway
+		public System.Net.IPAddress IPAddressSerialGateway
 		{
 			get
 			{
@@ -89,7 +89,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 				}
 				else
 				{
-					return IPAddress.None;
+					return System.Net.IPAddress.None;
 				}
 			}
 		}

@@ -43,14 +43,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 Dictionary<Base.InterfacesPure.RequestTypeEnum, ModbusFunctionCodeEnum> functionCodeList = new Dictionary<Base.InterfacesPure.RequestTypeEnum, ModbusFunctionCodeEnum>();
                 if (property.CanReadModbus)
                 {
-                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.Read, ModbusFunctionCodeEnum.ReadHoldingRegister);
+                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.Read, ModbusFunctionCodeEnum.ReadHoldingRegisters0x03);
                 }
                 if (property.CanWriteModbus)
                 {
-                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.Write, ModbusFunctionCodeEnum.PresetMultipleRegister);
+                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.Write, ModbusFunctionCodeEnum.WriteMultipleRegisters0x10);
                     // A writable property also gets a write acknowledge request, answered with the
                     // read/write multiple response code.
-                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.WriteAcknowledge, ModbusFunctionCodeEnum.ReadWriteMultipleResponse);
+                    functionCodeList.Add(Base.InterfacesPure.RequestTypeEnum.ProtectedWrite, ModbusFunctionCodeEnum.UserDefinedFunction0x67);
                 }
 
                 if (functionCodeList.Count == 0)
@@ -1278,10 +1278,10 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             Property slot1 = this["Slot1_PluggedModule"];
             Property slot2 = this["Slot2_PluggedModule"];
             
-            String baudRate = null;
-            String bitSettings = null;
-            String stationAddress = null;
-            String protocol = null;
+            string baudRate = null;
+            string bitSettings = null;
+            string stationAddress = null;
+            string protocol = null;
 
             if (slot1.Value.Equals(1))
             {
@@ -1314,7 +1314,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 // object had them.
                 rs485.DataBits = 8;
                 rs485.BitSettingsText = bitSettingsProperty.ConvertToString();
-                switch ((String)bitSettingsProperty.Value)
+                switch ((string)bitSettingsProperty.Value)
                 {
                     case "8N2":
                         rs485.Parity = System.IO.Ports.Parity.None;
@@ -1343,7 +1343,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 // PCInterface decides how the PC reaches the RS485 port. Ethernet returns null,
                 // and OverSerialGateway fills in the gateway's Ethernet settings and port. Any
                 // other string is taken as the COM port name.
-                switch ((String)pcInterface.Value)
+                switch ((string)pcInterface.Value)
                 {
                     case "Ethernet":
                         return null;                        
@@ -1366,7 +1366,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                         }
                         break;
                     default:
-                        rs485.ComPort = (String)pcInterface.Value;
+                        rs485.ComPort = (string)pcInterface.Value;
                         break;
                 }
 
@@ -1394,9 +1394,9 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             Property slot1 = this["Slot1_PluggedModule"];
             Property slot2 = this["Slot2_PluggedModule"];
 
-            String baudRate = null;
-            String bitSettings = null;
-            String stationAddress = null;
+            string baudRate = null;
+            string bitSettings = null;
+            string stationAddress = null;
 
             if (slot1.Value.Equals(1))
             {
@@ -1854,8 +1854,8 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                         Property maxRange = property.ParameterSet["Screen1_BarDisplay1_MaxRange"];
                         if (!((int)property.Value < (int)maxRange.Value))
                         {
-                            string s_errMsg = property.ParameterSet.GetErrorMessage(property, "InvalidMinRange");
-                            errMsg = String.Format(s_errMsg, (int)property.Value, (int)maxRange.Value);
+                            string s_errMsg = ParameterSet.GetErrorMessage(property, "InvalidMinRange");
+                            errMsg = string.Format(s_errMsg, (int)property.Value, (int)maxRange.Value);
                             return false;
                         }
 
@@ -1866,8 +1866,8 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                         Property minRange = property.ParameterSet["Screen1_BarDisplay1_MinRange"];
                         if (!((int)property.Value > (int)minRange.Value))
                         {
-                            string s_errMsg = property.ParameterSet.GetErrorMessage(property, "InvalidMaxRange");
-                            errMsg = String.Format(s_errMsg, (int)property.Value, (int)minRange.Value);
+                            string s_errMsg = ParameterSet.GetErrorMessage(property, "InvalidMaxRange");
+                            errMsg = string.Format(s_errMsg, (int)property.Value, (int)minRange.Value);
                             return false;
                         }
 

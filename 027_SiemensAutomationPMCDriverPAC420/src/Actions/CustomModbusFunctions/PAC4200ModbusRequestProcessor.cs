@@ -64,7 +64,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                 {
                     switch (mReq.FunctionCode)
                     {
-                        case ModbusFunctionCodeEnum.ReadHoldingRegisters:
+                        case ModbusFunctionCodeEnum.ReadHoldingRegisters0x03:
                             if (ProcessReadHoldingRegisters(request))
                                 reTryNum = 0;
                             else
@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
                             break;
 
-                        case ModbusFunctionCodeEnum.ReadInputRegisters:
+                        case ModbusFunctionCodeEnum.ReadInputRegisters0x04:
                             if (ProcessReadInputRegisters(request))
                                 reTryNum = 0;
                             else
@@ -80,13 +80,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
                             break;
 
-                        case ModbusFunctionCodeEnum.WriteMultipleRegisters:
+                        case ModbusFunctionCodeEnum.WriteMultipleRegisters0x10:
                             if (ProcessWriteMultipleRegisters(request))
                                 reTryNum = 0;
                             else
                                 reTryNum--;
                             break;
-                        case ModbusFunctionCodeEnum.WriteMultipleRegistersProtected://MODBUS_EXCEPTION module supplies
+                        case ModbusFunctionCodeEnum.UserDefinedFunction0x67://MODBUS_EXCEPTION module supplies
                             if (ProcessWriteMultipleRegistersProtected(request))
                                 reTryNum = 0;
                             else
@@ -94,7 +94,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                             break;
                         // Unsupported function codes are marked as failed and never retried.
                         default:
-                            mReq.RequestState = RequestStateEnum.ExceptionOccured;
+                            mReq.RequestState = RequestStateEnum.NotSupported;
                             reTryNum = 0;
                             break;
                     }
@@ -142,31 +142,31 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
             }
             else
             {
-                mReq.RequestState = RequestStateEnum.ExceptionOccured;
+                mReq.RequestState = RequestStateEnum.NotSupported;
                 return false;
             }
 
 
             // Set before the call so the request shows as started while the write is in progress.
-            mReq.RequestState = RequestStateEnum.ProcessingStarted;
+            mReq.RequestState = RequestStateEnum.Processing;
             resp = Pac4200Master.WriteMultipleRegistersWithPassword(mReq.BaseAddress, mReq.RequestSource.TransportValue, this.CurrentPassword);
 
             switch (resp.CallState)
             {
-                case CallStateEnum.Success:
-                    mReq.RequestState = RequestStateEnum.ProcessingFinished;
+                case CallStateEnum.Finished:
+                    mReq.RequestState = RequestStateEnum.Finished;
                     return true;
 
                 // A Modbus exception reply counts as finished and returns true, so it is neither
                 // retried nor left in an error state.
                 case CallStateEnum.ModbusException:
                     Trace.WriteLine(string.Format("ProcessWriteMultipleRegistersProtected:  ModbusException Adress: {0}", mReq.BaseAddress));
-                    mReq.RequestState = RequestStateEnum.ProcessingFinished;//suppress the modbus exception
+                    mReq.RequestState = RequestStateEnum.Finished;//suppress the modbus exception
 
                     return true;
 
-                case CallStateEnum.CommunikationError:
-                    mReq.RequestState = RequestStateEnum.CommunicationError;
+                case CallStateEnum.NetworkBroken:
+                    mReq.RequestState = RequestStateEnum.CommunicationFailed;
                     return false;
             }
             // Any call state not handled above is recorded as Timeout and returns false, which
