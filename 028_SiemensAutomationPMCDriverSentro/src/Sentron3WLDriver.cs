@@ -3,13 +3,11 @@ using System.Drawing;
 using System.Net.NetworkInformation;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Drivers;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Configuration;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Model;
 using Siemens.Automation.PMC.Base.Properties;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Devices;
 using log4net;
 using System.Reflection;
 using Resources = Siemens.Automation.PMC.Properties.Resources;
@@ -45,7 +43,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL
                                                 , Resources.str3WLDeviceManufacturer //Vendor
                                                 , new Version("0.0.0.1") //Version
                                                 , null //Image
-                                                , DeviceEntityTypeEnum.Device ///device type
+                                                , DeviceEntityTypeEnum.MeasuringDevice ///device type
                                                 ));
 
             DeviceImage = Resources.icon_3WL;

@@ -1,7 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Xml.Serialization;
-using Siemens.Automation.PMC.Base.Driver.Exceptions;
 using Siemens.Automation.PMC.Base.Driver.Helpers.Converter;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions;
@@ -10,7 +9,6 @@ using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Properties;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Datatypes.Enums.Devices;
 
 
 namespace Siemens.Automation.PMC.Driver.Sentron3WL.Configuration
@@ -56,11 +54,11 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Configuration
                 System.Collections.Generic.Dictionary<RequestTypeEnum, ModbusFunctionCodeEnum> readWriteActions = new System.Collections.Generic.Dictionary<RequestTypeEnum, ModbusFunctionCodeEnum>();
                 if (property.CanReadModbus)
                 {
-                    readWriteActions.Add(RequestTypeEnum.ReadAccess, ModbusFunctionCodeEnum.ReadHoldingRegisters);
+                    readWriteActions.Add(RequestTypeEnum.Read, ModbusFunctionCodeEnum.ReadHoldingRegisters0x03);
                 }
                 if (property.CanWriteModbus)
                 {
-                    readWriteActions.Add(RequestTypeEnum.WriteAccess, ModbusFunctionCodeEnum.WriteMultipleRegisters);
+                    readWriteActions.Add(RequestTypeEnum.Write, ModbusFunctionCodeEnum.WriteMultipleRegisters0x10);
                 }
 
                 if (readWriteActions.Count == 0) return null;

@@ -1,0 +1,127 @@
+using System;
+using System.Runtime.Serialization;
+using Siemens.Automation.PMC.Base.Datatypes.Events;
+using Siemens.Automation.PMC.Base.DOMPure.Framework;
+using Siemens.Automation.PMC.Base.Driver;
+using Siemens.Automation.PMC.Base.InterfacesPure;
+using Siemens.Automation.PMC.Base.Properties;
+using Siemens.Automation.PMC.Base.Util;
+using Siemens.Automation.PMC.Driver.Sentron3WL.Configuration;
+using Resources = Siemens.Automation.PMC.Properties.Resources;
+
+namespace Siemens.Automation.PMC.Driver.Sentron3WL.Model
+{
+    /// <summary>
+    /// The configuration of one 3WL in a project: its parameters (kept as the configuration text)
+    /// and its actions. The breaker is reached over its RS485 interface only.
+    /// </summary>
+    [Serializable]
+    [DataContract(Name = "Sentron3WLConfig")]
+    public class Sentron3WLConfig : DeviceConfigBase, IDeviceConfig
+    {
+        [DataMember(Name = "Sentron3WLParameterProvider")]
+        private Sentron3WLPropertyProvider parameterProvider = new Sentron3WLPropertyProvider();
+
+        private int id;
+
+        public string Name
+        {
+            get
+            {
+                Property property;
+                return parameterProvider.TryGetParameter("Name", out property) ? property.ConvertToString() : string.Empty;
+            }
+            set
+            {
+                Property property;
+                if (parameterProvider.TryGetParameter("Name", out property))
+                    property.Value = value;
+            }
+        }
+
+        public int ID
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public string Configuration
+        {
+            get { return SerializerHelpers.SerializeObjectToDataContract(parameterProvider); }
+            set { parameterProvider = (Sentron3WLPropertyProvider)SerializerHelpers.DeserializeObjectFromDataContract(typeof(Sentron3WLPropertyProvider), value); }
+        }
+
+        public IPropertyProvider ParameterProvider
+        {
+            get { return parameterProvider; }
+        }
+
+        public IDeviceActionProvider ActionProvider
+        {
+            get { return null; }
+        }
+
+        public Base.Datatypes.Drivers.Connection.Connection Connection { get; set; }
+
+        public bool Active { get; set; }
+
+        public int LicensePoints
+        {
+            get { return 1; }
+        }
+
+        public Base.Datatypes.Enums.DeviceDemoModeEnum DemoMode { get; set; }
+
+        public event EventHandler<DeviceConfigurationChangedEventArgs> PropertyChanged;
+
+        public IConfigurationControl[] GetDeviceConfigurationControl()
+        {
+            return new IConfigurationControl[0];
+        }
+
+        public IConfigurationControl[] GetMeasuringPointConfigurationControls(int idFromProvider)
+        {
+            return new IConfigurationControl[0];
+        }
+
+        public OnlineHelpInfo OnlineHelp()
+        {
+            return parameterProvider.OnlineHelp(Resources.strDefaultHelpKey);
+        }
+
+        public BusinessObject GetBusinessObject()
+        {
+            return this;
+        }
+
+        public bool IsSerialGateway()
+        {
+            return false;
+        }
+
+        public bool HasRS485Interface()
+        {
+            return parameterProvider.ParameterSet.HasRS485Interface();
+        }
+
+        public bool HasEthernetInterface()
+        {
+            return false;
+        }
+
+        public RS485Interface GetRS485Interface()
+        {
+            return parameterProvider.ParameterSet.GetRS485Interface();
+        }
+
+        public EthernetInterface GetEthernetInterface()
+        {
+            return null;
+        }
+
+        public CommunicationType GetCommunicationType()
+        {
+            return CommunicationType.Serial;
+        }
+    }
+}
