@@ -2,7 +2,12 @@ using System;
 using System.IO;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
+using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
+using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.InterfacesPure;
+using Siemens.Automation.PMC.Base.Properties;
+using Siemens.Automation.PMC.Driver.Sentron3WL.Actions;
 using Siemens.Automation.PMC.Driver.Sentron3WL;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Configuration;
 using Xunit;
@@ -36,6 +41,73 @@ namespace PowerConfig.Tests
         {
             IScanResults results = new Sentron3WLScanner(new Sentron3WLDriver()).ScanNetwork(TimeSpan.FromMilliseconds(300));
             Assert.Empty(results.Results);
+        }
+    
+        private static DeviceAction ActionOn(ModbusDevice device, DeviceAction action, string parameterSet)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<Sentron3WLParameterSet><Properties>" + parameterSet + "</Properties></Sentron3WLParameterSet>");
+            action.ParameterSet = Sentron3WLParameterSet.Open(file);
+            File.Delete(file);
+            action.CommunicationType = CommunicationType.Serial;
+            action.RS485Interface = new RS485Interface();
+            action.RS485Interface.Address = device.UnitId;
+            action.RS485Interface.GatewayInterface = new EthernetInterface();
+            action.RS485Interface.GatewayInterface.IPAddress = System.Net.IPAddress.Loopback;
+            action.RS485Interface.PortSerialGateway = device.Port;
+            return action;
+        }
+
+        [Fact]
+        public void UploadReadsTheParametersFromTheDevice()
+        {
+            using (ModbusDevice device = new ModbusDevice(0))
+            {
+                device.Load(new StringReader("holding 100 0\nholding 101 1250\n"));
+                device.Start();
+                DeviceAction upload = ActionOn(device, new ActionUploadDeviceConfig("UploadConfiguration", "Upload", "Configuration", DeviceActionTypeEnum.UploadConfiguration),
+                    "<Property Name=\"CurrentL1\" ParameterAddress=\"101\" RegisterCount=\"2\" CanReadModbus=\"true\" />");
+
+                Assert.True(upload.Prepare());
+                Assert.True(upload.Execute());
+                Assert.Equal(1250, upload.ParameterSet["CurrentL1"].Value);
+            }
+        }
+
+        [Fact]
+        public void UploadStopsAtAnExceptionResponse()
+        {
+            using (ModbusDevice device = new ModbusDevice(0))
+            {
+                device.Start();
+                DeviceAction upload = ActionOn(device, new ActionUploadDeviceConfig("UploadConfiguration", "Upload", "Configuration", DeviceActionTypeEnum.UploadConfiguration),
+                    "<Property Name=\"CurrentL1\" ParameterAddress=\"101\" RegisterCount=\"2\" CanReadModbus=\"true\" />");
+
+                Assert.True(upload.Prepare());
+                Assert.False(upload.Execute());
+                Assert.Equal(CallStateEnum.ModbusException, upload.CommunicationState);
+            }
+        }
+
+        [Fact]
+        public void DownloadWritesAddressBaudRateAndParityIntoTheCommunicationBlock()
+        {
+            using (ModbusDevice device = new ModbusDevice(0))
+            {
+                for (ushort register = 0xA000; register < 0xA027; register++)
+                    device.HoldingRegisters[register] = 0;
+                device.HoldingRegisters[0xA002] = 0x1205;
+                device.Start();
+                DeviceAction download = ActionOn(device, new ActionDownloadDeviceConfig("DownloadConfiguration", "Download", "Configuration", DeviceActionTypeEnum.DownloadConfiguration), "");
+                download.RS485Interface.Address = device.UnitId;
+                download.RS485Interface.BaudRate = 19200;
+                download.RS485Interface.Parity = System.IO.Ports.Parity.Even;
+
+                Assert.True(download.Prepare());
+                Assert.True(download.Execute());
+                Assert.Equal(0x1201, device.HoldingRegisters[0xA002]);
+                Assert.Equal(0x0402, device.HoldingRegisters[0xA000 + 24]);
+            }
         }
     }
 }

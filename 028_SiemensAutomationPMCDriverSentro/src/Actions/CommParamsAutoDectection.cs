@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
                         return true;
                     }
 
-                    if (CommunicationState.Equals(CallStateEnum.AcessDenied))
+                    if (CommunicationState.Equals(CallStateEnum.ComPortAccessDenied))
                         return false;
                 }
             }
@@ -127,13 +127,13 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
 
                 switch (response.CallState)
                 {
-                    case CallStateEnum.NoResponseExpected:
+                    case CallStateEnum.OneWayCall:
                         if(logger.IsDebugEnabled) logger.Debug("SetModbusAddressViaBroadCast: write broadCastAddress end: NoResponseExpected. ");
                         CommunicationState = response.CallState;
                         break;
                     // Returns without the diagnostics query and leaves CommunicationState as it
                     // was.
-                    case CallStateEnum.AcessDenied:
+                    case CallStateEnum.ComPortAccessDenied:
                         if(logger.IsDebugEnabled) logger.Debug("SetModbusAddressViaBroadCast: write broadCastAddress end: Access Denied! ");
                         return false;
                     // Other states are logged but still go on to the diagnostics query, which
@@ -151,7 +151,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
                 if(logger.IsDebugEnabled) logger.Debug("SetModbusAddressViaBroadCast: Diagnostics start.");
 
                 // Diagnostics
-                var response2 = ((ModbusSerialMaster)Master).Diagnostics(DiagnosticsSubFuncCodeEnum.Query, 0x1234);
+                var response2 = ((ModbusSerialMaster)Master).Diagnostics(DiagnosticsSubFuncCodeEnum.ReturnQueryData, 0x1234);
                 switch (response2.CallState)
                 {
                     case CallStateEnum.Finished:

@@ -8,21 +8,11 @@ using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Driver;
-using Siemens.Automation.PMC.Base.Driver.RuntimeErrorManagement;
-using Siemens.Automation.PMC.Base.Driver.RuntimeErrorManagement.States.Modbus;
 using Siemens.Automation.PMC.Base.InterfacesPure;
-using PMCDeviceRuntime = Siemens.Automation.PMC.Base.InterfacesPure.IDeviceRuntime;
-using Siemens.Automation.PMC.Base.Datatypes.Exceptions.RuntimeErrorManagement;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
-using Siemens.Automation.PMC.Base.Driver.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Properties;
-using Siemens.Automation.PMC.Base.Datatypes.Exceptions.DeviceActions;
-using Siemens.Automation.PMC.Base.Driver.Constants;
-using Siemens.Automation.PMC.Base.Driver.Http;
 using log4net;
-using Siemens.Automation.PMC.Base.Driver.Http.UploadHandler;
-using Siemens.Automation.PMC.Base.Driver.Http.DownloadHandler;
 using Resources = Siemens.Automation.PMC.Properties.Resources;
 
 namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions

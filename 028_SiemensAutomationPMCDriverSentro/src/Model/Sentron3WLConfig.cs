@@ -6,6 +6,7 @@ using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Properties;
 using Siemens.Automation.PMC.Base.Util;
+using Siemens.Automation.PMC.Driver.Sentron3WL.Actions;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Configuration;
 using Resources = Siemens.Automation.PMC.Properties.Resources;
 
@@ -23,6 +24,9 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Model
         private Sentron3WLPropertyProvider parameterProvider = new Sentron3WLPropertyProvider();
 
         private int id;
+
+        [NonSerialized]
+        private Sentron3WLActionProvider actionProvider = new Sentron3WLActionProvider();
 
         public string Name
         {
@@ -58,7 +62,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Model
 
         public IDeviceActionProvider ActionProvider
         {
-            get { return null; }
+            get { return actionProvider; }
         }
 
         public Base.Datatypes.Drivers.Connection.Connection Connection { get; set; }

@@ -16,5 +16,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions
 		Simple,
 		ConfirmationRequired,
 		Separator,
+		FindDevice,
 	}
 }
