@@ -160,6 +160,16 @@ namespace Siemens.Automation.PMC.Base.Properties
 			return UtcToLocal(time).ToLongTimeString();
 		}
 
+		/// <summary>
+		/// A device time stamp (seconds since 1970 UTC, four bytes, high byte first) as date and time.
+		/// </summary>
+		public virtual string DeviceTimestampToString(byte[] timestamp)
+		{
+			uint seconds = (uint)(timestamp[0] << 24 | timestamp[1] << 16 | timestamp[2] << 8 | timestamp[3]);
+			DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(seconds);
+			return DeviceDateToString(UtcToLocal(time)) + " " + DeviceTimeToString(time);
+		}
+
 		public virtual DateTime LocalToUtc(DateTime time)
 		{
 			return time.ToUniversalTime();

@@ -79,6 +79,21 @@ namespace Siemens.Automation.PMC.Base.Properties
 		public int CrumbPos { get; set; }
 
 		/// <summary>
+		/// The compound property whose crumbs carry this one, and the position text of the property.
+		/// </summary>
+		[XmlAttribute]
+		public string Parameter { get; set; }
+
+		[XmlAttribute]
+		public string Position { get; set; }
+
+		/// <summary>
+		/// A read-only parameter is only read from the device, never written.
+		/// </summary>
+		[XmlAttribute]
+		public bool IsReadOnly { get; set; }
+
+		/// <summary>
 		/// The device register of the parameter (1-based, 0: none) and the number of its registers.
 		/// </summary>
 		[XmlAttribute]

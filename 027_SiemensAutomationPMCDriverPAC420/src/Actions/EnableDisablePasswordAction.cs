@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
          IModbusResponseWithData<ushort[]> respGC = Master.ReadHoldingRegisters(wRegAddrCFGPASSWORDPROT, 2);
          // The call state is recorded before the check, so a failed read still reports why.
          CommunicationState = respGC.CallState;
-         if (respGC.CallState != CallStateEnum.SUCCESS)
+         if (respGC.CallState != CallStateEnum.Finished)
          {
             return false;
          }

@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                     Master.ReadHoldingRegisters(223, 2);
                 
                 // A failed position read ends the action before any entry is read or written.
-                if (position.CallState != Base.Driver.Protocols.Modbus.CallStateEnum.Success)
+                if (position.CallState != Base.Driver.Protocols.Modbus.CallStateEnum.Finished)
                 {
                     CommunicationState = position.CallState;
                     return false;
@@ -103,7 +103,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
                     // A failed batch read returns without writing, so every line gathered in
                     // earlier batches is dropped.
-                    if (messages.CallState != Base.Driver.Protocols.Modbus.CallStateEnum.Success)
+                    if (messages.CallState != Base.Driver.Protocols.Modbus.CallStateEnum.Finished)
                     {
                         CommunicationState = messages.CallState;
                         return false;
@@ -173,13 +173,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 // The exception is only logged at debug level; execution continues to WriteToFile
                 // so the lines gathered before the failure are still saved.
                 if (logger.IsDebugEnabled) logger.Debug(ex.Message);
-                CommunicationState = Base.Driver.Protocols.Modbus.CallStateEnum.Error;
+                CommunicationState = Base.Driver.Protocols.Modbus.CallStateEnum.CorruptedDataReceived;
             }
                 
             // Reached both after a complete read and after a caught exception.
             WriteToFile(resultText);
 
-            CommunicationState = Base.Driver.Protocols.Modbus.CallStateEnum.Success;
+            CommunicationState = Base.Driver.Protocols.Modbus.CallStateEnum.Finished;
             return true;
         }
 

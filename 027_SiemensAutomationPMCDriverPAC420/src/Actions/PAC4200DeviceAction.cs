@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
         {
             switch (CommunicationType)
             {
-                case CommunicationType.Ethernet:
+                case CommunicationType.Tcp:
                     switch (EthernetInterface.Protocol)
                     {
                         case EthernetProtocol.ModbusTcp:
@@ -87,10 +87,10 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                             return false;
                     }
                     break;
-                case CommunicationType.SerialInterface:
+                case CommunicationType.Serial:
                     switch (RS485Interface.Protocol)
                     {
-                        case SerialProtocol.ModbusSlaveRTU:
+                        case SerialProtocol.ModbusRTU:
 
                             // With no COM port configured, the serial protocol is tunnelled
                             // through the device's Ethernet gateway, using the gateway address and
@@ -135,7 +135,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
 			// Identification must be readable before the product code is compared. On failure
 			// CommunicationState keeps the call state just reported.
-			if (response.CallState != CallStateEnum.Readable)
+			if (response.CallState != CallStateEnum.Finished)
             {
                 return false;
             }
@@ -233,7 +233,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             {
                 sbErrorConfiguration.AppendFormat(Resources.strModifyConfigurationDecision, LocalizedName);
                 question = string.Format(Resources.strDifferentConfigurationsQuestion, Device.Name, Name);
-                errorConfigurationDialog = PmcMessageBox.Show(question, sbErrorConfiguration.ToString(), PmcMessageBoxButton.YesNo);
+                errorConfigurationDialog = PmcMessageBox.Show(question, sbErrorConfiguration.ToString(), PmcMessageBoxButton.Yes | PmcMessageBoxButton.No);
 
 			    // Accepting overwrites the stored slot configuration with the modules actually
 			    // read. Declining leaves it unchanged and fails validation with a distinct state.
@@ -274,7 +274,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 				// GetPluggedModule reports as 0, no module.
 				var response = Master.ReadHoldingRegisters(im0Address, 27);
 				CommunicationState = response.CallState;
-				if (CommunicationState != CallStateEnum.Readable)
+				if (CommunicationState != CallStateEnum.Finished)
 				{
 					data = null;
 					return null;
@@ -336,11 +336,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
             // Only these three states count as a rejected password. Any other state is treated as
             // success and the password is cached for later writes.
-            if (response.CallState == CallStateEnum.ErrorInWrite
-                || response.CallState == CallStateEnum.NoSlaveResponse
-                || response.CallState == CallStateEnum.WrongResponse)
+            if (response.CallState == CallStateEnum.ModbusException
+                || response.CallState == CallStateEnum.Timeout
+                || response.CallState == CallStateEnum.CorruptedDataReceived)
             {
-                CommunicationState = CallStateEnum.InvalidPassword;
+                CommunicationState = CallStateEnum.PasswordRejected;
                 return false;
             }
 
@@ -352,7 +352,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
         {
             var response = Master.ReadHoldingRegisters(63009, 2);
             CommunicationState = response.CallState;
-		    if (CommunicationState != CallStateEnum.Readable)
+		    if (CommunicationState != CallStateEnum.Finished)
 		    {
 		        return false;
 		    }
@@ -386,7 +386,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             }
 
             CommunicationState = response.CallState;
-            return CommunicationState == CallStateEnum.Readable;
+            return CommunicationState == CallStateEnum.Finished;
         }
 
         public override bool SendToDevice(ushort address, ushort[] data)
@@ -403,7 +403,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             }
 
             CommunicationState = response.CallState;
-            return CommunicationState == CallStateEnum.Readable;
+            return CommunicationState == CallStateEnum.Finished;
         }
 
 		private int ReadProfibusData()
@@ -412,7 +412,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 		    var dpRelevantLength = 101;	// 202 bytes/2 = 101 registers
 			var response = Master.ReadHoldingRegisters((ushort)dpAddress, (ushort)dpRelevantLength);
 			CommunicationState = response.CallState;
-			if (CommunicationState != CallStateEnum.Readable)
+			if (CommunicationState != CallStateEnum.Finished)
 			{
 				return 0;
 			}
@@ -690,7 +690,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
         {
             // The result of the write is ignored, and the action always reports success.
             SendToDevice(60000, 4711);
-            CommunicationState = CallStateEnum.Readable;
+            CommunicationState = CallStateEnum.Finished;
             return true;
         }
     }
@@ -715,20 +715,20 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
         private bool ReadProperty(Property property)
         {
-            var requestInfo = property.DeviceConnector.RequestInfoProvider.CreateRequestInfo(RequestTypeEnum.ReadRequest);
+            var requestInfo = property.DeviceConnector.RequestInfoProvider.CreateRequestInfo(RequestTypeEnum.Read);
 
             ModbusRequestProcessor.ProcessSingleRequest(requestInfo);
 
-            if (requestInfo.RequestState != RequestStateEnum.RequestSucceeded)
+            if (requestInfo.RequestState != RequestStateEnum.Finished)
             {
-                CommunicationState = CallStateEnum.NoSlaveResponse;
+                CommunicationState = CallStateEnum.Timeout;
             }
             else
             {
-                CommunicationState = CallStateEnum.Readable;
+                CommunicationState = CallStateEnum.Finished;
             }
 
-            return CommunicationState == CallStateEnum.Readable;
+            return CommunicationState == CallStateEnum.Finished;
         }        
 
         public override bool Execute()
@@ -741,11 +741,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
             if (PasswordProtected)
             {
-                requestType = RequestTypeEnum.WriteWithPasswordRequest;
+                requestType = RequestTypeEnum.ProtectedWrite;
             }
             else
             {
-                requestType = RequestTypeEnum.WriteRequest;
+                requestType = RequestTypeEnum.Write;
             }
 
             #region Read PROFIBUS data ...
@@ -838,9 +838,9 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                             requestTypes.Add(reqInfo);
                             ModbusRequestProcessor.ProcessSingleRequest(reqInfo);
 
-                            if (reqInfo.RequestState != RequestStateEnum.RequestSucceeded)
+                            if (reqInfo.RequestState != RequestStateEnum.Finished)
                             {
-                                CommunicationState = CallStateEnum.NoSlaveResponse;
+                                CommunicationState = CallStateEnum.Timeout;
                                 // The first failed write stops the loop, so later properties are
                                 // neither written nor counted below.
                                 break;
@@ -867,7 +867,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
             // Any request that did not succeed fails the download. The summary built here is not
             // passed on, and CommunicationState keeps the failure state.
-            if (states[RequestStateEnum.RequestSucceeded] < requestTypes.Count)
+            if (states[RequestStateEnum.Finished] < requestTypes.Count)
             {
                 StringBuilder log = new StringBuilder("Download failed." + Environment.NewLine + Environment.NewLine);
                 log.Append("Communication states are..." + Environment.NewLine);
@@ -883,14 +883,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 log.Append(Environment.NewLine);
                 foreach (var info in requestTypes)
                 {
-                    if (info.RequestState != RequestStateEnum.RequestSucceeded)
+                    if (info.RequestState != RequestStateEnum.Finished)
                     {
                         log.Append(info.ToString());
                     }
                 }                
                 return false;
             }
-            CommunicationState = CallStateEnum.Readable;
+            CommunicationState = CallStateEnum.Finished;
             return true;
         }
     }

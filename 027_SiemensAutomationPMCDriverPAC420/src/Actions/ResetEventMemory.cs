@@ -5,7 +5,6 @@ using System.Reflection;
 using log4net;
 
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Base.DOMPure.Properties;
 using Siemens.Automation.PMC.Base.Properties;
 
 namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged for reasons of compatibility

@@ -1,13 +1,8 @@
 using System;
 using System.Reflection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Base.Driver.Util.IODataParameterization.WriteParameter;
 using log4net;
-using Siemens.Automation.PMC.Base.Driver.Util.IODataParameterization;
-using Siemens.Automation.PMC.Base.Driver.Util.Register;
 using Siemens.Automation.PMC.Base.Driver.Helpers.Converter;
-using Siemens.Automation.PMC.Base.Driver.Util.Parameter;
-using Siemens.Automation.PMC.Base.Datatypes.Items;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 
 namespace Siemens.Automation.PMC.Driver.PAC4200.Actions

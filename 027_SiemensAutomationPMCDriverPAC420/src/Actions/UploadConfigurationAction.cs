@@ -8,7 +8,6 @@ using log4net;
 
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
-using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Addressing.Guid;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Properties;
 
@@ -73,7 +72,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
                     }
 
                     IRequestInfo requestInfo = property.DeviceConnector.RequestInfoProvider.CreateRequestInfo(
-                                                    RequestTypeEnum.WriteMultipleHoldingRegisters);
+                                                    RequestTypeEnum.Write);
 
                     if (requestInfo != null)
                     {
@@ -81,11 +80,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
                         // Requests run one at a time; the first failure stops the loop, so later
                         // properties are neither written nor counted.
                         ModbusRequestProcessor.ProcessSingleRequest(requestInfo);
-                        if (requestInfo.RequestState != RequestStateEnum.RequestSuccess)
+                        if (requestInfo.RequestState != RequestStateEnum.Finished)
                         {
                             // After the break, the report below still runs because the failed
                             // request is already in the list.
-                            CommunicationState = CallStateEnum.CommunicationLost;
+                            CommunicationState = CallStateEnum.NetworkBroken;
                             break;
                         }
                     }
@@ -126,7 +125,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
             }
 
             // error handling if not all writings where successfull
-            if (requestStateCount[RequestStateEnum.RequestSuccess] < requestInfos.Count)
+            if (requestStateCount[RequestStateEnum.Finished] < requestInfos.Count)
             {
                 // build comminication state report
                 StringBuilder sb = new StringBuilder(@"Upload failed." + Environment.NewLine + Environment.NewLine);
@@ -143,7 +142,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
                 sb.Append(Environment.NewLine);
                 foreach (IRequestInfo requestInfo in requestInfos)
                 {
-                    if (requestInfo.RequestState != RequestStateEnum.RequestSuccess)
+                    if (requestInfo.RequestState != RequestStateEnum.Finished)
                     {
                         sb.Append(requestInfo.ToString());
                     }
@@ -156,7 +155,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
 
             // after valid writing all device parameters are set to valid state
             this.ParameterSet[@""].AdjustParameterSet();
-            CommunicationState = CallStateEnum.RequestFinished;
+            CommunicationState = CallStateEnum.Finished;
             return true;
         }
     }

@@ -59,5 +59,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
         WrongHardwareConfiguration,
 
         WrongUpdatePackage,
+
+        WrongDeviceIdentification,//the device is not the type configured
+
+        ErrorInConfigurationCheck,//the modules plugged can't be told apart
+
+        UserLetDeviceConfigurationUntouched,//the user kept the configuration that differs from the device
+
+        WrongDataLength,//the device answered another number of registers than asked for
     }
 }
