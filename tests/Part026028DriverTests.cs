@@ -7,6 +7,8 @@ using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Properties;
+using Siemens.Automation.PMC.Driver.PAC4200.Actions;
+using Siemens.Automation.PMC.Driver.PAC4200.Configuration;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Actions;
 using Siemens.Automation.PMC.Driver.Sentron3WL;
 using Siemens.Automation.PMC.Driver.Sentron3WL.Configuration;
@@ -107,6 +109,67 @@ namespace PowerConfig.Tests
                 Assert.True(download.Execute());
                 Assert.Equal(0x1201, device.HoldingRegisters[0xA002]);
                 Assert.Equal(0x0402, device.HoldingRegisters[0xA000 + 24]);
+            }
+        }
+    }
+
+    public class Part027Pac4200ActionTests
+    {
+        private static PAC4200DeviceAction ActionOn(ModbusDevice device)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<PAC4200ParameterSet><Properties><PluggedModule Name=\"Slot1_PluggedModule\" /><PluggedModule Name=\"Slot2_PluggedModule\" /></Properties></PAC4200ParameterSet>");
+            PAC4200DeviceAction action = new PAC4200DeviceAction("DownloadConfiguration", "Download", "Configuration", DeviceActionTypeEnum.DownloadConfiguration);
+            action.ParameterSet = PAC4200ParameterSet.Open(file);
+            File.Delete(file);
+            action.ParameterSet["Slot1_PluggedModule"].Value = 0;
+            action.ParameterSet["Slot2_PluggedModule"].Value = 0;
+            action.CommunicationType = CommunicationType.Tcp;
+            action.EthernetInterface = new EthernetInterface();
+            action.EthernetInterface.IPAddress = System.Net.IPAddress.Loopback;
+            action.EthernetInterface.Port = device.Port;
+            return action;
+        }
+
+        private static ModbusDevice Pac(string productCode)
+        {
+            ModbusDevice device = new ModbusDevice(0);
+            device.Password = 4711;
+            device.Load(new StringReader("unit 247\ndevid Siemens\ndevid " + productCode + "\nholding 63009 0\nholding 63010 1\nholding 65294 0\nholding 65295 0\n"));
+            device.Start();
+            return device;
+        }
+
+        [Fact]
+        public void ProtectedDeviceTakesOnlyItsPassword()
+        {
+            using (ModbusDevice device = Pac("PAC4200"))
+            {
+                PAC4200DeviceAction action = ActionOn(device);
+                action.Parameters["PasswordRequired"].Value = true;
+
+                Assert.True(action.Prepare());
+                Assert.True(action.PasswordProtected);
+
+                action.Parameters["Password"].Value = "1234";
+                Assert.False(action.CommunicationEstablished);
+                Assert.Equal(CallStateEnum.PasswordRejected, action.CommunicationState);
+
+                action.Parameters["Password"].Value = "4711";
+                Assert.True(action.CommunicationEstablished);
+                Assert.Equal(4711, action.ModbusRequestProcessor.CurrentPassword);
+            }
+        }
+
+        [Fact]
+        public void AnotherDeviceTypeIsRefused()
+        {
+            using (ModbusDevice device = Pac("PAC3200"))
+            {
+                PAC4200DeviceAction action = ActionOn(device);
+
+                Assert.False(action.Prepare());
+                Assert.Equal(CallStateEnum.WrongDeviceIdentification, action.CommunicationState);
             }
         }
     }

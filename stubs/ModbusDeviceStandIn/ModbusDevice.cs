@@ -12,6 +12,7 @@ namespace ModbusDeviceStandIn
     /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
     /// 0x01 read coils, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
     /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
+    /// 0x2B/0x0E read device identification (the objects 0, 1, ... it is given),
     /// 0x64 read event memory (the records from the object id on), 0x67 write multiple registers with
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
@@ -25,6 +26,7 @@ namespace ModbusDeviceStandIn
         public readonly Dictionary<ushort, bool> Coils = new Dictionary<ushort, bool>();
         public byte[] SlaveIdData = new byte[0];
         public readonly List<byte[]> EventRecords = new List<byte[]>();
+        public readonly List<string> DeviceIdentification = new List<string>();
         public byte UnitId = 1;
         public ushort Password;
 
@@ -40,7 +42,7 @@ namespace ModbusDeviceStandIn
 
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
-        /// "slaveid HEXBYTES", "event HEXBYTES" (one event memory record), "unit ID"; '#' starts a comment.
+        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID"; '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -55,6 +57,7 @@ namespace ModbusDeviceStandIn
                     case "input": InputRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
                     case "unit": UnitId = byte.Parse(parts[1]); break;
+                    case "devid": DeviceIdentification.Add(parts[1]); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
@@ -199,6 +202,18 @@ namespace ModbusDeviceStandIn
                             result[1] = (byte)SlaveIdData.Length;
                             Array.Copy(SlaveIdData, 0, result, 2, SlaveIdData.Length);
                             return result;
+                        }
+                    case 0x2B:
+                        {
+                            // MEI type, read device id code, conformity level, more follows, next object id, number of objects, then id, length, text each
+                            List<byte> result = new List<byte> { function, 0x0E, pdu[2], 0x01, 0x00, 0x00, (byte)DeviceIdentification.Count };
+                            for (int i = 0; i < DeviceIdentification.Count; i++)
+                            {
+                                result.Add((byte)i);
+                                result.Add((byte)DeviceIdentification[i].Length);
+                                result.AddRange(System.Text.Encoding.ASCII.GetBytes(DeviceIdentification[i]));
+                            }
+                            return result.ToArray();
                         }
                     case 0x64:
                         {

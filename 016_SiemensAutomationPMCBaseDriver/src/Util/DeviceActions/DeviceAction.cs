@@ -82,6 +82,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
 
         public bool PasswordProtected { get; set; }
 
+        /// <summary>
+        /// Takes the parameter set and interfaces of the device, sets up the master, checks the
+        /// device and asks it whether it is protected by a password; the state of the failing call
+        /// stays in CommunicationState.
+        /// </summary>
         public virtual bool Prepare()
         {
             aborted = false;
@@ -94,12 +99,12 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
                 EthernetInterface = config.GetEthernetInterface();
                 RS485Interface = config.GetRS485Interface();
             }
-            return true;
+            return EstablishCommunication() && DeviceValidation() && CheckPasswordRequirement();
         }
 
         /// <summary>
-        /// Set up on first use in Execute, once the caller has given the password: the master, the
-        /// check of the device, and the password when the device asks for one.
+        /// Checked in Execute, once the caller has given the password: a protected device takes it
+        /// when the action needs one.
         /// </summary>
         public bool CommunicationEstablished
         {
@@ -107,8 +112,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
             {
                 if (!communicationEstablished)
                 {
-                    communicationEstablished = EstablishCommunication() && DeviceValidation() && CheckPasswordRequirement()
-                        && (!PasswordProtected || PasswordValidation(parameters[DeviceActionParamNames.Password].Value as string));
+                    communicationEstablished = Master != null
+                        && (!PasswordProtected || !(bool)parameters[DeviceActionParamNames.PasswordRequired].Value
+                            || PasswordValidation(parameters[DeviceActionParamNames.Password].Value as string));
                 }
                 return communicationEstablished;
             }
