@@ -2,7 +2,12 @@ using System;
 using System.IO;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using System.Globalization;
+using System.Linq;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.InterfacesPure;
@@ -58,6 +63,30 @@ namespace PowerConfig.Tests
             action.RS485Interface.GatewayInterface.IPAddress = System.Net.IPAddress.Loopback;
             action.RS485Interface.PortSerialGateway = device.Port;
             return action;
+        }
+
+        [Fact]
+        public void BreakerIsSavedInAnSplProjectAndOpensAgain()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p028_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectFactory factory = ProjectFactory.Instance(CultureInfo.InvariantCulture);
+            DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(di => di.DriverGuid == Sentron3WLDriver.DeviceDriverGuid3WL);
+            Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Plant", "one breaker", dir);
+
+            MeasuringDevice breaker = new MeasuringDevice("QF1", "incoming feeder", info);
+            breaker.DeviceConfig.Name = "QF1";
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, breaker, null));
+            project.CommandManager.ExecuteCommand(new CmdCreateNode(project.HWTree, project.HWTree.Root, breaker, true, null));
+            factory.SaveProjectBase(project);
+            factory.CloseProject(project);
+
+            Project opened = factory.OpenProject("Plant", dir);
+            MeasuringDevice openedBreaker = Assert.IsType<MeasuringDevice>(Assert.Single(opened.HWTree.Root.Children).Data);
+            Assert.Equal(Sentron3WLDriver.DeviceDriverGuid3WL, openedBreaker.DriverInfo.DriverGuid);
+            Assert.Equal("QF1", openedBreaker.DeviceConfig.Name);
+            factory.CloseProject(opened);
+            Directory.Delete(dir, true);
         }
 
         [Fact]

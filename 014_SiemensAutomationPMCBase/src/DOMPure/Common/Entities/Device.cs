@@ -24,6 +24,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
     /// Device with a deviceConfig section.
     /// </summary>
     [KnownType(typeof(MeasuringDevice))]
+    [KnownType(typeof(DriverInfo))]
     [DataContract(Name = "Device")]    
     public abstract class Device : ConfigurableElement
     {
