@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// The properties of the file; after reading they stand below the root of key "".
 		/// </summary>
 		[XmlArray("Properties")]
-		[XmlArrayItem(typeof(Property)), XmlArrayItem(typeof(String)), XmlArrayItem(typeof(PluggedModule)), XmlArrayItem(typeof(IPAddress))]
+		[XmlArrayItem(typeof(Property)), XmlArrayItem(typeof(String)), XmlArrayItem(typeof(PluggedModule)), XmlArrayItem(typeof(IPAddress)), XmlArrayItem(typeof(SerialProtocol)), XmlArrayItem(typeof(SerialGateway))]
 		public List<Property> Properties
 		{
 			get { return properties; }

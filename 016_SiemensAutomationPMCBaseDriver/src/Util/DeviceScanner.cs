@@ -13,7 +13,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
     /// <summary>
     /// Base for network scanners; subclasses reach the driver through the protected field. The
     /// base scan asks each address of the setting "DeviceScannerAddresses" (comma separated) on the
-    /// Modbus TCP port (setting "DeviceScannerPort", 502) for a register; a device that answers,
+    /// Modbus TCP port (setting "DeviceScannerPort", 502) for a register of unit 1; a device that answers,
     /// even with an exception, is a result of the driver's first catalog entry.
     /// </summary>
     public class DeviceScanner : IDeviceScanner, IDeviceIPConnection
