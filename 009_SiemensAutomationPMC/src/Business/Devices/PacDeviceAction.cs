@@ -100,7 +100,10 @@ namespace Siemens.Automation.PMC.Business.Devices
             ProfibusModule = 2,
             Didomodul = 3,
             ProfinetModule = 4,
-            NConductorModule = 5
+            NConductorModule = 5,
+            PAC3200ProfiBusModul = ProfibusModule,
+            PAC3200ProfiNetModul = ProfinetModule,
+            PAC3200NConductorModul = NConductorModule
         }
         #endregion
 
@@ -951,7 +954,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// checks for MLFB mismatch
         /// </summary>
-        protected virtual bool CheckVariant(string orderId, DeviceValidationQuestion question)
+        protected virtual bool CheckVariant(string orderId, DeviceValidationQuestion question = null)
         {
             Item dropDownCollectionItem;
             if (Device.ParameterSet.DictionaryDropDown.TryGetValue("VariantList", out dropDownCollectionItem))
@@ -1269,6 +1272,17 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
             var slot1Address = Device.ParameterSetProperties.Get<ICompoundElement>(crumbName);
             return (result[offset] & 0xFF) != slot1Address.Value.ToInt();
+        }
+
+        /// <summary>
+        /// The address of the local interface through which the device's host address is reached.
+        /// </summary>
+        protected System.Net.IPAddress GetLocalAddress()
+        {
+            using (var udpClient = new System.Net.Sockets.UdpClient(EthernetInterface.HostAddress.GetIpAddress().ToString(), 1))
+            {
+                return ((System.Net.IPEndPoint)udpClient.Client.LocalEndPoint).Address;
+            }
         }
 
         /// <summary>

@@ -11,7 +11,6 @@ using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet;
 using log4net;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.DOMPure;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

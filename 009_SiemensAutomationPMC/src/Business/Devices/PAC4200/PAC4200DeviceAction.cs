@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
+using System.Threading;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.Properties;
@@ -15,7 +17,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200
     /// </summary>
     public class PAC4200DeviceAction : PacDeviceAction
     {
-        private const string DeviceTypeName = "SENTRON PAC4200";
+        private const string DeviceTypeName = "PAC4200";
 
         /// <summary>
         /// The modules found in slot 1 and 2 by the last device validation.
@@ -154,6 +156,65 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200
                 requestProcessor.CurrentPassword = password;
             }
             return PasswordValidationResult.Valid;
+        }
+
+        /// <summary>
+        /// Writes old and new password with protection switched on.
+        /// </summary>
+        protected bool ChangePassword(ushort oldPassword, ushort newPassword)
+        {
+            return SendToDevice(new Address(PASSWORD_VALIDATION_ADDRESS), new ActionCommand(new ushort[] { 0, oldPassword, 0, newPassword, 0, 1 }));
+        }
+
+        /// <summary>
+        /// Switches the protection on with the device's password; PasswordProtected is set only
+        /// when the send succeeds.
+        /// </summary>
+        protected bool EnableAccessProtection()
+        {
+            return SetAccessProtection(1);
+        }
+
+        /// <summary>
+        /// Switches the protection off with the device's password; PasswordProtected is cleared
+        /// only when the send succeeds.
+        /// </summary>
+        protected bool DisableAccessProtection()
+        {
+            return SetAccessProtection(0);
+        }
+
+        private bool SetAccessProtection(ushort protection)
+        {
+            ushort password = string.IsNullOrEmpty(Device.Password) ? (ushort)0 : Convert.ToUInt16(Device.Password);
+            if (SendToDevice(new Address(PASSWORD_VALIDATION_ADDRESS), new ActionCommand(new ushort[] { 0, password, 0, password, 0, protection })))
+            {
+                PasswordProtected = protection != 0;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Switches the protection on again after an update when it was on before; a failure is
+        /// only logged.
+        /// </summary>
+        protected void ReEnableAccessProtectionWithLog(bool passwordProtectedBefore, string errorMsg)
+        {
+            if (passwordProtectedBefore)
+            {
+                //Sleep time to make sure the device has finished the previous command
+                Thread.Sleep(1000);
+                if (!EnableAccessProtection())
+                {
+                    errorMsg += PMC.Properties.Resource.ErrorMsgReenablingAccessProtectionFailed_CAT_MESSAGE;
+                }
+            }
+
+            if (logger.IsErrorEnabled && !string.IsNullOrEmpty(errorMsg))
+            {
+                logger.Error(new StringBuilder(errorMsg));
+            }
         }
 
         protected override ICommunicationMaster CreateTcpMaster(byte modbusAddress, IModbusTransport transport)

@@ -6,7 +6,7 @@ using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using log4net;
-using PMC;
+using Siemens.Automation.PMC.Controls;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200
 {

@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600.Action
             }
             else
             {
-                FeedbackHandler.Show(Properties.Resource.PasswordManagementNotEnabled, "",
+                FeedbackHandler.Show(PMC.Properties.Resource.PasswordManagementNotEnabled, "",
                     PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
                 Status.IsCancelled = true;
                 return false;

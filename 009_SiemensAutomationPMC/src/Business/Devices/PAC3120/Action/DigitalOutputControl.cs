@@ -7,8 +7,6 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Dialogs;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;

@@ -1,5 +1,4 @@
 using System;
-using Siemens.Automation.PMC.Base.DOM.Common;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base.DOM;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;

@@ -4,6 +4,7 @@ using System;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Common;
+using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using System.Drawing;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using NodaTime;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using Siemens.Automation.PMC.Annotations;
-using Siemens.Automation.PMC.Base.DOMPure;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

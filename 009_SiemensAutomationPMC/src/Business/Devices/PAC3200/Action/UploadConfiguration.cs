@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Siemens.Automation.PMC.Base.DOMPure;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Protocols;

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Net.NetworkInformation;
 using log4net;
 using System.Reflection;
-using GPB = Siemens.Automation.PMC.Protocols.GPB;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 {
@@ -24,7 +23,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
         /// default Constructor
         /// </summary>
         /// <param name="device">device for which this action is to be performed</param>
-        public DownloadConfiguration(Business.Device device, String actionText)
+        public DownloadConfiguration(Device device, String actionText)
             : base(device, actionText)
         {
         }

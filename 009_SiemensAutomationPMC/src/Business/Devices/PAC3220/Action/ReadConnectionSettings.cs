@@ -6,7 +6,6 @@ using System;
 using System.Reflection;
 using Siemens.Automation.PMC.Controls;
 using System.Net.NetworkInformation;
-using GPB = Siemens.Automation.PMC.Protocols.GPB;
 
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
@@ -18,7 +17,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
     {
         #region constructor
 
-        public ReadConnectionSettings(Business.Device device, String actionText)
+        public ReadConnectionSettings(Device device, String actionText)
             : base(device, actionText)
         {
         }

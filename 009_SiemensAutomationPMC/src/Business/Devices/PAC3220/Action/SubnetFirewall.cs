@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;
 using Siemens.Automation.PMC.Protocols;
-using PmcGui = Siemens.Automation.PMC.Gui;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
 using log4net;

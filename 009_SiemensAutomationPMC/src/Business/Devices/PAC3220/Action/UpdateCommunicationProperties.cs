@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
-using static Siemens.Automation.PMC.Utils.Constants;
 using Siemens.Automation.PMC.Annotations;
 using log4net;
 

@@ -3,7 +3,7 @@ using Siemens.Automation.PMC.Annotations;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 {
-    public class UpdateDeviceFirmware : Firmware.UpdateFirmware
+    public class UpdateDeviceFirmware : UpdateFirmware
     {
         #region Construction and Destruction
 
@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
         [UsedImplicitly]
         public static Control CreateParameterControl(TypeId typeId)
         {
-            return Firmware.UpdateFirmware.CreateParameterControl(typeId);
+            return UpdateFirmware.CreateParameterControl(typeId);
         }
 
         public UpdateDeviceFirmware(Device device, string actionText)

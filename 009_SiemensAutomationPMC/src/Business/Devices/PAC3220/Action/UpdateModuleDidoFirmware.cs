@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using log4net;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
-using static Siemens.Automation.PMC.Utils.Constants;
-using PmcGui = Siemens.Automation.PMC.Gui;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils.Converter;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;

@@ -2,7 +2,6 @@ using System;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {
-    using Business.Protocols;
     using Controls;
     using System.Windows.Forms;
     using Siemens.Automation.PMC.Protocols;

@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
 using log4net;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
-using PMC;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

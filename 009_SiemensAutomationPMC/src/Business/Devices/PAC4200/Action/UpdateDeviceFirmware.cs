@@ -128,26 +128,26 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 string bootloaderText =
                     GetDeviceBootloaderFile() != null && GetDeviceBootloaderFile().Data != null
-                        ? string.Format(Properties.Resource.ConfirmMsgUpdateBootLoader_CAT_MESSAGE)
+                        ? string.Format(PMC.Properties.Resource.ConfirmMsgUpdateBootLoader_CAT_MESSAGE)
                         : "";
                 
                 if (PasswordProtected)
                 {
                     return bootloaderText +
-                           string.Format(Properties.Resource.ConfirmMsgUpdatePasswordProtectedDevice_CAT_MESSAGEDETAILS,
-                               m_ImData.IsNullObject ? "<" + Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString,
+                           string.Format(PMC.Properties.Resource.ConfirmMsgUpdatePasswordProtectedDevice_CAT_MESSAGEDETAILS,
+                               m_ImData.IsNullObject ? "<" + PMC.Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString,
                                IsSignedFirmwareFile ? m_UpdateFile.ProductVersion.ToString() : NEW_VERSION.SalesVersionString);
                         
                 }
 
                 return bootloaderText  +
-                       string.Format(Properties.Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE, m_ImData.IsNullObject ? "<" + Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString, IsSignedFirmwareFile ? m_UpdateFile.ProductVersion.ToString() : NEW_VERSION.SalesVersionString);
+                       string.Format(PMC.Properties.Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE, m_ImData.IsNullObject ? "<" + PMC.Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString, IsSignedFirmwareFile ? m_UpdateFile.ProductVersion.ToString() : NEW_VERSION.SalesVersionString);
             }
         }
 
         protected string ConfirmationTextBridgeFirmware =>
-            string.Format(Properties.Resource.ConfirmMsgFirmwareUpdateWithBridgeFw_CAT_MESSAGE,
-                m_ImData.IsNullObject ? "<" + Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString,
+            string.Format(PMC.Properties.Resource.ConfirmMsgFirmwareUpdateWithBridgeFw_CAT_MESSAGE,
+                m_ImData.IsNullObject ? "<" + PMC.Properties.Resource.Unknown + ">" : m_ImData.SoftwareRevision.SalesVersionString,
                 bridgeFirmwareVersion_PAC4200,IsSignedFirmwareFile?m_UpdateFile.ProductVersion.ToString() : NEW_VERSION.SalesVersionString);
 
         #endregion
@@ -209,7 +209,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             }
             if (GetDeviceBootloaderFile() != null && GetDeviceBootloaderFile().Data != null)
             {
-                FeedbackHandler.Show(string.Format(Properties.Resource.ConfirmMsgUpdateBootLoader_CAT_MESSAGE), "",
+                FeedbackHandler.Show(string.Format(PMC.Properties.Resource.ConfirmMsgUpdateBootLoader_CAT_MESSAGE), "",
                             PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK);
 
             }
@@ -225,7 +225,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             if (m_ImData.SoftwareRevision.Function == 1 && m_ImData.SoftwareRevision.Revision == 1 &&
                 NEW_VERSION.Function == 1 && NEW_VERSION.Revision == 0 && !FeatureToggle.Internal.IsActive)
             {
-                FeedbackHandler.Show(Properties.Resource.ActUpdDev4200_DowngradeV11toV10_CAT_MESSAGE, "",
+                FeedbackHandler.Show(PMC.Properties.Resource.ActUpdDev4200_DowngradeV11toV10_CAT_MESSAGE, "",
                     PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Stop, PmcFeedbackBoxAcceptButton.OK); //"Downgrading V1.1 to V1.0 is not allowed."
                 Status.SetError<DeviceActionError.WrongUpdatePackageError>();
                 return false;
@@ -238,7 +238,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 if (!IsQuiet)
                 {
-                    FeedbackHandler.Show(Properties.Resource.ActUpdDev4200_FWUpdateToNonSigned_CAT_MESSAGE, "",
+                    FeedbackHandler.Show(PMC.Properties.Resource.ActUpdDev4200_FWUpdateToNonSigned_CAT_MESSAGE, "",
                         PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Stop, PmcFeedbackBoxAcceptButton.OK); //"It is not possible to do a firmware update from a signed to a non-signed firmware version with PMC Tool."
                 }
                 Status.SetError<DeviceActionError.WrongUpdatePackageNoDowngradeError>();
@@ -254,7 +254,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // matches the .fwp-only rule in CheckFirmware.
             if (IsQuiet || m_ImData.SoftwareRevision.Function < 2)
             {
-                var fileFilter = Properties.Resource.FileFilterFirmwarePackage_FWP_BIN;
+                var fileFilter = PMC.Properties.Resource.FileFilterFirmwarePackage_FWP_BIN;
                 var filterFirmware = "fwp";
                 return SelectUpdateFile(filterType, selectedPath, out mUpdateFilePath, filterFirmware, fileFilter);
             }
@@ -266,7 +266,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
         protected override bool Confirmation()
         {
-            if (!SelectUpdateFile(Properties.Resource.FileFilterFirmware, ""))
+            if (!SelectUpdateFile(PMC.Properties.Resource.FileFilterFirmware, ""))
             {
                 return false;
             }
@@ -293,7 +293,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             if (FirmWareVersionIsAlreadyPresent())
             {
                 var version = IsSignedFirmwareFile ? m_UpdateFile.ProductVersion.ToString() : NEW_VERSION.SalesVersionString;
-                FeedbackHandler.Show(string.Format(Properties.Resource.Firmware_Is_Already_Present, version), string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK);
+                FeedbackHandler.Show(string.Format(PMC.Properties.Resource.Firmware_Is_Already_Present, version), string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK);
                 DisableCommunicationError = true;
                 return false;
             }
@@ -836,7 +836,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         {
             byte[] fmBytes = fwFile.Data;
 
-            ProgressBarDialog.SetCurrentProgress(0, Properties.Resource.ActUpdDev_TransferFw + " " + extText);
+            ProgressBarDialog.SetCurrentProgress(0, PMC.Properties.Resource.ActUpdDev_TransferFw + " " + extText);
             ProgressBarDialog.ShowControlBox(false);//force users to sit boring and watching
 
             //################### check and calculate block number
@@ -873,7 +873,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 // Block transfer fills 0 to 95 percent; 97 is shown for the reboot step and 100 is
                 // left for the check. With 10 blocks the fourth write (ii = 3) shows 28.5.
                 double currentProgress = (95.0 * ii) / nbrOfBlocks;
-                ProgressBarDialog.SetCurrentProgress(currentProgress, Properties.Resource.ActUpdDev_TransferFw + " " + extText);
+                ProgressBarDialog.SetCurrentProgress(currentProgress, PMC.Properties.Resource.ActUpdDev_TransferFw + " " + extText);
                 if (logger.IsInfoEnabled)
                 {
                     var infoMessage = new StringBuilder("Device Firmware Update: Current block #");
@@ -887,7 +887,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 offset += 239; /*# of bytes that actually contain firmware data*/
             }
 
-            ProgressBarDialog.SetCurrentProgress(97, Properties.Resource.ActUpdDev_RebootDev);
+            ProgressBarDialog.SetCurrentProgress(97, PMC.Properties.Resource.ActUpdDev_RebootDev);
 
             Thread.Sleep(1500);
             if (
@@ -955,7 +955,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 if (ConsistencyChecker.PostCheck())
                 {
-                    FeedbackHandler.Show(Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, "",
+                    FeedbackHandler.Show(PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, "",
                                          PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info,
                                          PmcFeedbackBoxAcceptButton.OK);//Update finished successfully.
                 }
@@ -1001,7 +1001,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     Thread.Sleep(1000);
                 }
                 ProgressBarDialog.SetCurrentProgress((100 - fwblStatus[1]),
-                    Properties.Resource.ActUpdDev_Flashing);
+                    PMC.Properties.Resource.ActUpdDev_Flashing);
             }
 
             //now connect as in ConfigToolTypes or OfflineConfig nothing works,
@@ -1050,7 +1050,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 ReEnableAccessProtectionWithLog(m_PasswordProtectedBeforeFWUpgrade,
                     "FW Update: timed out when checking the success of firmware update.");
                 Status.SetFromOtherStatusObject(tmpStatus);
-                ProgressBarDialog.SetCurrentProgress(100, Properties.Resource.ActUpdDev_Interrupted);
+                ProgressBarDialog.SetCurrentProgress(100, PMC.Properties.Resource.ActUpdDev_Interrupted);
                 return false;
             }
 
@@ -1073,12 +1073,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // the caller goes on to the next step.
             if (onlineDeviceType[2].Contains("FW " + NEW_VERSION.SalesVersionShortString))
             {
-                ProgressBarDialog.SetCurrentProgress(100, Properties.Resource.ActUpdDev_Finished);
+                ProgressBarDialog.SetCurrentProgress(100, PMC.Properties.Resource.ActUpdDev_Finished);
             }
             else
             {
                 Status.SetError<DeviceActionError.WrongUpdatePackageError>();
-                ProgressBarDialog.SetCurrentProgress(100, Properties.Resource.ActUpdDev_VersionMismatch);
+                ProgressBarDialog.SetCurrentProgress(100, PMC.Properties.Resource.ActUpdDev_VersionMismatch);
             }
             return true;
         }

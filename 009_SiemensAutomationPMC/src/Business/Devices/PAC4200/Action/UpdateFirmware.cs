@@ -6,7 +6,6 @@ using System.Threading;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using IFirmwareFileProvider = Siemens.Automation.PMC.Business.MassOperation.Actions.IFirmwareFileProvider;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 {

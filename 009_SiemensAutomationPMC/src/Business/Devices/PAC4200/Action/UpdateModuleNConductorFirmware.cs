@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
 
-using IFirmwareFileProvider = Siemens.Automation.PMC.Business.MassOperation.Actions.IFirmwareFileProvider;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
@@ -180,13 +179,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
                     m_Updater.UpdateCommand = 41;
                     // Each slot has its own command range: start plus 2, which is 41 to 43 for
                     // slot 1 and 44 to 46 for slot 2.
-                    m_Updater.UpdateCommandEnd = m_Updater.UpdateCommand + 2;
+                    m_Updater.UpdateCommandEnd = (ushort)(m_Updater.UpdateCommand + 2);
                     m_Updater.ImData = GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("Slot1_ModuleInfo"));
                     break;
                 case 2:
                     m_Updater.UpdateActiveSyncFlagAddress = "Local_Device_Diagnostics/LDD_Bit5_";
                     m_Updater.UpdateCommand = 44;
-                    m_Updater.UpdateCommandEnd = m_Updater.UpdateCommand + 2;
+                    m_Updater.UpdateCommandEnd = (ushort)(m_Updater.UpdateCommand + 2);
                     m_Updater.ImData = GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("Slot2_ModuleInfo"));
                     break;
                 default:

@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 				return false;
 			}
 			CheckPasswordRequirement();
-			if (PasswordProtected && !new PasswordProtectionHandler(this, writingLanguageData: true).PrepareExecute())
+			if (PasswordProtected && !new PasswordProtectionHandler(this, true).PrepareExecute())
 			{
 				if (!base.Status.IsCancelled)
 				{

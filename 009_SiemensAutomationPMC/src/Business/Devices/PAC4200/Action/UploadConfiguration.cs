@@ -41,7 +41,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 			{
 				logger.Info((object)CreateDevicePropertyDump(GetDevicePropertiesToBeRead()));
 			}
-			ICommandExecutor commandExecutor = base.Master.GetExecutor(Parameter.RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
+			ICommandExecutor commandExecutor = base.Master.GetExecutor(Protocols.Parameter.RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
 			// Each executor step adds an equal share of 100 %. One extra step after the loop
 			// covers the final call, and the bar is then pinned to 100.
 			double num = Convert.ToDouble(100) / Convert.ToDouble(commandExecutor.NumberOfSteps);

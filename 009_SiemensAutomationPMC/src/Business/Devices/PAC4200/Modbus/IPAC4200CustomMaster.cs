@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Communication.Protocols.Modbus;
 using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Data;
 using Siemens.Automation.PMC.Protocols;

@@ -89,7 +89,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                                 Byte[] bufferTemp = new byte[readPosition];
                                 Array.Copy(buffer, bufferTemp, readPosition);
 
-                                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, ModbusExceptionEnum.NONE, bufferTemp, values);
+                                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, ModbusExceptionEnum.None, bufferTemp, values);
                                 // A complete frame has been consumed, so the stream must not be
                                 // rewound.
                                 resetReadPosition = false;

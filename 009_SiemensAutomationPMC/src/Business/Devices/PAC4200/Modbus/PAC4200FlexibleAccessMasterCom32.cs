@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
             // A stop request is checked before any connection is opened, so a stopped session
             // never reopens the link.
             if (m_StopCommunication)
-                return new ProfibusResponse<UInt16[]>(CallStateEnum.StoppedByUser, ModbusExceptionEnum.OK);
+                return new ProfibusResponse<UInt16[]>(CallStateEnum.StoppedByUser, ModbusExceptionEnum.Ok);
 
             if (!m_RequestDispatcher.Connected)
             {
@@ -64,7 +64,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 EvaluateError(writeRequest);
                 return new ProfibusResponse<UInt16[]>();
             }
-            return new ProfibusResponse<UInt16[]>(CallStateEnum.Finished, ModbusExceptionEnum.OK);
+            return new ProfibusResponse<UInt16[]>(CallStateEnum.Finished, ModbusExceptionEnum.Ok);
         }
         #endregion Public Methods
     }

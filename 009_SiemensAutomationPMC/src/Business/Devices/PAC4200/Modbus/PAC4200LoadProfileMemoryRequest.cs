@@ -106,7 +106,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                                 // result stays CorruptedDataReceived and the stream is rewound.
                                 if (bufferTemp[1] == specifiedDataIdentifier)
                                 {
-                                    result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, ModbusExceptionEnum.NONE, bufferTemp, values);
+                                    result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, ModbusExceptionEnum.None, bufferTemp, values);
                                     resetReadPosition = false;
                                 }
                             }

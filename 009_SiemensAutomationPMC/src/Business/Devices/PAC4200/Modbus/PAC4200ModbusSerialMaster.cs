@@ -22,6 +22,32 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
         {
         }
 
+        public IModbusResponseWithData<short[]> ReadWaveForm(byte[] frame)
+        {
+            IModbusResponse response;
+            if (mStopCommunication)
+            {
+                response = new ModbusResponse(CallStateEnum.StoppedByUser, null);
+                return new ModbusResponseWithData<short[]>(response, null);
+            }
+
+            lock (mTransportLock)
+            {
+                var request = new PAC4200WaveFormRequest(mSlaveId, mResponseTimeout, frame);
+
+                IAsyncResult ar = mTransport.BeginRequest(request, null);
+                response = mTransport.EndRequest(ar);
+            }
+            if (response.CallState != CallStateEnum.Finished)
+            {
+                return new ModbusResponseWithData<short[]>(response, null);
+            }
+            else
+            {
+                return (IModbusResponseWithData<short[]>)response;
+            }
+        }
+
         public IModbusResponseWithData<IList<byte[]>> ReadEventMemory(uint objectId, byte numberOfRecords)
         {
             IModbusResponse response;

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+
+namespace Siemens.Automation.PMC.Controls
+{
+    /// <summary>
+    /// Dialog in which the user ticks the process energy counters of a device that are saved to
+    /// their copies; the counters reset by that are listed below.
+    /// </summary>
+    public class CopyCountersForm : XtraForm
+    {
+        private readonly CheckedListBox m_CounterList;
+
+        public CopyCountersForm(List<IChannel> copyableCounterCollection, List<IChannel> resetCounterCollection, Device device)
+        {
+            Text = device.Text;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            ClientSize = new Size(360, 260);
+
+            m_CounterList = new CheckedListBox { CheckOnClick = true, DisplayMember = "Text", Location = new Point(12, 12), Size = new Size(336, 142) };
+            m_CounterList.Items.AddRange(copyableCounterCollection.Cast<object>().ToArray());
+            var resetLabel = new Label
+            {
+                Text = string.Join("\r\n", resetCounterCollection.Select(x => x.Text)),
+                Location = new Point(12, 160),
+                Size = new Size(336, 60)
+            };
+            var okButton = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(192, 226), Size = new Size(75, 23) };
+            var cancelButton = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(273, 226), Size = new Size(75, 23) };
+            Controls.Add(m_CounterList);
+            Controls.Add(resetLabel);
+            Controls.Add(okButton);
+            Controls.Add(cancelButton);
+            AcceptButton = okButton;
+            CancelButton = cancelButton;
+        }
+
+        /// <summary>
+        /// The ticked counters.
+        /// </summary>
+        public List<IChannel> CounterCollection
+        {
+            get { return m_CounterList.CheckedItems.Cast<IChannel>().ToList(); }
+        }
+    }
+}
