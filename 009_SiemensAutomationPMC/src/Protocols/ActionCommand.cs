@@ -41,7 +41,7 @@ namespace Siemens.Automation.PMC.Protocols
             Data = commandData;
         }
 
-        public ActionCommand(ushort[] commandData)
+        public ActionCommand(params ushort[] commandData)
         {
             Data = commandData;
         }

@@ -371,6 +371,11 @@ namespace Siemens.Automation.PMC.Business.Devices
             return response != null;
         }
 
+        public bool SendToDeviceNoResponse(Tuple<IAddress, ActionCommand> command)
+        {
+            return SendToDeviceNoResponse(command.Item1, command.Item2);
+        }
+
         /// <summary>
         /// Runs the given job with the master addressing another slave id, then restores it.
         /// </summary>
@@ -560,7 +565,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// Confirmation of actions that change the device: asks the user to go on.
         /// </summary>
-        protected bool StandardConfirmation()
+        protected internal bool StandardConfirmation()
         {
             if (IsQuiet)
             {

@@ -157,7 +157,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// Validate device module configuration. Shall be overridden in derived classes.
         /// </summary>
         /// <returns>true if module configuration is valid; false otherwise.</returns>
-        protected internal virtual bool ValidateModuleConfiguration(string deviceVersion)
+        protected internal virtual bool ValidateModuleConfiguration(string deviceVersion = null)
         {
             return true;
         }

@@ -499,7 +499,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600
         {
             var variantCollection = ParameterSet.GetDropDownCollection("VariantList");
 
-            foreach (var deviceOrderId in variantCollection.GetAllItems())
+            foreach (DropDownListItem deviceOrderId in variantCollection.GetAllItems())
             {
                 yield return deviceOrderId.ValueMember;
             }

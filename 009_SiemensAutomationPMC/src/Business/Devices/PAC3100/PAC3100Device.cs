@@ -4,11 +4,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100
     using System.Collections.Generic;
     using Business.Properties;
     using Devices;
-    using Languages = Utils.Languages;
     using ParameterSet = Business.Properties.ParameterSet;
     using System.Threading.Tasks;
     using Annotations;
-    using Language = Utils.Language;
     using PMC.Utils;
 
     public class PAC3100Device:Device, IPacFirmwareCheckerProvider, ICloudDataProvider

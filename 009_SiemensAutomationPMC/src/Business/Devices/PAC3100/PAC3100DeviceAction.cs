@@ -2,6 +2,7 @@ using System;
 
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

@@ -16,6 +16,15 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200
     public class PAC3200DeviceAction : PacDeviceAction
     {
         /// <summary>
+        /// Commands of a module firmware update in slot 1.
+        /// </summary>
+        protected enum Command : ushort
+        {
+            StartModuleFirmwareUpdateTransferBlock = FW_UPDATE_SLOT1_COMMAND,
+            ReadyPerformModuleFirmwareUpdateTransferBlock = FW_UPDATE_SLOT1_COMMAND_END
+        }
+
+        /// <summary>
         /// The module found in slot 1 by the last device validation.
         /// </summary>
         protected internal Dictionary<int, SlotInfo> SlotInfos { get; set; }

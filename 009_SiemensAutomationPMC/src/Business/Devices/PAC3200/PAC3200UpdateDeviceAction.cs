@@ -259,7 +259,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200
                 Status.SetError<NetworkBrokenError>();
                 return false;
             }
-            if (IpLessSearchController.QueryDevice(GetLocalAddress(), macAddress).Response == null)
+            if (IpLessSearchController.QueryDevice(GetLocalAddress(), macAddress, null, null, null).Response == null)
             {
                 Status.SetError<NetworkBrokenError>();
                 return false;

@@ -91,7 +91,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T
 				if (!Device.CmdDeviceActionSucceed)
 					return false;
 
-				if (!Device.Handle.Communication.Tcp.HostAddress.GetIpAddress().Equals(new IPAddress(TypeConverters.TransportValueConverter.TransportValueToCrumbs(readResult.Content))))
+				if (!Device.Handle.Communication.Tcp.HostAddress.GetIpAddress().Equals(new IPAddress(Properties.TypeConverters.TransportValueConverter.TransportValueToCrumbs(readResult.Content))))
 				{
 					return false;
 				}

@@ -16,7 +16,7 @@ using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Business.Devices.PAC2200;
 using Siemens.Automation.PMC.Controls;
 
-namespace Siemens.Automation.PMC.Controls.Cockpits.Security
+namespace Siemens.Automation.PMC.Business.Devices
 {
     /// <summary>
     /// Applies the security settings held in the device's parameter set to the connected device,
@@ -91,7 +91,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             // DHCP or port changes are refused while the runtime is running.
             if (ChangeOfTcpSettingsIsDisabled)
             {
-                FeedbackHandler.Show(Resource.ErrorMsgNoOtherCommunicationAllowedModTcp_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, controlName: null);
+                FeedbackHandler.Show(Resource.ErrorMsgNoOtherCommunicationAllowedModTcp_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
                 DeviceAction.Status.IsCancelled = true;
                 return false;
             }
@@ -100,7 +100,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             // On a PAC4200 with write protection active, nothing is written at all.
             if (DeviceAction.Device is PAC4200Device && WriteProtectionIsEnabledOnDevice)
             {
-                FeedbackHandler.Show(Resource.ErrorMsgFirmwareWriteProtectionEnabled + Environment.NewLine + Resource.ErrorMsgWriteRejected_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, controlName: null);
+                FeedbackHandler.Show(Resource.ErrorMsgFirmwareWriteProtectionEnabled + Environment.NewLine + Resource.ErrorMsgWriteRejected_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
                 DeviceAction.Status.IsCancelled = true;
                 return false;
             }
@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             // standard one.
             if (SubnetProtectionCommand == ProtectionCommandType.TurnIn && !SubnetProtectionIsEnabledOnDevice)
             {
-                bool cancel = FeedbackHandler.Show(Resource.SubnetFirewallWarningDialog_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OKCancel, PmcFeedbackBoxIcon.Warning, controlName: null) == DialogResult.Cancel;
+                bool cancel = FeedbackHandler.Show(Resource.SubnetFirewallWarningDialog_CAT_MESSAGE, string.Empty, PmcFeedbackBoxButton.OKCancel, PmcFeedbackBoxIcon.Warning) == DialogResult.Cancel;
 
                 if (cancel) { DeviceAction.Status.IsCancelled = true; }
 

@@ -402,10 +402,15 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600.Modbus
             get { return CommunicationMaster.IsStopped; }
         }
 
-        ICommandExecutor ICommunicationMaster.GetExecutor(RequestTypeEnum commandType, Business.DeviceAction deviceAction, IEnumerable<IAddress> data)
+        ICommandExecutor ICommunicationMaster.GetExecutor(RequestTypeEnum commandType, DeviceAction deviceAction, IEnumerable<IAddress> data)
         {
             return CommunicationMaster.GetExecutor(commandType, deviceAction, data);
         }
+        IModbusResponse ICommunicationMaster.ReadWriteMultipleRegisters(IAddress writeAddress, IAddress readAddress, ushort[] datatoWrite)
+        {
+            return CommunicationMaster.ReadWriteMultipleRegisters(writeAddress, readAddress, datatoWrite);
+        }
+
         void ICommunicationMaster.StopCommunication()
         {
             CommunicationMaster.StopCommunication();

@@ -137,7 +137,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
             Array.Copy(moduleFirmwareFile.Data, restData, fwPacket, 5, byPacketDataSize);
 
             // The byte packet is repacked as big-endian 16-bit registers for the Modbus write.
-            var modbusMessage = Converter.BigEndianConverter.ToBigEndianUShortArray(new Converter.BigEndianByteArray(fwPacket));
+            var modbusMessage = Utils.Converter.BigEndianConverter.ToBigEndianUShortArray(new Utils.Converter.BigEndianByteArray(fwPacket));
             var answer = Master.WriteMultipleRegisters((new Address(0xF03E)), (new ActionCommand(modbusMessage.UShorts)));
             if (answer.CallState != CallStateEnum.Finished)
             {

@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
 

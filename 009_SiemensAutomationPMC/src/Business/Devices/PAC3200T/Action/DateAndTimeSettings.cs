@@ -6,6 +6,7 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action

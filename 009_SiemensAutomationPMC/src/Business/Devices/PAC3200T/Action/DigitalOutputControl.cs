@@ -87,9 +87,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action
 					return false;
 
 				// a compund to define if combobox "yes"/"no" is selected for each Binaryoutput
-				var intBcReadBack = TypeConverters.TransportValueConverter.TransportValueToInt32(bcReadBack);
+				var intBcReadBack = Properties.TypeConverters.TransportValueConverter.TransportValueToInt32(bcReadBack);
 				// The value read back is byte-swapped before being stored in the compound.
-				bcSelection.Compound.TransportValue = TypeConverters.TransportValueConverter.Int32ToTransportValue_BytesSwaped(intBcReadBack);
+				bcSelection.Compound.TransportValue = Properties.TypeConverters.TransportValueConverter.Int32ToTransportValue_BytesSwaped(intBcReadBack);
 
 				// a list to define the pulse output to be displayed in the dialog
 				m_DigitalBitCrumbs.Add(new DigitalOutputInstance(bcSelection));

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using DeviceProperties = Siemens.Automation.PMC.Business.Properties.Devices.PAC3200T;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.PAC2200_3200TActionHelpers;
 using Siemens.Automation.PMC.Business.Properties;
