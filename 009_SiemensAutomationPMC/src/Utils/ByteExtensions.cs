@@ -9,5 +9,15 @@ namespace Siemens.Automation.PMC.Utils
         {
             return (value & mask) == mask;
         }
+
+        /// <summary>
+        /// The count bytes starting at offset, as a new array.
+        /// </summary>
+        public static byte[] ToArray(this byte[] bytes, int offset, int count)
+        {
+            var part = new byte[count];
+            System.Array.Copy(bytes, offset, part, 0, count);
+            return part;
+        }
     }
 }

@@ -575,7 +575,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
              // The restart is sent as a read request to the module's slave id; the reply is not
              // awaited, since the module reboots.
-             m_Action.Master.Transport.BeginRequest(new ReadInputRegistersRequest(PROFINET_SLAVE_ID, 4000, PROFINET_RESTART_COMMAND, 2, 4));
+             m_Action.Master.Transport.BeginRequest(new ReadInputRegistersRequest(PROFINET_SLAVE_ID, 4000, PROFINET_RESTART_COMMAND, 2, 4), null);
             // Gives the module time to go down before probing, so an early connect does not count
             // as back.
             System.Threading.Thread.Sleep(5000);

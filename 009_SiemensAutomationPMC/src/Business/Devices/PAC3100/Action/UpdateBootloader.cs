@@ -104,7 +104,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
 
             PmcVersion currentFirmwareSalesVersion;
 
-            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification();
+            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
             if (responseIdentification.CallState == CallStateEnum.Finished)
             {
@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
 
             string deviceName;
 
-            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification();
+            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
             if (responseIdentification.CallState == CallStateEnum.Finished)
             {
@@ -245,7 +245,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
                 {
                     Thread.Sleep(2000);
 
-                    responseIdentification = Master.ReadDeviceIdentification();
+                    responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
                     switch (responseIdentification.CallState)
                     {
@@ -404,7 +404,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             {
                 Thread.Sleep(2000);
 
-                responseIdentification = Master.ReadDeviceIdentification();
+                responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
                 switch (responseIdentification.CallState)
                 {

@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
 
             string deviceName;
 
-            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification();
+            IModbusResponseWithData<System.Collections.Generic.IList<byte[]>> responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
             if(responseIdentification.CallState == CallStateEnum.Finished)
             {
@@ -210,7 +210,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             {
                 Thread.Sleep(2000);
 
-                responseIdentification = Master.ReadDeviceIdentification();
+                responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
                 switch(responseIdentification.CallState)
                 {
@@ -363,7 +363,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             {
                 Thread.Sleep(2000);
 
-                responseIdentification = Master.ReadDeviceIdentification();
+                responseIdentification = Master.ReadDeviceIdentification(0, 0);
 
                 switch (responseIdentification.CallState)
                 {

@@ -43,9 +43,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     StringBuilder message = new StringBuilder("ProcessSingleRequest --> Start: Tag: ");
                     message.Append(requestInfo.RequestSource.Tag);
                     message.Append(" BaseAddress: ");
-                    message.Append(requestInfo.RegisterAddress);
+                    message.Append(((Protocols.IAddress)requestInfo).RegisterAddress);
                     message.Append(" NumberOfRegister: ");
-                    message.Append(requestInfo.Count);
+                    message.Append(((Protocols.IAddress)requestInfo).Count);
                     message.Append(" Functioncode: ");
                     message.Append(requestInfo.FunctionCode);
                     logger.Info(message.ToString());
@@ -104,9 +104,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 StringBuilder message = new StringBuilder("ProcessSingleRequest <-- End: Tag:");
                 message.Append(requestInfo.RequestSource.Tag);
                 message.Append(" BaseAddress: ");
-                message.Append(requestInfo.RegisterAddress);
+                message.Append(((Protocols.IAddress)requestInfo).RegisterAddress);
                 message.Append(" NumberOfRegister: ");
-                message.Append(requestInfo.Count);
+                message.Append(((Protocols.IAddress)requestInfo).Count);
                 message.Append(" Functioncode: ");
                 message.Append(requestInfo.FunctionCode);
                 message.Append(" RequestState: ");
@@ -137,7 +137,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
             {
                 requestInfo.RequestState = RequestStateEnum.Processing;
                 Protocols.Modbus.IModbusResponse response =
-                    pac4200master.WriteMultipleRegistersWithPassword(requestInfo.RegisterAddress,
+                    pac4200master.WriteMultipleRegistersWithPassword(((Protocols.IAddress)requestInfo).RegisterAddress,
                                                                      requestInfo.RequestSource.TransportValue,
                                                                      CurrentPassword);
                 switch (response.CallState)
