@@ -1,11 +1,11 @@
 namespace Siemens.Automation.PMC.Business.Properties
 {
     /// <summary>
-    /// Values of a PAC's "DeviceInterface" property: the interface the device is reached through.
+    /// Values of a device's "DeviceInterface" (the interface the device is reached through).
     /// </summary>
-    public enum DeviceInterfaceEnum
+    public static class DeviceInterfaceEnum
     {
-        ETHERNET_PAC = 0,
-        ETHERNET_PROFINET = 2
+        public const int ETHERNET_PAC = 0;
+        public const int ETHERNET_PROFINET = 2;
     }
 }

@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
@@ -145,20 +144,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
                 Status.SetError<FirmwareWriteProtectionError>();
             }
             return PasswordValidationResult.Invalid;
-        }
-
-        /// <summary>
-        /// The hardware write protection bit guards every scope. Null when it could not be read.
-        /// </summary>
-        protected override bool? IsDeviceWriteProtected(WriteProtectionScopes writeProtectionBit)
-        {
-            var writeProtection = Device.ParameterSetProperties.Get<ICompoundElement>("HarwareWriteProtection");
-            ushort[] data;
-            if (!ReceiveFromDevice(writeProtection.Compound, out data))
-            {
-                return null;
-            }
-            return writeProtection.GetBitCrumbValue(TransportValueConverter.TransportValueToInt32(data)) > 0;
         }
 
         protected override ICommunicationMaster CreateTcpMaster(byte modbusAddress, IModbusTransport transport)

@@ -201,7 +201,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
             ProgressBarDialog.SetCurrentProgress(98, PDA.ActUpdDev_RebootDev);
             // sends an initial request prior to network inititalization. this requester is cached and for each new 
             // request ends, we retrieve the actual response. 
-            var deviceId = Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest(247, 4000, ReadDevIdCode.Regular, ObjectId.VendorName), null);
+            var deviceId = Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest(247, 4000, 0, 0), null);
 
             var result = Master.Transport.EndRequest(deviceId);
             // Polling is allowed up to 20 times with 5 s sleeps, so the module gets about 100 s to
