@@ -33,7 +33,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             get { return m_DeviceAction.Device; }
         }
 
-        internal Action CreateCommunication { get; set; }
+        internal System.Action CreateCommunication { get; set; }
         internal PacDeviceAction.SlotInfo SlotInfo { get; set; }
 
         internal IEnumerable<PropertyGridProperty> ChangedParameters

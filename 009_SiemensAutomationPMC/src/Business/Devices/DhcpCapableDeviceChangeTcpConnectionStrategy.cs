@@ -236,7 +236,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// Order: write the parameters, then resolve and apply the new address, and run the
         /// callback only on success.
         /// </summary>
-        internal bool SendAndApplyIpInterfaceParameters(ref double progress, Action toDoAfterSettingsApplied)
+        internal bool SendAndApplyIpInterfaceParameters(ref double progress, System.Action toDoAfterSettingsApplied)
         {
             if (!SendIpInterfaceParameters(ref progress))
             {
