@@ -36,6 +36,24 @@ namespace Siemens.Automation.PMC.Utils
             return ConvertTo(element.Attribute(name)?.Value, defaultValue);
         }
 
+        /// <summary>
+        /// The attribute's values separated by the separator; a missing attribute gives the default.
+        /// </summary>
+        public static string[] GetAttributeValueArray(this XElement element, XName name, char separator, string[] defaultValue)
+        {
+            return GetAttributeValueArray<string>(element, name, separator, defaultValue);
+        }
+
+        public static T[] GetAttributeValueArray<T>(this XElement element, XName name, char separator, T[] defaultValue)
+        {
+            string value = element.Attribute(name)?.Value;
+            if (value == null)
+            {
+                return defaultValue;
+            }
+            return Array.ConvertAll(value.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries), x => ConvertTo(x, default(T)));
+        }
+
         private static T ConvertTo<T>(string value, T defaultValue)
         {
             if (value == null || (value.Length == 0 && typeof(T) != typeof(string)))

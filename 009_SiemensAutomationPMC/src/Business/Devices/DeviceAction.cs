@@ -53,6 +53,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             CheckConfiguration = true;
             CheckPassword = true;
             ValidateDevice = true;
+            DeviceValidationDifferenceIsAllowed = true;
         }
 
         /// <summary>
@@ -157,6 +158,17 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             get { return Status.IsStopped; }
         }
+
+        /// <summary>
+        /// Compares the project with the device before and after a firmware update; one per action,
+        /// so the post-check knows the answer given at the pre-check.
+        /// </summary>
+        public ParameterSetConsistencyCheckerStrategy ConsistencyChecker
+        {
+            get { return m_ConsistencyChecker ?? (m_ConsistencyChecker = new ParameterSetConsistencyCheckerStrategy(this)); }
+        }
+
+        private ParameterSetConsistencyCheckerStrategy m_ConsistencyChecker;
 
         #endregion
 
@@ -309,6 +321,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// PROFIBUS is reached only by the device types that override this.
         /// </summary>
         protected virtual ICommunicationMaster CreateProfibusMaster(string deviceReference, string commServerProgId, int timeout)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// PROFIBUS DP-V1 through the PC's own adapter; only the device types that override this.
+        /// </summary>
+        protected virtual ICommunicationMaster CreateProfibusMaster(Guid deviceGuid, Protocols.Profibus.ProfibusConnectionType connectionType, int profibusAddress, ushort timeout)
         {
             return null;
         }
@@ -647,6 +667,22 @@ namespace Siemens.Automation.PMC.Business.Devices
             else
             {
                 action();
+            }
+        }
+
+        /// <summary>
+        /// Lets the user save raw data read from the device (a log) to a file.
+        /// </summary>
+        public void SaveToFile(string title, string fileName, byte[] data)
+        {
+            string path = null;
+            int selectedElement = 0;
+            DialogResult result = DialogResult.None;
+            DoInMainThread(() => result = FeedbackHandler.ShowSaveFileDialog(new FileDialogOptions { DefaultExt = "bin", Filter = "Binary Data (*.bin)|*.bin", Title = title },
+                fileName, out path, out selectedElement));
+            if (result == DialogResult.OK)
+            {
+                System.IO.File.WriteAllBytes(path, data);
             }
         }
 

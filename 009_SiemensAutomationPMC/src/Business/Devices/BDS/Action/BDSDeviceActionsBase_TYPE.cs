@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using static Siemens.Automation.PMC.Business.Devices.BDS.BdsDeviceAction;
+using static Siemens.Automation.PMC.Business.Devices.BDS.BDSDeviceAction;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
