@@ -6,7 +6,6 @@ namespace Siemens.Automation.PMC.Business.Devices
 	using Siemens.Automation.PMC.Protocols;
 	using Siemens.Automation.PMC.Protocols.Modbus;
 
-	using Status;
 	using Business.Properties.TypeConverters;
 	using System.Linq;
 

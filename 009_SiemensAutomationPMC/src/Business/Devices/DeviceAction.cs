@@ -84,6 +84,12 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public PercentageProgressBar ProgressBarDialog { get; set; }
 
+        /// <summary>
+        /// The progress the action shows, for a caller that runs it without looking at the dialog
+        /// (a mass operation line): a percentage or the text of the current step.
+        /// </summary>
+        public event EventHandler<DeviceActionProgressEventArgs> Progress;
+
         public IModbusTransport Transport { get; set; }
 
         public ICommunicationMaster Master { get; set; }
@@ -451,6 +457,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                     if (ProgressBarDialog == null)
                     {
                         ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                        ReportProgressOf(ProgressBarDialog);
                     }
                     Execute();
                 }
@@ -471,6 +478,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         protected void RunActionProgressBar()
         {
             ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+            ReportProgressOf(ProgressBarDialog);
             Exception executeException = null;
             var worker = new BackgroundWorker();
             var culture = Thread.CurrentThread.CurrentCulture;
@@ -496,6 +504,12 @@ namespace Siemens.Automation.PMC.Business.Devices
                 logger.Error("Device action " + Text + " failed", executeException);
                 throw new TargetInvocationException(executeException);
             }
+        }
+
+        private void ReportProgressOf(PercentageProgressBar progressBar)
+        {
+            progressBar.ProgressPercentageChanged += (sender, e) => Progress?.Invoke(this, new DeviceActionProgressEventArgs(e.Percentage, null));
+            progressBar.ProgressTextChanged += (sender, e) => Progress?.Invoke(this, new DeviceActionProgressEventArgs(null, e.Text));
         }
 
         /// <summary>

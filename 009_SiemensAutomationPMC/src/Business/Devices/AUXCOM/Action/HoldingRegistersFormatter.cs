@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DuplicateSiGMA.Parameter;
 namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
 {
    

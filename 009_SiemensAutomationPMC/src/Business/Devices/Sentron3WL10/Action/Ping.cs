@@ -12,7 +12,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
         /// </summary>
         /// <param name="device">Device for which the action is defned.</param>
         /// <param name="actionText">Text that will be used as action descriptor for the performed action.</param>
-        public Ping(Core.Device.Device device, string actionText) : base(device, actionText)
+        public Ping(Device device, string actionText) : base(device, actionText)
         {
         }
 

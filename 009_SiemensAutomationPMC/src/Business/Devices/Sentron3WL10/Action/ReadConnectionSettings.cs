@@ -27,7 +27,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
         /// </summary>
         /// <param name="device">Device class to use the action for.</param>
         /// <param name="actionText">Descriptive name for the action.</param>
-        public ReadConnectionSettings(Core.Device.Device device, string actionText) : base(device, actionText)
+        public ReadConnectionSettings(Device device, string actionText) : base(device, actionText)
         {
         }
 

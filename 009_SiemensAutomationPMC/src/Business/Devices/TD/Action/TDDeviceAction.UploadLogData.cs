@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
             set => m_LoadAmountQuestion = value;
         }
 
-        public MaxOIDContainer FromOid
+        public Controls.Cockpits.TestDataRoot.MaxOIDContainer FromOid
         {
             get;
             set;
