@@ -216,8 +216,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         public virtual bool StartCommunication()
         {
             Status.Reset();
-            return PrepareCommunication() && EstablishCommunication();
+            CommunicationEstablished = PrepareCommunication() && EstablishCommunication();
+            return CommunicationEstablished;
         }
+
+        /// <summary>
+        /// Whether the last StartCommunication opened the connection; false again once closed.
+        /// </summary>
+        public bool CommunicationEstablished { get; private set; }
 
         /// <summary>
         /// Takes the interface the device is reached by and its settings from the project.
@@ -285,6 +291,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public virtual void CloseCommunication()
         {
+            CommunicationEstablished = false;
             if (Master != null)
             {
                 Master.Dispose();
@@ -503,6 +510,57 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 logger.Error("Device action " + Text + " failed", executeException);
                 throw new TargetInvocationException(executeException);
+            }
+        }
+
+        /// <summary>
+        /// Runs a job of its own (a check before the action's progress bar is shown, a step the
+        /// user waits for) behind a progress bar with the given text; the job reports to that bar.
+        /// </summary>
+        public void RunWithProgressBar(string text, int maximum, System.Action action, bool isStoppable)
+        {
+            PercentageProgressBar outerProgressBar = ProgressBarDialog;
+            var progressBar = new PercentageProgressBar(text, ProgressBarUpdateMode.Manual, 0, maximum, isStoppable ? this : null);
+            ReportProgressOf(progressBar);
+            ProgressBarDialog = progressBar;
+            Exception jobException = null;
+            var worker = new BackgroundWorker();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            worker.DoWork += (sender, e) =>
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    jobException = ex;
+                }
+            };
+            worker.RunWorkerCompleted += (sender, e) => progressBar.Close(DialogResult.OK);
+            progressBar.Shown += (sender, e) => worker.RunWorkerAsync();
+            try
+            {
+                if (outerProgressBar != null && outerProgressBar.IsHandleCreated && outerProgressBar.InvokeRequired)
+                {
+                    outerProgressBar.Invoke((System.Action)(() => progressBar.ShowDialog()));
+                }
+                else
+                {
+                    progressBar.ShowDialog();
+                }
+            }
+            finally
+            {
+                ProgressBarDialog = outerProgressBar;
+            }
+            if (jobException != null)
+            {
+                logger.Error("Device action " + Text + ": " + text + " failed", jobException);
+                throw new TargetInvocationException(jobException);
             }
         }
 

@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
         {
             // Notifications from failed or incomplete transfers are ignored, so only a real device
             // time can set the interval.
-            if (channelValueEventArgs.DataTransfer != DataTransferResult.Done)
+            if (channelValueEventArgs.DataTransfer != DataTransfer.ValidData)
             {
                 return;
             }

@@ -63,7 +63,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
                 // The upper bound of the read is the device's last event log OID; if this value
                 // cannot be fetched, no log read is attempted.
                 var channelValueEventArgs = Device.ParameterSetChannels.Get<IRuntimeInfo>("LAST_EVENT_LOG_OID").GetChannelValue();
-                if (channelValueEventArgs.DataTransfer != DataTransferEnum.Done)
+                if (channelValueEventArgs.DataTransfer != DataTransfer.ValidData)
                 {
                     Status.SetError<ModbusExceptionError>();
                     return;

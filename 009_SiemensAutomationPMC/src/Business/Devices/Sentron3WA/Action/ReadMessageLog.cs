@@ -100,7 +100,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
                 // records are requested, so a count below one skips the read entirely.
                 var logSize = Device.ParameterSetChannels.Get<IRuntimeInfo>("Etu_BREAKER_TRIP_LOG_OID")
                     .GetChannelValue();
-                if (logSize.DataTransfer != DataTransferResult.DataTransferOk)
+                if (logSize.DataTransfer != DataTransfer.ValidData)
                 {
                     Status.SetError<ModbusExceptionError>();
                     return null;
