@@ -4,7 +4,6 @@ using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Devices.DSP800.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
-using Handle = Siemens.Automation.PMC.Base.DOMPure.ObjectHandle;
 
 namespace Siemens.Automation.PMC.Business.Devices.DSP800
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Siemens.Automation.PMC.Base.DOMPure;
 using Siemens.Automation.PMC.Business.Devices.DSP800.Action;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.Properties;

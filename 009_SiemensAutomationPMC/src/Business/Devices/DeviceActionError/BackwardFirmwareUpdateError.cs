@@ -1,6 +1,5 @@
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
-using C_COMM = Siemens.Automation.PMC.Communication;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
 {

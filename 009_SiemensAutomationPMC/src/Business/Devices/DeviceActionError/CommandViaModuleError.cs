@@ -1,4 +1,3 @@
-using ResCnt = Siemens.Automation.PMC.Business.PropertyTypes.MethodBasedWatchedPropertyType;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;
 

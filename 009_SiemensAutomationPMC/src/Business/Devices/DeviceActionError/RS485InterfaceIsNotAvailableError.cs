@@ -1,5 +1,4 @@
 using Siemens.Automation.PMC.Properties;
-using DC = Siemens.Automation.PMC.Common.DebugConstants;
 
 namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
 {

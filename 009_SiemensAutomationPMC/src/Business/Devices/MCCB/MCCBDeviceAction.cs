@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
 
         internal IMData ImData;
 
-        public MCCBDeviceAction(Siemens.Automation.PMC.Business.Interface.Device device, string actionText)
+        public MCCBDeviceAction(Device device, string actionText)
             : base(device, actionText)
         {
             ValidateDevice = true;
@@ -216,7 +216,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
         {
             // A device with no gateway parent counts as internal. Otherwise the gateway's own
             // action decides.
-            return Device.Handle.GatewayParentId == default(ObjectId) || Device.Handle.GetGatewayParent().GetBody<Siemens.Automation.PMC.Business.Interface.Device>().GetStandardDeviceAction().IsInternalNetwork();
+            return Device.Handle.GatewayParentId == default(ObjectId) || Device.Handle.GetGatewayParent().GetBody<Device>().GetStandardDeviceAction().IsInternalNetwork();
         }
 
         public override IMData GetDeviceIM0Data()
@@ -342,7 +342,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             // success.
             if (gatewayHandle != null && gatewayHandle.TypeId.GetParameterSet().DictionaryCommands.TryGetValue(commandName, out item))
             {
-                var gatewayDevice = gatewayHandle.GetBody<Siemens.Automation.PMC.Business.Interface.Device>();
+                var gatewayDevice = gatewayHandle.GetBody<Device>();
                 gatewayDevice.CmdDeviceAction((Command)item, x =>
                     {
                         x.DisableProgressBar = deviceAction.DisableProgressBar;
@@ -416,7 +416,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             var gatewayHandle = Device.Handle.GetGatewayParent();
             if (gatewayHandle != null)
             {
-                var gatewayDevice = (Siemens.Automation.PMC.Business.Interface.Device)gatewayHandle.GetBody();
+                var gatewayDevice = (Device)gatewayHandle.GetBody();
 
                 bool connectedGateway = true;
                 // Connecting runs on the UI thread. The gateway is disconnected again at once;
@@ -433,7 +433,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             return true;
         }
 
-        protected virtual bool ConnectToGatewayBDS(Siemens.Automation.PMC.Business.Interface.Device gatewayDevice)
+        protected virtual bool ConnectToGatewayBDS(Device gatewayDevice)
         {
             gatewayDevice.CommunicationChannel.Connect(x => x.DisableProgressBar = DisableProgressBar);
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Xml.Serialization;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
-using DiagnosticData = Siemens.Automation.PMC.Business.Devices.BDS.Action._Helper.DiagnosticData;
 using Siemens.Automation.PMC.Business.Devices.BDS.Action._Helper.ExportDiagnosticData;
 
 namespace Siemens.Automation.PMC.Business.Devices.BDS.Action

@@ -1,14 +1,10 @@
 using System.Reflection;
 using log4net;
 using Siemens.Automation.PMC.Business.Properties;
-using CC = Siemens.Automation.PMC.Common.Utility;
 using System.Windows.Forms;
 using System;
-using ucr = Siemens.Automation.PMC.UI.Properties.Resource;
 using DEA = Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using CT = Siemens.Automation.PMC.Business.Action.StartForm;
 using Siemens.Automation.PMC.Business.Devices;
-using I18n = Siemens.Automation.PMC.Business.Properties.Resources;
 using Siemens.Automation.PMC.Controls;
 using System.ServiceModel.Channels;
 

@@ -3,7 +3,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
-using Device = Siemens.Automation.PMC.Business.Device;
 using System.Reflection;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action

@@ -15,7 +15,6 @@ using System.Linq;
 using System.Text;
 using log4net;
 using System.Reflection;
-using Device = Siemens.Automation.PMC.Business.Device;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action

@@ -2,7 +2,6 @@ using System;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using System.Windows.Forms;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action

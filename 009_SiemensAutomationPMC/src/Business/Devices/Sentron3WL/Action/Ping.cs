@@ -1,4 +1,3 @@
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;

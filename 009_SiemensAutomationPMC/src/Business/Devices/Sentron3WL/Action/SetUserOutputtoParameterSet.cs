@@ -1,7 +1,6 @@
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 {
     using System;
-    using Siemens.Automation.PMC.Base;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Business.Devices.DeviceActionError;

@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.UdcClient.Commands;
 using Siemens.Automation.PMC.UdcClient.Models.Payloads;
 using Siemens.Automation.PMC.UdcClient.Status;
 using Siemens.Automation.PMC.Utils;
-using TraceMessageType = Siemens.Automation.PMC.Utils.TraceMessageType;
 
 namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 {
