@@ -777,7 +777,7 @@ namespace Siemens.Automation.PMC.Business.Devices
       Thread.Sleep(latency);
       return PingWithFunction(() =>
       {
-        StopCommunication();
+        CloseCommunication();
         // A short pause between stop and start lets the port or socket be released before it is
         // reopened.
         Thread.Sleep(2000);

@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
 				{
 					if (Status.IsStopped) // Stop command cancels ping too.
 					{
-						ResumeCommunication();
+						Resume();
 					}
 
 					// A failed or skipped acknowledge always aborts the running test and returns
