@@ -53,6 +53,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             CheckConfiguration = true;
             CheckPassword = true;
             ValidateDevice = true;
+            DeviceValidationDifferenceIsAllowed = true;
         }
 
         /// <summary>
@@ -82,6 +83,12 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         public PercentageProgressBar ProgressBarDialog { get; set; }
+
+        /// <summary>
+        /// The progress the action shows, for a caller that runs it without looking at the dialog
+        /// (a mass operation line): a percentage or the text of the current step.
+        /// </summary>
+        public event EventHandler<DeviceActionProgressEventArgs> Progress;
 
         public IModbusTransport Transport { get; set; }
 
@@ -158,6 +165,17 @@ namespace Siemens.Automation.PMC.Business.Devices
             get { return Status.IsStopped; }
         }
 
+        /// <summary>
+        /// Compares the project with the device before and after a firmware update; one per action,
+        /// so the post-check knows the answer given at the pre-check.
+        /// </summary>
+        public ParameterSetConsistencyCheckerStrategy ConsistencyChecker
+        {
+            get { return m_ConsistencyChecker ?? (m_ConsistencyChecker = new ParameterSetConsistencyCheckerStrategy(this)); }
+        }
+
+        private ParameterSetConsistencyCheckerStrategy m_ConsistencyChecker;
+
         #endregion
 
         #region Action type lookup
@@ -198,8 +216,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         public virtual bool StartCommunication()
         {
             Status.Reset();
-            return PrepareCommunication() && EstablishCommunication();
+            CommunicationEstablished = PrepareCommunication() && EstablishCommunication();
+            return CommunicationEstablished;
         }
+
+        /// <summary>
+        /// Whether the last StartCommunication opened the connection; false again once closed.
+        /// </summary>
+        public bool CommunicationEstablished { get; private set; }
 
         /// <summary>
         /// Takes the interface the device is reached by and its settings from the project.
@@ -267,6 +291,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public virtual void CloseCommunication()
         {
+            CommunicationEstablished = false;
             if (Master != null)
             {
                 Master.Dispose();
@@ -309,6 +334,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// PROFIBUS is reached only by the device types that override this.
         /// </summary>
         protected virtual ICommunicationMaster CreateProfibusMaster(string deviceReference, string commServerProgId, int timeout)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// PROFIBUS DP-V1 through the PC's own adapter; only the device types that override this.
+        /// </summary>
+        protected virtual ICommunicationMaster CreateProfibusMaster(Guid deviceGuid, Protocols.Profibus.ProfibusConnectionType connectionType, int profibusAddress, ushort timeout)
         {
             return null;
         }
@@ -436,6 +469,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                     if (ProgressBarDialog == null)
                     {
                         ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                        ReportProgressOf(ProgressBarDialog);
                     }
                     Execute();
                 }
@@ -456,6 +490,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         protected void RunActionProgressBar()
         {
             ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+            ReportProgressOf(ProgressBarDialog);
             Exception executeException = null;
             var worker = new BackgroundWorker();
             var culture = Thread.CurrentThread.CurrentCulture;
@@ -481,6 +516,63 @@ namespace Siemens.Automation.PMC.Business.Devices
                 logger.Error("Device action " + Text + " failed", executeException);
                 throw new TargetInvocationException(executeException);
             }
+        }
+
+        /// <summary>
+        /// Runs a job of its own (a check before the action's progress bar is shown, a step the
+        /// user waits for) behind a progress bar with the given text; the job reports to that bar.
+        /// </summary>
+        public void RunWithProgressBar(string text, int maximum, System.Action action, bool isStoppable)
+        {
+            PercentageProgressBar outerProgressBar = ProgressBarDialog;
+            var progressBar = new PercentageProgressBar(text, ProgressBarUpdateMode.Manual, 0, maximum, isStoppable ? this : null);
+            ReportProgressOf(progressBar);
+            ProgressBarDialog = progressBar;
+            Exception jobException = null;
+            var worker = new BackgroundWorker();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            worker.DoWork += (sender, e) =>
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    jobException = ex;
+                }
+            };
+            worker.RunWorkerCompleted += (sender, e) => progressBar.Close(DialogResult.OK);
+            progressBar.Shown += (sender, e) => worker.RunWorkerAsync();
+            try
+            {
+                if (outerProgressBar != null && outerProgressBar.IsHandleCreated && outerProgressBar.InvokeRequired)
+                {
+                    outerProgressBar.Invoke((System.Action)(() => progressBar.ShowDialog()));
+                }
+                else
+                {
+                    progressBar.ShowDialog();
+                }
+            }
+            finally
+            {
+                ProgressBarDialog = outerProgressBar;
+            }
+            if (jobException != null)
+            {
+                logger.Error("Device action " + Text + ": " + text + " failed", jobException);
+                throw new TargetInvocationException(jobException);
+            }
+        }
+
+        private void ReportProgressOf(PercentageProgressBar progressBar)
+        {
+            progressBar.ProgressPercentageChanged += (sender, e) => Progress?.Invoke(this, new DeviceActionProgressEventArgs(e.Percentage, null));
+            progressBar.ProgressTextChanged += (sender, e) => Progress?.Invoke(this, new DeviceActionProgressEventArgs(null, e.Text));
         }
 
         /// <summary>
@@ -652,6 +744,22 @@ namespace Siemens.Automation.PMC.Business.Devices
             else
             {
                 action();
+            }
+        }
+
+        /// <summary>
+        /// Lets the user save raw data read from the device (a log) to a file.
+        /// </summary>
+        public void SaveToFile(string title, string fileName, byte[] data)
+        {
+            string path = null;
+            int selectedElement = 0;
+            DialogResult result = DialogResult.None;
+            DoInMainThread(() => result = FeedbackHandler.ShowSaveFileDialog(new FileDialogOptions { DefaultExt = "bin", Filter = "Binary Data (*.bin)|*.bin", Title = title },
+                fileName, out path, out selectedElement));
+            if (result == DialogResult.OK)
+            {
+                System.IO.File.WriteAllBytes(path, data);
             }
         }
 
