@@ -10,7 +10,7 @@ using System.IO;
 using Siemens.Automation.PMC.Utils.Logging;
 using Siemens.Automation.PMC.Utils;
 
-using IndexItem = System.Collections.Generic.KeyedCollection<Siemens.Automation.PMC.Business.ObjectId, Siemens.Automation.PMC.Business.IProjectItemHandle>;
+using IndexItem = System.Collections.ObjectModel.KeyedCollection<Siemens.Automation.PMC.Business.ObjectId, Siemens.Automation.PMC.Business.IProjectItemHandle>;
 
 namespace Siemens.Automation.PMC.Business
 {

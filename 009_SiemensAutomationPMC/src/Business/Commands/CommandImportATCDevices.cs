@@ -1,6 +1,5 @@
 using System.IO;
 using Siemens.Automation.PMC.Business.ATCImport;
-using TypeId = Siemens.Automation.PMC.Business.Devices.TypeId;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -153,12 +153,12 @@ namespace Siemens.Automation.PMC.Business.Devices
       get { return ParameterSetItem.Tags; }
     }
 
-    TagExpressions.TagExpression IParameterSetItem.ReadOnlyTagExpressionParser
+    Properties.TagExpressions.TagExpression IParameterSetItem.ReadOnlyTagExpressionParser
     {
       get { return ParameterSetItem.ReadOnlyTagExpressionParser; }
     }
 
-    TagExpressions.TagExpression IParameterSetItem.TagExpressionParser
+    Properties.TagExpressions.TagExpression IParameterSetItem.TagExpressionParser
     {
       get { return ParameterSetItem.TagExpressionParser; }
     }

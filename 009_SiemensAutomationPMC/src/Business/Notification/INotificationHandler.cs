@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Business.Notification
         /// Raised when the test data tree changes; 3WA breaker tests use the separate event below
         /// because their argument type differs.
         /// </summary>
-        event EventHandler<ChangedElementEventArgs> TestDataTreeChanged;
+        event EventHandler<Siemens.Automation.PMC.Controls.Cockpits.TestDataRoot.ChangedElementEventArgs> TestDataTreeChanged;
 
         event EventHandler<Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataRoot.ChangedElementEventArgs> TestDataTreeChangedFor3WA;
         
@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Business.Notification
         /// <summary>
         /// Each trigger raises the matching event above with the given arguments.
         /// </summary>
-        void TriggerTestDataTreeChanged(ChangedElementEventArgs e);
+        void TriggerTestDataTreeChanged(Siemens.Automation.PMC.Controls.Cockpits.TestDataRoot.ChangedElementEventArgs e);
         void TriggerTestDataTreeChangedFor3WA(Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataRoot.ChangedElementEventArgs e);
 
         /// <summary>

@@ -361,6 +361,14 @@ namespace Siemens.Automation.PMC.Business.Properties
         }
 
         /// <summary>
+        /// The definition holds no register values of its own, so it matches none; links override this.
+        /// </summary>
+        public virtual bool CompareTo(ushort[] toBeCompared)
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Compares two word arrays element by element. Arrays of different length are never equal.
         /// Neither argument may be null.
         /// </summary>

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using log4net;
 using Microsoft.CSharp.RuntimeBinder;
-using Siemens.Automation.PMC.Base.DOMPure;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.PAC3200;
 using Siemens.Automation.PMC.Business.Devices.PAC4200;

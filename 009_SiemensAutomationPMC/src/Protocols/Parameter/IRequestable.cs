@@ -1,6 +1,3 @@
-using System;
-using System.ComponentModel;
-
 namespace Siemens.Automation.PMC.Protocols.Parameter
 {
     public interface IRequestable
@@ -9,12 +6,6 @@ namespace Siemens.Automation.PMC.Protocols.Parameter
 
         IRequestInfoProvider RequestInfoProvider { get; }
 
-        TypeConverter ValueConverter { get; }
-
-        object Value { get; set; }
-
         ushort[] TransportValue { get; set; }
-
-        Type ValueType { get; }
     }
 }

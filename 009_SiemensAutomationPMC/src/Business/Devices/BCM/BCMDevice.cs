@@ -6,7 +6,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
-using TypeId = Siemens.Automation.PMC.Business.Devices.TypeId;
 
 namespace Siemens.Automation.PMC.Business.Devices.BCM
 {

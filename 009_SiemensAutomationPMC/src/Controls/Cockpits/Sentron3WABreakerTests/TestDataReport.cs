@@ -504,7 +504,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
     }
 }
 
-namespace Siemens.Automation.PMC.Controls.Cockpits
+namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 {
     /// <summary>
     /// Container for Test Data for one Sentron 3WA Device
