@@ -291,7 +291,7 @@ namespace Siemens.Automation.PMC.Business
 
         public enum OpenType
         {
-            Open,
+            Normal,
             Import
         }
     }

@@ -150,13 +150,13 @@ namespace Siemens.Automation.PMC.Business
             {
                 case ErrorCode.Readonly:
                     this.m_ErrorText = String.Format(
-                      Properties.Resource.ErrorMsgCannotSaveProjectIsReadonly_CAT_MESSAGE, projectName, fileName);
+                      PMC.Properties.Resource.ErrorMsgCannotSaveProjectIsReadonly_CAT_MESSAGE, projectName, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
                 case ErrorCode.FilenameIsLocked_CAT_MESSAGE:
                     this.m_ErrorText = String.Format(
-                      Properties.Resource.ErrorMsgProjectIsStillOpen_CAT_MESSAGE, projectName, fileName);
+                      PMC.Properties.Resource.ErrorMsgProjectIsStillOpen_CAT_MESSAGE, projectName, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
@@ -167,36 +167,36 @@ namespace Siemens.Automation.PMC.Business
 
                 case ErrorCode.WrongFileFormat:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgWrongFileFormat_CAT_MESSAGE, projectName, fileName);
+                        PMC.Properties.Resource.ErrorMsgWrongFileFormat_CAT_MESSAGE, projectName, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
                 case ErrorCode.NewFileFormat:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgNewFileFormat_CAT_MESSAGE, fileName);
+                        PMC.Properties.Resource.ErrorMsgNewFileFormat_CAT_MESSAGE, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
                 case ErrorCode.FileNotExist:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgFileNotExist_CAT_MESSAGE, fileName);
+                        PMC.Properties.Resource.ErrorMsgFileNotExist_CAT_MESSAGE, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
                 case ErrorCode.DiskFull:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgDiskFull_CAT_MESSAGE, projectName, fileName);
+                        PMC.Properties.Resource.ErrorMsgDiskFull_CAT_MESSAGE, projectName, fileName);
                     this.m_ErrorDetails = "";
                     break;
 
                 case ErrorCode.NotAccessRight:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgAccessDenied_CAT_MESSAGE, fileName);
+                        PMC.Properties.Resource.ErrorMsgAccessDenied_CAT_MESSAGE, fileName);
                     this.m_ErrorDetails = "";
                     break;
                 case ErrorCode.PathTooLong:
                     this.m_ErrorText = String.Format(
-                        Properties.Resource.ErrorMsgPathTooLong_CAT_MESSAGE, fileName);
+                        PMC.Properties.Resource.ErrorMsgPathTooLong_CAT_MESSAGE, fileName);
                     this.m_ErrorDetails = "";
                     break;
                 // Leaves m_ErrorText and m_ErrorDetails exactly as Init set them.

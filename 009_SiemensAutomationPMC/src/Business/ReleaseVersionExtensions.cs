@@ -17,7 +17,7 @@ namespace Siemens.Automation.PMC.Business
         internal static Version GetProjectFormatVersion(this ProjectHandler.ReleaseVersion releaseVersion)
         {
             // Invalid maps to version 0.0 rather than throwing.
-            if (releaseVersion == ProjectHandler.ReleaseVersion.Invalid)
+            if (releaseVersion == ProjectHandler.ReleaseVersion.New)
                 return new Version();
 
             // The values are checked as flags, so a combined value matches the first group that

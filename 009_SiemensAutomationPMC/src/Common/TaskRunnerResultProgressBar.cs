@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
 
 namespace Siemens.Automation.PMC.Common
 {

@@ -22,6 +22,19 @@ namespace Siemens.Automation.PMC.Utils
             return ((Enum)(object)value).HasFlag((Enum)(object)flag);
         }
 
+        /// <summary>
+        /// True when value has at least one of the bits of flags.
+        /// </summary>
+        public static bool IsAnySet<T>(this T value, T flags) where T : struct
+        {
+            return (Convert.ToUInt64(value) & Convert.ToUInt64(flags)) != 0;
+        }
+
+        public static bool IsNotSet<T>(this T value, T flag) where T : struct
+        {
+            return !value.IsSet(flag);
+        }
+
         public static TAttribute GetAttributeOfType<TAttribute>(this Enum value) where TAttribute : Attribute
         {
             return (TAttribute)value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(TAttribute), false)[0];

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace Siemens.Automation.PMC.Utils
@@ -12,6 +13,30 @@ namespace Siemens.Automation.PMC.Utils
         public static bool IsNotNullOrEmpty(this string value)
         {
             return !string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>
+        /// The string itself, or an empty string for null.
+        /// </summary>
+        public static string ToNotNull(this string value)
+        {
+            return value ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Splits at the separator and trims each part; empty parts are dropped.
+        /// </summary>
+        public static string[] SplitTrim(this string value, char separator)
+        {
+            return value.ToNotNull().Split(separator).Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
+        }
+
+        /// <summary>
+        /// False for null; otherwise whether the pattern matches somewhere in the string.
+        /// </summary>
+        public static bool RegexMatch(this string value, string pattern)
+        {
+            return value != null && Regex.IsMatch(value, pattern);
         }
 
         public static string FormatString(this string format, params object[] args)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Net;
@@ -8,6 +9,16 @@ namespace Siemens.Automation.PMC.Utils
 {
     public static class XElementExtensions
     {
+        public static IEnumerable<XElement> GetElements(this XElement element, XName name)
+        {
+            return element.Elements(name);
+        }
+
+        public static XElement GetElement(this XDocument document, XName name)
+        {
+            return document?.Element(name);
+        }
+
         public static XElement GetElement(this XElement element, XName name)
         {
             return element?.Element(name);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
+using static Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Business.Notification
     /// Central hub for project lifecycle, item and test data notifications; disposing it ends event
     /// delivery.
     /// </summary>
-    public interface INotificationHandler : IDisposable
+    public interface INotificationHandler : IDisposable, IServiceProvider
     {
         /// <summary>
         /// Is raised after a new project has been opened.

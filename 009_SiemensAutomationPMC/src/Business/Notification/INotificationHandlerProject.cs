@@ -10,7 +10,7 @@ namespace Siemens.Automation.PMC.Business.Notification
     /// Project-level subscriptions; dispose the returned object to unsubscribe. Callbacks are
     /// posted by default unless another DispatchType is given.
     /// </summary>
-    public interface INotificationHandlerProject
+    public interface INotificationHandlerProject : System.IServiceProvider
     {
         event EventHandler<HandlesEventArgs> MarkHandles;
 

@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
                 // the file; the caller receives a corrupted-log exception instead of the range
                 // error.
                 s_Logger.ErrorFormat("Exception while parsing TestBreakerParameter, trying to get 20 bytes content from offset {0}: {1}", offset, content.Skip(offset).Take(20).ToString(",", null));
-                throw new Siemens.Automation.PMC.Business.Properties.TestLogFile.CorruptedTdTestLogFileException("Exception while parsing TestBreakerParameter", ex);
+                throw new TestLogFile.CorruptedTdTestLogFileException("Exception while parsing TestBreakerParameter", ex);
             }
         }
 
@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                throw new Siemens.Automation.PMC.Business.Properties.TestLogFile.CorruptedTdTestLogFileException("Exception while parsing TestBreakerParameter", ex);
+                throw new TestLogFile.CorruptedTdTestLogFileException("Exception while parsing TestBreakerParameter", ex);
             }
         }
 

@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
+using static Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Properties;

@@ -11,6 +11,7 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
+using SnGTestDataModel = Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
 using Siemens.Automation.PMC.Properties;
 

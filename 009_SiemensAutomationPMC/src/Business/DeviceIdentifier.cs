@@ -1,0 +1,32 @@
+namespace Siemens.Automation.PMC.Business
+{
+    /// <summary>
+    /// Values of the "DeviceInterface" communication parameter: the interface of the device the
+    /// PC talks to.
+    /// </summary>
+    public enum DeviceIdentifier
+    {
+        LAN = 0,
+        RS232RS485 = 1,
+        PROFINET = 2,
+        PROFIBUS = 3,
+        FrontInterface = 4,
+        DeviceInterface = 5,
+        FrontInterfaceOld = 6,
+        BACnetMs = 7
+    }
+
+    /// <summary>
+    /// The "DeviceInterface" values as the breaker and COM module parameters name them.
+    /// </summary>
+    public static class DeviceInterfaceProtocol
+    {
+        public const int Ethernet = (int)DeviceIdentifier.LAN;
+
+        public const int RS485_Bus = (int)DeviceIdentifier.RS232RS485;
+
+        public const int RS232 = (int)DeviceIdentifier.FrontInterface;
+
+        public const int IR_USB = (int)DeviceIdentifier.FrontInterfaceOld;
+    }
+}

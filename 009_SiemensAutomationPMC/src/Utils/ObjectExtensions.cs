@@ -1,0 +1,10 @@
+namespace Siemens.Automation.PMC.Utils
+{
+    public static class ObjectExtensions
+    {
+        public static bool IsNotNull<T>(this T value) where T : class
+        {
+            return value != null;
+        }
+    }
+}
