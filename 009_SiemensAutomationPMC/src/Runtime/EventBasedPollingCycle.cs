@@ -7,7 +7,6 @@ namespace Siemens.Automation.PMC.Runtime
     using Business;
     using Business.Communication;
     using Business.Devices;
-    using Business.Watches;
 
     public class EventBasedPollingCycle : PollingCycle
     {

@@ -2,10 +2,8 @@ namespace Siemens.Automation.PMC.Runtime
 {
     using System.Collections.Generic;
 #pragma warning disable 618, 612
-    using SynchronousEventEngine;
 #pragma warning restore 618,612
     using Business.Devices;
-    using Business.Watches;
 
     public class RuntimeInfoValue
     {

@@ -7,7 +7,6 @@ namespace Siemens.Automation.PMC.Runtime
     using Business.Communication;
     using Business.Devices;
     using Business.Properties;
-    using Business.Watches;
 
     internal class PollingCycleImplDefault : IPollingCycleImpl
     {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Siemens.Automation.PMC.Protocols.Bluetooth.ModbusFrames.ModbusFrameBuilders
 {
     /// <summary>
@@ -11,6 +13,20 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth.ModbusFrames.ModbusFrameBui
         protected override ModbusFrame BuildFrame()
         {
             return new ReadDeviceIdentificationResponse(SlaveAddress, FunctionCode, Crc, RawBytes.ToArray(), ByteCount);
+        }
+
+        protected override List<byte> BuildBytesForCrc()
+        {
+            return new List<byte> { SlaveAddress, FunctionCode, ByteCount };
+        }
+
+        protected override bool FillConcreteFrameValuesFromRawBytes(ref int index)
+        {
+            if (RawBytes.Count < index + 1)
+                return false;
+
+            ByteCount = RawBytes[index++];
+            return true;
         }
     }
 }

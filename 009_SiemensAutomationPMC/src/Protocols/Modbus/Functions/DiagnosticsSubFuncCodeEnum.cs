@@ -1,4 +1,4 @@
-namespace Siemens.Automation.PMC.Protocols.Modbus
+namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 {
     /// <summary>
     /// Enumerations of available Diagnostics functions. 
