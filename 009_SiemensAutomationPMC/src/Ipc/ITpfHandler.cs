@@ -1,5 +1,4 @@
 using System.ServiceModel;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business;
 
 namespace Siemens.Automation.PMC.Ipc
