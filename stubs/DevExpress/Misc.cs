@@ -63,6 +63,7 @@ namespace DevExpress.XtraPrinting
     {
         void DrawString(string s, Font font, Brush brush, RectangleF bounds, StringFormat format);
         SizeF MeasureString(string text, Font font, int width, StringFormat format, GraphicsUnit pageUnit);
+        SizeF MeasureString(string text, Font font, GraphicsUnit pageUnit);
         GraphicsUnit PageUnit { get; }
     }
 

@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Controls.Reports
     using Siemens.Automation.PMC.Properties;
     using Siemens.Automation.PMC.Utils;
 
-    using MeasuredValue = Siemens.Automation.PMC.Controls.Common.MeasuredValue;
+    using MeasuredValue = Siemens.Automation.PMC.Controls.MeasuredValue;
 
     /// <summary>
     /// Report data for parameter set list reporting

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Properties;
+
+namespace Siemens.Automation.PMC.Controls.Cockpits
+{
+    /// <summary>
+    /// The page of the workspace that shows one cockpit: a DisplayControl per visible Display of the
+    /// cockpit, placed at the display's area (or filling the page when the display is maximized).
+    /// </summary>
+    public class CockpitControl : Panel
+    {
+        private readonly ChannelChecker m_ChannelChecker = new ChannelChecker();
+        private Cockpit m_Cockpit;
+
+        public CockpitControl()
+        {
+            AutoScroll = true;
+            DesignModeBackColor = Color.LightGoldenrodYellow;
+            StandardBackColor = Color.White;
+        }
+
+        public event EventHandler CockpitIsSet;
+
+        public ChannelChecker ChannelChecker
+        {
+            get { return m_ChannelChecker; }
+        }
+
+        public Cockpit Cockpit
+        {
+            get { return m_Cockpit; }
+        }
+
+        public WorkspaceControl Workbench { get; set; }
+
+        public bool ConfigurationMode { get; set; }
+
+        public bool DisplayContentConfiguration { get; set; }
+
+        public Color DesignModeBackColor { get; set; }
+
+        public Color StandardBackColor { get; set; }
+
+        public void SetCockpit(ProjectItem item, Cockpit cockpit)
+        {
+            CloseDisplays();
+            m_Cockpit = cockpit;
+            m_ChannelChecker.ClearErrors();
+            BackColor = ConfigurationMode ? DesignModeBackColor : StandardBackColor;
+            if (cockpit != null && cockpit.Items != null)
+            {
+                foreach (Display display in cockpit.Items.OfType<Display>().Where(d => d.Visible))
+                {
+                    DisplayControl control = display.CreateControl(ConfigurationMode);
+                    control.CockpitFrame = this;
+                    control.Workbench = Workbench;
+                    if (display.Maximized)
+                    {
+                        control.Dock = DockStyle.Fill;
+                    }
+                    Controls.Add(control);
+                    control.ChangeCulture(CultureInfo.CurrentUICulture);
+                    control.ShowItem(item);
+                }
+            }
+            CockpitIsSet?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void RefreshData()
+        {
+            foreach (DisplayControl control in GetChildren<DisplayControl>())
+            {
+                control.RefreshData();
+            }
+        }
+
+        public void CloseProject()
+        {
+            CloseDisplays();
+            m_Cockpit = null;
+        }
+
+        /// <summary>
+        /// Cut, copy and paste go to the focused editor of the cockpit.
+        /// </summary>
+        public void ProcessSysCommand(SysCommand cmd)
+        {
+            Control active = ActiveControl;
+            while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null)
+            {
+                active = ((ContainerControl)active).ActiveControl;
+            }
+            SiemensFloatEditor editor = active as SiemensFloatEditor;
+            if (editor != null)
+            {
+                editor.ProcessSysCommand(cmd);
+            }
+        }
+
+        public T GetChild<T>() where T : Control
+        {
+            return GetChildren<T>().FirstOrDefault();
+        }
+
+        public IEnumerable<T> GetChildren<T>() where T : Control
+        {
+            return Controls.OfType<T>();
+        }
+
+        private void CloseDisplays()
+        {
+            List<DisplayControl> controls = GetChildren<DisplayControl>().ToList();
+            Controls.Clear();
+            foreach (DisplayControl control in controls)
+            {
+                control.Close();
+                if (!control.IsDisposed)
+                {
+                    control.Dispose();
+                }
+            }
+        }
+    }
+}
