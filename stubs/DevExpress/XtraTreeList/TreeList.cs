@@ -36,7 +36,7 @@ namespace DevExpress.XtraTreeList
         public void UnselectAll() => Clear();
     }
 
-    public class TreeList : Control, ISupportInitialize
+    public class TreeList : Control, ISupportInitialize, DevExpress.Accessibility.IAccessibleGrid
     {
         public interface IVirtualTreeListData
         {
@@ -231,6 +231,8 @@ namespace DevExpress.XtraTreeList
         public TreeListNode FindNodeByFieldValue(string fieldName, object value) => GetAllNodes().FirstOrDefault(n => Equals(GetNodeValue(n, fieldName), value));
         public TreeListNode GetNodeByVisibleIndex(int index) => VisibleNodes().ElementAtOrDefault(index);
         public int GetVisibleIndexByNode(TreeListNode node) => VisibleNodes().ToList().IndexOf(node);
+        public int RowCount => VisibleNodes().Count();
+        DevExpress.Accessibility.IAccessibleGridRow DevExpress.Accessibility.IAccessibleGrid.GetRow(int index) => new DevExpress.XtraTreeList.Accessibility.TreeListAccessibleDataRow(this, index);
         private IEnumerable<TreeListNode> VisibleNodes() { var list = new List<TreeListNode>(); Visible(Nodes, list); return list; }
         private static void Visible(TreeListNodes nodes, List<TreeListNode> list) { foreach (var n in nodes) { list.Add(n); if (n.Expanded) Visible(n.Nodes, list); } }
         public object GetDataRecordByNode(TreeListNode node) => node != null && m_Records.TryGetValue(node, out var r) ? r : null;
