@@ -1,0 +1,122 @@
+using System;
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.PasswordHandling;
+
+namespace Siemens.Automation.PMC.Controls
+{
+    /// <summary>
+    /// Asks for the password of a device: to log in (Default), to switch protection on (Enable), to change it (Change, with the display/Modbus protection choice) or to switch
+    /// it off (Disable). OK closes with DialogResult.Yes. ATC6x00 and PAC1600 devices get extra
+    /// fields for their user and advanced level passwords.
+    /// </summary>
+    public class PasswordDialog : SimpleDialog
+    {
+        public enum State
+        {
+            Default,
+            Enable,
+            Change,
+            Disable
+        }
+
+        private readonly TextBox m_Password;
+        private readonly CheckBox m_SavePassword;
+        private readonly CheckBox m_ReusePassword;
+        private TextBox m_UserLevelPassword;
+        private TextBox m_AdvancedLevelPassword;
+        private CheckBox m_DisplayProtected;
+        private CheckBox m_ModbusProtected;
+
+        public PasswordDialog(DeviceAction deviceAction, State state, bool hideSaveOptions = false)
+            : base(DialogResult.Yes, DialogResult.No)
+        {
+            Text = deviceAction != null && deviceAction.Device != null ? deviceAction.Device.Text : string.Empty;
+            m_Password = AddTextBox("Password", true);
+            m_SavePassword = new CheckBox { Text = "Save password", AutoSize = true, Visible = !hideSaveOptions };
+            m_ReusePassword = new CheckBox { Text = "Use password for all devices of the project", AutoSize = true, Visible = !hideSaveOptions };
+            AddRow(m_SavePassword);
+            AddRow(m_ReusePassword);
+        }
+
+        public string Password
+        {
+            get { return m_Password.Text; }
+        }
+
+        public string UserLevelPassword
+        {
+            get { return m_UserLevelPassword != null ? m_UserLevelPassword.Text : string.Empty; }
+        }
+
+        public string AdvancedLevelPassword
+        {
+            get { return m_AdvancedLevelPassword != null ? m_AdvancedLevelPassword.Text : string.Empty; }
+        }
+
+        public bool SavePassword
+        {
+            get { return m_SavePassword.Checked; }
+        }
+
+        public bool ReusePassword
+        {
+            get { return m_ReusePassword.Checked; }
+        }
+
+        public bool DisplayProtected
+        {
+            get { return m_DisplayProtected != null && m_DisplayProtected.Checked; }
+        }
+
+        public bool ModbusProtected
+        {
+            get { return m_ModbusProtected != null && m_ModbusProtected.Checked; }
+        }
+
+        /// <summary>
+        /// Offers the choice what the password protects (display, Modbus), preset from the device.
+        /// </summary>
+        internal void ExtendProtection(IIExtendedPasswordProtection extendedProtection)
+        {
+            m_DisplayProtected = new CheckBox { Text = "Protect display", AutoSize = true, Checked = extendedProtection.DisplayProtected };
+            m_ModbusProtected = new CheckBox { Text = "Protect Modbus access", AutoSize = true, Checked = extendedProtection.ModbusProtected };
+            AddRow(m_DisplayProtected);
+            AddRow(m_ModbusProtected);
+            if (extendedProtection.Password != null)
+            {
+                m_Password.Text = extendedProtection.Password;
+            }
+        }
+
+        /// <summary>
+        /// ATC6x00: remote (communication), user level and advanced level password, numeric.
+        /// </summary>
+        public void ATC6x00Protection(ushort remotePassword, ushort userLevelPassword, ushort advancedLevelPassword)
+        {
+            m_Password.Text = remotePassword.ToString();
+            m_UserLevelPassword = AddTextBox("User level password", true);
+            m_UserLevelPassword.Text = userLevelPassword.ToString();
+            m_AdvancedLevelPassword = AddTextBox("Advanced level password", true);
+            m_AdvancedLevelPassword.Text = advancedLevelPassword.ToString();
+        }
+
+        /// <summary>
+        /// PAC1600: one display password, or a user and an advanced level one.
+        /// </summary>
+        public void PAC1600Protection(bool twoLevelDisplayPassword, ushort firstPassword, ushort secondPassword)
+        {
+            if (twoLevelDisplayPassword)
+            {
+                m_UserLevelPassword = AddTextBox("User level password", true);
+                m_UserLevelPassword.Text = firstPassword.ToString();
+                m_AdvancedLevelPassword = AddTextBox("Advanced level password", true);
+                m_AdvancedLevelPassword.Text = secondPassword.ToString();
+            }
+            else
+            {
+                m_Password.Text = firstPassword.ToString();
+            }
+        }
+    }
+}
