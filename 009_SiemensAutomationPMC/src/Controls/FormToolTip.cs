@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Controls
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.Manual;
             TopMost = true;
-            BackColor = Utils.SiemensColor.Tooltip_BackGround;
+            BackColor = PMC.Utils.SiemensColor.Tooltip_BackGround;
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;

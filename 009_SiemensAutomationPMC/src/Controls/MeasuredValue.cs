@@ -49,7 +49,7 @@ namespace Siemens.Automation.PMC.Controls
                 if (m_Content != value)
                 {
                     m_Content = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Content"));
+                    PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs("Content"));
                 }
             }
         }

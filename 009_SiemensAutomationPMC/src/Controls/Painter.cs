@@ -114,7 +114,7 @@ namespace Siemens.Automation.PMC.Controls {
             graph.Clip = new Region(path);
 
             var drawingBorder = new LinearGradientBrush(Bounds, GradientColorTop, GradientColorBottom, LinearGradientMode.Vertical);
-            using (var drawBrush = new SolidBrush(Utils.SiemensColor.Tooltip_BackGround)){
+            using (var drawBrush = new SolidBrush(PMC.Utils.SiemensColor.Tooltip_BackGround)){
                 graph.FillPath(drawBrush, path); 
             }
            
@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Controls {
             // The clip is cleared before the border is drawn so the 1 px stroke on the edge of the
             // path is not cut off.
             graph.ResetClip();
-            graph.DrawPath(new Pen(new SolidBrush(Utils.SiemensColor.Tooltip_Border), 1), path);
+            graph.DrawPath(new Pen(new SolidBrush(PMC.Utils.SiemensColor.Tooltip_Border), 1), path);
             graph.SmoothingMode = smoothingMode;
         }
 

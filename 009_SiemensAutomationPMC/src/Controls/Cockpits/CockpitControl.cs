@@ -91,7 +91,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         /// </summary>
         public void ProcessSysCommand(SysCommand cmd)
         {
-            Control active = ActiveControl;
+            Form form = FindForm();
+            Control active = form != null ? form.ActiveControl : null;
             while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null)
             {
                 active = ((ContainerControl)active).ActiveControl;

@@ -48,8 +48,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             m_ImageList.Images.Add(CreateStripeImage(Color.White));
             // Index 1 is the import colour and index 2 the export colour. This matches the return
             // values of GetImageIndex and GetColor.
-            m_ImageList.Images.Add(CreateStripeImage(Utils.SiemensColor.LoadProfileImport));
-            m_ImageList.Images.Add(CreateStripeImage(Utils.SiemensColor.LoadProfileExport));
+            m_ImageList.Images.Add(CreateStripeImage(PMC.Utils.SiemensColor.LoadProfileImport));
+            m_ImageList.Images.Add(CreateStripeImage(PMC.Utils.SiemensColor.LoadProfileExport));
         }
 
         #endregion
@@ -94,9 +94,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             // Any channel whose name does not contain "Export" is treated as import.
             if (channel.IsImport())
             {
-                return Utils.SiemensColor.LoadProfileImport;
+                return PMC.Utils.SiemensColor.LoadProfileImport;
             }
-            return Utils.SiemensColor.LoadProfileExport;
+            return PMC.Utils.SiemensColor.LoadProfileExport;
         }
 
         /// <summary>

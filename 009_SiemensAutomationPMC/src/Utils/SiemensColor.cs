@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace Siemens.Automation.PMC.Controls.Utils
+namespace Siemens.Automation.PMC.Utils
 {
     /// <summary>
     /// The colours of the program's own controls: property grid, tooltip and load profile chart.
