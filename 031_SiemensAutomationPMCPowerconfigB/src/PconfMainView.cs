@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 		/// </summary>
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ContentViewControl));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PconfMainView));
 			this.SuspendLayout();
 			// 
 			// ContentViewControl

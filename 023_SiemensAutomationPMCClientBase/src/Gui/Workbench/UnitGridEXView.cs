@@ -5,5 +5,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
     /// </summary>
     public class UnitGridEXView : GridEXView
     {
+        // like its sibling views, it starts with an empty table, which GetEmptyTable clears and clones
+        public UnitGridEXView()
+        {
+            gridDataTable = new System.Data.DataTable("UnitData");
+        }
     }
 }

@@ -22,8 +22,17 @@ namespace Janus.Windows.EditControls
 		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
 	}
 
-	public class UIGroupBox : GroupBox
+	public class UIGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
 	{
+		// the designer code brackets its setup with BeginInit/EndInit
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
 		public BackgroundStyle BackgroundStyle { get; set; }
 
 		public FrameStyle FrameStyle { get; set; }

@@ -16,6 +16,16 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
         /// <summary>The specs of a PropertyCollection, in display order.</summary>
         public class PropertySpecCollection : Collection<PropertySpec>
         {
+            /// <summary>The callers insert at the spec's Index, which counts from 1 and has gaps: a spec goes
+            /// before the first one with a higher Index, so the grid shows them in that order.</summary>
+            public new void Insert(int index, PropertySpec item)
+            {
+                int i = 0;
+                while (i < Count && this[i].Index <= item.Index)
+                    i++;
+                base.Insert(i, item);
+            }
+
             /// <summary>Position of the spec with the given key, -1 when there is none.</summary>
             public int IndexOf(string key)
             {

@@ -239,7 +239,8 @@ namespace Janus.Windows.UI.CommandBars
 		protected override void InsertItem(int index, UICommandBar item)
 		{
 			base.InsertItem(index, item);
-			if (item.CommandManager != owner)
+			// a rebar's collection has no manager of its own and leaves the bar's as it is
+			if (owner != null && item.CommandManager != owner)
 			{
 				item.CommandManager = owner;
 			}

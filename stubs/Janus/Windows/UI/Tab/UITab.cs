@@ -3,8 +3,17 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Tab
 {
-	public class UITab : TabControl
+	public class UITab : TabControl, System.ComponentModel.ISupportInitialize
 	{
+		// the designer code brackets its setup with BeginInit/EndInit
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
 	}
 
 	public class UITabPage : TabPage

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Client.Base;
+using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
+using Siemens.Automation.PMC.Powerconfig.Base;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    public class Part023WorkbenchTests
+    {
+        // what Start/Program.cs does before Application.Run
+        private static MainForm Start()
+        {
+            WorkbenchSingleton.ClientMode = WorkbenchSingleton.ClientModeEnum.Powerconfig;
+            if (WorkbenchSingleton.PconfController == null)
+            {
+                WorkbenchSingleton.PconfController = new PconfController();
+            }
+            return WorkbenchSingleton.Instance.WorkbenchView;
+        }
+
+        [Fact]
+        public void WorkbenchOpensInPowerconfigMode()
+        {
+            MainForm view = Start();
+            view.Show();
+            Application.DoEvents();
+
+            Assert.True(view.Visible);
+            // the Powerconfig mode names the window after its own product caption
+            Assert.Contains("pconfig", view.Text);
+        }
+
+        [Fact]
+        public void NewProjectIsSavedAsSplAndOpensAgain()
+        {
+            Start();
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectContainer container = WorkbenchSingleton.Instance.ActiveProjectContainer;
+
+            container.CreateProject("Plant", dir);
+            container.SaveProject();
+            Assert.True(File.Exists(Path.Combine(dir, "Plant." + WorkbenchSingleton.GetExtensionByProductType())));
+
+            container.CloseProject();
+            container.OpenProject("Plant", dir);
+            Assert.Equal("Plant", container.Project.Name);
+        }
+
+        [Fact]
+        public void DeviceCommandsGetTheirStrategies()
+        {
+            Start();
+            Assert.Equal("ConnectStrategy", PconfStrategyProvider.getStrategy("pconfToolbarConnect", null, null).GetType().Name);
+            Assert.Equal("UploadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfToolbarUploadConfiguration", null, null).GetType().Name);
+            Assert.Equal("DownloadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfDMDownloadConfiguration", null, null).GetType().Name);
+            Assert.Equal("ResetCountersStrategy", PconfStrategyProvider.getStrategy("pconfDMResetCounters", null, null).GetType().Name);
+            Assert.Equal("ResetPasswordStrategy", PconfStrategyProvider.getStrategy("pconfDMResetPassword", null, null).GetType().Name);
+            Assert.Equal("DisconnectStrategy", PconfStrategyProvider.getStrategy("ClosingDisconnect", null, null).GetType().Name);
+        }
+    }
+}
