@@ -238,8 +238,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         {
             // The layout name begins with a backslash, e.g. LocalApplicationData + "\SENTRON
             // powerconfig\Layout.xml".
-            string newPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) 
-                + this.layoutFullFileName;
+            string newPath = (Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) 
+                + this.layoutFullFileName).Replace('\\', Path.DirectorySeparatorChar);
 
             DirectoryInfo oldDirectory = new DirectoryInfo(Path.GetDirectoryName(newPath));
 
