@@ -1,4 +1,4 @@
-// Written from its caller (PconfAccessibleDevicesPresenter.SearchForDevices): lists the devices a scan found.
+// Written from its caller (PconfAccessibleDevicesPresenter.Show): lists the devices a scan found.
 using System;
 using System.Windows.Forms;
 
