@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Controls {
       return this;
     }
 
-    public Action ValueChangedDependentAction {
+    public System.Action ValueChangedDependentAction {
       get;
       set;
     }

@@ -8,6 +8,17 @@ namespace Siemens.Automation.PMC.Utils
         {
             return new Disposer<T>(value);
         }
+
+        /// <summary>
+        /// Disposes the value unless it is null.
+        /// </summary>
+        public static void Dispose(IDisposable value)
+        {
+            if (value != null)
+            {
+                value.Dispose();
+            }
+        }
     }
 
     /// <summary>

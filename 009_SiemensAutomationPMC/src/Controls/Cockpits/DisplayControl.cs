@@ -78,6 +78,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             set { m_TitleHeight = value; Invalidate(); }
         }
 
+        /// <summary>
+        /// Background of the title bar; Color.Empty leaves the control's background.
+        /// </summary>
+        public Color TitleBackColor { get; set; }
+
         public Color FrameColor
         {
             get { return m_FrameColor; }
@@ -157,6 +162,36 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         }
 
         /// <summary>
+        /// Lets the cockpit's channel checker note the checked-in channels that report a
+        /// communication fault.
+        /// </summary>
+        public void CheckCommunicationError()
+        {
+            if (CockpitFrame == null)
+            {
+                return;
+            }
+            bool firstIsKeepAliveChannel;
+            foreach (IRuntimeInfo channel in GetCheckedInChannels(out firstIsKeepAliveChannel))
+            {
+                if (channel != null && channel.LastValueEventArgs != null)
+                {
+                    CockpitFrame.ChannelChecker.CheckChannelError(channel);
+                }
+            }
+        }
+
+        public void SuspendDrawing()
+        {
+            Utils.Graphic.SuspendDrawing(this);
+        }
+
+        public void ResumeDrawing()
+        {
+            Utils.Graphic.ResumeDrawing(this);
+        }
+
+        /// <summary>
         /// Paints the control into a foreign Graphics (print, report), in its own coordinates.
         /// </summary>
         public virtual void Painting(PaintEventArgs e)
@@ -176,6 +211,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             if (m_ShowTitle && m_Display != null)
             {
                 Rectangle title = new Rectangle(ContentX, VisibleFrameWidth, ContentWidth, TitleHeight);
+                if (TitleBackColor != Color.Empty)
+                {
+                    using (Brush brush = new SolidBrush(TitleBackColor))
+                    {
+                        e.Graphics.FillRectangle(brush, title);
+                    }
+                }
                 TextRenderer.DrawText(e.Graphics, m_Display.Text, Font, title, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
             }
             int frameWidth = VisibleFrameWidth;

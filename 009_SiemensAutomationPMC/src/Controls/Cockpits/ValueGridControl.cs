@@ -115,26 +115,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             return AllCells.Where(x => x.CellDefinition.CellInfoType.IsPollingType()).Select(x => x.CockpitValueInfo as IRuntimeInfo).Where(x => x != null).ToList();
         }
 
-        /// <summary>
-        /// Lets the cockpit's channel checker note the polled cells whose channel reports a
-        /// communication fault.
-        /// </summary>
-        public void CheckCommunicationError()
-        {
-            if (CockpitFrame == null)
-            {
-                return;
-            }
-            foreach (Cell cell in AllCells)
-            {
-                var runtimeInfo = cell.CockpitValueInfo as IRuntimeInfo;
-                if (runtimeInfo != null && runtimeInfo.LastValueEventArgs != null)
-                {
-                    CockpitFrame.ChannelChecker.CheckChannelError(runtimeInfo);
-                }
-            }
-        }
-
         public override void Close()
         {
             foreach (Cell cell in AllCells.ToList())

@@ -250,7 +250,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         {
             // The refresh is routed through ControlExtensions.Invoke with this control, because
             // the parameter-set event is raised by the device rather than by the UI.
-            ControlExtensions.Invoke(this, new Action(RefreshData));
+            ControlExtensions.Invoke(this, new System.Action(RefreshData));
         }
 
         private void RefreshCockpitViewMenuesAndDropdownlist()

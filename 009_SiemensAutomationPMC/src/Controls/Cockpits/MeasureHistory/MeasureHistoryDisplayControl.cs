@@ -518,7 +518,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         {
             // InSync may be raised off the UI thread, so reading from the device and refreshing
             // the controls is marshalled onto the control's thread.
-            ControlExtensions.BeginInvoke(this, new Action(() =>
+            ControlExtensions.BeginInvoke(this, new System.Action(() =>
             {
                 m_MeasureHistoryRepository.UpdateFromDevice();
 

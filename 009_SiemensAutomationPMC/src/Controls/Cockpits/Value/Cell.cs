@@ -559,7 +559,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                 // Value events may come from a non-UI thread. The error check, storing the
                 // arguments and the repaint all run on the control's thread, so Draw never sees a
                 // half-set value.
-                ControlExtensions.Invoke(this, new Action(delegate {
+                ControlExtensions.Invoke(this, new System.Action(delegate {
                     this.m_ValueGridControl.CheckCommunicationError();
                     this.m_ValueArguments = e;
                     this.Invalidate();

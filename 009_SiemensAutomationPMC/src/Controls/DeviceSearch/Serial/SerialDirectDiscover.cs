@@ -158,7 +158,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         /// Starts the search on a thread-pool task and returns at once. A second call while Running
         /// is ignored, so two searches never share the port.
         /// </summary>
-        public virtual void Run(Action onNext = null)
+        public virtual void Run(System.Action onNext = null)
         {
             if (State == SerialSearchState.Running)
             {
@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         /// Specific parameters are tried first, then the brute-force pass. Port errors are logged
         /// and swallowed, and Finished with NoDeviceFound is always raised at the end.
         /// </summary>
-        protected void RunSynchronous(Action onNext)
+        protected void RunSynchronous(System.Action onNext)
         {
             try
             {
@@ -211,7 +211,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         /// Probes only the first default parameter set; used by DetectPortErrors to find out
         /// whether the port can be opened and written to.
         /// </summary>
-        private void DefaultSearch(Action onNext, bool fireEvent = true)
+        private void DefaultSearch(System.Action onNext, bool fireEvent = true)
         {
             SpecificSearch(new[] { GetDefaultParameters().First() }, m_SerialPortParameterCombinator.PcInterfacePortData, onNext, fireEvent);
         }
@@ -220,7 +220,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         /// An empty or null parameter list is a no-op. Each entry is probed at its single stored
         /// address; the loop stops on cancel, or on the first find when IsQuickSearch is set.
         /// </summary>
-        private void SpecificSearch(IEnumerable<SerialCommunicationParameters> specificParameters, PCInterfacePortData pcInterfacePortData, Action onNext, bool fireEvent = true)
+        private void SpecificSearch(IEnumerable<SerialCommunicationParameters> specificParameters, PCInterfacePortData pcInterfacePortData, System.Action onNext, bool fireEvent = true)
         {
             if (specificParameters == null || !specificParameters.Any())
             {
@@ -261,7 +261,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         /// with all addresses. A combination that equals a default set skips the address already
         /// tried in the first loop, so no address is probed twice.
         /// </summary>
-        private void BruteForceSearch(Action onNext)
+        private void BruteForceSearch(System.Action onNext)
         {
             m_SerialSearchCore.OnNextParameterCallBack = HandleNextParameter;
 

@@ -546,7 +546,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                     var device = anonymousDevice.Handle.GetRawBody<Device>();
                     // All user-facing side effects of the ping are switched off, so a failed probe
                     // stays silent and the next type can be tried.
-                    var ping = new Ping(device) { DisableCommunicationError = true, DisableProgressBar = true, DisableConfirmation = true, CheckConfiguration = false, Master = modbusMaster, Transport = serialTransport };
+                    var ping = new Business.Devices.Sentron3WL10.Action.Ping(device) { DisableCommunicationError = true, DisableProgressBar = true, DisableConfirmation = true, CheckConfiguration = false, Master = modbusMaster, Transport = serialTransport };
                     ping.Execute();
 
                     if (ping.Status.IsProblematic)
