@@ -16,6 +16,12 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         public const int HostUdpPort = 17009;
 
         /// <summary>
+        /// Where the requests go: the broadcast address, unless a run or test points the search at
+        /// another address (e.g. 127.0.0.1 for a device stand-in).
+        /// </summary>
+        public static IPAddress DestinationAddress { get; set; } = IPAddress.Broadcast;
+
+        /// <summary>
         /// The lock is static, so every adapter instance serializes Send and ReceiveAndWait against
         /// each other, not just calls on the same socket.
         /// </summary>
@@ -48,7 +54,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         {
             // Requests go to the broadcast address on port 17008 while replies arrive on the local
             // port 17009.
-            m_DestinationEndPoint = new IPEndPoint(IPAddress.Broadcast, 17008);
+            m_DestinationEndPoint = new IPEndPoint(DestinationAddress, 17008);
             m_PcEndPoint = new IPEndPoint(hostIpAddress, HostUdpPort);
 
             //Try 3 times to create a udpclient, because PAC can also access port 17009.
