@@ -521,11 +521,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         }
 
 
-        internal class ChartingPaneData
-        {
-            public string[] SeriesNames { get; set; }
-        }
-
 
         /// <summary>
         /// Collects the names of the series shown in each pane of the diagram.

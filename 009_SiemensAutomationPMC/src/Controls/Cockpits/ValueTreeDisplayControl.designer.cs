@@ -1041,5 +1041,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private DevExpress.XtraBars.PopupMenu popupMenu;
 		private DevExpress.XtraBars.PopupMenu popupMenuCloud;
 		private DevExpress.XtraBars.PopupMenu popupMenu1;
+		private DevExpress.XtraCharts.ChartControl chartControl1;
 	}
 }
