@@ -188,6 +188,7 @@ namespace DevExpress.XtraBars
         public BarEditItem(BarManager manager, RepositoryItem edit) { Edit = edit; manager?.Items.Add(this); }
         public RepositoryItem Edit { get; set; }
         public int EditWidth { get; set; } = 100;
+        public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
         public int EditHeight { get; set; }
         public bool AutoFillWidth { get; set; }
         public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }

@@ -20,6 +20,8 @@ namespace DevExpress.XtraCharts
         private RectangleF m_Plot;
         private double m_MinX, m_MaxX, m_MinY, m_MaxY;
 
+        public new RectangleIndents Padding { get; } = new RectangleIndents();
+
         public ChartControl()
         {
             DoubleBuffered = true;

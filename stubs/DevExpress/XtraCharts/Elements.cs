@@ -12,6 +12,9 @@ namespace DevExpress.XtraCharts
 {
     public class ChartElement { public object Tag { get; set; } }
 
+    /// <summary>Inner spacing of a chart or annotation, set side by side or All at once.</summary>
+    public class RectangleIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } public int All { get => Left; set { Left = Top = Right = Bottom = value; } } }
+
     public class SeriesPoint : ChartElement
     {
         public SeriesPoint() { }
@@ -193,7 +196,7 @@ namespace DevExpress.XtraCharts
         public Color GridLineColor { get; set; }
     }
 
-    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public bool Remove(ChartElement item) => item is T t && base.Remove(t); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); }
+    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public bool Remove(ChartElement item) => item is T t && base.Remove(t); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); public T GetConstantLineByName(string name) => this.FirstOrDefault(i => (i as ConstantLine)?.Name == name); }
     public class ChartElementNamed : ChartElement { public string Name { get; set; } }
 
     public class AxisBase : ChartElement
@@ -345,8 +348,9 @@ namespace DevExpress.XtraCharts
     public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public int InnerIndents { get; set; } public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
     public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
 
-    public class Annotation : ChartElement
+    public class Annotation : ChartElement, IDisposable
     {
+        public void Dispose() { }
         public string Name { get; set; }
         public AnnotationAnchorPoint AnchorPoint { get; set; } = new ChartAnchorPoint();
         public AnnotationShapePosition ShapePosition { get; set; } = new RelativePosition();
@@ -373,7 +377,7 @@ namespace DevExpress.XtraCharts
         public Font Font { get; set; }
         public Color TextColor { get; set; }
         public StringAlignment TextAlignment { get; set; }
-        public System.Windows.Forms.Padding Padding { get; set; }
+        public RectangleIndents Padding { get; } = new RectangleIndents();
         public bool LabelMode { get; set; }
     }
 

@@ -95,6 +95,7 @@ namespace DevExpress.XtraLayout
         public ContentAlignment ControlAlignment { get; set; }
         public TextAlignModeItem TextAlignMode { get; set; }
         public Image Image { get; set; }
+        public bool Enabled { get => m_Control == null || m_Control.Enabled; set { if (m_Control != null) m_Control.Enabled = value; } }
         protected override void OnVisibilityChanged() { if (m_Control != null) m_Control.Visible = !IsHidden; }
     }
 
