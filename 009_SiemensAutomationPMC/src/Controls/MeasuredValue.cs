@@ -41,6 +41,24 @@ namespace Siemens.Automation.PMC.Controls
 
         public bool Checked { get; set; }
 
+        /// <summary>
+        /// The last polled value (a double), null before the first one and after the runtime stopped.
+        /// </summary>
+        public object Value { get; set; }
+
+        /// <summary>
+        /// The value the chart shows.
+        /// </summary>
+        public object ChartValue
+        {
+            get { return Value; }
+        }
+
+        /// <summary>
+        /// Whether the last polled value came in valid.
+        /// </summary>
+        public bool Valid { get; private set; }
+
         public string Content
         {
             get { return m_Content; }
@@ -74,6 +92,8 @@ namespace Siemens.Automation.PMC.Controls
             var runtimeInfo = Item as IRuntimeInfo;
             if (runtimeInfo != null)
             {
+                Valid = e.DataTransfer == DataTransfer.ValidData;
+                Value = e.Value;
                 Content = runtimeInfo.ToOnlineValue(e);
             }
         }

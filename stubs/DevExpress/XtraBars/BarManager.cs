@@ -49,7 +49,7 @@ namespace DevExpress.XtraBars
     [ProvideProperty("PopupContextMenu", typeof(Control))]
     public class BarManager : Component, ISupportInitialize
     {
-        private Form m_Form;
+        private Control m_Form;
         private int m_UpdateCount;
 
         public BarManager()
@@ -93,7 +93,7 @@ namespace DevExpress.XtraBars
         public BarItemLink ActiveEditItemLink { get; set; }
         public BarItemLink PressedLink { get; set; }
 
-        public Form Form
+        public Control Form
         {
             get => m_Form;
             set
@@ -101,7 +101,7 @@ namespace DevExpress.XtraBars
                 if (m_Form != null) m_Form.KeyDown -= OnFormKeyDown;
                 m_Form = value;
                 if (m_Form == null) return;
-                m_Form.KeyPreview = true;
+                if (m_Form is Form form) form.KeyPreview = true;
                 m_Form.KeyDown += OnFormKeyDown;
             }
         }

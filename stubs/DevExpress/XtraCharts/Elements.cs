@@ -20,7 +20,7 @@ namespace DevExpress.XtraCharts
         public SeriesPoint() { }
         public SeriesPoint(object argument) { Argument = Convert.ToString(argument); ArgumentValue = argument; }
         public SeriesPoint(object argument, params double[] values) : this(argument) { Values = values; }
-        public SeriesPoint(object argument, object[] values) : this(argument) { Values = values.Select(Convert.ToDouble).ToArray(); }
+        public SeriesPoint(object argument, params object[] values) : this(argument) { Values = values.Select(Convert.ToDouble).ToArray(); }
         public SeriesPoint(double argument, params double[] values) : this((object)argument, values) { }
         public SeriesPoint(DateTime argument, params double[] values) : this((object)argument, values) { }
         public string Argument { get; set; }

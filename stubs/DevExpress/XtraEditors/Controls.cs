@@ -111,6 +111,7 @@ namespace DevExpress.XtraEditors.Controls
     public class ImageComboBoxItemCollection : List<ImageComboBoxItem>
     {
         public new void AddRange(IEnumerable<ImageComboBoxItem> items) => base.AddRange(items);
+        public void AddRange(ImageComboBoxItem[] items) => base.AddRange(items);
         public void AddRange(object[] items) { foreach (var i in items) Add(i as ImageComboBoxItem ?? new ImageComboBoxItem(i)); }
         public void Add(object value) => base.Add(value as ImageComboBoxItem ?? new ImageComboBoxItem(value));
         public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) base.Add(new ImageComboBoxItem(v.ToString(), v)); }

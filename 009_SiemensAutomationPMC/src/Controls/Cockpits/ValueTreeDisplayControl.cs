@@ -146,6 +146,23 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             }
         }
 
+        private const string CSVVersion = "V1.0";
+        private const string EXPANDEDSTATE_PREFIX = "ValueTreeExpandedState_";
+
+        private Device m_Device;
+        private MeasuredValues m_MeasuringValues;
+        private bool m_CloudSupport;
+        private CloudDataGroups m_CloudDataGroups;
+        private PaneSeries m_ActivePaneSeries;
+        private IDelayDo m_DelayDo;
+        private SiemensToolTip m_ToolTip;
+        private int m_TimeIntervalInS;
+
+        /// <summary>
+        /// The series colours; a colour maps to the series using it, or null while it is free.
+        /// </summary>
+        private Dictionary<Color, Series> m_Palette;
+
         List<MeasuredValue> m_CurrentCheckInChannels = new List<MeasuredValue>();
         List<MeasuredValue> m_CurrentChartedChannels = new List<MeasuredValue>();
 

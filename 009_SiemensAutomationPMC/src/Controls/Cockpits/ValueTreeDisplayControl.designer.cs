@@ -49,7 +49,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			this.imageListChannels = new System.Windows.Forms.ImageList(this.components);
 			this.chartControl1 = new DevExpress.XtraCharts.ChartControl();
 			this.popupMenuPane = new DevExpress.XtraBars.PopupMenu(this.components);
-			this.treeListMeasuredValues = new Siemens.Automation.PMC.Controls.Cockpits.MeasuredValuesTree();
+			this.treeListMeasuredValues = new Siemens.Automation.PMC.Controls.MeasuredValuesTree();
 			this.colText = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.colContent = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.colRegisterAddress = new DevExpress.XtraTreeList.Columns.TreeListColumn();
@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			this.lblPropertyTitle = new DevExpress.XtraEditors.LabelControl();
 			this.xtraScrollableControlChart = new DevExpress.XtraEditors.XtraScrollableControl();
 			this.layoutControl = new DevExpress.XtraLayout.LayoutControl();
-			this.treeListCloudGroups = new Siemens.Automation.PMC.Controls.Cockpits.CloudDataTreeList();
+			this.treeListCloudGroups = new Siemens.Automation.PMC.Controls.CloudDataTreeList();
 			this.colGroupText = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.colGroupDirectory = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.colSamplingPeriod = new DevExpress.XtraTreeList.Columns.TreeListColumn();
@@ -1009,7 +1009,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private DevExpress.XtraBars.BarButtonItem barButtonItemAddAllPanes;
 		private System.Windows.Forms.ImageList imageListChannels;
 		private DevExpress.XtraBars.PopupMenu popupMenuPane;
-		private Siemens.Automation.PMC.Controls.Cockpits.MeasuredValuesTree treeListMeasuredValues;
+		private Siemens.Automation.PMC.Controls.MeasuredValuesTree treeListMeasuredValues;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colText;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colContent;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colRegisterAddress;
@@ -1021,7 +1021,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private DevExpress.XtraEditors.LabelControl lblPropertyTitle;
 		private DevExpress.XtraEditors.XtraScrollableControl xtraScrollableControlChart;
 		private DevExpress.XtraLayout.LayoutControl layoutControl;
-		private Siemens.Automation.PMC.Controls.Cockpits.CloudDataTreeList treeListCloudGroups;
+		private Siemens.Automation.PMC.Controls.CloudDataTreeList treeListCloudGroups;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colGroupText;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colGroupDirectory;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colSamplingPeriod;

@@ -69,7 +69,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
             this.imageListChannels = new System.Windows.Forms.ImageList(this.components);
             this.chartControl1 = new DevExpress.XtraCharts.ChartControl();
             this.popupMenuPane = new DevExpress.XtraBars.PopupMenu(this.components);
-            this.treeListMeasuredValues = new Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasuredValuesTree();
+            this.treeListMeasuredValues = new Siemens.Automation.PMC.Controls.MeasuredValuesTree();
             this.colText = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.colContent = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.colRegisterAddress = new DevExpress.XtraTreeList.Columns.TreeListColumn();
