@@ -39,7 +39,7 @@ namespace DevExpress.XtraBars
         public Image Glyph { get => m_Glyph; set { m_Glyph = value; Update(); } }
         public Image LargeGlyph { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public DxImageUri ImageUri { get; } = new DxImageUri();
+        public DxImageUri ImageUri { get; set; } = new DxImageUri();
         public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); } }
         public BarItemLinkAlignment Alignment { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }

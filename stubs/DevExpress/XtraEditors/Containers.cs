@@ -77,6 +77,7 @@ namespace DevExpress.XtraEditors
         public object StyleController { get; set; }
         public string ToolTip { get; set; }
         public bool AllowFocus { get; set; } = true;
+        public ImageAlignToText ImageToTextAlignment { get; set; }
         public new ImageLocation ImageLocation { get; set; }
     }
 

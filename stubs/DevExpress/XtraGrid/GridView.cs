@@ -165,7 +165,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal void RaiseMouse(string kind, MouseEventArgs e) { if (kind == "move") MouseMove?.Invoke(this, e); else if (kind == "down") MouseDown?.Invoke(this, e); else MouseUp?.Invoke(this, e); }
         internal void RaiseFocus(bool got) { if (got) GotFocus?.Invoke(this, EventArgs.Empty); else LostFocus?.Invoke(this, EventArgs.Empty); }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
-        public int GroupCount => 0;
+        public int GroupCount { get; set; }
         public List<GridColumn> GroupedColumns { get; } = new List<GridColumn>();
         public int RowHeight { get; set; } = -1;
         public void ExpandAllGroups() { }

@@ -28,6 +28,7 @@ namespace DevExpress.XtraGrid.Views.Layout
     {
         public LayoutView() { }
         public LayoutView(GridControl grid) { GridControl = grid; }
+        public void Refresh() => Changed();
         public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCardCaptionImageEventHandler CustomCardCaptionImage;
         public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCustomDrawCardCaptionEventHandler CustomDrawCardCaption;
         public event RowCellCustomDrawEventHandler CustomDrawCardFieldCaption;

@@ -167,7 +167,7 @@ namespace DevExpress.XtraTreeList
         public bool IsFindPanelVisible => false;
         public bool HasFocus => ContainsFocus;
         public TreeListViewInfo ViewInfo => m_ViewInfo ?? (m_ViewInfo = CreateViewInfo());
-        public object Painter => null;
+        public TreeListPainter Painter { get; } = new TreeListPainter();
         protected virtual TreeListViewInfo CreateViewInfo() => new TreeListViewInfo(this);
 
         public object DataSource
@@ -437,5 +437,20 @@ namespace DevExpress.XtraTreeList
             }
         }
     }
-}
 
+    /// <summary>Draws tree list cells the plain way when a custom-draw handler asks for the default.</summary>
+    public class TreeListPainter
+    {
+        public TreeListPaintHelper DefaultPaintHelper { get; } = new TreeListPaintHelper();
+    }
+
+    public class TreeListPaintHelper
+    {
+        public void DrawNodeCell(CustomDrawNodeCellEventArgs e)
+        {
+            var bounds = e.EditViewInfo.Bounds.IsEmpty ? e.Bounds : e.EditViewInfo.Bounds;
+            TextRenderer.DrawText(e.Graphics, e.CellText ?? Convert.ToString(e.CellValue), e.Appearance.Font ?? Control.DefaultFont, bounds, e.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : e.Appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            e.Handled = true;
+        }
+    }
+}
