@@ -1698,6 +1698,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             m_Control.SetVisibility(running);
         }
 
+        /// <summary>
+        /// No channel is checked in: the panel follows the 3WA's properties.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<IRuntimeInfo> GetCheckedInChannels()
+        {
+            return System.Linq.Enumerable.Empty<IRuntimeInfo>();
+        }
+
 
         /// <summary>
         /// Runs whenever the Enabled_0 channel raises ValueChanged. The channel error is checked
