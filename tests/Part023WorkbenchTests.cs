@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
@@ -35,6 +38,26 @@ namespace PowerConfig.Tests
 
         [Fact]
         public void NewProjectIsSavedAsSplAndOpensAgain()
+        {
+            // the project factory fixes its product once per process; other tests' projects may have fixed it
+            // first, so this test starts it afresh as the workbench's own process does and puts it back after
+            FieldInfo instance = typeof(ProjectFactory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo product = typeof(ProjectFactory).GetField("_product", BindingFlags.NonPublic | BindingFlags.Static);
+            object oldInstance = instance.GetValue(null), oldProduct = product.GetValue(null);
+            instance.SetValue(null, null);
+            ProjectFactory.ConfigureForProduct(ProductTypeEnum.SPConfig);
+            try
+            {
+                SaveAndOpen();
+            }
+            finally
+            {
+                instance.SetValue(null, oldInstance);
+                product.SetValue(null, oldProduct);
+            }
+        }
+
+        private static void SaveAndOpen()
         {
             Start();
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
