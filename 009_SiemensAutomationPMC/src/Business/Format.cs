@@ -89,6 +89,8 @@ namespace Siemens.Automation.PMC.Business
             return ToDisplayString();
         }
 
+        public static explicit operator Format(string value) => FromStorageString(value);
+
         public static bool operator ==(Format left, Format right)
         {
             return left.Equals(right);

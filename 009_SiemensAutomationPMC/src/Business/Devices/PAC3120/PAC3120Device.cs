@@ -147,7 +147,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120
                         var items = property.DropDownCollection.GetAllItems();
                         // Filtering matches by substring of the item name, so an item whose name
                         // contains the unit text anywhere is kept.
-                        return DropDownListInstance.Create(property, items.Where(item => item.Name.Contains(unitText)).Cast<DropDownListItem>());
+                        return DropDownListInstance.Create(property, items.Where(item => item.Name.Contains(unitText)).Cast<DropDownListItem>(), null);
                     }
 
                     break;

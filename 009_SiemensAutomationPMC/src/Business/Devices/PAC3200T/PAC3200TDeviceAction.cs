@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T
 			{
 				// Is there a complementary entry on target device? Use modbus rather than STEP-7
 				IResult readResult = null;
-				Device.CmdDeviceAction(Device.GetParameterSet().DictionaryCommands["ReadSingleDeviceProperty"], x =>
+				Device.CmdDeviceAction((Command)Device.GetParameterSet().DictionaryCommands["ReadSingleDeviceProperty"], x =>
 				{
 					((IReadSingleDeviceProperty) x).DeviceProperty = Device.ParameterSetProperties.Get<IDeviceProperty>("IPAddress");
 					readResult = ((IReadSingleDeviceProperty) x).Result;

@@ -12,7 +12,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100
     using System.Diagnostics;
     using System.Threading;
     using Annotations;
-    using Cockpits.Common;
     using Devices = Business.Devices;
 
     /// <summary>

@@ -69,12 +69,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100 {
 		}
 
 		private static void InitializeParameterSetPAC5200(ParameterSet p) {
-			p.DictionaryProperties["Name"].Default = "PAC5200";
-			p.DictionaryProperties["DeviceType"].Default = "PAC5200";
-			Property variant = p.DictionaryProperties["Variant"];
+			((Property)p.DictionaryProperties["Name"]).Default = "PAC5200";
+			((Property)p.DictionaryProperties["DeviceType"]).Default = "PAC5200";
+			Property variant = (Property)p.DictionaryProperties["Variant"];
 			variant.Default = variant.DropDownCollection.FindItemByName("VariantList_PAC5200_NoDisplay").ValueMember;
 
-			DropDownCollection dropDownCollection = p.DictionaryDropDown["VariantList"];
+			DropDownCollection dropDownCollection = (DropDownCollection)p.DictionaryDropDown["VariantList"];
 			// Only the PAC5200 variants stay selectable. The default variant set above must be one
 			// of the visible items.
 			dropDownCollection.FindItemByName("VariantList_PAC5100_NoDisplay").Hidden = true;
@@ -82,10 +82,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100 {
 			dropDownCollection.FindItemByName("VariantList_PAC5200_NoDisplay").Hidden = false;
 			dropDownCollection.FindItemByName("VariantList_PAC5200_WithDisplay").Hidden = false;
 			// The voltage range cannot be edited or sent for this model.
-			DeviceProperty property = p.DictionaryProperties["VoltageMeasurementRange"];
+			DeviceProperty property = (DeviceProperty)p.DictionaryProperties["VoltageMeasurementRange"];
 			property.ReadOnly = true;
 			property.CanSend = false;
-			p.DictionaryProperties["PrimaryNominalVoltage"].Active = true;
+			((DeviceProperty)p.DictionaryProperties["PrimaryNominalVoltage"]).Active = true;
 		}
 
 

@@ -168,7 +168,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
                 Thread.Sleep(500);
                 // Marking the device synchron records that the edited settings now match the
                 // device. This happens only after a successful write.
-                this.Device.EditStatus = Device.EditStatusEnum.Synchron;
+                this.Device.EditStatus = EditStatusEnum.Synchron;
                 return;
             }
         }

@@ -38,6 +38,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
 
         #region IPAC4200CustomMaster Members
 
+        IModbusResponseWithData<short[]> IPAC4200CustomMaster.ReadWaveForm(byte[] frame)
+        {
+            // The waveform request is a Modbus function of the device; there is no dataset for it.
+            throw new NotSupportedException();
+        }
+
         /// <summary>
         /// Reads the event memory log of objectId; numberOfRecords is a byte, so at most 255
         /// records per call.
