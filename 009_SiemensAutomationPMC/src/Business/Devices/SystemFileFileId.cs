@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Business.Devices
       /// Returns every device code that may appear for an id; more than one entry means alternative
       /// spellings or products.
       /// </summary>
-      internal static string[] ToCode(SystemFileDeviceId deviceId)
+      internal static string[] ToCode(this SystemFileDeviceId deviceId)
       {
          switch (deviceId.ToByte())
          {

@@ -12,6 +12,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100.Action
 
         public MessageEventType RequestedMessageLogType { get; set; }
 
+        public MessageLogEntries Messages
+        {
+            get { return this.m_Messages; }
+        }
+
         IMessageLogEntries IReadMessageLog.Messages
         {
             get { return this.m_Messages; }
