@@ -33,7 +33,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600
 
         #region ctor
 
-        public PAC1600DeviceAction(Device device, string actionText)
+        public PAC1600DeviceAction(Device device, string actionText = "")
             : base(device, actionText)
         {
             ValidateDevice = true;
