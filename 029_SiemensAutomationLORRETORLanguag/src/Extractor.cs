@@ -8,7 +8,7 @@ using System.Resources;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Schema;
-using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;
 

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Resources;
 using System.Xml.Linq;
-using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor

@@ -7,6 +7,7 @@ using System.Xml.XPath;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 
 using System.Text.RegularExpressions;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor
 {

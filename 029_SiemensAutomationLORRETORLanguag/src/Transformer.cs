@@ -3,6 +3,7 @@ using System.Text;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.LORRETOR.Utils;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.LORRETOR.LanguageExtractor
 {

@@ -18,22 +18,6 @@ namespace Siemens.Automation.LORRETOR.Utils
             return manager;
         }
 
-        public static XElement GetElement(this XContainer container, XName name)
-        {
-            return container.Element(name);
-        }
-
-        public static string GetAttributeValue(this XElement element, XName name, string defaultValue)
-        {
-            var attribute = element.Attribute(name);
-            return attribute == null ? defaultValue : attribute.Value;
-        }
-
-        public static string GetValue(this XElement element)
-        {
-            return element.Value;
-        }
-
         /// <summary>
         /// Does nothing when the element is missing.
         /// </summary>
