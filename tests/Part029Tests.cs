@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Resources;
 using System.Xml.Linq;
 using Siemens.Automation.LORRETOR.LanguageExtractor;
@@ -50,6 +51,22 @@ namespace PowerConfig.Tests
             var assembly = Assembly.LoadFrom(Path.Combine(dir, "en", "A.resources.dll"));
             using (var set = new ResourceSet(assembly.GetManifestResourceStream("A.Strings.en.resources")))
                 Assert.Equal("Hi {0}!", set.GetString("Hello"));
+        }
+
+        [Fact]
+        public void ExtractReadsResourceAssemblyIntoLanguageXml()
+        {
+            var dir = NewDir();
+            var builder = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("R" + Path.GetFileName(dir)), AssemblyBuilderAccess.Save, dir);
+            builder.DefineDynamicModule("R.dll", "R.dll").DefineResource("R.Strings.resources", "", ResourceAttributes.Public).AddResource("Hello", "Hi {0}!");
+            builder.Save("R.dll");
+            var output = Path.Combine(dir, "out.xml");
+            Program.Main(new[] { "Extract", "-language", "en-GB", "-assembly", Path.Combine(dir, "R.dll"), "-output", output });
+
+            var text = XDocument.Load(output).Descendants(Ns + "Text").Single();
+            Assert.Equal("R.Strings___Hello", text.Attribute("name").Value);
+            Assert.Equal("Hi {0}!", text.Value);
+            Assert.True(File.Exists(Path.Combine(dir, "LanguageFile.xsd")));
         }
 
         [Fact]
