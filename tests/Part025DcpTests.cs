@@ -11,10 +11,10 @@ namespace PowerConfig.Tests
 {
     public class Part025DcpTests
     {
-        private const string Station = "pac4200-feeder-1";
+        internal const string Station = "pac4200-feeder-1";
 
         // A PROFINET device on the stand-in wire: answers a DCP Identify that asks for its station name.
-        private static Packet[] Device(Packet request)
+        internal static Packet[] Device(Packet request)
         {
             var b = request.Buffer;
             var asked = Encoding.ASCII.GetString(b, 30, b[28] << 8 | b[29]);
