@@ -24,22 +24,22 @@ namespace Siemens.Automation.PMC.Protocols.Com32
 
         public IModbusResponseWithData<IList<byte[]>> ReadEventMemory(UInt32 objectId, byte numberOfRecords)
         {
-            lock (m_Lock) return CommunicationMasterStep7Com32Server.ReadEventMemory(objectId, numberOfRecords).ToModbusResponseWithData();
+            lock (m_Lock) return CommunicationMasterStep7Com32Server.ReadEventMemory(objectId, numberOfRecords).ToModbusResponseWithData<IList<byte[]>>();
         }
 
         public IModbusResponseWithData<IList<byte[]>> ReadLoadProfileMemory(UInt32 objectId, byte numberOfRecords, byte dataIdentifier)
         {
-            lock (m_Lock) return CommunicationMasterStep7Com32Server.ReadLoadProfileMemory(objectId, numberOfRecords, dataIdentifier).ToModbusResponseWithData();
+            lock (m_Lock) return CommunicationMasterStep7Com32Server.ReadLoadProfileMemory(objectId, numberOfRecords, dataIdentifier).ToModbusResponseWithData<IList<byte[]>>();
         }
 
         public IModbusResponseWithData<IList<byte[]>> DailyWorkCounters(UInt64 dataID, UInt64 tarifStartID, UInt64 tarifEndID)
         {
-            lock (m_Lock) return CommunicationMasterStep7Com32Server.DailyWorkCounters(dataID, tarifStartID, tarifEndID).ToModbusResponseWithData();
+            lock (m_Lock) return CommunicationMasterStep7Com32Server.DailyWorkCounters(dataID, tarifStartID, tarifEndID).ToModbusResponseWithData<IList<byte[]>>();
         }
 
         public IModbusResponseWithData<IList<byte[]>> DailyWorkCounters(UInt64 dataID, UInt64 tarifStartID, Int32 numberOfEntries)
         {
-            lock (m_Lock) return CommunicationMasterStep7Com32Server.DailyWorkCounters(dataID, tarifStartID, numberOfEntries).ToModbusResponseWithData();
+            lock (m_Lock) return CommunicationMasterStep7Com32Server.DailyWorkCounters(dataID, tarifStartID, numberOfEntries).ToModbusResponseWithData<IList<byte[]>>();
         }
 
         public IModbusResponseWithData<ushort[]> ReadHoldingRegistersPasswordRequest(IAddress startAddress, ushort password)

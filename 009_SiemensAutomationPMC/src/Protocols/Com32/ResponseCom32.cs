@@ -48,7 +48,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
             m_ReadWaveFormResponse = readWaveForm.Result;
         }
 
-        private ResponseCom32(IModbusResponse modbusResponse)
+        public ResponseCom32(IModbusResponse modbusResponse)
         {
             m_CallState = modbusResponse.CallState;
             m_ResponseData = modbusResponse.ResponseData;

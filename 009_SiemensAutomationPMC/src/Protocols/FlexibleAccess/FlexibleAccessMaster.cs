@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
             Byte[] m_DeviceVersion;
 
             m_DeviceName = DeviceIdentificationHelper.GetDeviceNameString(responseData.Result);
-            m_DeviceVersion = DeviceIdentificationHelper.GetSoftwareAndBootloaderVersion(responseData.Result);
+            m_DeviceVersion = DeviceIdentificationHelper.GetSoftwareAndBootloaderVersion(responseData.Result, new ushort[0]);
 
             List<Byte[]> returnList = new List<Byte[]>();
             // The list always has four entries. Entries 0 and 3 stay empty; entry 1 holds the name

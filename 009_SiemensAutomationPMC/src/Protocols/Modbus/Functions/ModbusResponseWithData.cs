@@ -43,6 +43,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
         /// <param name="response">The response.</param>
         public ModbusResponseWithData(IModbusResponse response, T result) : this(response.CallState, response.ExceptionCode, response.ResponseData, result) {}
 
+        public ModbusResponseWithData(IModbusResponse response) : this(response, default(T)) {}
+
         public T Result { get { return result; } }
 
         public int ResponsePduLength

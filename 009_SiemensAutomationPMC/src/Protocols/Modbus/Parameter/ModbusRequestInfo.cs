@@ -131,7 +131,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
             return sb.ToString();
         }
 
-        ushort IAddress.RegisterAddress
+        public ushort RegisterAddress
         {
             get
             {
@@ -143,7 +143,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
             }
         }
 
-        ushort IAddress.Count
+        public ushort Count
         {
             get
             {
