@@ -1,0 +1,4 @@
+using System.Reflection;
+
+// The pipe addresses of the Com32 host and of the IPC server carry this version, so both ends of a pipe agree on it.
+[assembly: AssemblyInformationalVersion("1.0.0")]
