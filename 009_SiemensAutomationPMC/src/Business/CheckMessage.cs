@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Business
     [Annotations.UsedImplicitly]
     public DateTime Time { get; private set; }
 
-    protected void SetHandles(IProjectItemHandle[] handles)
+    protected void SetHandles(params IProjectItemHandle[] handles)
     {
       m_Handles = handles;
     }

@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Business
         /// </summary>
         protected override void ConfigureModule(int module, bool isForce)
         {
-            if (Handle.IsNull())
+            if (!Handle.IsNotNull())
             {
                 return;
             }

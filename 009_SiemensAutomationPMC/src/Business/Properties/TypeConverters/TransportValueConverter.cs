@@ -455,7 +455,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return CrumbsToTransportValue(GetIPAddress(value).GetAddressBytes());
         }
 
-        public static byte[] IPAddressToTransportValueReturnByte(string value)
+        public static byte[] IPAddressToTransportValueReturnByte(this string value)
         {
             return GetIPAddress(value).GetAddressBytes();
         }
@@ -538,7 +538,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return EpochToDatetime(CrumbsToUInt32(value));
         }
 
-        public static byte[] DateTimeToCrumbs(DateTime value)
+        public static byte[] DateTimeToCrumbs(this DateTime value)
         {
             return UInt32ToCrumbs((uint)(value.ToUniversalTime() - s_Epoch).TotalSeconds);
         }
