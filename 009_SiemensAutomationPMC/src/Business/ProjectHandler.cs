@@ -84,7 +84,7 @@ namespace Siemens.Automation.PMC.Business {
             return ProjectErrorCode.Empty;
         }
 
-        public bool OpenProject(string fileName, Project.OpenType openType) {
+        public bool OpenProject(string fileName, Project.OpenType openType = Project.OpenType.Normal) {
             return OpenProjectWithConversion(fileName, openType);
         }
 

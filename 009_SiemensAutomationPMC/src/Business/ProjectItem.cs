@@ -1,6 +1,10 @@
 using System;
+using System.IO;
+using System.Threading;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business
 {
@@ -11,7 +15,7 @@ namespace Siemens.Automation.PMC.Business
     /// </summary>
     public abstract class ProjectItem
     {
-        private readonly Guid m_ID = Guid.NewGuid();
+        private Guid m_ID = Guid.NewGuid();
         private ParameterSetInstances m_ParameterSetProperties;
         private ParameterSetInstances m_ParameterSetChannels;
         private ParameterSetInstances m_ParameterSetCommands;
@@ -20,6 +24,7 @@ namespace Siemens.Automation.PMC.Business
         public Guid ID
         {
             get { return m_ID; }
+            set { m_ID = value; }
         }
 
         public string Name { get; set; }
@@ -81,6 +86,103 @@ namespace Siemens.Automation.PMC.Business
         internal virtual void SetValue(IProperty property, object value)
         {
             property.SetValue(value);
+        }
+
+        /// <summary>
+        /// Sets the property to the value of its drop-down entry of that name; an unknown name
+        /// leaves the value as it is.
+        /// </summary>
+        internal virtual void SetValueDropDown(IProperty property, string dropDownListItemName)
+        {
+            DropDownListItem item = property.DropDownCollection == null ? null : property.DropDownCollection.FindItemByName(dropDownListItemName);
+            if (item != null)
+            {
+                property.Value.SetDropDownValue(item, 0);
+            }
+        }
+
+        /// <summary>
+        /// A new item starts with the default of every property of its parameter set.
+        /// </summary>
+        internal void InitializeNewDevice(ParameterSet parameterSet)
+        {
+            if (parameterSet == null)
+            {
+                return;
+            }
+            foreach (IProperty property in ParameterSetProperties.GetAll<IProperty>())
+            {
+                property.Value.SetDefault();
+            }
+        }
+
+        public EditStatusEnum EditStatus
+        {
+            get { return Handle == null ? EditStatusEnum.Undefined : Handle.EditStatus; }
+            set
+            {
+                if (Handle != null)
+                {
+                    Handle.EditStatus = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the item's properties as text by name.
+        /// </summary>
+        public PropertiesAccessor PropertiesAccess
+        {
+            get { return new PropertiesAccessor(this); }
+        }
+
+        /// <summary>
+        /// Item notifications raised inside the returned scope reach their subscribers together
+        /// when it is disposed.
+        /// </summary>
+        public IDisposable BeginUpdate()
+        {
+            INotificationHandler notificationHandler = Project == null ? null : Project.NotificationHandler.GetService<INotificationHandler>();
+            return notificationHandler == null ? new Disposable(null) : notificationHandler.StartRecording();
+        }
+
+        /// <summary>
+        /// Loads the parameter set of the given name (folder and file below the program folder) in
+        /// the given language, and its parameter dependencies when the folder holds them.
+        /// </summary>
+        internal static Tuple<ParameterSet, ParameterDependencies> InitializeParameterData(Language language, string parameterSetName)
+        {
+            if (language != null)
+            {
+                Thread.CurrentThread.CurrentUICulture = language.CultureInfoUi;
+            }
+            ParameterSet parameterSet = ParameterSet.OpenFromName(parameterSetName);
+            string dependenciesFileName = Path.Combine(Path.Combine(PowerManagement.GetCurrentDirectory(), parameterSetName), parameterSetName + ".ParameterDependencies.xml");
+            ParameterDependencies parameterDependencies = parameterSet != null && File.Exists(dependenciesFileName)
+                ? ParameterDependencies.Load(dependenciesFileName, parameterSet)
+                : null;
+            return Tuple.Create(parameterSet, parameterDependencies);
+        }
+
+        public class PropertiesAccessor
+        {
+            private readonly ProjectItem m_Item;
+
+            internal PropertiesAccessor(ProjectItem item)
+            {
+                m_Item = item;
+            }
+
+            public string GetString(string name, string defaultValue)
+            {
+                IProperty property = m_Item.ParameterSetProperties.Get<IProperty>(name);
+                return property == null || property.Value.IsNull ? defaultValue : property.Value.ToDisplayString();
+            }
+
+            public string GetText(string name)
+            {
+                return GetString(name, string.Empty);
+            }
         }
     }
 }

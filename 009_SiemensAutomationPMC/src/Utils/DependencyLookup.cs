@@ -11,5 +11,16 @@ namespace Siemens.Automation.PMC.Utils
         {
             return AppDomain.CurrentDomain.GetData(name);
         }
+
+        /// <summary>
+        /// A registered Func&lt;object[], object&gt; is called with the arguments; anything else
+        /// registered is returned as it is.
+        /// </summary>
+        public static object Get(string name, params object[] arguments)
+        {
+            object registered = Get(name);
+            Func<object[], object> factory = registered as Func<object[], object>;
+            return factory != null ? factory(arguments) : registered;
+        }
     }
 }
