@@ -84,7 +84,7 @@ namespace Siemens.Automation.PMC.Business
             // loaded, so it stays available.
             base.OnBodyLoaded(body);
             IProjectItemHandle gatewayHandle = Handle.GetGatewayParent();
-            if (!gatewayHandle.IsNull())
+            if (gatewayHandle.IsNotNull())
             {
                 gatewayHandle.IsPinned = true;
             }
@@ -96,7 +96,7 @@ namespace Siemens.Automation.PMC.Business
             // Unpins the gateway pinned in OnBodyLoaded, after the base unloading runs.
             base.OnBodyUnloading(body);
             IProjectItemHandle gatewayHandle = Handle.GetGatewayParent();
-            if (!gatewayHandle.IsNull())
+            if (gatewayHandle.IsNotNull())
             {
                 gatewayHandle.IsPinned = false;
             }

@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Business
         protected override void ConfigureModule(int module, bool isForce)
         {
             // No handle means there is no body to read COM from.
-            if (Handle.IsNull())
+            if (!Handle.IsNotNull())
             {
                 return;
             }

@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Business
 
         protected override void ConfigureModule(int module, bool isForce)
         {
-            if (Handle.IsNull())
+            if (!Handle.IsNotNull())
             {
                 return;
             }
@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business
         // Never use this for WH/WT devices since they do not have an integrated Ethernet port
         protected override void SetDeviceModbusAddressAndPortForEthernet()
         {
-            if (Handle.IsNull())
+            if (!Handle.IsNotNull())
             {
                 return;
             }

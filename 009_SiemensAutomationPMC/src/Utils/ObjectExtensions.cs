@@ -6,5 +6,10 @@ namespace Siemens.Automation.PMC.Utils
         {
             return value != null;
         }
+
+        public static bool IsNull<T>(this T value) where T : class
+        {
+            return value == null;
+        }
     }
 }

@@ -53,7 +53,7 @@ namespace Siemens.Automation.PMC.Business.Commands
          var reportForm = new ReportForm();
          CockpitReport report = null;
 
-         IFeedbackProgressToken progressToken = FeedbackHandler.CreateProgress(Properties.Resource.ActPreparePrint, true);
+         IFeedbackProgressToken progressToken = FeedbackHandler.CreateProgress(PMC.Properties.Resource.ActPreparePrint, true);
          // The total is one step per handle plus one extra step, which is the Progress(1) call
          // below. With 3 handles the total is 4.
          progressToken.Start(m_Handles.Count + 1, 0, () =>

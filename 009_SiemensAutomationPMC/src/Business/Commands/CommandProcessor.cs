@@ -89,7 +89,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
       IEnumerable<string> ICommandProcessor.GetUndoCommandTexts()
       {
-         var resourceManager = Properties.Resource.ResourceManager;
+         var resourceManager = PMC.Properties.Resource.ResourceManager;
          // Only entries pushed after the online checkpoint are listed. For example, with 5 entries
          // and a checkpoint of 3, only the top 2 are listed.
          var commands = m_UndoStack.Take(m_UndoStack.Count - m_OnlineCheckPointUndo).ToArray();
@@ -106,7 +106,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
       IEnumerable<string> ICommandProcessor.GetRedoCommandTexts()
       {
-         var resourceManager = Properties.Resource.ResourceManager;
+         var resourceManager = PMC.Properties.Resource.ResourceManager;
          var commands = m_RedoStack.Take(m_RedoStack.Count - m_OnlineCheckPointRedo).ToArray();
 
          if(commands.Length == 0)

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Business.Commands
                 return CommandResult.Success;
             }
 
-            Project.Project project = m_ProjectHandler.Project;
+            Business.Project project = m_ProjectHandler.Project;
 
             try
             {
@@ -102,7 +102,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
         private CommandResult Save()
         {
-            Project.Project project = m_ProjectHandler.Project;
+            Business.Project project = m_ProjectHandler.Project;
             // A project that has no file name yet, or cannot be written to its own file, goes to
             // the save-as dialog.
             if (string.IsNullOrEmpty(project.FileName) || !project.CanSave)
@@ -141,7 +141,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
         private ProjectErrorCode SaveAs(string fileName)
         {
-            Project.Project project = m_ProjectHandler.Project;
+            Business.Project project = m_ProjectHandler.Project;
             ProjectErrorCode result = project.Save(fileName);
             if (result.IsSuccess)
             {

@@ -167,7 +167,7 @@ namespace Siemens.Automation.PMC.Business.Commands
             // Looks up the gateway's host item by name; if it is missing, an error is traced and
             // nothing is set, yet true is still returned so no other setter runs.
             var hostDeviceHandle = handle.Index.Items.Get(serialDeviceBehindGateway.HostDeviceHandle.Name);
-            if (hostDeviceHandle.IsNull())
+            if (!hostDeviceHandle.IsNotNull())
             {
                 FeedbackHandler.Trace(() => PMC.Properties.Resource.GatewayParentDeviceNotFound_ParametersNotSynchronized_CAT_MESSAGE.FormatString(serialDeviceBehindGateway.HostDeviceHandle.Name), null, () => TraceMessageType.Error);
             }

@@ -1,4 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices;
+using static Siemens.Automation.PMC.Business.Devices.Tags;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;

@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
             }
             catch (Exception ex)
             {
-                FeedbackHandler.Show(String.Format(Properties.Resource.ConvertError_CAT_MESSAGE, ex.Message), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                FeedbackHandler.Show(String.Format(PMC.Properties.Resource.ConvertError_CAT_MESSAGE, ex.Message), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                 // OldProject.xml, in the project folder, is removed when the backup fails, so the
                 // next attempt does not see it.
                 DeleteOldProject(path);
@@ -53,7 +53,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
             String filepath = Path.Combine(PowerManagement.GetCurrentDirectory(), @"VersionConverter1_1To2_0\VersionConverterFromVersion1_1\Base.VersionConverterForVersion1_1.exe");
             if (!File.Exists(filepath))
             {
-                FeedbackHandler.Show(String.Format(Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                FeedbackHandler.Show(String.Format(PMC.Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                 return false;
             }
 
@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                     if (timeoutAt < DateTime.Now)
                     {
                         var fileWithPath = Path.Combine(path, filename);
-                        FeedbackHandler.Show(String.Format(Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, fileWithPath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                        FeedbackHandler.Show(String.Format(PMC.Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, fileWithPath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                         return false;
                     }
                 }
@@ -87,7 +87,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 if (proc.ExitCode != 0)
                 {
                     var fileWithPath = Path.Combine(path, filename);
-                    FeedbackHandler.Show(String.Format(Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, fileWithPath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                    FeedbackHandler.Show(String.Format(PMC.Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, fileWithPath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                     return false;
                 }
 
@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                             + @"\VersionConverter1_1To2_0\VersionConverterToVersion2_0\Siemens.Automation.PMC.Base.VersionConverterForVersion2_0.exe";
             if (!File.Exists(filepath))
             {
-                FeedbackHandler.Show(String.Format(Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                FeedbackHandler.Show(String.Format(PMC.Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                 return false;
             }
 
@@ -124,7 +124,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                     Thread.Sleep(1000);
                     if (timeoutAt < DateTime.Now)
                     {
-                        FeedbackHandler.Show(String.Format(Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, filename), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                        FeedbackHandler.Show(String.Format(PMC.Properties.Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, filename), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                         return false;
                     }
                 }

@@ -195,7 +195,7 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
                 if (askCountText)
                 {
                         // The system is protected with password. Do you want to continue? (Yes)/Abort (No)
-                if (FeedbackHandler.Show(string.Format(Properties.Resource.Disable_PasswordProtectionQuestion, m_DeviceAction.Device.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question, PmcFeedbackBoxAcceptButton.OK) != DialogResult.Yes)
+                if (FeedbackHandler.Show(string.Format(PMC.Properties.Resource.Disable_PasswordProtectionQuestion, m_DeviceAction.Device.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question, PmcFeedbackBoxAcceptButton.OK) != DialogResult.Yes)
                     {
                         m_DeviceAction.Status.IsCancelled = true;
                         return false;
