@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 		{
 		}
 
-		protected CommandBase(Func<string> getCommandName, CommandType commandType)
+		protected CommandBase(Func<string> getCommandName, CommandType commandType = CommandType.Normal)
 		{
 			m_GetCommandName = getCommandName;
 			m_CommandType = commandType;

@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Business.Commands
         {
         }
 
-        protected CreatorCommandBase(System.Func<string> getCommandName, CommandType commandType) : base(getCommandName, commandType)
+        protected CreatorCommandBase(System.Func<string> getCommandName, CommandType commandType = CommandType.Normal) : base(getCommandName, commandType)
         {
         }
 

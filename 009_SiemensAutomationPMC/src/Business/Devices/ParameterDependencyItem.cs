@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml.Linq;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {
