@@ -14,6 +14,29 @@ namespace Siemens.Automation.PMC.Utils
             return element.Elements(name);
         }
 
+        /// <summary>
+        /// Reads the element as the XML serializer would write a T under the element's name.
+        /// </summary>
+        public static T ToType<T>(this XElement element)
+        {
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlRootAttribute(element.Name.LocalName) { Namespace = element.Name.NamespaceName });
+            using (var reader = element.CreateReader())
+            {
+                return (T)serializer.Deserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// Removes the element from its parent; a missing element is left alone.
+        /// </summary>
+        public static void RemoveSafe(this XElement element)
+        {
+            if (element != null && element.Parent != null)
+            {
+                element.Remove();
+            }
+        }
+
         public static XElement GetElement(this XDocument document, XName name)
         {
             return document?.Element(name);

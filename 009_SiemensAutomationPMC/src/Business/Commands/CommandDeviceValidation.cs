@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 				{
 					// Success means validation passed and changed the project; NoSuccess means it
 					// passed without changes. A failed validation returns Error.
-					return projectMemento.HasChanges ? CommandResult.Success : CommandResult.NoSuccess;
+					return projectMemento.HasChanges ? CommandResult.Success : CommandResult.SuccessNoChange;
 				}
 			}
 			return CommandResult.Error;

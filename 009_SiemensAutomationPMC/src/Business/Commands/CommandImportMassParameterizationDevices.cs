@@ -261,7 +261,7 @@ namespace Siemens.Automation.PMC.Business.Commands
       hasError = ParseBaudRate(handle, communicationParameters) || hasError;
       hasError = ParseBitSettingFormat(handle, communicationParameters) || hasError;
 
-      handle.Communication.Rs485.Protocol = Devices.SerialProtocolTypeExtensions.FromDisplayName(communicationParameters.Rs485Protocol);
+      handle.Communication.Rs485.Protocol = SerialProtocolTypeExtensions.FromDisplayName(communicationParameters.Rs485Protocol);
       handle.Communication.Tcp.HostAddress = HostAddress.FromStorageString(communicationParameters.TcpHostAddress);
 
       // Port is parsed as ushort, so values outside 0 to 65535, e.g. 70000, are rejected and

@@ -28,11 +28,11 @@ namespace Siemens.Automation.PMC.Business.Conversion
         /// By default the original is moved away, so the caller must write the new content to
         /// fileName afterwards or the file is gone.
         /// </summary>
-        protected void BackupFile(string fileName, ProjectHandler.ReleaseVersion releaseVersion, bool isCopy = false)
+        protected void BackupFile(string fileName, ProjectHandler.ReleaseVersion releaseVersion, bool isCopy = false, bool overwrite = false)
         {
             if (isCopy)
             {
-                File.Copy(fileName, GetBackupFile(fileName, releaseVersion));
+                File.Copy(fileName, GetBackupFile(fileName, releaseVersion), overwrite);
             }
             else
             {

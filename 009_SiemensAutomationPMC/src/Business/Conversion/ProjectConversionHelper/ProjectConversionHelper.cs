@@ -67,7 +67,7 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
         /// Runs the action on Properties.xml for every H element in Index.xml that passes the
         /// filter. In Write mode each changed document is saved back.
         /// </summary>
-        public static void OnPropertiesXml(Package package, Mode mode, System.Func<XElement, bool> handleFilter, Action<string, XDocument> action)
+        public static void OnPropertiesXml(Package package, Mode mode, System.Func<XElement, bool> onlyIf, Action<string, XDocument> action)
         {
             var indexPartUri = new Uri("/Index.xml", UriKind.Relative);
 
@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
             {
                 // Each H element must have an id attribute and a matching Properties.xml part, or
                 // GetPart throws.
-                var editItems = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(oStream).Descendants("H").Where(x => handleFilter(x));
+                var editItems = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(oStream).Descendants("H").Where(x => onlyIf(x));
 
                 foreach (var item in editItems)
                 {
