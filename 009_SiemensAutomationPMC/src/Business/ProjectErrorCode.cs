@@ -100,7 +100,7 @@ namespace Siemens.Automation.PMC.Business
         /// <summary>
         /// Ctor
         /// </summary>
-        public ProjectErrorCode(ErrorCode errorCode, string fileName, string projectName)
+        public ProjectErrorCode(ErrorCode errorCode, string fileName, string projectName = "")
         {
             // This constructor starts with empty texts; a non-Internal code gets its text from the
             // resource formats on first read.
@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Business
         /// <summary>
         /// Ctor 
         /// </summary>
-        public ProjectErrorCode(string fileName, string projectName)
+        public ProjectErrorCode(string fileName, string projectName = "")
         {
             // The starting code is NoError; setting Code later selects the message.
             Init(ErrorCode.NoError, fileName, projectName, "", "");

@@ -44,7 +44,14 @@ namespace Siemens.Automation.PMC.Copacabana
         Seo,
         Rcd,
         Pido,
-        CanMod
+        CanMod,
+        TDUdc,
+        ACCToNftsDeviceRackUnit,
+        UDC_Variable,
+        TDUdcNftsTempMeas,
+        TDUdcNftsVoltageMeas,
+        TDUdcNftsCurrentMeas,
+        TDUdcNftsPowerMeas
     }
 
     public enum ProtectionItems

@@ -30,6 +30,15 @@ namespace Siemens.Automation.PMC.Utils
             return (Convert.ToUInt64(value) & Convert.ToUInt64(flags)) != 0;
         }
 
+        /// <summary>
+        /// value with flag switched on or off.
+        /// </summary>
+        public static T Set<T>(this T value, T flag, bool on) where T : struct
+        {
+            ulong bits = on ? Convert.ToUInt64(value) | Convert.ToUInt64(flag) : Convert.ToUInt64(value) & ~Convert.ToUInt64(flag);
+            return (T)Enum.ToObject(typeof(T), bits);
+        }
+
         public static bool IsNotSet<T>(this T value, T flag) where T : struct
         {
             return !value.IsSet(flag);
@@ -40,7 +49,7 @@ namespace Siemens.Automation.PMC.Utils
             return (TAttribute)value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(TAttribute), false)[0];
         }
 
-        public static T Parse<T>(string value) where T : struct
+        public static T Parse<T>(this string value) where T : struct
         {
             return (T)Enum.Parse(typeof(T), value);
         }

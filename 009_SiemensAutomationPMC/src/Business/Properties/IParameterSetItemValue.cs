@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Business.Properties
         /// <summary>
         /// SetValue applies the scale, SetUnscaledValue does not.
         /// </summary>
-        void SetValue(object value, int scale);
+        void SetValue(object value, int scale = 0);
 
         void SetUnscaledValue(object value, int scale);
 
