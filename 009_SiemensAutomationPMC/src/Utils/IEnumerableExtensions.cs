@@ -14,11 +14,6 @@ namespace Siemens.Automation.PMC.Utils
             return string.Join(separator, items.Select(x => format != null ? format(x) : Convert.ToString(x)));
         }
 
-        public static HashSet<T> ToHashSet<T>(this IEnumerable<T> items)
-        {
-            return new HashSet<T>(items);
-        }
-
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (T item in items)

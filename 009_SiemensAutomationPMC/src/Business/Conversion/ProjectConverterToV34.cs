@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Packaging;
+using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Siemens.Automation.PMC.Utils;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 
 namespace Siemens.Automation.PMC.Business.Devices
 {
