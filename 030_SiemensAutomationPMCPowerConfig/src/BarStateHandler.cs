@@ -10,7 +10,6 @@ using log4net;
 
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Notification;
-using Siemens.Automation.PMC.Communication.Project;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Runtime;

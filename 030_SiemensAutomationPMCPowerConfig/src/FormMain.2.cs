@@ -19,13 +19,9 @@ using DevExpress.XtraPrinting.Native;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Export.Reports.Export;
-using Siemens.Automation.PMC.Business.Labels;
 using Siemens.Automation.PMC.Business.Notification;
-using Siemens.Automation.PMC.Business.Trace;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
-using Siemens.Automation.PMC.Controls.Collections;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Controls.Reports;
 using Siemens.Automation.PMC.Ipc;
@@ -34,7 +30,6 @@ using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Logging.Logger;
 using Siemens.Automation.PMC.PowerConfig.Properties;
-using Siemens.Automation.PMC.Controls.Cockpits.Interface;
 using TraceMessage = Siemens.Automation.PMC.Business.TraceMessage;
 
 namespace Siemens.Automation.PMC.PowerConfig

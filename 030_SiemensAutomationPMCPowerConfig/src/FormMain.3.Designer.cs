@@ -3,10 +3,7 @@ namespace Siemens.Automation.PMC.PowerConfig {
 
     using DevExpress.XtraBars;
     using DevExpress.XtraEditors;
-    using Siemens.Automation.PMC.Controls.Diagnostics;
-    using Siemens.Automation.PMC.Controls.MeasureDisplay;
     using Siemens.Automation.PMC.Controls.Navigation;
-    using Siemens.Automation.PMC.Controls.Profiles;
 
     using System;
     using System.Collections.Generic;

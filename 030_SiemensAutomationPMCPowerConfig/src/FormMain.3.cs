@@ -16,27 +16,16 @@ using DevExpress.XtraTreeList.Nodes;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Runtime;
-using Siemens.Automation.PMC.Business.Tags;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.SecurityTypes;
-using Siemens.Automation.PMC.Business.Bus;
-using Siemens.Automation.PMC.Business.Library;
-using Siemens.Automation.PMC.Business.References;
-using Siemens.Automation.PMC.Business.ManApps;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
-using Siemens.Automation.PMC.Controls.DeviceManager;
-using Siemens.Automation.PMC.Controls.ManApps;
-using Siemens.Automation.PMC.Controls.Properties;
-using Siemens.Automation.PMC.Controls.ProgramEditor;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Ipc;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.Utils.Attributes;
 using Siemens.Automation.PMC.PowerConfig.Properties;
 
 namespace Siemens.Automation.PMC.PowerConfig
@@ -311,7 +300,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 }
                 else
                 {
-                    CommandProcessor.Instance.Do(new CommandSetCurrentItem(new NavigationContext { Handle = handle, Topic = "Communication" }, NavigationCommand.Go));
+                    CommandProcessor.Instance.Do(new CommandSetCurrentItem(new NavigationContext { Handle = handle, Topic = "Communication" }, NavigationCommand.Default));
                 }
             }));
 
@@ -378,7 +367,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 
             // Select clears the navigation history, so the newly opened project starts with empty
             // back and forward buttons.
-            CommandProcessor.Instance.Do(new CommandSetCurrentItem(new NavigationContext { Handle = projectItemHandles.First() }, NavigationCommand.Select));
+            CommandProcessor.Instance.Do(new CommandSetCurrentItem(new NavigationContext { Handle = projectItemHandles.First() }, NavigationCommand.Clear));
             treeListProject.Nodes.FirstNode.Expanded = true;
             searchDevices.RefreshBarStates();
 
@@ -462,7 +451,7 @@ namespace Siemens.Automation.PMC.PowerConfig
         {
             // A Select command marks the history for clearing. The history is emptied only after
             // this navigation has finished.
-            if( command == NavigationCommand.Select )
+            if( command == NavigationCommand.Clear )
             {
                 m_ClearNavigation = true;
             }
@@ -493,7 +482,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 iNavigationContext.GetContext(completeContext);
             }
 
-            if (command == NavigationCommand.Go)
+            if (command == NavigationCommand.Default)
             {
                 m_NavigationHandler.Push(currentContext, completeContext);
             }

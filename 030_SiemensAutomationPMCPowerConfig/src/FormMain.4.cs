@@ -20,30 +20,23 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Conversion;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.MassOperationOptions;
-using Siemens.Automation.PMC.Business.Filtering;
 using Siemens.Automation.PMC.Business.Notification;
-using Siemens.Automation.PMC.Business.Sorting;
 using Siemens.Automation.PMC.Business.Update;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.DeviceSearch;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial;
 using Siemens.Automation.PMC.Controls.Dialogs;
-using Siemens.Automation.PMC.Controls.Modbus.ModbusMap;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Ipc;
 using Siemens.Automation.PMC.PowerConfig.Commands;
-using Siemens.Automation.PMC.PowerConfig.Dialogs;
 using Siemens.Automation.PMC.PowerConfig.Helpers;
 using Siemens.Automation.PMC.Protocols.Bluetooth;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.S7DosApi;
-using Siemens.Automation.PMC.Step7;
-using Siemens.Automation.PMC.Telegrams.TFTP;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.ModbusLogger;
-using Siemens.Automation.PMC.Xml;
 using TreeListNodeExtensions = Siemens.Automation.PMC.Utils.TreeListNodeExtensions;
 
 namespace Siemens.Automation.PMC.PowerConfig
@@ -88,7 +81,7 @@ namespace Siemens.Automation.PMC.PowerConfig
           Handle = handles.First(),
           IsSetFocus = true,
           IsSetFocusDelayed = false
-        }, NavigationCommand.None));
+        }, NavigationCommand.Navigation));
     }
 
     private void OnMarkHandles(object sender, HandlesEventArgs e)
@@ -425,9 +418,9 @@ namespace Siemens.Automation.PMC.PowerConfig
 
       m_ProjectHandler.CloseProject();
 
-      m_GridViewQuickSearchResultsController.StoreLayout();
-      m_GridViewChecksController.StoreLayout();
-      m_GridViewSystemTraceController.StoreLayout();
+      m_GridViewQuickSearchResultsController.StoreLayout(false);
+      m_GridViewChecksController.StoreLayout(false);
+      m_GridViewSystemTraceController.StoreLayout(false);
 
       SetSettings();
       SaveSettings();
@@ -560,7 +553,7 @@ namespace Siemens.Automation.PMC.PowerConfig
           workspaceCtrl.SelectedItem != null)
         {
           m_ExecutionQueue.Execute(new Action(() => OnSetCurrentContext(
-            new NavigationContext() { Handle = workspaceCtrl.SelectedItem.Handle })));
+            new NavigationContext() { Handle = workspaceCtrl.SelectedItem.Handle }, NavigationCommand.Navigation)));
         }
       }
 

@@ -13,12 +13,8 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Navigation;
-using Siemens.Automation.PMC.Controls.XtraGridToCsv;
 using Siemens.Automation.PMC.Ipc;
-using Siemens.Automation.PMC.PowerConfig.Controllers;
-using Siemens.Automation.PMC.PowerConfig.Extensions;
 using Siemens.Automation.PMC.PowerConfig.Properties;
-using Siemens.Automation.PMC.PowerConfig.Resources;
 using Siemens.Automation.PMC.Protocols.Dcp;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Utils;
@@ -457,7 +453,6 @@ namespace Siemens.Automation.PMC.PowerConfig
 
 
 #endregion
-        private IDisposable m_HandlesUpdateDisposer;
 
         /// <summary>
         /// Calls must be paired with EndUpdate. m_IsIgnoreFocusChanged is a counter, not a flag, so

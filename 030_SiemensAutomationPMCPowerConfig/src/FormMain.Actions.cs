@@ -13,15 +13,12 @@ using DevExpress.XtraGrid;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Library;
 using Siemens.Automation.PMC.Business.PasswordHandling;
-using Siemens.Automation.PMC.Business.UndoRedo;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.PasswordManager;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Ipc;
-using Siemens.Automation.PMC.Piping;
 using Siemens.Automation.PMC.PowerConfig.Commands;
 using Siemens.Automation.PMC.PowerConfig.Properties;
 using Siemens.Automation.PMC.S7DosApi;
@@ -730,7 +727,7 @@ namespace Siemens.Automation.PMC.PowerConfig
             int gatewaySelCount = treeListGatewayHierarchy.Selection.Count;
 
             // Display number of selected items
-            barStaticItemNumberOfSelItems.Caption = string.Format(Resources.SelectedItems_CAT_MESSAGE ?? "", Math.Max(projectSelCount, gatewaySelCount));
+            barStaticItemNumberOfSelItems.Caption = string.Format(Properties.Resources.SelectedItems_CAT_MESSAGE ?? "", Math.Max(projectSelCount, gatewaySelCount));
         }
 
         private void treeListLibrary_BeforeCollapse(object sender, BeforeCollapseEventArgs e)

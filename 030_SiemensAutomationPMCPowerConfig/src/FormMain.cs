@@ -14,20 +14,12 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using log4net;
 using Siemens.Automation.PMC.Business;
-using Siemens.Automation.PMC.Business.LibraryWorkspace;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
-using Siemens.Automation.PMC.Controls.Controls;
 using Siemens.Automation.PMC.Controls.DeviceSearch;
-using Siemens.Automation.PMC.Controls.Launcher;
-using Siemens.Automation.PMC.Controls.Layout;
 using Siemens.Automation.PMC.Controls.Navigation;
-using Siemens.Automation.PMC.Controls.NLS;
-using Siemens.Automation.PMC.Controls.Tabular;
 using Siemens.Automation.PMC.Ipc;
-using Siemens.Automation.PMC.Ipc.DoProtocol.StartTpf;
-using Siemens.Automation.PMC.Ipc.IpcStartupManager;
 using Siemens.Automation.PMC.PowerConfig.Properties;
 
 namespace Siemens.Automation.PMC.PowerConfig

@@ -8,7 +8,6 @@ using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Business.Commands;
 using System.Reflection;
 using Siemens.Automation.PMC.Utils;
-using Siemens.Automation.PMC.LibraryBrowser.Business;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Base;
 using System.IO;

@@ -125,11 +125,12 @@ namespace DevExpress.XtraBars
 
     public class BarSubItem : BarLinkContainerItem
     {
-        public BarSubItem() { }
-        public BarSubItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
+        public BarSubItem() { Popup += (s, e) => GetItemData?.Invoke(this, e); }
+        public BarSubItem(BarManager manager, string caption) : this() { Caption = caption; manager?.Items.Add(this); }
+        /// <summary>Raised as the sub menu opens, before it shows, so its links can be filled then.</summary>
+        public event EventHandler GetItemData;
         public MenuDrawMode MenuDrawMode { get; set; }
         public MenuAppearance MenuAppearance { get; } = new MenuAppearance();
-        public object GetItemData() => null;
     }
 
     public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }

@@ -160,6 +160,7 @@ namespace DevExpress.XtraTreeList
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public object EditingValue { get; set; }
         public TreeListColumn FocusedColumn { get; set; }
         public TreeListState State => TreeListState.Regular;
         public int LeftCoord { get; set; }

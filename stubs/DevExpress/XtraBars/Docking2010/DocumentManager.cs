@@ -288,6 +288,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     public class DocumentGroup : Component
     {
         public List<Document> Items { get; } = new List<Document>();
+        public Document SelectedDocument => Items.FirstOrDefault(x => x.IsActive) ?? Items.FirstOrDefault();
     }
 
     public class TabbedView : BaseView
