@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 
@@ -11,12 +10,10 @@ namespace Siemens.Automation.PMC.PowerConfig
 	/// </summary>
 	internal class CheckButtonDockHandler
 	{
-		private readonly Dictionary<BarButtonItem, DockPanel> m_Panels = new Dictionary<BarButtonItem, DockPanel>();
 		private bool m_IsUpdating;
 
 		internal void Add(BarButtonItem barButtonItem, DockPanel dockPanel)
 		{
-			m_Panels[barButtonItem] = dockPanel;
 			barButtonItem.Down = dockPanel.Visibility != DockVisibility.Hidden;
 
 			barButtonItem.DownChanged += (s, e) =>
