@@ -23,6 +23,7 @@ namespace DevExpress.XtraBars
         public override string ToString() => Key == Keys.None ? "" : new KeysConverter().ConvertToString(Key);
     }
 
+    [System.ComponentModel.TypeConverter(typeof(BarManagerCategoryConverter))]
     public class BarManagerCategory
     {
         public BarManagerCategory() { }
