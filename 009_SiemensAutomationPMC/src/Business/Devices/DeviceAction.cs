@@ -107,6 +107,10 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public RSxxxInterface RSxxxInterface { get; set; }
 
+        public Step7Interface Step7Interface { get; set; }
+
+        public S7DosInterface S7DosInterface { get; set; }
+
         public string GatewayDeviceName
         {
             get { return EthernetInterface != null ? EthernetInterface.GatewayName : string.Empty; }
@@ -250,6 +254,12 @@ namespace Siemens.Automation.PMC.Business.Devices
                         return false;
                     }
                     break;
+                case ComInterfaceEnum.Step7:
+                    Step7Interface = Device.GetStep7Interface();
+                    break;
+                case ComInterfaceEnum.S7Dos:
+                    S7DosInterface = Device.GetS7DosInterface();
+                    break;
             }
             return true;
         }
@@ -270,6 +280,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                     Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
                         RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
                     Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
+                    break;
+                case ComInterfaceEnum.Step7:
+                    Master = CreateProfibusMaster(Step7Interface.DeviceReference, Step7Interface.CommServerProgId, KernelSettings.Default.TimeoutForStep7Response);
                     break;
                 case ComInterfaceEnum.Http:
                     EthernetInterface = EthernetInterface ?? Device.GetEthernetInterface();

@@ -662,7 +662,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             // The register address comes from the device's parameter set by command name. An
             // unknown name throws KeyNotFoundException, so every name used in this class must
             // exist in the parameter set of the device type it is sent to.
-            var address = new Address(device.GetParameterSet().DictionaryDeviceCommands[deviceCommandName]) { ModbusAddress = device.Handle.Communication.ModbusAddress };
+            var address = new Address((DeviceCommand)device.GetParameterSet().DictionaryDeviceCommands[deviceCommandName]) { ModbusAddress = device.Handle.Communication.ModbusAddress };
             // Behind a UDC gateway, the device's external identifier replaces its own Modbus
             // address as the unit address. That is why the address is assigned after construction
             // and not only in the initializer.
@@ -685,7 +685,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// </summary>
         private static Tuple<IAddress, ActionCommand> CreateCommandTuple(UInt16 slaveID, TypeId typeId, string deviceCommandName, ActionCommand data)
         {
-            var address = new Address(typeId.GetParameterSet().DictionaryDeviceCommands[deviceCommandName]) { ModbusAddress = slaveID };
+            var address = new Address((DeviceCommand)typeId.GetParameterSet().DictionaryDeviceCommands[deviceCommandName]) { ModbusAddress = slaveID };
             var r = new Tuple<IAddress, ActionCommand>(address, data);
             return r;
         }

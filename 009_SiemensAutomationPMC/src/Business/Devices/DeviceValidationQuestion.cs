@@ -345,7 +345,7 @@ namespace Siemens.Automation.PMC.Business.Devices
       {
          m_IsDifferent = true;
 
-         m_DetailsTextDifferenceBuilder.AppendFormat("{0}:", property.Text.RemoveSubSuperscriptTags());
+         m_DetailsTextDifferenceBuilder.AppendFormat("{0}:", Macro.RemoveSubSuperscriptTags(property.Text));
          m_DetailsTextDifferenceBuilder.AppendLine();
 
          m_DetailsTextDifferenceBuilder.AppendFormat(Resource.DifferenceOnline, valueText);

@@ -7,5 +7,11 @@ namespace Siemens.Automation.PMC.Business.Properties
     {
         public const int ETHERNET_PAC = 0;
         public const int ETHERNET_PROFINET = 2;
+
+        // The 3WL10 names: its Modbus TCP module and a TCP gateway are both reached over the LAN (0),
+        // the serial line (Interface31) is 1, as the communication settings set them.
+        public const int Tcp = (int)DeviceIdentifier.LAN;
+        public const int Ethernet = (int)DeviceIdentifier.LAN;
+        public const int Com = (int)DeviceIdentifier.RS232RS485;
     }
 }

@@ -586,7 +586,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
                 case "ETU_TYPE":
                     // The first ETU_TYPE entry is always kept in front of the valid trip units, so
                     // "no trip unit" (-1) remains selectable.
-                    return DropDownListInstance.Create(property, new[] { ParameterSet.DictionaryDropDown["ETU_TYPE"].Items[0].ValueMember }.Concat(BreakerVariants.GetEtuTypeValueMembers(ProductRange, FrameSize)));
+                    return DropDownListInstance.Create(property, new[] { ((DropDownListItem)ParameterSet.DictionaryDropDown["ETU_TYPE"].Items[0]).ValueMember }.Concat(BreakerVariants.GetEtuTypeValueMembers(ProductRange, FrameSize)));
                 case "DDC_In":
                     // With no trip unit chosen the lists further down the chain are not narrowed
                     // and the base filtering applies.

@@ -111,7 +111,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             // below decides how to continue.
             if (CheckConfiguration && !KnownETUFirmware(validationParams))
             {
-                DoInMainThread(() => FeedbackHandler.Show(Properties.Resource.WarningMsgUnknownETUFirmware_CAT_MESSAGE, "",
+                DoInMainThread(() => FeedbackHandler.Show(PMC.Properties.Resource.WarningMsgUnknownETUFirmware_CAT_MESSAGE, "",
                     PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning,
                     PmcFeedbackBoxAcceptButton.OK, DialogId.UnknownETUFirmware,
                     null));
@@ -776,7 +776,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             }
             // SEO counts as present when its state channel transfers good data, whatever the
             // value.
-            if (Device.ParameterSetChannels.Get<IRuntimeInfo>("SEO_STATE").GetChannelValue().DataTransfer != DataTransfer.Good)
+            if (Device.ParameterSetChannels.Get<IRuntimeInfo>("SEO_STATE").GetChannelValue().DataTransfer != DataTransfer.ValidData)
             {
                 return false;
             }
@@ -786,7 +786,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
         private bool IsValid(string name)
         {
             var channelEventArgs = Device.ParameterSetChannels.Get<IRuntimeInfo>(name).GetChannelValue();
-            if (channelEventArgs.DataTransfer == DataTransfer.Good)
+            if (channelEventArgs.DataTransfer == DataTransfer.ValidData)
             {
                 return true;
             }
@@ -798,7 +798,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             var channelEventArgs = Device.ParameterSetChannels.Get<IRuntimeInfo>(name).GetChannelValue();
             // A channel counts only with good transfer status and a value different from zero. The
             // tolerance guards against floating-point noise.
-            return channelEventArgs.DataTransfer == DataTransfer.Good && Math.Abs(channelEventArgs.Value) > 0.00001;
+            return channelEventArgs.DataTransfer == DataTransfer.ValidData && Math.Abs(channelEventArgs.Value) > 0.00001;
         }
     }
 }

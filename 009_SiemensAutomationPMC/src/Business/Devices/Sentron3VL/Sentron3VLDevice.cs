@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL
 		{
 			// Tags must be set per instance, because GetRegisterAddress relies on it to choose the
 			// register map.
-			Tags = new TagsPropertyByte(this, TagsType.Tags);
+			Tags = new TagsPropertyByte(this, Tags.TagsType.Tags);
 		}
 
 		internal static ParameterDependencies ParameterDependencies

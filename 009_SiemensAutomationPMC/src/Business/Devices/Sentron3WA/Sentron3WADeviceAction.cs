@@ -364,7 +364,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA
         /// </summary>
         protected bool CheckDeviceIdentification()
         {
-            IModbusResponseWithData<IList<byte[]>> result = Master.ReadDeviceIdentification();
+            IModbusResponseWithData<IList<byte[]>> result = Master.ReadDeviceIdentification(0, 0);
 
             if (result.CallState != CallStateEnum.Finished)
             {

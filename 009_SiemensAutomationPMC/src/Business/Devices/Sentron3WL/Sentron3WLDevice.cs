@@ -67,7 +67,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                 var t = ProjectItem.InitializeParameterData(currentLanguage, "3WL");
                 // This makes the FrontSideBus interface option visible for this device family in
                 // the shared dropdown definition.
-                t.Item1.DictionaryDropDown["DDC_DeviceInterface"].FindItemByName("DDC_DeviceInterface/FrontSideBus").Hidden = false;
+                ((DropDownCollection)t.Item1.DictionaryDropDown["DDC_DeviceInterface"]).FindItemByName("DDC_DeviceInterface/FrontSideBus").Hidden = false;
                 // The variants file sits next to the parameter set file. If no directory can be
                 // determined, the current directory is used.
                 var breakerVariants = Sentron3WLVariants.Load(Path.Combine(Path.GetDirectoryName(t.Item1.FileName) ?? ".", "3WLVariants.xml"));
@@ -94,7 +94,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
 
         public Sentron3WLDevice()
         {
-            Tags = new TagsPropertyByte(this, TagsType.Tags);
+            Tags = new TagsPropertyByte(this, Tags.TagsType.Tags);
             ExpressionValueProvider = new ExpressionValueProviderDevice3WL(this, BreakerVariants.Variables);
         }
         #endregion

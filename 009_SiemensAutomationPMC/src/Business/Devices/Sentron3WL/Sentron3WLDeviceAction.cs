@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL {
 			// action has not been stopped; otherwise dlgResult stays Yes and differences are
 			// applied silently.
 			if (this.CheckConfiguration && question.IsDifferent && !this.Status.IsStopped) {
-				this.DoInMainThread(() => (dlgResult = FeedbackHandler.Show(question.GetText(), question.GetDetailsText(), PmcFeedbackBoxButton.YesNoDetails, PmcFeedbackBoxIcon.Warning)));
+				this.DoInMainThread(() => dlgResult = FeedbackHandler.Show(question.GetText(), question.GetDetailsText(), PmcFeedbackBoxButton.YesNoDetails, PmcFeedbackBoxIcon.Warning));
 			}
 			if (dlgResult == DialogResult.Yes) {
                 // Applies the online values to the project and then recomputes dependent
@@ -389,7 +389,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL {
 
 					string values = channelUserMode.ToOnlineValue(value, RuntimeDisplayValue.Default);
 					DialogResult dlgResult = DialogResult.Cancel;
-					this.DoInMainThread(() => (dlgResult = FeedbackHandler.Show(string.Format(Resource.ConfirmMsgSwitchToManualMode_CAT_MESSAGE, values, this.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question)));
+					this.DoInMainThread(() => dlgResult = FeedbackHandler.Show(string.Format(Resource.ConfirmMsgSwitchToManualMode_CAT_MESSAGE, values, this.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question));
 					if (dlgResult != DialogResult.Yes) {
 						this.Status.IsCancelled = true;
 					} else {
@@ -410,7 +410,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL {
 				string rawValue = channelUserMode.ToOnlineValue(channel.LastValueEventArgs, RuntimeDisplayValue.RawValue);
 				if (rawValue == "0") {
 					//Ask to put in manual mode
-					this.DoInMainThread(() => (dlgResult = FeedbackHandler.Show(string.Format(Resource.ConfirmMsgSwitchToManualMode_CAT_MESSAGE, values, this.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question)));
+					this.DoInMainThread(() => dlgResult = FeedbackHandler.Show(string.Format(Resource.ConfirmMsgSwitchToManualMode_CAT_MESSAGE, values, this.Text), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question));
 					if (dlgResult != DialogResult.Yes) {
 						this.Status.IsCancelled = true;
 					}

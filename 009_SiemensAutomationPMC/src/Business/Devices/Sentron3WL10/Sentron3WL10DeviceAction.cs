@@ -672,7 +672,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
             IRuntimeInfo drawOutAvailable = Device.ParameterSetChannels.Get<IRuntimeInfo>("DrawOutAvailable");
             ChannelValueEventArgs drawOutAvailableStatusInfo = drawOutAvailable.GetChannelValue();
             drawOutAvailable.UpdateData(drawOutAvailableStatusInfo);
-            if (drawOutAvailableStatusInfo.DataTransfer != DataTransferStatusEnum.OK)
+            if (drawOutAvailableStatusInfo.DataTransfer != DataTransfer.ValidData)
             {
                 Status.SetError<NetworkBrokenError>();
                 return false;
@@ -779,7 +779,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
             IRuntimeInfo status1Info = Device.ParameterSetChannels.Get<IRuntimeInfo>("STATUS_ACCESSORIES_1");
             ChannelValueEventArgs status1StatusInfo = status1Info.GetChannelValue();
             status1Info.UpdateData(status1StatusInfo);
-            if (status1StatusInfo.DataTransfer != DataTransferStatusEnum.OK)
+            if (status1StatusInfo.DataTransfer != DataTransfer.ValidData)
             {
                 Status.SetError<NetworkBrokenError>();
                 return false;
@@ -832,7 +832,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
             IRuntimeInfo status2Info = Device.ParameterSetChannels.Get<IRuntimeInfo>("STATUS_ACCESSORIES_2");
             ChannelValueEventArgs status2StatusInfo = status2Info.GetChannelValue();
             status2Info.UpdateData(status2StatusInfo);
-            if (status2StatusInfo.DataTransfer != DataTransferStatusEnum.OK)
+            if (status2StatusInfo.DataTransfer != DataTransfer.ValidData)
             {
                 Status.SetError<NetworkBrokenError>();
                 return false;

@@ -156,7 +156,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD
 
         protected bool CheckDeviceIdentification()
         {
-            var deviceInfo = Master.ReadDeviceIdentification();
+            var deviceInfo = Master.ReadDeviceIdentification(0, 0);
             if (deviceInfo.CallState != CallStateEnum.Finished)
             {
                 Status.SetFromCallStateEnum( deviceInfo.CallState );

@@ -548,6 +548,11 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return s_Epoch.AddSeconds(secondsSince1970);
         }
 
+        public static long DateTimeToEpoch(this DateTime value)
+        {
+            return (long)(value.ToUniversalTime() - s_Epoch).TotalSeconds;
+        }
+
         /// <summary>
         /// S7 DATE_AND_TIME: eight BCD bytes year (90..99 = 19xx), month, day, hour, minute,
         /// second, then three digits of milliseconds and the day of the week.

@@ -20,12 +20,12 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC5300.Action
             DialogResult dlgResult = DialogResult.Cancel;
             // The confirmation text names the target state, so the user sees whether the lock will
             // be turned on or off.
-            string lockText = Text + " " + ((KeyboardLock == KeyLockType.On) ? String.Format(Properties.Resource.On) : String.Format(Properties.Resource.Off));
+            string lockText = Text + " " + ((KeyboardLock == KeyLockType.On) ? String.Format(PMC.Properties.Resource.On) : String.Format(PMC.Properties.Resource.Off));
             // The dialog is shown on the main thread, and dlgResult is read only after that call
             // returns.
             DoInMainThread(() =>
             {
-                dlgResult = FeedbackHandler.Show(String.Format(Properties.Resource.StandardConfirmation_CAT_MESSAGE, lockText), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                dlgResult = FeedbackHandler.Show(String.Format(PMC.Properties.Resource.StandardConfirmation_CAT_MESSAGE, lockText), "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Question, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
             });
             // Any answer other than Yes, including closing the box, marks the action as cancelled.
             if (dlgResult != DialogResult.Yes)

@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
             // factory reset, and the status is cleared so the action does not end as failed.
             if (Status.Error.Is<NetworkBrokenError>())
             {
-                FeedbackHandler.Show(Properties.Resource.ActFactoryResetSuccessful_CAT_MESSAGE);
+                FeedbackHandler.Show(PMC.Properties.Resource.ActFactoryResetSuccessful_CAT_MESSAGE);
                 Status.Reset();
             }
         }
@@ -84,7 +84,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
 
             if (!CheckSNTPMode())
             {
-                FeedbackHandler.Show(Properties.Resource.ErrorMsgSetDateTimeNotValid);
+                FeedbackHandler.Show(PMC.Properties.Resource.ErrorMsgSetDateTimeNotValid);
 
                 // Mark the action as cancelled rather than failed, so that an invalid time-sync
                 // mode stops the action before confirmation.

@@ -577,7 +577,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
 
 
             Thread.Sleep(2000);
-            var modbusResponseIdentification = Master.ReadDeviceIdentification();
+            var modbusResponseIdentification = Master.ReadDeviceIdentification(0, 0);
             
             while (DeviceStatus && DateTime.Now < timeout)
             {
@@ -587,7 +587,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
                     continue;
                 }
                 Thread.Sleep(2000);
-                modbusResponseIdentification = Master.ReadDeviceIdentification();
+                modbusResponseIdentification = Master.ReadDeviceIdentification(0, 0);
 
             }
             // If identification never finishes, the action's status is replaced from its clone,

@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
             {
                 if (logger.IsDebugEnabled)
                 {
-                    logger.Debug(Properties.Resource.strNewRS485ConnFailed);
+                    logger.Debug(PMC.Properties.Resource.strNewRS485ConnFailed);
                 }
 
                 Status.SetFromCallStateEnum(response.CallState);
@@ -132,7 +132,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
             {
                 if (logger.IsDebugEnabled)
                 {
-                    logger.Debug(Properties.Resource.strNewRS485ConnFailed);
+                    logger.Debug(PMC.Properties.Resource.strNewRS485ConnFailed);
                 }
                 Status.SetFromCallStateEnum(response.CallState);
                 return;

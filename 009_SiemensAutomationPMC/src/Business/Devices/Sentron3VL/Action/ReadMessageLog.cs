@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action {
 
             // Every failure after a successful connect leaves through the finally block, so the
             // link is always released.
-            var state = Device.CommunicationChannel.Connect(Properties.Resource.OnlineValueMonitorActionText, null);
+            var state = Device.CommunicationChannel.Connect(PMC.Properties.Resource.OnlineValueMonitorActionText, null);
             if (!state.IsConnected())
             {
                 Status.SetError<TimeoutError>();

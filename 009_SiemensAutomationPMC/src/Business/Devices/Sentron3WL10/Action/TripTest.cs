@@ -29,14 +29,14 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
             var highestValue = Device.ParameterSetChannels.Get<IRuntimeInfo>("I_L123_MAX").GetChannelValue();
             // InvalidDataNoValue is accepted and skips the current check. Any other failed
             // transfer is reported as a broken network.
-            if (highestValue.DataTransfer != DataTransfer.SuccessData && highestValue.DataTransfer != DataTransfer.InvalidDataNoValue)
+            if (highestValue.DataTransfer != DataTransfer.ValidData && highestValue.DataTransfer != DataTransfer.InvalidDataNoValue)
             {
                 Status.SetError<NetworkBrokenError>();
                 return false;
             }
 
             // Example: with a nominal current of 1000, a maximum current above 30 blocks the test.
-            if (highestValue.DataTransfer == DataTransfer.SuccessData && highestValue.Value > nominalMotorCurrent*0.03)
+            if (highestValue.DataTransfer == DataTransfer.ValidData && highestValue.Value > nominalMotorCurrent*0.03)
             {
                 ((ISentron3WL10DeviceActionFeedbackComposer)FeedbackComposer).ErrorMessage = string.Format("{0} : {1:##.#}", nominalMotorCurrentProp.Text,
                     nominalMotorCurrent);
