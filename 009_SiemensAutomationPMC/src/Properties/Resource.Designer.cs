@@ -4393,5 +4393,17 @@ namespace Siemens.Automation.PMC.Properties {
                 return ResourceManager.GetString("syncCommParameters_Text", resourceCulture);
             }
         }
+        
+        public static string Export_Project_Warning {
+            get {
+                return ResourceManager.GetString("Export_Project_Warning", resourceCulture);
+            }
+        }
+        
+        public static string ActLoadProjectToDevice_FinishedMsg {
+            get {
+                return ResourceManager.GetString("ActLoadProjectToDevice_FinishedMsg", resourceCulture);
+            }
+        }
     }
 }

@@ -198,7 +198,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 			}
 			// Both the USB and network paths end here. The 6000 wait gives the device time to come
 			// back up after the reboot.
-			if (!m_Action.CheckPasswordAndPingAfterReboot(waitAfterPingTimespan: 6000, currentProgress: 80))
+			if (!m_Action.CheckPasswordAndPingAfterReboot(6000, 80))
 			{
 				m_Action.Status.SetError<DeviceActionError.NetworkBrokenError>();
 				return;

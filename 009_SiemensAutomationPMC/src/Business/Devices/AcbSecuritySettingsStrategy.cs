@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             // The transport value is read as Int16 and reinterpreted as ushort for SetProtection.
             var subnetFirewallProtection = (ushort)TransportValueConverter.TransportValueToInt16(DeviceAction.Device.ParameterSetProperties.Get<IDeviceProperty>("SubnetFirewallProtection").TransportValue);
-            DeviceAction.Device.CmdDeviceAction(DeviceAction.Device.GetParameterSet().DictionaryCommands["SubnetFirewall"], delegate (DeviceAction x)
+            DeviceAction.Device.CmdDeviceAction((Command)DeviceAction.Device.GetParameterSet().DictionaryCommands["SubnetFirewall"], delegate (DeviceAction x)
             {
                 IProtectionCommand command3 = (IProtectionCommand)x;
                 command3.Silent = true;
@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         private bool SetIPwhitelistingFirewall()
         {
             var subnetFirewallProtection = (ushort)TransportValueConverter.TransportValueToInt16(DeviceAction.Device.ParameterSetProperties.Get<IDeviceProperty>("SubnetFirewallWhitelisting").TransportValue);
-            DeviceAction.Device.CmdDeviceAction(DeviceAction.Device.GetParameterSet().DictionaryCommands["IPWhitelistingFirewall"], delegate (DeviceAction x)
+            DeviceAction.Device.CmdDeviceAction((Command)DeviceAction.Device.GetParameterSet().DictionaryCommands["IPWhitelistingFirewall"], delegate (DeviceAction x)
             {
                 IProtectionCommand command3 = (IProtectionCommand)x;
                 command3.Silent = true;

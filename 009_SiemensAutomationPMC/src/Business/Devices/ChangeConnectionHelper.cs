@@ -133,7 +133,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 if (SlotInfo.Im0Data.SoftwareRevision.VersionStringMajMin == "1.0")
                 {
                     PreWriteProfinetModule(ic, slot, bit, last);
-                    if (Device.Handle.Communication.DeviceInterface == DeviceInterface.PROFINET)
+                    if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.PROFINET)
                     {
                         m_DeviceAction.CloseCommunication();
 
@@ -169,7 +169,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
                 // Only a PROFINET connection has to move to the new IP address. On other
                 // interfaces the data is written without reconnecting.
-                if (Device.Handle.Communication.DeviceInterface == DeviceInterface.PROFINET)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.PROFINET)
                 {
                     m_DeviceAction.CloseCommunication();
                     var old = Device.Handle.Communication.Tcp.HostAddress;
@@ -258,7 +258,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 m_DeviceAction.ProgressBarDialog.SetCurrentProgress(25.0);
                 // The local port settings are changed to match only when the connection itself
                 // runs over the serial bus.
-                if (Device.Handle.Communication.DeviceInterface == DeviceInterface.SERIAL)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.RS232RS485)
                 {
                     m_DeviceAction.CloseCommunication();
                     ApplyRS438Settings(slot);
@@ -288,7 +288,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 int value = element.Value.ToInt();
                 // Over PROFIBUS the address is changed through the bus master. On any other
                 // interface it is written as module data through the device.
-                if (Device.Handle.Communication.DeviceInterface == DeviceInterface.PROFIBUS)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.PROFIBUS)
                 {
                     int profibusAddress = Device.Handle.Communication.Profibus.Address;
                     try
@@ -391,7 +391,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 m_DeviceAction.SendToDeviceNoResponse(valueTuple.Item1, valueTuple.Item2);
                 // Over PROFIBUS the local Ethernet settings are applied as well, along with the
                 // Ethernet case.
-                if (Device.Handle.Communication.DeviceInterface == DeviceInterface.ETHERNET || Device.Handle.Communication.DeviceInterface == DeviceInterface.PROFIBUS)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.LAN || Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.PROFIBUS)
                 {
                     m_DeviceAction.CloseCommunication();
                     ApplyDeviceSettings();

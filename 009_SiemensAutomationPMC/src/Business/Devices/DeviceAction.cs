@@ -776,17 +776,21 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
         }
 
-        public void Wait(int milliseconds)
+        public static void Wait(int milliseconds)
         {
             Thread.Sleep(milliseconds);
         }
 
         /// <summary>
-        /// Calls the check every pollInterval milliseconds until it returns true, moving the progress bar from
-        /// startProgress to endProgress; false when the timeout ends first or the user stops.
+        /// After pingStartTimeout milliseconds, calls the check every second until it returns true, moving the
+        /// progress bar from minPingInterval (the start value) to maxProgressValue; false when the timeout ends
+        /// first or the user stops.
         /// </summary>
-        public bool PingWithFunction(Func<bool> check, int startProgress, int endProgress, int timeout = 90000, int pollInterval = 1000)
+        public bool PingWithFunction(Func<bool> check, int minPingInterval = 0, int maxProgressValue = 100, int timeout = 90000, int pingStartTimeout = 0)
         {
+            const int pollInterval = 1000;
+            int startProgress = minPingInterval, endProgress = maxProgressValue;
+            Wait(Math.Max(0, pingStartTimeout));
             DateTime end = DateTime.Now.AddMilliseconds(timeout);
             double progress = startProgress;
             double step = (endProgress - startProgress) / Math.Max(1d, (double)timeout / pollInterval);

@@ -282,7 +282,7 @@ namespace Siemens.Automation.PMC.Business.Devices
          }
       }
 
-      internal bool CheckFirmware(DeviceAction deviceAction, IMData deviceIm0Data, string name)
+      internal bool CheckFirmware(DeviceAction deviceAction, IMData deviceIm0Data, string name = "Firmware")
       {
          // With the feature toggle active, the firmware is accepted without lookup or comparison.
          if (FeatureToggle.SkipFWCheck.IsActive)

@@ -139,7 +139,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         public void RefreshPortsPost()
         {
             // Posts the refresh to the command thread instead of running it on the caller.
-            DispatchTypeExtensions.Dispatch(DispatchType.Post, CommandProcessor.Instance.MainContext, new Action(RefreshPorts));
+            DispatchTypeExtensions.Dispatch(DispatchType.Post, CommandProcessor.Instance.MainContext, new System.Action(RefreshPorts));
         }
 
         /**

@@ -9,7 +9,7 @@ namespace Siemens.Automation.PMC.Business.Devices
     /// set. It sends nothing and does no limit monitoring.
     /// </summary>
     [DebuggerDisplay("{ComputedValueChannel.Name}")]
-    public class ParamterSetItemInstanceComputedValueChannel : ParameterSetItemInstance, IChannel
+    public class ParamterSetItemInstanceComputedValueChannel : ParameterSetItemInstance, IChannel, IRuntimeInfo
     {
         private readonly RuntimeInfo m_RuntimeInfo;
         private IRuntimeInfo m_OperandA;

@@ -309,7 +309,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
             // Over TCP, or with no handle, the address is used as it is. On other interfaces it is
             // shifted by 4000, for example 100 becomes 4100. Addresses above 61535 would wrap
             // around the ushort range.
-            if (Handle == null || Handle.Communication.DeviceInterface == DeviceInterfaceType.TcpInterface)
+            if (Handle == null || Handle.Communication.DeviceInterface == DeviceInterfaceEnum.Tcp)
                 return registerAddress.RegisterAddress;
 
             return (ushort)(registerAddress.RegisterAddress + 4000);

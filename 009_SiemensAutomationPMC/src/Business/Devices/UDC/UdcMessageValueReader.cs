@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
             // query's continuation needs.
             var messagesDto = query.ExecuteAsync().Result;
 
-            if (query.Status.State != UdcClient.Status.State.Success)
+            if (query.Status.State != UdcClient.Status.State.FinishedSuccessfully)
             {
                 return null;
             }

@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
             // carrying the problem detail.
             command.ExecuteAsync().Wait();
 
-            if(command.Status.State != UdcClient.Status.State.Success)
+            if(command.Status.State != UdcClient.Status.State.FinishedSuccessfully)
             {
                 throw new System.Exception(command.Status.Problem.Detail);
             }

@@ -53,7 +53,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
 
                 // A non-success status returns null without logging. Exceptions are logged and
                 // also return null.
-                if (query.Status.State != UdcClient.Status.State.Success)
+                if (query.Status.State != UdcClient.Status.State.FinishedSuccessfully)
                 {
                     return null;
                 }

@@ -20,25 +20,25 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action
 
         public void Open()
         {
-            var openClose = LineNumber == 1 ? OpenClose.L1 : OpenClose.L2;
+            var openClose = LineNumber == 1 ? OpenClose.OpenBreaker1 : OpenClose.OpenBreaker2;
             SendCommand(openClose);
         }
 
         public void Close()
         {
-            var openClose = LineNumber == 1 ? OpenClose.C1 : OpenClose.C2;
+            var openClose = LineNumber == 1 ? OpenClose.CloseBreaker1 : OpenClose.CloseBreaker2;
             SendCommand(openClose);
         }
 
         public void StartLineGen()
         {
-            var startStopLineGenerator = LineNumber == 1 ? StartStopLineGenerator.L1 : StartStopLineGenerator.L2;
+            var startStopLineGenerator = LineNumber == 1 ? StartStopLineGenerator.StartLine1Gen : StartStopLineGenerator.StartLine2Gen;
             SendStartStopCommand(startStopLineGenerator);
         }
 
         public void StopLineGen()
         {
-            var startStopLineGenerator = LineNumber == 1 ? StartStopLineGenerator.S1 : StartStopLineGenerator.S2;
+            var startStopLineGenerator = LineNumber == 1 ? StartStopLineGenerator.StopLine1Gen : StartStopLineGenerator.StopLine2Gen;
             SendStartStopCommand(startStopLineGenerator);
         }
 

@@ -86,7 +86,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
                 return false;
             }
 
-            if (!IsItKnownVersion(toCheckVersion, m_DeviceAction.Device.ParameterSet.DictionaryDropDown["FirmwareList"]))
+            if (!IsItKnownVersion(toCheckVersion, (DropDownCollection)m_DeviceAction.Device.ParameterSet.DictionaryDropDown["FirmwareList"]))
             {
                 m_DeviceAction.Status.SetError<UnknownFirmwareFileError>();
                 return false;

@@ -150,7 +150,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
 
                 // Only a TCP connection can be lost through a Profinet IP change. Other interfaces
                 // keep their link.
-                if (Device.Handle.Communication.DeviceInterface == NetIntf.Tcp)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.LAN)
                 {
                     CloseCommunication();
 
@@ -216,7 +216,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
             // Over Profibus itself, the slave address is set directly at the bus level and the
             // link is rebuilt on the new address. Over other interfaces, the address goes through
             // the parameter set instead.
-            if (Device.Handle.Communication.DeviceInterface == NetIntf.Profibus)
+            if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.PROFIBUS)
             {
                 var currentProfibusAddress = Device.Handle.Communication.Profibus.Address;
                 try
@@ -310,7 +310,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
                 Thread.Sleep(1000);     // aufgrund der (possible) nicht ausreichenden Bearbeitungstiefe im DBI der Devices muss hier eine Wartezeit eingefügt werden.
                 // On a Modbus link, the client must reconnect using the new unit ID before sending
                 // the next write. Otherwise that write would go to the old address.
-                if (Device.Handle.Communication.DeviceInterface == NetIntf.Modbus)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.RS232RS485)
                 {
                     CloseCommunication();
                     Device.Handle.Communication.ModbusAddress = ushort.Parse(ConnectionProperties().First(x => x.Name.Equals("__BDS_SERIAL_PORT1_UNITID")).Value.ToString());
@@ -329,7 +329,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
                     return false;
                 }
 
-                if (Device.Handle.Communication.DeviceInterface == NetIntf.Modbus)
+                if (Device.Handle.Communication.DeviceInterface == (int)DeviceIdentifier.RS232RS485)
                 {
                     CloseCommunication();
                     // The local serial settings must match what was just written, or the reconnect

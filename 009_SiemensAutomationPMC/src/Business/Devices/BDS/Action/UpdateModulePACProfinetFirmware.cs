@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
 
             // Reads the Profinet scratchpad block without device validation and captures its
             // result for the address check below.
-            Device.CmdDeviceAction(Device.GetParameterSet().DictionaryCommands["ReadSingleDeviceProperty"],
+            Device.CmdDeviceAction((Command)Device.GetParameterSet().DictionaryCommands["ReadSingleDeviceProperty"],
                                                 x =>
                                                 {
                                                     var action = (IReadSingleDeviceProperty)x;

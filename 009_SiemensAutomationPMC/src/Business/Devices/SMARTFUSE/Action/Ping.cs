@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
         public override void Execute()
         {
 
-            IMData imData = GetDeviceIM0Data() as IMData;
+            IMData imData = GetDeviceIM0Data();
             DropDownCollection items = Device.ParameterSet.GetDropDownCollection("VariantList");
             // Both conditions must hold to pass: a read that did not finish, or an order number
             // absent from "VariantList", falls through to the error.

@@ -108,7 +108,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
             }
 
             // RTU values are copied to the local connection only when its interface is not RS485.
-            if (IsModbusRTU && Device.Handle.Communication.DeviceInterface != SerialDeviceInterface.RS485)
+            if (IsModbusRTU && Device.Handle.Communication.DeviceInterface != DeviceInterfaceEnum.Com)
             {
                 Device.Handle.Communication.ModbusAddress = int.Parse(ConnectionProperties().First(x => x.Name == "__SlotRS485_SlaveAddress").Value.ToString());
                 Device.Handle.Communication.Rs485.BaudRate = (BaudRate)ConnectionProperties().First(x => x.Name.Equals("__SlotRS485_BaudRate")).Value;

@@ -58,7 +58,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 
                     // Only a change to the active interface moves the host address and port;
                     // changing the other interface leaves the current connection valid.
-                    if(_changeConnectionAction.Status.State == State.SUCCESS && isDeviceResponding)
+                    if(_changeConnectionAction.Status.State == State.FinishedSuccessfully && isDeviceResponding)
                     {
                         Device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(payload.IpAddress);
                         Device.Handle.Communication.Tcp.HttpPort = payload.Port.Value;
@@ -69,7 +69,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
                     }
                     // The first failed payload stops the loop, so later payloads and the port
                     // write are skipped.
-                    if (_changeConnectionAction.Status.State != State.SUCCESS)
+                    if (_changeConnectionAction.Status.State != State.FinishedSuccessfully)
                     {
                         Status.SetError<CommandFailedError>();
                         return;

@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 
                 // An unsuccessful status without a Problem shows nothing and is not marked as an
                 // error.
-                if ((command.Status.State != UdcClient.Status.State.Successful) && (command.Status.Problem != null))
+                if ((command.Status.State != UdcClient.Status.State.FinishedSuccessfully) && (command.Status.Problem != null))
                 {
                     string errorMessage = string.Format(Resource.DateTimeSettingsUDC_ErrorMessage, command.Status.Problem.Title, command.Status.Problem.Detail.ToString());
                     FeedbackComposer.ShowCommunicationError(errorMessage, "", PmcFeedbackBoxButton.OK);

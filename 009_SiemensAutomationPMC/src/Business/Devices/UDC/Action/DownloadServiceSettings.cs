@@ -41,7 +41,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 
                     // A failure with a Problem shows its detail and stops the remaining services;
                     // a failure without a Problem is passed over and the loop goes on.
-                    if (command.Status.State != UdcClient.Status.State.Succeeded)
+                    if (command.Status.State != UdcClient.Status.State.FinishedSuccessfully)
                     {
                         if (command.Status.Problem != null)
                         {

@@ -58,7 +58,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
                 exportCommand.ExecuteAsync().Wait();
 
                 // Success with no response data counts as a failure.
-                if (exportCommand.Status.State == State.Succeeded && exportCommand.ResponseData != null)
+                if (exportCommand.Status.State == State.FinishedSuccessfully && exportCommand.ResponseData != null)
                 {
                     if (GotStopped())
                     {

@@ -100,7 +100,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 
                 command.ExecuteAsync().Wait();
 
-                if (command.Status.State != UdcClient.Status.State.Succeeded)
+                if (command.Status.State != UdcClient.Status.State.FinishedSuccessfully)
                 {
                     // This assumes a failed state always carries a Problem; a null Problem ends up
                     // in the catch as CommandFailedError.
