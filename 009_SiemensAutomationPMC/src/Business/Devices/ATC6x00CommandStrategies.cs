@@ -81,8 +81,8 @@ namespace Siemens.Automation.PMC.Business.Devices
                     {
                         Value =
                             IsActivating
-                                ? RemoteVariableValue.Activated
-                                : RemoteVariableValue.Deactivated
+                                ? RemoteVariableValue.One
+                                : RemoteVariableValue.Zero
                     };
                 remoteVariables.Add(variableInfo);
             }
@@ -285,7 +285,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             ATC6x00Message message)
         {
             List<ATC6x00Message> messageList;
-            if (dateMessageMap.TryGetValue(message.DateTime, out messageList))
+            if (dateMessageMap.TryGetValue(((Siemens.Automation.PMC.Controls.Cockpits.MessageLog.IMessageLogEntry)message).DateTime, out messageList))
             {
                 var messagesWithSameId = from ec in messageList
                                          where (ec.EventCode == message.EventCode)
@@ -384,7 +384,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
             if (orderByDateDesc)
             {
-                messageList = messageList.OrderByDescending(m => m.DateTime).ToList();
+                messageList = messageList.OrderByDescending(m => ((Siemens.Automation.PMC.Controls.Cockpits.MessageLog.IMessageLogEntry)m).DateTime).ToList();
             }
 
             return true;

@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
 		public override BaudRate BaudrateFromTransportValue(ushort[] value)
 		{
-			var intValue = TypeConverters.TransportValueConverter.TransportValueToInt16(value);
+			var intValue = Properties.TypeConverters.TransportValueConverter.TransportValueToInt16(value);
 			return BaudrateFromInt(intValue);
 		}
 
@@ -107,12 +107,12 @@ namespace Siemens.Automation.PMC.Business.Devices
 					throw new Exception("Unknown baudrate: " + baudRate);
 			}
 
-			return TypeConverters.TransportValueConverter.Int16ToTransportValue(selectedBaudrateValue);
+			return Properties.TypeConverters.TransportValueConverter.Int16ToTransportValue(selectedBaudrateValue);
 		}
 
 		public override Format BitSettingsFromTransportValue(ushort[] value)
 		{
-			var intValue = TypeConverters.TransportValueConverter.TransportValueToInt16(value);
+			var intValue = Properties.TypeConverters.TransportValueConverter.TransportValueToInt16(value);
 			return BitSettingsFromInt(intValue);
 		}
 
@@ -179,7 +179,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 					throw new Exception("Unknown bitsettings: " + format.ToDisplayString());
 			}
 
-			return TypeConverters.TransportValueConverter.Int16ToTransportValue(selectedBitValue);
+			return Properties.TypeConverters.TransportValueConverter.Int16ToTransportValue(selectedBitValue);
 		}
 
 		public override SerialProtocolType SerialProtocolFromInt(int value)

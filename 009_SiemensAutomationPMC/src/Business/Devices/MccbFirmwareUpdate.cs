@@ -144,7 +144,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 m_DeviceAction.Status.SetError<DeviceActionError.BackwardFirmwareUpdateError>();
                 return false;
             }
-            if (!IsItKnownVersion(toCheckVersion, (DropDownCollection)m_DeviceAction.Device.ParameterSet.DictionaryDropDown["FirmwareComList"]))
+            if (!IsItKnownVersion(toCheckVersion, (Properties.DropDownCollection)m_DeviceAction.Device.ParameterSet.DictionaryDropDown["FirmwareComList"]))
             {
                 m_DeviceAction.Status.SetError<DeviceActionError.UnknownFirmwareFileError>();
                 return false;

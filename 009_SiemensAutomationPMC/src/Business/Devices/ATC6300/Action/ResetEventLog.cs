@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action
         {
             // Reuses the generic menu command register with the reset-event-log code as its
             // argument.
-            var cmdTuple = Siemens.Automation.PMC.Business.Devices.ATC6300.DeviceCommandFactory.CreateCommandTuple(Device, "CommandMenuCmd", (ushort)ATC6300CommandMenuCmd.ResetEventLog);
+            var cmdTuple = DeviceCommandFactory.CreateCommandTuple(Device, "CommandMenuCmd", (ushort)ATC6300CommandMenuCmd.ResetEventLog);
             // A failed send is reported as a Modbus exception error; a successful send sets no
             // status here.
             if (!SendToDevice(cmdTuple))

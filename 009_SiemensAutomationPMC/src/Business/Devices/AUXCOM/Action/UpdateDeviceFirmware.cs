@@ -695,6 +695,22 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
         /// This field contains the reference for ILogger 
         /// </summary>
         private static readonly ILog s_Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        #region Implementation of Interface
+        /// <summary>
+        /// Version checks through IFwVersion are not supported by this action and always throw.
+        /// </summary>
+        public bool CheckFwVersion(Siemens.Automation.PMC.Business.Properties.DeviceVersion toCheckVersion)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GetFwString(SystemFileStreamId streamId)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
     }
     /// <summary>
     /// Holds the block count and the size of the last block of a sliced file.

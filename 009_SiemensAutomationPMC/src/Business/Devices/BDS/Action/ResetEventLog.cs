@@ -19,7 +19,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
             ProgressBarDialog.PerformStep(50);
             // A UDC gateway is addressed by its external identifier. Other devices are addressed
             // by their Modbus address.
-            var cmdPair = DeviceCommandFactory.CreateResetEvents(Device.Handle.IsUDCGateway ? (ushort)Device.Handle.Communication.ExternalIdentifier : Device.Handle.Communication.ModbusAddress, Device.Handle.TypeId);
+            var cmdPair = DeviceCommandFactory.CreateResetEvents(Device.Handle.IsUDCGateway ? (ushort)Device.Handle.Communication.ExternalIdentifier : (ushort)Device.Handle.Communication.ModbusAddress, Device.Handle.TypeId);
             ProgressBarDialog.PerformStep(75);
             SendToDevice(cmdPair.Item1, cmdPair.Item2);
             ProgressBarDialog.PerformStep(100);

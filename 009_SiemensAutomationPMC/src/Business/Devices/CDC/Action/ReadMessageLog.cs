@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
                 ChannelValueEventArgs args = lastOidChannel.GetChannelValue();
                 // The device's last message OID is the end of the read. When it cannot be read,
                 // nothing is requested.
-                if (args.DataTransfer != DataTransfer.Successful)
+                if (args.DataTransfer != DataTransfer.ValidData)
                 {
                     Status.SetError<DeviceActionError.ModbusExceptionError>();
                     return null;

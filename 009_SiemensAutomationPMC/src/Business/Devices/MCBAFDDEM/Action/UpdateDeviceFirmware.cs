@@ -768,6 +768,22 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
                     break;
             }
         }
+
+        #region Implementation of Interface
+        /// <summary>
+        /// Version checks through IFwVersion are not supported by this action and always throw.
+        /// </summary>
+        public bool CheckFwVersion(Siemens.Automation.PMC.Business.Properties.DeviceVersion toCheckVersion)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GetFwString(SystemFileStreamId streamId)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
     }
 
     internal class FileSlicingStatistics

@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             // The callback re-enables the progress bar on the sub-action and captures its result.
             // readResult stays null if the callback never runs.
             this.Device.CmdDeviceAction(
-                (Command)this.Device.GetParameterSet().DictionaryCommands["ExtractDiagnosticData"],
+                (Properties.Command)this.Device.GetParameterSet().DictionaryCommands["ExtractDiagnosticData"],
                 x =>
                 {
                     x.DisableProgressBar = false;

@@ -171,7 +171,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
                 var lastEvenLogOid = this.Device.ParameterSetChannels.Get<IRuntimeInfo>("LAST_EVENT_LOG_OID_Link");
                 var channelValueEventArgs = lastEvenLogOid.GetChannelValue();
 
-                if (channelValueEventArgs.DataTransfer != DataTransferStatus.None)
+                if (channelValueEventArgs.DataTransfer != DataTransfer.ValidData)
                 {
                     Status.SetError<ModbusExceptionError>();
 

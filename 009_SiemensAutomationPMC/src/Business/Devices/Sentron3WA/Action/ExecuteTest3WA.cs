@@ -66,7 +66,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
             {
                 // The LED test does its own start and stop through these callbacks, without a
                 // progress bar or a self-test command.
-                LedTest.Show(Device.Handle, () => StartLedTest(), () => StopLedTest());
+                SetBlinkingBox.Show(Device.Handle, () => StartLedTest(), () => StopLedTest());
             }
         }
 

@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                     break;
                 }
 
-                var bytes = TransportValueConverter.TransportValueToCrumbs(transportvalues);
+                var bytes = Properties.TypeConverters.TransportValueConverter.TransportValueToCrumbs(transportvalues);
 
                 foreach (var item in group)
                 {
@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                     }
                 }
 
-                var command = new ActionCommand(TransportValueConverter.CrumbsToTransportValue(bytes));
+                var command = new ActionCommand(Properties.TypeConverters.TransportValueConverter.CrumbsToTransportValue(bytes));
                 if (!this.SendToDevice(itsProperty, command))
                 {
                     break;
