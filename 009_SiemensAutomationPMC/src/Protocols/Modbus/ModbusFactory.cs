@@ -53,6 +53,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             }
         }
 
+        public static ICommunicationMaster CreateSerialMaster(byte slaveId, IModbusTransport transport)
+        {
+            return new ModbusSerialMaster(slaveId, transport);
+        }
+
         public static void ReleaseTcpTransport(ModbusTcpTransport transport)
         {
             Release(transport);

@@ -219,7 +219,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 		private bool WriteBlock(uint indexOfCurrentBlock, byte[] block)
 		{
 			IModbusRequest writeRequest = new ReadWriteMultipleRegistersRequest(this.SlaveId, this.ResponseTimeout, SecureFileWriteAreaStartingWriteAdr,
-				block.ConvertToRegisterValues(), SecureFileWriteAreaStartingReadAdr, 2);
+				ModbusUtilities.ConvertToRegisterValues(block), SecureFileWriteAreaStartingReadAdr, 2);
 			var response = this.HandleRequest(writeRequest);
 			// A mismatched index is only logged; the status code alone decides whether the block
 			// counts as written.
@@ -276,7 +276,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 			IModbusResponse response;
 			lock (new object())
 			{
-				var asyncResult = this.Transport.BeginRequest(request);
+				var asyncResult = this.Transport.BeginRequest(request, null);
 				response = this.Transport.EndRequest(asyncResult);
 			}
 

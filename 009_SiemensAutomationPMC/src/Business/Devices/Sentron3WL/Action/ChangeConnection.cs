@@ -85,7 +85,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 
                 // Baud Rate and Communication bit settings in data channel
                 dataSet160[24] = (ushort)((short)Device.BaudrateToByte((BaudRate)this.ConnectionProperties().First(x => x.Name == "__CommunicationBaudRate").Value) * (short)256 +
-                                                    Device.BitSettingsToByte((Controls.Format)this.ConnectionProperties().First(x => x.Name == "__CommunicationBitSettings").Value));
+                                                    Device.BitSettingsToByte((Format)this.ConnectionProperties().First(x => x.Name == "__CommunicationBitSettings").Value));
                 // A short pause between reading DS160 and writing it back to the device.
                 System.Threading.Thread.Sleep(200);
 

@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 			if (!Silent) {
 				// The dialog takes over the interaction; the status is reset afterwards so closing
 				// it leaves no error from this action.
-				IPwhitelistingDialog dialog = new IPwhitelistingDialog(this, this.Device.ParameterSetProperties.Get<IDeviceProperty>("SubnetFirewallWhitelisting"), IPWhitelistingFirewall.c_CommandAddress);
+				IPwhitelistingDialog dialog = new IPwhitelistingDialog(this, this.Device.ParameterSetProperties.Get<Properties.IDeviceProperty>("SubnetFirewallWhitelisting"), IPWhitelistingFirewall.c_CommandAddress);
                 dialog.ShowDialog();
                 this.Status.Reset();
             }

@@ -58,7 +58,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                 return;
             }
 
-            BeforeLoad.Trigger(this, new WaveformLoadEventArgs
+            this.Trigger(BeforeLoad, new WaveformLoadEventArgs
             {
                 WaveformIndex = WaveformIndex,
                 PreTrigger = WaveformIndex == WaveformIndex.A
@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                             response = response.Take(response.Length - 3).ToArray();
                         }
 
-                        DataReceived.Trigger(this, new WaveformDataReceivedEventArgs
+                        this.Trigger(DataReceived, new WaveformDataReceivedEventArgs
                         {
                             WaveformIndex = WaveformIndex,
                             Data = GetDisplayFormatData(response, ch),
@@ -181,7 +181,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
             {
                 // AfterLoad fires even on early return or an exception. The timestamp is then null
                 // unless it was read successfully.
-                AfterLoad.Trigger(this, new WaveformLoadEventArgs
+                this.Trigger(AfterLoad, new WaveformLoadEventArgs
                 {
                     WaveformIndex = WaveformIndex,
                     TriggerTimeStamp = triggerTimestamp

@@ -1,6 +1,7 @@
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Business.Properties;
 using System;
 
 namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
@@ -22,7 +23,7 @@ class UploadConfiguration
         {
             if (PowerManagement.AdvancedLogging && logger.IsInfoEnabled) logger.Info(CreateDevicePropertyDump(GetDevicePropertiesToBeRead()));
 
-            var executor = Master.GetExecutor(Parameter.RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
+            var executor = Master.GetExecutor(Protocols.Parameter.RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
             // Each executor step moves the bar 100 / NumberOfSteps, e.g. 4 steps give 25 each.
             var progressBarStep = Convert.ToDouble(100) / Convert.ToDouble(executor.NumberOfSteps);
             while (executor.Step())

@@ -66,7 +66,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 				}
 
 				currentProperty.TransportValue = transportvalues;
-				this.Device.AdjustProperty(currentProperty, null);
+				this.Device.AdjustProperty(currentProperty);
 			}
 			ProgressBarDialog.SetCurrentProgress(20);
 

@@ -101,9 +101,9 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Modbus
         /// Only read requests get an executor. Any other request type returns null, so callers must
         /// check for null before running it.
         /// </summary>
-        public ICommandExecutor GetExecutor(Parameter.RequestTypeEnum commandType, DeviceAction deviceAction, IEnumerable<IAddress> data)
+        public ICommandExecutor GetExecutor(Protocols.Parameter.RequestTypeEnum commandType, DeviceAction deviceAction, IEnumerable<IAddress> data)
         {
-            if (commandType == Parameter.RequestTypeEnum.Read)
+            if (commandType == Protocols.Parameter.RequestTypeEnum.Read)
             {
                 return CreateReader(data, deviceAction);
             }
