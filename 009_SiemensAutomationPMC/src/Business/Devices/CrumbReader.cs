@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
             else
             {
-                var shadow = crumb.GetShadow();
+                var shadow = crumb.GetShadow<ICompoundElement>();
                 shadow.Content = shadow.GetBytes( dataRead );
                 // An empty trim set makes TrimEnd remove trailing white space.
                 return shadow.Value.ToString().TrimEnd( new char[] { } );

@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         private byte[] GetMACAddressInBytes()
         {
-            var macAddressProperty = m_DeviceAction.Device.ParameterSetProperties.Get("MACAddress").GetShadow();
+            var macAddressProperty = m_DeviceAction.Device.ParameterSetProperties.Get("MACAddress").GetShadow<IDeviceProperty>();
             macAddressProperty.SetValueRaw(m_DeviceAction.Device.Handle.Communication.Tcp.MacAddress);
             byte[] MACAddress = macAddressProperty.Value.ToMACAddress();
             ushort[] data;

@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// </summary>
         private void GetTreeItems(out IParameterSetItem channelGroup, out ICompound period, out ICompound current, out ICompound voltage, out ICompound power, out ICompound meanCurrent)
         {
-            period = m_Device.ParameterSetChannels.Get<ICompound>("MeasuringHistory/Period").GetShadow();
+            period = m_Device.ParameterSetChannels.Get<ICompound>("MeasuringHistory/Period").GetShadow<ICompound>();
             channelGroup = period.Parent;
             current = null;
             voltage = null;

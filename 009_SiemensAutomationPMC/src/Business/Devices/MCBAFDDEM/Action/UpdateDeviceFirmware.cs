@@ -173,10 +173,10 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
             if (!Status.IsProblematic)
             {
                 FeedbackHandler.Show(Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE,
-                    dialogMessageParam: "",
-                    boxButton: PmcFeedbackBoxButton.OK,
-                    boxIcon: PmcFeedbackBoxIcon.Info,
-                    acceptableButton: PmcFeedbackBoxAcceptButton.OK);
+                    "",
+                    PmcFeedbackBoxButton.OK,
+                    PmcFeedbackBoxIcon.Info,
+                    PmcFeedbackBoxAcceptButton.OK);
             }
 
             base.FinalizeAction();
@@ -187,10 +187,10 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
             // during flashing.
             return  FeedbackHandler.Show("Caution! During a firmware update, the protective function of an AFDD and FI type B is briefly interrupted." +
                     "Please carry out the firmware update only at a safe time or with additional protective measures.",
-                    dialogMessageParam: "",
-                    boxButton: PmcFeedbackBoxButton.OKCancel,
-                    boxIcon: PmcFeedbackBoxIcon.Question,
-                    acceptableButton: PmcFeedbackBoxAcceptButton.OK) == DialogResult.OK;
+                    "",
+                    PmcFeedbackBoxButton.OKCancel,
+                    PmcFeedbackBoxIcon.Question,
+                    PmcFeedbackBoxAcceptButton.OK) == DialogResult.OK;
         }
 
         private bool IsDeviceReadyToUpdate()
@@ -228,7 +228,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
             m_UpdateFile = new SnGFirmwareZipFile(m_DeviceType);
 
             // try to load and verify the file
-            if (!m_UpdateFile.Load(MUpdateFilePath, A2BValidatorDefinition.Definition))
+            if (!m_UpdateFile.Load(MUpdateFilePath, ""))
             {
                 logger.ErrorFormat("Validation of FW file failed \"{0}\"", FilePath);
                 Status.SetError<WrongUpdatePackageError>();
