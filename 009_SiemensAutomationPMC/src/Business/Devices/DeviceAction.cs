@@ -616,7 +616,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// The identification data (I&amp;M 0) the device holds in the given property.
         /// </summary>
-        public virtual IMData GetIM0Data(IDeviceProperty imProperty)
+        protected virtual IMData GetIM0Data(IDeviceProperty imProperty)
         {
             ushort[] data;
             if (imProperty == null || !ReceiveFromDevice(imProperty, out data))
@@ -814,11 +814,21 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public void Stop()
         {
+            StopCommunication();
+        }
+
+        public void Resume()
+        {
+            ResumeCommunication();
+        }
+
+        public void StopCommunication()
+        {
             Status.IsStopped = true;
             Master?.StopCommunication();
         }
 
-        public void Resume()
+        public void ResumeCommunication()
         {
             Master?.ResumeCommunication();
         }

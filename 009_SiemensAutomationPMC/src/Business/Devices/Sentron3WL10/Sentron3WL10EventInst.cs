@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
             // Rows are grouped by the category text from the dictionary. The trailing number gives
             // each row's position within its group, 0 when omitted.
             PropertyGridProperties gridProperties = new PropertyGridProperties("...");
-            Properties.Item dictionaryItem = Sentron3WL10Device.ParameterSet.DictionaryProperties["General"];
+            Item dictionaryItem = Sentron3WL10Device.ParameterSet.DictionaryProperties["General"];
             gridProperties.Add(new PropertyGridProperty(TripNumber.Text, m_TripNumber, dictionaryItem.Text));
             gridProperties.Add(new PropertyGridProperty(ContactWear.Text, m_ContactWear, dictionaryItem.Text, 1));
             dictionaryItem = Sentron3WL10Device.ParameterSet.DictionaryChannels["I"];

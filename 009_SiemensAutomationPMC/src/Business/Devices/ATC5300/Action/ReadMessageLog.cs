@@ -165,7 +165,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC5300.Action
 
                 eventId++;
 
-                var error = new ATC5300Message(dataRead, oid);
+                var error = new ATC5300Message(dataRead, oid, false);
 
                 // The first invalid record ends the read. Entries added before it stay in the
                 // list.

@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC5300.Action
         {
             // The lock state is cast to byte and widened to a 16-bit value, the width the command
             // takes.
-            var task = DeviceCommandFactory.CreateCommandTuple(Device, AddressId.SetKeyboardLockCmd.ToString(), (UInt16)(byte)KeyboardLock);
+            var task = DeviceCommandFactory.CreateCommandTuple(Device, "SetKeyboardLockCmd", (UInt16)(byte)KeyboardLock);
             if (!SendToDevice(task.Item1, task.Item2))
             {
                 this.Status.SetError<ModbusExceptionError>();

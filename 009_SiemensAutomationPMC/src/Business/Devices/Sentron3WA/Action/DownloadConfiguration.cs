@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
             ---------------------------------------------------------*/
             if (executor.Result != null)
             {
-                Status.SetFromCallStateEnum((CallStateEnum)executor.Result);
+                Status.SetFromCallStateEnum((Protocols.Modbus.CallStateEnum)executor.Result);
             }
 
             // Nothing is read back or compared when the write failed, so EditStatus stays as it

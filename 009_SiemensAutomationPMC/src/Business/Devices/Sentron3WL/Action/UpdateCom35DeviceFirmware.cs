@@ -216,6 +216,16 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
             return this.SelectUpdateFile(filterType, selectedPath, out this.mUpdateFilePath, "fwp", "(*.fwp)|*.fwp");
         }
 
+        public PacDeviceAction Action
+        {
+            set { }
+        }
+
+        public bool FileCheck(string path = "")
+        {
+            return false;
+        }
+
         private bool LoadFirmwareFile()
         {
             m_UpdateFile = new SnGFirmwareZipFile(m_DeviceType);

@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
 			}
 
 
-			ICommandExecutor executor = Master.GetExecutor(RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
+			Siemens.Automation.PMC.Protocols.ICommandExecutor executor = Master.GetExecutor(RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
 
 
 			// NumberOfSteps of zero gives an infinite share; the final SetCurrentProgress still

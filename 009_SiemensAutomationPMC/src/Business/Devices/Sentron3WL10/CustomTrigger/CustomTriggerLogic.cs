@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.CustomTrigger
                 var source = (DeviceProperty)m_Device.ParameterSet.DictionaryChannels[bitCrumbName];
                 // Only visible, non-internal bit crumbs whose name is prefixed by the channel name
                 // and a slash are offered.
-                var bits = m_Device.ParameterSet.DictionaryChannels.Select(y=> y.Value as ParameterSetItem).Where(x => x is BitCrumb && x.Name.StartsWith(bitCrumbName+"/") && !x.Hidden && !x.Parent.Internal && !x.Internal).Distinct().ToList();
+                var bits = m_Device.ParameterSet.DictionaryChannels.Select(y=> y.Value as ParameterSetItem).Where(x => x is BitCrumb && x.Name.StartsWith(bitCrumbName+"/") && !x.Hidden && !((ParameterSetItem)x.Parent).Internal && !x.Internal).Distinct().ToList();
                 // Each register gives two channels, a low byte and a high byte, sharing the same
                 // bit list.
                 m_FlagsetList?.Add(new CustomTriggerSourceChannel(source, false, bits));
