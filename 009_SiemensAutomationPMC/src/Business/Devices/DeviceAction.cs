@@ -107,6 +107,10 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public RSxxxInterface RSxxxInterface { get; set; }
 
+        public Step7Interface Step7Interface { get; set; }
+
+        public S7DosInterface S7DosInterface { get; set; }
+
         public string GatewayDeviceName
         {
             get { return EthernetInterface != null ? EthernetInterface.GatewayName : string.Empty; }
@@ -250,6 +254,12 @@ namespace Siemens.Automation.PMC.Business.Devices
                         return false;
                     }
                     break;
+                case ComInterfaceEnum.Step7:
+                    Step7Interface = Device.GetStep7Interface();
+                    break;
+                case ComInterfaceEnum.S7Dos:
+                    S7DosInterface = Device.GetS7DosInterface();
+                    break;
             }
             return true;
         }
@@ -270,6 +280,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                     Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
                         RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
                     Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
+                    break;
+                case ComInterfaceEnum.Step7:
+                    Master = CreateProfibusMaster(Step7Interface.DeviceReference, Step7Interface.CommServerProgId, KernelSettings.Default.TimeoutForStep7Response);
                     break;
                 case ComInterfaceEnum.Http:
                     EthernetInterface = EthernetInterface ?? Device.GetEthernetInterface();
@@ -603,7 +616,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// The identification data (I&amp;M 0) the device holds in the given property.
         /// </summary>
-        public virtual IMData GetIM0Data(IDeviceProperty imProperty)
+        protected virtual IMData GetIM0Data(IDeviceProperty imProperty)
         {
             ushort[] data;
             if (imProperty == null || !ReceiveFromDevice(imProperty, out data))
@@ -763,17 +776,21 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
         }
 
-        public void Wait(int milliseconds)
+        public static void Wait(int milliseconds)
         {
             Thread.Sleep(milliseconds);
         }
 
         /// <summary>
-        /// Calls the check every pollInterval milliseconds until it returns true, moving the progress bar from
-        /// startProgress to endProgress; false when the timeout ends first or the user stops.
+        /// After pingStartTimeout milliseconds, calls the check every second until it returns true, moving the
+        /// progress bar from minPingInterval (the start value) to maxProgressValue; false when the timeout ends
+        /// first or the user stops.
         /// </summary>
-        public bool PingWithFunction(Func<bool> check, int startProgress, int endProgress, int timeout = 90000, int pollInterval = 1000)
+        public bool PingWithFunction(Func<bool> check, int minPingInterval = 0, int maxProgressValue = 100, int timeout = 90000, int pingStartTimeout = 0)
         {
+            const int pollInterval = 1000;
+            int startProgress = minPingInterval, endProgress = maxProgressValue;
+            Wait(Math.Max(0, pingStartTimeout));
             DateTime end = DateTime.Now.AddMilliseconds(timeout);
             double progress = startProgress;
             double step = (endProgress - startProgress) / Math.Max(1d, (double)timeout / pollInterval);
@@ -797,11 +814,21 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public void Stop()
         {
+            StopCommunication();
+        }
+
+        public void Resume()
+        {
+            ResumeCommunication();
+        }
+
+        public void StopCommunication()
+        {
             Status.IsStopped = true;
             Master?.StopCommunication();
         }
 
-        public void Resume()
+        public void ResumeCommunication()
         {
             Master?.ResumeCommunication();
         }

@@ -282,7 +282,7 @@ namespace Siemens.Automation.PMC.Business.Devices
          }
       }
 
-      internal bool CheckFirmware(DeviceAction deviceAction, IMData deviceIm0Data, string name)
+      internal bool CheckFirmware(DeviceAction deviceAction, IMData deviceIm0Data, string name = "Firmware")
       {
          // With the feature toggle active, the firmware is accepted without lookup or comparison.
          if (FeatureToggle.SkipFWCheck.IsActive)
@@ -345,7 +345,7 @@ namespace Siemens.Automation.PMC.Business.Devices
       {
          m_IsDifferent = true;
 
-         m_DetailsTextDifferenceBuilder.AppendFormat("{0}:", property.Text.RemoveSubSuperscriptTags());
+         m_DetailsTextDifferenceBuilder.AppendFormat("{0}:", Macro.RemoveSubSuperscriptTags(property.Text));
          m_DetailsTextDifferenceBuilder.AppendLine();
 
          m_DetailsTextDifferenceBuilder.AppendFormat(Resource.DifferenceOnline, valueText);
