@@ -19,6 +19,8 @@ namespace Siemens.Automation.PMC.Business
 
         public bool LastElements { get; set; }
 
+        public bool MCCBOID { get; set; }
+
         public override bool Equals(object obj)
         {
             OID other = obj as OID;
@@ -28,6 +30,19 @@ namespace Siemens.Automation.PMC.Business
         public override int GetHashCode()
         {
             return Value.GetHashCode();
+        }
+
+        /// <summary>
+        /// Compares with a raw OID number; a null OID equals no number.
+        /// </summary>
+        public static bool operator ==(OID oid, uint value)
+        {
+            return (object)oid != null && oid.Value == value;
+        }
+
+        public static bool operator !=(OID oid, uint value)
+        {
+            return !(oid == value);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Utils
     /// Display name of an enum member: a key of the Resource table, or "collection.item" of a
     /// drop-down collection in the parameter set of the given device type.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class LocalizedNameAttribute : Attribute
     {
         private readonly Type m_DeviceType;

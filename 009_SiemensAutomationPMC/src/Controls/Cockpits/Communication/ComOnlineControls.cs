@@ -22,7 +22,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         SerialTD500,
         IrUsbCx01,
         SerialTD400,
-        Bluetooth
+        Bluetooth,
+        Profinet,
+        Fsb,
+        Com060
     }
 
     /// <summary>

@@ -34,8 +34,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         {
             // Indexes 2 and 3 must match the parameter order above, or the wrong bytes are read as
             // the breaker id.
-            return GetTextBreakerId(entry, escortIndexTypeBreakerId: 2, escortIndexBreakerId: 3, eventTextOldFormat: BDSMessages.EventBreakerImageDeleted,
-                eventTextWithBreakerId: BDSMessages.EventBreakerImageDeletedWithId);
+            return GetTextBreakerId(entry, 2, 3, BDSMessages.EventBreakerImageDeleted,
+                BDSMessages.EventBreakerImageDeletedWithId);
         }
     }
 }

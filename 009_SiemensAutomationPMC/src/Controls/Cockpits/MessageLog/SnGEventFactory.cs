@@ -6,6 +6,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
     using System.Reflection;
     using log4net;
     using Siemens.Automation.PMC.Business.Devices.MCCB;
+    using Siemens.Automation.PMC.Business.Devices.PAC5100;
     using Siemens.Automation.PMC.Business.Properties;
     using Siemens.Automation.PMC.Utils;
 
