@@ -118,7 +118,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
         private void OnOffLine_ItemClick(object sender, ItemClickEventArgs e)
         {
             ILineBreaker breaker = null;
-            AtcOnlineStatus.ILineBreakerOnlineStatus breakerStatus = null;
+            Business.Devices.AtcOnlineStatus.ILineBreakerOnlineStatus breakerStatus = null;
 
             if (e.Item == m_Display.BarButtonOnOffLine1)
             {

@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     x.ValidateDevice = false;
                 });
 
-                return device.CmdDeviceActionSucceed ? PingResult.Success : PingResult.Error;
+                return device.CmdDeviceActionSucceed ? PingResult.Success : PingResult.Failed;
             }
             finally
             {

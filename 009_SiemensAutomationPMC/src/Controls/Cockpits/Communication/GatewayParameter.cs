@@ -824,7 +824,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                         x.ValidateDevice = false;
                     });
 
-                return device.CmdDeviceActionSucceed ? PingResult.Success : PingResult.Fail;
+                return device.CmdDeviceActionSucceed ? PingResult.Success : PingResult.Failed;
             }
             finally
             {

@@ -509,7 +509,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             this.colStatusImageIndex = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.repositoryItemLookUpEditDeviceId = new DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit();
             this.imageListTestResults = new System.Windows.Forms.ImageList(this.components);
-            this.itemGrid = new Siemens.Automation.PMC.Controls.Cockpits.ItemGrid();
+            this.itemGrid = new Siemens.Automation.PMC.Controls.ItemGrid();
             this.testDataBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();

@@ -1,3 +1,5 @@
+using Siemens.Automation.PMC.Business.Devices.TD.Action;
+
 namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 {
     partial class TdBreakerTestsDisplayControl
@@ -62,7 +64,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             this.colStatusImageIndex = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.repositoryItemLookUpEditDeviceId = new DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit();
             this.imageListTestResults = new System.Windows.Forms.ImageList(this.components);
-            this.itemGrid = new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.ItemGrid();
+            this.itemGrid = new Siemens.Automation.PMC.Controls.ItemGrid();
             this.testDataBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
