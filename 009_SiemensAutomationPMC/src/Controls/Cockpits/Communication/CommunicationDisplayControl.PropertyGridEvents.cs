@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             if (pgc != null)
             {
                 BaseRow s = pgc.FocusedRow;
-                PropertyGridProperty prop = this.GetProperty(sender as PropertyGridControl, s);
+                PropertyGridProperty prop = GetProperty(sender as PropertyGridControl, s);
                 if (prop != null && prop.EditorFormat != null)
                 {
                     switch (prop.EditorFormat)

@@ -16,6 +16,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {
     public partial class CommunicationDisplayControl: DisplayControl
     {
+        private IProjectItemHandle m_SelectedHandle;
+        private DeviceInterfaceSettings m_DeviceInterfaceSettings;
+        private PcInterface m_PcInterface;
+        private bool m_IsEditMode;
+        private Dictionary<string, object> m_ResetValues = new Dictionary<string, object>();
+
         #region private methods
         /// <summary>
         /// Supplies a per-row editor for the device property grid, picked by the property's

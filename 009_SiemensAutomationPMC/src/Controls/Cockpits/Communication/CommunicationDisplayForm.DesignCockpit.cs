@@ -1193,6 +1193,17 @@ public partial class CommunicationDisplayControl : DisplayControl
 		this.PerformLayout();
 	}
 	private System.ComponentModel.Container components;
+	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterExternalIdentifier;
+	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterProfibusAddress;
+	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterModbusAddress;
+	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterPort;
+	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterHttpPort;
+	private DevExpress.XtraEditors.TextEdit textEditDeviceParameterHostAddress;
+	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterTcpProtocol;
+	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterProtocol;
+	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterFormat;
+	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterDeviceInterface;
+	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterBaudRate;
 	private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEditIpAddress;
 	private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit1;
 	private DevExpress.XtraLayout.LayoutControl AccLayoutControl;
