@@ -3,6 +3,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100
   using System.Diagnostics.CodeAnalysis;
   using System.Xml.Serialization;
 
+  using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
   using Siemens.Automation.PMC.Utils;
 
   /// <summary>

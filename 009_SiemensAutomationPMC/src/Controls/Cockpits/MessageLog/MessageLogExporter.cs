@@ -23,7 +23,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
     private readonly GridView m_GridViewMessages;
     private readonly GridColumn m_ColTimestamp;
 
-    internal MessageLogExporter(GridView gridViewMessages, GridColumn colTimestamp)
+    internal MessageLogExporter(GridView gridViewMessages, GridColumn colTimestamp = null)
     {
       m_GridViewMessages = gridViewMessages;
       m_ColTimestamp = colTimestamp;
@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         IMessageLogEntry logEntry = m_GridViewMessages.GetRow(i) as IMessageLogEntry;
         if (logEntry.Details != null)
         {
-          foreach (PropertyGridProperty propertyGridProperty in logEntry.Details.GetProperties())
+          foreach (PropertyGridProperty propertyGridProperty in logEntry.Details)
           {
             if (!dictionary.ContainsKey(propertyGridProperty.Name))
             {
@@ -146,7 +146,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
       IMessageLogEntry logEntry = m_GridViewMessages.GetRow(rowHandle) as IMessageLogEntry;
       if (logEntry.Details != null)
       {
-        foreach (PropertyGridProperty propertyGridProperty in logEntry.Details.GetProperties())
+        foreach (PropertyGridProperty propertyGridProperty in logEntry.Details)
         {
           yield return propertyGridProperty;
         }
