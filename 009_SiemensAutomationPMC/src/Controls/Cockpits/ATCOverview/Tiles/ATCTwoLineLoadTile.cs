@@ -18,6 +18,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         private readonly TileUpdates m_Updates = new TileUpdates();
 
         public ATCTwoLineLoadTile()
+            : this(false)
+        {
+        }
+
+        /// <summary>
+        /// With a tie breaker the tile shows a third breaker control between the two lines.
+        /// </summary>
+        protected ATCTwoLineLoadTile(bool hasTieBreaker)
         {
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.LeftToRight };
             Controls.Add(panel);
@@ -27,6 +35,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
             PictureBoxLoad = new PictureBox { Size = new Size(80, 40) };
             panel.Controls.Add(BreakerControl1);
             panel.Controls.Add(PictureBoxArrows);
+            if (hasTieBreaker)
+            {
+                BreakerControlT = new BreakerControl();
+                panel.Controls.Add(BreakerControlT);
+            }
             panel.Controls.Add(BreakerControl2);
             panel.Controls.Add(PictureBoxLoad);
         }
@@ -40,12 +53,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         public BreakerControl BreakerControl2 { get; private set; }
 
         /// <summary>
-        /// A two-line switch has no tie breaker.
+        /// Null when the switch has no tie breaker.
         /// </summary>
-        public BreakerControl BreakerControlT
-        {
-            get { return null; }
-        }
+        public BreakerControl BreakerControlT { get; private set; }
 
         public PictureBox PictureBoxLoad { get; private set; }
 
@@ -72,7 +82,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         /// <summary>
         /// Offline, fed by line 1, fed by line 2.
         /// </summary>
-        public IEnumerator GetImageEnumeratorForPictureBoxLoad()
+        public virtual IEnumerator GetImageEnumeratorForPictureBoxLoad()
         {
             return new[] { CreateImage("Load"), CreateImage("Load < 1"), CreateImage("Load < 2") }.GetEnumerator();
         }
@@ -100,7 +110,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
             return m_Updates.GetChannels();
         }
 
-        private static Image CreateImage(string text)
+        protected static Image CreateImage(string text)
         {
             var bitmap = new Bitmap(80, 40);
             using (var graphics = Graphics.FromImage(bitmap))
