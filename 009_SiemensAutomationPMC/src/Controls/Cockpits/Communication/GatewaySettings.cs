@@ -343,7 +343,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         /// Maps the stored device interface code to a kind; -1 is treated like Ethernet. Any code
         /// outside -1..9 throws.
         /// </summary>
-        internal static InterfaceKind FromDeviceInterface(int deviceInterface)
+        internal static InterfaceKind FromDeviceInterface(this int deviceInterface)
         {
             switch (deviceInterface)
             {

@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             // full re-read when nothing is loaded and no OID is known yet, or when it differs from
             // LastOID. For example, LastOID 17 with counter 18 re-reads, and counter 17 does
             // nothing.
-            ControlExtensions.Invoke(this, (Action)(() =>
+            ControlExtensions.Invoke(this, (System.Action)(() =>
             {
                 if ((uint)e.Value != 0)
                 {
