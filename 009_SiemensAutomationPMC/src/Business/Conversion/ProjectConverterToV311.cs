@@ -3,7 +3,6 @@ using System.IO.Packaging;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Siemens.Automation.PMC.Business.Properties;
-using Extensions = Siemens.Automation.PMC.Business.Properties.Extensions;
 
 
 

@@ -379,7 +379,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             // The column count is checked first so later indexing cannot run past the end of the
             // line. Energy lines are measured against the unversioned column list, other lines
             // against the list for the given format.
-            bool success = (values.Count >= (loadProfileType == LoadProfileType.PasdDevicesEnergyUTC ?
+            bool success = (values.Count >= (loadProfileType == LoadProfileType.LoadProfileEnergy ?
                 ReadLoadProfileColumns.GetColumnNames().Count() :
                 ReadLoadProfileColumns.GetColumnNames(format).Count()));
             // Each step is chained with &&, so after the first failure no further cell is parsed.
@@ -399,7 +399,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             }
             TimeZoneInfo = timeZoneInfo;
             success = success && TryParseUint(values, index++, culture, out m_Oid);
-            if (loadProfileType == LoadProfileType.PasdDevicesEnergyUTC)
+            if (loadProfileType == LoadProfileType.LoadProfileEnergy)
             {
                 success = success && TryParseFloat(values, index++, culture, out m_ActiveEnergyImport);
                 success = success && TryParseFloat(values, index++, culture, out m_ActiveEnergyExport);

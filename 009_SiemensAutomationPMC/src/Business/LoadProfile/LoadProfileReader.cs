@@ -55,7 +55,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             {
                 this.FormatVersion = LoadProfileFormatVersion.Version_1_2;
                 var secondLine = csvImporter.GetRow(1);
-                var expectedColumnNames = (loadProfileType == LoadProfileType.OA ? ReadLoadProfileColumns.GetColumnNames() : ReadLoadProfileColumns.GetColumnNames(LoadProfileFormatVersion.Version_1_2)).ToList();
+                var expectedColumnNames = (loadProfileType == LoadProfileType.LoadProfileEnergy ? ReadLoadProfileColumns.GetColumnNames() : ReadLoadProfileColumns.GetColumnNames(LoadProfileFormatVersion.Version_1_2)).ToList();
 
                 // one line is version number + length, otherwise, we have to read all 4 values (itemCount only happens in PCU DATA)
                 this.HeaderCorrupted = (csvImporter.GetRow(0).Count(x => x.Trim() != string.Empty) != 1 && csvImporter.GetRow(0).Count(x => x.Trim() != string.Empty) != 4) || secondLine.Length != expectedColumnNames.Count;

@@ -106,7 +106,7 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
         public MeasureHistoryImporterState ImportFromFile(string fileName)
         {
             var importer = new MeasureHistoryImporter(fileName, m_Device);
-            if (importer.State == MeasureHistoryImporterState.Ok)
+            if (importer.State == MeasureHistoryImporterState.Valid)
             {
                 Entries = importer.ParsedValues;
                 Source = SourceType.File;

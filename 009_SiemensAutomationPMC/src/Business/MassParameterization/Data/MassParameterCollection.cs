@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
+using Siemens.Automation.PMC.Utils;
 using DevExpress.XtraPrinting.Native;
 using log4net;
 using Siemens.Automation.PMC.Business.Devices;

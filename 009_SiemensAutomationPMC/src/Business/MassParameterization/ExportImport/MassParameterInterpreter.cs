@@ -226,16 +226,16 @@ namespace Siemens.Automation.PMC.Business.MassParameterization.ExportImport
 
             // PhaseIdentifierType is shared state. The finally block restores it, even on an
             // exception, so later code keeps the caller's setting.
-            Siemens.Automation.PMC.Utils.PhaseIdentifierType oldPhaseIdentifierType = Siemens.Automation.PMC.Utils.PowerManagement.PhaseIdentifierType;
+            Siemens.Automation.PMC.PhaseIdentifierType oldPhaseIdentifierType = Siemens.Automation.PMC.PowerManagement.PhaseIdentifierType;
             try
             {
-                Siemens.Automation.PMC.Utils.PowerManagement.PhaseIdentifierType = PhaseIdentifierType.ANSI;
+                Siemens.Automation.PMC.PowerManagement.PhaseIdentifierType = PhaseIdentifierType.ANSI;
                 if (TryMatchDropDownItem(parameterValue, dropDownCollection, out foundValue))
                 {
                     return true;
                 }
 
-                Siemens.Automation.PMC.Utils.PowerManagement.PhaseIdentifierType = PhaseIdentifierType.IEC;
+                Siemens.Automation.PMC.PowerManagement.PhaseIdentifierType = PhaseIdentifierType.IEC;
                 if (TryMatchDropDownItem(parameterValue, dropDownCollection, out foundValue))
                 {
                     return true;
@@ -246,7 +246,7 @@ namespace Siemens.Automation.PMC.Business.MassParameterization.ExportImport
             }
             finally
             {
-                Siemens.Automation.PMC.Utils.PowerManagement.PhaseIdentifierType = oldPhaseIdentifierType;
+                Siemens.Automation.PMC.PowerManagement.PhaseIdentifierType = oldPhaseIdentifierType;
             }
         }
 
