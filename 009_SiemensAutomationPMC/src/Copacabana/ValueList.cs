@@ -15,12 +15,43 @@ namespace Siemens.Automation.PMC.Copacabana
             m_Text = text ?? string.Empty;
         }
 
+        public ValueList(bool value) : this(value ? "1" : "0")
+        {
+        }
+
         /// <summary>
         /// The value at the index read as an invariant number.
         /// </summary>
         public double ToDouble(int index)
         {
             return double.Parse(m_Text.Split(';')[index].Trim(), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The first value; a fraction is cut off by the integral forms.
+        /// </summary>
+        public float ToFloat()
+        {
+            return (float)ToDouble(0);
+        }
+
+        public int ToInt()
+        {
+            return (int)ToDouble(0);
+        }
+
+        public uint ToUInt()
+        {
+            return (uint)ToDouble(0);
+        }
+
+        /// <summary>
+        /// "1" or "true" (any case) is true.
+        /// </summary>
+        public bool ToBool()
+        {
+            string text = m_Text.Split(';')[0].Trim();
+            return text == "1" || string.Equals(text, "true", System.StringComparison.OrdinalIgnoreCase);
         }
 
         public override string ToString()
