@@ -14,6 +14,7 @@ namespace Siemens.Automation.PMC.Business.MassParameterization.ExportImport
 
         public DeviceTypeChooser(IEnumerable<TypeId> types)
         {
+            Text = PMC.Properties.Resource.MassParameterExportAction;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
