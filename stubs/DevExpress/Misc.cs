@@ -68,6 +68,8 @@ namespace DevExpress.XtraPrinting
     }
 
     public class PrintingSystemBase : Component { }
+    public class ProgressReflector { public event EventHandler PositionChanged; public void RaisePositionChanged() => PositionChanged?.Invoke(this, EventArgs.Empty); }
+    public class PrintingSystem : PrintingSystemBase { public ProgressReflector ProgressReflector { get; } = new ProgressReflector(); }
     public class VisualBrick { public string Text { get; set; } public object Value { get; set; } }
 }
 
@@ -98,10 +100,50 @@ namespace DevExpress.XtraReports.UI
         public Font Font { get; set; }
         public Color ForeColor { get; set; }
         public RectangleF BoundsF { get; set; }
+        public bool Visible { get; set; } = true;
         protected virtual void PutStateToBrick(DevExpress.XtraPrinting.VisualBrick brick, DevExpress.XtraPrinting.PrintingSystemBase ps) { }
     }
 
     public class XRLabel : XRControl { public bool Multiline { get; set; } public bool WordWrap { get; set; } = true; public bool CanGrow { get; set; } = true; }
+    public class XRPageInfo : XRLabel { }
+    public class XRPictureBox : XRControl { public Image Image { get; set; } }
+
+    /// <summary>A report: the controls it prints on its page, drawn plainly (images and texts at their bounds).</summary>
+    public class XtraReport : Component
+    {
+        public System.Collections.Generic.List<XRControl> Controls { get; } = new System.Collections.Generic.List<XRControl>();
+        public DevExpress.XtraPrinting.PrintingSystem PrintingSystem { get; } = new DevExpress.XtraPrinting.PrintingSystem();
+        public void Draw(Graphics g, int pageNumber)
+        {
+            foreach (var control in Controls.Where(x => x.Visible))
+            {
+                var picture = control as XRPictureBox;
+                if (picture != null) { if (picture.Image != null) g.DrawImage(picture.Image, control.BoundsF); continue; }
+                var text = control is XRPageInfo && string.IsNullOrEmpty(control.Text) ? pageNumber.ToString() : control.Text;
+                using (var brush = new SolidBrush(control.ForeColor.IsEmpty ? Color.Black : control.ForeColor))
+                    g.DrawString(text ?? "", control.Font ?? SystemFonts.DefaultFont, brush, control.BoundsF);
+            }
+        }
+    }
+
+    /// <summary>Prints a report through the Windows Forms print dialog.</summary>
+    public class ReportPrintTool
+    {
+        private readonly XtraReport m_Report;
+        public ReportPrintTool(XtraReport report) { m_Report = report; }
+        public System.Windows.Forms.DialogResult PrintDialog()
+        {
+            using (var document = new System.Drawing.Printing.PrintDocument())
+            using (var dialog = new System.Windows.Forms.PrintDialog { Document = document, UseEXDialog = true })
+            {
+                var result = dialog.ShowDialog();
+                if (result != System.Windows.Forms.DialogResult.OK) return result;
+                document.PrintPage += (s, e) => m_Report.Draw(e.Graphics, 1);
+                document.Print();
+                return result;
+            }
+        }
+    }
 }
 
 namespace DevExpress.Data.Filtering

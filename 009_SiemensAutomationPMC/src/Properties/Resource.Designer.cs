@@ -3116,6 +3116,12 @@ namespace Siemens.Automation.PMC.Properties {
             }
         }
         
+        public static string PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
         public static string OnlineOfflineValues_CAT_MESSAGEDETAILS {
             get {
                 return ResourceManager.GetString("OnlineOfflineValues_CAT_MESSAGEDETAILS", resourceCulture);

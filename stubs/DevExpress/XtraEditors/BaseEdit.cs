@@ -12,6 +12,9 @@ namespace DevExpress.XtraEditors.ViewInfo
 {
     public class BaseEditViewInfo
     {
+        public BaseEditViewInfo() { }
+        public BaseEditViewInfo(DevExpress.XtraEditors.Repository.RepositoryItem item) { Item = item; }
+        public DevExpress.XtraEditors.Repository.RepositoryItem Item { get; }
         public Rectangle Bounds { get; set; }
         public void CalcViewInfo(Graphics g) { }
     }
@@ -23,9 +26,38 @@ namespace DevExpress.XtraEditors.ViewInfo
         public Rectangle Bounds { get; set; }
     }
 
+    public class TextEditViewInfo : BaseEditViewInfo
+    {
+        public TextEditViewInfo(DevExpress.XtraEditors.Repository.RepositoryItem item) : base(item) { }
+    }
+
     public class ButtonEditViewInfo : BaseEditViewInfo
     {
         public EditorButtonObjectInfoArgs ButtonInfoByButton(DevExpress.XtraEditors.Controls.EditorButton button) => new EditorButtonObjectInfoArgs(button, new Rectangle(Bounds.Right - 18, Bounds.Top, 18, Bounds.Height));
+    }
+}
+
+namespace DevExpress.XtraEditors.Registrator
+{
+    /// <summary>Custom editors registered by name: the editor takes its repository item and view info from here.</summary>
+    public class EditorClassInfo
+    {
+        public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, DevExpress.XtraEditors.Drawing.BaseEditPainter painter, bool designTimeVisible)
+        {
+            Name = name; EditorType = editorType; PropertiesType = propertiesType; ViewInfoType = viewInfoType; Painter = painter;
+        }
+        public string Name { get; }
+        public Type EditorType { get; }
+        public Type PropertiesType { get; }
+        public Type ViewInfoType { get; }
+        public DevExpress.XtraEditors.Drawing.BaseEditPainter Painter { get; }
+    }
+
+    public class EditorRegistrationInfo
+    {
+        public static EditorRegistrationInfo Default { get; } = new EditorRegistrationInfo();
+        public System.Collections.Generic.List<EditorClassInfo> Editors { get; } = new System.Collections.Generic.List<EditorClassInfo>();
+        internal EditorClassInfo Find(string name) => Editors.Find(x => x.Name == name);
     }
 }
 
@@ -57,7 +89,19 @@ namespace DevExpress.XtraEditors
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler Modified;
 
-        public RepositoryItem Properties => m_Properties ?? (m_Properties = CreateRepositoryItem());
+        private DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo m_ViewInfo;
+        public RepositoryItem Properties => m_Properties ?? (m_Properties = Registered == null ? CreateRepositoryItem() : (RepositoryItem)Activator.CreateInstance(Registered.PropertiesType));
+        private DevExpress.XtraEditors.Registrator.EditorClassInfo Registered => DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.Find(EditorTypeName);
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo ViewInfo
+        {
+            get
+            {
+                if (m_ViewInfo == null)
+                    m_ViewInfo = Registered == null ? new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(Properties) : (DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo)Activator.CreateInstance(Registered.ViewInfoType, Properties);
+                m_ViewInfo.Bounds = ClientRectangle;
+                return m_ViewInfo;
+            }
+        }
         protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
         public virtual string EditorTypeName => GetType().Name;
         public object MenuManager { get; set; }

@@ -22,5 +22,19 @@ namespace DevExpress.XtraEditors.Controls
             try { SelectionRange = new SelectionRange(start.Date, end.Date); } catch (ArgumentException) { SetDate(start.Date); }
         }
         public void CreateNormalState() => m_View = DateEditCalendarViewType.MonthInfo;
+        public DevExpress.XtraEditors.Repository.RepositoryItemDateEdit Properties { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemDateEdit();
+        public DevExpress.Utils.DefaultBoolean HighlightTodayCell { get; set; }
+        public DateTime HotDate { get; set; }
+        public bool Multiselect { get => MaxSelectionCount > 1; set => MaxSelectionCount = value ? 366 : 1; }
+        /// <summary>The selected days, first to last.</summary>
+        public System.Collections.Generic.List<DateTime> Selection
+        {
+            get
+            {
+                var days = new System.Collections.Generic.List<DateTime>();
+                for (var day = SelectionStart.Date; day <= SelectionEnd.Date; day = day.AddDays(1)) days.Add(day);
+                return days;
+            }
+        }
     }
 }

@@ -147,6 +147,7 @@ namespace DevExpress.XtraTreeList
         public string KeyFieldName { get; set; } = "ID";
         public string DataMember { get; set; }
         public string ActiveFilterString { get; set; } = "";
+        public void ClearColumnsFilter() { ActiveFilterString = ""; Invalidate(); }
         public int AllNodesCount => GetAllNodes().Count;
         public TreeListNode GetNodeAt(int x, int y) => GetNodeAt(new Point(x, y));
         public TreeListNode GetNodeAt(Point pt) => m_View.GetNodeAt(m_View.PointToClient(PointToScreen(pt)))?.Tag as TreeListNode;

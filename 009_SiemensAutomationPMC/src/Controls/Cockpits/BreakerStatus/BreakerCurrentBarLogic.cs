@@ -321,7 +321,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
                                     // The time bar is shown only for good quality on both channels
                                     // and times below 1000; otherwise the stored scale is kept.
-                                    if (timeToTripChannelValue.DataTransfer == DataTransfer.Good && maxCurrentChannelValue.DataTransfer == DataTransfer.Good && timeToTripValue < 1000)
+                                    if (timeToTripChannelValue.DataTransfer == DataTransfer.ValidData && maxCurrentChannelValue.DataTransfer == DataTransfer.ValidData && timeToTripValue < 1000)
                                     {
                                         cbStatusValue.DisplayMode = CBStatusCurrentBar.ShowCurrentAndTimeBar;
                                         cbStatusValue.TripText = Properties.Resource.BreakerStatusTripText;

@@ -264,7 +264,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
             // The raw bytes are reversed before the bit crumb is evaluated, so the byte order
             // handed to GetBitCrumbValue is the reverse of how it was received; any nonzero result
             // counts as set.
-            if (compoundElement != null && valueArguments_TripTripUnit.DataTransfer == DataTransfer.Good &&
+            if (compoundElement != null && valueArguments_TripTripUnit.DataTransfer == DataTransfer.ValidData &&
                 compoundElement.GetBitCrumbValue(valueArguments_TripTripUnit.RawValue.Reverse().ToArray()) > 0.0)
             {
                 value |= CBStatus.MessageTripped;
@@ -273,7 +273,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
             compoundElement = display.ChannelWarningTripUnit as ICompoundElement;
 
-            if (compoundElement != null && valueArguments_WarningTripUnit.DataTransfer == DataTransfer.Good &&
+            if (compoundElement != null && valueArguments_WarningTripUnit.DataTransfer == DataTransfer.ValidData &&
                 compoundElement.GetBitCrumbValue(valueArguments_WarningTripUnit.RawValue.Reverse().ToArray()) > 0.0)
             {
                 value |= CBStatus.MessageWarningOrSetpoint;

@@ -247,7 +247,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
         {
             CheckCommunicationError();
 
-            if (e.RawData == null || e.DataTransfer != DataTransferState.Okay)
+            if (e.RawData == null || e.DataTransfer != DataTransfer.ValidData)
             {
                 return;
             }

@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
       // gathered into one notification per cycle.
       m_NewEntries = new MessageLogEntries();
 
-      if (e.DataTransfer == DataTransferState.Sucessfull)
+      if (e.DataTransfer == DataTransfer.ValidData)
       {
         if (e.Timestamp.Ticks != 0)
         {
@@ -100,7 +100,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         return;
       }
       
-      if (e.DataTransfer == DataTransferState.Sucessfull)
+      if (e.DataTransfer == DataTransfer.ValidData)
       {
         if (e.Timestamp.Ticks != 0)
         {
@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         return;
       }
 
-      if (e.DataTransfer == DataTransferState.Sucessfull)
+      if (e.DataTransfer == DataTransfer.ValidData)
       {
         if (e.Timestamp.Ticks != 0)
         {

@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         void OnlineValueReceived(object sender, ChannelValueEventArgs e)
         {
             // Failed transfers are ignored so the last good live value is kept.
-            if (e.DataTransfer != DataTransferState.Success)
+            if (e.DataTransfer != DataTransfer.ValidData)
             {
                 return;
             }
