@@ -237,7 +237,7 @@ namespace Siemens.Automation.PMC.Controls
 
                 // The category expand button is drawn inside the category text rectangle, in its
                 // highlighted style.
-                DrawButton(e.Graphics, cat, gridLine.Expanded ? ButtonStyle.minusHighlight : ButtonStyle.plusHighlight);
+                DrawButton(e.Graphics, cat, gridLine.Expanded ? ButtonStyle.CategoryOpen : ButtonStyle.CategoryClosed);
             }
             else
             {
@@ -537,7 +537,7 @@ namespace Siemens.Automation.PMC.Controls
                 if (gridLine.Children.Count > 0)
                 {
                     DrawButton(e.Graphics, indentationRect,
-                        gridLine.Expanded ? ButtonStyle.minus : ButtonStyle.plus);
+                        gridLine.Expanded ? ButtonStyle.FolderOpen : ButtonStyle.FolderClosed);
                 }
 
                 // Restore Clip-Region

@@ -151,7 +151,7 @@ namespace Siemens.Automation.PMC.Controls
 
             if (gridLine.Children.Count > 0)
                 DrawButton(e.Graphics, gridRectangle,
-                    gridLine.Expanded ? ButtonStyle.MinusButon : ButtonStyle.PlusButton);
+                    gridLine.Expanded ? ButtonStyle.FolderOpen : ButtonStyle.FolderClosed);
 
             // The clip is reset to the paint clip before the image is drawn.
             e.Graphics.Clip = new Region(clipRect);

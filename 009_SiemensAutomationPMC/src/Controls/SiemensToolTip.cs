@@ -271,7 +271,7 @@ namespace Siemens.Automation.PMC.Controls
         {
             if (disposing)
             {
-                Utils.Disposer.Dispose(components);
+                PMC.Utils.Disposer.Dispose(components);
                 ToolTip.Remove(m_Controls);
             }
             base.Dispose(disposing);

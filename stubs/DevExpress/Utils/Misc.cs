@@ -74,3 +74,14 @@ namespace DevExpress.Data
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 }
+
+namespace DevExpress.Utils
+{
+    /// <summary>Mouse event arguments a handler can mark handled.</summary>
+    public class DXMouseEventArgs : System.Windows.Forms.MouseEventArgs
+    {
+        public DXMouseEventArgs(System.Windows.Forms.MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { }
+        public bool Handled { get; set; }
+        public static DXMouseEventArgs GetMouseArgs(System.Windows.Forms.MouseEventArgs e) => e as DXMouseEventArgs ?? new DXMouseEventArgs(e);
+    }
+}

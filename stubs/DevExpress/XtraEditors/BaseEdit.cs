@@ -193,6 +193,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>The find panel of a tree list or grid: a text box searching the rows.</summary>
+    public class FindControl : Panel
+    {
+        public FindControl() { Controls.Add(FindEdit); }
+        public TextEdit FindEdit { get; } = new TextEdit { Dock = DockStyle.Fill };
+    }
+
     public class ButtonEdit : TextEdit
     {
         public ButtonEdit()

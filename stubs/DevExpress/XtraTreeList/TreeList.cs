@@ -216,8 +216,14 @@ namespace DevExpress.XtraTreeList
         public void PostEditor() { }
         public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
         public void BestFitColumns() { }
-        public void ShowFindPanel() { }
-        public void HideFindPanel() { }
+        /// <summary>The search box above the nodes; null until first shown.</summary>
+        protected DevExpress.XtraEditors.FindControl FindPanel { get; private set; }
+        public void ShowFindPanel()
+        {
+            if (FindPanel == null) { FindPanel = new DevExpress.XtraEditors.FindControl { Dock = DockStyle.Top, Height = 24 }; Controls.Add(FindPanel); }
+            FindPanel.Visible = true;
+        }
+        public void HideFindPanel() { if (FindPanel != null) FindPanel.Visible = false; }
         public void Print() { }
         public void ShowPrintPreview() { }
         public void SelectNode(TreeListNode node) => Selection.Add(node);

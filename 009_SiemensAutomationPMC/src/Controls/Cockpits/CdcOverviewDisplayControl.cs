@@ -1016,7 +1016,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
 			this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
 			this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
-			this.siemensToolTip = new Siemens.Automation.PMC.Controls.Utils.SiemensToolTip(this.components);
+			this.siemensToolTip = new Siemens.Automation.PMC.Controls.SiemensToolTip(this.components);
 			this.barManager = new DevExpress.XtraBars.BarManager(this.components);
 			this.barRight = new DevExpress.XtraBars.Bar();
 			this.barButtonItemCollapse = new DevExpress.XtraBars.BarButtonItem();

@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform {
         /// </summary>
         /// <param name="sender">Represents the source of the event</param>
         /// <param name="e">Represents the event data, that indicates whether recording on or triggered</param>
-        private void UpdateBlinkingModus(object sender, Utils.EventArgs<ushort> e) {
+        private void UpdateBlinkingModus(object sender, PMC.Utils.EventArgs<ushort> e) {
             // The status word packs four flags: bit 0 = A recording, bit 1 = B recording, bit 2 =
             // A triggered, bit 3 = B triggered. For example 5 means A is recording and A has
             // triggered, B is idle.

@@ -558,6 +558,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
         /// <summary>
         /// Raised with a ushort argument. The constructor subscribes UpdateBlinkingModus to it.
         /// </summary>
-        private event EventHandler<Utils.EventArgs<ushort>> m_UpdateBlinking;
+        private event EventHandler<PMC.Utils.EventArgs<ushort>> m_UpdateBlinking;
     }
 }
