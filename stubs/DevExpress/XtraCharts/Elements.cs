@@ -88,7 +88,7 @@ namespace DevExpress.XtraCharts
         public SeriesPointCollection Points { get; } = new SeriesPointCollection();
         public object DataSource { get; set; }
         public string ArgumentDataMember { get; set; } = "";
-        public string[] ValueDataMembersSerializable { get; set; } = new string[0];
+        public string ValueDataMembersSerializable { get; set; } = "";
         public List<string> ValueDataMembers { get; } = new List<string>();
         public string ColorDataMember { get; set; }
         public string ToolTipHintDataMember { get; set; }
@@ -110,7 +110,7 @@ namespace DevExpress.XtraCharts
         {
             if (DataSource == null) return Points;
             var list = DataSource as IEnumerable ?? (DataSource as IListSource)?.GetList();
-            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : ValueDataMembersSerializable;
+            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : (ValueDataMembersSerializable ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
                 var props = TypeDescriptor.GetProperties(item);

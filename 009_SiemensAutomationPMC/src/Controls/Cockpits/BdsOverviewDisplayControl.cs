@@ -71,11 +71,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
         private void ClosePolling()
         {
-            if (InvokeRequired)
-            {
-                BeginInvoke((System.Action)delegate { OnDataChanged(sender, e); });
-                return;
-            }
             if (m_PollBreakerData != null)
             {
                 m_PollBreakerData.Dispose();

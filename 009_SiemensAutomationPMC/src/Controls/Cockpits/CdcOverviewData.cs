@@ -122,7 +122,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             m_EndDevices.AddRange(orderedEnumerable);
         }
 
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             var device = (CdcOverviewDevice) sender;
             // A changed device id alters which project device this entry maps to, so the mappings

@@ -534,7 +534,7 @@ namespace Siemens.Automation.PMC.Controls.Utils {
         /// <summary>
         /// Draw a formated text with the selected font and clips the text at the rectangle
         /// </summary>
-        public static bool DrawFormatedText(Graphics g, string text, Font font, Color foreColor, Color backColor, Rectangle area, StringAlignment alignment, bool dotted, bool wordWrap) {
+        public static bool DrawFormatedText(Graphics g, string text, Font font, Color foreColor, Color backColor, Rectangle area, StringAlignment alignment, bool dotted = false, bool wordWrap = false) {
             Tokenize(g, text, font);
 
             // set textrendering hint for small fonts

@@ -49,6 +49,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
         ConnectedViaTD400                       = 0x20000,
 
+        TestTripEligible                        = 0x40000,
+        BreakerMisconfigured                    = 0x80000,
+
+        /// <summary>
+        /// No status bit known yet.
+        /// </summary>
+        Undefined                               = StatusEmpty,
+
         /// <summary>
         /// Combined value 0x02|0x10|0x400|0x20000 = 0x20412.
         /// </summary>

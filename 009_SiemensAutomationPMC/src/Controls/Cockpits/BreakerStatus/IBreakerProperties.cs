@@ -6,7 +6,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
     /// </summary>
     public interface IBreakerProperties
     {
-        bool Visible(SwitchSeoParameter commandParameter);
-        void RunAction(SwitchSeoParameter commandParameter);
+        bool Visible(Business.Devices.DeviceCommandFactory.SwitchSeoParameter commandParameter);
+        void RunAction(Business.Devices.DeviceCommandFactory.SwitchSeoParameter commandParameter);
     }
 }
