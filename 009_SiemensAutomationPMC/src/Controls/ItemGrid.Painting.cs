@@ -10,7 +10,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WL10.CustomTrigger;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Runtime;
-using static Siemens.Automation.PMC.Controls.FileDialogs.IPInformationBox;
 
 namespace Siemens.Automation.PMC.Controls
 {

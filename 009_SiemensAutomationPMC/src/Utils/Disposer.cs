@@ -4,6 +4,21 @@ namespace Siemens.Automation.PMC.Utils
 {
     public static class Disposer
     {
+        /// <summary>
+        /// Disposes every item that is not null.
+        /// </summary>
+        public static void DisposeAll<T>(System.Collections.Generic.IEnumerable<T> values) where T : IDisposable
+        {
+            if (values == null)
+            {
+                return;
+            }
+            foreach (T value in new System.Collections.Generic.List<T>(values))
+            {
+                Dispose(value);
+            }
+        }
+
         public static Disposer<T> Create<T>(T value) where T : IDisposable
         {
             return new Disposer<T>(value);

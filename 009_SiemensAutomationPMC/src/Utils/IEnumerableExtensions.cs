@@ -7,6 +7,25 @@ namespace Siemens.Automation.PMC.Utils
     public static class IEnumerableExtensions
     {
         /// <summary>
+        /// The items last to first, by index, so the list may lose its current item meanwhile.
+        /// </summary>
+        public static IEnumerable<T> Reversed<T>(this IList<T> items)
+        {
+            for (int i = items.Count - 1; i >= 0; i--)
+            {
+                if (i < items.Count)
+                {
+                    yield return items[i];
+                }
+            }
+        }
+
+        public static void DisposeAll<T>(this IEnumerable<T> items) where T : IDisposable
+        {
+            Disposer.DisposeAll(items);
+        }
+
+        /// <summary>
         /// Joins the items with the separator, each shown by format when given, else by its ToString.
         /// </summary>
         public static string ToString<T>(this IEnumerable<T> items, string separator, Func<T, string> format = null)

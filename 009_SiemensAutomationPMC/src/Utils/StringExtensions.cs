@@ -5,6 +5,18 @@ namespace Siemens.Automation.PMC.Utils
 {
     public static class StringExtensions
     {
+        /// <summary>
+        /// Keeps the end of a text longer than maxLength, marked by the prefix, e.g. "...\\folder\\file".
+        /// </summary>
+        public static string SubstringRight(this string value, string prefix, int maxLength)
+        {
+            if (value == null || value.Length <= maxLength)
+            {
+                return value;
+            }
+            return prefix + value.Substring(value.Length - (maxLength - prefix.Length));
+        }
+
         public static bool IsNullOrEmpty(this string value)
         {
             return string.IsNullOrEmpty(value);

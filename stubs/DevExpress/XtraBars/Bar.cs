@@ -70,6 +70,7 @@ namespace DevExpress.XtraBars
         public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
         public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
         public void ApplyDockRowCol() { }
+        internal void CloseDropDowns() { if (m_Strip != null) foreach (ToolStripItem item in m_Strip.Items) (item as ToolStripDropDownItem)?.HideDropDown(); }
         public void Merge(Bar bar) { foreach (var link in bar.ItemLinks) m_ItemLinks.Add(link.Item, link.BeginGroup); }
         public void UnMerge() { }
         public void Reset() { }

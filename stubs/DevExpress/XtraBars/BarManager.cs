@@ -112,6 +112,7 @@ namespace DevExpress.XtraBars
         public void EndUpdate() { if (m_UpdateCount > 0 && --m_UpdateCount == 0) Build(); }
         public void ForceInitialize() => Build();
         public void ForceLinkCreate() => Build();
+        public void CloseMenus() { foreach (var bar in Bars) bar.CloseDropDowns(); }
 
         public void SetPopupContextMenu(Control control, PopupMenu menu)
         {
