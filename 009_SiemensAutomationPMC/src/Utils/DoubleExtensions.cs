@@ -7,7 +7,7 @@ namespace Siemens.Automation.PMC.Utils
         /// <summary>
         /// Replaces NaN with the given integer, converted to float.
         /// </summary>
-        public static float ReplaceNaN(this float f, int value)
+        public static float ReplaceNaN(this float f, int value = 0)
         {
             if (float.IsNaN(f))
             {

@@ -48,9 +48,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
         /// already be sorted by timestamp, because each slice takes its Oid from its first reading
         /// and its Timestamp from its last. Nothing runs until the result is enumerated.
         /// </summary>
-        private static IEnumerable<LoadProfileSideBySideStackedBarDisplayDataEntry> Transform(IEnumerable<LoadProfile> loadProfiles, int maxNumberOfDisplayEntries, DateRange range = null)
+        private static IEnumerable<LoadProfileSideBySideStackedBarDisplayDataEntry> Transform(IEnumerable<Business.LoadProfile.LoadProfile> loadProfiles, int maxNumberOfDisplayEntries, DateRange range = null)
         {
-            LoadProfile[] selectedLoadProfiles;
+            Business.LoadProfile.LoadProfile[] selectedLoadProfiles;
             if (range != null)
             {
                 // Both range ends are inclusive.
@@ -259,7 +259,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
         /// Mean active-period length over [startIndex, toIndex), rounded to minutes. Indices are
         /// clamped to the list, and the end index is exclusive after clamping.
         /// </summary>
-        private static TimeSpan GetTimeSpan(IList<LoadProfile> selectedLoadProfiles, int startIndex, int endIndex)
+        private static TimeSpan GetTimeSpan(IList<Business.LoadProfile.LoadProfile> selectedLoadProfiles, int startIndex, int endIndex)
         {
             var fromIndex = startIndex < 0 ? 0 : startIndex;
             var toIndex = (endIndex >= selectedLoadProfiles.Count) ? (selectedLoadProfiles.Count - 1) : endIndex;
