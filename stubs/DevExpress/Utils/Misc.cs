@@ -21,11 +21,25 @@ namespace DevExpress.Utils.Animation
 
     public class WaitingIndicatorProperties { public string Caption { get; set; } public string Description { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); }
 
+    public class TransitionCollection : List<Transition>
+    {
+        /// <summary>The transition of the control; one is added when it has none.</summary>
+        public Transition this[Control control]
+        {
+            get
+            {
+                var transition = Find(t => t.Control == control);
+                if (transition == null) { transition = new Transition { Control = control }; Add(transition); }
+                return transition;
+            }
+        }
+    }
+
     public class TransitionManager : Component
     {
         public TransitionManager() { }
         public TransitionManager(IContainer container) { container.Add(this); }
-        public List<Transition> Transitions { get; } = new List<Transition>();
+        public TransitionCollection Transitions { get; } = new TransitionCollection();
         public int FrameCount { get; set; }
         public int FrameInterval { get; set; }
         public bool ShowWaitingIndicator { get; set; }

@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
             Runtime.Runtime.Instance.AfterRuntimeModeChanged += OnAfterRuntimeModeChanged;
 
-            Internal.IsActiveEvent += OnInternalIsActiveEvent;
+            FeatureToggle.Internal.IsActiveEvent += OnInternalIsActiveEvent;
 
             // do not show any control at the beginning
             foreach (Control control in Controls)
@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             if (disposing && (components != null))
             {
                 Runtime.Runtime.Instance.AfterRuntimeModeChanged -= OnAfterRuntimeModeChanged;
-                Internal.IsActiveEvent -= OnInternalIsActiveEvent;
+                FeatureToggle.Internal.IsActiveEvent -= OnInternalIsActiveEvent;
                 components.Dispose();
             }
             base.Dispose(disposing);
