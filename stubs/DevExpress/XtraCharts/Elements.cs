@@ -345,7 +345,7 @@ namespace DevExpress.XtraCharts
     public class AxisCoordinate { public object AxisValue { get; set; } public Axis2D Axis { get; set; } }
     public class AnnotationShapePosition { }
     public class RelativePosition : AnnotationShapePosition { public double Angle { get; set; } public double ConnectorLength { get; set; } }
-    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public int InnerIndents { get; set; } public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
+    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public FreePositionIndents InnerIndents { get; } = new FreePositionIndents(); public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
     public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
 
     public class Annotation : ChartElement, IDisposable

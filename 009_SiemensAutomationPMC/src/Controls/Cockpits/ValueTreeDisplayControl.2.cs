@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             {
                 return;
             }
-            string fileName = this.GetFileName();
+            string fileName = GetFileName();
             if (string.IsNullOrEmpty(fileName))
             {
                 return;
@@ -336,7 +336,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 this.m_CurrentChartedChannels = (from x in this.treeListMeasuredValues.GetAllCheckedNodes() select x.GetItem<MeasuredValue>()).ToList<MeasuredValue>();
                 // The chart is shown only while at least one value is checked.
                 this.ChartVisible = this.m_CurrentChartedChannels.Count > 0;
-                WorkEnum work = item.Checked ? WorkEnum.DoWork : WorkEnum.DontWork;
+                WorkEnum work = item.Checked ? WorkEnum.DoAdd : WorkEnum.DoRemove;
                 // Holding Shift while checking joins the value into an existing pane, but only
                 // when another value is already charted.
                 if (((Control.ModifierKeys & Keys.Shift) != Keys.None) && (this.m_CurrentChartedChannels.Count > 1))

@@ -763,7 +763,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
             ChartVisible = m_CurrentChartedChannels.Count>0;
 
             WorkEnum operation = measuredValue.Checked
-                ? WorkEnum.DoAddFirst
+                ? WorkEnum.DoAdd
                 : WorkEnum.DoRemove;
             // Holding Shift while checking joins the new value into an existing pane rather than
             // opening a new one. This needs at least one other value already charted.

@@ -49,7 +49,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             }
             this.ResetZoom(waveformSelector.Diagram);
 
-            List<WaveformChannels> waveformTypes = this.GetWaveformTypes(waveformSelector);
+            List<WaveformChannels> waveformTypes = GetWaveformTypes(waveformSelector);
 
             // A Waveforms container is needed before the loop, because each channel's placeholder
             // is added to it. The pretrigger starts at 0 until BeforeLoad reports the device
@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                 waveformSelector.ChartControl.Series[(int)waveformChannel].DataSource = datasource;
             }
             // The legend is updated before loading so it reflects the requested channels.
-            this.UpdateLegend(waveformSelector, true);
+            UpdateLegend(waveformSelector, true);
             // Stored in a static field, so it is shared by every instance of this control.
             s_CurrentIndex = waveformSelector.Index;
 
@@ -435,7 +435,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     waveformSelector.Waveforms.TriggerTime = e.TriggerTimeStamp;
                     this.CreateTriggerTimeStamp(waveformSelector);
                 }
-                this.UpdateLegend(waveformSelector, true);
+                UpdateLegend(waveformSelector, true);
             });
         }
 
@@ -460,7 +460,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     // 0-based, hence the -1. Items are always taken from combo A, even for record
                     // B.
                     waveformSelector.Waveforms.TriggerEvent = new StringWithCultureInfo(comboBoxEditTriggerA.Properties.Items[e.TriggerEvent - 1].ToString(), VersionedLanguagePackFactory.Create(VersionedLanguagePackFactory.Name.Waveform, "", System.Threading.Thread.CurrentThread.CurrentCulture));
-                    this.CreateTrigger(e.PreTrigger, waveformSelector.Diagram);
+                    CreateTrigger(e.PreTrigger, waveformSelector.Diagram);
                 });
             }).Start();
         }
