@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Controls
 				IsIm0,
 				IsIm14,
 				IsTD500TestData
-			}.ToString( ",", CultureInfo.InvariantCulture );
+			}.ToString( ",", x => x.ToString( CultureInfo.InvariantCulture ) );
 		}
 	}
 }

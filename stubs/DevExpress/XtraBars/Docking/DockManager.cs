@@ -200,7 +200,7 @@ namespace DevExpress.XtraBars.Docking
         public DockPanelCollection Panels { get; } = new DockPanelCollection();
         public DockPanelCollection RootPanels { get; } = new RootPanelCollection();
         public DockPanelCollection HiddenPanels { get; } = new DockPanelCollection();
-        public List<string> TopZIndexControls { get; } = new List<string>();
+        public TopZIndexControlsCollection TopZIndexControls { get; } = new TopZIndexControlsCollection();
         public DockingOptions DockingOptions { get; } = new DockingOptions();
         public SerializationOptions SerializationOptions { get; } = new SerializationOptions();
         public object MenuManager { get; set; }
@@ -261,5 +261,11 @@ namespace DevExpress.XtraBars.Docking
         public void EndUpdate() { }
 
         private class RootPanelCollection : DockPanelCollection { }
+    }
+
+    /// <summary>Names of the controls kept above the dock panels, in order.</summary>
+    public class TopZIndexControlsCollection : System.Collections.CollectionBase
+    {
+        public void AddRange(string[] names) { foreach (var name in names) List.Add(name); }
     }
 }
