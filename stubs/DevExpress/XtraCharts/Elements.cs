@@ -88,7 +88,7 @@ namespace DevExpress.XtraCharts
         public SeriesPointCollection Points { get; } = new SeriesPointCollection();
         public object DataSource { get; set; }
         public string ArgumentDataMember { get; set; } = "";
-        public string[] ValueDataMembersSerializable { get; set; } = new string[0];
+        public string ValueDataMembersSerializable { get; set; } = "";
         public List<string> ValueDataMembers { get; } = new List<string>();
         public string ColorDataMember { get; set; }
         public string ToolTipHintDataMember { get; set; }
@@ -110,7 +110,7 @@ namespace DevExpress.XtraCharts
         {
             if (DataSource == null) return Points;
             var list = DataSource as IEnumerable ?? (DataSource as IListSource)?.GetList();
-            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : ValueDataMembersSerializable;
+            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : (ValueDataMembersSerializable ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
                 var props = TypeDescriptor.GetProperties(item);
@@ -345,7 +345,7 @@ namespace DevExpress.XtraCharts
     public class AxisCoordinate { public object AxisValue { get; set; } public Axis2D Axis { get; set; } }
     public class AnnotationShapePosition { }
     public class RelativePosition : AnnotationShapePosition { public double Angle { get; set; } public double ConnectorLength { get; set; } }
-    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public int InnerIndents { get; set; } public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
+    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public FreePositionIndents InnerIndents { get; } = new FreePositionIndents(); public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
     public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
 
     public class Annotation : ChartElement, IDisposable
