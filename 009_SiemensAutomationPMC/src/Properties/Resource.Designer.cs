@@ -4118,6 +4118,12 @@ namespace Siemens.Automation.PMC.Properties {
             }
         }
         
+        public static string UploadDevicePicker_OtherDeviceQuestion_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("UploadDevicePicker_OtherDeviceQuestion_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
         public static string UploadMessageText_UploadOnlineDevice {
             get {
                 return ResourceManager.GetString("UploadMessageText_UploadOnlineDevice", resourceCulture);

@@ -21,5 +21,17 @@ namespace Siemens.Automation.PMC.Utils
                 action(item);
             }
         }
+
+        /// <summary>
+        /// Runs the action on each item with its position, counted from 0.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T, int> action)
+        {
+            int index = 0;
+            foreach (T item in items)
+            {
+                action(item, index++);
+            }
+        }
     }
 }

@@ -128,6 +128,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         ipLessQueryResponse.IpAddress))
                 {
                     m_DeviceAction.Status.SetError<DeviceActionError.IPAddressDoesNotMatchError>();
+                    ((DeviceActionError.IPAddressDoesNotMatchError)m_DeviceAction.Status.Error).OnlineIPAddress = ipLessQueryResponse.IpAddress.ToString();
                 }
 
                 ipAddress = ipLessQueryResponse.IpAddress;

@@ -18,10 +18,13 @@ namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
         /// <returns>Formatted PAC3200 IP Address</returns>
         private string GetOnlineIPAddress()
         {
-            // The cast throws InvalidCastException unless the owning action is an
-            // UpdateDeviceFirmware, so this error may only be used for that action.
-            return ((UpdateDeviceFirmware)DeviceAction).OnlineIPAddress;
+            return OnlineIPAddress;
         }
+
+        /// <summary>
+        /// The address the device answered with, set where the difference is found.
+        /// </summary>
+        internal string OnlineIPAddress { get; set; }
 
         public override string Text
         {

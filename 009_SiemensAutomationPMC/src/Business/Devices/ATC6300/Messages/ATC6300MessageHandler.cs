@@ -32,10 +32,10 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Messages
             {
                 switch (messageType)
                 {
-                    case ATC6300MessageType.DevA_DeltaTPromsStillRunning:
-                    case ATC6300MessageType.DevA_DeltaTPromsTimeWait:
-                    case ATC6300MessageType.DevA_DeltaTPromsTimeMax:
-                    case ATC6300MessageType.DevOff_DeltatsMinMaxData:
+                    case ATC6300MessageType.AlarmBegin:
+                    case ATC6300MessageType.AlarmEnd:
+                    case ATC6300MessageType.AlarmReset:
+                    case ATC6300MessageType.AlarmInserted:
                         return true;
                 }
                 return false;

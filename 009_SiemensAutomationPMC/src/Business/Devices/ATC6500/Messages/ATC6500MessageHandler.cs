@@ -40,10 +40,10 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Messages
             {
                 switch (messageType)
                 {
-                    case ATC6500MessageType.NONRDC:
-                    case ATC6500MessageType.SYSTEM_STOPPED_FROM_ALARM:
-                    case ATC6500MessageType.UNDEFINED_USER_ALARM:
-                    case ATC6500MessageType.UNDEFINED_USER_ALARM_2:
+                    case ATC6500MessageType.AlarmBegin:
+                    case ATC6500MessageType.AlarmEnd:
+                    case ATC6500MessageType.AlarmReset:
+                    case ATC6500MessageType.AlarmInserted:
                         {
                             return true;
                         }

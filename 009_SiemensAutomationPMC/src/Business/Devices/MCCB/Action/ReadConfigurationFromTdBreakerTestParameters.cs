@@ -156,7 +156,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
                 list.Add(bytes[0]);
             }
 
-            var binaryData = new IM0(list.ToArray(), 0, Endianess.BigEndian).GetBinary(Endianess.LittleEndian).ToArray();
+            var binaryData = new Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile.IM0(list.ToArray(), 0, Endianess.BigEndian).GetBinary(Endianess.LittleEndian).ToArray();
             for (var i = 0; i < binaryData.Count(); i = i + 2)
             {
                 result[i/2] = BitConverter.ToUInt16(binaryData, i);

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
             {
                 // A write failure is shown to the user instead of being set on Status, so the
                 // action does not report an error and still reaches 100 percent.
-                Siemens.Automation.PMC.Controls.PmcFeedbackBoxResult result = Siemens.Automation.PMC.Utils.FeedbackHandler.Show(ex.Message.ToString(),"" ,
+                System.Windows.Forms.DialogResult result = Siemens.Automation.PMC.Utils.FeedbackHandler.Show(ex.Message.ToString(),"" ,
                                                                                                 Siemens.Automation.PMC.Controls.PmcFeedbackBoxButton.OK,
                                                                                                 Siemens.Automation.PMC.Controls.PmcFeedbackBoxIcon.Error, 
                                                                                                 Siemens.Automation.PMC.Controls.PmcFeedbackBoxAcceptButton.OK);
