@@ -60,5 +60,30 @@ namespace Siemens.Automation.PMC.Utils
         {
             return Regex.Replace(value, pattern, replacement);
         }
+
+        /// <summary>
+        /// True when the text equals one of the values.
+        /// </summary>
+        public static bool Contains(this string value, params string[] values)
+        {
+            return System.Array.IndexOf(values, value) >= 0;
+        }
+
+        /// <summary>
+        /// The text without the first count occurrences of the part, e.g. "Trips PLUS".Remove("PLUS", 1) gives "Trips ".
+        /// </summary>
+        public static string Remove(this string value, string part, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                int index = value.IndexOf(part, System.StringComparison.Ordinal);
+                if (index < 0)
+                {
+                    break;
+                }
+                value = value.Remove(index, part.Length);
+            }
+            return value;
+        }
     }
 }
