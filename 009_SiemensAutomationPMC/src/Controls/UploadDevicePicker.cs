@@ -1,19 +1,21 @@
-using System.Reflection;
-using log4net;
+using System.Text;
+using System.Windows.Forms;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls
 {
     /// <summary>
-    /// Check before an upload: the order number read from the device must be one of the variants
-    /// the project device offers. Do() returns true when the upload must not go ahead; the reason
-    /// is set on the action's status.
+    /// Check before an upload: the order number and serial number the project keeps for the device
+    /// (its communication parameters, filled from the parameter set or the device search) are
+    /// compared with the ones read from the connected device. When a value is set on both sides and
+    /// they differ, the user is asked whether to upload anyway. Do() returns true when the upload
+    /// must not go ahead.
     /// </summary>
     public class UploadDevicePicker
     {
-        private static readonly ILog s_Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private readonly DeviceAction m_DeviceAction;
         private readonly string m_OrderNumber;
         private readonly string m_SerialNumber;
@@ -32,24 +34,36 @@ namespace Siemens.Automation.PMC.Controls
 
         public bool Do()
         {
-            Item item;
-            if (string.IsNullOrEmpty(m_OrderNumber) || !m_DeviceAction.Device.ParameterSet.DictionaryDropDown.TryGetValue("VariantList", out item))
+            CommunicationParameters communication = m_DeviceAction.Device.Handle.Communication;
+            StringBuilder details = new StringBuilder();
+            AppendDifference(details, m_OrderNumber, communication.OrderNumber);
+            AppendDifference(details, m_SerialNumber, communication.SerialNumber);
+            // Without a difference, or when the configuration is not to be checked (as in
+            // AskForConfigUpdate), the upload goes ahead without asking.
+            if (details.Length == 0 || !m_DeviceAction.CheckConfiguration)
             {
                 return false;
             }
-            var variant = ((DropDownCollection)item).FindItemByValueMember(m_OrderNumber.Trim());
-            if (variant == null)
+            DialogResult result = DialogResult.No;
+            m_DeviceAction.DoInMainThread(() => result = FeedbackHandler.Show(string.Format(Resource.UploadDevicePicker_OtherDeviceQuestion_CAT_MESSAGE, m_DeviceAction.Device.Text, m_DeviceAction.Text),
+                                                                                details.ToString(), PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.No));
+            return result != DialogResult.Yes;
+        }
+
+        /// <summary>
+        /// A value missing on either side (never read, or not reported by the device) is no
+        /// difference.
+        /// </summary>
+        private static void AppendDifference(StringBuilder details, string onlineValue, string projectValue)
+        {
+            if (string.IsNullOrEmpty(onlineValue) || string.IsNullOrEmpty(projectValue) || onlineValue.Trim() == projectValue.Trim())
             {
-                s_Logger.ErrorFormat("Upload: unknown MLFB number {0} (serial number {1})", m_OrderNumber, m_SerialNumber);
-                m_DeviceAction.Status.SetError<Business.Devices.DeviceActionError.UnknownMlfbError>();
-                return true;
+                return;
             }
-            if (variant.Hidden)
-            {
-                m_DeviceAction.Status.SetError<Business.Devices.DeviceActionError.DeviceChangedError>();
-                return true;
-            }
-            return false;
+            details.AppendFormat(Resource.DifferenceOnline, onlineValue.Trim());
+            details.AppendLine();
+            details.AppendFormat(Resource.DifferenceOffline, projectValue.Trim());
+            details.AppendLine();
         }
     }
 }
