@@ -1963,6 +1963,10 @@ namespace Siemens.Automation.PMC
         /// 接地
         /// </summary>
         G = 0x80000,
+        /// <summary>
+        /// No particular phase (default of computed channels)
+        /// </summary>
+        Any = 0x100000,
     }
 
     /// <summary>

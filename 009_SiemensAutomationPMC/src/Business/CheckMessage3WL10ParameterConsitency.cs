@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Business
         /// The message text comes from the first handle's drop-down, so all grouped handles must
         /// share that dictionary.
         /// </summary>
-        public override string Message => $"{Handles.First().GetBody().ParameterSet.DictionaryDropDown["ProgrammingErrorCodes"].FindItemByValueMember(((int)m_Inconsistency).ToString()).Text} - {Handles.Select(x => x.Name).ToString(", ")}";
+        public override string Message => $"{((DropDownCollection)Handles.First().GetBody().ParameterSet.DictionaryDropDown["ProgrammingErrorCodes"]).FindItemByValueMember(((int)m_Inconsistency).ToString()).Text} - {Handles.Select(x => x.Name).ToString(", ")}";
 
         private CheckMessage3WL10ParameterConsitency(InconsistencyType inconsistency, IList<IProjectItemHandle> handles)
         {

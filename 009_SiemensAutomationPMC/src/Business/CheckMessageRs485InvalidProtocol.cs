@@ -46,7 +46,7 @@ namespace Siemens.Automation.PMC.Business
             // gateway uses GatewayModbus and the slave's protocol is anything other than Modbus,
             // and each gateway yields a single message listing all of its flagged slaves.
             return handles.Where(handle => handle.Communication.IsRs485).Where(handle => handle.GetGatewayParent() != null).GroupBy(handle => handle.GetGatewayParent())
-                .SelectMany(groupParents => groupParents, (groupParents, groupParent) => new {groupParents, groupParent}).Where(a => a.groupParents.Key.Communication.Rs485.Protocol == SerialProtocolType.GatewayModbus && a.groupParent.Communication.Rs485.Protocol != SerialProtocolType.Modbus).
+                .SelectMany(groupParents => groupParents, (groupParents, groupParent) => new {groupParents, groupParent}).Where(a => a.groupParents.Key.Communication.Rs485.Protocol == SerialProtocolType.GatewayModbus && a.groupParent.Communication.Rs485.Protocol != SerialProtocolType.ModbusRTU).
                 Select(a => new {Parent = a.groupParents.Key, Slave = a.groupParent}).GroupBy(x => x.Parent).Select(x => new CheckMessageRs485InvalidProtocol(x.Key, x.Select(y => y.Slave)));
         }
     }

@@ -210,6 +210,19 @@ namespace Siemens.Automation.PMC.Business
         }
 
         /// <summary>
+        /// Reads a file written by the native export and adds its items relative to the target.
+        /// </summary>
+        internal IEnumerable<IProjectItemHandle> ImportProjectItems(string fileName, InsertPosition insertPosition, IProjectItemHandle targetHandle, IFeedbackProgressToken progressToken)
+        {
+            using (m_Project.NotificationHandler.GetService<INotificationHandler>().StartRecording())
+            {
+                // The stream is closed by CreateProjectItemsFromStream once loading has finished.
+                var stream = new MemoryStream(File.ReadAllBytes(fileName));
+                return CreateProjectItemsFromStream(LoadOptionsType.Import, stream, insertPosition, targetHandle, progressToken ?? FeedbackProgressToken.Empty);
+            }
+        }
+
+        /// <summary>
         /// Gives every matching item of the source project a new object id, rewrites links between
         /// moved items to the new ids, then adds the items to the target's project.
         /// </summary>

@@ -3188,6 +3188,12 @@ namespace Siemens.Automation.PMC.Properties {
             }
         }
         
+        public static string PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
         public static string PacDevices {
             get {
                 return ResourceManager.GetString("PacDevices", resourceCulture);

@@ -3,7 +3,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.DeviceSearch;
 using System;
 using System.Collections.Generic;
-using Resources = Siemens.Automation.PMC.Business.Res.Resources;
+using Resources = Siemens.Automation.PMC.Business.Commands.Resources;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -24,7 +24,7 @@ namespace Siemens.Automation.PMC.Business.Commands
         {
             // The breaker is added under the test-data device first, so the sync can link it there
             // with the creator's lookup.
-            CommandResult commandResult = new CommandSyncTdBreaker(m_ObjectHandler.AddProjectItem(m_DeviceCreator.CreateDevice(), InsertPosition.AsChild, m_TdDevice), m_TdDevice, m_DeviceCreator.DeviceLookup).Do();
+            CommandResult commandResult = ((ICommand)new CommandSyncTdBreaker(m_ObjectHandler.AddProjectItem(m_DeviceCreator.CreateDevice(), InsertPosition.AsChild, m_TdDevice), m_TdDevice, m_DeviceCreator.DeviceLookup)).Do();
             // Update td mapping to ensure that new devices get actual data
             ((TDDevice) m_TdDevice.GetBody()).TestData.UpdateDeviceMapping(m_TdDevice.GetBody().Project);
             return commandResult;

@@ -6,7 +6,7 @@ namespace Siemens.Automation.PMC.Business.Commands
   /// <summary>
   /// Runs its commands in order as one command; Undo and Redo only touch the commands that ran.
   /// </summary>
-  public class CommandMacro : CommandBase, ICommandMacro
+  public class CommandMacro : CommandBase, ICommandMacro, System.Collections.IEnumerable
   {
     private readonly IList<ICommand> m_Commands = new List<ICommand>();
     private int m_DoneCount;
@@ -86,6 +86,11 @@ namespace Siemens.Automation.PMC.Business.Commands
       {
         Add(command);
       }
+    }
+
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+    {
+      return m_Commands.GetEnumerator();
     }
   }
 }

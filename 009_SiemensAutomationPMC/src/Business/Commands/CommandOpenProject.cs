@@ -119,10 +119,10 @@ namespace Siemens.Automation.PMC.Business.Commands
 				{
 					CommandProcessor.Instance.Do(new CommandCreateProject(m_ProjectHandler, new NewProject()));
 				}
-				var projectItemHandle = m_ProjectHandler.Project.Index.Items.First(h => h.TypeId == Base.DomPure.TypeId.Project);
+				var projectItemHandle = m_ProjectHandler.Project.Index.Items.First(h => h.TypeId == TypeId.Project);
 				// Any item with an empty parent id, apart from the project item, is moved under
 				// the project item so that no item is left without a parent.
-				foreach (var item in m_ProjectHandler.Project.Index.Items.Where(x => x.ParentId == new ObjectId() && x.TypeId != Base.DomPure.TypeId.Project))
+				foreach (var item in m_ProjectHandler.Project.Index.Items.Where(x => x.ParentId == new ObjectId() && x.TypeId != TypeId.Project))
 				{
 					item.ParentId = projectItemHandle.ObjectId;
 				}

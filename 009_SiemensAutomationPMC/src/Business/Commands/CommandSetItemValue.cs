@@ -18,7 +18,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 		private readonly ICommand m_CommandSetItemName;
 
 		public CommandSetItemValue(IProperty property, object value)
-			: base(() => Base.BusinessLogic.Res.Resources.CommandSetItemValue_Text, CommandType.Normal)
+			: base(() => Resources.CommandSetItemValue_Text, CommandType.Normal)
 		{
 			m_Property = property;
 			m_Value = value;

@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
             // If a slot's PROFINET MAC matches the found device, subnet and gateway come from that
             // slot's parameters; if both slots match, slot 2 is applied last and wins.
-            if (projectItem.Handle.Communication.Slot1 == DeviceInterface.Profinet && 
+            if (projectItem.Handle.Communication.Slot1 == (int)Devices.PacDeviceAction.ModuleTypeEnum.ProfinetModule && 
                 projectItem.ParameterSetProperties.GetByCompareId<PropProperties.IProperty>("Slot1_PROFINET_MACAddress_1").Value.ToString() == ipLessDevice.MacAddressString)
             {
                 handle.Communication.Tcp.SubnetMask = IPAddress.Any;
@@ -121,7 +121,7 @@ namespace Siemens.Automation.PMC.Business.Commands
                 handle.Communication.Tcp.Gateway = IPAddress.Any;
                 handle.Communication.Tcp.Gateway = projectItem.ParameterSetProperties.GetByCompareId<PropProperties.IProperty>("Slot1_PROFINET_Gateway").Value.ToIPAddress();
             }
-            if (projectItem.Handle.Communication.Slot2 == DeviceInterface.Profinet &&
+            if (projectItem.Handle.Communication.Slot2 == (int)Devices.PacDeviceAction.ModuleTypeEnum.ProfinetModule &&
                 projectItem.ParameterSetProperties.GetByCompareId<PropProperties.IProperty>("Slot2_PROFINET_MACAddress_1").Value.ToString() == ipLessDevice.MacAddressString)
             {
                 handle.Communication.Tcp.SubnetMask = IPAddress.Any;
@@ -210,7 +210,7 @@ namespace Siemens.Automation.PMC.Business.Commands
                     handle.Communication.Profibus.Address = profibusDevice.ProfibusAddress;
                     break;
                 default:
-                    handle.Communication.Slot1 = DeviceInterface.Profibus;
+                    handle.Communication.Slot1 = (int)Devices.PacDeviceAction.ModuleTypeEnum.ProfibusModule;
                     handle.Communication.PCInterface = "S7Dos";
                     handle.Communication.DeviceInterface = DeviceInterface.BD_PROFIBUS;
                     handle.Communication.Profibus.Address = profibusDevice.ProfibusAddress;

@@ -51,7 +51,7 @@ namespace Siemens.Automation.PMC.Business.Commands
             {
                 m_TriggeringItemHandle.Links.RemoveAll();
                 m_TriggeringItemHandle.IsDeleted = true;
-                m_TriggeringItemHandle.Index.RemoveItems(m_TriggeringItemHandle);
+                m_TriggeringItemHandle.Index.RemoveItems(new[] { m_TriggeringItemHandle });
             }
         }
     }

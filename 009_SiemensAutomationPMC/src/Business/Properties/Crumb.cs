@@ -388,7 +388,7 @@ namespace Siemens.Automation.PMC.Business.Properties
           break;
 
         case PropertyFormat.FWVersion:
-          valueObject = ParameterSetItemValue.ToStringFromFwVersion(value);
+          valueObject = PmcVersion.ConvertToVersionFormat(value.CrumbsToTransportValue());
           break;
 
         case PropertyFormat.Date_Ymdh_BCD:

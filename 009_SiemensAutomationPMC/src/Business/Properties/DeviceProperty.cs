@@ -969,7 +969,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                     {
                         // The decimal precision comes from the property, so the decoded float is
                         // rounded to the digits the property displays.
-                        int precision = Siemens.Automation.PMC.Business.Properties.Value.IPropertyExtensions.GetPrecisionForFloat(deviceProperty);
+                        int precision = Siemens.Automation.PMC.Business.Properties.IPropertyExtensions.GetPrecisionForFloat(deviceProperty);
                         deviceProperty.Value.SetUnscaledValue(TransportValueConverter.TransportValueToFloat(value, precision), deviceProperty.Scale);
                     }
                     break;

@@ -66,7 +66,7 @@ namespace Siemens.Automation.PMC.Business.Properties
             {
                 switch (ExternalParameterSetDeviceType)
                 {
-                    case SupportedExternalParameterSetDeviceType.VSN32:
+                    case SupportedExternalParameterSetDeviceType.BDS:
                         return BDSDevice.ParameterSet;
                     default:
                         throw new Exception("Unknown device type");

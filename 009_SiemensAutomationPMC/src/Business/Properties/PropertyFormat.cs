@@ -90,5 +90,7 @@ namespace Siemens.Automation.PMC.Business.Properties
         /// <summary>FWFullVersion</summary>@en
         /// <summary>FWFullVersion</summary>@de
         FWFullVersion,
+
+        Date2,
     }
 }

@@ -662,7 +662,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                 }
                 Rectangle rect = new Rectangle( this.ClientRectangle.Left - offset, l_SpikeTop, this.ClientRectangle.Width, l_SpikeHeight );
 
-                if( this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Single || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum )
+                if( this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Actual || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum )
                 {
                     using (System.Drawing.Brush brush = new SolidBrush( this.BackColor ))
                     {
@@ -875,7 +875,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                     this.SpikeValue = -1;
                 }
 
-                if (this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Single || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum)
+                if (this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Actual || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum)
                 {
                     // NaN values are kept in the arguments but do not change the scaling or
                     // trigger a repaint; Draw skips NaN values.
@@ -897,7 +897,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                 m_MaxValueArguments = e;
                 // Only peak updates with manual data transfer change the scaling and trigger a
                 // repaint.
-                if( e.DataTransfer == Siemens.Automation.PMC.Business.Devices.DataTransfer.Manual )
+                if( e.DataTransfer == Siemens.Automation.PMC.Business.Devices.DataTransfer.ValidData )
                 {
                     if( this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Maximum || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum )
                     {

@@ -1,0 +1,37 @@
+namespace Siemens.Automation.PMC.Business.Properties.Cockpits
+{
+    using Siemens.Automation.PMC.Business.Devices;
+
+    /// <summary>
+    /// State of the toolbar items that reset or set the energy counters; without a name the item
+    /// is "ResetEnergyCounters".
+    /// </summary>
+    class EnergyCountersDeviceDisplayItemStateProvider : IToolbarDisplayItemEnabledStateProvider
+    {
+        private readonly string m_ToolbarDisplayItemName;
+        private Device m_Device;
+
+        public EnergyCountersDeviceDisplayItemStateProvider(string toolbarDisplayItemName = "ResetEnergyCounters")
+        {
+            m_ToolbarDisplayItemName = toolbarDisplayItemName;
+        }
+
+        public string ToolbarDisplayItemName
+        {
+            get { return m_ToolbarDisplayItemName; }
+        }
+
+        public event EnabledStateChangedEventHandler EnableStatusChanged;
+
+        public void Open(Device device)
+        {
+            m_Device = device;
+            EnableStatusChanged?.Invoke(this, new EnabledStateChangedEventArgs());
+        }
+
+        public void Dispose()
+        {
+            m_Device = null;
+        }
+    }
+}
