@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Siemens.Automation.PMC.Business.Devices;
 
 namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
 {
@@ -54,6 +55,47 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
         public static byte[] DateTimeTo4byteBCD(this DateTime value, int hour)
         {
             return new[] { value.Year % 100, value.Month, value.Day, hour }.Select(x => (byte)(((x / 10) << 4) | (x % 10))).ToArray();
+        }
+
+        #endregion
+
+        #region Values with time stamp
+
+        /// <summary>
+        /// A float in two registers followed by its time stamp (seconds since 1.1.1970, UTC).
+        /// </summary>
+        public static float TransportValueToFloatTimestamp(this ushort[] value, out DateTime timestamp)
+        {
+            timestamp = TransportValueToDateTime(value.Skip(2).Take(2).ToArray());
+            return TransportValueToFloat(value);
+        }
+
+        /// <summary>
+        /// 3WL10 form: the float with its bytes swapped, then seconds since 31.12.1999 with their
+        /// bytes swapped.
+        /// </summary>
+        public static float TransportValueToFloatSwappedBytesTimestamp(this ushort[] value, out DateTime timestamp)
+        {
+            timestamp = new DateTime(1999, 12, 31) + new TimeSpan(0, 0, (int)TransportValueToUInt32_BytesSwaped(value.Skip(2).ToArray()));
+            return TransportValueToFloat(Swapped(value.Take(2).ToArray()));
+        }
+
+        /// <summary>
+        /// 3WL message: the message number in the first register, then its S7 DATE_AND_TIME time
+        /// stamp in four registers. Number 0 means no message.
+        /// </summary>
+        public static double TransportValueToMessageFormat_3WL(this ushort[] value, out DateTime timestamp, out DataTransfer dataTransfer)
+        {
+            if (value == null || value.Length < 5 || value[0] == 0)
+            {
+                timestamp = DateTime.MinValue;
+                dataTransfer = DataTransfer.InvalidDataNoValue;
+                return double.NaN;
+            }
+
+            timestamp = TransportValueToS7TimeToDateTime(value.Skip(1).Take(4).ToArray());
+            dataTransfer = DataTransfer.ValidData;
+            return value[0];
         }
 
         #endregion
