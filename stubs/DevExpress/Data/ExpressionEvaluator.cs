@@ -1,0 +1,53 @@
+// Stands in for DevExpress's filter criteria evaluator (DevExpress.Data.Filtering.Helpers.ExpressionEvaluator): evaluates
+// the simple criteria the program uses, "[Property] = 'value'" or "[Property] <> 'value'" terms joined by And / Or.
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace DevExpress.Data.Filtering
+{
+    public class ExpressionEvaluator
+    {
+        private static readonly Regex s_Term = new Regex(@"^\[(\w+)\]\s*(=|<>|!=)\s*'((?:[^']|'')*)'$");
+        private readonly PropertyDescriptorCollection m_Properties;
+        private readonly string m_Criteria;
+        private readonly bool m_CaseSensitive;
+
+        public ExpressionEvaluator(PropertyDescriptorCollection properties, CriteriaOperator criteria, bool caseSensitive)
+        {
+            m_Properties = properties;
+            m_Criteria = CriteriaOperator.ToString(criteria);
+            m_CaseSensitive = caseSensitive;
+        }
+
+        /// <summary>
+        /// And binds before Or; an empty criteria is true.
+        /// </summary>
+        public object Evaluate(object item)
+        {
+            if (string.IsNullOrWhiteSpace(m_Criteria))
+            {
+                return true;
+            }
+
+            return Regex.Split(m_Criteria, @"\s+Or\s+", RegexOptions.IgnoreCase)
+                .Any(orPart => Regex.Split(orPart, @"\s+And\s+", RegexOptions.IgnoreCase).All(term => EvaluateTerm(term, item)));
+        }
+
+        private bool EvaluateTerm(string term, object item)
+        {
+            Match match = s_Term.Match(term.Trim().TrimStart('(').TrimEnd(')').Trim());
+            if (!match.Success)
+            {
+                throw new NotSupportedException("Unsupported criteria: " + term);
+            }
+
+            PropertyDescriptor descriptor = m_Properties.Find(match.Groups[1].Value, !m_CaseSensitive);
+            string value = descriptor == null ? null : Convert.ToString(descriptor.GetValue(item), CultureInfo.InvariantCulture);
+            bool isEqual = string.Equals(value, match.Groups[3].Value.Replace("''", "'"), m_CaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+            return match.Groups[2].Value == "=" ? isEqual : !isEqual;
+        }
+    }
+}
