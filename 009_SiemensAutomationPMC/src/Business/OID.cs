@@ -19,6 +19,11 @@ namespace Siemens.Automation.PMC.Business
 
         public bool LastElements { get; set; }
 
+        /// <summary>
+        /// Marks the identifier of an entry read from a breaker's (MCCB) message log.
+        /// </summary>
+        public bool MCCBOID { get; set; }
+
         public override bool Equals(object obj)
         {
             OID other = obj as OID;

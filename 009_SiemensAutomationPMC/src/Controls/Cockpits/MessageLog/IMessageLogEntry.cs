@@ -1,4 +1,5 @@
 using System;
+using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Utils;
 using DevExpress.XtraVerticalGrid;
