@@ -3116,12 +3116,6 @@ namespace Siemens.Automation.PMC.Properties {
             }
         }
         
-        public static string PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE {
-            get {
-                return ResourceManager.GetString("PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE", resourceCulture);
-            }
-        }
-        
         public static string OnlineOfflineValues_CAT_MESSAGEDETAILS {
             get {
                 return ResourceManager.GetString("OnlineOfflineValues_CAT_MESSAGEDETAILS", resourceCulture);
@@ -3191,6 +3185,12 @@ namespace Siemens.Automation.PMC.Properties {
         public static string Overflow {
             get {
                 return ResourceManager.GetString("Overflow", resourceCulture);
+            }
+        }
+        
+        public static string PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("PAC2200_CannotBeSetAsSlaveDevice_CAT_MESSAGE", resourceCulture);
             }
         }
         
