@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Business
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static SerialProtocolType FromStorageString(string value)
+        public static SerialProtocolType FromStorageString(this string value)
         {
             // Stored codes 0-5 are fixed; changing them breaks device info that is already saved.
             // Any other value throws NotSupportedException.

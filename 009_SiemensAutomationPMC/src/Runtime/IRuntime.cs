@@ -19,7 +19,7 @@ namespace Siemens.Automation.PMC.Runtime
 
         void StartRuntime(bool online);
 
-        void RegisterChannel(IRuntimeInfo channel, bool dontCareOfCommunicationState, int interval);
+        void RegisterChannel(IRuntimeInfo channel, bool dontCareOfCommunicationState, int interval = 1);
 
         void RegisterChannelEventBased(IRuntimeInfo channel, IEventBasedPollingEventPublisher eventPublisher, bool dontCareOfCommunicationState);
 

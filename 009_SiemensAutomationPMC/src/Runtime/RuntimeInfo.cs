@@ -388,7 +388,7 @@ namespace Siemens.Automation.PMC.Runtime
 
       ReadHoldingRegistersRequest request = m_RuntimeInfo.Device.CommunicationChannel.CreateRequest("ReadHoldingRegisters", address) as ReadHoldingRegistersRequest;
       m_RuntimeInfo.Device.CommunicationChannel.Process(request);
-      if (request.ActionSucceed)
+      if (((IRequest)request).ActionSucceed)
       {
         ushort[] rawData = request.Data;
         // The value is decoded from the main read before any item is processed; later reads only
@@ -403,7 +403,7 @@ namespace Siemens.Automation.PMC.Runtime
           {
             ReadHoldingRegistersRequest request_2 = m_RuntimeInfo.Device.CommunicationChannel.CreateRequest("ReadHoldingRegisters", propertyByte) as ReadHoldingRegistersRequest;
             m_RuntimeInfo.Device.CommunicationChannel.Process(request_2);
-            if (request_2.ActionSucceed)
+            if (((IRequest)request_2).ActionSucceed)
             {
               // rawData is reused, so RawData on the result holds the data of the last successful
               // read, which may be a property byte or timestamp register rather than the value
@@ -473,7 +473,7 @@ namespace Siemens.Automation.PMC.Runtime
 
                 m_RuntimeInfo.Device.CommunicationChannel.Process(request_3);
 
-                if (request_3.ActionSucceed)
+                if (((IRequest)request_3).ActionSucceed)
                 {
                   rawData = request_3.Data;
                   timestamp = m_RuntimeInfo.Device.TransportValueToDateTime(rawData);
@@ -577,7 +577,7 @@ namespace Siemens.Automation.PMC.Runtime
         ReadDiscreteInputsRequest request = m_RuntimeInfo.Device.CommunicationChannel.CreateRequest("ReadDiscreteInputs", statusChannel) as ReadDiscreteInputsRequest;
         m_RuntimeInfo.Device.CommunicationChannel.Process(request);
 
-        if (request.ActionSucceed)
+        if (((IRequest)request).ActionSucceed)
         {
           var data = request.Data;
           // Status Channel returns 1 or 0.
@@ -1134,7 +1134,7 @@ namespace Siemens.Automation.PMC.Runtime
           // Check Unit is K
           if (unit.Equals("K"))
           {
-            if (PowerManagement.TemperatureUnitType == TemperatureUnit.Celsius)
+            if (PowerManagement.TemperatureUnitType == TemperatureUnitType.Celsius)
             {
               // Celsius is joined to the number with no space, while Fahrenheit has a space; in
               // Temperature_Timestamp neither has one.
@@ -1150,7 +1150,7 @@ namespace Siemens.Automation.PMC.Runtime
           // Check Unit is K
           if (unit.Equals("K"))
           {
-            if (PowerManagement.TemperatureUnitType == TemperatureUnit.Celsius)
+            if (PowerManagement.TemperatureUnitType == TemperatureUnitType.Celsius)
             {
               unit = "°C";
               return FormatValueKelvinToCelsius(LastValueEventArgs.Value) + unit + ((lastTimestamp.Ticks == 0) ? "" : UtcToLocal("  -  ", lastTimestamp));

@@ -14,6 +14,46 @@ namespace Siemens.Automation.PMC.Utils
             return string.Join(separator, items.Select(x => format != null ? format(x) : Convert.ToString(x)));
         }
 
+        public static IEnumerable<T> Reversed<T>(this IEnumerable<T> items)
+        {
+            return items.Reverse();
+        }
+
+        /// <summary>
+        /// The records in one array, each behind its length (4 bytes, little endian), so ToByteArrays gives them back.
+        /// Null gives an empty array.
+        /// </summary>
+        public static byte[] ToByteArray(this IEnumerable<byte[]> records)
+        {
+            return (records ?? Enumerable.Empty<byte[]>()).SelectMany(x => BitConverter.GetBytes(x.Length).Concat(x)).ToArray();
+        }
+
+        /// <summary>
+        /// The records of an array that ToByteArray wrote; null gives none.
+        /// </summary>
+        public static IEnumerable<byte[]> ToByteArrays(this byte[] bytes)
+        {
+            var records = new List<byte[]>();
+            for (int offset = 0; bytes != null && offset + 4 <= bytes.Length; )
+            {
+                int length = BitConverter.ToInt32(bytes, offset);
+                records.Add(bytes.Skip(offset + 4).Take(length).ToArray());
+                offset += 4 + length;
+            }
+            return records;
+        }
+
+        /// <summary>
+        /// Adds the items one by one, e.g. to a BindingList, which has no AddRange of its own.
+        /// </summary>
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                collection.Add(item);
+            }
+        }
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (T item in items)

@@ -60,6 +60,11 @@ namespace Siemens.Automation.PMC.Utils
             return ConvertTo(element?.Value, default(T));
         }
 
+        public static bool HasAttribute(this XElement element, XName name)
+        {
+            return element.Attribute(name) != null;
+        }
+
         public static string GetAttributeValue(this XElement element, XName name)
         {
             return element.Attribute(name)?.Value;

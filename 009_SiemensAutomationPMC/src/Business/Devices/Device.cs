@@ -558,7 +558,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             CommunicationState result = CommunicationChannel.Connect(command.Name, command.ActionText, initDeviceAction);
             // A failed or cancelled connect returns before the try block, so Disconnect is not
             // called; a cancelled connect sets the stopped-by-user flag.
-            if (result == CommunicationState.Incompleted || result == CommunicationState.Cancelled)
+            if (result == CommunicationState.Disconnected || result == CommunicationState.Cancelled)
             {
                 m_CmdDeviceActionSucceed = false;
                 m_CmdDeviceActionStoppedByUser = result == CommunicationState.Cancelled;

@@ -224,7 +224,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 		/// </summary>
 		private void OnHandleStatusBit(object sender, ChannelValueEventArgs e)
 		{
-			if (e.DataTransfer == DataTransfer.MasterToSlave)
+			if (e.DataTransfer == DataTransfer.ValidData)
 			{
 				((ICompound) sender).TransportValue = e.RawData;
 			}

@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business.Properties
       return result.ToString();
     }
 
-    public static string RemoveSubSuperscriptTags(string expression)
+    public static string RemoveSubSuperscriptTags(this string expression)
     {
       // Removes only these exact lowercase tags. Tags with attributes or in upper case are left in
       // place.

@@ -897,7 +897,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                 m_MaxValueArguments = e;
                 // Only peak updates with manual data transfer change the scaling and trigger a
                 // repaint.
-                if( e.DataTransfer == Siemens.Automation.PMC.Business.Devices.DataTransfer.Manual )
+                if( e.DataTransfer == Siemens.Automation.PMC.Business.Devices.DataTransfer.ValidData )
                 {
                     if( this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.Maximum || this.Chart.ValueMode == Siemens.Automation.PMC.Controls.Cockpits.ColumnDisplayControl.ValueModes.ActualMaximum )
                     {

@@ -4,6 +4,8 @@ using System.Net;
 using Siemens.Automation.PMC.Protocols.Modbus.Serial;
 using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
 using Siemens.Automation.PMC.Protocols.Seabus;
+using Siemens.Automation.PMC.Protocols.Seabus.Serial;
+using Siemens.Automation.PMC.Protocols.Seabus.Tcp;
 
 namespace Siemens.Automation.PMC.Protocols.Modbus
 {
@@ -29,6 +31,70 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                     m_Dispatchers.Add(key, dispatcher);
                 }
                 var transport = new ModbusTcpTransport(dispatcher);
+                dispatcher.AddTransport(transport);
+                m_Transports.Add(transport, dispatcher);
+                return transport;
+            }
+        }
+
+        public static SeabusTcpTransport CreateSeabusTcpTransport(IPAddress ipAddress, int port, int timeout)
+        {
+            string key = "SeabusTcp:" + ipAddress + ":" + port;
+            return Create(key, () => new SeabusTcpTransportDispatcher(new TcpClientAdapter(new IPEndPoint(ipAddress, port), key) { ComTimeout = timeout }), d => new SeabusTcpTransport(d));
+        }
+
+        /// <summary>
+        /// Serial frames through a PAC4200 that passes them on to its RS485 port.
+        /// </summary>
+        public static ModbusSerialTransport CreateModbusPac4200GatewayTransport(IPAddress ipAddress, int port, int timeout)
+        {
+            string key = "ModbusGateway:" + ipAddress + ":" + port;
+            return Create(key, () => new ModbusSerialTransportDispatcher(new TcpClientAdapter(new IPEndPoint(ipAddress, port), key) { ComTimeout = timeout }), d => new ModbusSerialTransport(d));
+        }
+
+        public static ModbusSerialTransport CreateModbusAsciiPac4200GatewayTransport(IPAddress ipAddress, int port, int timeout)
+        {
+            string key = "ModbusAsciiGateway:" + ipAddress + ":" + port;
+            return Create(key, () => new ModbusSerialTransportDispatcher(new TcpClientAdapterAscii(new IPEndPoint(ipAddress, port), key) { ComTimeout = timeout }, true), d => new ModbusSerialTransport(d));
+        }
+
+        public static ModbusSerialTransport CreateModbusAsciiTransport(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
+        {
+            string key = "ModbusAscii:" + portName;
+            return Create(key, () => new ModbusSerialTransportDispatcher(new SerialAsciiPortAdapter(new SerialPort(portName, baudRate, parity, dataBits, stopBits), key), true), d => new ModbusSerialTransport(d));
+        }
+
+        /// <summary>
+        /// The infrared adapter on USB; it needs no port settings.
+        /// </summary>
+        public static ModbusSerialTransport CreateModbusRtuTransportViaUsb()
+        {
+            string key = "ModbusRtuUsb";
+            return Create(key, () => new ModbusSerialTransportDispatcher(new UsbAdapter(key)), d => new ModbusSerialTransport(d));
+        }
+
+        public static SeabusRtuTransport CreateSeabusRtuTransport(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
+        {
+            string key = "SeabusRtu:" + portName;
+            return Create(key, () => new SeabusSerialTransportDispatcher(new SerialPortAdapter(new SerialPort(portName, baudRate, parity, dataBits, stopBits), key)), d => new SeabusRtuTransport(d));
+        }
+
+        public static ModbusTcpMaster CreateTcpMaster(byte slaveId, IModbusTransport transport)
+        {
+            return new ModbusTcpMaster(slaveId, transport);
+        }
+
+        private static T Create<T>(string key, System.Func<IModbusTransportDispatcher> createDispatcher, System.Func<IModbusTransportDispatcher, T> createTransport) where T : IModbusTransport
+        {
+            lock (m_Lock)
+            {
+                IModbusTransportDispatcher dispatcher;
+                if (!m_Dispatchers.TryGetValue(key, out dispatcher))
+                {
+                    dispatcher = createDispatcher();
+                    m_Dispatchers.Add(key, dispatcher);
+                }
+                T transport = createTransport(dispatcher);
                 dispatcher.AddTransport(transport);
                 m_Transports.Add(transport, dispatcher);
                 return transport;

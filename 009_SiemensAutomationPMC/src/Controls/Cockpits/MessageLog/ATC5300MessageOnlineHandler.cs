@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 		{
 			m_DisplayControl.CheckCommunicationError();
 
-			if (e.DataTransfer == IODataTransfer.Input)
+			if (e.DataTransfer == DataTransfer.ValidData)
 			{
 				// The flag is cleared only after the full read, so a later counter change goes
 				// back to incremental updates.

@@ -82,7 +82,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         protected override void HandleMessageCounterChanged(object sender, ChannelValueEventArgs e)
         {
             m_DisplayControl.CheckCommunicationError();
-            if (e.DataTransfer == DataTransfer.Up)
+            if (e.DataTransfer == DataTransfer.ValidData)
             {
                 // Only the low byte is used; the counter wraps from 255 to 0, so the handler
                 // compares for inequality, never for ordering.

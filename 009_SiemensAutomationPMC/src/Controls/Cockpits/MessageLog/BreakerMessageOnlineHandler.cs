@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         protected override void HandleMessageCounterChanged(object sender, ChannelValueEventArgs e)
         {
             m_DisplayControl.CheckCommunicationError();
-            if (e.DataTransfer == DataTransfer.Up)
+            if (e.DataTransfer == DataTransfer.ValidData)
             {
                 // A full read happens only when the list is empty and no timestamp has been seen
                 // yet. Otherwise an empty log would be read again on every event.

@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         protected override void HandleMessageCounterChanged(object sender, ChannelValueEventArgs e)
         {
             m_DisplayControl.CheckCommunicationError();
-            if (e.DataTransfer == DataTransfer.Up)
+            if (e.DataTransfer == DataTransfer.ValidData)
             {
                 if (MessageLogEntries.Count == 0)
                 {

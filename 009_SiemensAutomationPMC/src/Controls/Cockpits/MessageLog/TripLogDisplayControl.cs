@@ -291,7 +291,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             // Called before the transfer check so communication errors are still reported when the
             // value is unusable.
             CheckCommunicationError();
-            if (e.DataTransfer != DataTransfer.OK)
+            if (e.DataTransfer != DataTransfer.ValidData)
             {
                 return;
             }

@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 		{
 			m_DisplayControl.CheckCommunicationError();
 
-			if (e.DataTransfer == IODataTransfer.Input)
+			if (e.DataTransfer == DataTransfer.ValidData)
 			{
 				// With an empty log there is no baseline to compare against, so the whole event
 				// list is read.

@@ -347,7 +347,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             // Any transfer state other than Offline counts as online, but only Normal passes on
             // the polled value; other states send 0.
             m_Online = (e.DataTransfer != DataTransfer.Offline);
-            var value = (e.DataTransfer == DataTransfer.Normal) ? (ushort)e.Value : (ushort)0;
+            var value = (e.DataTransfer == DataTransfer.ValidData) ? (ushort)e.Value : (ushort)0;
             // Invoke moves the update to the UI thread because polling events arrive on another
             // thread.
             Invoke(m_UpdateBlinking, new object[] { null, new Siemens.Automation.PMC.Utils.EventArgs<ushort>(value) });

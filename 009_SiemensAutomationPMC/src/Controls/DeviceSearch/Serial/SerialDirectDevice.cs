@@ -1,5 +1,6 @@
 using System.Linq;
 using DevExpress.XtraPrinting.Native;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Common;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Interfaces;

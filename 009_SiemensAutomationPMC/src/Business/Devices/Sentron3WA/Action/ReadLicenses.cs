@@ -10,6 +10,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
     using Siemens.Automation.PMC.Protocols;
     using Siemens.Automation.PMC.Protocols.Modbus;
     using DevExpress.XtraPrinting.Native;
+    using Siemens.Automation.PMC.Utils;
 
     /// <summary>
     /// Reads the serial number and the four capability words from the device, then marks each

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
 using Siemens.Automation.PMC.Runtime;
@@ -91,18 +92,18 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         switch (e.DataTransfer)
         {
-          case DataTransfer.OK:
+          case DataTransfer.ValidData:
             int status = (int)m_BreakerStatus.GetBitCrumbValue(e.Value);
             // Bit 0 means closed. The tripped and position bits are copied from the current status
             // so that an open/closed update keeps them. Example: tripped and connected, then
             // status 1, gives opened | tripped | connected.
             m_BreakerControl.DisplayStatus = (status == 0 ? CBStatus.StatusClosed : CBStatus.StatusOpened) | (m_BreakerControl.DisplayStatus & CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
             break;
-          case DataTransfer.NotProcessed:
+          case DataTransfer.InvalidData:
           case DataTransfer.Offline:
-          case DataTransfer.Busy:
-          case DataTransfer.CommunicationError:
-          case DataTransfer.Other:
+          case DataTransfer.NotAvailable:
+          case DataTransfer.CommunicationFault:
+          case DataTransfer.InvalidDataNoValue:
             // Any failed transfer on one channel replaces the whole status with the empty state,
             // wiping the bits the other channels set until each of them reports again.
             m_BreakerControl.DisplayStatus = m_OfflineState;
@@ -124,17 +125,17 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
       m_Display.CheckCommunicationError();
       switch (e.DataTransfer)
       {
-        case DataTransfer.OK:
+        case DataTransfer.ValidData:
           int trip = (int)m_BreakerTripAlarm.GetBitCrumbValue(e.Value);
           // Both open and closed bits are masked in, so whichever one the status handler set is
           // kept alongside the new trip state.
           m_BreakerControl.DisplayStatus = (trip == 0 ? CBStatus.StatusNone : CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.StatusOpened) | (m_BreakerControl.DisplayStatus & CBStatus.StatusClosed) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
           break;
-        case DataTransfer.NotProcessed:
+        case DataTransfer.InvalidData:
         case DataTransfer.Offline:
-        case DataTransfer.Busy:
-        case DataTransfer.CommunicationError:
-        case DataTransfer.Other:
+        case DataTransfer.NotAvailable:
+        case DataTransfer.CommunicationFault:
+        case DataTransfer.InvalidDataNoValue:
           m_BreakerControl.DisplayStatus = m_OfflineState;
           break;
         default:
@@ -151,17 +152,17 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
       m_Display.CheckCommunicationError();
       switch (e.DataTransfer)
       {
-        case DataTransfer.OK:
+        case DataTransfer.ValidData:
           int withdraw = (int)m_BreakerWithdraw.GetBitCrumbValue(e.Value);
           // StatusAll keeps every status bit while the position is replaced. Bit 0 means
           // connected.
           m_BreakerControl.DisplayStatus = (withdraw == 0 ? CBStatus.PositionConnected : CBStatus.PositionDisconnected) | (m_BreakerControl.DisplayStatus & CBStatus.StatusAll);
           break;
-        case DataTransfer.NotProcessed:
+        case DataTransfer.InvalidData:
         case DataTransfer.Offline:
-        case DataTransfer.Busy:
-        case DataTransfer.CommunicationError:
-        case DataTransfer.Other:
+        case DataTransfer.NotAvailable:
+        case DataTransfer.CommunicationFault:
+        case DataTransfer.InvalidDataNoValue:
           m_BreakerControl.DisplayStatus = m_OfflineState;
           break;
         default:

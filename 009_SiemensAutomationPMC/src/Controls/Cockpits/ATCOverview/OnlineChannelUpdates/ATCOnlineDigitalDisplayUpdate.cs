@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.TileComponents;
 using Siemens.Automation.PMC.Runtime;
@@ -74,14 +75,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         switch (e.DataTransfer)
         {
-          case DataTransfer.OK:
+          case DataTransfer.ValidData:
             m_DigitalDisplay.ValueCaption = DisplayValue(e.Value, channel.DisplayFormat);
             break;
-          case DataTransfer.NotProcessed:
+          case DataTransfer.InvalidData:
           case DataTransfer.Offline:
-          case DataTransfer.Busy:
-          case DataTransfer.CommunicationError:
-          case DataTransfer.Other:
+          case DataTransfer.NotAvailable:
+          case DataTransfer.CommunicationFault:
+          case DataTransfer.InvalidDataNoValue:
             SetOfflineValue();
             break;
           default:

@@ -109,16 +109,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         switch (e.DataTransfer)
         {
-          case DataTransfer.OK:
+          case DataTransfer.ValidData:
             int value = (int)m_Channel.GetBitCrumbValue(e.Value);
             // Example: with offValue 0 a bit value of 1 lights m_OnColor, and 0 shows ColorLedOff.
             m_LEDDisplay.LedColor = (value == m_OffValue ? ColorLedOff : m_OnColor);
             break;
-          case DataTransfer.NotProcessed:
+          case DataTransfer.InvalidData:
           case DataTransfer.Offline:
-          case DataTransfer.Busy:
-          case DataTransfer.CommunicationError:
-          case DataTransfer.Other:
+          case DataTransfer.NotAvailable:
+          case DataTransfer.CommunicationFault:
+          case DataTransfer.InvalidDataNoValue:
             SetOfflineValue();
             break;
           default:

@@ -191,7 +191,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
             m_Display.CheckCommunicationError();
             // Any non-normal transfer means the value cannot be trusted, so the picture goes
             // offline whatever was shown.
-            if (e.DataTransfer != DataTransfer.Normal)
+            if (e.DataTransfer != DataTransfer.ValidData)
             {
                 SetOfflinePicture();
                 return;
@@ -220,7 +220,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         private void OnValueChanged2(object sender, ChannelValueEventArgs e)
         {
             m_Display.CheckCommunicationError();
-            if (e.DataTransfer != DataTransfer.Normal)
+            if (e.DataTransfer != DataTransfer.ValidData)
             {
                 SetOfflinePicture();
                 return;
@@ -249,7 +249,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         private void OnValueChanged3(object sender, ChannelValueEventArgs e)
         {
             m_Display.CheckCommunicationError();
-            if (e.DataTransfer == DataTransfer.Normal)
+            if (e.DataTransfer == DataTransfer.ValidData)
             {
                 m_BreakerClosed1 = m_Crumb5.GetBitCrumbValue(e.Value) == 1;
             }
@@ -264,7 +264,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         private void OnValueChanged4(object sender, ChannelValueEventArgs e)
         {
             m_Display.CheckCommunicationError();
-            if (e.DataTransfer == DataTransfer.Normal)
+            if (e.DataTransfer == DataTransfer.ValidData)
             {
                 m_BreakerClosed2 = m_Crumb6.GetBitCrumbValue(e.Value) == 1;
             }

@@ -239,7 +239,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
                 m_Display.CheckCommunicationError();
                 switch (e.DataTransfer)
                 {
-                    case DataTransfer.Ok:
+                    case DataTransfer.ValidData:
                         // L1 counts as OK only when both the voltage bit and the limit bit in the
                         // same value are 1.
                         m_L1VoltageOK = m_L1VoltageOKCrumb.GetBitCrumbValue(e.Value) == 1 &&
@@ -260,7 +260,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
             m_Display.CheckCommunicationError();
             switch (e.DataTransfer)
             {
-                case DataTransfer.Ok:
+                case DataTransfer.ValidData:
                     m_L2VoltageOK = m_L2VoltageOKCrumb.GetBitCrumbValue(e.Value) == 1 &&
                                     m_L2LimitOKCrumb.GetBitCrumbValue(e.Value) == 1;
                     UpdatePitureBox();
@@ -276,7 +276,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
             m_Display.CheckCommunicationError();
             switch (e.DataTransfer)
             {
-                case DataTransfer.Ok:
+                case DataTransfer.ValidData:
                     m_BreakerClosed1 = m_L1BreakerClosedCrumb.GetBitCrumbValue(e.Value) == 1;
                     break;
                 default:
@@ -292,7 +292,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
             m_Display.CheckCommunicationError();
             switch (e.DataTransfer)
             {
-                case DataTransfer.Ok:
+                case DataTransfer.ValidData:
                     m_BreakerClosed2 = m_L2BreakerClosedCrumb.GetBitCrumbValue(e.Value) == 1;
                     break;
                 default:
@@ -306,7 +306,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
             m_Display.CheckCommunicationError();
             switch (e.DataTransfer)
             {
-                case DataTransfer.Ok:
+                case DataTransfer.ValidData:
                     m_TieBreakerClosed = m_TieBreakerCrumb.GetBitCrumbValue(e.Value) == 1;
                     break;
                 default:

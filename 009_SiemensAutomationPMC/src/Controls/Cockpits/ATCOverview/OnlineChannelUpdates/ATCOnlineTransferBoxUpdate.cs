@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         m_Display.CheckCommunicationError();
         switch (e.DataTransfer)
         {
-          case DataTransfer.OK:
+          case DataTransfer.ValidData:
             if (m_LoadTransfer21Crumb.GetBitCrumbValue(e.Value) == 1)
             {
               m_LastPicture = PicEnum.Left;
@@ -133,7 +133,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
       m_Display.CheckCommunicationError();
       switch (e.DataTransfer)
       {
-        case DataTransfer.OK:
+        case DataTransfer.ValidData:
           if (m_LoadTransfer12Crumb.GetBitCrumbValue(e.Value) == 1)
           {
             m_LastPicture = PicEnum.Right;
