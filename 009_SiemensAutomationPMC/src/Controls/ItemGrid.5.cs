@@ -232,7 +232,7 @@ namespace Siemens.Automation.PMC.Controls
             this.m_DateBox.CustomFormat = "";
             this.m_DateBox.DropDownHeight = 200;
             this.m_DateBox.DropDownWidth = 93;
-            this.m_DateBox.Format = Siemens.Automation.PMC.Utils.DateFormat.Short;
+            this.m_DateBox.Format = Siemens.Automation.PMC.Controls.DateFormat.Short;
             this.m_DateBox.IsDroppedDown = false;
             resources.ApplyResources(this.m_DateBox, "m_DateBox");
             this.m_DateBox.Name = "m_DateBox";

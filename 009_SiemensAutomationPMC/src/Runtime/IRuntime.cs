@@ -17,7 +17,7 @@ namespace Siemens.Automation.PMC.Runtime
 
         void SetSelectedItems(Device[] devices);
 
-        void StartRuntime(bool online);
+        void StartRuntime(bool online = true);
 
         void RegisterChannel(IRuntimeInfo channel, bool dontCareOfCommunicationState, int interval = 1);
 

@@ -7,7 +7,6 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Reports;
 using Siemens.Automation.PMC.Utils;
 
-using Trace = Siemens.Automation.PMC.Utils.Logging.Trace;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {

@@ -34,7 +34,6 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using Protocols.Modbus.Serial;
     using Business.Properties;
     using Business.Devices.Sentron3WL;
-    using Protocols.Modbus.Exceptions;
     using Business.Devices.Sentron3WL10;
     using Business.Devices.Sentron3WL10.Action;
     using Utils.Threads;
