@@ -389,11 +389,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 		private void barButtonItemLoadFile_ItemClick(object sender, ItemClickEventArgs e)
 		{
 			// Three file prompts run in a fixed order: trip log, switch log, then event log.
-			IEnumerable<byte[]> tripBytes = FileOperationHelpers.ReadBinaryFile("Load Trip Log");
+			byte[] tripBytes = FileOperationHelpers.ReadBinaryFile("Load Trip Log");
 			TripLogEntries tripLog = new TripLogEntries(tripBytes, null);
-			IEnumerable<byte[]> switchBytes = FileOperationHelpers.ReadBinaryFile("Load Switch Log");
+			byte[] switchBytes = FileOperationHelpers.ReadBinaryFile("Load Switch Log");
 			SwitchLogEntries switchLog = new SwitchLogEntries(switchBytes);
-			IEnumerable<byte[]> bytes = FileOperationHelpers.ReadBinaryFile("Load Event Log");
+			byte[] bytes = FileOperationHelpers.ReadBinaryFile("Load Event Log");
 			MessageLogEntries eventLog = new MessageLogEntries(bytes.ToByteArrays().Select(x => MessageLogEntryFactory.CreateMessageLogEntry(x, true)));
 
 			// Trip and switch entries are keyed by OID value. ToDictionary throws on a duplicate
