@@ -309,7 +309,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 if (!File.Exists(fileName) ||
                     (FeedbackHandler.Show(
                         string.Format(Resource.ErrorMsgFileAlreadyExist_Overwrite_CAT_MESSAGE, fileName),
-                        PmcFeedbackBoxButton.OverwriteCancel, PmcFeedbackBoxIcon.Question) == DialogResult.Yes))
+                        "", PmcFeedbackBoxButton.OverwriteCancel, PmcFeedbackBoxIcon.Question) == DialogResult.Yes))
                 {
                     try
                     {
@@ -322,7 +322,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                         // not-enough-disk-space message.
                         FeedbackHandler.Show(
                             string.Format(Resource.ErrorMsgNotEnoughDiskSpace_CAT_MESSAGE, fileName),
-                            PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
+                            "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
                     }
                 }
             }
@@ -331,7 +331,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         private void barButtonItemResetMeasureHistoryData_ItemClick(object sender, ItemClickEventArgs e)
         {
             if (FeedbackHandler.Show(Resource.MeasureHistory_DeleteDataInPcfgConfirmationQuestion_CAT_MESSAGE,
-                PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Warning) == DialogResult.Yes)
+                "", PmcFeedbackBoxButton.YesNo, PmcFeedbackBoxIcon.Warning) == DialogResult.Yes)
             {
                 //remove current points and pane in UI
                 m_MeasureHistoryRepository.Clear();
