@@ -21,14 +21,6 @@ namespace Siemens.Automation.PMC.Utils
         }
 
         /// <summary>
-        /// Whether min &lt;= value &lt;= max.
-        /// </summary>
-        public static bool IsBetween<T>(this T value, T min, T max) where T : IComparable<T>
-        {
-            return value.CompareTo(min) >= 0 && value.CompareTo(max) <= 0;
-        }
-
-        /// <summary>
         /// Whether min &lt; value &lt; max: the limits themselves are outside.
         /// </summary>
         public static bool IsBetweenOnly<T>(this T value, T min, T max) where T : IComparable<T>

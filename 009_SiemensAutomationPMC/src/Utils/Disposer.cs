@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Siemens.Automation.PMC.Utils
 {
@@ -8,17 +7,6 @@ namespace Siemens.Automation.PMC.Utils
         public static Disposer<T> Create<T>(T value) where T : IDisposable
         {
             return new Disposer<T>(value);
-        }
-
-        /// <summary>
-        /// Disposes every item that is not null.
-        /// </summary>
-        public static void DisposeAll<T>(this IEnumerable<T> items) where T : IDisposable
-        {
-            foreach (T item in items)
-            {
-                Dispose(item);
-            }
         }
 
         /// <summary>

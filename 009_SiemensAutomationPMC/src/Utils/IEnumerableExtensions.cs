@@ -14,11 +14,6 @@ namespace Siemens.Automation.PMC.Utils
             return string.Join(separator, items.Select(x => format != null ? format(x) : Convert.ToString(x)));
         }
 
-        public static IEnumerable<T> Reversed<T>(this IEnumerable<T> items)
-        {
-            return items.Reverse();
-        }
-
         /// <summary>
         /// The records in one array, each behind its length (4 bytes, little endian), so ToByteArrays gives them back.
         /// Null gives an empty array.

@@ -56,27 +56,6 @@ namespace Siemens.Automation.PMC.Utils
             return value.Substring(startIndex, System.Math.Min(length, value.Length - startIndex));
         }
 
-        /// <summary>
-        /// Text longer than maxLength keeps its right end behind the prefix, the whole being maxLength long:
-        /// "C:\a\b\c.prj".SubstringRight("...", 8) gives "...c.prj".
-        /// </summary>
-        public static string SubstringRight(this string value, string prefix, int maxLength)
-        {
-            if (value == null || value.Length <= maxLength)
-            {
-                return value;
-            }
-            return prefix + value.Substring(value.Length - (maxLength - prefix.Length));
-        }
-
-        /// <summary>
-        /// The text's characters as ASCII bytes.
-        /// </summary>
-        public static byte[] ToByteArray(this string value)
-        {
-            return System.Text.Encoding.ASCII.GetBytes(value ?? string.Empty);
-        }
-
         public static string RegexReplace(this string value, string pattern, string replacement)
         {
             return Regex.Replace(value, pattern, replacement);
