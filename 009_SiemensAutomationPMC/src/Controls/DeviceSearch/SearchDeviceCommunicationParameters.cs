@@ -1,5 +1,6 @@
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.DeviceSearch

@@ -69,5 +69,15 @@ namespace Siemens.Automation.PMC.Utils.Converter
         {
             return bytes[offset].IsSet((byte) (1 << bit));
         }
+
+        public ushort ToUInt16()
+        {
+            return BigEndianConverter.ToUInt16(this);
+        }
+
+        public int ToInt()
+        {
+            return BigEndianConverter.ToInt(this);
+        }
     }
 }

@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
             // The event ID is a big-endian UInt16 at byte offset 20, so content must hold at least
             // 22 bytes.
-            var eventId = new EventId(Utils.Converter.BigEndianConverter.ToUInt16(content, 20));
+            var eventId = new EventId(PMC.Utils.Converter.BigEndianConverter.ToUInt16(content, 20));
 
             // Start and end events for both thresholds share the limit-violation entry type.
             if (eventId == EventId.LimitViolationLowerThreshold ||

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using SerialAscii;
     using Sentron3VL.Modbus;
     using Utils;
-    using Utils.Converter;
+    using PMC.Utils.Converter;
     using System.Collections.Generic;
     using Business.Devices.PAC1600;
     using DeviceSearch;

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
         {
             // Reads the single holding register at address 39001.
             IModbusResponseWithData<ushort[]> response = Master.ReadHoldingRegisters(new Address(39001, (ushort)1));
-            if (response.ResponseData != null && response.ExceptionCode == ExceptionCodeEnum.NONE)
+            if (response.ResponseData != null && response.ExceptionCode == ModbusExceptionEnum.NONE)
             {
                 // The register is read as a signed 16-bit value and returned as its decimal text.
                 return TransportValueConverter.TransportValueToInt16(response.Result).ToString();

@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
         {
             // Asks for 12 registers at the fixed start address 25617.
             IModbusResponseWithData<ushort[]> response = Master.ReadHoldingRegisters(new Address(25617, (ushort)12));
-            if (response.ResponseData != null && response.ExceptionCode == ExceptionCodeEnum.NONE)
+            if (response.ResponseData != null && response.ExceptionCode == ModbusExceptionEnum.NONE)
             {
                 // The first two array elements are dropped and each remaining register value
                 // becomes one ASCII character.
