@@ -17,9 +17,9 @@ namespace Siemens.Automation.PMC.Runtime
 
         void SetSelectedItems(Device[] devices);
 
-        void StartRuntime(bool online);
+        void StartRuntime(bool online = true);
 
-        void RegisterChannel(IRuntimeInfo channel, bool dontCareOfCommunicationState, int interval);
+        void RegisterChannel(IRuntimeInfo channel, bool dontCareOfCommunicationState, int interval = 1);
 
         void RegisterChannelEventBased(IRuntimeInfo channel, IEventBasedPollingEventPublisher eventPublisher, bool dontCareOfCommunicationState);
 

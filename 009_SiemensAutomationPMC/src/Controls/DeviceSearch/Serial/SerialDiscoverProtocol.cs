@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using SerialAscii;
     using Sentron3VL.Modbus;
     using Utils;
-    using Utils.Converter;
+    using PMC.Utils.Converter;
     using System.Collections.Generic;
     using Business.Devices.PAC1600;
     using DeviceSearch;
@@ -34,7 +34,6 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using Protocols.Modbus.Serial;
     using Business.Properties;
     using Business.Devices.Sentron3WL;
-    using Protocols.Modbus.Exceptions;
     using Business.Devices.Sentron3WL10;
     using Business.Devices.Sentron3WL10.Action;
     using Utils.Threads;
