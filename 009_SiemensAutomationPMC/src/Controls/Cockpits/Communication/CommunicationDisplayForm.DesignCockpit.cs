@@ -1284,16 +1284,5 @@ public partial class CommunicationDisplayControl : DisplayControl
 	private DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox repositoryItemImageComboBox2;
 	private DevExpress.XtraEditors.Repository.RepositoryItemSpinEdit repositoryItemSpinEdit1;
 	private DevExpress.Utils.ImageCollection imageCollectionPing;
-	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterTcpProtocol;
-	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterPort;
-	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterProtocol;
-	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterFormat;
-	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterBaudRate;
-	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterProfibusAddress;
-	private DevExpress.XtraEditors.ImageComboBoxEdit imageComboBoxEditDeviceParameterDeviceInterface;
-	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterModbusAddress;
-	private DevExpress.XtraEditors.TextEdit textEditDeviceParameterHostAddress;
-	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterExternalIdentifier;
-	private DevExpress.XtraEditors.SpinEdit spinEditDeviceParameterHttpPort;
 }
 }
