@@ -10,6 +10,7 @@ using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Utils.Converter;
+using DeviceActionError = Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 
 namespace Siemens.Automation.PMC.Business
 {

@@ -3596,9 +3596,16 @@ namespace Siemens.Automation.PMC.Properties {
             }
         }
         
-        public static string SIEMENS {
+        /// <summary>
+        /// The report logo; the tree holds no image resources, so it is a plain coloured plate.
+        /// </summary>
+        public static System.Drawing.Bitmap SIEMENS {
             get {
-                return ResourceManager.GetString("SIEMENS", resourceCulture);
+                System.Drawing.Bitmap logo = new System.Drawing.Bitmap(120, 30);
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(logo)) {
+                    graphics.Clear(System.Drawing.Color.Teal);
+                }
+                return logo;
             }
         }
         

@@ -7,6 +7,14 @@ namespace Siemens.Automation.PMC.Utils
     public static class IEnumerableExtensions
     {
         /// <summary>
+        /// The element at index, or defaultValue where the array is shorter.
+        /// </summary>
+        public static T Get<T>(this T[] array, int index, T defaultValue)
+        {
+            return index >= 0 && index < array.Length ? array[index] : defaultValue;
+        }
+
+        /// <summary>
         /// The items last to first, by index, so the list may lose its current item meanwhile.
         /// </summary>
         public static IEnumerable<T> Reversed<T>(this IList<T> items)

@@ -196,7 +196,7 @@ namespace DevExpress.XtraCharts
         public Color GridLineColor { get; set; }
     }
 
-    public class AxisCollectionBase<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); public bool Remove(ChartElement item) => item is T t && base.Remove(t); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); public T GetConstantLineByName(string name) => this.FirstOrDefault(i => (i as ConstantLine)?.Name == name); }
+    public class AxisCollectionBase<T> : List<T> { public new int Add(T item) { base.Add(item); return Count - 1; } public void AddRange(T[] items) => base.AddRange(items); public bool Remove(ChartElement item) => item is T t && base.Remove(t); public T this[string name] => this.FirstOrDefault(i => (i as AxisBase)?.Name == name || (i as ChartElementNamed)?.Name == name); public T GetConstantLineByName(string name) => this.FirstOrDefault(i => (i as ConstantLine)?.Name == name); }
     public class ChartElementNamed : ChartElement { public string Name { get; set; } }
 
     public class AxisBase : ChartElement

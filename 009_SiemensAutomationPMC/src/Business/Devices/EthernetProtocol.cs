@@ -21,6 +21,8 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// take theirs from PAC3200Device.
         /// </summary>
         [LocalizedName(typeof(PAC5100Device), LocalizeFrom.ParameterSetDropDownCollections, "TcpProtocol.none")]
-        None
+        None,
+
+        Profinet
     }
 }

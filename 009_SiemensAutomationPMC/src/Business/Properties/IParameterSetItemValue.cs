@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Business.Properties
         /// </summary>
         void SetValue(object value, int scale = 0);
 
-        void SetUnscaledValue(object value, int scale);
+        void SetUnscaledValue(object value, int scale = 0);
 
         string ToDisplayString();
 

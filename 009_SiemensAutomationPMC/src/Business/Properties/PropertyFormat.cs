@@ -92,5 +92,6 @@ namespace Siemens.Automation.PMC.Business.Properties
         FWFullVersion,
 
         Date2,
+        ResultConstant,
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Utils;
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Annotations;
+using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
@@ -13,6 +14,7 @@ using Siemens.Automation.PMC.Utils;
 
 using Command = Siemens.Automation.PMC.Business.Properties.Command;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
+using DeviceActionError = Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 
 namespace Siemens.Automation.PMC.Controls.MassOperations
 {

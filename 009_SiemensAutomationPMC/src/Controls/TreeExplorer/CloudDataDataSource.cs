@@ -182,7 +182,7 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 					{
 						m_CloudDataElements.Remove(element);
                         result.Add(element);
-						m_CloudData.AddRemoveElement(element.Name, element.GroupName, add: false);
+						m_CloudData.AddRemoveElement(element.Name, element.GroupName, false);
 					}
 				}
 		    return result;
@@ -324,7 +324,7 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 					if (element != null)
 						{
 						m_CloudDataElements.Remove(element);
-						m_CloudData.AddRemoveElement(elementName, groupName, add: false);
+						m_CloudData.AddRemoveElement(elementName, groupName, false);
 						}
 					}
 				}

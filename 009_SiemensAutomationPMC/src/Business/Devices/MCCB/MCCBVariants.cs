@@ -168,9 +168,9 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
                     Math.Abs(dpv.Step - 1.0) < 0.00001 ? null : new XAttribute("S", dpv.Step),
                     dpv.Visible ? null : new XAttribute("V", dpv.Visible),
                     dpv.ReadOnly ? new XAttribute("A", dpv.ReadOnly) : null,
-                    dpv.JimProperties.IsNull() ? null : new XAttribute("J", dpv.JimProperties.ToString(" ", CultureInfo.InvariantCulture)),
+                    dpv.JimProperties.IsNull() ? null : new XAttribute("J", dpv.JimProperties.ToString(" ", x => x.ToString(CultureInfo.InvariantCulture))),
                     dpv.JimPropertiesDisplay.IsNull() ? null : new XAttribute("JDP", dpv.JimPropertiesDisplay.ToString(" ")),
-                    dpv.MotorProtectionTrippingClasses == null ? null : new XAttribute("TC", dpv.MotorProtectionTrippingClasses.GetValues().ToString(" ", CultureInfo.InvariantCulture))
+                    dpv.MotorProtectionTrippingClasses == null ? null : new XAttribute("TC", dpv.MotorProtectionTrippingClasses.GetValues().ToString(" ", x => x.ToString(CultureInfo.InvariantCulture)))
                 ));
         }
 

@@ -12,6 +12,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
     using Runtime;
     using Utils;
+    using PMC.Utils;
 
     /// <summary>
     /// Fills a CBStatusValue for the current bar from the multiplexed channels and a

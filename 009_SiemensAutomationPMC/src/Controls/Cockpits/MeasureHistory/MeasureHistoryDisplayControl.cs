@@ -659,7 +659,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 RepositoryItemCheckEdit repositoryItemCheckEdit = m_PopupbarCheckItems[i].Edit as RepositoryItemCheckEdit;
                 if (repositoryItemCheckEdit != null)
                 {
-                    Bitmap image = series.View.Color.GetMarkerImage();
+                    Bitmap image = Graphic.GetMarkerImage(series.View.Color);
                     m_PopupbarCheckItems[i].Glyph = image;
                     m_PopupbarCheckItems[i].Tag = series;
                     m_PopupbarCheckItems[i].Visibility = BarItemVisibility.Always;

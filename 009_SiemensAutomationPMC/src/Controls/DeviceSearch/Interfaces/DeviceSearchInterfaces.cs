@@ -6,6 +6,7 @@ using Siemens.Automation.PMC.Controls.DeviceSearch.Profibus;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Common;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway;
+using DeviceIdentificationData = Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Common.DeviceIdentificationData;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using System.Net;
 

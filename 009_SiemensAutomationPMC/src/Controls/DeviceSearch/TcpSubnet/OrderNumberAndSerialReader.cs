@@ -182,7 +182,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
             {
                 // The template is switched to Modbus TCP with address 1 before the property is
                 // resolved, so uploads use that setup.
-                disposable.Handle.Communication.DeviceInterface = (DeviceInterface)ComInterfaceEnum.ModbusTcp;
+                disposable.Handle.Communication.DeviceInterface = DeviceInterface.Ethernet;
                 disposable.Handle.Communication.ModbusAddress = 1;
                 var device = disposable.Handle.GetRawBody<Device>();
                 IDeviceProperty serialNumber = m_Communication.UploadOneParameter(device, "SerialNumber", ModbusFunctionCodes.ReadInputRegisters4);
@@ -197,7 +197,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
         {
             using (var disposable = m_AnonymousDevices.Get(m_TypeId))
             {
-                disposable.Handle.Communication.DeviceInterface = (DeviceInterface)ComInterfaceEnum.ModbusTcp;
+                disposable.Handle.Communication.DeviceInterface = DeviceInterface.Ethernet;
                 disposable.Handle.Communication.ModbusAddress = 1;
                 var device = disposable.Handle.GetRawBody<Device>();
                 IDeviceProperty serialNumber = m_Communication.UploadOneParameter(device, "SerialNumber", ModbusFunctionCodes.ReadHoldingRegisters3);

@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway
         /// </summary>
         public bool PingDevice()
         {
-            GetDevice().CmdDeviceAction(GetDevice().GetParameterSet().DictionaryCommands["Ping"]);
+            GetDevice().CmdDeviceAction((Command)GetDevice().GetParameterSet().DictionaryCommands["Ping"]);
             return GetDevice().CmdDeviceActionSucceed;
         }
         public virtual bool IsModuleOk()
