@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Siemens.Automation.PMC.Business.Devices;
@@ -34,6 +35,19 @@ namespace Siemens.Automation.PMC.Business
         public Project Project { get; set; }
 
         public IProjectItemHandle Handle { get; set; }
+
+        public IProjectItemHandle GetHandle()
+        {
+            return Handle;
+        }
+
+        /// <summary>
+        /// The cockpits of the item's parameter set by name.
+        /// </summary>
+        public Dictionary<string, Cockpit> Cockpits
+        {
+            get { return GetParameterSet().GetCockpits(); }
+        }
 
         public ParameterSet ParameterSet
         {
