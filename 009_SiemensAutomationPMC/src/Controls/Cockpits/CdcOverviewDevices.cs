@@ -42,9 +42,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             // Active and confirmed means running, active but unconfirmed means new, inactive and
             // confirmed means not present, inactive and unconfirmed means removing.
             if (isActive)
-                adapter.State = isConfirmed ? BreakerState.Running : BreakerState.New;
+                adapter.State = isConfirmed ? BreakerState.Normal : BreakerState.New;
             else
-                adapter.State = isConfirmed ? BreakerState.NotPresent : BreakerState.Removing;
+                adapter.State = isConfirmed ? BreakerState.Disconnected : BreakerState.Dead;
 
             return adapter;
         }

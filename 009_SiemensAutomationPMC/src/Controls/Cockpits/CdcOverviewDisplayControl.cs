@@ -27,6 +27,7 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.BDS.Action;
 using Siemens.Automation.PMC.Business.Devices.CDC;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Common;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using DevExpress.XtraGrid.Views.Layout;
@@ -195,7 +196,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		private void Init()
 		{
 			InitializeComponent();
-			repositoryItemSpinEditUnitAddress.EditMask = EditMaskPatterns.CreateBreakerAddress();
+			repositoryItemSpinEditUnitAddress.EditMask = EditMaskPatterns.CreateFrom(1, m_BreakerDefaultModbusAddress);
 			FillOrderList();
 			FillOrderQueue(m_PropertyDescriptorCollection);
 			new XtraGridBlending
@@ -564,6 +565,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			}
 		}
 
+		private void repositoryItemLookUpEditDeviceId_EditValueChanged(object sender, EventArgs e)
+		{
+			// The chosen device is posted at once, so the row's device id changes before the editor closes.
+			layoutViewBreaker.PostEditor();
+		}
+
 		private void layoutViewBreaker_HiddenEditor(object sender, EventArgs e)
 		{
 			UpdateUiState();
@@ -901,7 +908,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
 		private IEnumerable<CdcOverviewDevice> GetSelectedBreakerOverviews()
 		{
-			return layoutViewBreaker.GetSelected<CdcOverviewDevice>();
+			return layoutViewBreaker.GetSelectedRows().Select(x => layoutViewBreaker.GetRow(x)).OfType<CdcOverviewDevice>();
 		}
 
 		private static int GetStateImageIndex(CdcOverviewDevice cdcOverviewDevice)

@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Devices.BDS;
 using Siemens.Automation.PMC.Business.Devices.MCCB;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls.Cockpits.SIRIUSBreakerDisplay;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;

@@ -41,11 +41,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.SIRIUSBreakerDisplay
             // ActiveNotConfirmed.
             if (isActive)
             {
-                newBreaker.State = isConfirmed ? BreakerState.Active : BreakerState.ActiveNotConfirmed;
+                newBreaker.State = isConfirmed ? BreakerState.Normal : BreakerState.New;
             }
             else
             {
-                newBreaker.State = isConfirmed ? BreakerState.Inactive : BreakerState.InactiveNotConfirmed;
+                newBreaker.State = isConfirmed ? BreakerState.Disconnected : BreakerState.Dead;
             }
 
             return newBreaker;
