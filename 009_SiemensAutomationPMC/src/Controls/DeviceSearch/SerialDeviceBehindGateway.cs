@@ -34,6 +34,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
 
         public DeviceIdentificationData DeviceIdentificationData { get; private set; }
         internal IRs485Parameters GatewayRsModuleParameters { get; private set; }
+        IRs485Parameters Interfaces.ISerialBehindGatewayDeviceInfo.GatewayRsModuleParameters => GatewayRsModuleParameters;
 
         /// <summary>
         /// The gateway parameters take their Modbus address from the identified device, not from

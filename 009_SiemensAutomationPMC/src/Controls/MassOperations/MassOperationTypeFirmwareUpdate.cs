@@ -22,8 +22,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         {
             // A device counts when either slot holds the module, so one device can require both
             // package kinds.
-            var anyProfibusModule = devices.Any(x => x.Handle.Communication.Slot1 == ModuleType.UniversalModule || x.Handle.Communication.Slot2 == ModuleType.UniversalModule);
-            var anyProfiNetModule = devices.Any(x => x.Handle.Communication.Slot1 == ModuleType.ProfinetModule || x.Handle.Communication.Slot2 == ModuleType.ProfinetModule);
+            var anyProfibusModule = devices.Any(x => x.Handle.Communication.Slot1 == ModuleType.Profibus || x.Handle.Communication.Slot2 == ModuleType.Profibus);
+            var anyProfiNetModule = devices.Any(x => x.Handle.Communication.Slot1 == ModuleType.Profinet || x.Handle.Communication.Slot2 == ModuleType.Profinet);
 
             // DIDO and N-conductor packages are never required here; the flags stay false.
             var anyDidoModule = false;

@@ -152,7 +152,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 action = deviceAction;
             });
 
-            if (result == CommunicationState.NotConnected || result == CommunicationState.Cancelled)
+            if (result == CommunicationState.Disconnected || result == CommunicationState.Cancelled)
             {
                 return null;
             }

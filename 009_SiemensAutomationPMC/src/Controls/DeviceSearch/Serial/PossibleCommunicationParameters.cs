@@ -66,11 +66,11 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
 
             // Modbus RTU is offered whenever at least one type is selected; the other protocols
             // depend on which types are present.
-            possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFrom.ParameterSetDropDownCollections.Get(TypeId.PAC3200, "SerialProtocol.ModbusRTU"),
+            possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFromExtensions.Get(LocalizeFrom.ParameterSetDropDownCollections, TypeId.PAC3200, "SerialProtocol.ModbusRTU"),
                                                                            SerialProtocolType.ModbusRTU));
             if (deviceTypes.Contains(TypeId.PAC3200))
             {
-                possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFrom.ParameterSetDropDownCollections.Get(TypeId.PAC3200, "SerialProtocol.SEAbusSerial"),
+                possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFromExtensions.Get(LocalizeFrom.ParameterSetDropDownCollections, TypeId.PAC3200, "SerialProtocol.SEAbusSerial"),
                                                                                SerialProtocolType.SeabusSerial));
             }
 
@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             // ATC5300 parameter set.
             if (deviceTypes.Contains(TypeId.ATC5300) || deviceTypes.Contains(TypeId.PAC1500))
             {
-                possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFrom.ParameterSetDropDownCollections.Get(TypeId.ATC5300, "SerialProtocol.ASCASCII"),
+                possibleProtocols.Add(new ValueDescriptionPair<SerialProtocolType>(LocalizeFromExtensions.Get(LocalizeFrom.ParameterSetDropDownCollections, TypeId.ATC5300, "SerialProtocol.ASCASCII"),
                                                                                SerialProtocolType.ModbusAscii));
             }
             return possibleProtocols;

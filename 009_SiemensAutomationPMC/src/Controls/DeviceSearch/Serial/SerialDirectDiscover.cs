@@ -325,6 +325,16 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         }
 
         /// <summary>
+        /// Last known good addresses of the search set first, then the rest in configured order; each address once.
+        /// </summary>
+        private IEnumerable<int> GetOrderedModbusAddresses()
+        {
+            var orderedModbusAddresses = m_LastKnownGoodParameters.Select(x => x.ModbusAddress).Where(x => m_ModbusAddresses.Contains(x)).Distinct().ToList();
+            orderedModbusAddresses.AddRange(m_ModbusAddresses.Where(x => !orderedModbusAddresses.Contains(x)));
+            return orderedModbusAddresses;
+        }
+
+        /// <summary>
         /// Puts last known good settings first, in stored order, then the rest in combinator order.
         /// Each setting still appears once, because it is removed from the rest when moved. Stored
         /// settings not in the search set are dropped.
@@ -712,11 +722,10 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             var format = parameterWithCurrentComPortName.SerialPortParameters.Format;
             format = Format.FromSerialPort(format.DataBits, format.Parity, format.StopBits == System.IO.Ports.StopBits.One ? System.IO.Ports.StopBits.Two : System.IO.Ports.StopBits.One);
 
-            var combination = SerialCommunicationParameters.Create(parameterWithCurrentComPortName.SerialPortParameters.PcInterfacePortData,
+            var combination = SerialCommunicationParameters.Create(new SerialPortParameters(parameterWithCurrentComPortName.SerialPortParameters.PcInterfacePortData,
                                                                                     parameterWithCurrentComPortName.SerialPortParameters.BaudRate,
                                                                                     format,
-                                                                                    modbusAddress,
-                                                                                    parameterWithCurrentComPortName.SerialPortParameters.SerialProtocolType);
+                                                                                    parameterWithCurrentComPortName.SerialPortParameters.SerialProtocolType), modbusAddress);
 
             return m_FoundParameters.Contains(combination);
         }
@@ -796,7 +805,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             {
                 if (deviceAction.Device.Handle.TypeId == TypeId.ATC5300)
                 {
-                    if (portParameters.SerialPortParameters.Format == Format.FromValueATC5300(registerValue))
+                    if (portParameters.SerialPortParameters.Format == deviceAction.Device.BitSettingsFromTransportValue(new[] { (ushort)registerValue }))
                     {
                         return true;
                     }
@@ -817,14 +826,14 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                 }
                 else if (deviceAction.Device.Handle.TypeId == TypeId.Sentron3WL || deviceAction.Device.Handle.TypeId == TypeId.Sentron3VL || deviceAction.Device.Handle.TypeId == TypeId.Sentron3WT)
                 {
-                    if(portParameters.SerialPortParameters.Format == Format.FromValueSentronBreaker(registerValue))
+                    if(portParameters.SerialPortParameters.Format == deviceAction.Device.BitSettingsFromInt(registerValue))
                     {
                         return true;
                     }
                 }
                 else 
                 {
-                    if (portParameters.SerialPortParameters.Format == Format.FromValue((registerValue)))
+                    if (portParameters.SerialPortParameters.Format == deviceAction.Device.BitSettingsFromInt(registerValue))
                     {
                         return true;
                     }

@@ -10,7 +10,6 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using log4net;
     using Business.Devices;
     using Business.Devices.ATC5300;
-    using Business.Devices.ATC5300.Modbus;
     using Business.Devices.ATC6300;
     using Business.Devices.ATC6300.Action;
     using Business.Devices.ATC6300.Modbus;
@@ -18,27 +17,20 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
     using Business.Devices.ATC6500.Action;
     using Business.Devices.PAC1500;
     using Business.Devices.PAC1500.Action;
-    using Business.Devices.PAC1500.Modbus;
     using Business.Properties.TypeConverters;
     using Protocols.Modbus;
     using Serial.Common;
-    using SerialAscii;
-    using Sentron3VL.Modbus;
     using Utils;
     using PMC.Utils.Converter;
     using System.Collections.Generic;
     using Business.Devices.PAC1600;
     using DeviceSearch;
     using Business.Devices.PAC1600.Modbus;
-    using Controls.Serial;
     using Protocols.Modbus.Serial;
     using Business.Properties;
     using Business.Devices.Sentron3WL;
     using Business.Devices.Sentron3WL10;
     using Business.Devices.Sentron3WL10.Action;
-    using Utils.Threads;
-    using UDCClientLibrary.InstanceDataClasses;
-    using UDCClientLibrary;
 
     internal class SerialDiscoverProtocol : ISerialDiscoverProtocol
     {
@@ -207,7 +199,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             var container = typeId == TypeId.ATC6300 ? ATC6300DeviceAction.AddressContainer : ATC6500DeviceAction.AddressContainer;
             var modbusMaster = new ATC6x00ModbusMaster(new ModbusSerialMaster(Convert.ToByte(modbusAddress), modbusTransport), container);
             var deviceAction = typeId == TypeId.ATC6300 ?
-                (ATC6x00DeviceAction)new ATC6300DeviceAction(ATC6300Device.NewItem()) : new ATC6500DeviceAction(ATC6500Device.NewItem());
+                (ATC6x00DeviceAction)new ATC6300DeviceAction(ATC6300Device.NewItem(), "") : new ATC6500DeviceAction(ATC6500Device.NewItem(), "");
             deviceAction.Master = modbusMaster;
             // Address 1 on the network with this ID is read through the Cx01IrUsb interface
             // instead of the default.
@@ -498,15 +490,15 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                 // are accepted only on ASCII lines.
                 if (isAscii && atcIdentity.ResponseData[2] == ATC6300DeviceAction.DeviceCode)
                 {
-                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC6300, atcIdentity.ResponseData[3].ToString());
+                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC6300, atcIdentity.ResponseData[3].ToString(), "", "");
                 }
                 if (isAscii && atcIdentity.ResponseData[2] == ATC6500DeviceAction.DeviceCode)
                 {
-                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC6500, atcIdentity.ResponseData[3].ToString());
+                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC6500, atcIdentity.ResponseData[3].ToString(), "", "");
                 }
                 if (atcIdentity.ResponseData[2] == ATC5300DeviceAction.GetDeviceCode())
                 {
-                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC5300, atcIdentity.ResponseData[3].ToString());
+                    return new DeviceIdentificationData(modbusAddress, TypeId.ATC5300, atcIdentity.ResponseData[3].ToString(), "", "");
                 }
             }
             return null;
@@ -545,7 +537,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                     var device = anonymousDevice.Handle.GetRawBody<Device>();
                     // All user-facing side effects of the ping are switched off, so a failed probe
                     // stays silent and the next type can be tried.
-                    var ping = new Business.Devices.Sentron3WL10.Action.Ping(device) { DisableCommunicationError = true, DisableProgressBar = true, DisableConfirmation = true, CheckConfiguration = false, Master = modbusMaster, Transport = serialTransport };
+                    var ping = new Business.Devices.Sentron3WL10.Action.Ping(device, "") { DisableCommunicationError = true, DisableProgressBar = true, DisableConfirmation = true, CheckConfiguration = false, Master = modbusMaster, Transport = serialTransport };
                     ping.Execute();
 
                     if (ping.Status.IsProblematic)

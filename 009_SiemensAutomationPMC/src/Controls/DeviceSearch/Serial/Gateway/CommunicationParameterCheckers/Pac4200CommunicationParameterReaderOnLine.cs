@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway.Communicat
         private Rs485Parameters ReadRs485ModuleSettings(int slotNumber, Device device, ModbusTcpTransport transport)
         {
             var baudRate = device.BaudrateFromInt(ReadValueFromDevice(transport, (ushort) (slotNumber == 1 ? 0xF62D : 0xF63D), 2));
-            Format format = Format.FromValue(ReadValueFromDevice(transport, (ushort) (slotNumber == 1 ? 0xF62F : 0xF63F), 2));
+            Format format = device.BitSettingsFromInt(ReadValueFromDevice(transport, (ushort) (slotNumber == 1 ? 0xF62F : 0xF63F), 2));
             SerialProtocolType protocol = (
                 ReadValueFromDevice(transport, (ushort) (slotNumber == 1 ? 0xF629 : 0xF639), 2).ToString()).FromStorageString();
             var modbusaddress = ReadValueFromDevice(transport, (ushort) (slotNumber == 1 ? 0xF62B : 0xF63B), 2);
