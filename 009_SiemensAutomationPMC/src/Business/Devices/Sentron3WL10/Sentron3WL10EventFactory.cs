@@ -1,4 +1,4 @@
-using OM = Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using OM = Siemens.Automation.PMC.Business;
 using System;
 using Siemens.Automation.PMC.Business.Properties;
 

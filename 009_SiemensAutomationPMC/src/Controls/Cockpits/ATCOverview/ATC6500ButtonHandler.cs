@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview {
 
             // The command toggles: a closed breaker is sent Open, an open one Close, based on the
             // last reported state.
-            SendCommand(m_TB1BreakerOnlineStatus.IsClosed ? OpenClose.Open : OpenClose.Close);
+            SendCommand(m_TB1BreakerOnlineStatus.IsClosed ? OpenClose.OpenBreakerTB1 : OpenClose.CloseBreakerTB1);
         }
 
         protected override void SubscribeEventHandlers() {

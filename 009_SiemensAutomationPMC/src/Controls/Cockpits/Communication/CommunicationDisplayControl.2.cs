@@ -84,14 +84,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 
                 if (pingResult == PingResult.Success)
                 {
-                    barButtonItem1.ImageUri = new DevExpress.Utils.DxImageUri("Apply");
+                    barButtonItem1.ImageUri = new DevExpress.Utils.DxImageUri { Uri = "Apply" };
                     barButtonItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                     barStaticItem1.Caption = Properties.Resource.PingOkay;
                     barStaticItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                 }
                 else
                 {
-                    barButtonItem1.ImageUri = new DevExpress.Utils.DxImageUri("Cancel");
+                    barButtonItem1.ImageUri = new DevExpress.Utils.DxImageUri { Uri = "Cancel" };
                     barButtonItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                     barStaticItem1.Caption = Properties.Resource.PingFailed;
                     barStaticItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
@@ -249,7 +249,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         private void SetPcInterface(IProjectItemHandle handle)
         {
             // nothing selected
-            if (ProjectItemHandleExtensions.IsNull(handle))
+            if (!handle.IsNotNull())
             {
                 return;
             }

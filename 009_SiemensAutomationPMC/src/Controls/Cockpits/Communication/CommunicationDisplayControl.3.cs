@@ -6,7 +6,6 @@ using DevExpress.XtraScheduler;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
-using Message = Siemens.Automation.PMC.Business.Messages.Message;
 using Resource = Siemens.Automation.PMC.Properties.Resource;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -39,7 +38,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             // after the visibility helper.
             if (m_SelectedHandle.TypeId == TypeId.PAC3220 || m_SelectedHandle.TypeId == TypeId.PAC4200)
             {
-                barButtonItemWebAdmin.Enabled = m_SelectedHandle.Communication.DeviceInterface == CommunicationDeviceInterface.Ethernet;
+                barButtonItemWebAdmin.Enabled = m_SelectedHandle.Communication.DeviceInterface == DeviceInterfaceProtocol.Ethernet;
             }
 
             // hide all first
@@ -109,7 +108,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     break;
                 case InterfaceKind.SerialUndefined:
                 case InterfaceKind.Serial:
-                    if (m_SelectedHandle.Communication.DeviceInterface != CommunicationDeviceInterface.RsScb)
+                    if (m_SelectedHandle.Communication.DeviceInterface != DeviceInterfaceProtocol.RS232)
                     {
                         // The Modbus address stays hidden for 3WA, and for 3WL10 or 3VA27 while
                         // the interface is still SerialUndefined. For every other case it is
@@ -154,7 +153,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     }
                     if (m_SelectedHandle.TypeId == TypeId.Sentron3WL10 || m_SelectedHandle.TypeId == TypeId.Sentron3VA27)
                     {
-                        if (m_SelectedHandle.Communication.DeviceInterface != CommunicationDeviceInterface.RsScb)
+                        if (m_SelectedHandle.Communication.DeviceInterface != DeviceInterfaceProtocol.RS232)
                         {
                             AccLayoutControlItemDeviceParameterModbusAddress.Visibility = LayoutVisibility.Always;
                         }

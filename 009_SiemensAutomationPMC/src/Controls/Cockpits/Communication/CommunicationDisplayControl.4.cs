@@ -24,9 +24,7 @@ using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.S7DosApi;
 using Siemens.Automation.PMC.Utils;
 using DeviceBus = Siemens.Automation.PMC.Business.Devices.Device;
-using Priviledge = Siemens.Automation.PMC.Security.Priviledge;
 using Siemens.Automation.PMC.Business.Devices;
-using ExMessageBox = Siemens.Automation.PMC.Controls.MessageBox.ExMessageBox;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

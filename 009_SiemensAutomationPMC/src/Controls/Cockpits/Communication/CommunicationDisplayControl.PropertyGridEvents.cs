@@ -5,7 +5,6 @@ using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Events;
 using DevExpress.XtraVerticalGrid.Rows;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business;
@@ -21,7 +20,6 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using static Siemens.Automation.PMC.Base.TraceFacade;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using Siemens.Automation.PMC.Client.Base;
 using log4net;
 using DevExpress.XtraEditors;
 using System.ComponentModel;

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 			this.popupContainerControlGateway = new DevExpress.XtraEditors.PopupContainerControl();
 			this.AccLayoutControlPopupGateway = new DevExpress.XtraLayout.LayoutControl();
 			this.imageListBoxControlPopupGateway = new DevExpress.XtraEditors.ImageListBoxControl();
-			this.treeListPopupGateway = new Siemens.Automation.PMC.Controls.Cockpits.Communication.BaseTreeList();
+			this.treeListPopupGateway = new Siemens.Automation.PMC.Controls.BaseTreeList();
 			this.colPopupGatewayTreeListName = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.projectItemHandleBindingSource = new System.Windows.Forms.BindingSource(this.components);
 			this.layoutControlGroupPopupGateway = new DevExpress.XtraLayout.LayoutControlGroup();

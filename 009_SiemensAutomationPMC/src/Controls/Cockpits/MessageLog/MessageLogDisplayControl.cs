@@ -276,8 +276,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 					// unset.
 					FeatureToggle.LoadSaveLogs.IsActiveEvent-= OnLoadSaveLogsOnIsActiveEvent;
 					m_MessagesOnlineHandler.Unregister(NewMessagesEvent);
-					Workbench.CockpitPropertyBag.GetBag(GetType()).SetValue<MementoTypeData>(string.Concat("TypeData:", IsCategoryVisible.ToString()), new MementoTypeData(this));
-					Workbench.CockpitPropertyBag.GetBag(GetType()).SetValue<MementoInstanceData>(string.Concat("InstanceData:", m_Device.ID.ToString()), new MementoInstanceData(this));
+					Workbench.CockpitPropertyBag.GetBag(GetType()).SetValue(string.Concat("TypeData:", IsCategoryVisible.ToString()), new MementoTypeData(this));
+					Workbench.CockpitPropertyBag.GetBag(GetType()).SetValue(string.Concat("InstanceData:", m_Device.ID.ToString()), new MementoInstanceData(this));
 
 					m_Device.DisposeBoilerPlates();
 
@@ -444,7 +444,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 					// Each timestamp cell gets its own one-item combo box, keyed by the row's
 					// DateTimeState. The state icon then shows next to the time, and the enum
 					// value is the image index.
-					ImageComboBoxItem item = new ImageComboBoxItem(entry.DateTime, (int)entry.DateTimeState);
+					ImageComboBoxItem item = new ImageComboBoxItem(entry.DateTime.ToString(), entry.DateTime, (int)entry.DateTimeState);
 					comboBox.Items.Add(item);
 					comboBox.NullText = string.Format("{0:d}", entry.DateTime);
 					e.RepositoryItem = comboBox;
@@ -1254,9 +1254,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 			resources.ApplyResources(checkedListBoxControl, "checkedListBoxControl");
 			checkedListBoxControl.HighlightedItemStyle = HighlightStyle.Standard;
 			checkedListBoxControl.Items.AddRange(new CheckedListBoxItem[] {
-				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items"), (CheckState)resources.GetObject("checkedListBoxControl.Items1")),
-				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items2"), (CheckState)resources.GetObject("checkedListBoxControl.Items3")),
-				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items4"), (CheckState)resources.GetObject("checkedListBoxControl.Items5")) });
+				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items"), null, (CheckState)resources.GetObject("checkedListBoxControl.Items1")),
+				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items2"), null, (CheckState)resources.GetObject("checkedListBoxControl.Items3")),
+				new CheckedListBoxItem(resources.GetString("checkedListBoxControl.Items4"), null, (CheckState)resources.GetObject("checkedListBoxControl.Items5")) });
 			checkedListBoxControl.Name = "checkedListBoxControl";
 			checkedListBoxControl.ShowFocusRect = false;
 			checkedListBoxControl.ItemCheck += checkedListBoxControl_ItemCheck;
@@ -1454,7 +1454,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 			// dateNavigator
 			// 
 			dateNavigator.HighlightTodayCell = DefaultBoolean.Default;
-			dateNavigator.HotDate = null;
+			dateNavigator.HotDate = default(DateTime);
 			resources.ApplyResources(dateNavigator, "dateNavigator");
 			dateNavigator.Name = "dateNavigator";
 			dateNavigator.SchedulerControl = schedulerControl;

@@ -129,7 +129,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
           int trip = (int)m_BreakerTripAlarm.GetBitCrumbValue(e.Value);
           // Both open and closed bits are masked in, so whichever one the status handler set is
           // kept alongside the new trip state.
-          m_BreakerControl.DisplayStatus = (trip == 0 ? CBStatus.StatusNone : CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.StatusOpened) | (m_BreakerControl.DisplayStatus & CBStatus.StatusClosed) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
+          m_BreakerControl.DisplayStatus = (trip == 0 ? CBStatus.StatusEmpty : CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.StatusOpened) | (m_BreakerControl.DisplayStatus & CBStatus.StatusClosed) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
           break;
         case DataTransfer.InvalidData:
         case DataTransfer.Offline:

@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.UpdateMappers
         {
             // Layout type1 uses the plain two-line load mapping; every other layout gets the TB
             // variant, which is given the layout type to pick its own mapping.
-            if (this.m_Device.LayoutType == ATC6500LayoutType.type1)
+            if (this.m_Device.LayoutType == ATC6500LayoutType.Default)
             {
                 return new ATCTwoLineLoadTileMapper();
             }
