@@ -14,7 +14,6 @@ using Siemens.Automation.PMC.Business.Devices;
 using DevExpress.Utils;
 using DevExpress.XtraCharts;
 
-using FunctionType = Siemens.Automation.PMC.Business.Functions.FunctionType;
 
 using Siemens.Automation.PMC.Controls.Utils;
 using Siemens.Automation.PMC.Controls.TreeExplorer;

@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
         private void SetCockpitMenuItems()
         {
-            m_ViewsMenu.Update(SelectedItem.GetHandle());
+            m_ViewsMenu.Update(SelectedItem?.Handle);
 
             if (SelectedCockpit != null)
             {
@@ -287,7 +287,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
             if (m_SelectedItem is Device)
             {
-                m_Cockpits = m_SelectedItem.Cockpits;
+                m_Cockpits = m_SelectedItem.GetParameterSet().GetCockpits();
             }
             else
             {
@@ -304,7 +304,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
         void INavigationContext.GetContext(NavigationContext context)
         {
-            context.Handle = SelectedItem.GetHandle();
+            context.Handle = SelectedItem?.Handle;
             context.Topic = SelectedCockpit != null ? SelectedCockpit.Topic : "";
         }
 

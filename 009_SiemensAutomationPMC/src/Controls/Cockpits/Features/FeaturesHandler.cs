@@ -8,6 +8,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Runtime;
 using log4net;
 using Interop.LicensingServices;
+using License = Interop.LicensingServices.License;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA.License;
 using System.Net;
 using System.IO;

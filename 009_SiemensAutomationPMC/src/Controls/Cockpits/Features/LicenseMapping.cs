@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.LicenseManagement;
+using Interop.LicensingServices;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Features
 {

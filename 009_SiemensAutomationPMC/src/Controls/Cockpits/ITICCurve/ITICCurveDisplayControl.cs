@@ -551,7 +551,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
         {
             // Check box captions follow the global phase naming. Numbered uses L1N/L12, anything
             // else uses an/ab. RefreshData calls this again so a change of setting shows up.
-            if (PowerManagement.PhaseIdentifierType == PhaseIdentifierType.Numbered)
+            if (PowerManagement.PhaseIdentifierType == PhaseIdentifierType.IEC)
             {
                 this.checkEditL1N.Text = L1N;
                 this.checkEditL2N.Text = L2N;
@@ -577,7 +577,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
         /// </summary>
         private void SetTooltipHints()
         {
-            if (PowerManagement.PhaseIdentifierType == PhaseIdentifierType.Numbered)
+            if (PowerManagement.PhaseIdentifierType == PhaseIdentifierType.IEC)
             {
                 this.m_L1 = L1N;
                 this.m_L2 = L2N;

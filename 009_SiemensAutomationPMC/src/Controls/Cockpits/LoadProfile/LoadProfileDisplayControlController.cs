@@ -130,7 +130,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 		{
 			if (series.Tag != null)
 			{
-				return series.Tag.Parse<LoadProfileChannel>();
+				return series.Tag.ToString().Parse<LoadProfileChannel>();
 			}
 
 			return series.ValueDataMembers[0].Parse<LoadProfileChannel>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Siemens.Automation.PMC.Business.Devices;
+using IM0 = Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile.IM0;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;

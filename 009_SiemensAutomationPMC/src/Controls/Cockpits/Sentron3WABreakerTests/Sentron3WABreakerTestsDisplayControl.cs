@@ -1,5 +1,6 @@
 namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 {
+    using Siemens.Automation.PMC.Business;
     using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
     using Siemens.Automation.PMC.Business.Notification;
     using Siemens.Automation.PMC.Business.Properties;
@@ -658,7 +659,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             // 
             // testDataBindingSource
             // 
-            this.testDataBindingSource.DataSource = typeof(Siemens.Automation.PMC.Business.Devices.Sentron3WA.TestDataRoot);
+            this.testDataBindingSource.DataSource = typeof(Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataRoot);
             // 
             // barDockControlTop
             // 

@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
         {
             // Master data must exist before the persister fills it.
             device.MasterData = device.CreateMasterData(device.Parent);
-            device.MasterDataPersister.AfterDeserialization(device.MasterData);
+            DeviceSerializationHelper.AfterDeserialization(device.MasterDataPersister, device.MasterData);
 
             // we set this, due to reportVisitor will now iterate the reports from the data structure
             // as in old versions of PST the reports not existed as own class.
@@ -76,7 +76,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             // Creates a new test-log device and fills it from persisted data. The tags added next
             // copy type and result in upper case, matching tags on freshly created devices.
             result.TestLogDevice = Business.Devices.TestLog.NewItem();
-            result.TestLogDataPersister.AfterDeserialization(result.TestLogDevice);
+            DeviceSerializationHelper.AfterDeserialization(result.TestLogDataPersister, result.TestLogDevice);
             //Setz die Tags am deserialisierten Device identisch
             result.TestLogDevice.Tags.Add(result.Type.ToString().ToUpper());
             result.TestLogDevice.Tags.Add(result.Result.ToString().ToUpper());

@@ -231,7 +231,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             // 
             // testDataBindingSource
             // 
-            this.testDataBindingSource.DataSource = typeof(Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile.TestDataRoot);
+            this.testDataBindingSource.DataSource = typeof(Siemens.Automation.PMC.Controls.Cockpits.TestDataRoot);
             // 
             // barDockControlTop
             // 

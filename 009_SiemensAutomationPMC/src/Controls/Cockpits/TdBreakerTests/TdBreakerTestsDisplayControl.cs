@@ -335,6 +335,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             }
         }
 
+        private void repositoryItemLookUpEditDeviceId_EditValueChanged(object sender, EventArgs e)
+        {
+            treeList.PostEditor();
+        }
+
         private void treeList_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
             // CellValueChanging must have run first to fill m_ElementBeingEdited; if it has not,

@@ -156,7 +156,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             }
 
             var im0Fields = GetTd500Im0Fields().Select(x => x.Name);
-            var allProperties = element.Details.GetAllItems();
+            var allProperties = element.Details.GetAllItems<IProperty>();
 
             foreach (var field in fields)
             {
@@ -185,7 +185,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             if (existingProperties != null)
                 filteredProperties.AddRange(existingProperties);
 
-            var allProperties = element.Details.GetAllItems().ToList();
+            var allProperties = element.Details.GetAllItems<IProperty>().ToList();
 
             foreach (var property in allProperties)
             {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Globalization;
 using System.Collections.Generic;
-using Siemens.Automation.PMC.Base;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvExport;
 using Siemens.Automation.PMC.Business.Devices.TD;

@@ -278,7 +278,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         /// Converts the radio group's edit value each time it is read. Every property above follows
         /// whichever set the user has selected, not the set the device is running.
         /// </summary>
-        public TripCurveParameterSet ParameterSetInUse => radioGroupParameterSet.EditValue.FromEditValue();
+        public TripCurveParameterSet ParameterSetInUse => TripCurveParameterSetExtensions.FromEditValue(radioGroupParameterSet.EditValue);
 
         /// <summary>
         /// The order matters. The strategy and device must be set before SetCommonParameters and
@@ -442,7 +442,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         /// </summary>
         private void checkEditI2t_CheckedChanged(object sender, EventArgs e)
         {
-            m_TripCurveParameters.SParam.TripCurve = (checkEditI2t.Checked) ? TripCurveExponent.I2T : TripCurveExponent.Normal;
+            m_TripCurveParameters.SParam.TripCurve = (checkEditI2t.Checked) ? TripCurveExponent.I2T : TripCurveExponent.None;
 
             if (m_Device is BreakerDevice)
             {

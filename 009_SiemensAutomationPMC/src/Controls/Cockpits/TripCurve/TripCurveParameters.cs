@@ -94,7 +94,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 
 		    // Picks the Isd/Tsd pair that matches the current S curve type. The Fixed and I2T
 		    // properties hold separate ranges and selector positions.
-		    if (SParam.TripCurve == TripCurveExponent.Fixed)
+		    if (SParam.TripCurve == TripCurveExponent.None)
 		    {
                 sPara = tripCurveStrategy.GetProperty(parameterSet == TripCurveParameterSet.A ? "ST_ISD_A_Fixed" : "ST_ISD_B_Fixed");
                 tPara = tripCurveStrategy.GetProperty(parameterSet == TripCurveParameterSet.A ? "ST_TSD_A_Fixed" : "ST_TSD_B_Fixed");
@@ -224,7 +224,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 				TsdSpinValuesDisplay = tsdDisplayValues,
 
 				MinimalTime = tripCurveStrategy.MinTimeS,
-				TripCurve = i2tOnPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.Fixed,
+				TripCurve = i2tOnPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.None,
 				TripCurveCanChange = true,
 
 				TsdMaxFixed = fixedTsdPara.Max,
@@ -405,7 +405,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 				TsdSpinValuesDisplay = tsdPara.RotarySwitchValuesDisplay,
 
 				MinimalTime = tripCurveStrategy.MinTimeS,
-				TripCurve = i2tPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.Fixed,
+				TripCurve = i2tPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.None,
 				TripCurveCanChange = !((int)i2tPara.Min == (int)i2tPara.Max)
 			};
 
@@ -496,7 +496,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 			if (tSwitchPara != null)
 			{
 				LParam.TripCurveCanChange = !((int)tSwitchPara.Min == (int)tSwitchPara.Max);
-                LParam.TripCurve = (tSwitchPara.Value.ToBool() ? TripCurveExponent.Fixed_ : TripCurveExponent.I4T);
+                LParam.TripCurve = (tSwitchPara.Value.ToBool() ? TripCurveExponent.I4T_ : TripCurveExponent.I4T);
 			}
 		}
 	}

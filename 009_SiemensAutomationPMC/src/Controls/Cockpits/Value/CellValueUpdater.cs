@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                 devProp = actual.Device.ParameterSetProperties.Get<IProperty>(actual.ChannelName);
                 // The shadow starts with the stored value, so the cell still shows it when the
                 // device is offline or the read fails.
-                newDevProperty = devProp.GetShadow();
+                newDevProperty = devProp.GetShadow<IProperty>();
                 newDevProperty.SetValueRaw(devProp.Value);
 
                 if (actual.Online && Runtime.Runtime.Running)
@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                         !string.IsNullOrEmpty(commonParameter))
                     {
                         var deviceProperty = actual.Device.ParameterSetProperties.Get<IProperty>(commonParameter);
-                        var newDeviceProperty = deviceProperty.GetShadow();
+                        var newDeviceProperty = deviceProperty.GetShadow<IProperty>();
                         ReceiveFromDevice(deviceProperty, actual, newDeviceProperty);
                         actual.Cell.CommonParameter = newDeviceProperty.Value.ToDisplayString();
                     }

@@ -63,13 +63,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             {
                 // Series are indexed by the channel's enum value, so the series order in the chart
                 // must match WaveformChannels.
-                var datasource = (Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action.Waveform)waveformSelector.Waveforms[waveformChannel];
+                var datasource = (Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform)waveformSelector.Waveforms[waveformChannel];
 
                 // An empty placeholder keeps the series bound, so the legend and grid show the
                 // channel as active before any data arrives.
                 if (datasource == null)
                 {
-                    datasource = new Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action.Waveform(waveformChannel, new int[] { });
+                    datasource = new Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform(waveformChannel, new int[] { });
                     waveformSelector.Waveforms.Add(datasource);
                 }
                 waveformSelector.ChartControl.Series[(int)waveformChannel].DataSource = datasource;
@@ -451,7 +451,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     // BeforeLoad may arrive for a record whose container was never created, so one
                     // is made here with the reported pretrigger.
                     if (waveformSelector.Waveforms == null)
-                        waveformSelector.Waveforms = new Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action.Waveforms()
+                        waveformSelector.Waveforms = new Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveforms()
                         {
                             PretriggerSetting = e.PreTrigger
                         };
@@ -470,10 +470,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             WaveformSelector waveformSelector = new WaveformSelector(e.WaveformIndex, this);
             // Data arrives in chunks. The first chunk for a channel creates its waveform, and
             // later chunks are appended.
-            Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action.Waveform waveform = waveformSelector.Waveforms[e.WaveformChannel];
+            Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform waveform = waveformSelector.Waveforms[e.WaveformChannel];
             if (waveform == null)
             {
-                waveform = new Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action.Waveform(e.WaveformChannel, e.Data);
+                waveform = new Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform(e.WaveformChannel, e.Data);
                 waveformSelector.Waveforms.Add(waveform);
             }
             else

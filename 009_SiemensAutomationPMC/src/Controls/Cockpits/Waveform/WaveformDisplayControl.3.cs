@@ -16,9 +16,6 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls.Utils;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Utils;
-using DeviceService = Siemens.Automation.PMC.Base.Services.DeviceService;
-using Application =Siemens.Automation.PMC.Base.Global.Application;
-using ViewModeEnum=Siemens.Automation.PMC.Base.Utils.Types.ViewMode;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
 {

@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200.Action
 					return;
 				}
 
-				var tmp = property.GetShadow();
+				var tmp = property.GetShadow<IDeviceProperty>();
 				tmp.TransportValue = value;
 				// Only an output configured with value "2" is offered for control; other
 				// configurations leave the list empty.

@@ -126,7 +126,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     return null;
                 }
 
-                var shadow = crumb.GetShadow();
+                var shadow = crumb.GetShadow<ICompoundElement>();
                 shadow.Content = shadow.GetBytes(readback);
 
                 return shadow.Value.ToInt();

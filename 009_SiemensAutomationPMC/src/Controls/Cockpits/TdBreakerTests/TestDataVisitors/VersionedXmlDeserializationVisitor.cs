@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Devices;
+using IM0 = Siemens.Automation.PMC.Business.Properties.SnGTestDataModel.TestLogFile.IM0;
 using Siemens.Automation.PMC.Business.Devices.MasterData;
 using Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests;
 using Siemens.Automation.PMC.Protocols;
