@@ -378,6 +378,20 @@ namespace Siemens.Automation.PMC.Business.Devices
             return response.CallState == CallStateEnum.Finished;
         }
 
+        public virtual bool ReceiveFromDevice(IAddress address, out bool[] data)
+        {
+            IModbusResponseWithData<bool[]> response = FunctionCaller.Read<bool[]>(Master, address, ModbusFunctionCodes.ReadDescreteInputs2);
+            if (response == null)
+            {
+                data = null;
+                Status.SetError<ReceivedError>();
+                return false;
+            }
+            data = response.Result;
+            Status.SetFromCallStateEnum(response.CallState);
+            return response.CallState == CallStateEnum.Finished;
+        }
+
         /// <summary>
         /// Reads the named device property into the project and returns its value; null when the
         /// read fails.
