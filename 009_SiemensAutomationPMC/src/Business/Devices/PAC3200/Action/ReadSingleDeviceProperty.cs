@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action {
             }
 
             // The raw register words are stored even if the read gives no data.
-            ReceiveFromDevice(deviceProperty, out var result);
+            ReceiveFromDevice(deviceProperty, out ushort[] result);
             ((PropertyContent)Result).Content = result;
         }
 

@@ -120,7 +120,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 		private bool IsFeatureBitsEnabled(string compoundName, int activatedLicenseBitsInInteger)
 		{
 			var licenseBitsInInt = Device.ParameterSetChannels.Get<ICompound>(compoundName);
-			if (!this.ReceiveFromDevice(licenseBitsInInt, out var currentActivatedLicenseInInteger))
+			if (!this.ReceiveFromDevice(licenseBitsInInt, out ushort[] currentActivatedLicenseInInteger))
 			{
 				return false;
 			}
