@@ -1833,6 +1833,8 @@ namespace Siemens.Automation.PMC
         /// 美式
         /// </summary>
         ANSI,
+
+        UL = ANSI,
     }
 
     /// <summary>

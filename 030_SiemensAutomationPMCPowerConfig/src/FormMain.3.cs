@@ -73,7 +73,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 {
                     // The device that was in the reused tab loses its pinned flag before the tab
                     // header is redrawn for the new device.
-                    var wc = document.Control as WorkspaceControl; if (wc != null && wc.SelectedItem.GetHandle() != null) { wc.SelectedItem.GetHandle().IsPinned=false; this.UpdateDocumentHeader(document, context.Handle.GetRawBody<Device>()); }
+                    var wc = document.Control as WorkspaceControl; if (wc != null && wc.SelectedItem.GetHandle() != null) { wc.SelectedItem.GetHandle().IsPinned=false; UpdateDocumentHeader(document, context.Handle.GetRawBody<Device>()); }
                 }
 
                 // Only one device is watched for tag changes at a time. The previous subscriptions
@@ -231,14 +231,14 @@ namespace Siemens.Automation.PMC.PowerConfig
                         // gateway.
                         if ( item.Handle.TypeId == TypeId.Sentron3VA &&
                             item.ValueChanged.Item.Name == "DeviceInterface" &&
-                            Convert.ToInt32(item.ValueChanged.NewValue) == (int)HsdComDeviceInterface.Wire &&
+                            Convert.ToInt32(item.ValueChanged.NewValue) == (int)Business.Devices.MCCB.eMCCBDeviceInterface.SerialCOM &&
                             !m_ProjectHandler.Project.IsStep7Project &&
                             item.Handle.GetGatewayParent() != null )
                         {
                             // The item is copied into a local so the deferred message text
                             // captures this item, not the loop variable.
                             ObjectChanges objBkTmp = item;
-                            FeedbackHandler.Trace( () => string.Format( Siemens.Automation.PMC.Properties.Resource.ViaTD500NotAllParametersAreReachable_CAT_MESSAGE, objBkTmp.Handle.Name ), item.Handle, () => TraceMessageType.CATWarning );
+                            FeedbackHandler.Trace( () => string.Format( Siemens.Automation.PMC.Properties.Resource.ViaTD500NotAllParametersAreReachable_CAT_MESSAGE, objBkTmp.Handle.Name ), item.Handle, () => TraceMessageType.Warning );
                         }
                     }
                 });

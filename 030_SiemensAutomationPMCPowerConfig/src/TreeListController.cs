@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.PowerConfig
             // The overlay is drawn only for nodes whose plain item is null but which have a
             // project item handle; other nodes keep the default drawing.
             EditStatusEnum editStatus = EditStatusEnum.None;
-            if (e.Node.GetItem() == null)
+            if (e.Node.GetItem<LibraryItem>() == null)
             {
                 var handle = e.Node.GetItem<IProjectItemHandle>();
                 if (handle != null)

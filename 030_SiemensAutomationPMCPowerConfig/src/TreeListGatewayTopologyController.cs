@@ -187,7 +187,10 @@ namespace Siemens.Automation.PMC.PowerConfig
 
             // A move in this view only changes gateway assignment, not tree order; the final false
             // is passed through as given.
-            CommandProcessor.Instance.Do(new CommandSetGatewayDevice(targetHandle, dragHandles, false));
+            foreach (IProjectItemHandle dragHandle in dragHandles)
+            {
+                CommandProcessor.Instance.Do(new CommandSetGatewayDevice(targetHandle, dragHandle, false, false));
+            }
         }
 
         internal override void PasteItemFromClipboard(IProjectItemHandle targetHandle)

@@ -29,4 +29,23 @@ namespace Siemens.Automation.PMC.Business
 
         public const int IR_USB = (int)DeviceIdentifier.FrontInterfaceOld;
     }
+
+    /// <summary>
+    /// The "DeviceInterface" values the device tree tells apart; the gateway and three-phase
+    /// kinds have no DeviceIdentifier value, so no device carries them.
+    /// </summary>
+    public static class DeviceInterfaceType
+    {
+        public const int TcpPmc = (int)DeviceIdentifier.LAN;
+
+        public const int Modbus = (int)DeviceIdentifier.RS232RS485;
+
+        public const int Profibus = (int)DeviceIdentifier.PROFIBUS;
+
+        public const int EthernetCenter9000 = -1;
+
+        public const int ModbusCenter9000 = -2;
+
+        public const int ModbusThreePhaseMeasurement = -3;
+    }
 }

@@ -6,6 +6,7 @@ namespace Siemens.Automation.PMC.Business
         /// Post and Send name the two dispatch kinds; the enum itself defines no wait behaviour.
         /// </summary>
         Post,
-        Send
+        Send,
+        FrmWork = Post
     }
 }

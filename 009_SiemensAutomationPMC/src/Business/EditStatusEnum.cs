@@ -25,5 +25,8 @@ namespace Siemens.Automation.PMC.Business
         /// 数据已被保存
         /// </remarks>
         Synchron,
+        None = Undefined,
+        Altered = Modified,
+        New,
     }
 }

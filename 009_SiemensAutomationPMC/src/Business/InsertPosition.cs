@@ -8,6 +8,9 @@ namespace Siemens.Automation.PMC.Business
         None,
         Above,
         AsChild,
-        Below
+        Below,
+        On = AsChild,
+        AsLastChild = AsChild,
+        Invalid = None
     }
 }

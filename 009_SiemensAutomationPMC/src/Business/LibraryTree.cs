@@ -18,6 +18,8 @@ namespace Siemens.Automation.PMC.Business
         }
 
         public void Add(LibraryItem item) { m_Items.Add(item); }
+
+        public int NodeCount { get { return m_Items.Count; } }
     }
 
     [Serializable]

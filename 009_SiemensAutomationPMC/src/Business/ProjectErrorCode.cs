@@ -37,7 +37,8 @@ namespace Siemens.Automation.PMC.Business
             Internal = 6,
             FileNotExist = 7,
             NotAccessRight = 8,
-            PathTooLong = 9
+            PathTooLong = 9,
+            InvalidSwitchCommandLine = 10
         }
         private string m_FileName;
         private string m_ErrorText;

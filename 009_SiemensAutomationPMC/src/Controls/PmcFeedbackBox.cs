@@ -141,8 +141,23 @@ namespace Siemens.Automation.PMC.Controls
             CancelButton = FindButton(DialogResult.Cancel) ?? FindButton(DialogResult.No) ?? FindButton(DialogResult.OK);
         }
 
+        /// <summary>
+        /// The feedback box shown at the moment, null while none is open.
+        /// </summary>
+        public static PmcFeedbackBox Actual { get; private set; }
+
+        protected override void OnShown(System.EventArgs e)
+        {
+            Actual = this;
+            base.OnShown(e);
+        }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            if (Actual == this)
+            {
+                Actual = null;
+            }
             if (m_DoNotShowAgain.Visible && m_DoNotShowAgain.Checked && DialogResult != DialogResult.Cancel)
             {
                 KernelSettings.Default.DialogsToIgnore.Set(m_DialogId, new DialogState(DialogResult));

@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Ipc
             m_FormMain.InformUser();
         }
 
-        void IApplicationState.SetToForegound()
+        public void SetToForegound()
         {
             m_FormMain.SetToForeground();
         }

@@ -4424,5 +4424,71 @@ namespace Siemens.Automation.PMC.Properties {
                 return ResourceManager.GetString("ActLoadProjectToDevice_FinishedMsg", resourceCulture);
             }
         }
+        
+        public static string Workspace {
+            get {
+                return ResourceManager.GetString("Workspace", resourceCulture);
+            }
+        }
+        
+        public static string ViaTD500NotAllParametersAreReachable_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("ViaTD500NotAllParametersAreReachable_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string ResetSavePasswords_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("ResetSavePasswords_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string MenuEntryEmpty {
+            get {
+                return ResourceManager.GetString("MenuEntryEmpty", resourceCulture);
+            }
+        }
+        
+        public static string Hostname {
+            get {
+                return ResourceManager.GetString("Hostname", resourceCulture);
+            }
+        }
+        
+        public static string BreakerAddressWithAddress {
+            get {
+                return ResourceManager.GetString("BreakerAddressWithAddress", resourceCulture);
+            }
+        }
+        
+        public static string ModbusAddressWithAddress {
+            get {
+                return ResourceManager.GetString("ModbusAddressWithAddress", resourceCulture);
+            }
+        }
+        
+        public static string ProfibusAddressWithAddress {
+            get {
+                return ResourceManager.GetString("ProfibusAddressWithAddress", resourceCulture);
+            }
+        }
+        
+        public static string ErrorMsgDeviceNotUnique_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("ErrorMsgDeviceNotUnique_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string ErrorMsgEmptyDeviceName_CAT_MESSAGE {
+            get {
+                return ResourceManager.GetString("ErrorMsgEmptyDeviceName_CAT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string ImportFileDialogTitle {
+            get {
+                return ResourceManager.GetString("ImportFileDialogTitle", resourceCulture);
+            }
+        }
     }
 }

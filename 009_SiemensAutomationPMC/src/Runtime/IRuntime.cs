@@ -11,6 +11,8 @@ namespace Siemens.Automation.PMC.Runtime
 
         bool Running { get; }
 
+        bool AbortPollingCyclesOnStop { get; set; }
+
         void ChangeCulture(string culture);
 
         void SetSelectedItem(Device device);

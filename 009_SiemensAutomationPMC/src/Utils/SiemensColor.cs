@@ -26,5 +26,6 @@ namespace Siemens.Automation.PMC.Utils
         public static readonly Color LoadProfileExport = Color.FromArgb(236, 102, 0);
         public static readonly Color LoadProfileMinExport = Color.FromArgb(246, 178, 128);
         public static readonly Color LoadProfileMaxExport = Color.FromArgb(170, 70, 0);
+        public static readonly Color Online_FrameColor = Color.FromArgb(255, 153, 0);
     }
 }

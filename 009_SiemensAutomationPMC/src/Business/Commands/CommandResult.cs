@@ -23,7 +23,8 @@ namespace Siemens.Automation.PMC.Business.Commands
         /// <summary>
         ///  action was canceled by user 
         /// </summary>
-        Canceled
+        Canceled,
+        Failed_AccessDenied
     }
 
 }

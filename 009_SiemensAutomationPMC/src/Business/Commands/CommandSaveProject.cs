@@ -23,7 +23,10 @@ namespace Siemens.Automation.PMC.Business.Commands
         {
             No,
             Yes,
-            File
+            File,
+            Overwrite = No,
+            SaveAs = File,
+            WithCancel = Yes
         }
 
         private readonly ProjectHandler m_ProjectHandler;

@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Siemens.Automation.PMC.Business.Commands
 {
-    public interface ICommandProcessor
+    public interface ICommandProcessor : IServiceProvider
     {
         event EventHandler<CommandDoEventArgs> BeforeDo;
         event EventHandler<CommandDoEventArgs> AfterDo;

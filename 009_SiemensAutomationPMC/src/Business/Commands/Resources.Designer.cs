@@ -77,6 +77,12 @@ namespace Siemens.Automation.PMC.Business.Commands {
             }
         }
         
+        internal static string CommandCopyItem_Text {
+            get {
+                return ResourceManager.GetString("CommandCopyItem_Text", resourceCulture);
+            }
+        }
+        
         internal static string CommandCopyProjectItemsWithSameIds {
             get {
                 return ResourceManager.GetString("CommandCopyProjectItemsWithSameIds", resourceCulture);

@@ -29,6 +29,11 @@ namespace Siemens.Automation.PMC.Business.Notification
             get { return s_Instance ?? (s_Instance = new NotificationHandler()); }
         }
 
+        public void SetContext(SynchronizationContext context)
+        {
+            m_Context = context;
+        }
+
         public NotificationHandler()
         {
             m_Recorder = new NotificationRecorder(this);

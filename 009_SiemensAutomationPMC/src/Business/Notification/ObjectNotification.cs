@@ -25,6 +25,13 @@ namespace Siemens.Automation.PMC.Business.Notification
         /// Every single change bit; All equals this, so a new bit must be added here too.
         /// </summary>
         AfterItemChanged = AfterItemNameChanged | AfterItemEditStatusChanged | AfterItemProjectItemStateChanged | AfterItemTagsChanged | AfterItemCommunicationValueChanged | AfterItemValueChanged | AfterItemLinkChanged,
-        All = AfterItemChanged
+        All = AfterItemChanged,
+        ItemChanged = AfterItemChanged,
+        LinkChanged = AfterItemLinkChanged,
+        LinkAdded = AfterItemLinkAdded,
+        LinkRemoved = AfterItemLinkRemoved,
+        TagChanged = AfterItemTagsChanged,
+        ValueChanged = AfterItemValueChanged,
+        CommunicationValueChanged = AfterItemCommunicationValueChanged
     }
 }

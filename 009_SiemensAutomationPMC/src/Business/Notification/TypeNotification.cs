@@ -12,5 +12,6 @@ namespace Siemens.Automation.PMC.Business.Notification
         AfterItemAdded   = 1 << 0,
         AfterItemRemoved   = 1 << 1,
         All = AfterItemAdded | AfterItemRemoved,
+        Deleted = AfterItemRemoved,
     }
 }

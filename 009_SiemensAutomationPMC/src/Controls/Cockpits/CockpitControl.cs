@@ -80,6 +80,17 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             }
         }
 
+        /// <summary>
+        /// Formats the displays again for the current culture and units.
+        /// </summary>
+        public void FormatDisplays()
+        {
+            foreach (DisplayControl control in GetChildren<DisplayControl>())
+            {
+                control.ChangeCulture(CultureInfo.CurrentUICulture);
+            }
+        }
+
         public void CloseProject()
         {
             CloseDisplays();

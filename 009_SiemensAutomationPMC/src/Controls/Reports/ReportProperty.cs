@@ -232,6 +232,10 @@ namespace Siemens.Automation.PMC.Controls.Reports
 
         public FontStyle Style { get; set; }
 
+        public bool Bold { get { return (Style & FontStyle.Bold) != 0; } }
+
+        public bool Italic { get { return (Style & FontStyle.Italic) != 0; } }
+
         public Font GetFont()
         {
             return new Font(Name, Size, Style);

@@ -164,5 +164,21 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                 dispatcher.Dispose();
             }
         }
+
+        /// <summary>
+        /// Closes every connection still open, on program exit.
+        /// </summary>
+        public static void Shutdown()
+        {
+            lock (m_Lock)
+            {
+                foreach (IModbusTransportDispatcher dispatcher in m_Dispatchers.Values)
+                {
+                    dispatcher.Dispose();
+                }
+                m_Dispatchers.Clear();
+                m_Transports.Clear();
+            }
+        }
     }
 }
