@@ -519,24 +519,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
             ReportProgressOf(ProgressBarDialog);
             Exception executeException = null;
-            var worker = new BackgroundWorker();
-            var culture = Thread.CurrentThread.CurrentCulture;
-            var uiCulture = Thread.CurrentThread.CurrentUICulture;
-            worker.DoWork += (sender, e) =>
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-                Thread.CurrentThread.CurrentUICulture = uiCulture;
-                try
-                {
-                    Execute();
-                }
-                catch (Exception ex)
-                {
-                    executeException = ex;
-                }
-            };
-            worker.RunWorkerCompleted += (sender, e) => ProgressBarDialog.Close(DialogResult.OK);
-            ProgressBarDialog.Shown += (sender, e) => worker.RunWorkerAsync();
+            RunWhileShown(ProgressBarDialog, Execute, ex => executeException = ex);
             ProgressBarDialog.ShowDialog();
             if (executeException != null)
             {
@@ -556,24 +539,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             ReportProgressOf(progressBar);
             ProgressBarDialog = progressBar;
             Exception jobException = null;
-            var worker = new BackgroundWorker();
-            var culture = Thread.CurrentThread.CurrentCulture;
-            var uiCulture = Thread.CurrentThread.CurrentUICulture;
-            worker.DoWork += (sender, e) =>
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-                Thread.CurrentThread.CurrentUICulture = uiCulture;
-                try
-                {
-                    action();
-                }
-                catch (Exception ex)
-                {
-                    jobException = ex;
-                }
-            };
-            worker.RunWorkerCompleted += (sender, e) => progressBar.Close(DialogResult.OK);
-            progressBar.Shown += (sender, e) => worker.RunWorkerAsync();
+            RunWhileShown(progressBar, action, ex => jobException = ex);
             try
             {
                 if (outerProgressBar != null && outerProgressBar.IsHandleCreated && outerProgressBar.InvokeRequired)
@@ -594,6 +560,32 @@ namespace Siemens.Automation.PMC.Business.Devices
                 logger.Error("Device action " + Text + ": " + text + " failed", jobException);
                 throw new TargetInvocationException(jobException);
             }
+        }
+
+        /// <summary>
+        /// Once the bar is shown, runs the job in the background under the caller's cultures and
+        /// closes the bar when it is done; an exception of the job is handed to failed.
+        /// </summary>
+        private static void RunWhileShown(PercentageProgressBar progressBar, System.Action job, Action<Exception> failed)
+        {
+            var worker = new BackgroundWorker();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var uiCulture = Thread.CurrentThread.CurrentUICulture;
+            worker.DoWork += (sender, e) =>
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                try
+                {
+                    job();
+                }
+                catch (Exception ex)
+                {
+                    failed(ex);
+                }
+            };
+            worker.RunWorkerCompleted += (sender, e) => progressBar.Close(DialogResult.OK);
+            progressBar.Shown += (sender, e) => worker.RunWorkerAsync();
         }
 
         private void ReportProgressOf(PercentageProgressBar progressBar)
