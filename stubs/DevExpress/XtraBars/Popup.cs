@@ -17,8 +17,10 @@ namespace DevExpress.XtraBars
         public AppearanceObject Pressed { get; } = new AppearanceObject();
     }
 
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private readonly BarItemLinkCollection m_ItemLinks = new BarItemLinkCollection();
         private ContextMenuStrip m_Shown;
 

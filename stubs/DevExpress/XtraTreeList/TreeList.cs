@@ -175,8 +175,17 @@ namespace DevExpress.XtraTreeList
         public object DataSource
         {
             get => m_DataSource;
-            set { m_DataSource = value; RefreshDataSource(); }
+            set
+            {
+                // A bound list (a BindingSource) that resets or changes rebuilds the nodes, as the bound control does.
+                if (m_DataSource is IBindingList oldList) oldList.ListChanged -= OnDataSourceListChanged;
+                m_DataSource = value;
+                if (m_DataSource is IBindingList newList) newList.ListChanged += OnDataSourceListChanged;
+                RefreshDataSource();
+            }
         }
+
+        private void OnDataSourceListChanged(object sender, ListChangedEventArgs e) => RefreshDataSource();
 
         public TreeListNode FocusedNode
         {

@@ -108,8 +108,10 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public bool ShowPinButton { get; set; }
     }
 
-    public class BaseDocument : Component
+    public class BaseDocument : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public string Caption { get; set; }
         public string ControlName { get; set; }
         public string ControlTypeName { get; set; }
@@ -285,8 +287,10 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         public void Reset() { }
     }
 
-    public class DocumentGroup : Component
+    public class DocumentGroup : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public List<Document> Items { get; } = new List<Document>();
         public Document SelectedDocument => Items.FirstOrDefault(x => x.IsActive) ?? Items.FirstOrDefault();
     }
