@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 
 		protected CommandType CommandType { get { return m_CommandType; } set { m_CommandType = value; } }
 
-		protected string Text { get { return m_GetCommandName(); } }
+		protected string Text { get { return m_GetCommandName == null ? "" : m_GetCommandName(); } }
 
 		CommandResult ICommand.Do() { return Do(); }
 

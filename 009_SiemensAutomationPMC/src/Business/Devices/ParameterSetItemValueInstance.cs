@@ -43,7 +43,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             get { return m_Value; }
         }
 
-        private enum Kind { Text, Bool, Number, DateTime, IPAddress, Version, SnGTimestamp, BaudRate, BitSettings, SerialProtocol, Binary }
+        private enum Kind { Text, Bool, Number, DateTime, IPAddress, Version, SnGTimestamp, BaudRate, BitSettings, SerialProtocol, Binary, Color }
 
         private static Kind GetKind(PropertyFormat format)
         {
@@ -57,7 +57,6 @@ namespace Siemens.Automation.PMC.Business.Devices
                 case PropertyFormat.Manufacturer:
                 case PropertyFormat.ProfileIdentifier:
                 case PropertyFormat.ProfileSpecificType:
-                case PropertyFormat.Color:
                 case PropertyFormat.ImSupportedData:
                 case PropertyFormat.Unsigned:
                 case PropertyFormat.Integer_:
@@ -106,6 +105,8 @@ namespace Siemens.Automation.PMC.Business.Devices
                     return Kind.SerialProtocol;
                 case PropertyFormat.Binary:
                     return Kind.Binary;
+                case PropertyFormat.Color:
+                    return Kind.Color;
                 default:
                     return Kind.Text;
             }
@@ -184,6 +185,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                     case Kind.Binary:
                         if (value is byte[]) return value;
                         return System.Convert.FromBase64String(text ?? value.ToString());
+                    case Kind.Color:
+                        if (value is System.Drawing.Color) return value;
+                        return System.Drawing.ColorTranslator.FromHtml(text ?? value.ToString());
                     default:
                         return value is IFormattable ? ((IFormattable)value).ToString(null, culture) : value.ToString();
                 }
@@ -270,6 +274,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (m_Value is Format) return ((Format)m_Value).ToStorageString();
             if (m_Value is SerialProtocolType) return ((int)(SerialProtocolType)m_Value).ToString(CultureInfo.InvariantCulture);
             if (m_Value is byte[]) return System.Convert.ToBase64String((byte[])m_Value);
+            if (m_Value is System.Drawing.Color) return System.Drawing.ColorTranslator.ToHtml((System.Drawing.Color)m_Value);
             if (m_Value is double) return ((double)m_Value).ToString("R", CultureInfo.InvariantCulture);
             return m_Value is IFormattable ? ((IFormattable)m_Value).ToString(null, CultureInfo.InvariantCulture) : m_Value.ToString();
         }

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Notification;
+using IProperty = Siemens.Automation.PMC.Business.Properties.IProperty;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The project jobs of 009's Business core, run as 030's main window runs them: through its ProjectHandler and the CommandProcessor.</summary>
+    [Collection("009 project jobs")]
+    public class Part009ProjectJobsTests : IDisposable
+    {
+        private readonly Feedback m_Feedback = new Feedback();
+        private readonly ProjectHandler m_Handler;
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "h1_" + Guid.NewGuid().ToString("N"));
+
+        public Part009ProjectJobsTests()
+        {
+            Directory.CreateDirectory(m_Dir);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var app = new App();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant")); 
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            Directory.Delete(m_Dir, true);
+        }
+
+        private Project Project => m_Handler.Project;
+
+        private IProjectItemHandle Add(TypeId typeId, IProjectItemHandle target, string name)
+        {
+            var command = new CommandNewProjectItem(Project.ObjectHandler, typeId, InsertPosition.AsChild, target, name);
+            Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+            return ((ICreatorCommand)command).Handles.Single();
+        }
+
+        private static string Tree(Project project)
+        {
+            return string.Join(";", project.Index.Items.Select(x => x.TypeId + ":" + x.Name + "<" + x.Parent));
+        }
+
+        /// <summary>A new project with a folder and two PAC3220 is saved as .splx, closed and opened again with the same tree and the LED colour kept; an empty file is reported and the project open before comes back.</summary>
+        [Fact]
+        public void ProjectIsSavedClosedAndOpenedAgain()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+            Add(TypeId.PAC3220, folder, "Meter2");
+            // the LED colour chosen in the cockpit is saved as the device's colour number
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(meter.GetBody().GetProperty<IProperty>("ColorOnProp"), Color.Blue)).IsSuccess());
+            string tree = Tree(Project);
+            string file = Path.Combine(m_Dir, "plant.splx");
+
+            m_Feedback.FileNames.Enqueue(file);
+            Assert.True(CommandProcessor.Instance.Do(new CommandSaveProject(m_Handler, CommandSaveProject.Query.SaveAs)).IsSuccess());
+            Assert.True(File.Exists(file));
+            m_Handler.CloseProject();
+            Assert.Null(m_Handler.Project);
+
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(tree, Tree(Project));
+            Assert.Equal(file, Project.FileName);
+            var reopened = Project.Index.Items.Single(x => x.Name == "Meter1").GetBody();
+            Assert.Equal(5, reopened.GetProperty<IProperty>("Color_on").Value.ToInt());
+
+            string empty = Path.Combine(m_Dir, "empty.splx");
+            File.WriteAllBytes(empty, new byte[0]);
+            m_Feedback.Messages.Clear();
+            CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, empty));
+            // an empty file is reported as of a wrong format, and the project open before comes back
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgWrongFileFormat_CAT_MESSAGE, "", empty), m_Feedback.Messages.Last());
+            Assert.Equal(file, Project.FileName);
+            Assert.Equal(tree, Tree(Project));
+        }
+
+        private class App : IApplication
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
+        }
+
+        /// <summary>Answers the program's dialogs as a user would and keeps the messages it shows.</summary>
+        private class Feedback : IFeedbackHandler
+        {
+            public readonly Queue<string> FileNames = new Queue<string>();
+            public readonly List<string> Messages = new List<string>();
+            public DialogResult Answer = DialogResult.OK;
+
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle)
+            {
+                Messages.Add(message);
+                return Answer;
+            }
+
+            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex)
+            {
+                selectionIndex = 1;
+                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
+                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
+            }
+
+            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName)
+            {
+                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
+                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
+            }
+
+            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
+            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
+        }
+    }
+}
