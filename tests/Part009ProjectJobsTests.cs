@@ -87,6 +87,34 @@ namespace PowerConfig.Tests
             Assert.Equal(tree, Tree(Project));
         }
 
+        /// <summary>A device copied and pasted is there twice; undo takes the paste back and redo brings it again; a paste of an empty clipboard does nothing.</summary>
+        [Fact]
+        public void DeviceIsCopiedPastedUndoneAndRedone()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+            Func<int> meters = () => folder.GetChildren().Count(x => x.TypeId == TypeId.PAC3220);
+            // the user ticked "don't show again" in the load options of a paste
+            KernelSettings.Default.DialogsToIgnore.Set(DialogId.LoadOptions, new DialogStateLoadOptions(true, false, false, false, false));
+
+            Clipboard.Clear();
+            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)));
+            Assert.Equal(1, meters());
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)).IsSuccess());
+            Assert.Equal(2, meters());
+            Assert.Equal(1, folder.GetChildren().Count(x => x.Name == "Meter1"));
+
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Equal(1, meters());
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Equal(2, meters());
+            CommandProcessor.Instance.Do(new CommandUndo());
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Equal(0, meters());
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
