@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.CsvExportImport;
+using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
 using Siemens.Automation.PMC.Business.Notification;
 using IProperty = Siemens.Automation.PMC.Business.Properties.IProperty;
 using Siemens.Automation.PMC.Controls;
@@ -115,6 +117,27 @@ namespace PowerConfig.Tests
             Assert.Equal(0, meters());
         }
 
+        /// <summary>The device list is exported for the power manager as CSV and read back by the CSV importer; a device it can't take is named in a warning.</summary>
+        [Fact]
+        public void DeviceListIsExportedAsCsvAndImported()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var atc = Add(TypeId.ATC6300, folder, "Switch1");
+            atc.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(System.Net.IPAddress.Loopback);
+            Add(TypeId.PAC3220, folder, "Meter1");
+
+            m_Feedback.FileNames.Enqueue(Path.Combine(m_Dir, "devices.csv"));
+            m_Feedback.Selection = 2;
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, Project.Index.Items.ToArray())).IsSuccess());
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.WarningMsgNotPowermanagerDevices_CAT_MESSAGE, "Meter1 "), m_Feedback.Messages.First());
+
+            var importer = CsvTableImporter.Create(Path.Combine(m_Dir, "PM_devices.csv"), new CsvReaderFactory());
+            // a line of column names, then one line per device the power manager takes
+            Assert.Equal(2, importer.RowCount);
+            Assert.Equal(Siemens.Automation.PMC.Properties.Resource.PowerManagerExport_DP_name, importer.GetCellValue(0, 0));
+            Assert.Equal(new[] { "Switch1", "pmDevATC6300", "Hall", "127.0.0.1", "FALSE", "0", "tcp", atc.Communication.Tcp.Port.ToString() }, importer.GetRow(1));
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
@@ -133,6 +156,7 @@ namespace PowerConfig.Tests
             public readonly Queue<string> FileNames = new Queue<string>();
             public readonly List<string> Messages = new List<string>();
             public DialogResult Answer = DialogResult.OK;
+            public int Selection = 1;
 
             public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
             public void GotoCommunicationSettings(IProjectItemHandle handle) { }
@@ -145,7 +169,7 @@ namespace PowerConfig.Tests
 
             public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex)
             {
-                selectionIndex = 1;
+                selectionIndex = Selection;
                 fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
                 return fileName == null ? DialogResult.Cancel : DialogResult.OK;
             }

@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Business
             string modifiedName = fileName;
             if (!Path.GetFileName(fileName).StartsWith("PM_"))
             {
-                modifiedName = Path.GetDirectoryName(fileName) + @"\" + "PM_" + Path.GetFileName(fileName);
+                modifiedName = Path.Combine(Path.GetDirectoryName(fileName), "PM_" + Path.GetFileName(fileName));
             }
 
             // Only devices with a known Power Manager type that are reachable over TCP, directly
