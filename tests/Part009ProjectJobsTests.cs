@@ -4,12 +4,14 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.CsvExportImport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
 using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Business.Update;
 using IProperty = Siemens.Automation.PMC.Business.Properties.IProperty;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
@@ -136,6 +138,45 @@ namespace PowerConfig.Tests
             Assert.Equal(2, importer.RowCount);
             Assert.Equal(Siemens.Automation.PMC.Properties.Resource.PowerManagerExport_DP_name, importer.GetCellValue(0, 0));
             Assert.Equal(new[] { "Switch1", "pmDevATC6300", "Hall", "127.0.0.1", "FALSE", "0", "tcp", atc.Communication.Tcp.Port.ToString() }, importer.GetRow(1));
+        }
+
+        /// <summary>The update check, pointed through its setting at a stand-in on 127.0.0.1, reports a newer version; a server without the inventory is reported as not reachable.</summary>
+        [Fact]
+        public void UpdateCheckReportsNewerVersion()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var ns = UpdateCheckerPublic.TargetNameSpace;
+            string inventory = new XDocument(new XElement(ns + "Inventory", new XElement(ns + "Product", new XElement(ns + "Name", "Powerconfig"), new XElement(ns + "ProductVersion", "V99.1")))).ToString();
+            bool hasInventory = false;
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                server.Start();
+                server.BeginGetContext(Serve, null);
+                void Serve(IAsyncResult ar)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.EndGetContext(ar); } catch (Exception) { return; }
+                    server.BeginGetContext(Serve, null);
+                    byte[] body = System.Text.Encoding.ASCII.GetBytes(inventory);
+                    context.Response.StatusCode = hasInventory ? 200 : 404;
+                    if (hasInventory) context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                KernelSettings.Default.UpdateXmlLocation = "http://127.0.0.1:" + port + "/inventory.xml";
+                m_Feedback.Answer = DialogResult.Cancel;
+
+                UpdateCheckerPublic.RunUpdateCheckSync(true);
+                Assert.Equal(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Error_DownloadLocationNotAvailable_CAT_MESSAGE, m_Feedback.Messages.First());
+
+                hasInventory = true;
+                m_Feedback.Messages.Clear();
+                UpdateCheckerPublic.RunUpdateCheckSync(true);
+                Assert.Contains(string.Format(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Success_NewUpdateAvailable_CAT_MESSAGE, "V99.1", System.Globalization.CultureInfo.CurrentUICulture.Parent.Name, Environment.NewLine), m_Feedback.Messages);
+            }
         }
 
         private class App : IApplication

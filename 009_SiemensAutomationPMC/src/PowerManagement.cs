@@ -220,7 +220,7 @@ namespace Siemens.Automation.PMC
 
         private static Assembly GetPmcAssembly()
         {
-            return Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Substring("file:///".Length)), "Siemens.Automation.PMC.dll"));
+            return Assembly.LoadFrom(Path.Combine(GetCurrentDirectory(), "Siemens.Automation.PMC.dll"));
         }
 
         public static string GetCurrentDirectory()
