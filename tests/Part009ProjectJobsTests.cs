@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.CsvExportImport;
+using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
+using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Business.Update;
+using IProperty = Siemens.Automation.PMC.Business.Properties.IProperty;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The project jobs of 009's Business core, run as 030's main window runs them: through its ProjectHandler and the CommandProcessor.</summary>
+    [Collection("009 project jobs")]
+    public class Part009ProjectJobsTests : IDisposable
+    {
+        private readonly Feedback m_Feedback = new Feedback();
+        private readonly ProjectHandler m_Handler;
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "h1_" + Guid.NewGuid().ToString("N"));
+
+        public Part009ProjectJobsTests()
+        {
+            Directory.CreateDirectory(m_Dir);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var app = new App();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant")); 
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            Directory.Delete(m_Dir, true);
+        }
+
+        private Project Project => m_Handler.Project;
+
+        private IProjectItemHandle Add(TypeId typeId, IProjectItemHandle target, string name)
+        {
+            var command = new CommandNewProjectItem(Project.ObjectHandler, typeId, InsertPosition.AsChild, target, name);
+            Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+            return ((ICreatorCommand)command).Handles.Single();
+        }
+
+        private static string Tree(Project project)
+        {
+            return string.Join(";", project.Index.Items.Select(x => x.TypeId + ":" + x.Name + "<" + x.Parent));
+        }
+
+        /// <summary>A new project with a folder and two PAC3220 is saved as .splx, closed and opened again with the same tree and the LED colour kept; an empty file is reported and the project open before comes back.</summary>
+        [Fact]
+        public void ProjectIsSavedClosedAndOpenedAgain()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+            Add(TypeId.PAC3220, folder, "Meter2");
+            // the LED colour chosen in the cockpit is saved as the device's colour number
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(meter.GetBody().GetProperty<IProperty>("ColorOnProp"), Color.Blue)).IsSuccess());
+            string tree = Tree(Project);
+            string file = Path.Combine(m_Dir, "plant.splx");
+
+            m_Feedback.FileNames.Enqueue(file);
+            Assert.True(CommandProcessor.Instance.Do(new CommandSaveProject(m_Handler, CommandSaveProject.Query.SaveAs)).IsSuccess());
+            Assert.True(File.Exists(file));
+            m_Handler.CloseProject();
+            Assert.Null(m_Handler.Project);
+
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(tree, Tree(Project));
+            Assert.Equal(file, Project.FileName);
+            var reopened = Project.Index.Items.Single(x => x.Name == "Meter1").GetBody();
+            Assert.Equal(5, reopened.GetProperty<IProperty>("Color_on").Value.ToInt());
+
+            string empty = Path.Combine(m_Dir, "empty.splx");
+            File.WriteAllBytes(empty, new byte[0]);
+            m_Feedback.Messages.Clear();
+            CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, empty));
+            // an empty file is reported as of a wrong format, and the project open before comes back
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgWrongFileFormat_CAT_MESSAGE, "", empty), m_Feedback.Messages.Last());
+            Assert.Equal(file, Project.FileName);
+            Assert.Equal(tree, Tree(Project));
+        }
+
+        /// <summary>A device copied and pasted is there twice; undo takes the paste back and redo brings it again; a paste of an empty clipboard does nothing.</summary>
+        [Fact]
+        public void DeviceIsCopiedPastedUndoneAndRedone()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+            Func<int> meters = () => folder.GetChildren().Count(x => x.TypeId == TypeId.PAC3220);
+            // the user ticked "don't show again" in the load options of a paste
+            KernelSettings.Default.DialogsToIgnore.Set(DialogId.LoadOptions, new DialogStateLoadOptions(true, false, false, false, false));
+
+            Clipboard.Clear();
+            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)));
+            Assert.Equal(1, meters());
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)).IsSuccess());
+            Assert.Equal(2, meters());
+            Assert.Equal(1, folder.GetChildren().Count(x => x.Name == "Meter1"));
+
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Equal(1, meters());
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Equal(2, meters());
+            CommandProcessor.Instance.Do(new CommandUndo());
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Equal(0, meters());
+        }
+
+        /// <summary>The device list is exported for the power manager as CSV and read back by the CSV importer; a device it can't take is named in a warning.</summary>
+        [Fact]
+        public void DeviceListIsExportedAsCsvAndImported()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var atc = Add(TypeId.ATC6300, folder, "Switch1");
+            atc.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(System.Net.IPAddress.Loopback);
+            Add(TypeId.PAC3220, folder, "Meter1");
+
+            m_Feedback.FileNames.Enqueue(Path.Combine(m_Dir, "devices.csv"));
+            m_Feedback.Selection = 2;
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, Project.Index.Items.ToArray())).IsSuccess());
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.WarningMsgNotPowermanagerDevices_CAT_MESSAGE, "Meter1 "), m_Feedback.Messages.First());
+
+            var importer = CsvTableImporter.Create(Path.Combine(m_Dir, "PM_devices.csv"), new CsvReaderFactory());
+            // a line of column names, then one line per device the power manager takes
+            Assert.Equal(2, importer.RowCount);
+            Assert.Equal(Siemens.Automation.PMC.Properties.Resource.PowerManagerExport_DP_name, importer.GetCellValue(0, 0));
+            Assert.Equal(new[] { "Switch1", "pmDevATC6300", "Hall", "127.0.0.1", "FALSE", "0", "tcp", atc.Communication.Tcp.Port.ToString() }, importer.GetRow(1));
+        }
+
+        /// <summary>The update check, pointed through its setting at a stand-in on 127.0.0.1, reports a newer version; a server without the inventory is reported as not reachable.</summary>
+        [Fact]
+        public void UpdateCheckReportsNewerVersion()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var ns = UpdateCheckerPublic.TargetNameSpace;
+            string inventory = new XDocument(new XElement(ns + "Inventory", new XElement(ns + "Product", new XElement(ns + "Name", "Powerconfig"), new XElement(ns + "ProductVersion", "V99.1")))).ToString();
+            bool hasInventory = false;
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                server.Start();
+                server.BeginGetContext(Serve, null);
+                void Serve(IAsyncResult ar)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.EndGetContext(ar); } catch (Exception) { return; }
+                    server.BeginGetContext(Serve, null);
+                    byte[] body = System.Text.Encoding.ASCII.GetBytes(inventory);
+                    context.Response.StatusCode = hasInventory ? 200 : 404;
+                    if (hasInventory) context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                KernelSettings.Default.UpdateXmlLocation = "http://127.0.0.1:" + port + "/inventory.xml";
+                m_Feedback.Answer = DialogResult.Cancel;
+
+                UpdateCheckerPublic.RunUpdateCheckSync(true);
+                Assert.Equal(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Error_DownloadLocationNotAvailable_CAT_MESSAGE, m_Feedback.Messages.First());
+
+                hasInventory = true;
+                m_Feedback.Messages.Clear();
+                UpdateCheckerPublic.RunUpdateCheckSync(true);
+                Assert.Contains(string.Format(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Success_NewUpdateAvailable_CAT_MESSAGE, "V99.1", System.Globalization.CultureInfo.CurrentUICulture.Parent.Name, Environment.NewLine), m_Feedback.Messages);
+            }
+        }
+
+        private class App : IApplication
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
+        }
+
+        /// <summary>Answers the program's dialogs as a user would and keeps the messages it shows.</summary>
+        private class Feedback : IFeedbackHandler
+        {
+            public readonly Queue<string> FileNames = new Queue<string>();
+            public readonly List<string> Messages = new List<string>();
+            public DialogResult Answer = DialogResult.OK;
+            public int Selection = 1;
+
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle)
+            {
+                Messages.Add(message);
+                return Answer;
+            }
+
+            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex)
+            {
+                selectionIndex = Selection;
+                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
+                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
+            }
+
+            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName)
+            {
+                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
+                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
+            }
+
+            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
+            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
+        }
+    }
+}
