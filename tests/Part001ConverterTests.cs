@@ -1,9 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
+using System.Xml.Linq;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
+using Siemens.Automation.PMC.Business;
 using Xunit;
+using Entities = Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Pure = Siemens.Automation.PMC.Base.DOMPure.Framework;
 
 namespace PowerConfig.Tests
@@ -50,6 +55,34 @@ namespace PowerConfig.Tests
             Assert.NotNull(doc.SelectSingleNode("/SPCFGProject/DeviceList"));
             Assert.NotNull(doc.SelectSingleNode("/SPCFGProject/FolderList"));
             Assert.NotNull(doc.SelectSingleNode("/SPCFGProject/HWTree/Node[@ConfigurableElementName='P']"));
+        }
+
+        [Fact]
+        public void SplProjectOpensThrough009ConversionAsCurrentProject()
+        {
+            string dir = NewDir();
+            Pure.DataContractSerializerCfg cfg = new Pure.DataContractSerializerCfg();
+            Entities.Project project = cfg.CreateProject(ProductTypeEnum.PAC3200, "P", "", dir, "spl");
+            Entities.Folder folder = new Entities.Folder("Building", "");
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, folder, null));
+            project.CommandManager.ExecuteCommand(new CmdCreateNode(project.HWTree, project.HWTree.Root, folder, true, null));
+            cfg.SaveProjectBase(project, dir, "P.spl");
+            cfg.CloseProject(project);
+            Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "P.spl", Path.Combine(dir, "P.xml"));
+
+            Type type = typeof(ProjectHandler).Assembly.GetType("Siemens.Automation.PMC.Business.Conversion.ProjectConverterToV21");
+            object converter = Activator.CreateInstance(type, true);
+            XDocument converted = new XDocument();
+            type.GetMethod("Do", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(XDocument), typeof(XDocument) }, null).Invoke(converter, new object[] { XDocument.Load(Path.Combine(dir, "P.xml")), converted });
+            type.GetMethod("DoPostProcessing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(converter, new object[] { converted });
+            string file = Path.Combine(NewDir(), "P.spl");
+            converted.Save(file);
+
+            using (ProjectHandler handler = new ProjectHandler(null))
+            {
+                Assert.True(handler.OpenProject(file, Project.OpenType.Import));
+                Assert.Equal(new[] { "P Project ", "Building Folder P" }, handler.Project.Index.Items.Select(x => x.Name + " " + x.TypeId + " " + x.Parent));
+            }
         }
     }
 }

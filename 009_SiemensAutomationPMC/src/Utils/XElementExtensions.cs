@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Utils
 
         public static T GetAttributeValue<T>(this XElement element, XName name, T defaultValue)
         {
-            return ConvertTo(element.Attribute(name)?.Value, defaultValue);
+            return ConvertTo(element?.Attribute(name)?.Value, defaultValue);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
         /// </summary>
         protected void BackupFile(string fileName, ProjectHandler.ReleaseVersion releaseVersion, bool isCopy = false, bool overwrite = false)
         {
-            if (isCopy)
+            if (isCopy || overwrite)
             {
                 File.Copy(fileName, GetBackupFile(fileName, releaseVersion), overwrite);
             }
@@ -58,6 +58,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 // Truncating before saving drops leftover bytes when the new XML is shorter than
                 // the old one.
                 stream.SetLength(0);
+                stream.Position = 0;
 
                 versionDocument.Save(stream);
             }

@@ -269,12 +269,14 @@ namespace Siemens.Automation.PMC.Business.Conversion
                                 // The stream is truncated before saving so a shorter document
                                 // leaves no trailing old bytes.
                                 communicationParameterXmlStream.SetLength(0);
+                                communicationParameterXmlStream.Position = 0;
                                 communicationParametersXml.Save(communicationParameterXmlStream);
                             }
 
                             if (propertiesMode == Mode.Write)
                             {
                                 propertiesXmlStream.SetLength(0);
+                                propertiesXmlStream.Position = 0;
                                 propertiesXml.Save(propertiesXmlStream);
                             }
                         }
