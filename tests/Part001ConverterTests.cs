@@ -84,5 +84,22 @@ namespace PowerConfig.Tests
                 Assert.Equal(new[] { "P Project ", "Building Folder P" }, handler.Project.Index.Items.Select(x => x.Name + " " + x.TypeId + " " + x.Parent));
             }
         }
+
+        [Fact]
+        public void MissingInputFileEndsConvertersWithoutOutput()
+        {
+            string dir = NewDir();
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader(""));
+            try
+            {
+                Assert.Equal(-1, Run("Base.VersionConverterForVersion1_1", dir, "Old.spc"));
+                Assert.Equal(-1, Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "New.spl", Path.Combine(dir, "New.xml")));
+            }
+            finally { Console.SetIn(input); }
+
+            Assert.False(File.Exists(Path.Combine(dir, "OldProject.xml")));
+            Assert.False(File.Exists(Path.Combine(dir, "New.xml")));
+        }
     }
 }
