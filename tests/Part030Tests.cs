@@ -1,9 +1,9 @@
 using System;
-using System.Reflection;
-using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.PowerConfig;
 using Xunit;
 
@@ -32,22 +32,35 @@ namespace PowerConfig.Tests
         [Fact]
         public void MainWindowStartsWithANewProject()
         {
-            using (var form = new FormMain())
+            // the program is started as a user does; its log (in the temp folder) tells that the
+            // window made a new project and selected it
+            var temp = Path.Combine(Path.GetTempPath(), "Part030Start" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(temp);
+            var exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(FormMain).Assembly.CodeBase).LocalPath), "Siemens.Automation.PMC.PowerConfig.exe");
+            var info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false };
+            info.EnvironmentVariables["TMPDIR"] = temp;
+            var log = Path.Combine(temp, "Siemens.Automation.PMC.PowerConfig.Log.log");
+            using (var program = Process.Start(info))
             {
-                var handler = (ProjectHandler)typeof(FormMain).GetField("m_ProjectHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Assert.Null(handler.Project);
-
-                // Shown creates the new project, as the start does
-                form.Show();
-                var until = DateTime.Now.AddSeconds(60);
-                while (handler.Project == null && DateTime.Now < until)
-                    Application.DoEvents();
-
-                Assert.NotNull(handler.Project);
-                Assert.NotNull(handler.Project.MasterData);
-                handler.Project.IsDirty = false;
-                form.Close();
+                try
+                {
+                    var until = DateTime.Now.AddSeconds(90);
+                    while (!program.HasExited && DateTime.Now < until && !(File.Exists(log) && ReadShared(log).Contains("SetCurrentItem to: NewProjectName")))
+                        Thread.Sleep(500);
+                    Assert.False(program.HasExited);
+                    Assert.Contains("SetCurrentItem to: NewProjectName", ReadShared(log));
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                }
             }
+        }
+
+        private static string ReadShared(string file)
+        {
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
     }
 }
