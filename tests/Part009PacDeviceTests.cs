@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// PAC4200/PAC3200 device actions run as a mass operation runs them (quiet, no progress bar, no
+    /// confirmation) against the Modbus device stand-in on 127.0.0.1.
+    /// </summary>
+    public class Part009PacDeviceTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+
+        public Part009PacDeviceTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+        }
+
+        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers) and the map's registers.</summary>
+        private void StartDevice(string type, string orderId, ushort im0Register, string map)
+        {
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(im0Register - 1 + i)] = im0[i];
+            // Ethernet settings: MAC address, subnet mask, gateway
+            foreach (ushort register in new ushort[] { 63000, 63001, 63002, 63004, 63005, 63006, 63007 }) m_Device.HoldingRegisters[register] = 0;
+            m_Device.Start();
+        }
+
+        /// <summary>A device of the type in a new project, reached over Ethernet at the stand-in.</summary>
+        private Device CreateDevice(TypeId typeId)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            // the stand-in answers one unit id: the one the actions address the device by over TCP
+            device.Handle.Communication.ModbusAddress = 255;
+            return device;
+        }
+
+        /// <summary>Runs the command as MassOperationCommand does, with the settings of a mass operation.</summary>
+        private static DeviceAction Run(Device device, string commandName, Action<DeviceAction> init = null)
+        {
+            var command = (Command)device.GetParameterSet().DictionaryCommands[commandName];
+            DeviceAction action = null;
+            device.CmdDeviceAction(command, x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckConfiguration = false;
+                x.IsQuiet = true;
+                x.DisableCommunicationError = true;
+                x.DisableConfirmation = true;
+                init?.Invoke(x);
+                action = x;
+            });
+            return action;
+        }
+
+        [Fact]
+        public void Pac4200ParametersAreUploadedAndDownloaded()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration");
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            var demandPeriod = device.ParameterSetProperties.Get<IProperty>("DemandPeriod");
+            Assert.Equal(30, demandPeriod.Value.ToInt());
+
+            demandPeriod.SetValue(60);
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal((ushort)60, m_Device.HoldingRegisters[50011]);
+        }
+    }
+}
