@@ -95,5 +95,23 @@ namespace PowerConfig.Tests
             Assert.False(download.Status.IsProblematic, download.Status.ToString());
             Assert.Equal((ushort)60, m_Device.HoldingRegisters[50011]);
         }
+
+        [Fact]
+        public void Pac3200ParametersAreUploadedAndDownloaded()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50034 0\nholding 50035 5\n");
+            Device device = CreateDevice(TypeId.PAC3200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration");
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            var menuScreen = device.ParameterSetProperties.Get<IProperty>("DeafaultMenuScreen");
+            Assert.Equal(5, menuScreen.Value.ToInt());
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+
+            menuScreen.SetValue(7);
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal((ushort)7, m_Device.HoldingRegisters[50035]);
+        }
     }
 }
