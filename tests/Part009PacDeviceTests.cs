@@ -8,6 +8,7 @@ using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Xunit;
 
@@ -112,6 +113,50 @@ namespace PowerConfig.Tests
             DeviceAction download = Run(device, "DownloadConfiguration");
             Assert.False(download.Status.IsProblematic, download.Status.ToString());
             Assert.Equal((ushort)7, m_Device.HoldingRegisters[50035]);
+        }
+    
+        [Fact]
+        public void Pac4200ExtremaAreReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 60002 1\nholding 60003 1\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction reset = Run(device, "ResetExtrema");
+
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[60002]);
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[60003]);
+        }
+
+        /// <summary>A write-protected device answers writes with Modbus exception 07: the download ends with that error.</summary>
+        [Fact]
+        public void DownloadToWriteProtectedDeviceEndsWithModbusException()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            m_Device.WriteProtected = true;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("DemandPeriod").SetValue(60);
+
+            DeviceAction download = Run(device, "DownloadConfiguration");
+
+            Assert.False(device.CmdDeviceActionSucceed);
+            Assert.True(download.Status.Error.Is<ModbusExceptionError>(), download.Status.ToString());
+            Assert.Equal((ushort)30, m_Device.HoldingRegisters[50011]);
+        }
+
+        /// <summary>The user stops an upload at its first progress step: the action ends stopped and the rest is not read.</summary>
+        [Fact]
+        public void UploadStoppedByUserEndsStopped()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => x.Stop());
+
+            Assert.True(device.CmdDeviceActionStoppedByUser);
+            Assert.True(upload.Status.IsStopped);
+            Assert.Equal(15, device.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt());
+            Assert.Equal(EditStatusEnum.Undefined, device.EditStatus);
         }
     }
 }

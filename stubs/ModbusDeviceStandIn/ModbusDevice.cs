@@ -16,7 +16,8 @@ namespace ModbusDeviceStandIn
     /// 0x64 read event memory (the records from the object id on), 0x67 write multiple registers with
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
-    /// An address not in the map gets exception 02, another function code exception 01.
+    /// An address not in the map gets exception 02, another function code exception 01; while
+    /// WriteProtected is set, writes (0x05, 0x06, 0x10) get exception 07.
     /// Requests for another unit id get no answer (as behind a gateway with no such device).
     /// </summary>
     public class ModbusDevice : IDisposable
@@ -29,6 +30,7 @@ namespace ModbusDeviceStandIn
         public readonly List<string> DeviceIdentification = new List<string>();
         public byte UnitId = 1;
         public ushort Password;
+        public bool WriteProtected;
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
@@ -146,6 +148,7 @@ namespace ModbusDeviceStandIn
             ushort count = pdu.Length >= 5 ? (ushort)(pdu[3] << 8 | pdu[4]) : (ushort)0;
             lock (m_Lock)
             {
+                if (WriteProtected && (function == 0x05 || function == 0x06 || function == 0x10)) return Exception(function, 0x07);
                 switch (function)
                 {
                     case 0x01:
