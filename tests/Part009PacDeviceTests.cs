@@ -158,5 +158,19 @@ namespace PowerConfig.Tests
             Assert.Equal(15, device.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt());
             Assert.Equal(EditStatusEnum.Undefined, device.EditStatus);
         }
+    
+        /// <summary>With SNTP off, the device clock is set to the PC's time (seconds since 1970 in its first two registers).</summary>
+        [Fact]
+        public void Pac4200DateAndTimeAreSet()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction setTime = Run(device, "DateAndTimeSettings");
+
+            Assert.False(setTime.Status.IsProblematic, setTime.Status.ToString());
+            int seconds = m_Device.HoldingRegisters[797] << 16 | m_Device.HoldingRegisters[798];
+            Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+        }
     }
 }
