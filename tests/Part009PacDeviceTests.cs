@@ -10,6 +10,7 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -171,6 +172,25 @@ namespace PowerConfig.Tests
             Assert.False(setTime.Status.IsProblematic, setTime.Status.ToString());
             int seconds = m_Device.HoldingRegisters[797] << 16 | m_Device.HoldingRegisters[798];
             Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+        }
+    
+        /// <summary>The message log lists the device's event memory up to its event counter, with each event's id and time.</summary>
+        [Fact]
+        public void Pac4200MessageLogIsRead()
+        {
+            // records: OID, time (seconds since 1970), event id, ..., byte 14 bit 7 = coming
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
+                + "holding 412 0\nholding 413 1\n"
+                + "event 00 00 00 00 65 00 00 00 00 01 00 00 00 00 80 00 00 00 00 00\n"
+                + "event 00 00 00 01 65 00 00 3C 00 05 00 00 00 00 80 00 65 00 00 00\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction read = Run(device, "ReadMessageLog");
+
+            Assert.False(read.Status.IsProblematic, read.Status.ToString());
+            var messages = ((IReadMessageLog)read).Messages.Cast<IMessageLogEntry>().ToList();
+            Assert.Equal(new[] { 1, 5 }, messages.Select(x => x.EventID).ToArray());
+            Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(0x6500003C), messages[1].DateTime);
         }
     }
 }
