@@ -33,7 +33,7 @@ namespace PowerConfig.Tests
             m_Device.Dispose();
         }
 
-        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers) and the map's registers.</summary>
+        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers), password and Ethernet registers and the map's registers.</summary>
         private void StartDevice(string type, string orderId, ushort im0Register, string map)
         {
             m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
@@ -44,7 +44,8 @@ namespace PowerConfig.Tests
             im0[20] = 'V' << 8 | 3;
             im0[21] = 1 << 8;
             for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(im0Register - 1 + i)] = im0[i];
-            // Ethernet settings: MAC address, subnet mask, gateway
+            // password protection (off); Ethernet settings: MAC address, subnet mask, gateway
+            m_Device.HoldingRegisters[65298] = m_Device.HoldingRegisters[65299] = 0;
             foreach (ushort register in new ushort[] { 63000, 63001, 63002, 63004, 63005, 63006, 63007 }) m_Device.HoldingRegisters[register] = 0;
             m_Device.Start();
         }
@@ -84,7 +85,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200ParametersAreUploadedAndDownloaded()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction upload = Run(device, "UploadConfiguration");
@@ -101,7 +102,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac3200ParametersAreUploadedAndDownloaded()
         {
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50034 0\nholding 50035 5\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, "holding 50034 0\nholding 50035 5\n");
             Device device = CreateDevice(TypeId.PAC3200);
 
             DeviceAction upload = Run(device, "UploadConfiguration");
@@ -119,7 +120,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200ExtremaAreReset()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 60002 1\nholding 60003 1\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 60002 1\nholding 60003 1\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction reset = Run(device, "ResetExtrema");
@@ -133,7 +134,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void DownloadToWriteProtectedDeviceEndsWithModbusException()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
             m_Device.WriteProtected = true;
             Device device = CreateDevice(TypeId.PAC4200);
             device.ParameterSetProperties.Get<IProperty>("DemandPeriod").SetValue(60);
@@ -149,7 +150,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void UploadStoppedByUserEndsStopped()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => x.Stop());
@@ -164,7 +165,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200DateAndTimeAreSet()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction setTime = Run(device, "DateAndTimeSettings");
@@ -179,7 +180,7 @@ namespace PowerConfig.Tests
         public void Pac4200MessageLogIsRead()
         {
             // records: OID, time (seconds since 1970), event id, ..., byte 14 bit 7 = coming
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65298 0\nholding 65299 0\nholding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
                 + "holding 412 0\nholding 413 1\n"
                 + "event 00 00 00 00 65 00 00 00 00 01 00 00 00 00 80 00 00 00 00 00\n"
                 + "event 00 00 00 01 65 00 00 3C 00 05 00 00 00 00 80 00 65 00 00 00\n");
