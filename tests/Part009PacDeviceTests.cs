@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Windows.Forms;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
@@ -10,7 +11,10 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -192,6 +196,61 @@ namespace PowerConfig.Tests
             var messages = ((IReadMessageLog)read).Messages.Cast<IMessageLogEntry>().ToList();
             Assert.Equal(new[] { 1, 5 }, messages.Select(x => x.EventID).ToArray());
             Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(0x6500003C), messages[1].DateTime);
+        }
+    
+        /// <summary>
+        /// The user's answers, given through the feedback handler the program looks up under "FeedbackHandler":
+        /// the firmware file is picked and every question is answered Yes.
+        /// </summary>
+        private class UserAnswers : IFeedbackHandler
+        {
+            public string FileName;
+
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) { return null; }
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Yes; }
+            public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
+            public DialogResult ShowOpenFileDialog(FileDialogOptions openFileDialogOptions, out string fileName) { fileName = FileName; return DialogResult.OK; }
+            public DialogResult ShowOpenExportDialog(string filename) { return DialogResult.Cancel; }
+            public void Trace(Func<string> createMessage, System.Action selectedAction, System.Action doubleClickAction, Func<TraceMessageType> messageType) { }
+        }
+
+        /// <summary>A PAC3200 firmware file (V2 layout) is sent in blocks of 122 registers, then the update command; the device is back after its reboot.</summary>
+        [Fact]
+        public void Pac3200FirmwareBlocksAreSent()
+        {
+            var map = new StringBuilder("holding 65305 0\n");
+            for (int i = 0; i < 27; i++) map.Append("holding " + (64549 + i) + " 0\n");
+            for (int i = 0; i < 122; i++) map.Append("holding " + (61201 + i) + " 0\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, map.ToString());
+            Device device = CreateDevice(TypeId.PAC3200);
+
+            // 300 bytes: payload, sales version V3.2.0 at 12 from the end, layout 2 at 8 from the end, the CRC last
+            var firmware = new byte[300];
+            for (int i = 0; i < 288; i++) firmware[i] = (byte)i;
+            new byte[] { (byte)'V', 3, 2, 0 }.CopyTo(firmware, 288);
+            firmware[292] = 2;
+            uint crc = Crc32.Calculate(firmware.Take(296).ToArray());
+            new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }.CopyTo(firmware, 296);
+            string file = Path.Combine(Path.GetTempPath(), "h2_pac3200.bin");
+            File.WriteAllBytes(file, firmware);
+
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new UserAnswers { FileName = file });
+            DeviceAction update;
+            try
+            {
+                update = Run(device, "UpdateDeviceFirmware", x => x.DisableConfirmation = false);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+
+            Assert.False(update.Status.IsProblematic, update.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[61201]); // the last of the two blocks
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[61202]);
+            Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
         }
     }
 }

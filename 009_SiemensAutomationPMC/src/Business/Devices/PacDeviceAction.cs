@@ -237,6 +237,22 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         /// <summary>
+        /// Serial devices behind a gateway take the answer from the gateway; every other case
+        /// counts as internal.
+        /// </summary>
+        public override bool IsInternalNetwork()
+        {
+            if (this.Device.GetCommunicationType() != ComInterfaceEnum.Ethernet)
+            {
+                if (Device.Handle.GatewayParentId != new ObjectId())
+                {
+                    return Device.Handle.GetGatewayParent().GetBody<Device>().GetStandardDeviceAction().IsInternalNetwork();
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Tri-state result of the write-protection query. True means the device is protected. Null
         /// means the state could not be read and is reported as a broken network. Only false lets
         /// the action continue.
