@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -251,6 +252,41 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)1, m_Device.HoldingRegisters[61201]); // the last of the two blocks
             Assert.Equal((ushort)2, m_Device.HoldingRegisters[61202]);
             Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+        }
+    
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        /// <summary>
+        /// The user changes the password in the dialog the action shows (old 0, new 1234): the device gets old and new
+        /// password with the protection switched on.
+        /// </summary>
+        [Fact]
+        public void Pac4200PasswordIsChanged()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<SetPasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                var boxes = Descendants(dialog).OfType<TextBox>().ToList();
+                boxes[0].Text = "0";
+                boxes[1].Text = "1234";
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction change = Run(device, "ChangePassword", x => x.DisableConfirmation = false);
+            user.Dispose();
+
+            Assert.False(change.Status.IsProblematic, change.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 0, 0, 1234, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+            Assert.Equal("1234", device.Password);
         }
     }
 }
