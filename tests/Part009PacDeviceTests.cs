@@ -288,5 +288,37 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[] { 0, 0, 0, 1234, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal("1234", device.Password);
         }
+    
+        /// <summary>
+        /// A protected device rejects the project's wrong password; the user cancels the password dialog the action then
+        /// shows: a mass operation's action ends finished without running, the extrema stay.
+        /// </summary>
+        [Fact]
+        public void WrongPasswordEndsWithoutReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\nholding 60002 1\nholding 60003 1\n");
+            m_Device.HoldingRegisters[65299] = 1;
+            m_Device.Password = 1234;
+            m_Device.PasswordRegister = 65294;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.Password = "99";
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<PasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                ((Button)dialog.CancelButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction reset = Run(device, "ResetExtrema");
+            user.Dispose();
+
+            Assert.True(reset.Status.IsFinishedForMassOp);
+            Assert.False(reset.Status.IsCancelled);
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[60002]);
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[60003]);
+        }
     }
 }

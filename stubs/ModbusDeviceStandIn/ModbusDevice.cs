@@ -17,7 +17,8 @@ namespace ModbusDeviceStandIn
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
     /// An address not in the map gets exception 02, another function code exception 01; while
-    /// WriteProtected is set, writes (0x05, 0x06, 0x10) get exception 07.
+    /// WriteProtected is set, writes (0x05, 0x06, 0x10) get exception 07; while PasswordRegister is set, a write
+    /// (0x10) starting there whose second word is not Password gets exception 03 (a wrong password).
     /// Requests for another unit id get no answer (as behind a gateway with no such device).
     /// </summary>
     public class ModbusDevice : IDisposable
@@ -31,6 +32,7 @@ namespace ModbusDeviceStandIn
         public byte UnitId = 1;
         public ushort Password;
         public bool WriteProtected;
+        public ushort PasswordRegister;
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
@@ -189,6 +191,7 @@ namespace ModbusDeviceStandIn
                         HoldingRegisters[address] = count;
                         return (byte[])pdu.Clone();
                     case 0x10:
+                        if (PasswordRegister != 0 && address == PasswordRegister && count >= 2 && (pdu[8] << 8 | pdu[9]) != Password) return Exception(function, 0x03);
                         for (int i = 0; i < count; i++)
                         {
                             if (!HoldingRegisters.ContainsKey((ushort)(address + i))) return Exception(function, 0x02);
