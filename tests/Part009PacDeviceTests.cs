@@ -135,6 +135,19 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)0, m_Device.HoldingRegisters[60003]);
         }
 
+        /// <summary>The energy counters are reset: each resettable counter is written 0.</summary>
+        [Fact]
+        public void Pac4200EnergyCountersAreReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 800 16531\nholding 801 0\nholding 802 0\nholding 803 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction reset = Run(device, "ResetEnergyCounters");
+
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 0, 0, 0 }, Enumerable.Range(800, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
         /// <summary>A write-protected device answers writes with Modbus exception 07: the download ends with that error.</summary>
         [Fact]
         public void DownloadToWriteProtectedDeviceEndsWithModbusException()
