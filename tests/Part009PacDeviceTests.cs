@@ -14,6 +14,7 @@ using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Cockpits.Security;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
 using Xunit;
@@ -302,6 +303,33 @@ namespace PowerConfig.Tests
             Assert.Equal("1234", device.Password);
         }
     
+        /// <summary>
+        /// The security cockpit switches the password protection off: with the project's password the device gets the
+        /// password twice and protection 0.
+        /// </summary>
+        [Fact]
+        public void Pac4200PasswordProtectionIsSwitchedOff()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 1234\nholding 65296 0\nholding 65297 1234\n");
+            m_Device.HoldingRegisters[65299] = 1;
+            m_Device.Password = 1234;
+            m_Device.PasswordRegister = 65294;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.Password = "1234";
+
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["EnableDisable"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckPassword = true;
+                x.PasswordProtected = true;
+                ((IProtectionCommand)x).Silent = true;
+                ((IProtectionCommand)x).SetProtection = 0;
+            });
+
+            Assert.True(device.CmdDeviceActionSucceed);
+            Assert.Equal(new ushort[] { 0, 1234, 0, 1234, 0, 0 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
         /// <summary>
         /// A protected device rejects the project's wrong password; the user cancels the password dialog the action then
         /// shows: a mass operation's action ends finished without running, the extrema stay.
