@@ -39,8 +39,8 @@ namespace PowerConfig.Tests
             m_Device.Dispose();
         }
 
-        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers), password and Ethernet registers and the map's registers.</summary>
-        private void StartDevice(string type, string orderId, ushort im0Register, string map)
+        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers at 64522), password and Ethernet registers and the map's registers.</summary>
+        private void StartDevice(string type, string orderId, string map)
         {
             m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
             var im0 = new ushort[27];
@@ -49,7 +49,7 @@ namespace PowerConfig.Tests
             for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
             im0[20] = 'V' << 8 | 3;
             im0[21] = 1 << 8;
-            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(im0Register - 1 + i)] = im0[i];
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
             // password protection (off); Ethernet settings: MAC address, subnet mask, gateway
             m_Device.HoldingRegisters[65298] = m_Device.HoldingRegisters[65299] = 0;
             foreach (ushort register in new ushort[] { 63000, 63001, 63002, 63004, 63005, 63006, 63007 }) m_Device.HoldingRegisters[register] = 0;
@@ -61,6 +61,7 @@ namespace PowerConfig.Tests
         {
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            // the command's own Do: CommandProcessor.Do has no project notification handler to record it with yet
             ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
             Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
             device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
@@ -91,7 +92,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200ParametersAreUploadedAndDownloaded()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction upload = Run(device, "UploadConfiguration");
@@ -108,7 +109,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac3200ParametersAreUploadedAndDownloaded()
         {
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, "holding 50034 0\nholding 50035 5\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50034 0\nholding 50035 5\n");
             Device device = CreateDevice(TypeId.PAC3200);
 
             DeviceAction upload = Run(device, "UploadConfiguration");
@@ -126,7 +127,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200ExtremaAreReset()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 60002 1\nholding 60003 1\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 60002 1\nholding 60003 1\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction reset = Run(device, "ResetExtrema");
@@ -140,7 +141,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200EnergyCountersAreReset()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 800 16531\nholding 801 0\nholding 802 0\nholding 803 0\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 800 16531\nholding 801 0\nholding 802 0\nholding 803 0\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction reset = Run(device, "ResetEnergyCounters");
@@ -153,7 +154,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void DownloadToWriteProtectedDeviceEndsWithModbusException()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
             m_Device.WriteProtected = true;
             Device device = CreateDevice(TypeId.PAC4200);
             device.ParameterSetProperties.Get<IProperty>("DemandPeriod").SetValue(60);
@@ -169,7 +170,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void UploadStoppedByUserEndsStopped()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50010 0\nholding 50011 30\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => x.Stop());
@@ -184,7 +185,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200DateAndTimeAreSet()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction setTime = Run(device, "DateAndTimeSettings");
@@ -199,7 +200,7 @@ namespace PowerConfig.Tests
         public void Pac4200MessageLogIsRead()
         {
             // records: OID, time (seconds since 1970), event id, ..., byte 14 bit 7 = coming
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
                 + "holding 412 0\nholding 413 1\n"
                 + "event 00 00 00 00 65 00 00 00 00 01 00 00 00 00 80 00 00 00 00 00\n"
                 + "event 00 00 00 01 65 00 00 3C 00 05 00 00 00 00 80 00 65 00 00 00\n");
@@ -237,7 +238,7 @@ namespace PowerConfig.Tests
             var map = new StringBuilder("holding 65305 0\n");
             for (int i = 0; i < 27; i++) map.Append("holding " + (64549 + i) + " 0\n");
             for (int i = 0; i < 122; i++) map.Append("holding " + (61201 + i) + " 0\n");
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", 64522, map.ToString());
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", map.ToString());
             Device device = CreateDevice(TypeId.PAC3200);
 
             // 300 bytes: payload, sales version V3.2.0 at 12 from the end, layout 2 at 8 from the end, the CRC last
@@ -280,7 +281,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200PasswordIsChanged()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
             Device device = CreateDevice(TypeId.PAC4200);
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
@@ -310,7 +311,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200PasswordProtectionIsSwitchedOff()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 1234\nholding 65296 0\nholding 65297 1234\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 1234\nholding 65296 0\nholding 65297 1234\n");
             m_Device.HoldingRegisters[65299] = 1;
             m_Device.Password = 1234;
             m_Device.PasswordRegister = 65294;
@@ -337,7 +338,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void WrongPasswordEndsWithoutReset()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", 64522, "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\nholding 60002 1\nholding 60003 1\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\nholding 60002 1\nholding 60003 1\n");
             m_Device.HoldingRegisters[65299] = 1;
             m_Device.Password = 1234;
             m_Device.PasswordRegister = 65294;
