@@ -1,0 +1,366 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Cockpits.Security;
+using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// PAC4200/PAC3200 device actions run as a mass operation runs them (quiet, no progress bar, no
+    /// confirmation) against the Modbus device stand-in on 127.0.0.1.
+    /// </summary>
+    public class Part009PacDeviceTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+
+        public Part009PacDeviceTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+        }
+
+        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers at 64522), password and Ethernet registers and the map's registers.</summary>
+        private void StartDevice(string type, string orderId, string map)
+        {
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            // password protection (off); Ethernet settings: MAC address, subnet mask, gateway
+            m_Device.HoldingRegisters[65298] = m_Device.HoldingRegisters[65299] = 0;
+            foreach (ushort register in new ushort[] { 63000, 63001, 63002, 63004, 63005, 63006, 63007 }) m_Device.HoldingRegisters[register] = 0;
+            m_Device.Start();
+        }
+
+        /// <summary>A device of the type in a new project, reached over Ethernet at the stand-in.</summary>
+        private Device CreateDevice(TypeId typeId)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            // the command's own Do: CommandProcessor.Do has no project notification handler to record it with yet
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            // the stand-in answers one unit id: the one the actions address the device by over TCP
+            device.Handle.Communication.ModbusAddress = 255;
+            return device;
+        }
+
+        /// <summary>Runs the command as MassOperationCommand does, with the settings of a mass operation.</summary>
+        private static DeviceAction Run(Device device, string commandName, Action<DeviceAction> init = null)
+        {
+            var command = (Command)device.GetParameterSet().DictionaryCommands[commandName];
+            DeviceAction action = null;
+            device.CmdDeviceAction(command, x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckConfiguration = false;
+                x.IsQuiet = true;
+                x.DisableCommunicationError = true;
+                x.DisableConfirmation = true;
+                init?.Invoke(x);
+                action = x;
+            });
+            return action;
+        }
+
+        [Fact]
+        public void Pac4200ParametersAreUploadedAndDownloaded()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration");
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            var demandPeriod = device.ParameterSetProperties.Get<IProperty>("DemandPeriod");
+            Assert.Equal(30, demandPeriod.Value.ToInt());
+
+            demandPeriod.SetValue(60);
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal((ushort)60, m_Device.HoldingRegisters[50011]);
+        }
+
+        [Fact]
+        public void Pac3200ParametersAreUploadedAndDownloaded()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50034 0\nholding 50035 5\n");
+            Device device = CreateDevice(TypeId.PAC3200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration");
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            var menuScreen = device.ParameterSetProperties.Get<IProperty>("DeafaultMenuScreen");
+            Assert.Equal(5, menuScreen.Value.ToInt());
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+
+            menuScreen.SetValue(7);
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal((ushort)7, m_Device.HoldingRegisters[50035]);
+        }
+    
+        [Fact]
+        public void Pac4200ExtremaAreReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 60002 1\nholding 60003 1\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction reset = Run(device, "ResetExtrema");
+
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[60002]);
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[60003]);
+        }
+
+        /// <summary>The energy counters are reset: each resettable counter is written 0.</summary>
+        [Fact]
+        public void Pac4200EnergyCountersAreReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 800 16531\nholding 801 0\nholding 802 0\nholding 803 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction reset = Run(device, "ResetEnergyCounters");
+
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 0, 0, 0 }, Enumerable.Range(800, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>A write-protected device answers writes with Modbus exception 07: the download ends with that error.</summary>
+        [Fact]
+        public void DownloadToWriteProtectedDeviceEndsWithModbusException()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
+            m_Device.WriteProtected = true;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("DemandPeriod").SetValue(60);
+
+            DeviceAction download = Run(device, "DownloadConfiguration");
+
+            Assert.False(device.CmdDeviceActionSucceed);
+            Assert.True(download.Status.Error.Is<ModbusExceptionError>(), download.Status.ToString());
+            Assert.Equal((ushort)30, m_Device.HoldingRegisters[50011]);
+        }
+
+        /// <summary>The user stops an upload at its first progress step: the action ends stopped and the rest is not read.</summary>
+        [Fact]
+        public void UploadStoppedByUserEndsStopped()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => x.Stop());
+
+            Assert.True(device.CmdDeviceActionStoppedByUser);
+            Assert.True(upload.Status.IsStopped);
+            Assert.Equal(15, device.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt());
+            Assert.Equal(EditStatusEnum.Undefined, device.EditStatus);
+        }
+    
+        /// <summary>With SNTP off, the device clock is set to the PC's time (seconds since 1970 in its first two registers).</summary>
+        [Fact]
+        public void Pac4200DateAndTimeAreSet()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction setTime = Run(device, "DateAndTimeSettings");
+
+            Assert.False(setTime.Status.IsProblematic, setTime.Status.ToString());
+            int seconds = m_Device.HoldingRegisters[797] << 16 | m_Device.HoldingRegisters[798];
+            Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+        }
+    
+        /// <summary>The message log lists the device's event memory up to its event counter, with each event's id and time.</summary>
+        [Fact]
+        public void Pac4200MessageLogIsRead()
+        {
+            // records: OID, time (seconds since 1970), event id, ..., byte 14 bit 7 = coming
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\n"
+                + "holding 412 0\nholding 413 1\n"
+                + "event 00 00 00 00 65 00 00 00 00 01 00 00 00 00 80 00 00 00 00 00\n"
+                + "event 00 00 00 01 65 00 00 3C 00 05 00 00 00 00 80 00 65 00 00 00\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction read = Run(device, "ReadMessageLog");
+
+            Assert.False(read.Status.IsProblematic, read.Status.ToString());
+            var messages = ((IReadMessageLog)read).Messages.Cast<IMessageLogEntry>().ToList();
+            Assert.Equal(new[] { 1, 5 }, messages.Select(x => x.EventID).ToArray());
+            Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(0x6500003C), messages[1].DateTime);
+        }
+    
+        /// <summary>
+        /// The user's answers, given through the feedback handler the program looks up under "FeedbackHandler":
+        /// the firmware file is picked and every question is answered Yes.
+        /// </summary>
+        private class UserAnswers : IFeedbackHandler
+        {
+            public string FileName;
+
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) { return null; }
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Yes; }
+            public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
+            public DialogResult ShowOpenFileDialog(FileDialogOptions openFileDialogOptions, out string fileName) { fileName = FileName; return DialogResult.OK; }
+            public DialogResult ShowOpenExportDialog(string filename) { return DialogResult.Cancel; }
+            public void Trace(Func<string> createMessage, System.Action selectedAction, System.Action doubleClickAction, Func<TraceMessageType> messageType) { }
+        }
+
+        /// <summary>A PAC3200 firmware file (V2 layout) is sent in blocks of 122 registers, then the update command; the device is back after its reboot.</summary>
+        [Fact]
+        public void Pac3200FirmwareBlocksAreSent()
+        {
+            var map = new StringBuilder("holding 65305 0\n");
+            for (int i = 0; i < 27; i++) map.Append("holding " + (64549 + i) + " 0\n");
+            for (int i = 0; i < 122; i++) map.Append("holding " + (61201 + i) + " 0\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", map.ToString());
+            Device device = CreateDevice(TypeId.PAC3200);
+
+            // 300 bytes: payload, sales version V3.2.0 at 12 from the end, layout 2 at 8 from the end, the CRC last
+            var firmware = new byte[300];
+            for (int i = 0; i < 288; i++) firmware[i] = (byte)i;
+            new byte[] { (byte)'V', 3, 2, 0 }.CopyTo(firmware, 288);
+            firmware[292] = 2;
+            uint crc = Crc32.Calculate(firmware.Take(296).ToArray());
+            new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }.CopyTo(firmware, 296);
+            string file = Path.Combine(Path.GetTempPath(), "h2_pac3200.bin");
+            File.WriteAllBytes(file, firmware);
+
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new UserAnswers { FileName = file });
+            DeviceAction update;
+            try
+            {
+                update = Run(device, "UpdateDeviceFirmware", x => x.DisableConfirmation = false);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+
+            Assert.False(update.Status.IsProblematic, update.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[61201]); // the last of the two blocks
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[61202]);
+            Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+        }
+    
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        /// <summary>
+        /// The user changes the password in the dialog the action shows (old 0, new 1234): the device gets old and new
+        /// password with the protection switched on.
+        /// </summary>
+        [Fact]
+        public void Pac4200PasswordIsChanged()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<SetPasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                var boxes = Descendants(dialog).OfType<TextBox>().ToList();
+                boxes[0].Text = "0";
+                boxes[1].Text = "1234";
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction change = Run(device, "ChangePassword", x => x.DisableConfirmation = false);
+            user.Dispose();
+
+            Assert.False(change.Status.IsProblematic, change.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 0, 0, 1234, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+            Assert.Equal("1234", device.Password);
+        }
+    
+        /// <summary>
+        /// The security cockpit switches the password protection off: with the project's password the device gets the
+        /// password twice and protection 0.
+        /// </summary>
+        [Fact]
+        public void Pac4200PasswordProtectionIsSwitchedOff()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 1234\nholding 65296 0\nholding 65297 1234\n");
+            m_Device.HoldingRegisters[65299] = 1;
+            m_Device.Password = 1234;
+            m_Device.PasswordRegister = 65294;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.Password = "1234";
+
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["EnableDisable"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckPassword = true;
+                x.PasswordProtected = true;
+                ((IProtectionCommand)x).Silent = true;
+                ((IProtectionCommand)x).SetProtection = 0;
+            });
+
+            Assert.True(device.CmdDeviceActionSucceed);
+            Assert.Equal(new ushort[] { 0, 1234, 0, 1234, 0, 0 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>
+        /// A protected device rejects the project's wrong password; the user cancels the password dialog the action then
+        /// shows: a mass operation's action ends finished without running, the extrema stay.
+        /// </summary>
+        [Fact]
+        public void WrongPasswordEndsWithoutReset()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\nholding 60002 1\nholding 60003 1\n");
+            m_Device.HoldingRegisters[65299] = 1;
+            m_Device.Password = 1234;
+            m_Device.PasswordRegister = 65294;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.Password = "99";
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<PasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                ((Button)dialog.CancelButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction reset = Run(device, "ResetExtrema");
+            user.Dispose();
+
+            Assert.True(reset.Status.IsFinishedForMassOp);
+            Assert.False(reset.Status.IsCancelled);
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[60002]);
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[60003]);
+        }
+    }
+}
