@@ -255,7 +255,7 @@ namespace Siemens.Automation.PMC.Business
             lock (m_BodyLock)
             {
                 if (m_Body == null) return true;
-                if (m_Storage == null || IsModified || IsPinned || IsLoading) return false;
+                if (m_Storage == null || !((IStorage)m_Storage).IsOpen || IsModified || IsPinned || IsLoading) return false;
                 m_Body = null;
                 return true;
             }
