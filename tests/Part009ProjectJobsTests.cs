@@ -179,6 +179,27 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>An ATC5300 parameter file opens as a new project holding the controller with the file's values; a file of another revision is refused with its numbers.</summary>
+        [Fact]
+        public void AtcParameterFileIsImported()
+        {
+            string file = Path.Combine(m_Dir, "atc.par");
+            string other = Path.Combine(m_Dir, "other.par");
+            File.WriteAllLines(file, new[] { "[ID=ATC5300 Rev.07] [MOD=00] [PAR=02] [HWR=00]", "P1.01 400", "P1.05 50", "P9.99 1" });
+            File.WriteAllLines(other, new[] { "[ID=ATC5300 Rev.08] [MOD=00] [PAR=02] [HWR=00]", "P1.01 400" });
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, file)).IsSuccess());
+            var atc = Project.Index.Items.Single(x => x.TypeId == TypeId.ATC5300);
+            Assert.Equal(Project.MasterData.Handle.ObjectId, atc.ParentId);
+            Assert.Equal(400, atc.GetBody().GetProperty<IProperty>("NominalVoltage").Value.ToInt());
+            Assert.Equal(50, atc.GetBody().GetProperty<IProperty>("NominalFrequency").Value.ToInt());
+            Assert.Equal(7, atc.GetBody().GetProperty<IProperty>("SoftwareRevision").Value.ToInt());
+            Assert.True(Project.IsDirty);
+
+            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportATCDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, other)));
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgNotSupportedATCVersion_CAT_MESSAGE, "08", "02", "00"), m_Feedback.Messages.Last());
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
