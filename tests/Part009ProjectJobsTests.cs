@@ -200,6 +200,53 @@ namespace PowerConfig.Tests
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgNotSupportedATCVersion_CAT_MESSAGE, "08", "02", "00"), m_Feedback.Messages.Last());
         }
 
+        /// <summary>A project of format V3.9 is converted step by step to the current format when opened, keeping its tree; a file of a newer format is refused.</summary>
+        [Fact]
+        public void OldProjectIsConvertedToCurrentVersion()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            Add(TypeId.PAC3220, folder, "Meter1");
+            string tree = Tree(Project);
+            string file = Path.Combine(m_Dir, "old.splx");
+            string newer = Path.Combine(m_Dir, "newer.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+            File.Copy(file, newer);
+            SetFormat(file, "13.0");
+            SetFormat(newer, "21.0");
+
+            Assert.False(m_Handler.OpenProject(newer));
+            Assert.Equal(new ProjectErrorCode(ProjectErrorCode.ErrorCode.NewFileFormat, newer, "").ErrorText, m_Feedback.Messages.Last());
+
+            m_Feedback.Messages.Clear();
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.WarningMsgOldVersionWarning_CAT_MESSAGE, file), m_Feedback.Messages.First());
+            Assert.Equal(tree, Tree(Project));
+            m_Handler.CloseProject();
+            Assert.Equal(Siemens.Automation.PMC.Business.Project.CurrentProjectFormatVersion, GetFormat(file));
+        }
+
+        private static void SetFormat(string file, string format)
+        {
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Open, FileAccess.ReadWrite))
+            {
+                var part = package.GetPart(new Uri("/Version.xml", UriKind.Relative));
+                XDocument document;
+                using (var stream = part.GetStream()) document = XDocument.Load(stream);
+                document.Element("Version").Element("Format").Value = format;
+                using (var stream = part.GetStream(FileMode.Create, FileAccess.Write)) document.Save(stream);
+            }
+        }
+
+        private static string GetFormat(string file)
+        {
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Open, FileAccess.Read))
+            using (var stream = package.GetPart(new Uri("/Version.xml", UriKind.Relative)).GetStream())
+            {
+                return new Version(XDocument.Load(stream).Element("Version").Element("Format").Value).ToString(2);
+            }
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }

@@ -58,6 +58,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 // Truncating before saving drops leftover bytes when the new XML is shorter than
                 // the old one.
                 stream.SetLength(0);
+                stream.Position = 0;
 
                 versionDocument.Save(stream);
             }

@@ -13,7 +13,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
         internal override ProjectConverterResult Do(string fileName)
         {
             // The V316 backup is taken before the package is opened and replaces any earlier one.
-            BackupFile(fileName, ProjectHandler.ReleaseVersion.V316, overwrite: true);
+            BackupFile(fileName, ProjectHandler.ReleaseVersion.V316, true, overwrite: true);
 
             using (Package package = Package.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite))
             {
@@ -25,6 +25,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
 
         internal void Do(Package package)
         {
+            UpdateProjectFormatVersion(package, ProjectHandler.ReleaseVersion.V317);
         }
 
         void IProjectPackageConverter.Convert(Package package)

@@ -92,6 +92,7 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
                         {
                             // rewrite the content to stream.
                             oStream1.SetLength(0);
+                            oStream1.Position = 0;
                             propertiesXml.Save(oStream1);
                         }
                     }
@@ -111,6 +112,7 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
                 {
                     // rewrite the content to stream.
                     stream2.SetLength(0);
+                    stream2.Position = 0;
                     communicationParameterXml.Save(stream2);
                 }
             }
