@@ -179,6 +179,74 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>An ATC5300 parameter file opens as a new project holding the controller with the file's values; a file of another revision is refused with its numbers.</summary>
+        [Fact]
+        public void AtcParameterFileIsImported()
+        {
+            string file = Path.Combine(m_Dir, "atc.par");
+            string other = Path.Combine(m_Dir, "other.par");
+            File.WriteAllLines(file, new[] { "[ID=ATC5300 Rev.07] [MOD=00] [PAR=02] [HWR=00]", "P1.01 400", "P1.05 50", "P9.99 1" });
+            File.WriteAllLines(other, new[] { "[ID=ATC5300 Rev.08] [MOD=00] [PAR=02] [HWR=00]", "P1.01 400" });
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, file)).IsSuccess());
+            var atc = Project.Index.Items.Single(x => x.TypeId == TypeId.ATC5300);
+            Assert.Equal(Project.MasterData.Handle.ObjectId, atc.ParentId);
+            Assert.Equal(400, atc.GetBody().GetProperty<IProperty>("NominalVoltage").Value.ToInt());
+            Assert.Equal(50, atc.GetBody().GetProperty<IProperty>("NominalFrequency").Value.ToInt());
+            Assert.Equal(7, atc.GetBody().GetProperty<IProperty>("SoftwareRevision").Value.ToInt());
+            Assert.True(Project.IsDirty);
+
+            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportATCDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, other)));
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgNotSupportedATCVersion_CAT_MESSAGE, "08", "02", "00"), m_Feedback.Messages.Last());
+        }
+
+        /// <summary>A project of format V3.9 is converted step by step to the current format when opened, keeping its tree; a file of a newer format is refused.</summary>
+        [Fact]
+        public void OldProjectIsConvertedToCurrentVersion()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            Add(TypeId.PAC3220, folder, "Meter1");
+            string tree = Tree(Project);
+            string file = Path.Combine(m_Dir, "old.splx");
+            string newer = Path.Combine(m_Dir, "newer.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+            File.Copy(file, newer);
+            SetFormat(file, "13.0");
+            SetFormat(newer, "21.0");
+
+            Assert.False(m_Handler.OpenProject(newer));
+            Assert.Equal(new ProjectErrorCode(ProjectErrorCode.ErrorCode.NewFileFormat, newer, "").ErrorText, m_Feedback.Messages.Last());
+
+            m_Feedback.Messages.Clear();
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.WarningMsgOldVersionWarning_CAT_MESSAGE, file), m_Feedback.Messages.First());
+            Assert.Equal(tree, Tree(Project));
+            m_Handler.CloseProject();
+            Assert.Equal(Siemens.Automation.PMC.Business.Project.CurrentProjectFormatVersion, GetFormat(file));
+        }
+
+        private static void SetFormat(string file, string format)
+        {
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Open, FileAccess.ReadWrite))
+            {
+                var part = package.GetPart(new Uri("/Version.xml", UriKind.Relative));
+                XDocument document;
+                using (var stream = part.GetStream()) document = XDocument.Load(stream);
+                document.Element("Version").Element("Format").Value = format;
+                using (var stream = part.GetStream(FileMode.Create, FileAccess.Write)) document.Save(stream);
+            }
+        }
+
+        private static string GetFormat(string file)
+        {
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Open, FileAccess.Read))
+            using (var stream = package.GetPart(new Uri("/Version.xml", UriKind.Relative)).GetStream())
+            {
+                return new Version(XDocument.Load(stream).Element("Version").Element("Format").Value).ToString(2);
+            }
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
