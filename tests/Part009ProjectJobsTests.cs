@@ -247,6 +247,60 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A planning tool's transfer file (a zip with TransferFile.xml) opens as a new project with its distribution boards as folders; a zip without the schema is reported.</summary>
+        [Fact]
+        public void TransferFileIsImported()
+        {
+            XNamespace ns = "http://www.vendor.example/simaris/TransferFile";
+            var xml = new XElement(ns + "TransferFile", new XAttribute("ProjectName", "Plant A"), new XAttribute("User", "Planner1"),
+                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"),
+                    new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Feeder 1"), new XAttribute("ratedcurrent", "630"))));
+            string xsd = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"" + ns.NamespaceName + "\"><xs:element name=\"TransferFile\" /></xs:schema>";
+            string file = Path.Combine(m_Dir, "plant.sx");
+            string broken = Path.Combine(m_Dir, "broken.sx");
+            using (var zip = new System.IO.Compression.ZipArchive(File.Create(file), System.IO.Compression.ZipArchiveMode.Create))
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry("TransferFile.xml").Open())) writer.Write(xml.ToString());
+                using (var writer = new StreamWriter(zip.CreateEntry("TransferFile.xsd").Open())) writer.Write(xsd);
+            }
+            using (var zip = new System.IO.Compression.ZipArchive(File.Create(broken), System.IO.Compression.ZipArchiveMode.Create))
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry("TransferFile.xml").Open())) writer.Write(xml.ToString());
+            }
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, file)).IsSuccess());
+            Assert.Equal("Plant A", Project.MasterData.GetProperty<IProperty>("Name").Value.ToString());
+            Assert.Equal("Planner1", Project.MasterData.GetProperty<IProperty>("Planner/Name").Value.ToString());
+            Assert.Equal(new[] { "Main board", "Feeder 1" }, Project.Index.Items.Where(x => x.TypeId == TypeId.Folder).Select(x => x.Name));
+            Assert.Equal("Main board", Project.Index.Items.Single(x => x.Name == "Feeder 1").GetParent().Name);
+            Assert.Contains("630", Project.Index.Items.Single(x => x.Name == "Feeder 1").GetBody().GetProperty<IProperty>("Description").Value.ToString());
+
+            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportSimarisDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, broken)));
+            Assert.Contains(Siemens.Automation.PMC.Properties.Resource.SimarisOpenXmlError_DataMissingFromFile_CAT_MESSAGE, m_Feedback.Messages);
+        }
+
+        /// <summary>The parameters of the PAC3220 are exported for mass parameterization and imported again into the project, where the device is made anew; a file without devices changes nothing.</summary>
+        [Fact]
+        public void MassParametersAreExportedAndImported()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(meter.GetBody().GetProperty<IProperty>("Color_on"), 5)).IsSuccess());
+            string file = Path.Combine(m_Dir, "mass.csv");
+            m_Feedback.FileNames.Enqueue(file);
+            m_Feedback.Selection = 3;
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, new[] { folder, meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandDeleteProjectItem(Project.ObjectHandler, new[] { meter })).IsSuccess());
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)).IsSuccess());
+            var imported = folder.GetChildren().Single();
+            Assert.Equal("Meter1", imported.Name);
+            Assert.Equal(5, imported.GetBody().GetProperty<IProperty>("Color_on").Value.ToInt());
+
+            File.WriteAllLines(file, new[] { File.ReadLines(file).First() });
+            Assert.Equal(CommandResult.SuccessNoChange, CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)));
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
