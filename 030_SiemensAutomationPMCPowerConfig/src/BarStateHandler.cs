@@ -324,7 +324,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 		{
 			// Invoke runs the update on the UI thread; the running flag is passed on because the
 			// singleton may not be read consistently here.
-			m_MainThreadControlControl.Invoke(() => EnableMenuContents(e.Running));
+			ControlExtensions.Invoke(m_MainThreadControlControl, () => EnableMenuContents(e.Running));
 		}
 
 		private void EnableBarItem(string category, string name, bool enable)

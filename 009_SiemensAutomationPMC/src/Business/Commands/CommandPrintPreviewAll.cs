@@ -95,7 +95,7 @@ namespace Siemens.Automation.PMC.Business.Commands
          if(ret.IsSuccess() == true)
          {
             // Output Report
-            m_MainForm.Invoke(() =>
+            ControlExtensions.Invoke(m_MainForm, () =>
             {
                // The report is disposed after the modal dialog closes.
                using(report)

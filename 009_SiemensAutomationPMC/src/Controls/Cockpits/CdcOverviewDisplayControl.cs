@@ -305,7 +305,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			if(e.Device == m_CdcDevice)
 			{
 				bool isRunning = e.Running;
-				this.Invoke(() =>
+				ControlExtensions.Invoke(this, () =>
 				{
 					// The offline flag takes the new running value; when it is set, only a repaint
 					// is done here and the data are rebuilt in the after-event.
@@ -327,7 +327,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		{
 			if(e.Device == m_CdcDevice)
 			{
-				this.Invoke(() =>
+				ControlExtensions.Invoke(this, () =>
 				{
 					InitObjects();
 
@@ -650,7 +650,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 					// action itself runs on the UI thread after the validating event returns.
 					Task t = new Task(delegate
 					{
-						this.Invoke(delegate
+						ControlExtensions.Invoke(this, delegate
 						{
 							try
 							{
@@ -676,7 +676,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 							{
 								// Re-enabling, re-registering polling and the UI update sit in
 								// finally, so they run even if the device action throws.
-								this.Invoke(delegate
+								ControlExtensions.Invoke(this, delegate
 								{
 									gridControlBreaker.Enabled = true;
 								});
@@ -785,7 +785,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
 				// Poll results arrive off the UI thread. Outside runtime the data are cleared
 				// rather than filled, so stale breakers are not shown.
-				m_PollEndDeviceData.DataChanged += (s, e) => this.Invoke(() =>
+				m_PollEndDeviceData.DataChanged += (s, e) => ControlExtensions.Invoke(this, () =>
 				{
 					if(Runtime.Runtime.Running)
 					{
@@ -962,7 +962,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
 			// Invoke is used because this also runs from the task runner and poll callbacks
 			// outside the UI thread.
-			this.Invoke(() =>
+			ControlExtensions.Invoke(this, () =>
 			{
 				barButtonItemCreate.Enabled = isUnmappedSelected && !Workbench.Project.IsStep7Project && !m_CdcDevice.Handle.IsUDCGateway;
 				barButtonItemPing.Enabled = isOnlyOneActiveSelected;

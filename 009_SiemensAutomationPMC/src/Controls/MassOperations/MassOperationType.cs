@@ -158,7 +158,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 // Runs unless both parameters exist and neither is ready to execute.
                 if (typeParam == null || typeParam.IsValidToExecute || commonParam == null || commonParam.IsValidToExecute)
                 {
-                    control.Invoke(() => deviceLine.State = MassOperationDeviceLine.StateType.InProgress);
+                    ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.InProgress);
                     progress(deviceLine);
 
                     // Devices whose type does not offer this command are marked Canceled rather
@@ -189,7 +189,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                                 {
                                     // Progress arrives off the UI thread, so line updates are
                                     // marshalled through control.Invoke.
-                                    control.Invoke(() => deviceLine.ProgressState = e.Percentage.Value);
+                                    ControlExtensions.Invoke(control, () => deviceLine.ProgressState = e.Percentage.Value);
                                 }
                             };
                         });
@@ -198,7 +198,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     }
                     else
                     {
-                        control.Invoke(() => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
+                        ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
                     }
                 }
             }
@@ -219,7 +219,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 // the task runner still visits them.
                 if (isCanceled)
                 {
-                    control.Invoke(() => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
+                    ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
                     return true;
                 }
 
@@ -227,7 +227,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 {
                     if (typeParam == null || typeParam.IsValidToExecute || commonParam == null || commonParam.IsValidToExecute)
                     {
-                        control.Invoke(() => deviceLine.State = MassOperationDeviceLine.StateType.InProgress);
+                        ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.InProgress);
                         progress(deviceLine);
 
                         // Unsupported devices return here while still InProgress; nothing later
@@ -258,7 +258,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                             {
                                 if (e.Percentage.HasValue)
                                 {
-                                    control.Invoke(() => deviceLine.ProgressState = e.Percentage.Value);
+                                    ControlExtensions.Invoke(control, () => deviceLine.ProgressState = e.Percentage.Value);
                                 }
                             };
                         });
@@ -275,7 +275,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     }
                     else
                     {
-                        control.Invoke(() => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
+                        ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
                     }
                 }
 
@@ -295,7 +295,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             {
                 if (deviceAction.Status.IsCancelled || deviceAction.Status.IsStopped || deviceAction.Status.IsFinishedForMassOp)
                 {
-                    control.Invoke(() =>
+                    ControlExtensions.Invoke(control, () =>
                     {
                         deviceLine.State = MassOperationDeviceLine.StateType.Canceled;
                         deviceLine.CustomTooltipText = () => { return ""; };
@@ -304,7 +304,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 }
                 else
                 {
-                    control.Invoke(() =>
+                    ControlExtensions.Invoke(control, () =>
                     {
                         deviceLine.State = MassOperationDeviceLine.StateType.Failed;
                         deviceLine.CustomTooltipText = () => { return deviceAction.Status.Error.Text; };
@@ -319,7 +319,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             }
             else
             {
-                control.Invoke(() =>
+                ControlExtensions.Invoke(control, () =>
                 {
                     deviceLine.State = MassOperationDeviceLine.StateType.Finished;
                     deviceLine.CustomTooltipText = () => { return ""; };

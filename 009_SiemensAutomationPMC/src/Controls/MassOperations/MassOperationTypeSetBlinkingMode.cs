@@ -59,7 +59,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         /// </summary>
         private bool StartBlinking(CancellationToken cancellationToken)
         {
-            m_SupportedDevices.ForEach(x => m_Control.Invoke(() => x.State = MassOperationDeviceLine.StateType.Queued));
+            m_SupportedDevices.ForEach(x => ControlExtensions.Invoke(m_Control, () => x.State = MassOperationDeviceLine.StateType.Queued));
 
             foreach (var deviceLine in m_SupportedDevices)
             {
@@ -74,7 +74,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 // becomes Failed.
                 if (commandProvider != null && commandProvider.StartBlinking())
                 {
-                    m_Control.Invoke(() =>
+                    ControlExtensions.Invoke(m_Control, () =>
                     {
                         internalDeviceLine.State = MassOperationDeviceLine.StateType.InProgress;
                         // Blinking has no real progress, so a started device shows as complete.
@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 }
                 else
                 {
-                    m_Control.Invoke(() =>
+                    ControlExtensions.Invoke(m_Control, () =>
                     {
                         internalDeviceLine.State = MassOperationDeviceLine.StateType.Failed;
                     });
@@ -108,14 +108,14 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     var internalDeviceLine = (MassOperationDeviceLine)deviceLine;
                     if (commandProvider != null && commandProvider.StopBlinking())
                     {
-                        m_Control.Invoke(() =>
+                        ControlExtensions.Invoke(m_Control, () =>
                         {
                             internalDeviceLine.State = MassOperationDeviceLine.StateType.Finished;
                         });
                     }
                     else
                     {
-                        m_Control.Invoke(() =>
+                        ControlExtensions.Invoke(m_Control, () =>
                         {
                             internalDeviceLine.State = MassOperationDeviceLine.StateType.Failed;
                         });

@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
     {
       // System.Threading.Timer calls back on a thread-pool thread. Invoke moves the work onto the
       // UI thread before any control is touched. The timer is one-shot (period 0).
-      this.Invoke(() => OnTestExpandNode(timerObject));
+      ControlExtensions.Invoke(this, () => OnTestExpandNode(timerObject));
     }
 
     public void OnTestVisibility(object timerObject)
@@ -291,7 +291,7 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 
     public void OnTimerInsertionRuler(object timerObject)
     {
-      this.Invoke(() => OnTestVisibility(timerObject));
+      ControlExtensions.Invoke(this, () => OnTestVisibility(timerObject));
     }
 
     public TreeNode GetInsertionNode(int x, int y, ref bool insertAsChild)

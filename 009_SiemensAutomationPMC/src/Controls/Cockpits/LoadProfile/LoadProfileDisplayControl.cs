@@ -267,7 +267,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             // on another thread. Counter notifications are switched off while reading and always
             // switched back on in the finally block. Otherwise a counter change during the read
             // could start a second overlapping reload.
-            this.Invoke(() =>
+            ControlExtensions.Invoke(this, () =>
             {
                 UnRegisterForLoadProfileUpdate();
 

@@ -428,7 +428,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             WaveformSelector waveformSelector = new WaveformSelector(e.WaveformIndex, this);
             // AfterLoad can be raised off the UI thread, so the trigger time and legend are
             // applied through Invoke.
-            this.Invoke(() =>
+            ControlExtensions.Invoke(this, () =>
             {
                 if (waveformSelector.Waveforms != null)
                 {
@@ -446,7 +446,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             // Invoke, and the thread raising BeforeLoad does not.
             new global::System.Threading.Tasks.Task(() =>
             {
-                this.Invoke(() =>
+                ControlExtensions.Invoke(this, () =>
                 {
                     // BeforeLoad may arrive for a record whose container was never created, so one
                     // is made here with the reported pretrigger.
@@ -484,7 +484,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             // handler returns without waiting for the chart.
             new global::System.Threading.Tasks.Task(() =>
             {
-                this.Invoke(() =>
+                ControlExtensions.Invoke(this, () =>
                 {
                     waveformSelector.ChartControl.Series[(int)e.WaveformChannel].DataSource = waveform;
                     waveformSelector.ChartControl.RefreshData();
