@@ -99,7 +99,15 @@ namespace Siemens.Automation.PMC.Business
 
         internal virtual void SetValue(IProperty property, object value)
         {
-            property.SetValue(value);
+            ParameterDependencies parameterDependencies = GetParameterDependencies();
+            if (parameterDependencies != null)
+            {
+                parameterDependencies.SetValue((Device)this, property, value);
+            }
+            else
+            {
+                property.SetValueRaw(value);
+            }
         }
 
         /// <summary>
@@ -174,7 +182,7 @@ namespace Siemens.Automation.PMC.Business
             string dependenciesFileName = Path.Combine(Path.Combine(PowerManagement.GetCurrentDirectory(), parameterSetName), parameterSetName + ".ParameterDependencies.xml");
             ParameterDependencies parameterDependencies = parameterSet != null && File.Exists(dependenciesFileName)
                 ? ParameterDependencies.Load(dependenciesFileName, parameterSet)
-                : null;
+                : new ParameterDependencies();
             return Tuple.Create(parameterSet, parameterDependencies);
         }
 

@@ -92,17 +92,17 @@ namespace Siemens.Automation.PMC.Controls
 
         public void ShowStopButton(bool show)
         {
-            this.Invoke(() => m_StopButton.Visible = show);
+            ControlExtensions.Invoke(this, () => m_StopButton.Visible = show);
         }
 
         public void ShowControlBox(bool showCancelButton)
         {
-            this.Invoke(() => ControlBox = showCancelButton);
+            ControlExtensions.Invoke(this, () => ControlBox = showCancelButton);
         }
 
         public void Close(DialogResult dialogResult)
         {
-            this.Invoke(() =>
+            ControlExtensions.Invoke(this, () =>
             {
                 DialogResult = dialogResult;
                 Close();

@@ -19,6 +19,8 @@ namespace Siemens.Automation.PMC.Utils
 
         public static bool IsSet<T>(this T value, T flag) where T : struct
         {
+            // Plain numbers (a register, a byte) test their bits the same way.
+            if (!(value is Enum)) return (Convert.ToUInt64(value) & Convert.ToUInt64(flag)) == Convert.ToUInt64(flag);
             return ((Enum)(object)value).HasFlag((Enum)(object)flag);
         }
 

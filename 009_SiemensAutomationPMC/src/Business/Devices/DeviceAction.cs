@@ -466,7 +466,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             ActionNeedsReactionAfterwards = false;
             try
             {
-                if (ValidateDevice && !DeviceValidation())
+                if (ValidateDevice && !RunDeviceValidation())
                 {
                     return;
                 }
@@ -509,6 +509,26 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 FinalizeAction();
             }
+        }
+
+        /// <summary>
+        /// Runs the device validation behind a progress bar of CommunicationSetupSteps steps, the bar
+        /// the validation steps report to (not shown when the action has none).
+        /// </summary>
+        private bool RunDeviceValidation()
+        {
+            if (DisableProgressBar)
+            {
+                if (ProgressBarDialog == null)
+                {
+                    ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                    ReportProgressOf(ProgressBarDialog);
+                }
+                return DeviceValidation();
+            }
+            bool valid = false;
+            RunWithProgressBar(Text, Math.Max(1, CommunicationSetupSteps), () => valid = DeviceValidation(), IsStoppable);
+            return valid;
         }
 
         /// <summary>

@@ -151,6 +151,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         }
                         if (value is bool) return (bool)value ? 1.0 : 0.0;
                         if (value is Enum) return (double)System.Convert.ToInt64(value, culture);
+                        if (value is byte[]) return ((byte[])value).Aggregate(0.0, (n, b) => n * 256 + b);
                         return System.Convert.ToDouble(value, culture);
                     case Kind.DateTime:
                         if (value is DateTime) return value;

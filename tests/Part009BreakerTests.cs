@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>Device actions of a 3WL breaker (its COM35 module speaks Modbus TCP) against the device stand-in on 127.0.0.1, run through Device.CmdDeviceAction as the program runs them.</summary>
+    public class Part009BreakerTests : IDisposable
+    {
+        // The breaker's registers as the stand-in counts them (the set's RegisterAddress - 1): what the device validation
+        // reads (trip unit 4, COM module present, a COM35 module with firmware "41 00", write protection off), then the
+        // demand period (30 on the device, 15 in a new project) and the ten daylight saving periods.
+        private const string Map = "unit 126\n" +
+            "holding 0 0\nholding 1 4\nholding 2 0\nholding 3 0\nholding 4 0\nholding 5 0\nholding 6 0\nholding 7 0\nholding 8 0\n" +
+            "holding 9 0\nholding 10 0\nholding 11 0\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 16 0\n" +
+            "holding 100 30\n";
+
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private DeviceAction m_Action;
+
+        public Part009BreakerTests()
+        {
+            m_StandIn.Load(new StringReader(Map));
+            for (ushort register = 101; register <= 120; register++)
+            {
+                m_StandIn.HoldingRegisters[register] = 0;
+            }
+            m_StandIn.Start();
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
+        public void Dispose()
+        {
+            m_StandIn.Dispose();
+        }
+
+        /// <summary>A 3WL added to a new project, reached over Ethernet at the stand-in (its default Modbus address 126).</summary>
+        private Device NewBreaker()
+        {
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            // the PC interface the user picks in the communication settings (an internal setter)
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return device;
+        }
+
+        /// <summary>Runs a command of the device's set without dialogs, as a mass operation does (its confirmation answers itself when quiet).</summary>
+        private bool Run(Device device, string command, Action<DeviceAction> init = null)
+        {
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
+            {
+                m_Action = action;
+                action.DisableProgressBar = true;
+                action.CheckConfiguration = false;
+                action.IsQuiet = true;
+                action.DisableCommunicationError = true;
+                init?.Invoke(action);
+            });
+            return device.CmdDeviceActionSucceed;
+        }
+
+        private static void Set(Device device, string name, object value)
+        {
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>(name), value)).Do();
+        }
+
+        [Fact]
+        public void ParametersAreUploadedChangedAndDownloaded()
+        {
+            var device = NewBreaker();
+            var demandPeriod = device.ParameterSetProperties.Get<IProperty>("ParaDemandPeriodLength");
+            Assert.Equal(15, demandPeriod.Value.ToInt());
+
+            Assert.True(Run(device, "UploadConfiguration"));
+            Assert.Equal(30, demandPeriod.Value.ToInt());
+            // the validation found the COM35 module the device reports
+            Assert.Equal(3, device.ParameterSetProperties.Get<IProperty>("COM").Value.ToInt());
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+
+            Set(device, "ParaDemandPeriodLength", 60);
+            Assert.True(Run(device, "DownloadConfiguration"));
+            Assert.Equal((ushort)60, m_StandIn.HoldingRegisters[100]);
+            // the values read back after the download equal the project's
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+        }
+    }
+}
