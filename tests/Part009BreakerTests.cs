@@ -9,6 +9,7 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -22,7 +23,11 @@ namespace PowerConfig.Tests
         private const string Map = "unit 126\n" +
             "holding 0 0\nholding 1 4\nholding 2 0\nholding 3 0\nholding 4 0\nholding 5 0\nholding 6 0\nholding 7 0\nholding 8 0\n" +
             "holding 9 0\nholding 10 0\nholding 11 0\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 16 0\n" +
-            "holding 100 30\n";
+            "holding 100 30\n" +
+            // the message log: two trips (codes 3 and 5) and a warning (code 7), each with its time as S7 date and time
+            "holding 200 3\nholding 201 9729\nholding 202 528\nholding 203 0\nholding 204 0\n" +
+            "holding 205 5\nholding 206 9729\nholding 207 265\nholding 208 0\nholding 209 0\n" +
+            "holding 300 7\nholding 301 9729\nholding 302 274\nholding 303 0\nholding 304 0\n";
 
         private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
         private DeviceAction m_Action;
@@ -95,6 +100,58 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)60, m_StandIn.HoldingRegisters[100]);
             // the values read back after the download equal the project's
             Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+        }
+    
+        [Fact]
+        public void MessageLogListsTripsAndWarningsByTime()
+        {
+            var device = NewBreaker();
+
+            Assert.True(Run(device, "ReadMessageLog"));
+            var messages = ((IReadMessageLog)m_Action).Messages.ToArray();
+
+            // the slots the device leaves empty give no entry; the others come ordered by their time
+            Assert.Equal(new[] { new DateTime(2026, 1, 1, 9, 0, 0), new DateTime(2026, 1, 1, 12, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0) }, messages.Select(x => x.DateTime));
+            Assert.Equal(new[] { MessageLogType.Alarm, MessageLogType.Warning, MessageLogType.Alarm }, messages.Select(x => x.Type).ToArray());
+        }
+    
+        [Fact]
+        public void WriteProtectedBreakerIsNotWritten()
+        {
+            var device = NewBreaker();
+            Assert.True(Run(device, "UploadConfiguration"));
+            Set(device, "ParaDemandPeriodLength", 60);
+            // the breaker's write protection (any value but 1 in its register)
+            m_StandIn.HoldingRegisters[10] = 2;
+
+            Assert.False(Run(device, "DownloadConfiguration"));
+            Assert.True(m_Action.Status.Error.Is<FirmwareWriteProtectionError>());
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+
+        [Fact]
+        public void DaylightSavingPeriodWithoutEndIsNotDownloaded()
+        {
+            var device = NewBreaker();
+            Set(device, "DaylightSaving1_StartTime", 100);
+            Set(device, "ParaDemandPeriodLength", 60);
+
+            Assert.False(Run(device, "DownloadConfiguration"));
+            Assert.True(m_Action.Status.Error.Is<invalidDaylightSettings>());
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+
+        [Fact]
+        public void DownloadStoppedByUserEndsStopped()
+        {
+            var device = NewBreaker();
+            Set(device, "ParaDemandPeriodLength", 60);
+
+            // the user presses Stop on the action's progress bar at its first step
+            Run(device, "DownloadConfiguration", action => action.Progress += (s, e) => action.Stop());
+            Assert.False(device.CmdDeviceActionSucceed);
+            Assert.True(device.CmdDeviceActionStoppedByUser);
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
         }
     }
 }
