@@ -18,7 +18,7 @@ namespace PowerConfig.Tests
     public class Part009BreakerTests : IDisposable
     {
         // The breaker's registers as the stand-in counts them (the set's RegisterAddress - 1): what the device validation
-        // reads (trip unit 4, COM module present, a COM35 module with firmware "41 00", write protection off), then the
+        // reads (trip unit 4, COM module present, a COM35 module with firmware 4.1.0.0, write protection off), then the
         // demand period (30 on the device, 15 in a new project) and the ten daylight saving periods.
         private const string Map = "unit 126\n" +
             "holding 0 0\nholding 1 4\nholding 2 0\nholding 3 0\nholding 4 0\nholding 5 0\nholding 6 0\nholding 7 0\nholding 8 0\n" +
