@@ -9,7 +9,10 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Navigation;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -152,6 +155,34 @@ namespace PowerConfig.Tests
             Assert.False(device.CmdDeviceActionSucceed);
             Assert.True(device.CmdDeviceActionStoppedByUser);
             Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+    
+        [Fact]
+        public void MessageLogCockpitListsTheBreakersMessages()
+        {
+            var device = NewBreaker();
+            Assert.True(Run(device, "UploadConfiguration"));
+            var form = new System.Windows.Forms.Form { Width = 900, Height = 600 };
+            var workspace = new WorkspaceControl { Dock = System.Windows.Forms.DockStyle.Fill };
+            form.Controls.Add(workspace);
+            form.Show();
+
+            // the user opens the breaker's message log view
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MessageLog" });
+            var cockpit = workspace.CockpitControl.GetChild<MessageLogDisplayControl>();
+            Assert.NotNull(cockpit);
+
+            // online, the first trip slot's value comes in: the cockpit reads the whole log
+            device.CommunicationChannel.Connect();
+            var firstTrip = device.ParameterSetChannels.Get<Siemens.Automation.PMC.Runtime.IRuntimeInfo>("DS51/DiagTripLog/Diag_1st_Trip");
+            firstTrip.UpdateData(firstTrip.GetChannelValue());
+            System.Windows.Forms.Application.DoEvents();
+
+            var grid = cockpit.GetChild<DevExpress.XtraGrid.GridControl>();
+            var rows = ((System.Collections.IEnumerable)grid.DataSource).Cast<IMessageLogEntry>().ToArray();
+            Assert.Equal(new[] { new DateTime(2026, 1, 1, 9, 0, 0), new DateTime(2026, 1, 1, 12, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0) }, rows.Select(x => x.DateTime).OrderBy(x => x).ToArray());
+            device.CommunicationChannel.Disconnect();
+            form.Close();
         }
     }
 }

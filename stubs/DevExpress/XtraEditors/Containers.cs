@@ -130,8 +130,10 @@ namespace DevExpress.XtraEditors
         public int HotItemIndex => PointToClient(Cursor.Position) is Point p ? IndexFromPoint(p) : -1;
     }
 
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
         public CheckedListBoxControl()
         {

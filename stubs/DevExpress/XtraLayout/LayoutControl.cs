@@ -55,8 +55,10 @@ namespace DevExpress.XtraLayout
         public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject();
     }
 
-    public class BaseLayoutItem : Component
+    public class BaseLayoutItem : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private LayoutVisibility m_Visibility;
         public string Name { get; set; }
         public string Text { get; set; }

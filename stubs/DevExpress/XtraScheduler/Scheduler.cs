@@ -34,8 +34,10 @@ namespace DevExpress.XtraEditors
         double ValidateScale(double newScale);
     }
 
-    public class RangeControl : Control
+    public class RangeControl : Control, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private RangeControlRange m_Selected = new RangeControlRange();
         public event RangeChangedEventHandler RangeChanged;
         public IRangeControlClient Client { get; set; }
@@ -94,8 +96,10 @@ namespace DevExpress.XtraScheduler
         public List<AppointmentLabel> Labels { get; } = new List<AppointmentLabel>();
     }
 
-    public class SchedulerStorage : Component
+    public class SchedulerStorage : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public SchedulerStorage() { }
         public SchedulerStorage(IContainer container) { container?.Add(this); }
         public AppointmentStorage Appointments { get; } = new AppointmentStorage();
@@ -124,8 +128,10 @@ namespace DevExpress.XtraScheduler
         public int ThumbnailHeight { get; set; }
     }
 
-    public class SchedulerControl : Control, DevExpress.XtraEditors.IRangeControlClient
+    public class SchedulerControl : Control, DevExpress.XtraEditors.IRangeControlClient, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private SchedulerViewType m_ActiveViewType;
         public event EventHandler ActiveViewChanged;
         public SchedulerStorage Storage { get; set; }
@@ -140,8 +146,10 @@ namespace DevExpress.XtraScheduler
         public double ValidateScale(double newScale) => Math.Max(0.01, newScale);
     }
 
-    public class DateNavigator : MonthCalendar
+    public class DateNavigator : MonthCalendar, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public event EventHandler EditDateModified;
         public DateNavigator() { DateSelected += (s, e) => EditDateModified?.Invoke(this, EventArgs.Empty); }
         public SchedulerControl SchedulerControl { get; set; }
