@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>Device actions of a 3WL breaker (its COM35 module speaks Modbus TCP) against the device stand-in on 127.0.0.1, run through Device.CmdDeviceAction as the program runs them.</summary>
+    public class Part009BreakerTests : IDisposable
+    {
+        // The breaker's registers as the stand-in counts them (the set's RegisterAddress - 1): what the device validation
+        // reads (trip unit 4, COM module present, a COM35 module with firmware 4.1.0.0, write protection off), then the
+        // demand period (30 on the device, 15 in a new project) and the ten daylight saving periods.
+        private const string Map = "unit 126\n" +
+            "holding 0 0\nholding 1 4\nholding 2 0\nholding 3 0\nholding 4 0\nholding 5 0\nholding 6 0\nholding 7 0\nholding 8 0\n" +
+            "holding 9 0\nholding 10 0\nholding 11 0\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 16 0\n" +
+            "holding 100 30\n" +
+            // the message log: two trips (codes 3 and 5) and a warning (code 7), each with its time as S7 date and time
+            "holding 200 3\nholding 201 9729\nholding 202 528\nholding 203 0\nholding 204 0\n" +
+            "holding 205 5\nholding 206 9729\nholding 207 265\nholding 208 0\nholding 209 0\n" +
+            "holding 300 7\nholding 301 9729\nholding 302 274\nholding 303 0\nholding 304 0\n";
+
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private DeviceAction m_Action;
+
+        public Part009BreakerTests()
+        {
+            m_StandIn.Load(new StringReader(Map));
+            for (ushort register = 101; register <= 120; register++)
+            {
+                m_StandIn.HoldingRegisters[register] = 0;
+            }
+            m_StandIn.Start();
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
+        public void Dispose()
+        {
+            m_StandIn.Dispose();
+        }
+
+        /// <summary>A 3WL added to a new project, reached over Ethernet at the stand-in (its default Modbus address 126).</summary>
+        private Device NewBreaker()
+        {
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            // the PC interface the user picks in the communication settings (an internal setter)
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return device;
+        }
+
+        /// <summary>Runs a command of the device's set without dialogs, as a mass operation does (its confirmation answers itself when quiet).</summary>
+        private bool Run(Device device, string command, Action<DeviceAction> init = null)
+        {
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
+            {
+                m_Action = action;
+                action.DisableProgressBar = true;
+                action.CheckConfiguration = false;
+                action.IsQuiet = true;
+                action.DisableCommunicationError = true;
+                init?.Invoke(action);
+            });
+            return device.CmdDeviceActionSucceed;
+        }
+
+        private static void Set(Device device, string name, object value)
+        {
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>(name), value)).Do();
+        }
+
+        [Fact]
+        public void ParametersAreUploadedChangedAndDownloaded()
+        {
+            var device = NewBreaker();
+            var demandPeriod = device.ParameterSetProperties.Get<IProperty>("ParaDemandPeriodLength");
+            Assert.Equal(15, demandPeriod.Value.ToInt());
+
+            Assert.True(Run(device, "UploadConfiguration"));
+            Assert.Equal(30, demandPeriod.Value.ToInt());
+            // the validation found the COM35 module the device reports
+            Assert.Equal(3, device.ParameterSetProperties.Get<IProperty>("COM").Value.ToInt());
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+
+            Set(device, "ParaDemandPeriodLength", 60);
+            Assert.True(Run(device, "DownloadConfiguration"));
+            Assert.Equal((ushort)60, m_StandIn.HoldingRegisters[100]);
+            // the values read back after the download equal the project's
+            Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
+        }
+    
+        [Fact]
+        public void MessageLogListsTripsAndWarningsByTime()
+        {
+            var device = NewBreaker();
+
+            Assert.True(Run(device, "ReadMessageLog"));
+            var messages = ((IReadMessageLog)m_Action).Messages.ToArray();
+
+            // the slots the device leaves empty give no entry; the others come ordered by their time
+            Assert.Equal(new[] { new DateTime(2026, 1, 1, 9, 0, 0), new DateTime(2026, 1, 1, 12, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0) }, messages.Select(x => x.DateTime));
+            Assert.Equal(new[] { MessageLogType.Alarm, MessageLogType.Warning, MessageLogType.Alarm }, messages.Select(x => x.Type).ToArray());
+        }
+    
+        [Fact]
+        public void WriteProtectedBreakerIsNotWritten()
+        {
+            var device = NewBreaker();
+            Assert.True(Run(device, "UploadConfiguration"));
+            Set(device, "ParaDemandPeriodLength", 60);
+            // the breaker's write protection (any value but 1 in its register)
+            m_StandIn.HoldingRegisters[10] = 2;
+
+            Assert.False(Run(device, "DownloadConfiguration"));
+            Assert.True(m_Action.Status.Error.Is<FirmwareWriteProtectionError>());
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+
+        [Fact]
+        public void DaylightSavingPeriodWithoutEndIsNotDownloaded()
+        {
+            var device = NewBreaker();
+            Set(device, "DaylightSaving1_StartTime", 100);
+            Set(device, "ParaDemandPeriodLength", 60);
+
+            Assert.False(Run(device, "DownloadConfiguration"));
+            Assert.True(m_Action.Status.Error.Is<invalidDaylightSettings>());
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+
+        [Fact]
+        public void DownloadStoppedByUserEndsStopped()
+        {
+            var device = NewBreaker();
+            Set(device, "ParaDemandPeriodLength", 60);
+
+            // the user presses Stop on the action's progress bar at its first step
+            Run(device, "DownloadConfiguration", action => action.Progress += (s, e) => action.Stop());
+            Assert.False(device.CmdDeviceActionSucceed);
+            Assert.True(device.CmdDeviceActionStoppedByUser);
+            Assert.Equal((ushort)30, m_StandIn.HoldingRegisters[100]);
+        }
+    
+        [Fact]
+        public void MessageLogCockpitListsTheBreakersMessages()
+        {
+            var device = NewBreaker();
+            Assert.True(Run(device, "UploadConfiguration"));
+            var form = new System.Windows.Forms.Form { Width = 900, Height = 600 };
+            var workspace = new WorkspaceControl { Dock = System.Windows.Forms.DockStyle.Fill };
+            form.Controls.Add(workspace);
+            form.Show();
+
+            // the user opens the breaker's message log view
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MessageLog" });
+            var cockpit = workspace.CockpitControl.GetChild<MessageLogDisplayControl>();
+            Assert.NotNull(cockpit);
+
+            // online, the first trip slot's value comes in: the cockpit reads the whole log
+            device.CommunicationChannel.Connect();
+            var firstTrip = device.ParameterSetChannels.Get<Siemens.Automation.PMC.Runtime.IRuntimeInfo>("DS51/DiagTripLog/Diag_1st_Trip");
+            firstTrip.UpdateData(firstTrip.GetChannelValue());
+            System.Windows.Forms.Application.DoEvents();
+
+            var grid = cockpit.GetChild<DevExpress.XtraGrid.GridControl>();
+            var rows = ((System.Collections.IEnumerable)grid.DataSource).Cast<IMessageLogEntry>().ToArray();
+            Assert.Equal(new[] { new DateTime(2026, 1, 1, 9, 0, 0), new DateTime(2026, 1, 1, 12, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0) }, rows.Select(x => x.DateTime).OrderBy(x => x).ToArray());
+            device.CommunicationChannel.Disconnect();
+            form.Close();
+        }
+    }
+}
