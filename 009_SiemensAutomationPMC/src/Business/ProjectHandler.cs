@@ -40,6 +40,7 @@ namespace Siemens.Automation.PMC.Business {
                 m_Project = value;
                 if(m_Project != null) {
                     m_Project.Application = m_Application;
+                    Commands.CommandProcessor.Instance.GetService<Commands.IUndoHandlerEvents>().SetNotificationHandler(m_Project.NotificationHandler);
                 }
                 if(m_Application != null && m_Application.NotificationHandler != null) {
                     ((INotificationHandlerApplication)m_Application.NotificationHandler).SetProject(value);

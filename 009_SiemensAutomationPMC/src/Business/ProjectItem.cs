@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Business
             string dependenciesFileName = Path.Combine(Path.Combine(PowerManagement.GetCurrentDirectory(), parameterSetName), parameterSetName + ".ParameterDependencies.xml");
             ParameterDependencies parameterDependencies = parameterSet != null && File.Exists(dependenciesFileName)
                 ? ParameterDependencies.Load(dependenciesFileName, parameterSet)
-                : null;
+                : new ParameterDependencies();
             return Tuple.Create(parameterSet, parameterDependencies);
         }
 

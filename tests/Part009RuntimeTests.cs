@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Runtime;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>009's Runtime, cockpits, device search and mass operations against the device stand-in on 127.0.0.1.</summary>
+    [Collection("009 Runtime")]
+    public class Part009RuntimeTests : IDisposable
+    {
+        // PAC2200: V_LN/Inst/Value/L1N is the float in registers 1 and 2 of its set (the stand-in's 0 and 1): 230.5 V
+        private const string PacMap = "unit 126\nholding 0 17254\nholding 1 32768\n";
+
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly ProjectHandler m_Handler;
+
+        public Part009RuntimeTests()
+        {
+            m_Device.Load(new StringReader(PacMap));
+            m_Device.Start();
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            var app = new App();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(app);
+        }
+
+        public void Dispose()
+        {
+            Runtime.Instance.StartRuntime(false);
+            m_Handler.Dispose();
+            m_Device.Dispose();
+        }
+
+        private Project m_Project => m_Handler.Project;
+
+        private Device NewDevice(TypeId typeId, ModbusDevice standIn)
+        {
+            var command = new CommandNewProjectItem(m_Project.ObjectHandler, typeId, InsertPosition.AsChild, m_Project.MasterData.Handle, "", false);
+            CommandProcessor.Instance.Do(command);
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.First();
+            handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            handle.Communication.Tcp.Port = (ushort)standIn.Port;
+            return handle.GetBody<Device>();
+        }
+
+        /// <summary>A channel checked in as the cockpits do is polled from the stand-in once the device goes online, and its value published.</summary>
+        [Fact]
+        public void RuntimePollsAndPublishesMeasuredValue()
+        {
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            Device device = NewDevice(TypeId.PAC2200, m_Device);
+            var channel = device.ParameterSetChannels.Get<IRuntimeInfo>("V_LN/Inst/Value/L1N");
+            var published = new ManualResetEventSlim();
+            ChannelValueEventArgs value = null;
+            channel.CheckIn((sender, e) => { value = e; published.Set(); }, false);
+
+            Runtime.Instance.SetSelectedItems(new[] { device });
+            Runtime.Instance.StartRuntime(true);
+
+            Assert.True(device.IsPolling);
+            Assert.True(published.Wait(10000));
+            Assert.Equal(DataTransfer.ValidData, value.DataTransfer);
+            Assert.Equal(230.5, value.Value, 3);
+        }
+
+        /// <summary>The main window's part: the application the project handler tells, a new project with the defaults.</summary>
+        private class App : IApplication, INewProject
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
+            public void WriteToProject(Project project) { }
+        }
+    }
+}
