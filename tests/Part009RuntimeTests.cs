@@ -1,14 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Windows.Forms;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
 
@@ -71,6 +75,35 @@ namespace PowerConfig.Tests
             Assert.True(published.Wait(10000));
             Assert.Equal(DataTransfer.ValidData, value.DataTransfer);
             Assert.Equal(230.5, value.Value, 3);
+        }
+
+        /// <summary>The value cockpit of a device, set in the workspace's cockpit page as the main window shows it, shows the value polled from the stand-in.</summary>
+        [Fact]
+        public void ValueCockpitShowsPolledValue()
+        {
+            Device device = NewDevice(TypeId.PAC2200, m_Device);
+            using (var form = new Form { Width = 600, Height = 200 })
+            {
+                var page = new CockpitControl { Dock = DockStyle.Fill };
+                form.Controls.Add(page);
+                form.Show();
+                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["MeasuredValues"]);
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                Cell value = Descendants(page).OfType<Cell>().Single(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue);
+                for (int i = 0; i < 200 && value.GetText() != "230.5 V"; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Equal("230.5 V", value.GetText());
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
         }
 
         /// <summary>The main window's part: the application the project handler tells, a new project with the defaults.</summary>
