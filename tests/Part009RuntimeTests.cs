@@ -13,6 +13,9 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
+using Siemens.Automation.PMC.Controls.DeviceSearch;
+using Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet;
+using Siemens.Automation.PMC.Utils.Network;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
 
@@ -22,16 +25,16 @@ namespace PowerConfig.Tests
     [Collection("009 Runtime")]
     public class Part009RuntimeTests : IDisposable
     {
-        // PAC2200: V_LN/Inst/Value/L1N is the float in registers 1 and 2 of its set (the stand-in's 0 and 1): 230.5 V
-        private const string PacMap = "unit 126\nholding 0 17254\nholding 1 32768\n";
+        // A PAC2200 on Ethernet: its identification; V_LN/Inst/Value/L1N is the float in registers 1 and 2 of its set
+        // (the stand-in's 0 and 1): 230.5 V
+        private const string PacMap = "unit any\ndevid SIEMENS\ndevid PAC2200\nholding 0 17254\nholding 1 32768\n";
 
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly ProjectHandler m_Handler;
 
         public Part009RuntimeTests()
         {
-            m_Device.Load(new StringReader(PacMap));
-            m_Device.Start();
+            StartDevice(m_Device, "7KM2200-2EA30-1EA1", "SN2200");
             KernelSettings.Default.TimeoutForModbusTcp = 1000;
             var app = new App();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
@@ -46,6 +49,16 @@ namespace PowerConfig.Tests
         }
 
         private Project m_Project => m_Handler.Project;
+
+        /// <summary>The stand-in as a PAC2200 whose I&amp;M 0 (register 64522 of its set, 27 registers) holds the order and serial number.</summary>
+        private static void StartDevice(ModbusDevice device, string orderId, string serialNumber)
+        {
+            device.Load(new StringReader(PacMap));
+            byte[] text = System.Text.Encoding.ASCII.GetBytes(orderId.PadRight(20) + serialNumber.PadRight(16));
+            device.HoldingRegisters[64521] = 42;
+            for (int i = 0; i < 26; i++) device.HoldingRegisters[(ushort)(64522 + i)] = i < 18 ? (ushort)(text[2 * i] << 8 | text[2 * i + 1]) : (ushort)0;
+            device.Start();
+        }
 
         private Device NewDevice(TypeId typeId, ModbusDevice standIn)
         {
@@ -99,6 +112,32 @@ namespace PowerConfig.Tests
                 }
                 Assert.Equal("230.5 V", value.GetText());
             }
+        }
+
+        /// <summary>The TCP subnet search over the range the user gives (here the stand-in's address and port) finds the PAC2200 and the search adds it to the project, reached where it was found.</summary>
+        [Fact]
+        public void TcpSubnetSearchFindsDeviceAndAddsItToProject()
+        {
+            var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
+            var found = new List<TcpSubnetDeviceFoundEventArgs>();
+            var finished = new ManualResetEventSlim();
+            search.DeviceFound += (sender, e) => { lock (found) found.Add(e); };
+            search.Finished += (sender, e) => finished.Set();
+
+            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(m_Device.Port.ToString()), 1000, new HashSet<TypeId> { TypeId.PAC2200 });
+
+            Assert.True(finished.Wait(30000));
+            TcpSubnetDeviceFoundEventArgs hit = Assert.Single(found);
+            Assert.Equal(TypeId.PAC2200, hit.TypeId);
+            Assert.Equal("7KM2200-2EA30-1EA1", hit.OrderNumber);
+            var searchDevice = new TcpSubnetDevice(m_Project.Index, hit.TypeId, hit.IpAddress, hit.GatewayIpAddress, hit.Protocol, hit.NetMask, hit.Port,
+                hit.MacAddress, hit.OrderNumber, hit.SerialNumber, hit.ModbusAddress);
+
+            IProjectItemHandle handle = Assert.Single(new SearchFunctionality(m_Handler).CreateDevices(new[] { searchDevice }));
+            Assert.Equal(TypeId.PAC2200, handle.TypeId);
+            Assert.Contains(handle, m_Project.Index.Items);
+            Assert.Equal(IPAddress.Loopback, handle.Communication.Tcp.HostAddress.IpAddress);
+            Assert.Equal(m_Device.Port, handle.Communication.Tcp.Port);
         }
 
         private static IEnumerable<Control> Descendants(Control control)

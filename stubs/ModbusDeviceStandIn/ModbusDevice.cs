@@ -17,7 +17,8 @@ namespace ModbusDeviceStandIn
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
     /// An address not in the map gets exception 02, another function code exception 01.
-    /// Requests for another unit id get no answer (as behind a gateway with no such device).
+    /// Requests for another unit id get no answer (as behind a gateway with no such device), unless the
+    /// map says "unit any" (a meter on Ethernet answering every unit id).
     /// </summary>
     public class ModbusDevice : IDisposable
     {
@@ -28,6 +29,7 @@ namespace ModbusDeviceStandIn
         public readonly List<byte[]> EventRecords = new List<byte[]>();
         public readonly List<string> DeviceIdentification = new List<string>();
         public byte UnitId = 1;
+        public bool AnyUnit;
         public ushort Password;
 
         private readonly TcpListener m_Listener;
@@ -42,7 +44,7 @@ namespace ModbusDeviceStandIn
 
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
-        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID"; '#' starts a comment.
+        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any"; '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -56,7 +58,7 @@ namespace ModbusDeviceStandIn
                     case "holding": HoldingRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "input": InputRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
-                    case "unit": UnitId = byte.Parse(parts[1]); break;
+                    case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(parts[1]); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
@@ -109,7 +111,7 @@ namespace ModbusDeviceStandIn
                     {
                         byte[] pdu = new byte[header[4] * 256 + header[5] - 1];
                         if (!ReadFully(stream, pdu, pdu.Length)) break;
-                        if (header[6] != UnitId || pdu.Length == 0) continue;
+                        if (header[6] != UnitId && !AnyUnit || pdu.Length == 0) continue;
                         byte[] answer = Answer(pdu);
                         byte[] adu = new byte[7 + answer.Length];
                         Array.Copy(header, adu, 4);

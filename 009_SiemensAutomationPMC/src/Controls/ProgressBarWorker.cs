@@ -93,12 +93,12 @@ namespace Siemens.Automation.PMC.Controls
         {
             // Invoke marshals the refresh onto the form's UI thread, so a worker can be driven
             // from a background thread.
-            Form.Invoke(() => Form.Refresh());
+            ControlExtensions.Invoke(Form, () => Form.Refresh());
         }
 
         protected void SetFormText(string text)
         {
-            Form.Invoke(() => Form.Text = text);
+            ControlExtensions.Invoke(Form, () => Form.Text = text);
         }
 
         protected void SetProgressBarPercentage(int percentage)
@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Controls
             // notification.
             if (percentage >= 0)
             {
-                m_ProgressBarControl.Invoke(() =>
+                ControlExtensions.Invoke(m_ProgressBarControl, () =>
                 {
                     // The upper bound is checked against the control's own Maximum, not this
                     // worker's maximum; a value above it leaves the bar unchanged but is still
@@ -125,7 +125,7 @@ namespace Siemens.Automation.PMC.Controls
 
         protected void SetCurrentActionText(string text)
         {
-            Form.Invoke(() =>
+            ControlExtensions.Invoke(Form, () =>
             {
                 CurrentActionLabel.Text = text;
                 // A non-empty action text makes the dialog taller and moves the stop button down
