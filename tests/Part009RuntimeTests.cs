@@ -16,6 +16,9 @@ using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.DeviceSearch;
 using Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet;
 using Siemens.Automation.PMC.Utils.Network;
+using Siemens.Automation.PMC.Controls.MassOperations;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
 
@@ -27,7 +30,9 @@ namespace PowerConfig.Tests
     {
         // A PAC2200 on Ethernet: its identification; V_LN/Inst/Value/L1N is the float in registers 1 and 2 of its set
         // (the stand-in's 0 and 1): 230.5 V
-        private const string PacMap = "unit any\ndevid SIEMENS\ndevid PAC2200\nholding 0 17254\nholding 1 32768\n";
+        // the password protection (none), the SNTP client mode (off) and the device's clock (registers 0x320, 2).
+        private const string PacMap = "unit any\ndevid SIEMENS\ndevid PAC2200\nholding 0 17254\nholding 1 32768\n" +
+            "holding 65298 0\nholding 65299 0\nholding 50099 0\nholding 50100 0\nholding 799 0\nholding 800 0\n";
 
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly ProjectHandler m_Handler;
@@ -57,6 +62,9 @@ namespace PowerConfig.Tests
             byte[] text = System.Text.Encoding.ASCII.GetBytes(orderId.PadRight(20) + serialNumber.PadRight(16));
             device.HoldingRegisters[64521] = 42;
             for (int i = 0; i < 26; i++) device.HoldingRegisters[(ushort)(64522 + i)] = i < 18 ? (ushort)(text[2 * i] << 8 | text[2 * i + 1]) : (ushort)0;
+            // software revision V3.1
+            device.HoldingRegisters[64541] = 'V' << 8 | 3;
+            device.HoldingRegisters[64542] = 1 << 8;
             device.Start();
         }
 
@@ -118,6 +126,9 @@ namespace PowerConfig.Tests
         [Fact]
         public void TcpSubnetSearchFindsDeviceAndAddsItToProject()
         {
+            // The main window is made on this thread before any search, as in the program (Mono's forms take the thread
+            // that makes the first control for theirs; the search makes its progress bars on pool threads).
+            using (var window = new Form()) window.Show();
             var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
             var found = new List<TcpSubnetDeviceFoundEventArgs>();
             var finished = new ManualResetEventSlim();
@@ -140,9 +151,50 @@ namespace PowerConfig.Tests
             Assert.Equal(m_Device.Port, handle.Communication.Tcp.Port);
         }
 
+        /// <summary>The mass operation setting date and time, confirmed by the user, runs over two PAC2200 on two stand-ins: each line ends finished and each device's clock is set.</summary>
+        [Fact]
+        public void MassOperationRunsOverTwoDevices()
+        {
+            var feedback = new Feedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            using (var second = new ModbusDevice(0))
+            using (var form = new Form())
+            {
+                StartDevice(second, "7KM2200-2EA30-1EA1", "SN2201");
+                form.Show();
+                var lines = new[] { m_Device, second }.Select(x => new MassOperationDeviceLine(NewDevice(TypeId.PAC2200, x).Handle)).ToArray();
+                MassOperationType setTime = new MassOperationTypes().Single(x => x.Name == "DateAndTimeSettings");
+                IParameterControl parameter = setTime.GetParameterControl(TypeId.PAC2200);
+
+                setTime.Run(new[] { parameter }, lines, form, line => { });
+
+                Assert.Single(feedback.Messages);
+                Assert.All(lines, x => Assert.Equal(MassOperationDeviceLine.StateType.Finished, x.State));
+                Assert.All(new[] { m_Device, second }, x => Assert.NotEqual(0, x.HoldingRegisters[799]));
+            }
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        /// <summary>The user: answers Yes and keeps the messages shown.</summary>
+        private class Feedback : IFeedbackHandler
+        {
+            public readonly List<string> Messages = new List<string>();
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle)
+            {
+                Messages.Add(message);
+                return DialogResult.Yes;
+            }
+            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
+            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName) { fileName = null; return DialogResult.Cancel; }
+            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
+            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
         }
 
         /// <summary>The main window's part: the application the project handler tells, a new project with the defaults.</summary>

@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Business
 
         internal virtual void SetValue(IProperty property, object value)
         {
-            property.SetValue(value);
+            property.Value.SetValue(value);
         }
 
         /// <summary>
