@@ -28,9 +28,8 @@ namespace PowerConfig.Tests
     [Collection("009 Runtime")]
     public class Part009RuntimeTests : IDisposable
     {
-        // A PAC2200 on Ethernet: its identification; V_LN/Inst/Value/L1N is the float in registers 1 and 2 of its set
-        // (the stand-in's 0 and 1): 230.5 V
-        // the password protection (none), the SNTP client mode (off) and the device's clock (registers 0x320, 2).
+        // A PAC2200 on Ethernet: its identification; V_LN/Inst/Value/L1N, the float in registers 1 and 2 of its set (the
+        // stand-in's 0 and 1): 230.5 V; the password protection (none), the SNTP client mode (off) and the clock (0x320).
         private const string PacMap = "unit any\ndevid SIEMENS\ndevid PAC2200\nholding 0 17254\nholding 1 32768\n" +
             "holding 65298 0\nholding 65299 0\nholding 50099 0\nholding 50100 0\nholding 799 0\nholding 800 0\n";
 
