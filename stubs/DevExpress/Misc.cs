@@ -124,22 +124,44 @@ namespace DevExpress.XtraReports.UI
                     g.DrawString(text ?? "", control.Font ?? SystemFonts.DefaultFont, brush, control.BoundsF);
             }
         }
+
+        /// <summary>The page as text: a line per row of controls (top to bottom), their texts left to right, tab separated.</summary>
+        internal string ToText(int pageNumber)
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (var row in Controls.Where(x => x.Visible && !(x is XRPictureBox)).GroupBy(x => x.BoundsF.Top).OrderBy(x => x.Key))
+            {
+                var texts = row.OrderBy(x => x.BoundsF.Left).Select(x => x is XRPageInfo && string.IsNullOrEmpty(x.Text) ? pageNumber.ToString() : x.Text).Where(x => !string.IsNullOrEmpty(x));
+                if (texts.Any()) sb.AppendLine(string.Join("\t", texts));
+            }
+            return sb.ToString();
+        }
     }
 
-    /// <summary>Prints a report through the Windows Forms print dialog.</summary>
+    /// <summary>
+    /// Prints a report through the Windows Forms print dialog. No printer is driven: the report's text goes to the file
+    /// "&lt;report type&gt;.prn" in the current directory when "Print to file" is chosen, else to standard output.
+    /// </summary>
     public class ReportPrintTool
     {
         private readonly XtraReport m_Report;
         public ReportPrintTool(XtraReport report) { m_Report = report; }
         public System.Windows.Forms.DialogResult PrintDialog()
         {
-            using (var document = new System.Drawing.Printing.PrintDocument())
-            using (var dialog = new System.Windows.Forms.PrintDialog { Document = document, UseEXDialog = true })
+            using (var dialog = new System.Windows.Forms.PrintDialog { AllowPrintToFile = true, UseEXDialog = true })
             {
                 var result = dialog.ShowDialog();
                 if (result != System.Windows.Forms.DialogResult.OK) return result;
-                document.PrintPage += (s, e) => m_Report.Draw(e.Graphics, 1);
-                document.Print();
+                var settings = dialog.PrinterSettings;
+                if (settings.PrintToFile)
+                {
+                    System.IO.File.WriteAllText(m_Report.GetType().Name + ".prn", m_Report.ToText(1));
+                }
+                else
+                {
+                    Console.WriteLine("Printing " + m_Report.GetType().Name + " on '" + settings.PrinterName + "'");
+                    Console.Write(m_Report.ToText(1));
+                }
                 return result;
             }
         }

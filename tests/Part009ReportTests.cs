@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using IProperty = Siemens.Automation.PMC.Business.Properties.IProperty;
+using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>A cockpit's report printed as the main window's Print button does: CommandPrint on the active workspace, the user answering the print dialog.</summary>
+    public class Part009ReportTests : IDisposable
+    {
+        private readonly ProjectHandler m_Handler;
+
+        public Part009ReportTests()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new Feedback());
+            var app = new App();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant"));
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>A PAC3220's Properties view printed to file: the file holds the device's name and each property with its value, a changed one as changed.</summary>
+        [Fact]
+        public void PropertiesCockpitPrintedToFile()
+        {
+            var project = m_Handler.Project;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3220, InsertPosition.AsChild, project.MasterData.Handle, "Meter1");
+            Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+            var device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Color_on"), 7)).IsSuccess());
+            var form = new Form { Width = 900, Height = 600 };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+            form.Controls.Add(workspace);
+            form.Show();
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+
+            // the user ticks "Print to file" in the print dialog and presses OK
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms)
+                {
+                    var toFile = Descendants(dialog).OfType<CheckBox>().FirstOrDefault(x => x.Text == "Print to fil&e");
+                    if (toFile != null)
+                    {
+                        timer.Stop();
+                        toFile.Checked = true;
+                        dialog.AcceptButton.PerformClick();
+                        return;
+                    }
+                }
+            };
+            File.Delete("PropertiesReport.prn");
+            timer.Start();
+            Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrint(workspace)));
+            form.Close();
+
+            // the device's name, then its properties' values in the set's order (the set's texts, the names, are empty)
+            var printed = File.ReadAllLines("PropertiesReport.prn");
+            File.Delete("PropertiesReport.prn");
+            Assert.Equal(new[] { "Meter1", "PAC3220", "Color [Red]", "Color [Red]", "7", "0" }, printed.Take(6));
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        private class App : IApplication
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
+        }
+
+        private class Feedback : IFeedbackHandler
+        {
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
+            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
+            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) => DialogResult.OK;
+            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
+            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName) { fileName = null; return DialogResult.Cancel; }
+            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
+            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) { }
+        }
+    }
+}
