@@ -341,7 +341,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
 
         private bool RunConverterExeFromVersion20(string file, string path, string outputFile)
         {
-            string exeFileName = Path.GetDirectoryName(Application.ExecutablePath) + @"\VersionConverter2_0To2_1\VersionConverterFromVersion2_0\Siemens.Automation.PMC.VersionConverterFromVersion2_0.exe";
+            string exeFileName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "VersionConverter2_0To2_1", "VersionConverterFromVersion2_0", "Siemens.Automation.PMC.VersionConverterFromVersion2_0.exe");
             if (!File.Exists(exeFileName))
             {
                 FeedbackHandler.Show(

@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
         {
             // This program is found under the current directory, while the second one is found
             // next to the executable; the two differ when the working directory changes.
-            String filepath = Path.Combine(PowerManagement.GetCurrentDirectory(), @"VersionConverter1_1To2_0\VersionConverterFromVersion1_1\Base.VersionConverterForVersion1_1.exe");
+            String filepath = Path.Combine(PowerManagement.GetCurrentDirectory(), "VersionConverter1_1To2_0", "VersionConverterFromVersion1_1", "Base.VersionConverterForVersion1_1.exe");
             if (!File.Exists(filepath))
             {
                 FeedbackHandler.Show(String.Format(PMC.Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
@@ -97,8 +97,8 @@ namespace Siemens.Automation.PMC.Business.Conversion
 
         private bool RunConverterExeToVersion2_0(String filename, String path)
         {
-            String filepath = Path.GetDirectoryName(Application.ExecutablePath)
-                            + @"\VersionConverter1_1To2_0\VersionConverterToVersion2_0\Siemens.Automation.PMC.Base.VersionConverterForVersion2_0.exe";
+            String filepath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
+                            "VersionConverter1_1To2_0", "VersionConverterToVersion2_0", "Siemens.Automation.PMC.Base.VersionConverterForVersion2_0.exe");
             if (!File.Exists(filepath))
             {
                 FeedbackHandler.Show(String.Format(PMC.Properties.Resource.FileDoesNotExist_CAT_MESSAGE, filepath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
