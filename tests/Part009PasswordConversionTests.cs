@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -17,20 +18,15 @@ using Old = Siemens.Automation.PMC.Base.DOM.Common.Entities;
 namespace PowerConfig.Tests
 {
     /// <summary>009's password safe as its password manager reads and writes it, and the conversion of a 1.x project through the converter programs beside the program.</summary>
-    public class Part009PasswordConversionTests : IDisposable
+    public class Part009PasswordConversionTests
     {
         private static readonly string s_AppData = Path.Combine(Path.GetTempPath(), "h7_" + Guid.NewGuid().ToString("N"));
-        private readonly string m_DataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 
-        /// <summary>The safe's file lies in the per-user local app-data folder, which Mono takes from XDG_DATA_HOME: pointed at a temp folder before a test's code (and the safe's path with it) is compiled.</summary>
-        public Part009PasswordConversionTests()
+        /// <summary>The safe's file lies in the per-user local app-data folder, which Mono takes from XDG_DATA_HOME: pointed at a temp folder when the tests load, before any test's code fixes the safe's path.</summary>
+        [ModuleInitializer]
+        internal static void PointAppDataAtTemp()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", s_AppData);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_DataHome);
         }
 
         private static string SafeFile()
@@ -145,5 +141,14 @@ namespace PowerConfig.Tests
             using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 return reader.ReadToEnd();
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>Stands in for the attribute .NET 5 brings, so that the compiler emits a module initializer for net48.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
