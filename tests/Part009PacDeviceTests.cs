@@ -362,5 +362,27 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)1, m_Device.HoldingRegisters[60002]);
             Assert.Equal((ushort)1, m_Device.HoldingRegisters[60003]);
         }
+
+        /// <summary>The load profile is read from the device's load profile memory up to its load profile counter.</summary>
+        [Fact]
+        public void Pac4200LoadProfileIsRead()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50235 0\nholding 50236 0\nholding 50237 0\nholding 50238 0\nholding 414 0\nholding 415 1\n"
+                + LoadProfileRecord(0, "3F C0 00 00") + LoadProfileRecord(1, "40 20 00 00"));
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction read = Run(device, "ReadLoadProfile");
+
+            Assert.False(read.Status.IsProblematic, read.Status.ToString());
+            var profiles = ((Siemens.Automation.PMC.Business.Devices.PAC4200.Action.ReadLoadProfile)read).Profiles.ToList();
+            Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
+            Assert.Equal(new[] { 1.5f, 2.5f }, profiles.Select(x => x.AvgActivePowerImportActivePeriod).ToArray());
+        }
+
+        /// <summary>A load profile record (96 bytes): time (seconds since 1970), OID, then the period's averages, the first the active power imported.</summary>
+        private static string LoadProfileRecord(byte oid, string activePowerImport)
+        {
+            return "event 65 00 00 00 00 00 00 00 00 00 00 " + oid.ToString("X2") + " " + activePowerImport + string.Concat(Enumerable.Repeat(" 00", 80)) + "\n";
+        }
     }
 }

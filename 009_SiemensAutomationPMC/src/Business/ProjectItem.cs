@@ -28,7 +28,7 @@ namespace Siemens.Automation.PMC.Business
             set { m_ID = value; }
         }
 
-        public string Name { get; set; }
+        public string Name { get; set; } = string.Empty;
 
         public abstract string Text { get; set; }
 
