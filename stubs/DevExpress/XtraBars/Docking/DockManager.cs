@@ -251,10 +251,29 @@ namespace DevExpress.XtraBars.Docking
             foreach (var panel in HiddenPanels) panel.Visibility = DockVisibility.Hidden;
         }
         public void ForceInitialize() => EndInit();
-        public void SaveLayoutToXml(string xmlFile) { }
-        public void SaveLayoutToStream(Stream stream) { }
-        public void RestoreFromXml(string xmlFile) { }
-        public void RestoreFromStream(Stream stream) { }
+        public void SaveLayoutToXml(string xmlFile) { using (var stream = File.Create(xmlFile)) SaveLayoutToStream(stream); }
+        public void RestoreFromXml(string xmlFile) { using (var stream = File.OpenRead(xmlFile)) RestoreFromStream(stream); }
+
+        // The layout kept is which panel shows: a line "ID Visibility" per panel.
+        public void SaveLayoutToStream(Stream stream)
+        {
+            var writer = new StreamWriter(stream);
+            foreach (var panel in Panels) writer.WriteLine(panel.ID + " " + panel.Visibility);
+            writer.Flush();
+        }
+
+        public void RestoreFromStream(Stream stream)
+        {
+            var reader = new StreamReader(stream);
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                var parts = line.Split(' ');
+                DockVisibility visibility;
+                var panel = Panels.FirstOrDefault(p => parts.Length == 2 && p.ID.ToString() == parts[0]);
+                if (panel != null && Enum.TryParse(parts[1], out visibility)) panel.Visibility = visibility;
+            }
+        }
         public void RestoreLayoutFromXml(string xmlFile) { }
         public void RestoreLayoutFromStream(Stream stream) { }
         public void BeginUpdate() { }
