@@ -120,7 +120,8 @@ namespace DevExpress.XtraBars
 
     public class StandaloneBarDockControl : BarDockControl
     {
-        public StandaloneBarDockControl() { AutoSize = false; }
+        // Empty until a bar docks in it (Fit), so a panel holding one without a bar shows its other controls.
+        public StandaloneBarDockControl() { AutoSize = false; Height = 0; }
         public bool AutoSizeInLayoutControl { get; set; }
         public bool IsVertical { get; set; }
     }
