@@ -1,10 +1,21 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Docking2010;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.PowerConfig;
+using Siemens.Automation.PMC.PowerConfig.Commands;
+using Siemens.Automation.PMC.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -55,6 +66,61 @@ namespace PowerConfig.Tests
                     if (!program.HasExited) program.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void PanelsComeBackWhenAProjectOpensAsTheUserLeftThem()
+        {
+            // the window closes every panel while loading and restores the layout when a project opens:
+            // first the designed one, then the one saved when the last project closed
+            var form = new Form();
+            var dockManager = new DockManager { Form = form };
+            var project = new DockPanel { ID = Guid.NewGuid() };
+            var trace = new DockPanel { ID = Guid.NewGuid() };
+            dockManager.RootPanels.AddRange(new[] { project, trace });
+            dockManager.EndInit();
+            var handler = new DockPanelHandler(dockManager, new DocumentManager { View = new TabbedView(), ContainerControl = form });
+            handler.Initialize();
+            handler.CloseAll();
+            handler.ResetToDefaults();
+            Assert.Equal(DockVisibility.Visible, project.Visibility);
+            Assert.Equal(DockVisibility.Visible, trace.Visibility);
+
+            trace.Close();
+            handler.Save();
+            handler.CloseAll();
+            handler.Restore();
+            Assert.Equal(DockVisibility.Visible, project.Visibility);
+            Assert.Equal(DockVisibility.Hidden, trace.Visibility);
+        }
+
+        [Fact]
+        public void SystemTraceShowsEntriesAndOpensForAWarning()
+        {
+            var messages = new BindingList<TraceMessage>();
+            var panel = new DockPanel();
+            var grid = new GridControl();
+            var view = new GridView { GridControl = grid };
+            grid.MainView = view;
+            grid.DataSource = messages;
+            var feedback = new FeedbackHandler();
+            ((IFeedbackHandlerInit)feedback).AddTrace(new SystemTrace(messages, panel, grid));
+            panel.Close();
+
+            IFeedbackHandler trace = feedback;
+            trace.Trace(() => "saved", null, null, () => TraceMessageType.Information);
+            Assert.Equal(DockVisibility.Hidden, panel.Visibility);
+            trace.Trace(() => "no answer", null, null, () => TraceMessageType.Warning);
+            Assert.Equal(DockVisibility.Visible, panel.Visibility);
+            Assert.Equal(new[] { "saved", "no answer" }, messages.Select(m => m.Message));
+            Assert.Equal(1, view.FocusedRowHandle);
+        }
+
+        [Fact]
+        public void HelpWithoutAHelpFileShowsNothing()
+        {
+            // the program ships no help file: the help menu's command fails instead of opening one
+            Assert.Equal(CommandResult.Error, CommandProcessor.Instance.Do(new CommandShowHelp(new Form(), new HelpProvider(), HelpNavigator.TableOfContents)));
         }
 
         private static string ReadShared(string file)
