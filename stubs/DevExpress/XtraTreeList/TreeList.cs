@@ -63,6 +63,19 @@ namespace DevExpress.XtraTreeList
             m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
             m_View.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
             m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) SetNodeCheckState(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked, true); };
+            m_View.AfterLabelEdit += (s, e) =>
+            {
+                e.CancelEdit = true;
+                m_View.LabelEdit = false;
+                if (e.Label != null)
+                {
+                    var args = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label);
+                    ValidatingEditor?.Invoke(this, args);
+                    if (!args.Valid && !string.IsNullOrEmpty(args.ErrorText)) MessageBox.Show(this, args.ErrorText);
+                }
+                HiddenEditor?.Invoke(this, EventArgs.Empty);
+                BeginInvoke(new Action(() => { if (e.Node.Tag is TreeListNode n) RefreshNode(n); }));
+            };
             m_View.KeyDown += (s, e) => OnKeyDown(e);
             m_View.KeyPress += (s, e) => OnKeyPress(e);
             m_View.MouseDown += (s, e) => OnMouseDown(e);
@@ -221,7 +234,18 @@ namespace DevExpress.XtraTreeList
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
         public void ExpandParentNode(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
-        public void ShowEditor() { }
+        // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
+        public void ShowEditor()
+        {
+            var view = m_Focused == null ? null : FindView(m_Focused);
+            var e = new CancelEventArgs();
+            if (view == null || !OptionsBehavior.Editable) return;
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            m_View.LabelEdit = true;
+            view.BeginEdit();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
         public void CloseEditor() { }
         public void PostEditor() { }
         public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
@@ -348,6 +372,14 @@ namespace DevExpress.XtraTreeList
             if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
         }
 
+        // A bound record that tells of a changed property (a renamed item) shows its new values.
+        private void OnRecordPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var node = GetNodeByDataRecord(sender);
+            if (node == null) return;
+            if (InvokeRequired) BeginInvoke(new Action(() => RefreshNode(node))); else RefreshNode(node);
+        }
+
         private void LoadVirtual(object record, TreeListNode parent)
         {
             var info = new VirtualTreeGetChildNodesInfo(record);
@@ -375,6 +407,7 @@ namespace DevExpress.XtraTreeList
                 var parentKey = props[ParentFieldName]?.GetValue(record);
                 var node = new TreeListNode(m_NextId++, this, null);
                 m_Records[node] = record;
+                if (record is INotifyPropertyChanged changing) { changing.PropertyChanged -= OnRecordPropertyChanged; changing.PropertyChanged += OnRecordPropertyChanged; }
                 if (key != null && !byKey.ContainsKey(key)) byKey[key] = node;
                 pending.Add(new KeyValuePair<TreeListNode, object>(node, parentKey));
             }
