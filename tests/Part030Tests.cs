@@ -13,6 +13,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.PowerConfig;
 using Siemens.Automation.PMC.PowerConfig.Commands;
 using Siemens.Automation.PMC.Utils;
@@ -121,6 +122,45 @@ namespace PowerConfig.Tests
         {
             // the program ships no help file: the help menu's command fails instead of opening one
             Assert.Equal(CommandResult.Error, CommandProcessor.Instance.Do(new CommandShowHelp(new Form(), new HelpProvider(), HelpNavigator.TableOfContents)));
+        }
+
+        [Fact]
+        public void DeviceOfAnOpenedProjectIsCopied()
+        {
+            // a device read back from a saved project (host address, baud rate and serial format stored as text) goes to the clipboard
+            var app = new App();
+            app.ProjectHandler = new ProjectHandler(app);
+            app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
+            var file = Path.Combine(Path.GetTempPath(), "Part030Copy" + Guid.NewGuid().ToString("N") + ".splx");
+            try
+            {
+                var project = app.ProjectHandler.Project;
+                Assert.True(CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3220, InsertPosition.AsChild, project.MasterData.Handle, "Meter1")).IsSuccess());
+                project.Save(file);
+                app.ProjectHandler.CloseProject();
+                Assert.True(app.ProjectHandler.OpenProject(file));
+
+                project = app.ProjectHandler.Project;
+                var meter = project.Index.Items.Single(x => x.TypeId == TypeId.PAC3220);
+                Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(project.ObjectHandler, new[] { meter })).IsSuccess());
+            }
+            finally
+            {
+                app.ProjectHandler.CloseProject();
+                File.Delete(file);
+            }
+        }
+
+        private class App : IApplication
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public Siemens.Automation.PMC.Business.Notification.INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(Siemens.Automation.PMC.PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(Siemens.Automation.PMC.TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
         }
 
         private static string ReadShared(string file)

@@ -69,6 +69,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 this.treeListProject.CompareNodeValues += new DevExpress.XtraTreeList.CompareNodeValuesEventHandler(this.treeList_CompareNodeValues);
                 this.treeListProject.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.treeListProject_ValidatingEditor);
                 this.treeListProject.SelectionChanged += new EventHandler(this.treeList_SelectionChanged);
+                this.treeListProject.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.treeListProject_FocusedNodeChanged);
                 this.treeListProject.CalcNodeDragImageIndex += new DevExpress.XtraTreeList.CalcNodeDragImageIndexEventHandler(this.treeListProject_CalcNodeDragImageIndex);
                 this.treeListProject.HiddenEditor += new EventHandler(this.treeList_HiddenEditor);
                 this.treeListProject.CustomDrawNodeImages += new DevExpress.XtraTreeList.CustomDrawNodeImagesEventHandler(this.treeList_CustomDrawNodeImages);
@@ -176,6 +177,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 this.treeListGatewayHierarchy.CompareNodeValues += new DevExpress.XtraTreeList.CompareNodeValuesEventHandler(this.treeList_CompareNodeValues);
                 this.treeListGatewayHierarchy.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.treeListGatewayHierarchy_ValidatingEditor);
                 this.treeListGatewayHierarchy.SelectionChanged += new EventHandler(this.treeList_SelectionChanged);
+                this.treeListGatewayHierarchy.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.treeListGatewayHierarchy_FocusedNodeChanged);
                 this.treeListGatewayHierarchy.CalcNodeDragImageIndex += new DevExpress.XtraTreeList.CalcNodeDragImageIndexEventHandler(this.treeListGatewayHierarchy_CalcNodeDragImageIndex);
                 this.treeListGatewayHierarchy.HiddenEditor += new EventHandler(this.treeList_HiddenEditor);
                 this.treeListGatewayHierarchy.CustomDrawNodeImages += new DevExpress.XtraTreeList.CustomDrawNodeImagesEventHandler(this.treeList_CustomDrawNodeImages);

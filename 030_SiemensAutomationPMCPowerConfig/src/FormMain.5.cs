@@ -53,6 +53,22 @@ namespace Siemens.Automation.PMC.PowerConfig
             e.Effect = DragDropEffects.None;
         }
 
+        private void treeListProject_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
+        {
+            if (m_IsIgnoreFocusChanged == 0 && e.Node != null)
+            {
+                m_TreeListProjectController.OnFocusedNodeChanged(e.Node);
+            }
+        }
+
+        private void treeListGatewayHierarchy_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
+        {
+            if (m_IsIgnoreFocusChanged == 0 && e.Node != null)
+            {
+                m_TreeListGatewayTopologyController.OnFocusedNodeChanged(e.Node);
+            }
+        }
+
         private void treeListLibrary_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
         {
             if (m_IsIgnoreFocusChanged == 0)

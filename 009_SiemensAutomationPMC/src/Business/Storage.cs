@@ -258,15 +258,15 @@ namespace Siemens.Automation.PMC.Business
                XElement rs485 = communicationParameterElement.GetElement("Rs485");
                if (rs485 != null)
                {
-                  communicationParameter.Rs485.BaudRate = rs485.GetElement("BaudRate").GetValue<BaudRate>();
-                  communicationParameter.Rs485.Format = rs485.GetElement("Bits").GetValue<Format>();
+                  communicationParameter.Rs485.BaudRate = BaudRate.FromStorageString(rs485.GetElement("BaudRate").GetValue());
+                  communicationParameter.Rs485.Format = Format.FromStorageString(rs485.GetElement("Bits").GetValue());
                   communicationParameter.Rs485.Protocol = rs485.GetElement("Protocol").GetValue<SerialProtocolType>();
                }
                XElement tcp = communicationParameterElement.GetElement("Tcp");
                if (tcp != null)
                {
                   communicationParameter.Tcp.Protocol = tcp.GetElement("Protocol").GetValue<EthernetProtocol>();
-                  communicationParameter.Tcp.HostAddress = tcp.GetElement("HostAddress").GetValue<HostAddress>();
+                  communicationParameter.Tcp.HostAddress = HostAddress.FromStorageString(tcp.GetElement("HostAddress").GetValue());
                   communicationParameter.Tcp.Port = tcp.GetElement("Port").GetValue<ushort>();
                   communicationParameter.Tcp.Gateway = tcp.GetElement("Gateway").GetValue<IPAddress>();
                   communicationParameter.Tcp.GatewayPort = tcp.GetElement("GatewayPort").GetValue<int>();

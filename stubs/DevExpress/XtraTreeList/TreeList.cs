@@ -208,7 +208,8 @@ namespace DevExpress.XtraTreeList
                 if (m_Focused == value) return;
                 var old = m_Focused;
                 m_Focused = value;
-                if (!OptionsSelection.MultiSelect || value == null) Selection.Set(value); else Selection.Add(value);
+                // A plain click selects the one node; with Ctrl held it is added to the selection.
+                if (!OptionsSelection.MultiSelect || value == null || (ModifierKeys & Keys.Control) == 0) Selection.Set(value); else Selection.Add(value);
                 var view = FindView(value);
                 if (view != null && m_View.SelectedNode != view) m_View.SelectedNode = view;
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
