@@ -365,11 +365,14 @@ namespace DevExpress.XtraTreeList
         {
             if (m_DataSource == null) { Rebuild(); return; }
             var focusedRecord = GetDataRecordByNode(m_Focused);
+            // The nodes of records that were open stay open after the reload.
+            var expanded = GetAllNodes().Where(n => n.Expanded).Select(GetDataRecordByNode).Where(r => r != null).ToList();
             foreach (var n in Nodes.ToList()) Nodes.RemoveNode(n);
             m_Records.Clear();
             if (m_DataSource is IVirtualTreeListData virtualRoot) LoadVirtual(virtualRoot, null);
             else LoadList();
             Rebuild();
+            foreach (var n in GetAllNodes().Where(n => expanded.Contains(GetDataRecordByNode(n)))) n.Expanded = true;
             if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
         }
 
