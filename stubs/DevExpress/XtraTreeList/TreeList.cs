@@ -63,6 +63,19 @@ namespace DevExpress.XtraTreeList
             m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
             m_View.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
             m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) SetNodeCheckState(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked, true); };
+            m_View.AfterLabelEdit += (s, e) =>
+            {
+                e.CancelEdit = true;
+                m_View.LabelEdit = false;
+                if (e.Label != null)
+                {
+                    var args = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label);
+                    ValidatingEditor?.Invoke(this, args);
+                    if (!args.Valid && !string.IsNullOrEmpty(args.ErrorText)) MessageBox.Show(this, args.ErrorText);
+                }
+                HiddenEditor?.Invoke(this, EventArgs.Empty);
+                BeginInvoke(new Action(() => { if (e.Node.Tag is TreeListNode n) RefreshNode(n); }));
+            };
             m_View.KeyDown += (s, e) => OnKeyDown(e);
             m_View.KeyPress += (s, e) => OnKeyPress(e);
             m_View.MouseDown += (s, e) => OnMouseDown(e);
@@ -195,7 +208,8 @@ namespace DevExpress.XtraTreeList
                 if (m_Focused == value) return;
                 var old = m_Focused;
                 m_Focused = value;
-                if (!OptionsSelection.MultiSelect || value == null) Selection.Set(value); else Selection.Add(value);
+                // A plain click selects the one node; with Ctrl held it is added to the selection.
+                if (!OptionsSelection.MultiSelect || value == null || (ModifierKeys & Keys.Control) == 0) Selection.Set(value); else Selection.Add(value);
                 var view = FindView(value);
                 if (view != null && m_View.SelectedNode != view) m_View.SelectedNode = view;
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
@@ -221,7 +235,18 @@ namespace DevExpress.XtraTreeList
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
         public void ExpandParentNode(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
-        public void ShowEditor() { }
+        // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
+        public void ShowEditor()
+        {
+            var view = m_Focused == null ? null : FindView(m_Focused);
+            var e = new CancelEventArgs();
+            if (view == null || !OptionsBehavior.Editable) return;
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            m_View.LabelEdit = true;
+            view.BeginEdit();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
         public void CloseEditor() { }
         public void PostEditor() { }
         public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
@@ -340,12 +365,23 @@ namespace DevExpress.XtraTreeList
         {
             if (m_DataSource == null) { Rebuild(); return; }
             var focusedRecord = GetDataRecordByNode(m_Focused);
+            // The nodes of records that were open stay open after the reload.
+            var expanded = GetAllNodes().Where(n => n.Expanded).Select(GetDataRecordByNode).Where(r => r != null).ToList();
             foreach (var n in Nodes.ToList()) Nodes.RemoveNode(n);
             m_Records.Clear();
             if (m_DataSource is IVirtualTreeListData virtualRoot) LoadVirtual(virtualRoot, null);
             else LoadList();
             Rebuild();
+            foreach (var n in GetAllNodes().Where(n => expanded.Contains(GetDataRecordByNode(n)))) n.Expanded = true;
             if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
+        }
+
+        // A bound record that tells of a changed property (a renamed item) shows its new values.
+        private void OnRecordPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var node = GetNodeByDataRecord(sender);
+            if (node == null) return;
+            if (InvokeRequired) BeginInvoke(new Action(() => RefreshNode(node))); else RefreshNode(node);
         }
 
         private void LoadVirtual(object record, TreeListNode parent)
@@ -375,6 +411,7 @@ namespace DevExpress.XtraTreeList
                 var parentKey = props[ParentFieldName]?.GetValue(record);
                 var node = new TreeListNode(m_NextId++, this, null);
                 m_Records[node] = record;
+                if (record is INotifyPropertyChanged changing) { changing.PropertyChanged -= OnRecordPropertyChanged; changing.PropertyChanged += OnRecordPropertyChanged; }
                 if (key != null && !byKey.ContainsKey(key)) byKey[key] = node;
                 pending.Add(new KeyValuePair<TreeListNode, object>(node, parentKey));
             }
