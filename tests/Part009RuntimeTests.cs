@@ -128,6 +128,9 @@ namespace PowerConfig.Tests
             // The main window is made on this thread before any search, as in the program (Mono's forms take the thread
             // that makes the first control for theirs; the search makes its progress bars on pool threads).
             using (var window = new Form()) window.Show();
+            // the program's own feedback handler (another test's stays cached otherwise)
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
             var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
             var found = new List<TcpSubnetDeviceFoundEventArgs>();
             var finished = new ManualResetEventSlim();
