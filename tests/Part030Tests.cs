@@ -128,6 +128,8 @@ namespace PowerConfig.Tests
         public void DeviceOfAnOpenedProjectIsCopied()
         {
             // a device read back from a saved project (host address, baud rate and serial format stored as text) goes to the clipboard
+            // commands run on this thread's context, as the main window sets it (another test's thread may be cached)
+            CommandProcessor.Instance.MainContext = new System.Threading.SynchronizationContext();
             var app = new App();
             app.ProjectHandler = new ProjectHandler(app);
             app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
