@@ -131,6 +131,8 @@ namespace PowerConfig.Tests
             // the program's own feedback handler (another test's stays cached otherwise)
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            // and commands run on this thread's context, as the main window sets it (another test's thread may be cached)
+            CommandProcessor.Instance.MainContext = new SynchronizationContext();
             var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
             var found = new List<TcpSubnetDeviceFoundEventArgs>();
             var finished = new ManualResetEventSlim();
