@@ -27,6 +27,8 @@ namespace PowerConfig.Tests
         internal static void PointAppDataAtTemp()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", s_AppData);
+            // 009's commands run on the context cached at their first use; the tests' threads come and go, so it is a plain one
+            Siemens.Automation.PMC.Business.Commands.CommandProcessor.Instance.MainContext = new System.Threading.SynchronizationContext();
         }
 
         private static string SafeFile()

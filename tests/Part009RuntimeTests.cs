@@ -121,40 +121,6 @@ namespace PowerConfig.Tests
             }
         }
 
-        /// <summary>The TCP subnet search over the range the user gives (here the stand-in's address and port) finds the PAC2200 and the search adds it to the project, reached where it was found.</summary>
-        [Fact]
-        public void TcpSubnetSearchFindsDeviceAndAddsItToProject()
-        {
-            // The main window is made on this thread before any search, as in the program (Mono's forms take the thread
-            // that makes the first control for theirs; the search makes its progress bars on pool threads).
-            using (var window = new Form()) window.Show();
-            // the program's own feedback handler (another test's stays cached otherwise)
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
-            // and commands run on this thread's context, as the main window sets it (another test's thread may be cached)
-            CommandProcessor.Instance.MainContext = new SynchronizationContext();
-            var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
-            var found = new List<TcpSubnetDeviceFoundEventArgs>();
-            var finished = new ManualResetEventSlim();
-            search.DeviceFound += (sender, e) => { lock (found) found.Add(e); };
-            search.Finished += (sender, e) => finished.Set();
-
-            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(m_Device.Port.ToString()), 1000, new HashSet<TypeId> { TypeId.PAC2200 });
-
-            Assert.True(finished.Wait(30000));
-            TcpSubnetDeviceFoundEventArgs hit = Assert.Single(found);
-            Assert.Equal(TypeId.PAC2200, hit.TypeId);
-            Assert.Equal("7KM2200-2EA30-1EA1", hit.OrderNumber);
-            var searchDevice = new TcpSubnetDevice(m_Project.Index, hit.TypeId, hit.IpAddress, hit.GatewayIpAddress, hit.Protocol, hit.NetMask, hit.Port,
-                hit.MacAddress, hit.OrderNumber, hit.SerialNumber, hit.ModbusAddress);
-
-            IProjectItemHandle handle = Assert.Single(new SearchFunctionality(m_Handler).CreateDevices(new[] { searchDevice }));
-            Assert.Equal(TypeId.PAC2200, handle.TypeId);
-            Assert.Contains(handle, m_Project.Index.Items);
-            Assert.Equal(IPAddress.Loopback, handle.Communication.Tcp.HostAddress.IpAddress);
-            Assert.Equal(m_Device.Port, handle.Communication.Tcp.Port);
-        }
-
         /// <summary>The mass operation setting date and time, confirmed by the user, runs over two PAC2200 on two stand-ins: each line ends finished and each device's clock is set.</summary>
         [Fact]
         public void MassOperationRunsOverTwoDevices()

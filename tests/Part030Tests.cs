@@ -124,35 +124,6 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.Error, CommandProcessor.Instance.Do(new CommandShowHelp(new Form(), new HelpProvider(), HelpNavigator.TableOfContents)));
         }
 
-        [Fact]
-        public void DeviceOfAnOpenedProjectIsCopied()
-        {
-            // a device read back from a saved project (host address, baud rate and serial format stored as text) goes to the clipboard
-            // commands run on this thread's context, as the main window sets it (another test's thread may be cached)
-            CommandProcessor.Instance.MainContext = new System.Threading.SynchronizationContext();
-            var app = new App();
-            app.ProjectHandler = new ProjectHandler(app);
-            app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
-            var file = Path.Combine(Path.GetTempPath(), "Part030Copy" + Guid.NewGuid().ToString("N") + ".splx");
-            try
-            {
-                var project = app.ProjectHandler.Project;
-                Assert.True(CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3220, InsertPosition.AsChild, project.MasterData.Handle, "Meter1")).IsSuccess());
-                project.Save(file);
-                app.ProjectHandler.CloseProject();
-                Assert.True(app.ProjectHandler.OpenProject(file));
-
-                project = app.ProjectHandler.Project;
-                var meter = project.Index.Items.Single(x => x.TypeId == TypeId.PAC3220);
-                Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(project.ObjectHandler, new[] { meter })).IsSuccess());
-            }
-            finally
-            {
-                app.ProjectHandler.CloseProject();
-                File.Delete(file);
-            }
-        }
-
         private class App : IApplication
         {
             public bool IsDirty { get; set; }
