@@ -16,8 +16,10 @@ namespace UdcDeviceStandIn
     ///   "parameters": { "itemId": [ {id, internal_name, value, ...} ] },
     ///   "messages": { "itemId": [ {oid, ...} ] },
     ///   "jobs": { "itemId": [ {id, type, status: {state}} ] },
-    ///   "job_states": [ "running", "finished" ] }
-    /// A posted job starts in the first of job_states and moves on one state each time it is read.
+    ///   "job_states": [ "running", "finished" ],
+    ///   "job_results": { "jobType": "result text" } }
+    /// A posted job starts in the first of job_states and moves on one state each time it is read;
+    /// a finished job of a type with a result is answered with its result (text/csv).
     /// Commands are accepted with 204. Unknown items, parameters and jobs get a problem+json answer,
     /// paths the device does not serve a text/plain 404.
     /// </summary>
@@ -183,6 +185,10 @@ namespace UdcDeviceStandIn
                 {
                     jobs.Remove(job);
                     Send(response, 204, null, null);
+                }
+                else if ((string)job["status"]?["state"] == "finished" && m_Data["job_results"]?[(string)job["type"]] != null)
+                {
+                    Send(response, 200, "text/csv", (string)m_Data["job_results"][(string)job["type"]]);
                 }
                 else
                 {

@@ -288,6 +288,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                     EthernetInterface = EthernetInterface ?? Device.GetEthernetInterface();
                     Master = new HttpMaster(EthernetInterface.HostAddress.GetIpAddress().ToString(), Device.Password, KernelSettings.Default.TimeoutForModbusTcp);
                     break;
+                case ComInterfaceEnum.UDC:
+                    Master = new UDC.Modbus.UDCCustomHttpMaster(Device.Handle.Communication.Tcp.HostAddress.ToDisplayString(), Device.Handle.Communication.Tcp.HttpPort.ToString());
+                    break;
                 default:
                     Master = null;
                     break;

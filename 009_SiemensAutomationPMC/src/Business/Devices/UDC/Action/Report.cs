@@ -5,7 +5,11 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
 {
     public class Report : UDCDeviceAction
     {
-        public Report( Device device, string text ) : base( device, text ) { }
+        public Report( Device device, string text ) : base( device, text )
+        {
+            // the dialog is shown on the caller's (UI) thread, not behind a progress bar
+            DisableProgressBar = true;
+        }
 
         /// <summary>
         /// Opens a modal report dialog that blocks until the user closes it.
