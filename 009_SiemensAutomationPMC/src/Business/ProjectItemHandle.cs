@@ -62,10 +62,12 @@ namespace Siemens.Automation.PMC.Business
             {
                 if (m_Name == value) return;
                 if (Index != null) Index.UpdateItemName(this, value);
+                string oldName = m_Name;
                 m_Name = value;
                 if (m_Body != null) m_Body.Name = value;
                 SetModified();
                 OnPropertyChanged("Name");
+                this.GetNotificationProvider().FireItemNameChanged(this, oldName, value);
             }
         }
 

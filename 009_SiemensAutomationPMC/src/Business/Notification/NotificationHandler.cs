@@ -124,13 +124,13 @@ namespace Siemens.Automation.PMC.Business.Notification
         }
 
         /// <summary>
-        /// Only the changes of the given item reach the callback.
+        /// Only the changes of the given item reach the callback; a null item takes the changes of all.
         /// </summary>
         public IDisposable Subscribe(IProjectItemHandle handle, ObjectNotification notificationType, Action<ObjectChanges> callback, DispatchType dispatchType = DispatchType.Post)
         {
             return Add(new SubscriptionObjectChanges(notificationType, changes =>
             {
-                foreach (ObjectChanges change in changes.Where(x => x.Handle == handle))
+                foreach (ObjectChanges change in changes.Where(x => handle == null || x.Handle == handle))
                 {
                     callback(change);
                 }
@@ -273,19 +273,26 @@ namespace Siemens.Automation.PMC.Business.Notification
         }
 
         /// <summary>
-        /// Delivers what was recorded: type changes one by one, item changes grouped by kind.
+        /// Delivers what was recorded in the order it was raised (the undo recorder replays it so):
+        /// type changes one by one, item changes of one kind that follow each other together.
         /// </summary>
         public void FireRecords()
         {
             NotificationRecorder.Record[] records = m_Recorder.Records.ToArray();
             m_Recorder.Clear();
-            foreach (NotificationRecorder.Record record in records.Where(x => x.IsTypeChange))
+            for (int i = 0; i < records.Length; i++)
             {
-                Fire(record.TypeChanges);
-            }
-            foreach (var group in records.Where(x => !x.IsTypeChange).GroupBy(x => x.NotificationType))
-            {
-                Fire(group.Key, group.Select(x => x.ObjectChanges));
+                if (records[i].IsTypeChange)
+                {
+                    Fire(records[i].TypeChanges);
+                    continue;
+                }
+                int start = i;
+                while (i + 1 < records.Length && !records[i + 1].IsTypeChange && records[i + 1].NotificationType == records[start].NotificationType)
+                {
+                    i++;
+                }
+                Fire(records[start].NotificationType, records.Skip(start).Take(i - start + 1).Select(x => x.ObjectChanges));
             }
         }
 

@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Controls;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>Undo and redo of the project tree's rename and delete, as the main window runs them: its commands through the CommandProcessor on a project its ProjectHandler made.</summary>
+    [Collection("009 project jobs")]
+    public class Part009UndoTests : IDisposable
+    {
+        private readonly ProjectHandler m_Handler;
+
+        public Part009UndoTests()
+        {
+            var app = new App();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant"));
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+        }
+
+        private Project Project => m_Handler.Project;
+
+        private IProjectItemHandle Add(TypeId typeId, IProjectItemHandle target, string name)
+        {
+            var command = new CommandNewProjectItem(Project.ObjectHandler, typeId, InsertPosition.AsChild, target, name);
+            Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+            return ((ICreatorCommand)command).Handles.Single();
+        }
+
+        /// <summary>A device renamed in the tree gets its old name back by undo and the new one again by redo.</summary>
+        [Fact]
+        public void RenameIsUndoneAndRedone()
+        {
+            var meter = Add(TypeId.PAC3220, Add(TypeId.Folder, Project.MasterData.Handle, "Hall"), "Meter1");
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetProjectItemName(Project.Index, meter, "Feeder")).IsSuccess());
+            Assert.Equal("Feeder", meter.Name);
+
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Equal("Meter1", meter.Name);
+            Assert.Same(meter, Project.Index.Items.Get("Meter1"));
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Equal("Feeder", meter.Name);
+            Assert.Same(meter, Project.Index.Items.Get("Feeder"));
+        }
+
+        /// <summary>A device deleted from its folder comes back into that folder by undo, and redo deletes it again.</summary>
+        [Fact]
+        public void DeleteInFolderIsUndoneIntoTheFolder()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, folder, "Meter1");
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandDeleteProjectItem(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            Assert.Empty(folder.GetChildren());
+
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Same(meter, folder.GetChildren().Single());
+            Assert.Equal("Hall", meter.Parent);
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Empty(folder.GetChildren());
+        }
+
+        private class App : IApplication
+        {
+            public bool IsDirty { get; set; }
+            public bool IsShowVersions => false;
+            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
+            public IProject Project => ProjectHandler.Project;
+            public ProjectHandler ProjectHandler { get; set; }
+            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
+            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
+            public void SetCulture(Language language, bool isInitializing) { }
+        }
+    }
+}
