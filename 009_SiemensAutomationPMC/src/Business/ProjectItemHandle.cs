@@ -15,7 +15,7 @@ namespace Siemens.Automation.PMC.Business
     /// does not.
     /// </summary>
     [DebuggerDisplay("{Name} ({ObjectId})")]
-    public class ProjectItemHandle : IProjectItemHandle
+    public class ProjectItemHandle : IProjectItemHandle, INotifyPropertyChanged
     {
         public static readonly IProjectItemHandle Empty = new ProjectItemHandle(null, null, ObjectId.Empty, "", TypeId.Empty);
 
