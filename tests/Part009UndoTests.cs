@@ -70,6 +70,29 @@ namespace PowerConfig.Tests
             Assert.Empty(folder.GetChildren());
         }
 
+        /// <summary>A device cut from one folder and pasted into another goes back by two undos and comes again by two redos (the copy the cut puts on the clipboard is no change of the project).</summary>
+        [Fact]
+        public void CutAndPasteAreUndoneAndRedone()
+        {
+            var hall = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var yard = Add(TypeId.Folder, Project.MasterData.Handle, "Yard");
+            var meter = Add(TypeId.PAC3220, hall, "Meter1");
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, yard)).IsSuccess());
+            Assert.Equal("Meter1", yard.GetChildren().Single().Name);
+
+            CommandProcessor.Instance.Do(new CommandUndo());
+            CommandProcessor.Instance.Do(new CommandUndo());
+            Assert.Empty(yard.GetChildren());
+            Assert.Same(meter, hall.GetChildren().Single());
+            Assert.False(meter.IsDeleted);
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Empty(hall.GetChildren());
+            CommandProcessor.Instance.Do(new CommandRedo());
+            Assert.Equal("Meter1", yard.GetChildren().Single().Name);
+        }
+
         private class App : IApplication
         {
             public bool IsDirty { get; set; }

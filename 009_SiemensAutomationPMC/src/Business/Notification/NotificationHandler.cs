@@ -242,6 +242,12 @@ namespace Siemens.Automation.PMC.Business.Notification
 
         private void Fire(TypeChanges changes)
         {
+            // Items added to or removed from another project than the open one (the copy a cut
+            // puts on the clipboard) are nobody's change.
+            if (m_Project != null && changes.Index.Project != m_Project)
+            {
+                return;
+            }
             if (m_Recorder.IsRecording)
             {
                 m_Recorder.Add(changes);
