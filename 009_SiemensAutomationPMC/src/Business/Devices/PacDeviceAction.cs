@@ -1031,6 +1031,111 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         /// <summary>
+        /// The modules found in the slots by the last device validation of a family that checks them.
+        /// </summary>
+        protected internal Dictionary<int, SlotInfo> SlotInfos { get; set; }
+
+        /// <summary>
+        /// Standard validation of a PAC family: the device type, then the checks of
+        /// PacDeviceValidation(IMData, bool).
+        /// </summary>
+        protected bool PacDeviceValidation(string deviceTypeName, bool checkSlots)
+        {
+            IMData deviceIm0Data;
+            if (!CheckDeviceType(deviceTypeName, out deviceIm0Data))
+            {
+                return false;
+            }
+            return PacDeviceValidation(deviceIm0Data, checkSlots);
+        }
+
+        /// <summary>
+        /// Firmware and variant, the order number, with checkSlots the modules of the slots, then
+        /// the differences from the project. Returns false to stop the action, setting IsCancelled
+        /// where the user or a disallowed difference stops it.
+        /// </summary>
+        protected bool PacDeviceValidation(IMData deviceIm0Data, bool checkSlots)
+        {
+            var question = new DeviceValidationQuestion(Device.Text, Text, Device.ParameterSetProperties);
+            if (!CheckFirmwareAndVariant(question, deviceIm0Data))
+            {
+                return false;
+            }
+            if (!VerifyAction(deviceIm0Data.OrderID, deviceIm0Data.SerialNumber))
+            {
+                Status.IsCancelled = true;
+                return false;
+            }
+
+            Dictionary<int, SlotInfo> slotInfos = null;
+            if (checkSlots)
+            {
+                slotInfos = SlotInfos = GetSlotOccupancy();
+                foreach (KeyValuePair<int, SlotInfo> slotInfo in slotInfos)
+                {
+                    var pluggedModule = Device.ParameterSetProperties.Get<IProperty>("Slot" + slotInfo.Key + "_PluggedModule");
+                    if (pluggedModule != null)
+                    {
+                        CheckSlotConfiguration(question, pluggedModule, slotInfo.Value);
+                    }
+                }
+            }
+
+            if (question.IsDifferent && !DeviceValidationDifferenceIsAllowed)
+            {
+                DoInMainThread(() => FeedbackHandler.Show(question.GetDifferentDenialText(), question.GetDifferences(), PmcFeedbackBoxButton.OK,
+                                                          PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK));
+                Status.IsCancelled = true;
+                return false;
+            }
+
+            bool askForConfigUpdate = true;
+            DoInMainThread(() => askForConfigUpdate = AskForConfigUpdate(question, slotInfos, deviceIm0Data));
+            return askForConfigUpdate;
+        }
+
+        /// <summary>
+        /// Slot 1 to slotCount with the module each one holds, read from the modules' I&amp;M 0 data
+        /// ("Slot&lt;n&gt;_" + moduleInfoName).
+        /// </summary>
+        protected Dictionary<int, SlotInfo> GetSlotOccupancy(int slotCount, string moduleInfoName)
+        {
+            var slotInfos = new Dictionary<int, SlotInfo>();
+            for (int slot = 1; slot <= slotCount; slot++)
+            {
+                IMData im0Data = GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("Slot" + slot + "_" + moduleInfoName));
+                ModuleTypeEnum moduleType = im0Data.Equals(IMData.NullData) ? ModuleTypeEnum.None : GetPluggedModule(im0Data);
+                slotInfos.Add(slot, new SlotInfo(moduleType, im0Data));
+            }
+            return slotInfos;
+        }
+
+        /// <summary>
+        /// Reads the modules in the slots again; slotNumber is the first slot whose module differs
+        /// from the project, -1 when all match. False when the device could not be read.
+        /// </summary>
+        protected bool CheckProfinetSlotModulesValidation(out int slotNumber)
+        {
+            slotNumber = -1;
+            Dictionary<int, SlotInfo> slotInfos = GetSlotOccupancy();
+            if (Status.IsCritical)
+            {
+                return false;
+            }
+            foreach (KeyValuePair<int, SlotInfo> slotInfo in slotInfos)
+            {
+                var pluggedModule = Device.ParameterSetProperties.Get<IProperty>("Slot" + slotInfo.Key + "_PluggedModule");
+                if (pluggedModule != null && pluggedModule.Value.ToInt() != (int)slotInfo.Value.ModuleType)
+                {
+                    slotNumber = slotInfo.Key;
+                    break;
+                }
+            }
+            SlotInfos = slotInfos;
+            return true;
+        }
+
+        /// <summary>
         /// SupportedFirmware is a semicolon-separated list. Entries are trimmed and then compared
         /// exactly, so "3.2" does not match "3.2.1". The PluggedModule drop-down must exist.
         /// </summary>
@@ -1322,6 +1427,121 @@ namespace Siemens.Automation.PMC.Business.Devices
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Display protection (bit 0) and Modbus protection (bit 1) of the second password
+        /// protection word, as the last ReadPasswordRequirement found them.
+        /// </summary>
+        public bool DisplayProtected { get; protected set; }
+
+        public bool ModbusProtected { get; protected set; }
+
+        /// <summary>
+        /// Reads the two words of the password protection register: PasswordProtected when the
+        /// second word holds one of protectionBits. With keepValue the words are kept in the
+        /// property, where the firmware update reads the level.
+        /// </summary>
+        protected bool ReadPasswordRequirement(bool keepValue, int protectionBits)
+        {
+            var passwordProtection = Device.ParameterSetProperties.Get<IDeviceProperty>("PasswordProtection");
+            ushort[] data;
+            if (!ReceiveFromDevice(passwordProtection, out data))
+            {
+                return false;
+            }
+            if (data.Length != 2)
+            {
+                Status.SetError<DeviceActionError.CorruptedDataReceivedError>();
+                return false;
+            }
+            if (keepValue)
+            {
+                passwordProtection.TransportValue = data;
+            }
+            PasswordProtected = (data[1] & protectionBits) != 0;
+            DisplayProtected = (data[1] & 1) != 0;
+            ModbusProtected = (data[1] & 2) != 0;
+            return true;
+        }
+
+        /// <summary>
+        /// Only passwords that parse as a 16-bit unsigned number are accepted. An accepted
+        /// password is kept for the write requests that need it (PAC4200 request processor).
+        /// </summary>
+        protected PasswordValidationResult SendPassword(string enteredPassword)
+        {
+            ushort password;
+            if (!ushort.TryParse(enteredPassword, out password)
+                || !SendToDevice(new Address(PASSWORD_VALIDATION_ADDRESS), new ActionCommand(new ushort[] { 0, password })))
+            {
+                Status.SetError<DeviceActionError.PasswordRejectedError>();
+                return PasswordValidationResult.Invalid;
+            }
+            var requestProcessor = ModbusRequestProcessor as PAC4200.Modbus.PAC4200ModbusRequestProcessor;
+            if (requestProcessor != null)
+            {
+                requestProcessor.CurrentPassword = password;
+            }
+            return PasswordValidationResult.Valid;
+        }
+
+        /// <summary>
+        /// Writes old password, new password and protection level in one command.
+        /// </summary>
+        protected bool SendPasswordCommand(ushort oldPassword, ushort newPassword, ushort protection)
+        {
+            return SendToDevice(new Address(PASSWORD_VALIDATION_ADDRESS), new ActionCommand(new ushort[] { 0, oldPassword, 0, newPassword, 0, protection }));
+        }
+
+        /// <summary>
+        /// Sets the protection level with the device's password; PasswordProtected follows only
+        /// when the send succeeds.
+        /// </summary>
+        protected bool SetAccessProtection(ushort protection)
+        {
+            ushort password = string.IsNullOrEmpty(Device.Password) ? (ushort)0 : Convert.ToUInt16(Device.Password);
+            if (SendPasswordCommand(password, password, protection))
+            {
+                PasswordProtected = protection != 0;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Restores the protection level saved before an update; a failure is only logged.
+        /// </summary>
+        protected void ReEnableAccessProtectionWithLog(bool passwordProtectedBefore, ushort passwordProtectionLevel, string errorMsg = "")
+        {
+            if (passwordProtectedBefore)
+            {
+                //Sleep time to make sure the device has finished the previous command
+                System.Threading.Thread.Sleep(1000);
+                if (!SetAccessProtection(passwordProtectionLevel))
+                {
+                    errorMsg += PMC.Properties.Resource.ErrorMsgReenablingAccessProtectionFailed_CAT_MESSAGE;
+                }
+            }
+
+            if (logger.IsErrorEnabled && errorMsg.IsNotNullOrEmpty())
+            {
+                logger.Error(new StringBuilder(errorMsg));
+            }
+        }
+
+        /// <summary>
+        /// The hardware write protection bit guards every scope. Null when it could not be read.
+        /// </summary>
+        protected bool? IsHardwareWriteProtected()
+        {
+            var writeProtection = Device.ParameterSetProperties.Get<ICompoundElement>("HarwareWriteProtection");
+            ushort[] data;
+            if (!ReceiveFromDevice(writeProtection.Compound, out data))
+            {
+                return null;
+            }
+            return writeProtection.GetBitCrumbValue(TransportValueConverter.TransportValueToInt32(data)) > 0;
         }
     }
 }

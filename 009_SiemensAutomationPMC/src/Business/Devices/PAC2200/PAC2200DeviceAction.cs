@@ -2,9 +2,6 @@ using System;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.PasswordHandling;
-using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Controls;
-using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
 using Siemens.Automation.PMC.Utils;
@@ -18,16 +15,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
     /// </summary>
     public class PAC2200DeviceAction : PacDeviceAction, IIExtendedPasswordProtection
     {
-        /// <summary>
-        /// Display protection as read from the device by the last password requirement check (bit 0).
-        /// </summary>
-        public bool DisplayProtected { get; protected set; }
-
-        /// <summary>
-        /// Modbus protection as read from the device by the last password requirement check (bit 1).
-        /// </summary>
-        public bool ModbusProtected { get; protected set; }
-
         public string Password
         {
             get { return Device.Password; }
@@ -60,28 +47,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
                 return false;
             }
 
-            var question = new DeviceValidationQuestion(Device.Text, Text, Device.ParameterSetProperties);
-            if (!CheckFirmwareAndVariant(question, deviceIm0Data))
-            {
-                return false;
-            }
-            if (!VerifyAction(deviceIm0Data.OrderID, deviceIm0Data.SerialNumber))
-            {
-                Status.IsCancelled = true;
-                return false;
-            }
-
-            if (question.IsDifferent && !DeviceValidationDifferenceIsAllowed)
-            {
-                DoInMainThread(() => FeedbackHandler.Show(question.GetDifferentDenialText(), question.GetDifferences(), PmcFeedbackBoxButton.OK,
-                                                          PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK));
-                Status.IsCancelled = true;
-                return false;
-            }
-
-            bool askForConfigUpdate = true;
-            DoInMainThread(() => askForConfigUpdate = AskForConfigUpdate(question, null, deviceIm0Data));
-            return askForConfigUpdate;
+            return PacDeviceValidation(deviceIm0Data, false);
         }
 
         /// <summary>
@@ -90,22 +56,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
         /// </summary>
         public override bool CheckPasswordRequirement()
         {
-            var passwordProtection = Device.ParameterSetProperties.Get<IDeviceProperty>("PasswordProtection");
-            ushort[] data;
-            if (!ReceiveFromDevice(passwordProtection, out data))
-            {
-                return false;
-            }
-            if (data.Length != 2)
-            {
-                Status.SetError<CorruptedDataReceivedError>();
-                return false;
-            }
-            passwordProtection.TransportValue = data;
-            PasswordProtected = data[1] != 0;
-            DisplayProtected = (data[1] & 1) != 0;
-            ModbusProtected = (data[1] & 2) != 0;
-            return true;
+            return ReadPasswordRequirement(true, ushort.MaxValue);
         }
 
         /// <summary>

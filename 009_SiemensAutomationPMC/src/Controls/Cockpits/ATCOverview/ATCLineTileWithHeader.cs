@@ -3,9 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.TileComponents;
-using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.UpdateMappers;
-using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
 {
@@ -13,18 +11,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
     /// Tile of one line: a header with the generator lamps, the seven measured values (three
     /// phase voltages, three line voltages, frequency) and the eight limit lamps.
     /// </summary>
-    public class ATCLineTileWithHeader : UserControl, IATCPollableTile
+    public class ATCLineTileWithHeader : ATCPollableTile
     {
-        private readonly TileUpdates m_Updates = new TileUpdates();
-
         private readonly Label m_Header = new Label { AutoSize = true };
 
-        private readonly FlowLayoutPanel m_Panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
-
         public ATCLineTileWithHeader()
+            : base(FlowDirection.TopDown)
         {
-            Controls.Add(m_Panel);
-            m_Panel.Controls.Add(m_Header);
+            Panel.WrapContents = false;
+            Panel.AutoScroll = true;
+            Panel.Controls.Add(m_Header);
             LedDisplayGeneratorStart = AddLed("Generator start");
             LedDisplayGeneratorCooling = AddLed("Generator cooling");
             DDL1 = AddDigital();
@@ -44,10 +40,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
             LedDisplayFmin = AddLed("f min");
             RefreshDigitalDisplayUnitCaptions();
         }
-
-        public ATCOverviewDisplayControl Display { get; private set; }
-
-        public Device Device { get; private set; }
 
         public int LineNumber { get; private set; }
 
@@ -85,24 +77,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
 
         public LEDDisplay LedDisplayFmin { get; private set; }
 
-        public bool IsCheckedIn
-        {
-            get { return m_Updates.IsCheckedIn; }
-        }
-
-        public bool ForceOfflineValue
-        {
-            get { return m_Updates.ForceOfflineValue; }
-            set { m_Updates.ForceOfflineValue = value; }
-        }
-
         /// <summary>
         /// The generator lamps are shown and polled only for a line with a generator terminal.
         /// </summary>
         public void Initialize(ATCOverviewDisplayControl display, Device device, IATCLineTileMapper mapper, int lineNumber, bool hasRightGeneratorTerminal)
         {
-            Display = display;
-            Device = device;
             LineNumber = lineNumber;
             m_Header.Text = "Line " + lineNumber;
             LedDisplayGeneratorStart.Visible = hasRightGeneratorTerminal;
@@ -112,7 +91,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
             {
                 updates = updates.Concat(mapper.GetUpdatersForLineHeaderGeneratorLedDisplays(this));
             }
-            m_Updates.Set(updates);
+            Initialize(display, device, updates);
         }
 
         public void RefreshDigitalDisplayUnitCaptions()
@@ -124,32 +103,17 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
             DDFreq.UnitCaption = "Hz";
         }
 
-        public void CheckIn()
-        {
-            m_Updates.CheckIn();
-        }
-
-        public void CheckOut()
-        {
-            m_Updates.CheckOut();
-        }
-
-        public IEnumerable<IRuntimeInfo> GetChannels()
-        {
-            return m_Updates.GetChannels();
-        }
-
         private DigitalDisplay AddDigital()
         {
             var display = new DigitalDisplay();
-            m_Panel.Controls.Add(display);
+            Panel.Controls.Add(display);
             return display;
         }
 
         private LEDDisplay AddLed(string text)
         {
             var led = new LEDDisplay { Text = text };
-            m_Panel.Controls.Add(led);
+            Panel.Controls.Add(led);
             return led;
         }
     }

@@ -1,7 +1,3 @@
-using System;
-using System.Linq;
-using System.Threading;
-using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Parameter;
 
 namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
@@ -23,27 +19,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
 
         public override void Execute()
         {
-            var deviceProperties = GetDevicePropertiesToBeWritten();
-            if (PowerManagement.AdvancedLogging && logger.IsInfoEnabled)
-            {
-                logger.Info(CreateDevicePropertyDump(deviceProperties));
-            }
-
-            ICommandExecutor commandExecutor = Master.GetExecutor(RequestTypeEnum.Write, this, deviceProperties.Cast<IAddress>().ToArray());
-            double progressBarStep = Convert.ToDouble(100) / Convert.ToDouble(commandExecutor.NumberOfSteps);
-            while (commandExecutor.Step())
-                ProgressBarDialog.PerformStep(progressBarStep);
-
-            if (commandExecutor.IsResultGotNotFinishedValue())
-            {
-                Status.SetFromCallStateEnum(commandExecutor.Result.Value);
-                return;
-            }
-
-            ProgressBarDialog.SetCurrentProgress(100.0, "");
-            Thread.Sleep(500);
-
-            this.Device.EditStatus = EditStatusEnum.Synchron;
+            new DownloadConfigurationStrategy(this, logger, RequestTypeEnum.Write).Execute();
         }
     }
 }

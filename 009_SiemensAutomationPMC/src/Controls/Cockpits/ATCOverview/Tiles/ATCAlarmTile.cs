@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.TileComponents;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.UpdateMappers;
-using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
 {
@@ -12,66 +11,31 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
     /// Alarm tile: one lamp per alarm key (A01..., UA01... for user alarms) the device's alarm
     /// mapper drives.
     /// </summary>
-    public abstract class ATCAlarmTile : UserControl, IATCAlarmTile
+    public abstract class ATCAlarmTile : ATCPollableTile, IATCAlarmTile
     {
-        private readonly TileUpdates m_Updates = new TileUpdates();
-
         private readonly Dictionary<string, ILEDDisplay> m_LedDisplays = new Dictionary<string, ILEDDisplay>();
 
         protected ATCAlarmTile(int alarmCount, int userAlarmCount)
+            : base(FlowDirection.TopDown)
         {
-            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-            Controls.Add(panel);
             var keys = Enumerable.Range(1, alarmCount).Select(x => "A" + x.ToString("00"))
                 .Concat(Enumerable.Range(1, userAlarmCount).Select(x => "UA" + x.ToString("00")));
             foreach (var key in keys)
             {
                 var led = new LEDDisplay { Text = key, Size = new System.Drawing.Size(60, 18) };
                 m_LedDisplays.Add(key, led);
-                panel.Controls.Add(led);
+                Panel.Controls.Add(led);
             }
         }
-
-        public ATCOverviewDisplayControl Display { get; private set; }
-
-        public Device Device { get; private set; }
 
         public IDictionary<string, ILEDDisplay> LedDisplays
         {
             get { return m_LedDisplays; }
         }
 
-        public bool IsCheckedIn
-        {
-            get { return m_Updates.IsCheckedIn; }
-        }
-
-        public bool ForceOfflineValue
-        {
-            get { return m_Updates.ForceOfflineValue; }
-            set { m_Updates.ForceOfflineValue = value; }
-        }
-
         public void Initialize(ATCOverviewDisplayControl display, Device device, IATCAlarmTileMapper mapper)
         {
-            Display = display;
-            Device = device;
-            m_Updates.Set(mapper.GetLedDisplayUpdateWrappers(this));
-        }
-
-        public void CheckIn()
-        {
-            m_Updates.CheckIn();
-        }
-
-        public void CheckOut()
-        {
-            m_Updates.CheckOut();
-        }
-
-        public IEnumerable<IRuntimeInfo> GetChannels()
-        {
-            return m_Updates.GetChannels();
+            Initialize(display, device, mapper.GetLedDisplayUpdateWrappers(this));
         }
     }
 

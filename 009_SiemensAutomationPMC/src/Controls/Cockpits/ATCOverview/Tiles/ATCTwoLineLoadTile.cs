@@ -1,11 +1,9 @@
 using System.Collections;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.UpdateMappers;
-using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
 {
@@ -13,10 +11,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
     /// Load tile of a two-line transfer switch: the breakers of line 1 and line 2, the load
     /// picture showing which line feeds it and the transfer arrows.
     /// </summary>
-    public class ATCTwoLineLoadTile : UserControl, IATCUpdatableLoadTile
+    public class ATCTwoLineLoadTile : ATCPollableTile, IATCUpdatableLoadTile
     {
-        private readonly TileUpdates m_Updates = new TileUpdates();
-
         public ATCTwoLineLoadTile()
             : this(false)
         {
@@ -26,27 +22,22 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         /// With a tie breaker the tile shows a third breaker control between the two lines.
         /// </summary>
         protected ATCTwoLineLoadTile(bool hasTieBreaker)
+            : base(FlowDirection.LeftToRight)
         {
-            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.LeftToRight };
-            Controls.Add(panel);
             BreakerControl1 = new BreakerControl();
             BreakerControl2 = new BreakerControl();
             PictureBoxArrows = new PictureBox { Size = new Size(80, 40) };
             PictureBoxLoad = new PictureBox { Size = new Size(80, 40) };
-            panel.Controls.Add(BreakerControl1);
-            panel.Controls.Add(PictureBoxArrows);
+            Panel.Controls.Add(BreakerControl1);
+            Panel.Controls.Add(PictureBoxArrows);
             if (hasTieBreaker)
             {
                 BreakerControlT = new BreakerControl();
-                panel.Controls.Add(BreakerControlT);
+                Panel.Controls.Add(BreakerControlT);
             }
-            panel.Controls.Add(BreakerControl2);
-            panel.Controls.Add(PictureBoxLoad);
+            Panel.Controls.Add(BreakerControl2);
+            Panel.Controls.Add(PictureBoxLoad);
         }
-
-        public ATCOverviewDisplayControl Display { get; private set; }
-
-        public Device Device { get; private set; }
 
         public BreakerControl BreakerControl1 { get; private set; }
 
@@ -61,22 +52,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
 
         public PictureBox PictureBoxArrows { get; private set; }
 
-        public bool IsCheckedIn
-        {
-            get { return m_Updates.IsCheckedIn; }
-        }
-
-        public bool ForceOfflineValue
-        {
-            get { return m_Updates.ForceOfflineValue; }
-            set { m_Updates.ForceOfflineValue = value; }
-        }
-
         public void Initialize(ATCOverviewDisplayControl display, Device device, IATCTwoLineLoadTileMapper mapper)
         {
-            Display = display;
-            Device = device;
-            m_Updates.Set(mapper.GetBreakerMappers(this).Concat(mapper.GetPictureboxMappers(this)));
+            Initialize(display, device, mapper.GetBreakerMappers(this).Concat(mapper.GetPictureboxMappers(this)));
         }
 
         /// <summary>
@@ -93,21 +71,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         public IEnumerator GetImageEnumeratorForPictureBoxArrows()
         {
             return new[] { CreateImage("<--"), CreateImage("-->") }.GetEnumerator();
-        }
-
-        public void CheckIn()
-        {
-            m_Updates.CheckIn();
-        }
-
-        public void CheckOut()
-        {
-            m_Updates.CheckOut();
-        }
-
-        public IEnumerable<IRuntimeInfo> GetChannels()
-        {
-            return m_Updates.GetChannels();
         }
 
         protected static Image CreateImage(string text)
