@@ -59,6 +59,8 @@ namespace PowerConfig.Tests
         /// <summary>A device of the type in a new project, reached over Ethernet at the stand-in.</summary>
         private Device CreateDevice(TypeId typeId)
         {
+            // the test's thread stands for the main window's: what the code posts back to a window runs on it
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
             // the command's own Do: CommandProcessor.Do has no project notification handler to record it with yet
@@ -222,7 +224,7 @@ namespace PowerConfig.Tests
         {
             public string FileName;
 
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) { return null; }
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
             public void GotoCommunicationSettings(IProjectItemHandle handle) { }
             public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Yes; }
             public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }

@@ -47,6 +47,8 @@ namespace PowerConfig.Tests
         /// <summary>A UDC device in a new project, reached over HTTP at the stand-in.</summary>
         private Device CreateDevice()
         {
+            // the test's thread stands for the main window's: what the code posts back to a window runs on it
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.UDC, InsertPosition.AsChild, project.MasterData.Handle, "UDC", false);
             ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
@@ -106,7 +108,7 @@ namespace PowerConfig.Tests
         {
             public string FileName;
 
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) { return null; }
+            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
             public void GotoCommunicationSettings(IProjectItemHandle handle) { }
             public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Cancel; }
             public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = FileName; selectionIndex = 1; return DialogResult.OK; }
