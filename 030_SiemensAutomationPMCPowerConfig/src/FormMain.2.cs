@@ -83,6 +83,10 @@ namespace Siemens.Automation.PMC.PowerConfig
          m_NavigationHandler = new NavigationHandler();
 
          // change culture as very first : in Initialize, might be already localized singletons created.
+         if (!string.IsNullOrEmpty(Settings.Default.Culture))
+         {
+            Languages.SetCurrentLanguage(Languages.Instance.GetLanguage(Settings.Default.Culture));
+         }
          var reg = new RegistrySettings().LoadFromRegistry();
          // Load first to Toggle, because LoadInternalType needs typed ressource invariant.
          if (reg.AllowInternalFlag || s_FeatureToggleOverParameters)

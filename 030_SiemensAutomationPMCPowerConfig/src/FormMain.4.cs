@@ -212,6 +212,7 @@ namespace Siemens.Automation.PMC.PowerConfig
       cmd.Add(new CommandClearUndo());
       cmd.Add(new CommandSetPhaseIdentifier(this, cmdLine.IsPhaseIdentifier
         ? cmdLine.GetPhaseIdentifierType() : Properties.Settings.Default.PhaseIdentifier, true));
+      cmd.Add(new CommandSetTemperatureUnit(this, Properties.Settings.Default.TemperatureUnit, true));
       CommandProcessor.Instance.Do(cmd);
 
       PerformLayout();

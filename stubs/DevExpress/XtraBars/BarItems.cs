@@ -24,6 +24,10 @@ namespace DevExpress.XtraBars
             {
                 if (m_Down == value) return;
                 m_Down = value;
+                // items of one group (GroupIndex) are pressed one at a time
+                if (value && GroupIndex != 0 && Manager != null)
+                    foreach (var other in Manager.Items.OfType<BarBaseButtonItem>().Where(i => i != this && i.GroupIndex == GroupIndex).ToList())
+                        other.Down = false;
                 Update();
                 OnDownChanged();
             }

@@ -1,0 +1,104 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using DevExpress.XtraBars;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.PowerConfig;
+using Siemens.Automation.PMC.PowerConfig.Properties;
+using Siemens.Automation.PMC.Runtime;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The options menu of the main window. The window is built in an application domain of its own,
+    /// so the singletons it sets up (command processor, notification and feedback handlers) and its
+    /// settings stay out of the other tests.
+    /// </summary>
+    public class Part030OptionsTests
+    {
+        [Fact]
+        public void FahrenheitChosenInTheOptionsShowsTemperaturesInFahrenheitAndIsKept()
+        {
+            Assert.Equal("°F True False Fahrenheit", InOwnDomain(r => r.ChooseFahrenheit()));
+        }
+
+        [Fact]
+        public void GermanChosenInTheOptionsIsTheLanguageOfTheNextStart()
+        {
+            Assert.Equal("de-DE True False de-DE de-DE", InOwnDomain(r => r.ChooseGermanAndStartAgain()));
+        }
+
+        private static string InOwnDomain(Func<Runner, string> job)
+        {
+            var domain = AppDomain.CreateDomain("Part030Options" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            return job(runner);
+        }
+
+        public class Runner : MarshalByRefObject
+        {
+            public string ChooseFahrenheit()
+            {
+                return OnWindowThread(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        Item(form, "barCheckItemFahrenheit").PerformClick();
+                        var shown = new RuntimeInfo(null).ToOnlineValue(new ChannelValueEventArgs { Value = 300, DataTransfer = DataTransfer.ValidData }, "K",
+                            DisplayFormatType.Temperature, default(MeasurementFormatType), RuntimeDisplayValue.Default);
+                        return shown.Substring(shown.Length - 2) + " " + Item(form, "barCheckItemFahrenheit").Checked + " " + Item(form, "barCheckItemCelsius").Checked + " " + Settings.Default.TemperatureUnit;
+                    }
+                });
+            }
+
+            public string ChooseGermanAndStartAgain()
+            {
+                var chosen = OnWindowThread(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        Item(form, "barCheckItemGerman").PerformClick();
+                        return Settings.Default.Culture + " " + Item(form, "barCheckItemGerman").Checked + " " + Item(form, "barCheckItemEnglish").Checked;
+                    }
+                });
+                // a new window thread starts in the language the settings hold
+                return chosen + " " + OnWindowThread(() =>
+                {
+                    using (new FormMain())
+                    {
+                        return Thread.CurrentThread.CurrentUICulture.Name + " " + Languages.GetCurrentLanguage().CultureInfoUi.Name;
+                    }
+                });
+            }
+
+            private static BarCheckItem Item(FormMain form, string name)
+            {
+                return (BarCheckItem)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+
+            private static string OnWindowThread(Func<string> job)
+            {
+                string result = "timeout";
+                var thread = new Thread(() =>
+                {
+                    try
+                    {
+                        result = job();
+                    }
+                    catch (Exception e)
+                    {
+                        result = e.ToString();
+                    }
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                thread.Join(TimeSpan.FromSeconds(120));
+                return result;
+            }
+        }
+    }
+}
