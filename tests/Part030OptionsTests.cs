@@ -1,6 +1,9 @@
 using System;
 using System.Reflection;
+using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
@@ -29,6 +32,20 @@ namespace PowerConfig.Tests
         public void GermanChosenInTheOptionsIsTheLanguageOfTheNextStart()
         {
             Assert.Equal("de-DE True False de-DE de-DE", InOwnDomain(r => r.ChooseGermanAndStartAgain()));
+        }
+
+        [Fact]
+        public void ItemsBoundToTheProjectTreeStayReadableForOtherThreads()
+        {
+            // the window binds the project's items to its tree when a project opens; the consistency
+            // checks read them on a worker, and closing the window (which saves the options) waits for them
+            var items = new ProjectItemHandles(new[] { new ProjectItemHandle(null, null, ObjectId.New(), "PAC3200", TypeId.Project) });
+            using (new BindingSource { DataSource = items })
+            {
+                var read = Task.Run(() => items.Select(x => x.Name).ToArray());
+                Assert.True(read.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(new[] { "PAC3200" }, read.Result);
+            }
         }
 
         private static string InOwnDomain(Func<Runner, string> job)

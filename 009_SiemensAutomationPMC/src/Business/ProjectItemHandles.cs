@@ -414,7 +414,12 @@ namespace Siemens.Automation.PMC.Business
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return GetEnumerator();
+			// Data binding reads the first item through this interface and does not dispose the
+			// enumerator (Mono's ListBindingHelper): it gets a copy, so the locker is not kept.
+			lock (m_Locker)
+			{
+				return m_Handles.ToArray().GetEnumerator();
+			}
 		}
 
 		#endregion
