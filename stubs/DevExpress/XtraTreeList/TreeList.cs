@@ -78,7 +78,8 @@ namespace DevExpress.XtraTreeList
             };
             m_View.KeyDown += (s, e) => OnKeyDown(e);
             m_View.KeyPress += (s, e) => OnKeyPress(e);
-            m_View.MouseDown += (s, e) => OnMouseDown(e);
+            // Mono's TreeView, focused before a modal dialog, takes no focus from a click after it
+            m_View.MouseDown += (s, e) => { if (!m_View.ContainsFocus) m_View.Focus(); OnMouseDown(e); };
             m_View.MouseUp += (s, e) => OnMouseUp(e);
             m_View.MouseClick += (s, e) => OnMouseClick(e);
             m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
