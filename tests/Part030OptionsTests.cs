@@ -1,6 +1,7 @@
 using System;
-using System.Reflection;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -8,6 +9,7 @@ using DevExpress.XtraBars;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.PowerConfig;
 using Siemens.Automation.PMC.PowerConfig.Properties;
 using Siemens.Automation.PMC.Runtime;
@@ -32,6 +34,21 @@ namespace PowerConfig.Tests
         public void GermanChosenInTheOptionsIsTheLanguageOfTheNextStart()
         {
             Assert.Equal("de-DE True False de-DE de-DE", InOwnDomain(r => r.ChooseGermanAndStartAgain()));
+        }
+
+        [Fact]
+        public void FileSavedMessageAfterAnExportIsConfirmedWithEnter()
+        {
+            // shown without a modal loop; Enter answers OK instead of opening the file
+            using (var dialog = new OpenExportDialog(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".splx")))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var focused = dialog.ActiveControl ?? dialog;
+                var enter = Message.Create(focused.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                focused.PreProcessMessage(ref enter);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
         }
 
         [Fact]

@@ -19,6 +19,8 @@ namespace Siemens.Automation.PMC.Controls
             openFolder.Click += (s, e) => Process.Start(Path.GetDirectoryName(Path.GetFullPath(fileName)));
             CancelDialogButton.Visible = false;
             CancelButton = OkButton;
+            // Enter confirms the message; the file is opened only on its own button
+            ActiveControl = OkButton;
         }
     }
 }

@@ -131,6 +131,11 @@ namespace Siemens.Automation.PMC.Controls
         public void SetAcceptButton(PmcFeedbackBoxAcceptButton acceptButton)
         {
             AcceptButton = FindButton((DialogResult)System.Enum.Parse(typeof(DialogResult), acceptButton.ToString()));
+            // the accept button has the focus, so Enter gives its answer
+            if (AcceptButton != null)
+            {
+                ActiveControl = (Control)AcceptButton;
+            }
         }
 
         /// <summary>
