@@ -54,8 +54,6 @@ namespace PowerConfig.Tests
         /// <summary>A 3WL added to a new project, reached over Ethernet at the stand-in (its default Modbus address 126).</summary>
         private Device NewBreaker()
         {
-            // the test's thread stands for the main window's: what the code posts back to a window runs on it
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var project = Project.NewProject();
             ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, null, "CB1", false);
             command.Do();

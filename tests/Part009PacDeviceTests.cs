@@ -59,8 +59,6 @@ namespace PowerConfig.Tests
         /// <summary>A device of the type in a new project, reached over Ethernet at the stand-in.</summary>
         private Device CreateDevice(TypeId typeId)
         {
-            // the test's thread stands for the main window's: what the code posts back to a window runs on it
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
             // the command's own Do: CommandProcessor.Do has no project notification handler to record it with yet

@@ -20,7 +20,8 @@ namespace PowerConfig.Tests
     /// <summary>009's password safe as its password manager reads and writes it, and the conversion of a 1.x project through the converter programs beside the program.</summary>
     public class Part009PasswordConversionTests
     {
-        private static readonly string s_AppData = Path.Combine(Path.GetTempPath(), "h7_" + Guid.NewGuid().ToString("N"));
+        // one per test run: a test that loads these tests into an AppDomain of its own sets it again
+        private static readonly string s_AppData = Path.Combine(Path.GetTempPath(), "h7_" + System.Diagnostics.Process.GetCurrentProcess().Id);
 
         /// <summary>The safe's file lies in the per-user local app-data folder, which Mono takes from XDG_DATA_HOME: pointed at a temp folder when the tests load, before any test's code fixes the safe's path.</summary>
         [ModuleInitializer]

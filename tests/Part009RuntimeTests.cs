@@ -125,8 +125,6 @@ namespace PowerConfig.Tests
         [Fact]
         public void MassOperationRunsOverTwoDevices()
         {
-            // the test's thread stands for the main window's: what the code posts back to a window runs on it
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var feedback = new Feedback();
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             using (var second = new ModbusDevice(0))

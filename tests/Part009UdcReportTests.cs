@@ -47,8 +47,6 @@ namespace PowerConfig.Tests
         /// <summary>A UDC device in a new project, reached over HTTP at the stand-in.</summary>
         private Device CreateDevice()
         {
-            // the test's thread stands for the main window's: what the code posts back to a window runs on it
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.UDC, InsertPosition.AsChild, project.MasterData.Handle, "UDC", false);
             ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();

@@ -27,34 +27,42 @@ namespace PowerConfig.Tests
         [Fact]
         public void WorkbenchOpensInPowerconfigMode()
         {
-            MainForm view = Start();
-            view.Show();
-            Application.DoEvents();
+            // on the window thread, where the workbench an earlier test made lives
+            WindowThread.Run(() =>
+            {
+                MainForm view = Start();
+                view.Show();
+                Application.DoEvents();
 
-            Assert.True(view.Visible);
-            // the Powerconfig mode names the window after its own product caption
-            Assert.Contains("pconfig", view.Text);
+                Assert.True(view.Visible);
+                // the Powerconfig mode names the window after its own product caption
+                Assert.Contains("pconfig", view.Text);
+            });
         }
 
         [Fact]
         public void NewProjectIsSavedAsSplAndOpensAgain()
         {
-            // the project factory fixes its product once per process; other tests' projects may have fixed it
-            // first, so this test starts it afresh as the workbench's own process does and puts it back after
-            FieldInfo instance = typeof(ProjectFactory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-            FieldInfo product = typeof(ProjectFactory).GetField("_product", BindingFlags.NonPublic | BindingFlags.Static);
-            object oldInstance = instance.GetValue(null), oldProduct = product.GetValue(null);
-            instance.SetValue(null, null);
-            ProjectFactory.ConfigureForProduct(ProductTypeEnum.SPConfig);
-            try
+            // on the window thread, where the workbench an earlier test made lives
+            WindowThread.Run(() =>
             {
-                SaveAndOpen();
-            }
-            finally
-            {
-                instance.SetValue(null, oldInstance);
-                product.SetValue(null, oldProduct);
-            }
+                // the project factory fixes its product once per process; other tests' projects may have fixed it
+                // first, so this test starts it afresh as the workbench's own process does and puts it back after
+                FieldInfo instance = typeof(ProjectFactory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+                FieldInfo product = typeof(ProjectFactory).GetField("_product", BindingFlags.NonPublic | BindingFlags.Static);
+                object oldInstance = instance.GetValue(null), oldProduct = product.GetValue(null);
+                instance.SetValue(null, null);
+                ProjectFactory.ConfigureForProduct(ProductTypeEnum.SPConfig);
+                try
+                {
+                    SaveAndOpen();
+                }
+                finally
+                {
+                    instance.SetValue(null, oldInstance);
+                    product.SetValue(null, oldProduct);
+                }
+            });
         }
 
         private static void SaveAndOpen()
@@ -76,13 +84,17 @@ namespace PowerConfig.Tests
         [Fact]
         public void DeviceCommandsGetTheirStrategies()
         {
-            Start();
-            Assert.Equal("ConnectStrategy", PconfStrategyProvider.getStrategy("pconfToolbarConnect", null, null).GetType().Name);
-            Assert.Equal("UploadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfToolbarUploadConfiguration", null, null).GetType().Name);
-            Assert.Equal("DownloadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfDMDownloadConfiguration", null, null).GetType().Name);
-            Assert.Equal("ResetCountersStrategy", PconfStrategyProvider.getStrategy("pconfDMResetCounters", null, null).GetType().Name);
-            Assert.Equal("ResetPasswordStrategy", PconfStrategyProvider.getStrategy("pconfDMResetPassword", null, null).GetType().Name);
-            Assert.Equal("DisconnectStrategy", PconfStrategyProvider.getStrategy("ClosingDisconnect", null, null).GetType().Name);
+            // on the window thread, where the workbench an earlier test made lives
+            WindowThread.Run(() =>
+            {
+                Start();
+                Assert.Equal("ConnectStrategy", PconfStrategyProvider.getStrategy("pconfToolbarConnect", null, null).GetType().Name);
+                Assert.Equal("UploadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfToolbarUploadConfiguration", null, null).GetType().Name);
+                Assert.Equal("DownloadConfigurationStrategy", PconfStrategyProvider.getStrategy("pconfDMDownloadConfiguration", null, null).GetType().Name);
+                Assert.Equal("ResetCountersStrategy", PconfStrategyProvider.getStrategy("pconfDMResetCounters", null, null).GetType().Name);
+                Assert.Equal("ResetPasswordStrategy", PconfStrategyProvider.getStrategy("pconfDMResetPassword", null, null).GetType().Name);
+                Assert.Equal("DisconnectStrategy", PconfStrategyProvider.getStrategy("ClosingDisconnect", null, null).GetType().Name);
+            });
         }
     }
 }

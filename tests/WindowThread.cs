@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// A window thread for the whole test run, as the program has its main window's: Mono's
+    /// WindowsFormsSynchronizationContext posts to the thread that made the first one, so that thread is one that keeps
+    /// handling messages. A progress dialog's worker then reports its end there, and the dialog, shown on a test's
+    /// thread, is closed through its own Invoke.
+    /// </summary>
+    internal static class WindowThread
+    {
+        private static Control s_Control;
+
+        [ModuleInitializer]
+        internal static void Start()
+        {
+            var ready = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                s_Control = new Control();
+                s_Control.CreateControl();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+        }
+
+        /// <summary>Runs a test's body on the window thread, where the windows of a singleton an earlier test made live.</summary>
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            s_Control.Invoke(new Action(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+            }));
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+    }
+}
