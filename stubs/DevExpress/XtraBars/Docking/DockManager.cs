@@ -130,6 +130,15 @@ namespace DevExpress.XtraBars.Docking
                 if (m_Visibility == value) return;
                 m_Visibility = value;
                 base.Visible = value != DockVisibility.Hidden;
+                // A floating panel shows in a window of its own, at its float location and size.
+                if (m_Dock == DockingStyle.Float && Parent == null && value != DockVisibility.Hidden && DockManager?.Form != null)
+                {
+                    var floatForm = new Form { Text = Text, StartPosition = FormStartPosition.Manual, Location = FloatLocation, Size = FloatSize, ShowInTaskbar = false, Owner = DockManager.Form.FindForm() };
+                    floatForm.FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; Close(); } };
+                    base.Dock = DockStyle.Fill;
+                    floatForm.Controls.Add(this);
+                }
+                if (m_Dock == DockingStyle.Float && Parent is Form floating && floating != DockManager?.Form) floating.Visible = value != DockVisibility.Hidden;
                 VisibilityChanged?.Invoke(this, new DockPanelEventArgs(this));
             }
         }

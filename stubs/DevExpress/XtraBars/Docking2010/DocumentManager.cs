@@ -245,6 +245,8 @@ namespace DevExpress.XtraBars.Docking2010.Views
         {
             var document = Tabs.SelectedTab?.Tag as BaseDocument;
             if (document == null || document == m_Active) return;
+            if (m_Active is Tabbed.Document old) old.IsActive = false;
+            if (document is Tabbed.Document active) active.IsActive = true;
             m_Active = document;
             DocumentActivated?.Invoke(this, new DocumentEventArgs(document));
         }
