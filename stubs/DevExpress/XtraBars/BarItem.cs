@@ -124,12 +124,15 @@ namespace DevExpress.XtraBars
 
     public class BarItemLink
     {
+        private bool m_Visible = true;
         public BarItemLink(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; item.Links.Add(this); }
         public BarItem Item { get; }
         public bool BeginGroup { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public string Caption { get => Item.Caption; set => Item.Caption = value; }
-        public bool Visible { get; set; } = true;
+        // A hidden link shows no entry; its menu or bar is filled again when it changes.
+        public bool Visible { get => m_Visible; set { if (m_Visible == value) return; m_Visible = value; Collection?.OnChanged(); } }
+        internal BarItemLinkCollection Collection { get; set; }
         public object Data { get; set; }
         public object LinkedObject { get; internal set; }
         public string UserCaption { get; set; }
@@ -153,16 +156,19 @@ namespace DevExpress.XtraBars
         public BarItemLink Add(BarItem item, bool beginGroup)
         {
             var link = item.CreateLink(beginGroup);
+            link.Collection = this;
             base.Add(link);
             Changed?.Invoke(this, EventArgs.Empty);
             return link;
         }
         public void AddRange(BarItem[] items) { foreach (var item in items) Add(item); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
+        internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public new void Remove(BarItemLink link) { base.Remove(link); Changed?.Invoke(this, EventArgs.Empty); }
         public BarItemLink Insert(int index, BarItem item)
         {
             var link = item.CreateLink(false);
+            link.Collection = this;
             base.Insert(index, link);
             Changed?.Invoke(this, EventArgs.Empty);
             return link;
@@ -176,6 +182,7 @@ namespace DevExpress.XtraBars
             foreach (var item in old) item.Dispose();
             foreach (var link in this)
             {
+                if (!link.Visible) continue;
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
                 link.LinkedObject = Owner;
                 target.Add(link.Item.CreateView(link, inMenu));

@@ -27,6 +27,8 @@ namespace DevExpress.XtraBars
         internal BarItems(BarManager manager) { m_Manager = manager; }
         public new void Add(BarItem item) { item.Manager = m_Manager; if (!Contains(item)) base.Add(item); }
         public new void AddRange(IEnumerable<BarItem> items) { foreach (var i in items) Add(i); }
+        // A removed item leaves the menus and bars that link it.
+        public new bool Remove(BarItem item) { foreach (var link in item.Links.ToList()) link.Collection?.Remove(link); return base.Remove(item); }
         public BarItem this[string name] => this.FirstOrDefault(i => i.Name == name);
     }
 

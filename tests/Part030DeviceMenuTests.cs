@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.PowerConfig;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The main window's Device menu. The window is built in an application domain of its own, so the
+    /// singletons it sets up stay out of the other tests.
+    /// </summary>
+    public class Part030DeviceMenuTests
+    {
+        [Fact]
+        public void DeviceMenuOfASelectedPac2200ShowsOnlyItsFamilysActions()
+        {
+            var domain = AppDomain.CreateDomain("Part030DeviceMenu" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+                Assert.Equal("True False", runner.SelectPac2200());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        public class Runner : MarshalByRefObject
+        {
+            public string SelectPac2200()
+            {
+                string result = "timeout";
+                var thread = new Thread(() =>
+                {
+                    try
+                    {
+                        using (var form = new FormMain())
+                        {
+                            // a PAC2200 of a new project becomes the window's current device (what a click in the
+                            // project tree ends in); till then the menu holds every family's actions
+                            IApplication app = form;
+                            CommandProcessor.Instance.Do(new CommandCreateProject(app.ProjectHandler, new NewProject()));
+                            var project = app.ProjectHandler.Project;
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                            var meter = project.Index.Items.Single(x => x.TypeId == TypeId.PAC2200);
+                            Assert.Contains(Item(form, "barButtonItemTripTest").Caption, Shown(form, Item(form, "barSubItemDevice")));
+                            ((BarStateHandler)typeof(FormMain).GetField("m_BarStateHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).OnFocusedDeviceChanged(meter);
+                            var shown = Shown(form, Item(form, "barSubItemDevice"));
+                            // its load profile is offered, a breaker's trip test is not
+                            result = shown.Contains(Item(form, "barButtonItemReadLoadProfile").Caption) + " " + shown.Contains(Item(form, "barButtonItemTripTest").Caption);
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        result = e.ToString();
+                    }
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                thread.Join(TimeSpan.FromSeconds(120));
+                return result;
+            }
+
+            private static List<string> Shown(Control form, BarItem menu)
+            {
+                var strip = Controls(form).OfType<MenuStrip>().Single();
+                var entry = strip.Items.OfType<ToolStripMenuItem>().Single(x => x.Text == menu.Caption);
+                return entry.DropDownItems.Cast<ToolStripItem>().Where(x => x.Available).Select(x => x.Text).ToList();
+            }
+
+            private static IEnumerable<Control> Controls(Control control)
+            {
+                return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+            }
+
+            private static BarItem Item(FormMain form, string name)
+            {
+                return (BarItem)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+        }
+    }
+}
