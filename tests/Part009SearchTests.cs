@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading;
-using System.Windows.Forms;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
@@ -55,9 +54,6 @@ namespace PowerConfig.Tests
         [Fact]
         public void TcpSubnetSearchFindsDeviceAndAddsItToProject()
         {
-            // The main window is made on this thread before any search, as in the program (Mono's forms take the thread
-            // that makes the first control for theirs; the search makes its progress bars on pool threads).
-            using (var window = new Form()) window.Show();
             var search = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
             var found = new List<TcpSubnetDeviceFoundEventArgs>();
             var finished = new ManualResetEventSlim();
