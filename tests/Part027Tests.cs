@@ -145,3 +145,96 @@ namespace PowerConfig.Tests
         }
     }
 }
+
+namespace PowerConfig.Tests
+{
+    using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+    using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
+    using Siemens.Automation.PMC.Base.Properties;
+    using Siemens.Automation.PMC.Driver.PAC4200.Actions;
+
+    public class Part027Pac4200ActionProviderTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly PAC4200ActionProvider m_Provider = new PAC4200ActionProvider();
+
+        public Part027Pac4200ActionProviderTests()
+        {
+            m_Device.Load(new StringReader("unit 247\ndevid Siemens\ndevid PAC4200\nholding 63009 0\nholding 63010 0\n"
+                + "holding 50 0\nholding 51 0\nholding 60002 1\nholding 60003 1\n"));
+            m_Device.Start();
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+        }
+
+        // the provider's action (a Reset sub-action when a name is given there) on the stand-in,
+        // with a parameter set of the slots, the four PROFIBUS data compounds and PrimaryVoltage
+        private IDeviceAction Action(string name, string subName)
+        {
+            IDeviceAction action = null;
+            IEnumerator<IDeviceAction> actions = m_Provider.GetActions();
+            while (actions.MoveNext())
+            {
+                if (actions.Current.Name == name)
+                    action = actions.Current;
+            }
+            DeviceAction deviceAction = (DeviceAction)(subName == null ? action : action.SubActions[subName]);
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<PAC4200ParameterSet><Properties><PluggedModule Name=\"Slot1_PluggedModule\" /><PluggedModule Name=\"Slot2_PluggedModule\" />"
+                + "<CompoundProperty Name=\"Slot1_ProfibusData1\" IsActive=\"false\" /><CompoundProperty Name=\"Slot1_ProfibusData2\" IsActive=\"false\" />"
+                + "<CompoundProperty Name=\"Slot2_ProfibusData1\" IsActive=\"false\" /><CompoundProperty Name=\"Slot2_ProfibusData2\" IsActive=\"false\" />"
+                + "<Property Name=\"PrimaryVoltage\" ParameterAddress=\"51\" RegisterCount=\"2\" CanReadModbus=\"true\" CanWriteModbus=\"true\" />"
+                + "</Properties></PAC4200ParameterSet>");
+            deviceAction.ParameterSet = PAC4200ParameterSet.Open(file);
+            File.Delete(file);
+            deviceAction.ParameterSet["Slot1_PluggedModule"].Value = 0;
+            deviceAction.ParameterSet["Slot2_PluggedModule"].Value = 0;
+            deviceAction.CommunicationType = CommunicationType.Tcp;
+            deviceAction.EthernetInterface = new EthernetInterface();
+            deviceAction.EthernetInterface.IPAddress = System.Net.IPAddress.Loopback;
+            deviceAction.EthernetInterface.Port = m_Device.Port;
+            return deviceAction;
+        }
+
+        [Fact]
+        public void UploadConfigurationWritesTheParameterSetIntoTheDevice()
+        {
+            IDeviceAction upload = Action("UploadConfiguration", null);
+            ((DeviceAction)upload).ParameterSet["PrimaryVoltage"].Value = 400;
+
+            Assert.True(upload.Prepare());
+            Assert.True(upload.Execute());
+            Assert.Equal(400, m_Device.HoldingRegisters[51]);
+        }
+
+        [Fact]
+        public void ChangedParameterIsDownloaded()
+        {
+            IDeviceAction download = Action("DownloadConfiguration", null);
+            Property voltage = ((DeviceAction)download).ParameterSet["PrimaryVoltage"];
+            voltage.Value = 230;
+
+            Assert.True(download.Prepare());
+            Assert.True(download.Execute());
+            Assert.Equal(230, m_Device.HoldingRegisters[51]);
+        }
+
+        [Fact]
+        public void ResetMaximumsAndMinimumsWriteTheirCommandRegisters()
+        {
+            IDeviceAction maxima = Action("Reset", "ResetMaximums");
+            Assert.True(maxima.Prepare());
+            Assert.True(maxima.Execute());
+            Assert.Equal(0, m_Device.HoldingRegisters[60002]);
+            Assert.Equal(1, m_Device.HoldingRegisters[60003]);
+
+            IDeviceAction minima = Action("Reset", "ResetMinimums");
+            Assert.True(minima.Prepare());
+            Assert.True(minima.Execute());
+            Assert.Equal(0, m_Device.HoldingRegisters[60003]);
+        }
+    }
+}

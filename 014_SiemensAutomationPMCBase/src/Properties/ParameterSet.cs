@@ -30,12 +30,18 @@ namespace Siemens.Automation.PMC.Base.Properties
 		}
 
 		/// <summary>
-		/// The property of the name from any property tree of the set; null when none has it.
+		/// The property of the name from any property tree of the set, the root property of a tree
+		/// under its key (the file's properties under ""); null when none has it.
 		/// </summary>
 		public Property this[string name]
 		{
 			get
 			{
+				PropertyRoot named;
+				if (name != null && dictionaryProperties.TryGetValue(name, out named))
+				{
+					return named.Root;
+				}
 				foreach (PropertyRoot root in dictionaryProperties.Values)
 				{
 					Property property;
@@ -72,7 +78,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// The properties of the file; after reading they stand below the root of key "".
 		/// </summary>
 		[XmlArray("Properties")]
-		[XmlArrayItem(typeof(Property)), XmlArrayItem(typeof(String)), XmlArrayItem(typeof(PluggedModule)), XmlArrayItem(typeof(IPAddress)), XmlArrayItem(typeof(SerialProtocol)), XmlArrayItem(typeof(SerialGateway))]
+		[XmlArrayItem(typeof(Property)), XmlArrayItem(typeof(String)), XmlArrayItem(typeof(PluggedModule)), XmlArrayItem(typeof(IPAddress)), XmlArrayItem(typeof(SerialProtocol)), XmlArrayItem(typeof(SerialGateway)), XmlArrayItem(typeof(CompoundProperty))]
 		public List<Property> Properties
 		{
 			get { return properties; }

@@ -440,9 +440,9 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
     {
         public static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const int storageAddress = 61202;
-        private const int commandAddress = 65306;
-        private const int updateCommand = 50087;        
+        protected int storageAddress = 61202;
+        protected int commandAddress = 65306;
+        protected ushort updateCommand = 50087;        
 
         byte[] versionBefore;
         byte[] versionAfter;
@@ -479,9 +479,8 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 
             // The file is checked for integrity before anything is written. An invalid file is
             // rejected without any device traffic.
-            if (!Siemens.Automation.PMC.Base.Util.PmcCrc32.IsBootloaderFileValid(fileSource))
+            if (!IsFileValid(fileSource))
             {
-                Parameters["FeedbackInfoFail"].Value = Resources.strBootloaderCIsNotValid;
                 return false;
             }
 
@@ -549,6 +548,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             return true;
         }
         
+        protected virtual bool IsFileValid(string fileSource)
+        {
+            if (Siemens.Automation.PMC.Base.Util.PmcCrc32.IsBootloaderFileValid(fileSource))
+                return true;
+            Parameters["FeedbackInfoFail"].Value = Resources.strBootloaderCIsNotValid;
+            return false;
+        }
+
         /// <summary>
         /// Get number of full data blocks transmitted to the device (size of a block approx. 240 Bytes)
         /// </summary>

@@ -17,5 +17,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions
 		ConfirmationRequired,
 		Separator,
 		FindDevice,
+		Set,
+		ResetValues,
+		FileDownload,
+		BootloaderDownload,
+		LanguageDownload,
 	}
 }
