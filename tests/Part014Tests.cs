@@ -2,6 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers;
+using Siemens.Automation.PMC.Driver.PAC4200;
+using Siemens.Automation.PMC.Driver.PAC4200.Model;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
@@ -78,6 +84,36 @@ namespace PowerConfig.Tests
             Folder openedFolder = Assert.IsType<Folder>(Assert.Single(opened.HWTree.Root.Children).Data);
             Assert.Equal("Hall 1", openedFolder.Name);
             Assert.Equal("Hall 1", openedFolder.GetFolderConfig().ParameterProvider.GetParameter("Name").Value);
+            factory.CloseProject(opened);
+            Directory.Delete(dir, true);
+        }
+            [Fact]
+        public void PacInAFolderIsSavedAsSplAndOpensAgainWithItsParameters()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p014_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ProjectFactory factory = ProjectFactory.Instance(CultureInfo.InvariantCulture);
+            DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(di => di.DriverGuid == PAC4200Driver.DeviceDriverGuidPAC4200);
+            Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Plant", "one meter", dir);
+            project.CommandManager.ExecuteCommand(new CmdCreateFolderAndCreateNode(project, project.HWTree, project.HWTree.Root, null));
+            BaseNode hall = project.HWTree.Root.Children[0];
+
+            PACMeasuringDevice meter = new PACMeasuringDevice("E1", "incoming feeder", info);
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, meter, null));
+            project.CommandManager.ExecuteCommand(new CmdCreateNode(project.HWTree, hall, meter, true, null));
+            meter.DeviceConfig.ParameterProvider.SetParameter("Name", (object)"E1");
+            meter.DeviceConfig.ParameterProvider.SetParameter("ParamPTPrimary", (object)20000);
+            factory.SaveProjectBase(project);
+            factory.CloseProject(project);
+
+            Project opened = factory.OpenProject("Plant", dir);
+            BaseNode openedHall = Assert.Single(opened.HWTree.Root.Children);
+            Assert.IsType<Folder>(openedHall.Data);
+            PACMeasuringDevice openedMeter = Assert.IsType<PACMeasuringDevice>(Assert.Single(openedHall.Children).Data);
+            Assert.Equal(PAC4200Driver.DeviceDriverGuidPAC4200, openedMeter.DriverInfo.DriverGuid);
+            Assert.IsType<PAC4200Config>(openedMeter.DeviceConfig);
+            Assert.Equal("E1", openedMeter.DeviceConfig.Name);
+            Assert.Equal(20000, openedMeter.DeviceConfig.ParameterProvider.GetParameter("ParamPTPrimary").Value);
             factory.CloseProject(opened);
             Directory.Delete(dir, true);
         }

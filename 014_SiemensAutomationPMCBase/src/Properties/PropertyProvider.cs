@@ -114,11 +114,13 @@ namespace Siemens.Automation.PMC.Base.Properties
 			set { m_Properties = value; }
 		}
 
+		/// <summary>
+		/// The parameter of the name; a name the provider does not hold throws KeyNotFoundException
+		/// (the providers' checkers skip the checks of parameters their set lacks by it).
+		/// </summary>
 		public Property GetParameter(string name)
 		{
-			Property parameter;
-			TryGetParameter(name, out parameter);
-			return parameter;
+			return m_Properties[name];
 		}
 
 		public bool TryGetParameter(string name, out Property parameter)

@@ -164,23 +164,23 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
 
             PAC4200ParameterEnum e = PAC4200ParameterEnum.ParamActive;
 
-            for (; e <= PAC4200ParameterEnum.ParamGatewayIP; e++)
+            for (; e <= PAC4200ParameterEnum.ParamGateway; e++)
             {
-                GetParameter(e.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(e.ToString()).StateProvider.State = ParameterState.Inactive;
             }
 
             // Name, demo mode and active are shown for every connection type. ParamActive falls
             // inside the loop range above, so it is shown again here.
-            GetParameter(PAC4200ParameterEnum.Name.ToString()).StateProvider.State = ParameterState.activated;
-            GetParameter(PAC4200ParameterEnum.ParamDemoMode.ToString()).StateProvider.State = ParameterState.activated;
-            GetParameter(PAC4200ParameterEnum.ParamActive.ToString()).StateProvider.State = ParameterState.activated;
+            GetParameter(PAC4200ParameterEnum.Name.ToString()).StateProvider.State = ParameterState.Active;
+            GetParameter(PAC4200ParameterEnum.ParamDemoMode.ToString()).StateProvider.State = ParameterState.Active;
+            GetParameter(PAC4200ParameterEnum.ParamActive.ToString()).StateProvider.State = ParameterState.Active;
 
             if (selectedType == PAC4200ConnectionTypeEnum.SEABUSTCP)
             {
                 e = PAC4200ParameterEnum.ParamWorkHourCtr;
-                for (; e <= PAC4200ParameterEnum.ParamGatewayIP; e++)
+                for (; e <= PAC4200ParameterEnum.ParamGateway; e++)
                 {
-                    GetParameter(e.ToString()).StateProvider.State = ParameterState.activated;
+                    GetParameter(e.ToString()).StateProvider.State = ParameterState.Active;
                 }
             }
             #endregion
@@ -194,15 +194,15 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
         private void CheckPT()
         {
             // Kalkulation der PT-Faktoren im Hintergrund
-            if (GetParameter(PAC4200ParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.activated)
+            if (GetParameter(PAC4200ParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.Active)
             {
                 // Transformer mode: the entries are shown as primary/secondary instead of a direct
                 // measured voltage.
                 if ((bool)GetParameter(PAC4200ParameterEnum.ParamPTTransformer.ToString()).Value)
                 {
-                    GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.notVisible;
-                    GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.activated;
-                    GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.activated;
+                    GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Active;
 
                     // On the pass where the transformer is newly switched on (the Prev flag is
                     // still false), both sides are seeded with the current measured voltage,
@@ -225,9 +225,9 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 }
                 else
                 {
-                    GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.activated;
-                    GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.notVisible;
-                    GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.notVisible;
+                    GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
 
                     // When the transformer is newly switched off, the secondary value carries over
                     // as the measured voltage, so the direct input keeps the value the device
@@ -243,10 +243,10 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             else
             {
                 // alle unabhängig vom State des ParamPTTransformer verbergen
-                GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Inactive;
                 // If the switch itself is not activated, all three voltage entries stay hidden.
-                GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
             }
 
             // Änderung am PT in der z.Z. eingestellten Ausprägung sichern
@@ -259,15 +259,15 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
         private void CheckCT()
         {
             // Kalkulation der CT-Faktoren im Hintergrund
-            if (GetParameter(PAC4200ParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.activatedNotReadonly)
+            if (GetParameter(PAC4200ParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.Active)
             {
                 // This is gated on activatedNotReadonly, while CheckPT tests activated. If the CT
                 // switch is in any other state, every current entry is hidden.
                 if ((bool)GetParameter(PAC4200ParameterEnum.ParamCTTransformer.ToString()).Value)
                 {
-                    GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.notVisible;
-                    GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.activated;
-                    GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.activated;
+                    GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Active;
 
                     // The same rule as for PT: secondary <= primary, with the secondary capped at
                     // 5. Example: primary 3 and secondary 1 give primary 1..99999 and secondary
@@ -279,17 +279,17 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 }
                 else
                 {
-                    GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.activated;
-                    GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.notVisible;
-                    GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.notVisible;
+                    GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
                 }
             }
             else
             {
                 // alle unabhängig vom State des ParamCTTransformer verbergen
-                GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
             }
         }
         #endregion
@@ -309,7 +309,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 case 4:
                 case 5:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(24.0F, Single.MaxValue);
                         // Values below the new minimum are raised to it instead of being rejected.
                         if (Convert.ToSingle(limitValue.Value) < 24) limitValue.Value = 24.0F;
@@ -319,7 +319,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 case 7:
                 case 8:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(0.01F, Single.MaxValue);
                         if (Convert.ToSingle(limitValue.Value) < 0.01F) limitValue.Value = 0.01F;
                     }
@@ -349,7 +349,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 case 20:
                 case 34:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(0.0F, 1.0F);
                         // An out-of-range value is reset to the lower bound 0, not clamped to the
                         // nearest bound. The same applies to the 0..100 and 45..65 groups below.
@@ -363,14 +363,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 case 25:
                 case 26:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(0.0F, 100.0F);
                         if (Convert.ToSingle(limitValue.Value) < 0.0F || Convert.ToSingle(limitValue.Value) > 100.0F) limitValue.Value = 0.0F;
                     }
                     break;
                 case 27:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(45.0F, 65.0F);
                         if (Convert.ToSingle(limitValue.Value) < 45.0F || Convert.ToSingle(limitValue.Value) > 65.0F) limitValue.Value = 45.0F;
                     }
@@ -378,7 +378,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                 case 35:
                 case 36:
                     {
-                        limitValue.StateProvider.RangeType = RangeType.continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Interval;
                         limitValue.StateProvider.SetRange(0.0F, 100.0F);
                         if (Convert.ToSingle(limitValue.Value) < 0.0F || Convert.ToSingle(limitValue.Value) > 100.0F) limitValue.Value = 0.0F;
                     }
@@ -410,13 +410,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             if (param != null && (UInt64)param.Value == 1UL)
             {
                 // Parameter für Zeitimpulse nur sichtbar, wenn die Aktion 1 gewählt ist
-                GetParameter(PAC4200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.activated;
+                GetParameter(PAC4200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Active;
             }
             else
             {
-                GetParameter(PAC4200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Inactive;
             }
         }
 
@@ -431,31 +431,31 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             if (param != null && ((UInt64)param.Value == 0UL || (UInt64)param.Value == 1UL
                 || (UInt64)param.Value == 2UL || (UInt64)param.Value == 3UL))
             {
-                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Inactive;
             }
             else if (param != null && (UInt64)param.Value == 4UL)
             {
-                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.notVisible;
+                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Inactive;
             }
             else if (param != null && (UInt64)param.Value == 5UL)
             {
-                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.notVisible;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.activated;
+                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Active;
             }
             else
             {
-                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.activated;
-                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.activated;
+                GetParameter(PAC4200ParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC4200ParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Active;
             }
         }
 
@@ -534,7 +534,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
         #endregion
         private string LocalizeCategory(string category)
         {
-            return String.Empty;
+            return string.Empty;
         }
 
         /// <summary>

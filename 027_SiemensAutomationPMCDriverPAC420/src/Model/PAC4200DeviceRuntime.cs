@@ -65,11 +65,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
 
             switch (deviceConfig.GetCommunicationType())
             {
-                case CommunicationType.Ethernet:
+                case CommunicationType.Tcp:
                     EthernetInterface eIf = deviceConfig.GetEthernetInterface();
                     switch (eIf.Protocol)
                     {
-                        case EthernetProtocol.TCP:
+                        case EthernetProtocol.ModbusTcp:
                             // Slave id 247 is fixed for TCP; the serial paths take the id from the
                             // configured address.
                             byte slaveId = 247;
@@ -77,19 +77,17 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
                             master = new PAC4200ModbusTcpMaster(slaveId, (ModbusTcpTransport)transport);
                             deviceRuntime = new PAC4200DeviceRuntime(master, transport, transport.Network);
                             return deviceRuntime;
-                        case EthernetProtocol.RTU:
-                            throw new NotImplementedException();
                         default:
                             break;
                     }
                     // Reached only for an Ethernet protocol that is neither TCP nor RTU, which
                     // ends in the InvalidOperationException below.
                     break;
-                case CommunicationType.RS485:
+                case CommunicationType.Serial:
                     RS485Interface rsIf = deviceConfig.GetRS485Interface();
                     switch (rsIf.Protocol)
                     {
-                        case SerialProtocolType.USS:
+                        case SerialProtocolType.ModbusRTU:
                             if (rsIf.ComPort == null)
                             {
                                 transport = Base.Driver.Protocols.Modbus.ModbusFactory.CreateModbusPac4200GatewayTransport(rsIf.IPAddressSerialGateway, rsIf.PortSerialGateway);
@@ -103,15 +101,9 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
                                 deviceRuntime = new PAC4200DeviceRuntime(master, transport, transport.Network);
                             }
                             return deviceRuntime;
-                        case SerialProtocolType.ASCII:
-                            throw new NotImplementedException();
-                        case SerialProtocolType.PPI:
-                            throw new NotImplementedException();
                         default:
                             throw new InvalidOperationException();
                     }
-                case CommunicationType.OPC:
-                case CommunicationType.PROFIBUS:
                 default:
                     // OPC, PROFIBUS and unknown types get a runtime with no master, transport or
                     // connection, so any Modbus use of it fails.
@@ -152,11 +144,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
 
             switch (deviceConfig.GetCommunicationType())
             {
-                case CommunicationType.Ethernet:
+                case CommunicationType.Tcp:
                     EthernetInterface eIf = deviceConfig.GetEthernetInterface();
                     switch (eIf.Protocol)
                     {
-                        case EthernetProtocol.TCP:
+                        case EthernetProtocol.ModbusTcp:
                             byte slaveId = 247;
                             transport = Base.Driver.Protocols.Modbus.ModbusFactory.CreateModbusTcpTransport(eIf.IPAddress, eIf.Port);
                             master = new PAC4200ModbusTcpMaster(slaveId, (ModbusTcpTransport)transport);
@@ -164,17 +156,16 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
                             // replaced.
                             modbusRequestProcessor = new PAC4200ModbusRequestProcessor(master);
                             break;
-                        case EthernetProtocol.RTU:
                         default:
                             throw new NotImplementedException();
                     }
                     break;
 
-                case CommunicationType.RS485:
+                case CommunicationType.Serial:
                     RS485Interface rsIf = deviceConfig.GetRS485Interface();
                     switch (rsIf.Protocol)
                     {
-                        case SerialProtocolType.USS:
+                        case SerialProtocolType.ModbusRTU:
                             if (rsIf.ComPort == null)
                             {
                                 transport = Base.Driver.Protocols.Modbus.ModbusFactory.CreateModbusPac4200GatewayTransport(rsIf.IPAddressSerialGateway, rsIf.PortSerialGateway);
@@ -188,16 +179,11 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Model
                                 modbusRequestProcessor = new PAC4200ModbusRequestProcessor(master);
                             }
                             break;
-                        case SerialProtocolType.ASCII:
-                            throw new NotImplementedException();
-                        case SerialProtocolType.PPI:
                         default:
                             throw new NotImplementedException();
                     }
                     break;
 
-                case CommunicationType.OPC:
-                case CommunicationType.PROFIBUS:
                 default:
                     throw new InvalidOperationException();
             }
