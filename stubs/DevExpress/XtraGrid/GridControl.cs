@@ -174,6 +174,9 @@ namespace DevExpress.XtraGrid
                 m_Grid.MultiSelect = view.OptionsSelection.MultiSelect;
                 m_Grid.RowCount = 0;
                 m_Grid.RowCount = columns.Count == 0 ? 0 : view.RowCount;
+                // the rows shown selected are the view's (the grid selects its first row of its own)
+                m_Grid.ClearSelection();
+                foreach (var row in view.GetSelectedRows().Where(r => r >= 0 && r < m_Grid.RowCount)) m_Grid.Rows[row].Selected = true;
                 m_Grid.Invalidate();
             }
             finally { m_Filling = false; }
