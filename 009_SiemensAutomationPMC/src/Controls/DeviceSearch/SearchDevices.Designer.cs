@@ -17,6 +17,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         private TextEdit textEditEndAddress;
         private LabelControl labelControlPort;
         private TextEdit textEditPort;
+        private LabelControl labelControlDeviceType;
+        private ImageComboBoxEdit imageComboBoxEditDeviceType;
         private SimpleButton simpleButtonStart;
         private SimpleButton simpleButtonCancel;
         private SimpleButton simpleButtonAddToProject;
@@ -42,6 +44,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             this.textEditEndAddress = new DevExpress.XtraEditors.TextEdit();
             this.labelControlPort = new DevExpress.XtraEditors.LabelControl();
             this.textEditPort = new DevExpress.XtraEditors.TextEdit();
+            this.labelControlDeviceType = new DevExpress.XtraEditors.LabelControl();
+            this.imageComboBoxEditDeviceType = new DevExpress.XtraEditors.ImageComboBoxEdit();
             this.simpleButtonStart = new DevExpress.XtraEditors.SimpleButton();
             this.simpleButtonCancel = new DevExpress.XtraEditors.SimpleButton();
             this.simpleButtonAddToProject = new DevExpress.XtraEditors.SimpleButton();
@@ -65,13 +69,15 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             this.panelControlParameters.Controls.Add(this.textEditEndAddress);
             this.panelControlParameters.Controls.Add(this.labelControlPort);
             this.panelControlParameters.Controls.Add(this.textEditPort);
+            this.panelControlParameters.Controls.Add(this.labelControlDeviceType);
+            this.panelControlParameters.Controls.Add(this.imageComboBoxEditDeviceType);
             this.panelControlParameters.Controls.Add(this.simpleButtonStart);
             this.panelControlParameters.Controls.Add(this.simpleButtonCancel);
             this.panelControlParameters.Controls.Add(this.simpleButtonAddToProject);
             this.panelControlParameters.Controls.Add(this.labelControlState);
             this.panelControlParameters.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelControlParameters.Name = "panelControlParameters";
-            this.panelControlParameters.Size = new System.Drawing.Size(600, 88);
+            this.panelControlParameters.Size = new System.Drawing.Size(600, 116);
             // 
             // labelControlStartAddress
             // 
@@ -109,9 +115,21 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             this.textEditPort.Name = "textEditPort";
             this.textEditPort.Size = new System.Drawing.Size(80, 20);
             // 
+            // labelControlDeviceType
+            // 
+            this.labelControlDeviceType.Location = new System.Drawing.Point(8, 39);
+            this.labelControlDeviceType.Name = "labelControlDeviceType";
+            this.labelControlDeviceType.Text = "Device type (Unknown: all)";
+            // 
+            // imageComboBoxEditDeviceType
+            // 
+            this.imageComboBoxEditDeviceType.Location = new System.Drawing.Point(150, 36);
+            this.imageComboBoxEditDeviceType.Name = "imageComboBoxEditDeviceType";
+            this.imageComboBoxEditDeviceType.Size = new System.Drawing.Size(160, 20);
+            // 
             // simpleButtonStart
             // 
-            this.simpleButtonStart.Location = new System.Drawing.Point(8, 36);
+            this.simpleButtonStart.Location = new System.Drawing.Point(8, 64);
             this.simpleButtonStart.Name = "simpleButtonStart";
             this.simpleButtonStart.Size = new System.Drawing.Size(90, 23);
             this.simpleButtonStart.Text = "Start";
@@ -120,7 +138,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             // simpleButtonCancel
             // 
             this.simpleButtonCancel.Enabled = false;
-            this.simpleButtonCancel.Location = new System.Drawing.Point(104, 36);
+            this.simpleButtonCancel.Location = new System.Drawing.Point(104, 64);
             this.simpleButtonCancel.Name = "simpleButtonCancel";
             this.simpleButtonCancel.Size = new System.Drawing.Size(90, 23);
             this.simpleButtonCancel.Text = "Cancel";
@@ -128,7 +146,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             // 
             // simpleButtonAddToProject
             // 
-            this.simpleButtonAddToProject.Location = new System.Drawing.Point(200, 36);
+            this.simpleButtonAddToProject.Location = new System.Drawing.Point(200, 64);
             this.simpleButtonAddToProject.Name = "simpleButtonAddToProject";
             this.simpleButtonAddToProject.Size = new System.Drawing.Size(120, 23);
             this.simpleButtonAddToProject.Text = "Add to project";
@@ -136,7 +154,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             // 
             // labelControlState
             // 
-            this.labelControlState.Location = new System.Drawing.Point(8, 66);
+            this.labelControlState.Location = new System.Drawing.Point(8, 94);
             this.labelControlState.Name = "labelControlState";
             // 
             // gridControlResult

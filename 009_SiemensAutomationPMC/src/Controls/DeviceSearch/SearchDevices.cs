@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using DevExpress.XtraEditors;
 using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Controls.DeviceSearch.Common;
 using Siemens.Automation.PMC.Controls.DeviceSearch.Serial;
 using Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet;
 using Siemens.Automation.PMC.Utils.Network;
@@ -50,6 +51,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         {
             InitializeComponent();
             gridControlResult.DataSource = m_FoundDevices;
+            CommonUiImplementation.FillDeviceTypesToComboBox(imageComboBoxEditDeviceType.Properties, TypeId.GetAllDevices().Select(x => new ValueDescriptionPair<TypeId>(x.GetDefaultText(), x)).OrderBy(x => x.Description).ToArray());
+            imageComboBoxEditDeviceType.EditValue = TypeId.Empty;
         }
 
         internal SearchFunctionality SearchFunctionality { get; private set; }
@@ -136,6 +139,9 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
                 m_UserSettings.Port = textEditPort.Text;
             }
 
+            // the empty type searches for every device type
+            var devicesToFind = imageComboBoxEditDeviceType.EditValue is TypeId && (TypeId)imageComboBoxEditDeviceType.EditValue != TypeId.Empty
+                ? new HashSet<TypeId> { (TypeId)imageComboBoxEditDeviceType.EditValue } : new HashSet<TypeId>(TypeId.GetAllDevices());
             m_FoundDevices.Clear();
             m_TcpSearchDiscoverProtocol = new TcpSearchDiscoverProtocol(new DeviceLessTcpCommunicationFactory());
             m_TcpSearchDiscoverProtocol.DeviceFound += (s, args) => PostToControl(() => AddFoundDevice(args));
@@ -143,7 +149,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             simpleButtonStart.Enabled = false;
             simpleButtonCancel.Enabled = true;
             labelControlState.Text = "Searching...";
-            m_TcpSearchDiscoverProtocol.Discover(range, new PortRange(textEditPort.Text), KernelSettings.Default.TimeoutForModbusTcp, new HashSet<TypeId>(TypeId.GetAllDevices()));
+            m_TcpSearchDiscoverProtocol.Discover(range, new PortRange(textEditPort.Text), KernelSettings.Default.TimeoutForModbusTcp, devicesToFind);
         }
 
         private void simpleButtonCancel_Click(object sender, EventArgs e)
