@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             // 
             // imageComboBoxEditDeviceType
             // 
-            this.imageComboBoxEditDeviceType.Location = new System.Drawing.Point(150, 36);
+            this.imageComboBoxEditDeviceType.Location = new System.Drawing.Point(172, 36);
             this.imageComboBoxEditDeviceType.Name = "imageComboBoxEditDeviceType";
             this.imageComboBoxEditDeviceType.Size = new System.Drawing.Size(160, 20);
             // 
