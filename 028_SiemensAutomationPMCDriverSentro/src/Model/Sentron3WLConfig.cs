@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Siemens.Automation.PMC.Base.Datatypes.Events;
-using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.InterfacesPure;
 using Siemens.Automation.PMC.Base.Properties;
@@ -18,114 +16,33 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Model
     /// </summary>
     [Serializable]
     [DataContract(Name = "Sentron3WLConfig")]
-    public class Sentron3WLConfig : DeviceConfigBase, IDeviceConfig
+    public class Sentron3WLConfig : ParameterDeviceConfig
     {
         [DataMember(Name = "Sentron3WLParameterProvider")]
         private Sentron3WLPropertyProvider parameterProvider = new Sentron3WLPropertyProvider();
 
-        private int id;
-
         [NonSerialized]
         private Sentron3WLActionProvider actionProvider = new Sentron3WLActionProvider();
 
-        public string Name
+        protected override PropertyProvider Parameters
         {
-            get
-            {
-                Property property;
-                return parameterProvider.TryGetParameter("Name", out property) ? property.ConvertToString() : string.Empty;
-            }
-            set
-            {
-                Property property;
-                if (parameterProvider.TryGetParameter("Name", out property))
-                    property.Value = value;
-            }
+            get { return parameterProvider; }
         }
 
-        public int ID
-        {
-            get { return id; }
-            set { id = value; }
-        }
-
-        public string Configuration
+        public override string Configuration
         {
             get { return SerializerHelpers.SerializeObjectToDataContract(parameterProvider); }
             set { parameterProvider = (Sentron3WLPropertyProvider)SerializerHelpers.DeserializeObjectFromDataContract(typeof(Sentron3WLPropertyProvider), value); }
         }
 
-        public IPropertyProvider ParameterProvider
-        {
-            get { return parameterProvider; }
-        }
-
-        public IDeviceActionProvider ActionProvider
+        public override IDeviceActionProvider ActionProvider
         {
             get { return actionProvider; }
         }
 
-        public Base.Datatypes.Drivers.Connection.Connection Connection { get; set; }
-
-        public bool Active { get; set; }
-
-        public int LicensePoints
-        {
-            get { return 1; }
-        }
-
-        public Base.Datatypes.Enums.DeviceDemoModeEnum DemoMode { get; set; }
-
-        public event EventHandler<DeviceConfigurationChangedEventArgs> PropertyChanged;
-
-        public IConfigurationControl[] GetDeviceConfigurationControl()
-        {
-            return new IConfigurationControl[0];
-        }
-
-        public IConfigurationControl[] GetMeasuringPointConfigurationControls(int idFromProvider)
-        {
-            return new IConfigurationControl[0];
-        }
-
-        public OnlineHelpInfo OnlineHelp()
+        public override OnlineHelpInfo OnlineHelp()
         {
             return parameterProvider.OnlineHelp(Resources.strDefaultHelpKey);
-        }
-
-        public BusinessObject GetBusinessObject()
-        {
-            return this;
-        }
-
-        public bool IsSerialGateway()
-        {
-            return false;
-        }
-
-        public bool HasRS485Interface()
-        {
-            return parameterProvider.ParameterSet.HasRS485Interface();
-        }
-
-        public bool HasEthernetInterface()
-        {
-            return false;
-        }
-
-        public RS485Interface GetRS485Interface()
-        {
-            return parameterProvider.ParameterSet.GetRS485Interface();
-        }
-
-        public EthernetInterface GetEthernetInterface()
-        {
-            return null;
-        }
-
-        public CommunicationType GetCommunicationType()
-        {
-            return CommunicationType.Serial;
         }
     }
 }
