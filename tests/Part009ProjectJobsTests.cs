@@ -31,7 +31,7 @@ namespace PowerConfig.Tests
         {
             Directory.CreateDirectory(m_Dir);
             AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
-            var app = new App();
+            var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(new NewProject("", "", "Plant")); 
         }
@@ -301,17 +301,6 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.SuccessNoChange, CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)));
         }
 
-        private class App : IApplication
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
-        }
 
         /// <summary>Answers the program's dialogs as a user would and keeps the messages it shows.</summary>
         private class Feedback : IFeedbackHandler

@@ -25,7 +25,7 @@ namespace PowerConfig.Tests
         public Part009ReportTests()
         {
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new Feedback());
-            var app = new App();
+            var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(new NewProject("", "", "Plant"));
         }
@@ -83,17 +83,6 @@ namespace PowerConfig.Tests
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
         }
 
-        private class App : IApplication
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
-        }
 
         private class Feedback : IFeedbackHandler
         {

@@ -40,7 +40,7 @@ namespace PowerConfig.Tests
         {
             StartDevice(m_Device, "7KM2200-2EA30-1EA1", "SN2200");
             KernelSettings.Default.TimeoutForModbusTcp = 1000;
-            var app = new App();
+            var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(app);
         }
@@ -165,20 +165,6 @@ namespace PowerConfig.Tests
             public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName) { fileName = null; return DialogResult.Cancel; }
             public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
             public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
-        }
-
-        /// <summary>The main window's part: the application the project handler tells, a new project with the defaults.</summary>
-        private class App : IApplication, INewProject
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
-            public void WriteToProject(Project project) { }
         }
     }
 }

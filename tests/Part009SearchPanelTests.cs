@@ -37,7 +37,7 @@ namespace PowerConfig.Tests
             m_Device.HoldingRegisters[64542] = 1 << 8;
             m_Device.Start();
             KernelSettings.Default.TimeoutForModbusTcp = 1000;
-            var app = new App();
+            var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(new NewProject("", "", "Plant"));
         }
@@ -89,19 +89,6 @@ namespace PowerConfig.Tests
         private static T Find<T>(Control panel, string name) where T : Control
         {
             return Assert.IsType<T>(Assert.Single(panel.Controls.Find(name, true)));
-        }
-
-        /// <summary>The main window's part: the application the project handler tells.</summary>
-        private class App : IApplication
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
         }
     }
 }

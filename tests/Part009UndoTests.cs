@@ -17,7 +17,7 @@ namespace PowerConfig.Tests
 
         public Part009UndoTests()
         {
-            var app = new App();
+            var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(new NewProject("", "", "Plant"));
         }
@@ -91,18 +91,6 @@ namespace PowerConfig.Tests
             Assert.Empty(hall.GetChildren());
             CommandProcessor.Instance.Do(new CommandRedo());
             Assert.Equal("Meter1", yard.GetChildren().Single().Name);
-        }
-
-        private class App : IApplication
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
         }
     }
 }

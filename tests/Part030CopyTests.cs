@@ -18,7 +18,7 @@ namespace PowerConfig.Tests
             // a device read back from a saved project (host address, baud rate and serial format stored as text) goes to the clipboard
             // with the program's own feedback handler (009 caches the last one it looked up: another test's may stay cached)
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
-            var app = new App();
+            var app = new TestApplication();
             app.ProjectHandler = new ProjectHandler(app);
             app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
             var file = Path.Combine(Path.GetTempPath(), "Part030Copy" + Guid.NewGuid().ToString("N") + ".splx");
@@ -40,18 +40,6 @@ namespace PowerConfig.Tests
                 File.Delete(file);
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
             }
-        }
-
-        private class App : IApplication
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public Siemens.Automation.PMC.Business.Notification.INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
         }
     }
 }
