@@ -214,22 +214,6 @@ namespace PowerConfig.Tests
             Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(0x6500003C), messages[1].DateTime);
         }
     
-        /// <summary>
-        /// The user's answers, given through the feedback handler the program looks up under "FeedbackHandler":
-        /// the firmware file is picked and every question is answered Yes.
-        /// </summary>
-        private class UserAnswers : IFeedbackHandler
-        {
-            public string FileName;
-
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
-            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
-            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Yes; }
-            public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
-            public DialogResult ShowOpenFileDialog(FileDialogOptions openFileDialogOptions, out string fileName) { fileName = FileName; return DialogResult.OK; }
-            public DialogResult ShowOpenExportDialog(string filename) { return DialogResult.Cancel; }
-            public void Trace(Func<string> createMessage, System.Action selectedAction, System.Action doubleClickAction, Func<TraceMessageType> messageType) { }
-        }
 
         /// <summary>A PAC3200 firmware file (V2 layout) is sent in blocks of 122 registers, then the update command; the device is back after its reboot.</summary>
         [Fact]
@@ -251,7 +235,7 @@ namespace PowerConfig.Tests
             string file = Path.Combine(Path.GetTempPath(), "h2_pac3200.bin");
             File.WriteAllBytes(file, firmware);
 
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", new UserAnswers { FileName = file });
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file) { Answer = DialogResult.Yes });
             DeviceAction update;
             try
             {

@@ -23,7 +23,7 @@ namespace PowerConfig.Tests
     [Collection("009 project jobs")]
     public class Part009ProjectJobsTests : IDisposable
     {
-        private readonly Feedback m_Feedback = new Feedback();
+        private readonly TestFeedback m_Feedback = new TestFeedback();
         private readonly ProjectHandler m_Handler;
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "h1_" + Guid.NewGuid().ToString("N"));
 
@@ -301,39 +301,5 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.SuccessNoChange, CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)));
         }
 
-
-        /// <summary>Answers the program's dialogs as a user would and keeps the messages it shows.</summary>
-        private class Feedback : IFeedbackHandler
-        {
-            public readonly Queue<string> FileNames = new Queue<string>();
-            public readonly List<string> Messages = new List<string>();
-            public DialogResult Answer = DialogResult.OK;
-            public int Selection = 1;
-
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
-            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
-
-            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle)
-            {
-                Messages.Add(message);
-                return Answer;
-            }
-
-            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex)
-            {
-                selectionIndex = Selection;
-                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
-                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
-            }
-
-            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName)
-            {
-                fileName = FileNames.Count > 0 ? FileNames.Dequeue() : null;
-                return fileName == null ? DialogResult.Cancel : DialogResult.OK;
-            }
-
-            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
-            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
-        }
     }
 }

@@ -24,7 +24,7 @@ namespace PowerConfig.Tests
 
         public Part009ReportTests()
         {
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", new Feedback());
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(new NewProject("", "", "Plant"));
@@ -83,16 +83,5 @@ namespace PowerConfig.Tests
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
         }
 
-
-        private class Feedback : IFeedbackHandler
-        {
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
-            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
-            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) => DialogResult.OK;
-            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
-            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName) { fileName = null; return DialogResult.Cancel; }
-            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
-            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) { }
-        }
     }
 }

@@ -125,7 +125,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void MassOperationRunsOverTwoDevices()
         {
-            var feedback = new Feedback();
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             using (var second = new ModbusDevice(0))
             using (var form = new Form())
@@ -148,23 +148,6 @@ namespace PowerConfig.Tests
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-        }
-
-        /// <summary>The user: answers Yes and keeps the messages shown.</summary>
-        private class Feedback : IFeedbackHandler
-        {
-            public readonly List<string> Messages = new List<string>();
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
-            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
-            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle)
-            {
-                Messages.Add(message);
-                return DialogResult.Yes;
-            }
-            public DialogResult ShowSaveFileDialog(FileDialogOptions options, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = null; selectionIndex = 0; return DialogResult.Cancel; }
-            public DialogResult ShowOpenFileDialog(FileDialogOptions options, out string fileName) { fileName = null; return DialogResult.Cancel; }
-            public DialogResult ShowOpenExportDialog(string filename) => DialogResult.No;
-            public void Trace(Func<string> createMessage, Action selectedAction, Action doubleClickAction, Func<TraceMessageType> messageType) => Messages.Add(createMessage());
         }
     }
 }

@@ -61,7 +61,7 @@ namespace PowerConfig.Tests
         public void EnergyValueReportIsDownloadedToTheChosenFile()
         {
             Device device = CreateDevice();
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", new UserAnswers { FileName = m_File });
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(m_File) { Answer = DialogResult.Cancel });
             try
             {
                 using (var dialog = new EnergyValueReportDownload(new Report(device, "Report")))
@@ -99,20 +99,6 @@ namespace PowerConfig.Tests
 
             Assert.False(action.Status.IsProblematic, action.Status.ToString());
             Assert.Equal(UdcId + "/2003", m_Device.ReceivedCommands.Single().Key);
-        }
-
-        /// <summary>The user's answers through the feedback handler the program looks up under "FeedbackHandler": the file to save to.</summary>
-        private class UserAnswers : IFeedbackHandler
-        {
-            public string FileName;
-
-            public IFeedbackProgressToken CreateProgress(string title, bool isStoppable) => new FeedbackProgressToken(title, isStoppable);
-            public void GotoCommunicationSettings(IProjectItemHandle handle) { }
-            public DialogResult Show(string message, string details, PmcFeedbackBoxButton buttons, PmcFeedbackBoxIcon icon, PmcFeedbackBoxAcceptButton acceptButton, DialogId dialogId, IProjectItemHandle handle) { return DialogResult.Cancel; }
-            public DialogResult ShowSaveFileDialog(FileDialogOptions saveFileDialogOptions, string fileNameDefault, out string fileName, out int selectionIndex) { fileName = FileName; selectionIndex = 1; return DialogResult.OK; }
-            public DialogResult ShowOpenFileDialog(FileDialogOptions openFileDialogOptions, out string fileName) { fileName = null; return DialogResult.Cancel; }
-            public DialogResult ShowOpenExportDialog(string filename) { return DialogResult.Cancel; }
-            public void Trace(Func<string> createMessage, System.Action selectedAction, System.Action doubleClickAction, Func<TraceMessageType> messageType) { }
         }
     }
 }
