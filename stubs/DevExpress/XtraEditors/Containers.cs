@@ -34,8 +34,10 @@ namespace DevExpress.XtraEditors
         public int ScrollBarSmallChange { get => VerticalScroll.SmallChange; set => VerticalScroll.SmallChange = value; }
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public new BorderStyles BorderStyle { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
@@ -112,8 +114,10 @@ namespace DevExpress.XtraEditors
         public event EventHandler SplitterPositionChanged { add => m_Split.SplitterMoved += (s, e) => value(s, e); remove { } }
     }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public new BorderStyles BorderStyle { get; set; }
         public object StyleController { get; set; }
         public bool HotTrackItems { get; set; }

@@ -10,6 +10,7 @@ using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Events;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
@@ -21,6 +22,56 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         private PcInterface m_PcInterface;
         private bool m_IsEditMode;
         private Dictionary<string, object> m_ResetValues = new Dictionary<string, object>();
+        private SubscriptionDisposers m_SubscriptionDisposers;
+
+        public CommunicationDisplayControl()
+        {
+            InitializeComponent();
+        }
+
+        public CommunicationDisplayControl(Business.Properties.Display display, bool configurationMode)
+            : base(display, configurationMode)
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shows the communication settings of the device: its PC interface, the gateways in
+        /// between and the device interface; the model's changes come back into the editors.
+        /// </summary>
+        public override void ShowItem(ProjectItem item)
+        {
+            m_SelectedHandle = item.Handle;
+            Project project = m_SelectedHandle.Index.Project;
+            gatewayParameter.Init(project);
+            gatewayParameter2.Init(project);
+            gatewayParameter3.Init(project);
+            m_SubscriptionDisposers = new SubscriptionDisposers(project.GetNotificationHandler())
+                .Subscribe(ObjectNotification.AfterItemCommunicationValueChanged, HandleParameterChange);
+            Runtime.Runtime.Instance.AfterRuntimeModeChanged += OnAfterRuntimeModeChanged;
+            UpdatePcInterface();
+            UpdateFirstLevelGatewaySettings();
+            UpdateSecondLevelGatewaySettings();
+            UpdateThirdLevelGatewaySettings();
+            UpdateDeviceInterface();
+            RunOfflineChecks();
+        }
+
+        public override void Close()
+        {
+            Runtime.Runtime.Instance.AfterRuntimeModeChanged -= OnAfterRuntimeModeChanged;
+            if (m_SubscriptionDisposers != null)
+            {
+                m_SubscriptionDisposers.Dispose();
+                m_SubscriptionDisposers = null;
+            }
+            base.Close();
+        }
+
+        private void OnAfterRuntimeModeChanged(object sender, Runtime.RuntimeEventArgs e)
+        {
+            UpdateReadOnlyState(e.Running);
+        }
 
         #region private methods
         /// <summary>
