@@ -162,5 +162,39 @@ namespace DevExpress.XtraLayout
         public void RestoreLayoutFromStream(Stream stream) { }
         public void SaveLayoutToXml(string xmlFile) { }
         public void RestoreLayoutFromXml(string xmlFile) { }
+
+        /// <summary>Each item's control takes the item's place (inside its groups), right of the item's caption.</summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (Root != null) Place(Root, new Point(AutoScrollPosition.X, AutoScrollPosition.Y), null);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Root != null) Place(Root, new Point(AutoScrollPosition.X, AutoScrollPosition.Y), e.Graphics);
+        }
+
+        private void Place(LayoutControlGroup group, Point origin, Graphics captions)
+        {
+            if (group.IsHidden) return;
+            origin.Offset(group.Location);
+            if (group.GroupBordersVisible)
+            {
+                if (captions != null) TextRenderer.DrawText(captions, group.Text, Font, origin, ForeColor);
+                origin.Offset(0, Font.Height + 4);
+            }
+            foreach (var item in group.Items)
+            {
+                if (item is LayoutControlGroup inner) Place(inner, origin, captions);
+                else if (item is LayoutControlItem ci && !ci.IsHidden && ci.Control != null && ci.Control.Parent == this && !ci.Size.IsEmpty)
+                {
+                    int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
+                    if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, origin.Y + ci.Location.Y + 3), ForeColor);
+                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, origin.Y + ci.Location.Y, Math.Max(ci.Size.Width - text, 10), ci.Size.Height);
+                }
+            }
+        }
     }
 }

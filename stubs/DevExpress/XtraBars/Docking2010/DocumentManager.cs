@@ -206,6 +206,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
             var document = Documents.FirstOrDefault(d => d.Control == control);
             if (document == null) return;
             Documents.Remove(document);
+            (this as Tabbed.TabbedView)?.DocumentGroups.ForEach(g => g.Items.Remove(document as Tabbed.Document));
             var page = FindPage(document);
             if (page != null) { page.Controls.Clear(); Tabs.TabPages.Remove(page); }
             DocumentRemoved?.Invoke(this, new DocumentEventArgs(document));
@@ -302,7 +303,14 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         public TabbedView() { }
         public TabbedView(IContainer container) { container?.Add(this); }
         public List<DocumentGroup> DocumentGroups { get; } = new List<DocumentGroup>();
-        protected override BaseDocument CreateDocument() => new Document();
+        /// <summary>A document added goes into the first document group, as a tabbed view's documents do.</summary>
+        protected override BaseDocument CreateDocument()
+        {
+            var document = new Document();
+            if (DocumentGroups.Count == 0) DocumentGroups.Add(new DocumentGroup());
+            DocumentGroups[0].Items.Add(document);
+            return document;
+        }
     }
 }
 
