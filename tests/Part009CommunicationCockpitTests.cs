@@ -33,7 +33,7 @@ namespace PowerConfig.Tests
             var processor = (ICommandProcessor)CommandProcessor.Instance;
             SynchronizationContext mainContext = processor.MainContext;
             processor.MainContext = new SynchronizationContext();
-            var app = new App();
+            var app = new TestApplication();
             var handler = app.ProjectHandler = new ProjectHandler(app);
             handler.CreateProject(app);
             try
@@ -69,20 +69,6 @@ namespace PowerConfig.Tests
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-        }
-
-        /// <summary>The main window's part: the application the project handler tells, a new project with the defaults.</summary>
-        private class App : IApplication, INewProject
-        {
-            public bool IsDirty { get; set; }
-            public bool IsShowVersions => false;
-            public INotificationHandler NotificationHandler => Siemens.Automation.PMC.Business.Notification.NotificationHandler.Instance;
-            public IProject Project => ProjectHandler.Project;
-            public ProjectHandler ProjectHandler { get; set; }
-            public void SetPhaseIdentifier(PhaseIdentifierType phaseIdentifierType, bool isLoading) { }
-            public void SetTemeratureUnit(TemperatureUnitType temperatureUnitType, bool isLoading) { }
-            public void SetCulture(Language language, bool isInitializing) { }
-            public void WriteToProject(Project project) { }
         }
     }
 }
