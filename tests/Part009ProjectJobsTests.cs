@@ -119,6 +119,25 @@ namespace PowerConfig.Tests
             Assert.Equal(0, meters());
         }
 
+        /// <summary>A device exported as a project file (the tree's Export) is imported into another folder as a new device of its type, its name made unique in the project.</summary>
+        [Fact]
+        public void DeviceIsExportedAndImportedAsProjectFile()
+        {
+            var meter = Add(TypeId.PAC3220, Add(TypeId.Folder, Project.MasterData.Handle, "Hall"), "Meter1");
+            var store = Add(TypeId.Folder, Project.MasterData.Handle, "Store");
+            KernelSettings.Default.DialogsToIgnore.Set(DialogId.LoadOptions, new DialogStateLoadOptions(true, false, false, false, false));
+            string file = Path.Combine(m_Dir, "meter.splx");
+
+            m_Feedback.FileNames.Enqueue(file);
+            m_Feedback.Selection = 1;
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, new[] { meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandImportProjectItems(Project.ObjectHandler, InsertPosition.AsChild, store, file)).IsSuccess());
+            var imported = Assert.Single(store.GetChildren());
+            Assert.Equal(TypeId.PAC3220, imported.TypeId);
+            Assert.Equal("Meter1 #2", imported.Name);
+            Assert.NotEqual(meter.ObjectId, imported.ObjectId);
+        }
+
         /// <summary>The device list is exported for the power manager as CSV and read back by the CSV importer; a device it can't take is named in a warning.</summary>
         [Fact]
         public void DeviceListIsExportedAsCsvAndImported()
