@@ -36,7 +36,7 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
-        /// <summary>A PAC3220's Properties view printed to file: the file holds the device's name and each property with its value, a changed one as changed.</summary>
+        /// <summary>A PAC3220's Properties view printed to file: the file holds the view's caption, the device's name and each property with its value, a changed one as changed.</summary>
         [Fact]
         public void PropertiesCockpitPrintedToFile()
         {
@@ -75,7 +75,7 @@ namespace PowerConfig.Tests
             // the device's name, then its properties' values in the set's order (the set's texts, the names, are empty)
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Meter1", "PAC3220", "Color [Red]", "Color [Red]", "7", "0" }, printed.Take(6));
+            Assert.Equal(new[] { "Properties", "Meter1", "PAC3220", "Color [Red]", "Color [Red]", "7", "0" }, printed.Take(7));
         }
 
         private static IEnumerable<Control> Descendants(Control control)

@@ -22,16 +22,10 @@ namespace PowerConfig.Tests
         [Fact]
         public void DeviceMenuOfASelectedPac2200ShowsOnlyItsFamilysActions()
         {
+            // not unloaded: Mono's unload of a domain that ran windows can bring the process down later
             var domain = AppDomain.CreateDomain("Part030DeviceMenu" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
-                Assert.Equal("True False", runner.SelectPac2200());
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("True False", runner.SelectPac2200());
         }
 
         public class Runner : MarshalByRefObject
