@@ -33,10 +33,18 @@ namespace PowerConfig.Tests
                 MainForm view = Start();
                 view.Show();
                 Application.DoEvents();
-
-                Assert.True(view.Visible);
-                // the Powerconfig mode names the window after its own product caption
-                Assert.Contains("pconfig", view.Text);
+                try
+                {
+                    Assert.True(view.Visible);
+                    // the Powerconfig mode names the window after its own product caption
+                    Assert.Contains("pconfig", view.Text);
+                }
+                finally
+                {
+                    // hidden again: a window left showing on this thread repaints while other tests' text boxes
+                    // on their threads own Mono's one caret, and the two threads' caret drawing can crash
+                    view.Hide();
+                }
             });
         }
 
