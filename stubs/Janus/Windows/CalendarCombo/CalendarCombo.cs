@@ -6,9 +6,9 @@ namespace Janus.Windows.CalendarCombo
 {
 	public enum VisualStyle { Standard, Office2003, Office2007 }
 
-	public enum DateFormat { Short, Long, LongTime, Custom }
+	public enum DateFormat { Long = 1, LongTime }
 
-	public enum CalendarDayOfWeek { Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday }
+	public enum CalendarDayOfWeek { Monday = 1 }
 
 	public class DropDownCalendar : MonthCalendar
 	{

@@ -5,11 +5,11 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.EditControls
 {
-	public enum ImageHorizontalAlignment { Near, Center, Far }
+	public enum ImageHorizontalAlignment { Center = 1 }
 
-	public enum FrameStyle { Default, None, NoFrame }
+	public enum FrameStyle { None = 1, NoFrame }
 
-	public enum BackgroundStyle { Default, ControlGroupPanel, ControlLight, Panel, PanelInformation }
+	public enum BackgroundStyle { ControlGroupPanel = 1, ControlLight, Panel, PanelInformation }
 
 	public enum ComboStyle { Combo, DropDownList }
 
@@ -18,8 +18,6 @@ namespace Janus.Windows.EditControls
 		public bool ShowFocusRectangle { get; set; }
 
 		public Janus.Windows.UI.VisualStyle VisualStyle { get; set; }
-
-		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
 	}
 
 	public class UIGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
@@ -47,8 +45,6 @@ namespace Janus.Windows.EditControls
 	public class UICheckBox : CheckBox
 	{
 		public Icon Icon { get; set; }
-
-		public VisualStyle VisualStyle { get; set; }
 	}
 
 	public class UIRadioButton : RadioButton
@@ -60,26 +56,14 @@ namespace Janus.Windows.EditControls
 		public ImageHorizontalAlignment ImageAlignment { get; set; }
 
 		public VisualStyleManager VisualStyleManager { get; set; }
-
-		public VisualStyle VisualStyle { get; set; }
 	}
 
 	public class UIComboBoxItem
 	{
-		public UIComboBoxItem()
-		{
-		}
-
 		public UIComboBoxItem(string text)
 		{
 			Text = text;
 			Value = text;
-		}
-
-		public UIComboBoxItem(string text, object value)
-		{
-			Text = text;
-			Value = value;
 		}
 
 		public string Text { get; set; }
@@ -111,8 +95,6 @@ namespace Janus.Windows.EditControls
 			get { return !Enabled; }
 			set { Enabled = !value; }
 		}
-
-		public VisualStyle VisualStyle { get; set; }
 	}
 
 	public class UIProgressBar : ProgressBar

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ExplorerBar
 {
-	public enum BorderStyle { None, Flat }
+	public enum BorderStyle { None }
 
-	public enum VisualStyle { Standard, Office2003, Office2007 }
+	public enum VisualStyle { Standard, Office2003 }
 
 	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
 

@@ -9,49 +9,49 @@ namespace Janus.Windows.GridEX
 
 	public enum HideSelection { Highlight, HighlightActive, HighlightInactive, WithoutFocus, UnfocusedRow }
 
-	public enum GridLines { None, Horizontal, Vertical, Both }
+	public enum GridLines { Horizontal = 1, Vertical, Both }
 
-	public enum ScrollBars { None, Vertical, Horizontal, Both }
+	public enum ScrollBars { None, Vertical, Both = 3 }
 
 	public enum HierarchicalMode { UseChildTables, SelfReferencing, Parent, Ungrouped, SingleCell, OneParentChildCollection, OneLevel, Group }
 
-	public enum FitColumnsMode { NoFit, SizingColumns }
+	public enum FitColumnsMode { SizingColumns = 1 }
 
-	public enum EditType { Default = -1, NoEdit = 0, TextBox = 1, CalendarDropDown = 2, CalendarCombo = 3, Combo = 4, DropDownList = 5, MultiColumnDropDownList = 6, AutoComplete = 7, CheckBox = 8, IntegerUpDown = 9, IntegerUpDownCombo = 10, ValueListUpDown = 11, ValueListUpDownCombo = 12 }
+	public enum EditType { NoEdit = 0, Combo = 4, DropDownList = 5, MultiColumnDropDownList = 6, AutoComplete = 7, CheckBox = 8 }
 
-	public enum FilterEditType { Default = -1, NoEdit = 0, TextBox = 1 }
+	public enum FilterEditType { NoEdit = 0 }
 
-	public enum ConditionOperator { Equal, NotEqual, Contains }
+	public enum ConditionOperator { Equal, NotEqual }
 
-	public enum ColumnType { Text, CheckBox, Image }
+	public enum ColumnType { Text, CheckBox }
 
-	public enum CellLayoutMode { Default, UseColumnSets, MergeCellsVertically }
+	public enum CellLayoutMode { UseColumnSets = 1, MergeCellsVertically }
 
 	public enum TextAlignment { Near, Center, Far }
 
-	public enum RowType { Record, GroupHeader, NewRecord }
+	public enum RowType { Record }
 
 	public enum SortOrder { Ascending, Descending }
 
-	public enum ParentRootMode { Value, Null }
+	public enum ParentRootMode { Value }
 
-	public enum LogicalOperator { And, Or }
+	public enum LogicalOperator { Or = 1 }
 
 	public enum SelectionMode { SingleSelection, MultipleSelection }
 
-	public enum View { TableView, CardView, Table }
+	public enum View { TableView, Table = 2 }
 
 	public enum EditMode { EditOn, EditOff, SelectionOnly }
 
-	public enum ButtonAppearance { Regular, Flat }
+	public enum ButtonAppearance { Regular }
 
-	public enum GroupInterval { Default, Alphabetic, Text, Value, SameValue }
+	public enum GroupInterval { Alphabetic = 1, Text, Value, SameValue }
 
 	public enum ColumnCompareTarget { Value, Text, ValueList, List, ListItemValue, Display }
 
-	public enum ColumnAutoSizeMode { Default, DisplayedCellsAndHeader }
+	public enum ColumnAutoSizeMode { DisplayedCellsAndHeader = 1 }
 
-	public enum BackgroundGradientMode { None, BackwardDiagonal }
+	public enum BackgroundGradientMode { BackwardDiagonal = 1 }
 
 	public enum GridArea { None, Cell, ButtonArea, FilterBar, GroupByBoxArea, ColumnHeader, Data, PreviewRow, RowSelector }
 }

@@ -69,22 +69,10 @@ namespace Janus.Windows.GridEX
 
 	public class RowActionCancelEventArgs : CancelEventArgs
 	{
-		public GridEXRow Row { get; }
-
-		public RowActionCancelEventArgs(GridEXRow row)
-		{
-			Row = row;
-		}
 	}
 
 	public class RowDragEventArgs : EventArgs
 	{
-		public GridEXRow Row { get; }
-
-		public RowDragEventArgs(GridEXRow row)
-		{
-			Row = row;
-		}
 	}
 
 	public class DropDownHideEventArgs : EventArgs

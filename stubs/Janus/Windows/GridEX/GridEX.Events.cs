@@ -97,7 +97,6 @@ namespace Janus.Windows.GridEX
 			if (e.RowIndex >= 0 && e.RowIndex < Rows.Count)
 			{
 				GridEXRow gridEXRow = new GridEXRow(this, e.RowIndex);
-				LoadingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
 				FormattingRow?.Invoke(this, new RowLoadEventArgs(gridEXRow));
 				foreach (GridEXCell item in gridEXRow.Cells)
 				{
@@ -167,7 +166,7 @@ namespace Janus.Windows.GridEX
 				dragStart = new Point(-10000, -10000);
 				if (rowIndex >= 0)
 				{
-					RowDrag?.Invoke(this, new RowDragEventArgs(new GridEXRow(this, rowIndex)));
+					RowDrag?.Invoke(this, new RowDragEventArgs());
 				}
 			}
 		}

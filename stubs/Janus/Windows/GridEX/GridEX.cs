@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.GridEX
 {
@@ -25,8 +24,6 @@ namespace Janus.Windows.GridEX
 		}
 
 		public event RowLoadEventHandler FormattingRow;
-
-		public event RowLoadEventHandler LoadingRow;
 
 		public event EditingCellEventHandler EditingCell;
 
@@ -182,8 +179,6 @@ namespace Janus.Windows.GridEX
 		public List<GridEXLayout> Layouts { get; } = new List<GridEXLayout>();
 
 		public GridEXLayout CurrentLayout { get; set; }
-
-		public UICommandManager CommandManager { get; set; }
 
 		public new BorderStyle BorderStyle { get; set; }
 

@@ -10,10 +10,6 @@ namespace Janus.Windows.GridEX
 	{
 		private bool visible = true;
 
-		public GridEXColumn()
-		{
-		}
-
 		public GridEXColumn(string key)
 		{
 			Key = key;
@@ -80,15 +76,11 @@ namespace Janus.Windows.GridEX
 
 		public bool LimitToList { get; set; }
 
-		public bool IsPassword { get; set; }
-
 		public char PasswordChar { get; set; }
 
 		public int MaxLength { get; set; }
 
 		public string InputMask { get; set; }
-
-		public string FormatString { get; set; }
 
 		public ColumnType ColumnType { get; set; }
 
@@ -144,13 +136,6 @@ namespace Janus.Windows.GridEX
 				}
 				return null;
 			}
-		}
-
-		public GridEXColumn Add(string key)
-		{
-			GridEXColumn gridEXColumn = new GridEXColumn(key);
-			Add(gridEXColumn);
-			return gridEXColumn;
 		}
 
 		public GridEXColumn Add(string key, ColumnType columnType)
@@ -211,10 +196,6 @@ namespace Janus.Windows.GridEX
 			Add(gridEXValueListItem);
 			return gridEXValueListItem;
 		}
-
-		public void PopulateValueList(System.Collections.IEnumerable list, string valueMember, string displayMember)
-		{
-		}
 	}
 
 	public class GridEXFormatStyle
@@ -224,8 +205,6 @@ namespace Janus.Windows.GridEX
 		public Color ForeColor { get; set; }
 
 		public BackgroundGradientMode BackgroundGradientMode { get; set; }
-
-		public Font Font { get; set; }
 	}
 
 	public class GridEXLayout
@@ -233,8 +212,6 @@ namespace Janus.Windows.GridEX
 		public string Key { get; set; }
 
 		public object Tag { get; set; }
-
-		public string LayoutString { get; set; }
 
 		public void Update()
 		{

@@ -81,15 +81,11 @@ namespace Janus.Windows.GridEX
 
 		public int Position { get; }
 
-		public int RowIndex => Position;
-
 		public RowType RowType => RowType.Record;
 
 		public GridEXCellCollection Cells { get; }
 
 		public object DataRow => grid.Rows[Position].DataBoundItem;
-
-		public bool IsChecked { get; set; }
 
 		public bool Expanded { get; set; }
 
@@ -115,14 +111,6 @@ namespace Janus.Windows.GridEX
 			}
 			TypeDescriptor.GetProperties(dataRow).Find(member, true)?.SetValue(dataRow, value);
 			grid.InvalidateRow(Position);
-		}
-
-		public void BeginEdit()
-		{
-		}
-
-		public void EndEdit()
-		{
 		}
 	}
 
@@ -172,8 +160,6 @@ namespace Janus.Windows.GridEX
 		}
 
 		public int Count => grid.SelectedRows.Count;
-
-		public GridEXSelectedItem this[int index] => Items[index];
 
 		public void Add(int position)
 		{

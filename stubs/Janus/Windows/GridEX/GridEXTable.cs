@@ -108,10 +108,6 @@ namespace Janus.Windows.GridEX
 			Groups = new GridEXGroupCollection(this);
 		}
 
-		public string Key { get; set; }
-
-		public string Caption { get; set; }
-
 		public GridEX GridEX { get; internal set; }
 
 		public GridEXColumnCollection Columns { get; }

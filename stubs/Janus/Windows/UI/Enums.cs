@@ -10,8 +10,7 @@ namespace Janus.Windows.UI
 
 	public enum TriState
 	{
-		Default,
-		True,
+		True = 1,
 		False
 	}
 
@@ -22,8 +21,7 @@ namespace Janus.Windows.UI
 
 	public enum VisualStyle
 	{
-		Standard,
-		OfficeXP,
+		OfficeXP = 1,
 		Office2003,
 		Office2007,
 		Office2010,

@@ -24,12 +24,6 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 
 		public VisualStyle VisualStyle { get; set; }
-
-		public object Value
-		{
-			get { return Text; }
-			set { Text = value?.ToString(); }
-		}
 	}
 
 	public class NumericEditBox : TextBox

@@ -8,10 +8,6 @@ namespace Janus.Windows.GridEX.Export
 {
 	public class GridEXExporter : Component
 	{
-		public GridEXExporter()
-		{
-		}
-
 		public GridEXExporter(IContainer container)
 		{
 			container?.Add(this);

@@ -5,15 +5,15 @@ namespace Janus.Windows.UI.CommandBars
 {
 	public enum CommandType { Command, Separator, SeparatorWithBackGround, Action, Check, CheckBoxCommand, CheckButton, ToggleButton, Combo, MDIMenu }
 
-	public enum CommandStyle { Default, Standard, Text, Image, ImageOnly, TextImage, ImageAndText, Check, RadioButton }
+	public enum CommandStyle { Standard = 1, Text, Image, ImageOnly, TextImage, ImageAndText, Check, RadioButton }
 
 	public enum CommandBarType { ToolBar, Menu, MenuBar }
 
-	public enum CommandAlignment { Near, Far }
+	public enum CommandAlignment { Far = 1 }
 
 	public enum CommandMergeType { MergeItems, Replace, AppendNewMenu }
 
-	public enum ContentAlignment { MiddleLeft, MiddleCenter, MiddleRight }
+	public enum ContentAlignment { MiddleCenter = 1 }
 
 	public delegate void CommandEventHandler(object sender, CommandEventArgs e);
 

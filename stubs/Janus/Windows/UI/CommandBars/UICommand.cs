@@ -14,11 +14,6 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean visible;
 		private InheritableBoolean isChecked;
 
-		public UICommand()
-			: this(null, null)
-		{
-		}
-
 		public UICommand(string key)
 			: this(key, null)
 		{

@@ -41,11 +41,6 @@ namespace Janus.Windows.UI.CommandBars
 			return this[key] != null;
 		}
 
-		public void Remove(string key)
-		{
-			Remove(this[key]);
-		}
-
 		protected override void InsertItem(int index, UICommand item)
 		{
 			base.InsertItem(index, item);

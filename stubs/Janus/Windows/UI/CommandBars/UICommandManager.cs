@@ -92,13 +92,9 @@ namespace Janus.Windows.UI.CommandBars
 
 		public InheritableBoolean AllowClose { get; set; }
 
-		public bool UseThemes { get; set; }
-
 		public string SettingsKey { get; set; }
 
 		public VisualStyleManager VisualStyleManager { get; set; }
-
-		public VisualStyle VisualStyle { get; set; }
 
 		private readonly List<UICommand> merged = new List<UICommand>();
 

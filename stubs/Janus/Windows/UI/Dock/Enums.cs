@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Dock
 
 	public enum PanelCaptionDisplayMode { ActiveTabOnly, AutoHideText, UseFormatStyleCaption }
 
-	public enum PanelDockStyle { Left, Right, Top, Bottom, Fill }
+	public enum PanelDockStyle { Left, Right, Bottom = 3, Fill }
 
 	public enum PanelGroupStyle { Default, Tab, OutlookNavigator, UI30 }
 
@@ -20,7 +20,7 @@ namespace Janus.Windows.UI.Dock
 
 	public enum ScrollMode { Always, Content, Continuous, Vertical }
 
-	public enum PanelDockState { Docked, Floating, AutoHide }
+	public enum PanelDockState { Docked, Floating }
 
 	public enum TabDisplayMode { Never, HideTabs, Icon, ImageAndText, ShowImageAndText, Text }
 
@@ -42,28 +42,12 @@ namespace Janus.Windows.UI.Dock
 
 	public class GroupSelectedPanelChangedEventArgs : EventArgs
 	{
-		public UIPanelGroup Group { get; }
-
-		public UIPanelBase Panel { get; }
-
-		public GroupSelectedPanelChangedEventArgs(UIPanelGroup group, UIPanelBase panel)
-		{
-			Group = group;
-			Panel = panel;
-		}
 	}
 
 	public class PanelDragDropEventArgs : EventArgs
 	{
 		public UIPanelBase Panel { get; }
 
-		public bool Cancel { get; set; }
-
 		public bool CanDrop { get; set; } = true;
-
-		public PanelDragDropEventArgs(UIPanelBase panel)
-		{
-			Panel = panel;
-		}
 	}
 }

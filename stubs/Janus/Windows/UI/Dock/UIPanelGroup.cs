@@ -109,21 +109,6 @@ namespace Janus.Windows.UI.Dock
 			this.group = group;
 		}
 
-		public UIPanelBase this[string name]
-		{
-			get
-			{
-				foreach (UIPanelBase item in this)
-				{
-					if (item.Name == name)
-					{
-						return item;
-					}
-				}
-				return null;
-			}
-		}
-
 		protected override void InsertItem(int index, UIPanelBase item)
 		{
 			base.InsertItem(index, item);

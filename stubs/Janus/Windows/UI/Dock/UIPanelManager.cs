@@ -50,8 +50,6 @@ namespace Janus.Windows.UI.Dock
 
 		public VisualStyleManager VisualStyleManager { get; set; }
 
-		public PanelVisualStyle VisualStyle { get; set; }
-
 		public int SplitterSize { get; set; }
 
 		public bool AllowPanelResize { get; set; }
@@ -173,7 +171,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal void OnGroupSelectedPanelChanged(UIPanelGroup group, UIPanelBase panel)
 		{
-			GroupSelectedPanelChanged?.Invoke(this, new GroupSelectedPanelChangedEventArgs(group, panel));
+			GroupSelectedPanelChanged?.Invoke(this, new GroupSelectedPanelChangedEventArgs());
 		}
 	}
 
@@ -182,10 +180,6 @@ namespace Janus.Windows.UI.Dock
 	public class PanelSettings
 	{
 		public PanelInnerAreaStyle InnerAreaStyle { get; set; }
-
-		public PanelCaptionDisplayMode CaptionDisplayMode { get; set; }
-
-		public TabDisplayMode TabDisplay { get; set; }
 
 		public TabStateStyles TabStateStyles { get; } = new TabStateStyles();
 

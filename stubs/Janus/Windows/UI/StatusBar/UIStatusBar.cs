@@ -6,7 +6,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.StatusBar
 {
-	public enum StatusBarPanelType { Text, ProgressBar, Grip }
+	public enum StatusBarPanelType { Grip = 2 }
 
 	public class UIStatusBarPanel : ToolStripStatusLabel
 	{
