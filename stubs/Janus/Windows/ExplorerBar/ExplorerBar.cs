@@ -9,7 +9,7 @@ namespace Janus.Windows.ExplorerBar
 {
 	public enum BorderStyle { None }
 
-	public enum VisualStyle { Standard, Office2003 }
+	public enum VisualStyle { Standard }
 
 	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
 
