@@ -14,7 +14,6 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
     using System.Windows.Forms;
     using log4net;
 
-    using Janus.Data;
     using Janus.Windows.Common;
     using Janus.Windows.FilterEditor;
     using Janus.Windows.GridEX;

@@ -1,4 +1,3 @@
-using Janus.Data;
 using System.Reflection;
 using System.Windows.Forms;
 

@@ -7,7 +7,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
-using Janus.Data;
 using Janus.Windows.GridEX;
 
 

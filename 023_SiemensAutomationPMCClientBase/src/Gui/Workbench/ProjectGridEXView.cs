@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using Janus.Data;
 using Janus.Windows.CalendarCombo;
 using Janus.Windows.EditControls;
 using Janus.Windows.GridEX;
