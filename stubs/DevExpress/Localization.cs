@@ -9,7 +9,7 @@ namespace DevExpress.XtraBars.Localization
 
 namespace DevExpress.XtraGrid.Localization
 {
-    public enum GridStringId { None, Find, Clear, FindControlFindButton, FindControlClearButton, FindNullPrompt, GridGroupPanelText, MenuColumnSortAscending, MenuColumnSortDescending, MenuColumnClearSorting, MenuColumnGroup, MenuColumnUnGroup, MenuColumnColumnCustomization, MenuColumnBestFit, MenuColumnFilter, MenuColumnFilterEditor, MenuColumnClearFilter, MenuColumnBestFitAllColumns, MenuColumnAutoFilterRowShow, MenuColumnAutoFilterRowHide, MenuColumnFindFilterShow, MenuColumnFindFilterHide, MenuGroupPanelFullExpand, MenuGroupPanelFullCollapse, MenuGroupPanelClearGrouping, PopupFilterAll, PopupFilterCustom, PopupFilterBlanks, PopupFilterNonBlanks, FilterPanelCustomizeButton, CustomFilterDialogCaption, CustomFilterDialogFormCaption }
+    public enum GridStringId { None, Find, Clear }
     public class GridLocalizer { public static GridLocalizer Active { get; set; } = new GridLocalizer(); public virtual string GetLocalizedString(GridStringId id) => id.ToString(); }
     public class GridResLocalizer : GridLocalizer { }
 }

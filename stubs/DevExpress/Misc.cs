@@ -22,7 +22,6 @@ namespace DevExpress.XtraBars.Alerter
     public class AlertControl : Component
     {
         public AlertControl() { }
-        public AlertControl(IContainer container) { container?.Add(this); }
         public bool AllowHotTrack { get; set; } = true;
         public int AutoFormDelay { get; set; } = 7000;
         public void Show(Form owner, AlertInfo info) => Show(owner, info.Caption, info.Text, info.Image);
@@ -41,19 +40,7 @@ namespace DevExpress.XtraSplashScreen
     {
         private readonly Form m_Parent;
         private readonly Type m_FormType;
-        private Form m_Form;
         public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut) { m_Parent = parentForm; m_FormType = splashFormType; }
-        public bool IsSplashFormVisible => m_Form != null && m_Form.Visible;
-        public void ShowWaitForm()
-        {
-            if (IsSplashFormVisible || m_FormType == null) return;
-            m_Form = (Form)Activator.CreateInstance(m_FormType);
-            m_Form.StartPosition = FormStartPosition.CenterParent;
-            m_Form.Show(m_Parent);
-        }
-        public void CloseWaitForm() { m_Form?.Close(); m_Form = null; }
-        public void SetWaitFormCaption(string caption) { if (m_Form != null) m_Form.Text = caption; }
-        public void SetWaitFormDescription(string description) { }
     }
 }
 
@@ -61,14 +48,12 @@ namespace DevExpress.XtraPrinting
 {
     public interface IGraphics
     {
-        void DrawString(string s, Font font, Brush brush, RectangleF bounds, StringFormat format);
         SizeF MeasureString(string text, Font font, int width, StringFormat format, GraphicsUnit pageUnit);
         SizeF MeasureString(string text, Font font, GraphicsUnit pageUnit);
-        GraphicsUnit PageUnit { get; }
     }
 
     public class PrintingSystemBase : Component { }
-    public class ProgressReflector { public event EventHandler PositionChanged; public void RaisePositionChanged() => PositionChanged?.Invoke(this, EventArgs.Empty); }
+    public class ProgressReflector { public event EventHandler PositionChanged; }
     public class PrintingSystem : PrintingSystemBase { public ProgressReflector ProgressReflector { get; } = new ProgressReflector(); }
     public class VisualBrick { public string Text { get; set; } public object Value { get; set; } }
 }
@@ -104,7 +89,7 @@ namespace DevExpress.XtraReports.UI
         protected virtual void PutStateToBrick(DevExpress.XtraPrinting.VisualBrick brick, DevExpress.XtraPrinting.PrintingSystemBase ps) { }
     }
 
-    public class XRLabel : XRControl { public bool Multiline { get; set; } public bool WordWrap { get; set; } = true; public bool CanGrow { get; set; } = true; }
+    public class XRLabel : XRControl { }
     public class XRPageInfo : XRLabel { }
     public class XRPictureBox : XRControl { public Image Image { get; set; } }
 
@@ -214,7 +199,7 @@ namespace DevExpress.Data.Filtering
 
 namespace DevExpress.XtraTreeList.StyleFormatConditions
 {
-    public enum FormatConditionEnum { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+    public enum FormatConditionEnum { None, Equal }
 
     public class StyleFormatCondition
     {
@@ -223,15 +208,13 @@ namespace DevExpress.XtraTreeList.StyleFormatConditions
         public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; set; }
         public DevExpress.XtraGrid.FormatConditionEnum Condition { get; set; }
         public object Value1 { get; set; }
-        public object Value2 { get; set; }
-        public string Expression { get; set; }
     }
 }
 
 namespace DevExpress.Accessibility
 {
-    public interface IAccessibleGridRow { string GetValue(); string GetName(); }
-    public interface IAccessibleGrid { int RowCount { get; } IAccessibleGridRow GetRow(int index); }
+    public interface IAccessibleGridRow { }
+    public interface IAccessibleGrid { IAccessibleGridRow GetRow(int index); }
 }
 
 namespace DevExpress.XtraTreeList.Accessibility
@@ -243,7 +226,6 @@ namespace DevExpress.XtraTreeList.Accessibility
         public int RowIndex { get; }
         public DevExpress.XtraTreeList.Nodes.TreeListNode Node => TreeList.GetNodeByVisibleIndex(RowIndex);
         public virtual string GetValue() => Node == null ? "" : Convert.ToString(Node.GetValue(0));
-        public virtual string GetName() => GetValue();
     }
 }
 
@@ -251,16 +233,13 @@ namespace DevExpress.XtraEditors.Drawing
 {
     public class ControlGraphicsInfoArgs
     {
-        public ControlGraphicsInfoArgs(object viewInfo, DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds) { ViewInfo = viewInfo; Cache = cache; Bounds = bounds; }
         public object ViewInfo { get; }
         public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
         public Graphics Graphics => Cache.Graphics;
-        public Rectangle Bounds { get; }
     }
 
     public class BaseEditPainter { public virtual void Draw(ControlGraphicsInfoArgs info) => DrawContent(info); protected virtual void DrawContent(ControlGraphicsInfoArgs info) { } }
     public class TextEditPainter : BaseEditPainter { }
-    public class ButtonEditPainter : TextEditPainter { }
 }
 
 namespace DevExpress.XtraEditors.Popup

@@ -10,16 +10,13 @@ namespace DevExpress.Utils
         public bool UseForeColor { get; set; }
         public bool UseBackColor { get; set; }
         public bool UseTextOptions { get; set; }
-        public bool UseImage { get; set; }
         public bool UseBorderColor { get; set; }
     }
 
     public class TextOptions
     {
         public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
-        public Trimming Trimming { get; set; }
     }
 
     public class AppearanceObject
@@ -27,7 +24,6 @@ namespace DevExpress.Utils
         public Font Font { get; set; } = System.Windows.Forms.Control.DefaultFont;
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
-        public Color BackColor2 { get; set; }
         public Color BorderColor { get; set; }
         public Image Image { get; set; }
         public float FontSizeDelta { get; set; }
@@ -36,7 +32,6 @@ namespace DevExpress.Utils
         public AppearanceOptions Options { get; } = new AppearanceOptions();
         public TextOptions TextOptions { get; } = new TextOptions();
         public void DrawString(GraphicsCache cache, string text, Rectangle bounds) => cache.Graphics.DrawString(text, Font, new SolidBrush(ForeColor.IsEmpty ? Color.Black : ForeColor), bounds);
-        public void Assign(AppearanceObject source) { Font = source.Font; ForeColor = source.ForeColor; BackColor = source.BackColor; }
     }
 
     public class SerializableAppearanceObject : AppearanceObject { }
@@ -55,16 +50,12 @@ namespace DevExpress.Utils.Drawing
     public class ObjectInfoArgs
     {
         public ObjectState State { get; set; }
-        public Rectangle Bounds { get; set; }
     }
 
     public class GraphicsCache
     {
         public GraphicsCache(Graphics g) { Graphics = g; }
         public Graphics Graphics { get; }
-        public void FillRectangle(Brush brush, Rectangle r) => Graphics.FillRectangle(brush, r);
-        public void DrawImage(Image image, Rectangle r) => Graphics.DrawImage(image, r);
-        public void DrawImage(Image image, Point p) => Graphics.DrawImage(image, p);
         public Brush GetSolidBrush(Color color) => new SolidBrush(color);
         public ObjectPainter Paint { get; } = new ObjectPainter();
     }

@@ -3,16 +3,13 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False, Default }
     public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
+    public enum FormatType { None, Numeric, DateTime }
+    public enum WordWrap { Default, Wrap }
     public enum Locations { Default, Top, Bottom, Left, Right }
     public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
     public enum GroupElementLocation { Default, BeforeText, AfterText }
-    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning, WindLogo }
+    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning }
     public enum ToolTipType { Default, Standard, SuperTip }
-    public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom }
 
     public class DxImageUri
     {
@@ -35,5 +32,5 @@ namespace DevExpress.Utils.Controls
 
 namespace DevExpress.Utils.Drawing
 {
-    public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
+    public enum ObjectState { Disabled = 4, Selected = 8 }
 }

@@ -9,7 +9,6 @@ namespace DevExpress.Utils
     [Serializable]
     public class ImageCollectionStreamer
     {
-        public ImageCollectionStreamer(ImageCollection owner) { }
     }
 
     public class ImageCollectionImages
@@ -21,7 +20,6 @@ namespace DevExpress.Utils
         public Image this[string key] => m_List.Images[key];
         public void Add(Image image) => m_List.Images.Add(image);
         public void Add(Image image, string key) => m_List.Images.Add(key, image);
-        public int IndexOfKey(string key) => m_List.Images.IndexOfKey(key);
         public void Clear() => m_List.Images.Clear();
         // Keys named by the designer for images its resources did not bring are skipped.
         public void SetKeyName(int index, string name) { if (index >= 0 && index < Count) m_List.Images.SetKeyName(index, name); }
@@ -34,10 +32,6 @@ namespace DevExpress.Utils
         public ImageCollection(IContainer container) : this() { container?.Add(this); }
         public ImageCollectionImages Images { get; }
         public ImageCollectionStreamer ImageStream { get; set; }
-        public Size ImageSize { get => m_List.ImageSize; set => m_List.ImageSize = value; }
-        public Color TransparentColor { get => m_List.TransparentColor; set => m_List.TransparentColor = value; }
-        public void AddImage(Image image) => m_List.Images.Add(image);
-        public void AddImage(Image image, string key) => m_List.Images.Add(key, image);
         public void BeginInit() { }
         public void EndInit() { }
         public static implicit operator ImageList(ImageCollection c) => c?.m_List;

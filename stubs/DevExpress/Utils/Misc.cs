@@ -15,7 +15,6 @@ namespace DevExpress.Utils.Animation
     {
         public Control Control { get; set; }
         public BaseTransition TransitionType { get; set; }
-        public bool ShowWaitingIndicator { get; set; }
         public WaitingIndicatorProperties WaitingIndicatorProperties { get; } = new WaitingIndicatorProperties();
     }
 
@@ -38,7 +37,6 @@ namespace DevExpress.Utils.Animation
     public class TransitionManager : Component
     {
         public TransitionManager() { }
-        public TransitionManager(IContainer container) { container.Add(this); }
         public TransitionCollection Transitions { get; } = new TransitionCollection();
         public int FrameCount { get; set; }
         public int FrameInterval { get; set; }
@@ -59,16 +57,13 @@ namespace DevExpress.Utils.Win
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+    public enum LookAndFeelStyle { }
 
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
         public string SkinName { get; set; }
         public LookAndFeelStyle Style { get; set; }
-        public bool UseDefaultLookAndFeel { get; set; }
-        public bool UseWindowsXPTheme { get; set; }
-        public void SetSkinStyle(string skinName) { SkinName = skinName; }
     }
 }
 

@@ -27,7 +27,6 @@ namespace DevExpress.Utils
     {
         public ToolTipItem Title { get; } = new ToolTipItem();
         public ToolTipItem Contents { get; } = new ToolTipItem();
-        public bool ShowFooterSeparator { get; set; }
         public bool AllowHtmlText { get; set; }
     }
 
@@ -40,12 +39,7 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public string Title { get; set; }
         public Image ToolTipImage { get; set; }
-        public SuperToolTip SuperTip { get; set; }
-        public ToolTipIconType IconType { get; set; }
-        public ToolTipType ToolTipType { get; set; }
         public DefaultBoolean AllowHtmlText { get; set; }
-        public ToolTipLocation ToolTipLocation { get; set; }
-        public Point ToolTipPosition { get; set; }
         public bool Interval { get; set; }
     }
 
@@ -63,29 +57,20 @@ namespace DevExpress.Utils
 
     public class ToolTipController : Component
     {
-        private static ToolTipController s_Default;
         private readonly ToolTip m_ToolTip = new ToolTip();
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container.Add(this); }
-        public static ToolTipController DefaultController => s_Default ?? (s_Default = new ToolTipController());
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
         public ToolTipType ToolTipType { get; set; }
         public object ImageList { get; set; }
         public int ImageIndex { get; set; }
         public bool AllowHtmlText { get; set; }
         public bool ShowBeak { get; set; }
-        public bool Rounded { get; set; }
-        public int InitialDelay { get => m_ToolTip.InitialDelay; set => m_ToolTip.InitialDelay = value; }
-        public int AutoPopDelay { get => m_ToolTip.AutoPopDelay; set => m_ToolTip.AutoPopDelay = value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public void SetToolTip(Control control, string text) { m_ToolTip.SetToolTip(control, text); Hook(control); }
         public void SetTitle(Control control, string title) { m_ToolTip.ToolTipTitle = title; Hook(control); }
         public void SetToolTipIconType(Control control, ToolTipIconType type) { }
         public void SetAllowHtmlText(Control control, DefaultBoolean allow) { }
-        public void SetSuperTip(Control control, SuperToolTip tip) => SetToolTip(control, tip?.ToString());
-        public void ShowHint(string text, Point location) => m_ToolTip.Show(text, Form.ActiveForm ?? new Form(), Form.ActiveForm?.PointToClient(location) ?? location, 3000);
-        public void ShowHint(ToolTipControlInfo info) => ShowHint(info.Text, Cursor.Position);
-        public void HideHint() { if (Form.ActiveForm != null) m_ToolTip.Hide(Form.ActiveForm); }
         private readonly HashSet<Control> m_Hooked = new HashSet<Control>();
         private void Hook(Control control)
         {
@@ -97,18 +82,11 @@ namespace DevExpress.Utils
                 if (args.Info != null && args.Info.Text != m_ToolTip.GetToolTip(control)) m_ToolTip.SetToolTip(control, args.Info.Text);
             };
         }
-        public void Attach(Control control) => Hook(control);
     }
 
     public class DefaultToolTipController : Component
     {
         public DefaultToolTipController() { }
-        public DefaultToolTipController(IContainer container) { container.Add(this); }
-        public ToolTipController DefaultController => ToolTipController.DefaultController;
         public void SetAllowHtmlText(Control control, DefaultBoolean allow) { }
-        public void SetToolTip(Control control, string text) => DefaultController.SetToolTip(control, text);
-        public void SetTitle(Control control, string title) => DefaultController.SetTitle(control, title);
-        public void SetToolTipIconType(Control control, ToolTipIconType type) { }
-        public void SetSuperTip(Control control, SuperToolTip tip) => DefaultController.SetSuperTip(control, tip);
     }
 }

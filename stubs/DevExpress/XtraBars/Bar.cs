@@ -16,10 +16,6 @@ namespace DevExpress.XtraBars
         public bool DrawBorder { get; set; } = true;
         public bool DrawDragBorder { get; set; } = true;
         public bool UseWholeRow { get; set; }
-        public bool MultiLine { get; set; }
-        public bool AllowCollapse { get; set; }
-        public bool AllowRename { get; set; }
-        public bool RotateWhenVertical { get; set; } = true;
         public bool DrawSizeGrip { get; set; }
     }
 
@@ -51,7 +47,6 @@ namespace DevExpress.XtraBars
         public BarDockStyle DockStyle { get; set; }
         public BarCanDockStyle CanDockStyle { get; set; }
         public Point FloatLocation { get; set; }
-        public Size FloatSize { get; set; }
         public int Offset { get; set; }
         public BarOptions OptionsBar { get; } = new BarOptions();
         public StandaloneBarDockControl StandaloneBarDockControl { get; set; }
@@ -66,10 +61,6 @@ namespace DevExpress.XtraBars
             get => m_Visible;
             set { m_Visible = value; if (m_Strip != null) m_Strip.Visible = value; }
         }
-
-        public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
-        public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
-        public void ApplyDockRowCol() { }
         internal void CloseDropDowns() { if (m_Strip != null) foreach (ToolStripItem item in m_Strip.Items) (item as ToolStripDropDownItem)?.HideDropDown(); }
         public void Merge(Bar bar) { foreach (var link in bar.ItemLinks) m_ItemLinks.Add(link.Item, link.BeginGroup); }
         public void UnMerge() { }
@@ -122,7 +113,5 @@ namespace DevExpress.XtraBars
     {
         // Empty until a bar docks in it (Fit), so a panel holding one without a bar shows its other controls.
         public StandaloneBarDockControl() { AutoSize = false; Height = 0; }
-        public bool AutoSizeInLayoutControl { get; set; }
-        public bool IsVertical { get; set; }
     }
 }

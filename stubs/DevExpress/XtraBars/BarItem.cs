@@ -28,7 +28,6 @@ namespace DevExpress.XtraBars
 
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemPress;
-        public event ItemClickEventHandler ItemDoubleClick;
 
         public BarManager Manager { get; set; }
         public string Name { get; set; }
@@ -51,7 +50,6 @@ namespace DevExpress.XtraBars
         public BarShortcut ItemShortcut { get; set; }
         public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
         public BarItemAppearances ItemInMenuAppearance { get; } = new BarItemAppearances();
-        public bool CausesValidation { get; set; }
         public int Width { get; set; }
         public List<BarItemLink> Links { get; } = new List<BarItemLink>();
         public bool IsVisible => m_Visibility == BarItemVisibility.Always || m_Visibility == BarItemVisibility.OnlyInRuntime;
@@ -67,10 +65,6 @@ namespace DevExpress.XtraBars
         internal virtual BarItemLink CreateLink(bool beginGroup) => this is BarCheckItem check ? new BarCheckItemLink(check, beginGroup) : new BarItemLink(this, beginGroup);
 
         public void PerformClick() => OnClick(Links.Count > 0 ? Links[0] : null);
-
-        public void Refresh() => Update();
-
-        public void ResetSuperTip() => SuperTip = null;
 
         protected virtual void OnClick(BarItemLink link)
         {
@@ -137,8 +131,6 @@ namespace DevExpress.XtraBars
         public object LinkedObject { get; internal set; }
         public string UserCaption { get; set; }
         public void PostEditor() { }
-        public Rectangle ScreenBounds { get; internal set; }
-        public void Focus() { }
     }
 
     public class BarCheckItemLink : BarItemLink
@@ -161,7 +153,6 @@ namespace DevExpress.XtraBars
             Changed?.Invoke(this, EventArgs.Empty);
             return link;
         }
-        public void AddRange(BarItem[] items) { foreach (var item in items) Add(item); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public new void Remove(BarItemLink link) { base.Remove(link); Changed?.Invoke(this, EventArgs.Empty); }

@@ -16,7 +16,6 @@ namespace DevExpress.XtraBars
         public BarBaseButtonItem() { }
         public BarBaseButtonItem(BarManager manager, string caption) : base(manager, caption) { }
         public int GroupIndex { get; set; }
-        public bool AllowAllUp { get; set; }
         public bool Down
         {
             get => m_Down;
@@ -54,9 +53,7 @@ namespace DevExpress.XtraBars
         public BarButtonStyle ButtonStyle { get; set; }
         public bool ActAsDropDown { get; set; }
         public bool AllowDrawArrow { get; set; }
-        public bool RememberLastCommand { get; set; }
         public object DropDownControl { get; set; }
-        public bool DropDownEnabled { get; set; } = true;
         protected override bool Toggles => ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown;
         protected override void OnClick(BarItemLink link)
         {
@@ -72,7 +69,6 @@ namespace DevExpress.XtraBars
         public BarCheckItem(BarManager manager) : base(manager, "") { }
         public BarCheckItem(BarManager manager, bool check) : base(manager, "") { Checked = check; }
         public bool Checked { get => Down; set => Down = value; }
-        public CheckBoxVisibility CheckBoxVisibility { get; set; }
         public bool BindableChecked { get => Checked; set => Checked = value; }
         public BarCheckStyles CheckStyle { get; set; }
         protected override bool Toggles => true;
@@ -82,8 +78,6 @@ namespace DevExpress.XtraBars
             CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null));
         }
     }
-
-    public enum CheckBoxVisibility { None, BeforeText, AfterText }
     public enum BarCheckStyles { Standard, Radio }
 
     public class BarLinkContainerItem : BarItem
@@ -98,8 +92,6 @@ namespace DevExpress.XtraBars
         public LinksInfo LinksPersistInfo { get; }
         public BarItemLinkCollection ItemLinks => m_ItemLinks;
         public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
-        public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
-        public void ClearLinks() => m_ItemLinks.Clear();
         public void BeginUpdate() => m_UpdateCount++;
         public void EndUpdate() { if (--m_UpdateCount == 0) Update(); }
         public event EventHandler Popup;
@@ -133,20 +125,14 @@ namespace DevExpress.XtraBars
         public BarSubItem(BarManager manager, string caption) : this() { Caption = caption; manager?.Items.Add(this); }
         /// <summary>Raised as the sub menu opens, before it shows, so its links can be filled then.</summary>
         public event EventHandler GetItemData;
-        public MenuDrawMode MenuDrawMode { get; set; }
         public MenuAppearance MenuAppearance { get; } = new MenuAppearance();
     }
-
-    public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }
 
     public class BarStaticItem : BarItem
     {
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public System.Drawing.StringAlignment TextAlignment { get; set; }
         public BarStaticItemSize AutoSize { get; set; }
-        public bool AllowRightClickInMenu { get; set; }
-        public int LeftIndent { get; set; }
-        public int RightIndent { get; set; }
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
             var label = new ToolStripStatusLabel { Spring = AutoSize == BarStaticItemSize.Spring };
@@ -161,9 +147,7 @@ namespace DevExpress.XtraBars
         public event ListItemClickEventHandler ListItemClick;
         public List<string> Strings { get; } = new List<string>();
         public bool ShowChecks { get; set; }
-        public bool ShowNumbers { get; set; }
         public int ItemIndex { get; set; } = -1;
-        public int DataIndex { get; set; } = -1;
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
             var view = new ToolStripMenuItem();
@@ -187,15 +171,10 @@ namespace DevExpress.XtraBars
     {
         private object m_EditValue;
         public event EventHandler EditValueChanged;
-        public event EventHandler ShowingEditor;
-        public event EventHandler HiddenEditor;
         public BarEditItem() { }
-        public BarEditItem(BarManager manager, RepositoryItem edit) { Edit = edit; manager?.Items.Add(this); }
         public RepositoryItem Edit { get; set; }
         public int EditWidth { get; set; } = 100;
         public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
-        public int EditHeight { get; set; }
-        public bool AutoFillWidth { get; set; }
         public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
         public object EditValue
         {

@@ -77,8 +77,6 @@ namespace DevExpress.XtraBars
         public Bar StatusBar { get; set; }
         public int MaxItemId { get; set; }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
-        public object Controller { get; set; }
         public DevExpress.XtraBars.Docking.DockManager DockManager { get; set; }
         public bool AllowCustomization { get; set; }
         public bool AllowMoveBarOnToolbar { get; set; }
@@ -90,10 +88,8 @@ namespace DevExpress.XtraBars
         public bool TransparentEditors { get; set; }
         public bool UseAltKeyForMenu { get; set; }
         public bool UseF10KeyForMenu { get; set; }
-        public bool ShowScreenTipsInToolbars { get; set; } = true;
         public BarMdiMenuMergeStyle MdiMenuMergeStyle { get; set; }
         public BarItemLink ActiveEditItemLink { get; set; }
-        public BarItemLink PressedLink { get; set; }
 
         public Control Form
         {
@@ -113,7 +109,6 @@ namespace DevExpress.XtraBars
         public void BeginUpdate() => m_UpdateCount++;
         public void EndUpdate() { if (m_UpdateCount > 0 && --m_UpdateCount == 0) Build(); }
         public void ForceInitialize() => Build();
-        public void ForceLinkCreate() => Build();
         public void CloseMenus() { foreach (var bar in Bars) bar.CloseDropDowns(); }
 
         public void SetPopupContextMenu(Control control, PopupMenu menu)
@@ -121,15 +116,10 @@ namespace DevExpress.XtraBars
             if (control != null) control.ContextMenuStrip = menu?.CreateStrip();
         }
 
-        public PopupMenu GetPopupContextMenu(Control control) => null;
-
         public void SaveLayoutToXml(string xmlFile) { }
         public void SaveLayoutToStream(Stream stream) { }
-        public void SaveLayoutToRegistry(string path) { }
         public void RestoreLayoutFromStream(Stream stream) { }
         public void RestoreFromXml(string xmlFile) { }
-        public void RestoreLayoutFromXml(string xmlFile) { }
-        public void RestoreLayoutFromRegistry(string path) { }
 
         private void OnFormKeyDown(object sender, KeyEventArgs e)
         {

@@ -5,12 +5,12 @@ using System.Windows.Forms;
 namespace DevExpress.XtraBars
 {
     public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
-    [Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Top = 2, Left = 4, Bottom = 8, Right = 16, Standalone = 32, All = 63 }
+    [Flags] public enum BarCanDockStyle { None = 0, Top = 2, Left = 4, Bottom = 8, Right = 16 }
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
-    [Flags] public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Glyph = 4, Width = 8, KeyTip = 16 }
+    [Flags] public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Width = 8 }
     public enum BarMdiMenuMergeStyle { Always, WhenChildActivated, OnlyWhenChildMaximized, Never }
     public enum BarStaticItemSize { None, Content, Spring }
 
@@ -19,7 +19,6 @@ namespace DevExpress.XtraBars
         public BarShortcut() { }
         public BarShortcut(Keys key) { Key = key; }
         public Keys Key { get; }
-        public bool IsExist => Key != Keys.None;
         public override string ToString() => Key == Keys.None ? "" : new KeysConverter().ConvertToString(Key);
     }
 

@@ -11,10 +11,6 @@ namespace DevExpress.XtraBars
     public class MenuAppearance
     {
         public AppearanceObject HeaderItemAppearance { get; } = new AppearanceObject();
-        public AppearanceObject Menu { get; } = new AppearanceObject();
-        public AppearanceObject Normal { get; } = new AppearanceObject();
-        public AppearanceObject Hovered { get; } = new AppearanceObject();
-        public AppearanceObject Pressed { get; } = new AppearanceObject();
     }
 
     public class PopupMenu : Component, ISupportInitialize
@@ -38,15 +34,9 @@ namespace DevExpress.XtraBars
         public BarItemLinkCollection ItemLinks => m_ItemLinks;
         public MenuAppearance MenuAppearance { get; } = new MenuAppearance();
         public bool AllowRibbonQATMenu { get; set; }
-        public bool ShowCaption { get; set; }
-        public string MenuCaption { get; set; }
         public bool Visible => m_Shown != null && m_Shown.Visible;
 
         public BarItemLink AddItem(BarItem item) => m_ItemLinks.Add(item);
-        public void AddItems(BarItem[] items) => m_ItemLinks.AddRange(items);
-        public void ClearLinks() => m_ItemLinks.Clear();
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
 
         internal ContextMenuStrip CreateStrip()
         {
@@ -91,22 +81,6 @@ namespace DevExpress.XtraBars
         public Size FormMinimumSize { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public bool ShowSizeGrip { get; set; }
-        public bool ShowCloseButton { get; set; }
-        public bool CloseOnOuterMouseClick { get; set; } = true;
-
-        public void ShowPopup(Point screenPoint)
-        {
-            HidePopup();
-            Parent?.Controls.Remove(this);
-            Visible = true;
-            m_DropDown = new ToolStripDropDown { Padding = Padding.Empty };
-            m_DropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size });
-            m_DropDown.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
-            m_DropDown.Show(screenPoint);
-            Popup?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void ShowPopup(BarManager manager, Point screenPoint) { Manager = manager; ShowPopup(screenPoint); }
         public void HidePopup() => m_DropDown?.Close();
         public void BeginInit() { }
         public void EndInit() { }

@@ -54,9 +54,6 @@ namespace DevExpress.XtraCharts
         public ToolTipController ToolTipController { get; set; }
         public bool RefreshDataOnRepaint { get; set; } = true;
         public bool CacheToMemory { get; set; }
-        public bool RuntimeHitTesting { get; set; }
-        public string PaletteName { get; set; }
-        public int PaletteBaseColorNumber { get; set; }
         public object DataSource { get => m_DataSource; set { m_DataSource = value; RefreshData(); } }
 
         public Diagram Diagram
@@ -68,7 +65,6 @@ namespace DevExpress.XtraCharts
         public void BeginInit() { }
         public void EndInit() => Invalidate();
         public void RefreshData() { BoundDataChanged?.Invoke(this, EventArgs.Empty); Invalidate(); }
-        public void ClearCache() { }
         public PaletteEntry[] GetPaletteEntries(int count) => Enumerable.Range(0, count).Select(i => new PaletteEntry(s_Colors[i % s_Colors.Length])).ToArray();
         public ChartHitInfo CalcHitInfo(Point point) => CalcHitInfo(point.X, point.Y);
         public ChartHitInfo CalcHitInfo(int x, int y)

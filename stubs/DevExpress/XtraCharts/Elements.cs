@@ -31,18 +31,13 @@ namespace DevExpress.XtraCharts
         public bool IsEmpty => Values.Length == 0;
         public Color Color { get; set; }
         public string ToolTipHint { get; set; }
-        public double[] GetValues() => Values;
         public double Value => Values.Length > 0 ? Values[0] : double.NaN;
     }
 
     public class SeriesPointCollection : List<SeriesPoint>
     {
         public void AddRange(SeriesPoint[] points) => base.AddRange(points);
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
     }
-
-    public class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } public Color TextColor { get; set; } public DefaultBoolean ResolveOverlappingMode { get; set; } }
 
     public class SeriesViewBase : ChartElement
     {
@@ -51,27 +46,23 @@ namespace DevExpress.XtraCharts
         public FillStyle FillStyle { get; } = new FillStyle();
         public BorderOptions Border { get; } = new BorderOptions();
         public bool Antialiasing { get; set; }
-        public bool ColorEach { get; set; }
     }
 
     public class XYDiagramSeriesViewBase : SeriesView
     {
-        public Axis2D AxisX { get; set; }
         public Axis2D AxisY { get; set; }
-        public string AxisXName { get; set; }
         public string AxisYName { get; set; }
         public XYDiagramPaneBase Pane { get; set; }
         public string PaneName { get; set; }
     }
 
-    public class PointSeriesView : XYDiagramSeriesViewBase { public MarkerOptions PointMarkerOptions { get; } = new MarkerOptions(); }
-    public class MarkerOptions { public int Size { get; set; } = 8; public bool Visible { get; set; } = true; public Color Color { get; set; } }
-    public class LineSeriesView : PointSeriesView { public DefaultBoolean MarkerVisibility { get; set; } public MarkerOptions LineMarkerOptions { get; } = new MarkerOptions(); }
+    public class PointSeriesView : XYDiagramSeriesViewBase { }
+    public class LineSeriesView : PointSeriesView { }
     public class SwiftPlotSeriesViewBase : XYDiagramSeriesViewBase { }
     public class SwiftPlotSeriesView : SwiftPlotSeriesViewBase { }
-    public class BarSeriesView : XYDiagramSeriesViewBase { public double BarWidth { get; set; } = 0.6; }
+    public class BarSeriesView : XYDiagramSeriesViewBase { }
     public class SideBySideBarSeriesView : BarSeriesView { }
-    public class SideBySideStackedBarSeriesView : BarSeriesView { public object StackedGroup { get; set; } public object StackedGroupSerializable { get; set; } }
+    public class SideBySideStackedBarSeriesView : BarSeriesView { public object StackedGroupSerializable { get; set; } }
     public class SeriesView : SeriesViewBase { }
 
     public class Series : ChartElement
@@ -97,15 +88,12 @@ namespace DevExpress.XtraCharts
         public bool Visible { get; set; } = true;
         public bool ShowInLegend { get; set; } = true;
         public DefaultBoolean LabelsVisibility { get; set; }
-        public SeriesLabelBase Label { get; } = new SeriesLabelBase();
         public string CrosshairLabelPattern { get; set; }
         public DefaultBoolean ToolTipEnabled { get; set; }
         public string ToolTipPointPattern { get; set; }
         public SortingMode SeriesPointsSorting { get; set; }
-        public SortingKey SeriesPointsSortingKey { get; set; }
         public int SeriesID { get; set; }
         public string LegendText { get; set; }
-        public DefaultBoolean CrosshairEnabled { get; set; }
         public IEnumerable<SeriesPoint> GetPoints()
         {
             if (DataSource == null) return Points;
@@ -125,17 +113,14 @@ namespace DevExpress.XtraCharts
     {
         internal event EventHandler Changed;
         public new void Add(Series series) { base.Add(series); Changed?.Invoke(this, EventArgs.Empty); }
-        public new void AddRange(IEnumerable<Series> series) { base.AddRange(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Remove(Series series) { base.Remove(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
-        public void BeginUpdate() { }
-        public void EndUpdate() => Changed?.Invoke(this, EventArgs.Empty);
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
     }
 
-    public class Title : ChartElement { public bool Antialiasing { get; set; } = true; public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } public bool EnableAntialiasing { get; set; } public bool WordWrap { get; set; } }
+    public class Title : ChartElement { public bool Antialiasing { get; set; } = true; public string Text { get; set; } public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } }
     public class AxisTitle : Title { }
-    public class ChartTitle : Title { public int Indent { get; set; } public ChartTitleDockStyle Dock { get; set; } }
+    public class ChartTitle : Title { public ChartTitleDockStyle Dock { get; set; } }
     public enum ChartTitleDockStyle { Top, Bottom, Left, Right }
     public class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] titles) => base.AddRange(titles); }
 
@@ -148,36 +133,31 @@ namespace DevExpress.XtraCharts
         public bool Auto { get; set; } = true;
         public bool AutoSideMargins { get; set; } = true;
         public double SideMarginsValue { get; set; }
-        public bool AlwaysShowZeroLevel { get; set; }
         public string MinValueSerializable { get => Convert.ToString(MinValue, System.Globalization.CultureInfo.InvariantCulture); set => MinValue = value; }
         public string MaxValueSerializable { get => Convert.ToString(MaxValue, System.Globalization.CultureInfo.InvariantCulture); set => MaxValue = value; }
         public bool SideMarginsEnabled { get; set; } = true;
         public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
         public void SetInternalMinMaxValues(double min, double max) { MinValueInternal = min; MaxValueInternal = max; Auto = false; }
-        public void SetAuto() => Auto = true;
     }
     public class WholeAxisRange : Range { }
     public class VisualAxisRange : Range { }
     public class AxisRange : Range { public Range ScrollingRange { get; } = new Range(); }
 
-    public class ResolveOverlappingOptions { public bool AllowHide { get; set; } = true; public bool AllowRotate { get; set; } = true; public bool AllowStagger { get; set; } = true; public int MinIndent { get; set; } }
-    public class Tickmarks { public bool Visible { get; set; } = true; public bool MinorVisible { get; set; } = true; public int Length { get; set; } = 5; public int MinorLength { get; set; } = 2; public bool CrossAxis { get; set; } }
-    public class AxisLabel { public ResolveOverlappingOptions ResolveOverlappingOptions { get; } = new ResolveOverlappingOptions(); public bool Visible { get; set; } = true; public string TextPattern { get; set; } public int Angle { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } public bool Staggered { get; set; } }
-    public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public Color MinorColor { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
-    public class DateTimeScaleOptions { public DateTimeMeasureUnit MeasureUnit { get; set; } public DateTimeGridAlignment GridAlignment { get; set; } public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
-    public class NumericScaleOptions { public bool AutoGrid { get; set; } = true; public double GridSpacing { get; set; } = 1; }
+    public class ResolveOverlappingOptions { public bool AllowRotate { get; set; } = true; }
+    public class Tickmarks { public bool Visible { get; set; } = true; public bool MinorVisible { get; set; } = true; public bool CrossAxis { get; set; } }
+    public class AxisLabel { public ResolveOverlappingOptions ResolveOverlappingOptions { get; } = new ResolveOverlappingOptions(); public bool Visible { get; set; } = true; public string TextPattern { get; set; } public Font Font { get; set; } public Color TextColor { get; set; } }
+    public class GridLines { public bool Visible { get; set; } public bool MinorVisible { get; set; } public Color Color { get; set; } public Color MinorColor { get; set; } }
+    public class DateTimeScaleOptions { public DateTimeMeasureUnit MeasureUnit { get; set; } public DateTimeGridAlignment GridAlignment { get; set; } }
 
     public class ConstantLine : ChartElement
     {
         public ConstantLine() { }
         public ConstantLine(string name) { Name = name; }
-        public ConstantLine(string name, object axisValue) : this(name) { AxisValue = axisValue; }
         public string Name { get; set; }
         public object AxisValue { get; set; }
         public Color Color { get; set; }
         public LineStyle LineStyle { get; } = new LineStyle();
         public bool Visible { get; set; } = true;
-        public bool ShowInLegend { get; set; }
         public bool ShowBehind { get; set; }
         public ConstantLineTitle Title { get; } = new ConstantLineTitle();
     }
@@ -186,10 +166,7 @@ namespace DevExpress.XtraCharts
     public class CustomAxisLabel : ChartElement
     {
         public CustomAxisLabel() { }
-        public CustomAxisLabel(string name) { Name = name; }
-        public CustomAxisLabel(string name, object axisValue) : this(name) { AxisValue = axisValue; }
         public string Name { get; set; }
-        public object AxisValue { get; set; }
         public object AxisValueSerializable { get; set; }
         public bool Visible { get; set; } = true;
         public Color TextColor { get; set; }
@@ -210,14 +187,12 @@ namespace DevExpress.XtraCharts
         public AxisLabel Label { get; } = new AxisLabel();
         public GridLines GridLines { get; } = new GridLines();
         public DateTimeScaleOptions DateTimeScaleOptions { get; } = new DateTimeScaleOptions();
-        public NumericScaleOptions NumericScaleOptions { get; } = new NumericScaleOptions();
         public AxisCollectionBase<ConstantLine> ConstantLines { get; } = new AxisCollectionBase<ConstantLine>();
         public AxisCollectionBase<CustomAxisLabel> CustomLabels { get; } = new AxisCollectionBase<CustomAxisLabel>();
         public bool Visible { get; set; } = true;
         public DefaultBoolean Visibility { get; set; }
         public AxisAlignment Alignment { get; set; }
         public Color Color { get; set; }
-        public bool Reverse { get; set; }
         public bool Logarithmic { get; set; }
         public object VisibleInPanesSerializable { get; set; }
         public Dictionary<XYDiagramPaneBase, bool> VisibilityInPanes { get; } = new Dictionary<XYDiagramPaneBase, bool>();
@@ -226,50 +201,40 @@ namespace DevExpress.XtraCharts
         public Tickmarks Tickmarks { get; } = new Tickmarks();
         public int MinorCount { get; set; } = 2;
         public bool Interlaced { get; set; }
-        public Color InterlacedColor { get; set; }
     }
 
     public class Axis2D : AxisBase { }
     public class Axis : Axis2D { }
     public class AxisX : Axis { }
     public class AxisY : Axis { }
-    public class SecondaryAxisX : AxisX { public SecondaryAxisX() { } public SecondaryAxisX(string name) { Name = name; } }
-    public class SecondaryAxisY : AxisY { public SecondaryAxisY() { } public SecondaryAxisY(string name) { Name = name; } }
+    public class SecondaryAxisX : AxisX { public SecondaryAxisX() { } }
+    public class SecondaryAxisY : AxisY { public SecondaryAxisY() { } }
     public class SwiftPlotDiagramAxisXBase : Axis2D { }
     public class SwiftPlotDiagramAxisYBase : Axis2D { }
     public class SwiftPlotDiagramAxisX : SwiftPlotDiagramAxisXBase { }
     public class SwiftPlotDiagramAxisY : SwiftPlotDiagramAxisYBase { }
-    public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisYBase { public SwiftPlotDiagramSecondaryAxisY() { } public SwiftPlotDiagramSecondaryAxisY(string name) { Name = name; } }
-    public class SwiftPlotDiagramSecondaryAxisX : SwiftPlotDiagramAxisXBase { }
+    public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisYBase { public SwiftPlotDiagramSecondaryAxisY() { } }
 
-    public class ScrollBarOptions { public Color BackColor { get; set; } public Color BorderColor { get; set; } public bool XAxisScrollBarVisible { get; set; } = true; public bool YAxisScrollBarVisible { get; set; } = true; public Color BarColor { get; set; } public int BarThickness { get; set; } }
-    public class ZoomingOptions { public bool UseTouchDevice { get; set; } = true; public bool UseKeyboardWithMouse { get; set; } = true; public bool UseKeyboard { get; set; } = true; public bool UseMouseWheel { get; set; } = true; public bool UseMouseDoubleClick { get; set; } = true; public double AxisXMaxZoomPercent { get; set; } public double AxisYMaxZoomPercent { get; set; } }
-    public class RangeControlDateTimeGridOptions { public DateTimeMeasureUnit GridAlignment { get; set; } public DateTimeMeasureUnit SnapAlignment { get; set; } public ChartRangeControlClientSnapMode SnapMode { get; set; } public double GridSpacing { get; set; } public double SnapSpacing { get; set; } public string LabelFormat { get; set; } }
+    public class ScrollBarOptions { public Color BackColor { get; set; } public Color BorderColor { get; set; } public Color BarColor { get; set; } public int BarThickness { get; set; } }
+    public class ZoomingOptions { public bool UseTouchDevice { get; set; } = true; public bool UseKeyboardWithMouse { get; set; } = true; public bool UseKeyboard { get; set; } = true; public bool UseMouseWheel { get; set; } = true; }
+    public class RangeControlDateTimeGridOptions { public ChartRangeControlClientSnapMode SnapMode { get; set; } }
 
     public class XYDiagramPaneBase : ChartElement
     {
         public string Name { get; set; }
         public int PaneID { get; set; }
         public bool Visible { get; set; } = true;
-        public double Weight { get; set; } = 1;
         public int SizeInPixels { get; set; } = 100;
         public PaneSizeMode SizeMode { get; set; }
         public object Owner { get; internal set; }
-        public DefaultBoolean EnableAxisXZooming { get; set; }
         public DefaultBoolean EnableAxisYZooming { get; set; }
-        public DefaultBoolean EnableAxisXScrolling { get; set; }
         public DefaultBoolean EnableAxisYScrolling { get; set; }
         public ScrollBarOptions ScrollBarOptions { get; } = new ScrollBarOptions();
-        public ZoomingOptions ZoomingOptions { get; } = new ZoomingOptions();
         public Color BackColor { get; set; }
         public RectangleFillStyle FillStyle { get; } = new RectangleFillStyle();
-        public BorderOptions BorderOptions { get; } = new BorderOptions();
-        public List<Series> AdditionalSeries { get; } = new List<Series>();
-        public Title Title { get; } = new Title();
-        public string[] GetAllNames() => new[] { Name };
     }
 
-    public class XYDiagramPane : XYDiagramPaneBase { public XYDiagramPane() { } public XYDiagramPane(string name) { Name = name; } }
+    public class XYDiagramPane : XYDiagramPaneBase { public XYDiagramPane() { } }
     public class XYDiagramDefaultPane : XYDiagramPaneBase { }
 
     public class DiagramCoordinates
@@ -278,15 +243,9 @@ namespace DevExpress.XtraCharts
         public double NumericalArgument { get; internal set; }
         public double NumericalValue { get; internal set; }
         public DateTime DateTimeArgument { get; internal set; }
-        public DateTime DateTimeValue { get; internal set; }
-        public string QualitativeArgument { get; internal set; }
         public bool IsEmpty { get; internal set; } = true;
         public XYDiagramPaneBase Pane { get; internal set; }
-        public Axis2D AxisX { get; internal set; }
-        public Axis2D AxisY { get; internal set; }
-        public AxisValue GetAxisValue(Axis2D axis) => new AxisValue { NumericalValue = axis == AxisX ? NumericalArgument : NumericalValue, DateTimeValue = DateTimeArgument };
     }
-    public class AxisValue { public double NumericalValue { get; internal set; } public DateTime DateTimeValue { get; internal set; } }
 
     public interface IXYDiagram2D { Axis2D AxisX { get; } Axis2D AxisY { get; } }
 
@@ -302,17 +261,14 @@ namespace DevExpress.XtraCharts
         public bool EnableAxisXScrolling { get; set; }
         public bool EnableAxisYScrolling { get; set; }
         public int PaneDistance { get; set; } = 10;
-        public ScrollBarOptions ScrollBarOptions { get; } = new ScrollBarOptions();
         public ZoomingOptions ZoomingOptions { get; } = new ZoomingOptions();
         public RangeControlDateTimeGridOptions RangeControlDateTimeGridOptions { get; } = new RangeControlDateTimeGridOptions();
-        public DefaultBoolean Rotated { get; set; }
         internal Func<Point, DiagramCoordinates> Mapper { get; set; }
         public DiagramCoordinates PointToDiagram(Point p) => Mapper?.Invoke(p) ?? new DiagramCoordinates();
         Axis2D IXYDiagram2D.AxisX => GetAxisX();
         Axis2D IXYDiagram2D.AxisY => GetAxisY();
         protected abstract Axis2D GetAxisX();
         protected abstract Axis2D GetAxisY();
-        public XYDiagramPaneBase FindPane(string name) => name == null ? DefaultPane : (XYDiagramPaneBase)Panes.FirstOrDefault(p => p.Name == name);
     }
 
     public class XYDiagram : XYDiagram2D
@@ -329,7 +285,6 @@ namespace DevExpress.XtraCharts
     {
         public SwiftPlotDiagramAxisX AxisX { get; } = new SwiftPlotDiagramAxisX();
         public SwiftPlotDiagramAxisY AxisY { get; } = new SwiftPlotDiagramAxisY();
-        public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX> SecondaryAxesX { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisX>();
         public AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY> SecondaryAxesY { get; } = new AxisCollectionBase<SwiftPlotDiagramSecondaryAxisY>();
         protected override Axis2D GetAxisX() => AxisX;
         protected override Axis2D GetAxisY() => AxisY;
@@ -337,16 +292,14 @@ namespace DevExpress.XtraCharts
 
     public class PaletteEntry { public PaletteEntry(Color color) : this(color, color) { } public PaletteEntry(Color color, Color color2) { Color = color; Color2 = color2; } public Color Color { get; set; } public Color Color2 { get; set; } }
     public class Palette : List<PaletteEntry> { public Palette(string name) { Name = name; } public Palette(string name, PaletteScaleMode scaleMode, PaletteEntry[] entries) : this(name) { ScaleMode = scaleMode; AddRange(entries); } public string Name { get; } public PaletteScaleMode ScaleMode { get; } }
-    public class PaletteRepository : Dictionary<string, Palette> { public void Add(Palette palette) => this[palette.Name] = palette; public void RegisterPalette(Palette palette) => Add(palette); }
+    public class PaletteRepository : Dictionary<string, Palette> { public void Add(Palette palette) => this[palette.Name] = palette; }
 
     public class AnnotationAnchorPoint { }
     public class ChartAnchorPoint : AnnotationAnchorPoint { public int X { get; set; } public int Y { get; set; } }
-    public class PaneAnchorPoint : AnnotationAnchorPoint { public XYDiagramPaneBase Pane { get; set; } public AxisCoordinate AxisXCoordinate { get; } = new AxisCoordinate(); public AxisCoordinate AxisYCoordinate { get; } = new AxisCoordinate(); }
-    public class AxisCoordinate { public object AxisValue { get; set; } public Axis2D Axis { get; set; } }
     public class AnnotationShapePosition { }
     public class RelativePosition : AnnotationShapePosition { public double Angle { get; set; } public double ConnectorLength { get; set; } }
-    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public FreePositionIndents InnerIndents { get; } = new FreePositionIndents(); public FreePositionIndents OuterIndents { get; } = new FreePositionIndents(); }
-    public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
+    public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public FreePositionIndents InnerIndents { get; } = new FreePositionIndents(); }
+    public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } }
 
     public class Annotation : ChartElement, IDisposable
     {
@@ -360,8 +313,6 @@ namespace DevExpress.XtraCharts
         public Color BackColor { get; set; }
         public BorderOptions Border { get; } = new BorderOptions();
         public bool RuntimeMoving { get; set; }
-        public bool RuntimeAnchoring { get; set; }
-        public bool RuntimeResizing { get; set; }
         public bool AutoSize { get; set; } = true;
         public int Width { get; set; }
         public int Height { get; set; }
@@ -373,26 +324,22 @@ namespace DevExpress.XtraCharts
         public TextAnnotation(string name) { Name = name; }
         public TextAnnotation(string name, string text) : this(name) { Text = text; }
         public string Text { get; set; }
-        public string[] Lines { get; set; }
         public Font Font { get; set; }
         public Color TextColor { get; set; }
-        public StringAlignment TextAlignment { get; set; }
         public RectangleIndents Padding { get; } = new RectangleIndents();
         public bool LabelMode { get; set; }
     }
 
-    public class AnnotationRepository : List<Annotation> { public Annotation GetElementByName(string name) => this.FirstOrDefault(a => a.Name == name); }
+    public class AnnotationRepository : List<Annotation> { }
 
     public class Legend : ChartElement
     {
         public LegendAlignmentHorizontal AlignmentHorizontal { get; set; }
-        public LegendAlignmentVertical AlignmentVertical { get; set; }
         public LegendDirection Direction { get; set; }
         public Size MarkerSize { get; set; }
         public BorderOptions Border { get; } = new BorderOptions();
         public DefaultBoolean Visibility { get; set; }
         public bool Visible { get; set; } = true;
-        public bool UseCheckBoxes { get; set; }
         public Font Font { get; set; }
         public Color TextColor { get; set; }
     }

@@ -6,38 +6,32 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraCharts
 {
-    public enum ScaleType { Qualitative, Numerical, DateTime, Auto, TimeSpan }
-    public enum DashStyle { Empty, Solid, Dash, Dot, DashDot, DashDotDot }
-    public enum FillMode { Empty, Solid, Gradient, Hatch }
+    public enum ScaleType { Qualitative, Numerical, DateTime, Auto }
+    public enum DashStyle { Empty, Solid, Dash, Dot }
+    public enum FillMode { Empty, Solid }
     public enum DateTimeMeasureUnit { Millisecond, Second, Minute, Hour, Day, Week, Month, Quarter, Year }
     public enum DateTimeGridAlignment { Millisecond, Second, Minute, Hour, Day, Week, Month, Quarter, Year }
-    public enum LegendAlignmentHorizontal { LeftOutside, Left, Center, Right, RightOutside }
-    public enum LegendAlignmentVertical { TopOutside, Top, Center, Bottom, BottomOutside }
-    public enum LegendDirection { TopToBottom, BottomToTop, LeftToRight, RightToLeft }
-    public enum PaletteScaleMode { Repeat, Extrapolate }
-    public enum SortingMode { None, Ascending, Descending }
-    public enum SortingKey { Argument, Value_1, Value_2 }
+    public enum LegendAlignmentHorizontal { LeftOutside, Left, Center, Right }
+    public enum LegendDirection { TopToBottom, BottomToTop, LeftToRight }
+    public enum PaletteScaleMode { Repeat }
+    public enum SortingMode { None, Ascending }
     public enum ChartRangeControlClientSnapMode { Auto, Manual }
-    public enum ViewType { Bar, Line, Point, SwiftPlot, SideBySideStackedBar, Area, Spline, StepLine }
+    public enum ViewType { Bar, Line, Point, SwiftPlot, SideBySideStackedBar }
     public enum PaneSizeMode { UseWeight, UseSizeInPixels }
-    public enum AxisAlignment { Near, Far, Zero }
+    public enum AxisAlignment { Near }
     public enum ConstantLineTitleAlignment { Near, Far }
-    public enum AnnotationConnectorStyle { None, Line, Tail, NotchedArrow, Arrow }
-    public enum ShapeKind { Rectangle, RoundedRectangle, Ellipse }
-    public enum DockCorner { LeftTop, RightTop, LeftBottom, RightBottom }
-    public enum CrosshairLabelPosition { Default, Auto }
-    public enum LabelPosition { Default, Top, Center }
+    public enum AnnotationConnectorStyle { None, Line }
+    public enum ShapeKind { Rectangle }
+    public enum DockCorner { LeftTop, RightTop, LeftBottom }
 
     public class ToolTipPosition { }
-    public class ToolTipRelativePosition : ToolTipPosition { public ToolTipRelativePosition() { } public ToolTipRelativePosition(int offsetX, int offsetY) { OffsetX = offsetX; OffsetY = offsetY; } public int OffsetX { get; set; } public int OffsetY { get; set; } }
-    public class ToolTipMousePosition : ToolTipPosition { }
+    public class ToolTipRelativePosition : ToolTipPosition { public ToolTipRelativePosition() { } }
     public class CrosshairLabelPositionBase { }
-    public class CrosshairMousePosition : CrosshairLabelPositionBase { public CrosshairMousePosition() { } public CrosshairMousePosition(int offsetX, int offsetY) { OffsetX = offsetX; OffsetY = offsetY; } public int OffsetX { get; set; } public int OffsetY { get; set; } }
-    public class CrosshairFreePosition : CrosshairLabelPositionBase { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } }
+    public class CrosshairMousePosition : CrosshairLabelPositionBase { public CrosshairMousePosition() { } public int OffsetX { get; set; } public int OffsetY { get; set; } }
 
     public class LineStyle { public DashStyle DashStyle { get; set; } = DashStyle.Solid; public int Thickness { get; set; } = 1; }
     public class FillStyle { public FillMode FillMode { get; set; } }
-    public class BorderOptions { public DefaultBoolean Visibility { get; set; } public Color Color { get; set; } public int Thickness { get; set; } = 1; public bool Visible { get; set; } = true; }
+    public class BorderOptions { public DefaultBoolean Visibility { get; set; } public Color Color { get; set; } public bool Visible { get; set; } = true; }
     public class RectangleFillStyle : FillStyle { }
 
     public class CrosshairOptions
@@ -45,21 +39,15 @@ namespace DevExpress.XtraCharts
         public Color ArgumentLineColor { get; set; }
         public LineStyle ArgumentLineStyle { get; } = new LineStyle();
         public Color ValueLineColor { get; set; }
-        public LineStyle ValueLineStyle { get; } = new LineStyle();
         public CrosshairLabelPositionBase CommonLabelPosition { get; set; }
         public bool HighlightPoints { get; set; } = true;
-        public bool ShowArgumentLine { get; set; } = true;
-        public bool ShowValueLine { get; set; }
-        public bool ShowArgumentLabels { get; set; }
-        public bool ShowValueLabels { get; set; }
         public bool ShowCrosshairLabels { get; set; } = true;
         public bool ShowGroupHeaders { get; set; } = true;
         public bool ShowOnlyInFocusedPane { get; set; } = true;
         public string GroupHeaderPattern { get; set; }
-        public bool ShowPointsInLegend { get; set; }
     }
 
-    public class ToolTipOptions { public bool ShowForSeries { get; set; } public bool ShowForPoints { get; set; } = true; public ToolTipPosition ToolTipPosition { get; set; } }
+    public class ToolTipOptions { public bool ShowForSeries { get; set; } public ToolTipPosition ToolTipPosition { get; set; } }
 
     public class HotTrackEventArgs : EventArgs
     {
@@ -82,35 +70,23 @@ namespace DevExpress.XtraCharts
         public CustomDrawSeriesPointEventArgs(Series series, SeriesPoint point) { Series = series; SeriesPoint = point; }
         public Series Series { get; }
         public SeriesPoint SeriesPoint { get; }
-        public string LabelText { get; set; }
         public string LegendText { get; set; }
-        public bool LegendDrawOptions { get; set; }
-        public DrawOptions SeriesDrawOptions { get; } = new DrawOptions();
-        public DrawOptions LegendMarkerDrawOptions { get; } = new DrawOptions();
     }
-    public class DrawOptions { public Color Color { get; set; } public Color Color2 { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); public FillStyle FillStyle { get; } = new FillStyle(); }
     public delegate void CustomDrawSeriesPointEventHandler(object sender, CustomDrawSeriesPointEventArgs e);
 
     public class AxisLabelItem { public AxisBase Axis { get; set; } public string Text { get; set; } public object AxisValue { get; set; } public Color TextColor { get; set; } public Font Font { get; set; } }
-    public class CustomDrawAxisLabelEventArgs : EventArgs { public CustomDrawAxisLabelEventArgs(AxisBase axis, AxisLabelItem item) { Axis = axis; Item = item; } public AxisBase Axis { get; } public AxisLabelItem Item { get; } }
+    public class CustomDrawAxisLabelEventArgs : EventArgs { public AxisLabelItem Item { get; } }
     public delegate void CustomDrawAxisLabelEventHandler(object sender, CustomDrawAxisLabelEventArgs e);
 
     public class CrosshairElement { public Series Series { get; set; } public SeriesPoint SeriesPoint { get; set; } public bool Visible { get; set; } = true; public CrosshairLabelElement LabelElement { get; } = new CrosshairLabelElement(); }
     public class CrosshairLabelElement { public string Text { get; set; } public bool Visible { get; set; } = true; public Color TextColor { get; set; } public Color MarkerColor { get; set; } }
-    public class CrosshairElementGroup { public System.Collections.Generic.List<CrosshairElement> CrosshairElements { get; } = new System.Collections.Generic.List<CrosshairElement>(); public CrosshairGroupHeaderElement HeaderElement { get; } = new CrosshairGroupHeaderElement(); }
-    public class CrosshairGroupHeaderElement { public string Text { get; set; } public bool Visible { get; set; } = true; }
     public class CustomDrawCrosshairEventArgs : EventArgs
     {
         public System.Collections.Generic.List<CrosshairElement> CrosshairElements { get; } = new System.Collections.Generic.List<CrosshairElement>();
-        public System.Collections.Generic.List<CrosshairElementGroup> CrosshairElementGroups { get; } = new System.Collections.Generic.List<CrosshairElementGroup>();
-        public System.Collections.Generic.List<CrosshairAxisLabelElement> CrosshairAxisLabelElements { get; } = new System.Collections.Generic.List<CrosshairAxisLabelElement>();
-        public System.Collections.Generic.List<CrosshairLineElement> CrosshairLineElements { get; } = new System.Collections.Generic.List<CrosshairLineElement>();
     }
-    public class CrosshairAxisLabelElement { public string Text { get; set; } public bool Visible { get; set; } = true; }
-    public class CrosshairLineElement { public bool Visible { get; set; } = true; public Color Color { get; set; } }
     public delegate void CustomDrawCrosshairEventHandler(object sender, CustomDrawCrosshairEventArgs e);
 
-    public class ChartHitInfo { public Point HitPoint { get; internal set; } public Series Series { get; internal set; } public SeriesPoint SeriesPoint { get; internal set; } public bool InSeries => Series != null; public bool InDiagram { get; internal set; } public XYDiagramPaneBase InPane { get; internal set; } public bool InLegend { get; internal set; } public bool InAxis { get; internal set; } public Axis2D Axis { get; internal set; } public bool InChartTitle { get; internal set; } public bool InAnnotation { get; internal set; } public object Annotation { get; internal set; } public bool InConstantLine { get; internal set; } public ConstantLine ConstantLine { get; internal set; } public XYDiagramPaneBase Pane => InPane; }
+    public class ChartHitInfo { public Point HitPoint { get; internal set; } public Series Series { get; internal set; } public SeriesPoint SeriesPoint { get; internal set; } public bool InSeries => Series != null; public bool InDiagram { get; internal set; } public XYDiagramPaneBase InPane { get; internal set; } public bool InConstantLine { get; internal set; } public ConstantLine ConstantLine { get; internal set; } }
 }
 
 namespace DevExpress.XtraCharts.Localization

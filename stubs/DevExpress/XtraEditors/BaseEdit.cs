@@ -65,8 +65,8 @@ namespace DevExpress.XtraEditors
 {
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
-    public enum HotTrackSelectMode { SelectItemOnHotTrack, SelectItemOnHotTrackEx, SelectItemOnClick }
-    public enum NavigatorButtonsTextLocation { None, Begin, Center, End }
+    public enum HotTrackSelectMode { SelectItemOnHotTrack, SelectItemOnHotTrackEx }
+    public enum NavigatorButtonsTextLocation { None }
 
     public interface IXtraResizableControl
     {
@@ -107,13 +107,11 @@ namespace DevExpress.XtraEditors
         public object MenuManager { get; set; }
         public object StyleController { get; set; }
         public string ToolTip { get; set; }
-        public string ToolTipTitle { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public bool IsModified { get; set; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
         public override string Text { get => Properties.GetDisplayText(m_EditValue); set => EditValue = value; }
-        public BorderStyles BorderStyle { get; set; }
         public string ErrorText { get; set; }
 
         public virtual object EditValue
@@ -162,7 +160,6 @@ namespace DevExpress.XtraEditors
         public void BeginInit() { }
         public void EndInit() { ShowValue(); }
         public void Reset() => EditValue = null;
-        public void ShowToolTip() { }
         public void RefreshEditValue() => ShowValue();
     }
 
@@ -177,7 +174,6 @@ namespace DevExpress.XtraEditors
         }
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
-        protected TextBox Box => m_Box;
         public override string Text { get => m_Box.Text; set { m_Box.Text = value; EditValue = value; } }
         public int SelectionStart { get => m_Box.SelectionStart; set => m_Box.SelectionStart = value; }
         public int SelectionLength { get => m_Box.SelectionLength; set => m_Box.SelectionLength = value; }
@@ -218,13 +214,6 @@ namespace DevExpress.XtraEditors
             ButtonPressed?.Invoke(this, new ButtonPressedEventArgs(button));
             ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
         }
-    }
-
-    public class MemoEdit : TextEdit
-    {
-        public MemoEdit() { Box.Multiline = true; Box.ScrollBars = ScrollBars.Vertical; }
-        public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
     }
 
     public class SpinEdit : TextEdit

@@ -15,14 +15,11 @@ namespace DevExpress.XtraEditors
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public bool AllowFormSkin { get; set; }
-        public string HtmlText { get; set; }
     }
 
     public class XtraUserControl : UserControl
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
     }
 
     public class XtraScrollableControl : ScrollableControl
@@ -30,7 +27,6 @@ namespace DevExpress.XtraEditors
         public XtraScrollableControl() { AutoScroll = true; }
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool FireScrollEventOnMouseWheel { get; set; }
         public int ScrollBarSmallChange { get => VerticalScroll.SmallChange; set => VerticalScroll.SmallChange = value; }
     }
 
@@ -39,16 +35,11 @@ namespace DevExpress.XtraEditors
         public void BeginInit() { }
         public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public new BorderStyles BorderStyle { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public bool ShowCaption { get; set; }
     }
 
     public class GroupControl : PanelControl
     {
         public GroupControl() { Padding = new Padding(2, 20, 2, 2); }
-        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
-        public Locations CaptionLocation { get; set; }
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -62,36 +53,26 @@ namespace DevExpress.XtraEditors
     {
         public LabelControl() { AutoSize = true; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public LabelAutoSizeMode AutoSizeMode { get; set; }
         public bool LineVisible { get; set; }
         public object StyleController { get; set; }
-        public bool AllowHtmlString { get; set; }
         public string ToolTip { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }
-        public string ToolTipTitle { get; set; }
     }
-
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
     public class SimpleButton : Button
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public object StyleController { get; set; }
         public string ToolTip { get; set; }
-        public bool AllowFocus { get; set; } = true;
         public ImageAlignToText ImageToTextAlignment { get; set; }
         public new ImageLocation ImageLocation { get; set; }
     }
 
     public class VScrollBar : System.Windows.Forms.VScrollBar { public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(); }
-    public class HScrollBar : System.Windows.Forms.HScrollBar { }
 
     public class SplitGroupPanel : Panel
     {
-        public bool ShowCaption { get; set; }
     }
-
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
 
     public class SplitContainerControl : Control
     {
@@ -106,31 +87,22 @@ namespace DevExpress.XtraEditors
         }
         public SplitGroupPanel Panel1 { get; }
         public SplitGroupPanel Panel2 { get; }
-        public bool Horizontal { get => m_Split.Orientation == Orientation.Vertical; set => m_Split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         public int SplitterPosition { get => m_Split.SplitterDistance; set { if (value > 0) try { m_Split.SplitterDistance = value; } catch (InvalidOperationException) { } } }
-        public SplitFixedPanel FixedPanel { get; set; }
-        public bool IsSplitterFixed { get => m_Split.IsSplitterFixed; set => m_Split.IsSplitterFixed = value; }
-        public bool Collapsed { get => m_Split.Panel2Collapsed; set => m_Split.Panel2Collapsed = value; }
-        public event EventHandler SplitterPositionChanged { add => m_Split.SplitterMoved += (s, e) => value(s, e); remove { } }
     }
 
     public class ListBoxControl : ListBox, ISupportInitialize
     {
         public void BeginInit() { }
         public void EndInit() { }
-        public new BorderStyles BorderStyle { get; set; }
         public object StyleController { get; set; }
         public bool HotTrackItems { get; set; }
         public HotTrackSelectMode HotTrackSelectMode { get; set; }
-        public HighlightStyle HighlightedItemStyle { get; set; }
-        public bool ShowFocusRect { get; set; }
     }
 
-    public enum HighlightStyle { Default, Standard, Skinned }
+    public enum HighlightStyle { Default, Standard }
 
     public class ImageListBoxControl : ListBoxControl
     {
-        public object ImageList { get; set; }
         public int HotItemIndex => PointToClient(Cursor.Position) is Point p ? IndexFromPoint(p) : -1;
     }
 
@@ -148,7 +120,6 @@ namespace DevExpress.XtraEditors
         public HighlightStyle HighlightedItemStyle { get; set; }
         public bool ShowFocusRect { get; set; }
         public new CheckedListBoxItemCollection Items => new CheckedListBoxItemCollection(this);
-        public object StyleController { get; set; }
     }
 
     public class CheckedListBoxItemCollection
@@ -162,7 +133,6 @@ namespace DevExpress.XtraEditors
         public void Add(CheckedListBoxItem item) => m_Box.Items.Add(item, item.CheckState);
         public void AddRange(CheckedListBoxItem[] items) { foreach (var i in items) Add(i); }
         public void Clear() => m_Box.Items.Clear();
-        public IEnumerator<CheckedListBoxItem> GetEnumerator() => m_Box.Items.Cast<CheckedListBoxItem>().GetEnumerator();
     }
 
     public static class XtraMessageBox
@@ -174,23 +144,9 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(IWin32Window owner, string text) => MessageBox.Show(owner, text);
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
     }
-
-    public class StyleController : Component
-    {
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-    }
 }
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType { None, Default, Information, Warning, Critical, User1 }
-
-    public class DXErrorProvider : ErrorProvider
-    {
-        public DXErrorProvider() { }
-        public DXErrorProvider(IContainer container) : base(container) { }
-        public void SetError(Control control, string text, ErrorType type) => SetError(control, text);
-        public void ClearErrors() => Clear();
-        public bool HasErrors { get; set; }
-    }
+    public enum ErrorType { None, Default, Information, Warning }
 }

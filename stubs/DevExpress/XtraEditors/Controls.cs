@@ -8,14 +8,14 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum ButtonPredefines { Glyph, Ellipsis, Close, Right, Left, Up, Down, OK, Plus, Minus, Undo, Redo, Delete, Search, Clear, DropDown, Combo, SpinUp, SpinDown, SpinLeft, SpinRight }
+    public enum BorderStyles { Default, NoBorder }
+    public enum ButtonPredefines { Glyph, Ellipsis, Close, Right, Left, Up, Down, OK, Plus, Minus, Undo, Redo, Delete, Search, Clear, DropDown, Combo }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum CheckStyles { Standard, Radio, UserDefined }
-    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+    public enum PictureSizeMode { Clip, Stretch }
     public enum PictureStoreMode { Default, ByteArray, Image }
     public enum BestFitMode { None, BestFit, BestFitResizePopup }
-    public enum PopupCloseMode { Normal, Immediate, Cancel, ButtonClick, CloseUpKey }
+    public enum PopupCloseMode { Normal, Immediate, Cancel }
 
     public class EditorButton
     {
@@ -114,13 +114,9 @@ namespace DevExpress.XtraEditors.Controls
         public void AddRange(ImageComboBoxItem[] items) => base.AddRange(items);
         public void AddRange(object[] items) { foreach (var i in items) Add(i as ImageComboBoxItem ?? new ImageComboBoxItem(i)); }
         public void Add(object value) => base.Add(value as ImageComboBoxItem ?? new ImageComboBoxItem(value));
-        public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) base.Add(new ImageComboBoxItem(v.ToString(), v)); }
         public void AddEnumWithImageIndex(Type enumType) { int i = 0; foreach (var v in Enum.GetValues(enumType)) base.Add(new ImageComboBoxItem(v.ToString(), v, i++)); }
-        public void AddEnum<T>() => AddEnum(typeof(T));
         public void AddEnumWithImageIndex<T>() => AddEnumWithImageIndex(typeof(T));
         public ImageComboBoxItem GetItem(object value) => Find(i => Equals(i.Value, value));
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
     }
 
     public class RadioGroupItem
@@ -142,7 +138,6 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem(object value, string description) { Value = value; Description = description; }
         public CheckedListBoxItem(object value, bool isChecked) { Value = value; CheckState = isChecked ? CheckState.Checked : CheckState.Unchecked; }
         public CheckedListBoxItem(object value, string description, CheckState state) : this(value, description) { CheckState = state; }
-        public CheckedListBoxItem(object value, string description, CheckState state, bool enabled) : this(value, description, state) { Enabled = enabled; }
         public object Value { get; set; }
         public string Description { get; set; }
         public CheckState CheckState { get; set; }
@@ -155,8 +150,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public LookUpColumnInfo() { }
         public LookUpColumnInfo(string fieldName) { FieldName = fieldName; }
-        public LookUpColumnInfo(string fieldName, string caption) { FieldName = fieldName; Caption = caption; }
-        public LookUpColumnInfo(string fieldName, string caption, int width) : this(fieldName, caption) { Width = width; }
         public string FieldName { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; }
@@ -166,8 +159,8 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
-    public enum AutoCompleteType { Default, None, Strong, Optimistic }
+    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx }
+    public enum AutoCompleteType { Default, None }
 
     public class MaskProperties
     {

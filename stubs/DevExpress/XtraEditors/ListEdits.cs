@@ -36,7 +36,6 @@ namespace DevExpress.XtraEditors
             Properties.RaiseCloseUp(this, e);
             CloseUp?.Invoke(this, e);
         }
-        public void CancelPopup() => ClosePopup();
     }
 
     public class ComboBoxEdit : ListEditBase
@@ -83,18 +82,6 @@ namespace DevExpress.XtraEditors
             if (items != null) m_Combo.Items.AddRange(items.Cast<object>().ToArray());
             m_Combo.SelectedItem = Item.GetDisplayItem(EditValue);
         }
-        protected override void ShowValue()
-        {
-            if (m_Combo == null) return;
-            Fill();
-            m_Combo.Enabled = !Item.ReadOnly;
-        }
-    }
-
-    public class MRUEdit : ComboBoxEdit
-    {
-        public new RepositoryItemMRUEdit Properties => (RepositoryItemMRUEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMRUEdit();
     }
 
     public class ImageComboBoxEdit : ComboBoxEdit
@@ -103,25 +90,10 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemImageComboBox();
     }
 
-    public class LookUpEdit : ListEditBase
-    {
-        public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
-        public object GetSelectedDataRow() => Properties.GetDisplayItem(EditValue);
-    }
-
-    public class GridLookUpEdit : ListEditBase
-    {
-        public new RepositoryItemGridLookUpEdit Properties => (RepositoryItemGridLookUpEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemGridLookUpEdit();
-    }
-
     public class CheckedComboBoxEdit : PopupBaseEdit
     {
         public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckedComboBoxEdit();
-        public void SetEditValue(object value) => EditValue = value;
-        public void CheckAll() { foreach (var i in Properties.Items) i.CheckState = CheckState.Checked; RefreshValue(); }
         public void RefreshEditValue() => RefreshValue();
         private void RefreshValue() => EditValue = string.Join(Properties.SeparatorChar + " ", Properties.Items.Where(i => i.CheckState == CheckState.Checked).Select(i => Convert.ToString(i.Value)));
     }
@@ -142,11 +114,6 @@ namespace DevExpress.XtraEditors
         protected override void OnEditValueChanging(object oldValue) => OldEditValue = oldValue;
         public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
         protected override void OnEditValueChanged() { base.OnEditValueChanged(); DateTimeChanged?.Invoke(this, EventArgs.Empty); }
-        protected override void ShowValue()
-        {
-            if (m_Picker == null) return;
-            if (EditValue is DateTime d && d >= m_Picker.MinDate && d <= m_Picker.MaxDate && m_Picker.Value != d) m_Picker.Value = d;
-        }
     }
 
     public class PopupContainerEdit : PopupBaseEdit
@@ -167,13 +134,11 @@ namespace DevExpress.XtraEditors
             m_DropDown.Show(this, new Point(0, Height));
         }
         public override void ClosePopup() { base.ClosePopup(); m_DropDown?.Close(); }
-        protected override void OnClick(EventArgs e) { base.OnClick(e); ShowPopup(); }
     }
 
     public class PopupContainerControl : PanelControl
     {
         public PopupContainerControl() { Visible = false; }
-        public PopupContainerEdit OwnerEdit { get; set; }
     }
 
     public class CheckEdit : BaseEdit
@@ -217,7 +182,6 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemToggleSwitch Properties => (RepositoryItemToggleSwitch)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemToggleSwitch();
         public bool IsOn { get => Checked; set => Checked = value; }
-        public event EventHandler Toggled { add => CheckedChanged += value; remove => CheckedChanged -= value; }
     }
 
     public class RadioGroup : BaseEdit
@@ -248,16 +212,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class PictureEdit : BaseEdit
-    {
-        private readonly PictureBox m_Box = new PictureBox { SizeMode = PictureBoxSizeMode.Zoom };
-        public PictureEdit() { SetInner(m_Box); }
-        public new RepositoryItemPictureEdit Properties => (RepositoryItemPictureEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPictureEdit();
-        public Image Image { get => EditValue as Image; set => EditValue = value; }
-        protected override void ShowValue() { if (m_Box != null) m_Box.Image = EditValue as Image; }
-    }
-
     public class ProgressBarControl : BaseEdit
     {
         private readonly ProgressBar m_Bar = new ProgressBar();
@@ -265,8 +219,6 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemProgressBar Properties => (RepositoryItemProgressBar)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemProgressBar();
         public int Position { get => Convert.ToInt32(EditValue ?? 0); set => EditValue = value; }
-        public void PerformStep() => Position = Math.Min(Properties.Maximum, Position + Properties.Step);
-        public void Increment(int value) => Position = Math.Min(Properties.Maximum, Position + value);
         protected override void ShowValue()
         {
             if (m_Bar == null) return;

@@ -13,8 +13,8 @@ using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public enum ExportMode { Default, Value, DisplayText }
-    public enum CalendarView { Default, Classic, Vista, TouchUI }
+    public enum ExportMode { Default, Value }
+    public enum CalendarView { Default, Classic, Vista }
 
     public class RepositoryItem : Component, ISupportInitialize
     {
@@ -38,8 +38,6 @@ namespace DevExpress.XtraEditors.Repository
         public virtual string EditorTypeName => GetType().Name.Replace("RepositoryItem", "");
         public void BeginInit() { }
         public void EndInit() { }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
         public virtual string GetDisplayText(object editValue) => DisplayFormat.GetDisplayText(editValue);
         internal void RaiseEditValueChanged(object sender) => EditValueChanged?.Invoke(sender, EventArgs.Empty);
         internal bool RaiseEditValueChanging(object sender, object oldValue, object newValue)
@@ -59,14 +57,10 @@ namespace DevExpress.XtraEditors.Repository
         public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
         public int MaxLength { get; set; }
         public char PasswordChar { get; set; }
-        public bool UseSystemPasswordChar { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
         public bool ValidateOnEnterKey { get; set; }
         public DefaultBoolean AllowNullInput { get; set; }
-        public DefaultBoolean AllowHtmlDraw { get; set; }
         public event CancelEventHandler Validating;
         public event KeyEventHandler KeyDown;
-        public event KeyPressEventHandler KeyPress;
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -91,7 +85,6 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler Closed;
         public bool ImmediatePopup { get; set; }
         public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
-        public bool ShowPopupCloseButton { get; set; }
         public int DropDownRows { get; set; } = 7;
         internal bool RaiseQueryPopUp(object sender) { var e = new CancelEventArgs(); QueryPopUp?.Invoke(sender, e); return !e.Cancel; }
         internal void RaisePopup(object sender) => Popup?.Invoke(sender, EventArgs.Empty);
@@ -101,8 +94,6 @@ namespace DevExpress.XtraEditors.Repository
     public class ComboBoxItemCollection : List<object>
     {
         public void AddRange(IEnumerable items) { foreach (var i in items) Add(i); }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
     }
 
     public class RepositoryItemComboBox : RepositoryItemPopupBase
@@ -110,8 +101,6 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-        public bool Sorted { get; set; }
-        public bool CycleOnDblClick { get; set; } = true;
         internal void RaiseSelectedIndexChanged(object sender) { SelectedIndexChanged?.Invoke(sender, EventArgs.Empty); SelectedValueChanged?.Invoke(sender, EventArgs.Empty); }
         internal override IList GetListItems() => Items;
     }
@@ -119,7 +108,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemMRUEdit : RepositoryItemComboBox
     {
         public int MaxItemCount { get; set; } = 10;
-        public bool AllowRemoveMRUItems { get; set; } = true;
         public int ActionButtonIndex { get; set; }
     }
 
@@ -138,19 +126,11 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         public event EventHandler CheckedChanged;
-        public event ChangingEventHandler CheckStateChanging;
         public string Caption { get; set; } = "";
         public HorzAlignment GlyphAlignment { get; set; }
         public CheckStyles CheckStyle { get; set; }
-        public Image PictureChecked { get; set; }
-        public Image PictureUnchecked { get; set; }
-        public Image PictureGrayed { get; set; }
-        public bool AllowGrayed { get; set; }
-        public bool FullFocusRect { get; set; }
         public object ValueChecked { get; set; } = true;
         public object ValueUnchecked { get; set; } = false;
-        public object ValueGrayed { get; set; }
-        public int RadioGroupIndex { get; set; } = -1;
         public object Images { get; set; }
         public int ImageIndexChecked { get; set; } = -1;
         public int ImageIndexUnchecked { get; set; } = -1;
@@ -167,7 +147,6 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MinValue { get; set; }
         public decimal Increment { get; set; } = 1;
         public bool IsFloatValue { get; set; } = true;
-        public bool AllowMouseWheel { get; set; } = true;
     }
 
     public class RepositoryItemDateEdit : RepositoryItemPopupBase
@@ -187,7 +166,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class LookUpColumnInfoCollection : List<LookUpColumnInfo>
     {
-        public new void AddRange(IEnumerable<LookUpColumnInfo> columns) => base.AddRange(columns);
         public LookUpColumnInfo this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
     }
 
@@ -197,10 +175,6 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get; set; } = "";
         public string ValueMember { get; set; } = "";
         public BestFitMode BestFitMode { get; set; }
-        public int PopupWidth { get; set; }
-        public bool ShowHeader { get; set; } = true;
-        public bool ShowFooter { get; set; } = true;
-        public TextEditStyles SearchMode { get; set; }
         internal override IList GetListItems() => DataSource as IList ?? (DataSource as IListSource)?.GetList();
         internal override object GetListValue(object item) => ValueMember == "" || item == null ? item : TypeDescriptor.GetProperties(item)[ValueMember]?.GetValue(item);
         internal override object GetDisplayItem(object value) => GetListItems()?.Cast<object>().FirstOrDefault(i => Equals(GetListValue(i), value));
@@ -226,14 +200,11 @@ namespace DevExpress.XtraEditors.Repository
         public PictureSizeMode SizeMode { get; set; }
         public PictureStoreMode PictureStoreMode { get; set; }
         public Image InitialImage { get; set; }
-        public Image ErrorImage { get; set; }
         public bool ShowMenu { get; set; } = true;
-        public HorzAlignment PictureAlignment { get; set; }
     }
 
     public class RepositoryItemImageEdit : RepositoryItemPopupBase
     {
-        public PictureSizeMode SizeMode { get; set; }
     }
 
     public class RepositoryItemProgressBar : RepositoryItem
@@ -242,37 +213,23 @@ namespace DevExpress.XtraEditors.Repository
         public int Minimum { get; set; }
         public int Step { get; set; } = 10;
         public bool ShowTitle { get; set; }
-        public bool PercentView { get; set; } = true;
-        public Color StartColor { get; set; }
-        public Color EndColor { get; set; }
     }
 
     public class RepositoryItemToggleSwitch : RepositoryItemCheckEdit
     {
         public string OnText { get; set; } = "On";
         public string OffText { get; set; } = "Off";
-        public bool ShowText { get; set; } = true;
-    }
-
-    public class RepositoryItemMemoEdit : RepositoryItemTextEdit
-    {
-        public ScrollBars ScrollBars { get; set; }
-        public bool WordWrap { get; set; } = true;
     }
 
     public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
     {
         public PopupContainerControl PopupControl { get; set; }
-        public bool CloseOnOuterMouseClick { get; set; } = true;
-        public bool ShowPopupShadow { get; set; } = true;
-        public Size PopupFormMinSize { get; set; }
     }
 
     public class RepositoryItemRadioGroup : RepositoryItem
     {
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
         public int Columns { get; set; }
-        public bool EnableFocusRect { get; set; }
         public event EventHandler SelectedIndexChanged;
         internal void RaiseSelectedIndexChanged(object sender) => SelectedIndexChanged?.Invoke(sender, EventArgs.Empty);
     }
@@ -286,8 +243,6 @@ namespace DevExpress.XtraEditors.Repository
     public class TrackBarLabel
     {
         public TrackBarLabel() { }
-        public TrackBarLabel(string label, int value) { Label = label; Value = value; }
-        public TrackBarLabel(string label, int value, bool visible) : this(label, value) { Visible = visible; }
         public string Label { get; set; }
         public int Value { get; set; }
         public bool Visible { get; set; } = true;
@@ -299,14 +254,11 @@ namespace DevExpress.XtraEditors.Repository
         public int Minimum { get; set; }
         public int TickFrequency { get; set; } = 1;
         public int LargeChange { get; set; } = 5;
-        public int SmallChange { get; set; } = 1;
         public bool ShowLabels { get; set; }
         public bool ShowValueToolTip { get; set; }
         public int DistanceFromTickToLabel { get; set; }
         public List<TrackBarLabel> Labels { get; } = new List<TrackBarLabel>();
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
-        public Orientation Orientation { get; set; }
-        public TickStyle TickStyle { get; set; } = TickStyle.BottomRight;
     }
 
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItemPopupBase
@@ -314,11 +266,8 @@ namespace DevExpress.XtraEditors.Repository
         public List<CheckedListBoxItem> Items { get; } = new List<CheckedListBoxItem>();
         public string SelectAllItemCaption { get; set; } = "";
         public PopupContainerControl PopupControl { get; set; }
-        public bool SelectAllItemVisible { get; set; } = true;
         public char SeparatorChar { get; set; } = ',';
-        public object DataSource { get; set; }
         public string DisplayMember { get; set; } = "";
-        public string ValueMember { get; set; } = "";
     }
 
     public class RepositoryItemCollection : List<RepositoryItem>

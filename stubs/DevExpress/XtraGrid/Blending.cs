@@ -7,7 +7,6 @@ namespace DevExpress.XtraGrid.Blending
     public class XtraGridBlending : Component
     {
         public XtraGridBlending() { }
-        public XtraGridBlending(IContainer container) { container?.Add(this); }
         public GridControl GridControl { get; set; }
         public bool Enabled { get; set; } = true;
     }

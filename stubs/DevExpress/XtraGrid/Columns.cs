@@ -12,7 +12,7 @@ using DevExpress.XtraGrid.Views.Base;
 namespace DevExpress.XtraGrid
 {
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
-    public enum FormatConditionEnum { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+    public enum FormatConditionEnum { None, Equal }
 
     public class GridLevelNode
     {
@@ -24,7 +24,7 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class OptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public DefaultBoolean AllowGroup { get; set; } public bool AllowShowHide { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowCaption { get; set; } = true; }
+    public class OptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public DefaultBoolean AllowGroup { get; set; } public bool AllowShowHide { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; }
     public class OptionsColumnFilter { public bool AllowAutoFilter { get; set; } = true; public bool AllowFilter { get; set; } = true; }
     public class ColumnFilterInfo { public ColumnFilterInfo() { } public ColumnFilterInfo(string filterString) { FilterString = filterString; } public string FilterString { get; set; } = ""; }
 
@@ -35,7 +35,6 @@ namespace DevExpress.XtraGrid.Columns
         public string FieldName { get; set; } = "";
         public string Caption { get; set; }
         public int Width { get; set; } = 75;
-        public int MinWidth { get; set; }
         public int VisibleIndex { get; set; } = -1;
         public bool Visible { get => m_Visible; set { m_View?.Changed(); m_Visible = value; } }
         public RepositoryItem ColumnEdit { get; set; }
@@ -44,10 +43,7 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
-        public int SortIndex { get; set; } = -1;
-        public ColumnSortMode SortMode { get; set; }
         public string FieldNameSortGroup { get; set; }
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public int GroupIndex { get; set; } = -1;
@@ -57,7 +53,6 @@ namespace DevExpress.XtraGrid.Columns
         private ColumnView m_View;
         public ColumnView View { get => m_View; internal set => m_View = value; }
         public void ClearFilter() => FilterInfo = new ColumnFilterInfo();
-        public void BestFit() { }
         public string GetTextCaption() => Caption ?? FieldName;
     }
 
@@ -75,11 +70,7 @@ namespace DevExpress.XtraGrid.Columns
         public new void Add(GridColumn column) { column.View = m_View; column.AbsoluteIndex = Count; base.Add(column); m_View.Changed(); }
         public new void AddRange(IEnumerable<GridColumn> columns) { foreach (var c in columns) Add(c); }
         public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName, Visible = true, VisibleIndex = Count }; Add(c); return c; }
-        public GridColumn AddVisible(string fieldName) => AddField(fieldName);
-        public GridColumn AddVisible(string fieldName, string caption) { var c = AddField(fieldName); c.Caption = caption; return c; }
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName || c.Name == fieldName);
-        public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
-        public GridColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
     }
 
     public class LayoutViewColumn : GridColumn

@@ -29,24 +29,14 @@ namespace DevExpress.XtraGrid
 
     public class NavigatorButtons
     {
-        public NavigatorButton First { get; } = new NavigatorButton();
-        public NavigatorButton Last { get; } = new NavigatorButton();
-        public NavigatorButton Next { get; } = new NavigatorButton();
-        public NavigatorButton Prev { get; } = new NavigatorButton();
         public NavigatorButton Append { get; } = new NavigatorButton();
         public NavigatorButton Remove { get; } = new NavigatorButton();
         public NavigatorButton Edit { get; } = new NavigatorButton();
-        public NavigatorButton EndEdit { get; } = new NavigatorButton();
-        public NavigatorButton CancelEdit { get; } = new NavigatorButton();
-        public NavigatorButton NextPage { get; } = new NavigatorButton();
-        public NavigatorButton PrevPage { get; } = new NavigatorButton();
     }
 
     public class GridControl : Control, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue + 1;
-        public const int AutoFilterRowHandle = int.MinValue + 2;
-        public const int NewItemRowHandle = int.MinValue + 3;
         private readonly DataGridView m_Grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoGenerateColumns = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
         private object m_DataSource;
         private BaseView m_MainView;
@@ -94,13 +84,10 @@ namespace DevExpress.XtraGrid
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public GridLevelNode LevelTree { get; } = new GridLevelNode();
         public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
-        public bool UseEmbeddedNavigator { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public object MenuManager { get; set; }
         public DefaultBoolean AllowRestoreSelectionAndFocusedRow { get; set; }
         public bool ShowOnlyPredefinedDetails { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public string DataMember { get; set; }
         public BaseView DefaultView => m_MainView;
         public BaseView FocusedView { get => m_MainView; set { } }
 
@@ -123,11 +110,7 @@ namespace DevExpress.XtraGrid
         public void RefreshDataSource() => Fill();
         public void ForceInitialize() => Fill();
         public BaseView GetViewAt(Point pt) => m_MainView;
-        public int[] GetSelectedRows() => (m_MainView as ColumnView)?.GetSelectedRows() ?? new int[0];
-        public void ShowPrintPreview() { }
         public void Print() { }
-        public void ExportToXlsx(string path) { }
-        public void ExportToCsv(string path) { }
 
         internal IList GetList()
         {
@@ -182,6 +165,6 @@ namespace DevExpress.XtraGrid
             finally { m_Filling = false; }
         }
 
-        private class ViewList : List<BaseView> { public void AddRange(BaseView[] views) => base.AddRange(views); }
+        private class ViewList : List<BaseView> { }
     }
 }

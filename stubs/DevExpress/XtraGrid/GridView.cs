@@ -27,7 +27,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler HiddenEditor;
         public event EventHandler ColumnFilterChanged;
         public event DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler ValidatingEditor;
-        public event DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler CellValueChanged;
         public GridColumnCollection Columns { get; }
         public List<GridColumnSortInfo> SortInfo { get; } = new SortInfoCollection();
         public ColumnViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
@@ -40,10 +39,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
         public ViewAppearances Appearance { get; } = new ViewAppearances();
         public object Images { get; set; }
-        public string ActiveFilterString { get; set; } = "";
-        public bool ActiveFilterEnabled { get; set; } = true;
         public GridColumn FocusedColumn { get; set; }
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
         internal IList Rows => GridControl?.GetList() ?? new object[0];
         public int RowCount => Rows.Count;
@@ -66,14 +62,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public override object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
         public object GetFocusedRow() => GetRow(m_Focused);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex;
-        public int GetDataSourceRowIndex(int rowHandle) => rowHandle;
         public int GetVisibleRowHandle(int visibleIndex) => visibleIndex;
-        public int GetVisibleIndex(int rowHandle) => rowHandle;
         public int[] GetSelectedRows() => m_Selected.ToArray();
         public bool IsRowSelected(int rowHandle) => m_Selected.Contains(rowHandle);
         public void SelectRow(int rowHandle) { if (!m_Selected.Contains(rowHandle)) m_Selected.Add(rowHandle); }
-        public void UnselectRow(int rowHandle) => m_Selected.Remove(rowHandle);
-        public void ClearSelection() => m_Selected.Clear();
         public void SelectAll() { m_Selected.Clear(); m_Selected.AddRange(Enumerable.Range(0, RowCount)); }
         public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName]);
         public object GetRowCellValue(int rowHandle, GridColumn column)
@@ -94,36 +86,13 @@ namespace DevExpress.XtraGrid.Views.Base
             var value = GetRowCellValue(rowHandle, column);
             return column?.ColumnEdit?.GetDisplayText(value) ?? column?.DisplayFormat.GetDisplayText(value) ?? Convert.ToString(value);
         }
-        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
-        {
-            var row = GetRow(rowHandle);
-            var prop = row == null || column == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
-            if (prop == null || prop.IsReadOnly) return;
-            prop.SetValue(row, value);
-            CellValueChanged?.Invoke(this, new DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs(rowHandle, column, value));
-            Changed();
-        }
-        public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
-        public void ClearColumnsFilter() { foreach (var c in Columns) c.ClearFilter(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
         public void PopulateColumns() { var row = GetRow(0); if (row == null) return; foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(row)) if (Columns[p.Name] == null) Columns.AddField(p.Name); }
-        public void BestFitColumns() { }
-        public void ShowEditor() { }
-        public void HideEditor() { }
-        public void CloseEditor() { }
         public bool PostEditor() => true;
-        public bool UpdateCurrentRow() => true;
-        public void MoveFirst() => FocusedRowHandle = RowCount > 0 ? 0 : GridControl.InvalidRowHandle;
-        public void MoveLast() => FocusedRowHandle = RowCount - 1;
-        public void MoveBy(int delta) => FocusedRowHandle = Math.Max(0, Math.Min(RowCount - 1, FocusedRowHandle + delta));
         public void ShowFindPanel() { }
         public void HideFindPanel() { }
         public bool FindPanelVisible { get; set; }
-        public void CopyToClipboard() { }
-        public void RefreshRow(int rowHandle) => Changed();
-        internal bool RaiseShowingEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
         internal void RaiseSelection(IEnumerable<int> rows) { m_Selected.Clear(); m_Selected.AddRange(rows); SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(DevExpress.Data.CollectionChangeAction.Refresh, m_Focused)); }
-        internal virtual RepositoryItem GetEdit(int rowHandle, GridColumn column) => column.ColumnEdit;
-        private class SortInfoCollection : List<GridColumnSortInfo> { public void AddRange(GridColumnSortInfo[] items) => base.AddRange(items); public void ClearAndAddRange(GridColumnSortInfo[] items) { Clear(); base.AddRange(items); } }
+        private class SortInfoCollection : List<GridColumnSortInfo> { }
     }
 
     public class CellValueChangedEventArgs : EventArgs { public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; } public int RowHandle { get; } public GridColumn Column { get; } public object Value { get; } }
@@ -132,29 +101,25 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
-    public enum GroupFooterShowMode { Hidden, VisibleIfExpanded, VisibleAlways }
-    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
+    public enum GroupFooterShowMode { Hidden }
     public enum GridMenuType { User, Column, Group, Summary, Row }
 
     public class RowCellStyleEventArgs : EventArgs { public RowCellStyleEventArgs(int rowHandle, GridColumn column, AppearanceObject appearance) { RowHandle = rowHandle; Column = column; Appearance = appearance; } public int RowHandle { get; } public GridColumn Column { get; } public AppearanceObject Appearance { get; } }
     public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
-    public class RowStyleEventArgs : EventArgs { public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; } public int RowHandle { get; } public AppearanceObject Appearance { get; } public bool HighPriority { get; set; } }
+    public class RowStyleEventArgs : EventArgs { public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; } public int RowHandle { get; } public AppearanceObject Appearance { get; } }
     public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
-    public class CustomRowCellEditEventArgs : EventArgs { public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem item) { RowHandle = rowHandle; Column = column; RepositoryItem = item; } public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } }
+    public class CustomRowCellEditEventArgs : EventArgs { public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } }
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
-    public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(GridMenuType menuType, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo) { MenuType = menuType; HitInfo = hitInfo; } public GridMenuType MenuType { get; } public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo HitInfo { get; } public Point Point => HitInfo?.HitPoint ?? Point.Empty; public bool Allow { get; set; } = true; public object Menu { get; set; } }
+    public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(GridMenuType menuType, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo) { MenuType = menuType; HitInfo = hitInfo; } public GridMenuType MenuType { get; } public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo HitInfo { get; } public Point Point => HitInfo?.HitPoint ?? Point.Empty; }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
     public class GridView : ColumnView
     {
         public GridView() { }
-        public GridView(GridControl grid) { GridControl = grid; }
         public event RowCellStyleEventHandler RowCellStyle;
         public event RowStyleEventHandler RowStyle;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
-        public event CustomRowCellEditEventHandler CustomRowCellEditForEditing;
-        public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event EventHandler DoubleClick;
         public event MouseEventHandler MouseMove;
@@ -167,7 +132,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int GroupCount { get; set; }
         public List<GridColumn> GroupedColumns { get; } = new List<GridColumn>();
-        public int RowHeight { get; set; } = -1;
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
         public void CollapseAllDetails() { }
@@ -175,15 +139,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void ExpandMasterRow(int rowHandle, int relationIndex) { }
         public int GetRelationIndex(int rowHandle, string relationName) => -1;
         public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
-        public bool IsGroupRow(int rowHandle) => false;
         public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => GridControl?.HitTest(this, pt) ?? new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
         public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
-        internal override RepositoryItem GetEdit(int rowHandle, GridColumn column)
-        {
-            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
-            CustomRowCellEdit?.Invoke(this, e);
-            return e.RepositoryItem;
-        }
         internal void RaiseCellStyle(int rowHandle, GridColumn column, AppearanceObject appearance)
         {
             RowStyle?.Invoke(this, new RowStyleEventArgs(rowHandle, appearance));
@@ -201,9 +158,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public int RowHandle { get; internal set; } = GridControl.InvalidRowHandle;
         public GridColumn Column { get; internal set; }
         public Point HitPoint { get; internal set; }
-        public bool InRow => RowHandle >= 0;
         public bool InRowCell => RowHandle >= 0 && Column != null;
-        public bool InColumn => RowHandle < 0 && Column != null;
-        public bool IsValid => true;
     }
 }

@@ -7,8 +7,8 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Views.Layout
 {
-    public enum CardsAlignment { Center, Near, Far }
-    public enum LayoutViewMode { SingleRecord, Row, Column, MultiRow, MultiColumn, Carousel }
+    public enum CardsAlignment { Center, Near }
+    public enum LayoutViewMode { SingleRecord, Row, Column, MultiRow }
     public enum ScrollBarOrientation { Default, Horizontal, Vertical }
 
     public class LayoutViewField : DevExpress.XtraLayout.LayoutControlItem
@@ -27,7 +27,6 @@ namespace DevExpress.XtraGrid.Views.Layout
     public class LayoutView : ColumnView
     {
         public LayoutView() { }
-        public LayoutView(GridControl grid) { GridControl = grid; }
         public void Refresh() => Changed();
         public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCardCaptionImageEventHandler CustomCardCaptionImage;
         public event DevExpress.XtraGrid.Views.Layout.Events.LayoutViewCustomDrawCardCaptionEventHandler CustomDrawCardCaption;
@@ -40,7 +39,6 @@ namespace DevExpress.XtraGrid.Views.Layout
         public Size CardMinSize { get; set; }
         public int ViewCaptionHeight { get; set; }
         public LayoutViewOptionsMultiRecordMode OptionsMultiRecordMode { get; } = new LayoutViewOptionsMultiRecordMode();
-        public bool GetSelected(int rowHandle) => IsRowSelected(rowHandle);
         public bool GetCardCollapsed(int rowHandle) => false;
         public object EditingValue { get; set; }
         public DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo CalcHitInfo(Point pt)
@@ -49,17 +47,17 @@ namespace DevExpress.XtraGrid.Views.Layout
             return new DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo { HitPoint = pt, RowHandle = hit?.RowHandle ?? GridControl.InvalidRowHandle, Column = hit?.Column, HitTest = hit?.Column != null ? DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitTest.FieldValue : DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitTest.None };
         }
         public void SetCardCollapsed(int rowHandle, bool collapsed) { }
-        private class HiddenItemList : List<DevExpress.XtraLayout.BaseLayoutItem> { public void AddRange(DevExpress.XtraLayout.BaseLayoutItem[] items) => base.AddRange(items); }
+        private class HiddenItemList : List<DevExpress.XtraLayout.BaseLayoutItem> { }
     }
 }
 
 namespace DevExpress.XtraGrid.Views.Layout.Events
 {
-    public class LayoutViewCardCaptionImageEventArgs : EventArgs { public LayoutViewCardCaptionImageEventArgs(int rowHandle) { RowHandle = rowHandle; } public int RowHandle { get; } public int ImageIndex { get; set; } = -1; public Image Image { get; set; } public object ImageList { get; set; } public GroupElementLocation CaptionImageLocation { get; set; } }
+    public class LayoutViewCardCaptionImageEventArgs : EventArgs { public int ImageIndex { get; set; } = -1; public Image Image { get; set; } }
     public delegate void LayoutViewCardCaptionImageEventHandler(object sender, LayoutViewCardCaptionImageEventArgs e);
-    public class LayoutViewCustomDrawCardCaptionEventArgs : EventArgs { public LayoutViewCustomDrawCardCaptionEventArgs(int rowHandle, Graphics g, Rectangle bounds) { RowHandle = rowHandle; Graphics = g; Bounds = bounds; Cache = new DevExpress.Utils.Drawing.GraphicsCache(g); } public DevExpress.Utils.Drawing.GraphicsCache Cache { get; } public Rectangle CaptionBounds => Bounds; public int RowHandle { get; } public Graphics Graphics { get; } public Rectangle Bounds { get; } public string CardCaption { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } }
+    public class LayoutViewCustomDrawCardCaptionEventArgs : EventArgs { public DevExpress.Utils.Drawing.GraphicsCache Cache { get; } public Rectangle CaptionBounds => Bounds; public int RowHandle { get; } public Graphics Graphics { get; } public Rectangle Bounds { get; } public string CardCaption { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } }
     public delegate void LayoutViewCustomDrawCardCaptionEventHandler(object sender, LayoutViewCustomDrawCardCaptionEventArgs e);
-    public class LayoutViewFieldValueStyleEventArgs : EventArgs { public LayoutViewFieldValueStyleEventArgs(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column) { RowHandle = rowHandle; Column = column; } public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    public class LayoutViewFieldValueStyleEventArgs : EventArgs { public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     public delegate void LayoutViewFieldValueStyleEventHandler(object sender, LayoutViewFieldValueStyleEventArgs e);
 }
 
@@ -73,7 +71,5 @@ namespace DevExpress.XtraGrid.Views.Layout.ViewInfo
         public int RowHandle { get; internal set; }
         public DevExpress.XtraGrid.Columns.GridColumn Column { get; internal set; }
         public Point HitPoint { get; internal set; }
-        public bool InCard => RowHandle >= 0;
-        public bool InField => Column != null;
     }
 }

@@ -11,11 +11,10 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout.Utils
 {
-    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+    public enum LayoutVisibility { Always, Never }
 
     public struct Padding
     {
-        public Padding(int all) : this(all, all, all, all) { }
         public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
         public int Left { get; set; }
         public int Right { get; set; }
@@ -23,34 +22,29 @@ namespace DevExpress.XtraLayout.Utils
         public int Bottom { get; set; }
         public int Width => Left + Right;
         public int Height => Top + Bottom;
-        public int All { get => Left; set { Left = Right = Top = Bottom = value; } }
     }
 }
 
 namespace DevExpress.XtraLayout
 {
     public enum SizeConstraintsType { Default, SupportHorzAlignment, SupportVertAlignment, Custom }
-    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize, UseDefaultSettings }
-    public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, AutoSize, CustomSize }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
     public enum SplitterItemResizeMode { Default, OnlyParent, AllSiblings }
 
-    public class OptionsItemText { public int TextToControlDistance { get; set; } public TextAlignModeGroup TextAlignMode { get; set; } }
-    public class OptionsPrintBase { public bool AllowPrint { get; set; } = true; public AppearanceObject AppearanceGroupCaption { get; } = new AppearanceObject(); public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
-    public class OptionsCustomizationForm { public bool AllowHandleDeleteKey { get; set; } public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
-    public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool DrawItemBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } }
+    public class OptionsItemText { public int TextToControlDistance { get; set; } }
+    public class OptionsPrintBase { public AppearanceObject AppearanceGroupCaption { get; } = new AppearanceObject(); public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
+    public class OptionsCustomizationForm { public bool AllowHandleDeleteKey { get; set; } public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } }
+    public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } }
 
     public class TabPageAppearance
     {
         public AppearanceObject PageClient { get; } = new AppearanceObject();
         public AppearanceObject Header { get; } = new AppearanceObject();
-        public AppearanceObject HeaderActive { get; } = new AppearanceObject();
     }
 
     public class LayoutAppearanceCollection
     {
         public AppearanceObject Control { get; } = new AppearanceObject();
-        public AppearanceObject ControlFocused { get; } = new AppearanceObject();
-        public AppearanceObject PageClient { get; } = new AppearanceObject();
         public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject();
         public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject();
     }
@@ -62,7 +56,6 @@ namespace DevExpress.XtraLayout
         private LayoutVisibility m_Visibility;
         public string Name { get; set; }
         public string Text { get; set; }
-        public string CustomizationFormText { get; set; }
         public Point Location { get; set; }
         public Size Size { get; set; }
         public Size MinSize { get; set; }
@@ -80,19 +73,16 @@ namespace DevExpress.XtraLayout
         public int ImageToTextDistance { get; set; }
         public object Tag { get; set; }
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
-        public OptionsPrintBase OptionsPrint { get; } = new OptionsPrintBase();
         public LayoutControlGroup Parent { get; internal set; }
         public LayoutVisibility Visibility { get => m_Visibility; set { m_Visibility = value; OnVisibilityChanged(); } }
         public bool IsHidden => m_Visibility == LayoutVisibility.Never;
         protected virtual void OnVisibilityChanged() { }
-        public void BestFit() { }
     }
 
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control m_Control;
         public LayoutControlItem() { }
-        public LayoutControlItem(LayoutControl layout, Control control) { Control = control; layout?.Root.Items.Add(this); }
         public Control Control { get => m_Control; set { m_Control = value; OnVisibilityChanged(); } }
         public ContentAlignment ControlAlignment { get; set; }
         public TextAlignModeItem TextAlignMode { get; set; }
@@ -134,10 +124,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
         public TabPageAppearance AppearanceTabPage { get; } = new TabPageAppearance();
         public bool Expanded { get => m_Expanded; set { m_Expanded = value; foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = value && !ci.IsHidden; } }
-        public LayoutControlItem AddItem(string text, Control control) { var item = new LayoutControlItem { Text = text, Control = control }; Items.Add(item); return item; }
-        public LayoutControlGroup AddGroup(string text) { var g = new LayoutControlGroup { Text = text }; Items.Add(g); return g; }
         protected override void OnVisibilityChanged() { if (Items != null) foreach (var i in Items) if (i is LayoutControlItem ci && ci.Control != null) ci.Control.Visible = !IsHidden && !ci.IsHidden; }
-        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -152,7 +139,6 @@ namespace DevExpress.XtraLayout
         public OptionsPrintBase OptionsPrint { get; } = new OptionsPrintBase();
         public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
         public object Images { get; set; }
-        public object MenuManager { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
         public void BeginUpdate() { SuspendLayout(); }
@@ -160,8 +146,6 @@ namespace DevExpress.XtraLayout
         public void BestFit() { }
         public void SaveLayoutToStream(Stream stream) { }
         public void RestoreLayoutFromStream(Stream stream) { }
-        public void SaveLayoutToXml(string xmlFile) { }
-        public void RestoreLayoutFromXml(string xmlFile) { }
 
         /// <summary>Each item's control takes the item's place (inside its groups), right of the item's caption.</summary>
         protected override void OnLayout(LayoutEventArgs e)

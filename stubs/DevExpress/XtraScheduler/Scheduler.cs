@@ -66,7 +66,6 @@ namespace DevExpress.XtraScheduler
 {
     public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, Gantt, FullWeek, Agenda, Year }
     public enum RangeControlDataDisplayType { Auto, Thumbnail, Timeline }
-    public enum RangeControlAutoAdjustMode { None, Default }
 
     public abstract class TimeScale { public bool Enabled { get; set; } = true; public bool Visible { get; set; } = true; }
     public class TimeScale15Minutes : TimeScale { }
@@ -87,7 +86,7 @@ namespace DevExpress.XtraScheduler
         public string MenuCaption { get; set; }
     }
 
-    public class AppointmentMappingInfo { public string AppointmentId { get; set; } public string Start { get; set; } public string End { get; set; } public string Subject { get; set; } public string Label { get; set; } public string Description { get; set; } public string AllDay { get; set; } }
+    public class AppointmentMappingInfo { public string AppointmentId { get; set; } public string Start { get; set; } public string End { get; set; } public string Subject { get; set; } public string Label { get; set; } public string Description { get; set; } }
 
     public class AppointmentStorage
     {
@@ -111,9 +110,6 @@ namespace DevExpress.XtraScheduler
     {
         public SchedulerViewBase DayView { get; } = new SchedulerViewBase();
         public SchedulerViewBase WorkWeekView { get; } = new SchedulerViewBase();
-        public SchedulerViewBase WeekView { get; } = new SchedulerViewBase();
-        public SchedulerViewBase MonthView { get; } = new SchedulerViewBase();
-        public SchedulerViewBase TimelineView { get; } = new SchedulerViewBase();
     }
 
     public class SchedulerOptionsRangeControl

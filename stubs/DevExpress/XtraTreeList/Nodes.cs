@@ -22,13 +22,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Visible { get; set; } = true;
         public int ImageIndex { get; set; } = -1;
         public int SelectImageIndex { get; set; } = -1;
-        public int StateImageIndex { get; set; } = -1;
         public bool HasChildren => Nodes.Count > 0;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
-        public TreeListNode FirstNode => Nodes.FirstNode;
-        public TreeListNode LastNode => Nodes.LastNode;
-        public TreeListNode PrevNode { get { var i = Owner.IndexOf(this); return i > 0 ? Owner[i - 1] : null; } }
-        public TreeListNode NextNode { get { var i = Owner.IndexOf(this); return i >= 0 && i + 1 < Owner.Count ? Owner[i + 1] : null; } }
         public bool Focused { get => TreeList.FocusedNode == this; set { if (value) TreeList.FocusedNode = this; } }
         public bool Selected { get => TreeList.Selection.Contains(this); set { if (value) TreeList.Selection.Add(this); else TreeList.Selection.Remove(this); } }
         public bool Expanded
@@ -45,8 +40,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public string GetDisplayText(object column) => Convert.ToString(GetValue(column));
         public bool HasAsParent(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public void ExpandAll() { Expanded = true; foreach (TreeListNode n in Nodes) n.ExpandAll(); }
-        public void CollapseAll() { Expanded = false; foreach (TreeListNode n in Nodes) n.CollapseAll(); }
-        public TreeListNode RootNode => ParentNode == null ? this : ParentNode.RootNode;
     }
 
     public class TreeListNodes : IEnumerable<TreeListNode>, IEnumerable
@@ -55,16 +48,12 @@ namespace DevExpress.XtraTreeList.Nodes
         private readonly TreeList m_TreeList;
         internal TreeListNodes(TreeList treeList, TreeListNode parent) { m_TreeList = treeList; ParentNode = parent; }
         public TreeListNode ParentNode { get; }
-        public TreeList TreeList => m_TreeList;
         public int Count => m_List.Count;
         public TreeListNode this[int index] => m_List[index];
         public TreeListNode FirstNode => m_List.FirstOrDefault();
         public TreeListNode AutoFilterNode => m_TreeList.AutoFilter;
-        public TreeListNode LastNode => m_List.LastOrDefault();
-        public int IndexOf(TreeListNode node) => m_List.IndexOf(node);
         public TreeListNode Add(object nodeData) => m_TreeList.AppendNode(nodeData, ParentNode);
         internal void AddNode(TreeListNode node) { m_List.Add(node); }
-        public void Remove(TreeListNode node) => m_TreeList.DeleteNode(node);
         internal void RemoveNode(TreeListNode node) => m_List.Remove(node);
         public void Clear() { foreach (var n in m_List.ToList()) m_TreeList.DeleteNode(n); }
         public IEnumerator<TreeListNode> GetEnumerator() => m_List.GetEnumerator();
@@ -100,12 +89,6 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
         public override void Execute(TreeListNode node) { if (node.Visible) PrintNodes.Add(node); }
         public override bool NeedsVisitChildren(TreeListNode node) => node.Visible && node.Expanded;
     }
-
-    public class TreeListOperationAccumulateNodes : TreeListOperation
-    {
-        public List<TreeListNode> Nodes { get; } = new List<TreeListNode>();
-        public override void Execute(TreeListNode node) => Nodes.Add(node);
-    }
 }
 
 namespace DevExpress.XtraTreeList
@@ -119,7 +102,6 @@ namespace DevExpress.XtraTreeList
         public void DoOperation(TreeListOperation operation) => DoOperation(operation, m_TreeList.Nodes);
         public void DoOperation(TreeListOperationDelegate operation) => DoOperation(new TreeListOperationByDelegate(operation), m_TreeList.Nodes);
         public void DoOperation(TreeListOperation operation, TreeListNodes nodes) { Walk(operation, nodes); operation.FinalizeOperation(); }
-        public void DoLocalOperation(TreeListOperation operation, TreeListNodes nodes) => DoOperation(operation, nodes);
         private static bool Walk(TreeListOperation operation, TreeListNodes nodes)
         {
             foreach (var node in nodes.ToList())

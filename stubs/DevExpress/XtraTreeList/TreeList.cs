@@ -24,8 +24,6 @@ namespace DevExpress.XtraTreeList
         public HitInfoType HitInfoType { get; internal set; }
         public Point MousePoint { get; internal set; }
         public Rectangle Bounds { get; internal set; }
-        public bool InRow => Node != null;
-        public bool InRowCell => Node != null;
     }
 
     public class TreeListSelection : List<TreeListNode>
@@ -33,7 +31,6 @@ namespace DevExpress.XtraTreeList
         public new void Add(TreeListNode node) { if (!Contains(node)) base.Add(node); }
         public void Set(TreeListNode node) { Clear(); if (node != null) Add(node); }
         public void SelectAll() { }
-        public void UnselectAll() => Clear();
     }
 
     public class TreeList : Control, ISupportInitialize, DevExpress.Accessibility.IAccessibleGrid
@@ -118,7 +115,6 @@ namespace DevExpress.XtraTreeList
         public event GetCustomNodeCellEditEventHandler CustomNodeCellEditForEditing;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event GetSelectImageEventHandler GetSelectImage;
-        public event GetSelectImageEventHandler GetStateImage;
         public event GetPreviewTextEventHandler GetPreviewText;
         public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
         public event CustomDrawNodeCheckBoxEventHandler CustomDrawNodeCheckBox;
@@ -167,10 +163,7 @@ namespace DevExpress.XtraTreeList
         public TreeListNode GetNodeAt(Point pt) => m_View.GetNodeAt(m_View.PointToClient(PointToScreen(pt)))?.Tag as TreeListNode;
         public string ParentFieldName { get; set; } = "ParentID";
         public string ImageIndexFieldName { get; set; } = "ImageIndex";
-        public object RootValue { get; set; } = 0;
         public object SelectImageList { get; set; }
-        public object StateImageList { get; set; }
-        public object ColumnsImageList { get; set; }
         public Rectangle CustomizationFormBounds { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
@@ -179,8 +172,6 @@ namespace DevExpress.XtraTreeList
         public TreeListColumn FocusedColumn { get; set; }
         public TreeListState State => TreeListState.Regular;
         public int LeftCoord { get; set; }
-        public object MenuManager { get; set; }
-        public bool IsFindPanelVisible => false;
         public bool HasFocus => ContainsFocus;
         public TreeListViewInfo ViewInfo => m_ViewInfo ?? (m_ViewInfo = CreateViewInfo());
         public TreeListPainter Painter { get; } = new TreeListPainter();
@@ -224,8 +215,6 @@ namespace DevExpress.XtraTreeList
         public void EndInit() { if (--m_UpdateCount <= 0) { m_UpdateCount = 0; Rebuild(); } }
         public void BeginUpdate() => m_UpdateCount++;
         public void EndUpdate() { if (--m_UpdateCount <= 0) { m_UpdateCount = 0; Rebuild(); } }
-        public void BeginUnboundLoad() => BeginUpdate();
-        public void EndUnboundLoad() => EndUpdate();
         public void ForceInitialize() => Rebuild();
         public void LayoutChanged() => Rebuild();
         public void RefreshNode(TreeListNode node) { var v = FindView(node); if (v != null) UpdateView(v, node); }
@@ -235,7 +224,6 @@ namespace DevExpress.XtraTreeList
         public void CollapseAll() { foreach (var n in GetAllNodes()) n.Expanded = false; }
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
-        public void ExpandParentNode(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
         // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
         public void ShowEditor()
         {
@@ -248,10 +236,8 @@ namespace DevExpress.XtraTreeList
             view.BeginEdit();
             ShownEditor?.Invoke(this, EventArgs.Empty);
         }
-        public void CloseEditor() { }
         public void PostEditor() { }
         public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
-        public void BestFitColumns() { }
         /// <summary>The search box above the nodes; null until first shown.</summary>
         protected DevExpress.XtraEditors.FindControl FindPanel { get; private set; }
         public void ShowFindPanel()
@@ -259,22 +245,15 @@ namespace DevExpress.XtraTreeList
             if (FindPanel == null) { FindPanel = new DevExpress.XtraEditors.FindControl { Dock = DockStyle.Top, Height = 24 }; Controls.Add(FindPanel); }
             FindPanel.Visible = true;
         }
-        public void HideFindPanel() { if (FindPanel != null) FindPanel.Visible = false; }
         public void Print() { }
-        public void ShowPrintPreview() { }
-        public void SelectNode(TreeListNode node) => Selection.Add(node);
-        public void UnselectNode(TreeListNode node) => Selection.Remove(node);
 
         public List<TreeListNode> GetAllNodes() { var list = new List<TreeListNode>(); Collect(Nodes, list); return list; }
         public List<TreeListNode> GetAllCheckedNodes() => GetAllNodes().Where(n => n.Checked).ToList();
-        public List<TreeListNode> GetNodeList() => GetAllNodes();
         private static void Collect(TreeListNodes nodes, List<TreeListNode> list) { foreach (var n in nodes) { list.Add(n); Collect(n.Nodes, list); } }
         public TreeListNode FindNodeByID(int id) => GetAllNodes().FirstOrDefault(n => n.Id == id);
         public TreeListNode FindNodeByKeyID(object key) => GetAllNodes().FirstOrDefault(n => Equals(GetNodeValue(n, KeyFieldName), key));
         public TreeListNode FindNodeByFieldValue(string fieldName, object value) => GetAllNodes().FirstOrDefault(n => Equals(GetNodeValue(n, fieldName), value));
         public TreeListNode GetNodeByVisibleIndex(int index) => VisibleNodes().ElementAtOrDefault(index);
-        public int GetVisibleIndexByNode(TreeListNode node) => VisibleNodes().ToList().IndexOf(node);
-        public int RowCount => VisibleNodes().Count();
         DevExpress.Accessibility.IAccessibleGridRow DevExpress.Accessibility.IAccessibleGrid.GetRow(int index) => new DevExpress.XtraTreeList.Accessibility.TreeListAccessibleDataRow(this, index);
         private IEnumerable<TreeListNode> VisibleNodes() { var list = new List<TreeListNode>(); Visible(Nodes, list); return list; }
         private static void Visible(TreeListNodes nodes, List<TreeListNode> list) { foreach (var n in nodes) { list.Add(n); if (n.Expanded) Visible(n.Nodes, list); } }
@@ -303,14 +282,6 @@ namespace DevExpress.XtraTreeList
             if (m_Focused == node || m_Focused != null && m_Focused.HasAsParent(node)) FocusedNode = null;
             NodeChanged?.Invoke(this, new NodeChangedEventArgs(node, NodeChangeTypeEnum.Remove));
             if (m_UpdateCount == 0) Rebuild();
-        }
-
-        public void MoveNode(TreeListNode node, TreeListNode newParent)
-        {
-            node.Owner.RemoveNode(node);
-            node.ParentNode = newParent;
-            (newParent?.Nodes ?? Nodes).AddNode(node);
-            Rebuild();
         }
 
         public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);

@@ -11,8 +11,8 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; }
-    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowSort { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowInExpressionEditor { get; set; } = true; }
+    public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; }
+    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowSort { get; set; } = true; public bool ReadOnly { get; set; } public bool ShowInCustomizationForm { get; set; } = true; }
 
     public class TreeListColumn : Component
     {
@@ -22,22 +22,16 @@ namespace DevExpress.XtraTreeList.Columns
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; } = -1;
         public int Width { get; set; } = 75;
-        public int MinWidth { get; set; }
         public int AbsoluteIndex { get; internal set; }
         public RepositoryItem ColumnEdit { get; set; }
-        public Type ColumnType { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
         public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
         public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo Format { get; } = new FormatInfo();
         public SortOrder SortOrder { get; set; }
-        public int SortIndex { get; set; } = -1;
         public TreeList TreeList { get; internal set; }
         public object Tag { get; set; }
-        public void BestFit() { }
     }
 
     public class TreeListColumnCollection : List<TreeListColumn>
@@ -47,9 +41,6 @@ namespace DevExpress.XtraTreeList.Columns
         public new void Add(TreeListColumn column) { column.TreeList = m_TreeList; column.AbsoluteIndex = Count; base.Add(column); }
         public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
         public new void AddRange(IEnumerable<TreeListColumn> columns) { foreach (var c in columns) Add(c); }
-        public TreeListColumn AddField(string fieldName) { var c = new TreeListColumn { FieldName = fieldName, Visible = true }; Add(c); return c; }
         public TreeListColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName || c.Name == fieldName);
-        public TreeListColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
-        public TreeListColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
     }
 }

@@ -18,14 +18,12 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public int LevelWidth { get; set; } = 18;
         public Size CheckBoxSize { get; set; } = new Size(16, 16);
         public Size SelectImageSize { get; set; } = new Size(16, 16);
-        public Size StateImageSize { get; set; }
     }
 
     public class CellInfo
     {
         public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; set; }
         public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditorViewInfo { get; set; } = new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo();
-        public Rectangle Bounds { get; set; }
     }
 
     public class RowInfo
@@ -34,9 +32,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public ObjectBoundsInfo IndentInfo { get; } = new ObjectBoundsInfo();
         public ObjectBoundsInfo IndicatorInfo { get; } = new ObjectBoundsInfo();
         public Rectangle SelectImageBounds { get; set; }
-        public Rectangle StateImageBounds { get; set; }
         public Rectangle CheckBounds { get; set; }
-        public Rectangle ButtonBounds { get; set; }
         public TreeListNode Node { get; set; }
         public Rectangle Bounds { get; set; }
         public Rectangle DataBounds { get; set; }
@@ -55,7 +51,6 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public TreeListViewInfo(TreeList treeList) { TreeList = treeList; }
         public TreeList TreeList { get; }
         public RowsInfoCollection RowsInfo { get; } = new RowsInfoCollection();
-        public int RowHeight { get; set; } = 18;
         public RowInfo AutoFilterRowInfo { get; set; }
         public ResourceCache RC { get; } = new ResourceCache();
         protected bool IsFixedIndent => false;

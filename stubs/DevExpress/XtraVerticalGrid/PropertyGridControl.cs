@@ -41,7 +41,6 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public bool Expanded { get; set; } = true;
         public int Height { get; set; } = -1;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool HasChildren => ChildRows.Count > 0;
         public object Tag { get; set; }
     }
 
@@ -68,9 +67,9 @@ namespace DevExpress.XtraVerticalGrid.Rows
 namespace DevExpress.XtraVerticalGrid.Events
 {
     public class RowEventArgs : EventArgs { public RowEventArgs(BaseRow row) { Row = row; } public BaseRow Row { get; } }
-    public class CellValueChangedEventArgs : RowEventArgs { public CellValueChangedEventArgs(BaseRow row, int recordIndex, object value) : base(row) { RecordIndex = recordIndex; Value = value; } public int RecordIndex { get; } public object Value { get; } public int CellIndex => 0; }
+    public class CellValueChangedEventArgs : RowEventArgs { public CellValueChangedEventArgs(BaseRow row, int recordIndex, object value) : base(row) { RecordIndex = recordIndex; Value = value; } public int RecordIndex { get; } public object Value { get; } }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
-    public class GetCustomRowCellEditEventArgs : RowEventArgs { public GetCustomRowCellEditEventArgs(BaseRow row, int recordIndex, RepositoryItem item) : base(row) { RecordIndex = recordIndex; RepositoryItem = item; } public int RecordIndex { get; } public int CellIndex => 0; public RepositoryItem RepositoryItem { get; set; } }
+    public class GetCustomRowCellEditEventArgs : RowEventArgs { public GetCustomRowCellEditEventArgs(BaseRow row, int recordIndex, RepositoryItem item) : base(row) { RecordIndex = recordIndex; RepositoryItem = item; } public int RecordIndex { get; } public RepositoryItem RepositoryItem { get; set; } }
     public delegate void GetCustomRowCellEditEventHandler(object sender, GetCustomRowCellEditEventArgs e);
     public class CustomDrawRowValueCellEventArgs : RowEventArgs
     {
@@ -79,7 +78,6 @@ namespace DevExpress.XtraVerticalGrid.Events
         public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
         public Rectangle Bounds { get; }
         public object CellValue { get; }
-        public string CellText { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
         public int RecordIndex => 0;
@@ -89,17 +87,16 @@ namespace DevExpress.XtraVerticalGrid.Events
 
 namespace DevExpress.XtraVerticalGrid
 {
-    public enum PropertySort { NoSort, Alphabetical, Categorized, CategorizedAlphabetical }
+    public enum PropertySort { NoSort, Alphabetical, Categorized }
 
-    public class PGridOptionsBehavior { public bool Editable { get; set; } = true; public PropertySort PropertySort { get; set; } = PropertySort.Categorized; public bool ResizeRowHeaders { get; set; } = true; public bool ResizeHeaderPanel { get; set; } = true; public bool UseEnterAsTab { get; set; } }
-    public class VGridAppearanceCollection { public AppearanceObject DisabledRow { get; } = new AppearanceObject(); public AppearanceObject ReadOnlyRow { get; } = new AppearanceObject(); public AppearanceObject Category { get; } = new AppearanceObject(); public AppearanceObject RowHeaderPanel { get; } = new AppearanceObject(); public AppearanceObject FocusedRow { get; } = new AppearanceObject(); }
+    public class PGridOptionsBehavior { public bool Editable { get; set; } = true; public PropertySort PropertySort { get; set; } = PropertySort.Categorized; public bool ResizeRowHeaders { get; set; } = true; }
+    public class VGridAppearanceCollection { public AppearanceObject DisabledRow { get; } = new AppearanceObject(); public AppearanceObject Category { get; } = new AppearanceObject(); }
 
     public class RowsIterator
     {
         private readonly PropertyGridControl m_Grid;
         internal RowsIterator(PropertyGridControl grid) { m_Grid = grid; }
         public void DoOperation(RowOperation operation) => Walk(operation, m_Grid.Rows);
-        public void DoLocalOperation(RowOperation operation, VGridRows rows) => Walk(operation, rows);
         private static bool Walk(RowOperation operation, VGridRows rows)
         {
             foreach (var row in rows.ToList())
@@ -145,12 +142,9 @@ namespace DevExpress.XtraVerticalGrid
         public PGridOptionsBehavior OptionsBehavior { get; } = new PGridOptionsBehavior();
         public VGridAppearanceCollection Appearance { get; } = new VGridAppearanceCollection();
         public List<DefaultEditor> DefaultEditors { get; } = new DefaultEditorList();
-        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public VGridViewInfo ViewInfo { get; } = new VGridViewInfo();
         public BaseRow FocusedRow { get; set; }
         public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
-        public int RecordWidth { get; set; }
-        public object MenuManager { get; set; }
 
         public object SelectedObject
         {
@@ -170,12 +164,9 @@ namespace DevExpress.XtraVerticalGrid
         public override void Refresh() { m_Grid.Refresh(); base.Refresh(); }
         public void FocusFirst() { FocusedRow = Rows.FirstOrDefault(); }
         public bool PostEditor() => true;
-        public void CloseEditor() { }
         public void SetRowError(RowProperties props, string errorText) => SetRowError(props, errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
         public void SetRowError(RowProperties props, string errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType type) { if (string.IsNullOrEmpty(errorText)) m_Errors.Remove(props); else m_Errors[props] = errorText; }
-        public string GetRowError(RowProperties props) => m_Errors.TryGetValue(props, out var e) ? e : null;
         public void ClearRowErrors() => m_Errors.Clear();
-        public bool HasRowErrors => m_Errors.Count > 0;
         public BaseRow GetRowByFieldName(string fieldName) => All(Rows).FirstOrDefault(r => r.Properties.FieldName == fieldName);
         public string GetCellDisplayText(BaseRow row, int recordIndex)
         {
@@ -212,6 +203,6 @@ namespace DevExpress.XtraVerticalGrid
             }
         }
 
-        private class DefaultEditorList : List<DefaultEditor> { public void AddRange(DefaultEditor[] editors) => base.AddRange(editors); }
+        private class DefaultEditorList : List<DefaultEditor> { }
     }
 }

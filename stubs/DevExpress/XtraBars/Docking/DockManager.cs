@@ -12,7 +12,7 @@ using DevExpress.XtraBars.Docking2010;
 namespace DevExpress.XtraBars.Docking
 {
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
-    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public enum DockVisibility { Visible, Hidden }
 
     public class DockPanelEventArgs : EventArgs
     {
@@ -41,8 +41,6 @@ namespace DevExpress.XtraBars.Docking
     {
         public bool ShowCaptionImage { get; set; }
         public bool HideImmediatelyOnAutoHide { get; set; }
-        public bool ShowCloseButton { get; set; } = true;
-        public bool FloatOnDblClick { get; set; } = true;
     }
 
     public class SerializationOptions
@@ -57,12 +55,6 @@ namespace DevExpress.XtraBars.Docking
 
     public class DockPanelOptions
     {
-        public bool ShowCloseButton { get; set; } = true;
-        public bool ShowAutoHideButton { get; set; } = true;
-        public bool ShowMaximizeButton { get; set; } = true;
-        public bool AllowFloating { get; set; } = true;
-        public bool AllowDockFill { get; set; } = true;
-        public bool FloatOnDblClick { get; set; } = true;
     }
 
     public class DockPanel : Panel
@@ -93,7 +85,6 @@ namespace DevExpress.XtraBars.Docking
         public Point FloatLocation { get; set; }
         public bool FloatVertical { get; set; }
         public int SavedIndex { get; set; }
-        public DockingStyle SavedDock { get; set; }
         public DockPanelOptions Options { get; } = new DockPanelOptions();
         public CustomHeaderButtonCollection CustomHeaderButtons { get; }
         protected override void OnControlAdded(ControlEventArgs e)
@@ -102,11 +93,7 @@ namespace DevExpress.XtraBars.Docking
             // The caption docks first so the container fills the rest below it.
             if (e.Control != m_Caption) m_Caption.SendToBack();
         }
-
-        public ControlContainer ControlContainer => Controls.OfType<ControlContainer>().FirstOrDefault();
         public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
-        public new string TabText { get; set; }
-        public string Hint { get; set; }
         public bool Tabbed { get; set; }
         public DockPanel ActiveChild { get; set; }
 
@@ -144,7 +131,6 @@ namespace DevExpress.XtraBars.Docking
         }
 
         public new void Show() => Visibility = DockVisibility.Visible;
-        public new void Hide() => Visibility = DockVisibility.Hidden;
         public void Close()
         {
             ClosingPanel?.Invoke(this, new DockPanelEventArgs(this));
@@ -200,7 +186,6 @@ namespace DevExpress.XtraBars.Docking
         private DockPanel m_ActivePanel;
 
         public DockManager() { }
-        public DockManager(IContainer container) { container?.Add(this); }
 
         public event ActivePanelChangedEventHandler ActivePanelChanged;
         public event DockPanelEventHandler ClosedPanel;
@@ -215,7 +200,6 @@ namespace DevExpress.XtraBars.Docking
         public object MenuManager { get; set; }
         public object Images { get; set; }
         public int AutoHideSpeed { get; set; }
-        public object Controller { get; set; }
 
         public ContainerControl Form
         {
@@ -233,14 +217,6 @@ namespace DevExpress.XtraBars.Docking
                 m_ActivePanel = value;
                 ActivePanelChanged?.Invoke(this, new ActivePanelChangedEventArgs(value, old));
             }
-        }
-
-        public DockPanel AddPanel(DockingStyle dock)
-        {
-            var panel = new DockPanel { Dock = dock };
-            Attach(panel);
-            m_Form?.Controls.Add(panel);
-            return panel;
         }
 
         internal void Attach(DockPanel panel)
@@ -283,10 +259,6 @@ namespace DevExpress.XtraBars.Docking
                 if (panel != null && Enum.TryParse(parts[1], out visibility)) panel.Visibility = visibility;
             }
         }
-        public void RestoreLayoutFromXml(string xmlFile) { }
-        public void RestoreLayoutFromStream(Stream stream) { }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
 
         private class RootPanelCollection : DockPanelCollection { }
     }

@@ -13,7 +13,7 @@ using DevExpress.XtraBars.Docking2010.Views;
 namespace DevExpress.XtraBars.Docking2010
 {
     public enum ButtonStyle { PushButton, CheckButton }
-    public enum HorizontalImageLocation { Default, BeforeText, AfterText }
+    public enum HorizontalImageLocation { Default }
 
     public class ButtonProperties
     {
@@ -64,7 +64,6 @@ namespace DevExpress.XtraBars.Docking2010
         private BaseView m_View;
         private ContainerControl m_Container;
         public DocumentManager() { }
-        public DocumentManager(IContainer container) { container?.Add(this); }
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
         public object MenuManager { get; set; }
         public object Images { get; set; }
@@ -101,11 +100,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
     public class ViewDocumentProperties
     {
-        public bool AllowClose { get; set; } = true;
-        public bool AllowDock { get; set; } = true;
-        public bool AllowFloat { get; set; } = true;
         public bool AllowPin { get; set; }
-        public bool ShowPinButton { get; set; }
     }
 
     public class BaseDocument : Component, ISupportInitialize
@@ -116,7 +111,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public string ControlName { get; set; }
         public string ControlTypeName { get; set; }
         public Control Control { get; set; }
-        public Form Form => Control as Form;
         public Image Image { get; set; }
         public object Tag { get; set; }
         public Size FloatSize { get; set; }
@@ -148,7 +142,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public bool Close(BaseDocument document) => m_View.CloseDocument(document);
         public void CloseAll() { foreach (var d in m_View.Documents.ToList()) m_View.CloseDocument(d); }
         public bool Select(BaseDocument document) { m_View.ActivateDocument(document.Control); return true; }
-        public bool Activate(BaseDocument document) => Select(document);
     }
 
     public class BaseView : Component, ISupportInitialize
@@ -258,12 +251,9 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public void RestoreLayoutFromStream(Stream stream) { }
         public void BeginInit() { }
         public void EndInit() { }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
 
         private class DocumentCollection : List<BaseDocument>
         {
-            public void AddRange(BaseDocument[] documents) => base.AddRange(documents);
         }
     }
 
@@ -285,8 +275,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     public class DocumentAppearance
     {
         public AppearanceObject Header { get; } = new AppearanceObject();
-        public AppearanceObject HeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject HeaderSelected { get; } = new AppearanceObject();
         public void Reset() { }
     }
 
@@ -301,7 +289,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     public class TabbedView : BaseView
     {
         public TabbedView() { }
-        public TabbedView(IContainer container) { container?.Add(this); }
         public List<DocumentGroup> DocumentGroups { get; } = new List<DocumentGroup>();
         /// <summary>A document added goes into the first document group, as a tabbed view's documents do.</summary>
         protected override BaseDocument CreateDocument()
