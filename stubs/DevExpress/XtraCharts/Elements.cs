@@ -113,6 +113,7 @@ namespace DevExpress.XtraCharts
     {
         internal event EventHandler Changed;
         public new void Add(Series series) { base.Add(series); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void AddRange(IEnumerable<Series> series) { base.AddRange(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Remove(Series series) { base.Remove(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
@@ -299,7 +300,7 @@ namespace DevExpress.XtraCharts
     public class AnnotationShapePosition { }
     public class RelativePosition : AnnotationShapePosition { public double Angle { get; set; } public double ConnectorLength { get; set; } }
     public class FreePosition : AnnotationShapePosition { public DockCorner DockCorner { get; set; } public object DockTarget { get; set; } public FreePositionIndents InnerIndents { get; } = new FreePositionIndents(); }
-    public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } }
+    public class FreePositionIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } }
 
     public class Annotation : ChartElement, IDisposable
     {

@@ -66,7 +66,7 @@ namespace DevExpress.XtraEditors
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
     public enum HotTrackSelectMode { SelectItemOnHotTrack, SelectItemOnHotTrackEx }
-    public enum NavigatorButtonsTextLocation { None }
+    public enum NavigatorButtonsTextLocation { None, Begin, Center }
 
     public interface IXtraResizableControl
     {

@@ -87,6 +87,7 @@ namespace DevExpress.XtraEditors
         }
         public SplitGroupPanel Panel1 { get; }
         public SplitGroupPanel Panel2 { get; }
+        public bool Horizontal { get => m_Split.Orientation == Orientation.Vertical; set => m_Split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         public int SplitterPosition { get => m_Split.SplitterDistance; set { if (value > 0) try { m_Split.SplitterDistance = value; } catch (InvalidOperationException) { } } }
     }
 

@@ -131,6 +131,7 @@ namespace DevExpress.XtraBars.Docking
         }
 
         public new void Show() => Visibility = DockVisibility.Visible;
+        public new void Hide() => Visibility = DockVisibility.Hidden;
         public void Close()
         {
             ClosingPanel?.Invoke(this, new DockPanelEventArgs(this));
