@@ -75,7 +75,6 @@ namespace DevExpress.Data
 
     public class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs() { }
         public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
         public CollectionChangeAction Action { get; }
         public int ControllerRow { get; }

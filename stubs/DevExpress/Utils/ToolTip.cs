@@ -32,7 +32,6 @@ namespace DevExpress.Utils
 
     public class ToolTipControlInfo
     {
-        public ToolTipControlInfo() { }
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
         public ToolTipControlInfo(object obj, string text, string title) : this(obj, text) { Title = title; }
         public object Object { get; set; }
@@ -58,7 +57,6 @@ namespace DevExpress.Utils
     public class ToolTipController : Component
     {
         private readonly ToolTip m_ToolTip = new ToolTip();
-        public ToolTipController() { }
         public ToolTipController(IContainer container) { container.Add(this); }
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
         public ToolTipType ToolTipType { get; set; }

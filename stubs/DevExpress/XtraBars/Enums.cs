@@ -16,7 +16,6 @@ namespace DevExpress.XtraBars
 
     public class BarShortcut
     {
-        public BarShortcut() { }
         public BarShortcut(Keys key) { Key = key; }
         public Keys Key { get; }
         public override string ToString() => Key == Keys.None ? "" : new KeysConverter().ConvertToString(Key);
@@ -25,7 +24,6 @@ namespace DevExpress.XtraBars
     [System.ComponentModel.TypeConverter(typeof(BarManagerCategoryConverter))]
     public class BarManagerCategory
     {
-        public BarManagerCategory() { }
         public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
         public string Name { get; set; }
         public Guid Guid { get; set; }

@@ -17,7 +17,6 @@ namespace DevExpress.XtraCharts
 
     public class SeriesPoint : ChartElement
     {
-        public SeriesPoint() { }
         public SeriesPoint(object argument) { Argument = Convert.ToString(argument); ArgumentValue = argument; }
         public SeriesPoint(object argument, params double[] values) : this(argument) { Values = values; }
         public SeriesPoint(object argument, params object[] values) : this(argument) { Values = values.Select(Convert.ToDouble).ToArray(); }
@@ -152,7 +151,6 @@ namespace DevExpress.XtraCharts
 
     public class ConstantLine : ChartElement
     {
-        public ConstantLine() { }
         public ConstantLine(string name) { Name = name; }
         public string Name { get; set; }
         public object AxisValue { get; set; }
@@ -321,7 +319,6 @@ namespace DevExpress.XtraCharts
 
     public class TextAnnotation : Annotation
     {
-        public TextAnnotation() { }
         public TextAnnotation(string name) { Name = name; }
         public TextAnnotation(string name, string text) : this(name) { Text = text; }
         public string Text { get; set; }

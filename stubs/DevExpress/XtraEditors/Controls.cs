@@ -97,7 +97,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ImageComboBoxItem
     {
-        public ImageComboBoxItem() { }
         public ImageComboBoxItem(object value) { Value = value; Description = Convert.ToString(value); }
         public ImageComboBoxItem(string description, object value) { Description = description; Value = value; }
         public ImageComboBoxItem(string description, object value, int imageIndex) : this(description, value) { ImageIndex = imageIndex; }
@@ -121,7 +120,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public class RadioGroupItem
     {
-        public RadioGroupItem() { }
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
         public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
         public RadioGroupItem(object value, string description, bool enabled, object tag) : this(value, description, enabled) { Tag = tag; }
@@ -133,7 +131,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public class CheckedListBoxItem
     {
-        public CheckedListBoxItem() { }
         public CheckedListBoxItem(object value) { Value = value; }
         public CheckedListBoxItem(object value, string description) { Value = value; Description = description; }
         public CheckedListBoxItem(object value, bool isChecked) { Value = value; CheckState = isChecked ? CheckState.Checked : CheckState.Unchecked; }
@@ -148,7 +145,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public class LookUpColumnInfo
     {
-        public LookUpColumnInfo() { }
         public LookUpColumnInfo(string fieldName) { FieldName = fieldName; }
         public string FieldName { get; set; }
         public string Caption { get; set; }

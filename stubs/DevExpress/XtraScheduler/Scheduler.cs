@@ -99,7 +99,6 @@ namespace DevExpress.XtraScheduler
     {
         public void BeginInit() { }
         public void EndInit() { }
-        public SchedulerStorage() { }
         public SchedulerStorage(IContainer container) { container?.Add(this); }
         public AppointmentStorage Appointments { get; } = new AppointmentStorage();
     }

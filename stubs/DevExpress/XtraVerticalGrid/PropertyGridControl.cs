@@ -44,7 +44,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public object Tag { get; set; }
     }
 
-    public class CategoryRow : BaseRow { public CategoryRow() { } public CategoryRow(string caption) { Properties.Caption = caption; } }
+    public class CategoryRow : BaseRow { public CategoryRow(string caption) { Properties.Caption = caption; } }
     public class EditorRow : BaseRow { }
     public class PGridEditorRow : EditorRow { }
 
@@ -57,7 +57,6 @@ namespace DevExpress.XtraVerticalGrid.Rows
 
     public class DefaultEditor
     {
-        public DefaultEditor() { }
         public DefaultEditor(Type editingType, RepositoryItem edit) { EditingType = editingType; Edit = edit; }
         public Type EditingType { get; set; }
         public RepositoryItem Edit { get; set; }

@@ -32,7 +32,6 @@ namespace DevExpress.XtraBars.Docking
 
     public class CustomHeaderButton : DevExpress.XtraBars.Docking2010.ButtonBase
     {
-        public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, HorizontalImageLocation imageLocation, ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, DevExpress.Utils.SuperToolTip superTip, bool isChecked, bool isLeft, bool visible, DevExpress.Utils.AppearanceObject appearance, object images, object tag, int groupIndex)
         { IsChecked = isChecked; Images = images; Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
     }
