@@ -12,7 +12,7 @@ using DevExpress.XtraBars.Docking2010;
 namespace DevExpress.XtraBars.Docking
 {
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
-    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public enum DockVisibility { Visible, Hidden }
 
     public class DockPanelEventArgs : EventArgs
     {
@@ -32,7 +32,6 @@ namespace DevExpress.XtraBars.Docking
 
     public class CustomHeaderButton : DevExpress.XtraBars.Docking2010.ButtonBase
     {
-        public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, HorizontalImageLocation imageLocation, ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, DevExpress.Utils.SuperToolTip superTip, bool isChecked, bool isLeft, bool visible, DevExpress.Utils.AppearanceObject appearance, object images, object tag, int groupIndex)
         { IsChecked = isChecked; Images = images; Caption = caption; Image = image; ImageIndex = imageIndex; Style = style; ToolTip = toolTip; Enabled = enabled; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
     }
@@ -41,8 +40,6 @@ namespace DevExpress.XtraBars.Docking
     {
         public bool ShowCaptionImage { get; set; }
         public bool HideImmediatelyOnAutoHide { get; set; }
-        public bool ShowCloseButton { get; set; } = true;
-        public bool FloatOnDblClick { get; set; } = true;
     }
 
     public class SerializationOptions
@@ -57,12 +54,6 @@ namespace DevExpress.XtraBars.Docking
 
     public class DockPanelOptions
     {
-        public bool ShowCloseButton { get; set; } = true;
-        public bool ShowAutoHideButton { get; set; } = true;
-        public bool ShowMaximizeButton { get; set; } = true;
-        public bool AllowFloating { get; set; } = true;
-        public bool AllowDockFill { get; set; } = true;
-        public bool FloatOnDblClick { get; set; } = true;
     }
 
     public class DockPanel : Panel
@@ -93,7 +84,6 @@ namespace DevExpress.XtraBars.Docking
         public Point FloatLocation { get; set; }
         public bool FloatVertical { get; set; }
         public int SavedIndex { get; set; }
-        public DockingStyle SavedDock { get; set; }
         public DockPanelOptions Options { get; } = new DockPanelOptions();
         public CustomHeaderButtonCollection CustomHeaderButtons { get; }
         protected override void OnControlAdded(ControlEventArgs e)
@@ -102,11 +92,7 @@ namespace DevExpress.XtraBars.Docking
             // The caption docks first so the container fills the rest below it.
             if (e.Control != m_Caption) m_Caption.SendToBack();
         }
-
-        public ControlContainer ControlContainer => Controls.OfType<ControlContainer>().FirstOrDefault();
         public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
-        public new string TabText { get; set; }
-        public string Hint { get; set; }
         public bool Tabbed { get; set; }
         public DockPanel ActiveChild { get; set; }
 
@@ -200,7 +186,6 @@ namespace DevExpress.XtraBars.Docking
         private DockPanel m_ActivePanel;
 
         public DockManager() { }
-        public DockManager(IContainer container) { container?.Add(this); }
 
         public event ActivePanelChangedEventHandler ActivePanelChanged;
         public event DockPanelEventHandler ClosedPanel;
@@ -215,7 +200,6 @@ namespace DevExpress.XtraBars.Docking
         public object MenuManager { get; set; }
         public object Images { get; set; }
         public int AutoHideSpeed { get; set; }
-        public object Controller { get; set; }
 
         public ContainerControl Form
         {
@@ -233,14 +217,6 @@ namespace DevExpress.XtraBars.Docking
                 m_ActivePanel = value;
                 ActivePanelChanged?.Invoke(this, new ActivePanelChangedEventArgs(value, old));
             }
-        }
-
-        public DockPanel AddPanel(DockingStyle dock)
-        {
-            var panel = new DockPanel { Dock = dock };
-            Attach(panel);
-            m_Form?.Controls.Add(panel);
-            return panel;
         }
 
         internal void Attach(DockPanel panel)
@@ -283,10 +259,6 @@ namespace DevExpress.XtraBars.Docking
                 if (panel != null && Enum.TryParse(parts[1], out visibility)) panel.Visibility = visibility;
             }
         }
-        public void RestoreLayoutFromXml(string xmlFile) { }
-        public void RestoreLayoutFromStream(Stream stream) { }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
 
         private class RootPanelCollection : DockPanelCollection { }
     }
