@@ -25,10 +25,40 @@ namespace PowerConfig.Tests
         public void AddressSetInCockpitIsDevicesAddress()
         {
             // on the window thread, where the project's notifications to the cockpit are posted
-            WindowThread.Run(ShowCockpitAndSetAddress);
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC2200, (device, control) =>
+            {
+                var hostAddress = Descendants(control).OfType<TextEdit>().Single(x => x.Name == "textEditDeviceParameterHostAddress");
+                Assert.True(hostAddress.Visible);
+                Assert.NotEqual(IPAddress.Loopback, device.Handle.Communication.Tcp.HostAddress.IpAddress);
+                hostAddress.Text = "127.0.0.1";
+                PressEnter(hostAddress);
+
+                Assert.Equal(IPAddress.Loopback, device.Handle.Communication.Tcp.HostAddress.IpAddress);
+            }));
         }
 
-        private static void ShowCockpitAndSetAddress()
+        /// <summary>A PAC3220's cockpit offers its Ethernet port and the PROFINET modules; shown for a device on Ethernet it keeps the device there (its port stays editable) and the port taken with Enter is the device's port.</summary>
+        [Fact]
+        public void Pac3220StaysOnEthernetAndTakesPort()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC3220, (device, control) =>
+            {
+                var port = Descendants(control).OfType<SpinEdit>().Single(x => x.Name == "spinEditDeviceParameterPort");
+                Assert.Equal(DeviceInterfaceProtocol.Ethernet, device.Handle.Communication.DeviceInterface);
+                Assert.False(port.Properties.ReadOnly);
+                port.Text = "1502";
+                PressEnter(port);
+
+                Assert.Equal((ushort)1502, device.Handle.Communication.Tcp.Port);
+            }));
+        }
+
+        private static void PressEnter(Control edit)
+        {
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new object[] { new KeyPressEventArgs('\r') });
+        }
+
+        private static void ShowCockpit(TypeId typeId, Action<Device, CommunicationDisplayControl> check)
         {
             var processor = (ICommandProcessor)CommandProcessor.Instance;
             SynchronizationContext mainContext = processor.MainContext;
@@ -38,7 +68,7 @@ namespace PowerConfig.Tests
             handler.CreateProject(app);
             try
             {
-                var command = new CommandNewProjectItem(handler.Project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, handler.Project.MasterData.Handle, "", false);
+                var command = new CommandNewProjectItem(handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, handler.Project.MasterData.Handle, "", false);
                 CommandProcessor.Instance.Do(command);
                 Device device = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
                 using (var form = new Form { Width = 800, Height = 600 })
@@ -48,14 +78,7 @@ namespace PowerConfig.Tests
                     form.Show();
                     page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Communication"]);
 
-                    var control = page.GetChild<CommunicationDisplayControl>();
-                    var hostAddress = Descendants(control).OfType<TextEdit>().Single(x => x.Name == "textEditDeviceParameterHostAddress");
-                    Assert.True(hostAddress.Visible);
-                    Assert.NotEqual(IPAddress.Loopback, device.Handle.Communication.Tcp.HostAddress.IpAddress);
-                    hostAddress.Text = "127.0.0.1";
-                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(hostAddress, new object[] { new KeyPressEventArgs('\r') });
-
-                    Assert.Equal(IPAddress.Loopback, device.Handle.Communication.Tcp.HostAddress.IpAddress);
+                    check(device, page.GetChild<CommunicationDisplayControl>());
                     page.CloseProject();
                 }
             }

@@ -50,9 +50,9 @@ namespace PowerConfig.Tests
             im0[20] = 'V' << 8 | 3;
             im0[21] = 1 << 8;
             for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
-            // password protection (off); Ethernet settings: MAC address, subnet mask, gateway
+            // password protection (off); Ethernet settings: MAC address, subnet mask, gateway, IP address, protocol, port, HTTP port, subnet firewall, DHCP
             m_Device.HoldingRegisters[65298] = m_Device.HoldingRegisters[65299] = 0;
-            foreach (ushort register in new ushort[] { 63000, 63001, 63002, 63004, 63005, 63006, 63007 }) m_Device.HoldingRegisters[register] = 0;
+            for (ushort register = 63000; register < 63020; register++) m_Device.HoldingRegisters[register] = 0;
             m_Device.Start();
         }
 

@@ -241,7 +241,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         {
             switch (Handle.Communication.DeviceInterface)
             {
-                case (int)InterfaceKind.Ethernet:
+                case DeviceInterfaceProtocol.Ethernet:
                     return "RJ45";
 
                 case (int)InterfaceKind.SerialUndefined:
@@ -314,7 +314,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             switch (value)
             {
                 case "RJ45":
-                    Handle.Communication.DeviceInterface = (int)InterfaceKind.Ethernet;
+                    Handle.Communication.DeviceInterface = DeviceInterfaceProtocol.Ethernet;
                     break;
                 case "RS485":
                     Handle.Communication.DeviceInterface = (int)InterfaceKind.SerialUndefined;
