@@ -19,6 +19,9 @@ namespace PowerConfig.Tests
         [ModuleInitializer]
         internal static void Start()
         {
+            // no X input method: Mono's windows on several test threads share one X connection, and the input method's
+            // event filtering from two threads at once brought the test host down
+            Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
             var ready = new ManualResetEventSlim();
             var thread = new Thread(() =>
             {
