@@ -101,12 +101,16 @@ namespace PowerConfig.Tests
             // the user ticked "don't show again" in the load options of a paste
             KernelSettings.Default.DialogsToIgnore.Set(DialogId.LoadOptions, new DialogStateLoadOptions(true, false, false, false, false));
 
-            Clipboard.Clear();
-            Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)));
-            Assert.Equal(1, meters());
+            // on the window thread, which handles the X clipboard's answers (on another thread they may reach it first)
+            WindowThread.Run(() =>
+            {
+                Clipboard.Clear();
+                Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)));
+                Assert.Equal(1, meters());
 
-            Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
-            Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)).IsSuccess());
+            });
             Assert.Equal(2, meters());
             Assert.Equal(1, folder.GetChildren().Count(x => x.Name == "Meter1"));
 

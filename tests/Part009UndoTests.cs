@@ -78,8 +78,12 @@ namespace PowerConfig.Tests
             var yard = Add(TypeId.Folder, Project.MasterData.Handle, "Yard");
             var meter = Add(TypeId.PAC3220, hall, "Meter1");
 
-            Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
-            Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, yard)).IsSuccess());
+            // on the window thread, which handles the X clipboard's answers (on another thread they may reach it first)
+            WindowThread.Run(() =>
+            {
+                Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, yard)).IsSuccess());
+            });
             Assert.Equal("Meter1", yard.GetChildren().Single().Name);
 
             CommandProcessor.Instance.Do(new CommandUndo());
