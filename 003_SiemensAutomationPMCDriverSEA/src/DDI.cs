@@ -70,7 +70,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 		static TraceSwitch m_TraceSwitchDDI = new TraceSwitch("TraceSwitchDDI","DDI Trace Switch");
 
-		public enum LogLevel{EVERYTHING, DEBUG, INFO, ALWAYS, NONE, ERROR = ALWAYS};
+		public enum LogLevel{EVERYTHING, DEBUG, INFO, ALWAYS, NONE, ERROR = ALWAYS,
+			VERBOSE = EVERYTHING, DETAILED = DEBUG, LIGHTDEBUG = DEBUG, DDI = DEBUG, MSG = INFO, WARN = INFO, Information = INFO, INFORMATION = INFO, HIGH = ALWAYS};
 
 		/// <summary>
 		/// Event ids (log categories) of the driver's own log entries.
@@ -104,6 +105,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			public const ushort STDBOOL = 15;
 		}
 		public enum LogType{Waveforms, Snapshots, PacketIO, IONInfo};
+
+		/// <summary>
+		/// Column ordinals of the custom register list (register ID, name, scale, offset).
+		/// </summary>
+		public enum CustomField{CustReg_RegisterID, CustReg_Name, CustReg_Scale, CustReg_Offset};
+
+		/// <summary>
+		/// Register slot of the last snapshot time.
+		/// </summary>
+		public const int MAXSS = 864;
+
+		/// <summary>
+		/// ION value types beside the IONTYPE codes 0..21.
+		/// </summary>
+		public const int INT16 = 22, INT32 = 23, UINT32 = 24, FLOAT32 = 25, FLOAT64 = 26, FCOMPLEX = 27;
 
 		public abstract void Poll();
 

@@ -368,7 +368,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		{
 			try
 			{
-				DDI.RegisterInfo	RI;
+				RegisterInfo	RI;
 
 				InitStaticRegInfo();
 

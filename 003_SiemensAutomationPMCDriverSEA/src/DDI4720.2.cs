@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // An existing list is reused, not replaced. If RegInfos was already built, its
                 // capacity is whatever the earlier creator chose, and entries here are written
                 // into that same list.
-                if (null == DDI.RegInfos) RegInfos = new RegInfoList(MAX_SREGNUM_4720);
+                if (null == RegInfos) RegInfos = new RegInfoList(MAX_SREGNUM_4720);
 
                 // Arguments are display name, key, register index, size in bytes, value type and
                 // category. The index is also the slot in RegInfos, as the RegInfos[480]
@@ -1089,7 +1089,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             {
                 // The first null slot marks where registration stopped or where an index was
                 // skipped. The index is written into the message.
-                if (null == DDI.RegInfos[i])
+                if (null == RegInfos[i])
                 {
                     EventLog log = new EventLog("Application");
                     log.Source = "Access Energy Manager DDI";

@@ -311,10 +311,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                     // NaN Max with Int32.MaxValue and NaN Min with Int32.MinValue.
                                     // These replacements are written back into HSRegMax and
                                     // HSRegMin and stay there.
-                                    if (Double.IsNaN(HSRegMax[mod][setup]))
+                                    if (System.Double.IsNaN(HSRegMax[mod][setup]))
                                         HSRegMax[mod][setup] = Int32.MaxValue;
 
-                                    if (Double.IsNaN(HSRegMin[mod][setup]))
+                                    if (System.Double.IsNaN(HSRegMin[mod][setup]))
                                         HSRegMin[mod][setup] = Int32.MinValue;
 
                                     cmd.Parameters.Clear();

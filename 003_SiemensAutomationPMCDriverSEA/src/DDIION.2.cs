@@ -373,7 +373,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     found = false;
                     for (i = 0; (i < (int)DevReg.ION_IONInfoDownloaded); i++)
                     {
-                        if (RegPktInfos[i].Handle == ParsingHandle)
+                        if (((IONRegPktInfo)RegPktInfos[i]).Handle == ParsingHandle)
                         {
                             found = true;
                             switch (ParsingMethod)
@@ -433,8 +433,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
             for (i = 0; i < Num; i++)
                 for (j = 0; j < NumRegs; j++)
                 {
-                    if (RegPktInfos[j].Handle == Handles[Offset + i * 2] * 256 + Handles[Offset + i * 2 + 1])
-                        RegPktInfos[j].Avail |= Mask;
+                    if (((IONRegPktInfo)RegPktInfos[j]).Handle == Handles[Offset + i * 2] * 256 + Handles[Offset + i * 2 + 1])
+                        ((IONRegPktInfo)RegPktInfos[j]).Avail |= Mask;
                 }
         }
         private void DeleteConfig()
@@ -454,7 +454,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
             for (int x = 0; x < NumRegs; x++)
             {
-                RegPktInfos[x].Avail = 0x01;
+                ((IONRegPktInfo)RegPktInfos[x]).Avail = 0x01;
             }
 
             DeleteConfig();
@@ -550,7 +550,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 for (int x = 0; x < NumRegs; x++)
                 {
-                    RegPktInfos[x].Avail = 0x00;
+                    ((IONRegPktInfo)RegPktInfos[x]).Avail = 0x00;
                 }
 
                 for (int i = 0; i < IONInfo.HModule.Length; i++)
@@ -560,20 +560,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         for (int j = 0; j < IONInfo.HInput[i].Length; j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
-                                if (RegPktInfos[k].Handle == IONInfo.HInput[i][j])
-                                    RegPktInfos[k].Avail |= 0x01;
+                                if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HInput[i][j])
+                                    ((IONRegPktInfo)RegPktInfos[k]).Avail |= 0x01;
                             }
                         for (int j = 0; j < IONInfo.HSetup[i].Length; j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
-                                if (RegPktInfos[k].Handle == IONInfo.HSetup[i][j])
-                                    RegPktInfos[k].Avail |= 0x02;
+                                if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HSetup[i][j])
+                                    ((IONRegPktInfo)RegPktInfos[k]).Avail |= 0x02;
                             }
                         for (int j = 0; j < IONInfo.HOutput[i].Length; j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
-                                if (RegPktInfos[k].Handle == IONInfo.HOutput[i][j])
-                                    RegPktInfos[k].Avail |= 0x04;
+                                if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HOutput[i][j])
+                                    ((IONRegPktInfo)RegPktInfos[k]).Avail |= 0x04;
                             }
                     }
                     catch (Exception E) { string s = E.Message; }
@@ -581,7 +581,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 
                 for (int x = 0; x < (int)DevReg.ION_IONInfoDownloaded; x++)
                 {
-                    if (RegPktInfos[x].Avail == 0)
+                    if (((IONRegPktInfo)RegPktInfos[x]).Avail == 0)
                     {
                         string notAvailable = "Not available";
                         RegisterInfo RI = new RegisterInfo(notAvailable, Regs[x].Info.DDEName, Regs[x].Info.Size, Regs[x].Info.Type, Regs[x].Info.Category);

@@ -151,7 +151,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // This local Registers hides the Regs field, so the database call does not touch
                 // the in-memory register array.
                 Registers Regs = new Registers();                
-                bool success = Regs.SetCustomRegister(objClientSecPerms, DevID, RegID, Name, (float)Scale, (float)Offset);
+                Regs.SetCustomRegister(objClientSecPerms, DevID, RegID, Name, (float)Scale, (float)Offset);
             }   
         }
 	

@@ -417,7 +417,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										// For the waveform log registers, the last 4 bytes of the
 										// value hold the received length, so listeners know how
 										// much of the fixed-size buffer is valid.
-										Regs[i].ValueSetUInt((UInt32)(Regs[i].Info.Size - 4), (UInt32)PValLen);
+										Regs[i].ValueSetUInt((Regs[i].Info.Size - 4), (UInt32)PValLen);
 										LogMsg("Received " + Regs[i].Info.Name + " doing callback...", DDI.LogType.Waveforms);
 									}
 	

@@ -140,7 +140,7 @@ public DDIQuad4 (Port Por, int A, String N, int DevID, bool UseDB)
 	NumPkts = (ushort)PktEnum.NumPkts;
 
 	// The register list is created before InitRegInfo, InitRegPktInfo and InitPktInfo run.
-	Regs = new DDI.RegisterList (NumRegs);
+	Regs = new RegisterList (NumRegs);
 	InitRegInfo ();
 	InitRegPktInfo ();
 	InitPktInfo ();

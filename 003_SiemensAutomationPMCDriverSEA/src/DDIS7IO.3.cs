@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         {
             try
             {
-                this.InitStaticRegInfo();
+                InitStaticRegInfo();
 
                 // Both stay null unless the database is used; the second database block relies on
                 // the same flag to avoid using them.

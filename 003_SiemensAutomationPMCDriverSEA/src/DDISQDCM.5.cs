@@ -453,7 +453,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			Pkt.Data[6] = 0xff;
 			Pkt.Data[7] = 0xff;
 			Pkt.Len = 8;
-			Pkt.ID = S.OddEven;
+			Pkt.ID = ((SYMAXProtocol)S).OddEven;
 			S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 
 			Pkt = GetPkt((int)Address, Name);
@@ -465,7 +465,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			Pkt.Data[6] = 0xff;
 			Pkt.Data[7] = 0xff;
 			Pkt.Len = 8;
-			Pkt.ID = S.OddEven;
+			Pkt.ID = ((SYMAXProtocol)S).OddEven;
 			S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 		}	
 		/// <summary>
@@ -531,7 +531,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				if (PktReg != 0)
 				{
-					Pkt.ID = S.OddEven;
+					Pkt.ID = ((SYMAXProtocol)S).OddEven;
 					S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 					Pkt = GetPkt((int)Address, Name);
 				}
@@ -570,7 +570,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							// register number and the trailing bytes.
 							if (PktReg >= 128 || Pkt.Len > 230)
 							{
-								Pkt.ID = S.OddEven;
+								Pkt.ID = ((SYMAXProtocol)S).OddEven;
 								S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 								Pkt = GetPkt((int)Address, Name);
 								// The new packet from GetPkt starts again at Len 2, so PktReg and
@@ -583,7 +583,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				}
 				if (PktReg != 0)
 				{
-					Pkt.ID = S.OddEven;
+					Pkt.ID = ((SYMAXProtocol)S).OddEven;
 					S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 					Pkt = GetPkt((int)Address, Name);
 				}
@@ -621,7 +621,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// data bytes, the two 0xff bytes and every doubled 0x10. For example, Size
 						// 6 with one escape gives 6+1+6 = 13.
 						Pkt.Len = (byte)(6+Esc+Regs[j].Info.Size);
-						Pkt.ID = S.OddEven;
+						Pkt.ID = ((SYMAXProtocol)S).OddEven;
 						 S.SendPacket(Pkt, LCB, this, Pkt, TypeName);
 						Pkt = GetPkt((int)Address, Name);
 					}

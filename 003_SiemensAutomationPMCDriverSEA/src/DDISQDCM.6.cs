@@ -119,7 +119,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 		public override void Receive(RawPacket Pkt, uint Err, object P1, object P2, byte[] Frm)
 		{
-			DDI.LogWriteEntry(DDI.LogLevel.Information, "DDISQDCM: Receive called.  Err = " + Err + " Pkt.Len = " + Pkt.Len, EventLogEntryType.Information);
+			LogWriteEntry(DDI.LogLevel.Information, "DDISQDCM: Receive called.  Err = " + Err + " Pkt.Len = " + Pkt.Len, EventLogEntryType.Information);
 			base.Receive(Pkt, Err, P1, P2, Frm);
 			if (this.Failed)
 			{

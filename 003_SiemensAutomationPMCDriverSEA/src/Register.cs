@@ -19,6 +19,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
     /// </summary>
     public class Register : System.MarshalByRefObject
     {
+        // Format codes of the SQD circuit monitor's register table (DDISQDCM.2), read by DDISQDCM's Sprintf.
+        public const ushort U16SS = 15, I16SS = 16, I16S1DP = 17, I16S2DP = 18, Hex16 = 19, U16S1DP = 20, U16S2DP = 21,
+            U16S3DP = 22, U16S4DP = 23, U32T = 24, U32S3DP = 25, U64S3DP = 26, I64S3DP = 27, A16d2 = 28, A24d6 = 29, A16d16 = 30,
+            Day = 31, GainCode = 32, RepDefCodes = 33, TimeStamp = 34, MfgDate = 35, Meter_Config = 36, Scale_Code = 37,
+            Cea_Range = 38, CEA_Options = 39, Enable_Code = 40, Pfac = 41, Sync_Code = 42, Form_Code = 43, U16SS0DPIP = 44,
+            U16SS0DPCIP = 45, U16SS0DPCVIP = 46, U16SS0DPVIP = 47, U16SS0DPWP = 48, I16SS0DPIP = 49, BaseModelCM = 50, U16P1 = 52;
+
         /// <summary>
         /// the driver linked to this register
         /// </summary>

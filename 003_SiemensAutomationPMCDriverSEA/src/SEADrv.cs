@@ -190,6 +190,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// string
         /// </summary>
 		String = 1,
+        /// <summary>
+        /// byte sizes of double, integer and real items
+        /// </summary>
+		RTINT = 2, RTREAL = 4, RTDOUBLE = 8,
 	}
 
     /// <summary>

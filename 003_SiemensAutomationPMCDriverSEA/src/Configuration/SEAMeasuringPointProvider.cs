@@ -223,8 +223,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Configuration
         public static bool PropertiesEquals(SEAMeasuringPointProvider a, SEAMeasuringPointProvider b)
         {
             // Both the offered and the assigned points must match element by element.
-            if (!CollectionHelpers.CollectionElementsEqual(a.RawMeasuringPoints, b.RawMeasuringPoints)) return false;
-            if (!CollectionHelpers.CollectionElementsEqual(a.AssignedMeasuringPoints, b.AssignedMeasuringPoints)) return false;
+            if (!EntityCollectionProperty.CollectionElementsEquals(a.RawMeasuringPoints, b.RawMeasuringPoints)) return false;
+            if (!EntityCollectionProperty.CollectionElementsEquals(a.AssignedMeasuringPoints, b.AssignedMeasuringPoints)) return false;
             return true;
         }
 

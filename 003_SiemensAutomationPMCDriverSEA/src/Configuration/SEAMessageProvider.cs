@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Configuration
                 // of throwing on a duplicate key. Keys are the enum's integer values, so two enum
                 // names sharing one value yield a single entry.
                 rawMessages[(int) msgEnum] = new SEA.Datatypes.SEADeviceRawMessage((int) msgEnum,
-                                                                                   Datatypes.Enums.Messages.
+                                                                                   Base.Datatypes.Enums.Messages.
                                                                                        MessageCategoryTypeEnum.
                                                                                        ExternalModuleTraceMessage);
             }
@@ -70,8 +70,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Configuration
         /// </summary>
         public static bool PropertiesEquals(SEAMessageProvider a, SEAMessageProvider b)
         {
-            return Util.CollectionHelpers.CollectionElementsEqual(a.RawMessages, b.RawMessages) &&
-                   Util.CollectionHelpers.CollectionElementsEqual(a.ConfiguredMessages, b.ConfiguredMessages);
+            return DOM.Framework.EntityCollectionProperty.CollectionElementsEquals(a.RawMessages, b.RawMessages) &&
+                   DOM.Framework.EntityCollectionProperty.CollectionElementsEquals(a.ConfiguredMessages, b.ConfiguredMessages);
         }
 
         #endregion properties

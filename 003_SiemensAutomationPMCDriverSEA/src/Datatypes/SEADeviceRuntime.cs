@@ -583,9 +583,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             }
             else if (rasterMeasurementSubstFlag == MeasurementSubstituteEnum.Undefined || rasterMeasurementSubstFlag == MeasurementSubstituteEnum.Substituted)
             {
-                // Only Volt medians are checked here, whatever the measurement type of the sample
-                // that raised the event.
-                if (!AreMedianMeasurementsSubstituted(MeasurementTypeEnum.Volt))
+                if (!AreMedianMeasurementsSubstituted(MeasurementTypeEnum.MEDIAN_RASTER))
                 {
                     rasterMeasurementSubstFlag = MeasurementSubstituteEnum.OK;
                     SendMessageForSubstitutedMeasurements(MessageStateTypeEnum.Off);

@@ -67,7 +67,9 @@ namespace Siemens.Automation.PMC.Comm
         DDE,
         PSI,
         Wireless,
-        ModbusTCP
+        ModbusTCP,
+        PortTypeSEAbus = SEAbus, PortTypeModbus = Modbus, PortTypeModbusTCP = ModbusTCP, PortTypeIEC = IEC8705103,
+        PortTypeMath = MathLogic, PortTypeIncomAscii = INCOM, PortTypeSYMAX = SyMax, PortTypeWireless = Wireless
     }
     /// <summary>
     /// Serializable, so renaming, reordering or retyping fields changes the serialized form.
@@ -99,7 +101,8 @@ namespace Siemens.Automation.PMC.Comm
         State_RxAckNack,
         State_RxSubnetFirst,
         State_Timeout,
-        State_Delay
+        State_Delay,
+        rsNil = State_Unknown, eRx = State_RxFirst, Finished = State_Unknown
     }
     public struct SBDEPacket
     {
@@ -163,6 +166,10 @@ namespace Siemens.Automation.PMC.Comm
     }
     public struct SBPPacket
     {
+        /// <summary>
+        /// Byte offsets in an SBP message's data: message ID, then its 16-bit length.
+        /// </summary>
+        public enum Offsets { MsgID = 1, Len = 2 }
         public byte DevT;
         public byte Addr;
         public byte MsgT;
@@ -178,6 +185,7 @@ namespace Siemens.Automation.PMC.Comm
     [Serializable]
     public struct SEAbusConfig
     {
+        public const int SM_SEANET = 3;
         public int Mode;
         public byte Sync;
         public bool Filter;

@@ -15,7 +15,8 @@ namespace Siemens.Automation.PMC.Comm
 			DEBUG,
 			INFO,
 			ALWAYS,
-			NONE
+			NONE,
+			Data = DEBUG
 		}
 		public LogLevel Logging = LogLevel.NONE;
 		public void SetLogLevel(LogLevel L)

@@ -78,6 +78,8 @@ namespace Siemens.Automation.PMC.Comm
 		public bool PausePoll;
 		public bool Paused;
 		public long PriorityAddress = -1;
+		public bool RetryDisabled;
+		public bool OneRemoteModem;
 		public LogLevel Logging = LogLevel.NONE;
 		public System.Collections.Queue TxPktQ = System.Collections.Queue.Synchronized(new System.Collections.Queue());
 
@@ -135,6 +137,29 @@ namespace Siemens.Automation.PMC.Comm
 			PConfig.HostName = IPAddr.ToString();
 			PConfig.IPPort = IPPort;
 			SetPortConfig(PConfig);
+		}
+
+		/// <summary>
+		/// As the two-argument forms; the link itself opens in Startup.
+		/// </summary>
+		public void SetPortConfig(uint Baud, ushort PortNumber, bool Connect)
+		{
+			SetPortConfig(Baud, PortNumber);
+		}
+
+		public void SetPortConfig(System.Net.IPAddress IPAddr, ushort IPPort, bool Connect)
+		{
+			SetPortConfig(IPAddr, IPPort);
+		}
+
+		public SEAbusConfig GetConfig()
+		{
+			return Config;
+		}
+
+		public bool IsConnected()
+		{
+			return Stream != null;
 		}
 
 		public void SetPortConfig(string Path, string HostName, string Username, string Password)
@@ -611,7 +636,8 @@ namespace Siemens.Automation.PMC.Comm
 		Profibus,
 		DDE,
 		Virtual,
-        Wireless
+        Wireless,
+        SerialConnection = COMPort, TCPConnection = Socket, TCP = Socket, WirelessConnection = Wireless, FilesDirectory = Virtual
 	}
 
 	/// <summary>
@@ -722,7 +748,22 @@ namespace Siemens.Automation.PMC.Comm
         /// </summary>
         FIRST_DROPIN_TYPE   = 2000,
         DROPIN              = 2000,         /* Added for PMS v7.0 */
-        LAST_DROPIN_TYPE    = 2000
+        LAST_DROPIN_TYPE    = 2000,
+
+        // The names DevMgr and the DDI drivers use for the types above.
+        i3600 = S13600, i9200S = PML_PROT_9200, i3C = STIIIC, iSAMMS = SAMMS, iSCOR = SCOR, i4700 = S14700, i3CP = STIIICP,
+        iSEN3 = SENIII, iSB = SB, i4300 = S14300, iAIO = ACCESSIO, iSGS = ISGS, i4720 = S14720, iSAMMV = SAMMSMV, iPRM = PRM,
+        iIOC = S7IO, iBEC = SBEC, iION = ION, i3200S = PAC3200S, iMath = MATHLOGIC, Virtual = QUAD4, iModbus = CUSTOM,
+        Simpro = SIMPRO100, i9250 = SATEC9250, i9200M = PML9200, iShark = SHARK100, iNexus = NEXUS125x, i3WL = SENTRON3WL,
+        i3VL = SENTRON3VL, i3200M = PAC3200M, iSQDCM = CIRCUITMON, iSQDPM = POWERMETER, iSQDDR = DIGITALREL, iAnal = IQ_ANAL,
+        iDPII = IQ_DATPLUSII, i1150 = DIGITRIP1150, i9100 = PML9100, i9240 = EI9240, i9230 = EI9230, DropIn = DROPIN,
+        SEA_3600 = S13600, DEVICE_TYPE_ST_III_TC = STIIIC, SEA_3CP = STIIICP, DevSAMMS = SAMMS, SENS_III = SENIII,
+        COMPACT_BREAKER = SENIII, DEVTYPE_DDI_4300 = S14300, ACCESS_IO_MGR = ACCESSIO, T9XX = S14720, AE900 = S14720,
+        DevModel_SAMMS_MV = SAMMSMV, DDIPRM = PRM, SEASBEC = SBEC, AKD_II = SBEC, SEA_ION = ION, SEA_DEVICE_PAC3200M = PAC3200M,
+        SEA9250 = SATEC9250, NEXUS125X = NEXUS125x, NEXUS = NEXUS125x, DEV_3VL = SENTRON3VL, SQDCM = CIRCUITMON,
+        PowerMeter = POWERMETER, SQDDR = DIGITALREL, DEVICE_MATH = MATHLOGIC, AnalyzerPort = IQ_ANAL, MCM2MasterPoll = IQ_ANAL,
+        DDI_DPII_TYPE = IQ_DATPLUSII, DDT_1150 = DIGITRIP1150, Digitrip1150 = DIGITRIP1150, TYPE9100 = PML9100,
+        DevTypeEI9240 = EI9240, SEA_EI9240_1 = EI9230
     }
 
 }

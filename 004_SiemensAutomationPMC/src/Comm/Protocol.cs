@@ -51,5 +51,15 @@ namespace Siemens.Automation.PMC.Comm
 			}
 			return crc;
 		}
+
+		/// <summary>
+		/// Hands Pkt to the SendPacket that this protocol declares for Pkt's packet type (the DDI
+		/// drivers hold their protocol as a plain Protocol).
+		/// </summary>
+		public void SendPacket(object Pkt, LLICallback CB, object CBP, object CBP2, string Name)
+		{
+			GetType().GetMethod("SendPacket", new Type[] { Pkt.GetType(), typeof(LLICallback), typeof(object), typeof(object), typeof(string) })
+				.Invoke(this, new object[] { Pkt, CB, CBP, CBP2, Name });
+		}
 	}
 }

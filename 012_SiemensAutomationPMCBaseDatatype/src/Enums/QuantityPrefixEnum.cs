@@ -25,6 +25,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		femto,
 		atto,
 		zepto,
-		yocto
+		yocto,
+		None = none, Kilo = kilo
 	}
 }

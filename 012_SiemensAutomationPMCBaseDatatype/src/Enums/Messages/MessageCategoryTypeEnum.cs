@@ -36,6 +36,8 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		Error,
 		ShipMessageCategory,
 		LOGGING,
-		Group
+		Group,
+		RAISEANDREDUCEONLY,
+		ExternalModuleTraceMessage
 	}
 }

@@ -15,6 +15,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		MsgGood,
 		MsgBad,
 		InMsgsOutAck,
-		OutMsgsInAck
+		OutMsgsInAck,
+		On = ON, Off = OFF
 	}
 }
