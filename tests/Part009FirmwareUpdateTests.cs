@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.IO.Packaging;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// Device &gt; Update &gt; Update device firmware of a PAC4200 V3 against the Modbus device stand-in on 127.0.0.1,
+    /// with firmware packages made as 009's SnGFirmwareZipFile and SnGFirmwareFile read them.
+    /// </summary>
+    public class Part009FirmwareUpdateTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "Part009Firmware" + Guid.NewGuid().ToString("N"));
+        private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
+
+        public Part009FirmwareUpdateTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            Directory.CreateDirectory(m_Dir);
+            // a PAC4200 with firmware V3.1.0 in its I&M 0 (27 registers at 64522 of its set); its identification
+            // names the firmware it runs after the update
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid PAC4200\n"));
+            m_Device.DeviceIdentification.Add("FW V320");
+            var im0 = new ushort[27];
+            byte[] order = Encoding.ASCII.GetBytes("7KM4212-0BA00-3AA0".PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            // password words, the block transfer and update command registers, the flash status (no error, done)
+            foreach (int register in Enumerable.Range(65293, 7).Concat(Enumerable.Range(61200, 124)).Concat(new[] { 65305, 65009, 65010 }))
+                m_Device.HoldingRegisters[(ushort)register] = 0;
+            m_Device.Start();
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+            KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>A .fwp package: Content.xml naming the product and its version, one module of a 48-byte header (stream, device id, size, version), the payload and its CRC.</summary>
+        private string MakePackage(string name, string product, byte deviceId, byte[] payload)
+        {
+            var module = new byte[48 + payload.Length];
+            module[2] = 9; // the application stream
+            module[3] = deviceId;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            Encoding.ASCII.GetBytes("V3.2.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            payload.CopyTo(module, 48);
+            uint crc = Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+
+            string file = Path.Combine(m_Dir, name);
+            using (var package = Package.Open(file, FileMode.Create))
+            {
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", product), new XElement("ProductVersion", "V3.2.0"),
+                    new XElement("Modules", new XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            return file;
+        }
+
+        private DeviceAction Update(string file, TestFeedback feedback)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            device.Handle.Communication.ModbusAddress = 255;
+            device.Password = "0";
+
+            feedback.FileNames.Enqueue(file);
+            feedback.Answer = DialogResult.Yes;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            DeviceAction action = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UpdateDeviceFirmware"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckConfiguration = false;
+                x.DisableCommunicationError = true;
+                action = x;
+            });
+            return action;
+        }
+
+        /// <summary>The package's application (500 bytes: three blocks of 239) is written block by block, then the update command; the device comes back with the new firmware.</summary>
+        [Fact]
+        public void Pac4200V3FirmwarePackageIsWrittenBlockByBlock()
+        {
+            var payload = Enumerable.Range(0, 500).Select(i => (byte)i).ToArray();
+            var feedback = new TestFeedback();
+
+            DeviceAction update = Update(MakePackage("pac4200.fwp", "PAC4200", 14, payload), feedback);
+
+            Assert.False(update.Status.IsProblematic, update.Status.ToString());
+            // the last block: its index, the number of blocks, its length with its first byte
+            Assert.Equal(new ushort[] { 2, 3, (ushort)(22 << 8 | payload[478]) }, Enumerable.Range(61201, 3).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+            Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+            Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages.Last());
+        }
+
+        /// <summary>A package of another device is refused; so is a valid unsigned .bin, with the code's message. Nothing is sent.</summary>
+        [Fact]
+        public void WrongPackagesAreRefused()
+        {
+            DeviceAction update = Update(MakePackage("pac2200.fwp", "PAC2200", 12, new byte[10]), new TestFeedback());
+            Assert.True(update.Status.Error.Is<WrongUpdatePackageError>(), update.Status.ToString());
+
+            // a PAC4200 .bin: CRC of the rest first, layout 3, version V3.2.0 at 60, the marker at 64
+            var bin = new byte[100];
+            bin[4] = 3;
+            new byte[] { (byte)'V', 3, 2, 0, 0xAA, 0x55, 0xAA, 0x55 }.CopyTo(bin, 60);
+            uint crc = Crc32.Calculate(bin.Skip(4).ToArray());
+            new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }.CopyTo(bin, 0);
+            string file = Path.Combine(m_Dir, "pac4200.bin");
+            File.WriteAllBytes(file, bin);
+            var feedback = new TestFeedback();
+            update = Update(file, feedback);
+            Assert.True(update.Status.Error.Is<WrongUpdatePackageNoDowngradeError>(), update.Status.ToString());
+            Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ActUpdDev4200_FWUpdateToNonSigned_CAT_MESSAGE, feedback.Messages);
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[61202]);
+        }
+    }
+}
