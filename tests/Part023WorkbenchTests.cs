@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using Janus.Windows.UI.CommandBars;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Windows.Forms;
@@ -48,10 +51,9 @@ namespace PowerConfig.Tests
             });
         }
 
-        [Fact]
-        public void NewProjectIsSavedAsSplAndOpensAgain()
+        // on the window thread, where the workbench an earlier test made lives, with its window shown
+        private static void OnShownWorkbench(Action<MainForm> body)
         {
-            // on the window thread, where the workbench an earlier test made lives
             WindowThread.Run(() =>
             {
                 // the project factory fixes its product once per process; other tests' projects may have fixed it
@@ -61,32 +63,137 @@ namespace PowerConfig.Tests
                 object oldInstance = instance.GetValue(null), oldProduct = product.GetValue(null);
                 instance.SetValue(null, null);
                 ProjectFactory.ConfigureForProduct(ProductTypeEnum.SPConfig);
+                MainForm view = Start();
+                view.Show();
                 try
                 {
-                    SaveAndOpen();
+                    body(view);
                 }
                 finally
                 {
+                    if (WorkbenchSingleton.Instance.ActiveProjectContainer.Project != null)
+                        WorkbenchSingleton.Instance.ActiveProjectContainer.CloseProject();
+                    view.Hide();
                     instance.SetValue(null, oldInstance);
                     product.SetValue(null, oldProduct);
                 }
             });
         }
 
-        private static void SaveAndOpen()
+        private static string NewDirectory()
         {
-            Start();
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            ProjectContainer container = WorkbenchSingleton.Instance.ActiveProjectContainer;
+            return dir;
+        }
 
-            container.CreateProject("Plant", dir);
-            container.SaveProject();
-            Assert.True(File.Exists(Path.Combine(dir, "Plant." + WorkbenchSingleton.GetExtensionByProductType())));
+        [Fact]
+        public void NewProjectIsSavedAsSplAndOpensAgain()
+        {
+            OnShownWorkbench(view =>
+            {
+                string dir = NewDirectory();
+                // New, Save As and Open of the Project menu, each file dialog answered as a user does
+                Assert.Equal(new[] { "file dialog" }, Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(dir, "Plant")));
+                Assert.True(File.Exists(Path.Combine(dir, "Plant.spl")));
+                Answer(() => MenuItem(view, "cmdSaveAs").PerformClick(), Path.Combine(dir, "Copy"));
+                Assert.True(File.Exists(Path.Combine(dir, "Copy.spl")));
+                Assert.StartsWith("Copy.spl - ", view.Text);
+                Answer(() => MenuItem(view, "cmdOpen").PerformClick(), Path.Combine(dir, "Plant.spl"));
+                Assert.StartsWith("Plant.spl - ", view.Text);
+                Assert.Equal("Plant", WorkbenchSingleton.Instance.ActiveProjectContainer.Project.Name);
+            });
+        }
 
-            container.CloseProject();
-            container.OpenProject("Plant", dir);
-            Assert.Equal("Plant", container.Project.Name);
+        [Fact]
+        public void SearchForDevicesIsEnabledOnceAProjectIsOpen()
+        {
+            OnShownWorkbench(view =>
+            {
+                ProjectContainer container = WorkbenchSingleton.Instance.ActiveProjectContainer;
+                if (container.Project != null)
+                    container.CloseProject();
+                Assert.False(MenuItem(view, "pconfSearchForDevices").Enabled);
+                container.CreateProject("Plant", NewDirectory());
+                Assert.True(MenuItem(view, "pconfSearchForDevices").Enabled);
+                // the project's own node is selected, not a device: nothing to print
+                Assert.False(MenuItem(view, "cmdPrintPreview").Enabled);
+                container.CloseProject();
+                Assert.False(MenuItem(view, "pconfSearchForDevices").Enabled);
+            });
+        }
+
+        [Fact]
+        public void ProjectThatDoesNotOpenShowsTheErrorWindowWithItsOkButton()
+        {
+            OnShownWorkbench(view =>
+            {
+                string file = Path.Combine(NewDirectory(), "Broken.spl");
+                File.WriteAllText(file, "not a project");
+                string shown = null;
+                Assert.Equal(new[] { "file dialog", "frmExceptions" }, Answer(() => MenuItem(view, "cmdOpen").PerformClick(), file, form =>
+                {
+                    Control ok = (Control)form.AcceptButton, message = Descendants(form).OfType<Label>().Single();
+                    // the OK button is laid out below the message, inside the window
+                    shown = ok.Text + " " + (ok.Bottom <= form.ClientSize.Height && ok.Top > message.Parent.Bottom);
+                }));
+                Assert.Equal("OK True", shown);
+            });
+        }
+
+        // the entry of the shown Project menu (command bar PconfMainMenu) for a command
+        private static ToolStripItem MenuItem(MainForm view, string key)
+        {
+            UICommandBar bar = Descendants(view).OfType<UICommandBar>().Single(x => x.Key == "PconfMainMenu");
+            ToolStripMenuItem project = bar.Controls.OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(x => ((UICommand)x.Tag).Key == "cmdProject");
+            return project.DropDownItems.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == key);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        // runs a step that opens modal windows on this thread and answers each: a file dialog's file name box gets the
+        // file name, another window is looked at, then the window's accept button is clicked (else it is closed); gives
+        // the windows' kinds (a file dialog by its own) and what went wrong looking
+        private static List<string> Answer(Action step, string fileName, Action<Form> look = null)
+        {
+            List<string> shown = new List<string>();
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                if (form == null)
+                    return;
+                ComboBox name = Descendants(form).OfType<ComboBox>().FirstOrDefault(x => x.DropDownStyle == ComboBoxStyle.DropDown);
+                shown.Add(name != null ? "file dialog" : form.GetType().Name);
+                try
+                {
+                    if (name != null)
+                        name.Text = fileName;
+                    else
+                        look?.Invoke(form);
+                }
+                catch (Exception x)
+                {
+                    shown.Add(x.Message);
+                }
+                if (form.AcceptButton != null)
+                    form.AcceptButton.PerformClick();
+                else
+                    form.Close();
+            };
+            timer.Start();
+            try
+            {
+                step();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
         }
 
         [Fact]

@@ -13,6 +13,9 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean enabled;
 		private InheritableBoolean visible;
 		private InheritableBoolean isChecked;
+		private readonly UICommandCollection commands;
+		// the manager of the bar or command whose list holds this copy; its master is found there
+		internal Func<UICommandManager> owner;
 
 		public UICommand(string key)
 			: this(key, null)
@@ -23,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			Key = key;
 			this.text = text;
-			Commands = new UICommandCollection(() => CommandsChanged?.Invoke(this, EventArgs.Empty));
+			commands = new UICommandCollection(() => CommandsChanged?.Invoke(this, EventArgs.Empty), () => CommandManager ?? owner?.Invoke());
 			if (key == "Separator")
 			{
 				CommandType = CommandType.Separator;
@@ -62,7 +65,15 @@ namespace Janus.Windows.UI.CommandBars
 
 		public CommandStyle CommandStyle { get; set; }
 
-		public UICommandCollection Commands { get; }
+		// a copy on a bar or in a menu holds its master's sub-commands, as the real control's copies do
+		public UICommandCollection Commands
+		{
+			get
+			{
+				UICommand uICommand = (CommandManager ?? owner?.Invoke())?.Commands[Key];
+				return uICommand == null || uICommand == this ? commands : uICommand.Commands;
+			}
+		}
 
 		public CommandMergeType MergeType { get; set; }
 

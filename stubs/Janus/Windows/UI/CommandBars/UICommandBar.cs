@@ -16,7 +16,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		public UICommandBar()
 		{
-			Commands = new UICommandCollection(Rebuild);
+			Commands = new UICommandCollection(Rebuild, () => commandManager);
 			Dock = DockStyle.Top;
 		}
 
@@ -171,8 +171,9 @@ namespace Janus.Windows.UI.CommandBars
 				item.Text = uICommand.Text ?? uICommand2.Text ?? uICommand.Key;
 				item.ToolTipText = uICommand.ToolTipText ?? uICommand2.ToolTipText;
 				item.Image = uICommand.Image ?? uICommand2.Image ?? ImageOf(manager, uICommand2);
-				item.Enabled = uICommand.Enabled != InheritableBoolean.False && uICommand2.Enabled != InheritableBoolean.False;
-				item.Visible = uICommand.Visible != InheritableBoolean.False && uICommand2.Visible != InheritableBoolean.False;
+				// a copy's own value wins; Default takes its master's
+				item.Enabled = (uICommand.Enabled == InheritableBoolean.Default ? uICommand2.Enabled : uICommand.Enabled) != InheritableBoolean.False;
+				item.Visible = (uICommand.Visible == InheritableBoolean.Default ? uICommand2.Visible : uICommand.Visible) != InheritableBoolean.False;
 				bool flag = (uICommand.Checked == InheritableBoolean.Default ? uICommand2.Checked : uICommand.Checked) == InheritableBoolean.True;
 				if (item is ToolStripButton toolStripButton)
 				{

@@ -7,10 +7,12 @@ namespace Janus.Windows.UI.CommandBars
 	public class UICommandCollection : Collection<UICommand>
 	{
 		private readonly Action changed;
+		private readonly Func<UICommandManager> manager;
 
-		internal UICommandCollection(Action changed)
+		internal UICommandCollection(Action changed, Func<UICommandManager> manager = null)
 		{
 			this.changed = changed;
+			this.manager = manager;
 		}
 
 		public UICommand this[string key]
@@ -44,6 +46,10 @@ namespace Janus.Windows.UI.CommandBars
 		protected override void InsertItem(int index, UICommand item)
 		{
 			base.InsertItem(index, item);
+			if (manager != null)
+			{
+				item.owner = manager;
+			}
 			changed?.Invoke();
 		}
 
