@@ -10,9 +10,10 @@ namespace ModbusDeviceStandIn
 {
     /// <summary>
     /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
-    /// 0x01 read coils, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
+    /// 0x01 read coils, 0x02 read discrete inputs, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
     /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
-    /// 0x2B/0x0E read device identification (the objects 0, 1, ... it is given),
+    /// 0x2B/0x0E read device identification (the objects it is given, from the object asked for on),
+    /// 0x68 read holding registers followed by four status bytes,
     /// 0x64 read event memory (the records from the object id on), 0x67 write multiple registers with
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
@@ -27,6 +28,8 @@ namespace ModbusDeviceStandIn
         public readonly Dictionary<ushort, ushort> HoldingRegisters = new Dictionary<ushort, ushort>();
         public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
         public readonly Dictionary<ushort, bool> Coils = new Dictionary<ushort, bool>();
+        public readonly Dictionary<ushort, bool> DiscreteInputs = new Dictionary<ushort, bool>();
+        public byte[] StatusBytes = new byte[4];
         public byte[] SlaveIdData = new byte[0];
         public readonly List<byte[]> EventRecords = new List<byte[]>();
         public readonly List<string> DeviceIdentification = new List<string>();
@@ -48,6 +51,7 @@ namespace ModbusDeviceStandIn
 
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
+        /// "discrete ADDRESS 0|1", "status HEXBYTES" (the four status bytes after a 0x68 read),
         /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any"; '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
@@ -62,6 +66,8 @@ namespace ModbusDeviceStandIn
                     case "holding": HoldingRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "input": InputRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
+                    case "discrete": DiscreteInputs[ushort.Parse(parts[1])] = parts[2] != "0"; break;
+                    case "status": for (int i = 1; i < parts.Length && i <= 4; i++) StatusBytes[i - 1] = Convert.ToByte(parts[i], 16); break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(parts[1]); break;
                     case "slaveid":
@@ -184,6 +190,35 @@ namespace ModbusDeviceStandIn
                             }
                             return result;
                         }
+                    case 0x02:
+                        {
+                            byte[] result = new byte[2 + (count + 7) / 8];
+                            result[0] = function;
+                            result[1] = (byte)(result.Length - 2);
+                            for (int i = 0; i < count; i++)
+                            {
+                                bool value;
+                                if (!DiscreteInputs.TryGetValue((ushort)(address + i), out value)) return Exception(function, 0x02);
+                                if (value) result[2 + i / 8] |= (byte)(1 << (i % 8));
+                            }
+                            return result;
+                        }
+                    case 0x68:
+                        {
+                            // the holding registers as 0x03 reads them, then the four status bytes
+                            byte[] result = new byte[2 + 2 * count + 4];
+                            result[0] = function;
+                            result[1] = (byte)(result.Length - 2);
+                            for (int i = 0; i < count; i++)
+                            {
+                                ushort value;
+                                if (!HoldingRegisters.TryGetValue((ushort)(address + i), out value)) return Exception(function, 0x02);
+                                result[2 + 2 * i] = (byte)(value >> 8);
+                                result[3 + 2 * i] = (byte)value;
+                            }
+                            Array.Copy(StatusBytes, 0, result, 2 + 2 * count, 4);
+                            return result;
+                        }
                     case 0x05:
                         if (!Coils.ContainsKey(address)) return Exception(function, 0x02);
                         Coils[address] = pdu[3] == 0xFF;
@@ -214,8 +249,9 @@ namespace ModbusDeviceStandIn
                     case 0x2B:
                         {
                             // MEI type, read device id code, conformity level, more follows, next object id, number of objects, then id, length, text each
-                            List<byte> result = new List<byte> { function, 0x0E, pdu[2], 0x01, 0x00, 0x00, (byte)DeviceIdentification.Count };
-                            for (int i = 0; i < DeviceIdentification.Count; i++)
+                            int first = pdu.Length > 3 ? Math.Min((int)pdu[3], DeviceIdentification.Count) : 0;
+                            List<byte> result = new List<byte> { function, 0x0E, pdu[2], 0x01, 0x00, 0x00, (byte)(DeviceIdentification.Count - first) };
+                            for (int i = first; i < DeviceIdentification.Count; i++)
                             {
                                 result.Add((byte)i);
                                 result.Add((byte)DeviceIdentification[i].Length);

@@ -38,14 +38,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             devMgr.CreateDevice(dType, P, addr, name, Configuration.ID, out D, false);
             // The state starts as Uninitialized and becomes Active only when the port is already
             // connected at construction.
-            this.runtimeState = new RuntimeState(devConfig.ID, DateTime.UtcNow, QualityEnum.Uninitialized, RuntimeStateEnum.Uninitialized);
+            this.runtimeState = new RuntimeState(devConfig.ID, DateTime.UtcNow, QualityEnum.Invalid, RuntimeStateEnum.INITIALIZING);
             InitializeDeviceRuntime();
 
             // The connection is checked after InitializeDeviceRuntime, so the message provider and
             // measuring point runtimes exist in both cases.
             if(P.IsConnected())
             {
-                this.runtimeState = new RuntimeState(devConfig.ID, DateTime.UtcNow, QualityEnum.Uninitialized, RuntimeStateEnum.Active);
+                this.runtimeState = new RuntimeState(devConfig.ID, DateTime.UtcNow, QualityEnum.Invalid, RuntimeStateEnum.OK);
             }
         }
         #endregion
@@ -571,22 +571,22 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             // Either LastUsableValue or SubstituteValue counts as substituted. The message is
             // raised only on the change from Undefined or OK, so a run of substituted samples
             // sends On once, not once per sample.
-            if (quality == QualityEnum.LastUsableValue || quality == QualityEnum.SubstituteValue)
+            if (quality == QualityEnum.LastValidValue || quality == QualityEnum.SubstitueValue)
             {
                 // From Undefined the first sample always sends a message, On or Off. This gives
                 // the message state a defined start.
                 if (rasterMeasurementSubstFlag == MeasurementSubstituteEnum.Undefined || rasterMeasurementSubstFlag == MeasurementSubstituteEnum.OK)
                 {
                     rasterMeasurementSubstFlag = MeasurementSubstituteEnum.Substituted;
-                    SendMessageForSubstitutedMeasurements(MessageStateTypeEnum.On);
+                    SendMessageForSubstitutedMeasurements(MessageStateTypeEnum.ON);
                 }
             }
             else if (rasterMeasurementSubstFlag == MeasurementSubstituteEnum.Undefined || rasterMeasurementSubstFlag == MeasurementSubstituteEnum.Substituted)
             {
-                if (!AreMedianMeasurementsSubstituted(MeasurementTypeEnum.MEDIAN_RASTER))
+                if (!AreMedianMeasurementsSubstituted(MeasurementTypeEnum.MedianRaster))
                 {
                     rasterMeasurementSubstFlag = MeasurementSubstituteEnum.OK;
-                    SendMessageForSubstitutedMeasurements(MessageStateTypeEnum.Off);
+                    SendMessageForSubstitutedMeasurements(MessageStateTypeEnum.OFF);
                 }
             }
         }
@@ -604,7 +604,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                     // The entry is cast with "as" and then used directly. Every entry created in
                     // this class is a SEAMeasuringPointRuntime.
                     MedianMeasurement median = sEAMeasuringPointRuntime.GetCurrentMedianMeasurement(medianType);
-                    if (median.Quality == QualityEnum.SubstituteValue || median.Quality == QualityEnum.LastUsableValue)
+                    if (median.Quality == QualityEnum.SubstitueValue || median.Quality == QualityEnum.LastValidValue)
                     {
                         substituted = true;
                         break;
@@ -623,7 +623,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             // The device name fills the DeviceName placeholder of the message text. It is read
             // from the configuration in use when the message is sent.
             placeholders[PlaceHolder.DeviceName.PlaceHolderToken] = devConfig.Name;
-            SendMessage(msgID, msgState, DateTime.UtcNow, QualityEnum.Uninitialized, placeholders);
+            SendMessage(msgID, msgState, DateTime.UtcNow, QualityEnum.Invalid, placeholders);
         }
 
         #endregion Privates

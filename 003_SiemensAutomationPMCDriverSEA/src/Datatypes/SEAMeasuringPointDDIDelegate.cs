@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                 }
                 int id = mp.ID;
                 // Timestamped at receipt, in UTC.
-                Measurement m = new Measurement(id, DateTime.Now.ToUniversalTime(), QualityEnum.GOOD, r);
+                Measurement m = new Measurement(id, DateTime.Now.ToUniversalTime(), QualityEnum.Valid, r);
                 Measurement[] measureSet = new Measurement[1];
                 measureSet[0] = m;
                 mp.OnNewMeasurements(measureSet);

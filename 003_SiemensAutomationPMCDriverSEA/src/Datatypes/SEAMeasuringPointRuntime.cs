@@ -195,8 +195,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             runtimeState = new RuntimeState(
                                this.ID,
                                System.DateTime.UtcNow,
-                               Siemens.Automation.PMC.Base.Datatypes.Enums.QualityEnum.GOOD,
-                               Siemens.Automation.PMC.Base.Datatypes.Enums.RuntimeStateEnum.CREATED
+                               Siemens.Automation.PMC.Base.Datatypes.Enums.QualityEnum.Valid,
+                               Siemens.Automation.PMC.Base.Datatypes.Enums.RuntimeStateEnum.INITIALIZING
                                );
             
             // This must run after measPoint is set because it reads SubstituteValueFixed and ID.
@@ -216,8 +216,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                 // Timers are stopped before the measurement fields are nulled, so that a timer
                 // callback does not run against cleared state. Callbacks still check the disposed
                 // flag and measPoint.
-                DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RASTER);
-                DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RUNTIME);
+                DeactivateTimerNotifications(MeasurementTypeEnum.MedianRaster);
+                DeactivateTimerNotifications(MeasurementTypeEnum.MedianRuntime);
                 this.medianRaster = null;
                 this.medianRuntime = null;
                 this.currentMeasurement = null;
@@ -269,8 +269,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				// or both stop and drop their buffered data.
 				if (!deviceConfig.Active)
 				{
-					DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RASTER);
-					DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RUNTIME);
+					DeactivateTimerNotifications(MeasurementTypeEnum.MedianRaster);
+					DeactivateTimerNotifications(MeasurementTypeEnum.MedianRuntime);
 					if (runtimeStateChanged != null)
 					{
 						runtimeStateChanged(this, new RuntimeStateChangedEventArgs(this.runtimeState));
@@ -280,8 +280,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				{	
 					// ActivateTimerNotifications also needs measPoint.Active, so an active device
 					// with an inactive point starts no timers, yet subscribers are still told.
-					ActivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RUNTIME);
-					ActivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RASTER);
+					ActivateTimerNotifications(MeasurementTypeEnum.MedianRuntime);
+					ActivateTimerNotifications(MeasurementTypeEnum.MedianRaster);
 					if (runtimeStateChanged != null)
 					{
 						runtimeStateChanged(this, new RuntimeStateChangedEventArgs(this.runtimeState));
@@ -352,9 +352,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
         {
 			switch (measurementTypeEnum)
 			{
-				case MeasurementTypeEnum.MEDIAN_RUNTIME:
+				case MeasurementTypeEnum.MedianRuntime:
 					return (MedianMeasurement)medianRuntime;
-				case MeasurementTypeEnum.MEDIAN_RASTER:
+				case MeasurementTypeEnum.MedianRaster:
 					return (MedianMeasurement)medianRaster;
 				default:
 					throw new ArgumentException("Invalid measurement type!(" + measurementTypeEnum.ToString() + ")");
@@ -701,7 +701,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                                     // Message quality is always GOOD. The message's own state and
                                     // timestamp are passed through with the device and point name
                                     // placeholders.
-                                    this.messageProvider.SendNewMessageByProviderID(index, seaMsg.MessageState, seaMsg.Timestamp, QualityEnum.GOOD, mapSubstitutes);                        
+                                    this.messageProvider.SendNewMessageByProviderID(index, seaMsg.MessageState, seaMsg.Timestamp, QualityEnum.Valid, mapSubstitutes);                        
                                 }
                                 else
                                 {
@@ -746,7 +746,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				}
 				switch (measurement.MeasurementType)
 				{
-					case MeasurementTypeEnum.CURRENT:
+					case MeasurementTypeEnum.Current:
 					{
 						//recalculate the substitute if neccesary
 						currentMeasurement = ValidateCurrentMeasurement(measurement);
@@ -774,7 +774,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 						}
 					}
 						break;
-					case MeasurementTypeEnum.MEDIAN_RUNTIME:
+					case MeasurementTypeEnum.MedianRuntime:
 						if (measurement is MedianMeasurement)
 						{
 							//recalculate the substitute if neccesary
@@ -806,7 +806,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 							logger.Error("The measurement must be of the type MedianMeasurement!");
 						}
 						break;
-					case MeasurementTypeEnum.MEDIAN_RASTER:
+					case MeasurementTypeEnum.MedianRaster:
 						if (measurement is MedianMeasurement)
 						{
 							//recalculate the substitute if neccesary
@@ -857,26 +857,26 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				switch (measPoint.SubstituteValueType)
 				{
 					//Substitute with previous value if the quality is good.
-					case SubstituteValueTypeEnum.USE_HOLD_LAST_VALUE_WITH_GOOD_QUALITY:
+					case SubstituteValueTypeEnum.LastValidValue:
 						// The previous currentMeasurement must be non-null. InitializeMeasurements
 						// in the constructor guarantees this unless a Dispose has happened first.
-						if ((currentMeasurement.Quality == QualityEnum.GOOD) || (currentMeasurement.Quality == QualityEnum.GOOD_UNCERTAIN))
+						if ((currentMeasurement.Quality == QualityEnum.Valid) || (currentMeasurement.Quality == QualityEnum.LastValidValue))
 						{
 							// A held value is marked GOOD_UNCERTAIN, not GOOD, so the next NaN can
 							// still hold it. Repeated NaNs keep the last good value indefinitely.
-							result.Quality = QualityEnum.GOOD_UNCERTAIN;
+							result.Quality = QualityEnum.LastValidValue;
 							result.Value = currentMeasurement.Value;
 						}
 						else
 						{
 							//Substitute with the configured fixed value.
-							result.Quality = QualityEnum.BAD_NO_VALUE;
+							result.Quality = QualityEnum.Invalid;
 							result.Value = measPoint.SubstituteValueFixed;
 						}
 						break;
 					//Substitute with the configured fixed value.
-					case SubstituteValueTypeEnum.USE_FIXED_VALUE:
-						result.Quality = QualityEnum.BAD_NO_VALUE;
+					case SubstituteValueTypeEnum.SubstitueValue:
+						result.Quality = QualityEnum.Invalid;
 						result.Value = measPoint.SubstituteValueFixed;
 						break;
 					// Under any other substitute type the copy keeps the NaN value and the
@@ -913,17 +913,17 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				switch (measPoint.SubstituteValueType)
 				{
 					//Substitute with previous value if the quality is good.
-					case SubstituteValueTypeEnum.USE_HOLD_LAST_VALUE_WITH_GOOD_QUALITY:
-						if ((previous.Quality == QualityEnum.GOOD) || (previous.Quality == QualityEnum.GOOD_UNCERTAIN))
+					case SubstituteValueTypeEnum.LastValidValue:
+						if ((previous.Quality == QualityEnum.Valid) || (previous.Quality == QualityEnum.LastValidValue))
 						{
 							result = new MedianMeasurement(
 								measurement.SourceID,
 								measurement.Timestamp,
-								QualityEnum.GOOD_UNCERTAIN,
+								QualityEnum.LastValidValue,
 								previous.Value,
 								previous.MinimumValue,
 								previous.MaximumValue,
-								MeasurementTypeEnum.MEDIAN_RUNTIME
+								MeasurementTypeEnum.MedianRuntime
 								);
 						}
 						else
@@ -932,24 +932,24 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 							result = new MedianMeasurement(
 								measurement.SourceID,
 								measurement.Timestamp,
-								QualityEnum.BAD_NO_VALUE,
+								QualityEnum.Invalid,
 								measPoint.SubstituteValueFixed,
 								measPoint.SubstituteValueFixed,
 								measPoint.SubstituteValueFixed,
-								MeasurementTypeEnum.MEDIAN_RUNTIME
+								MeasurementTypeEnum.MedianRuntime
 								);
 						}
 						break;
 					//Substitute with the configured fixed value.
-					case SubstituteValueTypeEnum.USE_FIXED_VALUE:
+					case SubstituteValueTypeEnum.SubstitueValue:
 						result = new MedianMeasurement(
 							measurement.SourceID,
 							measurement.Timestamp,
-							QualityEnum.BAD_NO_VALUE,
+							QualityEnum.Invalid,
 							measPoint.SubstituteValueFixed,
 							measPoint.SubstituteValueFixed,
 							measPoint.SubstituteValueFixed,
-							MeasurementTypeEnum.MEDIAN_RUNTIME
+							MeasurementTypeEnum.MedianRuntime
 							);
 						break;
 					default:
@@ -982,8 +982,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				switch (measPoint.SubstituteValueType)
 				{
 					//Substitute with previous value if the quality is good.
-					case SubstituteValueTypeEnum.USE_HOLD_LAST_VALUE_WITH_GOOD_QUALITY:
-						if ((previous.Quality == QualityEnum.GOOD) || (previous.Quality == QualityEnum.GOOD_UNCERTAIN))
+					case SubstituteValueTypeEnum.LastValidValue:
+						if ((previous.Quality == QualityEnum.Valid) || (previous.Quality == QualityEnum.LastValidValue))
 						{
 							// Unlike the runtime case, a held raster value is still marked
 							// BAD_NO_VALUE. After one hold, the next NaN therefore falls through
@@ -991,11 +991,11 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 							result = new MedianMeasurement(
 								measurement.SourceID,
 								measurement.Timestamp,
-								QualityEnum.BAD_NO_VALUE,
+								QualityEnum.Invalid,
 								previous.Value,
 								previous.MinimumValue,
 								previous.MaximumValue,
-								MeasurementTypeEnum.MEDIAN_RASTER
+								MeasurementTypeEnum.MedianRaster
 								);
 						}
 						else
@@ -1004,24 +1004,24 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 							result = new MedianMeasurement(
 								measurement.SourceID,
 								measurement.Timestamp,
-								QualityEnum.BAD_NO_VALUE,
+								QualityEnum.Invalid,
 								measPoint.SubstituteValueFixed,
 								measPoint.SubstituteValueFixed,
 								measPoint.SubstituteValueFixed,
-								MeasurementTypeEnum.MEDIAN_RASTER
+								MeasurementTypeEnum.MedianRaster
 								);
 						}
 						break;
 					//Substitute with the configured fixed value.
-					case SubstituteValueTypeEnum.USE_FIXED_VALUE:
+					case SubstituteValueTypeEnum.SubstitueValue:
 						result = new MedianMeasurement(
 							measurement.SourceID,
 							measurement.Timestamp,
-							QualityEnum.BAD_NO_VALUE,
+							QualityEnum.Invalid,
 							measPoint.SubstituteValueFixed,
 							measPoint.SubstituteValueFixed,
 							measPoint.SubstituteValueFixed,
-							MeasurementTypeEnum.MEDIAN_RASTER
+							MeasurementTypeEnum.MedianRaster
 							);
 						break;
 					default:
@@ -1094,7 +1094,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 
 				// The average is published as GOOD, with the tick time as its timestamp. If it
 				// holds NaN, validation replaces it.
-				OnNewMeasurements(new Measurement[] {new MedianMeasurement(ID, args.EventTime, QualityEnum.GOOD, runtimeMedian, minValue, maxValue, MeasurementTypeEnum.MEDIAN_RUNTIME)});
+				OnNewMeasurements(new Measurement[] {new MedianMeasurement(ID, args.EventTime, QualityEnum.Valid, runtimeMedian, minValue, maxValue, MeasurementTypeEnum.MedianRuntime)});
 			}
 			catch (Exception ex)
 			{
@@ -1174,7 +1174,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				double maxValue = double.NaN;
 				CalculateRasterMedianMeasurement(out rasterMedian, out minValue, out maxValue);
 
-				OnNewMeasurements(new Measurement[] {new MedianMeasurement(ID, args.EventTime, QualityEnum.GOOD, rasterMedian, minValue, maxValue, MeasurementTypeEnum.MEDIAN_RASTER)});
+				OnNewMeasurements(new Measurement[] {new MedianMeasurement(ID, args.EventTime, QualityEnum.Valid, rasterMedian, minValue, maxValue, MeasurementTypeEnum.MedianRaster)});
 			}
 			catch (Exception ex)
 			{
@@ -1228,28 +1228,28 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 		{      
 			// These start as the fixed substitute, which the default case keeps for unknown
 			// substitute types.
-			QualityEnum quality = QualityEnum.BAD_NO_VALUE;
+			QualityEnum quality = QualityEnum.Invalid;
 			double valueDbl = (double)measPoint.SubstituteValueFixed;
 
 				switch (measPoint.SubstituteValueType)
 				{
 					//Substitute with previous value if the quality is good.
-					case SubstituteValueTypeEnum.USE_HOLD_LAST_VALUE_WITH_GOOD_QUALITY:
-						if ((currentMeasurement.Quality == QualityEnum.GOOD) || (currentMeasurement.Quality == QualityEnum.GOOD_UNCERTAIN))
+					case SubstituteValueTypeEnum.LastValidValue:
+						if ((currentMeasurement.Quality == QualityEnum.Valid) || (currentMeasurement.Quality == QualityEnum.LastValidValue))
 						{
-							quality = QualityEnum.GOOD_UNCERTAIN;
+							quality = QualityEnum.LastValidValue;
 							valueDbl = currentMeasurement.Value;
 						}
 						else
 						{
 							//Substitute with the configured fixed value.
-							quality = QualityEnum.BAD_NO_VALUE;
+							quality = QualityEnum.Invalid;
 							valueDbl = measPoint.SubstituteValueFixed;
 						}
 						break;
 					//Substitute with the configured fixed value.
-					case SubstituteValueTypeEnum.USE_FIXED_VALUE:
-						quality = QualityEnum.BAD_NO_VALUE;
+					case SubstituteValueTypeEnum.SubstitueValue:
+						quality = QualityEnum.Invalid;
 						valueDbl = measPoint.SubstituteValueFixed;
 						break;
 					default:
@@ -1272,19 +1272,19 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
         {
 			switch (measurementType)
 			{
-				case MeasurementTypeEnum.CURRENT:
+				case MeasurementTypeEnum.Current:
 					if (measurementChanged == null)
 					{
 						return false;
 					}
 					return true;
-				case MeasurementTypeEnum.MEDIAN_RUNTIME:
+				case MeasurementTypeEnum.MedianRuntime:
 					if (runtimeMedianMeasurementChanged == null)
 					{
 						return false;
 					}
 					return true;
-				case MeasurementTypeEnum.MEDIAN_RASTER:
+				case MeasurementTypeEnum.MedianRaster:
 					if (rasterMedianMeasurementChanged == null)
 					{
 						return false;
@@ -1310,8 +1310,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 		/// </summary>
         public void Delete()
         {
-            DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RASTER);
-            DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RUNTIME);
+            DeactivateTimerNotifications(MeasurementTypeEnum.MedianRaster);
+            DeactivateTimerNotifications(MeasurementTypeEnum.MedianRuntime);
             try
             {
                 if (messageProvider != null)
@@ -1339,8 +1339,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 		/// </summary>
         public void OnShutdown()
         {
-            DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RASTER);
-            DeactivateTimerNotifications(MeasurementTypeEnum.MEDIAN_RUNTIME);
+            DeactivateTimerNotifications(MeasurementTypeEnum.MedianRaster);
+            DeactivateTimerNotifications(MeasurementTypeEnum.MedianRuntime);
         }
         #endregion    
 
@@ -1367,7 +1367,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             {
                 // At first creation there is no previous value, so the fixed substitute with
                 // BAD_NO_VALUE is the baseline every later hold decision compares against.
-                currentMeasurement = new Measurement(ID, GetTimestamp(), QualityEnum.BAD_NO_VALUE, measPoint.SubstituteValueFixed);
+                currentMeasurement = new Measurement(ID, GetTimestamp(), QualityEnum.Invalid, measPoint.SubstituteValueFixed);
             }
             else
 			{
@@ -1376,8 +1376,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 				// reading across.
 				SubstituteCurrentMeasurement();
 			}
-            medianRuntime = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.BAD_NO_VALUE, measPoint.SubstituteValueFixed,measPoint.SubstituteValueFixed,measPoint.SubstituteValueFixed, MeasurementTypeEnum.MEDIAN_RUNTIME);
-            medianRaster = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.BAD_NO_VALUE, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MEDIAN_RASTER);
+            medianRuntime = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.Invalid, measPoint.SubstituteValueFixed,measPoint.SubstituteValueFixed,measPoint.SubstituteValueFixed, MeasurementTypeEnum.MedianRuntime);
+            medianRaster = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.Invalid, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MedianRaster);
 		}
         /// <summary>
         /// the method search for the message configuration by a provider id.
@@ -1413,22 +1413,22 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             {
 				switch (type)
 				{
-					case MeasurementTypeEnum.MEDIAN_RUNTIME:
+					case MeasurementTypeEnum.MedianRuntime:
 						if (timerRuntimeMedian == null)
 						{
 							// The runtime period comes from RasterTimer.TIMER_FOR_MEDIAN_VALUES in
 							// milliseconds; tsRuntimeMedian is not used here.
-							timerRuntimeMedian = RasterTimer.CreateTimerMS(RasterTimer.TIMER_FOR_MEDIAN_VALUES, MeasurementTypeEnum.MEDIAN_RUNTIME);
+							timerRuntimeMedian = RasterTimer.CreateTimerMS(RasterTimer.TIMER_FOR_MEDIAN_VALUES, MeasurementTypeEnum.MedianRuntime);
 							timerRuntimeMedian.TimerEvent += new RasterTimer.RasterTimerEventHandler(GenerateRuntimeMedianMeasurement);
 							timerRuntimeMedian.Start();
 						}
 						break;
-					case MeasurementTypeEnum.MEDIAN_RASTER:
+					case MeasurementTypeEnum.MedianRaster:
 						if (timerRasterMedian == null)
 						{
 							// The raster timer takes RasterValue directly, the same value that
 							// tsRasterMedian treats as minutes.
-							timerRasterMedian = RasterTimer.CreateTimer(measPoint.Medium.RasterValue, MeasurementTypeEnum.MEDIAN_RASTER);
+							timerRasterMedian = RasterTimer.CreateTimer(measPoint.Medium.RasterValue, MeasurementTypeEnum.MedianRaster);
 							timerRasterMedian.TimerEvent += new RasterTimer.RasterTimerEventHandler(GenerateRasterMedianMeasurement);
 							timerRasterMedian.Start();
 						}
@@ -1448,7 +1448,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
         {
 			switch (type)
 			{
-				case MeasurementTypeEnum.MEDIAN_RUNTIME:
+				case MeasurementTypeEnum.MedianRuntime:
 					if (timerRuntimeMedian != null)
 					{
 						timerRuntimeMedian.Stop();
@@ -1467,9 +1467,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 					// After a stop, the last runtime average becomes the fixed substitute with
 					// BAD_NO_VALUE. When hold-last-value later runs, it therefore falls back to
 					// the fixed value rather than a value from before the stop.
-					medianRuntime = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.BAD_NO_VALUE, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MEDIAN_RUNTIME);
+					medianRuntime = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.Invalid, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MedianRuntime);
 					break;
-				case MeasurementTypeEnum.MEDIAN_RASTER:
+				case MeasurementTypeEnum.MedianRaster:
 					if (timerRasterMedian != null)
 					{
 						timerRasterMedian.Stop();
@@ -1483,7 +1483,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 					{
 						currentValueBuffer.Clear();
 					}
-					medianRaster = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.BAD_NO_VALUE, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MEDIAN_RASTER);
+					medianRaster = new MedianMeasurement(ID, GetTimestamp(), QualityEnum.Invalid, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, measPoint.SubstituteValueFixed, MeasurementTypeEnum.MedianRaster);
 					break;
 				default:
 					break;

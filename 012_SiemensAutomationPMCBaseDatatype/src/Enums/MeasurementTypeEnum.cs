@@ -11,7 +11,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		MedianDay = 3,
 		MEAN = 4,
 		Instant = 5,
-		Processed5_Sec = 6,
-		CURRENT = Current, MEDIAN_RUNTIME = MedianRuntime, MEDIAN_RASTER = MedianRaster
+		Processed5_Sec = 6
 	}
 }

@@ -17,7 +17,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Valid = 0x80,
 		BAD = 0x01,
 		OUT_OF_SERVICE = 0x10,
-		BAD_OUTOFSERVICE = 0x11,
-		GOOD = Valid, BAD_NO_VALUE = Invalid, GOOD_UNCERTAIN = LastValidValue, Uninitialized = Invalid, SubstituteValue = SubstitueValue, LastUsableValue = LastValidValue
+		BAD_OUTOFSERVICE = 0x11
 	}
 }

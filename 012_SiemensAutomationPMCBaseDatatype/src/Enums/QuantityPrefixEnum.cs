@@ -25,7 +25,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		femto,
 		atto,
 		zepto,
-		yocto,
-		None = none, Kilo = kilo
+		yocto
 	}
 }

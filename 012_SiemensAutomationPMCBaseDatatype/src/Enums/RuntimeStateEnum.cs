@@ -10,7 +10,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Offline = 2,
 		Conflict = 3,
 		NO_COMMUNICATION = 4,
-		INITIALIZING = 5,
-		CREATED = INITIALIZING, Uninitialized = INITIALIZING, Active = OK
+		INITIALIZING = 5
 	}
 }

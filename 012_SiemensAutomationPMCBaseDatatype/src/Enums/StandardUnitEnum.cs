@@ -15,7 +15,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		Wh  = 7,    // Arbeit
 		varh = 8,   // Elektromagnetische Energie
 		Hz  = 9,
-		Counter = 10,
-		Ampere = A, Volt = V, Watt = W, VoltsAmps = VA, VoltsAmpsReact = var, WattHour = Wh, VoltsAmpsReactHour = varh, None = Unitless, Decimal = Unitless
+		Counter = 10
 	}
 }

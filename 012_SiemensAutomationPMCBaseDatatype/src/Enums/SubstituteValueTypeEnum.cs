@@ -9,6 +9,5 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums
 		SubstitueValue = 1,
 		Default = 2,
 		DISABLED = 3,
-		USE_HOLD_LAST_VALUE_WITH_GOOD_QUALITY = LastValidValue, USE_FIXED_VALUE = SubstitueValue,
 	}
 }

@@ -15,7 +15,6 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		MsgGood,
 		MsgBad,
 		InMsgsOutAck,
-		OutMsgsInAck,
-		On = ON, Off = OFF
+		OutMsgsInAck
 	}
 }

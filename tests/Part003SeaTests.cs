@@ -1,0 +1,134 @@
+using System;
+using System.Net;
+using System.Threading;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC.Comm;
+using Siemens.Automation.PMC.Driver.SEA;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// 003's DevMgr polling a PAC3200 (DDI3200M) over Modbus TCP against the Modbus stand-in.
+    /// </summary>
+    public class Part003SeaTests
+    {
+        private static int s_DevID = 3000;
+
+        /// <summary>
+        /// A PAC3200 with every holding register and discrete input present and 0, its
+        /// identification objects, and 230.5 V on phase A (Modbus registers 2/3) and 4.25 A on
+        /// phase A (registers 14/15).
+        /// </summary>
+        private static ModbusDevice Pac3200()
+        {
+            ModbusDevice device = new ModbusDevice(0);
+            for (int a = 0; a < 65536; a++)
+            {
+                device.HoldingRegisters[(ushort)a] = 0;
+                device.DiscreteInputs[(ushort)a] = false;
+            }
+            device.DeviceIdentification.AddRange(new[] { "Siemens", "PAC3200", "V2.1.3" });
+            SetFloat(device, 1, 230.5f);
+            SetFloat(device, 13, 4.25f);
+            device.Start();
+            return device;
+        }
+
+        private static void SetFloat(ModbusDevice device, ushort address, float value)
+        {
+            byte[] b = BitConverter.GetBytes(value);
+            device.HoldingRegisters[address] = (ushort)(b[3] << 8 | b[2]);
+            device.HoldingRegisters[(ushort)(address + 1)] = (ushort)(b[1] << 8 | b[0]);
+        }
+
+        private static DDI Connect(ModbusDevice device)
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            Port port = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, IPAddress.Loopback, (ushort)device.Port, 0, 0, "PAC3200 " + device.Port, true);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.i3200M, port, 1, "pac", Interlocked.Increment(ref s_DevID), out d, false);
+            return d;
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++) Thread.Sleep(50);
+            return condition();
+        }
+
+        private static string Text(DDI d, int reg)
+        {
+            string s;
+            d.Sprintf(d.Regs[reg], out s);
+            return s;
+        }
+
+        [Fact]
+        public void DevMgrPollsPac3200MeasuredValuesFromTheDevice()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                DDI d = Connect(device);
+                try
+                {
+                    Assert.IsType<DDI3200M>(d);
+                    Assert.True(WaitFor(() => d.Regs[(int)DDI3200M.RegEnum.VPhA_PAC3200M].ValueSet && d.Regs[(int)DDI3200M.RegEnum.APhA_PAC3200M].ValueSet
+                        && d.Regs[(int)DDI3200M.RegEnum.ManufacturersDeviceName_PAC3200M].ValueSet));
+                    Assert.Equal("230.5", Text(d, (int)DDI3200M.RegEnum.VPhA_PAC3200M));
+                    Assert.Equal("4.25", Text(d, (int)DDI3200M.RegEnum.APhA_PAC3200M));
+                    Assert.Equal("1", Text(d, (int)DDI3200M.RegEnum.Comm));
+                }
+                finally
+                {
+                    DevMgr.GetInstance().DeleteDevice(d);
+                }
+            }
+        }
+
+        [Fact]
+        public void SettingWrittenThroughTheDriverReachesTheDevice()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                DDI d = Connect(device);
+                try
+                {
+                    Register ptPrimary = d.Regs[(int)DDI3200M.RegEnum.PTPri_PAC3200M];
+                    d.Setd(ptPrimary, 20000);
+                    Assert.True(WaitFor(() => ptPrimary.WriteStatus == WriteStatuses.Write_Success));
+                    // PT primary is Modbus register 50006/50007 (addresses 50005/50006), high word first
+                    Assert.Equal(0, device.HoldingRegisters[50005]);
+                    Assert.Equal(20000, device.HoldingRegisters[50006]);
+                }
+                finally
+                {
+                    DevMgr.GetInstance().DeleteDevice(d);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeviceThatStopsAnsweringShowsCommunicationFailed()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                DDI d = Connect(device);
+                try
+                {
+                    Register comm = d.Regs[(int)DDI3200M.RegEnum.Comm];
+                    Assert.True(WaitFor(() => comm.ValueSet && Text(d, (int)DDI3200M.RegEnum.Comm) == "1"));
+                    // requests for unit 1 now go unanswered
+                    device.UnitId = 99;
+                    d.Regs[(int)DDI3200M.RegEnum.VPhA_PAC3200M].GetRequest = true;
+                    Assert.True(WaitFor(() => d.Failed));
+                    Assert.Equal("0", Text(d, (int)DDI3200M.RegEnum.Comm));
+                }
+                finally
+                {
+                    DevMgr.GetInstance().DeleteDevice(d);
+                }
+            }
+        }
+    }
+}
