@@ -1,10 +1,7 @@
 using System;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Base.Driver.DeviceModel;
-using Siemens.Automation.PMC.Base.Util.MessageContainer;
 using Siemens.Automation.PMC.Base.Driver.Util;
-using Siemens.Automation.PMC.Base.Driver.Services.Configuration;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
 {

@@ -4,9 +4,7 @@ using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Driver.PAC3200.Access.Pac3200Access;
 using Siemens.Automation.PMC.Driver.PAC3200;
-using Siemens.Automation.PMC.Driver.PAC3200.Utils;
 using log4net;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
@@ -41,7 +39,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
             // Unlike the other resets, the value sent here is 4711 rather than zero.
             this.SendToDevice(0xEA61, 4711);
             // communication expected to be bad, as device is restarting   
-            CommunicationState = CallStateEnum.BadData;
+            CommunicationState = CallStateEnum.CorruptedDataReceived;
             return true;
         }
     }

@@ -4,9 +4,7 @@ using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
-using Siemens.Automation.PMC.Driver.PAC3200.Access.Pac3200Access;
 using Siemens.Automation.PMC.Driver.PAC3200;
-using Siemens.Automation.PMC.Driver.PAC3200.Utils;
 using log4net;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200.Actions

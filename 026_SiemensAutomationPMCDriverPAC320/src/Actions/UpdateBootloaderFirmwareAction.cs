@@ -138,7 +138,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
 
                     IModbusResponse response = Master.WriteMultipleRegisters(62501, registers);
                     // This failure leaves FeedbackInfoFail unset.
-                    if (response.CallState != CallStateEnum.Success) return false;
+                    if (response.CallState != CallStateEnum.Finished) return false;
 
                     //MODBUS CONNECTION LOST after this command, see us201777
                     ushort[] modbus_registers = { 0xC3A7 };
@@ -156,7 +156,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
                         response = Master.ReadDeviceIdentification(0, 0);
 
                         var callResult = response.CallState;
-                        if (callResult == CallStateEnum.Success)
+                        if (callResult == CallStateEnum.Finished)
                             status = false;
 
                         //wait 5 seconds before going on..
@@ -188,7 +188,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Actions
                         logger.Debug(logStringBuilder.ToString());
                     }
                 }
-                CommunicationState = CallStateEnum.Success;
+                CommunicationState = CallStateEnum.Finished;
                 return true;
             }
             catch (Exception e)
