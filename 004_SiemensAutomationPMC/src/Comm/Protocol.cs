@@ -58,7 +58,8 @@ namespace Siemens.Automation.PMC.Comm
 		/// </summary>
 		public void SendPacket(object Pkt, LLICallback CB, object CBP, object CBP2, string Name)
 		{
-			GetType().GetMethod("SendPacket", new Type[] { Pkt.GetType(), typeof(LLICallback), typeof(object), typeof(object), typeof(string) })
+			GetType().GetMethod("SendPacket", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly,
+				null, new Type[] { Pkt.GetType(), typeof(LLICallback), typeof(object), typeof(object), typeof(string) }, null)
 				.Invoke(this, new object[] { Pkt, CB, CBP, CBP2, Name });
 		}
 	}
