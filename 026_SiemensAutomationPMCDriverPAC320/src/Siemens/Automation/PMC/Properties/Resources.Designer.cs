@@ -1307,7 +1307,2015 @@ namespace Siemens.Automation.PMC.Properties {
                 return ResourceManager.GetString("strResponseTime_Desc", resourceCulture);
             }
         }
+
+        internal static string MPNotAssignable {
+            get {
+                return ResourceManager.GetString("MPNotAssignable", resourceCulture);
+            }
+        }
+
+        internal static string strAKZ_PMD {
+            get {
+                return ResourceManager.GetString("strAKZ_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strAKZ_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strAKZ_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strActEngExp_Tariff1 {
+            get {
+                return ResourceManager.GetString("strActEngExp_Tariff1", resourceCulture);
+            }
+        }
+
+        internal static string strActEngExp_Tariff1Desc {
+            get {
+                return ResourceManager.GetString("strActEngExp_Tariff1Desc", resourceCulture);
+            }
+        }
+
+        internal static string strActEngExp_Tariff2 {
+            get {
+                return ResourceManager.GetString("strActEngExp_Tariff2", resourceCulture);
+            }
+        }
+
+        internal static string strActEngExp_Tariff2Desc {
+            get {
+                return ResourceManager.GetString("strActEngExp_Tariff2Desc", resourceCulture);
+            }
+        }
+
+        internal static string strActEngImp_Tariff1 {
+            get {
+                return ResourceManager.GetString("strActEngImp_Tariff1", resourceCulture);
+            }
+        }
+
+        internal static string strActEngImp_Tariff1Desc {
+            get {
+                return ResourceManager.GetString("strActEngImp_Tariff1Desc", resourceCulture);
+            }
+        }
+
+        internal static string strActEngImp_Tariff2 {
+            get {
+                return ResourceManager.GetString("strActEngImp_Tariff2", resourceCulture);
+            }
+        }
+
+        internal static string strActEngImp_Tariff2Desc {
+            get {
+                return ResourceManager.GetString("strActEngImp_Tariff2Desc", resourceCulture);
+            }
+        }
+
+        internal static string strActive {
+            get {
+                return ResourceManager.GetString("strActive", resourceCulture);
+            }
+        }
+
+        internal static string strActiveDesc {
+            get {
+                return ResourceManager.GetString("strActiveDesc", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLang {
+            get {
+                return ResourceManager.GetString("strActiveLang", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLangDesc {
+            get {
+                return ResourceManager.GetString("strActiveLangDesc", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageChinese {
+            get {
+                return ResourceManager.GetString("strActiveLanguageChinese", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageEnglish {
+            get {
+                return ResourceManager.GetString("strActiveLanguageEnglish", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageFrench {
+            get {
+                return ResourceManager.GetString("strActiveLanguageFrench", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageGerman {
+            get {
+                return ResourceManager.GetString("strActiveLanguageGerman", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageItalian {
+            get {
+                return ResourceManager.GetString("strActiveLanguageItalian", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguagePortugese {
+            get {
+                return ResourceManager.GetString("strActiveLanguagePortugese", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageRussian {
+            get {
+                return ResourceManager.GetString("strActiveLanguageRussian", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageSpanish {
+            get {
+                return ResourceManager.GetString("strActiveLanguageSpanish", resourceCulture);
+            }
+        }
+
+        internal static string strActiveLanguageTurkish {
+            get {
+                return ResourceManager.GetString("strActiveLanguageTurkish", resourceCulture);
+            }
+        }
+
+        internal static string strAdvanced {
+            get {
+                return ResourceManager.GetString("strAdvanced", resourceCulture);
+            }
+        }
+
+        internal static string strAppEng_Tariff1 {
+            get {
+                return ResourceManager.GetString("strAppEng_Tariff1", resourceCulture);
+            }
+        }
+
+        internal static string strAppEng_Tariff1Desc {
+            get {
+                return ResourceManager.GetString("strAppEng_Tariff1Desc", resourceCulture);
+            }
+        }
+
+        internal static string strAppEng_Tariff2 {
+            get {
+                return ResourceManager.GetString("strAppEng_Tariff2", resourceCulture);
+            }
+        }
+
+        internal static string strAppEng_Tariff2Desc {
+            get {
+                return ResourceManager.GetString("strAppEng_Tariff2Desc", resourceCulture);
+            }
+        }
+
+        internal static string strBasicSettings {
+            get {
+                return ResourceManager.GetString("strBasicSettings", resourceCulture);
+            }
+        }
+
+        internal static string strBinaryInput0 {
+            get {
+                return ResourceManager.GetString("strBinaryInput0", resourceCulture);
+            }
+        }
+
+        internal static string strBinaryOutput0 {
+            get {
+                return ResourceManager.GetString("strBinaryOutput0", resourceCulture);
+            }
+        }
+
+        internal static string strBit0ModuleSlot1Present {
+            get {
+                return ResourceManager.GetString("strBit0ModuleSlot1Present", resourceCulture);
+            }
+        }
+
+        internal static string strBit0NoSyncPulse {
+            get {
+                return ResourceManager.GetString("strBit0NoSyncPulse", resourceCulture);
+            }
+        }
+
+        internal static string strBit0RelParmCh {
+            get {
+                return ResourceManager.GetString("strBit0RelParmCh", resourceCulture);
+            }
+        }
+
+        internal static string strBit0Slot1ParmCh {
+            get {
+                return ResourceManager.GetString("strBit0Slot1ParmCh", resourceCulture);
+            }
+        }
+
+        internal static string strBit1LimArrayCh {
+            get {
+                return ResourceManager.GetString("strBit1LimArrayCh", resourceCulture);
+            }
+        }
+
+        internal static string strBit1LocalMenuActive {
+            get {
+                return ResourceManager.GetString("strBit1LocalMenuActive", resourceCulture);
+            }
+        }
+
+        internal static string strBit1PulseOutputOverload {
+            get {
+                return ResourceManager.GetString("strBit1PulseOutputOverload", resourceCulture);
+            }
+        }
+
+        internal static string strBit1Slot1IMDATACh {
+            get {
+                return ResourceManager.GetString("strBit1Slot1IMDATACh", resourceCulture);
+            }
+        }
+
+        internal static string strBit2PulseOutputOverload {
+            get {
+                return ResourceManager.GetString("strBit2PulseOutputOverload", resourceCulture);
+            }
+        }
+
+        internal static string strBit2Slot1FirmwareUpd {
+            get {
+                return ResourceManager.GetString("strBit2Slot1FirmwareUpd", resourceCulture);
+            }
+        }
+
+        internal static string strBit2VoltageOverload {
+            get {
+                return ResourceManager.GetString("strBit2VoltageOverload", resourceCulture);
+            }
+        }
+
+        internal static string strBit3CurrentOverlaod {
+            get {
+                return ResourceManager.GetString("strBit3CurrentOverlaod", resourceCulture);
+            }
+        }
+
+        internal static string strBit3DeviceRebooted {
+            get {
+                return ResourceManager.GetString("strBit3DeviceRebooted", resourceCulture);
+            }
+        }
+
+        internal static string strBit3Slot1FirmwareDBAvail {
+            get {
+                return ResourceManager.GetString("strBit3Slot1FirmwareDBAvail", resourceCulture);
+            }
+        }
+
+        internal static string strBit4EnergyCountersChanged {
+            get {
+                return ResourceManager.GetString("strBit4EnergyCountersChanged", resourceCulture);
+            }
+        }
+
+        internal static string strBit4Slot1BootloaderUpdateFlag {
+            get {
+                return ResourceManager.GetString("strBit4Slot1BootloaderUpdateFlag", resourceCulture);
+            }
+        }
+
+        internal static string strBootloaderFilePathTooLong {
+            get {
+                return ResourceManager.GetString("strBootloaderFilePathTooLong", resourceCulture);
+            }
+        }
+
+        internal static string strBootloaderRevisionDesc {
+            get {
+                return ResourceManager.GetString("strBootloaderRevisionDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCTPrimary {
+            get {
+                return ResourceManager.GetString("strCTPrimary", resourceCulture);
+            }
+        }
+
+        internal static string strCTPrimaryDesc {
+            get {
+                return ResourceManager.GetString("strCTPrimaryDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCTSecondary {
+            get {
+                return ResourceManager.GetString("strCTSecondary", resourceCulture);
+            }
+        }
+
+        internal static string strCTSecondaryDesc {
+            get {
+                return ResourceManager.GetString("strCTSecondaryDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCTTransformer {
+            get {
+                return ResourceManager.GetString("strCTTransformer", resourceCulture);
+            }
+        }
+
+        internal static string strCTTransformerDesc {
+            get {
+                return ResourceManager.GetString("strCTTransformerDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCommunicationFailure {
+            get {
+                return ResourceManager.GetString("strCommunicationFailure", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterCombLimit {
+            get {
+                return ResourceManager.GetString("strConfigCounterCombLimit", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit0 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit0", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit1 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit1", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit2 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit2", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit3 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit3", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit4 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit4", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterLimit5 {
+            get {
+                return ResourceManager.GetString("strConfigCounterLimit5", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterSourceDigitalInput {
+            get {
+                return ResourceManager.GetString("strConfigCounterSourceDigitalInput", resourceCulture);
+            }
+        }
+
+        internal static string strConfigCounterSourceDigitalOutput {
+            get {
+                return ResourceManager.GetString("strConfigCounterSourceDigitalOutput", resourceCulture);
+            }
+        }
+
+        internal static string strConnectionType {
+            get {
+                return ResourceManager.GetString("strConnectionType", resourceCulture);
+            }
+        }
+
+        internal static string strConnectionTypeDesc {
+            get {
+                return ResourceManager.GetString("strConnectionTypeDesc", resourceCulture);
+            }
+        }
+
+        internal static string strConnectionTypeS7 {
+            get {
+                return ResourceManager.GetString("strConnectionTypeS7", resourceCulture);
+            }
+        }
+
+        internal static string strConnectionTypeTCP {
+            get {
+                return ResourceManager.GetString("strConnectionTypeTCP", resourceCulture);
+            }
+        }
+
+        internal static string strCtrCfg {
+            get {
+                return ResourceManager.GetString("strCtrCfg", resourceCulture);
+            }
+        }
+
+        internal static string strCtrCfgDesc {
+            get {
+                return ResourceManager.GetString("strCtrCfgDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCtrSource {
+            get {
+                return ResourceManager.GetString("strCtrSource", resourceCulture);
+            }
+        }
+
+        internal static string strCtrSourceDesc {
+            get {
+                return ResourceManager.GetString("strCtrSourceDesc", resourceCulture);
+            }
+        }
+
+        internal static string strCurrentValue {
+            get {
+                return ResourceManager.GetString("strCurrentValue", resourceCulture);
+            }
+        }
+
+        internal static string strDIAction {
+            get {
+                return ResourceManager.GetString("strDIAction", resourceCulture);
+            }
+        }
+
+        internal static string strDIActionDesc {
+            get {
+                return ResourceManager.GetString("strDIActionDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDOAction {
+            get {
+                return ResourceManager.GetString("strDOAction", resourceCulture);
+            }
+        }
+
+        internal static string strDOActionDesc {
+            get {
+                return ResourceManager.GetString("strDOActionDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDemoMode {
+            get {
+                return ResourceManager.GetString("strDemoMode", resourceCulture);
+            }
+        }
+
+        internal static string strDemoModeDesc {
+            get {
+                return ResourceManager.GetString("strDemoModeDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDescriptor_PMD {
+            get {
+                return ResourceManager.GetString("strDescriptor_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strDescriptor_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strDescriptor_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strDeviceState {
+            get {
+                return ResourceManager.GetString("strDeviceState", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalInputActionNone {
+            get {
+                return ResourceManager.GetString("strDigitalInputActionNone", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalInputActionPulseInterface {
+            get {
+                return ResourceManager.GetString("strDigitalInputActionPulseInterface", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalInputActionSwitching {
+            get {
+                return ResourceManager.GetString("strDigitalInputActionSwitching", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalInputActionSynchronization {
+            get {
+                return ResourceManager.GetString("strDigitalInputActionSynchronization", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionDeviceActive {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionDeviceActive", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionDirectRotation {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionDirectRotation", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionLimitValue {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionLimitValue", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionNone {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionNone", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionPulseOutput {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionPulseOutput", resourceCulture);
+            }
+        }
+
+        internal static string strDigitalOutputActionSwitchingOutput {
+            get {
+                return ResourceManager.GetString("strDigitalOutputActionSwitchingOutput", resourceCulture);
+            }
+        }
+
+        internal static string strDispContrast {
+            get {
+                return ResourceManager.GetString("strDispContrast", resourceCulture);
+            }
+        }
+
+        internal static string strDispContrastDesc {
+            get {
+                return ResourceManager.GetString("strDispContrastDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDispDimTime {
+            get {
+                return ResourceManager.GetString("strDispDimTime", resourceCulture);
+            }
+        }
+
+        internal static string strDispDimTimeDesc {
+            get {
+                return ResourceManager.GetString("strDispDimTimeDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDispDimmed {
+            get {
+                return ResourceManager.GetString("strDispDimmed", resourceCulture);
+            }
+        }
+
+        internal static string strDispDimmedDesc {
+            get {
+                return ResourceManager.GetString("strDispDimmedDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDispNormal {
+            get {
+                return ResourceManager.GetString("strDispNormal", resourceCulture);
+            }
+        }
+
+        internal static string strDispNormalDesc {
+            get {
+                return ResourceManager.GetString("strDispNormalDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDispRefresh {
+            get {
+                return ResourceManager.GetString("strDispRefresh", resourceCulture);
+            }
+        }
+
+        internal static string strDispRefreshDesc {
+            get {
+                return ResourceManager.GetString("strDispRefreshDesc", resourceCulture);
+            }
+        }
+
+        internal static string strDisplay {
+            get {
+                return ResourceManager.GetString("strDisplay", resourceCulture);
+            }
+        }
+
+        internal static string strDoGroupAssign {
+            get {
+                return ResourceManager.GetString("strDoGroupAssign", resourceCulture);
+            }
+        }
+
+        internal static string strDoGroupAssignDesc {
+            get {
+                return ResourceManager.GetString("strDoGroupAssignDesc", resourceCulture);
+            }
+        }
+
+        internal static string strGateway {
+            get {
+                return ResourceManager.GetString("strGateway", resourceCulture);
+            }
+        }
+
+        internal static string strGatewayDesc {
+            get {
+                return ResourceManager.GetString("strGatewayDesc", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevDiagBit5 {
+            get {
+                return ResourceManager.GetString("strGlobalDevDiagBit5", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevDiagBit6 {
+            get {
+                return ResourceManager.GetString("strGlobalDevDiagBit6", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevDiagBit7 {
+            get {
+                return ResourceManager.GetString("strGlobalDevDiagBit7", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevStatusBit4 {
+            get {
+                return ResourceManager.GetString("strGlobalDevStatusBit4", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevStatusBit5 {
+            get {
+                return ResourceManager.GetString("strGlobalDevStatusBit5", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevStatusBit6 {
+            get {
+                return ResourceManager.GetString("strGlobalDevStatusBit6", resourceCulture);
+            }
+        }
+
+        internal static string strGlobalDevStatusBit7 {
+            get {
+                return ResourceManager.GetString("strGlobalDevStatusBit7", resourceCulture);
+            }
+        }
+
+        internal static string strGreaterThan {
+            get {
+                return ResourceManager.GetString("strGreaterThan", resourceCulture);
+            }
+        }
+
+        internal static string strGroupCurrentInput {
+            get {
+                return ResourceManager.GetString("strGroupCurrentInput", resourceCulture);
+            }
+        }
+
+        internal static string strGroupDigitalInput {
+            get {
+                return ResourceManager.GetString("strGroupDigitalInput", resourceCulture);
+            }
+        }
+
+        internal static string strGroupDigitalOutput {
+            get {
+                return ResourceManager.GetString("strGroupDigitalOutput", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit0 {
+            get {
+                return ResourceManager.GetString("strGroupLimit0", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit1 {
+            get {
+                return ResourceManager.GetString("strGroupLimit1", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit2 {
+            get {
+                return ResourceManager.GetString("strGroupLimit2", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit3 {
+            get {
+                return ResourceManager.GetString("strGroupLimit3", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit4 {
+            get {
+                return ResourceManager.GetString("strGroupLimit4", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimit5 {
+            get {
+                return ResourceManager.GetString("strGroupLimit5", resourceCulture);
+            }
+        }
+
+        internal static string strGroupLimitLogic {
+            get {
+                return ResourceManager.GetString("strGroupLimitLogic", resourceCulture);
+            }
+        }
+
+        internal static string strGroupPassword {
+            get {
+                return ResourceManager.GetString("strGroupPassword", resourceCulture);
+            }
+        }
+
+        internal static string strGroupPasswordDesc {
+            get {
+                return ResourceManager.GetString("strGroupPasswordDesc", resourceCulture);
+            }
+        }
+
+        internal static string strGroupVoltageInput {
+            get {
+                return ResourceManager.GetString("strGroupVoltageInput", resourceCulture);
+            }
+        }
+
+        internal static string strHardwareRevision_PMD {
+            get {
+                return ResourceManager.GetString("strHardwareRevision_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strHardwareRevision_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strHardwareRevision_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strIM0RevisionCounter {
+            get {
+                return ResourceManager.GetString("strIM0RevisionCounter", resourceCulture);
+            }
+        }
+
+        internal static string strInPulseRatio {
+            get {
+                return ResourceManager.GetString("strInPulseRatio", resourceCulture);
+            }
+        }
+
+        internal static string strInPulseRatioDesc {
+            get {
+                return ResourceManager.GetString("strInPulseRatioDesc", resourceCulture);
+            }
+        }
+
+        internal static string strInPulseTypeIdx {
+            get {
+                return ResourceManager.GetString("strInPulseTypeIdx", resourceCulture);
+            }
+        }
+
+        internal static string strInPulseTypeIdxDesc {
+            get {
+                return ResourceManager.GetString("strInPulseTypeIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strIncompatibleVersions {
+            get {
+                return ResourceManager.GetString("strIncompatibleVersions", resourceCulture);
+            }
+        }
+
+        internal static string strInputPulseTypeKWh {
+            get {
+                return ResourceManager.GetString("strInputPulseTypeKWh", resourceCulture);
+            }
+        }
+
+        internal static string strInputPulseTypeKvarh {
+            get {
+                return ResourceManager.GetString("strInputPulseTypeKvarh", resourceCulture);
+            }
+        }
+
+        internal static string strInstallDate_PMD {
+            get {
+                return ResourceManager.GetString("strInstallDate_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strInstallDate_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strInstallDate_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strIntegratedIO {
+            get {
+                return ResourceManager.GetString("strIntegratedIO", resourceCulture);
+            }
+        }
+
+        internal static string strIpAddress {
+            get {
+                return ResourceManager.GetString("strIpAddress", resourceCulture);
+            }
+        }
+
+        internal static string strIpAddressDesc {
+            get {
+                return ResourceManager.GetString("strIpAddressDesc", resourceCulture);
+            }
+        }
+
+        internal static string strKVoltageValue {
+            get {
+                return ResourceManager.GetString("strKVoltageValue", resourceCulture);
+            }
+        }
+
+        internal static string strLPPeriodLength {
+            get {
+                return ResourceManager.GetString("strLPPeriodLength", resourceCulture);
+            }
+        }
+
+        internal static string strLPPeriodLengthDesc {
+            get {
+                return ResourceManager.GetString("strLPPeriodLengthDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLanguage {
+            get {
+                return ResourceManager.GetString("strLanguage", resourceCulture);
+            }
+        }
+
+        internal static string strLessThan {
+            get {
+                return ResourceManager.GetString("strLessThan", resourceCulture);
+            }
+        }
+
+        internal static string strLimit0_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit0_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit0_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit0_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit1_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit1_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit1_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit1_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit2_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit2_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit2_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit2_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit3_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit3_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit3_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit3_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit4_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit4_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit4_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit4_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit5_OpIdx {
+            get {
+                return ResourceManager.GetString("strLimit5_OpIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit5_OpIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit5_OpIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal0 {
+            get {
+                return ResourceManager.GetString("strLimitVal0", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal1 {
+            get {
+                return ResourceManager.GetString("strLimitVal1", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal2 {
+            get {
+                return ResourceManager.GetString("strLimitVal2", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal3 {
+            get {
+                return ResourceManager.GetString("strLimitVal3", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal4 {
+            get {
+                return ResourceManager.GetString("strLimitVal4", resourceCulture);
+            }
+        }
+
+        internal static string strLimitVal5 {
+            get {
+                return ResourceManager.GetString("strLimitVal5", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_DataListIdx {
+            get {
+                return ResourceManager.GetString("strLimit_DataListIdx", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_DataListIdxDesc {
+            get {
+                return ResourceManager.GetString("strLimit_DataListIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_Hyst {
+            get {
+                return ResourceManager.GetString("strLimit_Hyst", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_HystDesc {
+            get {
+                return ResourceManager.GetString("strLimit_HystDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_Limit {
+            get {
+                return ResourceManager.GetString("strLimit_Limit", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_LimitDesc {
+            get {
+                return ResourceManager.GetString("strLimit_LimitDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_OnOff {
+            get {
+                return ResourceManager.GetString("strLimit_OnOff", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_OnOffDesc {
+            get {
+                return ResourceManager.GetString("strLimit_OnOffDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_PickupDelay {
+            get {
+                return ResourceManager.GetString("strLimit_PickupDelay", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_PickupDelayDesc {
+            get {
+                return ResourceManager.GetString("strLimit_PickupDelayDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_Type {
+            get {
+                return ResourceManager.GetString("strLimit_Type", resourceCulture);
+            }
+        }
+
+        internal static string strLimit_TypeDesc {
+            get {
+                return ResourceManager.GetString("strLimit_TypeDesc", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevDiagBit5 {
+            get {
+                return ResourceManager.GetString("strLocalDevDiagBit5", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevDiagBit6 {
+            get {
+                return ResourceManager.GetString("strLocalDevDiagBit6", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevDiagBit7 {
+            get {
+                return ResourceManager.GetString("strLocalDevDiagBit7", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit2 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit2", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit3 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit3", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit4 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit4", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit5 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit5", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit6 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit6", resourceCulture);
+            }
+        }
+
+        internal static string strLocalDevStatusBit7 {
+            get {
+                return ResourceManager.GetString("strLocalDevStatusBit7", resourceCulture);
+            }
+        }
+
+        internal static string strLogicCmbLimitVal {
+            get {
+                return ResourceManager.GetString("strLogicCmbLimitVal", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescCurrentL1 {
+            get {
+                return ResourceManager.GetString("strMPDescCurrentL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescCurrentL2 {
+            get {
+                return ResourceManager.GetString("strMPDescCurrentL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescCurrentL3 {
+            get {
+                return ResourceManager.GetString("strMPDescCurrentL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL1 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL1L2 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL1L2", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL2 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL2L3 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL2L3", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL3 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPDescVoltL3L1 {
+            get {
+                return ResourceManager.GetString("strMPDescVoltL3L1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameActivePowerL1 {
+            get {
+                return ResourceManager.GetString("strMPNameActivePowerL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameActivePowerL2 {
+            get {
+                return ResourceManager.GetString("strMPNameActivePowerL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameActivePowerL3 {
+            get {
+                return ResourceManager.GetString("strMPNameActivePowerL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameAmplUnbCurrent {
+            get {
+                return ResourceManager.GetString("strMPNameAmplUnbCurrent", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameAmplUnbVoltage {
+            get {
+                return ResourceManager.GetString("strMPNameAmplUnbVoltage", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameApparentPowerL1 {
+            get {
+                return ResourceManager.GetString("strMPNameApparentPowerL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameApparentPowerL2 {
+            get {
+                return ResourceManager.GetString("strMPNameApparentPowerL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameApparentPowerL3 {
+            get {
+                return ResourceManager.GetString("strMPNameApparentPowerL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameAvgCurrent {
+            get {
+                return ResourceManager.GetString("strMPNameAvgCurrent", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameAvgVoltagePH_N {
+            get {
+                return ResourceManager.GetString("strMPNameAvgVoltagePH_N", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameAvgVoltagePH_PH {
+            get {
+                return ResourceManager.GetString("strMPNameAvgVoltagePH_PH", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCollActivePower {
+            get {
+                return ResourceManager.GetString("strMPNameCollActivePower", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCollApparentPower {
+            get {
+                return ResourceManager.GetString("strMPNameCollApparentPower", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCollPowerFactor {
+            get {
+                return ResourceManager.GetString("strMPNameCollPowerFactor", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCollReactivePower {
+            get {
+                return ResourceManager.GetString("strMPNameCollReactivePower", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCurrentL1 {
+            get {
+                return ResourceManager.GetString("strMPNameCurrentL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCurrentL2 {
+            get {
+                return ResourceManager.GetString("strMPNameCurrentL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameCurrentL3 {
+            get {
+                return ResourceManager.GetString("strMPNameCurrentL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameFrequency {
+            get {
+                return ResourceManager.GetString("strMPNameFrequency", resourceCulture);
+            }
+        }
+
+        internal static string strMPNamePowerFactorL1 {
+            get {
+                return ResourceManager.GetString("strMPNamePowerFactorL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNamePowerFactorL2 {
+            get {
+                return ResourceManager.GetString("strMPNamePowerFactorL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNamePowerFactorL3 {
+            get {
+                return ResourceManager.GetString("strMPNamePowerFactorL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameReactivePowerL1 {
+            get {
+                return ResourceManager.GetString("strMPNameReactivePowerL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameReactivePowerL2 {
+            get {
+                return ResourceManager.GetString("strMPNameReactivePowerL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameReactivePowerL3 {
+            get {
+                return ResourceManager.GetString("strMPNameReactivePowerL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RCurrentL1 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RCurrentL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RCurrentL2 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RCurrentL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RCurrentL3 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RCurrentL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RVoltageL1 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RVoltageL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RVoltageL2 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RVoltageL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameTHD_RVoltageL3 {
+            get {
+                return ResourceManager.GetString("strMPNameTHD_RVoltageL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL1 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL1", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL1L2 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL1L2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL2 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL2", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL2L3 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL2L3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL3 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL3", resourceCulture);
+            }
+        }
+
+        internal static string strMPNameVoltL3L1 {
+            get {
+                return ResourceManager.GetString("strMPNameVoltL3L1", resourceCulture);
+            }
+        }
+
+        internal static string strMacAddress {
+            get {
+                return ResourceManager.GetString("strMacAddress", resourceCulture);
+            }
+        }
+
+        internal static string strMacAddressDesc {
+            get {
+                return ResourceManager.GetString("strMacAddressDesc", resourceCulture);
+            }
+        }
+
+        internal static string strManufDate {
+            get {
+                return ResourceManager.GetString("strManufDate", resourceCulture);
+            }
+        }
+
+        internal static string strManufDateDesc {
+            get {
+                return ResourceManager.GetString("strManufDateDesc", resourceCulture);
+            }
+        }
+
+        internal static string strManufacturer {
+            get {
+                return ResourceManager.GetString("strManufacturer", resourceCulture);
+            }
+        }
+
+        internal static string strManufacturerDeviceName {
+            get {
+                return ResourceManager.GetString("strManufacturerDeviceName", resourceCulture);
+            }
+        }
+
+        internal static string strManufacturerID_PMD {
+            get {
+                return ResourceManager.GetString("strManufacturerID_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strManufacturerID_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strManufacturerID_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strMeasuredCurrent {
+            get {
+                return ResourceManager.GetString("strMeasuredCurrent", resourceCulture);
+            }
+        }
+
+        internal static string strMeasuredCurrentDesc {
+            get {
+                return ResourceManager.GetString("strMeasuredCurrentDesc", resourceCulture);
+            }
+        }
+
+        internal static string strMeasuredVoltage {
+            get {
+                return ResourceManager.GetString("strMeasuredVoltage", resourceCulture);
+            }
+        }
+
+        internal static string strMeasuredVoltageDesc {
+            get {
+                return ResourceManager.GetString("strMeasuredVoltageDesc", resourceCulture);
+            }
+        }
+
+        internal static string strNameDesc {
+            get {
+                return ResourceManager.GetString("strNameDesc", resourceCulture);
+            }
+        }
+
+        internal static string strOKZ_PMD {
+            get {
+                return ResourceManager.GetString("strOKZ_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strOKZ_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strOKZ_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strOLimValIdx {
+            get {
+                return ResourceManager.GetString("strOLimValIdx", resourceCulture);
+            }
+        }
+
+        internal static string strOLimValIdxDesc {
+            get {
+                return ResourceManager.GetString("strOLimValIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strOff {
+            get {
+                return ResourceManager.GetString("strOff", resourceCulture);
+            }
+        }
+
+        internal static string strOn {
+            get {
+                return ResourceManager.GetString("strOn", resourceCulture);
+            }
+        }
+
+        internal static string strOperandAnd {
+            get {
+                return ResourceManager.GetString("strOperandAnd", resourceCulture);
+            }
+        }
+
+        internal static string strOperandNo {
+            get {
+                return ResourceManager.GetString("strOperandNo", resourceCulture);
+            }
+        }
+
+        internal static string strOperandOr {
+            get {
+                return ResourceManager.GetString("strOperandOr", resourceCulture);
+            }
+        }
+
+        internal static string strOrderID_PMD {
+            get {
+                return ResourceManager.GetString("strOrderID_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strOrderID_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strOrderID_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseLen {
+            get {
+                return ResourceManager.GetString("strOutPulseLen", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseLenDesc {
+            get {
+                return ResourceManager.GetString("strOutPulseLenDesc", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseRatio {
+            get {
+                return ResourceManager.GetString("strOutPulseRatio", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseRatioDesc {
+            get {
+                return ResourceManager.GetString("strOutPulseRatioDesc", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseTypeIdx {
+            get {
+                return ResourceManager.GetString("strOutPulseTypeIdx", resourceCulture);
+            }
+        }
+
+        internal static string strOutPulseTypeIdxDesc {
+            get {
+                return ResourceManager.GetString("strOutPulseTypeIdxDesc", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueCombLimit {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueCombLimit", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit0 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit0", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit1 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit1", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit2 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit2", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit3 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit3", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit4 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit4", resourceCulture);
+            }
+        }
+
+        internal static string strOutputLimitValueLimit5 {
+            get {
+                return ResourceManager.GetString("strOutputLimitValueLimit5", resourceCulture);
+            }
+        }
+
+        internal static string strOutputPulseTypeKWhExport {
+            get {
+                return ResourceManager.GetString("strOutputPulseTypeKWhExport", resourceCulture);
+            }
+        }
+
+        internal static string strOutputPulseTypeKWhImport {
+            get {
+                return ResourceManager.GetString("strOutputPulseTypeKWhImport", resourceCulture);
+            }
+        }
+
+        internal static string strOutputPulseTypeKvarhExport {
+            get {
+                return ResourceManager.GetString("strOutputPulseTypeKvarhExport", resourceCulture);
+            }
+        }
+
+        internal static string strOutputPulseTypeKvarhImport {
+            get {
+                return ResourceManager.GetString("strOutputPulseTypeKvarhImport", resourceCulture);
+            }
+        }
+
+        internal static string strPTPrimary {
+            get {
+                return ResourceManager.GetString("strPTPrimary", resourceCulture);
+            }
+        }
+
+        internal static string strPTPrimaryDesc {
+            get {
+                return ResourceManager.GetString("strPTPrimaryDesc", resourceCulture);
+            }
+        }
+
+        internal static string strPTSecondary {
+            get {
+                return ResourceManager.GetString("strPTSecondary", resourceCulture);
+            }
+        }
+
+        internal static string strPTSecondaryDesc {
+            get {
+                return ResourceManager.GetString("strPTSecondaryDesc", resourceCulture);
+            }
+        }
+
+        internal static string strPTTransformer {
+            get {
+                return ResourceManager.GetString("strPTTransformer", resourceCulture);
+            }
+        }
+
+        internal static string strPTTransformerDesc {
+            get {
+                return ResourceManager.GetString("strPTTransformerDesc", resourceCulture);
+            }
+        }
+
+        internal static string strPhIdent {
+            get {
+                return ResourceManager.GetString("strPhIdent", resourceCulture);
+            }
+        }
+
+        internal static string strPhIdentDesc {
+            get {
+                return ResourceManager.GetString("strPhIdentDesc", resourceCulture);
+            }
+        }
+
+        internal static string strPhaseIdentifierIEC {
+            get {
+                return ResourceManager.GetString("strPhaseIdentifierIEC", resourceCulture);
+            }
+        }
+
+        internal static string strPhaseIdentifierUS {
+            get {
+                return ResourceManager.GetString("strPhaseIdentifierUS", resourceCulture);
+            }
+        }
+
+        internal static string strPolarity {
+            get {
+                return ResourceManager.GetString("strPolarity", resourceCulture);
+            }
+        }
+
+        internal static string strPolarityDesc {
+            get {
+                return ResourceManager.GetString("strPolarityDesc", resourceCulture);
+            }
+        }
+
+        internal static string strPowerDemand {
+            get {
+                return ResourceManager.GetString("strPowerDemand", resourceCulture);
+            }
+        }
+
+        internal static string strProfibusDPModuleDescription {
+            get {
+                return ResourceManager.GetString("strProfibusDPModuleDescription", resourceCulture);
+            }
+        }
+
+        internal static string strProfibusDPModuleName {
+            get {
+                return ResourceManager.GetString("strProfibusDPModuleName", resourceCulture);
+            }
+        }
+
+        internal static string strProtocol {
+            get {
+                return ResourceManager.GetString("strProtocol", resourceCulture);
+            }
+        }
+
+        internal static string strProtocolDesc {
+            get {
+                return ResourceManager.GetString("strProtocolDesc", resourceCulture);
+            }
+        }
+
+        internal static string strProtocolModbusTCP {
+            get {
+                return ResourceManager.GetString("strProtocolModbusTCP", resourceCulture);
+            }
+        }
+
+        internal static string strProtocolSEAbusTCP {
+            get {
+                return ResourceManager.GetString("strProtocolSEAbusTCP", resourceCulture);
+            }
+        }
+
+        internal static string strPwProtOn {
+            get {
+                return ResourceManager.GetString("strPwProtOn", resourceCulture);
+            }
+        }
+
+        internal static string strPwProtOnDesc {
+            get {
+                return ResourceManager.GetString("strPwProtOnDesc", resourceCulture);
+            }
+        }
+
+        internal static string strRS485ModuleDescription {
+            get {
+                return ResourceManager.GetString("strRS485ModuleDescription", resourceCulture);
+            }
+        }
+
+        internal static string strRS485ModuleName {
+            get {
+                return ResourceManager.GetString("strRS485ModuleName", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngExp_Tariff1 {
+            get {
+                return ResourceManager.GetString("strReactEngExp_Tariff1", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngExp_Tariff1Desc {
+            get {
+                return ResourceManager.GetString("strReactEngExp_Tariff1Desc", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngExp_Tariff2 {
+            get {
+                return ResourceManager.GetString("strReactEngExp_Tariff2", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngExp_Tariff2Desc {
+            get {
+                return ResourceManager.GetString("strReactEngExp_Tariff2Desc", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngImp_Tariff1 {
+            get {
+                return ResourceManager.GetString("strReactEngImp_Tariff1", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngImp_Tariff1Desc {
+            get {
+                return ResourceManager.GetString("strReactEngImp_Tariff1Desc", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngImp_Tariff2 {
+            get {
+                return ResourceManager.GetString("strReactEngImp_Tariff2", resourceCulture);
+            }
+        }
+
+        internal static string strReactEngImp_Tariff2Desc {
+            get {
+                return ResourceManager.GetString("strReactEngImp_Tariff2Desc", resourceCulture);
+            }
+        }
+
+        internal static string strSerialNum_PMD {
+            get {
+                return ResourceManager.GetString("strSerialNum_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strSerialNum_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strSerialNum_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strSignature_PMD {
+            get {
+                return ResourceManager.GetString("strSignature_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strSignature_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strSignature_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strSoftwareRevision_PMD {
+            get {
+                return ResourceManager.GetString("strSoftwareRevision_PMD", resourceCulture);
+            }
+        }
+
+        internal static string strSoftwareRevision_PMD_Desc {
+            get {
+                return ResourceManager.GetString("strSoftwareRevision_PMD_Desc", resourceCulture);
+            }
+        }
+
+        internal static string strSubnet {
+            get {
+                return ResourceManager.GetString("strSubnet", resourceCulture);
+            }
+        }
+
+        internal static string strSubnetDesc {
+            get {
+                return ResourceManager.GetString("strSubnetDesc", resourceCulture);
+            }
+        }
+
+        internal static string strSyncViaBus {
+            get {
+                return ResourceManager.GetString("strSyncViaBus", resourceCulture);
+            }
+        }
+
+        internal static string strSyncViaBusDesc {
+            get {
+                return ResourceManager.GetString("strSyncViaBusDesc", resourceCulture);
+            }
+        }
+
+        internal static string strSyncViaDI {
+            get {
+                return ResourceManager.GetString("strSyncViaDI", resourceCulture);
+            }
+        }
+
+        internal static string strSyncViaDIDesc {
+            get {
+                return ResourceManager.GetString("strSyncViaDIDesc", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType1P2W {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType1P2W", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType3P3W {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType3P3W", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType3P3WB {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType3P3WB", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType3P4W {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType3P4W", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionType3P4WB {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionType3P4WB", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageConnectionTypeDesc {
+            get {
+                return ResourceManager.GetString("strVoltageConnectionTypeDesc", resourceCulture);
+            }
+        }
+
+        internal static string strVoltageValue {
+            get {
+                return ResourceManager.GetString("strVoltageValue", resourceCulture);
+            }
+        }
+
+        internal static string strWriteFailed {
+            get {
+                return ResourceManager.GetString("strWriteFailed", resourceCulture);
+            }
+        }
+
+        internal static string strWrkHourCtr {
+            get {
+                return ResourceManager.GetString("strWrkHourCtr", resourceCulture);
+            }
+        }
+
+        internal static string strWrkHourCtrDesc {
+            get {
+                return ResourceManager.GetString("strWrkHourCtrDesc", resourceCulture);
+            }
+        }
+
+        internal static string strWrongBootloaderFilePath {
+            get {
+                return ResourceManager.GetString("strWrongBootloaderFilePath", resourceCulture);
+            }
+        }
+
+        internal static string strWrongFirmwareFilePath {
+            get {
+                return ResourceManager.GetString("strWrongFirmwareFilePath", resourceCulture);
+            }
+        }
+
+        internal static string strZPSuppress {
+            get {
+                return ResourceManager.GetString("strZPSuppress", resourceCulture);
+            }
+        }
+
+        internal static string strZPSuppressDesc {
+            get {
+                return ResourceManager.GetString("strZPSuppressDesc", resourceCulture);
+            }
+        }
     }
 }
-
-#pragma warning restore 1591
