@@ -46,7 +46,9 @@ namespace PowerConfig.Tests
         {
             string dir = NewDir();
             Pure.DataContractSerializerCfg cfg = new Pure.DataContractSerializerCfg();
-            cfg.CloseProject(cfg.CreateProject(ProductTypeEnum.PAC3200, "P", "", dir, "spl"));
+            Entities.Project project = cfg.CreateProject(ProductTypeEnum.PAC3200, "P", "", dir, "spl");
+            cfg.SaveProjectBase(project, dir, "P.spl");
+            cfg.CloseProject(project);
 
             Assert.Equal(0, Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "P.spl", Path.Combine(dir, "P.xml")));
 
@@ -95,11 +97,13 @@ namespace PowerConfig.Tests
             {
                 Assert.Equal(-1, Run("Base.VersionConverterForVersion1_1", dir, "Old.spc"));
                 Assert.Equal(-1, Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "New.spl", Path.Combine(dir, "New.xml")));
+                Run("Siemens.Automation.PMC.Base.VersionConverterForVersion2_0", dir, "New", "spl");
             }
             finally { Console.SetIn(input); }
 
             Assert.False(File.Exists(Path.Combine(dir, "OldProject.xml")));
             Assert.False(File.Exists(Path.Combine(dir, "New.xml")));
+            Assert.False(File.Exists(Path.Combine(dir, "New.spl")));
         }
     }
 }

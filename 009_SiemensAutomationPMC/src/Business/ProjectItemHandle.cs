@@ -23,6 +23,7 @@ namespace Siemens.Automation.PMC.Business
         private readonly ProjectItemHandleLinks m_Links;
         private readonly TypeId m_TypeId;
         private IProjectItemStorage m_Storage;
+        private ObjectId m_StorageObjectId;
         private ProjectItem m_Body;
         private CommunicationParameters m_Communication;
         private string m_Name;
@@ -34,6 +35,7 @@ namespace Siemens.Automation.PMC.Business
             Index = index;
             m_Storage = storage;
             ObjectId = objectId;
+            m_StorageObjectId = objectId;
             m_Name = name;
             m_TypeId = typeId;
             m_Links = new ProjectItemHandleLinks(this);
@@ -176,23 +178,28 @@ namespace Siemens.Automation.PMC.Business
         {
             get
             {
-                if (m_Communication == null)
-                {
-                    var communication = m_Storage != null ? m_Storage.LoadCommunicationParameter(TypeId, ObjectId) : null;
-                    if (communication == null)
-                    {
-                        communication = m_Body != null ? CommunicationParameters.Create(TypeId, m_Body) : CommunicationParameters.Create(TypeId);
-                    }
-
-                    communication.Handle = this;
-                    m_Communication = communication;
-                }
+                LoadCommunication();
                 return m_Communication;
             }
             set
             {
                 m_Communication = value;
                 if (value != null) value.Handle = this;
+            }
+        }
+
+        private void LoadCommunication()
+        {
+            if (m_Communication == null)
+            {
+                var communication = m_Storage != null ? m_Storage.LoadCommunicationParameter(TypeId, m_StorageObjectId) : null;
+                if (communication == null)
+                {
+                    communication = m_Body != null ? CommunicationParameters.Create(TypeId, m_Body) : CommunicationParameters.Create(TypeId);
+                }
+
+                communication.Handle = this;
+                m_Communication = communication;
             }
         }
 
@@ -232,12 +239,16 @@ namespace Siemens.Automation.PMC.Business
                     IsLoading = true;
                     try
                     {
-                        var body = m_Storage.LoadProjectItem(ObjectId);
+                        // a pasted item has a new id but is read from the clipboard's project under its old one
+                        var body = m_Storage.LoadProjectItem(m_StorageObjectId);
                         if (body != null)
                         {
                             body.Name = Name;
                             body.Handle = this;
                             body.Project = Index != null ? Index.Project : null;
+                            // its communication is read while that storage is open (a pasted item's closes after loading)
+                            LoadCommunication();
+                            if (loadContext != null) loadContext.ResetProjectItemFields(body);
                         }
                         m_Body = body;
                     }
@@ -257,7 +268,8 @@ namespace Siemens.Automation.PMC.Business
             lock (m_BodyLock)
             {
                 if (m_Body == null) return true;
-                if (m_Storage == null || !((IStorage)m_Storage).IsOpen || IsModified || IsPinned || IsLoading) return false;
+                // the project's master data keeps the name of the file it was opened from or saved to
+                if (m_Storage == null || !((IStorage)m_Storage).IsOpen || IsModified || IsPinned || IsLoading || TypeId == TypeId.Project) return false;
                 m_Body = null;
                 return true;
             }
@@ -318,6 +330,7 @@ namespace Siemens.Automation.PMC.Business
         public void OnSaved(IProjectItemStorage newStorage)
         {
             m_Storage = newStorage;
+            m_StorageObjectId = ObjectId;
             SetModified(false, false);
         }
 

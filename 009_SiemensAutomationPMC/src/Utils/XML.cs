@@ -14,8 +14,8 @@ namespace Siemens.Automation.PMC.Utils
     public static class XML
     {
         /// <summary>
-        /// Loads a document from the stream. Document type definitions are refused, and characters
-        /// XML does not allow in text are read as they are.
+        /// Loads a document from the stream. Document type definitions are refused, characters XML
+        /// does not allow in text are read as they are, and whitespace-only text is left out.
         /// </summary>
         public static XDocument LoadValidXmlFromStream(Stream stream)
         {
@@ -23,7 +23,9 @@ namespace Siemens.Automation.PMC.Utils
             {
                 DtdProcessing = DtdProcessing.Prohibit,
                 XmlResolver = null,
-                CheckCharacters = false
+                CheckCharacters = false,
+                // an empty text is written as a line break and indent by Mono's indenting writer
+                IgnoreWhitespace = true
             };
             using (XmlReader reader = XmlReader.Create(stream, settings))
             {

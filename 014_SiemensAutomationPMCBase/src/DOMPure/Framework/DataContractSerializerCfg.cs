@@ -24,20 +24,20 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 
         /// <summary>
         /// Elements, nodes and tree models refer to each other, so object references are kept.
+        /// A project is written as an object (root element anyType with its type), as the
+        /// converters of later versions read it.
         /// </summary>
         private static DataContractSerializer CreateSerializer(Type type)
         {
-            return new DataContractSerializer(type, null, int.MaxValue, false, true, null);
+            return new DataContractSerializer(type, new[] { typeof(Project) }, int.MaxValue, false, true, null);
         }
 
+        /// <summary>
+        /// The project is made in memory; SaveProjectBase writes it.
+        /// </summary>
         public Project CreateProject(Datatypes.Enums.ProductTypeEnum type, string projectName, string projectDescription, string projectPath, string projExtension)
         {
-            Project project = new Project(type, projectName, projectDescription, projectPath);
-
-            var fileName = String.Format("{0}.{1}", projectName, projExtension);
-            SerializeObjectToFile(project, Path.Combine(projectPath, fileName));
-
-            return project;
+            return new Project(type, projectName, projectDescription, projectPath);
         }
 
         public ProjectBase OpenProjectBase(string storageName, string storagePath)
@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
             try {
                 CloseFileStream();
                 fileStream = File.Open(Path.Combine(storagePath, storageName), FileMode.Open, FileAccess.Read, FileShare.None);
-                ProjectBase projectBase = CreateSerializer(typeof(ProjectBase)).ReadObject(fileStream) as ProjectBase;
+                ProjectBase projectBase = CreateSerializer(typeof(object)).ReadObject(fileStream) as ProjectBase;
                 PostOpenProjectBase(projectBase);
                 return projectBase;
             } catch (FileNotFoundException ex) {
@@ -124,7 +124,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 logger.Debug("Try to serialize " + obj.ToString() + " typeof '" + obj.GetType().ToString() + " ' in '" + fileNameWithPathWithExtension + "'");
                 CloseFileStream();
                 fileStream = File.Open(fileNameWithPathWithExtension, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-                CreateSerializer(typeof(ProjectBase)).WriteObject(fileStream, obj);
+                CreateSerializer(typeof(object)).WriteObject(fileStream, obj);
                 fileStream.Flush();
             } catch (SerializationException ex) {
                 logger.Error("DataContractSerializerCfg : Failed to serialize. Reason: " + ex.Message, ex);
