@@ -48,7 +48,8 @@ namespace ModbusDeviceStandIn
 
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
-        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any"; '#' starts a comment.
+        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
+        /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -64,6 +65,8 @@ namespace ModbusDeviceStandIn
                     case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(parts[1]); break;
+                    case "writeprotected": WriteProtected = parts[1] != "0"; break;
+                    case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);

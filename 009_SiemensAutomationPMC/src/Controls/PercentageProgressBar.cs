@@ -109,6 +109,23 @@ namespace Siemens.Automation.PMC.Controls
             });
         }
 
+        /// <summary>
+        /// Runs the job on the dialog's thread, as a form's Invoke does; after ShowDialog ended the
+        /// dialog keeps no window, and the job runs on the calling thread.
+        /// </summary>
+        public void Invoke(Action action)
+        {
+            ControlExtensions.Invoke(this, action);
+        }
+
+        /// <summary>
+        /// Hides the dialog from any thread: the hide runs on the dialog's thread.
+        /// </summary>
+        public new void Hide()
+        {
+            ControlExtensions.Invoke(this, base.Hide);
+        }
+
         internal void FireProgress(int percentage)
         {
             ProgressPercentageChanged?.Invoke(this, new ProgressPercentageEventArgs(percentage));

@@ -462,55 +462,54 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         /// <summary>
         /// Runs the action: device validation, password check, confirmation, execution and the
-        /// final report.
+        /// final report. An action that throws ends with its exception, without the report.
         /// </summary>
         public virtual void ProcessAction()
         {
             ActionNeedsReactionAfterwards = false;
-            try
-            {
-                if (ValidateDevice && !RunDeviceValidation())
-                {
-                    return;
-                }
-                if (!CheckBootloaderMode())
-                {
-                    return;
-                }
-                if (CheckPassword && !new PasswordProtectionHandler(this).PrepareExecute())
-                {
-                    return;
-                }
-                if (!DisableConfirmation && !Confirmation())
-                {
-                    if (!Status.IsCritical)
-                    {
-                        Status.IsCancelled = true;
-                    }
-                    return;
-                }
-                if (!Prepare())
-                {
-                    return;
-                }
+            RunActionSequence();
+            FinalizeAction();
+        }
 
-                if (DisableProgressBar)
-                {
-                    if (ProgressBarDialog == null)
-                    {
-                        ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
-                        ReportProgressOf(ProgressBarDialog);
-                    }
-                    Execute();
-                }
-                else
-                {
-                    RunActionProgressBar();
-                }
-            }
-            finally
+        private void RunActionSequence()
+        {
+            if (ValidateDevice && !RunDeviceValidation())
             {
-                FinalizeAction();
+                return;
+            }
+            if (!CheckBootloaderMode())
+            {
+                return;
+            }
+            if (CheckPassword && !new PasswordProtectionHandler(this).PrepareExecute())
+            {
+                return;
+            }
+            if (!DisableConfirmation && !Confirmation())
+            {
+                if (!Status.IsCritical)
+                {
+                    Status.IsCancelled = true;
+                }
+                return;
+            }
+            if (!Prepare())
+            {
+                return;
+            }
+
+            if (DisableProgressBar)
+            {
+                if (ProgressBarDialog == null)
+                {
+                    ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                    ReportProgressOf(ProgressBarDialog);
+                }
+                Execute();
+            }
+            else
+            {
+                RunActionProgressBar();
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits
@@ -45,6 +47,35 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 onlineReceiver.OnlineCompareConnectionBrokenEvent += OnOnlineCompareConnectionBroken;
                 m_ItemGrid.OnlineReceiver = onlineReceiver;
             }
+        }
+
+        /// <summary>
+        /// Shows the device's properties in the grid and follows the project's changes of them.
+        /// </summary>
+        public override void ShowItem(ProjectItem item)
+        {
+            Device device = item as Device;
+            if (device == null)
+            {
+                return;
+            }
+            m_ItemGrid.Workbench = Workbench;
+            m_ItemGrid.CreateCockpit();
+            m_ItemGrid.SetParameterSetItems(device.ParameterSetProperties.GetTree());
+            m_ItemGrid.UpdateDeviceEventSubscription();
+        }
+
+        /// <summary>
+        /// Takes the grid's editor value and drops its subscriptions.
+        /// </summary>
+        public override void Close()
+        {
+            if (Workbench != null)
+            {
+                Workbench.GetOnlineReceiver().OnlineCompareConnectionBrokenEvent -= OnOnlineCompareConnectionBroken;
+            }
+            m_ItemGrid.CloseCockpit();
+            base.Close();
         }
 
         public static void ClearStaticSettings()

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using DevExpress.XtraBars;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.Properties.Cockpits;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits
 {
@@ -14,6 +17,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
     {
         private readonly BarManager m_BarManager;
         private readonly Bar m_Bar;
+        private readonly List<IToolbarDisplayItemEnabledStateProvider> m_StateProviders = new List<IToolbarDisplayItemEnabledStateProvider>();
         private Device m_Device;
 
         public ToolbarDisplayControl(ToolbarDisplay display, bool configurationMode)
@@ -22,11 +26,49 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             m_BarManager = new BarManager { Form = this };
             m_Bar = new Bar(m_BarManager, "Toolbar") { DockStyle = BarDockStyle.Top };
             m_BarManager.ForceInitialize();
+            if (display != null && display.Items != null)
+            {
+                // the items the display's XML holds, in their order
+                foreach (Business.Properties.Cockpits.ToolbarDisplayItem item in display.Items.OfType<Business.Properties.Cockpits.ToolbarDisplayItem>().Where(x => x.Visible))
+                {
+                    AddToolbarElement(m_Bar.ItemLinks.Count, item, null);
+                }
+            }
         }
 
+        /// <summary>
+        /// An item with a state provider is enabled as its provider tells for the shown device.
+        /// </summary>
         public override void ShowItem(ProjectItem item)
         {
             m_Device = item as Device;
+            CloseStateProviders();
+            foreach (BarItemLink link in m_Bar.ItemLinks.Cast<BarItemLink>().ToList())
+            {
+                var toolbarItem = link.Item.Tag as Business.Properties.Cockpits.ToolbarDisplayItem;
+                IToolbarDisplayItemEnabledStateProvider provider = toolbarItem == null || string.IsNullOrEmpty(toolbarItem.StateProvider) ? null
+                    : new ToolbarDisplayItemStateProviderFactory().Create(toolbarItem.StateProvider);
+                if (provider == null)
+                {
+                    continue;
+                }
+                BarItem barItem = link.Item;
+                provider.EnableStatusChanged += (sender, e) => barItem.Enabled = e.Enabled;
+                m_StateProviders.Add(provider);
+                provider.Open(m_Device);
+            }
+        }
+
+        public override void Close()
+        {
+            CloseStateProviders();
+            base.Close();
+        }
+
+        private void CloseStateProviders()
+        {
+            m_StateProviders.ForEach(x => x.Dispose());
+            m_StateProviders.Clear();
         }
 
         public void AddToolbarElement(int index, Business.Properties.Cockpits.ToolbarDisplayItem item, Image glyph)

@@ -26,12 +26,23 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
         public void Open(Device device)
         {
             m_Device = device;
-            EnableStatusChanged?.Invoke(this, new EnabledStateChangedEventArgs());
+            EnableStatusChanged?.Invoke(this, new EnabledStateChangedEventArgs(OffersCommand(device, m_ToolbarDisplayItemName)));
         }
 
         public void Dispose()
         {
             m_Device = null;
+        }
+
+        /// <summary>
+        /// An item is enabled while the device offers the command of its name, as the Device menu
+        /// shows it.
+        /// </summary>
+        internal static bool OffersCommand(Device device, string commandName)
+        {
+            Item item;
+            Command command = device != null && device.ParameterSet.DictionaryCommands.TryGetValue(commandName, out item) ? item as Command : null;
+            return command != null && !command.FilteredBySupportedTags(device) && !command.FilteredBySupportedFirmware(device);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
         public void Open(Device device)
         {
             m_Device = device;
-            EnableStatusChanged?.Invoke(this, new EnabledStateChangedEventArgs());
+            EnableStatusChanged?.Invoke(this, new EnabledStateChangedEventArgs(EnergyCountersDeviceDisplayItemStateProvider.OffersCommand(device, ToolbarDisplayItemName)));
         }
 
         public void Dispose()
