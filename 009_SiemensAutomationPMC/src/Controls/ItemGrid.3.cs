@@ -25,7 +25,10 @@ namespace Siemens.Automation.PMC.Controls
             };
 
             // These must be created before any row is drawn, because DrawPropertyGrid draws its
-            // separator lines with m_LineColorPen.
+            // separator lines with m_LineColorPen. A paint that runs within this one (Mono paints
+            // the grid again when a child is shown or hidden) gives the outer ones back at its end.
+            Brush outerLineColorBrush = m_LineColorBrush;
+            Pen outerLineColorPen = m_LineColorPen;
             m_LineColorBrush = new SolidBrush(SiemensColor.PropertyGrid_Cell_Border);
             m_LineColorPen = new Pen(m_LineColorBrush);
 
@@ -177,7 +180,7 @@ namespace Siemens.Automation.PMC.Controls
                 m_LineColorPen.Dispose();
             }
 
-            m_LineColorPen = null;
+            m_LineColorPen = outerLineColorPen;
 
 
             if (m_LineColorBrush != null)
@@ -185,7 +188,7 @@ namespace Siemens.Automation.PMC.Controls
                 m_LineColorBrush.Dispose();
             }
 
-            m_LineColorBrush = null;
+            m_LineColorBrush = outerLineColorBrush;
         }
 
         private void DrawPropertyGrid(StringFormat format, PaintEventArgs e, int drawOffset, int i,

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.MassOperations;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The Properties view and the mass operations panel on two PAC4200s of a project, each the Modbus device
+    /// stand-in on 127.0.0.1, driven as the user does; the feedback of an action that fails.
+    /// </summary>
+    public class Part009MassOperationsTests : IDisposable
+    {
+        private readonly ModbusDevice[] m_Devices = { new ModbusDevice(0), new ModbusDevice(0) };
+        private readonly TestFeedback m_Feedback = new TestFeedback { Answer = DialogResult.Yes };
+        private readonly ProjectHandler m_Handler;
+        private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
+
+        public Part009MassOperationsTests()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            // as the main window does, on the window thread, where the project's notifications are handed
+            WindowThread.Run(() => m_Handler.CreateProject(new NewProject("", "", "Plant")));
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+            m_Devices.ForEach(x => x.Dispose());
+            KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>Each stand-in a PAC4200 (I&amp;M 0, password off, Ethernet, demand period 30, SNTP off, clock) and a PAC4200 of the project reaching it.</summary>
+        private Device[] AddDevices(string map = "")
+        {
+            return m_Devices.Select((standIn, n) =>
+            {
+                standIn.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid PAC4200\nholding 50010 0\nholding 50011 30\nholding 50231 0\nholding 50232 0\n" + map));
+                byte[] order = Encoding.ASCII.GetBytes("7KM4212-0BA00-3AA0".PadRight(20));
+                standIn.HoldingRegisters[64521] = 42;
+                for (int i = 0; i < 26; i++) standIn.HoldingRegisters[(ushort)(64522 + i)] = i < 10 ? (ushort)(order[2 * i] << 8 | order[2 * i + 1]) : (ushort)0;
+                standIn.HoldingRegisters[64541] = 'V' << 8 | 3;
+                standIn.HoldingRegisters[64542] = 1 << 8;
+                for (ushort register = 63000; register < 63020; register++) standIn.HoldingRegisters[register] = 0;
+                for (ushort register = 797; register < 801; register++) standIn.HoldingRegisters[register] = 0;
+                standIn.HoldingRegisters[65298] = standIn.HoldingRegisters[65299] = 0;
+                standIn.Start();
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter" + (n + 1));
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                device.Handle.Communication.Tcp.Port = (ushort)standIn.Port;
+                device.Handle.Communication.ModbusAddress = 255;
+                return device;
+            }).ToArray();
+        }
+
+        /// <summary>The Properties view of a PAC4200 lists its parameters with their values.</summary>
+        [Fact]
+        public void PropertiesViewShowsDeviceParameters()
+        {
+            Device device = AddDevices()[0];
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    var demandPeriod = device.ParameterSetProperties.Get<IProperty>("DemandPeriod");
+                    Assert.Equal("15", grid.ItemNodeContainer.GetItemNode(demandPeriod).Content);
+                }
+            });
+        }
+
+        /// <summary>Upload of both devices, a parameter changed, download of both: the device holds the project's value, every line ends finished.</summary>
+        [Fact]
+        public void PanelUploadsAndDownloadsTwoDevices()
+        {
+            Device[] devices = AddDevices();
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 600, Height = 500 })
+                {
+                    var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    DataGridView grid = CheckAll(panel);
+
+                    Run(panel, "Upload configuration");
+                    Assert.All(devices, x => Assert.Equal(30, x.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt()));
+
+                    devices[1].ParameterSetProperties.Get<IProperty>("DemandPeriod").SetValue(60);
+                    Run(panel, "Download configuration");
+                    Assert.Equal((ushort)60, m_Devices[1].HoldingRegisters[50011]);
+                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), x => Assert.Equal("Finished", x.Cells[3].Value));
+                }
+            });
+        }
+
+        /// <summary>Date and time set on both devices: its parameter control shows, each device's clock is the PC's time.</summary>
+        [Fact]
+        public void PanelSetsDateAndTimeOnTwoDevices()
+        {
+            AddDevices();
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 600, Height = 500 })
+                {
+                    var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    CheckAll(panel);
+
+                    Run(panel, "Set date and time");
+                    Assert.Single(Descendants(panel).OfType<DateAndTimeSettingsControl>());
+                    Assert.All(m_Devices, x =>
+                    {
+                        int seconds = x.HoldingRegisters[797] << 16 | x.HoldingRegisters[798];
+                        Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+                    });
+                }
+            });
+        }
+
+        /// <summary>An action the device answers with an exception, run from the window with its progress dialog: the message is shown and the action returns.</summary>
+        [Fact]
+        public void ExceptionAnswerShowsMessage()
+        {
+            Device device = AddDevices()[0];
+            WindowThread.Run(() =>
+            {
+                Assert.False(device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ResetExtrema"], x => x.DisableConfirmation = true));
+                Assert.Single(m_Feedback.Messages);
+            });
+        }
+
+        /// <summary>An action that throws ends with its exception, without its final report.</summary>
+        [Fact]
+        public void ThrowingActionEndsWithoutReport()
+        {
+            var action = new ThrowingAction();
+            Assert.Throws<InvalidOperationException>(() => action.ProcessAction());
+            Assert.False(action.Finalized);
+        }
+
+        private class ThrowingAction : DeviceAction
+        {
+            public bool Finalized;
+
+            public ThrowingAction() : base("Throwing")
+            {
+                ValidateDevice = false;
+                CheckPassword = false;
+                DisableConfirmation = true;
+                DisableProgressBar = true;
+            }
+
+            public override void Execute()
+            {
+                throw new InvalidOperationException();
+            }
+
+            protected override void FinalizeAction()
+            {
+                Finalized = true;
+            }
+        }
+
+        private static DataGridView CheckAll(MassOperationsControl panel)
+        {
+            DataGridView grid = Descendants(panel).OfType<DataGridView>().Single();
+            Assert.Equal(2, grid.Rows.Count);
+            grid.Rows.Cast<DataGridViewRow>().ForEach(x => x.Cells[0].Value = true);
+            return grid;
+        }
+
+        /// <summary>Chooses the operation by its text and presses Run.</summary>
+        private static void Run(MassOperationsControl panel, string text)
+        {
+            ComboBox combo = Descendants(panel).OfType<ComboBox>().Single();
+            combo.SelectedItem = combo.Items.Cast<MassOperationType>().Single(x => x.Text == text);
+            Button run = Descendants(panel).OfType<Button>().Single(x => x.Text == "Run");
+            Assert.True(run.Enabled);
+            run.PerformClick();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+    }
+}
