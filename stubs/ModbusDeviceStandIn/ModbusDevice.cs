@@ -52,7 +52,8 @@ namespace ModbusDeviceStandIn
         /// <summary>
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
         /// "discrete ADDRESS 0|1", "status HEXBYTES" (the four status bytes after a 0x68 read),
-        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any"; '#' starts a comment.
+        /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
+        /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -70,6 +71,8 @@ namespace ModbusDeviceStandIn
                     case "status": for (int i = 1; i < parts.Length && i <= 4; i++) StatusBytes[i - 1] = Convert.ToByte(parts[i], 16); break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(parts[1]); break;
+                    case "writeprotected": WriteProtected = parts[1] != "0"; break;
+                    case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
