@@ -1,16 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Notification;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.Communication;
 using Xunit;
@@ -20,6 +25,11 @@ namespace PowerConfig.Tests
     /// <summary>009's Communication cockpit, set in the workspace's cockpit page as the main window shows it.</summary>
     public class Part009CommunicationCockpitTests
     {
+        public Part009CommunicationCockpitTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
         /// <summary>The PAC2200's Communication cockpit makes its control for the device; the address typed in its host address field and taken with Enter is the device's IP address in the project.</summary>
         [Fact]
         public void AddressSetInCockpitIsDevicesAddress()
@@ -53,12 +63,104 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A 3WL with its COM35 module, put on Ethernet in its cockpit, takes the address typed there; the cockpit's upload reads its Ethernet data set from the stand-in there.</summary>
+        [Fact]
+        public void Breaker3WLGetsAddressAndUploadReachesStandIn()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                // data sets 161 (registers 41216-41245: port 503, IP address 192.168.1.50) and 163 (41728-41849: station name)
+                standIn.Load(new StringReader("unit 126"));
+                for (ushort register = 41216; register < 41246; register++) standIn.HoldingRegisters[register] = 0;
+                for (ushort register = 41728; register < 41850; register++) standIn.HoldingRegisters[register] = 0;
+                standIn.HoldingRegisters[41216 + 3] = 0xC0A8;
+                standIn.HoldingRegisters[41216 + 4] = 0x0132;
+                standIn.HoldingRegisters[41216 + 13] = 503;
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL, device => device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3), (device, control) =>
+                {
+                    ChooseEthernet(control);
+                    SetAddress(control, device, standIn.Port);
+                    Upload(device, control);
+
+                    Assert.Equal("192.168.1.50", device.ParameterSetProperties.Get<IProperty>("IPAddress").Value.ToString());
+                    Assert.Equal(503, device.ParameterSetProperties.Get<IProperty>("Port").Value.ToInt());
+                }));
+            }
+        }
+
+        /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
+        [Fact]
+        public void Breaker3WAGetsAddressAndUploadReachesStandIn()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\nholding 42000 1\n"));
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WA, null, (device, control) =>
+                {
+                    SetAddress(control, device, standIn.Port);
+                    Upload(device, control);
+
+                    Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("ActiveCommunicationRole").Value.ToInt());
+                }));
+            }
+        }
+
+        /// <summary>The PC interface chosen in the cockpit's list: Ethernet.</summary>
+        private static void ChooseEthernet(Control control)
+        {
+            var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+            pcInterface.EditValue = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().Single(x => x.InterfaceKind == InterfaceKind.Ethernet);
+        }
+
+        /// <summary>127.0.0.1 typed in the host address field (and the port, when given), each taken with Enter.</summary>
+        private static void SetAddress(Control control, Device device, int? port)
+        {
+            var hostAddress = Descendants(control).OfType<TextEdit>().Single(x => x.Name == "textEditDeviceParameterHostAddress");
+            Assert.True(hostAddress.Visible);
+            hostAddress.Text = "127.0.0.1";
+            PressEnter(hostAddress);
+            Assert.Equal(IPAddress.Loopback, device.Handle.Communication.Tcp.HostAddress.IpAddress);
+            if (port != null)
+            {
+                var portEdit = Descendants(control).OfType<SpinEdit>().Single(x => x.Name == "spinEditDeviceParameterPort");
+                portEdit.Text = port.ToString();
+                PressEnter(portEdit);
+                Assert.Equal((ushort)port, device.Handle.Communication.Tcp.Port);
+            }
+        }
+
+        /// <summary>The read the cockpit's upload button runs, with the cockpit's parameters, quietly (no confirmation box or progress window).</summary>
+        private static void Upload(Device device, CommunicationDisplayControl control)
+        {
+            var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
+            Assert.NotEmpty(grid);
+            DeviceAction action = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ReadConnectionSettings"], x =>
+            {
+                ((IConnectionProperties)x).ConnectionProperties = () => grid;
+                x.DisableProgressBar = true;
+                x.ValidateDevice = false;
+                x.IsQuiet = true;
+                x.DisableCommunicationError = true;
+                x.DisableConfirmation = true;
+                action = x;
+            });
+            Assert.False(action.Status.IsProblematic, action.Status.ToString());
+        }
+
         private static void PressEnter(Control edit)
         {
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new object[] { new KeyPressEventArgs('\r') });
         }
 
         private static void ShowCockpit(TypeId typeId, Action<Device, CommunicationDisplayControl> check)
+        {
+            ShowCockpit(typeId, null, check);
+        }
+
+        private static void ShowCockpit(TypeId typeId, Action<Device> prepare, Action<Device, CommunicationDisplayControl> check)
         {
             var processor = (ICommandProcessor)CommandProcessor.Instance;
             SynchronizationContext mainContext = processor.MainContext;
@@ -71,6 +173,7 @@ namespace PowerConfig.Tests
                 var command = new CommandNewProjectItem(handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, handler.Project.MasterData.Handle, "", false);
                 CommandProcessor.Instance.Do(command);
                 Device device = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                prepare?.Invoke(device);
                 using (var form = new Form { Width = 800, Height = 600 })
                 {
                     var page = new CockpitControl { Dock = DockStyle.Fill };

@@ -10,9 +10,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 {
     /// <summary>
     /// The security cockpit (created by a ControlDisplay): the security panels of the device, each
-    /// driven by its logic. A 3WA breaker shows the status and firewall of its internal and
-    /// external interfaces and its IP whitelist, a 3WL its subnet protection and IP whitelist, a
-    /// meter its TCP/IP settings, subnet protection, password and write protection.
+    /// driven by its logic. A UDC shows the status and firewall of its internal and external
+    /// interfaces, a 3WA the IP whitelist of its COM190 modules, a 3WL its subnet protection and IP
+    /// whitelist, a meter its TCP/IP settings, subnet protection, password and write protection.
     /// </summary>
     public class SecurityDisplayControl : DisplayControl
     {
@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         {
             var device = (Device)item;
             TypeId typeId = device.Handle.TypeId;
-            if (typeId == TypeId.Sentron3WA)
+            if (typeId == TypeId.UDC)
             {
                 var internalStatus = new InternalStatusOverviewLogic(this, Add(new InternalStatusOverviewControl()), device);
                 Use(internalStatus, internalStatus.Close);
@@ -47,6 +47,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
                 Use(internalFirewall, internalFirewall.Close);
                 var externalFirewall = new ExternalFirewallLogic(this, Add(new ExternalFirewallSettingsControl()), device);
                 Use(externalFirewall, externalFirewall.Close);
+            }
+            else if (typeId == TypeId.Sentron3WA)
+            {
                 var whitelist = new IPWhitelistingLogicV2(this, Add(new IPWhitelistingV2()), device);
                 Use(whitelist, whitelist.Close);
             }
