@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using ModbusDeviceStandIn;
+using Newtonsoft.Json.Linq;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -18,6 +19,7 @@ using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.Communication;
+using UdcDeviceStandIn;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -103,6 +105,36 @@ namespace PowerConfig.Tests
                     Upload(device, control);
 
                     Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("ActiveCommunicationRole").Value.ToInt());
+                }));
+            }
+        }
+
+        /// <summary>A UDC takes the address and HTTP port typed in its cockpit; the cockpit's upload reads its interfaces' parameters from the UDC stand-in there.</summary>
+        [Fact]
+        public void UdcGetsAddressAndUploadReachesStandIn()
+        {
+            var data = JObject.Parse(@"{ 'items': [ { 'id': '5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71', 'type_name': 'powercenter3000', 'name': 'UDC' } ], 'parameters': { '5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71': [] } }");
+            var values = new[] { "10.0.0.5", "502", "8080", "255.255.255.0", "10.0.0.1", "00:1B:1B:00:00:01", "10.0.0.2", "192.168.0.5", "502", "80", "255.255.255.0", "192.168.0.1", "00:1B:1B:00:00:02", "192.168.0.2" };
+            for (int i = 0; i < values.Length; i++)
+                ((JArray)data["parameters"]["5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71"]).Add(new JObject { ["id"] = (101 + i).ToString(), ["internal_name"] = "P" + (101 + i), ["value"] = values[i] });
+            var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            using (var standIn = new UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+            {
+                port.Stop();
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.UDC, null, (device, control) =>
+                {
+                    var httpPort = Descendants(control).OfType<SpinEdit>().Single(x => x.Name == "spinEditDeviceParameterHttpPort");
+                    Assert.True(httpPort.Visible);
+                    SetAddress(control, device, null);
+                    httpPort.Text = standIn.BaseAddress.Port.ToString();
+                    PressEnter(httpPort);
+                    Assert.Equal(standIn.BaseAddress.Port, device.Handle.Communication.Tcp.HttpPort);
+                    Upload(device, control);
+
+                    Assert.Equal("10.0.0.5", device.ParameterSetProperties.Get<IProperty>("ExternalIpAddress").Value.ToString());
+                    Assert.Equal(8080, device.ParameterSetProperties.Get<IProperty>("ExternalHttpPort").Value.ToInt());
                 }));
             }
         }
