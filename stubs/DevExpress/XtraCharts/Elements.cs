@@ -10,7 +10,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraCharts
 {
-    public class ChartElement { public object Tag { get; set; } }
+    public class ChartElement : ISupportInitialize { public object Tag { get; set; } void ISupportInitialize.BeginInit() { } void ISupportInitialize.EndInit() { } }
 
     /// <summary>Inner spacing of a chart or annotation, set side by side or All at once.</summary>
     public class RectangleIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } public int All { get => Left; set { Left = Top = Right = Bottom = value; } } }

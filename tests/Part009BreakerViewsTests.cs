@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Runtime;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The breaker, gateway and transfer-switch views of the main window's Views menu, opened in the workspace for a device at the Modbus stand-in on 127.0.0.1.</summary>
+    public class Part009BreakerViewsTests : IDisposable
+    {
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private Form m_Form;
+
+        public Part009BreakerViewsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+        }
+
+        public void Dispose()
+        {
+            m_Form?.Close();
+            m_StandIn.Dispose();
+        }
+
+        /// <summary>A device of the type added to a new project, reached over Ethernet at the stand-in answering from the map.</summary>
+        private Device NewDevice(TypeId typeId, string map)
+        {
+            m_StandIn.Load(new StringReader(map));
+            m_StandIn.Start();
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, null, "D1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return device;
+        }
+
+        /// <summary>The user picks the view (its topic) in the Views menu: the workspace shows the device's cockpit.</summary>
+        private WorkspaceControl Open(Device device, string topic)
+        {
+            m_Form = new Form { Width = 1000, Height = 700 };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill };
+            m_Form.Controls.Add(workspace);
+            m_Form.Show();
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = topic });
+            return workspace;
+        }
+
+        /// <summary>Online, the channel's value comes in from the device as the runtime's poll brings it.</summary>
+        private static void Poll(Device device, string channel)
+        {
+            var info = device.ParameterSetChannels.Get<IRuntimeInfo>(channel);
+            info.UpdateData(info.GetChannelValue());
+            Application.DoEvents();
+        }
+
+        /// <summary>Runs a command of the device's set without dialogs, as a mass operation does.</summary>
+        private static bool Run(Device device, string command, Action<DeviceAction> init = null)
+        {
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
+            {
+                action.DisableProgressBar = true;
+                action.CheckConfiguration = false;
+                action.IsQuiet = true;
+                action.DisableCommunicationError = true;
+                init?.Invoke(action);
+            });
+            return device.CmdDeviceActionSucceed;
+        }
+
+        private static T Field<T>(object control, string name)
+        {
+            return (T)control.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(control);
+        }
+
+        [Fact]
+        public void BreakerStatusViewShowsTheBreakersState()
+        {
+            // the breaker's status register: closed (2 in bits 0-3), in the connected position (1 in bits 4-5) of its low byte
+            var device = NewDevice(TypeId.Sentron3WL, "unit 126\nholding 400 18\nholding 401 630\nholding 402 1\nholding 130 1000\n");
+            var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+            device.CommunicationChannel.Connect();
+            Poll(device, "DS91/StatusBreaker");
+
+            var breaker = status.GetChild<BreakerControl>();
+            Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
+            Assert.Equal("Closed", breaker.DisplayStatusText);
+            device.CommunicationChannel.Disconnect();
+        }
+    }
+}
