@@ -232,7 +232,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
                 {
                     serialNumber = Encoding.ASCII.GetString(response.ResponseData.Skip(2).ToArray()).ToString();
                 }
-                return new DeviceInformationData(serialNumber, orderNumber);
+                return new DeviceInformationData(orderNumber, serialNumber);
             }
         }
         #endregion methods
