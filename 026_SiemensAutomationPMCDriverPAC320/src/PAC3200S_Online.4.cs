@@ -21,158 +21,158 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // 193-245 is still marked WriteNotSet. Registers 181, 186 and 192 are not checked. The
             // list has to match the registers DownloadFailure checks, or a write could be judged
             // finished on a different set than it is judged failed on.
-            if (this.ddi.Regs[173].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[174].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[175].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[176].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[177].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[178].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[179].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[180].WriteStatus == WriteStatuses.WriteNotSet) return true;
+            if (this.ddi.Regs[173].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[174].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[175].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[176].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[177].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[178].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[179].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[180].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
             
-            if (this.ddi.Regs[182].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[183].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[184].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[185].WriteStatus == WriteStatuses.WriteNotSet) return true;
+            if (this.ddi.Regs[182].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[183].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[184].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[185].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
 
-            if (this.ddi.Regs[187].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[188].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[189].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[190].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[191].WriteStatus == WriteStatuses.WriteNotSet) return true;
+            if (this.ddi.Regs[187].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[188].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[189].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[190].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[191].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
 
-            if (this.ddi.Regs[193].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[194].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[195].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[196].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[197].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[198].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[199].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[200].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[201].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[202].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[203].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[204].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[205].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[206].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[207].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[208].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[209].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[210].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[211].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[212].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[213].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[214].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[215].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[216].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[217].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[218].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[219].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[220].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[221].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[222].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[223].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[224].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[225].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[226].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[227].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[228].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[229].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[230].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[231].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[232].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[233].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[234].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[235].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[236].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[237].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[238].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[239].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[240].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[241].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[242].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[243].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[244].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[245].WriteStatus == WriteStatuses.WriteNotSet) return true;
+            if (this.ddi.Regs[193].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[194].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[195].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[196].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[197].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[198].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[199].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[200].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[201].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[202].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[203].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[204].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[205].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[206].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[207].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[208].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[209].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[210].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[211].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[212].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[213].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[214].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[215].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[216].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[217].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[218].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[219].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[220].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[221].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[222].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[223].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[224].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[225].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[226].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[227].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[228].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[229].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[230].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[231].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[232].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[233].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[234].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[235].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[236].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[237].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[238].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[239].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[240].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[241].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[242].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[243].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[244].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[245].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
             return false;
         }
 
         private bool DownloadFailure()
         {
             // as soon as one reg fails, we stop downloading with fail
-            if (this.ddi.Regs[173].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[174].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[175].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[176].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[177].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[178].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[179].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[180].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[173].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[174].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[175].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[176].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[177].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[178].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[179].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[180].WriteStatus == WriteStatuses.Write_Failure) return true;
             
-            if (this.ddi.Regs[182].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[183].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[184].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[185].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[182].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[183].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[184].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[185].WriteStatus == WriteStatuses.Write_Failure) return true;
 
-            if (this.ddi.Regs[187].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[188].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[189].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[190].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[191].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[187].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[188].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[189].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[190].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[191].WriteStatus == WriteStatuses.Write_Failure) return true;
 
-            if (this.ddi.Regs[193].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[194].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[195].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[196].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[197].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[198].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[199].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[200].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[201].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[202].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[203].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[204].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[205].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[206].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[207].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[208].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[209].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[210].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[211].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[212].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[213].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[214].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[215].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[216].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[217].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[218].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[219].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[220].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[221].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[222].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[223].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[224].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[225].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[226].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[227].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[228].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[229].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[230].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[231].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[232].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[233].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[234].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[235].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[236].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[237].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[238].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[239].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[240].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[241].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[242].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[243].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[244].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[245].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[193].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[194].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[195].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[196].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[197].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[198].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[199].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[200].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[201].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[202].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[203].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[204].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[205].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[206].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[207].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[208].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[209].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[210].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[211].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[212].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[213].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[214].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[215].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[216].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[217].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[218].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[219].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[220].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[221].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[222].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[223].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[224].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[225].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[226].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[227].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[228].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[229].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[230].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[231].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[232].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[233].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[234].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[235].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[236].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[237].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[238].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[239].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[240].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[241].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[242].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[243].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[244].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[245].WriteStatus == WriteStatuses.Write_Failure) return true;
             return false;
         }
         
@@ -265,8 +265,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         // DownloadProfibusNotSetYet reports pending until both writes have come
                         // back. Reversing these steps could let a status left from an earlier
                         // write end the wait at once.
-                        ddi.Regs[255].WriteStatus = WriteStatuses.WriteNotSet;
-                        ddi.Regs[256].WriteStatus = WriteStatuses.WriteNotSet;
+                        ddi.Regs[255].WriteStatus = WriteStatuses.Write_NotSetYet;
+                        ddi.Regs[256].WriteStatus = WriteStatuses.Write_NotSetYet;
                         ddi.Regs[255].SetRequest = true;
                         ddi.Regs[256].SetRequest = true;
 
@@ -310,16 +310,16 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         {
             // Both registers must have left WriteNotSet before the PROFIBUS download counts as
             // finished.
-            if (this.ddi.Regs[255].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[256].WriteStatus == WriteStatuses.WriteNotSet) return true;     
+            if (this.ddi.Regs[255].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[256].WriteStatus == WriteStatuses.Write_NotSetYet) return true;     
             return false;
         }
 
         private bool DownloadProfibusFailure()
         {
             // as soon as one reg fails, we stop downloading with fail
-            if (this.ddi.Regs[255].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[256].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[255].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[256].WriteStatus == WriteStatuses.Write_Failure) return true;
             return false;
         }
 
@@ -395,22 +395,22 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         {
             // This checks the same five registers that DownloadRS485Module writes. Any change to
             // that set has to be made here and in DownloadRS485Failure as well.
-            if (this.ddi.Regs[270].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[271].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[272].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[273].WriteStatus == WriteStatuses.WriteNotSet) return true;
-            if (this.ddi.Regs[274].WriteStatus == WriteStatuses.WriteNotSet) return true;            
+            if (this.ddi.Regs[270].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[271].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[272].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[273].WriteStatus == WriteStatuses.Write_NotSetYet) return true;
+            if (this.ddi.Regs[274].WriteStatus == WriteStatuses.Write_NotSetYet) return true;            
             return false;
         }
 
         private bool DownloadRS485Failure()
         {
             // as soon as one reg fails, we stop downloading with fail
-            if (this.ddi.Regs[270].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[271].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[272].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[273].WriteStatus == WriteStatuses.WriteFailed) return true;
-            if (this.ddi.Regs[274].WriteStatus == WriteStatuses.WriteFailed) return true;
+            if (this.ddi.Regs[270].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[271].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[272].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[273].WriteStatus == WriteStatuses.Write_Failure) return true;
+            if (this.ddi.Regs[274].WriteStatus == WriteStatuses.Write_Failure) return true;
             return false;
         }
    }
