@@ -73,12 +73,12 @@ namespace PowerConfig.Tests
                     var timer = new Timer { Interval = 500 };
                     timer.Tick += (s, e) =>
                     {
-                        foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToArray())
+                        foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Text == "Open project").ToArray())
                             form.Close();
                     };
                     timer.Start();
                     string fileName;
-                    result = FeedbackHandler.ShowOpenProjectFileDialog("Open", out fileName);
+                    result = FeedbackHandler.ShowOpenProjectFileDialog("Open project", out fileName);
                     timer.Dispose();
                 });
                 Assert.Equal(DialogResult.Cancel, result);
