@@ -246,11 +246,15 @@ namespace Siemens.Automation.PMC.Business
                             body.Name = Name;
                             body.Handle = this;
                             body.Project = Index != null ? Index.Project : null;
-                            // its communication is read while that storage is open (a pasted item's closes after loading)
+                        }
+                        m_Body = body;
+                        if (body != null)
+                        {
+                            // its communication is read while that storage is open (a pasted item's
+                            // closes after loading); the parts the load options leave out are reset
                             LoadCommunication();
                             if (loadContext != null) loadContext.ResetProjectItemFields(body);
                         }
-                        m_Body = body;
                     }
                     finally
                     {
