@@ -69,25 +69,6 @@ namespace PowerConfig.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Runs a command of the device's set without dialogs, as a mass operation does.</summary>
-        private static bool Run(Device device, string command, Action<DeviceAction> init = null)
-        {
-            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
-            {
-                action.DisableProgressBar = true;
-                action.CheckConfiguration = false;
-                action.IsQuiet = true;
-                action.DisableCommunicationError = true;
-                init?.Invoke(action);
-            });
-            return device.CmdDeviceActionSucceed;
-        }
-
-        private static T Field<T>(object control, string name)
-        {
-            return (T)control.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(control);
-        }
-
         [Fact]
         public void BreakerStatusViewShowsTheBreakersState()
         {
@@ -102,6 +83,20 @@ namespace PowerConfig.Tests
             Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
             Assert.Equal("Closed", breaker.DisplayStatusText);
             device.CommunicationChannel.Disconnect();
+        }
+    
+        /// <summary>The 3WA's licence package in the project (1): its features view lists the package with its value.</summary>
+        [Fact]
+        public void FeaturesViewShowsThePackage()
+        {
+            var device = NewDevice(TypeId.Sentron3WA, "unit any\n");
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Package"), 1)).Do();
+
+            var features = Open(device, "Features").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Features.Features>();
+
+            var rows = ((System.Collections.IEnumerable)features.GetChild<DevExpress.XtraGrid.GridControl>().DataSource).Cast<Siemens.Automation.PMC.Controls.Cockpits.Features.FeatureValue>().ToArray();
+            Assert.Equal("Package", rows[0].Name);
+            Assert.Equal("1", rows[0].Content);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Features
                 return;
             }
             m_FeaturesHandler = new FeaturesHandler(device);
-            m_Grid.DataSource = m_FeaturesHandler.GetDataSource();
+            m_Grid.DataSource = m_FeaturesHandler.GetCompleteFeatureList();
         }
 
         public override void RefreshData()
