@@ -18,6 +18,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Features
         public Features(Display display, bool configurationMode)
             : base(display, configurationMode)
         {
+            // a row per package and feature: its text and value
+            var view = new DevExpress.XtraGrid.Views.Grid.GridView();
+            view.Columns.AddRange(new[]
+            {
+                new DevExpress.XtraGrid.Columns.GridColumn { FieldName = "Text", Visible = true, VisibleIndex = 0 },
+                new DevExpress.XtraGrid.Columns.GridColumn { FieldName = "Content", Visible = true, VisibleIndex = 1 },
+            });
+            m_Grid.MainView = view;
             Controls.Add(m_Grid);
         }
 
