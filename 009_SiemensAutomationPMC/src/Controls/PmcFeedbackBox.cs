@@ -102,7 +102,7 @@ namespace Siemens.Automation.PMC.Controls
             }
             if (name.StartsWith("Install"))
             {
-                AddButton("Install", DialogResult.Yes);
+                AddButton("Install", DialogResult.OK);
             }
             if (name.Contains("Append"))
             {
@@ -114,7 +114,7 @@ namespace Siemens.Automation.PMC.Controls
             }
             if (name.Contains("Openlink"))
             {
-                AddButton("Open link", DialogResult.OK);
+                AddButton("Open link", DialogResult.Yes);
             }
             if (name.Contains("Cancel"))
             {

@@ -576,7 +576,7 @@ namespace Siemens.Automation.PMC.PowerConfig.Properties
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://support.example/powerconfig/PowerConfigUpdateInventory.xml")]
         public string UpdateXmlLocation
         {
             get
