@@ -60,18 +60,18 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
             // Every change asks for a driver reinitialization. A reset of the configuration is
             // only added when default measuring points are to be created.
-            DeviceConfigurationChangedFlags flags = DeviceConfigurationChangedFlags.ReinitializeDriver;
+            DeviceConfigurationChangedFlags flags = DeviceConfigurationChangedFlags.UpdateConfiguration;
             // The constructor never sets pac3200ConfigData, so PAC3200ConfigData must be assigned
             // before this overload is called, or this line throws NullReferenceException.
             if (this.pac3200ConfigData.CreateDefaultMeasuringPoints == true)
             {
-                flags |= DeviceConfigurationChangedFlags.ResetConfiguration;
+                flags |= DeviceConfigurationChangedFlags.CreateDefaultMeasuringPoints;
             }
 
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, 
-                    new DeviceConfigurationChangedEventArgs(ChangeTypeEnum.Modified, EntityPropertyEnum.Configuration.ToString(), oldConfig, newConfig, null, flags));
+                    new DeviceConfigurationChangedEventArgs(ChangeTypeEnum.Change, EntityPropertyEnum.Configuration.ToString(), oldConfig, newConfig, null, flags));
             }
         }
         #endregion
@@ -286,7 +286,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     IDeviceParameter param = null;
                     // If the DisplayName parameter is missing, Name returns an empty string rather
                     // than null.
-                    if (this.parameterProvider.TryGetParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.DisplayName.ToString(), out param))
+                    if (this.parameterProvider.TryGetParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Name.ToString(), out param))
                     {
                         ret = param.ValueString;
                     }
@@ -298,15 +298,15 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 if (this.parameterProvider != null)
                 {
                     IDeviceParameter param = null;
-                    if (this.parameterProvider.TryGetParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.DisplayName.ToString(), out param))
+                    if (this.parameterProvider.TryGetParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Name.ToString(), out param))
                     {
                         param.Value = value;
                     }
                     else
                     {
-                        // A missing DisplayName parameter is created in the "Basic settings" group
+                        // A missing Name parameter is created in the "Basic settings" group
                         // instead of being set.
-                        this.parameterProvider.CreateDeviceParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.DisplayName.ToString(), value, "Basic settings", typeof(System.String), false);
+                        this.parameterProvider.CreateDeviceParameter(Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Name.ToString(), value, "Basic settings", typeof(System.String), false);
                     }
                     // A change notification is raised whether the parameter was updated or newly
                     // created. It is passed false, while OnParameterProviderChanged forwards only
@@ -382,7 +382,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     // An existing PROFINET connection is kept only while the configured type is
                     // still S7PLC. In every other case with S7PLC or SEA_BUS configured, the
                     // connection is rebuilt below and the previous instance is discarded.
-                    if (connection.Type == ConnectionTypeEnum.PROFINET && connectionTypeBeforeRead == PAC3200ConnectionTypeEnum.S7PLC)
+                    if (connection.Type == ConnectionTypeEnum.plc && connectionTypeBeforeRead == PAC3200ConnectionTypeEnum.S7PLC)
                     {
                         isProfinetMigration = false;
                     }
@@ -396,20 +396,20 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         case PAC3200ConnectionTypeEnum.S7PLC:    
                             // An S7PLC device gets a fresh PROFINET connection, so any values held
                             // by the previous connection object are lost.
-                            connection = new SEAConnection(ConnectionTypeEnum.PROFINET);
-                            connection.Type = ConnectionTypeEnum.PROFINET;
+                            connection = new SEAConnection(ConnectionTypeEnum.plc);
+                            connection.Type = ConnectionTypeEnum.plc;
                             break;
 
-                        case PAC3200ConnectionTypeEnum.SEA_BUS:
+                        case PAC3200ConnectionTypeEnum.SEABUSTCP:
                             // Every read with SEA_BUS configured builds a new TCP connection, so
                             // IPServer always follows the current ParamIpAddress value.
-                            connection = new SEAConnection(ConnectionTypeEnum.IP);
-                            connection.SEAConnectionType = SEAConnectionTypeEnum.TCP;
+                            connection = new SEAConnection(ConnectionTypeEnum.tcp);
+                            connection.SEAConnectionType = SEAConnectionTypeEnum.DirectIP;
                             // The cast requires ParamIpAddress to hold a System.Net.IPAddress. Any
                             // other stored type throws InvalidCastException, and a null value
                             // throws on ToString.
                             connection.IPServer = ((System.Net.IPAddress)this.parameterProvider.GetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString()).Value).ToString();
-                            connection.Type = ConnectionTypeEnum.IP;
+                            connection.Type = ConnectionTypeEnum.tcp;
                             break;
 
                         // For any other connection type, the field is returned as it is. That is
@@ -551,17 +551,17 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // throws ArgumentException on a duplicate key, so every id may appear only once.
             Dictionary<int, IRawMeasuringPointConfig> list = new Dictionary<int, IRawMeasuringPointConfig>();
 
-            list.Add(0, new SEARawMeasuringPoint(0, Resources.strMPNameCurrentL1, Resources.strMPDescCurrentL1, 6u, StandardUnitEnum.Ampere, QuantityPrefixEnum.NoPrefix));
-            list.Add(1, new SEARawMeasuringPoint(1, Resources.strMPNameCurrentL2, Resources.strMPDescCurrentL2, 7u, StandardUnitEnum.Ampere, QuantityPrefixEnum.NoPrefix));
-            list.Add(2, new SEARawMeasuringPoint(2, Resources.strMPNameCurrentL3, Resources.strMPDescCurrentL3, 8u, StandardUnitEnum.Ampere, QuantityPrefixEnum.NoPrefix));
+            list.Add(0, new SEARawMeasuringPoint(0, Resources.strMPNameCurrentL1, Resources.strMPDescCurrentL1, 6u, StandardUnitEnum.A, QuantityPrefixEnum.none));
+            list.Add(1, new SEARawMeasuringPoint(1, Resources.strMPNameCurrentL2, Resources.strMPDescCurrentL2, 7u, StandardUnitEnum.A, QuantityPrefixEnum.none));
+            list.Add(2, new SEARawMeasuringPoint(2, Resources.strMPNameCurrentL3, Resources.strMPDescCurrentL3, 8u, StandardUnitEnum.A, QuantityPrefixEnum.none));
             // The ids are not contiguous: 3 and 4 are not used. The fourth argument is a separate
             // number and does not follow the id; for example, id 8 uses 0u.
-            list.Add(5, new SEARawMeasuringPoint(5, Resources.strMPNameVoltL1L2, Resources.strMPDescVoltL1L2, 3u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
-            list.Add(6, new SEARawMeasuringPoint(6, Resources.strMPNameVoltL2L3, Resources.strMPDescVoltL2L3, 4u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
-            list.Add(7, new SEARawMeasuringPoint(7, Resources.strMPNameVoltL3L1, Resources.strMPDescVoltL3L1, 5u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
-            list.Add(8, new SEARawMeasuringPoint(8, Resources.strMPNameVoltL1, Resources.strMPDescVoltL1, 0u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
-            list.Add(9, new SEARawMeasuringPoint(9, Resources.strMPNameVoltL2, Resources.strMPDescVoltL2, 1u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
-            list.Add(10, new SEARawMeasuringPoint(10, Resources.strMPNameVoltL3, Resources.strMPDescVoltL3, 2u, StandardUnitEnum.Volt, QuantityPrefixEnum.NoPrefix));
+            list.Add(5, new SEARawMeasuringPoint(5, Resources.strMPNameVoltL1L2, Resources.strMPDescVoltL1L2, 3u, StandardUnitEnum.V, QuantityPrefixEnum.none));
+            list.Add(6, new SEARawMeasuringPoint(6, Resources.strMPNameVoltL2L3, Resources.strMPDescVoltL2L3, 4u, StandardUnitEnum.V, QuantityPrefixEnum.none));
+            list.Add(7, new SEARawMeasuringPoint(7, Resources.strMPNameVoltL3L1, Resources.strMPDescVoltL3L1, 5u, StandardUnitEnum.V, QuantityPrefixEnum.none));
+            list.Add(8, new SEARawMeasuringPoint(8, Resources.strMPNameVoltL1, Resources.strMPDescVoltL1, 0u, StandardUnitEnum.V, QuantityPrefixEnum.none));
+            list.Add(9, new SEARawMeasuringPoint(9, Resources.strMPNameVoltL2, Resources.strMPDescVoltL2, 1u, StandardUnitEnum.V, QuantityPrefixEnum.none));
+            list.Add(10, new SEARawMeasuringPoint(10, Resources.strMPNameVoltL3, Resources.strMPDescVoltL3, 2u, StandardUnitEnum.V, QuantityPrefixEnum.none));
 
             return list;
         }
@@ -792,7 +792,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 string old = this.lastConfiguration;
                 // Only ReinitializeDriver is passed here, never ResetConfiguration, unlike the
                 // string overload of FireChangedDeviceConfiguration.
-                this.FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(Siemens.Automation.PMC.Base.Datatypes.Enums.ChangeTypeEnum.Modified, Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Configuration.ToString(), old, this.Configuration, null, Siemens.Automation.PMC.Base.Datatypes.Events.DeviceConfigurationChangedFlags.ReinitializeDriver));
+                this.FireChangedDeviceConfiguration(new DeviceConfigurationChangedEventArgs(Siemens.Automation.PMC.Base.Datatypes.Enums.ChangeTypeEnum.Change, Siemens.Automation.PMC.Base.Datatypes.Enums.EntityPropertyEnum.Configuration.ToString(), old, this.Configuration, null, Siemens.Automation.PMC.Base.Datatypes.Events.DeviceConfigurationChangedFlags.UpdateConfiguration));
             }
         }
         #endregion

@@ -15,8 +15,8 @@ using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.SEA.Datatypes;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Driver.SEA.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
+using IDeviceRuntime = Siemens.Automation.PMC.Base.Interfaces.IDeviceRuntime;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -94,7 +94,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 IPAddress server = null;
 				// For a non-SEA type, the casts below to SEAConnection throw, and the exception is
 				// wrapped as an ApplicationException.
-				if(PAC3200Config.Connection.Type == ConnectionTypeEnum.sea)
+				if(PAC3200Config.Connection.Type == ConnectionTypeEnum.tcp)
 				{
 					ctype = ConnectionTypes.TCP;
 					server = System.Net.IPAddress.Parse(((SEAConnection)PAC3200Config.Connection).IPServer);
@@ -106,7 +106,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 
                 int useSimul = 1;
                 // The simulation flag is 1 for every demo mode except Normal.
-                if (PAC3200Config.DemoMode == DeviceDemoModeEnum.Normal)
+                if (PAC3200Config.DemoMode == DeviceDemoModeEnum.Off)
                 {
                     useSimul = 0;
                 }
@@ -115,9 +115,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 Port p = dm.GetConnection(port, ctype, server, baud, baudrate, useSimul, "Port 1", false);
 
-                PortConfig pc = p.Config;
+                PortConfig pc = p.PConfig;
 
-                pacDeviceRuntime = new SEADeviceRuntime(PAC3200Config, DeviceTypes.PAC3200, p, dm, PAC3200Config.Name, unitAdd);
+                pacDeviceRuntime = new SEADeviceRuntime(PAC3200Config, DeviceTypes.PAC3200S, p, dm, PAC3200Config.Name, unitAdd);
 
                 IDeviceParameter parameterT = null;
 

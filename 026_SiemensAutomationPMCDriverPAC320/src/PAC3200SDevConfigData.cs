@@ -99,17 +99,17 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         public long Gateway;
         public UInt64 Protocol;
         public DateTime ManufDate;
-        public string Manufacturer;
-        public string OrderID_PMD;
-        public string SerialNum_PMD;
+        public char[] Manufacturer;
+        public char[] OrderID_PMD;
+        public char[] SerialNum_PMD;
         public UInt16 HardwareRevision_PMD;
         public string SoftwareRevision_PMD;
         public string BootloaderRevision;
-        public string AKZ_PMD;
-        public string OKZ_PMD;
-        public string InstallDate_PMD;
-        public string Descriptor_PMD;
-        public string Signature_PMD;
+        public char[] AKZ_PMD;
+        public char[] OKZ_PMD;
+        public char[] InstallDate_PMD;
+        public char[] Descriptor_PMD;
+        public char[] Signature_PMD;
         public UInt64 Password;
         public UInt64 PwProtOn;
     }

@@ -4,12 +4,11 @@ using System.Text;
 
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.Driver.Entities;
 using Siemens.Automation.PMC.Base.Driver.Util;
-using Siemens.Automation.PMC.Base.Driver.Entities.Datatypes;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using System.Threading;
 using System.Globalization;
+using Siemens.Automation.PMC.Base.Properties;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -32,22 +31,22 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     StringBuilder message = new StringBuilder();
                     switch (error)
                     {
-                        case ParameterErrorEnum.ParameterNotFound:
+                        case ParameterErrorEnum.parameterNotFound:
                             message.Append(string.Format(Properties.Resources.errParameterNotFound, name));
                             break;
-                        case ParameterErrorEnum.NameAlreadyUsed:
+                        case ParameterErrorEnum.nameUsedAlready:
                             message.Append(string.Format(Properties.Resources.errNameUsedAlready, val));
                             break;
-                        case ParameterErrorEnum.ParameterExists:
+                        case ParameterErrorEnum.parameterExistsAlready:
                             message.Append(string.Format(Properties.Resources.errParameterExistsAlready, name));
                             break;
-                        case ParameterErrorEnum.NameNullOrEmpty:
+                        case ParameterErrorEnum.nameNullOrEmpty:
                             message.Append(Properties.Resources.errNameNullOrEmpty);
                             break;
-                        case ParameterErrorEnum.NameTooLong:
+                        case ParameterErrorEnum.nameTooLong:
                             message.Append(string.Format(Properties.Resources.errNameTooLong, val));
                             break;
-                        case ParameterErrorEnum.NameInvalid:
+                        case ParameterErrorEnum.nameContainsInvalidCharacters:
                             message.Append(string.Format(Properties.Resources.errNameInvalidCharacters, val));
                             break;
                         default:
@@ -107,7 +106,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             PAC3200ConnectionTypeEnum ConnType = (PAC3200ConnectionTypeEnum)GetParameter(PAC3200SParameterEnum.ParamConnection.ToString()).Value;
             for (PAC3200SParameterEnum param = PAC3200SParameterEnum.ParamActive; param <= PAC3200SParameterEnum.ParamDemoMode; ++param)
             {
-                GetParameter(param.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(param.ToString()).StateProvider.State = ParameterState.ReadOnly;
             }
             GetParameter(PAC3200SParameterEnum.Name.ToString()).StateProvider.State = ParameterState.Enabled;
             GetParameter(PAC3200SParameterEnum.ParamDemoMode.ToString()).StateProvider.State = ParameterState.Enabled;
@@ -129,7 +128,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 if ((bool)GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).Value)
                 {
-                    GetParameter(PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Disabled;
+                    GetParameter(PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.ReadOnly;
                     GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Enabled;
                     GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Enabled;
                     
@@ -157,8 +156,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 else
                 {
                     GetParameter(PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Enabled;
-                    GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Disabled;
-                    GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Disabled;
+                    GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                    GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.ReadOnly;
                     
                     // Runs only when the transformer flag has just switched off. The secondary
                     // value becomes the measured voltage, and the primary is reset to the same
@@ -173,9 +172,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             }
             else
             {
-                GetParameter(PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.ReadOnly;
             }
             // Stores the current flag as the previous one so the switch-over seeding above fires
             // once per change. Without this line, the seeding would run on every check and wipe
@@ -189,11 +188,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // flag for the Monitoring state. In any other state all three current fields stay
             // disabled. No values are seeded on a switch-over here; only the ranges follow the
             // flag.
-            if (GetParameter(PAC3200SParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.Monitoring)
+            if (GetParameter(PAC3200SParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.ReadOnly)
             {
                 if ((bool)GetParameter(PAC3200SParameterEnum.ParamCTTransformer.ToString()).Value)
                 {
-                    GetParameter(PAC3200SParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Disabled;
+                    GetParameter(PAC3200SParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.ReadOnly;
                     GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Enabled;
                     GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Enabled;
                     UInt64 primVal = Convert.ToUInt64(GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).Value);
@@ -206,15 +205,15 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 else
                 {
                     GetParameter(PAC3200SParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Enabled;
-                    GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Disabled;
-                    GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Disabled;
+                    GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                    GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.ReadOnly;
                 }
             }
             else
             {
-                GetParameter(PAC3200SParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(PAC3200SParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.ReadOnly;
             }
         }
         
@@ -238,7 +237,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     case 5:
                         // Minimum 24 with no upper bound. A smaller stored value is raised to 24
                         // rather than rejected.
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         limitValue.StateProvider.SetRange((float)(24f), (float)float.MaxValue);
                         if (Convert.ToSingle(limitValue.Value) < (float)24f)
                         {
@@ -248,7 +247,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     case 6:
                     case 7:
                     case 8:
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         // Minimum 0.01, so the threshold can never be zero. Smaller values are
                         // raised to 0.01.
                         limitValue.StateProvider.SetRange((float)0.01, (float)float.MaxValue);
@@ -280,7 +279,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     case 19:
                     case 20:
                     case 34:
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         // The threshold must lie in 0..1. Values outside this range are reset to
                         // 0, not clamped to the nearest bound.
                         limitValue.StateProvider.SetRange((float)0f, (float)1f);
@@ -295,7 +294,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     case 24:
                     case 25:
                     case 26:
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         // A 0..100 range. A value outside it is reset to 0.
                         limitValue.StateProvider.SetRange((float)0, (float)100);
                         if ((Convert.ToSingle(limitValue.Value) < (float)0) || (Convert.ToSingle(limitValue.Value) > (float)100))
@@ -304,7 +303,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         }
                         break;
                     case 27:
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         // A 45..65 range. A value outside it is reset to the lower bound, 45, so
                         // 70 becomes 45.
                         limitValue.StateProvider.SetRange((float)45, (float)65);
@@ -315,7 +314,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         break;
                     case 35:
                     case 36:
-                        limitValue.StateProvider.RangeType = RangeType.Continuous;
+                        limitValue.StateProvider.RangeType = RangeType.Range;
                         limitValue.StateProvider.SetRange((float)0, (float)100);
                         if ((Convert.ToSingle(limitValue.Value) < (float)0) || (Convert.ToSingle(limitValue.Value) > (float)100))
                         {
@@ -351,8 +350,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             }
             else
             {
-                GetParameter(PAC3200SParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(PAC3200SParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.ReadOnly;
             }
         }
         
@@ -364,10 +363,10 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // For actions 0 to 3, every output sub-setting is disabled.
                 if ((UInt64)doAction.Value == 0 || (UInt64)doAction.Value == 1 || (UInt64)doAction.Value == 2 || (UInt64)doAction.Value == 3)
                 {
-                    GetParameter(PAC3200SParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Disabled;
-                    GetParameter(PAC3200SParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Disabled;
-                    GetParameter(PAC3200SParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Disabled;
-                    GetParameter(PAC3200SParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Disabled;
+                    GetParameter(PAC3200SParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                    GetParameter(PAC3200SParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                    GetParameter(PAC3200SParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                    GetParameter(PAC3200SParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.ReadOnly;
                     return;
                 }
             }
@@ -375,14 +374,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             if (doAction != null && (UInt64)doAction.Value == 4)
             {
                 GetParameter(PAC3200SParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Enabled;
-                GetParameter(PAC3200SParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Disabled;
-                GetParameter(PAC3200SParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(PAC3200SParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.ReadOnly;
+                GetParameter(PAC3200SParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.ReadOnly;
                 return;
             }
             if (doAction != null && (UInt64)doAction.Value == 5)
             {
-                GetParameter(PAC3200SParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.Disabled;
+                GetParameter(PAC3200SParameterEnum.ParamOLimValIdx.ToString()).StateProvider.State = ParameterState.ReadOnly;
                 GetParameter(PAC3200SParameterEnum.ParamOutPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Enabled;
                 GetParameter(PAC3200SParameterEnum.ParamOutPulseRatio.ToString()).StateProvider.State = ParameterState.Enabled;
                 GetParameter(PAC3200SParameterEnum.ParamOutPulseLen.ToString()).StateProvider.State = ParameterState.Enabled;

@@ -1,18 +1,11 @@
 using System;
-using Siemens.Automation.PMC.Base.Datatypes.Util;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
-using Siemens.Automation.PMC.Base.DOM.DDI;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
-using Siemens.Automation.PMC.Driver.SEA_DDI;
 using System.Globalization;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Base.Datatypes.Resources;
-using Siemens.Automation.PMC.Base.Datatypes.Comparer;
-using Siemens.Automation.PMC.Base.Log;
-using Siemens.Automation.PMC.Driver.LORVILIX.Enums;
 using Siemens.Automation.PMC.Base.DOM;
 using System.Windows.Forms;
 
@@ -121,7 +114,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 			PAC3200SParameterFormatProvider formatActiveLanguage;
 			// A new format provider is built on every call, so texts from an earlier call are not
 			// carried over.
-			formatActiveLanguage = new PAC3200SParameterFormatProvider(ParameterFormatType.AdditiveFormat);
+			formatActiveLanguage = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
 			ulong val = (ulong)langPackVer.Value;
 

@@ -7,8 +7,6 @@ using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
-using Siemens.Automation.PMC.Base.DOM.Util;
-using Siemens.Automation.PMC.Base.Interfaces.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util.TFTP;
@@ -132,7 +130,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     // A new provider is created for each parameter here, so these lists are never
                     // shared.
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // This list is keyed by enum members, while most others use ulong keys. The
                     // key type has to match what the parameter's value holds.
@@ -159,7 +157,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     // wording therefore has to match exactly for all of them.
                     param.LocalizedGroup = Properties.Resources.strGroupVoltageInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(PAC3200VoltageConnectionTypeEnum._3P4W, Properties.Resources.strVoltageConnectionType3P4W);
                     fp.AddValue(PAC3200VoltageConnectionTypeEnum._3P3W, Properties.Resources.strVoltageConnectionType3P3W);
@@ -191,7 +189,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                     // An editable list offers these voltages as suggestions and also accepts other
                     // values. A ListOfValues list would limit the choice to the entries given.
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.EditableListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ProposedValues);
 
                     // String.Format without a provider formats the number with the thread's
                     // CurrentCulture, not the UI culture switched above. Only the surrounding
@@ -217,7 +215,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupVoltageInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.EditableListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ProposedValues);
 
                     // Keys are whole volts and the labels are scaled to kV, for example 110000 is
                     // shown as 110. The list is editable, so other values can still be typed in.
@@ -246,7 +244,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupVoltageInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.EditableListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ProposedValues);
 
                     // These secondary voltages are suggestions only, because the list is editable.
                     fp.AddValue(69UL, String.Format(Properties.Resources.strVoltageValue, 69));
@@ -269,7 +267,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupCurrentInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.EditableListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ProposedValues);
 
                     // The same 1 and 5 suggestions are built again for the secondary current, in a
                     // separate provider.
@@ -308,7 +306,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupCurrentInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.EditableListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ProposedValues);
 
                     fp.AddValue(1UL, String.Format(Properties.Resources.strCurrentValue, 1));
                     fp.AddValue(5UL, String.Format(Properties.Resources.strCurrentValue, 5));
@@ -367,7 +365,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupDigitalInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Keys 0 to 3 are the stored values. Reordering these lines changes only the
                     // display order, but changing a key changes what is written to the parameter.
@@ -388,7 +386,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupDigitalInput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strInputPulseTypeKWh);
                     fp.AddValue(1UL, Properties.Resources.strInputPulseTypeKvarh);
@@ -429,7 +427,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupDigitalOutput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Keys 0 to 5 are the stored output actions. The labels are display text only.
                     fp.AddValue(0UL, Properties.Resources.strDigitalOutputActionNone);
@@ -451,7 +449,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupDigitalOutput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Key 0 is the combined limit, and keys 1 to 6 map to limits 0 to 5, so every
                     // limit index is shifted up by one.
@@ -475,7 +473,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupDigitalOutput;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOutputPulseTypeKWhImport);
                     fp.AddValue(1UL, Properties.Resources.strOutputPulseTypeKWhExport);
@@ -515,7 +513,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 if (param != null)
                 {
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strActiveLanguageGerman);
                     fp.AddValue(1UL, Properties.Resources.strActiveLanguageEnglish);
@@ -538,7 +536,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 if (param != null)
                 {
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strPhaseIdentifierIEC);
                     fp.AddValue(1UL, Properties.Resources.strPhaseIdentifierUS);
@@ -553,7 +551,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 if (param != null)
                 {
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Keys 0 and 1 are the digital input and output. Keys 2 to 8 are the combined
                     // limit followed by limits 0 to 5, a shift of 2 from the limit index.
@@ -613,7 +611,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit0;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Here 0 means off and 1 means on. The same pair is used for each limit's
                     // on/off switch and for password protection.
@@ -655,7 +653,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     // a per-limit resource name.
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Keys 0 to 2 stand for none, AND and OR, in that order, and are the same for
                     // every limit.
@@ -670,7 +668,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // parameters. Adding, removing or relabelling an entry therefore changes every
                 // limit at once. The keys 0 to 36 must stay contiguous and in this order for all
                 // of them.
-                PAC3200SParameterFormatProvider fpDataListIdx = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                PAC3200SParameterFormatProvider fpDataListIdx = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                 fpDataListIdx.AddValue(0UL, Properties.Resources.strMPNameVoltL1);
                 fpDataListIdx.AddValue(1UL, Properties.Resources.strMPNameVoltL2);
@@ -751,7 +749,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit0;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // 0 means greater than and 1 means less than. This order is the same for all
                     // six limits.
@@ -774,7 +772,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit1;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);
@@ -811,7 +809,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOperandNo);
                     fp.AddValue(1UL, Properties.Resources.strOperandAnd);
@@ -851,7 +849,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit1;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strGreaterThan);
                     fp.AddValue(1UL, Properties.Resources.strLessThan);
@@ -872,7 +870,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit2;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);
@@ -909,7 +907,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOperandNo);
                     fp.AddValue(1UL, Properties.Resources.strOperandAnd);
@@ -949,7 +947,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit2;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strGreaterThan);
                     fp.AddValue(1UL, Properties.Resources.strLessThan);
@@ -970,7 +968,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit3;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);
@@ -1007,7 +1005,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOperandNo);
                     fp.AddValue(1UL, Properties.Resources.strOperandAnd);
@@ -1047,7 +1045,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit3;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strGreaterThan);
                     fp.AddValue(1UL, Properties.Resources.strLessThan);
@@ -1068,7 +1066,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit4;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);
@@ -1105,7 +1103,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOperandNo);
                     fp.AddValue(1UL, Properties.Resources.strOperandAnd);
@@ -1145,7 +1143,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit4;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strGreaterThan);
                     fp.AddValue(1UL, Properties.Resources.strLessThan);
@@ -1166,7 +1164,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit5;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);
@@ -1203,7 +1201,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimitLogic;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOperandNo);
                     fp.AddValue(1UL, Properties.Resources.strOperandAnd);
@@ -1243,7 +1241,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupLimit5;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strGreaterThan);
                     fp.AddValue(1UL, Properties.Resources.strLessThan);
@@ -1286,7 +1284,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 if (param != null)
                 {
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     // Like the connection type, this list is keyed by enum members instead of
                     // numeric codes.
@@ -1386,7 +1384,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     param.LocalizedGroup = Properties.Resources.strGroupPassword;
 
-                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.ListOfValues);
+                    PAC3200SParameterFormatProvider fp = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
 
                     fp.AddValue(0UL, Properties.Resources.strOff);
                     fp.AddValue(1UL, Properties.Resources.strOn);

@@ -1,7 +1,6 @@
 using System;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
-using Siemens.Automation.PMC.Base.Util.Topology;
 using System.Resources;
 using Siemens.Automation.PMC.Properties;
 using Siemens.Automation.PMC.Base.Datatypes;

@@ -3,7 +3,6 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
     using System;
     using Siemens.Automation.PMC.Base.Util;
     using Siemens.Automation.PMC.Base.Driver.Util;
-    using Siemens.Automation.PMC.Base.Datatypes.Presentation;
     using Siemens.Automation.PMC.Base.Datatypes;
     using Siemens.Automation.PMC.Driver.PAC3200.Enums;
     using Siemens.Automation.PMC.Base.Datatypes.Events;

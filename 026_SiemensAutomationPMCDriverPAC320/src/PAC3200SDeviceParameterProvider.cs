@@ -8,6 +8,9 @@ using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Properties;
+using ParameterState = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterState;
+using RangeType = Siemens.Automation.PMC.Base.Datatypes.Drivers.RangeType;
+using ParameterFormatType = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -82,27 +85,27 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamAKZ_PMD.ToString();
             CreateDeviceParameter(strName, Resources.strIM1AKZ, "", strCategory, Resources.strIdentification, typeof(string), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamOKZ_PMD.ToString();
             CreateDeviceParameter(strName, Resources.strIM1OKZ, "", strCategory, Resources.strIdentification, typeof(string), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamInstallDate_PMD.ToString();
             CreateDeviceParameter(strName, Resources.strIM2InstallationDate, "", strCategory, Resources.strIdentification, typeof(string), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamDescriptor_PMD.ToString();
             CreateDeviceParameter(strName, Resources.strIM3Descriptor, "", strCategory, Resources.strIdentification, typeof(string), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamSignature_PMD.ToString();
             CreateDeviceParameter(strName, Resources.strIM4Signature, "", strCategory, Resources.strIdentification, typeof(string), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             #endregion
 
@@ -115,8 +118,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // The default value's cast must match the declared type, here UInt64.
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             // The active language is restricted to the listed values only, so 6 and anything above
             // 8 are rejected. Keep the default of 1 in this list when the list is edited.
             deviceParameter.StateProvider.SetRange((UInt64)0, 
@@ -129,8 +132,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
             CreateDeviceParameter(strName, (UInt64)PAC3200SPhaseIDEnum.IEC, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The range is taken from the enum's numeric values. IEC must not be greater than
             // ANSI, and any value added between them in the enum becomes valid.
             deviceParameter.StateProvider.SetRange((UInt64)PAC3200SPhaseIDEnum.IEC, (UInt64)PAC3200SPhaseIDEnum.ANSI);
@@ -141,7 +144,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             deviceParameter = GetParameter(strName);
             // This parameter is created but NotAvailable, so its default of 0 is never offered for
             // editing.
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
 
             #endregion
 
@@ -152,7 +155,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.Name.ToString();
             CreateDeviceParameter(strName, Resources.strName, "", strCategory, Resources.strBasicSettings, typeof(string), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamVoltageConnectionType.ToString();
             // This parameter stores the enum itself rather than a UInt64 code, so its type
@@ -160,8 +163,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, PAC3200VoltageConnectionTypeEnum._3P4W, strCategory, typeof(PAC3200VoltageConnectionTypeEnum), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The bounds are enum members, so every member whose value lies between _3P4W and
             // _1P2W is accepted. Reordering the enum changes what this allows.
             deviceParameter.StateProvider.SetRange(PAC3200VoltageConnectionTypeEnum._3P4W, PAC3200VoltageConnectionTypeEnum._1P2W);
@@ -170,7 +173,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             // This is the Prev companion of ParamPTTransformer. It has the same default and is
             // NotAvailable, so it is never edited directly.
@@ -178,14 +181,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
 
             strName = Enums.PAC3200SParameterEnum.ParamMeasuredVoltage.ToString();
             CreateDeviceParameter(strName, (UInt64)400, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Allowed values run from 1 to 690, and the default of 400 lies inside that range.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)690);
 
@@ -195,16 +198,16 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
             // The PT primary and secondary keep their ranges while NotAvailable, so values stay
             // bounded if the state is changed elsewhere.
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)999999);
             
             strName = Enums.PAC3200SParameterEnum.ParamPTSecondary.ToString();
             CreateDeviceParameter(strName, (UInt64)100, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupVoltageInput;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // This has the same 1 to 690 bound as the measured voltage. The default of 100 is
             // inside it.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)690);
@@ -221,9 +224,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)5, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupCurrentInput;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
-            // With RangeType.values, SetRange lists allowed values rather than bounds. Only 1 and
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
+            // With RangeType.Explicit, SetRange lists allowed values rather than bounds. Only 1 and
             // 5 are accepted here, not 2 to 4, and the default of 5 is one of them.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)5);
             
@@ -231,8 +234,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)5, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupCurrentInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 1 to 99999 and never 0, so the CT ratio never has a zero primary.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)99999);
             
@@ -240,9 +243,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)5, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupCurrentInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
-            // As with the measured current, RangeType.values makes 1 and 5 the only accepted
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
+            // As with the measured current, RangeType.Explicit makes 1 and 5 the only accepted
             // secondary currents. The default of 5 must stay one of them.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)5);
             
@@ -250,7 +253,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupCurrentInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             #endregion
 
@@ -261,8 +264,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamLPPeriodLength.ToString();
             CreateDeviceParameter(strName, (UInt64)15, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The period length is bounded to 1 to 60, with a default of 15.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)60);
             
@@ -270,22 +273,22 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamSyncViaBusPrev.ToString();
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
 
             strName = Enums.PAC3200SParameterEnum.ParamSyncViaBus.ToString();
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamSyncViaDIPrev.ToString();
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
             
             strName = Enums.PAC3200SParameterEnum.ParamSyncViaDI.ToString();
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             #endregion
 
@@ -296,14 +299,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamDIActionPrev.ToString();
             CreateDeviceParameter(strName, (UInt64)PAC3200SDIActionEnum.SyncPCN, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
             
             strName = Enums.PAC3200SParameterEnum.ParamDIAction.ToString();
             CreateDeviceParameter(strName, (UInt64)PAC3200SDIActionEnum.SyncPCN, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalInput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The bounds come from the enum, from NoAction up to SyncPCN. The default SyncPCN sits
             // at the upper end.
             deviceParameter.StateProvider.SetRange((UInt64)PAC3200SDIActionEnum.NoAction, (UInt64)PAC3200SDIActionEnum.SyncPCN);
@@ -312,8 +315,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)PAC3200SPulseEnum.AE, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalInput;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The lower bound is AR and the upper bound is AE, so AR must have the smaller enum
             // value for the range to be non-empty.
             deviceParameter.StateProvider.SetRange((UInt64)PAC3200SPulseEnum.AR, (UInt64)PAC3200SPulseEnum.AE);
@@ -322,8 +325,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalInput;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 1 to 999, so the ratio is never 0.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)999);
             
@@ -331,8 +334,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 99, and the default of 0 is the lower bound.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)99);
             
@@ -340,8 +343,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 5. Any code added for the output action must also extend this bound.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)5);
             
@@ -349,8 +352,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 6 and starts at 0.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)6);
             
@@ -358,8 +361,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 3, with a default of 1 rather than the lower bound.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)3);
             
@@ -367,8 +370,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 1 to 999, so the output pulse ratio is never 0.
             deviceParameter.StateProvider.SetRange((UInt64)1, (UInt64)999);
             
@@ -376,8 +379,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)100, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupDigitalOutput;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 30 to 500, with a default of 100. Values below 30 are rejected.
             deviceParameter.StateProvider.SetRange((UInt64)30, (UInt64)500);            
 
@@ -399,23 +402,23 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // dotted quads.
             CreateDeviceParameter(strName, IPAddress.Parse("192.168.1.123"), strCategory, typeof(IPAddress), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamSubnet.ToString();
             CreateDeviceParameter(strName, IPAddress.Parse("255.255.255.0"), strCategory, typeof(IPAddress), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamGateway.ToString();
             CreateDeviceParameter(strName, IPAddress.Parse("192.168.1.1"), strCategory, typeof(IPAddress), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamProtocol.ToString();
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The protocol accepts only 0 or 1 and defaults to 1.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
@@ -428,8 +431,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamDispRefresh.ToString();
             CreateDeviceParameter(strName, (UInt64)330, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The default of 330 equals the lower bound, so the range cannot be tightened upward
             // without also changing the default.
             deviceParameter.StateProvider.SetRange((UInt64)330, (UInt64)3000);
@@ -437,31 +440,31 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamDispContrast.ToString();
             CreateDeviceParameter(strName, (UInt64)5, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The contrast runs from 0 to 10, with a default of 5 at the midpoint.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamDispNormal.ToString();
             CreateDeviceParameter(strName, (UInt64)3, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Normal and dimmed brightness share the 0 to 3 range. The defaults are 3 and 1.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)3);
 
             strName = Enums.PAC3200SParameterEnum.ParamDispDimmed.ToString();
             CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)3);
 
             strName = Enums.PAC3200SParameterEnum.ParamDispDimTime.ToString();
             CreateDeviceParameter(strName, (UInt64)3, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 99, with a default of 3.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)99);
 
@@ -474,8 +477,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamZPSuppress.ToString();
             CreateDeviceParameter(strName, (Single)1, strCategory, typeof(Single), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The range bounds are Single, matching the parameter type. Mixing in UInt64 bounds
             // would not match the stored value.
             deviceParameter.StateProvider.SetRange((Single)0, (Single)10);
@@ -484,7 +487,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupPassword;
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
             // The password uses a formatter of type Password rather than the default display. It
             // stays NotAvailable with a default of 0.
             PAC3200SParameterFormatProvider formatProvider = new PAC3200SParameterFormatProvider(ParameterFormatType.Password);
@@ -495,7 +498,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupPassword;
             deviceParameter.StateProvider.State = ParameterState.ReadOnly;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             // The flag is ReadOnly but still limited to the values 0 and 1.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
@@ -505,9 +508,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
-            // OnOff uses RangeType.values with 0 and 1, while Type below uses a 0 to 1 range. Both
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
+            // OnOff uses RangeType.Explicit with 0 and 1, while Type below uses a 0 to 1 range. Both
             // accept the same two values.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
@@ -515,8 +518,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Hysteresis accepts 0 to 20 as a Single, so fractional values are allowed.
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);  
 
@@ -524,8 +527,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The pickup delay accepts 0 to 10 and defaults to 0.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
@@ -533,8 +536,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // 0x24 is 36, so the data list index for this limit runs from 0 to 36 inclusive. The
             // other five limits use the same bound, so change all six together.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
@@ -544,244 +547,244 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // The limit value is given no range, so any Single is accepted.
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit0_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit0;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_OnOff.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_Hyst.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);  
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_PickupDelay.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_DataListIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_Limit.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit1;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_OnOff.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_Hyst.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);            
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_PickupDelay.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_DataListIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_Limit.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit2;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_OnOff.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_Hyst.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);           
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_PickupDelay.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_DataListIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_Limit.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit3;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_OnOff.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_Hyst.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);            
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_PickupDelay.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_DataListIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_Limit.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit4;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_OnOff.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.values;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Explicit;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_Hyst.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((Single)0, (Single)20);            
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_PickupDelay.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)10);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_DataListIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)0x24);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_Limit.ToString();
             CreateDeviceParameter(strName, (Single)0, strCategory, typeof(Single), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_Type.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimit5;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)1);
 
             // The OpIdx parameters belong to a shared logic group rather than to each limit's own
@@ -790,55 +793,55 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit1_OpIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit2_OpIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit3_OpIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit4_OpIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
 
             strName = Enums.PAC3200SParameterEnum.ParamLimit5_OpIdx.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.LocalizedGroup = Resources.strGroupLimitLogic;
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)2);
             
             strName = Enums.PAC3200SParameterEnum.ParamCtrSource.ToString();
             CreateDeviceParameter(strName, (UInt64)0, strCategory, typeof(UInt64), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.ReadWriteOffline;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.State = ParameterState.Modifiable;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // Accepts 0 to 8 and defaults to 0.
             deviceParameter.StateProvider.SetRange((UInt64)0, (UInt64)8);
 
@@ -851,19 +854,19 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             strName = Enums.PAC3200SParameterEnum.ParamActive.ToString();
             CreateDeviceParameter(strName, false, strCategory, typeof(Boolean), true);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
 
             strName = Enums.PAC3200SParameterEnum.ParamDemoMode.ToString();
             // Demo mode defaults to Disable and is NotAvailable, so it is not offered for editing.
-            CreateDeviceParameter(strName, DeviceDemoModeEnum.Disable, strCategory, typeof(DeviceDemoModeEnum), false);
+            CreateDeviceParameter(strName, DeviceDemoModeEnum.Off, strCategory, typeof(DeviceDemoModeEnum), false);
             deviceParameter = GetParameter(strName);
-            deviceParameter.StateProvider.State = ParameterState.NotAvailable;
+            deviceParameter.StateProvider.State = ParameterState.Inactive;
 
             strName = Enums.PAC3200SParameterEnum.ParamConnection.ToString();
             CreateDeviceParameter(strName, PAC3200ConnectionTypeEnum.SEABUSTCP, strCategory, typeof(PAC3200ConnectionTypeEnum), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.StateProvider.State = ParameterState.ReadOnly;
-            deviceParameter.StateProvider.RangeType = RangeType.range;
+            deviceParameter.StateProvider.RangeType = RangeType.Range;
             // The bounds are enum members, so the accepted connection types depend on the enum's
             // order from SEABUSTCP to S7PLC.
             deviceParameter.StateProvider.SetRange(PAC3200ConnectionTypeEnum.SEABUSTCP, PAC3200ConnectionTypeEnum.S7PLC);

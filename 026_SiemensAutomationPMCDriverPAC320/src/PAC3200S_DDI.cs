@@ -82,6 +82,10 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         ProtocolRegister = DDI3200M.RegEnum.Protocol_PAC3200M,
         SyncTypeRegister = DDI3200M.RegEnum.SyncViaBus_PAC3200M,
         VoltageConnectionTypeRegister = DDI3200M.RegEnum.ConnectionType_PAC3200M,
-        ZPSuppressRegister = DDI3200M.RegEnum.ZeroSuppression_PAC3200M
+        ZPSuppressRegister = DDI3200M.RegEnum.ZeroSuppression_PAC3200M,
+        // The device flags changed relevant parameters in its diagnostics; writing that flag back
+        // acknowledges it.
+        StatusWordRegister = DDI3200M.RegEnum.Bit0RelParmCh_PAC3200M,
+        ControlWordRegister = DDI3200M.RegEnum.AckDiagnostics_PAC3200M
     }
 }

@@ -3,10 +3,8 @@ using System.Windows.Forms;
 
 
 using Siemens.Automation.PMC.Base.Driver.Util;
-using Siemens.Automation.PMC.Base.Common;
 using Siemens.Automation.PMC.Base.Datatypes;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Base.Util.Communication;
 
 using Siemens.Automation.PMC.Driver.SEA;
 
@@ -272,7 +270,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             r.CallBack -= UploadCB;
             // The log records the count before the decrement together with the register name, so a
             // stalled upload shows which replies did arrive.
-            ddi.LogWriteEntry(DDI.LogLevel.MediumLevel, "Upload countdown " + UploadCountdown + " reducing by 1, because received " + r.Info.Name);
+            ddi.LogWriteEntry(DDI.LogLevel.INFO, "Upload countdown " + UploadCountdown + " reducing by 1, because received " + r.Info.Name);
             // The check is less than or equal to zero, not equal, so extra replies that push the
             // count below zero still finish the upload rather than leaving it waiting. Once the
             // count is zero or below, the guard in UploadNow lets a new upload start.

@@ -186,7 +186,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // other type skips both blocks.
             Siemens.Automation.PMC.Base.Datatypes.Enums.Slot1ModuleType intModuleType = Slot1ModulePresent();
 
-            if (intModuleType == Slot1ModuleType.ProfibusModulePresent)        // module is present and supported
+            if (intModuleType == Slot1ModuleType.Profibus)        // module is present and supported
             {
                 DownloadProfibusModule();
 
@@ -199,7 +199,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 }
 
             }
-            if (intModuleType == Slot1ModuleType.RS485ModulePresent)        // module is present and supported
+            if (intModuleType == Slot1ModuleType.RS485)        // module is present and supported
             {
                 DownloadRS485Module();
 

@@ -1,12 +1,8 @@
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Logger;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Driver.SEA;
-using Siemens.Automation.PMC.Powerconfig.Base.Interfaces;
-using Siemens.Automation.PMC.Powerconfig.Base.Interfaces.Tree;
-using Siemens.Automation.PMC.Powerconfig.Base.UI;
 using Siemens.Automation.PMC.Properties;
 using System;
 using System.Threading;

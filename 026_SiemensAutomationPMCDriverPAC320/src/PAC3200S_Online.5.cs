@@ -7,26 +7,20 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Objects;
-using Siemens.Automation.PMC.Base.Datatypes.Plugins;
 using Siemens.Automation.PMC.Base.DOM;
-using Siemens.Automation.PMC.Base.DOM.Entities;
 using Siemens.Automation.PMC.Base.Driver;
 using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Base.Interfaces.Exceptions;
-using Siemens.Automation.PMC.Base.Interfaces.Internal;
-using Siemens.Automation.PMC.Base.Interfaces.Internal.Online;
 using Siemens.Automation.PMC.Base.Util;
-using Siemens.Automation.PMC.Common.Driver.ManualParameterDownload;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Driver.SEA;
+using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Base.Util.TFTP;
-using SimaticIT.WhiteLists;
 using Siemens.Automation.PMC.Properties;
-using Siemens.Automation.PMC.Vars;
-using Siemens.Automation.PMC.Local.CrossCutACs;
+using ParameterState = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterState;
+using RangeType = Siemens.Automation.PMC.Base.Datatypes.Drivers.RangeType;
+using ParameterFormatType = Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -90,15 +84,15 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CheckConnectionType(true);
             switch (((SEAConnection)deviceConfig.Connection).Type)
             {
-                case ConnectionTypeEnum.SEA:
+                case ConnectionTypeEnum.tcp:
                     {
                         //If the driver is initialized.
                         if (ddi != null)
                         {
                             IDeviceParameterProvider ParameterProvider = deviceConfig.ParameterProvider;
-                            IPParameters IPP = ddi.P.PConfig;
+                            PortConfig IPP = ddi.P.PConfig;
                             IPAddress NewIP = (IPAddress)ParameterProvider.GetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString()).Value;
-                            ddi.P.Connect();
+                            ddi.P.Startup();
                             DateTime now;
                             DateTime Timeout = (now = System.DateTime.Now).Add(timeout);
                             // Polls every 100 ms until connectState turns true or the timeout
@@ -149,7 +143,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                                 if (Compatible == false)
                                 {
                                     deviceAction.Parameters["FeedbackInfoFail"].Value = Resources.strIncompatibleVersions;
-                                    ddi.P.Disconnect();
+                                    ddi.P.Pause();
                                     return false;
                                 }
                                 else
@@ -236,9 +230,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CheckConnectionType();
             switch (((SEAConnection)deviceConfig.Connection).Type)
             {
-                case ConnectionTypeEnum.SEA:
+                case ConnectionTypeEnum.tcp:
                     {
-                        ddi.P.Disconnect();
+                        ddi.P.Pause();
                         return true;
                     }
                 default:
@@ -456,7 +450,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             IDeviceParameter Parameter = new DeviceParameter(key, localizedName, value, PAC3200DeviceInfoParameterCategoryEnum.CatDeviceInfo.ToString(), Resources.strDeviceInformation, typeof(string), false);
             // Device info parameters are marked editable offline, meaning they are presented as
             // values for display.
-            Parameter.StateProvider.State = ParameterState.EditableOffline;
+            Parameter.StateProvider.State = ParameterState.Modifiable;
             return Parameter;
         }
 
@@ -554,11 +548,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         private IDeviceParameter CreateDeviceStateParameter(string key, string localizedName, ulong value, bool isImportant)
         {
             IDeviceParameter Parameter = new DeviceParameter(key, localizedName, value, PAC3200DeviceStateParameterCategoryEnum.CatDeviceState.ToString(), Resources.strDeviceState, typeof(ulong), isImportant);
-            Parameter.StateProvider.State = ParameterState.EditableOffline;
-            Parameter.StateProvider.RangeType = RangeType.Enumerated;
+            Parameter.StateProvider.State = ParameterState.Modifiable;
+            Parameter.StateProvider.RangeType = RangeType.Explicit;
             // A state flag can only take 0 or 1, shown through the format provider as off and on.
             Parameter.StateProvider.SetRange(new object[2] { (ulong)0, (ulong)1 });
-            PAC3200SParameterFormatProvider FormatProvider = new PAC3200SParameterFormatProvider(ParameterFormatType.Enumerated);
+            PAC3200SParameterFormatProvider FormatProvider = new PAC3200SParameterFormatProvider(ParameterFormatType.LocalizedStrings);
             FormatProvider.AddValue((ulong)0, Resources.strOff);
             FormatProvider.AddValue((ulong)1, Resources.strOn);
             Parameter.FormatProvider = FormatProvider;

@@ -163,7 +163,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 				// The connection may have been dropped by the restart, so it is reopened on every
 				// pass until the version arrives.
 				if (!ddi.P.IsConnected())
-					ddi.P.Connect();
+					ddi.P.Startup();
 
 				Thread.Sleep(1000);
 			}
@@ -330,7 +330,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 			while (DateTime.Now < dataexpiredate && !ddi.Regs[253].ValueValid())
 			{
 				if (!ddi.P.IsConnected())
-					ddi.P.Connect();
+					ddi.P.Startup();
 
 				Thread.Sleep(1000);
 			}
@@ -717,18 +717,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 		/// <returns></returns>
 		private bool StartTFTPServer(string path)
 		{
-			// One server instance is reused; a running one is stopped first so it serves the new
-			// directory.
-			if (tftpServer == null)
-				tftpServer = new TFTPServer();
-
-			if (tftpServer.IsRunning)
+			// A running server is stopped first; a new one serves the new directory.
+			if (tftpServer != null && tftpServer.IsRunning)
 				tftpServer.Stop();
 
 			//Use c:\temp if the given path is empty
 			if (path == String.Empty) path = "c:\\temp";
 
-			tftpServer.BasePath = path;
+			tftpServer = new TFTPServer(path);
 			tftpServer.Start();
 
 			if (logger.IsDebugEnabled)

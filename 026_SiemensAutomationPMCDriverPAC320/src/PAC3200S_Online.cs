@@ -12,10 +12,11 @@ using Siemens.Automation.PMC.Base.Interfaces;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
-using Siemens.Automation.PMC.Driver.PAC3200.Global;
 using Siemens.Automation.PMC.Driver.SEA;
 using Siemens.Automation.PMC.Base.Util.TFTP;
 using Siemens.Automation.PMC.Properties;
+using IDeviceRuntime = Siemens.Automation.PMC.Base.Interfaces.IDeviceRuntime;
+using DeviceActions = Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
@@ -24,6 +25,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
     /// </summary>
     public partial class PAC3200S_Online : OnlineDevice
     {
+        private static readonly log4net.ILog logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
         private PAC3200S_Online()
         {
         }
@@ -71,7 +74,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         private Socket Sock;
         private PAC3200ProtocolTypeEnum PACProt = PAC3200ProtocolTypeEnum.SEABUS;
         private bool AutodetectDone;
-        private Slot1ModuleType moduleType = Slot1ModuleType.NoModuleDetected;
+        private Slot1ModuleType moduleType = Slot1ModuleType.NotPresent;
         #endregion Members
 
         /// <summary>
@@ -392,7 +395,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         /// </summary>
         /// <param name="NotUsed"></param>
         /// <param name="ea"></param>
-        private void StateChangedInDDI(Object NotUsed, Port.StateEventArgs ea)
+        private void StateChangedInDDI(Object NotUsed, EventArgs ea)
         {
 
             if (h != null)
@@ -486,12 +489,12 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         {
             // Only NoModuleDetected triggers a new query; a cached NoModule, Profibus or RS485
             // result is reused until the next upload refreshes it.
-            if (moduleType == Slot1ModuleType.NoModuleDetected)
+            if (moduleType == Slot1ModuleType.NotPresent)
             {
                 moduleType = Slot1ModulePresent();
             }
 
-            if (moduleType == Slot1ModuleType.ProfibusModule)
+            if (moduleType == Slot1ModuleType.Profibus)
             {
                 return true;
             }
@@ -522,7 +525,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // value the register already held.
             if ((deviceType_Reg.Value[0] & 0x01) == 0x00)
             {
-                return Slot1ModuleType.NoModule;
+                return Slot1ModuleType.NotPresent;
             }
             else
             {
@@ -531,20 +534,20 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // "no module".
                 if (Module_Type_Reg.ValueSet == false)
                 {
-                    return Slot1ModuleType.NoModuleDetected;
+                    return Slot1ModuleType.NotPresent;
                 }
 
                 // Byte 12 of the module type register carries the module letter; any letter other
                 // than "B" or "M" is treated as not detected.
                 if (Module_Type_Reg.Value[12] == 0x42) //if ASCII "B"
                 {
-                    return Slot1ModuleType.ProfibusModule;
+                    return Slot1ModuleType.Profibus;
                 }
                 else if (Module_Type_Reg.Value[12] == 0x4D) //if ASCII "M"
                 {
-                    return Slot1ModuleType.RS485Module;
+                    return Slot1ModuleType.RS485;
                 }
-                return Slot1ModuleType.NoModuleDetected;
+                return Slot1ModuleType.NotPresent;
             }
         }
 
@@ -706,15 +709,15 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 // With no module, or an unanswered type query, every configured module is queued
                 // for removal, so a slow answer can empty the module list.
-                if (mod == Slot1ModuleType.NoModuleDetected || mod == Slot1ModuleType.NoModule)
+                if (mod == Slot1ModuleType.NotPresent || mod == Slot1ModuleType.NotPresent)
                 {
                     removeList.Add(md); // Remove module from configuration
                 }
                 else
                 {
                     // Remove module if configuration holds the other module type than the device
-                    if ((mod == Slot1ModuleType.ProfibusModule && md.DriverInfo.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidRS485) ||
-                        (mod == Slot1ModuleType.RS485Module && md.DriverInfo.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidProfibus)
+                    if ((mod == Slot1ModuleType.Profibus && md.DriverInfo.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidRS485) ||
+                        (mod == Slot1ModuleType.RS485 && md.DriverInfo.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidProfibus)
                         )
                     {
                         removeList.Add(md); // Remove module from configuration
@@ -729,7 +732,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             }
 
             // For each module found on device: check if is already in configuration. If not, add to configuration.
-            if (mod == Slot1ModuleType.ProfibusModule)
+            if (mod == Slot1ModuleType.Profibus)
             {
                 bool ProfibusModuleFound = false;
                 foreach (IDeviceModuleConfig md in ((IDeviceModuleConfigProvider)deviceConfig).DeviceModules.Values)
@@ -767,7 +770,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     }
                 }
             }
-            if (mod == Slot1ModuleType.RS485Module)
+            if (mod == Slot1ModuleType.RS485)
             {
                 bool RS485ModuleFound = false;
                 foreach (IDeviceModuleConfig md in ((IDeviceModuleConfigProvider)deviceConfig).DeviceModules.Values)

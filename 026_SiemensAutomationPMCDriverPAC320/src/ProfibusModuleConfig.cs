@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
     /// <summary>
     /// Plug-in Für den PAC3200 im Einschubmodus
     /// </summary>
-    public class ProfibusModuleConfig : DeviceModuleConfig
+    public class ProfibusModuleConfig : DeviceModuleConfig, Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig
     {
         /// <summary>
         /// Every instance uses a PROFIBUS-specific parameter provider. Subscribing to its
@@ -53,6 +53,24 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 return Slot1ModuleType.Profibus;
             }
+        }
+
+        /// <summary>
+        /// 013's view of the module, as the PAC3200's configuration keeps it: the module's parameters.
+        /// </summary>
+        Siemens.Automation.PMC.Base.Interfaces.IDeviceParameterProvider Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.ParameterProvider
+        {
+            get { return parameterProvider as Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider; }
+        }
+
+        DriverInfo Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.DriverInfo
+        {
+            get { return ((Siemens.Automation.PMC.Base.InterfacesPure.IDeviceModuleConfig)this).DriverInfo; }
+        }
+
+        Siemens.Automation.PMC.Base.DOM.Framework.BusinessObject Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.GetBusinessObject()
+        {
+            return null;
         }
     }
 }

@@ -9,7 +9,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
-    public class RS485ModuleConfig : DeviceModuleConfig
+    public class RS485ModuleConfig : DeviceModuleConfig, Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig
     {
         /// <summary>
         /// The provider is created here and the config subscribes to its change event, so every
@@ -46,6 +46,24 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 return Slot1ModuleType.RS485;
             }
+        }
+
+        /// <summary>
+        /// 013's view of the module, as the PAC3200's configuration keeps it: the module's parameters.
+        /// </summary>
+        Siemens.Automation.PMC.Base.Interfaces.IDeviceParameterProvider Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.ParameterProvider
+        {
+            get { return parameterProvider as Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider; }
+        }
+
+        DriverInfo Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.DriverInfo
+        {
+            get { return ((Siemens.Automation.PMC.Base.InterfacesPure.IDeviceModuleConfig)this).DriverInfo; }
+        }
+
+        Siemens.Automation.PMC.Base.DOM.Framework.BusinessObject Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.GetBusinessObject()
+        {
+            return null;
         }
     }
 }

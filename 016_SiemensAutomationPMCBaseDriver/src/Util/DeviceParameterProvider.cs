@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
     /// and the culture their texts are given in. Only the parameters are serialized.
     /// </summary>
     [Serializable]
-    public abstract class DeviceParameterProvider : PropertyProvider, ISerializable
+    public abstract class DeviceParameterProvider : PropertyProvider, ISerializable, IDeviceParameterProvider
     {
         protected IDictionary<string, IDeviceParameter> parameters = new Dictionary<string, IDeviceParameter>();
         [NonSerialized]
@@ -56,6 +56,83 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
             return parameter;
         }
 
+        public bool TryGetParameter(string name, out IDeviceParameter parameter)
+        {
+            return parameters.TryGetValue(name, out parameter);
+        }
+
+        public new IEnumerator<IDeviceParameter> GetParameters()
+        {
+            return parameters.Values.GetEnumerator();
+        }
+
+        public new IEnumerator<IDeviceParameter> GetParametersByCategory(string category)
+        {
+            List<IDeviceParameter> list = new List<IDeviceParameter>();
+            foreach (IDeviceParameter parameter in parameters.Values)
+            {
+                if (parameter.Category == category)
+                    list.Add(parameter);
+            }
+            return list.GetEnumerator();
+        }
+
+        public new void SetParameter(string name, string val)
+        {
+            SetParameter(name, val, (IDeviceParameterProviderErrorHandler)null);
+        }
+
+        public new void SetParameter(string name, object val)
+        {
+            SetParameter(name, val, (IDeviceParameterProviderErrorHandler)null);
+        }
+
+        /// <summary>
+        /// 013's setters: the text is converted to the parameter's type in the provider's culture
+        /// </summary>
+        public void SetParameter(string name, string val, IDeviceParameterProviderErrorHandler errorHandler)
+        {
+            IDeviceParameter parameter;
+            if (!TryGetParameter(name, out parameter))
+            {
+                NotifyError(name, val, errorHandler, ParameterErrorEnum.parameterNotFound);
+                return;
+            }
+            object value;
+            try
+            {
+                value = parameter.PropertyType.IsEnum ? Enum.Parse(parameter.PropertyType, val) : Convert.ChangeType(val, parameter.PropertyType, cultureInfo);
+            }
+            catch (Exception e)
+            {
+                if (errorHandler != null)
+                    errorHandler.Notify(e.Message);
+                return;
+            }
+            SetParameter(name, value, errorHandler);
+        }
+
+        public void SetParameter(string name, object val, IDeviceParameterProviderErrorHandler errorHandler)
+        {
+            IDeviceParameter parameter;
+            if (!TryGetParameter(name, out parameter))
+            {
+                NotifyError(name, val, errorHandler, ParameterErrorEnum.parameterNotFound);
+                return;
+            }
+            parameter.Value = val;
+            Checker();
+            OnConfigurationChanged(new ParameterProviderChangedEventArgs(true));
+        }
+
+        /// <summary>
+        /// a parameter whose texts are set later by LocalizeParameter: name and category stand for them
+        /// </summary>
+        public void CreateDeviceParameter(string name, object value, string category, Type type, bool isImportant)
+        {
+            CreateDeviceParameter(name, name, value, category, category, type, isImportant);
+        }
+
         protected void CreateDeviceParameter(string name, string localizedName, object value, string category, string localizedCategory, Type type, bool isImportant)
         {
             parameters.Add(name, new DeviceParameter(name, localizedName, value, category, localizedCategory, type, isImportant));
@@ -87,7 +164,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
             }
         }
 
-        protected void FireChangedConfiguration(ParameterProviderChangedEventArgs e)
+        public void FireChangedConfiguration(ParameterProviderChangedEventArgs e)
         {
             OnConfigurationChanged(e);
         }

@@ -3,18 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Resources;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.Datatypes.Interfaces;
 using Siemens.Automation.PMC.Base.DOMPure;
-using Siemens.Automation.PMC.Base.DOMPure.Pure;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Properties;
-using Siemens.Automation.PMC.Base.Userinterface;
-using Siemens.Automation.PMC.Base.Util.ViewObjects;
-using Siemens.Automation.PMC.Base.Util.ViewObjects.EditableList;
 using Siemens.Automation.PMC.Driver.PAC3200.Configuration;
-using Siemens.Automation.PMC.Driver.PAC3200.Configuration.Enums;
-using Siemens.Automation.PMC.Driver.PAC3200.ViewCategories;
-using Siemens.Automation.PMC.Driver.PAC3200.ViewCategories.Control;
 using log4net;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
@@ -45,7 +37,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
         {
             // Loads the PAC3200 parameter set from the path InitializeParameterSet resolves; the
             // constructor relies on ParameterSet being set when this returns.
-            String paramSetPath = InitializeParameterSet("ParameterSet_PAC3200");
+            string paramSetPath = InitializeParameterSet("ParameterSet_PAC3200");
             ParameterSet = PAC3200ParameterSet.Open(paramSetPath);
         }
 
@@ -74,17 +66,17 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
         /// </summary>
         private void CheckPT()
         {
-            if (GetParameter(PAC3200ParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.Editable)
+            if (GetParameter(PAC3200ParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.Active)
             {
                 // If the parameter is editable -> change edit status
                 if ((bool) GetParameter(PAC3200ParameterEnum.ParamPTTransformer.ToString()).Value == true)
                 {
                     // Hide measured voltage parameter
-                    GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Hidden;
+                    GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Inactive;
 
                     // Set Primary / Secondary editable
-                    GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Editable;
-                    GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Editable;
+                    GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Active;
 
                     ulong measuredVoltage;
 
@@ -113,9 +105,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 }
                 else
                 {
-                    GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Editable;
-                    GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Hidden;
-                    GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Hidden;
+                    GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
 
                     // Set Measured Voltage according to PT
                     if ((bool)GetParameter(PAC3200ParameterEnum.ParamPTTransformerPrev.ToString()).Value == true)
@@ -131,9 +123,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
             }
             else
             {
-                GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Hidden;
-                GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Hidden;
-                GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Hidden;
+                GetParameter(PAC3200ParameterEnum.ParamMeasuredVoltage.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC3200ParameterEnum.ParamPTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC3200ParameterEnum.ParamPTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
             }
 
             // Must stay last, after both branches, so the seeding and restore steps above run once
@@ -153,11 +145,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 if ((bool)GetParameter(PAC3200ParameterEnum.ParamCTTransformer.ToString()).Value == true)
                 {
                     // Hide measured current parameter
-                    GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Hidden;
+                    GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Inactive;
                     
                     // Set Primary / Secondary editable
-                    GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Editable;
-                    GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Editable;
+                    GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Active;
                     
                     // Get Primary / Secondary
                     ulong CTPrimary = Convert.ToUInt64(GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).Value);
@@ -171,16 +163,16 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 }
                 else
                 {
-                    GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Editable;
-                    GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Hidden;
-                    GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Hidden;
+                    GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Active;
+                    GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                    GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
                 }
             }
             else
             {
-                GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Hidden;
-                GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Hidden;
-                GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Hidden;
+                GetParameter(PAC3200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC3200ParameterEnum.ParamCTPrimary.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC3200ParameterEnum.ParamCTSecondary.ToString()).StateProvider.State = ParameterState.Inactive;
             }
         }
 
@@ -203,7 +195,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 case 4:
                 case 5:
 
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(24f, float.MaxValue);
 
                     // Lower bound only. A smaller value is raised to the bound, e.g. 10 becomes
@@ -217,7 +209,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 case 7:
                 case 8:
 
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(0.01f, float.MaxValue);
 
                     // A value of 0 becomes 0.01.
@@ -252,7 +244,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 case 20:
                 case 34:
 
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(0.0f, 1.0f);
 
                     // An out-of-range value is reset to 0, not clamped: 1.5 becomes 0, not 1.
@@ -268,7 +260,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 case 25:
                 case 26:
 
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(0f, 100f);
 
                     // 120 becomes 0, not 100.
@@ -279,7 +271,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
 
                 case 27:
 
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(45f, 65f);
 
                     // An out-of-range value is reset to 45: 70 becomes 45, not 65.
@@ -292,7 +284,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
                 case 36:
 
                     // Same bounds and reset rule as types 21 to 26.
-                    limitValue.StateProvider.RangeType = RangeType.MinMax;
+                    limitValue.StateProvider.RangeType = RangeType.Interval;
                     limitValue.StateProvider.SetRange(0f, 100f);
 
                     if ((Convert.ToSingle(limitValue.Value) < 0) || (Convert.ToSingle(limitValue.Value) > 100))
@@ -318,13 +310,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Configuration
             if (diAction != null && (ulong)diAction.Value == 1)
             {
                 // Set fast counting as current value => show parameter as editable
-                GetParameter(PAC3200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Editable;
-                GetParameter(PAC3200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Editable;
+                GetParameter(PAC3200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Active;
+                GetParameter(PAC3200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Active;
             }
             else
             {
-                GetParameter(PAC3200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Hidden;
-                GetParameter(PAC3200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Hidden;
+                GetParameter(PAC3200ParameterEnum.ParamInPulseTypeIdx.ToString()).StateProvider.State = ParameterState.Inactive;
+                GetParameter(PAC3200ParameterEnum.ParamInPulseRatio.ToString()).StateProvider.State = ParameterState.Inactive;
             }
         }
 

@@ -344,4 +344,33 @@ namespace Siemens.Automation.PMC.Driver.PAC3200.Enums
 		/// </summary>
 		SEABUS
 	};
+
+	/// <summary>
+	/// Phase labels the device shows (parameter PhIdent).
+	/// </summary>
+	public enum PAC3200SPhaseIDEnum : ulong
+	{
+		IEC = 0,
+		ANSI = 1
+	};
+
+	/// <summary>
+	/// What the digital input does (parameter DIAction): none, pulse input, switching, synchronization.
+	/// </summary>
+	public enum PAC3200SDIActionEnum : ulong
+	{
+		NoAction = 0,
+		PulseInput = 1,
+		Switching = 2,
+		SyncPCN = 3
+	};
+
+	/// <summary>
+	/// What the input pulses count (parameter InPulseTypeIdx): active energy (kWh) or reactive energy (kvarh).
+	/// </summary>
+	public enum PAC3200SPulseEnum : ulong
+	{
+		AE = 0,
+		AR = 1
+	};
 }

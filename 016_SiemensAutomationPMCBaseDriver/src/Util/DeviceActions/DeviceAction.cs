@@ -13,7 +13,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
     /// <summary>
     /// contains all informations and methods to call a device action; a menu action runs its sub-actions in turn
     /// </summary>
-    public class DeviceAction : IDeviceAction
+    public class DeviceAction : IDeviceAction, Siemens.Automation.PMC.Base.Interfaces.IDeviceAction
     {
         private readonly string name;
         private readonly string localizedName;
