@@ -8,9 +8,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 {
     /// <summary>
     /// Base of the drivers of 013's generation (016's DeviceDriver serves 014's): the catalog
-    /// entries and the image, so that 013's DeviceDriverFactory finds the driver.
+    /// entries and the image. The driver itself names 013's IDeviceDriver, so that 013's
+    /// DeviceDriverFactory, which creates every type of a plugin that has the interface, finds
+    /// the driver and not this base.
     /// </summary>
-    public abstract class DeviceDriver : IDeviceDriver
+    public abstract class DeviceDriver
     {
         protected List<DriverInfo> driverInfos = new List<DriverInfo>();
 

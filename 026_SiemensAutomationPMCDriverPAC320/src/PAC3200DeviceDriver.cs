@@ -20,7 +20,7 @@ using IDeviceRuntime = Siemens.Automation.PMC.Base.Interfaces.IDeviceRuntime;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
-    public class PAC3200DeviceDriver : DeviceDriver
+    public class PAC3200DeviceDriver : DeviceDriver, IDeviceDriver
     {
         private static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 

@@ -1,0 +1,69 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.DOM.Common.Commands;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.Interfaces;
+using Siemens.Automation.PMC.Driver.PAC3200;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// 026's PAC3200 driver as 013's projects and the older workbench find and use it.
+    /// </summary>
+    public class Part026Pac3200Tests
+    {
+        private static string NewDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // the project factory fixes its product once per process: the older workbench's product (whose library
+        // holds the PAC3200) gets a factory of its own, and the one of the other tests is put back after
+        private static void WithSPConfigFactory(Action<ProjectFactory> body)
+        {
+            FieldInfo instance = typeof(ProjectFactory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo product = typeof(ProjectFactory).GetField("_product", BindingFlags.NonPublic | BindingFlags.Static);
+            object oldInstance = instance.GetValue(null), oldProduct = product.GetValue(null);
+            instance.SetValue(null, null);
+            ProjectFactory.ConfigureForProduct(ProductTypeEnum.SPConfig);
+            try
+            {
+                body(ProjectFactory.Instance(new CultureInfo("en")));
+            }
+            finally
+            {
+                instance.SetValue(null, oldInstance);
+                product.SetValue(null, oldProduct);
+            }
+        }
+
+        [Fact]
+        public void ProjectGetsAPac3200ThroughItsCommandsAndOpensAgainWithIt()
+        {
+            WithSPConfigFactory(factory =>
+            {
+                string dir = NewDir();
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P26", "", dir);
+                IDeviceConfig config = factory.DeviceDriverFactory[info].GetNewDeviceConfig(info);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.EDTTree, project.EDTTree.Root, null));
+                factory.SaveProjectBase(project);
+                factory.CloseProject(project);
+
+                Project opened = factory.OpenProject("P26", dir);
+                MeasuringDevice device = opened.MeasuringDeviceList.Values.Single();
+                Assert.IsType<PAC3200Config>(device.DeviceConfig);
+                Assert.Equal(info.DriverInfoGuid, device.DriverInfo.DriverInfoGuid);
+                factory.CloseProject(opened);
+            });
+        }
+    }
+}
