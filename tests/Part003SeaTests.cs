@@ -20,9 +20,9 @@ namespace PowerConfig.Tests
         /// identification objects, and 230.5 V on phase A (Modbus registers 2/3) and 4.25 A on
         /// phase A (registers 14/15).
         /// </summary>
-        private static ModbusDevice Pac3200()
+        internal static ModbusDevice Pac3200(int port = 0)
         {
-            ModbusDevice device = new ModbusDevice(0);
+            ModbusDevice device = new ModbusDevice(port);
             for (int a = 0; a < 65536; a++)
             {
                 device.HoldingRegisters[(ushort)a] = 0;

@@ -21,6 +21,7 @@ using Xunit;
 
 namespace PowerConfig.Tests
 {
+    [Collection("scanner port")]
     public class Part028Sentron3WLTests
     {
         // the scanner asks the address and port of the settings DeviceScannerAddresses/DeviceScannerPort (App.config)

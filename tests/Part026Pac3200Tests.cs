@@ -3,7 +3,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
@@ -16,8 +18,11 @@ namespace PowerConfig.Tests
     /// <summary>
     /// 026's PAC3200 driver as 013's projects and the older workbench find and use it.
     /// </summary>
+    [Collection("scanner port")]
     public class Part026Pac3200Tests
     {
+        private const int ScannerPort = 15502;
+
         private static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -64,6 +69,26 @@ namespace PowerConfig.Tests
                 Assert.Equal(info.DriverInfoGuid, device.DriverInfo.DriverInfoGuid);
                 factory.CloseProject(opened);
             });
+        }
+
+        [Fact]
+        public void ScannerOfTheFoundDriverFindsTheStandInsPac3200AndItsConfigurationGetsTheAddress()
+        {
+            // the scanner asks the address and port of the settings DeviceScannerAddresses/DeviceScannerPort (App.config)
+            using (ModbusDevice device = Part003SeaTests.Pac3200(ScannerPort))
+            {
+                WithSPConfigFactory(factory =>
+                {
+                    DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                    IDeviceDriver driver = factory.DeviceDriverFactory[info];
+
+                    ScanResult found = Assert.IsType<ScanResult>(Assert.Single(driver.GetScanner().ScanNetwork().Results).Value);
+
+                    Assert.Equal(info, found.DriverInfo);
+                    PAC3200Config config = Assert.IsType<PAC3200Config>(driver.GetNewDeviceConfig(found));
+                    Assert.Equal("127.0.0.1", ((SEAConnection)config.Connection).IPServer);
+                });
+            }
         }
     }
 }

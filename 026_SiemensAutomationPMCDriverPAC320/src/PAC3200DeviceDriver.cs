@@ -53,6 +53,18 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             return GetNewMeasuringDeviceConfig(driverInfo);
         }
 
+        /// <summary>
+        /// A device found by the scanner gets the address it was found on (the workbench puts the
+        /// address the user chose there).
+        /// </summary>
+        public override IDeviceConfig GetNewDeviceConfig(IScanResult forResult)
+        {
+            IDeviceConfig config = GetNewDeviceConfig(forResult.DriverInfo);
+            if (forResult.DevCommInfo != null && forResult.DevCommInfo.IpAddress != null)
+                config.ParameterProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), (object)new IPAddress(forResult.DevCommInfo.IpAddress));
+            return config;
+        }
+
         public override IPLCConfig GetNewPLCConfig(DriverInfo driverInfo)
         {
             throw new PMCException("The device is not a PLC!");

@@ -65,7 +65,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     connection.IPServer = address.ToString();
                     connection.Port = port;
                     connection.UnitAddress = 1;
-                    results.Add(new ScanResult(null, deviceDriver.DriverInfos[0], connection));
+                    DeviceCommunicationParameters parameters = new DeviceCommunicationParameters();
+                    parameters.IpAddress = address.GetAddressBytes();
+                    results.Add(new ScanResult(null, deviceDriver.DriverInfos[0], connection, parameters));
                 }
                 mgr.DeleteDevice(d);
             }
