@@ -15,12 +15,12 @@ using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.SEA.Datatypes;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Driver.SEA.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
+using IDeviceRuntime = Siemens.Automation.PMC.Base.Interfaces.IDeviceRuntime;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
 {
-    public class PAC3200DeviceDriver : DeviceDriver
+    public class PAC3200DeviceDriver : DeviceDriver, IDeviceDriver
     {
         private static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -51,6 +51,18 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // This device is only a measuring device, so the generic config request goes to the
             // measuring-device config.
             return GetNewMeasuringDeviceConfig(driverInfo);
+        }
+
+        /// <summary>
+        /// A device found by the scanner gets the address it was found on (the workbench puts the
+        /// address the user chose there).
+        /// </summary>
+        public override IDeviceConfig GetNewDeviceConfig(IScanResult forResult)
+        {
+            IDeviceConfig config = GetNewDeviceConfig(forResult.DriverInfo);
+            if (forResult.DevCommInfo != null && forResult.DevCommInfo.IpAddress != null)
+                config.ParameterProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), (object)new IPAddress(forResult.DevCommInfo.IpAddress));
+            return config;
         }
 
         public override IPLCConfig GetNewPLCConfig(DriverInfo driverInfo)
@@ -94,7 +106,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 IPAddress server = null;
 				// For a non-SEA type, the casts below to SEAConnection throw, and the exception is
 				// wrapped as an ApplicationException.
-				if(PAC3200Config.Connection.Type == ConnectionTypeEnum.sea)
+				if(PAC3200Config.Connection.Type == ConnectionTypeEnum.tcp)
 				{
 					ctype = ConnectionTypes.TCP;
 					server = System.Net.IPAddress.Parse(((SEAConnection)PAC3200Config.Connection).IPServer);
@@ -106,7 +118,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 
                 int useSimul = 1;
                 // The simulation flag is 1 for every demo mode except Normal.
-                if (PAC3200Config.DemoMode == DeviceDemoModeEnum.Normal)
+                if (PAC3200Config.DemoMode == DeviceDemoModeEnum.Off)
                 {
                     useSimul = 0;
                 }
@@ -115,9 +127,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                 Port p = dm.GetConnection(port, ctype, server, baud, baudrate, useSimul, "Port 1", false);
 
-                PortConfig pc = p.Config;
+                PortConfig pc = p.PConfig;
 
-                pacDeviceRuntime = new SEADeviceRuntime(PAC3200Config, DeviceTypes.PAC3200, p, dm, PAC3200Config.Name, unitAdd);
+                pacDeviceRuntime = new SEADeviceRuntime(PAC3200Config, DeviceTypes.PAC3200S, p, dm, PAC3200Config.Name, unitAdd);
 
                 IDeviceParameter parameterT = null;
 
