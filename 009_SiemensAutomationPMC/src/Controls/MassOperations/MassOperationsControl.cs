@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Utils;
 
 using Command = Siemens.Automation.PMC.Business.Properties.Command;
@@ -29,6 +30,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         private readonly List<MassOperationDeviceLine> m_Lines = new List<MassOperationDeviceLine>();
         private readonly List<IParameterControl> m_ParameterControls = new List<IParameterControl>();
         private ProjectHandler m_ProjectHandler;
+        private Project m_Project;
+        private IDisposable m_Subscription;
 
         public MassOperationsControl()
         {
@@ -99,7 +102,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         }
 
         /// <summary>
-        /// Drops all lines and lists the devices of the current project again.
+        /// Drops all lines and lists the devices of the current project again, and again whenever
+        /// the project gains or loses an item.
         /// </summary>
         public void Reset()
         {
@@ -107,6 +111,12 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             m_Lines.Clear();
             gridLines.Rows.Clear();
             Project project = m_ProjectHandler?.Project;
+            if (project != m_Project)
+            {
+                m_Subscription?.Dispose();
+                m_Subscription = project?.NotificationHandler.Subscribe(TypeNotification.All, changes => Reset());
+                m_Project = project;
+            }
             if (project != null)
             {
                 foreach (IProjectItemHandle handle in project.Index.Items.Where(x => x.TypeId.IsDevice))
