@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.Security;
+using Siemens.Automation.PMC.Runtime;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>009's Security and Status cockpits, set in the workspace's cockpit page as the main window shows them, online with the device stand-ins on 127.0.0.1.</summary>
+    [Collection("009 Runtime")]
+    public class Part009SecurityStatusCockpitTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly ProjectHandler m_Handler;
+
+        public Part009SecurityStatusCockpitTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(app);
+        }
+
+        public void Dispose()
+        {
+            Runtime.Instance.StartRuntime(false);
+            m_Handler.Dispose();
+            m_Device.Dispose();
+        }
+
+        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device.</summary>
+        [Fact]
+        public void Pac4200SecurityShowsStatesAndDownloadsChangedSetting()
+        {
+            // the identification the device check reads; Ethernet settings (port 502 in 63012/63013), password, write and
+            // firewall command registers
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid PAC4200\n"));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes("7KM4212-0BA00-3AA0".PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            for (ushort register = 63000; register < 63020; register++) m_Device.HoldingRegisters[register] = 0;
+            for (ushort register = 65290; register < 65305; register++) m_Device.HoldingRegisters[register] = 0;
+            for (ushort register = 200; register < 206; register++) m_Device.HoldingRegisters[register] = 0;
+            m_Device.HoldingRegisters[63013] = 502;
+            m_Device.HoldingRegisters[50267] = m_Device.HoldingRegisters[50268] = 0;
+            m_Device.Start();
+
+            var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
+            CommandProcessor.Instance.Do(command);
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.First();
+            handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            handle.Communication.ModbusAddress = 255;
+            var device = handle.GetBody<Device>();
+            using (var form = new Form { Width = 600, Height = 400 })
+            {
+                var page = new CockpitControl { Dock = DockStyle.Fill };
+                form.Controls.Add(page);
+                form.Show();
+                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Security"]);
+                var security = page.GetChild<SecurityDisplayControl>();
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                IRuntimeInfo port = security.GetCheckedInChannels(out _).Single(x => x.Name == "ModbusTcpPort");
+                for (int i = 0; i < 200 && port.GetChannelValue().Value != 502; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Equal(502, port.GetChannelValue().Value);
+
+                SecurityToggle subnetProtection = Descendants(security).OfType<SubnetProtectionControl>().Single().Controls.Cast<Control>().SelectMany(Descendants).OfType<SecurityToggle>().Single();
+                Assert.True(subnetProtection.Enabled && !subnetProtection.IsOn);
+                subnetProtection.IsOn = true;
+                Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("SubnetFirewallProtection").Value.ToInt());
+                Runtime.Instance.StartRuntime(false);
+                page.CloseProject();
+            }
+
+            // as the cockpit's download runs it (the device's confirmation to switch the firewall on answered OK), with the
+            // device's password known (the password protection is set with it)
+            device.Password = "1";
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            DeviceAction action = null;
+            try
+            {
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["DownloadSecuritySettings"], x =>
+                {
+                    x.IsQuiet = true;
+                    x.DisableCommunicationError = true;
+                    action = x;
+                });
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+            Assert.False(action.Status.IsProblematic, action.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+    }
+}
