@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusDeviceStandIn;
+using Newtonsoft.Json.Linq;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -14,8 +15,10 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;
+using Siemens.Automation.PMC.Controls.Cockpits.Status;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
+using UdcDeviceStandIn;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -117,6 +120,51 @@ namespace PowerConfig.Tests
             }
             Assert.False(action.Status.IsProblematic, action.Status.ToString());
             Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
+        }
+
+        /// <summary>The Status view of a UDC shows its service states polled from the UDC stand-in's data points.</summary>
+        [Fact]
+        public void UdcStatusShowsServiceStates()
+        {
+            const string udcId = "5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71";
+            var data = JObject.Parse("{ 'items': [ { 'id': '" + udcId + "', 'type_name': 'powercenter3000', 'name': 'UDC' } ], 'datapoints': { '" + udcId + "': [] } }");
+            for (int i = 0; i < 8; i++)
+                ((JArray)data["datapoints"][udcId]).Add(new JObject { ["id"] = (201 + i).ToString(), ["internal_name"] = "S" + (201 + i), ["value"] = i == 1 ? "1" : "2" });
+            var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            using (var standIn = new UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+            {
+                port.Stop();
+                standIn.Start();
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.UDC, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
+                CommandProcessor.Instance.Do(command);
+                IProjectItemHandle handle = ((ICreatorCommand)command).Handles.First();
+                handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                handle.Communication.Tcp.HttpPort = (ushort)standIn.BaseAddress.Port;
+                var device = handle.GetBody<Device>();
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    var page = new CockpitControl { Dock = DockStyle.Fill };
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Status"]);
+                    var status = page.GetChild<StatusDisplayControl>();
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+
+                    var states = status.GetCheckedInChannels(out _).ToList();
+                    Assert.Equal(8, states.Count);
+                    for (int i = 0; i < 200 && states.Any(x => x.GetChannelValue().Value == 0); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal(1, states.Single(x => x.Name == "InternalIdentificationServiceState").GetChannelValue().Value);
+                    Assert.Equal(2, states.Single(x => x.Name == "MqttServiceState").GetChannelValue().Value);
+                    Runtime.Instance.StartRuntime(false);
+                    page.CloseProject();
+                }
+            }
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)

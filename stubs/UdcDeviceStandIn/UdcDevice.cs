@@ -14,6 +14,7 @@ namespace UdcDeviceStandIn
     /// Answers from the data it is given:
     /// { "items": [ {id, type_name, name, ...} ],
     ///   "parameters": { "itemId": [ {id, internal_name, value, ...} ] },
+    ///   "datapoints": { "itemId": [ {id, internal_name, value, ...} ] } (read only),
     ///   "messages": { "itemId": [ {oid, ...} ] },
     ///   "jobs": { "itemId": [ {id, type, status: {state}} ] },
     ///   "job_states": [ "running", "finished" ],
@@ -118,9 +119,9 @@ namespace UdcDeviceStandIn
             {
                 Send(response, 200, "application/hal+json", item.ToString());
             }
-            else if (resource == "parameters" && parts.Length == 2 && (method == "GET" || method == "PATCH"))
+            else if ((resource == "parameters" && (method == "GET" || method == "PATCH") || resource == "datapoints" && method == "GET") && parts.Length == 2)
             {
-                JArray parameters = List("parameters", itemId);
+                JArray parameters = List(resource, itemId);
                 if (method == "PATCH")
                 {
                     var written = (JArray)JObject.Parse(body)["item"] ?? new JArray();
