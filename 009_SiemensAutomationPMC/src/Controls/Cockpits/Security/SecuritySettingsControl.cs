@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 
         public SecuritySettingsControl()
         {
-            m_Table = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Dock = DockStyle.Top };
+            m_Table = new TableLayoutPanel { AutoSize = true, ColumnCount = 2 };
             Controls.Add(m_Table);
             AutoSize = true;
         }
