@@ -167,8 +167,9 @@ namespace PowerConfig.Tests
             form.Controls.Add(workspace);
             form.Show();
 
-            // the user opens the breaker's message log view
-            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MessageLog" });
+            // the user opens the breaker's message log view (the Views menu's item tagged CockpitMessageLog)
+            var view = device.GetParameterSet().GetCockpits().Values.Single(x => x.CompareId == "CockpitMessageLog");
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = view.Topic });
             var cockpit = workspace.CockpitControl.GetChild<MessageLogDisplayControl>();
             Assert.NotNull(cockpit);
 

@@ -10,7 +10,12 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraCharts
 {
-    public class ChartElement { public object Tag { get; set; } }
+    public class ChartElement : ISupportInitialize
+    {
+        public object Tag { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
 
     /// <summary>Inner spacing of a chart or annotation, set side by side or All at once.</summary>
     public class RectangleIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } public int All { get => Left; set { Left = Top = Right = Bottom = value; } } }
@@ -78,7 +83,11 @@ namespace DevExpress.XtraCharts
         public SeriesPointCollection Points { get; } = new SeriesPointCollection();
         public object DataSource { get; set; }
         public string ArgumentDataMember { get; set; } = "";
-        public string ValueDataMembersSerializable { get; set; } = "";
+        public string ValueDataMembersSerializable
+        {
+            get => string.Join(";", ValueDataMembers);
+            set { ValueDataMembers.Clear(); ValueDataMembers.AddRange((value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)); }
+        }
         public List<string> ValueDataMembers { get; } = new List<string>();
         public string ColorDataMember { get; set; }
         public string ToolTipHintDataMember { get; set; }
@@ -97,7 +106,7 @@ namespace DevExpress.XtraCharts
         {
             if (DataSource == null) return Points;
             var list = DataSource as IEnumerable ?? (DataSource as IListSource)?.GetList();
-            var members = ValueDataMembers.Count > 0 ? ValueDataMembers.ToArray() : (ValueDataMembersSerializable ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            var members = ValueDataMembers.ToArray();
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
                 var props = TypeDescriptor.GetProperties(item);

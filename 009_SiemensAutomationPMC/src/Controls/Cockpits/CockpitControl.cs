@@ -65,8 +65,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                         control.Dock = DockStyle.Fill;
                     }
                     Controls.Add(control);
-                    control.ChangeCulture(CultureInfo.CurrentUICulture);
                     control.ShowItem(item);
+                    control.ChangeCulture(CultureInfo.CurrentUICulture);
                 }
             }
             CockpitIsSet?.Invoke(this, EventArgs.Empty);

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.Value;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Runtime;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The measured-value and recorded-data views of the meters, opened in the workspace by the Views menu's tag as the
+    /// main window opens them, against the device stand-in on 127.0.0.1.
+    /// </summary>
+    [Collection("009 Runtime")]
+    public class Part009RecordedDataViewsTests : IDisposable
+    {
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private readonly ProjectHandler m_Handler;
+        private Form m_Form;
+        private WorkspaceControl m_Workspace;
+
+        public Part009RecordedDataViewsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(app);
+        }
+
+        public void Dispose()
+        {
+            Runtime.Instance.StartRuntime(false);
+            if (m_Form != null)
+                WindowThread.Run(() => m_Form.Close());
+            m_Handler.Dispose();
+            m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>The stand-in as a meter of the type: identification, I&amp;M 0 (27 registers at 64522, order number and firmware V3.1), password, clock and time zone registers, and the map's.</summary>
+        private void StartDevice(string type, string orderId, string map)
+        {
+            m_StandIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            foreach (ushort register in new ushort[] { 65298, 65299, 50099, 50100, 50231, 50232, 50235, 50236, 50237, 50238, 797, 798, 799, 800 })
+                m_StandIn.HoldingRegisters[register] = 0;
+            m_StandIn.Start();
+        }
+
+        /// <summary>A device of the type in the project, reached over Ethernet at the stand-in.</summary>
+        private Device NewDevice(TypeId typeId)
+        {
+            var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter", false);
+            CommandProcessor.Instance.Do(command);
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.First();
+            handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return handle.GetBody<Device>();
+        }
+
+        /// <summary>Opens the device's view the Views menu tags with the compare id, as a click on it does: by the cockpit's topic.</summary>
+        private T OpenView<T>(Device device, string tag) where T : Control
+        {
+            if (m_Form == null)
+            {
+                m_Form = new Form { Width = 900, Height = 600 };
+                m_Workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                m_Form.Controls.Add(m_Workspace);
+                m_Form.Show();
+            }
+            Cockpit view = device.GetParameterSet().GetCockpits().Values.Single(x => x.CompareId == tag && x.Name == tag);
+            ((INavigationContext)m_Workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = view.Topic });
+            Assert.Same(view, m_Workspace.CockpitControl.Cockpit);
+            return Descendants(m_Workspace.CockpitControl).OfType<T>().First();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>The PAC4200's voltage view, online, shows the three phase voltages read from the stand-in.</summary>
+        [Fact]
+        public void Pac4200VoltageViewShowsValuesOnline()
+        {
+            // V_LN L1N, L2N, L3N: floats in registers 1, 3 and 5 of the set (the stand-in's 0 to 5): 230.5, 231, 229.5 V
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 0 17254\nholding 1 32768\nholding 2 17255\nholding 3 0\nholding 4 17253\nholding 5 32768\n" +
+                "holding 6 0\nholding 7 0\nholding 8 0\nholding 9 0\nholding 10 0\nholding 11 0\n");
+            Device device = NewDevice(TypeId.PAC4200);
+            OpenView<Control>(device, "CockpitVoltage");
+            Runtime.Instance.SetSelectedItems(new[] { device });
+            Runtime.Instance.StartRuntime(true);
+
+            Cell[] values = Descendants(m_Workspace.CockpitControl).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+            WaitFor(() => values[2].GetText() == "229.5 V");
+            Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V" }, values.Take(3).Select(x => x.GetText()).ToArray());
+        }
+
+    }
+}
