@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter;
+using Siemens.Automation.PMC.Controls.Cockpits.Value;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Runtime;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The measured-value and recorded-data views of the meter and breaker sets, opened as the main window opens them, against the device stand-in on 127.0.0.1.</summary>
+    [Collection("009 Runtime")]
+    public class Part009ValueViewsTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly ProjectHandler m_Handler;
+
+        public Part009ValueViewsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(app);
+        }
+
+        public void Dispose()
+        {
+            Runtime.Instance.StartRuntime(false);
+            m_Handler.Dispose();
+            m_Device.Dispose();
+        }
+
+        /// <summary>The stand-in as a meter on Ethernet of the given type, its I&amp;M 0 (27 registers at 64522 of the set) with the order number and firmware V3.1, and the map's registers.</summary>
+        private void StartDevice(string type, string orderId, string map)
+        {
+            m_Device.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\nholding 65298 0\nholding 65299 0\n" + map));
+            byte[] text = System.Text.Encoding.ASCII.GetBytes(orderId.PadRight(20) + "SN1".PadRight(16));
+            m_Device.HoldingRegisters[64521] = 42;
+            for (int i = 0; i < 26; i++) m_Device.HoldingRegisters[(ushort)(64522 + i)] = i < 18 ? (ushort)(text[2 * i] << 8 | text[2 * i + 1]) : (ushort)0;
+            m_Device.HoldingRegisters[64541] = 'V' << 8 | 3;
+            m_Device.HoldingRegisters[64542] = 1 << 8;
+            m_Device.Start();
+        }
+
+        private Device NewDevice(TypeId typeId)
+        {
+            var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
+            CommandProcessor.Instance.Do(command);
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.First();
+            handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            return handle.GetBody<Device>();
+        }
+
+        /// <summary>The view the Views menu item with this tag opens: the workspace goes to the topic of the set's cockpit of that tag.</summary>
+        private static CockpitControl ShowView(Form form, Device device, string tag)
+        {
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill };
+            form.Controls.Add(workspace);
+            form.Show();
+            string topic = device.GetParameterSet().GetCockpits().Values.Single(x => x.CompareId == tag).Topic;
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = topic });
+            return workspace.CockpitControl;
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        /// <summary>Puts a register pair (high word first) into the stand-in at the set's register address.</summary>
+        private void Put(int setRegister, uint value)
+        {
+            m_Device.HoldingRegisters[(ushort)(setRegister - 1)] = (ushort)(value >> 16);
+            m_Device.HoldingRegisters[(ushort)setRegister] = (ushort)value;
+        }
+
+        private static uint Bits(float value)
+        {
+            return BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
+        }
+
+        /// <summary>
+        /// A PAC3220's daily and monthly energy view, once the device is online, reads the 64 daily and 25 monthly entries
+        /// (time, tariff 1, tariff 2 in six registers from 3000 and 3400 of its set) and shows them in MWh, one day or month apart.
+        /// </summary>
+        [Fact]
+        public void Pac3220DailyMonthlyEnergyViewShowsTheCountersRead()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "");
+            for (int i = 0; i < 64 * 6; i++) m_Device.HoldingRegisters[(ushort)(2999 + i)] = 0;
+            for (int i = 0; i < 25 * 6; i++) m_Device.HoldingRegisters[(ushort)(3399 + i)] = 0;
+            // 2026-03-10 12:00 UTC; 12500 kWh and 2500 kWh; the entry before: 7000 kWh
+            Put(3000, 1773144000); Put(3002, Bits(12500f)); Put(3004, Bits(2500f));
+            Put(3006, 1773057600); Put(3008, Bits(7000f));
+            Put(3400, 1773144000); Put(3402, Bits(300000f));
+            Device device = NewDevice(TypeId.PAC3220);
+            using (var form = new Form { Width = 900, Height = 600 })
+            {
+                CockpitControl page = ShowView(form, device, "CockpitDailyMonthlyEnergyCounter");
+                var view = Descendants(page).OfType<DailyMonthlyEnergyCounterDisplayControl>().Single();
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                WaitFor(() => ((BindingSource)view.ChartMonthly.DataSource).DataSource is List<EnergyCounter>);
+                var daily = (List<EnergyCounter>)((BindingSource)view.ChartDaily.DataSource).DataSource;
+                var monthly = (List<EnergyCounter>)((BindingSource)view.ChartMonthly.DataSource).DataSource;
+                Assert.Equal(64, daily.Count);
+                Assert.Equal(25, monthly.Count);
+                Assert.Equal(new[] { 12.5, 2.5, 7, 0 }, new[] { daily[0].WorkPortionTariff1, daily[0].WorkPortionTariff2, daily[1].WorkPortionTariff1, daily[1].WorkPortionTariff2 });
+                Assert.Equal(daily[0].Timestamp.AddDays(-1), daily[1].Timestamp);
+                Assert.Equal(300, monthly[0].WorkPortionTariff1);
+                Assert.Equal(1, monthly[0].Timestamp.Day);
+            }
+        }
+
+        /// <summary>A PAC3200's voltage view, once the device is online, shows the three phase and three line voltages polled from the stand-in (floats from register 1 of its set on).</summary>
+        [Fact]
+        public void Pac3200VoltageViewShowsTheValuesOnline()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "");
+            float[] volts = { 230.5f, 231f, 229.5f, 400f, 401f, 399.5f };
+            for (int i = 0; i < volts.Length; i++) Put(1 + 2 * i, Bits(volts[i]));
+            Device device = NewDevice(TypeId.PAC3200);
+            using (var form = new Form { Width = 600, Height = 400 })
+            {
+                CockpitControl page = ShowView(form, device, "CockpitVoltage");
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+                WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
+                Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V", "400.0 V", "401.0 V", "399.5 V" }, values.Select(x => x.GetText()).ToArray());
+            }
+        }
+    }
+}
