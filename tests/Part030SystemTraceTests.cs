@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using DevExpress.XtraBars;
@@ -46,60 +45,54 @@ namespace PowerConfig.Tests
                 {
                     server.Prefixes.Add("http://127.0.0.1:" + port + "/");
                     server.Start();
-                    server.BeginGetContext(ar =>
+                    AsyncCallback serve = null;
+                    serve = ar =>
                     {
-                        var context = server.EndGetContext(ar);
+                        HttpListenerContext context;
+                        try { context = server.EndGetContext(ar); } catch (Exception) { return; }
+                        server.BeginGetContext(serve, null);
                         context.Response.OutputStream.Write(inventory, 0, inventory.Length);
                         context.Response.Close();
-                    }, null);
-                    string result = "timeout";
-                    var thread = new Thread(() =>
+                    };
+                    server.BeginGetContext(serve, null);
+                    string result = null;
+                    // on this domain's window thread, whose synchronization context the window's traces and boxes are sent to
+                    WindowThread.Run(() =>
                     {
-                        try
+                        using (var form = new FormMain())
                         {
-                            using (var form = new FormMain())
+                            // the user answers the update's box with its "Open link" button, and any other box (the test
+                            // host's arguments, taken as a project file when the window is shown) with its first one
+                            string answer = "no box";
+                            var user = new System.Windows.Forms.Timer { Interval = 200 };
+                            user.Tick += (s, e) =>
                             {
-                                // the user answers the update's box with its "Open link" button, and any other box (the test
-                                // host's arguments, taken as a project file when the window is shown) with its first one
-                                string answer = "no box";
-                                var user = new System.Windows.Forms.Timer { Interval = 200 };
-                                user.Tick += (s, e) =>
-                                {
-                                    var box = PmcFeedbackBox.Actual;
-                                    if (box == null) return;
-                                    var buttons = Descendants(box).OfType<Button>().ToList();
-                                    var link = buttons.FirstOrDefault(x => x.Text == "Open link");
-                                    (link ?? buttons.First()).PerformClick();
-                                    if (link != null) answer = string.Join(",", buttons.Select(x => x.Text)) + " " + box.DialogResult;
-                                };
-                                user.Start();
-                                // shown: loading binds the trace to its grid and sets the kernel from the settings
-                                form.Show();
-                                Application.DoEvents();
-                                KernelSettings.Default.UpdateXmlLocation = "http://127.0.0.1:" + port + "/inventory.xml";
-                                // what the start traced goes first
-                                ((BarItem)Field(form, "barButtonItemClearSystemTrace")).PerformClick();
-                                ((BarItem)Field(form, "barButtonItemCheckForUpdates")).PerformClick();
-                                user.Dispose();
+                                var box = PmcFeedbackBox.Actual;
+                                if (box == null) return;
+                                var buttons = Descendants(box).OfType<Button>().ToList();
+                                var link = buttons.FirstOrDefault(x => x.Text == "Open link");
+                                (link ?? buttons.First()).PerformClick();
+                                if (link != null) answer = string.Join(",", buttons.Select(x => x.Text)) + " " + box.DialogResult;
+                            };
+                            user.Start();
+                            // shown: loading binds the trace to its grid and sets the kernel from the settings
+                            form.Show();
+                            Application.DoEvents();
+                            KernelSettings.Default.UpdateXmlLocation = "http://127.0.0.1:" + port + "/inventory.xml";
+                            // what the start traced goes first
+                            ((BarItem)Field(form, "barButtonItemClearSystemTrace")).PerformClick();
+                            ((BarItem)Field(form, "barButtonItemCheckForUpdates")).PerformClick();
+                            user.Dispose();
 
-                                var view = (GridView)Field(form, "gridViewSystemTrace");
-                                string entry = string.Format(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Success_NewUpdateAvailable_Trace_CAT_MESSAGE, "V99.1",
-                                    System.Globalization.CultureInfo.CurrentUICulture.Parent.Name);
-                                string rows = string.Join(";", Enumerable.Range(0, view.RowCount).Select(x => view.GetRowCellDisplayText(x, "Message")));
-                                string shown = answer + " | " + string.Join(",", view.VisibleColumns.Select(x => x.FieldName)) + " | " + (rows == entry ? "the update's entry" : rows);
-                                ((BarItem)Field(form, "barButtonItemClearSystemTrace")).PerformClick();
-                                result = shown + " | " + view.RowCount;
-                            }
-                        }
-                        catch (Exception e)
-                        {
-                            result = e.ToString();
+                            var view = (GridView)Field(form, "gridViewSystemTrace");
+                            string entry = string.Format(Siemens.Automation.PMC.Properties.Resource.PcfgUpdate_Success_NewUpdateAvailable_Trace_CAT_MESSAGE, "V99.1",
+                                System.Globalization.CultureInfo.CurrentUICulture.Parent.Name);
+                            string rows = string.Join(";", Enumerable.Range(0, view.RowCount).Select(x => view.GetRowCellDisplayText(x, "Message")));
+                            string shown = answer + " | " + string.Join(",", view.VisibleColumns.Select(x => x.FieldName)) + " | " + (rows == entry ? "the update's entry" : rows);
+                            ((BarItem)Field(form, "barButtonItemClearSystemTrace")).PerformClick();
+                            result = shown + " | " + view.RowCount;
                         }
                     });
-                    thread.SetApartmentState(ApartmentState.STA);
-                    thread.IsBackground = true;
-                    thread.Start();
-                    thread.Join(TimeSpan.FromSeconds(120));
                     return result;
                 }
             }
