@@ -213,6 +213,8 @@ namespace ModbusDeviceStandIn
                         }
                     case 0x2B:
                         {
+                            // a device given no identification objects has no device identification (a 3WL's is in registers)
+                            if (DeviceIdentification.Count == 0) return Exception(function, 0x01);
                             // MEI type, read device id code, conformity level, more follows, next object id, number of objects, then id, length, text each
                             List<byte> result = new List<byte> { function, 0x0E, pdu[2], 0x01, 0x00, 0x00, (byte)DeviceIdentification.Count };
                             for (int i = 0; i < DeviceIdentification.Count; i++)
