@@ -10,16 +10,12 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraCharts
 {
-<<<<<<< HEAD
-    public class ChartElement : ISupportInitialize { public object Tag { get; set; } void ISupportInitialize.BeginInit() { } void ISupportInitialize.EndInit() { } }
-=======
     public class ChartElement : ISupportInitialize
     {
         public object Tag { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }
->>>>>>> h37
 
     /// <summary>Inner spacing of a chart or annotation, set side by side or All at once.</summary>
     public class RectangleIndents { public int Left { get; set; } public int Top { get; set; } public int Right { get; set; } public int Bottom { get; set; } public int All { get => Left; set { Left = Top = Right = Bottom = value; } } }
