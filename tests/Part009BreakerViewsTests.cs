@@ -31,7 +31,8 @@ namespace PowerConfig.Tests
 
         public void Dispose()
         {
-            m_Form?.Close();
+            if (m_Form != null)
+                WindowThread.Run(() => m_Form.Close());
             m_StandIn.Dispose();
         }
 
@@ -72,31 +73,39 @@ namespace PowerConfig.Tests
         [Fact]
         public void BreakerStatusViewShowsTheBreakersState()
         {
-            // the breaker's status register: closed (2 in bits 0-3), in the connected position (1 in bits 4-5) of its low byte
-            var device = NewDevice(TypeId.Sentron3WL, "unit 126\nholding 400 18\nholding 401 630\nholding 402 1\nholding 130 1000\n");
-            var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                // the breaker's status register: closed (2 in bits 0-3), in the connected position (1 in bits 4-5) of its low byte
+                var device = NewDevice(TypeId.Sentron3WL, "unit 126\nholding 400 18\nholding 401 630\nholding 402 1\nholding 130 1000\n");
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
 
-            device.CommunicationChannel.Connect();
-            Poll(device, "DS91/StatusBreaker");
+                device.CommunicationChannel.Connect();
+                Poll(device, "DS91/StatusBreaker");
 
-            var breaker = status.GetChild<BreakerControl>();
-            Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
-            Assert.Equal("Closed", breaker.DisplayStatusText);
-            device.CommunicationChannel.Disconnect();
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
+                Assert.Equal("Closed", breaker.DisplayStatusText);
+                device.CommunicationChannel.Disconnect();
+            });
         }
     
         /// <summary>The 3WA's licence package in the project (1): its features view lists the package with its value.</summary>
         [Fact]
         public void FeaturesViewShowsThePackage()
         {
-            var device = NewDevice(TypeId.Sentron3WA, "unit any\n");
-            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Package"), 1)).Do();
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\n");
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Package"), 1)).Do();
 
-            var features = Open(device, "Features").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Features.Features>();
+                var features = Open(device, "Features").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Features.Features>();
 
-            var rows = ((System.Collections.IEnumerable)features.GetChild<DevExpress.XtraGrid.GridControl>().DataSource).Cast<Siemens.Automation.PMC.Controls.Cockpits.Features.FeatureValue>().ToArray();
-            Assert.Equal("Package", rows[0].Name);
-            Assert.Equal("1", rows[0].Content);
+                var rows = ((System.Collections.IEnumerable)features.GetChild<DevExpress.XtraGrid.GridControl>().DataSource).Cast<Siemens.Automation.PMC.Controls.Cockpits.Features.FeatureValue>().ToArray();
+                Assert.Equal("Package", rows[0].Name);
+                Assert.Equal("1", rows[0].Content);
+            });
         }
     }
 }
