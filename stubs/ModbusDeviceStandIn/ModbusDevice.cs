@@ -63,7 +63,7 @@ namespace ModbusDeviceStandIn
                     case "input": InputRegisters[ushort.Parse(parts[1])] = ushort.Parse(parts[2]); break;
                     case "coil": Coils[ushort.Parse(parts[1])] = parts[2] != "0"; break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
-                    case "devid": DeviceIdentification.Add(parts[1]); break;
+                    case "devid": DeviceIdentification.Add(string.Join(" ", parts, 1, parts.Length - 1)); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
