@@ -36,8 +36,7 @@ namespace PowerConfig.Tests
             Directory.CreateDirectory(m_Dir);
             // a PAC4200 with firmware V3.1.0 in its I&M 0 (27 registers at 64522 of its set); its identification
             // names the firmware it runs after the update
-            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid PAC4200\n"));
-            m_Device.DeviceIdentification.Add("FW V320");
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid PAC4200\ndevid FW V320\n"));
             var im0 = new ushort[27];
             byte[] order = Encoding.ASCII.GetBytes("7KM4212-0BA00-3AA0".PadRight(20));
             for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
