@@ -70,7 +70,7 @@ namespace ModbusDeviceStandIn
                     case "discrete": DiscreteInputs[ushort.Parse(parts[1])] = parts[2] != "0"; break;
                     case "status": for (int i = 1; i < parts.Length && i <= 4; i++) StatusBytes[i - 1] = Convert.ToByte(parts[i], 16); break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
-                    case "devid": DeviceIdentification.Add(parts[1]); break;
+                    case "devid": DeviceIdentification.Add(string.Join(" ", parts, 1, parts.Length - 1)); break;
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "slaveid":
