@@ -10,7 +10,7 @@ namespace PowerConfig.Tests
     /// <summary>Every device type of 009 is created in a project as the main window's "new item" command creates it.</summary>
     public class Part009DeviceTypesTests
     {
-        /// <summary>Each device type (its parameter set loaded) is added to a new project and the device reports its type.</summary>
+        /// <summary>Each device type (its parameter set loaded) is added to a new project, reports its type and gets its communication from its set.</summary>
         [Fact]
         public void EveryDeviceTypeIsCreatedInAProject()
         {
@@ -25,6 +25,7 @@ namespace PowerConfig.Tests
                     ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
                     Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
                     if (device.Handle.TypeId != typeId) failed.Add(typeId + ": " + device.Handle.TypeId);
+                    Assert.NotNull(device.Handle.Communication);
                 }
                 catch (System.Exception e)
                 {
