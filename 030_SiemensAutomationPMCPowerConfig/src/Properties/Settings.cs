@@ -591,7 +591,7 @@ namespace Siemens.Automation.PMC.PowerConfig.Properties
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://support.example/powerconfig/PowerConfigUpdateInventoryInternal.xml")]
         public string UpdateXmlLocationInternal
         {
             get
