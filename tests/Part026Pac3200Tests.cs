@@ -10,6 +10,9 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.Interfaces;
+using Siemens.Automation.PMC.Base.Driver.Util;
+using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
 using Siemens.Automation.PMC.Driver.PAC3200;
 using Xunit;
 
@@ -88,6 +91,40 @@ namespace PowerConfig.Tests
                     PAC3200Config config = Assert.IsType<PAC3200Config>(driver.GetNewDeviceConfig(found));
                     Assert.Equal("127.0.0.1", ((SEAConnection)config.Connection).IPServer);
                 });
+            }
+        }
+            private static DeviceAction Action(OnlineDevice online, string name)
+        {
+            DeviceAction action = new DeviceAction(name, name, name, DeviceActionTypeEnum.Simple);
+            action.Parameters.Add("CalibrationMode", new DeviceActionParameter("CalibrationMode", null));
+            Assert.True(online.Prepare(action));
+            return action;
+        }
+
+        [Fact]
+        public void OnlineDeviceConnectsToTheStandInsPac3200AndUploadsItsConfiguration()
+        {
+            using (ModbusDevice device = Part003SeaTests.Pac3200())
+            {
+                // 026 reads the firmware object as "FW V" and the version as bytes: 2.0.1, the version it takes
+                device.DeviceIdentification[2] = "FW V\u0002\u0000\u0001";
+                PAC3200Config config = new PAC3200Config();
+                SEAConnection connection = new SEAConnection(ConnectionTypeEnum.tcp);
+                connection.IPServer = "127.0.0.1";
+                connection.Port = (ushort)device.Port;
+                connection.UnitAddress = 1;
+                connection.MacAddress = "00-1B-1B-00-00-01";
+                config.Connection = connection;
+                OnlineDevice online = (OnlineDevice)config.OnlineDevice;
+                online.StateChanged += delegate { };
+
+                DeviceAction connect = Action(online, "Connect");
+                Assert.True(online.Execute(connect), (string)connect.Parameters["FeedbackInfoFail"].Value);
+                DeviceAction upload = Action(online, "UploadConfiguration");
+                Assert.True(online.Execute(upload), (string)upload.Parameters["FeedbackInfoFail"].Value);
+                // the device's protocol register (0, Modbus TCP) replaces the default 1 (SEAbus)
+                Assert.Equal(0UL, Convert.ToUInt64(config.ParameterProvider.GetParameter("ParamProtocol").Value));
+                online.OnShutdown();
             }
         }
     }

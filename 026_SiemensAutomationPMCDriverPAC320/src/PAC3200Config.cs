@@ -402,8 +402,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
                         case PAC3200ConnectionTypeEnum.SEABUSTCP:
                             // Every read with SEA_BUS configured builds a new TCP connection, so
-                            // IPServer always follows the current ParamIpAddress value.
+                            // IPServer always follows the current ParamIpAddress value; TCP port and unit address are kept.
+                            SEAConnection previous = connection ?? new SEAConnection();
                             connection = new SEAConnection(ConnectionTypeEnum.tcp);
+                            connection.Port = previous.Port;
+                            connection.UnitAddress = previous.UnitAddress;
                             connection.SEAConnectionType = SEAConnectionTypeEnum.DirectIP;
                             // The cast requires ParamIpAddress to hold a System.Net.IPAddress. Any
                             // other stored type throws InvalidCastException, and a null value
@@ -436,8 +439,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 System.Net.NetworkInformation.PhysicalAddress physicalAddress = System.Net.NetworkInformation.PhysicalAddress.Parse(connection.MacAddress);
                 // Both addresses are parsed before either parameter is written, so a parse failure
                 // never leaves only one of the two updated.
-                this.parameterProvider.Parameters[PAC3200SParameterEnum.ParamIpAddress.ToString()].Value = address;
-                this.parameterProvider.Parameters[PAC3200SParameterEnum.ParamMacAddress.ToString()].Value = physicalAddress;
+                this.parameterProvider.GetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString()).Value = address;
+                this.parameterProvider.GetParameter(PAC3200SParameterEnum.ParamMacAddress.ToString()).Value = physicalAddress;
             }
         }
 

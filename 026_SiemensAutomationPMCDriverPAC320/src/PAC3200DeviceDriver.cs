@@ -108,6 +108,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 				// wrapped as an ApplicationException.
 				if(PAC3200Config.Connection.Type == ConnectionTypeEnum.tcp)
 				{
+					port = PortTypes.ModbusTCP;
 					ctype = ConnectionTypes.TCP;
 					server = System.Net.IPAddress.Parse(((SEAConnection)PAC3200Config.Connection).IPServer);
 				}
@@ -140,19 +141,19 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     // Registers 175 and 176 get the primary and secondary values. With a ratio of
                     // 20000:100, 175 = 20000 and 176 = 100.
-                    pacDeviceRuntime.D.Regs[175].Setd((double)PAC3200Config.ParameterProvider.GetParameter(
-                        PAC3200SParameterEnum.ParamPTPrimary.ToString()).Value);
-                    pacDeviceRuntime.D.Regs[176].Setd((double)PAC3200Config.ParameterProvider.GetParameter(
-                        PAC3200SParameterEnum.ParamPTSecondary.ToString()).Value);
+                    pacDeviceRuntime.D.Regs[175].Setd(Convert.ToDouble(PAC3200Config.ParameterProvider.GetParameter(
+                        PAC3200SParameterEnum.ParamPTPrimary.ToString()).Value));
+                    pacDeviceRuntime.D.Regs[176].Setd(Convert.ToDouble(PAC3200Config.ParameterProvider.GetParameter(
+                        PAC3200SParameterEnum.ParamPTSecondary.ToString()).Value));
                 }
                 else
                 {
                     // Without a transformer, both registers get the measured voltage, which gives
                     // a ratio of 1. For 400, both registers are 400.
-                    pacDeviceRuntime.D.Regs[175].Setd((double)PAC3200Config.ParameterProvider.GetParameter(
-                        PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).Value);
-                    pacDeviceRuntime.D.Regs[176].Setd((double)PAC3200Config.ParameterProvider.GetParameter(
-                        PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).Value);
+                    pacDeviceRuntime.D.Regs[175].Setd(Convert.ToDouble(PAC3200Config.ParameterProvider.GetParameter(
+                        PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).Value));
+                    pacDeviceRuntime.D.Regs[176].Setd(Convert.ToDouble(PAC3200Config.ParameterProvider.GetParameter(
+                        PAC3200SParameterEnum.ParamMeasuredVoltage.ToString()).Value));
                 }
 
 

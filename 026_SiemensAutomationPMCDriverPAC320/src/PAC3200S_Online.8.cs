@@ -129,6 +129,12 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         private void CheckConnectionType(bool connect)
         {
             SEAConnection connection = deviceConfig.Connection as SEAConnection;
+            if (ddi == null && connect)
+            {
+                // the online device talks through the DDI of the driver's runtime
+                ddi = ((SEA.Datatypes.SEADeviceRuntime)new PAC3200DeviceDriver().GetNewDeviceRuntimeFromModel(deviceConfig)).D;
+                ddi.P.BufferEmpty += StateChangedInDDI;
+            }
             if (ddi == null || connection == null || connection.Type != ConnectionTypeEnum.tcp || string.IsNullOrEmpty(connection.IPServer))
                 return;
             ddi.P.SetPortConfig(IPAddress.Parse(connection.IPServer), connection.Port, connect);

@@ -50,6 +50,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             : base(deviceConfigModel)
         {
             this.ddi = d;
+            d.P.BufferEmpty += StateChangedInDDI;
         }
 
         private Port port;
@@ -110,9 +111,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 if (deviceAction.Name != "Connect" && deviceAction.Name != "Disconnect")
                 {
-                    // A nonzero register 343 marks a communication failure, so every action except
-                    // connecting and disconnecting is refused until the link recovers.
-                    if (ddi.Regs[343].dValue() != 0)
+                    // Register 343 (CommF) is 0 ("FAIL") on a communication failure, so every action
+                    // except connecting and disconnecting is refused until the link recovers.
+                    if (ddi.Regs[343].dValue() == 0)
                     {
                         deviceAction.Parameters["FeedbackInfoFail"].Value = Resources.strCommunicationFailure;
                         return false;
