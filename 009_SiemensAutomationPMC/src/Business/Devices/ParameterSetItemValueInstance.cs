@@ -219,12 +219,12 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         public void SetDefault()
         {
-            m_Value = m_Property == null ? null : Convert(m_Property.Default, m_Format, 0, CultureInfo.InvariantCulture);
+            Set(m_Property == null ? null : Convert(m_Property.Default, m_Format, 0, CultureInfo.InvariantCulture));
         }
 
         public void SetDropDownValue(IDropDownListItem dropDownListItem, int scale)
         {
-            m_Value = dropDownListItem == null ? null : Convert(dropDownListItem.ValueMember, m_Format, scale, CultureInfo.InvariantCulture);
+            Set(dropDownListItem == null ? null : Convert(dropDownListItem.ValueMember, m_Format, scale, CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -237,12 +237,26 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 converted = (double)converted / Math.Pow(10, scale);
             }
-            m_Value = converted;
+            Set(converted);
         }
 
         public void SetUnscaledValue(object value, int scale)
         {
-            m_Value = Convert(value, m_Format, scale, CultureInfo.InvariantCulture);
+            Set(Convert(value, m_Format, scale, CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// A changed value is told to the project of the property's device (views, consistency
+        /// check, undo), with the value it had before.
+        /// </summary>
+        private void Set(object value)
+        {
+            var oldValue = new ParameterSetItemValueInstance(m_Property, m_Format, m_Value);
+            m_Value = value;
+            if (m_Property != null && m_Property.Device != null && !Equals(oldValue.m_Value, value))
+            {
+                m_Property.Device.Handle.GetNotificationProvider().FireItemValueChanged(m_Property.Device.Handle, m_Property, oldValue, this);
+            }
         }
 
         public string ToDisplayString()

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The Properties view of a PAC4200 follows its values; the Modbus master's answer when the device stays silent.
+    /// </summary>
+    public class Part009PropertyViewTests : IDisposable
+    {
+        private readonly ProjectHandler m_Handler;
+
+        public Part009PropertyViewTests()
+        {
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            WindowThread.Run(() => m_Handler.CreateProject(new NewProject("", "", "Plant")));
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+        }
+
+        /// <summary>A value set as the grid sets it shows in the open Properties view; undo brings the old value back there.</summary>
+        [Fact]
+        public void PropertiesViewFollowsValueAndUndo()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    var demandPeriod = device.ParameterSetProperties.Get<IProperty>("DemandPeriod");
+
+                    Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(demandPeriod, 60)).IsSuccess());
+                    Application.DoEvents();
+                    Assert.Equal("60", grid.ItemNodeContainer.GetItemNode(demandPeriod).Content);
+
+                    CommandProcessor.Instance.Do(new CommandUndo());
+                    Application.DoEvents();
+                    Assert.Equal(15, demandPeriod.Value.ToInt());
+                    Assert.Equal("15", grid.ItemNodeContainer.GetItemNode(demandPeriod).Content);
+                }
+            });
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+    }
+}
