@@ -107,5 +107,27 @@ namespace PowerConfig.Tests
                 Assert.Equal("1", rows[0].Content);
             });
         }
+
+        /// <summary>An ATC6300 with line 1's breaker closed and line 2's open: its overview shows both lines' breakers so.</summary>
+        [Fact]
+        public void AtcOverviewShowsTheLineBreakerStates()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                // the ATC's registers one below the set's addresses, low byte first: line 1's breaker status bit 0 clear for closed (as the overview reads it), line 2's set for open; the controller in automatic mode (bit 2)
+                var device = NewDevice(TypeId.ATC6300, "unit any\nholding 199 1024\nholding 200 0\nholding 201 256\n");
+                var overview = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                Poll(device, "ControllerGeneralStatus");
+                Poll(device, "Line1BreakerStatus");
+                Poll(device, "Line2BreakerStatus");
+
+                Assert.True(overview.IsBreaker1Closed);
+                Assert.False(overview.IsBreaker2Closed);
+                device.CommunicationChannel.Disconnect();
+            });
+        }
     }
 }

@@ -86,12 +86,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
             m_Header.Text = "Line " + lineNumber;
             LedDisplayGeneratorStart.Visible = hasRightGeneratorTerminal;
             LedDisplayGeneratorCooling.Visible = hasRightGeneratorTerminal;
-            IEnumerable<OnlineChannelUpdates.IATCOnlineChannelUpdate> updates = mapper.GetUpdatersForLineDigitalDisplays(this).Concat(mapper.GetUpdatersForLineLedDisplays(this));
-            if (hasRightGeneratorTerminal)
+            Initialize(display, device, () =>
             {
-                updates = updates.Concat(mapper.GetUpdatersForLineHeaderGeneratorLedDisplays(this));
-            }
-            Initialize(display, device, updates);
+                IEnumerable<OnlineChannelUpdates.IATCOnlineChannelUpdate> updates = mapper.GetUpdatersForLineDigitalDisplays(this).Concat(mapper.GetUpdatersForLineLedDisplays(this));
+                if (hasRightGeneratorTerminal)
+                {
+                    updates = updates.Concat(mapper.GetUpdatersForLineHeaderGeneratorLedDisplays(this));
+                }
+                return updates;
+            });
         }
 
         public void RefreshDigitalDisplayUnitCaptions()

@@ -45,11 +45,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
             }
         }
 
-        protected void Initialize(ATCOverviewDisplayControl display, Device device, IEnumerable<IATCOnlineChannelUpdate> updates)
+        protected void Initialize(ATCOverviewDisplayControl display, Device device, System.Func<IEnumerable<IATCOnlineChannelUpdate>> updates)
         {
             Display = display;
             Device = device;
-            m_Updates = updates.Where(x => x != null).ToArray();
+            // the mappers read the tile's Device and Display, so the updates are made once both are set
+            m_Updates = updates().Where(x => x != null).ToArray();
         }
 
         public void CheckIn()

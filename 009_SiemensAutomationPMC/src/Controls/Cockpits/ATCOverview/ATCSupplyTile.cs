@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview
 
         public void Initialize(ATCOverviewDisplayControl display, Device device, ISupplyTileMapper mapper)
         {
-            Initialize(display, device, new[] { mapper.GetBatteryDigitalDisplayUpdateWrapper(this), mapper.GetSupplyLedDisplayUpdater(this) });
+            Initialize(display, device, () => new[] { mapper.GetBatteryDigitalDisplayUpdateWrapper(this), mapper.GetSupplyLedDisplayUpdater(this) });
         }
 
         public void RefreshDigitalDisplayCaption()

@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
 
         public void Initialize(ATCOverviewDisplayControl display, Device device, IATCAlarmTileMapper mapper)
         {
-            Initialize(display, device, mapper.GetLedDisplayUpdateWrappers(this));
+            Initialize(display, device, () => mapper.GetLedDisplayUpdateWrappers(this));
         }
     }
 

@@ -41,7 +41,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         public void Initialize(ATCOverviewDisplayControl display, Device device, ILineCloseStateTileMapper mappper, int lineNumber)
         {
             LineNumber = lineNumber;
-            Initialize(display, device, mappper.GetLineCloseStateUpdateWrapper(this));
+            Initialize(display, device, () => mappper.GetLineCloseStateUpdateWrapper(this));
         }
     }
 

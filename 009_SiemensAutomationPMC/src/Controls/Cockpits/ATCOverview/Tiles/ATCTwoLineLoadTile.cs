@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
 
         public void Initialize(ATCOverviewDisplayControl display, Device device, IATCTwoLineLoadTileMapper mapper)
         {
-            Initialize(display, device, mapper.GetBreakerMappers(this).Concat(mapper.GetPictureboxMappers(this)));
+            Initialize(display, device, () => mapper.GetBreakerMappers(this).Concat(mapper.GetPictureboxMappers(this)));
         }
 
         /// <summary>
