@@ -93,39 +93,95 @@ namespace PowerConfig.Tests
                 });
             }
         }
-            private static DeviceAction Action(OnlineDevice online, string name)
+            private static DeviceAction Action(OnlineDevice online, string name, string password = null)
         {
             DeviceAction action = new DeviceAction(name, name, name, DeviceActionTypeEnum.Simple);
             action.Parameters.Add("CalibrationMode", new DeviceActionParameter("CalibrationMode", null));
             Assert.True(online.Prepare(action));
+            action.Parameters["Password"].Value = password;
             return action;
         }
 
-        [Fact]
-        public void OnlineDeviceConnectsToTheStandInsPac3200AndUploadsItsConfiguration()
+        private static bool Run(OnlineDevice online, string name, string password = null)
         {
-            using (ModbusDevice device = Part003SeaTests.Pac3200())
-            {
-                // 026 reads the firmware object as "FW V" and the version as bytes: 2.0.1, the version it takes
-                device.DeviceIdentification[2] = "FW V\u0002\u0000\u0001";
-                PAC3200Config config = new PAC3200Config();
-                SEAConnection connection = new SEAConnection(ConnectionTypeEnum.tcp);
-                connection.IPServer = "127.0.0.1";
-                connection.Port = (ushort)device.Port;
-                connection.UnitAddress = 1;
-                connection.MacAddress = "00-1B-1B-00-00-01";
-                config.Connection = connection;
-                OnlineDevice online = (OnlineDevice)config.OnlineDevice;
-                online.StateChanged += delegate { };
+            DeviceAction action = Action(online, name, password);
+            return online.Execute(action);
+        }
 
-                DeviceAction connect = Action(online, "Connect");
-                Assert.True(online.Execute(connect), (string)connect.Parameters["FeedbackInfoFail"].Value);
-                DeviceAction upload = Action(online, "UploadConfiguration");
-                Assert.True(online.Execute(upload), (string)upload.Parameters["FeedbackInfoFail"].Value);
+        // a PAC3200 config on the stand-in's address and port, its online device as the workbench asks for it
+        private static int s_ID = 26000;
+
+        private static OnlineDevice Online(int port, out PAC3200Config config)
+        {
+            config = new PAC3200Config();
+            config.ID = System.Threading.Interlocked.Increment(ref s_ID); // as a project's devices, each its own
+            SEAConnection connection = new SEAConnection(ConnectionTypeEnum.tcp);
+            connection.IPServer = "127.0.0.1";
+            connection.Port = (ushort)port;
+            connection.UnitAddress = 1;
+            connection.MacAddress = "00-1B-1B-00-00-01";
+            config.Connection = connection;
+            OnlineDevice online = (OnlineDevice)config.OnlineDevice;
+            online.StateChanged += delegate { };
+            return online;
+        }
+
+        private static ModbusDevice Pac3200()
+        {
+            ModbusDevice device = Part003SeaTests.Pac3200();
+            // 026 reads the firmware object as "FW V" and the version as bytes: 2.0.1, the version it takes
+            device.DeviceIdentification[2] = "FW V\u0002\u0000\u0001";
+            return device;
+        }
+
+        [Fact]
+        public void OnlineDeviceConnectsToTheStandInsPac3200UploadsAndDownloadsItsConfiguration()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                PAC3200Config config;
+                OnlineDevice online = Online(device.Port, out config);
+                Assert.True(Run(online, "Connect"));
+                Assert.True(Run(online, "UploadConfiguration"));
                 // the device's protocol register (0, Modbus TCP) replaces the default 1 (SEAbus)
                 Assert.Equal(0UL, Convert.ToUInt64(config.ParameterProvider.GetParameter("ParamProtocol").Value));
+
+                config.ParameterProvider.SetParameter("ParamCTPrimary", (object)(UInt64)1000);
+                Assert.True(Run(online, "DownloadConfiguration"));
+                for (int i = 0; i < 50 && device.HoldingRegisters[50012] != 1000; i++) System.Threading.Thread.Sleep(100);
+                Assert.Equal(1000, device.HoldingRegisters[50012]);
                 online.OnShutdown();
             }
+        }
+
+        [Fact]
+        public void ProtectedPac3200ResetsWithItsPasswordOnlyAndAnAbsentOneFailsToConnect()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                device.HoldingRegisters[63010] = 1; // password protection on
+                device.PasswordRegister = 65294;
+                device.Password = 1234;
+                PAC3200Config config;
+                OnlineDevice online = Online(device.Port, out config);
+                Assert.True(Run(online, "Connect"));
+
+                Assert.False(Run(online, "ResetCounters", "4321"));
+                Assert.Equal(0, device.HoldingRegisters[60004]);
+                Assert.True(Run(online, "ResetCounters", "1234"));
+                Assert.True(Run(online, "ResetMaximums", "1234"));
+                Assert.True(Run(online, "ResetMinimums", "1234"));
+                Assert.Equal(new ushort[] { 1, 1, 1 }, new[] { device.HoldingRegisters[60004], device.HoldingRegisters[60002], device.HoldingRegisters[60003] });
+                online.OnShutdown();
+            }
+            // no device on the address: the driver's runtime ends in its ApplicationException
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            PAC3200Config absent;
+            OnlineDevice none = Online(free, out absent);
+            Assert.Throws<ApplicationException>(() => Run(none, "Connect"));
         }
     }
 }
