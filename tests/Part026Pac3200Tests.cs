@@ -155,7 +155,7 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
-        public void ProtectedPac3200ResetsWithItsPasswordOnlyAndAnAbsentOneFailsToConnect()
+        public void ProtectedPac3200ResetsAndTakesANewPasswordWithItsPasswordOnlyAndAnAbsentOneFailsToConnect()
         {
             using (ModbusDevice device = Pac3200())
             {
@@ -172,6 +172,11 @@ namespace PowerConfig.Tests
                 Assert.True(Run(online, "ResetMaximums", "1234"));
                 Assert.True(Run(online, "ResetMinimums", "1234"));
                 Assert.Equal(new ushort[] { 1, 1, 1 }, new[] { device.HoldingRegisters[60004], device.HoldingRegisters[60002], device.HoldingRegisters[60003] });
+
+                DeviceAction password = Action(online, "ResetPassword", "1234");
+                password.Parameters.Add("NewPassword", new DeviceActionParameter("NewPassword", "5678"));
+                Assert.True(online.Execute(password), (string)password.Parameters["FeedbackInfoFail"].Value);
+                Assert.Equal(5678, device.HoldingRegisters[65297]);
                 online.OnShutdown();
             }
             // no device on the address: the driver's runtime ends in its ApplicationException
