@@ -188,5 +188,26 @@ namespace PowerConfig.Tests
             OnlineDevice none = Online(free, out absent);
             Assert.Throws<ApplicationException>(() => Run(none, "Connect"));
         }
+            [Fact]
+        public void DeviceSearchKnowsTheAddressOfAProjectsPac3200()
+        {
+            WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P26", "", NewDir());
+                IDeviceConfig config = factory.DeviceDriverFactory[info].GetNewDeviceConfig(info);
+                config.ParameterProvider.SetParameter("ParamIpAddress", (object)System.Net.IPAddress.Parse("127.0.0.1"));
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.EDTTree, project.EDTTree.Root, null));
+
+                // the device search's list of the project's devices (031), which refuses an address already taken
+                Type listType = Type.GetType("Siemens.Automation.PMC.Powerconfig.Base.PconfAccessibleDevicesPresenter+DeviceList, Siemens.Automation.PMC.Powerconfig.Base", true);
+                object list = Activator.CreateInstance(listType, true);
+                listType.GetProperty("DataSource").SetValue(list, project.MeasuringDeviceList.ToDictionary(p => p.Key, p => (Device)p.Value));
+                Func<string, bool> contains = a => (bool)listType.GetMethod("ContainIPAddress").Invoke(list, new object[] { System.Net.IPAddress.Parse(a) });
+                Assert.True(contains("127.0.0.1"));
+                Assert.False(contains("127.0.0.2"));
+                factory.CloseProject(project);
+            });
+        }
     }
 }

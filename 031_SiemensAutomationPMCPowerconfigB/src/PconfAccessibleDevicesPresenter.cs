@@ -84,9 +84,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 // Reads devices directly, so this must only be called after Count is above 0.
                 for (int i = 0; i < devices.Length; i++)
                 {
-                    // Devices without an "IpAddress" parameter leave deviceParameter null and are
+                    // Devices without a "ParamIpAddress" parameter (the name the drivers give it) leave deviceParameter null and are
                     // skipped.
-                    devices[i].DeviceConfig.ParameterProvider.TryGetParameter("IpAddress",out deviceParameter);
+                    devices[i].DeviceConfig.ParameterProvider.TryGetParameter("ParamIpAddress",out deviceParameter);
                     if (deviceParameter!=null)
                     {
                         if (deviceParameter.Value.ToString().Equals(ipAddress.ToString()))
