@@ -150,7 +150,7 @@ namespace PowerConfig.Tests
                 Assert.True(Run(online, "DownloadConfiguration"));
                 for (int i = 0; i < 50 && device.HoldingRegisters[50012] != 1000; i++) System.Threading.Thread.Sleep(100);
                 Assert.Equal(1000, device.HoldingRegisters[50012]);
-                online.OnShutdown();
+                Assert.True(Run(online, "Disconnect"));
             }
         }
 
@@ -177,7 +177,7 @@ namespace PowerConfig.Tests
                 password.Parameters.Add("NewPassword", new DeviceActionParameter("NewPassword", "5678"));
                 Assert.True(online.Execute(password), (string)password.Parameters["FeedbackInfoFail"].Value);
                 Assert.Equal(5678, device.HoldingRegisters[65297]);
-                online.OnShutdown();
+                Assert.True(Run(online, "Disconnect"));
             }
             // no device on the address: the driver's runtime ends in its ApplicationException
             System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
