@@ -1,14 +1,22 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Threading;
 using System.Windows.Forms;
+using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet;
 using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Modbus;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -60,6 +68,30 @@ namespace PowerConfig.Tests
                     Assert.Equal("15", grid.ItemNodeContainer.GetItemNode(demandPeriod).Content);
                 }
             });
+        }
+
+        /// <summary>The Ethernet search's PAC1200 probe reads the L1N voltage on a device that stays silent (another unit id) and ends as not found, not with an exception.</summary>
+        [Fact]
+        public void Pac1200ProbeOnSilentDeviceIsNotFound()
+        {
+            int timeout = KernelSettings.Default.TimeoutForModbusTcp;
+            using (var device = new ModbusDevice(0))
+            {
+                device.Load(new StringReader("unit 1\nholding 0 0\nholding 1 0\n"));
+                device.Start();
+                KernelSettings.Default.TimeoutForModbusTcp = 500;
+                try
+                {
+                    using (var communication = ((IDeviceLessTcpCommunicationFactory)new DeviceLessTcpCommunicationFactory()).Create(IPAddress.Loopback, (ushort)device.Port, 500, ComInterfaceEnum.Ethernet, EthernetProtocol.ModbusTcp, new CancellationTokenSource()))
+                    {
+                        Assert.False(communication.CanReadChannelValue(TypeId.PAC1200, "V_LN/Inst/Value/L1N"));
+                    }
+                }
+                finally
+                {
+                    KernelSettings.Default.TimeoutForModbusTcp = timeout;
+                }
+            }
         }
 
         private static IEnumerable<Control> Descendants(Control control)
