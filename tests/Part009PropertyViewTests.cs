@@ -57,6 +57,8 @@ namespace PowerConfig.Tests
                     ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
                     ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
                     var demandPeriod = device.ParameterSetProperties.Get<IProperty>("DemandPeriod");
+                    // the value editors stay hidden until a value is edited
+                    Assert.DoesNotContain(grid.Controls.Cast<Control>(), x => x.Visible && (x.Name.StartsWith("m_") || x.Name == "NumericEdit" || x.Name == "DescriptionTextbox"));
 
                     Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(demandPeriod, 60)).IsSuccess());
                     Application.DoEvents();
