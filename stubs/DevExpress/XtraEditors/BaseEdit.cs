@@ -155,6 +155,8 @@ namespace DevExpress.XtraEditors
         }
 
         protected virtual void ShowValue() { Invalidate(); }
+        // the focus given to the editor goes on to its box, which takes the typed keys
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (Inner != null && !Inner.Focused) Inner.Focus(); }
         public virtual void SelectAll() { }
         public bool DoValidate() => true;
         public void BeginInit() { }
