@@ -2,17 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Net;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
@@ -126,5 +130,32 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V" }, values.Take(3).Select(x => x.GetText()).ToArray());
         }
 
+        /// <summary>A load profile record as the device keeps it: time (seconds since 1970 and four bytes), its oid, the number of values given (a PAC4200's 96-byte record holds 18: 16 powers and two power factors), then three words (the period length 900 s, 60 and flags 0).</summary>
+        private static string LoadProfileRecord(DateTime time, uint oid, float power, int values)
+        {
+            var bytes = new List<byte>();
+            bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes((uint)(time - new DateTime(1970, 1, 1)).TotalSeconds)));
+            bytes.AddRange(new byte[4]);
+            bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(oid)));
+            for (int i = 0; i < values; i++) bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(power)));
+            bytes.AddRange(new byte[] { 0, 0, 3, 132, 0, 0, 0, 60, 0, 0, 0, 0 });
+            return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
+        }
+
+        /// <summary>The PAC4200's load profile view reads the device's two records (the last oid in its load profile counter, the records by function 100) and shows them.</summary>
+        [Fact]
+        public void Pac4200LoadProfileViewReadsAndShowsRecords()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 1\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18));
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<LoadProfileDisplayControl>(device, "CockpitLoadProfile");
+
+            ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
+            Assert.Equal(new[] { 1500.0, 2500.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
+        }
     }
 }

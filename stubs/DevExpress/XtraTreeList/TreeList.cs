@@ -59,7 +59,7 @@ namespace DevExpress.XtraTreeList
             m_View.AfterSelect += (s, e) => FocusedNode = e.Node?.Tag as TreeListNode;
             m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
             m_View.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
-            m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) SetNodeCheckState(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked, true); };
+            m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) CheckByUser(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked); };
             m_View.AfterLabelEdit += (s, e) =>
             {
                 e.CancelEdit = true;
@@ -285,13 +285,19 @@ namespace DevExpress.XtraTreeList
         }
 
         public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);
+        // Set from code, as the real control: no BeforeCheckNode/AfterCheckNode, which tell of a user's check.
         public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
+        {
+            node.CheckState = state;
+            if (recursive || OptionsBehavior.AllowRecursiveNodeChecking) foreach (var child in node.Nodes) child.CheckState = state;
+        }
+
+        private void CheckByUser(TreeListNode node, CheckState state)
         {
             var e = new CheckNodeEventArgs(node, node.CheckState, state);
             BeforeCheckNode?.Invoke(this, e);
             if (!e.CanCheck) { RefreshNode(node); return; }
-            node.CheckState = e.State;
-            if (recursive || OptionsBehavior.AllowRecursiveNodeChecking) foreach (var child in node.Nodes) child.CheckState = e.State;
+            SetNodeCheckState(node, e.State, true);
             AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
 
@@ -402,7 +408,10 @@ namespace DevExpress.XtraTreeList
                 BeforeCollapse?.Invoke(this, e);
             }
             var view = FindView(node);
+            // Redrawn whole once after: Mono's TreeView scrolls the rows below an expanded node by an X round trip that never returns when another thread reads the display's events.
+            m_View.BeginUpdate();
             if (view != null) { if (node.Expanded && !view.IsExpanded) view.Expand(); else if (!node.Expanded && view.IsExpanded) view.Collapse(); }
+            m_View.EndUpdate();
             if (node.Expanded) RaiseAfterExpand(node); else RaiseAfterCollapse(node);
         }
 
