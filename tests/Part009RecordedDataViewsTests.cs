@@ -157,5 +157,21 @@ namespace PowerConfig.Tests
             Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
             Assert.Equal(new[] { 1500.0, 2500.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
         }
+
+        /// <summary>A PAC2200's load profile view reads its energy records (60 bytes each) the same way.</summary>
+        [Fact]
+        public void Pac2200LoadProfileViewReads()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            StartDevice("PAC2200", "7KM2200-2EA30-1EA1", "holding 414 0\nholding 415 1\n" + LoadProfileRecord(day, 0, 1500, 9) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 9));
+            Device device = NewDevice(TypeId.PAC2200);
+            var view = OpenView<LoadProfileDisplayControl>(device, "CockpitLoadProfile");
+
+            ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
+            Assert.Equal(new[] { 1.5, 2.5 }, profiles.Select(x => (double)x.ActiveEnergyImport).ToArray());
+        }
     }
 }
