@@ -14,8 +14,10 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Controls.Cockpits.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.Navigation;
@@ -48,9 +50,9 @@ namespace PowerConfig.Tests
 
         public void Dispose()
         {
+            // the form closes on the thread that made it, before the runtime's last values are sent to its cells there
+            m_Form?.Close();
             Runtime.Instance.StartRuntime(false);
-            if (m_Form != null)
-                WindowThread.Run(() => m_Form.Close());
             m_Handler.Dispose();
             m_StandIn.Dispose();
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
@@ -172,6 +174,24 @@ namespace PowerConfig.Tests
             var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
             Assert.Equal(new[] { 1.5, 2.5 }, profiles.Select(x => (double)x.ActiveEnergyImport).ToArray());
+        }
+
+        /// <summary>The PAC4200's daily/monthly energy view reads the day entries and the month sums (function 100, data log 2) and shows them.</summary>
+        [Fact]
+        public void Pac4200DailyMonthlyEnergyViewShowsCountersRead()
+        {
+            // today's counters: 12500 kWh on tariff 1 and 3000 kWh on tariff 2 of channel 1
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "daily " + DateTime.Today.ToString("yyyy-MM-dd") + " 12500 3000 1 1 1 1 1 1 1 1\n");
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<DailyMonthlyEnergyCounterDisplayControl>(device, "CockpitDailyMonthlyEnergyCounter");
+
+            ((BarButtonItem)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var counters = (DailyMonthlyEnergyCounters)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("m_DailyMonthlyEnergyCounters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            EnergyCounter today = counters.DailyEnergyCounters.Single(x => x.Timestamp.Date == DateTime.Today);
+            EnergyCounter month = counters.MonthlyEnergyCounters.Single(x => x.Timestamp.Date == new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1));
+            Assert.Equal(new[] { 12500.0, 3000.0, 12500.0, 3000.0 }, new[] { today.WorkPortionTariff1, today.WorkPortionTariff2, month.WorkPortionTariff1, month.WorkPortionTariff2 });
+            Assert.Equal(0, counters.DailyEnergyCounters.Where(x => x != today).Sum(x => x.WorkPortionTariff1));
         }
     }
 }

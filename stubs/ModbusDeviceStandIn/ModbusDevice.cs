@@ -33,6 +33,7 @@ namespace ModbusDeviceStandIn
         public byte[] SlaveIdData = new byte[0];
         public readonly List<byte[]> EventRecords = new List<byte[]>();
         public readonly List<string> DeviceIdentification = new List<string>();
+        public readonly Dictionary<DateTime, float[]> DailyEnergy = new Dictionary<DateTime, float[]>();
         public byte UnitId = 1;
         public bool AnyUnit;
         public ushort Password;
@@ -53,6 +54,7 @@ namespace ModbusDeviceStandIn
         /// Reads a map with one entry a line: "holding|input ADDRESS VALUE", "coil ADDRESS 0|1",
         /// "discrete ADDRESS 0|1", "status HEXBYTES" (the four status bytes after a 0x68 read),
         /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
+        /// "daily YYYY-MM-DD VALUES" (a day's ten energy counters, channel 1 to 5 each tariff 1 and 2; data log 2 of function 0x64),
         /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
@@ -81,6 +83,11 @@ namespace ModbusDeviceStandIn
                         byte[] record = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) record[i - 1] = Convert.ToByte(parts[i], 16);
                         EventRecords.Add(record);
+                        break;
+                    case "daily":
+                        float[] energy = new float[10];
+                        for (int i = 2; i < parts.Length && i < 12; i++) energy[i - 2] = float.Parse(parts[i], System.Globalization.CultureInfo.InvariantCulture);
+                        DailyEnergy[DateTime.ParseExact(parts[1], "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture)] = energy;
                         break;
                     default: throw new FormatException("Unknown map entry: " + line);
                 }
@@ -265,6 +272,37 @@ namespace ModbusDeviceStandIn
                             return result.ToArray();
                         }
                     case 0x64:
+                        if (pdu.Length > 2 && pdu[1] == 2)
+                        {
+                            // data log 2, the daily energy counters: request data id 0x10 (single days), counter data id,
+                            // first day (day, month, year of the century), number of days; or data id 0 (the sum), counter
+                            // data id, first and last day. Answer: byte count, data log, data id, then the single days
+                            // (5 header bytes ending in their number, each day its record number and ten floats; 5 at
+                            // most, none past today) or the sum (7 header bytes and ten floats).
+                            DateTime first = new DateTime(2000 + pdu[6], pdu[5], pdu[4]);
+                            List<byte> result = new List<byte> { function, 0, pdu[1], pdu[2] };
+                            int days = pdu[2] == 0x10 ? Math.Min(Math.Min((int)pdu[7], 5), (DateTime.Today - first).Days + 1) : 1;
+                            result.AddRange(pdu[2] == 0x10 ? new byte[] { pdu[3], pdu[4], pdu[5], pdu[6], (byte)days } : new byte[] { pdu[3], pdu[4], pdu[5], pdu[6], pdu[7], pdu[8], pdu[9] });
+                            DateTime last = pdu[2] == 0x10 ? first : new DateTime(2000 + pdu[9], pdu[8], pdu[7]);
+                            for (int day = 0; day < days; day++)
+                            {
+                                float[] sum = new float[10];
+                                foreach (KeyValuePair<DateTime, float[]> entry in DailyEnergy)
+                                {
+                                    if (entry.Key < first.AddDays(day) || entry.Key > last.AddDays(day)) continue;
+                                    for (int i = 0; i < 10; i++) sum[i] += entry.Value[i];
+                                }
+                                if (pdu[2] == 0x10) result.Add((byte)day);
+                                foreach (float value in sum)
+                                {
+                                    byte[] bytes = BitConverter.GetBytes(value);
+                                    Array.Reverse(bytes);
+                                    result.AddRange(bytes);
+                                }
+                            }
+                            result[1] = (byte)(result.Count - 2);
+                            return result.ToArray();
+                        }
                         {
                             // request: data log id, data id, object id (4 bytes), number of records;
                             // answer: byte count, the same seven bytes with the number sent, then per record its length (counting itself) and bytes
