@@ -45,7 +45,7 @@ namespace PowerConfig.Tests
             m_Device.Dispose();
         }
 
-        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device.</summary>
+        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device by the view's toolbar.</summary>
         [Fact]
         public void Pac4200SecurityShowsStatesAndDownloadsChangedSetting()
         {
@@ -95,31 +95,28 @@ namespace PowerConfig.Tests
                 Assert.True(subnetProtection.Enabled && !subnetProtection.IsOn);
                 subnetProtection.IsOn = true;
                 Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("SubnetFirewallProtection").Value.ToInt());
+
+                // the cockpit's toolbar downloads it (the device's confirmation to switch the firewall on answered OK), with
+                // the device's password known (the password protection is set with it)
+                device.Password = "1";
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+                try
+                {
+                    // a bar above the view, not over it
+                    var toolbar = page.GetChild<ToolbarDisplayControl>();
+                    Assert.True(toolbar.Bottom <= security.Top && toolbar.Width == security.Width, toolbar.Bounds + " " + security.Bounds);
+                    Descendants(toolbar).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(x => x.Text == "Download security settings").PerformClick();
+                }
+                finally
+                {
+                    AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                    AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+                }
+                Assert.True(device.CmdDeviceActionSucceed);
+                Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
                 Runtime.Instance.StartRuntime(false);
                 page.CloseProject();
             }
-
-            // as the cockpit's download runs it (the device's confirmation to switch the firewall on answered OK), with the
-            // device's password known (the password protection is set with it)
-            device.Password = "1";
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
-            DeviceAction action = null;
-            try
-            {
-                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["DownloadSecuritySettings"], x =>
-                {
-                    x.IsQuiet = true;
-                    x.DisableCommunicationError = true;
-                    action = x;
-                });
-            }
-            finally
-            {
-                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
-                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
-            }
-            Assert.False(action.Status.IsProblematic, action.Status.ToString());
-            Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
         }
 
         /// <summary>The Status view of a UDC shows its service states polled from the UDC stand-in's data points.</summary>

@@ -60,11 +60,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                     DisplayControl control = display.CreateControl(ConfigurationMode);
                     control.CockpitFrame = this;
                     control.Workbench = Workbench;
-                    if (display.Maximized)
+                    if (display.Maximized && control.Dock == DockStyle.None)
                     {
                         control.Dock = DockStyle.Fill;
                     }
                     Controls.Add(control);
+                    if (control.Dock == DockStyle.Fill)
+                    {
+                        // laid out after the docked bars, so it fills the room they leave
+                        control.BringToFront();
+                    }
                     control.ShowItem(item);
                     control.ChangeCulture(CultureInfo.CurrentUICulture);
                 }

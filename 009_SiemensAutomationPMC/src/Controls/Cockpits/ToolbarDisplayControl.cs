@@ -33,6 +33,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 {
                     AddToolbarElement(m_Bar.ItemLinks.Count, item, null);
                 }
+                if (display.Maximized)
+                {
+                    // a maximized toolbar is a bar across the top of its cockpit, as high as its strip
+                    Dock = System.Windows.Forms.DockStyle.Top;
+                    Height = Controls.OfType<System.Windows.Forms.ToolStrip>().Sum(x => x.Height);
+                }
             }
         }
 
