@@ -74,9 +74,11 @@ namespace DevExpress.XtraEditors
     {
     }
 
-    public class SplitContainerControl : Control
+    public class SplitContainerControl : Control, ISupportInitialize
     {
         private readonly SplitContainer m_Split = new SplitContainer { Dock = DockStyle.Fill };
+        public void BeginInit() { }
+        public void EndInit() { }
         public SplitContainerControl()
         {
             Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };

@@ -40,8 +40,10 @@ namespace Siemens.Automation.PMC.Business.Commands
                 loadTestDataToPc = (LoadTestDataToPC)x;
             });
 
-            // The copy device talks over the same PC interface as the real device.
+            // The copy device talks over the same PC interface, at the same address, as the real device.
             m_Sentron3WADeviceCopy.Handle.Communication.PCInterface = m_Sentron3WADevice.Handle.Communication.PCInterface;
+            m_Sentron3WADeviceCopy.Handle.Communication.Tcp.HostAddress = m_Sentron3WADevice.Handle.Communication.Tcp.HostAddress;
+            m_Sentron3WADeviceCopy.Handle.Communication.Tcp.Port = m_Sentron3WADevice.Handle.Communication.Tcp.Port;
             m_DeviceActionRunner.CmdDeviceAction(m_Sentron3WADeviceCopy, m_Sentron3WADevice.GetParameterSet().DictionaryCommands["UploadConfiguration"] as Properties.Command, (x) =>
             {
                 x.CheckConfiguration = false;

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The breaker test, status, current bar and channel views of the breaker families, opened in the workspace for a device at the Modbus stand-in on 127.0.0.1.</summary>
+    public class Part009BreakerStatusViewsTests : IDisposable
+    {
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private readonly ProjectHandler m_Handler;
+        private Form m_Form;
+        private readonly TestFeedback m_Feedback = new TestFeedback();
+
+        public Part009BreakerStatusViewsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant"));
+        }
+
+        public void Dispose()
+        {
+            if (m_Form != null)
+                WindowThread.Run(() => m_Form.Close());
+            m_Handler.CloseProject();
+            m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>A device of the type added to the open project, reached over Ethernet at the stand-in answering from the map.</summary>
+        private Device NewDevice(TypeId typeId, string map)
+        {
+            m_StandIn.Load(new StringReader(map));
+            m_StandIn.Start();
+            ICreatorCommand command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, null, "D1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return device;
+        }
+
+        /// <summary>The user picks the view (its topic) in the Views menu: the workspace shows the device's cockpit.</summary>
+        private WorkspaceControl Open(Device device, string topic)
+        {
+            m_Form = new Form { Width = 1000, Height = 700 };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+            m_Form.Controls.Add(workspace);
+            m_Form.Show();
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = topic });
+            return workspace;
+        }
+
+        /// <summary>
+        /// The 3WA's breaker test view runs a self test without trip: the device gets the start command, the user closes
+        /// the test box, and the test log read from the breaker (ETU error flags all clear) is listed as a passed test.
+        /// </summary>
+        [Fact]
+        public void Sentron3WABreakerTestViewRunsASelfTest()
+        {
+            WindowThread.Run(() =>
+            {
+                // a 3WA (device identification), its registers all 0: ETU error flags clear, the test log's breaker identification and settings
+                foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                    m_StandIn.HoldingRegisters[(ushort)register] = 0;
+                var device = (Sentron3WADevice)NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
+                var tests = Open(device, "BreakerTest").CockpitControl.GetChild<Sentron3WABreakerTestsDisplayControl>();
+
+                var user = new Timer { Interval = 200 };
+                user.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.OfType<SelfTest>().FirstOrDefault();
+                    if (box == null) return;
+                    user.Stop();
+                    ((Button)box.AcceptButton).PerformClick();
+                };
+                user.Start();
+                var run = (DevExpress.XtraBars.BarItem)typeof(Sentron3WABreakerTestsDisplayControl).GetField("barButtonItemRunSelftestWithouttrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tests);
+                run.PerformClick();
+                user.Dispose();
+
+                Assert.Equal(0x815, m_StandIn.HoldingRegisters[720]);
+                var result = device.TestData.TestDataDevices.Single().TestDataReports.Single().TestDataResults.Single();
+                Assert.Equal(TestDataResult.ResultType.Pass, result.Result);
+                Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+            });
+        }
+    }
+}
