@@ -45,7 +45,7 @@ namespace PowerConfig.Tests
             m_Device.Dispose();
         }
 
-        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device by the view's toolbar.</summary>
+        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device by the view's toolbar, whose upload reads it back.</summary>
         [Fact]
         public void Pac4200SecurityShowsStatesAndDownloadsChangedSetting()
         {
@@ -105,15 +105,25 @@ namespace PowerConfig.Tests
                     // a bar above the view, not over it
                     var toolbar = page.GetChild<ToolbarDisplayControl>();
                     Assert.True(toolbar.Bottom <= security.Top && toolbar.Width == security.Width, toolbar.Bounds + " " + security.Bounds);
-                    Descendants(toolbar).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(x => x.Text == "Download security settings").PerformClick();
+                    ToolStrip strip = Descendants(toolbar).OfType<ToolStrip>().Single();
+                    strip.Items.Cast<ToolStripItem>().Single(x => x.Text == "Download security settings").PerformClick();
+                    Assert.True(device.CmdDeviceActionSucceed);
+                    Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
+
+                    // its upload reads the device's state back (the stand-in's firewall status stays off); the view stays changeable
+                    strip.Items.Cast<ToolStripItem>().Single(x => x.Text == "Upload security settings").PerformClick();
+                    for (int i = 0; i < 40 && subnetProtection.IsOn; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.True(subnetProtection.Enabled && !subnetProtection.IsOn);
                 }
                 finally
                 {
                     AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
                     AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
                 }
-                Assert.True(device.CmdDeviceActionSucceed);
-                Assert.Equal((ushort)1, m_Device.HoldingRegisters[50268]);
                 Runtime.Instance.StartRuntime(false);
                 page.CloseProject();
             }

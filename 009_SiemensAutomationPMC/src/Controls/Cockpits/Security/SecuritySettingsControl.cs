@@ -17,6 +17,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         private readonly SiemensToolTip m_ToolTip = new SiemensToolTip();
         private readonly List<Action> m_Updates = new List<Action>();
         private bool m_Updating;
+        private bool m_Online;
 
         public SecuritySettingsControl()
         {
@@ -36,6 +37,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         /// </summary>
         public void SetVisibility(bool online)
         {
+            m_Online = online;
             m_Table.Enabled = online;
         }
 
@@ -52,7 +54,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
                 m_Updates.ForEach(x => x());
                 if (WaitingForUserAction != null)
                 {
-                    m_Table.Enabled = m_Table.Enabled && !WaitingForUserAction();
+                    // the own online state: Enabled reads false while the form is disabled, as during a device action
+                    m_Table.Enabled = m_Online && !WaitingForUserAction();
                 }
             }
             finally
