@@ -157,6 +157,37 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A password-checked device: the password dialog of an action given a wrong password tells so and stays open; cancelled, the action ends, the extrema stay.</summary>
+        [Fact]
+        public void WrongPasswordIsTold()
+        {
+            Device device = AddDevices("password 65294 4711\nholding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\nholding 60002 1\nholding 60003 1\n")[0];
+            m_Devices[0].HoldingRegisters[65299] = 1;
+            WindowThread.Run(() =>
+            {
+                using (var user = new Timer { Interval = 200 })
+                {
+                    user.Tick += (s, e) =>
+                    {
+                        var dialog = Application.OpenForms.OfType<PasswordDialog>().FirstOrDefault();
+                        if (dialog == null) return;
+                        if (m_Feedback.Messages.Count > 0)
+                        {
+                            user.Stop();
+                            ((Button)dialog.CancelButton).PerformClick();
+                            return;
+                        }
+                        Descendants(dialog).OfType<TextBox>().First().Text = "99";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    };
+                    user.Start();
+                    Assert.False(device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ResetExtrema"], x => x.DisableConfirmation = true));
+                }
+            });
+            Assert.Equal(new[] { Siemens.Automation.PMC.Properties.Resource.WrongPasswordEntered }, m_Feedback.Messages);
+            Assert.Equal((ushort)1, m_Devices[0].HoldingRegisters[60002]);
+        }
+
         /// <summary>An action that throws ends with its exception, without its final report.</summary>
         [Fact]
         public void ThrowingActionEndsWithoutReport()

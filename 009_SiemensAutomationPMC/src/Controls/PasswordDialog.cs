@@ -2,13 +2,16 @@ using System;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.PasswordHandling;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls
 {
     /// <summary>
     /// Asks for the password of a device: to log in (Default), to switch protection on (Enable), to change it (Change, with the display/Modbus protection choice) or to switch
     /// it off (Disable). OK closes with DialogResult.Yes. ATC6x00 and PAC1600 devices get extra
-    /// fields for their user and advanced level passwords.
+    /// fields for their user and advanced level passwords. The password typed to log in is checked by the device
+    /// before the dialog closes: a wrong one is told and asked again.
     /// </summary>
     public class PasswordDialog : SimpleDialog
     {
@@ -27,6 +30,7 @@ namespace Siemens.Automation.PMC.Controls
         private TextBox m_AdvancedLevelPassword;
         private CheckBox m_DisplayProtected;
         private CheckBox m_ModbusProtected;
+        private readonly DeviceAction m_DeviceAction;
 
         public PasswordDialog(DeviceAction deviceAction, State state, bool hideSaveOptions = false)
             : base(DialogResult.Yes, DialogResult.No)
@@ -37,6 +41,31 @@ namespace Siemens.Automation.PMC.Controls
             m_ReusePassword = new CheckBox { Text = "Use password for all devices of the project", AutoSize = true, Visible = !hideSaveOptions };
             AddRow(m_SavePassword);
             AddRow(m_ReusePassword);
+            m_DeviceAction = deviceAction;
+            if (state == State.Default)
+            {
+                OkButton.DialogResult = DialogResult.None;
+                OkButton.Click += (sender, e) => ValidatePassword();
+            }
+        }
+
+        /// <summary>
+        /// A password the device rejects keeps the dialog open; a check that was cancelled or failed closes it as refused.
+        /// </summary>
+        private void ValidatePassword()
+        {
+            switch (m_DeviceAction.PasswordValidation(Password))
+            {
+                case DeviceAction.PasswordValidationResult.Valid:
+                    DialogResult = DialogResult.Yes;
+                    break;
+                case DeviceAction.PasswordValidationResult.Invalid:
+                    FeedbackHandler.Show(Resource.WrongPasswordEntered, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                    break;
+                default:
+                    DialogResult = DialogResult.No;
+                    break;
+            }
         }
 
         public string Password

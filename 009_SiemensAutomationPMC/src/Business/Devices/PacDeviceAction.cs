@@ -1467,7 +1467,8 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         /// <summary>
         /// Only passwords that parse as a 16-bit unsigned number are accepted. An accepted
-        /// password is kept for the write requests that need it (PAC4200 request processor).
+        /// password is kept for the write requests that need it (PAC4200 request processor) and
+        /// clears the rejection of an earlier one.
         /// </summary>
         protected PasswordValidationResult SendPassword(string enteredPassword)
         {
@@ -1483,6 +1484,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 requestProcessor.CurrentPassword = password;
             }
+            Status.Reset();
             return PasswordValidationResult.Valid;
         }
 
