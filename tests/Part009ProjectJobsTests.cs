@@ -302,23 +302,29 @@ namespace PowerConfig.Tests
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.SimarisOpenXmlError_DataMissingFromFile_CAT_MESSAGE, m_Feedback.Messages);
         }
 
-        /// <summary>The parameters of the PAC3220 are exported for mass parameterization and imported again into the project, where the device is made anew; a file without devices changes nothing.</summary>
+        /// <summary>The parameters of a PAC4200 of a reopened project are exported for mass parameterization; the file's changed demand period is imported onto it, and into a device made anew; a file without devices changes nothing.</summary>
         [Fact]
         public void MassParametersAreExportedAndImported()
         {
-            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
-            var meter = Add(TypeId.PAC3220, folder, "Meter1");
-            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(meter.GetBody().GetProperty<IProperty>("Color_on"), 5)).IsSuccess());
-            string file = Path.Combine(m_Dir, "mass.csv");
+            Add(TypeId.PAC4200, Add(TypeId.Folder, Project.MasterData.Handle, "Hall"), "Meter1");
+            string file = Path.Combine(m_Dir, "mass.csv"), saved = Path.Combine(m_Dir, "plant.splx");
+            Assert.True(Project.Save(saved).IsSuccess);
+            m_Handler.CloseProject();
+            Assert.True(m_Handler.OpenProject(saved));
+            var folder = Project.Index.Items.Single(x => x.Name == "Hall");
+            Func<int> demandPeriod = () => Project.Index.Items.Single(x => x.Name == "Meter1").GetBody().GetProperty<IProperty>("DemandPeriod").Value.ToInt();
             m_Feedback.FileNames.Enqueue(file);
             m_Feedback.Selection = 3;
-            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, new[] { folder, meter })).IsSuccess());
-            Assert.True(CommandProcessor.Instance.Do(new CommandDeleteProjectItem(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, folder.GetChildren().Concat(new[] { folder }))).IsSuccess());
+            Assert.Contains(File.ReadAllLines(file), x => x.StartsWith("103,") && x.EndsWith(",15,"));
 
+            File.WriteAllLines(file, File.ReadAllLines(file).Select(x => x.Replace(",15,", ",45,")));
             Assert.True(CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)).IsSuccess());
-            var imported = folder.GetChildren().Single();
-            Assert.Equal("Meter1", imported.Name);
-            Assert.Equal(5, imported.GetBody().GetProperty<IProperty>("Color_on").Value.ToInt());
+            Assert.Equal(45, demandPeriod());
+            Assert.True(CommandProcessor.Instance.Do(new CommandDeleteProjectItem(Project.ObjectHandler, folder.GetChildren())).IsSuccess());
+            Assert.True(CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)).IsSuccess());
+            Assert.Equal("Hall", Project.Index.Items.Single(x => x.Name == "Meter1").GetParent().Name);
+            Assert.Equal(45, demandPeriod());
 
             File.WriteAllLines(file, new[] { File.ReadLines(file).First() });
             Assert.Equal(CommandResult.SuccessNoChange, CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)));

@@ -44,6 +44,8 @@ namespace Siemens.Automation.PMC.Business
         public ProjectItemHandle(Index index, IProjectItemStorage storage, ObjectId objectId, string name, ProjectItem body)
             : this(index, storage, objectId, name, TypeId.FromType(body.GetType()))
         {
+            // a new item is not in the storage until it is saved
+            m_StorageObjectId = ObjectId.Empty;
             m_Body = body;
             m_Body.Handle = this;
         }
@@ -192,7 +194,7 @@ namespace Siemens.Automation.PMC.Business
         {
             if (m_Communication == null)
             {
-                var communication = m_Storage != null ? m_Storage.LoadCommunicationParameter(TypeId, m_StorageObjectId) : null;
+                var communication = m_Storage != null && !m_StorageObjectId.IsEmpty ? m_Storage.LoadCommunicationParameter(TypeId, m_StorageObjectId) : null;
                 if (communication == null)
                 {
                     communication = m_Body != null ? CommunicationParameters.Create(TypeId, m_Body) : CommunicationParameters.Create(TypeId);

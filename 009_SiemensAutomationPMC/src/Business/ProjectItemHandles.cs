@@ -58,9 +58,9 @@ namespace Siemens.Automation.PMC.Business
 			// Throws on duplicate object ids, since ToDictionary does not tolerate repeated keys.
 			m_Ids = m_Handles.ToDictionary(x => x.ObjectId, x => x);
 			m_Names = new Dictionary<string, IProjectItemHandle>();
-			// Enumerates the source a second time, so a source that yields different items on each
-			// pass can leave names out of step with the list.
-			foreach (var handle in handles)
+			// Names are taken from the list, so they stay with its handles even when the source
+			// (a project file's index) makes new handles on each pass.
+			foreach (var handle in m_Handles)
 			{
 				if (!m_Names.ContainsKey(handle.Name))
 				{
