@@ -124,6 +124,22 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void PconfPanelAndItsDeviceTreeFillTheNavigator()
+        {
+            OnShownWorkbench(view =>
+            {
+                // a project made through the Project menu, which binds the panels' views
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                Application.DoEvents();
+                Control navigator = Descendants(view).Single(x => x.Name == "uipNavigator");
+                Control panel = Descendants(view).Single(x => x.Name == "uipPconfPanel");
+                TreeView tree = Descendants(panel).OfType<TreeView>().Single(x => x.Name == "Pconf");
+                Assert.True(panel.Visible && panel.Height > navigator.Height / 2, "panel " + panel.Height);
+                Assert.True(tree.Width > navigator.Width / 2 && tree.Height > panel.Height / 2, "tree " + tree.Size);
+            });
+        }
+
+        [Fact]
         public void ProjectThatDoesNotOpenShowsTheErrorWindowWithItsOkButton()
         {
             OnShownWorkbench(view =>

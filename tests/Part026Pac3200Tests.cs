@@ -134,6 +134,33 @@ namespace PowerConfig.Tests
             return device;
         }
 
+        // the workbench takes a device's actions by name from its action provider and runs Prepare and Execute
+        private static IDeviceAction ProvidedAction(PAC3200Config config, string name)
+        {
+            System.Collections.Generic.IEnumerator<IDeviceAction> actions = config.ActionProvider.GetActions();
+            while (actions.MoveNext())
+                if (actions.Current.Name == name)
+                    return actions.Current;
+            return null;
+        }
+
+        [Fact]
+        public void ProvidersActionsReachTheStandInsPac3200AsTheWorkbenchRunsThem()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                PAC3200Config config;
+                Online(device.Port, out config);
+                foreach (string name in new[] { "Connect", "UploadConfiguration", "ResetCounters", "Disconnect" })
+                {
+                    IDeviceAction action = ProvidedAction(config, name);
+                    Assert.True(action.Prepare(), name);
+                    Assert.True(action.Execute(), name + ": " + action.Parameters["FeedbackInfoFail"].Value);
+                }
+                Assert.Equal(1, device.HoldingRegisters[60004]);
+            }
+        }
+
         [Fact]
         public void OnlineDeviceConnectsToTheStandInsPac3200UploadsAndDownloadsItsConfiguration()
         {

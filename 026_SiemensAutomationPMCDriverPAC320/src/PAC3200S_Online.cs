@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         private Socket Sock;
         private PAC3200ProtocolTypeEnum PACProt = PAC3200ProtocolTypeEnum.SEABUS;
         private bool AutodetectDone;
-        private Slot1ModuleType moduleType = Slot1ModuleType.NotPresent;
+        private Slot1ModuleType moduleType = Slot1ModuleType.Unknown;
         #endregion Members
 
         /// <summary>
@@ -488,9 +488,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 
         public override bool IsSlot1ProfibusModulePresent()
         {
-            // Only NoModuleDetected triggers a new query; a cached NoModule, Profibus or RS485
+            // Only Unknown (not yet detected) triggers a new query; a cached NotPresent, Profibus or RS485
             // result is reused until the next upload refreshes it.
-            if (moduleType == Slot1ModuleType.NotPresent)
+            if (moduleType == Slot1ModuleType.Unknown)
             {
                 moduleType = Slot1ModulePresent();
             }
@@ -531,11 +531,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             else
             {
                 // A fitted module whose type register never arrived is reported as
-                // NoModuleDetected rather than NoModule, so callers can tell "not answered" from
+                // Unknown rather than NotPresent, so callers can tell "not answered" from
                 // "no module".
                 if (Module_Type_Reg.ValueSet == false)
                 {
-                    return Slot1ModuleType.NotPresent;
+                    return Slot1ModuleType.Unknown;
                 }
 
                 // Byte 12 of the module type register carries the module letter; any letter other
@@ -548,7 +548,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 {
                     return Slot1ModuleType.RS485;
                 }
-                return Slot1ModuleType.NotPresent;
+                return Slot1ModuleType.Unknown;
             }
         }
 
@@ -710,7 +710,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 // With no module, or an unanswered type query, every configured module is queued
                 // for removal, so a slow answer can empty the module list.
-                if (mod == Slot1ModuleType.NotPresent || mod == Slot1ModuleType.NotPresent)
+                if (mod == Slot1ModuleType.Unknown || mod == Slot1ModuleType.NotPresent)
                 {
                     removeList.Add(md); // Remove module from configuration
                 }

@@ -590,6 +590,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                             colType = Enum.GetUnderlyingType(curParameter.PropertyType);
                         }
 
+                        // A LocalizedStrings value goes in as the text LoadValue gives for it.
+                        if (curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.LocalizedStrings)
+                        {
+                            colType = typeof(string);
+                        }
+
                         // Several devices can share a parameter name; the first device to add the
                         // column fixes its type, and later devices reuse it.
                         if (!_dataTable.Columns.Contains(curParameter.Name))

@@ -4,7 +4,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions;
 using Siemens.Automation.PMC.Base.Driver.Util.DeviceActions;
 using Siemens.Automation.PMC.Base.Interfaces;
-using Siemens.Automation.PMC.Driver.PAC3200.Actions;
+using Siemens.Automation.PMC.Base.Driver.Util;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Driver.PAC3200
@@ -24,43 +24,47 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         }
 
         /// <summary>
-        /// Upload, download, device info and state, then the reset, access protection and update
-        /// menus with their sub-actions.
+        /// The actions PAC3200S_Online prepares and executes, each under the name the workbench's
+        /// device menu and strategies know it by, with the parameters they read and set.
         /// </summary>
         public void GenerateAllActions()
         {
             deviceActions.Clear();
-            deviceActions.Add(new DeviceAction("UploadConfiguration", Resources.strUploadConfigurationAction, Resources.strUploadConfigurationMenu, DeviceActionTypeEnum.UploadConfiguration));
-            deviceActions.Add(new DeviceAction("DownloadConfiguration", Resources.strDownloadConfigurationAction, Resources.strDownloadConfigurationMenu, DeviceActionTypeEnum.DownloadConfiguration));
-            deviceActions.Add(new DeviceAction("DeviceInfo", Resources.strDeviceInfoAction, Resources.strDeviceInfoAction, DeviceActionTypeEnum.Simple));
-            deviceActions.Add(new DeviceAction("DeviceStateAndDiagnostics", Resources.strDeviceStateAndDiagnosticsAction, Resources.strDeviceStateAndDiagnosticsAction, DeviceActionTypeEnum.Simple));
-
-            DeviceAction reset = new ResetMenuAction("Reset", Resources.strResetMenuAction, Resources.strResetMenuAction, DeviceActionTypeEnum.Set);
-            reset.SubActions.Add("ResetDevice", new ResetDeviceAction("ResetDevice", Resources.strDeviceResetAction, Resources.strDeviceResetMenu, DeviceActionTypeEnum.ResetValues));
-            reset.SubActions.Add("ResetMaximums", new ResetMaxValuesAction("ResetMaximums", Resources.strResetMaximaAction, Resources.strResetMaximaMenu, DeviceActionTypeEnum.ResetValues));
-            reset.SubActions.Add("ResetMinimums", new ResetMinValuesAction("ResetMinimums", Resources.strResetMinimaAction, Resources.strResetMinimaMenu, DeviceActionTypeEnum.ResetValues));
-            reset.SubActions.Add("ResetCounters", new ResetEnergyCounterAction("ResetCounters", Resources.strResetEnergyCountersAction, Resources.strResetEnergyCountersMenu, DeviceActionTypeEnum.ResetValues));
-            deviceActions.Add(reset);
-
-            DeviceAction access = new AccessProtectionMenuAction("AccessProtection", Resources.strAccessProtectionMenuAction, Resources.strAccessProtectionMenuAction, DeviceActionTypeEnum.Set);
-            DeviceAction password = new DeviceAction("ResetPassword", Resources.strChangePasswordAction, Resources.strChangePasswordMenu, DeviceActionTypeEnum.Set);
-            password.Parameters.Add("NewPassword", new DeviceActionParameter("NewPassword", null));
-            access.SubActions.Add(password.Name, password);
-            deviceActions.Add(access);
-
-            DeviceAction update = new UpdateMenuAction("Update", Resources.strUpdateMenuAction, Resources.strUpdateMenuAction, DeviceActionTypeEnum.Set);
-            update.SubActions.Add("FirmwareUpdate", new UpdateDeviceFirmwareAction("FirmwareUpdate", Resources.strFirmwareUpdateAction, Resources.strFirmwareUpdateMenu, DeviceActionTypeEnum.FileDownload));
-            update.SubActions.Add("BootloaderUpdate", new UpdateBootloaderFirmwareAction("BootloaderUpdate", Resources.strBootloaderUpdateAction, Resources.strBootloaderUpdateMenu, DeviceActionTypeEnum.BootloaderDownload));
-            deviceActions.Add(update);
+            Add("Connect", "Connect", "Connect", DeviceActionTypeEnum.Connect, DeviceActionParamNames.CalibrationMode);
+            Add("Disconnect", "Disconnect", "Disconnect", DeviceActionTypeEnum.Disconnect);
+            Add("UploadConfiguration", Resources.strUploadConfigurationAction, Resources.strUploadConfigurationMenu, DeviceActionTypeEnum.UploadConfiguration, DeviceActionParamNames.AddedModules, DeviceActionParamNames.RemovedModules);
+            Add("DownloadConfiguration", Resources.strDownloadConfigurationAction, Resources.strDownloadConfigurationMenu, DeviceActionTypeEnum.DownloadConfiguration);
+            Add("DeviceInfo", Resources.strDeviceInfoAction, Resources.strDeviceInfoAction, DeviceActionTypeEnum.Simple, DeviceActionParamNames.DeviceInfoParameters);
+            Add("DeviceStateAndDiagnostics", Resources.strDeviceStateAndDiagnosticsAction, Resources.strDeviceStateAndDiagnosticsAction, DeviceActionTypeEnum.Simple, DeviceActionParamNames.DeviceInfoParameters);
+            Add("ResetMaximums", Resources.strResetMaximaAction, Resources.strResetMaximaMenu, DeviceActionTypeEnum.ResetValues);
+            Add("ResetMinimums", Resources.strResetMinimaAction, Resources.strResetMinimaMenu, DeviceActionTypeEnum.ResetValues);
+            Add("ResetCounters", Resources.strResetEnergyCountersAction, Resources.strResetEnergyCountersMenu, DeviceActionTypeEnum.ResetValues);
+            Add("ResetPassword", Resources.strChangePasswordAction, Resources.strChangePasswordMenu, DeviceActionTypeEnum.Set, DeviceActionParamNames.NewPassword);
+            Add("FirmwareUpdate", Resources.strFirmwareUpdateAction, Resources.strFirmwareUpdateMenu, DeviceActionTypeEnum.FileDownload, DeviceActionParamNames.NewFilePath, DeviceActionParamNames.DeviceFirmwareBootloderVersion, DeviceActionParamNames.CurrentDeviceConfig);
+            Add("BootloaderUpdate", Resources.strBootloaderUpdateAction, Resources.strBootloaderUpdateMenu, DeviceActionTypeEnum.BootloaderDownload, DeviceActionParamNames.NewFilePath, DeviceActionParamNames.DeviceFirmwareBootloderVersion, DeviceActionParamNames.CurrentDeviceConfig);
         }
 
+        private void Add(string name, string localizedName, string menuName, DeviceActionTypeEnum type, params string[] parameters)
+        {
+            DeviceAction action = new DeviceAction(name, localizedName, menuName, type);
+            foreach (string parameter in parameters)
+                action.Parameters.Add(parameter, new DeviceActionParameter(parameter, null));
+            deviceActions.Add(action);
+        }
+
+        /// <summary>
+        /// Each action is prepared and executed by the config's online device.
+        /// </summary>
         public IEnumerator<IDeviceAction> GetActions()
         {
+            foreach (DeviceAction action in deviceActions)
+                action.OnlineDevice = (OnlineDevice)config.OnlineDevice;
             return deviceActions.GetEnumerator();
         }
 
         public IEnumerator<IDeviceAction> GetActionsByType(DeviceActionTypeEnum type)
         {
+            GetActions();
             return deviceActions.FindAll(a => a.Type == type).GetEnumerator();
         }
 

@@ -83,12 +83,19 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
         public bool PasswordProtected { get; set; }
 
         /// <summary>
+        /// The online device of a 013-generation driver: when set, it prepares and executes the action.
+        /// </summary>
+        public OnlineDevice OnlineDevice { get; set; }
+
+        /// <summary>
         /// Takes the parameter set and interfaces of the device, sets up the master, checks the
         /// device and asks it whether it is protected by a password; the state of the failing call
         /// stays in CommunicationState.
         /// </summary>
         public virtual bool Prepare()
         {
+            if (OnlineDevice != null)
+                return OnlineDevice.Prepare(this);
             aborted = false;
             communicationEstablished = false;
             if (Device != null)
@@ -189,6 +196,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Util.DeviceActions
         /// </summary>
         public virtual bool Execute()
         {
+            if (OnlineDevice != null)
+                return OnlineDevice.Execute(this);
             foreach (IDeviceAction sub in subActions.Values)
             {
                 if (aborted)

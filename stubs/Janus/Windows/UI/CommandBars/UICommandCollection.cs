@@ -43,6 +43,12 @@ namespace Janus.Windows.UI.CommandBars
 			return this[key] != null;
 		}
 
+		// an index past the end appends: a menu's entries are inserted by their final positions, in any order
+		public new void Insert(int index, UICommand item)
+		{
+			base.Insert(Math.Min(index, Count), item);
+		}
+
 		protected override void InsertItem(int index, UICommand item)
 		{
 			base.InsertItem(index, item);

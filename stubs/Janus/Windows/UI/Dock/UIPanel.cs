@@ -26,6 +26,7 @@ namespace Janus.Windows.UI.Dock
 				{
 					closed = value;
 					Visible = !value;
+					Group?.ShowTabs();
 					PanelManager?.OnPanelClosedChanged(this);
 				}
 			}

@@ -1,4 +1,4 @@
-// Stands in for the Janus WinForms controls: UIPanelGroup, a group of panels shown as tabs (Tab style)
+// Stands in for the Janus WinForms controls: UIPanelGroup, a group of panels shown as tabs (Tab style, open panels only)
 // or stacked (other styles); raises SelectedPanelChanged.
 using System;
 using System.Collections.ObjectModel;
@@ -10,6 +10,7 @@ namespace Janus.Windows.UI.Dock
 	{
 		private readonly TabControl tabs = new TabControl { Dock = System.Windows.Forms.DockStyle.Fill };
 		private UIPanelBase selectedPanel;
+		private bool showingTabs;
 
 		public UIPanelGroup()
 		{
@@ -39,7 +40,8 @@ namespace Janus.Windows.UI.Dock
 
 		internal void Select(UIPanelBase panel)
 		{
-			if (selectedPanel == panel)
+			// a closed panel has no tab to select
+			if (selectedPanel == panel || GroupStyle != PanelGroupStyle.Default && panel != null && panel.Closed)
 			{
 				return;
 			}
@@ -55,7 +57,7 @@ namespace Janus.Windows.UI.Dock
 
 		private void Tabs_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (tabs.SelectedTab != null && tabs.SelectedTab.Controls.Count > 0)
+			if (!showingTabs && tabs.SelectedTab != null && tabs.SelectedTab.Controls.Count > 0)
 			{
 				Select((UIPanelBase)tabs.SelectedTab.Controls[0]);
 			}
@@ -91,7 +93,27 @@ namespace Janus.Windows.UI.Dock
 				tabs.TabPages.Add(tabPage);
 			}
 			Controls.Add(tabs);
-			if (selectedPanel?.Parent is TabPage selected)
+			ShowTabs();
+		}
+
+		// a closed panel has no tab
+		internal void ShowTabs()
+		{
+			if (GroupStyle == PanelGroupStyle.Default)
+			{
+				return;
+			}
+			showingTabs = true;
+			tabs.TabPages.Clear();
+			foreach (UIPanelBase item in Panels)
+			{
+				if (!item.Closed && item.Parent is TabPage tabPage)
+				{
+					tabs.TabPages.Add(tabPage);
+				}
+			}
+			showingTabs = false;
+			if (selectedPanel?.Parent is TabPage selected && tabs.TabPages.Contains(selected))
 			{
 				tabs.SelectedTab = selected;
 			}

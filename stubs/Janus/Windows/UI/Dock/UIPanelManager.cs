@@ -14,6 +14,7 @@ namespace Janus.Windows.UI.Dock
 		private readonly Dictionary<Guid, PanelDockStyle> docks = new Dictionary<Guid, PanelDockStyle>();
 		private readonly Dictionary<Guid, int> sizes = new Dictionary<Guid, int>();
 		private readonly Dictionary<Guid, bool> shown = new Dictionary<Guid, bool>();
+		private readonly Dictionary<Guid, PanelGroupStyle> groupStyles = new Dictionary<Guid, PanelGroupStyle>();
 
 		public UIPanelManager()
 		{
@@ -82,6 +83,7 @@ namespace Janus.Windows.UI.Dock
 		public void AddDockPanelInfo(Guid id, PanelGroupStyle groupStyle, PanelDockStyle dockStyle, bool selected, Size size, bool visible)
 		{
 			docks[id] = dockStyle;
+			groupStyles[id] = groupStyle;
 			sizes[id] = dockStyle == PanelDockStyle.Left || dockStyle == PanelDockStyle.Right ? size.Width : size.Height;
 			shown[id] = visible;
 		}
@@ -111,6 +113,9 @@ namespace Janus.Windows.UI.Dock
 			{
 				if (item is UIPanelGroup uIPanelGroup)
 				{
+					// a group's style comes with its panel info (the designer sets GroupStyle only after it)
+					if (groupStyles.TryGetValue(item.Id, out PanelGroupStyle style))
+						uIPanelGroup.GroupStyle = style;
 					uIPanelGroup.Arrange(id => sizes.TryGetValue(id, out int value) ? value : 0);
 				}
 				if (!docks.TryGetValue(item.Id, out PanelDockStyle value2))
