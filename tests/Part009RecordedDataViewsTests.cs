@@ -144,20 +144,20 @@ namespace PowerConfig.Tests
             return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
         }
 
-        /// <summary>The PAC4200's load profile view reads the device's two records (the last oid in its load profile counter, the records by function 100) and shows them.</summary>
+        /// <summary>The PAC4200's load profile view reads the device's three records (the last oid in its load profile counter, the records by function 100, two to a frame) and shows them.</summary>
         [Fact]
         public void Pac4200LoadProfileViewReadsAndShowsRecords()
         {
             DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 1\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18));
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 2\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18) + LoadProfileRecord(day.AddMinutes(30), 2, 1800, 18));
             Device device = NewDevice(TypeId.PAC4200);
             var view = OpenView<LoadProfileDisplayControl>(device, "CockpitLoadProfile");
 
             ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
 
             var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
-            Assert.Equal(new[] { 1500.0, 2500.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
+            Assert.Equal(new uint[] { 0, 1, 2 }, profiles.Select(x => x.Oid).ToArray());
+            Assert.Equal(new[] { 1500.0, 2500.0, 1800.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
         }
 
         /// <summary>A PAC2200's load profile view reads its energy records (60 bytes each) the same way.</summary>

@@ -305,14 +305,15 @@ namespace ModbusDeviceStandIn
                         }
                         {
                             // request: data log id, data id, object id (4 bytes), number of records;
-                            // answer: byte count, the same seven bytes with the number sent, then per record its length (counting itself) and bytes
+                            // answer: byte count, the same seven bytes with the number sent, then per record its length (counting itself) and bytes,
+                            // as many records as fit in one frame (a PDU of 253 bytes)
                             if (pdu.Length != 8) return Exception(function, 0x03);
                             int objectId = pdu[3] << 24 | pdu[4] << 16 | pdu[5] << 8 | pdu[6];
                             if (objectId > EventRecords.Count) return Exception(function, 0x02);
                             List<byte> result = new List<byte> { function, 0 };
                             result.AddRange(new[] { pdu[1], pdu[2], pdu[3], pdu[4], pdu[5], pdu[6], (byte)0 });
                             int sent = 0;
-                            for (int i = objectId; i < EventRecords.Count && sent < pdu[7]; i++, sent++)
+                            for (int i = objectId; i < EventRecords.Count && sent < pdu[7] && result.Count + EventRecords[i].Length + 1 <= 253; i++, sent++)
                             {
                                 result.Add((byte)(EventRecords[i].Length + 1));
                                 result.AddRange(EventRecords[i]);

@@ -24,6 +24,7 @@ namespace DevExpress.XtraBars
         private readonly BarItemLinkCollection m_ItemLinks = new BarItemLinkCollection();
         private ToolStrip m_Strip;
         private bool m_Visible = true;
+        private int m_Merged;
 
         public Bar()
         {
@@ -62,8 +63,8 @@ namespace DevExpress.XtraBars
             set { m_Visible = value; if (m_Strip != null) m_Strip.Visible = value; }
         }
         internal void CloseDropDowns() { if (m_Strip != null) foreach (ToolStripItem item in m_Strip.Items) (item as ToolStripDropDownItem)?.HideDropDown(); }
-        public void Merge(Bar bar) { foreach (var link in bar.ItemLinks) m_ItemLinks.Add(link.Item, link.BeginGroup); }
-        public void UnMerge() { }
+        public void Merge(Bar bar) { foreach (var link in bar.ItemLinks.ToList()) { m_ItemLinks.Add(link.Item, link.BeginGroup); m_Merged++; } }
+        public void UnMerge() { for (; m_Merged > 0; m_Merged--) m_ItemLinks.Remove(m_ItemLinks[m_ItemLinks.Count - 1]); }
         public void Reset() { }
 
         internal void Build()
