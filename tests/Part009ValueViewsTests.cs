@@ -156,5 +156,41 @@ namespace PowerConfig.Tests
                 Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V", "400.0 V", "401.0 V", "399.5 V" }, values.Select(x => x.GetText()).ToArray());
             }
         }
+
+        /// <summary>
+        /// The voltage views of the meters whose sets got them later, each reached at the stand-in: the serial-default PAC3100,
+        /// PAC1020, PAC1500, PAC1600 and PAC3120 on RS485 behind a universal Modbus gateway (added below it as the project tree
+        /// does, the gateway's Modbus port at the stand-in), the PAC2200 on Ethernet; each shows the voltages polled from register 1 on.
+        /// </summary>
+        [Fact]
+        public void MeterFamiliesVoltageViewsShowTheValuesOnline()
+        {
+            StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "");
+            for (int i = 0; i < 6; i++) Put(1 + 2 * i, Bits(230.5f + i));
+            IProjectItemHandle gateway = NewDevice(TypeId.UMG).Handle;
+            gateway.Communication.Tcp.GatewayPort = m_Device.Port;
+            foreach (TypeId type in new[] { TypeId.PAC3100, TypeId.PAC1020, TypeId.PAC1500, TypeId.PAC1600, TypeId.PAC3120, TypeId.PAC2200 })
+            {
+                Device device;
+                if (type == TypeId.PAC2200) device = NewDevice(type);
+                else
+                {
+                    var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, type, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
+                    CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(command, gateway));
+                    device = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                }
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    CockpitControl page = ShowView(form, device, "CockpitVoltage");
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+
+                    Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+                    WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
+                    Assert.Equal(type + ": 230.5 V 235.5 V", type + ": " + values[0].GetText() + " " + values[5].GetText());
+                    Runtime.Instance.StartRuntime(false);
+                }
+            }
+        }
     }
 }

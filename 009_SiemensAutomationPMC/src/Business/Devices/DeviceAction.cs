@@ -277,6 +277,20 @@ namespace Siemens.Automation.PMC.Business.Devices
                     break;
                 case ComInterfaceEnum.SerialRS485:
                 case ComInterfaceEnum.SerialRS232:
+                    // Behind a gateway the device is reached through the gateway's Ethernet interface: a Modbus gateway
+                    // passes Modbus TCP on to the device's RS485 address, a serial gateway passes the serial frames on.
+                    if (RSxxxInterface.GatewayProtocol == RSxxxInterface.GatewayProtocolType.ModbusGateway)
+                    {
+                        Transport = CreateModbusTcpTransport(RSxxxInterface.GatewayHostAddress.GetIpAddress(), RSxxxInterface.GatewayPort, KernelSettings.Default.TimeoutForModbusTcp);
+                        Master = CreateTcpMaster(RSxxxInterface.Address, Transport);
+                        break;
+                    }
+                    if (RSxxxInterface.GatewayProtocol == RSxxxInterface.GatewayProtocolType.SerialGateway)
+                    {
+                        Transport = ModbusFactory.CreateModbusPac4200GatewayTransport(RSxxxInterface.GatewayHostAddress.GetIpAddress(), RSxxxInterface.GatewayPort, KernelSettings.Default.TimeoutForModbusTcp);
+                        Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
+                        break;
+                    }
                     Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
                         RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
                     Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
