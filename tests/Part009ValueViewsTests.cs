@@ -11,6 +11,7 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter;
@@ -190,6 +191,41 @@ namespace PowerConfig.Tests
                     Assert.Equal(type + ": 230.5 V 235.5 V", type + ": " + values[0].GetText() + " " + values[5].GetText());
                     Runtime.Instance.StartRuntime(false);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A 3WL's harmonic voltage view (columns) and digital I/O view (LEDs), online over its COM35 on Ethernet, show the
+        /// harmonics polled from register 451 on of its set and the input's state from register 471.
+        /// </summary>
+        [Fact]
+        public void Sentron3WLHarmonicAndDigitalViewsShowTheValuesOnline()
+        {
+            StartDevice("3WL", "3WL1116-2AA32-1AA2", "holding 470 1\nholding 471 0\n");
+            Put(451, Bits(4.5f)); Put(453, Bits(2.5f)); Put(455, Bits(1.5f));
+            Device device = NewDevice(TypeId.Sentron3WL);
+            device.Handle.Communication.PCInterface = "Ethernet";
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            using (var form = new Form { Width = 600, Height = 400 })
+            {
+                var view = Descendants(ShowView(form, device, "CockpitHarmonicVoltage")).OfType<ColumnDisplayControl>().Single();
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                ValueSpike[] spikes = view.Columns.Cast<ValueColumn>().Select(x => (ValueSpike)x.Items[0]).ToArray();
+                WaitFor(() => spikes.All(x => x.SpikeValue > 0));
+                Assert.Equal(new[] { 4.5, 2.5, 1.5 }, spikes.Select(x => Math.Round(x.SpikeValue, 1)).ToArray());
+                Runtime.Instance.StartRuntime(false);
+            }
+            using (var form = new Form { Width = 600, Height = 400 })
+            {
+                CockpitControl page = ShowView(form, device, "CockpitDigitalIO");
+                Runtime.Instance.StartRuntime(true);
+
+                Cell[] leds = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelLed).ToArray();
+                WaitFor(() => leds[0].GetText() != leds[1].GetText());
+                Assert.Equal(new[] { "1.000", "0.000" }, leds.Select(x => x.GetText().Trim()).ToArray());
             }
         }
     }
