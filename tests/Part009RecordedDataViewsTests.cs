@@ -13,11 +13,13 @@ using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.PAC4200.Action;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter;
+using Siemens.Automation.PMC.Controls.Cockpits.ITICCurve;
 using Siemens.Automation.PMC.Controls.Cockpits.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.Navigation;
@@ -192,6 +194,37 @@ namespace PowerConfig.Tests
             EnergyCounter month = counters.MonthlyEnergyCounters.Single(x => x.Timestamp.Date == new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1));
             Assert.Equal(new[] { 12500.0, 3000.0, 12500.0, 3000.0 }, new[] { today.WorkPortionTariff1, today.WorkPortionTariff2, month.WorkPortionTariff1, month.WorkPortionTariff2 });
             Assert.Equal(0, counters.DailyEnergyCounters.Where(x => x != today).Sum(x => x.WorkPortionTariff1));
+        }
+
+        /// <summary>An event memory record as the PAC4200 keeps a voltage event: oid, time, event type (38 dip, 39 swell, 40 interruption), duration in s, residual voltage, phases, nominal voltage.</summary>
+        private static string VoltageEvent(uint oid, DateTime time, ushort type, float seconds, float volts)
+        {
+            var bytes = new List<byte>();
+            bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(oid)));
+            bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes((uint)(time - new DateTime(1970, 1, 1)).TotalSeconds)));
+            bytes.AddRange(new byte[] { (byte)(type >> 8), (byte)type, 0, 0, 0, 0, 0, 0 });
+            foreach (float value in new[] { seconds, volts, BitConverter.ToSingle(BitConverter.GetBytes(1u), 0), 230f })
+                bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(value)));
+            return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
+        }
+
+        /// <summary>The PAC4200's ITIC curve view reads the dip, swell and interruption events of its event memory and the three counters, and shows the counts.</summary>
+        [Fact]
+        public void Pac4200IticCurveViewReadsTheVoltageEvents()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(8);
+            // event counter (last oid) 2 at register 413, dip, swell and interrupt counters 4, 2, 1 at 417, 419, 421
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 2\nholding 416 0\nholding 417 4\nholding 418 0\nholding 419 2\nholding 420 0\nholding 421 1\n"
+                + VoltageEvent(0, day, 38, 0.1f, 161f) + VoltageEvent(1, day.AddHours(1), 39, 0.02f, 276f) + VoltageEvent(2, day.AddHours(2), 40, 2f, 0f));
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<ITICCurveDisplayControl>(device, "CockpitITICCurve");
+
+            ((BarButtonItem)typeof(ITICCurveDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var events = (List<m_PqData>)typeof(ITICCurveDisplayControl).GetField("m_pqDataList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new[] { "38 100 70", "39 20 120", "40 2000 0" }, events.Select(x => x.m_eventID + " " + Math.Round(x.m_duration) + " " + Math.Round(x.m_voltage)).ToArray());
+            Assert.Equal(new[] { "Dips: 4", "Swells: 2", "Interruptions: 1" }, new[] { "SagLabel", "SwellLabel", "InterruptionLabel" }
+                .Select(x => ((Control)typeof(ITICCurveDisplayControl).GetField(x, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Text).ToArray());
         }
     }
 }
