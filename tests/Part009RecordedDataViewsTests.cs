@@ -21,6 +21,7 @@ using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Controls.Cockpits.ITICCurve;
 using Siemens.Automation.PMC.Controls.Cockpits.LoadProfile;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
@@ -225,6 +226,22 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "38 100 70", "39 20 120", "40 2000 0" }, events.Select(x => x.m_eventID + " " + Math.Round(x.m_duration) + " " + Math.Round(x.m_voltage)).ToArray());
             Assert.Equal(new[] { "Dips: 4", "Swells: 2", "Interruptions: 1" }, new[] { "SagLabel", "SwellLabel", "InterruptionLabel" }
                 .Select(x => ((Control)typeof(ITICCurveDisplayControl).GetField(x, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Text).ToArray());
+        }
+
+        /// <summary>The PAC4200's message log view reads its event memory (Load to PC) and lists the events, each typed by its event's warning level in the set.</summary>
+        [Fact]
+        public void Pac4200MessageLogViewListsTheEvents()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(8);
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 2\n"
+                + VoltageEvent(0, day, 38, 0.1f, 161f) + VoltageEvent(1, day.AddHours(1), 39, 0.02f, 276f) + VoltageEvent(2, day.AddHours(2), 40, 2f, 0f));
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+
+            ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<IMessageLogEntry>();
+            Assert.Equal(new[] { 38, 39, 40 }, rows.Select(x => (int)x.EventID).OrderBy(x => x).ToArray());
         }
     }
 }
