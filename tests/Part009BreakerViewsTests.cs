@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
+using Siemens.Automation.PMC.Controls.Cockpits.TripCurve;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
@@ -23,6 +24,7 @@ namespace PowerConfig.Tests
     {
         private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
         private Form m_Form;
+        private ProjectHandler m_Handler;
 
         public Part009BreakerViewsTests()
         {
@@ -33,6 +35,7 @@ namespace PowerConfig.Tests
         {
             if (m_Form != null)
                 WindowThread.Run(() => m_Form.Close());
+            m_Handler?.CloseProject();
             m_StandIn.Dispose();
         }
 
@@ -41,7 +44,7 @@ namespace PowerConfig.Tests
         {
             m_StandIn.Load(new StringReader(map));
             m_StandIn.Start();
-            var project = Project.NewProject();
+            var project = m_Handler?.Project ?? Project.NewProject();
             ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, null, "D1", false);
             command.Do();
             var device = command.Handles.First().GetBody<Device>();
@@ -55,7 +58,7 @@ namespace PowerConfig.Tests
         private WorkspaceControl Open(Device device, string topic)
         {
             m_Form = new Form { Width = 1000, Height = 700 };
-            var workspace = new WorkspaceControl { Dock = DockStyle.Fill };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
             m_Form.Controls.Add(workspace);
             m_Form.Show();
             ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = topic });
@@ -90,6 +93,26 @@ namespace PowerConfig.Tests
             });
         }
     
+        /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
+        [Fact]
+        public void TripCurveViewDrawsFromTheParameters()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+
+                var chart = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>().TripCurveChart;
+
+                // the L, S and I parts' pickups and the I part's end (15 Ii)
+                var currents = chart.Series[0].GetPoints(chart.DataSource).Select(p => p.NumericalArgument).Distinct();
+                Assert.Equal(new double[] { 1000, 3000, 8000, 120000 }, currents);
+            });
+        }
+
         /// <summary>The 3WA's licence package in the project (1): its features view lists the package with its value.</summary>
         [Fact]
         public void FeaturesViewShowsThePackage()

@@ -19,6 +19,7 @@ namespace DevExpress.XtraCharts
         private object m_DataSource;
         private RectangleF m_Plot;
         private double m_MinX, m_MaxX, m_MinY, m_MaxY;
+        private bool m_LogX, m_LogY;
 
         public new RectangleIndents Padding { get; } = new RectangleIndents();
 
@@ -102,21 +103,25 @@ namespace DevExpress.XtraCharts
                 top += 20;
             }
             m_Plot = new RectangleF(50, top + 6, Math.Max(1, Width - 60), Math.Max(1, Height - top - 36));
-            var data = Series.Where(s => s.Visible).Select(s => new { Series = s, Points = s.GetPoints().Where(p => !p.IsEmpty).ToList() }).ToList();
+            // a logarithmic axis plots the values' logarithms (positive values only)
+            var xy = Diagram as IXYDiagram2D;
+            m_LogX = xy?.AxisX?.Logarithmic == true;
+            m_LogY = xy?.AxisY?.Logarithmic == true;
+            var data = Series.Where(s => s.Visible).Select(s => new { Series = s, Points = s.GetPoints(m_DataSource).Where(p => !p.IsEmpty && (!m_LogX || p.NumericalArgument > 0) && (!m_LogY || p.Value > 0)).ToList() }).ToList();
             var all = data.SelectMany(d => d.Points).ToList();
             if (all.Count == 0)
             {
                 if (!string.IsNullOrEmpty(EmptyChartText.Text)) TextRenderer.DrawText(g, EmptyChartText.Text, Font, ClientRectangle, Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 return;
             }
-            m_MinX = all.Min(p => p.NumericalArgument); m_MaxX = all.Max(p => p.NumericalArgument);
-            m_MinY = Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Max(p => p.Value);
+            m_MinX = all.Min(p => Scale(p.NumericalArgument, m_LogX)); m_MaxX = all.Max(p => Scale(p.NumericalArgument, m_LogX));
+            m_MinY = m_LogY ? all.Min(p => Scale(p.Value, true)) : Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Max(p => Scale(p.Value, m_LogY));
             if (m_MaxX <= m_MinX) m_MaxX = m_MinX + 1;
             if (m_MaxY <= m_MinY) m_MaxY = m_MinY + 1;
             if (Diagram is XYDiagram2D diagram) diagram.Mapper = ToDiagram;
             g.DrawRectangle(Pens.Gray, m_Plot.X, m_Plot.Y, m_Plot.Width, m_Plot.Height);
-            g.DrawString(m_MaxY.ToString("G4"), Font, Brushes.Black, 2, m_Plot.Top);
-            g.DrawString(m_MinY.ToString("G4"), Font, Brushes.Black, 2, m_Plot.Bottom - Font.Height);
+            g.DrawString(Unscale(m_MaxY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Top);
+            g.DrawString(Unscale(m_MinY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Bottom - Font.Height);
             for (int i = 0; i < data.Count; i++)
             {
                 var view = data[i].Series.View;
@@ -132,7 +137,7 @@ namespace DevExpress.XtraCharts
                 using (var brush = new SolidBrush(color))
                 {
                     if (view is BarSeriesView)
-                        foreach (var p in screen) g.FillRectangle(brush, p.X - 3, p.Y, 6, Math.Max(1, ToScreen(0, Math.Max(m_MinY, 0)).Y - p.Y));
+                        foreach (var p in screen) g.FillRectangle(brush, p.X - 3, p.Y, 6, Math.Max(1, ToScreen(0, Unscale(Math.Max(m_MinY, 0), m_LogY)).Y - p.Y));
                     else if (view is PointSeriesView && !(view is LineSeriesView))
                         foreach (var p in screen) g.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
                     else if (screen.Length > 1) g.DrawLines(pen, screen);
@@ -140,14 +145,17 @@ namespace DevExpress.XtraCharts
             }
         }
 
+        private static double Scale(double v, bool log) => log ? Math.Log10(v) : v;
+        private static double Unscale(double v, bool log) => log ? Math.Pow(10, v) : v;
+
         private PointF ToScreen(double x, double y) =>
-            new PointF((float)(m_Plot.Left + (x - m_MinX) / (m_MaxX - m_MinX) * m_Plot.Width), (float)(m_Plot.Bottom - (y - m_MinY) / (m_MaxY - m_MinY) * m_Plot.Height));
+            new PointF((float)(m_Plot.Left + (Scale(x, m_LogX) - m_MinX) / (m_MaxX - m_MinX) * m_Plot.Width), (float)(m_Plot.Bottom - (Scale(y, m_LogY) - m_MinY) / (m_MaxY - m_MinY) * m_Plot.Height));
 
         private DiagramCoordinates ToDiagram(Point p)
         {
             if (!m_Plot.Contains(p)) return new DiagramCoordinates();
-            var x = m_MinX + (p.X - m_Plot.Left) / m_Plot.Width * (m_MaxX - m_MinX);
-            var y = m_MinY + (m_Plot.Bottom - p.Y) / m_Plot.Height * (m_MaxY - m_MinY);
+            var x = Unscale(m_MinX + (p.X - m_Plot.Left) / m_Plot.Width * (m_MaxX - m_MinX), m_LogX);
+            var y = Unscale(m_MinY + (m_Plot.Bottom - p.Y) / m_Plot.Height * (m_MaxY - m_MinY), m_LogY);
             var c = new DiagramCoordinates { IsEmpty = false, NumericalArgument = x, NumericalValue = y, ArgumentValue = x };
             try { c.DateTimeArgument = DateTime.FromOADate(x); } catch (ArgumentException) { }
             if (Diagram is XYDiagram2D d) c.Pane = d.DefaultPane;

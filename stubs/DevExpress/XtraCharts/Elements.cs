@@ -102,10 +102,12 @@ namespace DevExpress.XtraCharts
         public SortingMode SeriesPointsSorting { get; set; }
         public int SeriesID { get; set; }
         public string LegendText { get; set; }
-        public IEnumerable<SeriesPoint> GetPoints()
+        /// <summary>The series' points: from its own data source, else (with an argument member) from the chart's, else its own points.</summary>
+        public IEnumerable<SeriesPoint> GetPoints(object chartDataSource = null)
         {
-            if (DataSource == null) return Points;
-            var list = DataSource as IEnumerable ?? (DataSource as IListSource)?.GetList();
+            var source = DataSource ?? (string.IsNullOrEmpty(ArgumentDataMember) ? null : chartDataSource);
+            if (source == null) return Points;
+            var list = source as IEnumerable ?? (source as IListSource)?.GetList();
             var members = ValueDataMembers.ToArray();
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
