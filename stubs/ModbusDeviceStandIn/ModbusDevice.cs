@@ -14,7 +14,8 @@ namespace ModbusDeviceStandIn
     /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
     /// 0x2B/0x0E read device identification (the objects it is given, from the object asked for on),
     /// 0x68 read holding registers followed by four status bytes,
-    /// 0x64 read event memory (the records from the object id on), 0x67 write multiple registers with
+    /// 0x64 read event memory (the records from the object id on), 0x6C read a device file (open, packets of 240 bytes, close),
+    /// 0x67 write multiple registers with
     /// password (the frame ends in the CRC of the frame with the password in its place; another one
     /// gets exception 03).
     /// An address not in the map gets exception 02, another function code exception 01; while
@@ -34,6 +35,7 @@ namespace ModbusDeviceStandIn
         public readonly List<byte[]> EventRecords = new List<byte[]>();
         public readonly List<string> DeviceIdentification = new List<string>();
         public readonly Dictionary<DateTime, float[]> DailyEnergy = new Dictionary<DateTime, float[]>();
+        public readonly Dictionary<ushort, List<byte>> Files = new Dictionary<ushort, List<byte>>();
         public byte UnitId = 1;
         public bool AnyUnit;
         public ushort Password;
@@ -42,6 +44,7 @@ namespace ModbusDeviceStandIn
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
+        private readonly Dictionary<ushort, byte[]> m_OpenFiles = new Dictionary<ushort, byte[]>();
 
         public ModbusDevice(int port)
         {
@@ -55,7 +58,8 @@ namespace ModbusDeviceStandIn
         /// "discrete ADDRESS 0|1", "status HEXBYTES" (the four status bytes after a 0x68 read),
         /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
         /// "daily YYYY-MM-DD VALUES" (a day's ten energy counters, channel 1 to 5 each tariff 1 and 2; data log 2 of function 0x64),
-        /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password); '#' starts a comment.
+        /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password),
+        /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -83,6 +87,11 @@ namespace ModbusDeviceStandIn
                         byte[] record = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) record[i - 1] = Convert.ToByte(parts[i], 16);
                         EventRecords.Add(record);
+                        break;
+                    case "file":
+                        ushort fileId = (ushort)(byte.Parse(parts[1]) << 8 | byte.Parse(parts[2]));
+                        if (!Files.ContainsKey(fileId)) Files[fileId] = new List<byte>();
+                        for (int i = 3; i < parts.Length; i++) Files[fileId].Add(Convert.ToByte(parts[i], 16));
                         break;
                     case "daily":
                         float[] energy = new float[10];
@@ -342,6 +351,35 @@ namespace ModbusDeviceStandIn
                                 HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
                             }
                             return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
+                        }
+                    case 0x6C:
+                        {
+                            // opcode 01 opens the file (file type, device and stream id) for reading: file type, file id,
+                            // size (4 bytes) and a transaction id; 02 reads a packet (transaction id, packet number):
+                            // transaction id, packet number, its size and bytes; 05 closes the transaction
+                            ushort transaction = pdu.Length >= 4 ? (ushort)(pdu[2] << 8 | pdu[3]) : (ushort)0;
+                            byte[] file;
+                            switch (pdu[1])
+                            {
+                                case 0x01:
+                                    List<byte> content;
+                                    if (pdu.Length < 6 || !Files.TryGetValue((ushort)(pdu[4] << 8 | pdu[5]), out content)) return Exception(function, 0x02);
+                                    transaction = (ushort)(m_OpenFiles.Count + 1);
+                                    m_OpenFiles[transaction] = content.ToArray();
+                                    return new byte[] { function, 0x01, pdu[2], pdu[3], pdu[4], pdu[5], (byte)(content.Count >> 24), (byte)(content.Count >> 16), (byte)(content.Count >> 8), (byte)content.Count, (byte)(transaction >> 8), (byte)transaction };
+                                case 0x02:
+                                    if (pdu.Length < 8 || !m_OpenFiles.TryGetValue(transaction, out file)) return Exception(function, 0x02);
+                                    int packet = pdu[4] << 24 | pdu[5] << 16 | pdu[6] << 8 | pdu[7];
+                                    int size = Math.Max(0, Math.Min(240, file.Length - 240 * packet));
+                                    List<byte> result = new List<byte> { function, 0x02, pdu[2], pdu[3], pdu[4], pdu[5], pdu[6], pdu[7], (byte)size };
+                                    for (int i = 0; i < size; i++) result.Add(file[240 * packet + i]);
+                                    return result.ToArray();
+                                case 0x05:
+                                    if (!m_OpenFiles.Remove(transaction)) return Exception(function, 0x02);
+                                    return new byte[] { function, 0x05, pdu[2], pdu[3] };
+                                default:
+                                    return Exception(function, 0x01);
+                            }
                         }
                     default:
                         return Exception(function, 0x01);

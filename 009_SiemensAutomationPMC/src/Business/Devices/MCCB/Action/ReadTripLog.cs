@@ -10,15 +10,15 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
     /// <summary>
     /// Reads the breaker's trip log file and parses it into message-log entries.
     /// </summary>
-    public class ReadTripLog : MCCBDeviceAction, IReadMessageLog
+    public class ReadTripLog : MCCBDeviceAction, Devices.IReadMessageLog
     {
         #region ReadTripLogProperties
 
         // ReSharper disable once InconsistentNaming
-        UInt32 IReadMessageLog.StartOID { get; set; }
+        UInt32 Devices.IReadMessageLog.StartOID { get; set; }
         
         // ReSharper disable once InconsistentNaming
-        Boolean IReadMessageLog.Update { get; set; }
+        Boolean Devices.IReadMessageLog.Update { get; set; }
 
         private TripLogEntries m_Messages;
         public IMessageLogEntries Messages
@@ -29,10 +29,10 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
         private readonly string m_GateWayDeviceName;
 
         // ReSharper disable once InconsistentNaming
-        IMessageLogEntries IReadMessageLog.OldMessages { get; set; }
+        IMessageLogEntries Devices.IReadMessageLog.OldMessages { get; set; }
         
         // ReSharper disable once InconsistentNaming
-        IMessageLogEntry IReadMessageLog.LastEntry
+        IMessageLogEntry Devices.IReadMessageLog.LastEntry
         {
             // This is null when no entries were parsed.
             get { return m_Messages.LastOrDefault(); }
