@@ -20,6 +20,7 @@ using Xunit;
 namespace PowerConfig.Tests
 {
     /// <summary>The breaker, gateway and transfer-switch views of the main window's Views menu, opened in the workspace for a device at the Modbus stand-in on 127.0.0.1.</summary>
+    [Collection("009 Runtime")]
     public class Part009BreakerViewsTests : IDisposable
     {
         private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
@@ -37,6 +38,7 @@ namespace PowerConfig.Tests
                 WindowThread.Run(() => m_Form.Close());
             m_Handler?.CloseProject();
             m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
         /// <summary>A device of the type added to a new project, reached over Ethernet at the stand-in answering from the map.</summary>
@@ -110,6 +112,43 @@ namespace PowerConfig.Tests
                 // the L, S and I parts' pickups and the I part's end (15 Ii)
                 var currents = chart.Series[0].GetPoints(chart.DataSource).Select(p => p.NumericalArgument).Distinct();
                 Assert.Equal(new double[] { 1000, 3000, 8000, 120000 }, currents);
+            });
+        }
+
+        /// <summary>A COM800 whose breaker map (changed once) holds a 3VA at unit address 3: online, its overview lists the breaker.</summary>
+        [Fact]
+        public void BdsOverviewListsTheBreakers()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the first group of active breakers (set register 701, four slots of 38 bytes): unit address, order number, serial number, confirmed; empty slots 0xFF
+                var map = new byte[152];
+                for (int i = 0; i < 4; i++) map[38 * i] = 0xFF;
+                map[0] = 3;
+                System.Text.Encoding.ASCII.GetBytes("3VA9987-0UA00").CopyTo(map, 1);
+                System.Text.Encoding.ASCII.GetBytes("SN0001").CopyTo(map, 21);
+                map[37] = 1;
+                var registers = string.Concat(Enumerable.Range(0, 76).Select(i => $"holding {700 + i} {map[2 * i] << 8 | map[2 * i + 1]}\n"));
+                var com800 = NewDevice(TypeId.COM800, "unit any\nholding 600 1\n" + registers);
+                var overview = Open(com800, "Overview").CockpitControl.GetChild<BdsOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { com800 });
+                Runtime.Instance.StartRuntime(true);
+                var poll = (PollBreakerData)typeof(BdsOverviewDisplayControl).GetField("m_PollBreakerData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
+                for (int i = 0; i < 300 && !poll.Data.Any(); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Runtime.Instance.StartRuntime(false);
+
+                var breaker = poll.Data.Single();
+                Assert.Equal(new object[] { "3VA9987-0UA00", "SN0001", (ushort)3, BreakerState.Normal }, new object[] { breaker.OrderNumberComCan.Trim(), breaker.SerialNumberComCan.Trim(), breaker.ModbusAddress, breaker.State });
             });
         }
 
