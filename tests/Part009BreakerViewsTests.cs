@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Controls.Cockpits.TripCurve;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
@@ -112,6 +113,43 @@ namespace PowerConfig.Tests
                 // the L, S and I parts' pickups and the I part's end (15 Ii)
                 var currents = chart.Series[0].GetPoints(chart.DataSource).Select(p => p.NumericalArgument).Distinct();
                 Assert.Equal(new double[] { 1000, 3000, 8000, 120000 }, currents);
+            });
+        }
+
+        /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
+        [Fact]
+        public void TripLogViewListsTheTrips()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var feedback = new TestFeedback { Answer = DialogResult.Yes };
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the breaker's identification (set registers 1101-1106: market, frame 160 A, ETU860, In 100 A, 3 poles, no EFB), its
+                // ETU's I&M 0 (at 1001: order number, serial number, firmware V4.1) and COM state 0 (531), trip log counter (501)
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                im0[20] = 'V' << 8 | 4;
+                im0[21] = 1 << 8;
+                var map = "unit any\nholding 500 2\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                    string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    // the trip log file (device 1, stream 3): each trip its oid, reason, temperature, PS1, selector (timestamp), the time, CRC
+                    "file 1 3 02 00 23 19 E8 03 08 40 2A A4 69 00 00 00 00 0E 14\nfile 1 3 01 00 01 1E 40 1F 08 08 0F 7F 69 00 00 00 00 8E F4\n";
+                var com800 = NewDevice(TypeId.COM800, map);
+                // the user drops a 3VA from the library onto the COM800 in the gateway topology
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var log = Open(device, "TripLog").CockpitControl.GetChild<TripLogDisplayControl>();
+
+                ((DevExpress.XtraBars.BarButtonItem)typeof(TripLogDisplayControl).GetField("barButtonItemUpload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(log)).PerformClick();
+
+                Assert.Equal(new uint[] { 2, 1 }, log.MessageLogEntries.Select(x => x.OID.Value).ToArray());
+                Assert.Equal(new[] { TripLogReason.CausationType.TripLongTime, TripLogReason.CausationType.TripInstantaneous }, log.MessageLogEntries.Cast<TripLogEntry>().Select(x => x.Reason.Causation).ToArray());
             });
         }
 
