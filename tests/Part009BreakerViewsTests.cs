@@ -12,6 +12,8 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Cockpits.TripCurve;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
@@ -19,10 +21,12 @@ using Xunit;
 namespace PowerConfig.Tests
 {
     /// <summary>The breaker, gateway and transfer-switch views of the main window's Views menu, opened in the workspace for a device at the Modbus stand-in on 127.0.0.1.</summary>
+    [Collection("009 Runtime")]
     public class Part009BreakerViewsTests : IDisposable
     {
         private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
         private Form m_Form;
+        private ProjectHandler m_Handler;
 
         public Part009BreakerViewsTests()
         {
@@ -33,7 +37,9 @@ namespace PowerConfig.Tests
         {
             if (m_Form != null)
                 WindowThread.Run(() => m_Form.Close());
+            m_Handler?.CloseProject();
             m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
         /// <summary>A device of the type added to a new project, reached over Ethernet at the stand-in answering from the map.</summary>
@@ -41,7 +47,7 @@ namespace PowerConfig.Tests
         {
             m_StandIn.Load(new StringReader(map));
             m_StandIn.Start();
-            var project = Project.NewProject();
+            var project = m_Handler?.Project ?? Project.NewProject();
             ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, null, "D1", false);
             command.Do();
             var device = command.Handles.First().GetBody<Device>();
@@ -55,7 +61,7 @@ namespace PowerConfig.Tests
         private WorkspaceControl Open(Device device, string topic)
         {
             m_Form = new Form { Width = 1000, Height = 700 };
-            var workspace = new WorkspaceControl { Dock = DockStyle.Fill };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
             m_Form.Controls.Add(workspace);
             m_Form.Show();
             ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = topic });
@@ -90,6 +96,100 @@ namespace PowerConfig.Tests
             });
         }
     
+        /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
+        [Fact]
+        public void TripCurveViewDrawsFromTheParameters()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+
+                var chart = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>().TripCurveChart;
+
+                // the L, S and I parts' pickups and the I part's end (15 Ii)
+                var currents = chart.Series[0].GetPoints(chart.DataSource).Select(p => p.NumericalArgument).Distinct();
+                Assert.Equal(new double[] { 1000, 3000, 8000, 120000 }, currents);
+            });
+        }
+
+        /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
+        [Fact]
+        public void TripLogViewListsTheTrips()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var feedback = new TestFeedback { Answer = DialogResult.Yes };
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the breaker's identification (set registers 1101-1106: market, frame 160 A, ETU860, In 100 A, 3 poles, no EFB), its
+                // ETU's I&M 0 (at 1001: order number, serial number, firmware V4.1) and COM state 0 (531), trip log counter (501)
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                im0[20] = 'V' << 8 | 4;
+                im0[21] = 1 << 8;
+                var map = "unit any\nholding 500 2\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                    string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    // the trip log file (device 1, stream 3): each trip its oid, reason, temperature, PS1, selector (timestamp), the time, CRC
+                    "file 1 3 02 00 23 19 E8 03 08 40 2A A4 69 00 00 00 00 0E 14\nfile 1 3 01 00 01 1E 40 1F 08 08 0F 7F 69 00 00 00 00 8E F4\n";
+                var com800 = NewDevice(TypeId.COM800, map);
+                // the user drops a 3VA from the library onto the COM800 in the gateway topology
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var log = Open(device, "TripLog").CockpitControl.GetChild<TripLogDisplayControl>();
+
+                ((DevExpress.XtraBars.BarButtonItem)typeof(TripLogDisplayControl).GetField("barButtonItemUpload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(log)).PerformClick();
+
+                Assert.Equal(new uint[] { 2, 1 }, log.MessageLogEntries.Select(x => x.OID.Value).ToArray());
+                Assert.Equal(new[] { TripLogReason.CausationType.TripLongTime, TripLogReason.CausationType.TripInstantaneous }, log.MessageLogEntries.Cast<TripLogEntry>().Select(x => x.Reason.Causation).ToArray());
+            });
+        }
+
+        /// <summary>A COM800 whose breaker map (changed once) holds a 3VA at unit address 3: online, its overview lists the breaker.</summary>
+        [Fact]
+        public void BdsOverviewListsTheBreakers()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the first group of active breakers (set register 701, four slots of 38 bytes): unit address, order number, serial number, confirmed; empty slots 0xFF
+                var map = new byte[152];
+                for (int i = 0; i < 4; i++) map[38 * i] = 0xFF;
+                map[0] = 3;
+                System.Text.Encoding.ASCII.GetBytes("3VA9987-0UA00").CopyTo(map, 1);
+                System.Text.Encoding.ASCII.GetBytes("SN0001").CopyTo(map, 21);
+                map[37] = 1;
+                var registers = string.Concat(Enumerable.Range(0, 76).Select(i => $"holding {700 + i} {map[2 * i] << 8 | map[2 * i + 1]}\n"));
+                var com800 = NewDevice(TypeId.COM800, "unit any\nholding 600 1\n" + registers);
+                var overview = Open(com800, "Overview").CockpitControl.GetChild<BdsOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { com800 });
+                Runtime.Instance.StartRuntime(true);
+                var poll = (PollBreakerData)typeof(BdsOverviewDisplayControl).GetField("m_PollBreakerData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
+                for (int i = 0; i < 300 && !poll.Data.Any(); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Runtime.Instance.StartRuntime(false);
+
+                var breaker = poll.Data.Single();
+                Assert.Equal(new object[] { "3VA9987-0UA00", "SN0001", (ushort)3, BreakerState.Normal }, new object[] { breaker.OrderNumberComCan.Trim(), breaker.SerialNumberComCan.Trim(), breaker.ModbusAddress, breaker.State });
+            });
+        }
+
         /// <summary>The 3WA's licence package in the project (1): its features view lists the package with its value.</summary>
         [Fact]
         public void FeaturesViewShowsThePackage()
