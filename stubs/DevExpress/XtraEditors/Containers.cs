@@ -90,7 +90,14 @@ namespace DevExpress.XtraEditors
         public SplitGroupPanel Panel1 { get; }
         public SplitGroupPanel Panel2 { get; }
         public bool Horizontal { get => m_Split.Orientation == Orientation.Vertical; set => m_Split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
-        public int SplitterPosition { get => m_Split.SplitterDistance; set { if (value > 0) try { m_Split.SplitterDistance = value; } catch (InvalidOperationException) { } } }
+        // a position the control is still too small for is taken once it is laid out
+        private int m_PendingPosition;
+        public int SplitterPosition { get => m_Split.SplitterDistance; set { if (value > 0) try { m_Split.SplitterDistance = value; } catch (InvalidOperationException) { } m_PendingPosition = m_Split.SplitterDistance == value ? 0 : value; } }
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (m_PendingPosition > 0 && m_Split.Width > m_PendingPosition + m_Split.Panel2MinSize) SplitterPosition = m_PendingPosition;
+        }
     }
 
     public class ListBoxControl : ListBox, ISupportInitialize
