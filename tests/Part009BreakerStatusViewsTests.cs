@@ -11,8 +11,10 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
 using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Runtime;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
@@ -101,6 +103,36 @@ namespace PowerConfig.Tests
                 var result = device.TestData.TestDataDevices.Single().TestDataReports.Single().TestDataResults.Single();
                 Assert.Equal(TestDataResult.ResultType.Pass, result.Result);
                 Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+            });
+        }
+
+        /// <summary>Online, the channel's value comes in from the device as the runtime's poll brings it.</summary>
+        private static void Poll(Device device, string channel)
+        {
+            var info = device.ParameterSetChannels.Get<IRuntimeInfo>(channel);
+            info.UpdateData(info.GetChannelValue());
+            Application.DoEvents();
+        }
+
+        /// <summary>A 3WL carrying 630 A on L1 with Ir at 1000 A: its overview's current bar shows the current, the phase and the limit.</summary>
+        [Fact]
+        public void Sentron3WLCurrentBarShowsTheCurrent()
+        {
+            WindowThread.Run(() =>
+            {
+                // set registers 131 (Ir) and 401-404 (status: closed and connected, max current, its phase, time to trip)
+                var device = NewDevice(TypeId.Sentron3WL, "unit 126\nholding 130 1000\nholding 400 18\nholding 401 630\nholding 402 1\nholding 403 0\n");
+                var bar = Open(device, "Overview").CockpitControl.GetChild<BreakerCurrentBarDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                foreach (string channel in new[] { "DS91/StatusBreaker", "DS91/MaxCurrent", "DS91/MaxCurrentPhase", "DS91/ParaIrA" })
+                    Poll(device, channel);
+                device.CommunicationChannel.Disconnect();
+
+                var value = bar.GetChild<BreakerCurrentBarControl>().CBStatusValue;
+                Assert.Equal(630, value.CurrentValue);
+                Assert.Equal("L1", value.PhaseValue);
+                Assert.Equal(1000, value.LimitValue);
             });
         }
     }
