@@ -135,5 +135,28 @@ namespace PowerConfig.Tests
                 Assert.Equal(1000, value.LimitValue);
             });
         }
+
+        /// <summary>A 3WA in the connected position (0), its BSS reporting the main contacts open, no trip or warning: its overview shows the state in the 3WA's words.</summary>
+        [Fact]
+        public void Sentron3WAStatusViewShowsTheBreakerOpen()
+        {
+            WindowThread.Run(() =>
+            {
+                // a 3WA (device identification) whose registers read 0 where the connection's device check reads them
+                foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                    m_StandIn.HoldingRegisters[(ushort)register] = 0;
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                foreach (string channel in new[] { "Overview/Status", "Overview/BssStatus", "Overview/PositionInFrame" })
+                    Poll(device, channel);
+                device.CommunicationChannel.Disconnect();
+
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusOpened, breaker.DisplayStatus & CBStatus.StatusAll);
+                Assert.Equal("Connected. Open.", breaker.DisplayStatusText);
+            });
+        }
     }
 }
