@@ -11,8 +11,10 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.Sentron3WA;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus;
 using Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests;
 using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Runtime;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
@@ -101,6 +103,59 @@ namespace PowerConfig.Tests
                 var result = device.TestData.TestDataDevices.Single().TestDataReports.Single().TestDataResults.Single();
                 Assert.Equal(TestDataResult.ResultType.Pass, result.Result);
                 Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+            });
+        }
+
+        /// <summary>Online, the channel's value comes in from the device as the runtime's poll brings it.</summary>
+        private static void Poll(Device device, string channel)
+        {
+            var info = device.ParameterSetChannels.Get<IRuntimeInfo>(channel);
+            info.UpdateData(info.GetChannelValue());
+            Application.DoEvents();
+        }
+
+        /// <summary>A 3WL carrying 630 A on L1 with Ir at 1000 A: its overview's current bar shows the current, the phase and the limit.</summary>
+        [Fact]
+        public void Sentron3WLCurrentBarShowsTheCurrent()
+        {
+            WindowThread.Run(() =>
+            {
+                // set registers 131 (Ir) and 401-404 (status: closed and connected, max current, its phase, time to trip)
+                var device = NewDevice(TypeId.Sentron3WL, "unit 126\nholding 130 1000\nholding 400 18\nholding 401 630\nholding 402 1\nholding 403 0\n");
+                var bar = Open(device, "Overview").CockpitControl.GetChild<BreakerCurrentBarDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                foreach (string channel in new[] { "DS91/StatusBreaker", "DS91/MaxCurrent", "DS91/MaxCurrentPhase", "DS91/ParaIrA" })
+                    Poll(device, channel);
+                device.CommunicationChannel.Disconnect();
+
+                var value = bar.GetChild<BreakerCurrentBarControl>().CBStatusValue;
+                Assert.Equal(630, value.CurrentValue);
+                Assert.Equal("L1", value.PhaseValue);
+                Assert.Equal(1000, value.LimitValue);
+            });
+        }
+
+        /// <summary>A 3WA in the connected position (0), its BSS reporting the main contacts open, no trip or warning: its overview shows the state in the 3WA's words.</summary>
+        [Fact]
+        public void Sentron3WAStatusViewShowsTheBreakerOpen()
+        {
+            WindowThread.Run(() =>
+            {
+                // a 3WA (device identification) whose registers read 0 where the connection's device check reads them
+                foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                    m_StandIn.HoldingRegisters[(ushort)register] = 0;
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                foreach (string channel in new[] { "Overview/Status", "Overview/BssStatus", "Overview/PositionInFrame" })
+                    Poll(device, channel);
+                device.CommunicationChannel.Disconnect();
+
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusOpened, breaker.DisplayStatus & CBStatus.StatusAll);
+                Assert.Equal("Connected. Open.", breaker.DisplayStatusText);
             });
         }
     }
