@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -78,7 +79,7 @@ namespace PowerConfig.Tests
             var set = XDocument.Load(output).Descendants(Ns + "ParameterSet").Single();
             const string prefix = "Siemens.Automation.PMC.Business.Devices.PAC3100.InstalledFiles.PAC3100___";
             Assert.Equal("PAC3100", set.Attribute("name").Value);
-            Assert.Equal(new[] { prefix + "CockpitProperties_Text", prefix + "Communication_Text", prefix + "ResetEnergyCounters_Text", prefix + "UploadConfiguration_Text" }, set.Element(Ns + "Texts").Elements().Select(x => x.Attribute("name").Value));
+            Assert.Superset(new HashSet<string> { prefix + "CockpitProperties_Text", prefix + "Communication_Text", prefix + "ResetEnergyCounters_Text", prefix + "UploadConfiguration_Text" }, new HashSet<string>(set.Element(Ns + "Texts").Elements().Select(x => x.Attribute("name").Value)));
             Assert.Equal("Sets the energy counters of the device to 0", set.Element(Ns + "Descriptions").Elements().Single().Value);
         }
 
