@@ -24,6 +24,7 @@ using Siemens.Automation.PMC.Controls.Cockpits.LoadProfile;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Controls.Cockpits.Value;
 using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Controls.TreeExplorer;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Utils;
 using Xunit;
@@ -242,6 +243,22 @@ namespace PowerConfig.Tests
 
             var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<IMessageLogEntry>();
             Assert.Equal(new[] { 38, 39, 40 }, rows.Select(x => (int)x.EventID).OrderBy(x => x).ToArray());
+        }
+
+        /// <summary>
+        /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
+        /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).
+        /// </summary>
+        [Fact]
+        public void Pac3220CloudViewListsTheCloudDataGroups()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "");
+            Device device = NewDevice(TypeId.PAC3220);
+            ((ICloudDataProvider)device).CloudData.Groups.Add(new CloudDataGroup { Name = "Voltages", SamplingPeriod = 5, ChannelNames = new List<string> { "V_LN/Inst/Value/L1N" } });
+            var view = OpenView<ValueTreeDisplayControl>(device, "CockpitCloud");
+
+            var groups = (System.ComponentModel.BindingList<CloudDataGroupElement>)((BindingSource)typeof(ValueTreeDisplayControl).GetField("bindingSourceCloudGroups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).DataSource;
+            Assert.Equal(new[] { "Voltages 5 s True", "Voltage L1-N 1 s False" }, groups.Select(x => x.Content + " " + x.SamplingPeriod + " " + x.IsGroup).ToArray());
         }
     }
 }

@@ -348,7 +348,8 @@ namespace DevExpress.XtraTreeList
             foreach (var n in Nodes.ToList()) Nodes.RemoveNode(n);
             m_Records.Clear();
             if (m_DataSource is IVirtualTreeListData virtualRoot) LoadVirtual(virtualRoot, null);
-            else LoadList();
+            // a bound node's id is its record's index in the list
+            else { m_NextId = 0; LoadList(); }
             Rebuild();
             foreach (var n in GetAllNodes().Where(n => expanded.Contains(GetDataRecordByNode(n)))) n.Expanded = true;
             if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
