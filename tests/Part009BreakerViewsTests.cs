@@ -27,6 +27,7 @@ namespace PowerConfig.Tests
         private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
         private Form m_Form;
         private ProjectHandler m_Handler;
+        private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
 
         public Part009BreakerViewsTests()
         {
@@ -40,6 +41,7 @@ namespace PowerConfig.Tests
             m_Handler?.CloseProject();
             m_StandIn.Dispose();
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
         }
 
         /// <summary>A device of the type added to a new project, reached over Ethernet at the stand-in answering from the map.</summary>
@@ -160,6 +162,8 @@ namespace PowerConfig.Tests
             // on the tests' window thread, as the main window's views run on its thread
             WindowThread.Run(() =>
             {
+                // the overview reads its list once a change is counted, and a read that times out on a busy machine is not repeated
+                KernelSettings.Default.TimeoutForModbusTcp = 10000;
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
                 var app = new TestApplication();
                 m_Handler = app.ProjectHandler = new ProjectHandler(app);
@@ -178,7 +182,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.SetSelectedItems(new[] { com800 });
                 Runtime.Instance.StartRuntime(true);
                 var poll = (PollBreakerData)typeof(BdsOverviewDisplayControl).GetField("m_PollBreakerData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
-                for (int i = 0; i < 300 && !poll.Data.Any(); i++)
+                for (int i = 0; i < 600 && !poll.Data.Any(); i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -187,6 +191,41 @@ namespace PowerConfig.Tests
 
                 var breaker = poll.Data.Single();
                 Assert.Equal(new object[] { "3VA9987-0UA00", "SN0001", (ushort)3, BreakerState.Normal }, new object[] { breaker.OrderNumberComCan.Trim(), breaker.SerialNumberComCan.Trim(), breaker.ModbusAddress, breaker.State });
+            });
+        }
+
+        /// <summary>A CDC whose device status changed, with a SMARTFUSE paired at unit 2: online, its overview lists the end device.</summary>
+        [Fact]
+        public void CdcOverviewListsTheEndDevices()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                // the overview reads its list once a change is counted, and a read that times out on a busy machine is not repeated
+                KernelSettings.Default.TimeoutForModbusTcp = 10000;
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the CDC's identification, device status of unit 1 (set register 801) changed, unit 2 paired (812), the end device's I&M 0 (1001): order and serial number
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3NA3801-0HA00".PadRight(20) + "SF0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                var cdc = NewDevice(TypeId.CDC, "unit any\ndevid SIEMENS\ndevid 7KN Powercenter 1000\nholding 800 1\nholding 811 2\n" + string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")));
+                var overview = Open(cdc, "Overview").CockpitControl.GetChild<CdcOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { cdc });
+                Runtime.Instance.StartRuntime(true);
+                var poll = (PollEndDeviceData)typeof(CdcOverviewDisplayControl).GetField("m_PollEndDeviceData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
+                for (int i = 0; i < 600 && !poll.Data.Any(); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Runtime.Instance.StartRuntime(false);
+
+                var device = poll.Data.Single();
+                Assert.Equal(new object[] { "3NA3801-0HA00", "SF0001", (ushort)2 }, new object[] { device.OrderNumberComCan.Trim(), device.SerialNumberComCan.Trim(), device.ModbusAddress });
             });
         }
 

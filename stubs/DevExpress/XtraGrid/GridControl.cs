@@ -112,11 +112,21 @@ namespace DevExpress.XtraGrid
         public BaseView GetViewAt(Point pt) => m_MainView;
         public void Print() { }
 
+        /// <summary>The list property of the data source's item that holds the rows (none: the source's items are the rows).</summary>
+        public string DataMember { get; set; }
+
         internal IList GetList()
         {
             var source = m_DataSource is BindingSource bs ? bs.List : m_DataSource as IList ?? (m_DataSource as IListSource)?.GetList() ?? (m_DataSource as IEnumerable)?.Cast<object>().ToList();
+            if (!string.IsNullOrEmpty(DataMember) && source != null && source.Count > 0)
+            {
+                source = TypeDescriptor.GetProperties(source[0])[DataMember]?.GetValue(source[0]) as IList;
+                if (source is IBindingList b && b != m_MemberList) { m_MemberList = b; b.ListChanged += (s, e) => Fill(); }
+            }
             return source ?? new object[0];
         }
+
+        private IBindingList m_MemberList;
 
         internal void ShowView(BaseView view) { if (view == m_MainView) Fill(); }
 
