@@ -158,5 +158,19 @@ namespace PowerConfig.Tests
                 Assert.Equal("Connected. Open.", breaker.DisplayStatusText);
             });
         }
+
+        /// <summary>The 3WA's overview watches its breaker health and remaining lifetime: the runtime polls those channels for the condition monitoring display.</summary>
+        [Fact]
+        public void Sentron3WAConditionMonitoringWatchesTheHealthChannels()
+        {
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\n");
+                var display = Open(device, "Overview").CockpitControl.GetChild<ConditionMonitoringDisplayControl>();
+
+                bool firstIsKeepAlive;
+                Assert.Equal(new[] { "Overview/BreakerHealthIndicator", "Overview/BreakerRemainingLifetime" }, display.GetCheckedInChannels(out firstIsKeepAlive).Select(x => ((Siemens.Automation.PMC.Business.Properties.IChannel)x).Name));
+            });
+        }
     }
 }
