@@ -89,7 +89,8 @@ namespace PowerConfig.Tests
 
                     Assert.Equal(info, found.DriverInfo);
                     PAC3200Config config = Assert.IsType<PAC3200Config>(driver.GetNewDeviceConfig(found));
-                    Assert.Equal("127.0.0.1", ((SEAConnection)config.Connection).IPServer);
+                    SEAConnection connection = (SEAConnection)config.Connection;
+                    Assert.Equal(new object[] { "127.0.0.1", ScannerPort, 1 }, new object[] { connection.IPServer, (int)connection.Port, (int)connection.UnitAddress });
                 });
             }
         }

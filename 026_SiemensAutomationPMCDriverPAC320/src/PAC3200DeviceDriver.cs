@@ -54,16 +54,19 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         }
 
         /// <summary>
-        /// A device found by the scanner gets the port and address it was found on (the workbench
-        /// puts the address the user chose there).
+        /// A device found by the scanner gets the port, unit and address it was found on (the
+        /// workbench puts the address the user chose there).
         /// </summary>
         public override IDeviceConfig GetNewDeviceConfig(IScanResult forResult)
         {
             IDeviceConfig config = GetNewDeviceConfig(forResult.DriverInfo);
-            // the port it was found on, then the address the user chose
+            // the port and unit it was found on, then the address the user chose
             SEAConnection found = forResult.ConnectionInfo as SEAConnection;
             if (found != null)
+            {
                 ((SEAConnection)config.Connection).Port = found.Port;
+                ((SEAConnection)config.Connection).UnitAddress = found.UnitAddress;
+            }
             if (forResult.DevCommInfo != null && forResult.DevCommInfo.IpAddress != null)
                 config.ParameterProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), (object)new IPAddress(forResult.DevCommInfo.IpAddress));
             return config;
