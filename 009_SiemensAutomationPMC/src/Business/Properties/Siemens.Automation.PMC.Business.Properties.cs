@@ -154,11 +154,12 @@ namespace Siemens.Automation.PMC.Business.Properties
         }
 
 		/// <summary>
-		/// An item whose SupportedFirmware list lacks the device firmware revision is hidden.
+		/// An item whose SupportedFirmware list lacks the device firmware revision is hidden; an empty
+		/// list means no firmware limit, as for the set's other items.
 		/// </summary>
 		internal bool IsFilteredBySupportedFirmware(string firmware)
 		{
-			return !SupportedFirmware.Contains(firmware);
+			return SupportedFirmware != "" && !SupportedFirmware.Contains(firmware);
 		}
 
 		/// <summary>
