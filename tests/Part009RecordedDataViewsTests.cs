@@ -246,6 +246,55 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3WL10's measure history view reads the breaker's history (Load to PC; input registers, each entry 37 on from set register 1001,
+        /// an entry whose validity marker is 0 skipped) after the breaker's check (its name, ETU, poles, rating and modules) and lists the
+        /// entries newest first, numbered down from the count read.
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10MeasureHistoryViewReadsTheEntries()
+        {
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            // the breaker is read by a serial master over Modbus TCP, with the serial timeout the main window sets from its settings
+            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            var map = new StringBuilder("unit any\n");
+            var registers = new Dictionary<int, int>();
+            byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AA1".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            for (int i = 2011; i <= 2045; i++) registers[i] = 0;
+            registers[2019] = 141;
+            registers[2021] = 3;
+            registers[2022] = 400;
+            for (int i = 1001; i < 1001 + 25 * 37; i++) registers[i] = 0;
+            long time = new DateTimeOffset(2026, 12, 1, 10, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds();
+            // two entries (validity marker, type, length 300 s, time (low register first), current min/max with phases, voltage max, active power max)
+            foreach (int entry in new[] { 0, 1 })
+            {
+                int at = 1001 + 37 * entry;
+                long ts = time - 300 * entry;
+                registers[at] = 1; registers[at + 1] = 1; registers[at + 2] = 300; registers[at + 3] = (int)(ts & 0xFFFF); registers[at + 4] = (int)(ts >> 16);
+                registers[at + 6] = 1; registers[at + 8] = 120 + entry; registers[at + 9] = 2; registers[at + 11] = 250 + entry;
+                registers[at + 17] = 400;
+                registers[at + 21] = 9000;
+            }
+            foreach (var register in registers) map.Append($"input {register.Key - 1} {register.Value}\n");
+            m_StandIn.Load(new StringReader(map.ToString()));
+            m_StandIn.Start();
+            Device device = NewDevice(TypeId.Sentron3WL10);
+            // the breaker's PC interface, device interface and port as the user sets them in its communication view
+            typeof(CommunicationParameters).GetProperty("PCInterface", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            var view = OpenView<Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl>(device, "CockpitMeasureHistory");
+
+            ((BarButtonItem)view.GetType().GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var history = (Siemens.Automation.PMC.Business.MeasureHistory.IMeasureHistoryRepository)view.GetType().GetField("m_MeasureHistoryRepository", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new[] { "2 2026-12-01 10:00 120 250 400 9000", "1 2026-12-01 09:55 121 251 400 9000" },
+                history.Entries.Select(x => $"{x.ItemNumber} {x.Period.Timestamp.ToUniversalTime():yyyy-MM-dd HH:mm} {x.Current.MinValue} {x.Current.MaxValue} {x.Voltage.MaxValue} {x.Power.MaxActivePower}").ToArray());
+        }
+
+        /// <summary>
         /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
         /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).
         /// </summary>
