@@ -139,6 +139,24 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A COM800 takes the address typed in its cockpit; the cockpit's upload reads its Ethernet settings (IP address 192.168.1.60) from the stand-in there.</summary>
+        [Fact]
+        public void Com800GetsAddressAndUploadReachesStandIn()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\nholding 63000 0\nholding 63001 0\nholding 63002 0\nholding 63004 65535\nholding 63005 65280\nholding 63006 0\nholding 63007 0\nholding 63008 49320\nholding 63009 316\n"));
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.COM800, null, (device, control) =>
+                {
+                    SetAddress(control, device, standIn.Port);
+                    Upload(device, control);
+
+                    Assert.Equal("192.168.1.60", device.ParameterSetProperties.Get<IProperty>("IPAddress").Value.ToString());
+                }));
+            }
+        }
+
         /// <summary>The PC interface chosen in the cockpit's list: Ethernet.</summary>
         private static void ChooseEthernet(Control control)
         {

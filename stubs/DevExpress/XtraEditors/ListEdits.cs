@@ -72,6 +72,8 @@ namespace DevExpress.XtraEditors
         protected override void OnEditValueChanged()
         {
             base.OnEditValueChanged();
+            // the list shows the value set from code (it is filled again when it drops down)
+            if (!Equals(m_Combo.SelectedItem, Item.GetDisplayItem(EditValue))) Fill();
             SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
             SelectedValueChanged?.Invoke(this, EventArgs.Empty);
         }
