@@ -136,16 +136,18 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A 3WA in the connected position (0), its BSS reporting the main contacts open, no trip or warning: its overview shows the state in the 3WA's words.</summary>
-        [Fact]
-        public void Sentron3WAStatusViewShowsTheBreakerOpen()
+        /// <summary>A 3WA in the connected position (0), its BSS reporting the main contacts open (or closed: bit 2 of the status's byte 3, the high byte of set register 712), no trip or warning: its overview shows the state in the 3WA's words.</summary>
+        [Theory]
+        [InlineData(0, CBStatus.StatusOpened, "Connected. Open.")]
+        [InlineData(0x0400, CBStatus.StatusClosed, "Connected. Closed.")]
+        public void Sentron3WAStatusViewShowsTheBreakerOpen(int bssStatusHigh, CBStatus expected, string text)
         {
             WindowThread.Run(() =>
             {
                 // a 3WA (device identification) whose registers read 0 where the connection's device check reads them
                 foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
                     m_StandIn.HoldingRegisters[(ushort)register] = 0;
-                var device = NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 711 " + bssStatusHigh + "\n");
                 var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
 
                 device.CommunicationChannel.Connect();
@@ -154,8 +156,8 @@ namespace PowerConfig.Tests
                 device.CommunicationChannel.Disconnect();
 
                 var breaker = status.GetChild<BreakerControl>();
-                Assert.Equal(CBStatus.StatusOpened, breaker.DisplayStatus & CBStatus.StatusAll);
-                Assert.Equal("Connected. Open.", breaker.DisplayStatusText);
+                Assert.Equal(expected, breaker.DisplayStatus & CBStatus.StatusAll);
+                Assert.Equal(text, breaker.DisplayStatusText);
             });
         }
 

@@ -287,7 +287,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
 
         public static long CrumbsToLong(this byte[] value)
         {
-            return (long)CrumbsToUnsigned(value.Take(8).ToArray());
+            return BitConverter.ToInt64(value, 0);
         }
 
         public static ulong CrumbsToULong(this byte[] value)
@@ -340,9 +340,12 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
             return UnsignedToCrumbs(value, 4);
         }
 
+        /// <summary>
+        /// The low byte first (the 3WA's breaker status reads a 32 bit value from bytes 0 to 3).
+        /// </summary>
         public static byte[] Int64ToCrumbs(this long value)
         {
-            return UnsignedToCrumbs((ulong)value, 8);
+            return BitConverter.GetBytes(value);
         }
 
         public static byte[] LongToCrumbs(this long value)
