@@ -260,5 +260,19 @@ namespace PowerConfig.Tests
             var groups = (System.ComponentModel.BindingList<CloudDataGroupElement>)((BindingSource)typeof(ValueTreeDisplayControl).GetField("bindingSourceCloudGroups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).DataSource;
             Assert.Equal(new[] { "Voltages 5 s True", "Voltage L1-N 1 s False" }, groups.Select(x => x.Content + " " + x.SamplingPeriod + " " + x.IsGroup).ToArray());
         }
+
+        /// <summary>A 3WA's cloud view: a group's sampling time chosen by its text (the UDC set's SamplingTimes) reaches the device's cloud data.</summary>
+        [Fact]
+        public void Sentron3WaCloudGroupTakesTheSamplingTimeChosen()
+        {
+            Device device = NewDevice(TypeId.Sentron3WA);
+            ICloudData cloud = ((ICloudDataProvider)device).CloudData;
+            cloud.Groups.Add(new CloudDataGroup { Name = "Trips", SamplingPeriod = 1, ChannelNames = new List<string> { "Etu_ETU_ERROR_FLAGS" } });
+            var view = OpenView<ValueTreeDisplayControl>(device, "CockpitCloud");
+
+            var groups = (DevExpress.XtraTreeList.TreeList)typeof(ValueTreeDisplayControl).GetField("treeListCloudGroups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            groups.FindNodeByFieldValue("Name", "Trips").SetValue(groups.Columns["SamplingPeriod"], "15 min");
+            Assert.Equal(900, cloud.Groups.Single().SamplingPeriod);
+        }
     }
 }
