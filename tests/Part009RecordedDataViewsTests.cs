@@ -246,6 +246,41 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// The PAC5100's message log view reads its ten dip, swell and interruption slots (Load to PC) and lists the events whose
+        /// start time is valid, with voltage, duration and the phases they hit.
+        /// </summary>
+        [Fact]
+        public void Pac5100MessageLogViewListsTheVoltageEvents()
+        {
+            // a slot: start time (seconds since 1970, milliseconds), flags (bit 0 start time invalid, bits 1-6 phases L1..L3-L1), voltage and duration as floats
+            var slots = new Dictionary<int, ushort[]>();
+            foreach (int first in new[] { 999, 1099, 1199 })
+                for (int slot = first; slot < first + 80; slot += 8) slots[slot] = new ushort[] { 0, 0, 0, 1, 0, 0, 0, 0 };
+            Func<DateTime, ushort, float, float, ushort[]> event5100 = (time, flags, volts, seconds) =>
+            {
+                uint epoch = (uint)(time - new DateTime(1970, 1, 1)).TotalSeconds, v = BitConverter.ToUInt32(BitConverter.GetBytes(volts), 0), s = BitConverter.ToUInt32(BitConverter.GetBytes(seconds), 0);
+                return new[] { (ushort)(epoch >> 16), (ushort)epoch, (ushort)0, flags, (ushort)(v >> 16), (ushort)v, (ushort)(s >> 16), (ushort)s };
+            };
+            slots[999] = event5100(new DateTime(2026, 1, 5, 8, 0, 0), 1 << 1, 161f, 0.1f);
+            slots[1099] = event5100(new DateTime(2026, 1, 5, 9, 0, 0), 1 << 2 | 1 << 3, 276f, 0.02f);
+            // type, order number, firmware and serial number as text at set registers 1320, 1330, 1340 and 1350; time zone 0, no daylight saving
+            foreach (var text in new[] { Tuple.Create(1319, "SENTRON PAC", 6), Tuple.Create(1329, "7KM5412-6BA00-1EA2", 10), Tuple.Create(1339, "V3.1", 4), Tuple.Create(1349, "12345678", 8) })
+                slots[text.Item1] = Enumerable.Range(0, text.Item3).Select(i => (ushort)((text.Item2.PadRight(2 * text.Item3, '\0')[2 * i] << 8) | text.Item2.PadRight(2 * text.Item3, '\0')[2 * i + 1])).ToArray();
+            var map = new StringBuilder("holding 1299 0\nholding 1300 0\nholding 1310 0\n");
+            foreach (var slot in slots)
+                for (int i = 0; i < slot.Value.Length; i++) map.Append("holding " + (slot.Key + i) + " " + slot.Value[i] + "\n");
+            StartDevice("PAC5100", "7KM5412-6BA00-1EA2", map.ToString());
+            Device device = NewDevice(TypeId.PAC5100);
+            var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+
+            ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<Siemens.Automation.PMC.Business.Devices.PAC5100.PAC5100Message>();
+            Assert.Equal(new[] { "Voltage dip 1 161.00 V 00:00:00.100 L1", "Voltage swell 1 276.00 V 00:00:00.020 L2, L3" },
+                rows.OrderBy(x => x.Timestamp).Select(x => x.Text + " " + x.Voltage() + " " + x.TimeDuration() + " " + string.Join(", ", x.InfluencedPhases)).ToArray());
+        }
+
+        /// <summary>
         /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
         /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).
         /// </summary>
