@@ -98,6 +98,32 @@ namespace PowerConfig.Tests
             });
         }
     
+        /// <summary>A 3VA behind a COM800: online, its overview shows the breaker's state from its status register, read through the gateway (closed, connected).</summary>
+        [Fact]
+        public void StatusViewThroughTheGatewayShowsTheBreakersState()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var com800 = NewDevice(TypeId.COM800, "unit any\nholding 400 18\n");
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "B1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                Poll(device, "Overview/Status");
+                device.CommunicationChannel.Disconnect();
+
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
+            });
+        }
+
         /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
         [Fact]
         public void TripCurveViewDrawsFromTheParameters()
