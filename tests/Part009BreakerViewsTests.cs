@@ -155,6 +155,46 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3VA behind a COM800: its message log view (Load to PC) reads the breaker's trip log and the COM800's switching log files and
+        /// the event log records up to the last event oid, and lists them merged.
+        /// </summary>
+        [Fact]
+        public void MessageLogViewOfA3VaListsItsEvents()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // as in the trip log view's test: the 3VA's identification, its ETU's I&M 0 and COM state; the last event oid (541) is 2
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                im0[20] = 'V' << 8 | 4;
+                im0[21] = 1 << 8;
+                var map = "unit any\nholding 500 0\nholding 530 0\nholding 540 0\nholding 541 2\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                    string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    // one trip (the breaker's trip log file), an empty switching log (the COM800's, device 5 stream 1) and two
+                    // "communication established" events (oid, reference, time, flags, context, event id 199, source, escort length)
+                    "file 1 3 02 00 23 19 E8 03 08 40 2A A4 69 00 00 00 00 0E 14\nfile 5 1\n" +
+                    "event 00 00 00 05 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n" +
+                    "event 00 00 00 06 00 00 00 00 69 2A 41 00 00 00 00 00 00 00 00 00 00 C7 01 00\n";
+                var com800 = NewDevice(TypeId.COM800, map);
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var log = Open(device, "Message").CockpitControl.GetChild<MessageLogDisplayControl>();
+
+                ((DevExpress.XtraBars.BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(log)).PerformClick();
+
+                var rows = ((System.Collections.IEnumerable)log.GetChild<DevExpress.XtraGrid.GridControl>().DataSource).Cast<IMessageLogEntry>();
+                Assert.Equal(new[] { "2 TripLogEntry", "5 ComEstablished", "6 ComEstablished" }, rows.Select(x => x.OID.Value + " " + (x is TripLogEntry ? "TripLogEntry" : ((MessageLogEntry)x).ID == EventId.ComEstablished ? "ComEstablished" : "other")).OrderBy(x => x).ToArray());
+            });
+        }
+
         /// <summary>A COM800 whose breaker map (changed once) holds a 3VA at unit address 3: online, its overview lists the breaker.</summary>
         [Fact]
         public void BdsOverviewListsTheBreakers()

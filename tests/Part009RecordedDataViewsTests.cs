@@ -256,6 +256,7 @@ namespace PowerConfig.Tests
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             // the breaker is read by a serial master over Modbus TCP, with the serial timeout the main window sets from its settings
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
             KernelSettings.Default.TimeoutForModbusRtu = 1000;
             var map = new StringBuilder("unit any\n");
             var registers = new Dictionary<int, int>();
@@ -287,7 +288,8 @@ namespace PowerConfig.Tests
             device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
             var view = OpenView<Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl>(device, "CockpitMeasureHistory");
 
-            ((BarButtonItem)view.GetType().GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            try { ((BarButtonItem)view.GetType().GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick(); }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
 
             var history = (Siemens.Automation.PMC.Business.MeasureHistory.IMeasureHistoryRepository)view.GetType().GetField("m_MeasureHistoryRepository", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             Assert.Equal(new[] { "2 2026-12-01 10:00 120 250 400 9000", "1 2026-12-01 09:55 121 251 400 9000" },

@@ -170,6 +170,7 @@ namespace DevExpress.XtraBars
     public class BarEditItem : BarItem
     {
         private object m_EditValue;
+        private bool m_Showing;
         public event EventHandler EditValueChanged;
         public BarEditItem() { }
         public RepositoryItem Edit { get; set; }
@@ -195,7 +196,8 @@ namespace DevExpress.XtraBars
             {
                 var combo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = EditWidth };
                 combo.Items.AddRange(items.Cast<object>().ToArray());
-                combo.SelectedIndexChanged += (s, e) => EditValue = Edit.GetListValue(combo.SelectedItem);
+                // a value set by the code shows in the box; the box's own change (a user's pick) sets the value
+                combo.SelectedIndexChanged += (s, e) => { if (!m_Showing) EditValue = Edit.GetListValue(combo.SelectedItem); };
                 return Track(combo);
             }
             var text = new ToolStripTextBox { Width = EditWidth };
@@ -211,7 +213,9 @@ namespace DevExpress.XtraBars
             if (view is ToolStripComboBox combo)
             {
                 var display = Edit?.GetDisplayItem(m_EditValue);
-                if (!Equals(combo.SelectedItem, display)) combo.SelectedItem = display;
+                m_Showing = true;
+                try { if (!Equals(combo.SelectedItem, display)) combo.SelectedItem = display; }
+                finally { m_Showing = false; }
             }
             else if (view is ToolStripTextBox)
             {

@@ -46,13 +46,13 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
     /// PMCRT_IMPLEMENTED CMD_READMESSAGELOG
     /// This class is used to read the Messagelog.
     /// </summary>
-	public class ReadMessageLog : MCCBDeviceAction, IReadMessageLog
+	public class ReadMessageLog : MCCBDeviceAction, Devices.IReadMessageLog
 	{
 	    /// <summary>
 	    /// Set through the interface by the caller; when true, the merge keeps the earlier entries
 	    /// and adds only the newly read ones.
 	    /// </summary>
-	    bool IReadMessageLog.Update { get; set; }
+	    bool Devices.IReadMessageLog.Update { get; set; }
 
         private Siemens.Automation.PMC.Controls.Cockpits.MessageLog.MessageLogEntries m_Messages;
 
@@ -75,13 +75,13 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             this.IsReadTripLog = true;
         }
 
-        IMessageLogEntries IReadMessageLog.Messages { get { return this.m_Messages; } }
+        IMessageLogEntries Devices.IReadMessageLog.Messages { get { return this.m_Messages; } }
 
-        IMessageLogEntry IReadMessageLog.LastEntry { get { return this.m_LastEntry; } }
+        IMessageLogEntry Devices.IReadMessageLog.LastEntry { get { return this.m_LastEntry; } }
 
-        uint IReadMessageLog.StartOID { get; set; }
+        uint Devices.IReadMessageLog.StartOID { get; set; }
 
-        IMessageLogEntries IReadMessageLog.OldMessages { get; set; }
+        IMessageLogEntries Devices.IReadMessageLog.OldMessages { get; set; }
 
         float m_NumberOfSteps;
         float m_CurrentStep;
@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             // switch entry.
             this.m_LastEntry = dataLogEntries.LastOrDefault();
 
-            this.m_Messages = MessageLogEntries.MergeMessageLogEntries(dataLogEntries, tripLogEntries, switchLogEntries, ((IReadMessageLog)this).Update);
+            this.m_Messages = MessageLogEntries.MergeMessageLogEntries(dataLogEntries, tripLogEntries, switchLogEntries, ((Devices.IReadMessageLog)this).Update);
 
             // Report progress at 100 %
             m_CurrentStep = m_NumberOfSteps;
@@ -199,7 +199,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
                     return true;
                 });
 
-                var readResult = Master.ReadDataLog(DataLogId.DeviceEventLog, ((IReadMessageLog)this).StartOID,
+                var readResult = Master.ReadDataLog(DataLogId.DeviceEventLog, ((Devices.IReadMessageLog)this).StartOID,
                                             (uint)channelValueEventArgs.Value, deviceSlot, this.OnReadMessageLogEntry);
 
                 if (readResult.CallState != CallStateEnum.Finished)
