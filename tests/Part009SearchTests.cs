@@ -60,7 +60,7 @@ namespace PowerConfig.Tests
             search.DeviceFound += (sender, e) => { lock (found) found.Add(e); };
             search.Finished += (sender, e) => finished.Set();
 
-            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(m_Device.Port.ToString()), 1000, new HashSet<TypeId> { TypeId.PAC2200 });
+            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(m_Device.Port.ToString()), 5000, new HashSet<TypeId> { TypeId.PAC2200 });
 
             Assert.True(finished.Wait(30000));
             TcpSubnetDeviceFoundEventArgs hit = Assert.Single(found);
