@@ -5,10 +5,13 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
-using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Driver.PAC3200;
 using Xunit;
 using Entities = Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Old = Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Pure = Siemens.Automation.PMC.Base.DOMPure.Framework;
 
 namespace PowerConfig.Tests
@@ -59,17 +62,21 @@ namespace PowerConfig.Tests
             Assert.NotNull(doc.SelectSingleNode("/SPCFGProject/HWTree/Node[@ConfigurableElementName='P']"));
         }
 
+        // a 1.x project holding a PAC3200 (013's commands) goes through 001, 022, 036 and 009's conversion
         [Fact]
-        public void SplProjectOpensThrough009ConversionAsCurrentProject()
+        public void OldProjectWithPac3200OpensThroughTheConversionsWithIt()
         {
             string dir = NewDir();
-            Pure.DataContractSerializerCfg cfg = new Pure.DataContractSerializerCfg();
-            Entities.Project project = cfg.CreateProject(ProductTypeEnum.PAC3200, "P", "", dir, "spl");
-            Entities.Folder folder = new Entities.Folder("Building", "");
-            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, folder, null));
-            project.CommandManager.ExecuteCommand(new CmdCreateNode(project.HWTree, project.HWTree.Root, folder, true, null));
-            cfg.SaveProjectBase(project, dir, "P.spl");
-            cfg.CloseProject(project);
+            Part026Pac3200Tests.WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Old.Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Old", "", dir);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                factory.SaveProjectBase(project);
+                factory.CloseProject(project);
+                Assert.Equal(0, Run("Base.VersionConverterForVersion1_1", dir, "Old." + factory.ProjectExtension));
+            });
+            Run("Siemens.Automation.PMC.Base.VersionConverterForVersion2_0", dir, "P", "spl");
             Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "P.spl", Path.Combine(dir, "P.xml"));
 
             Type type = typeof(ProjectHandler).Assembly.GetType("Siemens.Automation.PMC.Business.Conversion.ProjectConverterToV21");
@@ -83,7 +90,7 @@ namespace PowerConfig.Tests
             using (ProjectHandler handler = new ProjectHandler(null))
             {
                 Assert.True(handler.OpenProject(file, Project.OpenType.Import));
-                Assert.Equal(new[] { "P Project ", "Building Folder P" }, handler.Project.Index.Items.Select(x => x.Name + " " + x.TypeId + " " + x.Parent));
+                Assert.Equal(new[] { "P Project ", "PAC3200 PAC3200 P" }, handler.Project.Index.Items.Select(x => x.Name + " " + x.TypeId + " " + x.Parent));
             }
         }
 

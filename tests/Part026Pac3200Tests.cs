@@ -35,7 +35,7 @@ namespace PowerConfig.Tests
 
         // the project factory fixes its product once per process: the older workbench's product (whose library
         // holds the PAC3200) gets a factory of its own, and the one of the other tests is put back after
-        private static void WithSPConfigFactory(Action<ProjectFactory> body)
+        internal static void WithSPConfigFactory(Action<ProjectFactory> body)
         {
             FieldInfo instance = typeof(ProjectFactory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
             FieldInfo product = typeof(ProjectFactory).GetField("_product", BindingFlags.NonPublic | BindingFlags.Static);

@@ -13,7 +13,8 @@ namespace Siemens.Automation.PMC.Base.Properties
         [XmlIgnore, Browsable(false)]
         public System.Net.IPAddress Address
         {
-            get { return Value as System.Net.IPAddress; }
+            // the 1.x converter (022) sets the address as its number
+            get { return Value is uint ? new System.Net.IPAddress((uint)Value) : Value as System.Net.IPAddress; }
             set { Value = value; }
         }
 

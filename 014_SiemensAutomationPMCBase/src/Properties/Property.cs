@@ -13,6 +13,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 	/// </summary>
 	[DataContract(Name = "Property")]
 	[KnownType(typeof(String))]
+	[KnownType(typeof(IPAddress))]
 	public class Property
 	{
 		/// <summary>
@@ -378,7 +379,8 @@ namespace Siemens.Automation.PMC.Base.Properties
 
 		protected virtual void Init()
 		{
-			PropertyType = typeof(int);
+			// a String parameter takes its text as it is
+			PropertyType = this is String ? typeof(string) : typeof(int);
 			ColumnType = typeof(string);
 		}
 
