@@ -17,6 +17,7 @@ using Siemens.Automation.PMC.Controls.Cockpits.TripCurve;
 using Siemens.Automation.PMC.Controls.Navigation;
 using Siemens.Automation.PMC.Runtime;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace PowerConfig.Tests
 {
@@ -117,6 +118,33 @@ namespace PowerConfig.Tests
 
                 device.CommunicationChannel.Connect();
                 Poll(device, "Overview/Status");
+                device.CommunicationChannel.Disconnect();
+
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusClosed, breaker.DisplayStatus & CBStatus.StatusAll);
+            });
+        }
+
+        /// <summary>An AUXCOM behind a CDC: online, its overview shows the breaker's switching state (2, closed, as the CDC's end devices report it), read through the CDC.</summary>
+        [Fact]
+        public void AuxcomStatusViewThroughTheCdcShowsTheBreakersState()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var cdc = NewDevice(TypeId.CDC, "unit any\nholding 400 0\nholding 401 2\n");
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.AUXCOM, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "A1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, cdc.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+                device.CommunicationChannel.Connect();
+                Poll(device, "Overview/Status");
+                Poll(device, "Overview/SwitchingState");
                 device.CommunicationChannel.Disconnect();
 
                 var breaker = status.GetChild<BreakerControl>();
@@ -292,6 +320,63 @@ namespace PowerConfig.Tests
 
                 var device = poll.Data.Single();
                 Assert.Equal(new object[] { "3NA3801-0HA00", "SF0001", (ushort)2 }, new object[] { device.OrderNumberComCan.Trim(), device.SerialNumberComCan.Trim(), device.ModbusAddress });
+            });
+        }
+
+        /// <summary>
+        /// A CDC with a SMARTFUSE paired at unit 2, mapped to the project's end device: the overview's Ping has the CDC make it
+        /// signal itself (the ping command with its order and serial number written to the CDC).
+        /// </summary>
+        [Fact]
+        public void CdcOverviewPingsTheEndDevice()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                KernelSettings.Default.TimeoutForModbusTcp = 10000;
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // as in the overview's test: unit 2 paired, its I&M 0; the ping command's registers (set register 1421, 18 registers)
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3NA3801-0HA00".PadRight(20) + "SF0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                var cdc = NewDevice(TypeId.CDC, "unit any\ndevid SIEMENS\ndevid 7KN Powercenter 1000\nholding 800 1\nholding 811 2\n" + string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    string.Concat(Enumerable.Range(1420, 18).Select(i => $"holding {i} 0\n")));
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.AUXCOM, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "F1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, cdc.Handle));
+                var endDevice = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var overview = Open(cdc, "Overview").CockpitControl.GetChild<CdcOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { cdc });
+                Runtime.Instance.StartRuntime(true);
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var cards = (DevExpress.XtraGrid.Views.Layout.LayoutView)typeof(CdcOverviewDisplayControl).GetField("layoutViewBreaker", flags).GetValue(overview);
+                for (int i = 0; i < 600 && cards.RowCount == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                // online, the user maps the card to the project's device and selects it
+                ((CdcOverviewDevice)cards.GetRow(0)).DeviceId = endDevice.ID;
+                cards.SelectRow(0);
+
+                var user = new Timer { Interval = 200 };
+                user.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.OfType<SetBlinkingBox>().FirstOrDefault();
+                    if (box == null || !box.Controls.OfType<Label>().Any(x => x.Text == "The device signals itself.")) return;
+                    user.Stop();
+                    box.Close();
+                };
+                user.Start();
+                ((DevExpress.XtraBars.BarButtonItem)typeof(CdcOverviewDisplayControl).GetField("barButtonItemPing", flags).GetValue(overview)).PerformClick();
+                user.Dispose();
+                Runtime.Instance.StartRuntime(false);
+
+                var written = string.Concat(Enumerable.Range(1420, 18).Select(i => (char)(m_StandIn.HoldingRegisters[(ushort)i] >> 8) + "" + (char)(m_StandIn.HoldingRegisters[(ushort)i] & 0xFF)));
+                Assert.Equal(new[] { "3NA3801-0HA00", "SF0001" }, new[] { written.Substring(0, 20).Trim(' ', '\0'), written.Substring(20).Trim(' ', '\0') });
             });
         }
 
