@@ -106,6 +106,61 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// The TD500's breaker test view loads a test log from a file (Load file, shown with the LoadSaveLogs feature): its
+        /// record, a passed L test of a 3VA that tripped after 120 ms, is listed under the breaker with its result and time.
+        /// </summary>
+        [Fact]
+        public void TdBreakerTestViewListsTheTestLogsResult()
+        {
+            // the test log as a TD500 writes it: its I&M 0 (16 bit numbers little endian), then a record: length, OID 1, type
+            // L test (3), state and result 1 (pass), tripping time 120 ms, the breaker's I&M 0 (data point 1)
+            var im0 = new byte[54];
+            System.Text.Encoding.ASCII.GetBytes("TD500-TEST-01".PadRight(20) + "TD0001".PadRight(16)).CopyTo(im0, 2);
+            var breaker = new byte[54];
+            System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16)).CopyTo(breaker, 2);
+            var record = BitConverter.GetBytes(1u).Concat(BitConverter.GetBytes((ushort)3)).Concat(BitConverter.GetBytes(1u)).Concat(BitConverter.GetBytes(120f))
+                .Concat(BitConverter.GetBytes((ushort)1)).Concat(BitConverter.GetBytes((ushort)0)).Concat(BitConverter.GetBytes((ushort)54)).Concat(breaker).ToArray();
+            var file = Path.Combine(Path.GetTempPath(), "TD500_TestLog_" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(file, im0.Concat(BitConverter.GetBytes((ushort)record.Length)).Concat(record).ToArray());
+            Siemens.Automation.PMC.Utils.FeatureToggle.LoadSaveLogs.IsActive = true;
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    var device = (Siemens.Automation.PMC.Business.Devices.TD.TDDevice)NewDevice(TypeId.TD500, "unit any\n");
+                    var tests = Open(device, "BreakerTest").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TdBreakerTestsDisplayControl>();
+
+                    // the user picks the file in the open dialog
+                    var user = new Timer { Interval = 300 };
+                    user.Tick += (s, e) =>
+                    {
+                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Controls.Cast<Control>().Any(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown));
+                        if (dialog == null) return;
+                        user.Stop();
+                        dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "&Open").PerformClick();
+                    };
+                    user.Start();
+                    var load = (DevExpress.XtraBars.BarItem)typeof(Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TdBreakerTestsDisplayControl).GetField("barButtonItemLoadFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tests);
+                    load.PerformClick();
+                    user.Dispose();
+
+                    var testData = device.TestData.TestDataDevices.Single();
+                    var result = testData.TestDataReports.Single().TestDataResults.Single();
+                    Assert.Equal("3VA2110-5KQ32-0AA0", testData.OrderNumberEtu.Trim());
+                    Assert.Equal(Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult.ResultType.Pass, result.Result);
+                    Assert.Equal("120", result.TestLogDevice.ParameterSetProperties.Get<Siemens.Automation.PMC.Business.Properties.IProperty>("TrippingTime").Value.ToString());
+                    Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+                });
+            }
+            finally
+            {
+                Siemens.Automation.PMC.Utils.FeatureToggle.LoadSaveLogs.IsActive = false;
+                File.Delete(file);
+            }
+        }
+
         /// <summary>Online, the channel's value comes in from the device as the runtime's poll brings it.</summary>
         private static void Poll(Device device, string channel)
         {
