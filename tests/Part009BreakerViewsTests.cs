@@ -152,6 +152,36 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A 3VL on RS485 below a universal Modbus gateway: online, its overview shows the breaker closed and connected and its current bar the current and Ir.</summary>
+        [Fact]
+        public void Sentron3VLOverviewThroughTheGatewayShowsTheBreaker()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // status 401 (closed, connected), max current 402 (400 A), its phase 403 (L2), Ir 405 (630 A)
+                var gateway = NewDevice(TypeId.UMG, "unit any\nholding 400 18\nholding 401 400\nholding 402 2\nholding 403 0\nholding 404 630\n");
+                gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_StandIn.Port;
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "L1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var cockpit = Open(device, "Overview").CockpitControl;
+
+                device.CommunicationChannel.Connect();
+                foreach (string channel in new[] { "Overview/Status", "Overview/MaxCurrent", "Overview/MaxCurrentPhase", "Overview/ParaIrA" })
+                    Poll(device, channel);
+                device.CommunicationChannel.Disconnect();
+
+                Assert.Equal(CBStatus.StatusClosed, cockpit.GetChild<BreakerStatusDisplayControl>().GetChild<BreakerControl>().DisplayStatus & CBStatus.StatusAll);
+                var value = cockpit.GetChild<BreakerCurrentBarDisplayControl>().GetChild<BreakerCurrentBarControl>().CBStatusValue;
+                Assert.Equal(new object[] { 400.0, "L2", 630.0 }, new object[] { (double)value.CurrentValue, value.PhaseValue, (double)value.LimitValue });
+            });
+        }
+
         /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
         [Fact]
         public void TripCurveViewDrawsFromTheParameters()
