@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -294,6 +295,19 @@ namespace PowerConfig.Tests
             var history = (Siemens.Automation.PMC.Business.MeasureHistory.IMeasureHistoryRepository)view.GetType().GetField("m_MeasureHistoryRepository", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             Assert.Equal(new[] { "2 2026-12-01 10:00 120 250 400 9000", "1 2026-12-01 09:55 121 251 400 9000" },
                 history.Entries.Select(x => $"{x.ItemNumber} {x.Period.Timestamp.ToUniversalTime():yyyy-MM-dd HH:mm} {x.Current.MinValue} {x.Current.MaxValue} {x.Voltage.MaxValue} {x.Power.MaxActivePower}").ToArray());
+            // the view shows them: the entries' grid lies in the view with their numbers, the tree the first entry's values by their texts
+            var grid = Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().Single();
+            Rectangle shown = grid.ClientRectangle;
+            for (Control control = grid; control != view; control = control.Parent) { shown.Offset(control.Location); shown.Intersect(control.Parent.ClientRectangle); }
+            Assert.True(shown.Width > 50 && shown.Height > 50, shown.ToString());
+            var rows = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+            Assert.Equal(new[] { "2", "1" }, Enumerable.Range(0, rows.RowCount).Select(x => rows.GetRowCellDisplayText(x, rows.VisibleColumns[0])).ToArray());
+            var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+            Assert.Contains("Max. current", tree.GetAllNodes().Select(x => Convert.ToString(x.GetValue(tree.Columns.First(c => c.Visible)))));
+            // ticked, a value is charted over the entries
+            typeof(DevExpress.XtraTreeList.TreeList).GetMethod("CheckByUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { tree.FindNodeByFieldValue("Text", "Max. current"), CheckState.Checked });
+            var chart = ((Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl)view).MeasuredValuesChart;
+            Assert.Equal(new[] { 250.0, 251.0 }, chart.Series.Cast<DevExpress.XtraCharts.Series>().Where(x => x.Points.Count > 0).SelectMany(x => x.Points.Cast<DevExpress.XtraCharts.SeriesPoint>()).Select(x => x.Values[0]).ToArray());
         }
 
         /// <summary>

@@ -78,7 +78,10 @@ namespace DevExpress.XtraGrid.Views.Base
                 CustomUnboundColumnData?.Invoke(this, e);
                 return e.Value;
             }
-            return TypeDescriptor.GetProperties(row)[column.FieldName]?.GetValue(row);
+            // a dotted field name reads a nested property ("EntryModel.Period.Timestamp")
+            object value = row;
+            foreach (var name in column.FieldName.Split('.')) value = value == null ? null : TypeDescriptor.GetProperties(value)[name]?.GetValue(value);
+            return value;
         }
         public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Siemens.Automation.PMC.Business.MeasureHistory;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Runtime;
@@ -29,6 +30,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 return;
             }
             val.Content = m_EntryModel.GetValueForCompoundElement(compoundElement);
+            // the chart draws the number the content shows ("120 A")
+            double value;
+            if (val.Content != null && double.TryParse(val.Content.Split(' ')[0], NumberStyles.Float, CultureInfo.CurrentCulture, out value))
+                val.Value = value;
         }
     }
 }
