@@ -228,6 +228,9 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "38 100 70", "39 20 120", "40 2000 0" }, events.Select(x => x.m_eventID + " " + Math.Round(x.m_duration) + " " + Math.Round(x.m_voltage)).ToArray());
             Assert.Equal(new[] { "Dips: 4", "Swells: 2", "Interruptions: 1" }, new[] { "SagLabel", "SwellLabel", "InterruptionLabel" }
                 .Select(x => ((Control)typeof(ITICCurveDisplayControl).GetField(x, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Text).ToArray());
+            // the phase check boxes show the phases' names
+            Assert.Equal(new[] { "L1N", "L12", "Combination" }, new[] { "checkEditL1N", "checkEditL12", "checkEditCombination" }
+                .Select(x => Descendants((Control)typeof(ITICCurveDisplayControl).GetField(x, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).OfType<CheckBox>().Single().Text).ToArray());
         }
 
         /// <summary>The PAC4200's message log view reads its event memory (Load to PC) and lists the events, each typed by its event's warning level in the set.</summary>

@@ -152,6 +152,7 @@ namespace DevExpress.XtraEditors
         {
             SetInner(m_Box);
             m_Box.CheckedChanged += (s, e) => { if (m_Box.Checked != Checked) Checked = m_Box.Checked; };
+            Properties.CaptionChanged += (s, e) => ShowValue();
             base.EditValue = false;
         }
         public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;

@@ -126,7 +126,10 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         public event EventHandler CheckedChanged;
-        public string Caption { get; set; } = "";
+        private string m_Caption = "";
+        // the check edit shows a changed caption at once
+        internal event EventHandler CaptionChanged;
+        public string Caption { get => m_Caption; set { m_Caption = value; CaptionChanged?.Invoke(this, EventArgs.Empty); } }
         public HorzAlignment GlyphAlignment { get; set; }
         public CheckStyles CheckStyle { get; set; }
         public object ValueChecked { get; set; } = true;
