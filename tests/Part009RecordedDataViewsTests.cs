@@ -181,6 +181,35 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 1.5, 2.5 }, profiles.Select(x => (double)x.ActiveEnergyImport).ToArray());
         }
 
+        /// <summary>A 3VA behind a COM100: its load profile view reads the breaker's records through the gateway (the last oid at set registers 551-552, the records by function 100) after the breaker's check.</summary>
+        [Fact]
+        public void Sentron3VaLoadProfileViewReadsThroughTheGateway()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            // as in the trip log view's test: the breaker's identification (1101-1106), its ETU's I&M 0 (1001, firmware V4.1) and COM state (531)
+            var im0 = new ushort[27];
+            byte[] order = Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+            for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 4;
+            im0[21] = 1 << 8;
+            m_StandIn.Load(new StringReader("unit any\nholding 530 0\nholding 550 0\nholding 551 1\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18)));
+            m_StandIn.Start();
+            Device com100 = NewDevice(TypeId.COM100);
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com100.Handle));
+            var view = OpenView<LoadProfileDisplayControl>(((ICreatorCommand)create).Handles.Single().GetBody<Device>(), "CockpitLoadProfile");
+
+            var loadToPc = (BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.True(loadToPc.Enabled);
+            loadToPc.PerformClick();
+
+            var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new uint[] { 0, 1 }, profiles.Select(x => x.Oid).ToArray());
+            Assert.Equal(new[] { 1500.0, 2500.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
+        }
+
         /// <summary>The PAC4200's daily/monthly energy view reads the day entries and the month sums (function 100, data log 2) and shows them.</summary>
         [Fact]
         public void Pac4200DailyMonthlyEnergyViewShowsCountersRead()

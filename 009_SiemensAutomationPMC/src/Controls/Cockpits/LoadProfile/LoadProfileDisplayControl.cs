@@ -859,7 +859,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             {
                 return true;
             }
-            if (m_Device.Handle.GatewayParentId != default(ObjectId))
+            if (m_Device.Handle.GatewayParentId == default(ObjectId))
             {
                 return false;
             }
