@@ -331,6 +331,36 @@ namespace PowerConfig.Tests
                 rows.OrderBy(x => x.Timestamp).Select(x => x.Text + " " + x.Voltage() + " " + x.TimeDuration() + " " + string.Join(", ", x.InfluencedPhases)).ToArray());
         }
 
+        /// <summary>Clicks the message log view's Load to PC and returns the grid's rows as shown: OID, type, time and text.</summary>
+        private static string[] LoadMessages(MessageLogDisplayControl view)
+        {
+            ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
+            return Enumerable.Range(0, grid.RowCount).Select(row => string.Join(" | ", new[] { "OID", "Type", "DateTime", "Text" }.Select(x => grid.GetRowCellDisplayText(row, x)))).OrderBy(x => x).ToArray();
+        }
+
+        /// <summary>
+        /// The COM800's message log view (Load to PC) checks the device (not in update mode) and reads its event log up to the last
+        /// event oid; each row shows its OID, type, time and text.
+        /// </summary>
+        [Fact]
+        public void Com800MessageLogViewListsItsEvents()
+        {
+            // global state 511 (no update mode), last event oid 521-522; two "communication established" events (oid, reference,
+            // time, flags, context, event id 199, source, escort length)
+            StartDevice("COM800", "3VW9011-0AB80", "holding 510 0\nholding 520 0\nholding 521 2\n" +
+                "event 00 00 00 05 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n" +
+                "event 00 00 00 06 00 00 00 00 69 2A 41 00 00 00 00 00 00 00 00 00 00 C7 01 00\n");
+            // firmware V2.0 in its I&M 0
+            m_StandIn.HoldingRegisters[64541] = 'V' << 8 | 2;
+            m_StandIn.HoldingRegisters[64542] = 0;
+            Device device = NewDevice(TypeId.COM800);
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "5 | Information | ", "6 | Information | " }, rows.Select(x => x.Substring(0, x.IndexOf('|', x.IndexOf('|') + 1) + 2)).ToArray());
+            Assert.All(rows, x => Assert.DoesNotContain("|  |", x));
+        }
+
         /// <summary>
         /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
         /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).

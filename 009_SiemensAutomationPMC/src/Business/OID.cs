@@ -35,6 +35,11 @@ namespace Siemens.Automation.PMC.Business
             return Value.GetHashCode();
         }
 
+        public override string ToString()
+        {
+            return Value.ToString();
+        }
+
         /// <summary>
         /// Compares with a raw OID number; a null OID equals no number.
         /// </summary>

@@ -78,7 +78,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 CustomUnboundColumnData?.Invoke(this, e);
                 return e.Value;
             }
-            return TypeDescriptor.GetProperties(row)[column.FieldName]?.GetValue(row);
+            // the properties of the list's item type first (an interface's, whose members a row may implement explicitly), then the row's own
+            var itemType = Rows.GetType().GetProperty("Item", new[] { typeof(int) })?.PropertyType;
+            return ((itemType == null || itemType == typeof(object) ? null : TypeDescriptor.GetProperties(itemType)[column.FieldName]) ?? TypeDescriptor.GetProperties(row)[column.FieldName])?.GetValue(row);
         }
         public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
