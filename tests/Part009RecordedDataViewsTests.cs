@@ -362,6 +362,52 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3WA's message log view (Load to PC) checks the breaker and reads its event log up to the ETU's last trip log oid.
+        /// </summary>
+        [Fact]
+        public void Sentron3WaMessageLogViewListsItsEvents()
+        {
+            // a 3WA (device identification), its registers 0 but the last oid (set registers 521-522) 2; one "communication established" event (id 199)
+            foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                m_StandIn.HoldingRegisters[(ushort)register] = 0;
+            m_StandIn.Load(new StringReader("unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 521 2\n" +
+                "event 00 00 00 07 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n"));
+            m_StandIn.Start();
+            Device device = NewDevice(TypeId.Sentron3WA);
+
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "7" }, rows.Select(x => x.Split(' ')[0]).ToArray());
+        }
+
+        /// <summary>A UDC's message log view (Load to PC) reads the messages of the UDC stand-in's item and lists them with their severity.</summary>
+        [Fact]
+        public void UdcMessageLogViewListsTheMessages()
+        {
+            const string udcId = "5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71";
+            var data = Newtonsoft.Json.Linq.JObject.Parse("{ 'items': [ { 'id': '" + udcId + "', 'type_name': 'powercenter3000', 'name': 'UDC' } ], " +
+                "'parameters': { '" + udcId + "': [ { 'id': '8', 'internal_name': 'OrderNumber', 'value': '7KN1310-0MC00-0AA8' }, { 'id': '17', 'internal_name': 'Firmware', 'value': '2.1.0' } ] }, " +
+                "'datapoints': { '" + udcId + "': [ { 'id': '401', 'internal_name': 'LastMessagesOid', 'value': '2' } ] }, " +
+                "'messages': { '" + udcId + "': [ { 'oid': 1, 'severity': 'warning', 'display_time': '2026-12-01T10:00:00Z', 'display_text': 'Archive full' }, " +
+                "{ 'oid': 2, 'severity': 'alarm', 'display_time': '2026-12-01T11:00:00Z', 'display_text': 'Device lost' } ] } }");
+            var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            using (var standIn = new UdcDeviceStandIn.UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+            {
+                port.Stop();
+                standIn.Start();
+                Device device = NewDevice(TypeId.UDC);
+                device.Handle.Communication.Tcp.HttpPort = (ushort)standIn.BaseAddress.Port;
+                // the project's differences from the device (its order number and firmware) are taken over
+                ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler")).Answer = DialogResult.Yes;
+
+                var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+                Assert.Equal(new[] { "1 | Warning", "2 | Alarm" }, rows.Select(x => x.Substring(0, x.IndexOf(" | ", 4))).ToArray());
+            }
+        }
+
+        /// <summary>
         /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
         /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).
         /// </summary>
