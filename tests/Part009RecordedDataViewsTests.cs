@@ -335,6 +335,12 @@ namespace PowerConfig.Tests
         private static string[] LoadMessages(MessageLogDisplayControl view)
         {
             ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            return Rows(view);
+        }
+
+        /// <summary>The message log view's rows as shown: OID, type, time and text.</summary>
+        private static string[] Rows(MessageLogDisplayControl view)
+        {
             var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
             return Enumerable.Range(0, grid.RowCount).Select(row => string.Join(" | ", new[] { "OID", "Type", "DateTime", "Text" }.Select(x => grid.GetRowCellDisplayText(row, x)))).OrderBy(x => x).ToArray();
         }
@@ -380,7 +386,7 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "7" }, rows.Select(x => x.Split(' ')[0]).ToArray());
         }
 
-        /// <summary>A UDC's message log view (Load to PC) reads the messages of the UDC stand-in's item and lists them with their severity.</summary>
+        /// <summary>A UDC's message log view, online, sees the last message oid (a data point) and reads the messages of the UDC stand-in's item, listed with their severity.</summary>
         [Fact]
         public void UdcMessageLogViewListsTheMessages()
         {
@@ -401,8 +407,12 @@ namespace PowerConfig.Tests
                 // the project's differences from the device (its order number and firmware) are taken over
                 ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler")).Answer = DialogResult.Yes;
 
-                var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+                var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
 
+                WaitFor(() => Rows(view).Length == 2);
+                var rows = Rows(view);
                 Assert.Equal(new[] { "1 | Warning", "2 | Alarm" }, rows.Select(x => x.Substring(0, x.IndexOf(" | ", 4))).ToArray());
             }
         }
