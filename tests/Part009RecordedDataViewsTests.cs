@@ -377,6 +377,92 @@ namespace PowerConfig.Tests
                 rows.OrderBy(x => x.Timestamp).Select(x => x.Text + " " + x.Voltage() + " " + x.TimeDuration() + " " + string.Join(", ", x.InfluencedPhases)).ToArray());
         }
 
+        /// <summary>Clicks the message log view's Load to PC and returns the grid's rows as shown: OID, type, time and text.</summary>
+        private static string[] LoadMessages(MessageLogDisplayControl view)
+        {
+            ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            return Rows(view);
+        }
+
+        /// <summary>The message log view's rows as shown: OID, type, time and text.</summary>
+        private static string[] Rows(MessageLogDisplayControl view)
+        {
+            var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
+            return Enumerable.Range(0, grid.RowCount).Select(row => string.Join(" | ", new[] { "OID", "Type", "DateTime", "Text" }.Select(x => grid.GetRowCellDisplayText(row, x)))).OrderBy(x => x).ToArray();
+        }
+
+        /// <summary>
+        /// The COM800's message log view (Load to PC) checks the device (not in update mode) and reads its event log up to the last
+        /// event oid; each row shows its OID, type, time and text.
+        /// </summary>
+        [Fact]
+        public void Com800MessageLogViewListsItsEvents()
+        {
+            // global state 511 (no update mode), last event oid 521-522; two "communication established" events (oid, reference,
+            // time, flags, context, event id 199, source, escort length)
+            StartDevice("COM800", "3VW9011-0AB80", "holding 510 0\nholding 520 0\nholding 521 2\n" +
+                "event 00 00 00 05 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n" +
+                "event 00 00 00 06 00 00 00 00 69 2A 41 00 00 00 00 00 00 00 00 00 00 C7 01 00\n");
+            // firmware V2.0 in its I&M 0
+            m_StandIn.HoldingRegisters[64541] = 'V' << 8 | 2;
+            m_StandIn.HoldingRegisters[64542] = 0;
+            Device device = NewDevice(TypeId.COM800);
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "5 | Information | ", "6 | Information | " }, rows.Select(x => x.Substring(0, x.IndexOf('|', x.IndexOf('|') + 1) + 2)).ToArray());
+            Assert.All(rows, x => Assert.DoesNotContain("|  |", x));
+        }
+
+        /// <summary>
+        /// A 3WA's message log view (Load to PC) checks the breaker and reads its event log up to the ETU's last trip log oid.
+        /// </summary>
+        [Fact]
+        public void Sentron3WaMessageLogViewListsItsEvents()
+        {
+            // a 3WA (device identification), its registers 0 but the last oid (set registers 521-522) 2; one "communication established" event (id 199)
+            foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                m_StandIn.HoldingRegisters[(ushort)register] = 0;
+            m_StandIn.Load(new StringReader("unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 521 2\n" +
+                "event 00 00 00 07 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n"));
+            m_StandIn.Start();
+            Device device = NewDevice(TypeId.Sentron3WA);
+
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "7" }, rows.Select(x => x.Split(' ')[0]).ToArray());
+        }
+
+        /// <summary>A UDC's message log view, online, sees the last message oid (a data point) and reads the messages of the UDC stand-in's item, listed with their severity.</summary>
+        [Fact]
+        public void UdcMessageLogViewListsTheMessages()
+        {
+            const string udcId = "5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71";
+            var data = Newtonsoft.Json.Linq.JObject.Parse("{ 'items': [ { 'id': '" + udcId + "', 'type_name': 'powercenter3000', 'name': 'UDC' } ], " +
+                "'parameters': { '" + udcId + "': [ { 'id': '8', 'internal_name': 'OrderNumber', 'value': '7KN1310-0MC00-0AA8' }, { 'id': '17', 'internal_name': 'Firmware', 'value': '2.1.0' } ] }, " +
+                "'datapoints': { '" + udcId + "': [ { 'id': '401', 'internal_name': 'LastMessagesOid', 'value': '2' } ] }, " +
+                "'messages': { '" + udcId + "': [ { 'oid': 1, 'severity': 'warning', 'display_time': '2026-12-01T10:00:00Z', 'display_text': 'Archive full' }, " +
+                "{ 'oid': 2, 'severity': 'alarm', 'display_time': '2026-12-01T11:00:00Z', 'display_text': 'Device lost' } ] } }");
+            var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            using (var standIn = new UdcDeviceStandIn.UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+            {
+                port.Stop();
+                standIn.Start();
+                Device device = NewDevice(TypeId.UDC);
+                device.Handle.Communication.Tcp.HttpPort = (ushort)standIn.BaseAddress.Port;
+                // the project's differences from the device (its order number and firmware) are taken over
+                ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler")).Answer = DialogResult.Yes;
+
+                var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+
+                WaitFor(() => Rows(view).Length == 2);
+                var rows = Rows(view);
+                Assert.Equal(new[] { "1 | Warning", "2 | Alarm" }, rows.Select(x => x.Substring(0, x.IndexOf(" | ", 4))).ToArray());
+            }
+        }
+
         /// <summary>
         /// A PAC3220's cloud data view lists the device's cloud data groups with their sampling period (the text of the UDC set's
         /// SamplingTimes drop-down) and channels; the view closes again (the tree keeps its nodes' state by record).

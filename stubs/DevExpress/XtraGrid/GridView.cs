@@ -78,9 +78,16 @@ namespace DevExpress.XtraGrid.Views.Base
                 CustomUnboundColumnData?.Invoke(this, e);
                 return e.Value;
             }
+            // the properties of the list's item type first (an interface's, whose members a row may implement explicitly), then the row's own;
             // a dotted field name reads a nested property ("EntryModel.Period.Timestamp")
+            var itemType = Rows.GetType().GetProperty("Item", new[] { typeof(int) })?.PropertyType;
             object value = row;
-            foreach (var name in column.FieldName.Split('.')) value = value == null ? null : TypeDescriptor.GetProperties(value)[name]?.GetValue(value);
+            foreach (var name in column.FieldName.Split('.'))
+            {
+                if (value == null) return null;
+                var property = value == row && itemType != null && itemType != typeof(object) ? TypeDescriptor.GetProperties(itemType)[name] : null;
+                value = (property ?? TypeDescriptor.GetProperties(value)[name])?.GetValue(value);
+            }
             return value;
         }
         public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
