@@ -219,10 +219,15 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamProtocol, ddi.Regs[(int)PAC3200S_DDI.ProtocolRegister]);
             if (ddi.Regs[(int)PAC3200S_DDI.IPAddrRegister].ValueValid())
             {
-                paramProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), (object)new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPAddrRegister].uintValue()));
-                paramProvider.SetParameter(PAC3200SParameterEnum.ParamSubnet.ToString(), (object)new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPSubnetRegister].uintValue()));
-                paramProvider.SetParameter(PAC3200SParameterEnum.ParamGateway.ToString(), (object)new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPGatewayRegister].uintValue()));
+                paramProvider.GetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString()).Value = new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPAddrRegister].uintValue());
+                paramProvider.GetParameter(PAC3200SParameterEnum.ParamSubnet.ToString()).Value = new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPSubnetRegister].uintValue());
+                paramProvider.GetParameter(PAC3200SParameterEnum.ParamGateway.ToString()).Value = new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPGatewayRegister].uintValue());
             }
+            // the values are set without an event each, as the module uploads do: one event refreshes the panels
+            // (an event each would reach the project, whose tree waits on the window thread, once a parameter)
+            Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider provider = paramProvider as Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider;
+            if (provider != null)
+                provider.FireChangedConfiguration(new Siemens.Automation.PMC.Base.Datatypes.Events.ParameterProviderChangedEventArgs(false));
         }
 
         /// <summary>
@@ -243,7 +248,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 converted = Enum.ToObject(type, (ulong)value);
             else
                 converted = Convert.ChangeType(value, type);
-            paramProvider.SetParameter(name.ToString(), converted);
+            parameter.Value = converted;
         }
 
         private static double IPAddressToDouble(IPAddress address)

@@ -48,7 +48,7 @@ namespace Janus.Windows.UI.CommandBars
 		public string Text
 		{
 			get { return text; }
-			set { text = value; OnChanged(); }
+			set { if (text != value) { text = value; OnChanged(); } }
 		}
 
 		public string ToolTipText { get; set; }
@@ -88,13 +88,13 @@ namespace Janus.Windows.UI.CommandBars
 		public InheritableBoolean Enabled
 		{
 			get { return enabled; }
-			set { enabled = value; OnChanged(); }
+			set { if (enabled != value) { enabled = value; OnChanged(); } }
 		}
 
 		public InheritableBoolean Visible
 		{
 			get { return visible; }
-			set { visible = value; OnChanged(); }
+			set { if (visible != value) { visible = value; OnChanged(); } }
 		}
 
 		public object ControlValue { get; set; }
@@ -102,7 +102,7 @@ namespace Janus.Windows.UI.CommandBars
 		public InheritableBoolean Checked
 		{
 			get { return isChecked; }
-			set { isChecked = value; OnChanged(); }
+			set { if (isChecked != value) { isChecked = value; OnChanged(); } }
 		}
 
 		public bool IsEnabled
@@ -150,6 +150,7 @@ namespace Janus.Windows.UI.CommandBars
 			return uICommand;
 		}
 
+		// raised when a value changes: the bars showing the command update their entries
 		internal void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);

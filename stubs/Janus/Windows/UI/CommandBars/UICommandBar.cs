@@ -13,6 +13,8 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandManager commandManager;
 		private ToolStrip strip;
 		private bool dirty;
+		// between BeginInit and EndInit the bar is rebuilt once, at EndInit
+		private bool initializing;
 
 		public UICommandBar()
 		{
@@ -50,10 +52,12 @@ namespace Janus.Windows.UI.CommandBars
 
 		public void BeginInit()
 		{
+			initializing = true;
 		}
 
 		public void EndInit()
 		{
+			initializing = false;
 			Rebuild();
 		}
 
@@ -81,7 +85,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal void Rebuild()
 		{
 			dirty = !IsHandleCreated;
-			if (dirty)
+			if (dirty || initializing)
 			{
 				return;
 			}
@@ -91,7 +95,7 @@ namespace Janus.Windows.UI.CommandBars
 				strip.Dock = DockStyle.Fill;
 				Controls.Add(strip);
 			}
-			strip.Items.Clear();
+			Clear(strip.Items);
 			strip.Items.AddRange(MakeItems(Commands, strip is MenuStrip));
 			Height = strip.PreferredSize.Height;
 			UpdateItems();
@@ -113,7 +117,11 @@ namespace Janus.Windows.UI.CommandBars
 				if (menu || children.Count > 0)
 				{
 					ToolStripDropDownItem toolStripDropDownItem = menu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
-					toolStripDropDownItem.DropDownItems.AddRange(MakeItems(children, true));
+					// a drop down is a window of its own: an entry without sub-commands gets none
+					if (children.Count > 0)
+					{
+						toolStripDropDownItem.DropDownItems.AddRange(MakeItems(children, true));
+					}
 					toolStripItem = toolStripDropDownItem;
 				}
 				else
@@ -131,6 +139,23 @@ namespace Janus.Windows.UI.CommandBars
 			return list.ToArray();
 		}
 
+		// the entries made before are disposed with their drop down windows
+		internal static void Clear(ToolStripItemCollection items)
+		{
+			ToolStripItem[] array = new ToolStripItem[items.Count];
+			items.CopyTo(array, 0);
+			items.Clear();
+			foreach (ToolStripItem item in array)
+			{
+				if (item is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.HasDropDownItems)
+				{
+					Clear(toolStripDropDownItem.DropDownItems);
+					toolStripDropDownItem.DropDown.Dispose();
+				}
+				item.Dispose();
+			}
+		}
+
 		private void Instance_Changed(object sender, EventArgs e)
 		{
 			UpdateItems();
@@ -144,7 +169,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void Item_Click(object sender, EventArgs e)
 		{
 			ToolStripItem toolStripItem = (ToolStripItem)sender;
-			if (toolStripItem is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.DropDownItems.Count > 0)
+			if (toolStripItem is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.HasDropDownItems)
 			{
 				return;
 			}
@@ -183,7 +208,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					toolStripMenuItem.Checked = flag;
 				}
-				if (item is ToolStripDropDownItem toolStripDropDownItem)
+				if (item is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.HasDropDownItems)
 				{
 					Update(toolStripDropDownItem.DropDownItems, manager);
 				}

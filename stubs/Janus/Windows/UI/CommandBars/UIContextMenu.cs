@@ -39,7 +39,7 @@ namespace Janus.Windows.UI.CommandBars
 			UICommandBar uICommandBar = new UICommandBar();
 			uICommandBar.CommandManager = CommandManager;
 			CommandManager?.bars.Remove(uICommandBar);
-			menu.Items.Clear();
+			UICommandBar.Clear(menu.Items);
 			menu.Items.AddRange(uICommandBar.MakeItems(Commands, true));
 			UICommandBar.Update(menu.Items, CommandManager);
 			if (control == null)
