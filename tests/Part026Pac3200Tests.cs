@@ -62,6 +62,9 @@ namespace PowerConfig.Tests
                 DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
                 Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P26", "", dir);
                 IDeviceConfig config = factory.DeviceDriverFactory[info].GetNewDeviceConfig(info);
+                // as a device found by the search: the TCP port and unit it answered on
+                ((SEAConnection)config.Connection).Port = 15741;
+                ((SEAConnection)config.Connection).UnitAddress = 3;
                 project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.EDTTree, project.EDTTree.Root, null));
                 factory.SaveProjectBase(project);
                 factory.CloseProject(project);
@@ -70,6 +73,8 @@ namespace PowerConfig.Tests
                 MeasuringDevice device = opened.MeasuringDeviceList.Values.Single();
                 Assert.IsType<PAC3200Config>(device.DeviceConfig);
                 Assert.Equal(info.DriverInfoGuid, device.DriverInfo.DriverInfoGuid);
+                SEAConnection connection = (SEAConnection)device.DeviceConfig.Connection;
+                Assert.Equal(new[] { 15741, 3 }, new[] { (int)connection.Port, (int)connection.UnitAddress });
                 factory.CloseProject(opened);
             });
         }

@@ -344,7 +344,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // Reading this property has a side effect: it re-serializes the parameters and
                 // overwrites lastConfiguration. Any code that needs the previous layout must
                 // capture lastConfiguration before reading Configuration.
-                this.lastConfiguration = SerializerHelpers.SerializeObjectToXML(this.parameterProvider.ToDevConfigData());
+                PAC3200SDevConfigData deviceConfiguration = this.parameterProvider.ToDevConfigData();
+                // the connection's TCP port and unit address are saved with the parameters
+                if (connection != null)
+                {
+                    deviceConfiguration.Port = connection.Port;
+                    deviceConfiguration.UnitAddress = connection.UnitAddress;
+                }
+                this.lastConfiguration = SerializerHelpers.SerializeObjectToXML(deviceConfiguration);
                 return (this.lastConfiguration);
             }
             set
@@ -357,6 +364,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 PAC3200SDevConfigData deviceConfiguration =
                     (PAC3200SDevConfigData)SerializerHelpers.DeserializeObjectFromXML(typeof(PAC3200SDevConfigData), value);
                 this.parameterProvider.FromDevConfigData(deviceConfiguration);
+                // a configuration saved without a port keeps the connection's
+                if (deviceConfiguration.Port != 0)
+                {
+                    connection = connection ?? new SEAConnection();
+                    connection.Port = deviceConfiguration.Port;
+                    connection.UnitAddress = deviceConfiguration.UnitAddress;
+                }
 
                 logger.Info("PAC3200 (SEAbus) config data: " + deviceConfiguration.ToString());
 

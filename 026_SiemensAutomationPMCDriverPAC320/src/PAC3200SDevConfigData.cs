@@ -112,5 +112,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         public char[] Signature_PMD;
         public UInt64 Password;
         public UInt64 PwProtOn;
+        // the TCP port and unit address of the configuration's connection (PAC3200Config.Configuration)
+        public ushort Port;
+        public ushort UnitAddress;
     }
 }
