@@ -4,7 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Janus.Windows.UI.CommandBars;
+using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.DOM.Framework;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
+using Siemens.Automation.PMC.Driver.PAC3200;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
@@ -157,11 +161,41 @@ namespace PowerConfig.Tests
             });
         }
 
+        [Fact]
+        public void SelectedPac3200GetsTheDeviceMenuWhoseReplacedEntriesAreDisposed()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                // a PAC3200 as the device search puts it into the project
+                Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+                DriverInfo info = DeviceDriverFactory.Instance.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, DeviceDriverFactory.Instance[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                Application.DoEvents();
+                TreeView tree = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf");
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(x => x.Text == "PAC3200");
+                tree.SelectedNode = node;
+                ToolStripMenuItem device = MainMenuItem(view, "cmdDevice");
+                Assert.Contains("pconfDMConnect", device.DropDownItems.Cast<ToolStripItem>().Select(x => ((UICommand)x.Tag).Key));
+
+                // selected again, the device menu is made anew: the entries it replaces go with their drop-down windows
+                tree.SelectedNode = tree.Nodes[0];
+                tree.SelectedNode = node;
+                Assert.NotSame(device, MainMenuItem(view, "cmdDevice"));
+                Assert.True(device.IsDisposed && device.DropDown.IsDisposed);
+            });
+        }
+
+        private static ToolStripMenuItem MainMenuItem(MainForm view, string key)
+        {
+            UICommandBar bar = Descendants(view).OfType<UICommandBar>().Single(x => x.Key == "PconfMainMenu");
+            return bar.Controls.OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(x => ((UICommand)x.Tag).Key == key);
+        }
+
         // the entry of the shown Project menu (command bar PconfMainMenu) for a command
         private static ToolStripItem MenuItem(MainForm view, string key)
         {
-            UICommandBar bar = Descendants(view).OfType<UICommandBar>().Single(x => x.Key == "PconfMainMenu");
-            ToolStripMenuItem project = bar.Controls.OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(x => ((UICommand)x.Tag).Key == "cmdProject");
+            ToolStripMenuItem project = MainMenuItem(view, "cmdProject");
             return project.DropDownItems.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == key);
         }
 
