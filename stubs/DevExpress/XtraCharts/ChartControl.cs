@@ -26,6 +26,8 @@ namespace DevExpress.XtraCharts
         public ChartControl()
         {
             DoubleBuffered = true;
+            // the designer may give a chart a transparent background
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             BackColor = Color.White;
             Series.Changed += (s, e) => Invalidate();
         }
