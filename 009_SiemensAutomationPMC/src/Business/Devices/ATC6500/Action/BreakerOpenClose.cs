@@ -1,0 +1,21 @@
+using Siemens.Automation.PMC.Business.Devices.ATC6300;
+
+namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action
+{
+    /// <summary>
+    /// Opens or closes the line or tie breaker set in SelectedBreakerAndOperation before Execute.
+    /// </summary>
+    public class BreakerOpenClose : ATC6500DeviceAction, IBreakerOpenCloseAction
+    {
+        public OpenClose SelectedBreakerAndOperation { get; set; }
+
+        public BreakerOpenClose(Device device, string actionText)
+            : base(device, actionText)
+        { }
+
+        public override void Execute()
+        {
+            SendCommand(DeviceCommandFactory.CreateCommandTuple(Device, "BreakerOpenCloseCmd", (ushort)SelectedBreakerAndOperation));
+        }
+    }
+}
