@@ -144,6 +144,42 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WL with a recorded waveform: its waveform view's Upload, with IL1 ticked for waveform A, asks the device for each
+        /// block of the channel and shows the samples read from the waveform storage, with the trigger time read afterwards.
+        /// </summary>
+        [Fact]
+        public void WaveformViewLoadsTheRecordedWaveform()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // set registers 1-17 as the 3WL's device validation reads them (trip unit 4, a COM35 module, writes allowed);
+                // block ready (bit 4 of set register 423), the samples (425-488), VT secondary 100 V, rated 400 V, star
+                // connection (491-493), the trigger settings (494-495) and waveform A's trigger time (497-500: 2026-01-12 10:30:00.500)
+                var map = string.Concat(Enumerable.Range(0, 505).Select(r => $"holding {r} {(r >= 424 && r < 488 ? r : 0)}\n")) +
+                    "unit any\nholding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" +
+                    "holding 422 16\nholding 491 40000\nholding 492 256\nholding 493 257\nholding 496 9729\nholding 497 4624\nholding 498 12288\nholding 499 20480\n";
+                var device = NewDevice(TypeId.Sentron3WL, map);
+                var view = Open(device, "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
+                var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var type = typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl);
+
+                ((DevExpress.XtraBars.BarEditItem)type.GetField("barEditItemIL1A", fields).GetValue(view)).EditValue = true;
+                ((DevExpress.XtraBars.BarItem)type.GetField("barButtonItemUploadA", fields).GetValue(view)).PerformClick();
+
+                // the last block's request: channel IL1 (0x100) at sample 14 * 118 - 118
+                Assert.Equal(new ushort[] { 0x100, 1534 }, new[] { m_StandIn.HoldingRegisters[420], m_StandIn.HoldingRegisters[421] });
+                var chart = (DevExpress.XtraCharts.ChartControl)type.GetField("chartControlA", fields).GetValue(view);
+                var waveform = (Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform)chart.Series["IL1"].DataSource;
+                Assert.Equal(14 * 62 - 3, waveform.Values.Count);
+            });
+        }
+
         /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
         [Fact]
         public void TripLogViewListsTheTrips()

@@ -107,12 +107,21 @@ namespace DevExpress.XtraCharts
         {
             var source = DataSource ?? (string.IsNullOrEmpty(ArgumentDataMember) ? null : chartDataSource);
             if (source == null) return Points;
-            var list = source as IEnumerable ?? (source as IListSource)?.GetList();
             var members = ValueDataMembers.ToArray();
+            var argumentMember = ArgumentDataMember;
+            // members "List.Member" of a source that is no list name the source's list property and its items' members
+            int dot = argumentMember?.IndexOf('.') ?? -1;
+            if (dot > 0 && !(source is IEnumerable) && !(source is IListSource))
+            {
+                source = TypeDescriptor.GetProperties(source)[argumentMember.Substring(0, dot)]?.GetValue(source);
+                members = members.Select(m => m.Substring(m.IndexOf('.') + 1)).ToArray();
+                argumentMember = argumentMember.Substring(dot + 1);
+            }
+            var list = source as IEnumerable ?? (source as IListSource)?.GetList();
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
                 var props = TypeDescriptor.GetProperties(item);
-                var arg = props[ArgumentDataMember]?.GetValue(item);
+                var arg = props[argumentMember]?.GetValue(item);
                 var values = members.Select(m => Convert.ToDouble(props[m]?.GetValue(item) ?? double.NaN)).ToArray();
                 return new SeriesPoint(arg, values);
             }).ToList();
