@@ -195,6 +195,31 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC5100's online values view, entered while the device is online, gives its harmonic voltage channels the unit
+        /// the device reports (VoltageHarmonicsUnit, text at set register 1360), read once the device check (type, order
+        /// number, firmware and serial number as text from 1320 on) has passed.
+        /// </summary>
+        [Fact]
+        public void Pac5100OnlineValuesTakeTheHarmonicsUnitFromTheDevice()
+        {
+            string text = "SENTRON PAC".PadRight(12, '\0') + "7KM5412-6BA00-1EA2".PadRight(20, '\0') + "V3.1".PadRight(8, '\0') + "12345678".PadRight(16, '\0') + "%".PadRight(4, '\0');
+            var registers = new[] { 1320, 1330, 1340, 1350, 1360 }.SelectMany((first, n) => Enumerable.Range(0, new[] { 6, 10, 4, 8, 2 }[n]).Select(i => first - 1 + i));
+            StartDevice("PAC5100", "7KM5412-6BA00-1EA2", "holding 1299 0\nholding 1300 0\nholding 1310 0\n" + string.Concat(registers.Select((r, i) => $"holding {r} {text[2 * i] << 8 | text[2 * i + 1]}\n")));
+            Device device = NewDevice(TypeId.PAC5100);
+            using (var form = new Form { Width = 600, Height = 400 })
+            {
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+                var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                form.Controls.Add(workspace);
+                form.Show();
+                ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
+
+                Assert.Equal(new[] { "%", "%", "%" }, device.ParameterSetChannels.GetAll<IChannel>().Where(x => x.Name.StartsWith("HV_LN")).Select(x => x.Unit).ToArray());
+            }
+        }
+
+        /// <summary>
         /// A 3WL's harmonic voltage view (columns) and digital I/O view (LEDs), online over its COM35 on Ethernet, show the
         /// harmonics polled from register 451 on of its set and the input's state from register 471.
         /// </summary>
