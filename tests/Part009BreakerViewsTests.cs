@@ -410,6 +410,45 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A CDC with a SMARTFUSE paired at unit 2 that the project lacks: online, the overview's Create device adds it below the CDC, at its unit address, mapped to its card.</summary>
+        [Fact]
+        public void CdcOverviewCreatesTheEndDevice()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                KernelSettings.Default.TimeoutForModbusTcp = 10000;
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // as in the overview's test: unit 2 paired, its I&M 0
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3NA3801-0HA00".PadRight(20) + "SF0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                var cdc = NewDevice(TypeId.CDC, "unit any\ndevid SIEMENS\ndevid 7KN Powercenter 1000\nholding 800 1\nholding 811 2\n" + string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")));
+                var overview = Open(cdc, "Overview").CockpitControl.GetChild<CdcOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { cdc });
+                Runtime.Instance.StartRuntime(true);
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var cards = (DevExpress.XtraGrid.Views.Layout.LayoutView)typeof(CdcOverviewDisplayControl).GetField("layoutViewBreaker", flags).GetValue(overview);
+                for (int i = 0; i < 600 && cards.RowCount == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                // online, the user selects the card and creates its device
+                cards.SelectRow(0);
+                ((DevExpress.XtraBars.BarButtonItem)typeof(CdcOverviewDisplayControl).GetField("barButtonItemCreate", flags).GetValue(overview)).PerformClick();
+                var mapped = ((CdcOverviewDevice)cards.GetRow(0)).DeviceId;
+                Runtime.Instance.StartRuntime(false);
+
+                var endDevice = m_Handler.Project.Index.Items.Single(x => x.TypeId == TypeId.SMARTFUSE);
+                Assert.Equal(new object[] { cdc.ID, cdc.ID, 2, endDevice.ObjectId.ToGuid() }, new object[] { endDevice.ParentId.ToGuid(), endDevice.GatewayParentId.ToGuid(), endDevice.Communication.ModbusAddress, mapped });
+            });
+        }
+
         /// <summary>The 3WA's licence package in the project (1): its features view lists the package with its value.</summary>
         [Fact]
         public void FeaturesViewShowsThePackage()

@@ -345,14 +345,20 @@ namespace DevExpress.XtraTreeList
             var focusedRecord = GetDataRecordByNode(m_Focused);
             // The nodes of records that were open stay open after the reload.
             var expanded = GetAllNodes().Where(n => n.Expanded).Select(GetDataRecordByNode).Where(r => r != null).ToList();
+            var selected = Selection.Select(GetDataRecordByNode).ToList();
             foreach (var n in Nodes.ToList()) Nodes.RemoveNode(n);
             m_Records.Clear();
             if (m_DataSource is IVirtualTreeListData virtualRoot) LoadVirtual(virtualRoot, null);
             // a bound node's id is its record's index in the list
             else { m_NextId = 0; LoadList(); }
+            // The focused and selected records stay so, with no focus event (the real control keeps their nodes); a focused record that is gone loses the focus.
+            var refocused = focusedRecord == null ? null : GetNodeByDataRecord(focusedRecord);
+            if (refocused != null) m_Focused = refocused;
+            Selection.Clear();
+            Selection.AddRange(GetAllNodes().Where(n => selected.Contains(GetDataRecordByNode(n))));
             Rebuild();
             foreach (var n in GetAllNodes().Where(n => expanded.Contains(GetDataRecordByNode(n)))) n.Expanded = true;
-            if (focusedRecord != null) FocusedNode = GetNodeByDataRecord(focusedRecord);
+            if (focusedRecord != null && refocused == null) FocusedNode = null;
         }
 
         // A bound record that tells of a changed property (a renamed item) shows its new values.
