@@ -432,6 +432,26 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "7" }, rows.Select(x => x.Split(' ')[0]).ToArray());
         }
 
+        /// <summary>
+        /// An ATC6300's message log view (Load to PC) checks the controller (order number, expansion modules) and reads its event
+        /// records: the number of events, the read pointer set, then one record of 43 registers in ASCII.
+        /// </summary>
+        [Fact]
+        public void Atc6300MessageLogViewListsItsEvents()
+        {
+            // expansion module trigger 8433 and slots 32782/32784/32786 (none), no password (set register 20524), menu and parameter
+            // content registers 20480-20484 (the read pointer's write), one event at most recent offset 1 (set registers 20526-20527)
+            StartDevice("ATC6300", "3KC9000-8TL40", "holding 8432 0\nholding 32781 0\nholding 32783 0\nholding 32785 0\n" +
+                "holding 20523 0\nholding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20483 0\nholding 20525 1\nholding 20526 1\n");
+            byte[] record = Encoding.ASCII.GetBytes("2026/12/01;10:00:00;E1200".PadRight(86));
+            for (int i = 0; i < 43; i++) m_StandIn.HoldingRegisters[(ushort)(20529 + i)] = (ushort)(record[2 * i] << 8 | record[2 * i + 1]);
+            Device device = NewDevice(TypeId.ATC6300);
+
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "1 | Information | 12/01/2026 10:00:00 | Line1OkInstantaneous" }, rows);
+        }
+
         /// <summary>A UDC's message log view, online, sees the last message oid (a data point) and reads the messages of the UDC stand-in's item, listed with their severity.</summary>
         [Fact]
         public void UdcMessageLogViewListsTheMessages()
