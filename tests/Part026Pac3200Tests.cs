@@ -121,6 +121,11 @@ namespace PowerConfig.Tests
         {
             config = new PAC3200Config();
             config.ID = System.Threading.Interlocked.Increment(ref s_ID); // as a project's devices, each its own
+            return Online(port, config);
+        }
+
+        private static OnlineDevice Online(int port, PAC3200Config config)
+        {
             SEAConnection connection = new SEAConnection(ConnectionTypeEnum.tcp);
             connection.IPServer = "127.0.0.1";
             connection.Port = (ushort)port;
@@ -171,20 +176,33 @@ namespace PowerConfig.Tests
         public void OnlineDeviceConnectsToTheStandInsPac3200UploadsAndDownloadsItsConfiguration()
         {
             using (ModbusDevice device = Pac3200())
+            WithSPConfigFactory(factory =>
             {
-                PAC3200Config config;
-                OnlineDevice online = Online(device.Port, out config);
+                // a project's PAC3200 as the search adds it; the workbench offers Download only while none of the
+                // device's broken rules is an error (its SEA messages' category is configured)
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P26d", "", NewDir());
+                PAC3200Config config = (PAC3200Config)factory.DeviceDriverFactory[info].GetNewDeviceConfig(info);
+                OnlineDevice online = Online(device.Port, config);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.EDTTree, project.EDTTree.Root, null));
+                Assert.DoesNotContain(project.MeasuringDeviceList.Values.Single().BrokenRules.GetBrokenRules(), r => r.Rule.Severity == Siemens.Automation.PMC.Base.DOM.Framework.RuleSeverity.Error);
                 Assert.True(Run(online, "Connect"));
                 Assert.True(Run(online, "UploadConfiguration"));
                 // the device's protocol register (0, Modbus TCP) replaces the default 1 (SEAbus)
                 Assert.Equal(0UL, Convert.ToUInt64(config.ParameterProvider.GetParameter("ParamProtocol").Value));
 
                 config.ParameterProvider.SetParameter("ParamCTPrimary", (object)(UInt64)1000);
-                Assert.True(Run(online, "DownloadConfiguration"));
-                for (int i = 0; i < 50 && device.HoldingRegisters[50012] != 1000; i++) System.Threading.Thread.Sleep(100);
-                Assert.Equal(1000, device.HoldingRegisters[50012]);
+                // the property view's check of a Range parameter (display contrast, 0 to 10) before it keeps the value
+                IDeviceParameter contrast = config.ParameterProvider.GetParameter("ParamDispContrast");
+                contrast.Value = (UInt64)7;
+                Assert.True(contrast.StateProvider.IsRangeValid());
+                IDeviceAction download = ProvidedAction(config, "DownloadConfiguration");
+                Assert.True(download.Prepare() && download.Execute());
+                for (int i = 0; i < 50 && device.HoldingRegisters[50056] != 7; i++) System.Threading.Thread.Sleep(100);
+                Assert.Equal(new[] { 1000, 7 }, new int[] { device.HoldingRegisters[50012], device.HoldingRegisters[50056] });
                 Assert.True(Run(online, "Disconnect"));
-            }
+                factory.CloseProject(project);
+            });
         }
 
         [Fact]

@@ -372,6 +372,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util {
                     case RangeType.Simple:
                         return this.IsRangeValidSimpleImpl();
                     case RangeType.Interval:
+                    case RangeType.Range:
                         return this.IsRangeValidIntervalImpl();
                     default:
                         return false;
