@@ -185,6 +185,7 @@ namespace PowerConfig.Tests
                 PAC3200Config config = (PAC3200Config)factory.DeviceDriverFactory[info].GetNewDeviceConfig(info);
                 OnlineDevice online = Online(device.Port, config);
                 project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.EDTTree, project.EDTTree.Root, null));
+                config.ID = System.Threading.Interlocked.Increment(ref s_ID); // runtimes are kept by ID for the process
                 Assert.DoesNotContain(project.MeasuringDeviceList.Values.Single().BrokenRules.GetBrokenRules(), r => r.Rule.Severity == Siemens.Automation.PMC.Base.DOM.Framework.RuleSeverity.Error);
                 Assert.True(Run(online, "Connect"));
                 Assert.True(Run(online, "UploadConfiguration"));
