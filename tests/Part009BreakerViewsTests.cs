@@ -238,6 +238,39 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WL whose waveform A is recording: its waveform view's Start reads the metering status and trigger settings, and once the user
+        /// confirms, writes the trigger settings (the chosen pre-triggers: A high byte, B low byte) and the two start commands.
+        /// </summary>
+        [Fact]
+        public void WaveformViewStartsTheRecording()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var feedback = new TestFeedback { Answer = DialogResult.Yes };
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // set registers 1-17 as the device validation reads them (see above), the metering status (414: waveform A
+                // running), the trigger settings (494-495) and the metering command (496)
+                var device = NewDevice(TypeId.Sentron3WL, string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) + "unit any\nholding 1 4\n" +
+                    "holding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 413 1\nholding 493 257\nholding 494 0\nholding 495 0\n");
+                var view = Open(device, "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
+                var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var type = typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl);
+                ((DevExpress.XtraEditors.TrackBarControl)type.GetField("trackBarControlPreTriggerA", fields).GetValue(view)).Value = 3;
+                ((DevExpress.XtraEditors.TrackBarControl)type.GetField("trackBarControlPreTriggerB", fields).GetValue(view)).Value = 7;
+
+                ((DevExpress.XtraBars.BarItem)type.GetField("barButtonItemStartAB", fields).GetValue(view)).PerformClick();
+                Runtime.Instance.StartRuntime(false);
+
+                Assert.Single(feedback.Messages);
+                Assert.Equal(new ushort[] { 3 * 256 + 7, 0x0111 }, new[] { m_StandIn.HoldingRegisters[494], m_StandIn.HoldingRegisters[495] });
+            });
+        }
+
         /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
         [Fact]
         public void TripLogViewListsTheTrips()

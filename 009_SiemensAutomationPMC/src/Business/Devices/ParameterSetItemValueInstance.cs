@@ -152,7 +152,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         }
                         if (value is bool) return (bool)value ? 1.0 : 0.0;
                         if (value is Enum) return (double)System.Convert.ToInt64(value, culture);
-                        if (value is byte[]) return ((byte[])value).Aggregate(0.0, (n, b) => n * 256 + b);
+                        if (value is byte[]) return format == PropertyFormat.Compound || format == PropertyFormat.CompoundStraightFormat ? value : (object)((byte[])value).Aggregate(0.0, (n, b) => n * 256 + b);
                         return System.Convert.ToDouble(value, culture);
                     case Kind.DateTime:
                         if (value is DateTime) return value;
@@ -300,6 +300,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (m_Value is double) return (double)m_Value;
             if (m_Value is bool) return (bool)m_Value ? 1 : 0;
             if (m_Value is SerialProtocolType) return (int)(SerialProtocolType)m_Value;
+            if (m_Value is byte[]) return ((byte[])m_Value).Aggregate(0.0, (n, b) => n * 256 + b);
             double d;
             return double.TryParse(ToSaveString(), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
