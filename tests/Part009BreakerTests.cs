@@ -40,7 +40,8 @@ namespace PowerConfig.Tests
         public Part009BreakerTests()
         {
             m_StandIn.Load(new StringReader(Map));
-            for (ushort register = 101; register <= 120; register++)
+            // 101-120 and the waveform's view, storage, meter and trigger settings (420-503), which an upload reads too
+            for (ushort register = 101; register <= 503; register = register == 120 ? (ushort)420 : (ushort)(register + 1))
             {
                 m_StandIn.HoldingRegisters[register] = 0;
             }
