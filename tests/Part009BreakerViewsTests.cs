@@ -202,6 +202,28 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3WL10 (ETU320, rotary switches, In 400 A): its trip curve view draws the curve from its protection parameters (Ir 1 In, Isd 3 In, Ii 10 In).</summary>
+        [Fact]
+        public void Sentron3WL10TripCurveViewDrawsFromTheParameters()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL10, "unit any\n");
+
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+
+                // the L, S and I parts' pickups and the I part's end (15 Ii)
+                var currents = view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).Select(p => p.NumericalArgument).Distinct();
+                Assert.Equal(new double[] { 400, 1200, 4000, 60000 }, currents);
+                Assert.True(view.TripCurveStrategy.IsRotarySwitchEtu);
+                Assert.Equal(new[] { 400, 10, 1200, 0.1, 4000 }, new[] { view.TripCurveParameter.LParam.Ir, view.TripCurveParameter.LParam.Tr, view.TripCurveParameter.SParam.Isd, view.TripCurveParameter.SParam.Tsd, view.TripCurveParameter.IParam.Ii });
+            });
+        }
+
         /// <summary>
         /// A 3WL with a recorded waveform: its waveform view's Upload, with IL1 ticked for waveform A, asks the device for each
         /// block of the channel and shows the samples read from the waveform storage, with the trigger time read afterwards.

@@ -224,14 +224,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 				TsdSpinValuesDisplay = tsdDisplayValues,
 
 				MinimalTime = tripCurveStrategy.MinTimeS,
-				TripCurve = i2tOnPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.None,
 				TripCurveCanChange = true,
 
 				TsdMaxFixed = fixedTsdPara.Max,
 				TsdMinFixed = fixedTsdPara.Min,
 
 				TsdMaxI2t = i2tTsdPara.Max,
-				TsdMinI2t = i2tTsdPara.Min
+				TsdMinI2t = i2tTsdPara.Min,
+				TripCurve = i2tOnPara.Value.ToBool() ? TripCurveExponent.I2T : TripCurveExponent.None
 			};
 		}
 
