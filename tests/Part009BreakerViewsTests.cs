@@ -202,6 +202,45 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WL10 (ETU650) on Modbus TCP, read from input registers after the breaker's check: online, its overview shows the breaker
+        /// closed and connected (status 401: switching state in bits 0-5, connected bit 9; supply present 403, open/close enabled 405).
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10StatusViewShowsTheBreakersState()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                // the breaker is read by a serial master over Modbus TCP, with the serial timeout the main window sets from its settings
+                int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+                KernelSettings.Default.TimeoutForModbusRtu = 1000;
+                // the breaker check: its name (set registers 2001-2010), slave id 142 and execution 1 (an ETU650), 3 poles, 400 A
+                byte[] name = System.Text.Encoding.ASCII.GetBytes("3WL1006-2AE1".PadRight(20, (char)0));
+                var map = string.Concat(Enumerable.Range(0, 10).Select(i => $"input {2000 + i} {name[2 * i] << 8 | name[2 * i + 1]}\n")) +
+                    string.Concat(Enumerable.Range(2010, 35).Select(i => $"input {i} {(i == 2018 ? 142 : i == 2019 ? 1 : i == 2020 ? 3 : i == 2021 ? 400 : 0)}\n")) +
+                    "unit any\ninput 400 514\ninput 401 0\ninput 402 1\ninput 403 0\ninput 404 0\n";
+                var device = NewDevice(TypeId.Sentron3WL10, map);
+                // the device interface as the user sets it in the breaker's communication view (it takes the default port)
+                device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+                device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+
+                try
+                {
+                    device.CommunicationChannel.Connect();
+                    foreach (string channel in new[] { "STATUS_GLOBAL_1_DLOG", "STATUS_FLAGS_1_DLOG", "UnitConfigurationChannel" })
+                        Poll(device, channel);
+                    device.CommunicationChannel.Disconnect();
+                }
+                finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+
+                var breaker = status.GetChild<BreakerControl>();
+                Assert.Equal(CBStatus.StatusClosed | CBStatus.PositionConnected, breaker.DisplayStatus & (CBStatus.StatusAll | CBStatus.PositionConnected));
+            });
+        }
+
         /// <summary>A new 3WL10 (ETU320, rotary switches, In 400 A): its trip curve view draws the curve from its protection parameters (Ir 1 In, Isd 3 In, Ii 10 In).</summary>
         [Fact]
         public void Sentron3WL10TripCurveViewDrawsFromTheParameters()
