@@ -237,7 +237,8 @@ namespace PowerConfig.Tests
                 finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
 
                 var breaker = status.GetChild<BreakerControl>();
-                Assert.Equal(CBStatus.StatusClosed | CBStatus.PositionConnected, breaker.DisplayStatus & (CBStatus.StatusAll | CBStatus.PositionConnected));
+                Assert.Equal(CBStatus.StatusClosed | CBStatus.PositionConnected, breaker.DisplayStatus);
+                Assert.Equal("Connected. Closed.", breaker.DisplayStatusText);
             });
         }
 
