@@ -343,6 +343,50 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3WL10's message log view (Load to PC; input registers, after the breaker check) reads its event log (4 registers an
+        /// event on from set register 3001: type, time) and trip log (17 registers a trip on from 4001: number, type, time, ...), each
+        /// up to a zero type or number, and lists both.
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10MessageLogViewListsItsEvents()
+        {
+            // the user answers the differences question Yes
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            var registers = new Dictionary<int, int>();
+            byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AA1".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            for (int i = 2011; i <= 2045; i++) registers[i] = 0;
+            registers[2019] = 141;
+            registers[2021] = 3;
+            registers[2022] = 400;
+            for (int i = 3001; i < 3013; i++) registers[i] = 0;
+            for (int i = 4001; i < 4035; i++) registers[i] = 0;
+            long time = new DateTimeOffset(2026, 12, 1, 10, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds();
+            // events 1 (closed, off) and 10033 (parameter changed, on), newest first; one trip of type 1 (L) in between
+            registers[3001] = 1; registers[3002] = (int)(time >> 16); registers[3003] = (int)(time & 0xFFFF);
+            registers[3005] = 10033; registers[3006] = (int)((time - 600) >> 16); registers[3007] = (int)((time - 600) & 0xFFFF);
+            registers[4001] = 1; registers[4002] = 1; registers[4003] = (int)((time - 300) >> 16); registers[4004] = (int)((time - 300) & 0xFFFF);
+            var map = new StringBuilder("unit any\n");
+            foreach (var register in registers) map.Append($"input {register.Key - 1} {register.Value}\n");
+            m_StandIn.Load(new StringReader(map.ToString()));
+            m_StandIn.Start();
+            Device device = NewDevice(TypeId.Sentron3WL10);
+            typeof(CommunicationParameters).GetProperty("PCInterface", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+
+            string[] rows;
+            try { rows = LoadMessages(view); }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+
+            Assert.Equal(new[] { "Alarm | 12/01/2026 09:55:00 | Overload (L)", "Information | 12/01/2026 09:50:00 | Sentron3WL10Event_33_ParameterChanged_On",
+                "Information | 12/01/2026 10:00:00 | Sentron3WL10Event_1_CBClosed_Off" }, rows.Select(x => x.Substring(x.IndexOf(" | ") + 3)).OrderBy(x => x).ToArray());
+        }
+
+        /// <summary>
         /// The PAC5100's message log view reads its ten dip, swell and interruption slots (Load to PC) and lists the events whose
         /// start time is valid, with voltage, duration and the phases they hit.
         /// </summary>
