@@ -182,6 +182,43 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3VL below the gateway: Load to PC in its message log view checks the breaker (type "SENTRON VL" at 21, COM11 as the
+        /// COM21 read at 3 fails) and lists its five trips (codes at 201-221) and ten warnings (301-346), each with its S7 time.
+        /// </summary>
+        [Fact]
+        public void Sentron3VLMessageLogViewListsItsTrips()
+        {
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var map = new System.Text.StringBuilder("unit any\nholding 1 0\nholding 7 0\nholding 10 0\nholding 11 0\n");
+                byte[] type = System.Text.Encoding.ASCII.GetBytes("SENTRON VL".PadRight(20, (char)0));
+                for (int i = 0; i < 10; i++) map.Append($"holding {20 + i} {type[2 * i] << 8 | type[2 * i + 1]}\nholding {30 + i} 0\n");
+                // code 1..10 and 12/01/2026 10:mm:00 as S7 DATE_AND_TIME (BCD), minute mm the slot's number
+                for (int slot = 0; slot < 15; slot++)
+                {
+                    int first = slot < 5 ? 200 + 5 * slot : 300 + 5 * (slot - 5), minute = slot / 10 * 16 + slot % 10;
+                    map.Append($"holding {first} {slot % 5 + 1}\nholding {first + 1} {0x2612}\nholding {first + 2} {0x0110}\nholding {first + 3} {minute << 8}\nholding {first + 4} 2\n");
+                }
+                var gateway = NewDevice(TypeId.UMG, map.ToString());
+                gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_StandIn.Port;
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "L1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var view = Open(device, "Message").CockpitControl.GetChild<MessageLogDisplayControl>();
+
+                ((DevExpress.XtraBars.BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).PerformClick();
+
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)view.GetChild<DevExpress.XtraGrid.GridControl>().MainView;
+                var times = Enumerable.Range(0, grid.RowCount).Select(row => grid.GetRowCellDisplayText(row, "DateTime")).OrderBy(x => x);
+                Assert.Equal(Enumerable.Range(0, 15).Select(x => $"12/01/2026 10:{x:00}:00"), times);
+            });
+        }
+
         /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
         [Fact]
         public void TripCurveViewDrawsFromTheParameters()
