@@ -29,7 +29,13 @@ namespace PowerConfig.Tests
                 s_Control = new Control();
                 s_Control.CreateControl();
                 ready.Set();
-                Application.Run();
+                // windows made on a test's own thread share the X connection: Mono's invalid-area list of a window may be
+                // changed by that thread while this one reads it, which throws out of the loop; the loop goes on
+                while (true)
+                {
+                    try { Application.Run(); return; }
+                    catch (InvalidOperationException) { }
+                }
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
