@@ -64,7 +64,8 @@ namespace PowerConfig.Tests
             var finished = new ManualResetEventSlim();
             search.DeviceFound += (sender, e) => { lock (found) found.Add(e); };
             search.Finished += (sender, e) => finished.Set();
-            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(device.Port.ToString()), 1000, new HashSet<TypeId> { typeId });
+            // 5 s for the stand-in's answer: the first search of a test run, not yet compiled, missed 1 s
+            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(device.Port.ToString()), 5000, new HashSet<TypeId> { typeId });
             Assert.True(finished.Wait(30000));
             TcpSubnetDeviceFoundEventArgs hit = Assert.Single(found);
             Assert.Equal(typeId, hit.TypeId);
