@@ -260,6 +260,8 @@ namespace PowerConfig.Tests
             // the phase check boxes show the phases' names
             Assert.Equal(new[] { "L1N", "L12", "Combination" }, new[] { "checkEditL1N", "checkEditL12", "checkEditCombination" }
                 .Select(x => Descendants((Control)typeof(ITICCurveDisplayControl).GetField(x, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).OfType<CheckBox>().Single().Text).ToArray());
+            // the events are charted at their duration (ms) and voltage (%), on their phase's (L1N's) series
+            Assert.Equal(new[] { "100 70", "20 120", "2000 0" }, Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single().Series[2].Points.Select(x => x.Argument + " " + Math.Round(x.Values[0])).ToArray());
         }
 
         /// <summary>The PAC4200's message log view reads its event memory (Load to PC) and lists the events, each typed by its event's warning level in the set.</summary>
@@ -336,6 +338,8 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "2", "1" }, Enumerable.Range(0, rows.RowCount).Select(x => rows.GetRowCellDisplayText(x, rows.VisibleColumns[0])).ToArray());
             var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single();
             Assert.Contains("Max. current", tree.GetAllNodes().Select(x => Convert.ToString(x.GetValue(tree.Columns.First(c => c.Visible)))));
+            // its visible columns: the value's name and the entry's value
+            Assert.Equal(new[] { "Max. current", "250.0 A" }, tree.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => Convert.ToString(tree.FindNodeByFieldValue("Text", "Max. current").GetValue(c))).ToArray());
             // ticked, a value is charted over the entries
             typeof(DevExpress.XtraTreeList.TreeList).GetMethod("CheckByUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { tree.FindNodeByFieldValue("Text", "Max. current"), CheckState.Checked });
             var chart = ((Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl)view).MeasuredValuesChart;

@@ -38,9 +38,13 @@ namespace DevExpress.XtraCharts
         public double Value => Values.Length > 0 ? Values[0] : double.NaN;
     }
 
+    /// <summary>A series' points; points added or cleared redraw the chart, as the real control's do.</summary>
     public class SeriesPointCollection : List<SeriesPoint>
     {
-        public void AddRange(SeriesPoint[] points) => base.AddRange(points);
+        internal event EventHandler Changed;
+        public new void Add(SeriesPoint point) { base.Add(point); Changed?.Invoke(this, EventArgs.Empty); }
+        public void AddRange(SeriesPoint[] points) { base.AddRange(points); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
     }
 
     public class SeriesViewBase : ChartElement
@@ -131,8 +135,9 @@ namespace DevExpress.XtraCharts
     public class SeriesCollection : List<Series>
     {
         internal event EventHandler Changed;
-        public new void Add(Series series) { base.Add(series); Changed?.Invoke(this, EventArgs.Empty); }
-        public new void AddRange(IEnumerable<Series> series) { base.AddRange(series); Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Add(Series series) { base.Add(series); series.Points.Changed += OnPointsChanged; Changed?.Invoke(this, EventArgs.Empty); }
+        public new void AddRange(IEnumerable<Series> series) { foreach (var s in series) Add(s); }
+        private void OnPointsChanged(object sender, EventArgs e) => Changed?.Invoke(this, e);
         public new void Remove(Series series) { base.Remove(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);

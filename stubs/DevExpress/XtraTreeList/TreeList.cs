@@ -425,11 +425,14 @@ namespace DevExpress.XtraTreeList
         protected virtual void RaiseAfterExpand(TreeListNode node) => AfterExpand?.Invoke(this, new NodeEventArgs(node));
         protected virtual void RaiseAfterCollapse(TreeListNode node) => AfterCollapse?.Invoke(this, new NodeEventArgs(node));
 
+        // Each visible column's cell in their order, tab-separated (the first column's when none is visible).
         private string GetText(TreeListNode node)
         {
-            var column = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault() ?? Columns.FirstOrDefault();
-            var value = column != null ? GetNodeValue(node, column) : GetDataRecordByNode(node);
-            return column?.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : Convert.ToString(value ?? node.Tag);
+            return string.Join("\t", Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).Select((column, i) =>
+            {
+                var value = column != null ? GetNodeValue(node, column) : GetDataRecordByNode(node);
+                return column?.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : Convert.ToString(value ?? (i == 0 ? node.Tag : null));
+            }));
         }
 
         private void UpdateView(TreeNode view, TreeListNode node)
