@@ -370,6 +370,30 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// The 3WL waveform view's trigger events (the device's event n is the combo's item n - 1) are the ones its waveform files name
+        /// by the waveform language pack: event 1 is the pack's first trigger, and no two items are alike.
+        /// </summary>
+        [Fact]
+        public void WaveformViewTriggerEventsAreTheLanguagePacksTriggers()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var view = Open(NewDevice(TypeId.Sentron3WL, "unit any\n"), "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
+                var combo = (DevExpress.XtraEditors.ComboBoxEdit)typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl)
+                    .GetField("comboBoxEditTriggerA", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                var items = combo.Properties.Items.Cast<object>().Select(x => (string)x).ToArray();
+
+                var pack = Siemens.Automation.PMC.Utils.VersionedLanguagePacks.VersionedLanguagePackFactory.Create(Siemens.Automation.PMC.Utils.VersionedLanguagePacks.VersionedLanguagePackFactory.Name.Waveform);
+                Assert.True(pack.IsKey(new Siemens.Automation.PMC.Utils.VersionedLanguagePacks.StringWithCultureInfo(items[0], pack), "Waveform_Trigger_TripUnbalanceVoltage"));
+                Assert.Equal(42, items.Where(x => !string.IsNullOrEmpty(x)).Distinct().Count());
+            });
+        }
+
         /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
         [Fact]
         public void TripLogViewListsTheTrips()

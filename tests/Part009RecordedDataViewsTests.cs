@@ -382,8 +382,15 @@ namespace PowerConfig.Tests
             try { rows = LoadMessages(view); }
             finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
 
-            Assert.Equal(new[] { "Alarm | 12/01/2026 09:55:00 | Overload (L)", "Information | 12/01/2026 09:50:00 | Sentron3WL10Event_33_ParameterChanged_On",
-                "Information | 12/01/2026 10:00:00 | Sentron3WL10Event_1_CBClosed_Off" }, rows.Select(x => x.Substring(x.IndexOf(" | ") + 3)).OrderBy(x => x).ToArray());
+            Assert.Equal(new[] { "Alarm | 12/01/2026 09:55:00 | Overload (L)", "Information | 12/01/2026 09:50:00 | Parameter changed",
+                "Information | 12/01/2026 10:00:00 | Circuit breaker closed (off)" }, rows.Select(x => x.Substring(x.IndexOf(" | ") + 3)).OrderBy(x => x).ToArray());
+        }
+
+        /// <summary>A 3WL10 event number its message log has no text for is listed by its number.</summary>
+        [Fact]
+        public void Sentron3WL10UnknownEventIsListedByItsNumber()
+        {
+            Assert.Contains("4711", Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Sentron3WL10EventInst.GetEventText(4711));
         }
 
         /// <summary>
