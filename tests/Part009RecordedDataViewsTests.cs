@@ -458,6 +458,45 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A CDC's map for its message log: the last message oid (set register 1501), the records as its data log (function 100), the
+        /// delayed acknowledge's status 2 (success, register 0x107B) and the data log reply in the registers from 0x1002 on (function
+        /// code, byte count, data log, selector, start oid, number of records, each record after its length).
+        /// </summary>
+        private static string CdcMessageLog(uint startOid, params string[] records)
+        {
+            var reply = new List<byte> { 0x64, 0, 5, 0 };
+            reply.AddRange(Enumerable.Reverse(BitConverter.GetBytes(startOid)));
+            reply.Add((byte)records.Length);
+            foreach (byte[] record in records.Select(x => x.Split(' ').Select(b => Convert.ToByte(b, 16)).ToArray()))
+            {
+                reply.Add((byte)(record.Length + 1));
+                reply.AddRange(record);
+            }
+            reply[1] = (byte)(reply.Count - 2);
+            reply.AddRange(new byte[242 - reply.Count]);
+            uint last = startOid + (uint)records.Length - 1;
+            return $"holding 1500 {last >> 16}\nholding 1501 {last & 0xFFFF}\nholding 4218 2\nholding 4219 2\n" + string.Concat(records.Select(x => "event " + x + "\n")) +
+                string.Concat(Enumerable.Range(0, 121).Select(i => $"holding {4097 + i} {reply[2 * i] << 8 | reply[2 * i + 1]}\n"));
+        }
+
+        /// <summary>
+        /// The CDC's message log view (Load to PC) checks the controller, has it read its data log up to the last message oid, waits for
+        /// its delayed acknowledge and takes the records from its registers; each row shows its OID, type and time.
+        /// </summary>
+        [Fact]
+        public void CdcMessageLogViewListsItsEvents()
+        {
+            // two "communication established" events (oid, reference, time, flags, context, event id 199, source, escort length)
+            StartDevice("7KN Powercenter 1000", "7KN1000-0MC00-0AA0", CdcMessageLog(1, "00 00 00 01 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00",
+                "00 00 00 02 00 00 00 00 69 2A 41 00 00 00 00 00 00 00 00 00 00 C7 01 00"));
+            Device device = NewDevice(TypeId.CDC);
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "1 | Information | ", "2 | Information | " }, rows.Select(x => x.Substring(0, x.IndexOf('|', x.IndexOf('|') + 1) + 2)).ToArray());
+            Assert.All(rows, x => Assert.DoesNotContain("|  |", x));
+        }
+
+        /// <summary>
         /// A 3WA's message log view (Load to PC) checks the breaker and reads its event log up to the ETU's last trip log oid.
         /// </summary>
         [Fact]

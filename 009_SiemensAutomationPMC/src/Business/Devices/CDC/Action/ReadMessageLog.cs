@@ -124,9 +124,8 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
         private bool NotifyNewRecordRead(byte[] arg, double percentage)
         {
             ProgressBarDialog.SetCurrentProgress(percentage);
-            // The master treats true as abort, so a stopped progress dialog must return true here.
-            // As written, this returns true while the dialog is still running.
-            return !ProgressBarDialog.IsStopped;
+            // The master treats true as abort, so a stopped progress dialog returns true here.
+            return ProgressBarDialog.IsStopped;
         }
 
         private Dictionary<uint, IMessageLogEntry> ReadTripLog()

@@ -200,8 +200,10 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Modbus
                     
                 if (responseWithAcknowledge.CallState == CallStateEnum.Finished)
                 {
-                    ReadDataLogRequest.Result result = ((IModbusResponseWithData<ReadDataLogRequest.Result>)responseWithAcknowledge).Result;
-                    return responseWithAcknowledge;
+                    // The registers hold the device's data log reply (function code, byte count, records), big-endian.
+                    IModbusResponse result = new ReadDataLogRequest(mSlaveId, mResponseTimeout, 0, startOid, 0).Parse(new RegisterStream(BigEndianConverter.Convert(responseWithAcknowledge.Result).Bytes));
+                    if (result.CallState == CallStateEnum.Finished)
+                        return result;
                 }
             }
             finally
@@ -262,6 +264,23 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Modbus
         }
 
         #endregion
+
+        /// <summary>
+        /// The bytes of registers read, as the network stream a reply is parsed from.
+        /// </summary>
+        private class RegisterStream : WriteThroughStream
+        {
+            public RegisterStream(byte[] bytes) : base("registers", bytes.Length)
+            {
+                FillBuffer(bytes, 0, bytes.Length);
+            }
+
+            public override int InfiniteTimeout => -1;
+
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+            }
+        }
 
         private enum DelayedAcknowledgeStatus
         {
