@@ -497,6 +497,26 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// An AUXCOM behind a CDC: its message log view (Load to PC) checks the end device (its order number among its variants) and
+        /// reads its log through the CDC as the CDC reads its own, waiting for the CDC's delayed acknowledge.
+        /// </summary>
+        [Fact]
+        public void AuxcomMessageLogViewReadsThroughTheCdc()
+        {
+            // the AUXCOM's I&M 0 (set register 1001) with its order number
+            byte[] order = Encoding.ASCII.GetBytes("AUXCOM".PadRight(20));
+            StartDevice("7KN Powercenter 1000", "7KN1000-0MC00-0AA0", string.Concat(Enumerable.Range(0, 27).Select(i => $"holding {1000 + i} {(i >= 1 && i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0)}\n")) +
+                CdcMessageLog(7, "00 00 00 07 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00"));
+            Device cdc = NewDevice(TypeId.CDC);
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.AUXCOM, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "A1", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, cdc.Handle));
+
+            var rows = LoadMessages(OpenView<MessageLogDisplayControl>(((ICreatorCommand)create).Handles.Single().GetBody<Device>(), "CockpitMessageLog"));
+
+            Assert.Equal(new[] { "7" }, rows.Select(x => x.Split(' ')[0]).ToArray());
+        }
+
+        /// <summary>
         /// A 3WA's message log view (Load to PC) checks the breaker and reads its event log up to the ETU's last trip log oid.
         /// </summary>
         [Fact]
