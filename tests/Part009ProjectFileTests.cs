@@ -216,6 +216,32 @@ namespace PowerConfig.Tests
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUnsupportedFwVersionDetailsHeader, reopen());
         }
 
+        /// <summary>A UDC's HTTP port set in the project is saved with it and reopened.</summary>
+        [Fact]
+        public void UdcHttpPortIsSavedAndReopened()
+        {
+            Add(TypeId.UDC, Project.MasterData.Handle, "Udc1").Communication.Tcp.HttpPort = 8080;
+            string file = Path.Combine(m_Dir, "plant.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(8080, Project.Index.Items.Single(x => x.TypeId == TypeId.UDC).Communication.Tcp.HttpPort);
+        }
+
+        /// <summary>A SEM3 and a PAC1200 (sets without parameters of their own) are saved and reopened with their communication.</summary>
+        [Fact]
+        public void DevicesWithOnlyTheirNameAreReopened()
+        {
+            Add(TypeId.SEM3, Project.MasterData.Handle, "Sem1");
+            Add(TypeId.PAC1200, Project.MasterData.Handle, "Bcm1");
+            string file = Path.Combine(m_Dir, "plant.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+            Assert.True(m_Handler.OpenProject(file));
+            foreach (var handle in Project.Index.Items)
+                Assert.NotNull(handle.Communication);
+        }
+
         private static bool XDoTool(string arguments)
         {
             using (var tool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))

@@ -72,6 +72,33 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>The project's and a 3WL10's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
+        [Fact]
+        public void PropertiesViewShowsCaptionedCategoriesAndValues()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                var planner = m_Handler.Project.MasterData.ParameterSetProperties.Get<IProperty>("Planner/Name");
+                planner.SetValueRaw("Miller");
+                foreach (var handle in new[] { m_Handler.Project.MasterData.Handle, ((ICreatorCommand)command).Handles.Single() })
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = handle, Topic = "Properties" });
+                    ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
+                    Assert.NotEmpty(lines.GetPotentialVisibleLines());
+                    Assert.All(lines.GetPotentialVisibleLines(), x => Assert.True(x.Level > 0 || x.IsCategory, x.Name));
+                    Assert.All(lines.GetPotentialVisibleLines(), x => Assert.False(string.IsNullOrEmpty(x.Text), x.Name));
+                    if (handle == m_Handler.Project.MasterData.Handle)
+                        Assert.Equal("Miller", lines.GetItemNode(planner).Content);
+                }
+            });
+        }
+
         /// <summary>The Ethernet search's PAC1200 probe reads the L1N voltage on a device that stays silent (another unit id) and ends as not found, not with an exception.</summary>
         [Fact]
         public void Pac1200ProbeOnSilentDeviceIsNotFound()

@@ -268,6 +268,7 @@ namespace Siemens.Automation.PMC.Business
                   communicationParameter.Tcp.Protocol = tcp.GetElement("Protocol").GetValue<EthernetProtocol>();
                   communicationParameter.Tcp.HostAddress = HostAddress.FromStorageString(tcp.GetElement("HostAddress").GetValue());
                   communicationParameter.Tcp.Port = tcp.GetElement("Port").GetValue<ushort>();
+                  communicationParameter.Tcp.HttpPort = tcp.GetElement("HttpPort") == null ? communicationParameter.Tcp.HttpPort : tcp.GetElement("HttpPort").GetValue<ushort>();
                   communicationParameter.Tcp.Gateway = tcp.GetElement("Gateway").GetValue<IPAddress>();
                   communicationParameter.Tcp.GatewayPort = tcp.GetElement("GatewayPort").GetValue<int>();
                   communicationParameter.Tcp.SubnetMask = tcp.GetElement("SubnetMask").GetValue<IPAddress>();

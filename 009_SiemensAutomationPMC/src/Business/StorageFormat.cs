@@ -35,6 +35,7 @@ namespace Siemens.Automation.PMC.Business
       var tcp = new XElement("Tcp",
         new XElement("HostAddress", parameters.Tcp.HostAddress.ToStorageString()),
         new XElement("Port", parameters.Tcp.Port),
+        new XElement("HttpPort", parameters.Tcp.HttpPort),
         new XElement("GatewayPort", parameters.Tcp.GatewayPort),
         new XElement("Gateway", parameters.Tcp.Gateway),
         new XElement("SubnetMask", parameters.Tcp.SubnetMask),
