@@ -338,6 +338,8 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "2", "1" }, Enumerable.Range(0, rows.RowCount).Select(x => rows.GetRowCellDisplayText(x, rows.VisibleColumns[0])).ToArray());
             var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single();
             Assert.Contains("Max. current", tree.GetAllNodes().Select(x => Convert.ToString(x.GetValue(tree.Columns.First(c => c.Visible)))));
+            // the values stand under their groups
+            Assert.Equal(4, tree.FindNodeByFieldValue("Text", "Current").Nodes.Count);
             // its visible columns: the value's name and the entry's value
             Assert.Equal(new[] { "Max. current", "250.0 A" }, tree.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => Convert.ToString(tree.FindNodeByFieldValue("Text", "Max. current").GetValue(c))).ToArray());
             // ticked, a value is charted over the entries

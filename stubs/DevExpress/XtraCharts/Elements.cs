@@ -97,7 +97,10 @@ namespace DevExpress.XtraCharts
         public string ToolTipHintDataMember { get; set; }
         public ScaleType ArgumentScaleType { get; set; } = ScaleType.Auto;
         public ScaleType ValueScaleType { get; set; } = ScaleType.Numerical;
-        public bool Visible { get; set; } = true;
+        // shown or hidden, the series redraws the chart, as the real control's does
+        private bool m_Visible = true;
+        internal event EventHandler VisibleChanged;
+        public bool Visible { get => m_Visible; set { if (m_Visible == value) return; m_Visible = value; VisibleChanged?.Invoke(this, EventArgs.Empty); } }
         public bool ShowInLegend { get; set; } = true;
         public DefaultBoolean LabelsVisibility { get; set; }
         public string CrosshairLabelPattern { get; set; }
@@ -135,9 +138,9 @@ namespace DevExpress.XtraCharts
     public class SeriesCollection : List<Series>
     {
         internal event EventHandler Changed;
-        public new void Add(Series series) { base.Add(series); series.Points.Changed += OnPointsChanged; Changed?.Invoke(this, EventArgs.Empty); }
+        public new void Add(Series series) { base.Add(series); series.Points.Changed += OnSeriesChanged; series.VisibleChanged += OnSeriesChanged; Changed?.Invoke(this, EventArgs.Empty); }
         public new void AddRange(IEnumerable<Series> series) { foreach (var s in series) Add(s); }
-        private void OnPointsChanged(object sender, EventArgs e) => Changed?.Invoke(this, e);
+        private void OnSeriesChanged(object sender, EventArgs e) => Changed?.Invoke(this, e);
         public new void Remove(Series series) { base.Remove(series); Changed?.Invoke(this, EventArgs.Empty); }
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         public Series this[string name] => this.FirstOrDefault(s => s.Name == name);
