@@ -27,8 +27,8 @@ namespace PowerConfig.Tests
             "holding 0 0\nholding 1 4\nholding 2 0\nholding 3 0\nholding 4 0\nholding 5 0\nholding 6 0\nholding 7 0\nholding 8 0\n" +
             "holding 9 0\nholding 10 0\nholding 11 0\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 16 0\n" +
             "holding 100 30\n" +
-            // the protection parameters the trip curve view draws (Ir, tr, I4t, Isd, tsd, I2t, Ii)
-            "holding 130 1000\nholding 131 100\nholding 132 0\nholding 133 3000\nholding 134 100\nholding 135 0\nholding 136 8000\n" +
+            // the protection parameters the trip curve view draws (Ir, tr in s, I4t, Isd, tsd in ms, I2t, Ii)
+            "holding 130 1000\nholding 131 10\nholding 132 0\nholding 133 3000\nholding 134 100\nholding 135 0\nholding 136 8000\n" +
             // the message log: two trips (codes 3 and 5) and a warning (code 7), each with its time as S7 date and time
             "holding 200 3\nholding 201 9729\nholding 202 528\nholding 203 0\nholding 204 0\n" +
             "holding 205 5\nholding 206 9729\nholding 207 265\nholding 208 0\nholding 209 0\n" +

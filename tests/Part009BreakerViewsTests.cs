@@ -239,6 +239,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3WL's trip curve view shows tr (s) and tsd (ms) within their limits, and its Sync writes them into the project as shown.</summary>
+        [Fact]
+        public void TripCurveViewKeepsTheTimesItSyncs()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+
+                ((DevExpress.XtraBars.BarButtonItem)typeof(TripCurveDisplayControl).GetField("barButtonItemSync", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).PerformClick();
+
+                var shown = view.TripCurveParameter;
+                Assert.Equal(new double[] { 10, 2, 30, 100, 100, 400 }, new[] { shown.LParam.Tr, shown.LParam.TrMin, shown.LParam.TrMax, shown.SParam.Tsd, shown.SParam.TsdMin, shown.SParam.TsdMax });
+                Assert.Equal(new double[] { 10, 100 }, new[] { "ParatrA", "ParatsdA" }.Select(x => device.ParameterSetProperties.Get<IProperty>(x).Value.ToDouble()));
+            });
+        }
+
         /// <summary>
         /// A 3WL10 (ETU650) on Modbus TCP, read from input registers after the breaker's check: online, its overview shows the breaker
         /// closed and connected (status 401: switching state in bits 0-5, connected bit 9; supply present 403, open/close enabled 405).
