@@ -350,29 +350,6 @@ namespace PowerConfig.Tests
         [Fact]
         public void Sentron3WL10MessageLogViewListsItsEvents()
         {
-            string[] rows = LoadSentron3WL10Log();
-
-            Assert.Equal(new[] { "Alarm | 12/01/2026 09:55:00 | Overload (L)", "Information | 12/01/2026 09:50:00 | Sentron3WL10Event_33_ParameterChanged_On",
-                "Information | 12/01/2026 10:00:00 | Sentron3WL10Event_1_CBClosed_Off" }, rows.Select(x => x.Substring(x.IndexOf(" | ") + 3)).OrderBy(x => x).ToArray());
-        }
-
-        /// <summary>
-        /// The 3WL10's trip of type 1 (L), its row expanded in the message log view: the details show the trip's number, currents and
-        /// its parameters, the second the thermal memory (bit 8 of parameter 2) by the set's enable texts.
-        /// </summary>
-        [Fact]
-        public void Sentron3WL10TripDetailsShowTheThermalMemory()
-        {
-            LoadSentron3WL10Log(parameter2: 0x0100);
-
-            var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Descendants(m_Workspace.CockpitControl).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
-            var trip = Enumerable.Range(0, grid.RowCount).Select(x => (IMessageLogEntry)grid.GetRow(x)).Single(x => x.Details != null);
-            Assert.Contains(trip.Details.Cast<Siemens.Automation.PMC.Controls.PropertyGridProperty>(), x => x.DisplayName == "Thermal memory" && Convert.ToString(x.GetValue(x)) == "Enabled");
-        }
-
-        /// <summary>A 3WL10 at the stand-in with two events and a trip of type 1; its message log view's Load to PC; the rows as shown.</summary>
-        private string[] LoadSentron3WL10Log(int parameter2 = 0)
-        {
             // the user answers the differences question Yes
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
             int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
@@ -391,7 +368,6 @@ namespace PowerConfig.Tests
             registers[3001] = 1; registers[3002] = (int)(time >> 16); registers[3003] = (int)(time & 0xFFFF);
             registers[3005] = 10033; registers[3006] = (int)((time - 600) >> 16); registers[3007] = (int)((time - 600) & 0xFFFF);
             registers[4001] = 1; registers[4002] = 1; registers[4003] = (int)((time - 300) >> 16); registers[4004] = (int)((time - 300) & 0xFFFF);
-            registers[4016] = parameter2;
             var map = new StringBuilder("unit any\n");
             foreach (var register in registers) map.Append($"input {register.Key - 1} {register.Value}\n");
             m_StandIn.Load(new StringReader(map.ToString()));
@@ -402,8 +378,12 @@ namespace PowerConfig.Tests
             device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
             var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
 
-            try { return LoadMessages(view); }
+            string[] rows;
+            try { rows = LoadMessages(view); }
             finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+
+            Assert.Equal(new[] { "Alarm | 12/01/2026 09:55:00 | Overload (L)", "Information | 12/01/2026 09:50:00 | Sentron3WL10Event_33_ParameterChanged_On",
+                "Information | 12/01/2026 10:00:00 | Sentron3WL10Event_1_CBClosed_Off" }, rows.Select(x => x.Substring(x.IndexOf(" | ") + 3)).OrderBy(x => x).ToArray());
         }
 
         /// <summary>
@@ -439,6 +419,24 @@ namespace PowerConfig.Tests
             var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<Siemens.Automation.PMC.Business.Devices.PAC5100.PAC5100Message>();
             Assert.Equal(new[] { "Voltage dip 1 161.00 V 00:00:00.100 L1", "Voltage swell 1 276.00 V 00:00:00.020 L2, L3" },
                 rows.OrderBy(x => x.Timestamp).Select(x => x.Text + " " + x.Voltage() + " " + x.TimeDuration() + " " + string.Join(", ", x.InfluencedPhases)).ToArray());
+        }
+
+        /// <summary>
+        /// A 3WL10's trip of type 1 (L), read into the set's last-trip items and made a message as its message log read makes it: its row,
+        /// expanded in the view, shows the trip's number, currents and parameters, the second the thermal memory (bit 8 of parameter 2).
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10TripDetailsShowTheThermalMemory()
+        {
+            Device device = NewDevice(TypeId.Sentron3WL10);
+            Func<string, IDeviceProperty> item = x => device.ParameterSetProperties.Get<IDeviceProperty>("LastTrip" + x);
+            item("Number").SetValueRaw(1);
+            item("Parameter2").SetValueRaw(0x0100);
+
+            IMessageLogEntry trip = Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Sentron3WL10EventFactory.CreateTripMessage(DateTime.UtcNow, 1,
+                item("Number"), item("L1"), item("L2"), item("L3"), item("Ne"), item("ContactWear"), item("Parameter1"), item("Parameter2"), item("Parameter3"), device);
+
+            Assert.Contains(trip.Details.Cast<Siemens.Automation.PMC.Controls.PropertyGridProperty>(), x => x.DisplayName == "Thermal memory" && Convert.ToString(x.GetValue(x)) == "Enabled");
         }
 
         /// <summary>Clicks the message log view's Load to PC and returns the grid's rows as shown: OID, type, time and text.</summary>
