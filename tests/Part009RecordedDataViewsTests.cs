@@ -434,6 +434,24 @@ namespace PowerConfig.Tests
                 rows.OrderBy(x => x.Timestamp).Select(x => x.Text + " " + x.Voltage() + " " + x.TimeDuration() + " " + string.Join(", ", x.InfluencedPhases)).ToArray());
         }
 
+        /// <summary>
+        /// A 3WL10's trip of type 1 (L), read into the set's last-trip items and made a message as its message log read makes it: its row,
+        /// expanded in the view, shows the trip's number, currents and parameters, the second the thermal memory (bit 8 of parameter 2).
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10TripDetailsShowTheThermalMemory()
+        {
+            Device device = NewDevice(TypeId.Sentron3WL10);
+            Func<string, IDeviceProperty> item = x => device.ParameterSetProperties.Get<IDeviceProperty>("LastTrip" + x);
+            item("Number").SetValueRaw(1);
+            item("Parameter2").SetValueRaw(0x0100);
+
+            IMessageLogEntry trip = Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Sentron3WL10EventFactory.CreateTripMessage(DateTime.UtcNow, 1,
+                item("Number"), item("L1"), item("L2"), item("L3"), item("Ne"), item("ContactWear"), item("Parameter1"), item("Parameter2"), item("Parameter3"), device);
+
+            Assert.Contains(trip.Details.Cast<Siemens.Automation.PMC.Controls.PropertyGridProperty>(), x => x.DisplayName == "Thermal memory" && Convert.ToString(x.GetValue(x)) == "Enabled");
+        }
+
         /// <summary>Clicks the message log view's Load to PC and returns the grid's rows as shown: OID, type, time and text.</summary>
         private static string[] LoadMessages(MessageLogDisplayControl view)
         {
