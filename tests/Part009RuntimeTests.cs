@@ -86,13 +86,16 @@ namespace PowerConfig.Tests
             var channel = device.ParameterSetChannels.Get<IRuntimeInfo>("V_LN/Inst/Value/L1N");
             var published = new ManualResetEventSlim();
             ChannelValueEventArgs value = null;
-            channel.CheckIn((sender, e) => { value = e; published.Set(); }, false);
+            ChannelValueEventHandler handler = (sender, e) => { value = e; published.Set(); };
+            channel.CheckIn(handler, false);
 
             Runtime.Instance.SetSelectedItems(new[] { device });
             Runtime.Instance.StartRuntime(true);
 
             Assert.True(device.IsPolling);
             Assert.True(published.Wait(10000));
+            // checked out as the cockpits do, so no cycle of this test's thread stays in the runtime for later tests
+            channel.CheckOut(handler);
             Assert.Equal(DataTransfer.ValidData, value.DataTransfer);
             Assert.Equal(230.5, value.Value, 3);
         }
@@ -101,24 +104,28 @@ namespace PowerConfig.Tests
         [Fact]
         public void ValueCockpitShowsPolledValue()
         {
-            Device device = NewDevice(TypeId.PAC2200, m_Device);
-            using (var form = new Form { Width = 600, Height = 200 })
+            // on the tests' window thread, where the runtime posts the values polled, as the main window's views are on its thread
+            WindowThread.Run(() =>
             {
-                var page = new CockpitControl { Dock = DockStyle.Fill };
-                form.Controls.Add(page);
-                form.Show();
-                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["MeasuredValues"]);
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
-
-                Cell value = Descendants(page).OfType<Cell>().Single(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue);
-                for (int i = 0; i < 200 && value.GetText() != "230.5 V"; i++)
+                Device device = NewDevice(TypeId.PAC2200, m_Device);
+                using (var form = new Form { Width = 600, Height = 200 })
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(50);
+                    var page = new CockpitControl { Dock = DockStyle.Fill };
+                    form.Controls.Add(page);
+                    form.Show();
+                    page.SetCockpit(device, device.GetParameterSet().GetCockpits()["MeasuredValues"]);
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+
+                    Cell value = Descendants(page).OfType<Cell>().Single(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue);
+                    for (int i = 0; i < 200 && value.GetText() != "230.5 V"; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal("230.5 V", value.GetText());
                 }
-                Assert.Equal("230.5 V", value.GetText());
-            }
+            });
         }
 
         /// <summary>The mass operation setting date and time, confirmed by the user, runs over two PAC2200 on two stand-ins: each line ends finished and each device's clock is set.</summary>

@@ -23,7 +23,7 @@ using Xunit;
 
 namespace PowerConfig.Tests
 {
-    /// <summary>The measured-value and recorded-data views of the meter and breaker sets, opened as the main window opens them, against the device stand-in on 127.0.0.1.</summary>
+    /// <summary>The measured-value and recorded-data views of the meter and breaker sets, opened as the main window opens them, against the device stand-in on 127.0.0.1: on the tests' window thread, where the runtime posts the values polled, as the main window's views are on its thread.</summary>
     [Collection("009 Runtime")]
     public class Part009ValueViewsTests : IDisposable
     {
@@ -111,51 +111,57 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac3220DailyMonthlyEnergyViewShowsTheCountersRead()
         {
-            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "");
-            for (int i = 0; i < 64 * 6; i++) m_Device.HoldingRegisters[(ushort)(2999 + i)] = 0;
-            for (int i = 0; i < 25 * 6; i++) m_Device.HoldingRegisters[(ushort)(3399 + i)] = 0;
-            // 2026-03-10 12:00 UTC; 12500 kWh and 2500 kWh; the entry before: 7000 kWh
-            Put(3000, 1773144000); Put(3002, Bits(12500f)); Put(3004, Bits(2500f));
-            Put(3006, 1773057600); Put(3008, Bits(7000f));
-            Put(3400, 1773144000); Put(3402, Bits(300000f));
-            Device device = NewDevice(TypeId.PAC3220);
-            using (var form = new Form { Width = 900, Height = 600 })
+            WindowThread.Run(() =>
             {
-                CockpitControl page = ShowView(form, device, "CockpitDailyMonthlyEnergyCounter");
-                var view = Descendants(page).OfType<DailyMonthlyEnergyCounterDisplayControl>().Single();
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
+                StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "");
+                for (int i = 0; i < 64 * 6; i++) m_Device.HoldingRegisters[(ushort)(2999 + i)] = 0;
+                for (int i = 0; i < 25 * 6; i++) m_Device.HoldingRegisters[(ushort)(3399 + i)] = 0;
+                // 2026-03-10 12:00 UTC; 12500 kWh and 2500 kWh; the entry before: 7000 kWh
+                Put(3000, 1773144000); Put(3002, Bits(12500f)); Put(3004, Bits(2500f));
+                Put(3006, 1773057600); Put(3008, Bits(7000f));
+                Put(3400, 1773144000); Put(3402, Bits(300000f));
+                Device device = NewDevice(TypeId.PAC3220);
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    CockpitControl page = ShowView(form, device, "CockpitDailyMonthlyEnergyCounter");
+                    var view = Descendants(page).OfType<DailyMonthlyEnergyCounterDisplayControl>().Single();
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
 
-                WaitFor(() => ((BindingSource)view.ChartMonthly.DataSource).DataSource is List<EnergyCounter>);
-                var daily = (List<EnergyCounter>)((BindingSource)view.ChartDaily.DataSource).DataSource;
-                var monthly = (List<EnergyCounter>)((BindingSource)view.ChartMonthly.DataSource).DataSource;
-                Assert.Equal(64, daily.Count);
-                Assert.Equal(25, monthly.Count);
-                Assert.Equal(new[] { 12.5, 2.5, 7, 0 }, new[] { daily[0].WorkPortionTariff1, daily[0].WorkPortionTariff2, daily[1].WorkPortionTariff1, daily[1].WorkPortionTariff2 });
-                Assert.Equal(daily[0].Timestamp.AddDays(-1), daily[1].Timestamp);
-                Assert.Equal(300, monthly[0].WorkPortionTariff1);
-                Assert.Equal(1, monthly[0].Timestamp.Day);
-            }
+                    WaitFor(() => ((BindingSource)view.ChartMonthly.DataSource).DataSource is List<EnergyCounter>);
+                    var daily = (List<EnergyCounter>)((BindingSource)view.ChartDaily.DataSource).DataSource;
+                    var monthly = (List<EnergyCounter>)((BindingSource)view.ChartMonthly.DataSource).DataSource;
+                    Assert.Equal(64, daily.Count);
+                    Assert.Equal(25, monthly.Count);
+                    Assert.Equal(new[] { 12.5, 2.5, 7, 0 }, new[] { daily[0].WorkPortionTariff1, daily[0].WorkPortionTariff2, daily[1].WorkPortionTariff1, daily[1].WorkPortionTariff2 });
+                    Assert.Equal(daily[0].Timestamp.AddDays(-1), daily[1].Timestamp);
+                    Assert.Equal(300, monthly[0].WorkPortionTariff1);
+                    Assert.Equal(1, monthly[0].Timestamp.Day);
+                }
+            });
         }
 
         /// <summary>A PAC3200's voltage view, once the device is online, shows the three phase and three line voltages polled from the stand-in (floats from register 1 of its set on).</summary>
         [Fact]
         public void Pac3200VoltageViewShowsTheValuesOnline()
         {
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "");
-            float[] volts = { 230.5f, 231f, 229.5f, 400f, 401f, 399.5f };
-            for (int i = 0; i < volts.Length; i++) Put(1 + 2 * i, Bits(volts[i]));
-            Device device = NewDevice(TypeId.PAC3200);
-            using (var form = new Form { Width = 600, Height = 400 })
+            WindowThread.Run(() =>
             {
-                CockpitControl page = ShowView(form, device, "CockpitVoltage");
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
+                StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "");
+                float[] volts = { 230.5f, 231f, 229.5f, 400f, 401f, 399.5f };
+                for (int i = 0; i < volts.Length; i++) Put(1 + 2 * i, Bits(volts[i]));
+                Device device = NewDevice(TypeId.PAC3200);
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    CockpitControl page = ShowView(form, device, "CockpitVoltage");
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
 
-                Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
-                WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
-                Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V", "400.0 V", "401.0 V", "399.5 V" }, values.Select(x => x.GetText()).ToArray());
-            }
+                    Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+                    WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
+                    Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V", "400.0 V", "401.0 V", "399.5 V" }, values.Select(x => x.GetText()).ToArray());
+                }
+            });
         }
 
         /// <summary>
@@ -166,32 +172,35 @@ namespace PowerConfig.Tests
         [Fact]
         public void MeterFamiliesVoltageViewsShowTheValuesOnline()
         {
-            StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "");
-            for (int i = 0; i < 6; i++) Put(1 + 2 * i, Bits(230.5f + i));
-            IProjectItemHandle gateway = NewDevice(TypeId.UMG).Handle;
-            gateway.Communication.Tcp.GatewayPort = m_Device.Port;
-            foreach (TypeId type in new[] { TypeId.PAC3100, TypeId.PAC1020, TypeId.PAC1500, TypeId.PAC1600, TypeId.PAC3120, TypeId.PAC2200 })
+            WindowThread.Run(() =>
             {
-                Device device;
-                if (type == TypeId.PAC2200) device = NewDevice(type);
-                else
+                StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "");
+                for (int i = 0; i < 6; i++) Put(1 + 2 * i, Bits(230.5f + i));
+                IProjectItemHandle gateway = NewDevice(TypeId.UMG).Handle;
+                gateway.Communication.Tcp.GatewayPort = m_Device.Port;
+                foreach (TypeId type in new[] { TypeId.PAC3100, TypeId.PAC1020, TypeId.PAC1500, TypeId.PAC1600, TypeId.PAC3120, TypeId.PAC2200 })
                 {
-                    var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, type, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
-                    CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(command, gateway));
-                    device = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
-                }
-                using (var form = new Form { Width = 600, Height = 400 })
-                {
-                    CockpitControl page = ShowView(form, device, "CockpitVoltage");
-                    Runtime.Instance.SetSelectedItems(new[] { device });
-                    Runtime.Instance.StartRuntime(true);
+                    Device device;
+                    if (type == TypeId.PAC2200) device = NewDevice(type);
+                    else
+                    {
+                        var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, type, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "", false);
+                        CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(command, gateway));
+                        device = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                    }
+                    using (var form = new Form { Width = 600, Height = 400 })
+                    {
+                        CockpitControl page = ShowView(form, device, "CockpitVoltage");
+                        Runtime.Instance.SetSelectedItems(new[] { device });
+                        Runtime.Instance.StartRuntime(true);
 
-                    Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
-                    WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
-                    Assert.Equal(type + ": 230.5 V 235.5 V", type + ": " + values[0].GetText() + " " + values[5].GetText());
-                    Runtime.Instance.StartRuntime(false);
+                        Cell[] values = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+                        WaitFor(() => values.All(x => x.GetText().EndsWith(" V")));
+                        Assert.Equal(type + ": 230.5 V 235.5 V", type + ": " + values[0].GetText() + " " + values[5].GetText());
+                        Runtime.Instance.StartRuntime(false);
+                    }
                 }
-            }
+            });
         }
 
         /// <summary>
@@ -202,21 +211,24 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac5100OnlineValuesTakeTheHarmonicsUnitFromTheDevice()
         {
-            string text = "SENTRON PAC".PadRight(12, '\0') + "7KM5412-6BA00-1EA2".PadRight(20, '\0') + "V3.1".PadRight(8, '\0') + "12345678".PadRight(16, '\0') + "%".PadRight(4, '\0');
-            var registers = new[] { 1320, 1330, 1340, 1350, 1360 }.SelectMany((first, n) => Enumerable.Range(0, new[] { 6, 10, 4, 8, 2 }[n]).Select(i => first - 1 + i));
-            StartDevice("PAC5100", "7KM5412-6BA00-1EA2", "holding 1299 0\nholding 1300 0\nholding 1310 0\n" + string.Concat(registers.Select((r, i) => $"holding {r} {text[2 * i] << 8 | text[2 * i + 1]}\n")));
-            Device device = NewDevice(TypeId.PAC5100);
-            using (var form = new Form { Width = 600, Height = 400 })
+            WindowThread.Run(() =>
             {
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
-                var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
-                form.Controls.Add(workspace);
-                form.Show();
-                ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
+                string text = "SENTRON PAC".PadRight(12, '\0') + "7KM5412-6BA00-1EA2".PadRight(20, '\0') + "V3.1".PadRight(8, '\0') + "12345678".PadRight(16, '\0') + "%".PadRight(4, '\0');
+                var registers = new[] { 1320, 1330, 1340, 1350, 1360 }.SelectMany((first, n) => Enumerable.Range(0, new[] { 6, 10, 4, 8, 2 }[n]).Select(i => first - 1 + i));
+                StartDevice("PAC5100", "7KM5412-6BA00-1EA2", "holding 1299 0\nholding 1300 0\nholding 1310 0\n" + string.Concat(registers.Select((r, i) => $"holding {r} {text[2 * i] << 8 | text[2 * i + 1]}\n")));
+                Device device = NewDevice(TypeId.PAC5100);
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
 
-                Assert.Equal(new[] { "%", "%", "%" }, device.ParameterSetChannels.GetAll<IChannel>().Where(x => x.Name.StartsWith("HV_LN")).Select(x => x.Unit).ToArray());
-            }
+                    Assert.Equal(new[] { "%", "%", "%" }, device.ParameterSetChannels.GetAll<IChannel>().Where(x => x.Name.StartsWith("HV_LN")).Select(x => x.Unit).ToArray());
+                }
+            });
         }
 
         /// <summary>
@@ -226,32 +238,35 @@ namespace PowerConfig.Tests
         [Fact]
         public void Sentron3WLHarmonicAndDigitalViewsShowTheValuesOnline()
         {
-            StartDevice("3WL", "3WL1116-2AA32-1AA2", "holding 470 1\nholding 471 0\n");
-            Put(451, Bits(4.5f)); Put(453, Bits(2.5f)); Put(455, Bits(1.5f));
-            Device device = NewDevice(TypeId.Sentron3WL);
-            device.Handle.Communication.PCInterface = "Ethernet";
-            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
-            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
-            using (var form = new Form { Width = 600, Height = 400 })
+            WindowThread.Run(() =>
             {
-                var view = Descendants(ShowView(form, device, "CockpitHarmonicVoltage")).OfType<ColumnDisplayControl>().Single();
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
+                StartDevice("3WL", "3WL1116-2AA32-1AA2", "holding 470 1\nholding 471 0\n");
+                Put(451, Bits(4.5f)); Put(453, Bits(2.5f)); Put(455, Bits(1.5f));
+                Device device = NewDevice(TypeId.Sentron3WL);
+                device.Handle.Communication.PCInterface = "Ethernet";
+                device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    var view = Descendants(ShowView(form, device, "CockpitHarmonicVoltage")).OfType<ColumnDisplayControl>().Single();
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
 
-                ValueSpike[] spikes = view.Columns.Cast<ValueColumn>().Select(x => (ValueSpike)x.Items[0]).ToArray();
-                WaitFor(() => spikes.All(x => x.SpikeValue > 0));
-                Assert.Equal(new[] { 4.5, 2.5, 1.5 }, spikes.Select(x => Math.Round(x.SpikeValue, 1)).ToArray());
-                Runtime.Instance.StartRuntime(false);
-            }
-            using (var form = new Form { Width = 600, Height = 400 })
-            {
-                CockpitControl page = ShowView(form, device, "CockpitDigitalIO");
-                Runtime.Instance.StartRuntime(true);
+                    ValueSpike[] spikes = view.Columns.Cast<ValueColumn>().Select(x => (ValueSpike)x.Items[0]).ToArray();
+                    WaitFor(() => spikes.All(x => x.SpikeValue > 0));
+                    Assert.Equal(new[] { 4.5, 2.5, 1.5 }, spikes.Select(x => Math.Round(x.SpikeValue, 1)).ToArray());
+                    Runtime.Instance.StartRuntime(false);
+                }
+                using (var form = new Form { Width = 600, Height = 400 })
+                {
+                    CockpitControl page = ShowView(form, device, "CockpitDigitalIO");
+                    Runtime.Instance.StartRuntime(true);
 
-                Cell[] leds = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelLed).ToArray();
-                WaitFor(() => leds[0].GetText() != leds[1].GetText());
-                Assert.Equal(new[] { "1.000", "0.000" }, leds.Select(x => x.GetText().Trim()).ToArray());
-            }
+                    Cell[] leds = Descendants(page).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelLed).ToArray();
+                    WaitFor(() => leds[0].GetText() != leds[1].GetText());
+                    Assert.Equal(new[] { "1.000", "0.000" }, leds.Select(x => x.GetText().Trim()).ToArray());
+                }
+            });
         }
     }
 }
