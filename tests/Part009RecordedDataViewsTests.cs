@@ -56,7 +56,7 @@ namespace PowerConfig.Tests
         public void Dispose()
         {
             // the form closes on the thread that made it, before the runtime's last values are sent to its cells there
-            m_Form?.Close();
+            if (m_Form != null) Siemens.Automation.PMC.Controls.ControlExtensions.Invoke(m_Form, m_Form.Close);
             Runtime.Instance.StartRuntime(false);
             m_Handler.Dispose();
             m_StandIn.Dispose();
@@ -124,17 +124,21 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200VoltageViewShowsValuesOnline()
         {
-            // V_LN L1N, L2N, L3N: floats in registers 1, 3 and 5 of the set (the stand-in's 0 to 5): 230.5, 231, 229.5 V
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 0 17254\nholding 1 32768\nholding 2 17255\nholding 3 0\nholding 4 17253\nholding 5 32768\n" +
-                "holding 6 0\nholding 7 0\nholding 8 0\nholding 9 0\nholding 10 0\nholding 11 0\n");
-            Device device = NewDevice(TypeId.PAC4200);
-            OpenView<Control>(device, "CockpitVoltage");
-            Runtime.Instance.SetSelectedItems(new[] { device });
-            Runtime.Instance.StartRuntime(true);
+            // on the tests' window thread, where the runtime posts the values polled, as the main window's views are on its thread
+            WindowThread.Run(() =>
+            {
+                // V_LN L1N, L2N, L3N: floats in registers 1, 3 and 5 of the set (the stand-in's 0 to 5): 230.5, 231, 229.5 V
+                StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 0 17254\nholding 1 32768\nholding 2 17255\nholding 3 0\nholding 4 17253\nholding 5 32768\n" +
+                    "holding 6 0\nholding 7 0\nholding 8 0\nholding 9 0\nholding 10 0\nholding 11 0\n");
+                Device device = NewDevice(TypeId.PAC4200);
+                OpenView<Control>(device, "CockpitVoltage");
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
 
-            Cell[] values = Descendants(m_Workspace.CockpitControl).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
-            WaitFor(() => values[2].GetText() == "229.5 V");
-            Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V" }, values.Take(3).Select(x => x.GetText()).ToArray());
+                Cell[] values = Descendants(m_Workspace.CockpitControl).OfType<Cell>().Where(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue).ToArray();
+                WaitFor(() => values[2].GetText() == "229.5 V");
+                Assert.Equal(new[] { "230.5 V", "231.0 V", "229.5 V" }, values.Take(3).Select(x => x.GetText()).ToArray());
+            });
         }
 
         /// <summary>A load profile record as the device keeps it: time (seconds since 1970 and four bytes), its oid, the number of values given (a PAC4200's 96-byte record holds 18: 16 powers and two power factors), then three words (the period length 900 s, 60 and flags 0).</summary>
@@ -500,31 +504,35 @@ namespace PowerConfig.Tests
         [Fact]
         public void UdcMessageLogViewListsTheMessages()
         {
-            const string udcId = "5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71";
-            var data = Newtonsoft.Json.Linq.JObject.Parse("{ 'items': [ { 'id': '" + udcId + "', 'type_name': 'powercenter3000', 'name': 'UDC' } ], " +
-                "'parameters': { '" + udcId + "': [ { 'id': '8', 'internal_name': 'OrderNumber', 'value': '7KN1310-0MC00-0AA8' }, { 'id': '17', 'internal_name': 'Firmware', 'value': '2.1.0' } ] }, " +
-                "'datapoints': { '" + udcId + "': [ { 'id': '401', 'internal_name': 'LastMessagesOid', 'value': '2' } ] }, " +
-                "'messages': { '" + udcId + "': [ { 'oid': 1, 'severity': 'warning', 'display_time': '2026-12-01T10:00:00Z', 'display_text': 'Archive full' }, " +
-                "{ 'oid': 2, 'severity': 'alarm', 'display_time': '2026-12-01T11:00:00Z', 'display_text': 'Device lost' } ] } }");
-            var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            using (var standIn = new UdcDeviceStandIn.UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+            // on the tests' window thread, where the runtime posts the values polled, as the main window's views are on its thread
+            WindowThread.Run(() =>
             {
-                port.Stop();
-                standIn.Start();
-                Device device = NewDevice(TypeId.UDC);
-                device.Handle.Communication.Tcp.HttpPort = (ushort)standIn.BaseAddress.Port;
-                // the project's differences from the device (its order number and firmware) are taken over
-                ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler")).Answer = DialogResult.Yes;
+                const string udcId = "5b1e0c3a-7d2f-4a8e-9c61-0f3b2d4e6a71";
+                var data = Newtonsoft.Json.Linq.JObject.Parse("{ 'items': [ { 'id': '" + udcId + "', 'type_name': 'powercenter3000', 'name': 'UDC' } ], " +
+                    "'parameters': { '" + udcId + "': [ { 'id': '8', 'internal_name': 'OrderNumber', 'value': '7KN1310-0MC00-0AA8' }, { 'id': '17', 'internal_name': 'Firmware', 'value': '2.1.0' } ] }, " +
+                    "'datapoints': { '" + udcId + "': [ { 'id': '401', 'internal_name': 'LastMessagesOid', 'value': '2' } ] }, " +
+                    "'messages': { '" + udcId + "': [ { 'oid': 1, 'severity': 'warning', 'display_time': '2026-12-01T10:00:00Z', 'display_text': 'Archive full' }, " +
+                    "{ 'oid': 2, 'severity': 'alarm', 'display_time': '2026-12-01T11:00:00Z', 'display_text': 'Device lost' } ] } }");
+                var port = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                port.Start();
+                using (var standIn = new UdcDeviceStandIn.UdcDevice(data, ((IPEndPoint)port.LocalEndpoint).Port))
+                {
+                    port.Stop();
+                    standIn.Start();
+                    Device device = NewDevice(TypeId.UDC);
+                    device.Handle.Communication.Tcp.HttpPort = (ushort)standIn.BaseAddress.Port;
+                    // the project's differences from the device (its order number and firmware) are taken over
+                    ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler")).Answer = DialogResult.Yes;
 
-                var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
-                Runtime.Instance.SetSelectedItems(new[] { device });
-                Runtime.Instance.StartRuntime(true);
+                    var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
 
-                WaitFor(() => Rows(view).Length == 2);
-                var rows = Rows(view);
-                Assert.Equal(new[] { "1 | Warning", "2 | Alarm" }, rows.Select(x => x.Substring(0, x.IndexOf(" | ", 4))).ToArray());
-            }
+                    WaitFor(() => Rows(view).Length == 2);
+                    var rows = Rows(view);
+                    Assert.Equal(new[] { "1 | Warning", "2 | Alarm" }, rows.Select(x => x.Substring(0, x.IndexOf(" | ", 4))).ToArray());
+                }
+            });
         }
 
         /// <summary>
