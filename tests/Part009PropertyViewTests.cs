@@ -72,7 +72,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>The project's and a 3WL10's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
+        /// <summary>The project's, a 3WL10's and a PAC4200's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
         [Fact]
         public void PropertiesViewShowsCaptionedCategoriesAndValues()
         {
@@ -80,9 +80,11 @@ namespace PowerConfig.Tests
             {
                 var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker1");
                 Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                var meter = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(meter).IsSuccess());
                 var planner = m_Handler.Project.MasterData.ParameterSetProperties.Get<IProperty>("Planner/Name");
                 planner.SetValueRaw("Miller");
-                foreach (var handle in new[] { m_Handler.Project.MasterData.Handle, ((ICreatorCommand)command).Handles.Single() })
+                foreach (var handle in new[] { m_Handler.Project.MasterData.Handle, ((ICreatorCommand)command).Handles.Single(), ((ICreatorCommand)meter).Handles.Single() })
                 using (var form = new Form { Width = 900, Height = 600 })
                 {
                     var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };

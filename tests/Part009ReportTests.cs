@@ -72,10 +72,10 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrint(workspace)));
             form.Close();
 
-            // the device's name, then its properties' values in the set's order (the set's texts, the names, are empty)
+            // the device's name, then the set's categories and their properties' texts and values in the set's order
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Properties", "Meter1", "PAC3220", "Color [Red]", "Color [Red]", "7", "0" }, printed.Take(7));
+            Assert.Equal(new[] { "Properties", "Meter1", "General", "Name", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(10));
         }
 
         private static IEnumerable<Control> Descendants(Control control)
