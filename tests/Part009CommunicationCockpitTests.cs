@@ -139,6 +139,24 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A PAC3100 added below a UDC whose address is typed in its cockpit is reached through the UDC: at its address and Modbus gateway port.</summary>
+        [Fact]
+        public void Pac3100BelowUdcIsReachedThroughIt()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.UDC, null, (udc, control) =>
+            {
+                SetAddress(control, udc, null);
+                Project project = udc.Handle.Index.Project;
+                var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3100, InsertPosition.AsChild, project.MasterData.Handle, "", false);
+                Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(command, udc.Handle)));
+                udc.Handle.Communication.Tcp.GatewayPort = 1503;
+
+                RSxxxInterface serial = ((ICreatorCommand)command).Handles.First().GetBody<Device>().GetRSxxxInterface();
+                Assert.Equal(IPAddress.Loopback, serial.GatewayInterface.HostAddress.IpAddress);
+                Assert.Equal(1503, serial.GatewayPort);
+            }));
+        }
+
         /// <summary>A COM800 takes the address typed in its cockpit; the cockpit's upload reads its Ethernet settings (IP address 192.168.1.60) from the stand-in there.</summary>
         [Fact]
         public void Com800GetsAddressAndUploadReachesStandIn()

@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraLayout (LayoutControl and its items) of the DevExpress WinForms suite: the controls keep
-// the places the designer gives them; items carry the layout settings and hide their control when made invisible.
+// the places the designer gives them, moved up by the room of the hidden items above them in their column; items carry
+// the layout settings and hide their control when made invisible.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -171,14 +172,30 @@ namespace DevExpress.XtraLayout
             }
             foreach (var item in group.Items)
             {
-                if (item is LayoutControlGroup inner) Place(inner, origin, captions);
+                int y = origin.Y + item.Location.Y - FreedRows(group, item);
+                if (item is LayoutControlGroup inner) Place(inner, new Point(origin.X, y - inner.Location.Y), captions);
                 else if (item is LayoutControlItem ci && !ci.IsHidden && ci.Control != null && ci.Control.Parent == this && !ci.Size.IsEmpty)
                 {
                     int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
-                    if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, origin.Y + ci.Location.Y + 3), ForeColor);
-                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, origin.Y + ci.Location.Y, Math.Max(ci.Size.Width - text, 10), ci.Size.Height);
+                    if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, y + 3), ForeColor);
+                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(ci.Size.Width - text, 10), ci.Size.Height);
                 }
             }
+        }
+
+        /// <summary>The rows above the item that only hidden items of its column take: they go to the items below.</summary>
+        private static int FreedRows(LayoutControlGroup group, BaseLayoutItem item)
+        {
+            int freed = 0;
+            for (int y = 0; y < item.Location.Y; y++)
+            {
+                bool hidden = false, shown = false;
+                foreach (var other in group.Items)
+                    if (other.Location.Y <= y && y < other.Location.Y + other.Size.Height && other.Location.X < item.Location.X + item.Size.Width && item.Location.X < other.Location.X + other.Size.Width)
+                        if (other.IsHidden) hidden = true; else shown = true;
+                if (hidden && !shown) freed++;
+            }
+            return freed;
         }
     }
 }
