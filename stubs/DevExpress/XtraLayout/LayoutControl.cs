@@ -178,9 +178,21 @@ namespace DevExpress.XtraLayout
                 {
                     int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
                     if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, y + 3), ForeColor);
-                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(ci.Size.Width - text, 10), ci.Size.Height);
+                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(Width(group, ci) - text, 10), ci.Size.Height);
                 }
             }
+        }
+
+        /// <summary>An item with nothing right of it in its rows reaches to the right edge of its group's items, as the real layout fills each row.</summary>
+        private static int Width(LayoutControlGroup group, BaseLayoutItem item)
+        {
+            int right = item.Location.X + item.Size.Width, edge = right;
+            foreach (var other in group.Items)
+            {
+                if (other.Location.X >= right && other.Location.Y < item.Location.Y + item.Size.Height && item.Location.Y < other.Location.Y + other.Size.Height) return item.Size.Width;
+                edge = Math.Max(edge, other.Location.X + other.Size.Width);
+            }
+            return edge - item.Location.X;
         }
 
         /// <summary>The rows above the item that only hidden items of its column take: they go to the items below.</summary>
