@@ -1,6 +1,6 @@
 // Stands in for DevExpress.XtraLayout (LayoutControl and its items) of the DevExpress WinForms suite: the controls keep
-// the places the designer gives them, moved up by the room of the hidden items above them in their column; items carry
-// the layout settings and hide their control when made invisible.
+// the places the designer gives them, moved up by the room of the hidden items above them in their column (an item alone
+// in its row fills it); items carry the layout settings and hide their control when made invisible.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
