@@ -391,6 +391,25 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>The 3WL waveform view's channel check boxes on its toolbars show their captions (IL1 ... UL3N), and a click on IL1 on each ticks that waveform's channel.</summary>
+        [Fact]
+        public void WaveformViewToolbarShowsTheChannelCaptions()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var view = Open(NewDevice(TypeId.Sentron3WL, "unit any\n"), "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
+                var entries = view.GetChildren<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).ToList();
+
+                Assert.Equal(2, entries.Count(x => x.Text == "UL3N"));
+                Assert.DoesNotContain(entries, x => x.Text == "False");
+                foreach (var entry in entries.Where(x => x.Text == "IL1"))
+                    entry.PerformClick();
+                var type = typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl);
+                Assert.All(new[] { "barEditItemIL1A", "barEditItemIL1B" }, x => Assert.Equal(true, ((DevExpress.XtraBars.BarEditItem)type.GetField(x, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).EditValue));
+            });
+        }
+
         /// <summary>
         /// The 3WL waveform view's trigger events (the device's event n is the combo's item n - 1) are the ones its waveform files name
         /// by the waveform language pack: event 1 is the pack's first trigger, and no two items are alike.

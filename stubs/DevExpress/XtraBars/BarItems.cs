@@ -192,6 +192,13 @@ namespace DevExpress.XtraBars
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
             var items = Edit?.GetListItems();
+            // a check editor shows as a check button with the item's caption; a click toggles the value
+            if (Edit is RepositoryItemCheckEdit check)
+            {
+                var button = new ToolStripButton();
+                button.Click += (s, e) => EditValue = Equals(EditValue, check.ValueChecked) ? check.ValueUnchecked : check.ValueChecked;
+                return Track(button);
+            }
             if (items != null)
             {
                 var combo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = EditWidth };
@@ -216,6 +223,10 @@ namespace DevExpress.XtraBars
                 m_Showing = true;
                 try { if (!Equals(combo.SelectedItem, display)) combo.SelectedItem = display; }
                 finally { m_Showing = false; }
+            }
+            else if (view is ToolStripButton button && Edit is RepositoryItemCheckEdit check)
+            {
+                button.Checked = Equals(m_EditValue, check.ValueChecked);
             }
             else if (view is ToolStripTextBox)
             {
