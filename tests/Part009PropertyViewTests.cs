@@ -101,6 +101,28 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A 3WL10 given an order number shows its ratings in its Properties view by their drop-down texts (InMax, In, Aic), not as bracketed numbers.</summary>
+        [Fact]
+        public void PropertiesViewShowsTheBreakersRatingsByTheirTexts()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1006-2AE1")).IsSuccess());
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
+                    Assert.Equal(new[] { "630", "400", "B" }, new[] { "InMax", "In", "Aic" }.Select(x => lines.GetItemNode(device.ParameterSetProperties.Get<IProperty>(x)).Content));
+                }
+            });
+        }
+
         /// <summary>The Ethernet search's PAC1200 probe reads the L1N voltage on a device that stays silent (another unit id) and ends as not found, not with an exception.</summary>
         [Fact]
         public void Pac1200ProbeOnSilentDeviceIsNotFound()
