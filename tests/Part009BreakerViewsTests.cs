@@ -261,6 +261,36 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3WL on Modbus TCP: its trip curve view's Load to device (after the device validation) writes the parameters as shown into
+        /// the breaker (set registers 131-137: Ir, tr, I4t switch, Isd, tsd, I2t switch, Ii).
+        /// </summary>
+        [Fact]
+        public void TripCurveViewLoadsTheParametersToTheDevice()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // set registers 1-17 as the device validation reads them (see the waveform view's test), the parameters at 131-137
+                var device = NewDevice(TypeId.Sentron3WL, string.Concat(Enumerable.Range(0, 17).Concat(Enumerable.Range(130, 7)).Select(r => $"holding {r} 0\n")) +
+                    "unit any\nholding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n");
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+
+                // the user confirms the download (OK in the message box that asks)
+                var user = new Timer { Interval = 200 };
+                user.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(x => x.Text == device.Text).SelectMany(x => x.Controls.OfType<Button>()).FirstOrDefault(x => x.Text == "OK")?.PerformClick();
+                user.Start();
+                ((DevExpress.XtraBars.BarButtonItem)typeof(TripCurveDisplayControl).GetField("barButtonItemLoadToDevice", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).PerformClick();
+                user.Dispose();
+
+                Assert.Equal(new ushort[] { 1000, 10, 1, 3000, 100, 0, 8000 }, Enumerable.Range(130, 7).Select(r => m_StandIn.HoldingRegisters[(ushort)r]).ToArray());
+            });
+        }
+
+        /// <summary>
         /// A 3WL10 (ETU650) on Modbus TCP, read from input registers after the breaker's check: online, its overview shows the breaker
         /// closed and connected (status 401: switching state in bits 0-5, connected bit 9; supply present 403, open/close enabled 405).
         /// </summary>
@@ -450,6 +480,22 @@ namespace PowerConfig.Tests
                 Assert.Equal(new uint[] { 2, 1 }, log.MessageLogEntries.Select(x => x.OID.Value).ToArray());
                 Assert.Equal(new[] { TripLogReason.CausationType.TripLongTime, TripLogReason.CausationType.TripInstantaneous }, log.MessageLogEntries.Cast<TripLogEntry>().Select(x => x.Reason.Causation).ToArray());
             });
+        }
+
+        /// <summary>
+        /// A 3VA trip as its trip log file holds it (an instantaneous trip at 30 °C, Ii 8000 A, with the MCCB trip info: the peak currents):
+        /// its details show the temperature under General, Ii and the peak current of L1 under Current.
+        /// </summary>
+        [Fact]
+        public void TripLogEntryDetailsShowTheTrip()
+        {
+            // oid 1, reason 1 (instantaneous), temperature 30, PS1 8000, selector MCCB trip info: PS2, PS3, RMS L1-GF, peak L1-GF, then the CRC
+            var bytes = new byte[] { 1, 0, 1, 30, 0x40, 0x1F, 0x10 }.Concat(new byte[13]).Concat(new byte[] { 0xD0, 0x07 }).Concat(new byte[10]).ToArray();
+            IMessageLogEntry trip = new TripLogEntry(bytes);
+
+            var rows = trip.Details.Cast<PropertyGridProperty>().Select(x => x.Category + ": " + x.DisplayName + " = " + x.GetValue(x)).ToArray();
+            Assert.Contains("General: Temperature (°C) = 30", rows);
+            Assert.Contains(rows, x => x.StartsWith("Current: ") && x.EndsWith(" = 2000"));
         }
 
         /// <summary>

@@ -452,6 +452,23 @@ namespace PowerConfig.Tests
             Assert.Contains(trip.Details.Cast<Siemens.Automation.PMC.Controls.PropertyGridProperty>(), x => x.DisplayName == "Thermal memory" && Convert.ToString(x.GetValue(x)) == "Enabled");
         }
 
+        /// <summary>
+        /// 3WL10 trips are named by their type as the trip details number it (5 directional forward, 7 I); a directional trip's details show
+        /// its time (parameter 2, in ms).
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10TripsAreNamedByTheirType()
+        {
+            Device device = NewDevice(TypeId.Sentron3WL10);
+            Func<string, IDeviceProperty> item = x => device.ParameterSetProperties.Get<IDeviceProperty>("LastTrip" + x);
+            item("Parameter2").SetValueRaw(250);
+            Func<int, IMessageLogEntry> trip = type => Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Sentron3WL10EventFactory.CreateTripMessage(DateTime.UtcNow, type,
+                item("Number"), item("L1"), item("L2"), item("L3"), item("Ne"), item("ContactWear"), item("Parameter1"), item("Parameter2"), item("Parameter3"), device);
+
+            Assert.Equal(new[] { "Directional forward (D)", "Instantaneous short circuit (I)" }, new[] { trip(5).Text, trip(7).Text });
+            Assert.Contains(trip(5).Details.Cast<Siemens.Automation.PMC.Controls.PropertyGridProperty>(), x => x.DisplayName == "td forward" && Convert.ToString(x.GetValue(x)) == "0.25");
+        }
+
         /// <summary>Clicks the message log view's Load to PC and returns the grid's rows as shown: OID, type, time and text.</summary>
         private static string[] LoadMessages(MessageLogDisplayControl view)
         {

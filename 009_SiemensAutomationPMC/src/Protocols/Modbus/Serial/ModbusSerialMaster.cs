@@ -718,8 +718,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
 
         /// <summary>
-        /// ProtectedWrite builds the same writer as Write and passes it RequestTypeEnum.Write.
-        /// Unknown request types return null.
+        /// ProtectedWrite builds the same writer as Write and passes it RequestTypeEnum.Write; the
+        /// parameter set changes pass their own type. Unknown request types return null.
         /// </summary>
         ICommandExecutor ICommunicationMaster.GetExecutor(RequestTypeEnum commandType, DeviceAction deviceAction, IEnumerable<IAddress> data)
         {
@@ -728,6 +728,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                 case RequestTypeEnum.Read:
                     return CreateReader(data, deviceAction);
                 case RequestTypeEnum.Write:
+                case RequestTypeEnum.ChangeSmallParameterSet:
+                case RequestTypeEnum.ChangeLargeParameterSet:
                     return CreateWriter(deviceAction, data, commandType);
                 case RequestTypeEnum.ProtectedWrite:
                     return CreateWriter(deviceAction, data, RequestTypeEnum.Write);

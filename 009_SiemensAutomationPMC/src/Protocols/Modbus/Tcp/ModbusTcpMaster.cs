@@ -81,8 +81,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
         }
 
         /// <summary>
-        /// Write and ProtectedWrite share one writer, which is given the command type. Any other
-        /// request type yields null.
+        /// Write, ProtectedWrite and the parameter set changes share one writer, which is given the
+        /// command type. Any other request type yields null.
         /// </summary>
         ICommandExecutor ICommunicationMaster.GetExecutor(RequestTypeEnum commandType, DeviceAction deviceAction, IEnumerable<IAddress> data)
         {
@@ -92,6 +92,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
                     return CreateReader(data, deviceAction);
                 case RequestTypeEnum.Write:
                 case RequestTypeEnum.ProtectedWrite:
+                case RequestTypeEnum.ChangeSmallParameterSet:
+                case RequestTypeEnum.ChangeLargeParameterSet:
                     return CreateWriter(deviceAction, data, commandType);
                 case RequestTypeEnum.SingleWrite:
                     return CreateSingleWriter(deviceAction, data);
