@@ -157,6 +157,46 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A PAC4200 added below a UDC is put on its LAN module, in its first free slot.</summary>
+        [Fact]
+        public void Pac4200BelowUdcTakesLanModule()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.UDC, null, (udc, control) =>
+            {
+                Device device = AddBelow(udc, TypeId.PAC4200);
+
+                Assert.Equal(5, device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").Value.ToInt());
+            }));
+        }
+
+        /// <summary>A third-party device whose address is typed in its cockpit answers the Ping command there.</summary>
+        [Fact]
+        public void ThirdPartyDeviceIsPingedAtItsAddress()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.ThirdPartyDevice, null, (device, control) =>
+            {
+                SetAddress(control, device, null);
+                DeviceAction action = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["Ping"], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.IsQuiet = true;
+                    action = x;
+                });
+
+                Assert.False(action.Status.IsProblematic, action.Status.ToString());
+            }));
+        }
+
+        /// <summary>A new device of the type added below the gateway as the project tree's add-below does.</summary>
+        private static Device AddBelow(Device gateway, TypeId typeId)
+        {
+            Project project = gateway.Handle.Index.Project;
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "", false);
+            Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(command, gateway.Handle)));
+            return ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+        }
+
         /// <summary>A COM800 takes the address typed in its cockpit; the cockpit's upload reads its Ethernet settings (IP address 192.168.1.60) from the stand-in there.</summary>
         [Fact]
         public void Com800GetsAddressAndUploadReachesStandIn()
