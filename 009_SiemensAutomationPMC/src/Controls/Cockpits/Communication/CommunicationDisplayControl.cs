@@ -274,6 +274,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     r3.Mask.EditMask = m_DeviceInterfaceSettings.ModbusAddressEditMask;
                     e.RepositoryItem = r3;
                     break;
+                case ("RS485_BaudRate"):
                 case ("Slot1_RS485_BaudRate"):
                 case ("Slot1_PacRS485_BaudRate_"):
                 case ("Slot2_RS485_BaudRate"):
@@ -289,6 +290,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     ri.Items.AddRange(m_DeviceInterfaceSettings.GetBaudRates().Select(x => new ImageComboBoxItem(x.Item1, x.Item2)).ToArray());
                     e.RepositoryItem = ri;
                     break;
+                case ("RS485_BitSettings"):
                 case ("Slot1_RS485_BitSettings"):
                 case ("Slot2_RS485_BitSettings"):
                 case ("Slot1_RS232_BitSettings"):
