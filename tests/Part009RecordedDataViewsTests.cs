@@ -169,6 +169,51 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 1500.0, 2500.0, 1800.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
         }
 
+        /// <summary>Clicks the view's toolbar item and answers the save dialog it shows (the program's own, not the feedback handler's) with the file.</summary>
+        private static void SaveAs(Control view, string item, string file)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (dialog == null) return;
+                timer.Stop();
+                Descendants(dialog).OfType<ComboBox>().First(x => x.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                Descendants(dialog).OfType<Button>().First(x => x.Text.Replace("&", "") == "Save").PerformClick();
+            };
+            timer.Start();
+            ((BarButtonItem)view.GetType().GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            timer.Dispose();
+        }
+
+        /// <summary>The PAC4200's load profile read is saved to a CSV file (Export to CSV) and opened from it again (Load file): the view shows the same records, from the file.</summary>
+        [Fact]
+        public void Pac4200LoadProfileSavedAndOpenedFromFile()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 1\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18));
+            // the serial number in its I&M 0, which the file's first row names with the order number and firmware
+            m_StandIn.HoldingRegisters[64532] = 'S' << 8 | 'N';
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<LoadProfileDisplayControl>(device, "CockpitLoadProfile");
+            ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            try
+            {
+                SaveAs(view, "barButtonItemExportToCsv", file);
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file));
+                ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(LoadProfileSourceType.Csv, profiles.Source);
+            Assert.Equal(new[] { "0 1500", "1 2500" }, profiles.Select(x => x.Oid + " " + x.CumulatedActivePowerImportActivePeriod).ToArray());
+        }
+
         /// <summary>A PAC2200's load profile view reads its energy records (60 bytes each) the same way.</summary>
         [Fact]
         public void Pac2200LoadProfileViewReads()
@@ -230,6 +275,32 @@ namespace PowerConfig.Tests
             EnergyCounter month = counters.MonthlyEnergyCounters.Single(x => x.Timestamp.Date == new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1));
             Assert.Equal(new[] { 12500.0, 3000.0, 12500.0, 3000.0 }, new[] { today.WorkPortionTariff1, today.WorkPortionTariff2, month.WorkPortionTariff1, month.WorkPortionTariff2 });
             Assert.Equal(0, counters.DailyEnergyCounters.Where(x => x != today).Sum(x => x.WorkPortionTariff1));
+        }
+
+        /// <summary>The PAC4200's daily/monthly energy counters read are saved to a CSV file and opened from it again: the charts show the same counters, from the file.</summary>
+        [Fact]
+        public void Pac4200DailyMonthlyEnergySavedAndOpenedFromFile()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "daily " + DateTime.Today.ToString("yyyy-MM-dd") + " 12500 3000 1 1 1 1 1 1 1 1\n");
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<DailyMonthlyEnergyCounterDisplayControl>(device, "CockpitDailyMonthlyEnergyCounter");
+            ((BarButtonItem)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            try
+            {
+                SaveAs(view, "barButtonItemExportToCsv", file);
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file));
+                ((BarButtonItem)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("barButtonItemLoadFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            var counters = (DailyMonthlyEnergyCounters)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("m_DailyMonthlyEnergyCounters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(12500.0, counters.DailyEnergyCounters.Single(x => x.Timestamp.Date == DateTime.Today).WorkPortionTariff1);
+            Assert.Equal(3000.0, counters.MonthlyEnergyCounters.Single(x => x.Timestamp.Date == new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1)).WorkPortionTariff2);
+            Assert.Equal("Daily energy from the file " + file, Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().First().Titles[0].Text);
         }
 
         /// <summary>An event memory record as the PAC4200 keeps a voltage event: oid, time, event type (38 dip, 39 swell, 40 interruption), duration in s, residual voltage, phases, nominal voltage.</summary>

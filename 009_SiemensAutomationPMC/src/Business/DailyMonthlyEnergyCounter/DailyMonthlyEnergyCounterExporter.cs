@@ -22,9 +22,9 @@ namespace Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter
          
             if (exportType != DailyMonthlyEnergyCounterExportType.None)
             {
-                    // mDevice must not be null here, because its Text fills the device header row.
+                    // mDevice must not be null here, because its name fills the device header row.
                     var id = new DailyMonthlyEnergyCounterId(Devices.IMData.NullData);
-                    var header = new List<string> { "#", mDevice.Text.ToString(), "", "" };
+                    var header = new List<string> { "#", mDevice.Name, "", "" };
                     csvExporter.AddRow(header);
             }
 
