@@ -166,14 +166,15 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)30, m_Device.HoldingRegisters[50011]);
         }
 
-        /// <summary>The user stops an upload at its first progress step: the action ends stopped and the rest is not read.</summary>
+        /// <summary>The user stops an upload once the device's identification and I&amp;M 0 are read (its second progress step): the action ends stopped and the rest is not read.</summary>
         [Fact]
         public void UploadStoppedByUserEndsStopped()
         {
             StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50010 0\nholding 50011 30\n");
             Device device = CreateDevice(TypeId.PAC4200);
 
-            DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => x.Stop());
+            int steps = 0;
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.Progress += (s, e) => { if (++steps == 2) x.Stop(); });
 
             Assert.True(device.CmdDeviceActionStoppedByUser);
             Assert.True(upload.Status.IsStopped);
