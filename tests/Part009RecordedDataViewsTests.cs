@@ -344,15 +344,17 @@ namespace PowerConfig.Tests
         public void Pac4200MessageLogViewListsTheEvents()
         {
             DateTime day = DateTime.Today.ToUniversalTime().AddHours(8);
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 2\n"
-                + VoltageEvent(0, day, 38, 0.1f, 161f) + VoltageEvent(1, day.AddHours(1), 39, 0.02f, 276f) + VoltageEvent(2, day.AddHours(2), 40, 2f, 0f));
+            // event 22 (settings changed) from interface 0 names the interface through the device's boilerplate macros
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 3\n"
+                + VoltageEvent(0, day, 38, 0.1f, 161f) + VoltageEvent(1, day.AddHours(1), 39, 0.02f, 276f) + VoltageEvent(2, day.AddHours(2), 40, 2f, 0f) + VoltageEvent(3, day.AddHours(3), 22, 0f, 0f));
             Device device = NewDevice(TypeId.PAC4200);
             var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
 
             ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
 
             var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<IMessageLogEntry>();
-            Assert.Equal(new[] { 38, 39, 40 }, rows.Select(x => (int)x.EventID).OrderBy(x => x).ToArray());
+            Assert.Equal(new[] { 22, 38, 39, 40 }, rows.Select(x => (int)x.EventID).OrderBy(x => x).ToArray());
+            Assert.Contains(Rows(view), x => x.EndsWith("| Settings changed (PMD)"));
         }
 
         /// <summary>
