@@ -701,5 +701,29 @@ namespace PowerConfig.Tests
                 device.CommunicationChannel.Disconnect();
             });
         }
+
+        /// <summary>
+        /// An ATC6500's overview: pressing line 1's breaker button (the breaker not shown closed) checks the controller (I&amp;M 0,
+        /// password management, expansion modules) and writes the close command to the breaker command register.
+        /// </summary>
+        [Fact]
+        public void Atc6500OverviewButtonWritesTheBreakerCommand()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                // one below the set's addresses: no password (20524), the module trigger (8433) and no modules (32865-32867), the breaker command register (302)
+                var device = NewDevice(TypeId.ATC6500, "unit any\nholding 20523 0\nholding 8432 0\nholding 32864 0\nholding 32865 0\nholding 32866 0\nholding 301 0\n");
+                // I&M 0 (set register 64522): manufacturer 42 and the ATC6500's order number
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL50".PadRight(20));
+                for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
+                var overview = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>();
+
+                overview.BarButtonOnOffLine1.PerformClick();
+
+                Assert.Equal((ushort)Siemens.Automation.PMC.Business.Devices.ATC6300.OpenClose.CloseBreaker1, m_StandIn.HoldingRegisters[301]);
+            });
+        }
     }
 }

@@ -577,10 +577,10 @@ namespace PowerConfig.Tests
         [Fact]
         public void Atc6300MessageLogViewListsItsEvents()
         {
-            // expansion module trigger 8433 and slots 32782/32784/32786 (none), no password (set register 20524), menu and parameter
-            // content registers 20480-20484 (the read pointer's write), one event at most recent offset 1 (set registers 20526-20527)
+            // expansion module trigger 8433 and slots 32782/32784/32786 (none), no password (set register 20524), the read
+            // pointer (set register 20528), one event at most recent offset 1 (set registers 20526-20527)
             StartDevice("ATC6300", "3KC9000-8TL40", "holding 8432 0\nholding 32781 0\nholding 32783 0\nholding 32785 0\n" +
-                "holding 20523 0\nholding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20483 0\nholding 20525 1\nholding 20526 1\n");
+                "holding 20523 0\nholding 20527 0\nholding 20525 1\nholding 20526 1\n");
             byte[] record = Encoding.ASCII.GetBytes("2026/12/01;10:00:00;E1200".PadRight(86));
             for (int i = 0; i < 43; i++) m_StandIn.HoldingRegisters[(ushort)(20529 + i)] = (ushort)(record[2 * i] << 8 | record[2 * i + 1]);
             Device device = NewDevice(TypeId.ATC6300);

@@ -278,9 +278,10 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Modbus
             lock (CommunicationMaster.Transport)
             {
 
-                // The return value is ignored, so this path always presets the menu indices, even
-                // for a direct register address.
-                MenuIndexParser(startAddress);
+                // As on the read path, a direct register address (a device command) is written
+                // as it is; only a menu address presets the menu indices first.
+                if (!MenuIndexParser(startAddress))
+                    return CommunicationMaster.WriteMultipleRegisters(startAddress, command);
                 int retryCount = 5;
                 do
                 {
