@@ -703,8 +703,8 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// An ATC6500's overview: pressing line 1's breaker button (the breaker not shown closed) checks the controller (I&amp;M 0,
-        /// password management, expansion modules) and writes the close command to the breaker command register.
+        /// An ATC6500 online in manual mode with line 1's breaker closed: pressing line 1's breaker button in its overview checks
+        /// the controller (I&amp;M 0, password management, expansion modules) and writes the open command to the breaker command register.
         /// </summary>
         [Fact]
         public void Atc6500OverviewButtonWritesTheBreakerCommand()
@@ -713,16 +713,33 @@ namespace PowerConfig.Tests
             WindowThread.Run(() =>
             {
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
-                // one below the set's addresses: no password (20524), the module trigger (8433) and no modules (32865-32867), the breaker command register (302)
-                var device = NewDevice(TypeId.ATC6500, "unit any\nholding 20523 0\nholding 8432 0\nholding 32864 0\nholding 32865 0\nholding 32866 0\nholding 301 0\n");
+                // one below the set's addresses, low byte first: manual mode (bit 1 of 200), line 1's breaker closed (bit 0 of 201), no password (20524),
+                // the module trigger (8433) and no modules (32865-32867), the breaker command register (302)
+                var device = NewDevice(TypeId.ATC6500, "unit any\nholding 199 512\nholding 200 256\nholding 20523 0\nholding 8432 0\nholding 32864 0\nholding 32865 0\nholding 32866 0\nholding 301 0\n");
                 // I&M 0 (set register 64522): manufacturer 42 and the ATC6500's order number
                 byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL50".PadRight(20));
                 for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
                 var overview = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>();
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+                try
+                {
+                    var status = ((Siemens.Automation.PMC.Business.Devices.ATC6500.ATC6500Device)device).OnlineStatus;
+                    for (int i = 0; i < 200 && !(overview.BarButtonOnOffLine1.Enabled && status.LineBreaker1.IsClosed); i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.True(overview.BarButtonOnOffLine1.Enabled);
 
-                overview.BarButtonOnOffLine1.PerformClick();
+                    overview.BarButtonOnOffLine1.PerformClick();
 
-                Assert.Equal((ushort)Siemens.Automation.PMC.Business.Devices.ATC6300.OpenClose.CloseBreaker1, m_StandIn.HoldingRegisters[301]);
+                    Assert.Equal((ushort)Siemens.Automation.PMC.Business.Devices.ATC6300.OpenClose.OpenBreaker1, m_StandIn.HoldingRegisters[301]);
+                }
+                finally
+                {
+                    Runtime.Instance.StartRuntime(false);
+                }
             });
         }
     }
