@@ -687,8 +687,8 @@ namespace PowerConfig.Tests
             // on the tests' window thread, as the main window's views run on its thread
             WindowThread.Run(() =>
             {
-                // the ATC's registers one below the set's addresses, low byte first: line 1's breaker status bit 0 clear for closed (as the overview reads it), line 2's set for open; the controller in automatic mode (bit 2)
-                var device = NewDevice(TypeId.ATC6300, "unit any\nholding 199 1024\nholding 200 0\nholding 201 256\n");
+                // the ATC's registers one below the set's addresses, low byte first: line 1's breaker closed bit (bit 0) set, line 2's clear; the controller in automatic mode (bit 2)
+                var device = NewDevice(TypeId.ATC6300, "unit any\nholding 199 1024\nholding 200 256\nholding 201 0\n");
                 var overview = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>();
 
                 device.CommunicationChannel.Connect();
@@ -730,7 +730,7 @@ namespace PowerConfig.Tests
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(50);
                     }
-                    Assert.True(overview.BarButtonOnOffLine1.Enabled);
+                    Assert.Equal(Siemens.Automation.PMC.Properties.Resource.OpenBreaker1, overview.BarButtonOnOffLine1.Caption);
 
                     overview.BarButtonOnOffLine1.PerformClick();
 

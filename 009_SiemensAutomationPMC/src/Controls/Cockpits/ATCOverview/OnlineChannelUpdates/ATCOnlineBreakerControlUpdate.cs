@@ -94,10 +94,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         {
           case DataTransfer.ValidData:
             int status = (int)m_BreakerStatus.GetBitCrumbValue(e.Value);
-            // Bit 0 means closed. The tripped and position bits are copied from the current status
-            // so that an open/closed update keeps them. Example: tripped and connected, then
-            // status 1, gives opened | tripped | connected.
-            m_BreakerControl.DisplayStatus = (status == 0 ? CBStatus.StatusClosed : CBStatus.StatusOpened) | (m_BreakerControl.DisplayStatus & CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
+            // The closed bit set means closed, as the device's online status reads it. The tripped and
+            // position bits are copied from the current status so that an open/closed update keeps
+            // them. Example: tripped and connected, then status 0, gives opened | tripped | connected.
+            m_BreakerControl.DisplayStatus = (status == 0 ? CBStatus.StatusOpened : CBStatus.StatusClosed) | (m_BreakerControl.DisplayStatus & CBStatus.StatusTripped) | (m_BreakerControl.DisplayStatus & CBStatus.PositionAll);
             break;
           case DataTransfer.InvalidData:
           case DataTransfer.Offline:
