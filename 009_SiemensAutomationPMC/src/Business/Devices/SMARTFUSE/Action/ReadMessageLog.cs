@@ -1,31 +1,13 @@
-using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
-using Siemens.Automation.PMC.Protocols.Modbus;
-
 namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
 {
     /// <summary>
-    /// The SMARTFUSE's message log, read through the CDC as the CDC reads its own, with the SMARTFUSE's device check.
+    /// The SMARTFUSE's message log, read through the CDC.
     /// </summary>
-    public class ReadMessageLog : CDC.Action.ReadMessageLog
+    public class ReadMessageLog : CDC.Action.ReadEndDeviceMessageLog
     {
         public ReadMessageLog(Device device, string actionText)
             : base(device, actionText)
         {
-        }
-
-        public override bool DeviceValidation()
-        {
-            IMData im0 = GetDeviceIM0Data();
-            Properties.DropDownCollection variantListList = Device.ParameterSet.GetDropDownCollection("VariantList");
-
-            if (im0.CallState == CallStateEnum.Finished &&
-                variantListList.FindItemByValueMember(im0.OrderID) != null)
-            {
-                return true;
-            }
-
-            Status.SetError<DeviceChangedError>();
-            return false;
         }
     }
 }
