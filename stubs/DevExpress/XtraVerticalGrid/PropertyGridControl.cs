@@ -151,9 +151,9 @@ namespace DevExpress.XtraVerticalGrid
             set
             {
                 m_Selected = value;
-                m_Grid.SelectedObject = value;
-                m_Grid.Enabled = OptionsBehavior.Editable;
                 BuildRows();
+                m_Grid.SelectedObject = value == null ? null : new DisplayTexts(this, value);
+                m_Grid.Enabled = OptionsBehavior.Editable;
             }
         }
 
@@ -167,9 +167,9 @@ namespace DevExpress.XtraVerticalGrid
         public void SetRowError(RowProperties props, string errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType type) { if (string.IsNullOrEmpty(errorText)) m_Errors.Remove(props); else m_Errors[props] = errorText; }
         public void ClearRowErrors() => m_Errors.Clear();
         public BaseRow GetRowByFieldName(string fieldName) => All(Rows).FirstOrDefault(r => r.Properties.FieldName == fieldName);
-        public string GetCellDisplayText(BaseRow row, int recordIndex)
+        public string GetCellDisplayText(BaseRow row, int recordIndex) => GetDisplayText(row, recordIndex, GetCellValue(row, recordIndex));
+        private string GetDisplayText(BaseRow row, int recordIndex, object value)
         {
-            var value = GetCellValue(row, recordIndex);
             var e = new GetCustomRowCellEditEventArgs(row, recordIndex, row.Properties.RowEdit);
             CustomRecordCellEdit?.Invoke(this, e);
             return e.RepositoryItem?.GetDisplayText(value) ?? Convert.ToString(value);
@@ -203,5 +203,45 @@ namespace DevExpress.XtraVerticalGrid
         }
 
         private class DefaultEditorList : List<DefaultEditor> { }
+
+        /// <summary>The selected object's properties as the plain grid shows them: each value drawn as the row's editor gives its text.</summary>
+        private class DisplayTexts : CustomTypeDescriptor
+        {
+            private readonly PropertyGridControl m_Owner;
+            private readonly object m_Selected;
+            public DisplayTexts(PropertyGridControl owner, object selected) : base(TypeDescriptor.GetProvider(selected).GetTypeDescriptor(selected)) { m_Owner = owner; m_Selected = selected; }
+            public override PropertyDescriptorCollection GetProperties() => GetProperties(null);
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) => new PropertyDescriptorCollection(TypeDescriptor.GetProperties(m_Selected, attributes).Cast<PropertyDescriptor>().Select(p => new DisplayText(m_Owner, m_Selected, p)).ToArray());
+            public override object GetPropertyOwner(PropertyDescriptor pd) => this;
+        }
+
+        private class DisplayText : PropertyDescriptor
+        {
+            private readonly object m_Selected;
+            private readonly PropertyDescriptor m_Inner;
+            public DisplayText(PropertyGridControl owner, object selected, PropertyDescriptor inner) : base(inner) { m_Selected = selected; m_Inner = inner; Converter = new DisplayTextConverter(owner, inner.Name, inner.Converter); }
+            public override TypeConverter Converter { get; }
+            public override Type ComponentType => m_Inner.ComponentType;
+            public override bool IsReadOnly => m_Inner.IsReadOnly;
+            public override Type PropertyType => m_Inner.PropertyType;
+            public override bool CanResetValue(object component) => m_Inner.CanResetValue(m_Selected);
+            public override object GetValue(object component) => m_Inner.GetValue(m_Selected);
+            public override void ResetValue(object component) => m_Inner.ResetValue(m_Selected);
+            public override void SetValue(object component, object value) => m_Inner.SetValue(m_Selected, value);
+            public override bool ShouldSerializeValue(object component) => m_Inner.ShouldSerializeValue(m_Selected);
+        }
+
+        private class DisplayTextConverter : TypeConverter
+        {
+            private readonly PropertyGridControl m_Owner;
+            private readonly string m_FieldName;
+            private readonly TypeConverter m_Inner;
+            public DisplayTextConverter(PropertyGridControl owner, string fieldName, TypeConverter inner) { m_Owner = owner; m_FieldName = fieldName; m_Inner = inner; }
+            public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType) => destinationType == typeof(string) ? m_Owner.GetDisplayText(m_Owner.GetRowByFieldName(m_FieldName), 0, value) : m_Inner.ConvertTo(context, culture, value, destinationType);
+            public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => m_Inner.CanConvertFrom(context, sourceType);
+            public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value) => m_Inner.ConvertFrom(context, culture, value);
+            public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => m_Inner.GetStandardValuesSupported(context);
+            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => m_Inner.GetStandardValues(context);
+        }
     }
 }
