@@ -178,7 +178,7 @@ namespace DevExpress.XtraLayout
                 {
                     int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
                     if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, y + 3), ForeColor);
-                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(Width(group, ci) - text, 10), ci.Size.Height);
+                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(Width(group, ci) - text, 10), ci.Size.Height - FreedBeside(group, ci));
                 }
             }
         }
@@ -193,6 +193,33 @@ namespace DevExpress.XtraLayout
                 edge = Math.Max(edge, other.Location.X + other.Size.Width);
             }
             return edge - item.Location.X;
+        }
+
+        /// <summary>The rows of an item with custom size constraints that only hidden items beside it take: it gives them up, down to its least height, as the real layout shrinks the row.</summary>
+        private static int FreedBeside(LayoutControlGroup group, BaseLayoutItem item)
+        {
+            int freed = 0;
+            for (int y = item.Location.Y; y < item.Location.Y + item.Size.Height && item.SizeConstraintsType == SizeConstraintsType.Custom; y++)
+            {
+                bool hidden = false, shown = false;
+                foreach (var other in group.Items)
+                    if (other != item && other.Location.Y <= y && y < other.Location.Y + other.Size.Height)
+                        if (HiddenAt(other, y)) hidden = true; else shown = true;
+                if (hidden && !shown) freed++;
+            }
+            return Math.Min(freed, item.Size.Height - item.MinSize.Height);
+        }
+
+        /// <summary>Whether only hidden items take the row of the item (inside a group: of its items).</summary>
+        private static bool HiddenAt(BaseLayoutItem item, int y)
+        {
+            if (item.IsHidden) return true;
+            if (!(item is LayoutControlGroup group)) return false;
+            bool hidden = false;
+            foreach (var inner in group.Items)
+                if (inner.Location.Y <= y - group.Location.Y && y - group.Location.Y < inner.Location.Y + inner.Size.Height)
+                    if (HiddenAt(inner, y - group.Location.Y)) hidden = true; else return false;
+            return hidden;
         }
 
         /// <summary>The rows above the item that only hidden items of its column take: they go to the items below.</summary>
