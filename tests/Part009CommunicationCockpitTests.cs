@@ -197,6 +197,27 @@ namespace PowerConfig.Tests
             return ((ICreatorCommand)command).Handles.First().GetBody<Device>();
         }
 
+        /// <summary>A PAC2200's cockpit upload reads its Ethernet settings (IP address 192.168.1.60) from the stand-in at the address typed there.</summary>
+        [Fact]
+        public void Pac2200UploadReachesStandIn()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\nholding 65298 0\nholding 65299 0\n"));
+                for (ushort register = 63000; register < 63020; register++) standIn.HoldingRegisters[register] = 0;
+                standIn.HoldingRegisters[63008] = 0xC0A8;
+                standIn.HoldingRegisters[63009] = 0x013C;
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC2200, null, (device, control) =>
+                {
+                    SetAddress(control, device, standIn.Port);
+                    Upload(device, control);
+
+                    Assert.Equal("192.168.1.60", device.ParameterSetProperties.Get<IProperty>("IPAddress").Value.ToString());
+                }));
+            }
+        }
+
         /// <summary>A COM800 takes the address typed in its cockpit; the cockpit's upload reads its Ethernet settings (IP address 192.168.1.60) from the stand-in there.</summary>
         [Fact]
         public void Com800GetsAddressAndUploadReachesStandIn()
