@@ -196,6 +196,20 @@ namespace PowerConfig.Tests
             Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         }
     
+        /// <summary>The PAC3220 with SNTP off and no write protection: its clock is set to the PC's time (seconds since 1970 at register 800).</summary>
+        [Fact]
+        public void Pac3220DateAndTimeAreSet()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "holding 50231 0\nholding 50232 0\nholding 65302 0\nholding 65303 0\nholding 799 0\nholding 800 0\n");
+            Device device = CreateDevice(TypeId.PAC3220);
+
+            DeviceAction setTime = Run(device, "DateAndTimeSettings");
+
+            Assert.False(setTime.Status.IsProblematic, setTime.Status.ToString());
+            int seconds = m_Device.HoldingRegisters[799] << 16 | m_Device.HoldingRegisters[800];
+            Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+        }
+    
         /// <summary>The message log lists the device's event memory up to its event counter, with each event's id and time.</summary>
         [Fact]
         public void Pac4200MessageLogIsRead()
