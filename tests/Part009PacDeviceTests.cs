@@ -274,14 +274,19 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// The user changes the password in the dialog the action shows (old 0, new 1234): the device gets old and new
-        /// password with the protection switched on.
+        /// The user changes the password in the dialog the action shows (old 0): with the new password empty OK is
+        /// disabled, a confirmation typed differently is told and both are cleared; new 1234 confirmed, the device gets
+        /// old and new password with the protection switched on.
         /// </summary>
         [Fact]
         public void Pac4200PasswordIsChanged()
         {
             StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
             Device device = CreateDevice(TypeId.PAC4200);
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var okWithEmptyPassword = true;
+            string afterMismatch = null;
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
             {
@@ -289,15 +294,33 @@ namespace PowerConfig.Tests
                 if (dialog == null) return;
                 user.Stop();
                 var boxes = Descendants(dialog).OfType<TextBox>().ToList();
+                var ok = (Button)dialog.AcceptButton;
                 boxes[0].Text = "0";
+                okWithEmptyPassword = ok.Enabled;
                 boxes[1].Text = "1234";
-                ((Button)dialog.AcceptButton).PerformClick();
+                boxes[2].Text = "4321";
+                ok.PerformClick();
+                afterMismatch = boxes[1].Text + boxes[2].Text;
+                boxes[1].Text = boxes[2].Text = "1234";
+                ok.PerformClick();
             };
             user.Start();
 
-            DeviceAction change = Run(device, "ChangePassword", x => x.DisableConfirmation = false);
-            user.Dispose();
+            DeviceAction change;
+            try
+            {
+                change = Run(device, "ChangePassword", x => x.DisableConfirmation = false);
+            }
+            finally
+            {
+                user.Dispose();
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
 
+            Assert.False(okWithEmptyPassword);
+            Assert.Equal("", afterMismatch);
+            Assert.Equal(new[] { Siemens.Automation.PMC.Properties.Resource.ErrorMsgNewPasswordDoNotMatch_CAT_MESSAGE }, feedback.Messages);
             Assert.False(change.Status.IsProblematic, change.Status.ToString());
             Assert.Equal(new ushort[] { 0, 0, 0, 1234, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal("1234", device.Password);

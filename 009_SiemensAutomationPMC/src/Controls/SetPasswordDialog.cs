@@ -1,22 +1,28 @@
+using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Properties;
+using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls
 {
     /// <summary>
     /// Changes the password of a device: either old and new password (PAC, DSP800), or the remote,
     /// user level and advanced level passwords of an ATC6x00 / PAC1600, preset with the current
-    /// ones. OK closes with DialogResult.OK.
+    /// ones. OK closes with DialogResult.OK once every password is a number from 0 to 65535 (the callers send each
+    /// as one register; the PAC1600 takes an empty one as 0) and the new password is confirmed.
     /// </summary>
     public class SetPasswordDialog : SimpleDialog
     {
         private readonly TextBox m_OldPassword;
         private readonly TextBox m_NewPassword;
+        private readonly TextBox m_ConfirmPassword;
         private readonly TextBox m_RemotePassword;
         private readonly TextBox m_UserLevelPassword;
         private readonly TextBox m_AdvancedLevelPassword;
         private readonly CheckBox m_SavePassword;
         private readonly CheckBox m_ReusePassword;
+        private readonly bool m_EmptyIsZero;
 
         public SetPasswordDialog(DeviceAction deviceAction, string oldPassword)
             : this(deviceAction)
@@ -24,6 +30,7 @@ namespace Siemens.Automation.PMC.Controls
             m_OldPassword = AddTextBox("Old password", true);
             m_OldPassword.Text = oldPassword;
             m_NewPassword = AddTextBox("New password", true);
+            m_ConfirmPassword = AddTextBox("Confirm new password", true);
             AddSaveOptions(out m_SavePassword, out m_ReusePassword);
         }
 
@@ -45,6 +52,7 @@ namespace Siemens.Automation.PMC.Controls
         public SetPasswordDialog(DeviceAction deviceAction, bool twoLevelDisplayPassword, ushort firstPassword, ushort secondPassword)
             : this(deviceAction)
         {
+            m_EmptyIsZero = true;
             if (twoLevelDisplayPassword)
             {
                 m_UserLevelPassword = AddTextBox("User level password", true);
@@ -63,6 +71,48 @@ namespace Siemens.Automation.PMC.Controls
         private SetPasswordDialog(DeviceAction deviceAction)
         {
             Text = deviceAction != null && deviceAction.Device != null ? deviceAction.Device.Text : string.Empty;
+            OkButton.DialogResult = DialogResult.None;
+            OkButton.Click += (sender, e) => ValidatePasswords();
+        }
+
+        /// <summary>
+        /// OK is enabled while every password is one the callers take, as the fields change.
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            Passwords.ForEach(x => x.TextChanged += (sender, args) => OkButton.Enabled = Passwords.All(IsPassword));
+            OkButton.Enabled = Passwords.All(IsPassword);
+        }
+
+        /// <summary>
+        /// A new password typed differently in the confirmation is told and both are typed again.
+        /// </summary>
+        private void ValidatePasswords()
+        {
+            if (!Passwords.All(IsPassword))
+            {
+                return;
+            }
+            if (m_ConfirmPassword != null && m_NewPassword.Text != m_ConfirmPassword.Text)
+            {
+                m_NewPassword.Text = m_ConfirmPassword.Text = string.Empty;
+                FeedbackHandler.Show(Resource.ErrorMsgNewPasswordDoNotMatch_CAT_MESSAGE, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                m_NewPassword.Focus();
+                return;
+            }
+            DialogResult = DialogResult.OK;
+        }
+
+        private TextBox[] Passwords
+        {
+            get { return new[] { m_OldPassword, m_NewPassword, m_ConfirmPassword, m_RemotePassword, m_UserLevelPassword, m_AdvancedLevelPassword }.Where(x => x != null).ToArray(); }
+        }
+
+        private bool IsPassword(TextBox textBox)
+        {
+            ushort password;
+            return ushort.TryParse(textBox.Text, out password) || m_EmptyIsZero && textBox.Text.Length == 0;
         }
 
         public string OldPassword
