@@ -210,6 +210,30 @@ namespace PowerConfig.Tests
             Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         }
     
+        /// <summary>The PAC3220 with its SNTP client on: setting its clock is refused with the warning, the clock stays.</summary>
+        [Fact]
+        public void Pac3220WithSntpKeepsItsClock()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "holding 50231 0\nholding 50232 1\nholding 65302 0\nholding 65303 0\nholding 799 0\nholding 800 0\n");
+            Device device = CreateDevice(TypeId.PAC3220);
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            DeviceAction setTime;
+            try
+            {
+                setTime = Run(device, "DateAndTimeSettings");
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+
+            Assert.True(setTime.Status.IsCancelled);
+            Assert.Equal(new[] { Siemens.Automation.PMC.Properties.Resource.ErrorMsgSetDateTimeNotValid }, feedback.Messages);
+            Assert.Equal(0, m_Device.HoldingRegisters[799] | m_Device.HoldingRegisters[800]);
+        }
+    
         /// <summary>The message log lists the device's event memory up to its event counter, with each event's id and time.</summary>
         [Fact]
         public void Pac4200MessageLogIsRead()
