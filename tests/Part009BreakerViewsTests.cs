@@ -183,8 +183,9 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A 3VL below the gateway: Load to PC in its message log view checks the breaker (type "SENTRON VL" at 21, COM11 as the
-        /// COM21 read at 3 fails) and lists its five trips (codes at 201-221) and ten warnings (301-346), each with its S7 time.
+        /// A 3VL below the gateway, its COM set to COM10: Load to PC in its message log view checks the breaker (type "SENTRON VL" at 21,
+        /// COM11 as the COM21 read fails, trip unit name 27 at 2: an ETU10; Yes to the question takes COM and ETU over) and lists its five
+        /// trips (codes at 201-221) and ten warnings (301-346), each with its S7 time.
         /// </summary>
         [Fact]
         public void Sentron3VLMessageLogViewListsItsTrips()
@@ -195,7 +196,7 @@ namespace PowerConfig.Tests
                 var app = new TestApplication();
                 m_Handler = app.ProjectHandler = new ProjectHandler(app);
                 m_Handler.CreateProject(new NewProject("", "", "Plant"));
-                var map = new System.Text.StringBuilder("unit any\nholding 1 0\nholding 7 0\nholding 10 0\nholding 11 0\n");
+                var map = new System.Text.StringBuilder("unit any\nholding 1 27\nholding 7 0\nholding 10 0\nholding 11 0\n");
                 byte[] type = System.Text.Encoding.ASCII.GetBytes("SENTRON VL".PadRight(20, (char)0));
                 for (int i = 0; i < 10; i++) map.Append($"holding {20 + i} {type[2 * i] << 8 | type[2 * i + 1]}\nholding {30 + i} 0\n");
                 // code 1..10 and 12/01/2026 10:mm:00 as S7 DATE_AND_TIME (BCD), minute mm the slot's number
@@ -209,6 +210,7 @@ namespace PowerConfig.Tests
                 var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "L1", false);
                 CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
                 var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                device.ParameterSetProperties.Get<IProperty>("COM").SetValueRaw(0);
                 var view = Open(device, "Message").CockpitControl.GetChild<MessageLogDisplayControl>();
 
                 ((DevExpress.XtraBars.BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).PerformClick();
@@ -216,6 +218,7 @@ namespace PowerConfig.Tests
                 var grid = (DevExpress.XtraGrid.Views.Grid.GridView)view.GetChild<DevExpress.XtraGrid.GridControl>().MainView;
                 var times = Enumerable.Range(0, grid.RowCount).Select(row => grid.GetRowCellDisplayText(row, "DateTime")).OrderBy(x => x);
                 Assert.Equal(Enumerable.Range(0, 15).Select(x => $"12/01/2026 10:{x:00}:00"), times);
+                Assert.Equal(new[] { "COM_COM11", "ETU10" }, new[] { "COM", "ETU" }.Select(x => device.ParameterSetProperties.Get<IProperty>(x)).Select(x => x.DropDownCollection.FindItemByValueMember(x.Value.ToString()).Name));
             });
         }
 
