@@ -272,7 +272,8 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// A planning tool's transfer file (a zip with TransferFile.xml) opens as a new project with its distribution boards as folders and
-        /// its breakers (3WL, 3WL10, 3VL, 3VA) in them, each with the ETU and ratings its order number gives; a zip without the schema is reported.
+        /// its breakers (3WL, 3WL10, 3VL, 3VA) in them, each with the ETU and ratings its order number gives; a zip without the schema is reported
+        /// as such (not as an unknown error).
         /// </summary>
         [Fact]
         public void TransferFileIsImported()
@@ -311,6 +312,7 @@ namespace PowerConfig.Tests
 
             Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportSimarisDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, broken)));
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.SimarisOpenXmlError_DataMissingFromFile_CAT_MESSAGE, m_Feedback.Messages);
+            Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.SimarisParseError_UnknownError_CAT_MESSAGE, m_Feedback.Messages);
         }
 
         /// <summary>The parameters of a PAC4200 of a reopened project are exported for mass parameterization; the file's changed demand period is imported onto it, and into a device made anew; a file without devices changes nothing.</summary>

@@ -32,9 +32,7 @@ namespace Siemens.Automation.PMC.Business.SimarisImport
                 if (File.Exists(zipFileName))
                 {
                     XmlFile xmlFile = SimarisXmlFile.Create(zipFileName, userFeedback);
-                    // Checks the local messages collection, which nothing has written to here, so
-                    // this return is not reached through userFeedback.
-                    if (messages.HasError) return new SimarisParseResult();
+                    if (userFeedback.HasError) return new SimarisParseResult();
                     string errors = xmlFile.ValidateXml();
                     // Overwrites the validation result, so the schema check below never rejects a
                     // file.
