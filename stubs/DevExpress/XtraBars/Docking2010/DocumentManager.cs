@@ -201,7 +201,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
             Documents.Remove(document);
             (this as Tabbed.TabbedView)?.DocumentGroups.ForEach(g => g.Items.Remove(document as Tabbed.Document));
             var page = FindPage(document);
-            if (page != null) { page.Controls.Clear(); Tabs.TabPages.Remove(page); }
+            if (page != null) { page.Controls.Clear(); KeepFocus(() => Tabs.TabPages.Remove(page)); }
             DocumentRemoved?.Invoke(this, new DocumentEventArgs(document));
         }
 
@@ -209,7 +209,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
         {
             var document = Documents.FirstOrDefault(d => d.Control == control);
             var page = document == null ? null : FindPage(document);
-            if (page != null) Tabs.SelectedTab = page;
+            if (page != null) KeepFocus(() => Tabs.SelectedTab = page);
             ActivateTab();
         }
 
@@ -230,8 +230,18 @@ namespace DevExpress.XtraBars.Docking2010.Views
             if (document.Control is Form form) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; form.Visible = true; }
             document.Control.Dock = DockStyle.Fill;
             page.Controls.Add(document.Control);
-            Tabs.TabPages.Add(page);
+            KeepFocus(() => Tabs.TabPages.Add(page));
         }
+
+        // Mono's TabControl focuses itself when its page changes; the real view leaves the focus where it is
+        private void KeepFocus(Action change)
+        {
+            var focused = Tabs.ContainsFocus ? null : FindFocused(Tabs.FindForm());
+            change();
+            if (focused != null && Tabs.Focused) focused.Focus();
+        }
+
+        private static Control FindFocused(Control control) => control == null || !control.ContainsFocus ? null : control.Focused ? control : control.Controls.Cast<Control>().Select(FindFocused).FirstOrDefault(c => c != null);
 
         private TabPage FindPage(BaseDocument document) => Tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == document);
 
