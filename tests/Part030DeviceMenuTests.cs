@@ -9,12 +9,13 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.PowerConfig;
+using Siemens.Automation.PMC.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
 {
     /// <summary>
-    /// The main window's Device menu. The window is built in an application domain of its own, so the
+    /// The main window's Device and Edit menus. The window is built in an application domain of its own, so the
     /// singletons it sets up stay out of the other tests.
     /// </summary>
     public class Part030DeviceMenuTests
@@ -28,8 +29,56 @@ namespace PowerConfig.Tests
             Assert.Equal("True False", runner.SelectPac2200());
         }
 
+        [Fact]
+        public void DeviceCutAndPastedOntoTheProjectNodeByTheEditMenuComesBelowIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030EditMenu" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("True Meter1", runner.CutAndPasteOntoTheProjectNode());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string CutAndPasteOntoTheProjectNode()
+            {
+                string result = null;
+                // on this domain's window thread, which handles the X clipboard's answers
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        // any box (the test host's arguments, taken as a project file when the window is shown) is answered
+                        var user = new System.Windows.Forms.Timer { Interval = 200 };
+                        user.Tick += (s, e) => { if (PmcFeedbackBox.Actual != null) Controls(PmcFeedbackBox.Actual).OfType<Button>().First().PerformClick(); };
+                        user.Start();
+                        form.Show();
+                        Application.DoEvents();
+                        user.Dispose();
+                        IApplication app = form;
+                        CommandProcessor.Instance.Do(new CommandCreateProject(app.ProjectHandler, new NewProject()));
+                        var project = app.ProjectHandler.Project;
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        Application.DoEvents();
+                        var tree = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListProject", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        // a click on a node focuses the tree and selects the node, which shows the node's Properties view
+                        Action<string> click = name =>
+                        {
+                            tree.Controls[0].Focus();
+                            tree.FocusedNode = tree.GetAllNodes().Single(x => x.GetItem<IProjectItemHandle>().Name == name);
+                            Application.DoEvents();
+                        };
+                        click("Meter1");
+                        Item(form, "barButtonItemCut").PerformClick();
+                        Application.DoEvents();
+                        click(project.MasterData.Handle.Name);
+                        Item(form, "barButtonItemPaste").PerformClick();
+                        Application.DoEvents();
+                        result = tree.ContainsFocus + " " + string.Join(",", project.MasterData.Handle.GetChildren().Select(x => x.Name));
+                    }
+                });
+                return result;
+            }
+
             public string SelectPac2200()
             {
                 string result = "timeout";
