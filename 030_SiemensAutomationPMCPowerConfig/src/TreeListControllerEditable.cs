@@ -219,7 +219,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 return;
 
             // Assigning the target repaints only when the node under the cursor changes.
-            DragTargetNode = TreeList.GetNodeAt(e.X, e.Y);
+            DragTargetNode = TreeList.GetNodeAt(TreeList.PointToClient(new Point(e.X, e.Y)));
 
             InsertPosition newInsertPosition = GetInsertPosition(DragTargetNode, e.X, e.Y);
             if (m_InsertPosition != newInsertPosition)

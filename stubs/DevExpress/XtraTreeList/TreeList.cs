@@ -46,6 +46,7 @@ namespace DevExpress.XtraTreeList
         private readonly Dictionary<TreeListNode, object> m_Records = new Dictionary<TreeListNode, object>();
         private object m_DataSource;
         private TreeListNode m_Focused;
+        private TreeNode m_Pressed;
         private int m_NextId;
         private int m_UpdateCount;
         private TreeListViewInfo m_ViewInfo;
@@ -77,6 +78,8 @@ namespace DevExpress.XtraTreeList
             m_View.KeyPress += (s, e) => OnKeyPress(e);
             // Mono's TreeView, focused before a modal dialog, takes no focus from a click after it
             m_View.MouseDown += (s, e) => { if (!m_View.ContainsFocus) m_View.Focus(); OnMouseDown(e); };
+            // Mono's TreeView names the node under the mouse when a drag starts; the real control drags the pressed node
+            m_View.MouseDown += (s, e) => m_Pressed = m_View.GetNodeAt(e.Location);
             m_View.MouseUp += (s, e) => OnMouseUp(e);
             m_View.MouseClick += (s, e) => OnMouseClick(e);
             m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
@@ -84,7 +87,7 @@ namespace DevExpress.XtraTreeList
             m_View.Click += (s, e) => OnClick(e);
             m_View.ItemDrag += (s, e) =>
             {
-                if (!(e.Item is TreeNode t) || !(t.Tag is TreeListNode n)) return;
+                if (!((m_Pressed ?? e.Item) is TreeNode t) || !(t.Tag is TreeListNode n)) return;
                 var args = new BeforeDragNodeEventArgs(n);
                 BeforeDragNode?.Invoke(this, args);
                 if (args.CanDrag) DoDragDrop(n, DragDropEffects.All);
@@ -224,6 +227,8 @@ namespace DevExpress.XtraTreeList
         public void CollapseAll() { foreach (var n in GetAllNodes()) n.Expanded = false; }
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
+        // a shown node's row (its bounds in the tree list's client area), as a drop on it reads them
+        internal RowInfo GetRowInfo(TreeListNode node) { var v = FindView(node); return v == null || !v.IsVisible ? null : new RowInfo { Node = node, Bounds = RectangleToClient(m_View.RectangleToScreen(v.Bounds)) }; }
         // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
         public void ShowEditor()
         {
