@@ -61,6 +61,9 @@ namespace DevExpress.XtraBars.Docking
         private DockingStyle m_Dock = DockingStyle.Left;
         private DockVisibility m_Visibility;
         private readonly Label m_Caption = new Label { Dock = DockStyle.Top, Height = 18, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText };
+        private readonly List<DockPanel> m_Children = new List<DockPanel>();
+        private DockPanel m_ActiveChild;
+        private ToolStrip m_Tabs;
 
         public DockPanel()
         {
@@ -91,10 +94,26 @@ namespace DevExpress.XtraBars.Docking
             base.OnControlAdded(e);
             // The caption docks first so the container fills the rest below it.
             if (e.Control != m_Caption) m_Caption.SendToBack();
+            if (!(e.Control is DockPanel panel)) return;
+            m_Children.Add(panel);
+            panel.VisibilityChanged += (s, a) => ShowTabs();
+            panel.TextChanged += (s, a) => ShowTabs();
+            ShowTabs();
+        }
+
+        // A panel holding other panels shows a tab per shown panel below them; a tab brings its panel to the front.
+        private void ShowTabs()
+        {
+            var panels = m_Children.Where(p => p.Visibility != DockVisibility.Hidden).ToList();
+            var active = panels.Contains(m_ActiveChild) ? m_ActiveChild : panels.FirstOrDefault();
+            if (m_Tabs == null) Controls.Add(m_Tabs = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.Flow });
+            m_Tabs.Items.Clear();
+            foreach (var p in panels) m_Tabs.Items.Add(new ToolStripButton(p.Text, null, (s, e) => ActiveChild = p) { Checked = p == active });
+            active?.BringToFront();
         }
         public override string Text { get => base.Text; set { base.Text = value; m_Caption.Text = value; } }
         public bool Tabbed { get; set; }
-        public DockPanel ActiveChild { get; set; }
+        public DockPanel ActiveChild { get => m_ActiveChild; set { m_ActiveChild = value; ShowTabs(); } }
 
         public new DockingStyle Dock
         {
@@ -215,6 +234,7 @@ namespace DevExpress.XtraBars.Docking
                 if (m_ActivePanel == value) return;
                 var old = m_ActivePanel;
                 m_ActivePanel = value;
+                if (value?.Parent is DockPanel container) container.ActiveChild = value;
                 ActivePanelChanged?.Invoke(this, new ActivePanelChangedEventArgs(value, old));
             }
         }
