@@ -15,7 +15,7 @@ using Xunit;
 namespace PowerConfig.Tests
 {
     /// <summary>
-    /// The main window's Device and Edit menus. The window is built in an application domain of its own, so the
+    /// The main window's Device and Edit menus and its gateway topology. The window is built in an application domain of its own, so the
     /// singletons it sets up stay out of the other tests.
     /// </summary>
     public class Part030DeviceMenuTests
@@ -37,8 +37,52 @@ namespace PowerConfig.Tests
             Assert.Equal("True Meter1", runner.CutAndPasteOntoTheProjectNode());
         }
 
+        [Fact]
+        public void DeviceDroppedOntoAGatewayInTheGatewayTopologyComesBelowIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030GatewayDrop" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Move COM800", runner.DropBreakerOntoGateway());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string DropBreakerOntoGateway()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var user = new System.Windows.Forms.Timer { Interval = 200 };
+                        user.Tick += (s, e) => { if (PmcFeedbackBox.Actual != null) Controls(PmcFeedbackBox.Actual).OfType<Button>().First().PerformClick(); };
+                        user.Start();
+                        form.Show();
+                        Application.DoEvents();
+                        user.Dispose();
+                        IApplication app = form;
+                        CommandProcessor.Instance.Do(new CommandCreateProject(app.ProjectHandler, new NewProject()));
+                        var project = app.ProjectHandler.Project;
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.COM800, InsertPosition.AsChild, project.MasterData.Handle, "COM800"));
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, project.MasterData.Handle, "B1"));
+                        Application.DoEvents();
+                        var tree = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListGatewayHierarchy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => tree.GetAllNodes().Single(x => x.GetItem<IProjectItemHandle>().Name == name);
+                        tree.FocusedNode = node("B1");
+                        // the breaker's node is dragged to the middle of the gateway's row (screen coordinates, as a drag gives them)
+                        var view = (TreeView)tree.Controls[0];
+                        var row = view.Nodes.Cast<TreeNode>().Single(x => x.Tag == node("COM800")).Bounds;
+                        var point = view.PointToScreen(new System.Drawing.Point(row.Left + 5, row.Top + row.Height / 2));
+                        var over = new DragEventArgs(new DataObject(node("B1")), 1, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
+                        typeof(FormMain).GetMethod("treeListGatewayHierarchy_DragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { tree, over });
+                        typeof(FormMain).GetMethod("treeListGatewayHierarchy_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { tree, new DragEventArgs(over.Data, 1, point.X, point.Y, DragDropEffects.All, over.Effect) });
+                        Application.DoEvents();
+                        result = over.Effect + " " + project.Index.Items.Single(x => x.Name == "B1").GetGatewayParent()?.Name;
+                    }
+                });
+                return result;
+            }
+
             public string CutAndPasteOntoTheProjectNode()
             {
                 string result = null;
