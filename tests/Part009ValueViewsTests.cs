@@ -204,6 +204,48 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC4200's online values view (the value tree), once the device is online, asks for the channels of the rows it
+        /// shows and shows their values polled from the stand-in (floats from register 1 of its set on).
+        /// </summary>
+        [Fact]
+        public void Pac4200OnlineValuesShowTheValuesOfTheShownRows()
+        {
+            WindowThread.Run(() =>
+            {
+                StartDevice("PAC4200", "7KM4212-0BA00-3AA0", string.Concat(Enumerable.Range(0, 1024).Select(i => $"holding {i} 0\n")));
+                Put(1, Bits(230.5f));
+                Put(3, Bits(231.5f));
+                Put(5, Bits(232.5f));
+                // active energy import tariff 1: a double at set register 801
+                byte[] energy = BitConverter.GetBytes(1234.5);
+                for (int i = 0; i < 4; i++) m_Device.HoldingRegisters[(ushort)(800 + i)] = (ushort)(energy[7 - 2 * i] << 8 | energy[6 - 2 * i]);
+                Device device = NewDevice(TypeId.PAC4200);
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
+                    var view = Descendants(workspace).OfType<ValueTreeDisplayControl>().Single();
+                    var rows = view.MeasuredValues.GetDataSource();
+                    var shown = rows.Single(x => x.Name == "Energy/Active energy import tariff 1");
+                    var voltages = rows.Where(x => x.Name.StartsWith("V_LN/Inst/Value/L")).ToArray();
+                    WaitFor(() => shown.Content != "Offline");
+                    // the rows shown first (the voltages lie below them) are asked for
+                    Assert.Equal(new[] { "1.235 k", "Offline" }, new[] { shown.Content, voltages[0].Content });
+
+                    // the user goes down to the voltages: the tree scrolls to them and asks for their values
+                    var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().First(x => x.Name == "treeListMeasuredValues");
+                    tree.FocusedNode = tree.FindNodeByFieldValue("Name", "V_LN/Inst/Value/L3N");
+                    WaitFor(() => voltages.All(x => x.Content.EndsWith(" V")));
+                    Assert.Equal(new[] { "230.5 V", "231.5 V", "232.5 V" }, voltages.Select(x => x.Content).ToArray());
+                }
+            });
+        }
+
+        /// <summary>
         /// A PAC5100's online values view, entered while the device is online, gives its harmonic voltage channels the unit
         /// the device reports (VoltageHarmonicsUnit, text at set register 1360), read once the device check (type, order
         /// number, firmware and serial number as text from 1320 on) has passed.

@@ -100,6 +100,29 @@ namespace DevExpress.XtraTreeList
             m_View.DragLeave += (s, e) => OnDragLeave(e);
             m_View.MouseEnter += (s, e) => OnMouseEnter(e);
             m_View.MouseLeave += (s, e) => OnMouseLeave(e);
+            // the first rows laid out and each scroll (bar, wheel, keys, a node made visible) redraw the rows: a new top row is told
+            m_View.Paint += (s, e) =>
+            {
+                int top = m_View.TopNode?.Tag is TreeListNode n ? VisibleNodes().ToList().IndexOf(n) : -1;
+                if (top == m_TopVisibleIndex) return;
+                m_TopVisibleIndex = top;
+                TopVisibleNodeIndexChanged?.Invoke(this, EventArgs.Empty);
+            };
+        }
+
+        private int m_TopVisibleIndex = -1;
+
+        /// <summary>The rows shown: from the top row down to the bottom of the view.</summary>
+        internal void CalcRowsInfo(RowsInfoCollection rows)
+        {
+            rows.Clear();
+            var visible = VisibleNodes().ToList();
+            for (var view = m_View.TopNode; view != null && view.Bounds.Top < m_View.ClientSize.Height; view = view.NextVisibleNode)
+            {
+                if (!(view.Tag is TreeListNode node)) continue;
+                var bounds = new Rectangle(0, m_View.Top + view.Bounds.Top, m_View.ClientSize.Width, view.Bounds.Height);
+                rows.Add(new RowInfo { Node = node, Bounds = bounds, DataBounds = new Rectangle(m_View.Left + view.Bounds.Left, bounds.Top, view.Bounds.Width, bounds.Height), Level = node.Level, VisibleIndex = visible.IndexOf(node) });
+            }
         }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;

@@ -50,7 +50,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
     {
         public TreeListViewInfo(TreeList treeList) { TreeList = treeList; }
         public TreeList TreeList { get; }
-        public RowsInfoCollection RowsInfo { get; } = new RowsInfoCollection();
+        private readonly RowsInfoCollection m_RowsInfo = new RowsInfoCollection();
+        public RowsInfoCollection RowsInfo { get { TreeList.CalcRowsInfo(m_RowsInfo); return m_RowsInfo; } }
         public RowInfo AutoFilterRowInfo { get; set; }
         public ResourceCache RC { get; } = new ResourceCache();
         protected bool IsFixedIndent => false;
