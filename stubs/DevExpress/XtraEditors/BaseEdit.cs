@@ -158,7 +158,9 @@ namespace DevExpress.XtraEditors
         // the focus given to the editor goes on to its box, which takes the typed keys
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (Inner != null && !Inner.Focused) Inner.Focus(); }
         public virtual void SelectAll() { }
-        public bool DoValidate() => true;
+        // validating takes the typed text into the value first, as the real editor does
+        public bool DoValidate() { Commit(); return true; }
+        protected virtual void Commit() { }
         public void BeginInit() { }
         public void EndInit() { ShowValue(); }
         public void Reset() => EditValue = null;
@@ -180,7 +182,7 @@ namespace DevExpress.XtraEditors
         public int SelectionStart { get => m_Box.SelectionStart; set => m_Box.SelectionStart = value; }
         public int SelectionLength { get => m_Box.SelectionLength; set => m_Box.SelectionLength = value; }
         public override void SelectAll() => m_Box.SelectAll();
-        protected virtual void Commit() { if (m_Box.Text != Convert.ToString(EditValue)) EditValue = ParseText(m_Box.Text); }
+        protected override void Commit() { if (m_Box.Text != Convert.ToString(EditValue)) EditValue = ParseText(m_Box.Text); }
         protected virtual object ParseText(string text) => text;
         protected override void ShowValue()
         {

@@ -56,7 +56,8 @@ namespace DevExpress.XtraEditors
             SetInner(m_Combo);
             m_Combo.DropDown += (s, e) => { Fill(); ShowPopup(); };
             m_Combo.DropDownClosed += (s, e) => ClosePopup();
-            m_Combo.SelectionChangeCommitted += (s, e) => { EditValue = Item.GetListValue(m_Combo.SelectedItem); };
+            // a choice by mouse, arrow keys or typing sets the value (Mono's list commits only a click)
+            m_Combo.SelectedIndexChanged += (s, e) => { if (!m_Filling && m_Combo.SelectedIndex >= 0) EditValue = Item.GetListValue(m_Combo.SelectedItem); };
         }
         private RepositoryItem Item => ((BaseEdit)this).Properties;
         public int SelectedIndex
@@ -77,12 +78,15 @@ namespace DevExpress.XtraEditors
             SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
             SelectedValueChanged?.Invoke(this, EventArgs.Empty);
         }
+        private bool m_Filling;
         private void Fill()
         {
             var items = Item.GetListItems();
+            m_Filling = true;
             m_Combo.Items.Clear();
             if (items != null) m_Combo.Items.AddRange(items.Cast<object>().ToArray());
             m_Combo.SelectedItem = Item.GetDisplayItem(EditValue);
+            m_Filling = false;
         }
     }
 
