@@ -688,6 +688,59 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A CDC with a SMARTFUSE paired at unit 2: online, the user types unit address 5 into the end device's unit-address
+        /// cell of the overview and confirms it; the CDC is given the assign command with the device's order and serial number
+        /// and the new address (set register 1401 on, the address last).
+        /// </summary>
+        [Fact]
+        public void CdcOverviewAssignsTheUnitAddressTyped()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                KernelSettings.Default.TimeoutForModbusTcp = 10000;
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // as in the overview's test: unit 2 paired, its I&M 0; the assign command's registers (set register 1401, 19 registers)
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3NA3801-0HA00".PadRight(20) + "SF0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                var cdc = NewDevice(TypeId.CDC, "unit any\ndevid SIEMENS\ndevid 7KN Powercenter 1000\nholding 800 1\nholding 811 2\n" + string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    string.Concat(Enumerable.Range(1400, 38).Select(i => $"holding {i} 0\n")));
+                var workspace = Open(cdc, "Overview");
+                // the main window's docking and menus, whose open menus the assignment closes
+                workspace.DockManager = new DevExpress.XtraBars.Docking.DockManager { Form = m_Form, MenuManager = new DevExpress.XtraBars.BarManager() };
+                var overview = workspace.CockpitControl.GetChild<CdcOverviewDisplayControl>();
+
+                Runtime.Instance.SetSelectedItems(new[] { cdc });
+                Runtime.Instance.StartRuntime(true);
+                var grid = overview.GetChild<DataGridView>();
+                for (int i = 0; i < 600 && grid.RowCount == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                // the user goes to the card's unit address, types 5 and confirms it
+                grid.Focus();
+                grid.CurrentCell = grid.Rows[0].Cells["colUnitAddress"];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "5";
+                grid.EndEdit();
+                for (int i = 0; i < 200 && m_StandIn.HoldingRegisters[1418] == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Runtime.Instance.StartRuntime(false);
+
+                var written = string.Concat(Enumerable.Range(1400, 18).Select(i => (char)(m_StandIn.HoldingRegisters[(ushort)i] >> 8) + "" + (char)(m_StandIn.HoldingRegisters[(ushort)i] & 0xFF)));
+                Assert.Equal(new object[] { "3NA3801-0HA00", "SF0001", (ushort)5 }, new object[] { written.Substring(0, 20).Trim(' ', '\0'), written.Substring(20).Trim(' ', '\0'), m_StandIn.HoldingRegisters[1418] });
+            });
+        }
+
         /// <summary>A CDC with a SMARTFUSE paired at unit 2 that the project lacks: online, the overview's Create device adds it below the CDC, at its unit address, mapped to its card.</summary>
         [Fact]
         public void CdcOverviewCreatesTheEndDevice()

@@ -72,6 +72,35 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A number typed into a PAC4200's Properties view (Tab opens the line's editor) and confirmed with Enter is the device's value.</summary>
+        [Fact]
+        public void PropertiesViewTakesTheValueTypedAndConfirmedWithEnter()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    var keys = typeof(ItemGrid).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    grid.SelectedLine = grid.ItemNodeContainer.GetPotentialVisibleLines().Single(x => x.Name == "DemandPeriod");
+                    keys.Invoke(grid, new object[] { new Message { Msg = 0x100 }, Keys.Tab });
+                    var editor = (Control)typeof(ItemGrid).GetField("m_CurrentEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(grid);
+                    var box = editor.Controls.OfType<TextBox>().Single();
+                    box.Text = "30";
+                    keys.Invoke(grid, new object[] { new Message { Msg = 0x100 }, Keys.Return });
+
+                    Assert.Equal(30, device.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt());
+                }
+            });
+        }
+
         /// <summary>The project's, a 3WL10's and a PAC4200's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
         [Fact]
         public void PropertiesViewShowsCaptionedCategoriesAndValues()

@@ -42,6 +42,7 @@ namespace DevExpress.XtraGrid
         private BaseView m_MainView;
         private int m_Init;
         private bool m_Filling;
+        private object m_Edited;
 
         public GridControl()
         {
@@ -63,6 +64,23 @@ namespace DevExpress.XtraGrid
                 v.FocusedRowHandle = m_Grid.CurrentRow?.Index ?? InvalidRowHandle;
             };
             m_Grid.CellDoubleClick += (s, e) => (m_MainView as GridView)?.RaiseDoubleClick();
+            // a cell of an editable field is edited in place: ShowingEditor, ValidatingEditor with the typed value, the row takes it, HiddenEditor
+            m_Grid.CellBeginEdit += (s, e) => e.Cancel = !(m_MainView is ColumnView v) || !v.RaiseShowingEditor(v.VisibleColumns[e.ColumnIndex]);
+            m_Grid.CellValidating += (s, e) =>
+            {
+                if (!m_Grid.IsCurrentCellInEditMode || !(m_MainView is ColumnView v)) return;
+                var column = v.VisibleColumns[e.ColumnIndex];
+                var type = TypeDescriptor.GetProperties(v.GetRow(e.RowIndex))[column.FieldName].PropertyType;
+                object value;
+                try { value = Convert.ChangeType(e.FormattedValue, Nullable.GetUnderlyingType(type) ?? type); }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is InvalidCastException) { m_Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = ex.Message; e.Cancel = true; return; }
+                var args = v.RaiseValidatingEditor(value);
+                m_Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = args.Valid ? "" : args.ErrorText;
+                e.Cancel = !args.Valid;
+                m_Edited = args.Value;
+            };
+            m_Grid.CellValuePushed += (s, e) => { if (m_MainView is ColumnView v) v.SetRowCellValue(e.RowIndex, v.VisibleColumns[e.ColumnIndex], m_Edited); };
+            m_Grid.CellEndEdit += (s, e) => { (m_MainView as ColumnView)?.RaiseHiddenEditor(); m_Grid.InvalidateRow(e.RowIndex); };
             m_Grid.MouseDown += (s, e) => { OnMouseDown(e); (m_MainView as GridView)?.RaiseMouse("down", e); };
             m_Grid.MouseUp += (s, e) => { OnMouseUp(e); if (e.Button == MouseButtons.Right) (m_MainView as GridView)?.RaisePopupMenu(e.Location); };
             m_Grid.MouseClick += (s, e) => OnMouseClick(e);
@@ -132,7 +150,7 @@ namespace DevExpress.XtraGrid
 
         internal void FocusRow(BaseView view, int rowHandle)
         {
-            if (view != m_MainView || m_Filling || rowHandle < 0 || rowHandle >= m_Grid.RowCount) return;
+            if (view != m_MainView || m_Filling || rowHandle < 0 || rowHandle >= m_Grid.RowCount || m_Grid.CurrentCell?.RowIndex == rowHandle) return;
             m_Filling = true;
             try { m_Grid.CurrentCell = m_Grid.Rows[rowHandle].Cells.Count > 0 ? m_Grid.Rows[rowHandle].Cells[0] : null; } catch (InvalidOperationException) { }
             m_Filling = false;
@@ -153,6 +171,8 @@ namespace DevExpress.XtraGrid
         private void Fill()
         {
             if (m_Init > 0 || !(m_MainView is ColumnView view)) return;
+            // an open editor stays open while its rows' values change
+            if (m_Grid.IsCurrentCellInEditMode && m_Grid.RowCount == view.RowCount) { m_Grid.Invalidate(); return; }
             m_Filling = true;
             try
             {
@@ -163,6 +183,8 @@ namespace DevExpress.XtraGrid
                     m_Grid.Columns.Clear();
                     foreach (var c in columns) m_Grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName });
                 }
+                m_Grid.ReadOnly = false;
+                for (int i = 0; i < columns.Count; i++) m_Grid.Columns[i].ReadOnly = !view.CanEdit(columns[i]);
                 m_Grid.ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
                 m_Grid.MultiSelect = view.OptionsSelection.MultiSelect;
                 m_Grid.RowCount = 0;

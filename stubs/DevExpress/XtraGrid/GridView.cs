@@ -98,6 +98,17 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         public void PopulateColumns() { var row = GetRow(0); if (row == null) return; foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(row)) if (Columns[p.Name] == null) Columns.AddField(p.Name); }
         public bool PostEditor() => true;
+        public object EditingValue { get; set; }
+        // a cell's editor: a field the user may change opens it, the typed value is validated, then stored in the row
+        internal bool CanEdit(GridColumn column) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && column.ColumnEdit?.ReadOnly != true && column.UnboundType == DevExpress.Data.UnboundColumnType.Bound && Rows.Count > 0 && TypeDescriptor.GetProperties(Rows[0])[column.FieldName]?.IsReadOnly == false;
+        internal bool RaiseShowingEditor(GridColumn column) { FocusedColumn = column; var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
+        internal DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs RaiseValidatingEditor(object value) { EditingValue = value; var e = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(value); ValidatingEditor?.Invoke(this, e); return e; }
+        internal void RaiseHiddenEditor() => HiddenEditor?.Invoke(this, EventArgs.Empty);
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            var property = GetRow(rowHandle) == null ? null : TypeDescriptor.GetProperties(GetRow(rowHandle))[column.FieldName];
+            property?.SetValue(GetRow(rowHandle), value == null || property.PropertyType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType));
+        }
         public void ShowFindPanel() { }
         public void HideFindPanel() { }
         public bool FindPanelVisible { get; set; }

@@ -40,7 +40,6 @@ namespace DevExpress.XtraGrid.Views.Layout
         public int ViewCaptionHeight { get; set; }
         public LayoutViewOptionsMultiRecordMode OptionsMultiRecordMode { get; } = new LayoutViewOptionsMultiRecordMode();
         public bool GetCardCollapsed(int rowHandle) => false;
-        public object EditingValue { get; set; }
         public DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo CalcHitInfo(Point pt)
         {
             var hit = GridControl?.HitTest(this, pt);
