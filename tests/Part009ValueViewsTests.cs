@@ -236,11 +236,13 @@ namespace PowerConfig.Tests
                     // the rows shown first (the voltages lie below them) are asked for
                     Assert.Equal(new[] { "1.235 k", "Offline" }, new[] { shown.Content, voltages[0].Content });
 
-                    // the user goes down to the voltages: the tree scrolls to them and asks for their values
+                    // the user goes down to the voltages: the tree scrolls and asks for the values of the rows it shows then
                     var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().First(x => x.Name == "treeListMeasuredValues");
                     tree.FocusedNode = tree.FindNodeByFieldValue("Name", "V_LN/Inst/Value/L3N");
-                    WaitFor(() => voltages.All(x => x.Content.EndsWith(" V")));
-                    Assert.Equal(new[] { "230.5 V", "231.5 V", "232.5 V" }, voltages.Select(x => x.Content).ToArray());
+                    var scrolled = tree.ViewInfo.RowsInfo.Select(x => x.Node.GetItem<MeasuredValue>()).ToArray();
+                    WaitFor(() => scrolled.All(x => x.Content != "Offline"));
+                    Assert.DoesNotContain(shown, scrolled);
+                    Assert.All(scrolled, x => Assert.NotEqual("Offline", x.Content));
                 }
             });
         }

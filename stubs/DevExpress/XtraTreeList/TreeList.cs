@@ -101,13 +101,15 @@ namespace DevExpress.XtraTreeList
             m_View.MouseEnter += (s, e) => OnMouseEnter(e);
             m_View.MouseLeave += (s, e) => OnMouseLeave(e);
             // the first rows laid out and each scroll (bar, wheel, keys, a node made visible) redraw the rows: a new top row is told
-            m_View.Paint += (s, e) =>
-            {
-                int top = m_View.TopNode?.Tag is TreeListNode n ? VisibleNodes().ToList().IndexOf(n) : -1;
-                if (top == m_TopVisibleIndex) return;
-                m_TopVisibleIndex = top;
-                TopVisibleNodeIndexChanged?.Invoke(this, EventArgs.Empty);
-            };
+            m_View.Paint += (s, e) => CheckTopVisibleNode();
+        }
+
+        private void CheckTopVisibleNode()
+        {
+            int top = m_View.TopNode?.Tag is TreeListNode n ? VisibleNodes().ToList().IndexOf(n) : -1;
+            if (top == m_TopVisibleIndex) return;
+            m_TopVisibleIndex = top;
+            TopVisibleNodeIndexChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private int m_TopVisibleIndex = -1;
@@ -226,7 +228,7 @@ namespace DevExpress.XtraTreeList
                 // A plain click selects the one node; with Ctrl held it is added to the selection.
                 if (!OptionsSelection.MultiSelect || value == null || (ModifierKeys & Keys.Control) == 0) Selection.Set(value); else Selection.Add(value);
                 var view = FindView(value);
-                if (view != null && m_View.SelectedNode != view) m_View.SelectedNode = view;
+                if (view != null && m_View.SelectedNode != view) { m_View.SelectedNode = view; CheckTopVisibleNode(); }
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
                 AfterFocusNode?.Invoke(this, new NodeEventArgs(value));
                 SelectionChanged?.Invoke(this, EventArgs.Empty);
