@@ -253,7 +253,6 @@ namespace DevExpress.XtraTreeList
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
         // a shown node's row (its bounds in the tree list's client area), as a drop on it reads them
-        internal RowInfo GetRowInfo(TreeListNode node) { var v = FindView(node); return v == null || !v.IsVisible ? null : new RowInfo { Node = node, Bounds = RectangleToClient(m_View.RectangleToScreen(v.Bounds)) }; }
         // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
         public void ShowEditor()
         {

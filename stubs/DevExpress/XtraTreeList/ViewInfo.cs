@@ -42,7 +42,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
     public class RowsInfoCollection : List<RowInfo>
     {
-        public RowInfo this[TreeListNode node] => Find(r => r.Node == node) ?? node?.TreeList?.GetRowInfo(node);
+        public RowInfo this[TreeListNode node] => Find(r => r.Node == node);
         public List<RowInfo> Rows => this;
     }
 
