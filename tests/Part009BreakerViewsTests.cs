@@ -182,6 +182,36 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A 3WL below a universal Modbus gateway: the gateway port typed in the gateway area of its Communication view is where it is asked; online, its overview shows the breaker closed.</summary>
+        [Fact]
+        public void Sentron3WLOverviewThroughTheGatewayPortSetInItsCommunicationView()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var gateway = NewDevice(TypeId.UMG, "unit any\nholding 400 18\n");
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "W1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                var workspace = Open(device, "Communication");
+                var port = workspace.CockpitControl.Controls.Find("gatewayParameter", true).Single().Controls.Find("spinEditPort", true).Single();
+                Assert.True(port.Visible && port.Parent.ClientRectangle.Contains(port.Bounds));
+                port.Text = m_StandIn.Port.ToString();
+                typeof(Control).GetMethod("OnValidated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(port, new object[] { EventArgs.Empty });
+                ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Overview" });
+
+                device.CommunicationChannel.Connect();
+                Poll(device, "DS91/StatusBreaker");
+                device.CommunicationChannel.Disconnect();
+
+                Assert.Equal(CBStatus.StatusClosed, workspace.CockpitControl.GetChild<BreakerStatusDisplayControl>().GetChild<BreakerControl>().DisplayStatus & CBStatus.StatusAll);
+            });
+        }
+
         /// <summary>
         /// A 3VL below the gateway: Load to PC in its message log view checks the breaker (type "SENTRON VL" at 21, COM11 as the
         /// COM21 read at 3 fails) and lists its five trips (codes at 201-221) and ten warnings (301-346), each with its S7 time.
