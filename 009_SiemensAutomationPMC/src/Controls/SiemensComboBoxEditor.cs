@@ -14,6 +14,16 @@ namespace Siemens.Automation.PMC.Controls
 
         public bool ShowBorder { get; set; }
 
+        /// <summary>
+        /// The editor offers the line's list only: it drops down by its button and takes a choice
+        /// by mouse, arrow keys and typed first letters, whatever text style the designer names.
+        /// </summary>
+        public new ComboBoxStyle DropDownStyle
+        {
+            get { return base.DropDownStyle; }
+            set { base.DropDownStyle = ComboBoxStyle.DropDownList; }
+        }
+
         public Color BorderColor { get; set; }
 
         public Color ButtonBackColor { get; set; }

@@ -26,6 +26,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             m_ItemGrid = new ItemGrid(this)
             {
                 Bounds = ContentRectangle,
+                ShowContentAsColumn = true,
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
             };
             Controls.Add(m_ItemGrid);
