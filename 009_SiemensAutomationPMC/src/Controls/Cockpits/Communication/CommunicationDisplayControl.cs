@@ -275,6 +275,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     e.RepositoryItem = r3;
                     break;
                 case ("RS485_BaudRate"):
+                case ("CommunicationBaudRate"):
                 case ("Slot1_RS485_BaudRate"):
                 case ("Slot1_PacRS485_BaudRate_"):
                 case ("Slot2_RS485_BaudRate"):
@@ -291,6 +292,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     e.RepositoryItem = ri;
                     break;
                 case ("RS485_BitSettings"):
+                case ("CommunicationBitSettings"):
                 case ("Slot1_RS485_BitSettings"):
                 case ("Slot2_RS485_BitSettings"):
                 case ("Slot1_RS232_BitSettings"):
