@@ -66,6 +66,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     gridLines.CommitEdit(DataGridViewDataErrorContexts.Commit);
                 }
             };
+            // a ticked check box is taken at once (Mono's check box cell tells no dirty state)
+            gridLines.CellContentClick += (s, e) => gridLines.CommitEdit(DataGridViewDataErrorContexts.Commit);
             gridLines.CellValueChanged += (s, e) =>
             {
                 if (e.ColumnIndex == c_CheckColumn)
