@@ -95,6 +95,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A device's check box ticked by a click is taken at once: Run enables.</summary>
+        [Fact]
+        public void DeviceTickedByClickEnablesRun()
+        {
+            AddDevices();
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 600, Height = 500 })
+                {
+                    var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    DataGridView grid = Descendants(panel).OfType<DataGridView>().Single();
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                    ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = true;
+                    typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    Assert.True(Descendants(panel).OfType<Button>().Single(x => x.Text == "Run").Enabled);
+                }
+            });
+        }
+
         /// <summary>Upload of both devices, a parameter changed, download of both: the device holds the project's value, every line ends finished.</summary>
         [Fact]
         public void PanelUploadsAndDownloadsTwoDevices()

@@ -101,6 +101,37 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A click on a PAC4200's list line in its Properties view opens the drop-down list editor; the choice confirmed with Enter is the device's value.</summary>
+        [Fact]
+        public void PropertiesViewTakesAListChoiceOfTheLineClicked()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    int index = grid.ItemNodeContainer.GetPotentialVisibleLines().ToList().FindIndex(x => x.Name == "Slot1_PluggedModule");
+                    var line = (System.Drawing.Rectangle)typeof(ItemGrid).GetMethod("GetItemNodeRectangle", flags).Invoke(grid, new object[] { index });
+                    var content = (System.Drawing.Rectangle)typeof(ItemGrid).GetField("m_ContentArea1", flags).GetValue(grid);
+                    typeof(ItemGrid).GetMethod("OnMouseDown", flags).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, content.Left + 5, line.Top + line.Height / 2, 0) });
+                    var box = Assert.IsType<SiemensComboBoxEditor>(typeof(ItemGrid).GetField("m_CurrentEditor", flags).GetValue(grid));
+                    Assert.Equal(ComboBoxStyle.DropDownList, box.DropDownStyle);
+                    box.SelectedIndex = 2;
+                    typeof(ItemGrid).GetMethod("ProcessCmdKey", flags).Invoke(grid, new object[] { new Message { Msg = 0x100 }, Keys.Return });
+
+                    Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").Value.ToInt());
+                }
+            });
+        }
+
         /// <summary>The project's, a 3WL10's and a PAC4200's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
         [Fact]
         public void PropertiesViewShowsCaptionedCategoriesAndValues()
