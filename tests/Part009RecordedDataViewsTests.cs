@@ -744,5 +744,23 @@ namespace PowerConfig.Tests
             groups.FindNodeByFieldValue("Name", "Trips").SetValue(groups.Columns["SamplingPeriod"], "15 min");
             Assert.Equal(900, cloud.Groups.Single().SamplingPeriod);
         }
+
+        /// <summary>A PAC3220's cloud group renamed in its cell (the tree's in-place edit box, ended as Enter ends it) takes the typed name on the device.</summary>
+        [Fact]
+        public void Pac3220CloudGroupKeepsTheNameTyped()
+        {
+            Device device = NewDevice(TypeId.PAC3220);
+            ICloudData cloud = ((ICloudDataProvider)device).CloudData;
+            cloud.Groups.Add(new CloudDataGroup { Name = "---", SamplingPeriod = 1, ChannelNames = new List<string> { "V_LN/Inst/Value/L1N" } });
+            var view = OpenView<ValueTreeDisplayControl>(device, "CockpitCloud");
+
+            var groups = (DevExpress.XtraTreeList.TreeList)typeof(ValueTreeDisplayControl).GetField("treeListCloudGroups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            groups.FocusedNode = groups.FindNodeByFieldValue("Name", "---");
+            groups.ShowEditor();
+            var tree = groups.Controls.OfType<TreeView>().Single();
+            ((TextBox)typeof(TreeView).GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree)).Text = "Voltages";
+            tree.SelectedNode.EndEdit(false);
+            Assert.Equal("Voltages", cloud.Groups.Single().Name);
+        }
     }
 }

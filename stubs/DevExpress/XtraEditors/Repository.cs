@@ -61,6 +61,7 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean AllowNullInput { get; set; }
         public event CancelEventHandler Validating;
         public event KeyEventHandler KeyDown;
+        internal void RaiseValidating(object sender, CancelEventArgs e) => Validating?.Invoke(sender, e);
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

@@ -65,11 +65,18 @@ namespace DevExpress.XtraTreeList
             {
                 e.CancelEdit = true;
                 m_View.LabelEdit = false;
-                if (e.Label != null)
+                if (e.Label != null && e.Node.Tag is TreeListNode edited)
                 {
-                    var args = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label);
-                    ValidatingEditor?.Invoke(this, args);
+                    // the cell's editor (the column's, or the one given for the node) validates the text, then the tree list; a valid changed text is posted to the cell
+                    var column = FocusedColumn ?? Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).First();
+                    var edit = new GetCustomNodeCellEditEventArgs(column, edited) { RepositoryItem = column?.ColumnEdit };
+                    CustomNodeCellEditForEditing?.Invoke(this, edit);
+                    var cancel = new CancelEventArgs();
+                    (edit.RepositoryItem as RepositoryItemTextEdit)?.RaiseValidating(new DevExpress.XtraEditors.TextEdit { EditValue = e.Label }, cancel);
+                    var args = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label) { Valid = !cancel.Cancel };
+                    if (args.Valid) ValidatingEditor?.Invoke(this, args);
                     if (!args.Valid && !string.IsNullOrEmpty(args.ErrorText)) MessageBox.Show(this, args.ErrorText);
+                    if (args.Valid && !Equals(Convert.ToString(GetNodeValue(edited, column)), Convert.ToString(args.Value))) SetNodeValue(edited, column, args.Value);
                 }
                 HiddenEditor?.Invoke(this, EventArgs.Empty);
                 BeginInvoke(new Action(() => { if (e.Node.Tag is TreeListNode n) RefreshNode(n); }));
