@@ -152,6 +152,23 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A 3WL10's order number set as the Properties view sets it gives its communication the ETU it names (ETU650, so Ethernet is offered) and is kept as typed when it changes the ratings too.</summary>
+        [Fact]
+        public void OrderNumberGivesTheCommunicationItsEtu()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                var mlfb = device.ParameterSetProperties.Get<IProperty>("MLFB");
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(mlfb, "3WL1008-3BB2")).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(mlfb, "3WL1006-2AE1")).IsSuccess());
+                Assert.Equal("3WL1006-2AE1", mlfb.Value.ToString());
+                Assert.Equal(3, device.Handle.Communication.EtuType);
+            });
+        }
+
         /// <summary>The Ethernet search's PAC1200 probe reads the L1N voltage on a device that stays silent (another unit id) and ends as not found, not with an exception.</summary>
         [Fact]
         public void Pac1200ProbeOnSilentDeviceIsNotFound()

@@ -29,6 +29,11 @@ namespace Siemens.Automation.PMC.Business
         private List<string> m_SuspendCommunicationParameterDependenciesList = new List<string>();
 
         /// <summary>
+        ///  The body item whose change is being taken (OnSetParameter)
+        /// </summary>
+        private string m_ParameterSetFromBody;
+
+        /// <summary>
         ///     Handle to item.
         /// </summary>
         public IProjectItemHandle Handle { get; internal set; }
@@ -1285,12 +1290,19 @@ namespace Siemens.Automation.PMC.Business
             }
         }
 
+        /// <summary>
+        /// A device value changed in the body is taken by its mappings; the body item it came from
+        /// is not written back (its device's SetValue rules would run again on it).
+        /// </summary>
         internal virtual void OnSetParameter(string parameterName, IParameterSetItemValue value)
         {
+            var parameterSetFromBody = m_ParameterSetFromBody;
+            m_ParameterSetFromBody = parameterName;
             foreach (var propertyMapping in GetPropertyMappings().Where(x => x.Predicate(this)).Where(x => x.ParameterSetItemName == parameterName))
             {
                 OnSetParameter(this, propertyMapping, value);
             }
+            m_ParameterSetFromBody = parameterSetFromBody;
         }
 
         protected virtual void AddSlave(IProjectItemHandle slaveHandle, bool isForce)
@@ -1518,7 +1530,7 @@ namespace Siemens.Automation.PMC.Business
                         if (propertyMapping.PropertyName == propertyName)
                         {
                             var itemValue = body.ParameterSetProperties.Get<IProperty>(propertyMapping.ParameterSetItemName);
-                            if (itemValue != null)
+                            if (itemValue != null && propertyMapping.ParameterSetItemName != m_ParameterSetFromBody)
                             {
                                 itemValue.SetValue(value);
                             }

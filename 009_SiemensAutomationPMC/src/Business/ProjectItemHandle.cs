@@ -343,6 +343,7 @@ namespace Siemens.Automation.PMC.Business
         public void OnSetParameter(string parameterName, IParameterSetItemValue value)
         {
             SetModified();
+            if (m_Communication != null) m_Communication.OnSetParameter(parameterName, value);
             OnPropertyChanged(parameterName);
         }
 

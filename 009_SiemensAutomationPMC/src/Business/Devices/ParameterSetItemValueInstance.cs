@@ -247,7 +247,8 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         /// <summary>
         /// A changed value is told to the project of the property's device (views, consistency
-        /// check, undo), with the value it had before.
+        /// check, undo), with the value it had before, and to its handle (its communication
+        /// parameters), unless the handle is being loaded.
         /// </summary>
         private void Set(object value)
         {
@@ -256,6 +257,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (m_Property != null && m_Property.Device != null && !Equals(oldValue.m_Value, value))
             {
                 m_Property.Device.Handle.GetNotificationProvider().FireItemValueChanged(m_Property.Device.Handle, m_Property, oldValue, this);
+                if (m_Property.Device.Handle != null && !m_Property.Device.Handle.IsLoading) m_Property.Device.Handle.OnSetParameter(m_Property.Name, this);
             }
         }
 
