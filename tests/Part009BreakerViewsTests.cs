@@ -464,7 +464,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first.</summary>
+        /// <summary>A 3VA behind a COM800 with two trips in its trip log file: its trip log view's Upload (the breaker's differing configuration taken over) reads the file and lists the trips, newest first, in its grid (OID, type and text).</summary>
         [Fact]
         public void TripLogViewListsTheTrips()
         {
@@ -498,6 +498,9 @@ namespace PowerConfig.Tests
 
                 Assert.Equal(new uint[] { 2, 1 }, log.MessageLogEntries.Select(x => x.OID.Value).ToArray());
                 Assert.Equal(new[] { TripLogReason.CausationType.TripLongTime, TripLogReason.CausationType.TripInstantaneous }, log.MessageLogEntries.Cast<TripLogEntry>().Select(x => x.Reason.Causation).ToArray());
+                var grid = log.GetChild<DataGridView>();
+                Assert.Equal(new[] { "OID", "Type", "Message" }, grid.Columns.Cast<DataGridViewColumn>().Select(x => x.HeaderText).ToArray());
+                Assert.Equal(new object[] { "2", "1" }, grid.Rows.Cast<DataGridViewRow>().Select(x => x.Cells[0].Value).ToArray());
             });
         }
 
