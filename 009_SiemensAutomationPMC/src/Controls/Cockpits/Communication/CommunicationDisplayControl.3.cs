@@ -203,6 +203,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             InitResetParameterFields();
             connectionImages.ImageDevice = m_DeviceInterfaceSettings.GetImage();
             connectionImages.DeviceHandle = m_SelectedHandle;
+            SetVisibility();
             // Read-only state is applied last, so it covers every editor shown above.
             UpdateReadOnlyState();
         }
