@@ -572,9 +572,9 @@ namespace PowerConfig.Tests
             StartDevice("COM800", "3VW9011-0AB80", "holding 510 0\nholding 520 0\nholding 521 2\n" +
                 "event 00 00 00 05 00 00 00 00 69 2A 40 00 00 00 00 00 00 00 00 00 00 C7 01 00\n" +
                 "event 00 00 00 06 00 00 00 00 69 2A 41 00 00 00 00 00 00 00 00 00 00 C7 01 00\n");
-            // firmware V2.0 in its I&M 0
-            m_StandIn.HoldingRegisters[64541] = 'V' << 8 | 2;
-            m_StandIn.HoldingRegisters[64542] = 0;
+            // firmware V3.1 (the project's) in its I&M 0
+            m_StandIn.HoldingRegisters[64541] = 'V' << 8 | 3;
+            m_StandIn.HoldingRegisters[64542] = 1 << 8;
             Device device = NewDevice(TypeId.COM800);
             var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
 
