@@ -218,7 +218,12 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        private void OnDataSourceListChanged(object sender, ListChangedEventArgs e) => RefreshDataSource();
+        // A record's changed value (not its key or parent) redraws its row alone, as the real control does: the nodes and the rows shown stay.
+        private void OnDataSourceListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.ItemChanged && e.PropertyDescriptor != null && e.PropertyDescriptor.Name != KeyFieldName && e.PropertyDescriptor.Name != ParentFieldName && sender is IList list && e.NewIndex >= 0 && e.NewIndex < list.Count) OnRecordPropertyChanged(list[e.NewIndex], null);
+            else RefreshDataSource();
+        }
 
         public TreeListNode FocusedNode
         {
