@@ -2,6 +2,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Start
 {
     using System;
     using System.Windows.Forms;
+    using Siemens.Automation.PMC.Base.Runtime.Messages;
     using Siemens.Automation.PMC.Client.Base;
     using Siemens.Automation.PMC.Powerconfig.Base;
 
@@ -17,6 +18,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Start
             WorkbenchSingleton.ClientMode = WorkbenchSingleton.ClientModeEnum.Powerconfig;
             WorkbenchSingleton.PconfController = new PconfController();
             Application.Run(WorkbenchSingleton.Instance.WorkbenchView);
+            // the message broker's thread, started with a device's runtime, ends with the workbench
+            MessageProviderRuntimeFactory.Instance.Suspend();
         }
     }
 }

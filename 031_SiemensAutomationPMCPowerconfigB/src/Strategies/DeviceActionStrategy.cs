@@ -125,7 +125,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 // Copies the UI culture so localized text produced on the worker matches the
                 // calling thread.
                 thr.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
-                thr.Start();
+                // started once the dialog shows, so that the action's end always finds the dialog to close
+                this.blockingDlg.Shown += delegate { thr.Start(); };
 
                 // Blocks the UI thread modally until ExecActionAndWait calls CloseIt; a result of
                 // Abort is treated as an aborted action.
