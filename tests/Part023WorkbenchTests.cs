@@ -14,6 +14,10 @@ using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Powerconfig.Base;
+using Siemens.Automation.PMC.Powerconfig.Base.Dialogs;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
+using Siemens.Automation.PMC.Base.Interfaces;
+using ModbusDeviceStandIn;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -186,6 +190,98 @@ namespace PowerConfig.Tests
             });
         }
 
+        private static int s_ID = 23000;
+
+        // the stand-in's PAC3200 (password 1234) in a new project, as the device search puts it there, selected and
+        // connected through the Device menu
+        private static ModbusDevice ConnectedPac3200(MainForm view, out IDeviceConfig config)
+        {
+            ModbusDevice device = Part003SeaTests.Pac3200();
+            device.DeviceIdentification[2] = "FW V\u0002\u0000\u0001"; // the firmware 026 takes
+            device.HoldingRegisters[63010] = 1;
+            device.PasswordRegister = 65294;
+            device.Password = 1234;
+            Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+            Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+            DriverInfo info = DeviceDriverFactory.Instance.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+            config = DeviceDriverFactory.Instance[info].GetNewDeviceConfig(info);
+            config.ParameterProvider.SetParameter("ParamIpAddress", (object)System.Net.IPAddress.Loopback);
+            SEAConnection connection = (SEAConnection)config.Connection;
+            connection.Port = (ushort)device.Port;
+            connection.UnitAddress = 1;
+            project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.HWTree, project.HWTree.Root, null));
+            config.ID = System.Threading.Interlocked.Increment(ref s_ID); // runtimes are kept by ID for the process
+            Application.DoEvents();
+            TreeView tree = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf");
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(x => x.Text == "PAC3200");
+            Assert.Equal(new[] { "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMConnect").PerformClick(), null));
+            Assert.Equal(DeviceOnlineStateEnum.Online, config.OnlineDevice.State);
+            return device;
+        }
+
+        private static ToolStripMenuItem DeviceMenuItem(MainForm view, string key)
+        {
+            return MainMenuItem(view, "cmdDevice").DropDownItems.OfType<ToolStripMenuItem>().Single(x => ((UICommand)x.Tag).Key == key);
+        }
+
+        [Fact]
+        public void ProjectOfAConnectedPac3200ClosesAfterItsDisconnect()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ConnectedPac3200(view, out config))
+                {
+                    // the disconnect question (Yes), its end and the question to save (Yes): a quick disconnect ends
+                    // before its blocking dialog shows, which then still closes
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm", "MessageBoxForm" }, Answer(() => MenuItem(view, "cmdClose").PerformClick(), null));
+                    Assert.Null(WorkbenchSingleton.Instance.ActiveProjectContainer.Project);
+                    Assert.NotEqual(DeviceOnlineStateEnum.Online, config.OnlineDevice.State);
+                }
+            });
+        }
+
+        [Fact]
+        public void ChangePasswordOfTheDeviceMenuOpenWhileTheMenuIsMadeAnewAfterAnUploadReachesTheDevice()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    // Upload: its question (Yes) and its end (OK)
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMUploadConfiguration").PerformClick(), null));
+                    ToolStripMenuItem menu = MainMenuItem(view, "cmdDevice"), online = DeviceMenuItem(view, "pconfDMOnlineServices");
+                    ToolStripItem changePassword = online.DropDownItems.Cast<ToolStripItem>().Single(x => ((UICommand)x.Tag).Key == "pconfDMResetPassword");
+                    menu.ShowDropDown();
+                    online.ShowDropDown();
+                    // the device's configuration changes on a worker thread, as an upload's does: the grid is updated
+                    // and the Device menu is made anew while its drop-down is open, which stays as it is until it closes
+                    System.Threading.Tasks.Task change = System.Threading.Tasks.Task.Run(() => config.ParameterProvider.SetParameter("ParamDispContrast", (object)(UInt64)5));
+                    for (int i = 0; i < 10 || !change.IsCompleted; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Same(menu, MainMenuItem(view, "cmdDevice"));
+                    Assert.True(online.DropDown.Visible);
+
+                    // the open drop-down's Change Password: its dialog (old, new and confirmed password) and its end (OK)
+                    Assert.Equal(new[] { "SetPasswordDialog", "MessageBoxForm" }, Answer(() => changePassword.PerformClick(), null, form =>
+                    {
+                        foreach (MaskedTextBox box in Descendants(form).OfType<MaskedTextBox>())
+                            box.Text = box.Name == "oldPwd_txtBox" ? "1234" : "5678";
+                    }));
+                    Assert.Equal(new ushort[] { 1234, 5678 }, new[] { device.HoldingRegisters[65295], device.HoldingRegisters[65297] });
+                    // closed, it is made anew: the replaced entries go with their drop-down windows
+                    Application.DoEvents();
+                    Assert.NotSame(menu, MainMenuItem(view, "cmdDevice"));
+                    Assert.True(menu.IsDisposed && online.DropDown.IsDisposed);
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
         private static ToolStripMenuItem MainMenuItem(MainForm view, string key)
         {
             UICommandBar bar = Descendants(view).OfType<UICommandBar>().Single(x => x.Key == "PconfMainMenu");
@@ -213,7 +309,8 @@ namespace PowerConfig.Tests
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                // a device action's blocking dialog closes by itself when the action ends
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !(x is BlockingDialog));
                 if (form == null)
                     return;
                 ComboBox name = Descendants(form).OfType<ComboBox>().FirstOrDefault(x => x.DropDownStyle == ComboBoxStyle.DropDown);

@@ -95,6 +95,16 @@ namespace Janus.Windows.UI.CommandBars
 				strip.Dock = DockStyle.Fill;
 				Controls.Add(strip);
 			}
+			// an open drop down stays usable until it closes, as the real command bar's does: the bar is rebuilt then
+			foreach (ToolStripItem item in strip.Items)
+			{
+				if (item is ToolStripDropDownItem toolStripDropDownItem && toolStripDropDownItem.HasDropDownItems && toolStripDropDownItem.DropDown.Visible)
+				{
+					toolStripDropDownItem.DropDown.Closed -= DropDown_Closed;
+					toolStripDropDownItem.DropDown.Closed += DropDown_Closed;
+					return;
+				}
+			}
 			Clear(strip.Items);
 			strip.Items.AddRange(MakeItems(Commands, strip is MenuStrip));
 			Height = strip.PreferredSize.Height;
@@ -154,6 +164,12 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				item.Dispose();
 			}
+		}
+
+		private void DropDown_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+		{
+			((ToolStripDropDown)sender).Closed -= DropDown_Closed;
+			BeginInvoke(new MethodInvoker(Rebuild));
 		}
 
 		private void Instance_Changed(object sender, EventArgs e)
