@@ -426,6 +426,44 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3WL10 (ETU650 with an RS485 module, bit 1 of its accessory status) below a universal Modbus gateway: its measure history is
+        /// read through the gateway's IP and gateway port, each register 4000 up, and the breaker check keeps it below the gateway.
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10MeasureHistoryThroughItsGateway()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            var registers = new Dictionary<int, int>();
+            byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AE1".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            for (int i = 2011; i <= 2045; i++) registers[i] = 0;
+            registers[2019] = 142; registers[2020] = 1; registers[2021] = 3; registers[2022] = 400; registers[2031] = 2;
+            for (int i = 1001; i < 1001 + 25 * 37; i++) registers[i] = 0;
+            long time = new DateTimeOffset(2026, 12, 1, 10, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds();
+            registers[1001] = 1; registers[1002] = 1; registers[1003] = 300; registers[1004] = (int)(time & 0xFFFF); registers[1005] = (int)(time >> 16);
+            var map = new StringBuilder("unit any\n");
+            foreach (var register in registers) map.Append($"input {register.Key + 3999} {register.Value}\n");
+            m_StandIn.Load(new StringReader(map.ToString()));
+            m_StandIn.Start();
+            Device gateway = NewDevice(TypeId.UMG);
+            gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_StandIn.Port;
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "W1", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+            var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+            device.ParameterSetProperties.Get<IProperty>("MLFB").SetValue("3WL1006-2AE1");
+            var view = OpenView<Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl>(device, "CockpitMeasureHistory");
+
+            try { ((BarButtonItem)view.GetType().GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick(); }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+
+            var history = (Siemens.Automation.PMC.Business.MeasureHistory.IMeasureHistoryRepository)view.GetType().GetField("m_MeasureHistoryRepository", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.Equal(new[] { "1 2026-12-01 10:00" }, history.Entries.Select(x => $"{x.ItemNumber} {x.Period.Timestamp.ToUniversalTime():yyyy-MM-dd HH:mm}").ToArray());
+            Assert.Same(gateway.Handle, device.Handle.GetGatewayParent());
+        }
+
+        /// <summary>
         /// A 3WL10's message log view (Load to PC; input registers, after the breaker check) reads its event log (4 registers an
         /// event on from set register 3001: type, time) and trip log (17 registers a trip on from 4001: number, type, time, ...), each
         /// up to a zero type or number, and lists both.
