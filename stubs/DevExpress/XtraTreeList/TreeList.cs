@@ -264,7 +264,6 @@ namespace DevExpress.XtraTreeList
         public void CollapseAll() { foreach (var n in GetAllNodes()) n.Expanded = false; }
         public void ClearNodes() { Nodes.Clear(); m_Records.Clear(); Rebuild(); }
         public void MakeNodeVisible(TreeListNode node) => FindView(node)?.EnsureVisible();
-        // a shown node's row (its bounds in the tree list's client area), as a drop on it reads them
         // The focused node's text is edited in place; the entered text is validated and the node shows the value it holds after.
         public void ShowEditor()
         {
