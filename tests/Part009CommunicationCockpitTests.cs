@@ -65,7 +65,7 @@ namespace PowerConfig.Tests
             }));
         }
 
-        /// <summary>A 3WL with its COM35 module, put on Ethernet in its cockpit, takes the address typed there; the cockpit's upload reads its Ethernet data set from the stand-in there.</summary>
+        /// <summary>A 3WL with its COM35 module (chosen from its COM list as the Properties view offers it), put on Ethernet in its cockpit, takes the address typed there; the cockpit's upload reads its Ethernet data set from the stand-in there.</summary>
         [Fact]
         public void Breaker3WLGetsAddressAndUploadReachesStandIn()
         {
@@ -79,7 +79,7 @@ namespace PowerConfig.Tests
                 standIn.HoldingRegisters[41216 + 4] = 0x0132;
                 standIn.HoldingRegisters[41216 + 13] = 503;
                 standIn.Start();
-                WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL, device => device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3), (device, control) =>
+                WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL, device => device.ParameterSetProperties.Get<IProperty>("COM").SetValue(device.ParameterSetProperties.Get<IProperty>("COM").GetFilteredDropDownCollection().Single(x => x.Text == "COM35").ValueMember), (device, control) =>
                 {
                     ChooseEthernet(control);
                     SetAddress(control, device, standIn.Port);
