@@ -47,6 +47,7 @@ namespace DevExpress.XtraTreeList
         private object m_DataSource;
         private TreeListNode m_Focused;
         private TreeNode m_Pressed;
+        private bool m_Clearing;
         private int m_NextId;
         private int m_UpdateCount;
         private TreeListViewInfo m_ViewInfo;
@@ -59,7 +60,7 @@ namespace DevExpress.XtraTreeList
             Controls.Add(m_View);
             m_View.AfterSelect += (s, e) => FocusedNode = e.Node?.Tag as TreeListNode;
             m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
-            m_View.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
+            m_View.AfterCollapse += (s, e) => { if (!m_Clearing && e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
             m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) CheckByUser(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked); };
             m_View.AfterLabelEdit += (s, e) =>
             {
@@ -500,7 +501,10 @@ namespace DevExpress.XtraTreeList
             m_View.ShowPlusMinus = OptionsView.ShowButtons;
             m_View.ImageList = SelectImageList as ImageList ?? (SelectImageList is DevExpress.Utils.ImageCollection ic ? (ImageList)ic : null);
             m_View.BeginUpdate();
+            // Mono's TreeView collapses the selected node and each one selected after it as the rows are cleared: the nodes stay expanded
+            m_Clearing = true;
             m_View.Nodes.Clear();
+            m_Clearing = false;
             Fill(Nodes, m_View.Nodes);
             m_View.EndUpdate();
             var focused = FindView(m_Focused);
