@@ -295,24 +295,50 @@ namespace Janus.Windows.GridEX
 			rootTable.Columns.Clear();
 		}
 
+		// a change that leaves the columns and their kinds as they are is made in the shown columns, which keeps the
+		// binding and the current row; else the columns are made anew
 		private void RebuildColumns()
 		{
-			Columns.Clear();
-			foreach (GridEXColumn item in rootTable.Columns)
+			bool same = Columns.Count == rootTable.Columns.Count;
+			for (int i = 0; same && i < Columns.Count; i++)
 			{
-				DataGridViewColumn dataGridViewColumn = item.ColumnType == ColumnType.CheckBox || item.EditType == EditType.CheckBox ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
-				if (IsCombo(item))
+				same = Columns[i].Tag == rootTable.Columns[i] && Columns[i].GetType() == ColumnTypeOf(rootTable.Columns[i]);
+			}
+			if (!same)
+			{
+				Columns.Clear();
+			}
+			for (int i = 0; i < rootTable.Columns.Count; i++)
+			{
+				GridEXColumn item = rootTable.Columns[i];
+				DataGridViewColumn dataGridViewColumn = same ? Columns[i] : (DataGridViewColumn)Activator.CreateInstance(ColumnTypeOf(item));
+				DataGridViewComboBoxColumn dataGridViewComboBoxColumn = dataGridViewColumn as DataGridViewComboBoxColumn;
+				if (dataGridViewComboBoxColumn != null && dataGridViewComboBoxColumn.DataSource != item.ValueList)
 				{
-					dataGridViewColumn = new DataGridViewComboBoxColumn { DataSource = item.ValueList, ValueMember = "Value", DisplayMember = "Text", DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
+					dataGridViewComboBoxColumn.ValueMember = "Value";
+					dataGridViewComboBoxColumn.DisplayMember = "Text";
+					dataGridViewComboBoxColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
+					dataGridViewComboBoxColumn.DataSource = item.ValueList;
 				}
 				dataGridViewColumn.Name = item.Key;
-				dataGridViewColumn.DataPropertyName = item.DataMember ?? item.Key;
+				if (dataGridViewColumn.DataPropertyName != (item.DataMember ?? item.Key))
+				{
+					dataGridViewColumn.DataPropertyName = item.DataMember ?? item.Key;
+				}
 				dataGridViewColumn.HeaderText = item.Caption ?? item.Key;
 				dataGridViewColumn.Width = item.Width;
 				dataGridViewColumn.Visible = item.Visible;
 				dataGridViewColumn.Tag = item;
-				Columns.Add(dataGridViewColumn);
+				if (!same)
+				{
+					Columns.Add(dataGridViewColumn);
+				}
 			}
+		}
+
+		private Type ColumnTypeOf(GridEXColumn item)
+		{
+			return IsCombo(item) ? typeof(DataGridViewComboBoxColumn) : item.ColumnType == ColumnType.CheckBox || item.EditType == EditType.CheckBox ? typeof(DataGridViewCheckBoxColumn) : typeof(DataGridViewTextBoxColumn);
 		}
 
 		private GridEXColumn ColumnOf(int columnIndex)
