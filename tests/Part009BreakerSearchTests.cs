@@ -64,9 +64,9 @@ namespace PowerConfig.Tests
             var finished = new ManualResetEventSlim();
             search.DeviceFound += (sender, e) => { lock (found) found.Add(e); };
             search.Finished += (sender, e) => finished.Set();
-            // 5 s for the stand-in's answer: the first search of a test run, not yet compiled, missed 1 s
-            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(device.Port.ToString()), 5000, new HashSet<TypeId> { typeId });
-            Assert.True(finished.Wait(30000));
+            // 30 s for the stand-in's answer: the first search of a test run, not yet compiled, missed 1 s, and a loaded machine 5 s
+            search.Discover(new IpAddressRange("127", "0", "0", "1"), new PortRange(device.Port.ToString()), 30000, new HashSet<TypeId> { typeId });
+            Assert.True(finished.Wait(120000));
             TcpSubnetDeviceFoundEventArgs hit = Assert.Single(found);
             Assert.Equal(typeId, hit.TypeId);
 
