@@ -161,7 +161,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A 3WL10 given an order number shows its ratings in its Properties view by their drop-down texts (InMax, In, Aic), not as bracketed numbers.</summary>
+        /// <summary>A 3WL10 given an order number shows its ratings in its Properties view by their drop-down texts (InMax, In, Aic), not as bracketed numbers; a new 3WL shows its frame size, metering and BSS by their list items' texts.</summary>
         [Fact]
         public void PropertiesViewShowsTheBreakersRatingsByTheirTexts()
         {
@@ -171,15 +171,22 @@ namespace PowerConfig.Tests
                 Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
                 Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
                 Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1006-2AE1")).IsSuccess());
-                using (var form = new Form { Width = 900, Height = 600 })
+                var wl = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker2");
+                Assert.True(CommandProcessor.Instance.Do(wl).IsSuccess());
+                Func<Device, string[], IEnumerable<string>> shown = (shownDevice, names) =>
                 {
-                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
-                    form.Controls.Add(workspace);
-                    form.Show();
-                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
-                    ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
-                    Assert.Equal(new[] { "630", "400", "B" }, new[] { "InMax", "In", "Aic" }.Select(x => lines.GetItemNode(device.ParameterSetProperties.Get<IProperty>(x)).Content));
-                }
+                    using (var form = new Form { Width = 900, Height = 600 })
+                    {
+                        var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                        form.Controls.Add(workspace);
+                        form.Show();
+                        ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = shownDevice.Handle, Topic = "Properties" });
+                        ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
+                        return names.Select(x => lines.GetItemNode(shownDevice.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
+                    }
+                };
+                Assert.Equal(new[] { "630", "400", "B" }, shown(device, new[] { "InMax", "In", "Aic" }));
+                Assert.Equal(new[] { "Size 1", "not available", "not available" }, shown(((ICreatorCommand)wl).Handles.Single().GetBody<Device>(), new[] { "FrameSize", "Metering Fct.", "BSS" }));
             });
         }
 
