@@ -478,8 +478,8 @@ namespace Siemens.Automation.PMC.Business.Communication
             }
         }
         /// <summary>
-        /// A writer runs only once no reader is active; it polls every 50 ms and holds the guard
-        /// while sleeping, which also keeps new readers from starting.
+        /// A writer runs only once no reader is active; it polls every 50 ms and sleeps without the
+        /// guard, which the readers it waits for take to leave.
         /// </summary>
         private void WriteLock(System.Action action)
         {
@@ -492,11 +492,8 @@ namespace Siemens.Automation.PMC.Business.Communication
                         action();
                         break;
                     }
-                    else
-                    {
-                        System.Threading.Thread.Sleep(50);
-                    }
                 }
+                System.Threading.Thread.Sleep(50);
             }
         }
         private readonly object m_ConnectGuard = new object();
