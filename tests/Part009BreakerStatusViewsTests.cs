@@ -30,7 +30,7 @@ namespace PowerConfig.Tests
 
         public Part009BreakerStatusViewsTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);

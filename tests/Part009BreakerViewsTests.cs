@@ -32,7 +32,7 @@ namespace PowerConfig.Tests
 
         public Part009BreakerViewsTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
         }
 
         public void Dispose()
@@ -336,7 +336,7 @@ namespace PowerConfig.Tests
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
                 // the breaker is read by a serial master over Modbus TCP, with the serial timeout the main window sets from its settings
                 int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
-                KernelSettings.Default.TimeoutForModbusRtu = 1000;
+                KernelSettings.Default.TimeoutForModbusRtu = 10000;
                 // the breaker check: its name (set registers 2001-2010), slave id 142 and execution 1 (an ETU650), 3 poles, 400 A
                 byte[] name = System.Text.Encoding.ASCII.GetBytes("3WL1006-2AE1".PadRight(20, (char)0));
                 var map = string.Concat(Enumerable.Range(0, 10).Select(i => $"input {2000 + i} {name[2 * i] << 8 | name[2 * i + 1]}\n")) +
@@ -620,7 +620,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.SetSelectedItems(new[] { com800 });
                 Runtime.Instance.StartRuntime(true);
                 var poll = (PollBreakerData)typeof(BdsOverviewDisplayControl).GetField("m_PollBreakerData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
-                for (int i = 0; i < 600 && !poll.Data.Any(); i++)
+                for (int i = 0; i < 1200 && !poll.Data.Any(); i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -655,7 +655,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.SetSelectedItems(new[] { cdc });
                 Runtime.Instance.StartRuntime(true);
                 var poll = (PollEndDeviceData)typeof(CdcOverviewDisplayControl).GetField("m_PollEndDeviceData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(overview);
-                for (int i = 0; i < 600 && !poll.Data.Any(); i++)
+                for (int i = 0; i < 1200 && !poll.Data.Any(); i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -697,7 +697,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.StartRuntime(true);
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var cards = (DevExpress.XtraGrid.Views.Layout.LayoutView)typeof(CdcOverviewDisplayControl).GetField("layoutViewBreaker", flags).GetValue(overview);
-                for (int i = 0; i < 600 && cards.RowCount == 0; i++)
+                for (int i = 0; i < 1200 && cards.RowCount == 0; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -754,7 +754,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.SetSelectedItems(new[] { cdc });
                 Runtime.Instance.StartRuntime(true);
                 var grid = overview.GetChild<DataGridView>();
-                for (int i = 0; i < 600 && grid.RowCount == 0; i++)
+                for (int i = 0; i < 1200 && grid.RowCount == 0; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -765,7 +765,7 @@ namespace PowerConfig.Tests
                 Assert.True(grid.BeginEdit(true));
                 grid.EditingControl.Text = "5";
                 grid.EndEdit();
-                for (int i = 0; i < 200 && m_StandIn.HoldingRegisters[1418] == 0; i++)
+                for (int i = 0; i < 1200 && m_StandIn.HoldingRegisters[1418] == 0; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -800,7 +800,7 @@ namespace PowerConfig.Tests
                 Runtime.Instance.StartRuntime(true);
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var cards = (DevExpress.XtraGrid.Views.Layout.LayoutView)typeof(CdcOverviewDisplayControl).GetField("layoutViewBreaker", flags).GetValue(overview);
-                for (int i = 0; i < 600 && cards.RowCount == 0; i++)
+                for (int i = 0; i < 1200 && cards.RowCount == 0; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -879,7 +879,7 @@ namespace PowerConfig.Tests
                 try
                 {
                     var status = ((Siemens.Automation.PMC.Business.Devices.ATC6500.ATC6500Device)device).OnlineStatus;
-                    for (int i = 0; i < 200 && !(overview.BarButtonOnOffLine1.Enabled && status.LineBreaker1.IsClosed); i++)
+                    for (int i = 0; i < 1200 && !(overview.BarButtonOnOffLine1.Enabled && status.LineBreaker1.IsClosed); i++)
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(50);

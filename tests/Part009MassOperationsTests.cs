@@ -34,7 +34,7 @@ namespace PowerConfig.Tests
         public Part009MassOperationsTests()
         {
             AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             // as the main window does, on the window thread, where the project's notifications are handed

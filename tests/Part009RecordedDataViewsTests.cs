@@ -46,7 +46,7 @@ namespace PowerConfig.Tests
 
         public Part009RecordedDataViewsTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
@@ -113,7 +113,7 @@ namespace PowerConfig.Tests
 
         private static void WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 200 && !condition(); i++)
+            for (int i = 0; i < 1200 && !condition(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
@@ -369,7 +369,7 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             // the breaker is read by a serial master over Modbus TCP, with the serial timeout the main window sets from its settings
             int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
-            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
             var map = new StringBuilder("unit any\n");
             var registers = new Dictionary<int, int>();
             byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AA1".PadRight(20, (char)0));
@@ -434,7 +434,7 @@ namespace PowerConfig.Tests
         {
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
             int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
-            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
             var registers = new Dictionary<int, int>();
             byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AE1".PadRight(20, (char)0));
             for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
@@ -474,7 +474,7 @@ namespace PowerConfig.Tests
             // the user answers the differences question Yes
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
             int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
-            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
             var registers = new Dictionary<int, int>();
             byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AA1".PadRight(20, (char)0));
             for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];

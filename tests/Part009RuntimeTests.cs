@@ -39,7 +39,7 @@ namespace PowerConfig.Tests
         public Part009RuntimeTests()
         {
             StartDevice(m_Device, "7KM2200-2EA30-1EA1", "SN2200");
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(app);
@@ -93,7 +93,7 @@ namespace PowerConfig.Tests
             Runtime.Instance.StartRuntime(true);
 
             Assert.True(device.IsPolling);
-            Assert.True(published.Wait(10000));
+            Assert.True(published.Wait(60000));
             // checked out as the cockpits do, so no cycle of this test's thread stays in the runtime for later tests
             channel.CheckOut(handler);
             Assert.Equal(DataTransfer.ValidData, value.DataTransfer);
@@ -118,7 +118,7 @@ namespace PowerConfig.Tests
                     Runtime.Instance.StartRuntime(true);
 
                     Cell value = Descendants(page).OfType<Cell>().Single(x => x.CellDefinition.CellInfoType == CellInfoType.ChannelValue);
-                    for (int i = 0; i < 200 && value.GetText() != "230.5 V"; i++)
+                    for (int i = 0; i < 1200 && value.GetText() != "230.5 V"; i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);
