@@ -289,7 +289,7 @@ namespace Siemens.Automation.PMC.Business.SimarisImport
         private const string acNamespace = "file";
 
         // namespace from transfer file sx
-        private const string nsTransferFile = "http://www.siemens.com/simaris/TransferFile";
+        private const string nsTransferFile = "http://www.vendor.example/simaris/TransferFile";
         #endregion
 
     }
