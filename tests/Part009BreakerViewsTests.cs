@@ -252,6 +252,37 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3VL with a COM21 below the gateway: Ping checks the breaker at the COM21 registers (trip unit name 27 in the high byte at 3,
+        /// modules at 8, 11 and 13); Yes to the question takes COM21 over.
+        /// </summary>
+        [Fact]
+        public void Sentron3VLWithCom21AnswersPing()
+        {
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var gateway = NewDevice(TypeId.UMG, "unit any\nholding 2 6912\nholding 7 0\nholding 10 0\nholding 12 0\n");
+                gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_StandIn.Port;
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "L1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                DeviceAction action = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["Ping"], x =>
+                {
+                    x.DisableProgressBar = true;
+                    action = x;
+                });
+
+                Assert.False(action.Status.IsProblematic, action.Status.ToString());
+                var com = device.ParameterSetProperties.Get<IProperty>("COM");
+                Assert.Equal("COM_COM21", com.DropDownCollection.FindItemByValueMember(com.Value.ToString()).Name);
+            });
+        }
+
         /// <summary>A new 3WL (ETU45WT) of the open project: its trip curve view draws the curve from its protection parameters (Ir 1000 A, Isd 3000 A, Ii 8000 A).</summary>
         [Fact]
         public void TripCurveViewDrawsFromTheParameters()
