@@ -91,6 +91,41 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A 3VL below a universal Modbus gateway: its cockpit's baud-rate row shows its value; the cockpit's upload reads the COM11's data set 160 (address 5, 9600 Bit/s, 8O1), and a COM21's registers 5161-5162 (address 7, 38400 Bit/s, 8N2).</summary>
+        [Fact]
+        public void Breaker3VLBelowGatewayUploadReadsItsSerialSettings()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any"));
+                for (ushort register = 40960; register < 40985; register++) standIn.HoldingRegisters[register] = 0;
+                standIn.HoldingRegisters[40962] = 5;
+                standIn.HoldingRegisters[40984] = 0x0301;
+                standIn.HoldingRegisters[5160] = 0x0700;
+                standIn.HoldingRegisters[5161] = 0x0500;
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.Sentron3VL, device =>
+                {
+                    var command = new CommandNewProjectItem(device.Handle.Index.Project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, device.Handle.Index.Project.MasterData.Handle, "", false);
+                    CommandProcessor.Instance.Do(command);
+                    Device gateway = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                    Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandSetGatewayDevice(gateway.Handle, device.Handle, false, false)));
+                    gateway.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                    gateway.Handle.Communication.Tcp.GatewayPort = (ushort)standIn.Port;
+                }, (device, control) =>
+                {
+                    var grid = (DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                    Assert.Equal("19200 Bit/s", grid.GetCellDisplayText(grid.GetRowByFieldName("__CommunicationBaudRate"), 0));
+                    Func<string[]> settings = () => new[] { "ModbusAddress", "CommunicationBaudRate", "CommunicationBitSettings" }.Select(x => device.ParameterSetProperties.Get<IProperty>(x).Value.ToString()).ToArray();
+                    Upload(device, control);
+                    Assert.Equal(new[] { "5", "9600 Bit/s", "8O1" }, settings());
+                    device.Tags.Add("COM21");
+                    Upload(device, control);
+                    Assert.Equal(new[] { "7", "38400 Bit/s", "8N2" }, settings());
+                }));
+            }
+        }
+
         /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
         [Fact]
         public void Breaker3WAGetsAddressAndUploadReachesStandIn()
