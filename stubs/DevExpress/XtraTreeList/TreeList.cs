@@ -42,7 +42,7 @@ namespace DevExpress.XtraTreeList
             void VirtualTreeSetCellValue(VirtualTreeSetCellValueInfo info);
         }
 
-        private readonly TreeView m_View = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
+        private readonly TreeView m_View = new PressFocusedTreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly Dictionary<TreeListNode, object> m_Records = new Dictionary<TreeListNode, object>();
         private object m_DataSource;
         private TreeListNode m_Focused;
@@ -84,8 +84,7 @@ namespace DevExpress.XtraTreeList
             };
             m_View.KeyDown += (s, e) => OnKeyDown(e);
             m_View.KeyPress += (s, e) => OnKeyPress(e);
-            // Mono's TreeView, focused before a modal dialog, takes no focus from a click after it
-            m_View.MouseDown += (s, e) => { if (!m_View.ContainsFocus) m_View.Focus(); OnMouseDown(e); };
+            m_View.MouseDown += (s, e) => OnMouseDown(e);
             // Mono's TreeView names the node under the mouse when a drag starts; the real control drags the pressed node
             m_View.MouseDown += (s, e) => m_Pressed = m_View.GetNodeAt(e.Location);
             m_View.MouseUp += (s, e) => OnMouseUp(e);
@@ -113,6 +112,13 @@ namespace DevExpress.XtraTreeList
             m_View.MouseLeave += (s, e) => OnMouseLeave(e);
             // the first rows laid out and each scroll (bar, wheel, keys, a node made visible) redraw the rows: a new top row is told
             m_View.Paint += (s, e) => CheckTopVisibleNode();
+        }
+
+        // Mono's TreeView, focused before a modal dialog, takes no focus from a click after it: a press focuses it before the
+        // tree handles the press, so an editor the press opens elsewhere (a tick making a cloud group) keeps the focus
+        private sealed class PressFocusedTreeView : TreeView
+        {
+            protected override void OnMouseDown(MouseEventArgs e) { if (!ContainsFocus) Focus(); base.OnMouseDown(e); }
         }
 
         private void CheckTopVisibleNode()
