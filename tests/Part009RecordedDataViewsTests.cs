@@ -783,22 +783,31 @@ namespace PowerConfig.Tests
             Assert.Equal(900, cloud.Groups.Single().SamplingPeriod);
         }
 
-        /// <summary>A PAC3220's cloud group renamed in its cell (the tree's in-place edit box, ended as Enter ends it) takes the typed name on the device.</summary>
+        /// <summary>
+        /// A PAC4200's cloud view names its channels; a press on a channel's check box makes a cloud group whose name editor
+        /// (the tree's in-place edit box) opens and keeps the focus; the name typed, ended as Enter ends it, is the group's on the device.
+        /// </summary>
         [Fact]
-        public void Pac3220CloudGroupKeepsTheNameTyped()
+        public void Pac4200CloudGroupMadeByATickKeepsTheNameTyped()
         {
-            Device device = NewDevice(TypeId.PAC3220);
+            Device device = NewDevice(TypeId.PAC4200);
             ICloudData cloud = ((ICloudDataProvider)device).CloudData;
-            cloud.Groups.Add(new CloudDataGroup { Name = "---", SamplingPeriod = 1, ChannelNames = new List<string> { "V_LN/Inst/Value/L1N" } });
             var view = OpenView<ValueTreeDisplayControl>(device, "CockpitCloud");
 
+            var channels = (DevExpress.XtraTreeList.TreeList)typeof(ValueTreeDisplayControl).GetField("treeListMeasuredValues", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.DoesNotContain(channels.GetAllNodes(), x => string.IsNullOrEmpty(x.GetItem<Siemens.Automation.PMC.Controls.MeasuredValue>().Text));
+            // the left button pressed on the check box of the channel's row, as the window gets it
+            var channelTree = channels.Controls.OfType<TreeView>().Single();
+            TreeNode row = channelTree.Nodes.Cast<TreeNode>().Single(x => x.Text == "Active energy import tariff 1");
+            int x0 = (int)typeof(TreeView).GetMethod("CheckBoxLeft", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channelTree, new object[] { row }) + 5;
+            foreach (int message in new[] { 0x0201, 0x0202 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channelTree, new object[] { Message.Create(channelTree.Handle, message, (IntPtr)(message == 0x0201 ? 1 : 0), (IntPtr)((row.Bounds.Top + 2) << 16 | x0)) });
             var groups = (DevExpress.XtraTreeList.TreeList)typeof(ValueTreeDisplayControl).GetField("treeListCloudGroups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            groups.FocusedNode = groups.FindNodeByFieldValue("Name", "---");
-            groups.ShowEditor();
             var tree = groups.Controls.OfType<TreeView>().Single();
-            ((TextBox)typeof(TreeView).GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree)).Text = "Voltages";
+            Assert.Equal("---", ((TreeNode)typeof(TreeView).GetField("edit_node", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree))?.Text);
+            ((TextBox)typeof(TreeView).GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree)).Text = "Energy";
             tree.SelectedNode.EndEdit(false);
-            Assert.Equal("Voltages", cloud.Groups.Single().Name);
+            Assert.Equal("Energy", cloud.Groups.Single().Name);
         }
     }
 }
