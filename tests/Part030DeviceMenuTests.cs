@@ -118,6 +118,8 @@ namespace PowerConfig.Tests
                         Item(form, "barButtonItemPaste").PerformClick();
                         Application.DoEvents();
                         result = tree.ContainsFocus + " " + string.Join(",", project.MasterData.Handle.GetChildren().Select(x => x.Name));
+                        // this domain, left running, gives up the X clipboard, so a later read elsewhere doesn't wait on it
+                        Clipboard.Clear();
                     }
                 });
                 return result;
