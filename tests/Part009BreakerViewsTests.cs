@@ -790,8 +790,15 @@ namespace PowerConfig.Tests
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
                 }
-                // the user goes to the card's unit address, types 5 and confirms it
-                grid.Focus();
+                // the user goes to the card's unit address, types 5 and confirms it (the overview takes an edit only while
+                // it holds the focus, so its window is the active one, as a user's click makes it)
+                for (int i = 0; i < 1200 && !grid.Focused; i++)
+                {
+                    m_Form.Activate();
+                    grid.Focus();
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
                 grid.CurrentCell = grid.Rows[0].Cells["colUnitAddress"];
                 Assert.True(grid.BeginEdit(true));
                 grid.EditingControl.Text = "5";
