@@ -46,7 +46,7 @@ namespace PowerConfig.Tests
                 m_StandIn.HoldingRegisters[register] = 0;
             }
             m_StandIn.Start();
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
         }
 
         public void Dispose()

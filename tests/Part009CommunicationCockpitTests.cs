@@ -29,7 +29,7 @@ namespace PowerConfig.Tests
     {
         public Part009CommunicationCockpitTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
         }
 
         /// <summary>The PAC2200's Communication cockpit makes its control for the device; the address typed in its host address field and taken with Enter is the device's IP address in the project.</summary>

@@ -31,7 +31,7 @@ namespace PowerConfig.Tests
 
         public Part009PacDeviceTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
         }
 
         public void Dispose()

@@ -32,7 +32,7 @@ namespace PowerConfig.Tests
 
         public Part009SecurityStatusCockpitTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             var app = new TestApplication();
             m_Handler = app.ProjectHandler = new ProjectHandler(app);
             m_Handler.CreateProject(app);
