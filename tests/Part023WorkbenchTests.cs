@@ -232,11 +232,22 @@ namespace PowerConfig.Tests
                 IDeviceConfig config;
                 using (ConnectedPac3200(view, out config))
                 {
+                    string file = Path.Combine(WorkbenchSingleton.Instance.ActiveProjectContainer.Path, "Plant.spl");
                     // the disconnect question (Yes), its end and the question to save (Yes): a quick disconnect ends
                     // before its blocking dialog shows, which then still closes
                     Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm", "MessageBoxForm" }, Answer(() => MenuItem(view, "cmdClose").PerformClick(), null));
                     Assert.Null(WorkbenchSingleton.Instance.ActiveProjectContainer.Project);
                     Assert.NotEqual(DeviceOnlineStateEnum.Online, config.OnlineDevice.State);
+                    // the closed project's entries leave the Device menu; opened again and connected, they come back
+                    Assert.DoesNotContain(MainMenuItem(view, "cmdDevice").DropDownItems.Cast<ToolStripItem>(), x => ((UICommand)x.Tag).Key.StartsWith("pconf"));
+                    Answer(() => MenuItem(view, "cmdOpen").PerformClick(), file);
+                    // the device under the ID its first connect had, as in a project the workbench numbered itself
+                    WorkbenchSingleton.Instance.ActiveProjectContainer.Project.DeviceList.Values.Single().DeviceConfig.ID = config.ID;
+                    TreeView tree = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf");
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(x => x.Text == "PAC3200");
+                    Assert.Equal(new[] { "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMConnect").PerformClick(), null));
+                    Assert.True(DeviceMenuItem(view, "pconfDMDisconnect").Enabled);
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
                 }
             });
         }
@@ -266,12 +277,19 @@ namespace PowerConfig.Tests
                     Assert.Same(menu, MainMenuItem(view, "cmdDevice"));
                     Assert.True(online.DropDown.Visible);
 
+                    string refused = "";
                     // the open drop-down's Change Password: its dialog (old, new and confirmed password) and its end (OK)
                     Assert.Equal(new[] { "SetPasswordDialog", "MessageBoxForm" }, Answer(() => changePassword.PerformClick(), null, form =>
                     {
                         foreach (MaskedTextBox box in Descendants(form).OfType<MaskedTextBox>())
+                        {
+                            // the boxes' digit mask refuses letters, digits go through
+                            box.Text = "abc";
+                            refused += box.Text;
                             box.Text = box.Name == "oldPwd_txtBox" ? "1234" : "5678";
+                        }
                     }));
+                    Assert.Equal("", refused);
                     Assert.Equal(new ushort[] { 1234, 5678 }, new[] { device.HoldingRegisters[65295], device.HoldingRegisters[65297] });
                     // closed, it is made anew: the replaced entries go with their drop-down windows
                     Application.DoEvents();

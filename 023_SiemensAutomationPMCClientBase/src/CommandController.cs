@@ -390,7 +390,11 @@ namespace Siemens.Automation.PMC.Client.Base
             List<MenuEntry> newMenuList = new List<MenuEntry>();
 
             if (menuList == null)
+            {
+                // SetMenuCommands with a null list has emptied the module's entries: the bars drop them.
+                this.Refresh(modul);
                 return;
+            }
 
             // A module seen for the first time goes through SetMenuCommands. That call comes back
             // into this method and adds the list once, and then the rest of this call adds the

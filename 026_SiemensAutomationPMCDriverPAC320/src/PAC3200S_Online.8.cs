@@ -123,6 +123,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             CheckConnectionType(false);
         }
 
+        // the driver's runtime whose DDI the online device talks through; OnShutdown deletes it with its message provider
+        private SEA.Datatypes.SEADeviceRuntime runtime;
+
         /// <summary>
         /// The port follows the address and port of the configuration's connection.
         /// </summary>
@@ -132,7 +135,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             if (ddi == null && connect)
             {
                 // the online device talks through the DDI of the driver's runtime
-                ddi = ((SEA.Datatypes.SEADeviceRuntime)new PAC3200DeviceDriver().GetNewDeviceRuntimeFromModel(deviceConfig)).D;
+                runtime = (SEA.Datatypes.SEADeviceRuntime)new PAC3200DeviceDriver().GetNewDeviceRuntimeFromModel(deviceConfig);
+                ddi = runtime.D;
                 ddi.P.BufferEmpty += StateChangedInDDI;
             }
             if (ddi == null || connection == null || connection.Type != ConnectionTypeEnum.tcp || string.IsNullOrEmpty(connection.IPServer))

@@ -379,6 +379,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 DevMgr dm;
                 dm = DevMgr.GetInstance();
+                this.runtime.Delete();
                 // Closing the shared device manager affects all devices it serves, not only this
                 // one; ddi is then cleared so State reports Offline.
                 dm.Close();
