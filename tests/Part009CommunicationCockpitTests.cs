@@ -126,6 +126,23 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A 3WL10 with its RS485 module in slot 2 (order number of an ETU650, so Ethernet is offered), its PC interface chosen in its cockpit: the module's baud-rate and format rows show their values.</summary>
+        [Fact]
+        public void Breaker3WL10ShowsItsModulesBaudRateAndFormat()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL10, device =>
+            {
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
+                device.Handle.Communication.Slot2 = 1;
+            }, (device, control) =>
+            {
+                ChooseEthernet(control);
+                var grid = (DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Assert.Equal("19200 Bit/s", grid.GetCellDisplayText(grid.GetRowByFieldName("__SlotRS485_BaudRate"), 0));
+                Assert.Equal("8E1", grid.GetCellDisplayText(grid.GetRowByFieldName("__SlotRS485_BitSetting"), 0));
+            }));
+        }
+
         /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
         [Fact]
         public void Breaker3WAGetsAddressAndUploadReachesStandIn()

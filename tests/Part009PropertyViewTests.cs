@@ -170,7 +170,7 @@ namespace PowerConfig.Tests
                 var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker1");
                 Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
                 Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
-                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1006-2AE1")).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
                 var wl = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker2");
                 Assert.True(CommandProcessor.Instance.Do(wl).IsSuccess());
                 Func<Device, string[], IEnumerable<string>> shown = (shownDevice, names) =>
@@ -185,7 +185,7 @@ namespace PowerConfig.Tests
                         return names.Select(x => lines.GetItemNode(shownDevice.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
                     }
                 };
-                Assert.Equal(new[] { "630", "400", "B" }, shown(device, new[] { "InMax", "In", "Aic" }));
+                Assert.Equal(new[] { "1000", "400", "B" }, shown(device, new[] { "InMax", "In", "Aic" }));
                 Assert.Equal(new[] { "Size 1", "not available", "not available" }, shown(((ICreatorCommand)wl).Handles.Single().GetBody<Device>(), new[] { "FrameSize", "Metering Fct.", "BSS" }));
             });
         }
