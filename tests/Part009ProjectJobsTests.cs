@@ -317,6 +317,44 @@ namespace PowerConfig.Tests
             Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.SimarisParseError_UnknownError_CAT_MESSAGE, m_Feedback.Messages);
         }
 
+        /// <summary>
+        /// The checks run over a project with a 3WL10 as the main window runs them: its Isd set at its Ii gives the check's message (and no other),
+        /// set below it none; the checker is let go as the window does before a project closes, and Project > New and Open work after it.
+        /// </summary>
+        [Fact]
+        public void ChecksRunOverA3WL10AndNewAndOpenWorkAfterThem()
+        {
+            var breaker = Add(TypeId.Sentron3WL10, Project.MasterData.Handle, "Q1");
+            var ii = breaker.GetBody().GetProperty<IProperty>("INST_II_A");
+            string file = Path.Combine(m_Dir, "breaker.splx");
+            m_Feedback.FileNames.Enqueue(file);
+            Assert.True(CommandProcessor.Instance.Do(new CommandSaveProject(m_Handler, CommandSaveProject.Query.SaveAs)).IsSuccess());
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            var checker = new ConsistencyChecker(Project).Run(0);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            Func<Func<bool>, bool> waitFor = condition =>
+            {
+                checker.ForciblyRequestCheck();
+                for (var until = DateTime.Now.AddSeconds(60); DateTime.Now < until && !condition(); ) System.Threading.Thread.Sleep(100);
+                return condition();
+            };
+
+            // Isd (3 by default) at Ii
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(ii, 3)).IsSuccess());
+            Assert.True(waitFor(() => checker.Messages.ToArray().Any()));
+            Assert.Equal(new[] { "Parameter set A: Isd is at or above Ii - Q1" }, checker.Messages.ToArray().Select(x => x.Message));
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(ii, 10)).IsSuccess());
+            Assert.True(waitFor(() => !checker.Messages.ToArray().Any()));
+            checker.Dispose();
+
+            m_Feedback.Answer = DialogResult.No;
+            Assert.True(CommandProcessor.Instance.Do(new CommandCreateProject(m_Handler, new NewProject("", "", "Plant2"))).IsSuccess());
+            Assert.DoesNotContain(Project.Index.Items, x => x.TypeId == TypeId.Sentron3WL10);
+            Assert.True(CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, file)).IsSuccess());
+            Assert.Equal("Q1", Project.Index.Items.Single(x => x.TypeId == TypeId.Sentron3WL10).Name);
+        }
+
         /// <summary>The parameters of a PAC4200 of a reopened project are exported for mass parameterization; the file's changed demand period is imported onto it, and into a device made anew; a file without devices changes nothing.</summary>
         [Fact]
         public void MassParametersAreExportedAndImported()
