@@ -45,8 +45,108 @@ namespace PowerConfig.Tests
             Assert.Equal("Move COM800", runner.DropBreakerOntoGateway());
         }
 
+        [Fact]
+        public void LibraryDeviceDroppedOntoAFolderOfTheProjectTreeLandsInIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030LibraryDrop" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("True Copy F1", runner.DropLibraryDeviceOntoFolder());
+        }
+
+        [Fact]
+        public void DeviceDraggedOntoAnotherFolderMovesThereAndUndoBringsItBack()
+        {
+            var domain = AppDomain.CreateDomain("Part030ProjectMove" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Move F2 Undo Move item F1", runner.MoveDeviceToOtherFolderAndUndo());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string DropLibraryDeviceOntoFolder()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.Folder, InsertPosition.AsChild, project.MasterData.Handle, "F1"));
+                        Application.DoEvents();
+                        var library = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListLibrary", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        var pac = library.GetAllNodes().First(x => x.GetItem<LibraryItemTypeId>()?.TypeId == TypeId.PAC2200);
+                        var tree = ProjectTree(form);
+                        var effect = DropOnto(tree, pac, "F1");
+                        result = tree.Controls[0].AllowDrop + " " + effect + " " + project.Index.Items.Single(x => x.TypeId == TypeId.PAC2200).GetParent()?.Name;
+                    }
+                });
+                return result;
+            }
+
+            public string MoveDeviceToOtherFolderAndUndo()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.Folder, InsertPosition.AsChild, project.MasterData.Handle, "F1"));
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.Folder, InsertPosition.AsChild, project.MasterData.Handle, "F2"));
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.Index.Items.Single(x => x.Name == "F1"), "Meter1"));
+                        Application.DoEvents();
+                        var tree = ProjectTree(form);
+                        var meter = tree.GetAllNodes().Single(x => x.GetItem<IProjectItemHandle>()?.Name == "Meter1");
+                        tree.FocusedNode = meter;
+                        var effect = DropOnto(tree, meter, "F2");
+                        result = effect + " " + project.Index.Items.Single(x => x.Name == "Meter1").GetParent()?.Name + " " + Item(form, "barButtonItemUndo").Caption;
+                        Item(form, "barButtonItemUndo").PerformClick();
+                        Application.DoEvents();
+                        result += " " + project.Index.Items.Single(x => x.Name == "Meter1").GetParent()?.Name;
+                    }
+                });
+                return result;
+            }
+
+            private static Project ShowWithNewProject(FormMain form)
+            {
+                var user = new System.Windows.Forms.Timer { Interval = 200 };
+                user.Tick += (s, e) => { if (PmcFeedbackBox.Actual != null) Controls(PmcFeedbackBox.Actual).OfType<Button>().First().PerformClick(); };
+                user.Start();
+                form.Show();
+                Application.DoEvents();
+                user.Dispose();
+                IApplication app = form;
+                CommandProcessor.Instance.Do(new CommandCreateProject(app.ProjectHandler, new NewProject()));
+                return app.ProjectHandler.Project;
+            }
+
+            private static DevExpress.XtraTreeList.TreeList ProjectTree(FormMain form)
+            {
+                return (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListProject", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+
+            // the dragged node enters the project tree's rows, is moved over the middle of the target's row and dropped there (screen
+            // coordinates), raised on the tree's view as an X drag raises them
+            private static DragDropEffects DropOnto(DevExpress.XtraTreeList.TreeList tree, DevExpress.XtraTreeList.Nodes.TreeListNode dragged, string target)
+            {
+                var view = (TreeView)tree.Controls[0];
+                var row = AllViewNodes(view.Nodes).Single(x => (x.Tag as DevExpress.XtraTreeList.Nodes.TreeListNode)?.GetItem<IProjectItemHandle>()?.Name == target).Bounds;
+                var point = view.PointToScreen(new System.Drawing.Point(row.Left + 5, row.Top + row.Height / 2));
+                var over = new DragEventArgs(new DataObject(dragged), 1, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
+                Action<string, EventArgs> raise = (name, args) => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { args });
+                raise("OnDragEnter", new DragEventArgs(over.Data, 1, point.X, point.Y, DragDropEffects.All, DragDropEffects.None));
+                raise("OnDragOver", over);
+                raise("OnDragDrop", new DragEventArgs(over.Data, 1, point.X, point.Y, DragDropEffects.All, over.Effect));
+                Application.DoEvents();
+                return over.Effect;
+            }
+
+            private static IEnumerable<TreeNode> AllViewNodes(TreeNodeCollection nodes)
+            {
+                return nodes.Cast<TreeNode>().SelectMany(x => new[] { x }.Concat(AllViewNodes(x.Nodes)));
+            }
+
             public string DropBreakerOntoGateway()
             {
                 string result = null;

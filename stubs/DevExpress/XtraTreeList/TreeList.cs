@@ -94,7 +94,9 @@ namespace DevExpress.XtraTreeList
             m_View.Click += (s, e) => OnClick(e);
             m_View.ItemDrag += (s, e) =>
             {
-                if (!((m_Pressed ?? e.Item) is TreeNode t) || !(t.Tag is TreeListNode n)) return;
+                if (!OptionsBehavior.DragNodes || !((m_Pressed ?? e.Item) is TreeNode t) || !(t.Tag is TreeListNode n)) return;
+                // the real control focuses a pressed node on the press, Mono's TreeView only on the release that a drag never gives
+                if (!Selection.Contains(n)) FocusedNode = n;
                 var args = new BeforeDragNodeEventArgs(n);
                 BeforeDragNode?.Invoke(this, args);
                 if (args.CanDrag) DoDragDrop(n, DragDropEffects.All);
@@ -177,6 +179,8 @@ namespace DevExpress.XtraTreeList
 
         public TreeListNodes Nodes { get; }
         public override bool AllowDrop { get => base.AllowDrop; set { base.AllowDrop = value; m_View.AllowDrop = value; } }
+        // as the real control, a tree that drags its nodes takes drops too
+        protected override void OnCreateControl() { m_View.AllowDrop |= OptionsBehavior.DragNodes; base.OnCreateControl(); }
         internal TreeListNode AutoFilter => m_AutoFilter ?? (m_AutoFilter = new TreeListNode(-1, this, null));
         private TreeListNode m_AutoFilter;
         public TreeListColumnCollection Columns { get; }
