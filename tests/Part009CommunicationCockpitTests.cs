@@ -143,6 +143,33 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A PAC4200 with RS485 modules in both slots: each module's baud-rate and format rows show their values.</summary>
+        [Fact]
+        public void Pac4200ShowsBothRs485ModulesBaudRateAndFormat()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, device =>
+            {
+                device.Handle.Communication.Slot1 = 1;
+                device.Handle.Communication.Slot2 = 1;
+            }, (device, control) =>
+            {
+                var grid = (DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Assert.Equal(new[] { "19200 Bit/s", "8E1", "19200 Bit/s", "8E1" }, new[] { "__Slot1_PacRS485_BaudRate", "__Slot1_PacRS485_BitSettings", "__Slot2_PacRS485_BaudRate", "__Slot2_PacRS485_BitSettings" }.Select(x => grid.GetCellDisplayText(grid.GetRowByFieldName(x), 0)).ToArray());
+            }));
+        }
+
+        /// <summary>An ATC5300's cockpit shows (its address limit comes from its set) with its RS232 port's baud-rate and format rows showing their values.</summary>
+        [Fact]
+        public void Atc5300ShowsItsRs232BaudRateAndFormat()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.ATC5300, (device, control) =>
+            {
+                var grid = (DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Assert.Equal("19200 Bit/s", grid.GetCellDisplayText(grid.GetRowByFieldName("__RS232_BaudRate"), 0));
+                Assert.Equal("8E1", grid.GetCellDisplayText(grid.GetRowByFieldName("__RS232_BitSettings"), 0));
+            }));
+        }
+
         /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
         [Fact]
         public void Breaker3WAGetsAddressAndUploadReachesStandIn()

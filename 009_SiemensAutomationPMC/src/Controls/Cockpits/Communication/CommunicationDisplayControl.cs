@@ -277,7 +277,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("RS485_BaudRate"):
                 case ("CommunicationBaudRate"):
                 case ("Slot1_RS485_BaudRate"):
-                case ("Slot1_PacRS485_BaudRate_"):
+                case ("Slot1_PacRS485_BaudRate"):
+                case ("Slot2_PacRS485_BaudRate"):
+                case ("RS232_BaudRate"):
                 case ("Slot2_RS485_BaudRate"):
                 case ("Slot1_RS232_BaudRate"):
                 case ("SlotRS485_BaudRate"):
@@ -295,6 +297,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("CommunicationBitSettings"):
                 case ("Slot1_RS485_BitSettings"):
                 case ("Slot2_RS485_BitSettings"):
+                case ("Slot1_PacRS485_BitSettings"):
+                case ("Slot2_PacRS485_BitSettings"):
+                case ("RS232_BitSettings"):
                 case ("Slot1_RS232_BitSettings"):
                 case ("SlotRS485_BitSetting"):
                     var ri2 = new RepositoryItemImageComboBox();

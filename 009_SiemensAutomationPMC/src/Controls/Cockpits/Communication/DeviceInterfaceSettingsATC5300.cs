@@ -10,7 +10,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         /// <summary>
         /// Maximum taken from the RS485 address parameter of the ATC5300 parameter set.
         /// </summary>
-        internal override int ModbusAddressMaxValue => Convert.ToInt32(((IProperty)TypeId.ATC5300.GetParameterSet().DictionaryProperties["RS485_Address"]).MaxValue);
+        internal override int ModbusAddressMaxValue => Convert.ToInt32(((Property)TypeId.ATC5300.GetParameterSet().DictionaryProperties["RS485_Address"]).MaxValue);
 
         internal DeviceInterfaceSettingsATC5300(IProjectItemHandle handle, Communication.InterfaceKind pcInterface)
             : base(handle)

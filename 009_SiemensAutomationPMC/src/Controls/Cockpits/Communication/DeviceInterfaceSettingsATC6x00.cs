@@ -65,6 +65,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         /// <summary>
         /// The ATC6500 COM1 address limit is used for every device of the family.
         /// </summary>
-        internal override int ModbusAddressMaxValue => Convert.ToInt32(((IProperty)TypeId.ATC6500.GetParameterSet().DictionaryProperties["COM1_Address"]).MaxValue);
+        internal override int ModbusAddressMaxValue => Convert.ToInt32(((Property)TypeId.ATC6500.GetParameterSet().DictionaryProperties["COM1_Address"]).MaxValue);
     }
 }
