@@ -355,6 +355,24 @@ namespace PowerConfig.Tests
             Assert.Equal("Q1", Project.Index.Items.Single(x => x.TypeId == TypeId.Sentron3WL10).Name);
         }
 
+        /// <summary>A 3WL10 switched to ETU650 keeps its trip settings editable when its project is saved and opened again (the ETU's variant rules are applied on load).</summary>
+        [Fact]
+        public void Reopened3WL10KeepsItsEtuVariant()
+        {
+            var breaker = Add(TypeId.Sentron3WL10, Project.MasterData.Handle, "Q1").GetBody();
+            Assert.True(breaker.GetProperty<IProperty>("ST_ISD_A_Fixed").ReadOnly);
+            Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(breaker.GetProperty<IProperty>("EtuType"), 3)).IsSuccess());
+            string file = Path.Combine(m_Dir, "etu.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+
+            Assert.True(m_Handler.OpenProject(file));
+            var reopened = Project.Index.Items.Single(x => x.Name == "Q1").GetBody();
+            Assert.Equal("ETU650", reopened.GetProperty<IProperty>("EtuType").ToString());
+            Assert.False(reopened.GetProperty<IProperty>("ST_ISD_A_Fixed").ReadOnly);
+            Assert.False(reopened.GetProperty<IProperty>("INST_II_A").ReadOnly);
+        }
+
         /// <summary>The parameters of a PAC4200 of a reopened project are exported for mass parameterization; the file's changed demand period is imported onto it, and into a device made anew; a file without devices changes nothing.</summary>
         [Fact]
         public void MassParametersAreExportedAndImported()
