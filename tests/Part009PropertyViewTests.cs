@@ -185,7 +185,7 @@ namespace PowerConfig.Tests
                         return names.Select(x => lines.GetItemNode(shownDevice.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
                     }
                 };
-                Assert.Equal(new[] { "1000", "400", "B" }, shown(device, new[] { "InMax", "In", "Aic" }));
+                Assert.Equal(new[] { "1000", "400", "N" }, shown(device, new[] { "InMax", "In", "Aic" }));
                 Assert.Equal(new[] { "Size 1", "not available", "not available" }, shown(((ICreatorCommand)wl).Handles.Single().GetBody<Device>(), new[] { "FrameSize", "Metering Fct.", "BSS" }));
             });
         }
