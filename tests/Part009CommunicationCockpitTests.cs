@@ -143,6 +143,53 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A 3WL10 with its Modbus TCP module, on Ethernet at the stand-in: the cockpit's download (static IP address chosen) writes the module's address and
+        /// sets the static-IP bit (bit 0) of its flags (set registers 2207-2208), the SNTP bit (8) the device has kept.</summary>
+        [Fact]
+        public void Breaker3WL10DownloadSetsStaticIpFlag()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\ninput 2206 256\ninput 2207 0\n" + string.Concat(new[] { 2200, 2201, 2202, 2203, 2204, 2205, 2206, 2207, 2300, 2301 }.Select(r => $"holding {r} {(r == 2206 ? 256 : 0)}\n"))));
+                standIn.Start();
+                // the breaker is written by a serial master over Modbus TCP, with the serial timeout
+                int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+                KernelSettings.Default.TimeoutForModbusRtu = 10000;
+                try
+                {
+                    WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL10, device =>
+                    {
+                        Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
+                    }, (device, control) =>
+                    {
+                        ChooseEthernet(control);
+                        // its Modbus TCP module only (no RS485 module), on Modbus TCP at the stand-in
+                        device.Handle.Communication.Slot2 = 0;
+                        device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+                        device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                        device.Handle.Communication.Tcp.Port = (ushort)standIn.Port;
+                        var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
+                        grid.First(x => x.Name == "__ETU_COM_MODBUS_TCP_FLAGS/ETU_COM_MODBUS_TCP_FLAGS_BITFIELD_ETU_COM_MODBUS_TCP_FLAGS_USE_STATIC_IP").SetValue(grid, "1");
+                        grid.First(x => x.Name == "__SlotModbus_IPAddress").SetValue(grid, "127.0.0.1");
+                        DeviceAction action = null;
+                        device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+                        {
+                            ((IConnectionProperties)x).ConnectionProperties = () => grid;
+                            x.DisableProgressBar = true;
+                            x.ValidateDevice = false;
+                            x.IsQuiet = true;
+                            x.DisableConfirmation = true;
+                            action = x;
+                        });
+                        Assert.False(action.Status.IsProblematic, action.Status.ToString());
+
+                        Assert.Equal(new ushort[] { 0x7F00, 0x0001, 0x0101, 0 }, new ushort[] { 2200, 2201, 2206, 2207 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
+                    }));
+                }
+                finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+            }
+        }
+
         /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
         [Fact]
         public void Breaker3WAGetsAddressAndUploadReachesStandIn()

@@ -158,12 +158,15 @@ namespace Siemens.Automation.PMC.Business.Devices
 				// The whole word is stored first so each active element can then read its own bit
 				// range out of it.
 				compound.Value.SetValue(TransportValueConverter.TransportValueToCrumbs(value), compound.Scale);
+				// Straight format is swapped back before the elements take their bits, as the
+				// getter swaps after packing.
+				byte[] crumbs = compound.Format == PropertyFormat.CompoundStraightFormat ? PropertyFormat.CompoundStraightFormat.SwapBytes(compound.Value.ToByteArray()) : compound.Value.ToByteArray();
 
 				foreach (ICompoundElement compoundElement in ((ICompound)this).GetActiveCompoundElements())
 				{
 					// Each element receives only its own slice; inactive elements keep their
 					// previous content.
-					compoundElement.Content = DistributeBitCrumb(compound.Value.ToByteArray(), compoundElement.BitOffset, compoundElement.BitCount);
+					compoundElement.Content = DistributeBitCrumb(crumbs, compoundElement.BitOffset, compoundElement.BitCount);
 				}
 			}
 		}
