@@ -58,7 +58,8 @@ namespace DevExpress.XtraTreeList
             Columns = new TreeListColumnCollection(this);
             NodesIterator = new TreeListNodesIterator(this);
             Controls.Add(m_View);
-            m_View.AfterSelect += (s, e) => FocusedNode = e.Node?.Tag as TreeListNode;
+            // Mono's TreeView selects another row as the rows are cleared for a rebuild: not the user's focus, the focused node stays
+            m_View.AfterSelect += (s, e) => { if (!m_Clearing) FocusedNode = e.Node?.Tag as TreeListNode; };
             m_View.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !n.Expanded) n.Expanded = true; };
             m_View.AfterCollapse += (s, e) => { if (!m_Clearing && e.Node.Tag is TreeListNode n && n.Expanded) n.Expanded = false; };
             m_View.AfterCheck += (s, e) => { if (e.Action != TreeViewAction.Unknown && e.Node.Tag is TreeListNode n) CheckByUser(n, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked); };
