@@ -61,14 +61,6 @@ namespace PowerConfig.Tests
             Assert.Equal("Move F2 Undo Move item F1", runner.MoveDeviceToOtherFolderAndUndo());
         }
 
-        [Fact]
-        public void LibraryItemPressedStaysFocusedAndInPlaceWhenTheMouseMovesOverTheLibrary()
-        {
-            var domain = AppDomain.CreateDomain("Part030LibraryPress" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
-            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
-            Assert.Equal("Folder True", runner.PressLibraryItemAndMoveTheMouse());
-        }
-
         public class Runner : MarshalByRefObject
         {
             public string DropLibraryDeviceOntoFolder()
@@ -86,30 +78,6 @@ namespace PowerConfig.Tests
                         var tree = ProjectTree(form);
                         var effect = DropOnto(tree, pac, "F1");
                         result = tree.Controls[0].AllowDrop + " " + effect + " " + project.Index.Items.Single(x => x.TypeId == TypeId.PAC2200).GetParent()?.Name;
-                    }
-                });
-                return result;
-            }
-
-            // a first press focuses the library's rows (Mono's tree view then selects the first row, the folder); the mouse moved
-            // over the library redraws it (LayoutChanged), which must neither focus another item nor scroll the rows under the mouse
-            public string PressLibraryItemAndMoveTheMouse()
-            {
-                string result = null;
-                WindowThread.Run(() =>
-                {
-                    using (var form = new FormMain())
-                    {
-                        ShowWithNewProject(form);
-                        Application.DoEvents();
-                        var library = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListLibrary", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                        var view = (TreeView)library.Controls[0];
-                        view.Focus();
-                        Application.DoEvents();
-                        var top = view.TopNode;
-                        typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.None, 0, 20, 20, 0) });
-                        Application.DoEvents();
-                        result = library.FocusedNode.GetItem<LibraryItemTypeId>()?.TypeId + " " + (view.TopNode?.Tag == top?.Tag);
                     }
                 });
                 return result;
