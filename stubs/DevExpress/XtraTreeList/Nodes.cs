@@ -29,7 +29,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Expanded
         {
             get => m_Expanded;
-            set { if (m_Expanded == value) return; m_Expanded = value; TreeList.OnNodeExpandedChanged(this); }
+            set { if (m_Expanded == value || !value && !TreeList.RaiseBeforeCollapse(this)) return; m_Expanded = value; TreeList.OnNodeExpandedChanged(this); }
         }
         public CheckState CheckState { get => m_CheckState; set { m_CheckState = value; TreeList.RefreshNode(this); } }
         public bool Checked { get => m_CheckState == CheckState.Checked; set => CheckState = value ? CheckState.Checked : CheckState.Unchecked; }

@@ -83,14 +83,20 @@ namespace DevExpress.XtraTreeList
                 HiddenEditor?.Invoke(this, EventArgs.Empty);
                 BeginInvoke(new Action(() => { if (e.Node.Tag is TreeListNode n) RefreshNode(n); }));
             };
-            m_View.KeyDown += (s, e) => OnKeyDown(e);
-            m_View.KeyPress += (s, e) => OnKeyPress(e);
+            m_View.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyCode == Keys.F2) ShowEditorByUser(); };
+            m_View.KeyPress += (s, e) => { OnKeyPress(e); if (!e.Handled) IncrementalSearch(e); };
             m_View.MouseDown += (s, e) => OnMouseDown(e);
             // Mono's TreeView names the node under the mouse when a drag starts; the real control drags the pressed node
             m_View.MouseDown += (s, e) => m_Pressed = m_View.GetNodeAt(e.Location);
-            m_View.MouseUp += (s, e) => OnMouseUp(e);
+            m_View.MouseUp += (s, e) =>
+            {
+                OnMouseUp(e);
+                // a click on the text of the node that was focused before the press opens its editor (ImmediateEditor aside)
+                var clicked = m_View.GetNodeAt(e.Location);
+                if (e.Button == MouseButtons.Left && clicked != null && clicked == m_Pressed && clicked == ((PressFocusedTreeView)m_View).SelectedAtPress && clicked.Bounds.Contains(e.Location)) ShowEditorByUser();
+            };
             m_View.MouseClick += (s, e) => OnMouseClick(e);
-            m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
+            m_View.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); if (m_View.GetNodeAt(e.Location) is TreeNode t && t.Tag == m_Focused && t.Bounds.Contains(e.Location)) ShowEditorByUser(); };
             m_View.MouseMove += (s, e) => OnMouseMove(e);
             m_View.Click += (s, e) => OnClick(e);
             m_View.ItemDrag += (s, e) =>
@@ -115,14 +121,25 @@ namespace DevExpress.XtraTreeList
             m_View.MouseLeave += (s, e) => OnMouseLeave(e);
             // the first rows laid out and each scroll (bar, wheel, keys, a node made visible) redraw the rows: a new top row is told
             m_View.Paint += (s, e) => CheckTopVisibleNode();
+            // the auto-filter row above the rows holds its editor while shown
+            Controls.Add(m_FilterRow);
+            OptionsView.Changed += (s, e) => OnOptionsViewChanged();
+            // a collapse by the user (double-click, minus, Left) is refused as the code's BeforeCollapse says
+            m_View.BeforeCollapse += (s, e) => { if (!m_Clearing && e.Node.Tag is TreeListNode n && n.Expanded && !RaiseBeforeCollapse(n)) e.Cancel = true; };
+            m_View.DrawNode += (s, e) => DrawRow(e);
         }
 
         // Mono's TreeView, focused before a modal dialog, takes no focus from a click after it: a press focuses it before the
         // tree handles the press, so an editor the press opens elsewhere (a tick making a cloud group) keeps the focus
         private sealed class PressFocusedTreeView : TreeView
         {
-            protected override void OnMouseDown(MouseEventArgs e) { if (!ContainsFocus) Focus(); base.OnMouseDown(e); }
+            protected override void OnMouseDown(MouseEventArgs e) { SelectedAtPress = SelectedNode; if (!ContainsFocus) Focus(); base.OnMouseDown(e); }
+            // the row focused before the press: a click on it opens its editor
+            internal TreeNode SelectedAtPress { get; private set; }
         }
+
+        // The real tree list takes the keyboard focus itself (030's library focuses it on each press): it passes it to its rows, or to its open editor.
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); var target = (Control)m_Editor ?? m_View; if (!target.ContainsFocus) target.Focus(); }
 
         private void CheckTopVisibleNode()
         {
@@ -214,7 +231,7 @@ namespace DevExpress.XtraTreeList
         public Rectangle CustomizationFormBounds { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => m_Editor;
         public object EditingValue { get; set; }
         public TreeListColumn FocusedColumn { get; set; }
         public TreeListState State => TreeListState.Regular;
@@ -252,8 +269,9 @@ namespace DevExpress.XtraTreeList
                 if (m_Focused == value) return;
                 var old = m_Focused;
                 m_Focused = value;
-                // A plain click selects the one node; with Ctrl held it is added to the selection.
-                if (!OptionsSelection.MultiSelect || value == null || (ModifierKeys & Keys.Control) == 0) Selection.Set(value); else Selection.Add(value);
+                // A plain click selects the one node; with Ctrl held it is added to the selection. The auto-filter row is no selected row.
+                if (value == m_AutoFilter && value != null) { }
+                else if (!OptionsSelection.MultiSelect || value == null || (ModifierKeys & Keys.Control) == 0) Selection.Set(value); else Selection.Add(value);
                 var view = FindView(value);
                 if (view != null && m_View.SelectedNode != view) { m_View.SelectedNode = view; CheckTopVisibleNode(); }
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
@@ -281,14 +299,239 @@ namespace DevExpress.XtraTreeList
         {
             var view = m_Focused == null ? null : FindView(m_Focused);
             var e = new CancelEventArgs();
+            if (m_Focused != null && m_Focused == m_AutoFilter) { ShowFilterEditor(); return; }
             if (view == null || !OptionsBehavior.Editable) return;
             ShowingEditor?.Invoke(this, e);
             if (e.Cancel) return;
-            m_View.LabelEdit = true;
-            view.BeginEdit();
+            // a look-up cell (CustomNodeCellEdit's editor) is edited by its list over the row
+            var column = EditColumn();
+            if (GetCellEdit(m_Focused, column, true) is RepositoryItemLookUpEditBase lookUp)
+            {
+                var editor = new LookUpCellEdit(lookUp);
+                editor.EditValue = GetNodeValue(m_Focused, column);
+                WireEditor(editor);
+                OpenEditor(editor, m_Focused, column);
+                editor.SetBounds(view.Bounds.Left, view.Bounds.Top, Math.Max(120, m_View.ClientSize.Width - view.Bounds.Left), Math.Max(view.Bounds.Height, 21));
+                m_View.Controls.Add(editor);
+                editor.Focus();
+            }
+            else
+            {
+                // the label edit takes the cell's text alone
+                if (Columns.Count(c => c.Visible) > 1) view.Text = GetCellText(m_Focused, column, 0);
+                m_View.LabelEdit = true;
+                view.BeginEdit();
+            }
             ShownEditor?.Invoke(this, EventArgs.Empty);
         }
-        public void PostEditor() { }
+
+        // Opened by the user (a click on the focused row, a double-click, F2) on a cell its column lets edit.
+        private void ShowEditorByUser()
+        {
+            var column = EditColumn();
+            if (m_Focused == null || m_Focused == m_AutoFilter || column == null || !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly || m_View.LabelEdit || m_Editor != null) return;
+            ShowEditor();
+        }
+
+        private TreeListColumn EditColumn() => FocusedColumn ?? Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).First();
+
+        // The editor of a cell: the column's, or the one CustomNodeCellEdit (and, to edit, CustomNodeCellEditForEditing) gives.
+        private RepositoryItem GetCellEdit(TreeListNode node, TreeListColumn column, bool editing)
+        {
+            var e = new GetCustomNodeCellEditEventArgs(column, node) { RepositoryItem = column?.ColumnEdit };
+            CustomNodeCellEdit?.Invoke(this, e);
+            if (editing) CustomNodeCellEditForEditing?.Invoke(this, e);
+            return e.RepositoryItem;
+        }
+
+        private DevExpress.XtraEditors.BaseEdit m_Editor;
+        private TreeListNode m_EditorNode;
+        private TreeListColumn m_EditorColumn;
+
+        private void OpenEditor(DevExpress.XtraEditors.BaseEdit editor, TreeListNode node, TreeListColumn column)
+        {
+            m_Editor = editor;
+            m_EditorNode = node;
+            m_EditorColumn = column;
+        }
+
+        // An editor's keys go to EditorKeyDown first; Enter posts and closes it, Escape closes it.
+        private void WireEditor(DevExpress.XtraEditors.BaseEdit editor)
+        {
+            editor.KeyDown += (s, e) =>
+            {
+                EditorKeyDown?.Invoke(this, e);
+                if (e.Handled || m_Editor != editor) return;
+                if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape) { CloseEditor(e.KeyCode == Keys.Enter); e.Handled = true; }
+            };
+            // a click elsewhere ends the edit and posts the value
+            editor.Leave += (s, e) => BeginInvoke(new Action(() => { if (m_Editor == editor && !editor.ContainsFocus) CloseEditor(true); }));
+        }
+
+        private void CloseEditor(bool post)
+        {
+            var editor = m_Editor;
+            if (editor == null) return;
+            if (post) PostEditor();
+            m_Editor = null;
+            bool focused = editor.ContainsFocus;
+            if (editor.Parent != m_FilterRow) { editor.Parent?.Controls.Remove(editor); BeginInvoke(new Action(editor.Dispose)); }
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
+            if (focused) m_View.Focus();
+        }
+
+        // The open editor's value is written to its cell (after ValidatingEditor), as the real control posts it.
+        public void PostEditor()
+        {
+            if (m_Editor == null || m_EditorNode == null || m_EditorNode == m_AutoFilter) return;
+            var args = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(m_Editor.EditValue) { Valid = true };
+            ValidatingEditor?.Invoke(this, args);
+            if (args.Valid && !Equals(GetNodeValue(m_EditorNode, m_EditorColumn), args.Value)) SetNodeValue(m_EditorNode, m_EditorColumn, args.Value);
+        }
+
+        // The look-up a cell's repository item gives: its data source's rows by their display member; a choice sets the value member.
+        private sealed class LookUpCellEdit : DevExpress.XtraEditors.ListEditBase, DevExpress.Utils.Win.IPopupControl
+        {
+            private readonly RepositoryItemLookUpEditBase m_Item;
+            private readonly DevExpress.XtraEditors.Popup.PopupLookUpEditForm m_Popup = new DevExpress.XtraEditors.Popup.PopupLookUpEditForm();
+            public LookUpCellEdit(RepositoryItemLookUpEditBase item) { m_Item = item; ((ComboBox)Inner).DisplayMember = item.DisplayMember; }
+            protected override RepositoryItem CreateRepositoryItem() => m_Item;
+            public Form PopupWindow { get { m_Popup.CurrentValue = EditValue; return m_Popup; } }
+            protected override void Dispose(bool disposing) { if (disposing) m_Popup.Dispose(); base.Dispose(disposing); }
+        }
+
+        // The auto-filter row's text editor (the one CustomNodeCellEdit gives for the auto-filter node), holding that repository item.
+        private sealed class FilterButtonEdit : DevExpress.XtraEditors.ButtonEdit
+        {
+            private readonly RepositoryItemButtonEdit m_Item;
+            public FilterButtonEdit(RepositoryItemButtonEdit item) { m_Item = item; }
+            protected override RepositoryItem CreateRepositoryItem() => m_Item ?? new RepositoryItemButtonEdit();
+        }
+
+        private readonly Panel m_FilterRow = new Panel { Dock = DockStyle.Top, Height = 22, Visible = false };
+        private FilterButtonEdit m_FilterEdit;
+        private TreeListNode m_FocusedBeforeFilter;
+
+        // The auto-filter row's editor takes the focus; its text filters the rows on the column as it is typed.
+        private void ShowFilterEditor()
+        {
+            var e = new CancelEventArgs();
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            var column = EditColumn();
+            if (m_FilterEdit == null)
+            {
+                var editor = m_FilterEdit = new FilterButtonEdit(GetCellEdit(m_AutoFilter, column, true) as RepositoryItemButtonEdit) { Dock = DockStyle.Fill };
+                WireEditor(editor);
+                editor.EditValueChanged += (s, a) => ApplyAutoFilter(editor);
+                // the typed text is the editor's value at once (the real editor's value follows each key)
+                editor.KeyPress += (s, a) => BeginInvoke(new Action(() => { if (!editor.IsDisposed) editor.DoValidate(); }));
+                editor.KeyDown += (s, a) =>
+                {
+                    if (a.KeyCode == Keys.Delete) BeginInvoke(new Action(() => { if (!editor.IsDisposed) editor.DoValidate(); }));
+                    if (m_Editor != editor || a.Handled || (a.KeyCode != Keys.Down && a.KeyCode != Keys.Up)) return;
+                    // Down leaves the row for the first row shown, keeping the filter
+                    FocusedNode = m_View.Nodes.Count > 0 ? m_View.Nodes[0].Tag as TreeListNode : null;
+                    CloseEditor(false);
+                    m_View.Focus();
+                    a.Handled = true;
+                };
+                editor.Enter += (s, a) => { if (m_Editor != editor) { m_Editor = editor; m_EditorNode = m_AutoFilter; FocusedNode = m_AutoFilter; } };
+                m_FilterRow.Controls.Add(editor);
+            }
+            if (m_Editor != m_FilterEdit) OpenEditor(m_FilterEdit, m_AutoFilter, column);
+            m_FilterRow.Visible = true;
+            m_FilterEdit.Focus();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void ApplyAutoFilter(DevExpress.XtraEditors.BaseEdit editor)
+        {
+            var text = Convert.ToString(editor.EditValue);
+            var column = m_EditorColumn ?? EditColumn();
+            ActiveFilterString = string.IsNullOrEmpty(text) || column == null ? "" : "Contains([" + column.FieldName + "], '" + text.Replace("'", "''") + "')";
+            if (ActiveFilterString == "") foreach (var n in GetAllNodes()) n.Visible = true;
+            Rebuild();
+        }
+
+        private void OnOptionsViewChanged()
+        {
+            UpdatePreview();
+            if (OptionsView.ShowAutoFilterRow)
+            {
+                if (m_Focused != m_AutoFilter || m_Focused == null) m_FocusedBeforeFilter = m_Focused;
+                return;
+            }
+            if (!m_FilterRow.Visible) return;
+            // the hidden row's editor goes; the rows show as its text left them and the row focused before it is focused again
+            bool focused = m_FilterRow.ContainsFocus;
+            var editor = m_FilterEdit;
+            m_FilterEdit = null;
+            ApplyAutoFilter(editor);
+            if (m_Editor == editor) { m_Editor = null; HiddenEditor?.Invoke(this, EventArgs.Empty); }
+            if (m_Focused == m_AutoFilter && m_AutoFilter != null) FocusedNode = m_FocusedBeforeFilter != null && FindView(m_FocusedBeforeFilter) != null ? m_FocusedBeforeFilter : m_View.Nodes.Count > 0 ? m_View.Nodes[0].Tag as TreeListNode : null;
+            if (focused) m_View.Focus();
+            m_FilterRow.Visible = false;
+            m_FilterRow.Controls.Remove(editor);
+            BeginInvoke(new Action(editor.Dispose));
+        }
+
+        // Incremental search: the keys typed one after another find the first row whose cell starts with them.
+        private string m_Search = "";
+        private DateTime m_SearchTime;
+        private void IncrementalSearch(KeyPressEventArgs e)
+        {
+            if (!OptionsBehavior.AllowIncrementalSearch || char.IsControl(e.KeyChar)) return;
+            m_Search = (DateTime.Now - m_SearchTime).TotalSeconds < 1 ? m_Search + e.KeyChar : e.KeyChar.ToString();
+            m_SearchTime = DateTime.Now;
+            var column = EditColumn();
+            var found = (OptionsBehavior.ExpandNodesOnIncrementalSearch ? GetAllNodes() : VisibleNodes().ToList()).FirstOrDefault(n => GetCellText(n, column, 0).StartsWith(m_Search, StringComparison.CurrentCultureIgnoreCase));
+            if (found != null)
+            {
+                for (var p = found.ParentNode; p != null; p = p.ParentNode) p.Expanded = true;
+                FocusedNode = found;
+                MakeNodeVisible(found);
+            }
+            e.Handled = true;
+        }
+
+        // Preview rows: each row's preview text (GetPreviewText) is drawn below it while any row has one.
+        private int m_RowHeight;
+        private string GetRowPreviewText(TreeListNode node)
+        {
+            var e = new GetPreviewTextEventArgs(node) { PreviewText = "" };
+            GetPreviewText?.Invoke(this, e);
+            return e.PreviewText;
+        }
+
+        private void UpdatePreview()
+        {
+            if (m_RowHeight == 0) m_RowHeight = m_View.ItemHeight;
+            bool preview = OptionsView.ShowPreview && GetAllNodes().Any(n => !string.IsNullOrEmpty(GetRowPreviewText(n)));
+            m_View.DrawMode = preview ? TreeViewDrawMode.OwnerDrawText : TreeViewDrawMode.Normal;
+            m_View.ItemHeight = preview ? 2 * m_RowHeight : m_RowHeight;
+            m_View.Invalidate();
+        }
+
+        private void DrawRow(DrawTreeNodeEventArgs e)
+        {
+            if (!(e.Node.Tag is TreeListNode node) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
+            bool selected = (e.State & TreeNodeStates.Selected) != 0;
+            var text = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, m_RowHeight);
+            if (selected) e.Graphics.FillRectangle(SystemBrushes.Highlight, text);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, m_View.Font, text, selected ? SystemColors.HighlightText : SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.NoPrefix);
+            TextRenderer.DrawText(e.Graphics, GetRowPreviewText(node), m_View.Font, new Rectangle(text.X, text.Bottom, m_View.ClientSize.Width - text.X, m_RowHeight), SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.NoPrefix);
+        }
+
+        // Refresh asks again for the preview texts (030 toggles the addresses and refreshes the tree).
+        public override void Refresh() { UpdatePreview(); base.Refresh(); }
+
+        internal bool RaiseBeforeCollapse(TreeListNode node)
+        {
+            var e = new BeforeCollapseEventArgs(node);
+            BeforeCollapse?.Invoke(this, e);
+            return e.CanCollapse;
+        }
         public void CopyToClipboard() { if (m_Focused != null) Clipboard.SetText(GetText(m_Focused)); }
         /// <summary>The search box above the nodes; null until first shown.</summary>
         protected DevExpress.XtraEditors.FindControl FindPanel { get; private set; }
@@ -461,11 +704,6 @@ namespace DevExpress.XtraTreeList
 
         internal void OnNodeExpandedChanged(TreeListNode node)
         {
-            if (!node.Expanded)
-            {
-                var e = new BeforeCollapseEventArgs(node);
-                BeforeCollapse?.Invoke(this, e);
-            }
             var view = FindView(node);
             // Redrawn whole once after: Mono's TreeView scrolls the rows below an expanded node by an X round trip that never returns when another thread reads the display's events.
             m_View.BeginUpdate();
@@ -480,11 +718,15 @@ namespace DevExpress.XtraTreeList
         // Each visible column's cell in their order, tab-separated (the first column's when none is visible).
         private string GetText(TreeListNode node)
         {
-            return string.Join("\t", Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).Select((column, i) =>
-            {
-                var value = column != null ? GetNodeValue(node, column) : GetDataRecordByNode(node);
-                return column?.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : Convert.ToString(value ?? (i == 0 ? node.Tag : null));
-            }));
+            return string.Join("\t", Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).Select((column, i) => GetCellText(node, column, i)));
+        }
+
+        // A cell's text as its editor (the column's or CustomNodeCellEdit's) shows its value (a look-up its display member).
+        private string GetCellText(TreeListNode node, TreeListColumn column, int index)
+        {
+            var value = column != null ? GetNodeValue(node, column) : GetDataRecordByNode(node);
+            var edit = column == null ? null : GetCellEdit(node, column, false);
+            return edit != null ? edit.GetDisplayText(value) : Convert.ToString(value ?? (index == 0 ? node.Tag : null));
         }
 
         private void UpdateView(TreeNode view, TreeListNode node)
@@ -520,6 +762,7 @@ namespace DevExpress.XtraTreeList
             m_View.EndUpdate();
             var focused = FindView(m_Focused);
             if (focused != null) m_View.SelectedNode = focused;
+            if (OptionsView.ShowPreview) UpdatePreview();
             LayoutUpdated?.Invoke(this, EventArgs.Empty);
         }
 

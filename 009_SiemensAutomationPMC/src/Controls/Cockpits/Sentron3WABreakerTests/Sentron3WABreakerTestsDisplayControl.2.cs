@@ -495,6 +495,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
         }
         void DevExpress.XtraTreeList.TreeList.IVirtualTreeListData.VirtualTreeSetCellValue(DevExpress.XtraTreeList.VirtualTreeSetCellValueInfo info)
         {
+            // The Name cell's look-up maps the test data to a project device by its id.
+            if (info.Column.Name == "colName" && info.NewCellData is Guid deviceId)
+            {
+                this.DeviceId = deviceId;
+            }
         }
 
     }

@@ -245,6 +245,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests {
     }
 
     void IVirtualTreeListData.VirtualTreeSetCellValue(VirtualTreeSetCellValueInfo info) {
+      // The Name cell's look-up maps the test data to a project device by its id.
+      if (info.Column.Name == "colName" && info.NewCellData is Guid deviceId) {
+        DeviceId = deviceId;
+      }
     }
 
     #endregion
