@@ -113,6 +113,43 @@ namespace PowerConfig.Tests
         [Fact]
         public void TdBreakerTestViewListsTheTestLogsResult()
         {
+            WithTdTestLog((device, tests) =>
+            {
+                var testData = device.TestData.TestDataDevices.Single();
+                var result = testData.TestDataReports.Single().TestDataResults.Single();
+                Assert.Equal("3VA2110-5KQ32-0AA0", testData.OrderNumberEtu.Trim());
+                Assert.Equal(Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult.ResultType.Pass, result.Result);
+                Assert.Equal("120", result.TestLogDevice.ParameterSetProperties.Get<Siemens.Automation.PMC.Business.Properties.IProperty>("TrippingTime").Value.ToString());
+                Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+            });
+        }
+
+        /// <summary>
+        /// The loaded test data's breaker row shows "---" (mapped to no device) in its Name cell; F2 opens the cell's look-up of
+        /// the project's 3VAs, the user picks B1 and presses Enter: the test data is B1's, and the row shows its name.
+        /// </summary>
+        [Fact]
+        public void TdTestDataIsMappedToAProjectBreakerByItsNameCell()
+        {
+            WithTdTestLog((device, tests) =>
+            {
+                var tree = tests.GetChild<DevExpress.XtraTreeList.TreeList>();
+                var view = (TreeView)tree.Controls[0];
+                Assert.StartsWith("---", view.Nodes[0].Text);
+                tree.FocusedNode = tree.Nodes.FirstNode;
+                Action<Control, Keys> key = (control, code) => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(code) });
+                key(view, Keys.F2);
+                var list = tree.ActiveEditor.Controls.OfType<ComboBox>().Single();
+                list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(x => list.GetItemText(x) == "B1");
+                key(list, Keys.Enter);
+                Assert.Equal(m_Handler.Project.Index.Items.Single(x => x.Name == "B1").ObjectId.ToGuid(), device.TestData.TestDataDevices.Single().DeviceId);
+                Assert.StartsWith("B1", view.Nodes[0].Text);
+            });
+        }
+
+        /// <summary>A TD500 of a project that also holds a 3VA (B1), its breaker test view showing a test log loaded by Load file.</summary>
+        private void WithTdTestLog(Action<Siemens.Automation.PMC.Business.Devices.TD.TDDevice, Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TdBreakerTestsDisplayControl> check)
+        {
             // the test log as a TD500 writes it: its I&M 0 (16 bit numbers little endian), then a record: length, OID 1, type
             // L test (3), state and result 1 (pass), tripping time 120 ms, the breaker's I&M 0 (data point 1)
             var im0 = new byte[54];
@@ -128,6 +165,7 @@ namespace PowerConfig.Tests
             {
                 WindowThread.Run(() =>
                 {
+                    ((ICreatorCommand)new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, null, "B1", false)).Do();
                     var device = (Siemens.Automation.PMC.Business.Devices.TD.TDDevice)NewDevice(TypeId.TD500, "unit any\n");
                     var tests = Open(device, "BreakerTest").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TdBreakerTestsDisplayControl>();
 
@@ -145,13 +183,7 @@ namespace PowerConfig.Tests
                     var load = (DevExpress.XtraBars.BarItem)typeof(Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TdBreakerTestsDisplayControl).GetField("barButtonItemLoadFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tests);
                     load.PerformClick();
                     user.Dispose();
-
-                    var testData = device.TestData.TestDataDevices.Single();
-                    var result = testData.TestDataReports.Single().TestDataResults.Single();
-                    Assert.Equal("3VA2110-5KQ32-0AA0", testData.OrderNumberEtu.Trim());
-                    Assert.Equal(Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult.ResultType.Pass, result.Result);
-                    Assert.Equal("120", result.TestLogDevice.ParameterSetProperties.Get<Siemens.Automation.PMC.Business.Properties.IProperty>("TrippingTime").Value.ToString());
-                    Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+                    check(device, tests);
                 });
             }
             finally

@@ -61,8 +61,121 @@ namespace PowerConfig.Tests
             Assert.Equal("Move F2 Undo Move item F1", runner.MoveDeviceToOtherFolderAndUndo());
         }
 
+        [Fact]
+        public void TypedLettersFilterTheProjectTreeAndGatewayTopologyAndEscapeShowsAllAgain()
+        {
+            var domain = AppDomain.CreateDomain("Part030TreeFilter" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Project,Breaker1 3 Breaker1 2", runner.FilterTreesByTyping());
+        }
+
+        [Fact]
+        public void GatewayTopologyAddressesButtonShowsEachDevicesAddressBelowIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030Addresses" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("OwnerDrawText True Normal", runner.ToggleGatewayAddresses());
+        }
+
+        [Fact]
+        public void LibraryFinds3WLByTypingAndItsCategoryStaysOpenOnADoubleClick()
+        {
+            var domain = AppDomain.CreateDomain("Part030LibrarySearch" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Sentron3WL True", runner.SearchLibrary());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string FilterTreesByTyping()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, project.MasterData.Handle, "Breaker1"));
+                        Application.DoEvents();
+                        var shown = new List<string>();
+                        foreach (string field in new[] { "treeListProject", "treeListGatewayHierarchy" })
+                        {
+                            var tree = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                            var view = (TreeView)tree.Controls[0];
+                            view.Focus();
+                            // "b" typed in the tree opens the filter row with it: the rows whose name holds it stay
+                            Raise(view, "OnKeyPress", new KeyPressEventArgs('b'));
+                            Application.DoEvents();
+                            shown.Add(string.Join(",", AllViewNodes(view.Nodes).Select(x => x.Text == project.MasterData.Handle.Name ? "Project" : x.Text)));
+                            // Escape in the filter row empties it and shows all rows again
+                            Raise(Controls(tree.ActiveEditor).OfType<TextBox>().Single(), "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                            Application.DoEvents();
+                            shown.Add(AllViewNodes(view.Nodes).Count().ToString());
+                        }
+                        result = string.Join(" ", shown);
+                    }
+                });
+                return result;
+            }
+
+            public string ToggleGatewayAddresses()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        Application.DoEvents();
+                        var tree = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListGatewayHierarchy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        var view = (TreeView)tree.Controls[0];
+                        int height = view.ItemHeight;
+                        // the panel's first header button (addresses) pressed twice: the rows take a second line for the address, then lose it
+                        var button = Controls((Control)typeof(FormMain).GetField("dockPanelGatewayTopology", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).OfType<Button>().First();
+                        button.PerformClick();
+                        Application.DoEvents();
+                        result = view.DrawMode + " " + (view.ItemHeight == 2 * height);
+                        button.PerformClick();
+                        Application.DoEvents();
+                        result += " " + view.DrawMode;
+                    }
+                });
+                return result;
+            }
+
+            public string SearchLibrary()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        ShowWithNewProject(form);
+                        var library = (DevExpress.XtraTreeList.TreeList)typeof(FormMain).GetField("treeListLibrary", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        var view = (TreeView)library.Controls[0];
+                        view.Focus();
+                        foreach (char key in "3WL")
+                            Raise(view, "OnKeyPress", new KeyPressEventArgs(key));
+                        result = library.FocusedNode.GetItem<LibraryItemTypeId>()?.TypeId.ToString();
+                        // a double-click on the 3WL's category, as the window gets it, leaves it open
+                        var node = library.FocusedNode.ParentNode;
+                        var category = AllViewNodes(view.Nodes).Single(x => x.Tag == node);
+                        foreach (int message in new[] { 0x0201, 0x0202, 0x0203, 0x0202 })
+                            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { Message.Create(view.Handle, message, (IntPtr)(message == 0x0202 ? 0 : 1), (IntPtr)((category.Bounds.Top + 2) << 16 | (category.Bounds.Left + 5))) });
+                        Application.DoEvents();
+                        result += " " + (category.IsExpanded && node.Expanded);
+                    }
+                });
+                return result;
+            }
+
+            private static void Raise(Control control, string method, EventArgs args)
+            {
+                typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+            }
+
             public string DropLibraryDeviceOntoFolder()
             {
                 string result = null;
