@@ -217,6 +217,52 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A 3WL10 with its RS485 module below a universal Modbus gateway at the stand-in: the cockpit's download (Accept) writes the module's address,
+        /// baud rate (code 2, 38400 Bit/s) and format (code 0, 8E1) at set registers 2209-2211, 4000 up through the gateway (login and logout at COMMAND, 2301).</summary>
+        [Fact]
+        public void Breaker3WL10BelowGatewayDownloadWritesItsRs485Settings()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\n" + string.Concat(new[] { 2300, 2301, 6208, 6209, 6210 }.Select(r => $"holding {r} 0\n"))));
+                standIn.Start();
+                int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+                KernelSettings.Default.TimeoutForModbusRtu = 10000;
+                try
+                {
+                    WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL10, device =>
+                    {
+                        Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
+                        device.Handle.Communication.Slot2 = 1;
+                        var command = new CommandNewProjectItem(device.Handle.Index.Project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, device.Handle.Index.Project.MasterData.Handle, "", false);
+                        CommandProcessor.Instance.Do(command);
+                        Device gateway = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                        Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandSetGatewayDevice(gateway.Handle, device.Handle, false, false)));
+                        gateway.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                        gateway.Handle.Communication.Tcp.GatewayPort = (ushort)standIn.Port;
+                    }, (device, control) =>
+                    {
+                        var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
+                        grid.First(x => x.Name == "__SlotRS485_SlaveAddress").SetValue(grid, "7");
+                        grid.First(x => x.Name == "__SlotRS485_BaudRate").SetValue(grid, BaudRate.BaudRate38400);
+                        DeviceAction action = null;
+                        device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+                        {
+                            ((IConnectionProperties)x).ConnectionProperties = () => grid;
+                            x.DisableProgressBar = true;
+                            x.ValidateDevice = false;
+                            x.IsQuiet = true;
+                            x.DisableConfirmation = true;
+                            action = x;
+                        });
+                        Assert.False(action.Status.IsProblematic, action.Status.ToString());
+                        Assert.Equal(new ushort[] { 7, 2, 0 }, new ushort[] { 6208, 6209, 6210 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
+                    }));
+                }
+                finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+            }
+        }
+
         /// <summary>A 3WA on Ethernet takes the address typed in its cockpit; the cockpit's upload reads its active communication role from the stand-in there.</summary>
         [Fact]
         public void Breaker3WAGetsAddressAndUploadReachesStandIn()
