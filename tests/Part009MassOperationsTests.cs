@@ -141,6 +141,71 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WL10 (ETU650, RS485 module) below a universal Modbus gateway at the stand-in, its registers 4000 up (input N+3999): the panel's upload
+        /// takes its nominal current 1000 (set register 2022) as In; its download checks the breaker, writes its trip settings (Ir 0.5 at set register 2102), leaves the module's IP settings (2201-2206) alone, reads the
+        /// configuration error bit (bit 4 of 2037) and ends finished; with the breaker's local/remote bit (8 of 401) cleared it tells the local mode;
+        /// its RS485 module taken away, it leaves the gateway and says why.
+        /// </summary>
+        [Fact]
+        public void Panel3WL10BelowGatewayDownloadsItsTripSettings()
+        {
+            var registers = Enumerable.Range(2011, 35).Concat(Enumerable.Range(2101, 112)).Concat(Enumerable.Range(3001, 4)).Concat(Enumerable.Range(4001, 17)).ToDictionary(x => x, x => 0);
+            byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AE1".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            registers[2019] = 142; registers[2020] = 1; registers[2021] = 3; registers[2022] = 1000; registers[2031] = 2;
+            registers[401] = 256; registers[402] = registers[403] = registers[404] = registers[405] = 0;
+            m_Devices[0].Load(new StringReader("unit any\n" + string.Concat(registers.Select(x => $"input {x.Key + 3999} {x.Value}\n"))
+                + string.Concat(Enumerable.Range(6100, 108).Concat(new[] { 2300, 2301 }).Select(x => $"holding {x} {(x >= 6200 ? 0x0A00 : 0)}\n"))));
+            m_Devices[0].Start();
+            var gatewayCommand = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Gateway");
+            Assert.True(CommandProcessor.Instance.Do(gatewayCommand).IsSuccess());
+            Device gateway = ((ICreatorCommand)gatewayCommand).Handles.Single().GetBody<Device>();
+            gateway.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_Devices[0].Port;
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL10, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+            Device breaker = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+            breaker.ParameterSetProperties.Get<IProperty>("MLFB").SetValue("3WL1006-2AE1");
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    using (var form = new Form { Width = 600, Height = 500 })
+                    {
+                        var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                        form.Controls.Add(panel);
+                        form.Show();
+                        DataGridViewRow row = Descendants(panel).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(x => (string)x.Cells[1].Value == "Breaker");
+                        row.Cells[0].Value = true;
+                        Run(panel, "Upload configuration");
+                        Assert.Equal("Finished", row.Cells[3].Value);
+                        Assert.Equal(1000, breaker.ParameterSetProperties.Get<IProperty>("In").Value.ToInt());
+                        breaker.ParameterSetProperties.Get<IProperty>("LT_IR_A").SetValue(0.5);
+                        Run(panel, "Download configuration");
+                        Assert.Equal("Finished", row.Cells[3].Value);
+                        Assert.Equal(new ushort[] { 0x3F00, 0, 0x0A00, 0x0A00 }, new ushort[] { 6101, 6102, 6200, 6205 }.Select(x => m_Devices[0].HoldingRegisters[x]).ToArray());
+
+                        // local: the line fails, and the message the download's error box shows (run from the window) tells the mode
+                        m_Devices[0].InputRegisters[4400] = 0;
+                        Run(panel, "Download configuration");
+                        Assert.Equal("Failed", row.Cells[3].Value);
+                        DeviceAction action = null;
+                        breaker.CmdDeviceAction((Command)breaker.GetParameterSet().DictionaryCommands["DownloadConfiguration"], x => { action = x; x.IsQuiet = true; x.DisableProgressBar = true; x.DisableConfirmation = true; });
+                        action.FeedbackComposer.FormatCommunicationMessage(out string text, out string detail);
+                        Assert.Equal("The device rejected the write: The device is in local mode (Local).", detail);
+                    }
+                });
+                // its RS485 module taken away, it leaves the gateway with a readable message
+                WindowThread.Run(() => breaker.ParameterSetProperties.Get<IProperty>("RS485Slot").SetValue(false));
+                Assert.Null(breaker.Handle.GetGatewayParent());
+                Assert.Contains("The device has no RS485 module, so it cannot be reached through a gateway and is not placed below one. Set its RS485 module in its properties first.", m_Feedback.Messages);
+            }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+        }
+
         /// <summary>Date and time set on both devices: its parameter control shows, each device's clock is the PC's time.</summary>
         [Fact]
         public void PanelSetsDateAndTimeOnTwoDevices()

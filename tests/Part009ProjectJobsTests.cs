@@ -272,7 +272,7 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// A planning tool's transfer file (a zip with TransferFile.xml) opens as a new project with its distribution boards as folders and
-        /// its breakers (3WL, 3WL10, 3VL, 3VA) in them, each with the ETU and ratings its order number gives and its trip unit's settings; a zip without the schema is reported
+        /// its breakers (3WL, 3WL10s at 400 and 1000 A, 3VL, 3VA) in them, each with the ETU and ratings its order number gives and its trip unit's settings; a zip without the schema is reported
         /// as such (not as an unknown error).
         /// </summary>
         [Fact]
@@ -282,7 +282,7 @@ namespace PowerConfig.Tests
             Func<string, string, string, object, XElement> breaker = (name, mlfb, nominal, settings) => new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", name), new XAttribute("mrpdfull", mlfb), new XAttribute("nominalcurrent", nominal), settings);
             Func<string, string, string, XElement> tripUnit = (unit, setting, value) => new XElement(ns + "circuitbreaker", new XElement(ns + unit, new XElement(ns + setting, new XAttribute("value", value))));
             var xml = new XElement(ns + "TransferFile", new XAttribute("ProjectName", "Plant A"), new XAttribute("User", "Planner1"),
-                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"), breaker("Q1", "3WL12254EB311AA2", "1000", tripUnit("TripUnitS", "T", "0.2")), breaker("Q4", "3WL10062AE120AA0", "400", null),
+                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"), breaker("Q1", "3WL12254EB311AA2", "1000", tripUnit("TripUnitS", "T", "0.2")), breaker("Q4", "3WL10062AE120AA0", "400", null), breaker("Q5", "3WL10102AE320AA0", "1000", null),
                     new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Feeder 1"), new XAttribute("ratedcurrent", "630"),
                         breaker("Q2", "3VL47311UH360AA0", "630", tripUnit("TripUnitL", "I", "504")), breaker("Q3", "3VA21105KQ310AA0", "100", null))));
             string xsd = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"" + ns.NamespaceName + "\"><xs:element name=\"TransferFile\" /></xs:schema>";
@@ -309,7 +309,7 @@ namespace PowerConfig.Tests
                 Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice.ParameterSet.GetDropDownCollection("CONFIG ETU").FindItemByValueMember(value("Q1", "ETU")).Name, value("Q1", "FrameSize"), value("Q1", "Aic"), value("Q1", "Poles"), value("Q1", "In"), value("Q1", "EnvCatalogBreaker") });
             Assert.Equal(new object[] { "Feeder 1", "ETU40" }, new object[] { Project.Index.Items.Single(x => x.Name == "Q2").GetParent().Name,
                 Siemens.Automation.PMC.Business.Devices.Sentron3VL.Sentron3VLDevice.ParameterSet.GetDropDownCollection("CONFIG ETU").FindItemByValueMember(value("Q2", "ETU")).Name });
-            Assert.Equal(new[] { "3VA2110-5KQ3", "9", "3WL1006-2AE1", "400" }, new[] { value("Q3", "MLFB"), value("Q3", "EtuType"), value("Q4", "MLFB"), value("Q4", "In") });
+            Assert.Equal(new[] { "3VA2110-5KQ3", "9", "3WL1006-2AE1", "400", "1000" }, new[] { value("Q3", "MLFB"), value("Q3", "EtuType"), value("Q4", "MLFB"), value("Q4", "In"), value("Q5", "In") });
             Assert.Equal(new[] { "200", "504" }, new[] { value("Q1", "ParatsdA"), value("Q2", "ParaIrA") });
 
             Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportSimarisDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, broken)));
