@@ -72,6 +72,8 @@ namespace Siemens.Automation.PMC.Controls
         public void SetDetails(string details)
         {
             m_Details.Text = details;
+            // a set without a Details button shows the details at once
+            m_Details.Visible = !string.IsNullOrEmpty(details) && !m_Buttons.Controls.ContainsKey("Details");
         }
 
         public void SetDialogId(DialogId dialogId)
@@ -122,7 +124,7 @@ namespace Siemens.Automation.PMC.Controls
             }
             if (name.Contains("Details"))
             {
-                var details = new Button { Text = "Details", Enabled = !name.EndsWith("Dimmed") };
+                var details = new Button { Name = "Details", Text = "Details", Enabled = !name.EndsWith("Dimmed") };
                 details.Click += (s, e) => m_Details.Visible = !m_Details.Visible;
                 m_Buttons.Controls.Add(details);
             }
