@@ -248,6 +248,47 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC4200's online values chart: once the user ticks a value in the tree (Space on its row), each time interval picked
+        /// in the chart bar's list sets the chart's time axis to that span, ending now.
+        /// </summary>
+        [Fact]
+        public void Pac4200OnlineValuesChartSpansThePickedTimeInterval()
+        {
+            WindowThread.Run(() =>
+            {
+                StartDevice("PAC4200", "7KM4212-0BA00-3AA0", string.Concat(Enumerable.Range(0, 1024).Select(i => $"holding {i} 0\n")));
+                Device device = NewDevice(TypeId.PAC4200);
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    Runtime.Instance.SetSelectedItems(new[] { device });
+                    Runtime.Instance.StartRuntime(true);
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
+                    var view = Descendants(workspace).OfType<ValueTreeDisplayControl>().Single();
+                    var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().First(x => x.Name == "treeListMeasuredValues");
+                    tree.FocusedNode = tree.FindNodeByFieldValue("Name", "Energy/Active energy import tariff 1");
+                    var rows = Descendants(tree).OfType<TreeView>().Single();
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rows, new object[] { new KeyEventArgs(Keys.Space) });
+                    var axis = ((DevExpress.XtraCharts.SwiftPlotDiagram)Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single().Diagram).AxisX.VisualRange;
+                    var list = Descendants(view).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripComboBox>()).Single();
+
+                    var spans = new List<double>();
+                    Func<double> span = () => axis.MaxValue is DateTime max && axis.MinValue is DateTime min ? (max - min).TotalSeconds : 0;
+                    foreach (int seconds in new[] { 30, 60, 300, 600, 1800, 3600 })
+                    {
+                        list.SelectedIndex = spans.Count;
+                        WaitFor(() => span() == seconds);
+                        spans.Add(span());
+                    }
+                    Assert.Equal(new[] { "30 seconds", "1 minute", "5 minutes", "10 minutes", "30 minutes", "1 hour" }, list.Items.Cast<object>().Select(x => x.ToString()).ToArray());
+                    Assert.Equal(new double[] { 30, 60, 300, 600, 1800, 3600 }, spans);
+                }
+            });
+        }
+
+        /// <summary>
         /// A PAC5100's online values view, entered while the device is online, gives its harmonic voltage channels the unit
         /// the device reports (VoltageHarmonicsUnit, text at set register 1360), read once the device check (type, order
         /// number, firmware and serial number as text from 1320 on) has passed.
