@@ -358,6 +358,35 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// The PAC4200's message log with 5 records over 3 days, the time range applied: Start of data's one-day range shows that
+        /// day's record only, Now moves the range to today (today's records), and the Month view widens it to today's month.
+        /// </summary>
+        [Fact]
+        public void Pac4200MessageLogTimeRangeShowsItsRecords()
+        {
+            DateTime today = DateTime.Today.ToUniversalTime().AddHours(8);
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 4\n" + VoltageEvent(0, today.AddDays(-2), 38, 0.1f, 161f)
+                + VoltageEvent(1, today.AddDays(-1), 39, 0.02f, 276f) + VoltageEvent(2, today.AddDays(-1).AddHours(2), 40, 2f, 0f)
+                + VoltageEvent(3, today, 38, 0.1f, 161f) + VoltageEvent(4, today.AddHours(1), 22, 0f, 0f));
+            var view = OpenView<MessageLogDisplayControl>(NewDevice(TypeId.PAC4200), "CockpitMessageLog");
+            Func<string, object> field = name => typeof(MessageLogDisplayControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Func<string> shown = () => string.Join(" ", Rows(view).Select(x => x.Split('|')[0].Trim()));
+            var range = (DevExpress.XtraEditors.RangeControl)field("rangeControl");
+            Assert.Equal(5, LoadMessages(view).Length);
+
+            ((BarItem)field("barCheckItemApplyCalendarFilter")).PerformClick();
+            ((BarItem)field("barButtonItemBegin")).PerformClick();
+            Assert.Equal("0", shown());
+            ((BarItem)field("barButtonItemNow")).PerformClick();
+            Assert.Equal(new object[] { DateTime.Today, DateTime.Today.AddDays(1) }, new[] { range.SelectedRange.Minimum, range.SelectedRange.Maximum });
+            Assert.Equal("3 4", shown());
+            Descendants(view).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripComboBox>()).Single(x => x.Items.Cast<object>().Any(i => i.ToString() == "Month")).SelectedIndex = 1;
+            var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Assert.Equal(new object[] { month, month.AddMonths(1) }, new[] { range.SelectedRange.Minimum, range.SelectedRange.Maximum });
+            Assert.Equal(Enumerable.Range(0, 5).Where(i => (i == 0 ? today.AddDays(-2) : i < 3 ? today.AddDays(-1) : today).ToLocalTime() >= month).Count(), Rows(view).Length);
+        }
+
+        /// <summary>
         /// A 3WL10's measure history view reads the breaker's history (Load to PC; input registers, each entry 37 on from set register 1001,
         /// an entry whose validity marker is 0 skipped) after the breaker's check (its name, ETU, poles, rating and modules) and lists the
         /// entries newest first, numbered down from the count read.

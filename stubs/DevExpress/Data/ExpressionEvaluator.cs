@@ -1,5 +1,6 @@
 // Stands in for DevExpress's filter criteria evaluator (DevExpress.Data.Filtering.Helpers.ExpressionEvaluator): evaluates
-// the simple criteria the program uses, "[Property] = 'value'" or "[Property] <> 'value'" terms joined by And / Or.
+// the simple criteria the program uses, "[Property] = 'value'" or "[Property] <> 'value'" terms joined by And / Or, and
+// comparisons of a property with a date (#yyyy-MM-dd HH:mm:ss.fff#) or a number ("[DateTime] >= #...#").
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -11,6 +12,7 @@ namespace DevExpress.Data.Filtering
     public class ExpressionEvaluator
     {
         private static readonly Regex s_Term = new Regex(@"^\[(\w+)\]\s*(=|<>|!=)\s*'((?:[^']|'')*)'$");
+        private static readonly Regex s_Comparison = new Regex(@"^\[(\w+)\]\s*(>=|<=|>|<)\s*(#[^#]*#|[-+\d.]+)$");
         private readonly PropertyDescriptorCollection m_Properties;
         private readonly string m_Criteria;
         private readonly bool m_CaseSensitive;
@@ -39,6 +41,26 @@ namespace DevExpress.Data.Filtering
         private bool EvaluateTerm(string term, object item)
         {
             Match match = s_Term.Match(term.Trim().TrimStart('(').TrimEnd(')').Trim());
+            Match comparison = s_Comparison.Match(term.Trim().TrimStart('(').TrimEnd(')').Trim());
+            if (comparison.Success)
+            {
+                object actual = m_Properties.Find(comparison.Groups[1].Value, !m_CaseSensitive)?.GetValue(item);
+                string operand = comparison.Groups[3].Value;
+                if (actual == null)
+                {
+                    return false;
+                }
+                int order = actual is DateTime date
+                    ? date.CompareTo(DateTime.Parse(operand.Trim('#'), CultureInfo.InvariantCulture))
+                    : Convert.ToDouble(actual, CultureInfo.InvariantCulture).CompareTo(double.Parse(operand, CultureInfo.InvariantCulture));
+                switch (comparison.Groups[2].Value)
+                {
+                    case ">=": return order >= 0;
+                    case "<=": return order <= 0;
+                    case ">": return order > 0;
+                    default: return order < 0;
+                }
+            }
             if (!match.Success)
             {
                 throw new NotSupportedException("Unsupported criteria: " + term);

@@ -41,7 +41,9 @@ namespace DevExpress.XtraGrid.Columns
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
-        public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
+        private ColumnFilterInfo m_FilterInfo = new ColumnFilterInfo();
+        // a changed filter narrows the view's rows to those it holds true for, and the view tells of it
+        public ColumnFilterInfo FilterInfo { get => m_FilterInfo; set { var old = m_FilterInfo.FilterString; m_FilterInfo = value ?? new ColumnFilterInfo(); if (old != m_FilterInfo.FilterString) m_View?.FilterChanged(); } }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
         public string FieldNameSortGroup { get; set; }

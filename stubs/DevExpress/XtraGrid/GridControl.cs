@@ -1,5 +1,5 @@
 // Stands in for DevExpress.XtraGrid.GridControl (DevExpress WinForms suite): holds the data source and views and shows
-// the main view's rows and visible columns in a read-only DataGridView.
+// the main view's rows (those its column filters hold true for) and visible columns in a DataGridView.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +48,28 @@ namespace DevExpress.XtraGrid
         {
             Controls.Add(m_Grid);
             m_Grid.VirtualMode = true;
-            m_Grid.CellValueNeeded += (s, e) => { if (m_MainView is ColumnView v && e.ColumnIndex < v.VisibleColumns.Count) e.Value = v.GetRowCellDisplayText(e.RowIndex, v.VisibleColumns[e.ColumnIndex]); };
+            m_Grid.CellValueNeeded += (s, e) =>
+            {
+                if (!(m_MainView is ColumnView v) || e.ColumnIndex >= v.VisibleColumns.Count) return;
+                var column = v.VisibleColumns[e.ColumnIndex];
+                // a check editor's cell shows ticked while the value is the editor's ValueChecked
+                if (m_Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) e.Value = CellEdit(v, e.RowIndex, column) is RepositoryItemCheckEdit check && Equals(v.GetRowCellValue(e.RowIndex, column), check.ValueChecked);
+                else if (m_Grid.Columns[e.ColumnIndex] is DataGridViewImageColumn) e.Value = v.GetRowCellValue(e.RowIndex, column) as Image;
+                else e.Value = v.GetRowCellDisplayText(e.RowIndex, column);
+            };
+            // a click on a check editor's cell switches its value (its editor tells of the change), unless the cell's editor is read-only
+            m_Grid.CellClick += (s, e) =>
+            {
+                if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(m_Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) || !(m_MainView is ColumnView v)) return;
+                var column = v.VisibleColumns[e.ColumnIndex];
+                if (!(CellEdit(v, e.RowIndex, column) is RepositoryItemCheckEdit check) || check.ReadOnly || !v.CanEdit(column) || !v.RaiseShowingEditor(column)) return;
+                var value = Equals(v.GetRowCellValue(e.RowIndex, column), check.ValueChecked) ? check.ValueUnchecked : check.ValueChecked;
+                check.RaiseEditValueChanged(check);
+                var args = v.RaiseValidatingEditor(value);
+                if (args.Valid) v.SetRowCellValue(e.RowIndex, column, args.Value);
+                v.RaiseHiddenEditor();
+                m_Grid.InvalidateRow(e.RowIndex);
+            };
             m_Grid.CellFormatting += (s, e) =>
             {
                 if (!(m_MainView is GridView v) || e.RowIndex < 0 || e.ColumnIndex >= v.VisibleColumns.Count) return;
@@ -141,7 +162,24 @@ namespace DevExpress.XtraGrid
                 source = TypeDescriptor.GetProperties(source[0])[DataMember]?.GetValue(source[0]) as IList;
                 if (source is IBindingList b && b != m_MemberList) { m_MemberList = b; b.ListChanged += (s, e) => Fill(); }
             }
-            return source ?? new object[0];
+            return Filter(source ?? new object[0]);
+        }
+
+        private IList m_Filtered;
+
+        /// <summary>The rows the main view's column filters hold true for (all rows while no column has one).</summary>
+        private IList Filter(IList source)
+        {
+            var filters = (m_MainView as ColumnView)?.Columns.Select(c => c.FilterInfo.FilterString).Where(f => !string.IsNullOrEmpty(f)).ToList();
+            if (filters == null || filters.Count == 0 || source.Count == 0) return source;
+            if (m_Filtered != null) return m_Filtered;
+            var itemType = source.GetType().GetProperty("Item", new[] { typeof(int) })?.PropertyType;
+            var criteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(string.Join(" And ", filters));
+            // the rows kept are listed by the source's item type, whose properties the view reads
+            m_Filtered = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType ?? typeof(object)));
+            foreach (var row in source.Cast<object>().Where(row => (bool)new DevExpress.Data.Filtering.ExpressionEvaluator(itemType != null && itemType != typeof(object) ? TypeDescriptor.GetProperties(itemType) : TypeDescriptor.GetProperties(row), criteria, false).Evaluate(row)))
+                m_Filtered.Add(row);
+            return m_Filtered;
         }
 
         private IBindingList m_MemberList;
@@ -150,9 +188,10 @@ namespace DevExpress.XtraGrid
 
         internal void FocusRow(BaseView view, int rowHandle)
         {
-            if (view != m_MainView || m_Filling || rowHandle < 0 || rowHandle >= m_Grid.RowCount || m_Grid.CurrentCell?.RowIndex == rowHandle) return;
+            if (view != m_MainView || m_Filling || rowHandle < 0 || rowHandle >= m_Grid.RowCount) return;
             m_Filling = true;
-            try { m_Grid.CurrentCell = m_Grid.Rows[rowHandle].Cells.Count > 0 ? m_Grid.Rows[rowHandle].Cells[0] : null; } catch (InvalidOperationException) { }
+            // the focused row shows selected, also where the grid's current cell already lay in it
+            try { if (m_Grid.CurrentCell?.RowIndex != rowHandle) m_Grid.CurrentCell = m_Grid.Rows[rowHandle].Cells.Count > 0 ? m_Grid.Rows[rowHandle].Cells[0] : null; if (!m_Grid.MultiSelect) m_Grid.Rows[rowHandle].Selected = true; } catch (InvalidOperationException) { }
             m_Filling = false;
         }
 
@@ -168,8 +207,11 @@ namespace DevExpress.XtraGrid
             };
         }
 
+        private static RepositoryItem CellEdit(ColumnView view, int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column) => (view as GridView)?.GetCellEdit(rowHandle, column) ?? column.ColumnEdit;
+
         private void Fill()
         {
+            m_Filtered = null;
             if (m_Init > 0 || !(m_MainView is ColumnView view)) return;
             // an open editor stays open while its rows' values change
             if (m_Grid.IsCurrentCellInEditMode && m_Grid.RowCount == view.RowCount) { m_Grid.Invalidate(); return; }
@@ -178,13 +220,17 @@ namespace DevExpress.XtraGrid
             {
                 if (view.Columns.Count == 0 && view.OptionsBehavior.AutoPopulateColumns) view.PopulateColumns();
                 var columns = view.VisibleColumns;
-                if (m_Grid.Columns.Count != columns.Count || m_Grid.Columns.Cast<DataGridViewColumn>().Where((c, i) => c.HeaderText != columns[i].GetTextCaption()).Any())
+                if (m_Grid.Columns.Count != columns.Count || m_Grid.Columns.Cast<DataGridViewColumn>().Where((c, i) => c.HeaderText != columns[i].GetTextCaption() || c is DataGridViewCheckBoxColumn != columns[i].ColumnEdit is RepositoryItemCheckEdit || c is DataGridViewImageColumn != columns[i].ColumnEdit is RepositoryItemPictureEdit).Any())
                 {
                     m_Grid.Columns.Clear();
-                    foreach (var c in columns) m_Grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName });
+                    // a column edited by a check editor shows check boxes, one by a picture editor its images
+                    foreach (var c in columns) m_Grid.Columns.Add(c.ColumnEdit is RepositoryItemCheckEdit ? new DataGridViewCheckBoxColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName }
+                        : c.ColumnEdit is RepositoryItemPictureEdit ? new DataGridViewImageColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName, DefaultCellStyle = { NullValue = null } }
+                        : (DataGridViewColumn)new DataGridViewTextBoxColumn { HeaderText = c.GetTextCaption(), Name = c.Name ?? c.FieldName });
                 }
                 m_Grid.ReadOnly = false;
-                for (int i = 0; i < columns.Count; i++) m_Grid.Columns[i].ReadOnly = !view.CanEdit(columns[i]);
+                // check boxes switch by the click handler above, not by the grid's own editing
+                for (int i = 0; i < columns.Count; i++) m_Grid.Columns[i].ReadOnly = m_Grid.Columns[i] is DataGridViewCheckBoxColumn || !view.CanEdit(columns[i]);
                 m_Grid.ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
                 m_Grid.MultiSelect = view.OptionsSelection.MultiSelect;
                 m_Grid.RowCount = 0;

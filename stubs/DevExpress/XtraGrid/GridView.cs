@@ -104,6 +104,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal bool RaiseShowingEditor(GridColumn column) { FocusedColumn = column; var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
         internal DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs RaiseValidatingEditor(object value) { EditingValue = value; var e = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(value); ValidatingEditor?.Invoke(this, e); return e; }
         internal void RaiseHiddenEditor() => HiddenEditor?.Invoke(this, EventArgs.Empty);
+        internal void FilterChanged() { Changed(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             var property = GetRow(rowHandle) == null ? null : TypeDescriptor.GetProperties(GetRow(rowHandle))[column.FieldName];
@@ -130,7 +131,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
     public class RowStyleEventArgs : EventArgs { public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; } public int RowHandle { get; } public AppearanceObject Appearance { get; } }
     public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
-    public class CustomRowCellEditEventArgs : EventArgs { public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } }
+    public class CustomRowCellEditEventArgs : EventArgs { public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem) { RowHandle = rowHandle; Column = column; RepositoryItem = repositoryItem; } public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } }
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
     public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(GridMenuType menuType, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo) { MenuType = menuType; HitInfo = hitInfo; } public GridMenuType MenuType { get; } public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo HitInfo { get; } public Point Point => HitInfo?.HitPoint ?? Point.Empty; }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
@@ -168,6 +169,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(rowHandle, column, appearance));
         }
         internal void RaiseDoubleClick() => DoubleClick?.Invoke(this, EventArgs.Empty);
+        /// <summary>A cell's editor: the column's, or the one CustomRowCellEdit gives the cell.</summary>
+        internal RepositoryItem GetCellEdit(int rowHandle, GridColumn column) { var e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit); CustomRowCellEdit?.Invoke(this, e); return e.RepositoryItem; }
         internal void RaisePopupMenu(Point pt) => PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(GridMenuType.Row, CalcHitInfo(pt)));
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for DevExpress.XtraScheduler and the XtraEditors RangeControl (DevExpress WinForms suite): a scheduler that
 // holds appointments and its active view, a date navigator over a month calendar, and a range control whose selected
-// range raises RangeChanged.
+// range raises RangeChanged and follows the dates its scheduler client shows (a changed view or start, Go to today).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,7 +40,9 @@ namespace DevExpress.XtraEditors
         public void EndInit() { }
         private RangeControlRange m_Selected = new RangeControlRange();
         public event RangeChangedEventHandler RangeChanged;
-        public IRangeControlClient Client { get; set; }
+        private IRangeControlClient m_Client;
+        // a scheduler client's shown dates and the selected range follow each other
+        public IRangeControlClient Client { get => m_Client; set { m_Client = value; if (value is DevExpress.XtraScheduler.SchedulerControl scheduler) scheduler.RangeControl = this; } }
         public object ClientOptions => Client?.RangeControlOptions;
         public double VisibleRangeStartPosition { get; set; }
         public double VisibleRangeScaleFactor { get; set; } = 1;
@@ -50,7 +52,7 @@ namespace DevExpress.XtraEditors
         public RangeControlRange SelectedRange
         {
             get => m_Selected;
-            set { m_Selected = value ?? new RangeControlRange(); m_Selected.Owner = this; Invalidate(); RangeChanged?.Invoke(this, new RangeControlRangeEventArgs(m_Selected)); }
+            set { m_Selected = value ?? new RangeControlRange(); m_Selected.Owner = this; (m_Client as DevExpress.XtraScheduler.SchedulerControl)?.ShowRange(m_Selected); Invalidate(); RangeChanged?.Invoke(this, new RangeControlRangeEventArgs(m_Selected)); }
         }
         protected override void OnMouseWheel(MouseEventArgs e) { base.OnMouseWheel(e); OnMouseWheelCore(e); }
         protected virtual void OnMouseWheelCore(MouseEventArgs e) { }
@@ -125,18 +127,41 @@ namespace DevExpress.XtraScheduler
 
     public class SchedulerControl : Control, DevExpress.XtraEditors.IRangeControlClient, ISupportInitialize
     {
-        public void BeginInit() { }
-        public void EndInit() { }
+        private bool m_Init;
+        public void BeginInit() => m_Init = true;
+        public void EndInit() => m_Init = false;
         private SchedulerViewType m_ActiveViewType;
         public event EventHandler ActiveViewChanged;
         public SchedulerStorage Storage { get; set; }
         public SchedulerViewRepository Views { get; } = new SchedulerViewRepository();
         public SchedulerOptionsRangeControl OptionsRangeControl { get; } = new SchedulerOptionsRangeControl();
-        public DateTime Start { get; set; } = DateTime.Today;
+        private DateTime m_Start = DateTime.Today;
+        private bool m_Showing;
+        internal DevExpress.XtraEditors.RangeControl RangeControl { get; set; }
+        /// <summary>The first date shown; the range control's selection becomes the dates the active view shows from it.</summary>
+        public DateTime Start { get => m_Start; set { m_Start = value.Date; SelectShownDates(); } }
         public object MenuManager { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
-        public SchedulerViewType ActiveViewType { get => m_ActiveViewType; set { if (m_ActiveViewType == value) return; m_ActiveViewType = value; ActiveViewChanged?.Invoke(this, EventArgs.Empty); } }
+        public SchedulerViewType ActiveViewType { get => m_ActiveViewType; set { if (m_ActiveViewType == value) return; m_ActiveViewType = value; ActiveViewChanged?.Invoke(this, EventArgs.Empty); SelectShownDates(); } }
         public void GoToToday() => Start = DateTime.Today;
+
+        // the day view shows one day, the month view the month of its start, the other views a week
+        private void SelectShownDates()
+        {
+            if (RangeControl == null || m_Showing || m_Init) return;
+            DateTime first = ActiveViewType == SchedulerViewType.Month ? new DateTime(m_Start.Year, m_Start.Month, 1) : m_Start;
+            DateTime end = ActiveViewType == SchedulerViewType.Month ? first.AddMonths(1) : first.AddDays(ActiveViewType == SchedulerViewType.Day ? 1 : 7);
+            RangeControl.SelectedRange = new DevExpress.XtraEditors.RangeControlRange(first, end);
+        }
+
+        // a range selected in the range control is shown from its first day, the view kept
+        internal void ShowRange(DevExpress.XtraEditors.RangeControlRange range)
+        {
+            if (!(range.Minimum is DateTime first)) return;
+            m_Showing = true;
+            try { Start = first; }
+            finally { m_Showing = false; }
+        }
         object DevExpress.XtraEditors.IRangeControlClient.RangeControlOptions => OptionsRangeControl;
         public double ValidateScale(double newScale) => Math.Max(0.01, newScale);
     }
