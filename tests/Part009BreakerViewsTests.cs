@@ -433,10 +433,7 @@ namespace PowerConfig.Tests
                 // set registers 1-17 as the 3WL's device validation reads them (trip unit 4, a COM35 module, writes allowed);
                 // block ready (bit 4 of set register 423), the samples (425-488), VT secondary 100 V, rated 400 V, star
                 // connection (491-493), the trigger settings (494-495) and waveform A's trigger time (497-500: 2026-01-12 10:30:00.500)
-                var map = string.Concat(Enumerable.Range(0, 505).Select(r => $"holding {r} {(r >= 424 && r < 488 ? r : 0)}\n")) +
-                    "unit any\nholding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" +
-                    "holding 422 16\nholding 491 40000\nholding 492 256\nholding 493 257\nholding 496 9729\nholding 497 4624\nholding 498 12288\nholding 499 20480\n";
-                var device = NewDevice(TypeId.Sentron3WL, map);
+                var device = NewDevice(TypeId.Sentron3WL, WaveformMap);
                 var view = Open(device, "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
                 var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var type = typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl);
@@ -449,6 +446,62 @@ namespace PowerConfig.Tests
                 var chart = (DevExpress.XtraCharts.ChartControl)type.GetField("chartControlA", fields).GetValue(view);
                 var waveform = (Siemens.Automation.PMC.Controls.Cockpits.Waveform.Waveform)chart.Series["IL1"].DataSource;
                 Assert.Equal(14 * 62 - 3, waveform.Values.Count);
+            });
+        }
+
+        private static readonly string WaveformMap = string.Concat(Enumerable.Range(0, 505).Select(r => $"holding {r} {(r >= 424 && r < 488 ? r : 0)}\n")) +
+            "unit any\nholding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" +
+            "holding 422 16\nholding 491 40000\nholding 492 256\nholding 493 257\nholding 496 9729\nholding 497 4624\nholding 498 12288\nholding 499 20480\n";
+
+        /// <summary>
+        /// A 3WL's uploaded waveform A: the mouse moves over the chart without an error; the chart menu's Show measure lines draws
+        /// two lines at 250 and 750 ms, the end line dragged to the left moves and the duration shown follows it; a click on the IL1
+        /// curve selects its legend row, and a click on that row's Visible check box hides the curve.
+        /// </summary>
+        [Fact]
+        public void WaveformViewMeasureLinesAndLegendFollowTheMouse()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var view = Open(NewDevice(TypeId.Sentron3WL, WaveformMap), "Waveform").CockpitControl.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl>();
+                Func<string, object> field = name => typeof(Siemens.Automation.PMC.Controls.Cockpits.Waveform.WaveformDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                ((DevExpress.XtraBars.BarEditItem)field("barEditItemIL1A")).EditValue = true;
+                ((DevExpress.XtraBars.BarItem)field("barButtonItemUploadA")).PerformClick();
+                var chart = (DevExpress.XtraCharts.ChartControl)field("chartControlA");
+                var diagram = (DevExpress.XtraCharts.SwiftPlotDiagram)chart.Diagram;
+                Action<string, Control, EventArgs> input = (name, control, e) => control.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+                Func<double, int> xOf = ms => Enumerable.Range(0, chart.Width).First(x => diagram.PointToDiagram(new System.Drawing.Point(x, chart.Height / 2)).NumericalArgument >= ms);
+                chart.Refresh();
+                for (int x = 0; x < chart.Width; x += 20)
+                    input("OnMouseMove", chart, new MouseEventArgs(MouseButtons.None, 0, x, chart.Height / 2, 0));
+
+                ((DevExpress.XtraBars.BarItem)field("bCIShowLinesA")).PerformClick();
+                chart.Refresh();
+                var end = diagram.AxisX.ConstantLines.GetConstantLineByName("MeasureEndA");
+                Assert.Equal(new object[] { 250.0, 750.0 }, new[] { diagram.AxisX.ConstantLines.GetConstantLineByName("MeasureStartA").AxisValue, end.AxisValue });
+                Assert.Same(end, chart.CalcHitInfo(xOf(750), chart.Height / 2).ConstantLine);
+                input("OnMouseDown", chart, new MouseEventArgs(MouseButtons.Left, 1, xOf(750), chart.Height / 2, 0));
+                input("OnMouseMove", chart, new MouseEventArgs(MouseButtons.Left, 0, xOf(500), chart.Height / 2, 0));
+                input("OnMouseUp", chart, new MouseEventArgs(MouseButtons.Left, 1, xOf(500), chart.Height / 2, 0));
+                Assert.InRange((double)end.AxisValue, 495, 505);
+                Assert.EndsWith($":{(double)end.AxisValue - 250:f2}ms", chart.AnnotationRepository.OfType<DevExpress.XtraCharts.TextAnnotation>().Single(x => x.Name == "DurationA").Text);
+
+                var legend = (DevExpress.XtraGrid.Views.Grid.GridView)field("gridViewA");
+                legend.FocusedRowHandle = 2;
+                chart.Refresh();
+                int middle = xOf(500) + 7;
+                var onCurve = Enumerable.Range(0, chart.Height).Select(y => new System.Drawing.Point(middle, y)).First(p => chart.CalcHitInfo(p).Series == chart.Series["IL1"]);
+                input("OnMouseClick", chart, new MouseEventArgs(MouseButtons.Left, 1, onCurve.X, onCurve.Y, 0));
+                Assert.Equal(0, legend.FocusedRowHandle);
+                var rows = ((Control)field("legendA")).GetChildren<DataGridView>().Single();
+                Assert.IsType<DataGridViewCheckBoxCell>(rows.Rows[0].Cells[0]);
+                input("OnCellClick", rows, new DataGridViewCellEventArgs(0, 0));
+                Assert.False(chart.Series["IL1"].Visible);
             });
         }
 

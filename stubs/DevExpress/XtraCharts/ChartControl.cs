@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraCharts.ChartControl (DevExpress WinForms suite): draws its series plainly (lines, points
-// or bars over one scale) and raises its mouse, hit and draw events.
+// or bars over one scale, the X axis over its set range), the X axis' constant lines and the text annotations, and raises
+// its mouse, hit and draw events (a hit names the constant line or series under the point).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -19,7 +20,9 @@ namespace DevExpress.XtraCharts
         private object m_DataSource;
         private RectangleF m_Plot;
         private double m_MinX, m_MaxX, m_MinY, m_MaxY;
-        private bool m_LogX, m_LogY;
+        private bool m_LogX, m_LogY, m_DateX;
+        private readonly List<KeyValuePair<Series, PointF[]>> m_Drawn = new List<KeyValuePair<Series, PointF[]>>();
+        private readonly List<KeyValuePair<ConstantLine, float>> m_Lines = new List<KeyValuePair<ConstantLine, float>>();
 
         public new RectangleIndents Padding { get; } = new RectangleIndents();
 
@@ -30,6 +33,18 @@ namespace DevExpress.XtraCharts
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             BackColor = Color.White;
             Series.Changed += (s, e) => Invalidate();
+            ChartElement.ElementChanged += OnElementChanged;
+        }
+
+        private void OnElementChanged(object sender, EventArgs e)
+        {
+            if (IsHandleCreated && !IsDisposed && !InvokeRequired) Invalidate();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            ChartElement.ElementChanged -= OnElementChanged;
+            base.Dispose(disposing);
         }
 
         public event CustomDrawCrosshairEventHandler CustomDrawCrosshair;
@@ -74,14 +89,38 @@ namespace DevExpress.XtraCharts
         {
             var info = new ChartHitInfo { HitPoint = new Point(x, y), InDiagram = m_Plot.Contains(x, y) };
             if (Diagram is XYDiagram2D d) info.InPane = info.InDiagram ? d.DefaultPane : null;
+            if (!info.InDiagram) return info;
+            // a constant line within 3 pixels, else the series whose curve passes within 4 pixels (the nearest)
+            info.ConstantLine = m_Lines.Where(l => Math.Abs(l.Value - x) <= 3).Select(l => l.Key).FirstOrDefault();
+            info.InConstantLine = info.ConstantLine != null;
+            if (!info.InConstantLine)
+            {
+                var near = m_Drawn.Select(d2 => new { d2.Key, Distance = Distance(d2.Value, new PointF(x, y)) }).Where(h => h.Distance <= 4).OrderBy(h => h.Distance).FirstOrDefault();
+                info.Series = near?.Key;
+            }
             return info;
+        }
+
+        private static double Distance(PointF[] curve, PointF p)
+        {
+            double best = double.MaxValue;
+            for (int i = 0; i < curve.Length; i++)
+            {
+                var a = curve[i];
+                var b = i + 1 < curve.Length ? curve[i + 1] : a;
+                double dx = b.X - a.X, dy = b.Y - a.Y, length = dx * dx + dy * dy;
+                double t = length == 0 ? 0 : Math.Max(0, Math.Min(1, ((p.X - a.X) * dx + (p.Y - a.Y) * dy) / length));
+                double ex = a.X + t * dx - p.X, ey = a.Y + t * dy - p.Y;
+                best = Math.Min(best, Math.Sqrt(ex * ex + ey * ey));
+            }
+            return best;
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
             var hit = CalcHitInfo(e.Location);
-            ObjectSelected?.Invoke(this, new HotTrackEventArgs(hit.InDiagram ? (object)Diagram : this, null, e.Location));
+            ObjectSelected?.Invoke(this, new HotTrackEventArgs(hit.Series ?? hit.ConstantLine ?? (hit.InDiagram ? (object)Diagram : this), null, hit));
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -90,7 +129,8 @@ namespace DevExpress.XtraCharts
             var q = new QueryCursorEventArgs(Cursor);
             QueryCursor?.Invoke(this, q);
             if (q.Cursor != null && q.Cursor != Cursor) Cursor = q.Cursor;
-            ObjectHotTracked?.Invoke(this, new HotTrackEventArgs(CalcHitInfo(e.Location).InDiagram ? (object)Diagram : this, null, e.Location));
+            var hit = CalcHitInfo(e.Location);
+            ObjectHotTracked?.Invoke(this, new HotTrackEventArgs(hit.Series ?? hit.ConstantLine ?? (hit.InDiagram ? (object)Diagram : this), null, hit));
             if (CrosshairEnabled != DefaultBoolean.False) CustomDrawCrosshair?.Invoke(this, new CustomDrawCrosshairEventArgs());
         }
 
@@ -111,19 +151,29 @@ namespace DevExpress.XtraCharts
             m_LogY = xy?.AxisY?.Logarithmic == true;
             var data = Series.Where(s => s.Visible).Select(s => new { Series = s, Points = s.GetPoints(m_DataSource).Where(p => !p.IsEmpty && (!m_LogX || p.NumericalArgument > 0) && (!m_LogY || p.Value > 0)).ToList() }).ToList();
             var all = data.SelectMany(d => d.Points).ToList();
-            if (all.Count == 0)
+            m_Drawn.Clear();
+            m_Lines.Clear();
+            // the X axis spans its range where the code sets one (a time window, a recording's 0 to 1000 ms), else the points'
+            var rangeX = xy?.AxisX?.Range;
+            if (all.Count == 0 && rangeX?.IsSet != true)
             {
                 if (!string.IsNullOrEmpty(EmptyChartText.Text)) TextRenderer.DrawText(g, EmptyChartText.Text, Font, ClientRectangle, Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 return;
             }
-            m_MinX = all.Min(p => Scale(p.NumericalArgument, m_LogX)); m_MaxX = all.Max(p => Scale(p.NumericalArgument, m_LogX));
-            m_MinY = m_LogY ? all.Min(p => Scale(p.Value, true)) : Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Max(p => Scale(p.Value, m_LogY));
+            m_DateX = rangeX?.IsSet == true ? rangeX.MinValue is DateTime : all.Any(p => p.ArgumentValue is DateTime);
+            if (rangeX?.IsSet == true) { m_MinX = Scale(Range.ToInternal(rangeX.MinValue), m_LogX); m_MaxX = Scale(Range.ToInternal(rangeX.MaxValue), m_LogX); }
+            else { m_MinX = all.Min(p => Scale(p.NumericalArgument, m_LogX)); m_MaxX = all.Max(p => Scale(p.NumericalArgument, m_LogX)); }
+            m_MinY = all.Count == 0 ? 0 : m_LogY ? all.Min(p => Scale(p.Value, true)) : Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Count == 0 ? 1 : all.Max(p => Scale(p.Value, m_LogY));
             if (m_MaxX <= m_MinX) m_MaxX = m_MinX + 1;
             if (m_MaxY <= m_MinY) m_MaxY = m_MinY + 1;
             if (Diagram is XYDiagram2D diagram) diagram.Mapper = ToDiagram;
             g.DrawRectangle(Pens.Gray, m_Plot.X, m_Plot.Y, m_Plot.Width, m_Plot.Height);
             g.DrawString(Unscale(m_MaxY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Top);
             g.DrawString(Unscale(m_MinY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Bottom - Font.Height);
+            g.DrawString(AxisText(m_MinX), Font, Brushes.Black, m_Plot.Left, m_Plot.Bottom + 2);
+            var maxText = AxisText(m_MaxX);
+            g.DrawString(maxText, Font, Brushes.Black, m_Plot.Right - g.MeasureString(maxText, Font).Width, m_Plot.Bottom + 2);
+            g.SetClip(m_Plot);
             for (int i = 0; i < data.Count; i++)
             {
                 var view = data[i].Series.View;
@@ -135,6 +185,7 @@ namespace DevExpress.XtraCharts
                     CustomDrawSeriesPoint?.Invoke(this, args);
                 }
                 var screen = pts.Select(p => ToScreen(p.NumericalArgument, p.Value)).ToArray();
+                m_Drawn.Add(new KeyValuePair<Series, PointF[]>(data[i].Series, screen));
                 using (var pen = new Pen(color, Math.Max(1, view.LineStyle.Thickness)))
                 using (var brush = new SolidBrush(color))
                 {
@@ -143,6 +194,55 @@ namespace DevExpress.XtraCharts
                     else if (view is PointSeriesView && !(view is LineSeriesView))
                         foreach (var p in screen) g.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
                     else if (screen.Length > 1) g.DrawLines(pen, screen);
+                }
+            }
+            if (xy?.AxisX != null) DrawConstantLines(g, xy.AxisX);
+            g.ResetClip();
+            DrawAnnotations(g);
+        }
+
+        private string AxisText(double x) => m_DateX ? DateTime.FromOADate(Unscale(x, m_LogX)).ToString("T") : Unscale(x, m_LogX).ToString("G4");
+
+        private void DrawConstantLines(Graphics g, Axis2D axis)
+        {
+            foreach (var line in axis.ConstantLines.Where(l => l.Visible && l.AxisValue != null))
+            {
+                float x = ToScreen(Range.ToInternal(line.AxisValue), Unscale(m_MinY, m_LogY)).X;
+                m_Lines.Add(new KeyValuePair<ConstantLine, float>(line, x));
+                using (var pen = new Pen(line.Color.IsEmpty ? Color.Black : line.Color, Math.Max(1, line.LineStyle.Thickness)))
+                {
+                    if (line.LineStyle.DashStyle == DashStyle.Dash) pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                    else if (line.LineStyle.DashStyle == DashStyle.Dot) pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+                    g.DrawLine(pen, x, m_Plot.Top, x, m_Plot.Bottom);
+                }
+                if (line.Title.Visible && !string.IsNullOrEmpty(line.Title.Text))
+                {
+                    var font = line.Title.Font ?? Font;
+                    float y = line.Title.Alignment == ConstantLineTitleAlignment.Far ? m_Plot.Top + 2 : m_Plot.Bottom - font.Height - 2;
+                    using (var brush = new SolidBrush(line.Title.TextColor.IsEmpty ? Color.Black : line.Title.TextColor)) g.DrawString(line.Title.Text, font, brush, x + 2, y);
+                }
+            }
+        }
+
+        // a text annotation docked to a pane sits in that corner of the plot, one anchored to the chart at its anchor point
+        private void DrawAnnotations(Graphics g)
+        {
+            foreach (var text in AnnotationRepository.OfType<TextAnnotation>().Where(a => a.Visible && !string.IsNullOrEmpty(a.Text)))
+            {
+                var font = text.Font ?? Font;
+                var size = g.MeasureString(text.Text, font) + new SizeF(2 * text.Padding.Left + 2, 2 * text.Padding.Top + 2);
+                PointF at;
+                if (text.ShapePosition is FreePosition free && free.DockTarget != null)
+                    at = new PointF(free.DockCorner == DockCorner.RightTop ? m_Plot.Right - size.Width - 4 - free.InnerIndents.Right : m_Plot.Left + 4 + free.InnerIndents.Left,
+                        free.DockCorner == DockCorner.LeftBottom ? m_Plot.Bottom - size.Height - 4 - free.InnerIndents.Bottom : m_Plot.Top + 4 + free.InnerIndents.Top);
+                else
+                    at = text.AnchorPoint is ChartAnchorPoint anchor ? new PointF(anchor.X, anchor.Y) : new PointF(m_Plot.Left + 4, m_Plot.Top + 4);
+                using (var brush = new SolidBrush(text.TextColor.IsEmpty ? Color.Black : text.TextColor))
+                using (var pen = new Pen(text.Border.Color.IsEmpty ? Color.Gray : text.Border.Color))
+                {
+                    if (!text.BackColor.IsEmpty) using (var back = new SolidBrush(text.BackColor)) g.FillRectangle(back, at.X, at.Y, size.Width, size.Height);
+                    if (text.Border.Visible) g.DrawRectangle(pen, at.X, at.Y, size.Width, size.Height);
+                    g.DrawString(text.Text, font, brush, at.X + text.Padding.Left + 1, at.Y + text.Padding.Top + 1);
                 }
             }
         }

@@ -12,6 +12,9 @@ namespace DevExpress.XtraCharts
 {
     public class ChartElement : ISupportInitialize
     {
+        // a changed line or annotation redraws the charts, as the real control redraws on a change of its elements
+        internal static event EventHandler ElementChanged;
+        internal void OnChanged() => ElementChanged?.Invoke(this, EventArgs.Empty);
         public object Tag { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
@@ -152,12 +155,16 @@ namespace DevExpress.XtraCharts
     public enum ChartTitleDockStyle { Top, Bottom, Left, Right }
     public class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] titles) => base.AddRange(titles); }
 
-    public class Range
+    public class Range : ChartElement
     {
-        public object MinValue { get; set; }
-        public object MaxValue { get; set; }
-        public double MinValueInternal { get; set; }
-        public double MaxValueInternal { get; set; }
+        private object m_MinValue, m_MaxValue;
+        public object MinValue { get => m_MinValue; set { m_MinValue = value; OnChanged(); } }
+        public object MaxValue { get => m_MaxValue; set { m_MaxValue = value; OnChanged(); } }
+        // the internal values are the numbers the axis plots: a date's OLE date, else the value itself
+        public double MinValueInternal { get => ToInternal(MinValue); set => MinValue = value; }
+        public double MaxValueInternal { get => ToInternal(MaxValue); set => MaxValue = value; }
+        internal static double ToInternal(object value) => value is DateTime d ? d.ToOADate() : value == null ? 0 : Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture);
+        internal bool IsSet => !Auto && MinValue != null && MaxValue != null;
         public bool Auto { get; set; } = true;
         public bool AutoSideMargins { get; set; } = true;
         public double SideMarginsValue { get; set; }
@@ -165,11 +172,12 @@ namespace DevExpress.XtraCharts
         public string MaxValueSerializable { get => Convert.ToString(MaxValue, System.Globalization.CultureInfo.InvariantCulture); set => MaxValue = value; }
         public bool SideMarginsEnabled { get; set; } = true;
         public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
-        public void SetInternalMinMaxValues(double min, double max) { MinValueInternal = min; MaxValueInternal = max; Auto = false; }
+        public void SetInternalMinMaxValues(double min, double max) { MinValue = min; MaxValue = max; Auto = false; }
     }
     public class WholeAxisRange : Range { }
     public class VisualAxisRange : Range { }
-    public class AxisRange : Range { public Range ScrollingRange { get; } = new Range(); }
+    // an axis' Range is its visual range, its scrolling range the whole range, as in the real control
+    public class AxisRange : VisualAxisRange { public AxisRange() : this(new WholeAxisRange()) { } internal AxisRange(Range whole) { ScrollingRange = whole; } public Range ScrollingRange { get; } }
 
     public class ResolveOverlappingOptions { public bool AllowRotate { get; set; } = true; }
     public class Tickmarks { public bool Visible { get; set; } = true; public bool MinorVisible { get; set; } = true; public bool CrossAxis { get; set; } }
@@ -179,12 +187,15 @@ namespace DevExpress.XtraCharts
 
     public class ConstantLine : ChartElement
     {
+        private object m_AxisValue;
+        private bool m_Visible = true;
         public ConstantLine(string name) { Name = name; }
         public string Name { get; set; }
-        public object AxisValue { get; set; }
+        // a numeric axis value is held as a double, as the real chart holds it
+        public object AxisValue { get => m_AxisValue; set { m_AxisValue = value is IConvertible c && !(value is string) && !(value is DateTime) && !(value is bool) ? c.ToDouble(System.Globalization.CultureInfo.InvariantCulture) : value; OnChanged(); } }
         public Color Color { get; set; }
         public LineStyle LineStyle { get; } = new LineStyle();
-        public bool Visible { get; set; } = true;
+        public bool Visible { get => m_Visible; set { m_Visible = value; OnChanged(); } }
         public bool ShowBehind { get; set; }
         public ConstantLineTitle Title { get; } = new ConstantLineTitle();
     }
@@ -208,9 +219,10 @@ namespace DevExpress.XtraCharts
         public string Name { get; set; }
         public int AxisID { get; set; }
         public AxisTitle Title { get; } = new AxisTitle();
+        public AxisBase() { Range = new AxisRange(WholeRange); }
         public WholeAxisRange WholeRange { get; } = new WholeAxisRange();
-        public VisualAxisRange VisualRange { get; } = new VisualAxisRange();
-        public AxisRange Range { get; } = new AxisRange();
+        public VisualAxisRange VisualRange => Range;
+        public AxisRange Range { get; }
         public AxisLabel Label { get; } = new AxisLabel();
         public GridLines GridLines { get; } = new GridLines();
         public DateTimeScaleOptions DateTimeScaleOptions { get; } = new DateTimeScaleOptions();
@@ -333,10 +345,12 @@ namespace DevExpress.XtraCharts
         public void Dispose() { }
         public string Name { get; set; }
         public AnnotationAnchorPoint AnchorPoint { get; set; } = new ChartAnchorPoint();
-        public AnnotationShapePosition ShapePosition { get; set; } = new RelativePosition();
+        // an annotation anchored to the chart is placed freely (docked to a pane's corner)
+        public AnnotationShapePosition ShapePosition { get; set; } = new FreePosition();
         public AnnotationConnectorStyle ConnectorStyle { get; set; }
         public ShapeKind ShapeKind { get; set; }
-        public bool Visible { get; set; } = true;
+        private bool m_Visible = true;
+        public bool Visible { get => m_Visible; set { m_Visible = value; OnChanged(); } }
         public Color BackColor { get; set; }
         public BorderOptions Border { get; } = new BorderOptions();
         public bool RuntimeMoving { get; set; }
@@ -348,8 +362,9 @@ namespace DevExpress.XtraCharts
     public class TextAnnotation : Annotation
     {
         public TextAnnotation(string name) { Name = name; }
+        private string m_Text;
         public TextAnnotation(string name, string text) : this(name) { Text = text; }
-        public string Text { get; set; }
+        public string Text { get => m_Text; set { m_Text = value; OnChanged(); } }
         public Font Font { get; set; }
         public Color TextColor { get; set; }
         public RectangleIndents Padding { get; } = new RectangleIndents();

@@ -51,7 +51,8 @@ namespace DevExpress.XtraCharts
 
     public class HotTrackEventArgs : EventArgs
     {
-        public HotTrackEventArgs(object obj, object additionalObject, Point point) { Object = obj; AdditionalObject = additionalObject; HitInfo = new ChartHitInfo { HitPoint = point }; }
+        public HotTrackEventArgs(object obj, object additionalObject, Point point) : this(obj, additionalObject, new ChartHitInfo { HitPoint = point }) { }
+        internal HotTrackEventArgs(object obj, object additionalObject, ChartHitInfo hitInfo) { Object = obj; AdditionalObject = additionalObject; HitInfo = hitInfo; }
         public object Object { get; }
         public object AdditionalObject { get; }
         public ChartHitInfo HitInfo { get; }
