@@ -72,6 +72,31 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>The Properties view of a UDC, 3VL, 3WL and 3WL10 shows a caption on each category and row.</summary>
+        [Fact]
+        public void PropertiesViewShowsACaptionOnEachLine()
+        {
+            WindowThread.Run(() =>
+            {
+                foreach (TypeId type in new[] { TypeId.UDC, TypeId.Sentron3VL, TypeId.Sentron3WL, TypeId.Sentron3WL10 })
+                {
+                    var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, type, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "D1");
+                    Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                    Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                    using (var form = new Form { Width = 900, Height = 600 })
+                    {
+                        var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                        form.Controls.Add(workspace);
+                        form.Show();
+                        ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                        var lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer.Lines;
+                        Assert.NotEmpty(lines);
+                        Assert.Equal(type + ":", type + ":" + string.Join(" ", lines.Where(x => string.IsNullOrWhiteSpace(x.Text)).Select(x => x.Name)));
+                    }
+                }
+            });
+        }
+
         /// <summary>A number typed into a PAC4200's Properties view (Tab opens the line's editor) and confirmed with Enter is the device's value.</summary>
         [Fact]
         public void PropertiesViewTakesTheValueTypedAndConfirmedWithEnter()
