@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Utils;
 using Xunit;
@@ -37,6 +40,74 @@ namespace PowerConfig.Tests
             finally
             {
                 app.ProjectHandler.CloseProject();
+                File.Delete(file);
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+        }
+    
+
+        /// <summary>A PAC4200 with its address and port set is copied and pasted with "Communication parameters" unticked (the
+        /// window, selecting the pasted item, reads its body before the paste's loader does, then once the loader has read it),
+        /// then ticked: the window never hangs, the unticked copies get the type's default address and port, the ticked one keeps
+        /// them, also in the saved and reopened project.</summary>
+        [Fact]
+        public void PasteOptionsApplyWhileTheWindowReadsThePastedItem()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            // the main window's selection of the pasted item reads its body
+            bool afterLoader = false;
+            EventHandler<ContextEventArgs> select = (s, e) =>
+            {
+                if (afterLoader) SpinWait.SpinUntil(() => e.Context.Handle.IsBodyLoaded, TimeSpan.FromSeconds(10));
+                e.Context.Handle.GetBody();
+            };
+            NotificationHandler.Instance.SetCurrentHandle += select;
+            var app = new TestApplication();
+            var file = Path.Combine(Path.GetTempPath(), "Part030Paste" + Guid.NewGuid().ToString("N") + ".splx");
+            var copies = new IProjectItemHandle[3];
+            // made on the window thread, as the program's project, so its change notices go there
+            var paste = Task.Run(() => WindowThread.Run(() =>
+            {
+                app.ProjectHandler = new ProjectHandler(app);
+                app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
+                var project = app.ProjectHandler.Project;
+                var add = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(add).IsSuccess());
+                var meter = ((ICreatorCommand)add).Handles.Single();
+                meter.Communication.Tcp.HostAddress = HostAddress.FromStorageString("127.0.0.1");
+                meter.Communication.Tcp.Port = 1502;
+                Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(project.ObjectHandler, new[] { meter })).IsSuccess());
+                for (int i = 0; i < 3; i++)
+                {
+                    afterLoader = i == 1;
+                    KernelSettings.Default.DialogsToIgnore.Set(DialogId.LoadOptions, new DialogStateLoadOptions(true, i == 2, true, true, true));
+                    var command = new CommandPasteItemFromClipboard(project.ObjectHandler, InsertPosition.AsChild, project.MasterData.Handle);
+                    Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                    copies[i] = ((ICreatorCommand)command).Handles.Single();
+                }
+            }));
+            try
+            {
+                Assert.True(paste.Wait(TimeSpan.FromSeconds(60)), "the window hangs");
+                // the reset ends with the port
+                SpinWait.SpinUntil(() => copies[0].Communication.Tcp.Port == 502 && copies[1].Communication.Tcp.Port == 502, TimeSpan.FromSeconds(20));
+                Action<IProjectItemHandle, bool> check = (handle, kept) =>
+                {
+                    Assert.Equal(kept ? "127.0.0.1" : "", handle.Communication.Tcp.HostAddress.ToStorageString());
+                    Assert.Equal(kept ? 1502 : 502, handle.Communication.Tcp.Port);
+                };
+                for (int i = 0; i < 3; i++)
+                    check(copies[i], i == 2);
+                app.ProjectHandler.Project.Save(file);
+                app.ProjectHandler.CloseProject();
+                Assert.True(app.ProjectHandler.OpenProject(file));
+                for (int i = 0; i < 3; i++)
+                    check(app.ProjectHandler.Project.Index.Items[copies[i].ObjectId], i == 2);
+            }
+            finally
+            {
+                NotificationHandler.Instance.SetCurrentHandle -= select;
+                if (paste.IsCompleted) app.ProjectHandler?.CloseProject();
                 File.Delete(file);
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
             }

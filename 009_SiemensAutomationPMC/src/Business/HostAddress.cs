@@ -24,14 +24,15 @@ namespace Siemens.Automation.PMC.Business
         }
 
         /// <summary>
-        /// The address when the value is an IP address, otherwise IPAddress.None.
+        /// The address when the value is an IP address, IPAddress.Any (the default IP) when empty,
+        /// otherwise IPAddress.None.
         /// </summary>
         public IPAddress IpAddress
         {
             get
             {
                 IPAddress ipAddress;
-                return IPAddress.TryParse(m_Value, out ipAddress) ? ipAddress : IPAddress.None;
+                return IPAddress.TryParse(m_Value, out ipAddress) ? ipAddress : IsSet ? IPAddress.None : IPAddress.Any;
             }
         }
 

@@ -25,6 +25,7 @@ namespace Siemens.Automation.PMC.Business
         private IProjectItemStorage m_Storage;
         private ObjectId m_StorageObjectId;
         private ProjectItem m_Body;
+        private bool m_IsLoadContextApplied;
         private CommunicationParameters m_Communication;
         private string m_Name;
 
@@ -234,6 +235,7 @@ namespace Siemens.Automation.PMC.Business
 
         public ProjectItem LoadBody(LoadContext loadContext)
         {
+            bool reset;
             lock (m_BodyLock)
             {
                 if (m_Body == null && m_Storage != null)
@@ -253,15 +255,35 @@ namespace Siemens.Automation.PMC.Business
                         if (body != null)
                         {
                             // its communication is read while that storage is open (a pasted item's
-                            // closes after loading); the parts the load options leave out are reset
+                            // closes after loading)
                             LoadCommunication();
-                            if (loadContext != null) loadContext.ResetProjectItemFields(body);
                         }
                     }
                     finally
                     {
                         IsLoading = false;
                     }
+                }
+
+                // the parts the load options leave out are reset once, whichever thread read the body first
+                reset = loadContext != null && m_Body != null && !m_IsLoadContextApplied;
+                if (reset)
+                {
+                    m_IsLoadContextApplied = true;
+                    IsLoading = true;
+                }
+            }
+
+            // outside the lock: the reset's change notices wait for the UI thread, which may be waiting here for the body
+            if (reset)
+            {
+                try
+                {
+                    loadContext.ResetProjectItemFields(m_Body);
+                }
+                finally
+                {
+                    IsLoading = false;
                 }
             }
 
