@@ -61,8 +61,52 @@ namespace PowerConfig.Tests
             Assert.Equal("Move F2 Undo Move item F1", runner.MoveDeviceToOtherFolderAndUndo());
         }
 
+        [Fact]
+        public void QuickSearchByEnterAndByTheButtonListsTheDevice()
+        {
+            var domain = AppDomain.CreateDomain("Part030QuickSearch" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter2 Meter2 | ", runner.QuickSearch());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string QuickSearch()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        // the Search bar's box takes the typed name; Enter searches, and so does the box's button
+                        var box = Controls(form).OfType<DevExpress.XtraEditors.ButtonEdit>().Single(x => x.Properties == Field(form, "repositoryItemMRUEditQuickSearch"));
+                        var text = box.Controls.OfType<TextBox>().Single();
+                        var results = (BindingSource)Field(form, "bindingSourceQuickSearchResults");
+                        Func<string> found = () => string.Join(",", ((IEnumerable<QuickSearchItem>)results.DataSource).Select(x => x.Handle.Name));
+                        text.Focus();
+                        text.Text = "Meter2";
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { new KeyEventArgs(Keys.Return) });
+                        result = found();
+                        results.DataSource = null;
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                        result += " " + found();
+                        text.Text = "Nobody";
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                        result += " | " + found();
+                    }
+                });
+                return result;
+            }
+
+            private static object Field(FormMain form, string name)
+            {
+                return typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+
             public string DropLibraryDeviceOntoFolder()
             {
                 string result = null;

@@ -60,6 +60,36 @@ namespace DevExpress.XtraBars
             if (ActAsDropDown && DropDownControl is PopupMenu popup) { popup.ShowPopup(Cursor.Position); return; }
             base.OnClick(link);
         }
+
+        // A button dropping down a popup control container is a split button: its arrow drops the container down below
+        // it while the button style is a drop-down one, and so does the button itself when it acts as a drop-down
+        // (style DropDown); else the button is clicked (and a check style toggles).
+        internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        {
+            if (inMenu || !(DropDownControl is PopupControlContainer container)) return base.CreateView(link, inMenu);
+            var split = new DownSplitButton();
+            Action drop = () => container.ShowPopup(Manager, split.Owner.PointToScreen(new System.Drawing.Point(split.Bounds.Left, split.Bounds.Bottom)));
+            split.ButtonClick += (s, e) => { if (ActAsDropDown && ButtonStyle == BarButtonStyle.DropDown) drop(); else OnClick(link); };
+            split.DropDownOpening += (s, e) => { if (ButtonStyle == BarButtonStyle.DropDown || ButtonStyle == BarButtonStyle.CheckDropDown) drop(); };
+            return Track(split);
+        }
+
+        protected override void UpdateView(ToolStripItem view)
+        {
+            base.UpdateView(view);
+            if (view is DownSplitButton split && split.Down != Down) { split.Down = Down; split.Invalidate(); }
+        }
+
+        // a split button drawn pressed while its item is down
+        private sealed class DownSplitButton : ToolStripSplitButton
+        {
+            internal bool Down;
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                base.OnPaint(e);
+                if (Down) ControlPaint.DrawBorder3D(e.Graphics, new System.Drawing.Rectangle(System.Drawing.Point.Empty, Size), Border3DStyle.SunkenOuter);
+            }
+        }
     }
 
     public class BarCheckItem : BarBaseButtonItem
@@ -192,6 +222,9 @@ namespace DevExpress.XtraBars
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
             var items = Edit?.GetListItems();
+            // in a menu a check editor is an in-place check editor; the quick search's MRU edit is a text box with buttons
+            if (inMenu && Edit is RepositoryItemCheckEdit menuCheck) return Track(new ToolStripControlHost(new MenuCheckEdit(this, menuCheck, link)) { AutoSize = false });
+            if (Edit is RepositoryItemMRUEdit) return Track(new ToolStripControlHost(new InPlaceButtonEdit(this)) { AutoSize = false, Width = EditWidth });
             // a check editor shows as a check button with the item's caption; a click toggles the value
             if (Edit is RepositoryItemCheckEdit check)
             {
@@ -215,6 +248,7 @@ namespace DevExpress.XtraBars
 
         protected override void UpdateView(ToolStripItem view)
         {
+            if (view is ToolStripControlHost host && host.Control is DevExpress.XtraEditors.BaseEdit editor) { UpdateEditor(host, editor); return; }
             var text = view.Text;
             base.UpdateView(view);
             if (view is ToolStripComboBox combo)
@@ -231,6 +265,65 @@ namespace DevExpress.XtraBars
             else if (view is ToolStripTextBox)
             {
                 view.Text = Convert.ToString(m_EditValue);
+            }
+        }
+
+        // an in-place editor shows the value; a menu's check editor also the editor's caption and the item's glyph
+        private void UpdateEditor(ToolStripControlHost host, DevExpress.XtraEditors.BaseEdit editor)
+        {
+            host.Enabled = Enabled;
+            host.Visible = IsVisible;
+            if (editor is MenuCheckEdit check) { check.Show(); host.Size = new System.Drawing.Size(Math.Max(Width, 80) + 20, 22); }
+            else editor.EditValue = m_EditValue;
+        }
+
+        // The in-place editor of a text editor with buttons, over the item's own repository item: its button raises the
+        // repository item's ButtonClick, a key its KeyDown and leaving the box its Validating, each with the editor as
+        // sender; a value taken (Enter) is the item's.
+        private sealed class InPlaceButtonEdit : DevExpress.XtraEditors.ButtonEdit
+        {
+            private readonly RepositoryItem m_Item;
+            internal InPlaceButtonEdit(BarEditItem item)
+            {
+                m_Item = item.Edit;
+                EditValue = item.EditValue;
+                Inner.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
+                Inner.Leave += (s, e) => Properties.RaiseValidating(this, new CancelEventArgs());
+                EditValueChanged += (s, e) => item.EditValue = EditValue;
+            }
+            protected override RepositoryItem CreateRepositoryItem() => m_Item;
+        }
+
+        // The in-place check editor of a menu entry: the repository item's caption beside the box and the item's glyph;
+        // a tick is the editor's change, which the repository item's EditValueChanging may refuse (the item's link is
+        // then the manager's active one), and then the item's value. The menu stays open meanwhile, as the real one does.
+        private sealed class MenuCheckEdit : DevExpress.XtraEditors.CheckEdit
+        {
+            private readonly BarEditItem m_Item;
+            private readonly RepositoryItemCheckEdit m_Check;
+            private bool m_Showing;
+            internal MenuCheckEdit(BarEditItem item, RepositoryItemCheckEdit check, BarItemLink link)
+            {
+                m_Item = item;
+                m_Check = check;
+                EditValueChanging += (s, e) =>
+                {
+                    if (m_Showing) return;
+                    if (item.Manager != null) item.Manager.ActiveEditItemLink = link;
+                    e.Cancel = !check.RaiseEditValueChanging(this, item.EditValue, Equals(e.NewValue, true) ? check.ValueChecked : check.ValueUnchecked);
+                };
+                EditValueChanged += (s, e) => { if (!m_Showing) item.EditValue = Checked ? check.ValueChecked : check.ValueUnchecked; };
+            }
+            internal void Show()
+            {
+                m_Showing = true;
+                Properties.Caption = m_Check.Caption;
+                var box = (CheckBox)Inner;
+                box.Image = m_Item.Glyph;
+                box.TextImageRelation = TextImageRelation.ImageBeforeText;
+                box.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+                Checked = Equals(m_Item.EditValue, m_Check.ValueChecked);
+                m_Showing = false;
             }
         }
     }

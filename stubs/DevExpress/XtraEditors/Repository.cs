@@ -62,6 +62,7 @@ namespace DevExpress.XtraEditors.Repository
         public event CancelEventHandler Validating;
         public event KeyEventHandler KeyDown;
         internal void RaiseValidating(object sender, CancelEventArgs e) => Validating?.Invoke(sender, e);
+        internal void RaiseKeyDown(object sender, KeyEventArgs e) => KeyDown?.Invoke(sender, e);
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

@@ -148,7 +148,8 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
-        public new void Show() => Visibility = DockVisibility.Visible;
+        // a panel shown in a container of tabs comes to the front there
+        public new void Show() { Visibility = DockVisibility.Visible; if (Parent is DockPanel container) container.ActiveChild = this; }
         public new void Hide() => Visibility = DockVisibility.Hidden;
         public void Close()
         {
