@@ -69,8 +69,54 @@ namespace PowerConfig.Tests
             Assert.Equal("Meter2 Meter2 | ", runner.QuickSearch());
         }
 
+        [Fact]
+        public void PrintParameterOfTwoOfThreeDevicesPreviewsThoseTwo()
+        {
+            var domain = AppDomain.CreateDomain("Part030PrintParameter" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter1,Meter3", runner.PrintTwoOfThreeDevices());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string PrintTwoOfThreeDevices()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        var names = new[] { "Meter1", "Meter2", "Meter3" };
+                        foreach (var name in names)
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        // the preview (a dialog) is read as it shows: the devices its page names; then it is closed
+                        var preview = new System.Windows.Forms.Timer { Interval = 200 };
+                        preview.Tick += (s, e) =>
+                        {
+                            var shown = Application.OpenForms.OfType<Siemens.Automation.PMC.Controls.Reports.ReportForm>().FirstOrDefault();
+                            if (shown == null) return;
+                            var report = typeof(Siemens.Automation.PMC.Controls.Reports.ReportForm).GetField("m_Report", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shown);
+                            var page = (string)report.GetType().GetMethod("ToText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(report, new object[] { 1 });
+                            result = string.Join(",", names.Where(x => page.Contains(x)));
+                            shown.Close();
+                        };
+                        preview.Start();
+                        // the Tools bar's Print parameter drops down the project's items; two are ticked, then OK
+                        var caption = Item(form, "barButtonItemPrintParameter").Caption;
+                        Controls(form).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripSplitButton>()).Single(x => x.Text == caption).PerformButtonClick();
+                        var selection = (Control)Field(form, "deviceSelectionForMultiPrint");
+                        var list = Controls(selection).OfType<CheckedListBox>().Single();
+                        foreach (var name in new[] { "Meter1", "Meter3" })
+                            list.SetItemChecked(list.Items.Cast<IProjectItemHandle>().ToList().FindIndex(x => x.Name == name), true);
+                        Controls(selection).OfType<Button>().Single().PerformClick();
+                        preview.Dispose();
+                    }
+                });
+                return result;
+            }
+
             public string QuickSearch()
             {
                 string result = null;

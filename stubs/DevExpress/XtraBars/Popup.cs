@@ -84,5 +84,23 @@ namespace DevExpress.XtraBars
         public void HidePopup() => m_DropDown?.Close();
         public void BeginInit() { }
         public void EndInit() { }
+
+        // The container drops down at the point (screen) in a drop-down of its own: Popup is raised as it opens, so its
+        // owner fills it then, and CloseUp once it closed.
+        public void ShowPopup(Point screenPoint) => ShowPopup(Manager, screenPoint);
+
+        public void ShowPopup(BarManager manager, Point screenPoint)
+        {
+            if (m_DropDown == null)
+            {
+                Parent?.Controls.Remove(this);
+                Visible = true;
+                m_DropDown = new ToolStripDropDown { Padding = Padding.Empty };
+                m_DropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Margin = Padding.Empty, Size = new Size(Math.Max(Width, FormMinimumSize.Width), Math.Max(Height, FormMinimumSize.Height)) });
+                m_DropDown.Opening += (s, e) => Popup?.Invoke(this, EventArgs.Empty);
+                m_DropDown.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+            }
+            m_DropDown.Show(screenPoint);
+        }
     }
 }
