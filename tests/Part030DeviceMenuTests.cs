@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Controls;
@@ -77,8 +78,57 @@ namespace PowerConfig.Tests
             Assert.Equal("Meter1,Meter3", runner.PrintTwoOfThreeDevices());
         }
 
+        [Fact]
+        public void DeviceTabsShowTheirCaptionsCloseByTheirButtonOrCtrlF4AndPin()
+        {
+            var domain = AppDomain.CreateDomain("Part030DeviceTabs" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter3,Meter1,Meter2 | Meter3,Meter1 | Meter1 | True False True", runner.DeviceTabs());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string DeviceTabs()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        // each device opens in a tab of its own, as the project tree's Open device does
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandOpenItem(new[] { project.Index.Items.Single(x => x.Name == name) }));
+                        Application.DoEvents();
+                        var tabs = Controls(form).OfType<TabControl>().Single(x => x.TabCount > 0 && x.TabPages[0].Tag is DevExpress.XtraBars.Docking2010.Views.BaseDocument);
+                        Func<string> captions = () => string.Join(",", tabs.TabPages.Cast<TabPage>().Select(x => x.Text));
+                        // a tab's buttons: close at its right end, pin left of it
+                        Action<string, int> click = (caption, fromRight) =>
+                        {
+                            var tab = tabs.GetTabRect(tabs.TabPages.Cast<TabPage>().ToList().FindIndex(x => x.Text == caption));
+                            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tab.Right - fromRight, tab.Top + tab.Height / 2, 0) });
+                            Application.DoEvents();
+                        };
+                        result = captions();
+                        click("Meter2", 12);
+                        result += " | " + captions();
+                        // Ctrl+F4 closes the active tab
+                        tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(x => x.Text == "Meter3");
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.Control | Keys.F4) });
+                        Application.DoEvents();
+                        result += " | " + captions();
+                        var meter1 = (Document)tabs.TabPages.Cast<TabPage>().Single(x => x.Text == "Meter1").Tag;
+                        click("Meter1", 26);
+                        result += " | " + meter1.Pinned;
+                        click("Meter1", 26);
+                        result += " " + meter1.Pinned + " " + (meter1.Properties.AllowPin == DevExpress.Utils.DefaultBoolean.True);
+                    }
+                });
+                return result;
+            }
+
             public string PrintTwoOfThreeDevices()
             {
                 string result = null;

@@ -105,13 +105,17 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
     public class BaseDocument : Component, ISupportInitialize
     {
+        private string m_Caption;
+        private Image m_Image;
         public void BeginInit() { }
         public void EndInit() { }
-        public string Caption { get; set; }
+        // a caption or image set later shows on the document's tab
+        public string Caption { get => m_Caption; set { m_Caption = value; View?.UpdatePage(this); } }
         public string ControlName { get; set; }
         public string ControlTypeName { get; set; }
         public Control Control { get; set; }
-        public Image Image { get; set; }
+        public Image Image { get => m_Image; set { m_Image = value; View?.UpdatePage(this); } }
+        internal BaseView View { get; set; }
         public object Tag { get; set; }
         public Size FloatSize { get; set; }
         public Point? FloatLocation { get; set; }
@@ -152,6 +156,12 @@ namespace DevExpress.XtraBars.Docking2010.Views
         {
             Controller = new BaseViewController(this);
             Tabs.SelectedIndexChanged += (s, e) => ActivateTab();
+            // each tab draws its document's image and caption, a pin button where pinning is allowed and a close button
+            // where closing is; a middle click on a tab closes its document too
+            Tabs.DrawMode = TabDrawMode.OwnerDrawFixed;
+            Tabs.Padding = new Point(34, 4);
+            Tabs.DrawItem += DrawTab;
+            Tabs.MouseUp += OnTabMouseUp;
         }
         public event DocumentEventHandler DocumentActivated;
         public event DocumentEventHandler DocumentAdded;
@@ -174,6 +184,8 @@ namespace DevExpress.XtraBars.Docking2010.Views
         internal void AttachTo(ContainerControl container)
         {
             if (Tabs.Parent == container) return;
+            // Ctrl+F4 in the window closes the active document
+            if (container is Form form) { form.KeyPreview = true; form.KeyDown += OnFormKeyDown; }
             container.Controls.Add(Tabs);
             Tabs.BringToFront();
             foreach (var d in Documents.Where(d => d.Control != null && FindPage(d) == null).ToList()) AddPage(d);
@@ -182,10 +194,15 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public BaseDocument AddDocument(Control control) => AddDocument(control, control.Text);
         public BaseDocument AddDocument(Control control, string caption)
         {
-            var document = CreateDocument();
+            // a document the designer made for the control (named by ControlName) takes it, with its own settings
+            var document = Documents.FirstOrDefault(d => d.Control == null && d.ControlName != null && d.ControlName == control.Name);
+            if (document == null)
+            {
+                document = CreateDocument();
+                document.Caption = caption;
+                Documents.Add(document);
+            }
             document.Control = control;
-            document.Caption = caption;
-            Documents.Add(document);
             AddPage(document);
             DocumentAdded?.Invoke(this, new DocumentEventArgs(document));
             ActivateDocument(control);
@@ -201,7 +218,15 @@ namespace DevExpress.XtraBars.Docking2010.Views
             Documents.Remove(document);
             (this as Tabbed.TabbedView)?.DocumentGroups.ForEach(g => g.Items.Remove(document as Tabbed.Document));
             var page = FindPage(document);
-            if (page != null) { page.Controls.Clear(); KeepFocus(() => Tabs.TabPages.Remove(page)); }
+            if (page != null)
+            {
+                // the tab beside a removed active one becomes active (Mono's tab control would show none)
+                var index = Tabs.TabPages.IndexOf(page);
+                var active = Tabs.SelectedTab == page;
+                page.Controls.Clear();
+                KeepFocus(() => Tabs.TabPages.Remove(page));
+                if (active && Tabs.TabCount > 0) KeepFocus(() => { Tabs.SelectedIndex = -1; Tabs.SelectedIndex = Math.Min(index, Tabs.TabCount - 1); });
+            }
             DocumentRemoved?.Invoke(this, new DocumentEventArgs(document));
         }
 
@@ -226,6 +251,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
         private void AddPage(BaseDocument document)
         {
+            document.View = this;
             var page = new TabPage(document.Caption) { Tag = document };
             if (document.Control is Form form) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; form.Visible = true; }
             document.Control.Dock = DockStyle.Fill;
@@ -244,6 +270,74 @@ namespace DevExpress.XtraBars.Docking2010.Views
         private static Control FindFocused(Control control) => control == null || !control.ContainsFocus ? null : control.Focused ? control : control.Controls.Cast<Control>().Select(FindFocused).FirstOrDefault(c => c != null);
 
         private TabPage FindPage(BaseDocument document) => Tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == document);
+
+        internal void UpdatePage(BaseDocument document)
+        {
+            var page = FindPage(document);
+            if (page == null) return;
+            if (page.Text != (document.Caption ?? "")) page.Text = document.Caption ?? "";
+            Tabs.Invalidate();
+        }
+
+        private static bool CanClose(BaseDocument document) => document.Properties.AllowClose != DefaultBoolean.False;
+
+        private bool CanPin(BaseDocument document) => document is Tabbed.Document && DocumentProperties.AllowPin
+            && document.Properties.AllowPin != DefaultBoolean.False && document.Properties.ShowPinButton != DefaultBoolean.False;
+
+        private static Rectangle CloseButton(Rectangle tab) => new Rectangle(tab.Right - 17, tab.Top + (tab.Height - 11) / 2, 11, 11);
+
+        private static Rectangle PinButton(Rectangle tab) => new Rectangle(tab.Right - 31, tab.Top + (tab.Height - 11) / 2, 11, 11);
+
+        private void DrawTab(object sender, DrawItemEventArgs e)
+        {
+            var document = Tabs.TabPages[e.Index].Tag as BaseDocument;
+            if (document == null) return;
+            var tab = Tabs.GetTabRect(e.Index);
+            var left = tab.Left + 4;
+            if (document.Image != null) { e.Graphics.DrawImage(document.Image, left, tab.Top + (tab.Height - 16) / 2, 16, 16); left += 18; }
+            var font = document is Tabbed.Document d && d.Appearance.Header.Font != null ? d.Appearance.Header.Font : Tabs.Font;
+            var color = document is Tabbed.Document h && !h.Appearance.Header.ForeColor.IsEmpty ? h.Appearance.Header.ForeColor : Tabs.ForeColor;
+            TextRenderer.DrawText(e.Graphics, document.Caption ?? "", font, new Rectangle(left, tab.Top, PinButton(tab).Left - left, tab.Height), color, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            if (CanPin(document))
+            {
+                var pin = PinButton(tab);
+                e.Graphics.DrawLine(SystemPens.ControlText, pin.Left + 5, pin.Top + 6, pin.Left + 5, pin.Bottom);
+                if (((Tabbed.Document)document).Pinned) e.Graphics.FillEllipse(SystemBrushes.ControlText, pin.Left + 2, pin.Top, 7, 7);
+                else e.Graphics.DrawEllipse(SystemPens.ControlText, pin.Left + 2, pin.Top, 6, 6);
+            }
+            if (CanClose(document))
+            {
+                var close = CloseButton(tab);
+                e.Graphics.DrawLine(SystemPens.ControlText, close.Left + 2, close.Top + 2, close.Right - 2, close.Bottom - 2);
+                e.Graphics.DrawLine(SystemPens.ControlText, close.Left + 2, close.Bottom - 2, close.Right - 2, close.Top + 2);
+            }
+        }
+
+        private void OnTabMouseUp(object sender, MouseEventArgs e)
+        {
+            for (int i = 0; i < Tabs.TabCount; i++)
+            {
+                var tab = Tabs.GetTabRect(i);
+                var document = Tabs.TabPages[i].Tag as BaseDocument;
+                if (document == null || !tab.Contains(e.Location)) continue;
+                if (CanClose(document) && (e.Button == MouseButtons.Middle || e.Button == MouseButtons.Left && CloseButton(tab).Contains(e.Location)))
+                    Controller.Close(document);
+                else if (e.Button == MouseButtons.Left && CanPin(document) && PinButton(tab).Contains(e.Location))
+                {
+                    var pinned = (Tabbed.Document)document;
+                    pinned.Pinned = !pinned.Pinned;
+                    if (!pinned.Pinned) DocumentUnpinned?.Invoke(this, new DocumentEventArgs(document));
+                }
+                return;
+            }
+        }
+
+        private void OnFormKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyData != (Keys.Control | Keys.F4) || m_Active == null || !CanClose(m_Active) || !Documents.Contains(m_Active)) return;
+            e.Handled = true;
+            Controller.Close(m_Active);
+        }
 
         private void ActivateTab()
         {
@@ -277,15 +371,16 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 {
     public class Document : BaseDocument
     {
-        public bool Pinned { get; set; }
+        private bool m_Pinned;
+        public bool Pinned { get => m_Pinned; set { m_Pinned = value; View?.UpdatePage(this); } }
         public bool IsActive { get; internal set; }
         public DocumentAppearance Appearance { get; } = new DocumentAppearance();
     }
 
     public class DocumentAppearance
     {
-        public AppearanceObject Header { get; } = new AppearanceObject();
-        public void Reset() { }
+        public AppearanceObject Header { get; private set; } = new AppearanceObject();
+        public void Reset() => Header = new AppearanceObject();
     }
 
     public class DocumentGroup : Component, ISupportInitialize
