@@ -357,6 +357,32 @@ namespace PowerConfig.Tests
             Assert.Contains(Rows(view), x => x.EndsWith("| Settings changed (PMD)"));
         }
 
+        /// <summary>The PAC4200's message log, its power quality filter on and only dips ticked in its drop-down list of event kinds, shows only the dips.</summary>
+        [Fact]
+        public void Pac4200MessageLogShowsOnlyTheEventKindsTicked()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(8);
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 412 0\nholding 413 4\n"
+                + VoltageEvent(0, day.AddDays(-2), 38, 0.1f, 161f) + VoltageEvent(1, day.AddDays(-2).AddHours(1), 39, 0.02f, 276f) + VoltageEvent(2, day.AddDays(-1), 38, 0.2f, 150f)
+                + VoltageEvent(3, day.AddDays(-1).AddHours(2), 40, 2f, 0f) + VoltageEvent(4, day, 22, 0f, 0f));
+            Device device = NewDevice(TypeId.PAC4200);
+            var view = OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog");
+            ((BarButtonItem)typeof(MessageLogDisplayControl).GetField("barButtonItemUpload", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            // the bar's Power quality events button turns the filter on, its arrow drops down the event kinds, dips are ticked
+            var caption = ((BarItem)typeof(MessageLogDisplayControl).GetField("barButtonItemPowerQualityvents", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Caption;
+            var button = Descendants(view).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripSplitButton>()).Single(x => x.Text == caption);
+            button.PerformButtonClick();
+            button.ShowDropDown();
+            var kinds = (CheckedListBox)typeof(MessageLogDisplayControl).GetField("checkedListBoxControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            Assert.True(kinds.Visible && kinds.Enabled);
+            kinds.SetItemChecked(0, true);
+            WaitFor(() => ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<object>().Count() == 2);
+
+            var rows = ((System.Collections.IEnumerable)Descendants(view).OfType<DevExpress.XtraGrid.GridControl>().First().DataSource).Cast<IMessageLogEntry>();
+            Assert.Equal(new[] { 38, 38 }, rows.Select(x => (int)x.EventID).ToArray());
+        }
+
         /// <summary>
         /// A 3WL10's measure history view reads the breaker's history (Load to PC; input registers, each entry 37 on from set register 1001,
         /// an entry whose validity marker is 0 skipped) after the breaker's check (its name, ETU, poles, rating and modules) and lists the

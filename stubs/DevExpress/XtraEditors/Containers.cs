@@ -123,7 +123,12 @@ namespace DevExpress.XtraEditors
         public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
         public CheckedListBoxControl()
         {
-            base.ItemCheck += (s, e) => BeginInvokeSafe(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, GetItemCheckState(e.Index))));
+            base.ItemCheck += (s, e) =>
+            {
+                // an item ticked in the box holds its new state, as the code reads it from the item
+                if (base.Items[e.Index] is CheckedListBoxItem item) item.CheckState = e.NewValue;
+                BeginInvokeSafe(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, GetItemCheckState(e.Index))));
+            };
         }
         private void BeginInvokeSafe(Action action) { if (IsHandleCreated) BeginInvoke(action); else action(); }
         public new BorderStyles BorderStyle { get; set; }
