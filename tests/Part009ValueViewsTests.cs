@@ -248,6 +248,64 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// The PAC4200's online values chart: two channels ticked in the tree are charted, each in its pane; the pane menu of the
+        /// first (a right click on it) lists the series by name, the other's ticked there is drawn in that pane, and unticking the
+        /// pane's last series is refused.
+        /// </summary>
+        [Fact]
+        public void Pac4200OnlineValuesPaneMenuGroupsTheSeriesTicked()
+        {
+            WindowThread.Run(() =>
+            {
+                StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "");
+                Device device = NewDevice(TypeId.PAC4200);
+                using (var form = new Form { Width = 900, Height = 900 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "MeasuredValues" });
+                    var view = Descendants(workspace).OfType<ValueTreeDisplayControl>().Single();
+                    var charted = view.MeasuredValues.GetDataSource().Where(x => x.IsAbleForCharting).Take(2).ToArray();
+                    // a click on each channel's check box in the tree
+                    var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().First(x => x.Name == "treeListMeasuredValues");
+                    var rows = (TreeView)tree.Controls[0];
+                    foreach (var channel in charted)
+                    {
+                        var row = AllNodes(rows.Nodes).Single(x => ((DevExpress.XtraTreeList.Nodes.TreeListNode)x.Tag).GetItem<MeasuredValue>() == channel);
+                        row.Checked = true;
+                        typeof(TreeView).GetMethod("OnAfterCheck", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, new object[] { new TreeViewEventArgs(row, TreeViewAction.ByMouse) });
+                    }
+                    Application.DoEvents();
+                    // a right click on the first pane opens its menu; its first entry holds a check editor per series
+                    var chart = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single();
+                    typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0) });
+                    var menu = (ContextMenuStrip)typeof(DevExpress.XtraBars.PopupMenu).GetField("m_Shown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .GetValue(typeof(ValueTreeDisplayControl).GetField("popupMenuPane", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view));
+                    var boxes = ((ToolStripMenuItem)menu.Items[0]).DropDownItems.OfType<ToolStripControlHost>().Where(x => x.Available).Select(x => x.Control.Controls.OfType<CheckBox>().Single()).ToArray();
+                    Func<string> ticks = () => string.Join(",", boxes.Select(x => x.Checked));
+                    var result = string.Join(",", boxes.Select(x => x.Text)) + " " + ticks();
+                    var panes = chart.Series.Cast<DevExpress.XtraCharts.Series>().Skip(1).Select(x => ((DevExpress.XtraCharts.SwiftPlotSeriesView)x.View).Pane).ToArray();
+                    result += " " + (panes[0] == panes[1]);
+                    boxes[1].Checked = true;
+                    Application.DoEvents();
+                    panes = chart.Series.Cast<DevExpress.XtraCharts.Series>().Skip(1).Select(x => ((DevExpress.XtraCharts.SwiftPlotSeriesView)x.View).Pane).ToArray();
+                    result += " " + ticks() + " " + (panes[0] == panes[1]);
+                    boxes[1].Checked = false;
+                    boxes[0].Checked = false;
+                    result += " " + ticks();
+                    menu.Close();
+                    Assert.Equal(charted[0].Text + "," + charted[1].Text + " True,False False True,True True True,False", result);
+                }
+            });
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(x => new[] { x }.Concat(AllNodes(x.Nodes)));
+        }
+
+        /// <summary>
         /// A PAC5100's online values view, entered while the device is online, gives its harmonic voltage channels the unit
         /// the device reports (VoltageHarmonicsUnit, text at set register 1360), read once the device check (type, order
         /// number, firmware and serial number as text from 1320 on) has passed.

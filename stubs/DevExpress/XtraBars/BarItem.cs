@@ -186,12 +186,14 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool mostRecentlyUsed, int width)
-            : this(item, beginGroup) { }
+            : this(item, beginGroup) { m_Visible = visible; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool mostRecentlyUsed, int width, Image glyph, BarItemPaintStyle paintStyle)
-            : this(item, beginGroup) { PaintStyle = paintStyle; }
+            : this(item, beginGroup) { PaintStyle = paintStyle; m_Visible = visible; }
         public BarItem Item { get; }
         public bool BeginGroup { get; set; }
         public BarItemPaintStyle PaintStyle { get; }
+        // a link the designer made hidden shows no entry
+        internal readonly bool m_Visible = true;
     }
 
     public class LinksInfo : List<LinkPersistInfo>
@@ -203,7 +205,7 @@ namespace DevExpress.XtraBars
             foreach (var info in infos)
             {
                 Add(info);
-                if (info.Item != null) m_Links.Add(info.Item, info.BeginGroup);
+                if (info.Item != null) m_Links.Add(info.Item, info.BeginGroup).Visible = info.m_Visible;
             }
         }
     }
