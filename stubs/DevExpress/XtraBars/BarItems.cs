@@ -273,7 +273,7 @@ namespace DevExpress.XtraBars
         {
             host.Enabled = Enabled;
             host.Visible = IsVisible;
-            if (editor is MenuCheckEdit check) { check.Show(); host.ControlAlign = System.Drawing.ContentAlignment.MiddleLeft; host.Size = new System.Drawing.Size(Math.Max(Width, TextRenderer.MeasureText(check.Text, check.Font).Width) + 56, 22); }
+            if (editor is MenuCheckEdit check) { check.Show(); host.ControlAlign = System.Drawing.ContentAlignment.MiddleLeft; host.Size = new System.Drawing.Size(Math.Max(Width, TextRenderer.MeasureText(check.Text, check.Font).Width) + 72, 22); }
             else editor.EditValue = m_EditValue;
         }
 
