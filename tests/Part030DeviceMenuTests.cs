@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Controls;
@@ -85,8 +86,147 @@ namespace PowerConfig.Tests
             Assert.Equal("Sentron3WL True", runner.SearchLibrary());
         }
 
+        [Fact]
+        public void QuickSearchByEnterAndByTheButtonListsTheDevice()
+        {
+            var domain = AppDomain.CreateDomain("Part030QuickSearch" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter2 Meter2 | ", runner.QuickSearch());
+        }
+
+        [Fact]
+        public void PrintParameterOfTwoOfThreeDevicesPreviewsThoseTwo()
+        {
+            var domain = AppDomain.CreateDomain("Part030PrintParameter" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter1,Meter3", runner.PrintTwoOfThreeDevices());
+        }
+
+        [Fact]
+        public void DeviceTabsShowTheirCaptionsCloseByTheirButtonOrCtrlF4AndPin()
+        {
+            var domain = AppDomain.CreateDomain("Part030DeviceTabs" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter3,Meter1,Meter2 | Meter3,Meter1 | Meter1 | True False True", runner.DeviceTabs());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string DeviceTabs()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        // each device opens in a tab of its own, as the project tree's Open device does
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandOpenItem(new[] { project.Index.Items.Single(x => x.Name == name) }));
+                        Application.DoEvents();
+                        var tabs = Controls(form).OfType<TabControl>().Single(x => x.TabCount > 0 && x.TabPages[0].Tag is DevExpress.XtraBars.Docking2010.Views.BaseDocument);
+                        Func<string> captions = () => string.Join(",", tabs.TabPages.Cast<TabPage>().Select(x => x.Text));
+                        // a tab's buttons: close at its right end, pin left of it
+                        Action<string, int> click = (caption, fromRight) =>
+                        {
+                            var tab = tabs.GetTabRect(tabs.TabPages.Cast<TabPage>().ToList().FindIndex(x => x.Text == caption));
+                            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tab.Right - fromRight, tab.Top + tab.Height / 2, 0) });
+                            Application.DoEvents();
+                        };
+                        result = captions();
+                        click("Meter2", 12);
+                        result += " | " + captions();
+                        // Ctrl+F4 closes the active tab
+                        tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(x => x.Text == "Meter3");
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.Control | Keys.F4) });
+                        Application.DoEvents();
+                        result += " | " + captions();
+                        var meter1 = (Document)tabs.TabPages.Cast<TabPage>().Single(x => x.Text == "Meter1").Tag;
+                        click("Meter1", 26);
+                        result += " | " + meter1.Pinned;
+                        click("Meter1", 26);
+                        result += " " + meter1.Pinned + " " + (meter1.Properties.AllowPin == DevExpress.Utils.DefaultBoolean.True);
+                    }
+                });
+                return result;
+            }
+
+            public string PrintTwoOfThreeDevices()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        var names = new[] { "Meter1", "Meter2", "Meter3" };
+                        foreach (var name in names)
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        // the preview (a dialog) is read as it shows: the devices its page names; then it is closed
+                        var preview = new System.Windows.Forms.Timer { Interval = 200 };
+                        preview.Tick += (s, e) =>
+                        {
+                            var shown = Application.OpenForms.OfType<Siemens.Automation.PMC.Controls.Reports.ReportForm>().FirstOrDefault();
+                            if (shown == null) return;
+                            var report = typeof(Siemens.Automation.PMC.Controls.Reports.ReportForm).GetField("m_Report", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shown);
+                            var page = (string)report.GetType().GetMethod("ToText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(report, new object[] { 1 });
+                            result = string.Join(",", names.Where(x => page.Contains(x)));
+                            shown.Close();
+                        };
+                        preview.Start();
+                        // the Tools bar's Print parameter drops down the project's items; two are ticked, then OK
+                        var caption = Item(form, "barButtonItemPrintParameter").Caption;
+                        Controls(form).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripSplitButton>()).Single(x => x.Text == caption).PerformButtonClick();
+                        var selection = (Control)Field(form, "deviceSelectionForMultiPrint");
+                        var list = Controls(selection).OfType<CheckedListBox>().Single();
+                        foreach (var name in new[] { "Meter1", "Meter3" })
+                            list.SetItemChecked(list.Items.Cast<IProjectItemHandle>().ToList().FindIndex(x => x.Name == name), true);
+                        Controls(selection).OfType<Button>().Single().PerformClick();
+                        preview.Dispose();
+                    }
+                });
+                return result;
+            }
+
+            public string QuickSearch()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        // the Search bar's box takes the typed name; Enter searches, and so does the box's button
+                        var box = Controls(form).OfType<DevExpress.XtraEditors.ButtonEdit>().Single(x => x.Properties == Field(form, "repositoryItemMRUEditQuickSearch"));
+                        var text = box.Controls.OfType<TextBox>().Single();
+                        var results = (BindingSource)Field(form, "bindingSourceQuickSearchResults");
+                        Func<string> found = () => string.Join(",", ((IEnumerable<QuickSearchItem>)results.DataSource).Select(x => x.Handle.Name));
+                        text.Focus();
+                        text.Text = "Meter2";
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { new KeyEventArgs(Keys.Return) });
+                        result = found();
+                        results.DataSource = null;
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                        result += " " + found();
+                        text.Text = "Nobody";
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                        result += " | " + found();
+                    }
+                });
+                return result;
+            }
+
+            private static object Field(FormMain form, string name)
+            {
+                return typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+
             public string FilterTreesByTyping()
             {
                 string result = null;
