@@ -253,7 +253,8 @@ namespace DevExpress.XtraBars
             base.UpdateView(view);
             if (view is ToolStripComboBox combo)
             {
-                var display = Edit?.GetDisplayItem(m_EditValue);
+                // the box's own entry that holds the value, so a picked entry stays shown
+                var display = combo.Items.Cast<object>().FirstOrDefault(i => Equals(Edit?.GetListValue(i), m_EditValue));
                 m_Showing = true;
                 try { if (!Equals(combo.SelectedItem, display)) combo.SelectedItem = display; }
                 finally { m_Showing = false; }
