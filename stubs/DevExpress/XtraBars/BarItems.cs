@@ -196,7 +196,7 @@ namespace DevExpress.XtraBars
             if (Edit is RepositoryItemCheckEdit check)
             {
                 var button = new ToolStripButton();
-                button.Click += (s, e) => EditValue = Equals(EditValue, check.ValueChecked) ? check.ValueUnchecked : check.ValueChecked;
+                button.Click += (s, e) => EditValue = Switch(check);
                 return Track(button);
             }
             if (items != null)
@@ -211,6 +211,18 @@ namespace DevExpress.XtraBars
             text.Leave += (s, e) => EditValue = text.Text;
             text.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) EditValue = text.Text; };
             return Track(text);
+        }
+
+        // the click switches the item's in-place editor, which raises the repository item's EditValueChanged with itself as sender, as the real bar does
+        private object Switch(RepositoryItemCheckEdit check)
+        {
+            using (var editor = check is RepositoryItemToggleSwitch ? new DevExpress.XtraEditors.ToggleSwitch() : new DevExpress.XtraEditors.CheckEdit())
+            {
+                editor.EditValue = EditValue;
+                editor.UseProperties(check);
+                editor.Checked = !editor.Checked;
+                return editor.EditValue;
+            }
         }
 
         protected override void UpdateView(ToolStripItem view)

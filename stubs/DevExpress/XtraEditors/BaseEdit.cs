@@ -103,6 +103,8 @@ namespace DevExpress.XtraEditors
             }
         }
         protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
+        // an in-place editor (a grid row's, a bar item's) works with the repository item it is made for: its settings and events
+        internal void UseProperties(RepositoryItem item) { m_Properties = item; ShowValue(); }
         public virtual string EditorTypeName => GetType().Name;
         public object MenuManager { get; set; }
         public object StyleController { get; set; }
