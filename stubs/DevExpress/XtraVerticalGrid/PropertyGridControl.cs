@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraVerticalGrid (PropertyGridControl, rows, events) of the DevExpress WinForms suite: the
-// selected object's properties become category rows with editor rows, shown in a plain PropertyGrid.
+// selected object's properties become category rows with editor rows, drawn one below the other and scrolled; a
+// row's value is edited in place with the editor CustomRecordCellEdit gives it, validated by ValidatingEditor.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,6 +8,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid.Events;
 using DevExpress.XtraVerticalGrid.Rows;
@@ -112,21 +114,21 @@ namespace DevExpress.XtraVerticalGrid
 
     public class PropertyGridControl : Control, ISupportInitialize
     {
-        private readonly PropertyGrid m_Grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
+        // DevExpress's text for a value its editor refuses
+        private const string InvalidValueText = "Invalid value";
+        private readonly RowsView m_View;
+        private readonly ToolTip m_ErrorTip = new ToolTip();
         private readonly Dictionary<RowProperties, string> m_Errors = new Dictionary<RowProperties, string>();
         private object m_Selected;
+        private BaseRow m_FocusedRow;
+        private BaseEdit m_Editor;
+        private BaseRow m_EditedRow;
 
         public PropertyGridControl()
         {
             RowsIterator = new RowsIterator(this);
-            Controls.Add(m_Grid);
-            m_Grid.PropertyValueChanged += (s, e) =>
-            {
-                var row = GetRowByFieldName(e.ChangedItem.PropertyDescriptor?.Name);
-                CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(row, 0, e.ChangedItem.Value));
-                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, 0, e.ChangedItem.Value));
-            };
-            m_Grid.SelectedGridItemChanged += (s, e) => { FocusedRow = GetRowByFieldName(e.NewSelection?.PropertyDescriptor?.Name); FocusedRowChanged?.Invoke(this, EventArgs.Empty); };
+            m_View = new RowsView(this) { Dock = DockStyle.Fill };
+            Controls.Add(m_View);
         }
 
         public event GetCustomRowCellEditEventHandler CustomRecordCellEdit;
@@ -142,39 +144,148 @@ namespace DevExpress.XtraVerticalGrid
         public VGridAppearanceCollection Appearance { get; } = new VGridAppearanceCollection();
         public List<DefaultEditor> DefaultEditors { get; } = new DefaultEditorList();
         public VGridViewInfo ViewInfo { get; } = new VGridViewInfo();
-        public BaseRow FocusedRow { get; set; }
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        /// <summary>The in-place editor of the focused row while it is open, else null.</summary>
+        public BaseEdit ActiveEditor => m_Editor;
+
+        public BaseRow FocusedRow
+        {
+            get => m_FocusedRow;
+            set
+            {
+                if (m_FocusedRow == value) return;
+                // moving the focus posts the open editor; a refused value keeps the focus on its row
+                if (!CloseEditor()) return;
+                m_FocusedRow = value;
+                m_View.ScrollTo(value);
+                m_View.Invalidate();
+                FocusedRowChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
 
         public object SelectedObject
         {
             get => m_Selected;
             set
             {
+                HideEditor();
                 m_Selected = value;
+                m_FocusedRow = null;
                 BuildRows();
-                m_Grid.SelectedObject = value == null ? null : new DisplayTexts(this, value);
-                m_Grid.Enabled = OptionsBehavior.Editable;
+                m_View.UpdateRows();
             }
         }
 
         public void BeginInit() { }
         public void EndInit() { }
-        public void ExpandAllRows() { foreach (var r in Rows) r.Expanded = true; m_Grid.ExpandAllGridItems(); }
-        public override void Refresh() { m_Grid.Refresh(); base.Refresh(); }
-        public void FocusFirst() { FocusedRow = Rows.FirstOrDefault(); }
-        public bool PostEditor() => true;
+        public void ExpandAllRows() { foreach (var r in Rows) r.Expanded = true; m_View.UpdateRows(); }
+        public override void Refresh() { if (!OptionsBehavior.Editable) HideEditor(); m_View.UpdateRows(); base.Refresh(); }
+        public void FocusFirst() { FocusedRow = m_View.VisibleRows.FirstOrDefault(); }
+        /// <summary>Validates the open editor's value and gives it to its row; false when the value is refused (the editor stays open).</summary>
+        public bool PostEditor()
+        {
+            if (m_Editor == null) return true;
+            var editor = m_Editor;
+            var row = m_EditedRow;
+            editor.DoValidate();
+            if (Equals(editor.EditValue, GetCellValue(row, 0))) return true;
+            var e = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(editor.EditValue);
+            ValidatingEditor?.Invoke(this, e);
+            var cancel = new CancelEventArgs();
+            (editor.Properties as RepositoryItemTextEdit)?.RaiseValidating(editor, cancel);
+            if (!e.Valid || cancel.Cancel)
+            {
+                var text = !string.IsNullOrEmpty(e.ErrorText) ? e.ErrorText : !string.IsNullOrEmpty(editor.ErrorText) ? editor.ErrorText : InvalidValueText;
+                SetRowError(row.Properties, text);
+                m_ErrorTip.Show(text, editor, 0, editor.Height, 5000);
+                editor.Focus();
+                return false;
+            }
+            SetRowError(row.Properties, null);
+            m_ErrorTip.Hide(editor);
+            SetCellValue(row, e.Value);
+            return true;
+        }
+        /// <summary>Posts the open editor and closes it; false when its value is refused.</summary>
+        public bool CloseEditor()
+        {
+            if (!PostEditor()) return false;
+            HideEditor();
+            return true;
+        }
+        public void HideEditor()
+        {
+            var editor = m_Editor;
+            if (editor == null) return;
+            m_Editor = null;
+            m_EditedRow = null;
+            m_ErrorTip.Hide(editor);
+            editor.Visible = false;
+            // the editor may be in its own event (a list's choice): it goes once that has returned
+            if (m_View.IsHandleCreated) m_View.BeginInvoke((Action)(() => { m_View.Controls.Remove(editor); editor.Dispose(); }));
+            else { m_View.Controls.Remove(editor); editor.Dispose(); }
+            m_View.Invalidate();
+        }
+        /// <summary>Opens the focused row's editor: the one CustomRecordCellEdit gives, else the row's or the default one for its type.</summary>
+        public void ShowEditor()
+        {
+            var row = m_FocusedRow;
+            if (m_Editor != null || !CanEdit(row)) return;
+            var item = GetRowEdit(row) ?? new RepositoryItemTextEdit();
+            var editor = CreateEditor(item);
+            editor.UseProperties(item);
+            editor.EditValue = GetCellValue(row, 0);
+            editor.IsModified = false;
+            m_Editor = editor;
+            m_EditedRow = row;
+            // a value the editor takes (a list's choice) is told as it changes, with the editor active
+            editor.EditValueChanged += (s, e) => { if (m_Editor == editor) CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(row, 0, editor.EditValue)); };
+            editor.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter) { e.Handled = true; if (CloseEditor()) m_View.Focus(); }
+                else if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); m_View.Focus(); }
+            };
+            editor.Bounds = m_View.ValueBounds(row);
+            m_View.Controls.Add(editor);
+            editor.Focus();
+        }
         public void SetRowError(RowProperties props, string errorText) => SetRowError(props, errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
-        public void SetRowError(RowProperties props, string errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType type) { if (string.IsNullOrEmpty(errorText)) m_Errors.Remove(props); else m_Errors[props] = errorText; }
-        public void ClearRowErrors() => m_Errors.Clear();
+        public void SetRowError(RowProperties props, string errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType type) { if (string.IsNullOrEmpty(errorText)) m_Errors.Remove(props); else m_Errors[props] = errorText; m_View.Invalidate(); }
+        public string GetRowError(RowProperties props) => props != null && m_Errors.TryGetValue(props, out var text) ? text : null;
+        public void ClearRowErrors() { m_Errors.Clear(); m_View.Invalidate(); }
         public BaseRow GetRowByFieldName(string fieldName) => All(Rows).FirstOrDefault(r => r.Properties.FieldName == fieldName);
         public string GetCellDisplayText(BaseRow row, int recordIndex) => GetDisplayText(row, recordIndex, GetCellValue(row, recordIndex));
-        private string GetDisplayText(BaseRow row, int recordIndex, object value)
+        private string GetDisplayText(BaseRow row, int recordIndex, object value) => GetRowEdit(row)?.GetDisplayText(value) ?? Convert.ToString(value);
+        private RepositoryItem GetRowEdit(BaseRow row)
         {
-            var e = new GetCustomRowCellEditEventArgs(row, recordIndex, row.Properties.RowEdit);
+            var type = Descriptor(row)?.PropertyType;
+            var e = new GetCustomRowCellEditEventArgs(row, 0, row.Properties.RowEdit ?? DefaultEditors.FirstOrDefault(d => d.EditingType == type)?.Edit);
             CustomRecordCellEdit?.Invoke(this, e);
-            return e.RepositoryItem?.GetDisplayText(value) ?? Convert.ToString(value);
+            return e.RepositoryItem;
         }
-        public object GetCellValue(BaseRow row, int recordIndex) => row?.Properties.FieldName == null || m_Selected == null ? null : TypeDescriptor.GetProperties(m_Selected)[row.Properties.FieldName]?.GetValue(m_Selected);
+        public object GetCellValue(BaseRow row, int recordIndex) => Descriptor(row)?.GetValue(m_Selected);
+        private PropertyDescriptor Descriptor(BaseRow row) => row?.Properties.FieldName == null || m_Selected == null ? null : TypeDescriptor.GetProperties(m_Selected)[row.Properties.FieldName];
+
+        /// <summary>The row's property takes the value (in the property's type, as the grid converts it), then CellValueChanged.</summary>
+        private void SetCellValue(BaseRow row, object value)
+        {
+            var descriptor = Descriptor(row);
+            var type = descriptor.PropertyType;
+            if (value is IConvertible && type != value.GetType() && typeof(IConvertible).IsAssignableFrom(type) && !type.IsEnum)
+                value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.CurrentCulture);
+            descriptor.SetValue(m_Selected, value);
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, 0, value));
+            m_View.Invalidate();
+        }
+
+        private bool CanEdit(BaseRow row) => OptionsBehavior.Editable && row is EditorRow && !row.Properties.ReadOnly && Descriptor(row)?.IsReadOnly == false;
+
+        /// <summary>The editor of the repository item's kind (e.g. a RepositoryItemImageComboBox gives an ImageComboBoxEdit).</summary>
+        private static BaseEdit CreateEditor(RepositoryItem item)
+        {
+            var name = "DevExpress.XtraEditors." + item.EditorTypeName;
+            var type = typeof(BaseEdit).Assembly.GetType(name) ?? typeof(BaseEdit).Assembly.GetType(name + "Edit");
+            return type != null && typeof(BaseEdit).IsAssignableFrom(type) ? (BaseEdit)Activator.CreateInstance(type) : new TextEdit();
+        }
 
         private static IEnumerable<BaseRow> All(IEnumerable<BaseRow> rows) => rows.SelectMany(r => new[] { r }.Concat(All(r.ChildRows)));
 
@@ -193,7 +304,8 @@ namespace DevExpress.XtraVerticalGrid
                     categories[category] = cat;
                     Rows.Add(cat);
                 }
-                var row = new PGridEditorRow { Name = "row" + p.Name, Grid = this, ParentRow = cat, Index = cat.ChildRows.Count };
+                // the row is named after its field, '/' (not allowed in a name) as '_'
+                var row = new PGridEditorRow { Name = "row" + p.Name.Replace("/", "_"), Grid = this, ParentRow = cat, Index = cat.ChildRows.Count };
                 row.Properties.FieldName = p.Name;
                 row.Properties.Caption = p.DisplayName;
                 row.Properties.ReadOnly = p.IsReadOnly;
@@ -204,44 +316,131 @@ namespace DevExpress.XtraVerticalGrid
 
         private class DefaultEditorList : List<DefaultEditor> { }
 
-        /// <summary>The selected object's properties as the plain grid shows them: each value drawn as the row's editor gives its text.</summary>
-        private class DisplayTexts : CustomTypeDescriptor
+        /// <summary>
+        /// The rows drawn one below the other (caption left, value right as the row's editor gives its text), scrolled
+        /// whether or not the grid is editable; a click on an editable value opens its editor there.
+        /// </summary>
+        private class RowsView : ScrollableControl
         {
             private readonly PropertyGridControl m_Owner;
-            private readonly object m_Selected;
-            public DisplayTexts(PropertyGridControl owner, object selected) : base(TypeDescriptor.GetProvider(selected).GetTypeDescriptor(selected)) { m_Owner = owner; m_Selected = selected; }
-            public override PropertyDescriptorCollection GetProperties() => GetProperties(null);
-            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) => new PropertyDescriptorCollection(TypeDescriptor.GetProperties(m_Selected, attributes).Cast<PropertyDescriptor>().Select(p => new DisplayText(m_Owner, m_Selected, p)).ToArray());
-            public override object GetPropertyOwner(PropertyDescriptor pd) => this;
-        }
+            public RowsView(PropertyGridControl owner)
+            {
+                m_Owner = owner;
+                AutoScroll = true;
+                SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable, true);
+                BackColor = SystemColors.Window;
+            }
 
-        private class DisplayText : PropertyDescriptor
-        {
-            private readonly object m_Selected;
-            private readonly PropertyDescriptor m_Inner;
-            public DisplayText(PropertyGridControl owner, object selected, PropertyDescriptor inner) : base(inner) { m_Selected = selected; m_Inner = inner; Converter = new DisplayTextConverter(owner, inner.Name, inner.Converter); }
-            public override TypeConverter Converter { get; }
-            public override Type ComponentType => m_Inner.ComponentType;
-            public override bool IsReadOnly => m_Inner.IsReadOnly;
-            public override Type PropertyType => m_Inner.PropertyType;
-            public override bool CanResetValue(object component) => m_Inner.CanResetValue(m_Selected);
-            public override object GetValue(object component) => m_Inner.GetValue(m_Selected);
-            public override void ResetValue(object component) => m_Inner.ResetValue(m_Selected);
-            public override void SetValue(object component, object value) => m_Inner.SetValue(m_Selected, value);
-            public override bool ShouldSerializeValue(object component) => m_Inner.ShouldSerializeValue(m_Selected);
-        }
+            public List<BaseRow> VisibleRows { get; private set; } = new List<BaseRow>();
+            private int Pitch(BaseRow row) => m_Owner.ViewInfo.GetVisibleRowHeight(row) + 1;
+            private int CaptionWidth => ClientSize.Width * 2 / 5;
 
-        private class DisplayTextConverter : TypeConverter
-        {
-            private readonly PropertyGridControl m_Owner;
-            private readonly string m_FieldName;
-            private readonly TypeConverter m_Inner;
-            public DisplayTextConverter(PropertyGridControl owner, string fieldName, TypeConverter inner) { m_Owner = owner; m_FieldName = fieldName; m_Inner = inner; }
-            public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType) => destinationType == typeof(string) ? m_Owner.GetDisplayText(m_Owner.GetRowByFieldName(m_FieldName), 0, value) : m_Inner.ConvertTo(context, culture, value, destinationType);
-            public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => m_Inner.CanConvertFrom(context, sourceType);
-            public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value) => m_Inner.ConvertFrom(context, culture, value);
-            public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => m_Inner.GetStandardValuesSupported(context);
-            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => m_Inner.GetStandardValues(context);
+            public void UpdateRows()
+            {
+                VisibleRows = All(m_Owner.Rows, true).ToList();
+                AutoScrollMinSize = new Size(0, VisibleRows.Sum(Pitch));
+                Invalidate();
+            }
+            private static IEnumerable<BaseRow> All(IEnumerable<BaseRow> rows, bool shown) => rows.Where(r => r.Visible).SelectMany(r => new[] { r }.Concat(r.Expanded ? All(r.ChildRows, shown) : Enumerable.Empty<BaseRow>()));
+
+            private int Top(BaseRow row) => VisibleRows.TakeWhile(r => r != row).Sum(Pitch) + AutoScrollPosition.Y;
+            public Rectangle ValueBounds(BaseRow row) => new Rectangle(CaptionWidth + 1, Top(row), ClientSize.Width - CaptionWidth - 2, Pitch(row) - 1);
+            public void ScrollTo(BaseRow row)
+            {
+                if (row == null || !VisibleRows.Contains(row)) return;
+                int top = Top(row) - AutoScrollPosition.Y;
+                if (top + AutoScrollPosition.Y < 0 || top + AutoScrollPosition.Y + Pitch(row) > ClientSize.Height)
+                    AutoScrollPosition = new Point(0, Math.Max(0, top + Pitch(row) - ClientSize.Height));
+            }
+            private BaseRow RowAt(int y)
+            {
+                int top = AutoScrollPosition.Y;
+                foreach (var row in VisibleRows) { if (y >= top && y < top + Pitch(row)) return row; top += Pitch(row); }
+                return null;
+            }
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                var g = e.Graphics;
+                int top = AutoScrollPosition.Y;
+                foreach (var row in VisibleRows)
+                {
+                    int height = Pitch(row) - 1;
+                    if (top + height >= 0 && top <= ClientSize.Height) DrawRow(g, row, new Rectangle(0, top, ClientSize.Width, height));
+                    top += height + 1;
+                }
+                base.OnPaint(e);
+            }
+
+            private void DrawRow(Graphics g, BaseRow row, Rectangle bounds)
+            {
+                var format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap };
+                if (row is CategoryRow)
+                {
+                    g.FillRectangle(SystemBrushes.Control, bounds);
+                    var glyph = new Rectangle(bounds.X + 3, bounds.Y + (bounds.Height - 9) / 2, 9, 9);
+                    g.DrawRectangle(SystemPens.ControlDarkDark, glyph);
+                    g.DrawLine(SystemPens.ControlText, glyph.X + 2, glyph.Y + 4, glyph.Right - 2, glyph.Y + 4);
+                    if (!row.Expanded) g.DrawLine(SystemPens.ControlText, glyph.X + 4, glyph.Y + 2, glyph.X + 4, glyph.Bottom - 2);
+                    using (var bold = new Font(Font, FontStyle.Bold))
+                        g.DrawString(row.Properties.Caption, bold, SystemBrushes.ControlText, new Rectangle(bounds.X + 16, bounds.Y, bounds.Width - 16, bounds.Height), format);
+                    return;
+                }
+                var caption = new Rectangle(bounds.X, bounds.Y, CaptionWidth, bounds.Height);
+                var value = new Rectangle(caption.Right + 1, bounds.Y, bounds.Width - caption.Width - 1, bounds.Height);
+                bool focused = row == m_Owner.FocusedRow;
+                bool readOnly = row.Properties.ReadOnly;
+                g.FillRectangle(focused ? SystemBrushes.Highlight : SystemBrushes.Control, new Rectangle(caption.X, caption.Y, 14, caption.Height));
+                g.FillRectangle(focused ? SystemBrushes.Highlight : SystemBrushes.Window, new Rectangle(caption.X + 14, caption.Y, caption.Width - 14, caption.Height));
+                var font = row.Appearance.Font ?? Font;
+                g.DrawString(row.Properties.Caption, font, focused ? SystemBrushes.HighlightText : readOnly ? SystemBrushes.GrayText : SystemBrushes.ControlText, new Rectangle(caption.X + 16, caption.Y, caption.Width - 16, caption.Height), format);
+                var cellValue = m_Owner.GetCellValue(row, 0);
+                var args = new CustomDrawRowValueCellEventArgs(row, g, value, cellValue);
+                m_Owner.CustomDrawRowValueCell?.Invoke(m_Owner, args);
+                if (!args.Appearance.BackColor.IsEmpty) using (var back = new SolidBrush(args.Appearance.BackColor)) g.FillRectangle(back, value);
+                if (!args.Handled)
+                    g.DrawString(m_Owner.GetDisplayText(row, 0, cellValue), font, readOnly ? SystemBrushes.GrayText : SystemBrushes.WindowText, new Rectangle(value.X + 2, value.Y, value.Width - 20, value.Height), format);
+                // a row with an error shows the error sign at its value's end (its text as the tooltip of a refused editor)
+                if (m_Owner.GetRowError(row.Properties) != null)
+                {
+                    var sign = new Rectangle(value.Right - 16, value.Y + (value.Height - 13) / 2, 13, 13);
+                    g.FillEllipse(Brushes.Red, sign);
+                    g.DrawString("!", SystemFonts.DefaultFont, Brushes.White, sign, new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+                }
+                g.DrawLine(SystemPens.ControlLight, bounds.X, bounds.Bottom, bounds.Right, bounds.Bottom);
+                g.DrawLine(SystemPens.ControlLight, caption.Right, bounds.Y, caption.Right, bounds.Bottom);
+            }
+
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                base.OnMouseDown(e);
+                Focus();
+                var row = RowAt(e.Y);
+                if (row == null || e.Button != MouseButtons.Left) return;
+                if (row is CategoryRow) { if (m_Owner.CloseEditor()) { row.Expanded = !row.Expanded; UpdateRows(); } return; }
+                m_Owner.FocusedRow = row;
+                if (m_Owner.FocusedRow == row && e.X > CaptionWidth) m_Owner.ShowEditor();
+            }
+
+            protected override void OnMouseWheel(MouseEventArgs e)
+            {
+                AutoScrollPosition = new Point(0, Math.Max(0, -AutoScrollPosition.Y - Math.Sign(e.Delta) * 3 * Pitch(VisibleRows.FirstOrDefault() ?? new EditorRow())));
+                Invalidate();
+            }
+
+            protected override bool IsInputKey(Keys keyData) => keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData);
+
+            protected override void OnKeyDown(KeyEventArgs e)
+            {
+                base.OnKeyDown(e);
+                int index = VisibleRows.IndexOf(m_Owner.FocusedRow);
+                if (e.KeyCode == Keys.Down && index + 1 < VisibleRows.Count) m_Owner.FocusedRow = VisibleRows[index + 1];
+                else if (e.KeyCode == Keys.Up && index > 0) m_Owner.FocusedRow = VisibleRows[index - 1];
+                else if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.F2) m_Owner.ShowEditor();
+            }
+
+            protected override void OnResize(EventArgs e) { base.OnResize(e); Invalidate(); }
+            protected override void OnScroll(ScrollEventArgs se) { base.OnScroll(se); Invalidate(); }
         }
     }
 }
