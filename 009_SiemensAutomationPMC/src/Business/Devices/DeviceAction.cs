@@ -421,8 +421,13 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 return null;
             }
+            // the value read is given back; the property keeps its project value (a change made in a view and not sent yet)
+            IParameterSetItemValue kept = property.Value;
+            property.Value = new ParameterSetItemValueInstance(null, property.Format, null);
             property.TransportValue = data;
-            return property.Value;
+            IParameterSetItemValue read = property.Value;
+            property.Value = kept;
+            return read;
         }
 
         public virtual bool SendToDevice(IAddress address, ActionCommand command)

@@ -103,7 +103,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             // DHCP counts as on only when the raw value is exactly 1. A missing property throws
             // here.
-            return (uint)m_DeviceAction.Device.ParameterSetProperties.Get<IDeviceProperty>("DHCP").Value.Value == 1;
+            return m_DeviceAction.Device.ParameterSetProperties.Get<IDeviceProperty>("DHCP").Value.ToUInt() == 1;
         }
 
         private bool ApplyTcpSettings()
