@@ -320,41 +320,61 @@ namespace DevExpress.XtraVerticalGrid
         /// The rows drawn one below the other (caption left, value right as the row's editor gives its text), scrolled
         /// whether or not the grid is editable; a click on an editable value opens its editor there.
         /// </summary>
-        private class RowsView : ScrollableControl
+        private class RowsView : Control
         {
             private readonly PropertyGridControl m_Owner;
+            private readonly System.Windows.Forms.VScrollBar m_Bar = new System.Windows.Forms.VScrollBar { Dock = DockStyle.Right, SmallChange = 19, Enabled = false };
             public RowsView(PropertyGridControl owner)
             {
                 m_Owner = owner;
-                AutoScroll = true;
+                Controls.Add(m_Bar);
+                m_Bar.ValueChanged += (s, e) => Scrolled();
                 SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable, true);
                 BackColor = SystemColors.Window;
             }
 
             public List<BaseRow> VisibleRows { get; private set; } = new List<BaseRow>();
             private int Pitch(BaseRow row) => m_Owner.ViewInfo.GetVisibleRowHeight(row) + 1;
-            private int CaptionWidth => ClientSize.Width * 2 / 5;
+            private int RowsWidth => ClientSize.Width - m_Bar.Width;
+            private int CaptionWidth => RowsWidth * 2 / 5;
+            private int Offset => m_Bar.Value;
 
             public void UpdateRows()
             {
                 VisibleRows = All(m_Owner.Rows, true).ToList();
-                AutoScrollMinSize = new Size(0, VisibleRows.Sum(Pitch));
+                UpdateBar();
                 Invalidate();
             }
             private static IEnumerable<BaseRow> All(IEnumerable<BaseRow> rows, bool shown) => rows.Where(r => r.Visible).SelectMany(r => new[] { r }.Concat(r.Expanded ? All(r.ChildRows, shown) : Enumerable.Empty<BaseRow>()));
 
-            private int Top(BaseRow row) => VisibleRows.TakeWhile(r => r != row).Sum(Pitch) + AutoScrollPosition.Y;
-            public Rectangle ValueBounds(BaseRow row) => new Rectangle(CaptionWidth + 1, Top(row), ClientSize.Width - CaptionWidth - 2, Pitch(row) - 1);
+            // the bar scrolls by rows' heights up to the last row's end
+            private void UpdateBar()
+            {
+                int height = VisibleRows.Sum(Pitch);
+                m_Bar.Maximum = Math.Max(0, height - 1);
+                m_Bar.LargeChange = Math.Max(1, ClientSize.Height);
+                m_Bar.Enabled = height > ClientSize.Height;
+                ScrollTo(m_Bar.Value);
+            }
+            private int MaxOffset => Math.Max(0, VisibleRows.Sum(Pitch) - ClientSize.Height);
+            private void ScrollTo(int offset) { offset = Math.Max(0, Math.Min(MaxOffset, offset)); if (m_Bar.Value != offset) m_Bar.Value = offset; else Scrolled(); }
+            private void Scrolled()
+            {
+                if (m_Owner.m_Editor != null && m_Owner.m_EditedRow != null) m_Owner.m_Editor.Bounds = ValueBounds(m_Owner.m_EditedRow);
+                Invalidate();
+            }
+            private int Top(BaseRow row) => VisibleRows.TakeWhile(r => r != row).Sum(Pitch) - Offset;
+            public Rectangle ValueBounds(BaseRow row) => new Rectangle(CaptionWidth + 1, Top(row), RowsWidth - CaptionWidth - 1, Pitch(row) - 1);
             public void ScrollTo(BaseRow row)
             {
                 if (row == null || !VisibleRows.Contains(row)) return;
-                int top = Top(row) - AutoScrollPosition.Y;
-                if (top + AutoScrollPosition.Y < 0 || top + AutoScrollPosition.Y + Pitch(row) > ClientSize.Height)
-                    AutoScrollPosition = new Point(0, Math.Max(0, top + Pitch(row) - ClientSize.Height));
+                int top = Top(row) + Offset;
+                if (top < Offset) ScrollTo(top);
+                else if (top + Pitch(row) > Offset + ClientSize.Height) ScrollTo(top + Pitch(row) - ClientSize.Height);
             }
             private BaseRow RowAt(int y)
             {
-                int top = AutoScrollPosition.Y;
+                int top = -Offset;
                 foreach (var row in VisibleRows) { if (y >= top && y < top + Pitch(row)) return row; top += Pitch(row); }
                 return null;
             }
@@ -362,11 +382,11 @@ namespace DevExpress.XtraVerticalGrid
             protected override void OnPaint(PaintEventArgs e)
             {
                 var g = e.Graphics;
-                int top = AutoScrollPosition.Y;
+                int top = -Offset;
                 foreach (var row in VisibleRows)
                 {
                     int height = Pitch(row) - 1;
-                    if (top + height >= 0 && top <= ClientSize.Height) DrawRow(g, row, new Rectangle(0, top, ClientSize.Width, height));
+                    if (top + height >= 0 && top <= ClientSize.Height) DrawRow(g, row, new Rectangle(0, top, RowsWidth, height));
                     top += height + 1;
                 }
                 base.OnPaint(e);
@@ -424,8 +444,7 @@ namespace DevExpress.XtraVerticalGrid
 
             protected override void OnMouseWheel(MouseEventArgs e)
             {
-                AutoScrollPosition = new Point(0, Math.Max(0, -AutoScrollPosition.Y - Math.Sign(e.Delta) * 3 * Pitch(VisibleRows.FirstOrDefault() ?? new EditorRow())));
-                Invalidate();
+                ScrollTo(Offset - Math.Sign(e.Delta) * 3 * m_Bar.SmallChange);
             }
 
             protected override bool IsInputKey(Keys keyData) => keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData);
@@ -439,8 +458,7 @@ namespace DevExpress.XtraVerticalGrid
                 else if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.F2) m_Owner.ShowEditor();
             }
 
-            protected override void OnResize(EventArgs e) { base.OnResize(e); Invalidate(); }
-            protected override void OnScroll(ScrollEventArgs se) { base.OnScroll(se); Invalidate(); }
+            protected override void OnResize(EventArgs e) { base.OnResize(e); UpdateBar(); }
         }
     }
 }
