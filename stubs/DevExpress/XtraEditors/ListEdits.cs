@@ -60,6 +60,8 @@ namespace DevExpress.XtraEditors
             m_Combo.SelectedIndexChanged += (s, e) => { if (!m_Filling && m_Combo.SelectedIndex >= 0) EditValue = Item.GetListValue(m_Combo.SelectedItem); };
         }
         private RepositoryItem Item => ((BaseEdit)this).Properties;
+        // a list editor's value is its chosen item: validating takes no typed text
+        protected override void Commit() { }
         public int SelectedIndex
         {
             get { var items = Item.GetListItems(); return items == null ? -1 : items.Cast<object>().ToList().FindIndex(i => Equals(Item.GetListValue(i), EditValue)); }
