@@ -127,6 +127,8 @@ namespace DevExpress.XtraEditors
     public class PopupContainerEdit : PopupBaseEdit
     {
         private ToolStripDropDown m_DropDown;
+        // its button opens the popup (QueryPopUp, Popup), as the real editor's does
+        public PopupContainerEdit() { ButtonClick += (s, e) => { if (!IsPopupOpen && !Properties.ReadOnly) ShowPopup(); }; }
         public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
         public override void ShowPopup()
@@ -134,14 +136,25 @@ namespace DevExpress.XtraEditors
             var control = Properties.PopupControl;
             if (control == null) return;
             base.ShowPopup();
+            // a QueryPopUp handler that cancels keeps it closed
+            if (!IsPopupOpen) return;
             control.Parent?.Controls.Remove(control);
+            // the popup control shows (VisibleChanged) each time the popup opens and hides when it closes
+            control.Visible = false;
             control.Visible = true;
             m_DropDown = new ToolStripDropDown { Padding = Padding.Empty };
             m_DropDown.Items.Add(new ToolStripControlHost(control) { AutoSize = false, Size = control.Size });
             m_DropDown.Closed += (s, e) => ClosePopup();
             m_DropDown.Show(this, new Point(0, Height));
         }
-        public override void ClosePopup() { base.ClosePopup(); m_DropDown?.Close(); }
+        public override void ClosePopup()
+        {
+            var dropDown = m_DropDown;
+            m_DropDown = null;
+            base.ClosePopup();
+            dropDown?.Close();
+            if (dropDown != null && Properties.PopupControl != null) Properties.PopupControl.Visible = false;
+        }
     }
 
     public class PopupContainerControl : PanelControl
