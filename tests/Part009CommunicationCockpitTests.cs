@@ -362,6 +362,155 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A PAC4200 on the stand-in: the cockpit's edit switch makes its device grid editable; 300.1.1.1 typed in the IP address row is refused
+        /// with an error on the row, 127.0.0.1 and the subnet mask 255.0.0.0 are taken; the change-connection action of Accept writes them to the
+        /// stand-in (set registers 63009-63010 and 63005-63006), and an upload reads them back.</summary>
+        [Fact]
+        public void Pac4200TakesAddressAndMaskEditedInGrid()
+        {
+            using (var standIn = StartPac("PAC4200", "7KM4212-0BA00-3AA0"))
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
+        }
+
+        /// <summary>The same for a PAC3200, whose change-connection action writes the settings through the PACs' common helper.</summary>
+        [Fact]
+        public void Pac3200TakesAddressAndMaskEditedInGrid()
+        {
+            using (var standIn = StartPac("PAC3200", "7KM2112-0BA00-3AA0"))
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC3200, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
+        }
+
+        private static void AcceptAddressAndMaskEditedInGrid(Device device, CommunicationDisplayControl control, ModbusDevice standIn)
+        {
+            SetAddress(control, device, standIn.Port);
+            Upload(device, control);
+            var grid = DeviceGrid(control);
+            ToolStripItem accept = Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).Single(x => x.Text == "Accept");
+            Assert.False(accept.Enabled || grid.OptionsBehavior.Editable);
+            accept.Owner.Items.OfType<ToolStripButton>().Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+            Assert.True(accept.Enabled && grid.OptionsBehavior.Editable);
+
+            TypeInRow(grid, "__IPAddress", "300.1.1.1");
+            Assert.NotNull(grid.ActiveEditor);
+            Assert.Equal("Invalid value", grid.GetRowError(grid.FocusedRow.Properties));
+            PressKey(grid.ActiveEditor, Keys.Escape);
+            TypeInRow(grid, "__IPAddress", "127.0.0.1");
+            TypeInRow(grid, "__SubnetMask", "255.0.0.0");
+            Assert.Null(grid.ActiveEditor);
+            // Accept's action, quietly
+            DeviceAction action = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+            {
+                ((IConnectionProperties)x).ConnectionProperties = () => (PropertyGridProperties)grid.GetSource();
+                x.DeviceValidationDifferenceIsAllowed = false;
+                x.DisableProgressBar = true;
+                x.IsQuiet = true;
+                x.DisableConfirmation = true;
+                action = x;
+            });
+            Assert.False(action.Status.IsProblematic, action.Status.ToString());
+            Assert.Equal(new ushort[] { 0x7F00, 1, 0xFF00, 0 }, new ushort[] { 63008, 63009, 63004, 63005 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
+
+            device.ParameterSetProperties.Get<IProperty>("IPAddress").Value = null;
+            Upload(device, control);
+            Assert.Equal("127.0.0.1", device.ParameterSetProperties.Get<IProperty>("IPAddress").Value.ToString());
+            Assert.Equal("255.0.0.0", device.ParameterSetProperties.Get<IProperty>("SubnetMask").Value.ToString());
+        }
+
+        /// <summary>An ATC6300's data format, stop bits and protocol rows show their list texts; switched to edit, each row's list editor takes another
+        /// value, as its baud-rate row does, and the device's parameter holds it.</summary>
+        [Fact]
+        public void Atc6300RowsShowTextsAndTakeValuesFromTheirLists()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.ATC6300, (device, control) =>
+            {
+                var grid = DeviceGrid(control);
+                var rows = new[] { "__COM1_DataFormat", "__COM1_StopBits", "__COM1_Protocol", "__COM1_BaudRate" };
+                Assert.Equal(new[] { "8 data bits, no parity", "1 stop bit", "Modbus RTU", "19200 Bit/s" }, rows.Select(x => grid.GetCellDisplayText(grid.GetRowByFieldName(x), 0)).ToArray());
+                Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                foreach (var choice in new[] { Tuple.Create(rows[0], 2), Tuple.Create(rows[1], 1), Tuple.Create(rows[2], 1), Tuple.Create(rows[3], 3) })
+                {
+                    grid.FocusedRow = grid.GetRowByFieldName(choice.Item1);
+                    grid.ShowEditor();
+                    ((ImageComboBoxEdit)grid.ActiveEditor).SelectedIndex = choice.Item2;
+                }
+
+                Assert.Equal(new[] { "8 data bits, even parity", "2 stop bits", "Modbus ASCII", "9600 Bit/s" }, rows.Select(x => grid.GetCellDisplayText(grid.GetRowByFieldName(x), 0)).ToArray());
+                Assert.Equal(new[] { 2, 1, 1 }, new[] { "COM1_DataFormat", "COM1_StopBits", "COM1_Protocol" }.Select(x => device.ParameterSetProperties.Get<IProperty>(x).Value.ToInt()).ToArray());
+            }));
+        }
+
+        /// <summary>With a Modbus gateway in the project, a PAC3100 on PC interface Ethernet picks it in its Gateway field's popup (the gateway
+        /// list's node confirmed with Enter) and is below it, as Gateway topology shows it.</summary>
+        [Fact]
+        public void Pac3100PicksGatewayInItsGatewayField()
+        {
+            Device gateway = null;
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC3100, device =>
+            {
+                Project project = device.Handle.Index.Project;
+                var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "", false);
+                CommandProcessor.Instance.Do(command);
+                gateway = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+            }, (device, control) =>
+            {
+                ChooseEthernet(control);
+                var gatewayArea = (Control)typeof(CommunicationDisplayControl).GetField("gatewayParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                var field = Descendants(gatewayArea).OfType<PopupContainerEdit>().Single(x => x.Name == "popupContainerEditGateway");
+                field.PerformClick(field.Properties.Buttons[0]);
+                Assert.True(field.IsPopupOpen);
+                var list = Descendants(field.Properties.PopupControl).OfType<DevExpress.XtraTreeList.TreeList>().Single(x => x.Name == "treeListPopupGateway");
+                list.FocusedNode = list.FindNodeByFieldValue("Name", gateway.Handle.Name);
+                PressEnter(list);
+
+                Assert.False(field.IsPopupOpen);
+                Assert.Equal(gateway.Handle, device.Handle.GetGatewayParent());
+            }));
+        }
+
+        /// <summary>The stand-in as a PAC of the type: identification, I&amp;M 0 with the order number (set register 64522), password and Ethernet
+        /// registers (IP address 192.168.1.50, subnet mask 255.255.255.0, port 502).</summary>
+        private static ModbusDevice StartPac(string type, string orderId)
+        {
+            var standIn = new ModbusDevice(0);
+            standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\n"));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = System.Text.Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) standIn.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            for (ushort register = 65297; register < 65302; register++) standIn.HoldingRegisters[register] = 0;
+            for (ushort register = 62999; register < 63021; register++) standIn.HoldingRegisters[register] = 0;
+            standIn.HoldingRegisters[63004] = 0xFFFF;
+            standIn.HoldingRegisters[63005] = 0xFF00;
+            standIn.HoldingRegisters[63008] = 0xC0A8;
+            standIn.HoldingRegisters[63009] = 0x0132;
+            standIn.HoldingRegisters[63013] = 502;
+            standIn.Start();
+            return standIn;
+        }
+
+        private static DevExpress.XtraVerticalGrid.PropertyGridControl DeviceGrid(CommunicationDisplayControl control)
+        {
+            return (DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+        }
+
+        /// <summary>The row's editor opened, the text typed into it and Enter pressed.</summary>
+        private static void TypeInRow(DevExpress.XtraVerticalGrid.PropertyGridControl grid, string field, string text)
+        {
+            grid.FocusedRow = grid.GetRowByFieldName(field);
+            grid.ShowEditor();
+            grid.ActiveEditor.Text = text;
+            PressKey(grid.ActiveEditor, Keys.Enter);
+        }
+
+        private static void PressKey(Control edit, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new object[] { new KeyEventArgs(key) });
+        }
+
         /// <summary>The PC interface chosen in the cockpit's list: Ethernet.</summary>
         private static void ChooseEthernet(Control control)
         {
