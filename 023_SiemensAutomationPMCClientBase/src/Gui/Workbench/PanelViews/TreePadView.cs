@@ -1,5 +1,7 @@
 // Written from its callers (TreePresenter, BasePanelPresenter and the panel views): the pad holding a presenter's tree
 // and its context menu (commands cmdCut, cmdCopy, cmdPaste, cmdDelete, named as TreePresenter passes them to EnableUICommands).
+// A right click on the tree raises ContextMenuPopupEvent, on which the view hosting the pad shows its own menu; the
+// tree opens no menu of its own (TreePresenter then raises the event for the Apps key too).
 using System;
 using System.Windows.Forms;
 
@@ -29,7 +31,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             AddCommand("cmdPaste", "Paste", delegate { if (ContextMenuPasteEvent != null) ContextMenuPasteEvent(this, EventArgs.Empty); });
             AddCommand("cmdDelete", "Delete", delegate { if (ContextMenuDeleteEvent != null) ContextMenuDeleteEvent(this, EventArgs.Empty); });
             contextMenu.Opening += delegate { TriggerContextMenuPopupEvent(); };
-            treeView.ContextMenuStrip = contextMenu;
+            treeView.MouseUp += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Right) TriggerContextMenuPopupEvent(); };
             Controls.Add(treeView);
         }
 

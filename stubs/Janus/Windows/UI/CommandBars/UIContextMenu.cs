@@ -1,4 +1,5 @@
-// Stands in for the Janus WinForms controls: UIContextMenu, a context menu of commands raising the manager's CommandClick.
+// Stands in for the Janus WinForms controls: UIContextMenu, a context menu of commands raising the manager's CommandClick;
+// Show returns once the menu has closed (after the clicked command's CommandClick), as the real one does.
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -49,6 +50,53 @@ namespace Janus.Windows.UI.CommandBars
 			else
 			{
 				menu.Show(control, point);
+			}
+			// shown from a mouse handler, the pressed control would keep the mouse the menu's clicks go to
+			foreach (Form form in Application.OpenForms)
+			{
+				ReleaseCapture(form.Controls);
+			}
+			// Escape closes it, wherever the keyboard focus is
+			EscapeFilter escapeFilter = new EscapeFilter { Menu = menu };
+			Application.AddMessageFilter(escapeFilter);
+			try
+			{
+				while (menu.Visible)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(10);
+				}
+			}
+			finally
+			{
+				Application.RemoveMessageFilter(escapeFilter);
+			}
+		}
+
+		private static void ReleaseCapture(Control.ControlCollection controls)
+		{
+			foreach (Control item in controls)
+			{
+				if (item.Capture)
+				{
+					item.Capture = false;
+				}
+				ReleaseCapture(item.Controls);
+			}
+		}
+
+		private class EscapeFilter : IMessageFilter
+		{
+			public ContextMenuStrip Menu;
+
+			public bool PreFilterMessage(ref Message m)
+			{
+				if (m.Msg == 0x100 && (Keys)(int)m.WParam == Keys.Escape)
+				{
+					Menu.Close(ToolStripDropDownCloseReason.Keyboard);
+					return true;
+				}
+				return false;
 			}
 		}
 
