@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
 
 	public enum TextAlignment { Near, Center, Far }
 
-	public enum RowType { Record }
+	public enum RowType { Record, GroupHeader }
 
 	public enum SortOrder { Ascending, Descending }
 

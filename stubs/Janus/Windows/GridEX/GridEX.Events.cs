@@ -13,6 +13,16 @@ namespace Janus.Windows.GridEX
 			ColumnMoved?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
 		}
 
+		// a width set by the mouse or Best Fit is kept when the columns are made anew
+		protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
+		{
+			base.OnColumnWidthChanged(e);
+			if (e.Column.Tag is GridEXColumn gridEXColumn)
+			{
+				gridEXColumn.Width = e.Column.Width;
+			}
+		}
+
 		protected override void OnColumnStateChanged(DataGridViewColumnStateChangedEventArgs e)
 		{
 			base.OnColumnStateChanged(e);
@@ -94,6 +104,11 @@ namespace Janus.Windows.GridEX
 
 		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
 		{
+			if (IsGroupRow(e.RowIndex))
+			{
+				PaintGroupRow(e);
+				return;
+			}
 			if (e.RowIndex >= 0 && e.RowIndex < Rows.Count)
 			{
 				GridEXRow gridEXRow = new GridEXRow(this, e.RowIndex);
@@ -153,6 +168,8 @@ namespace Janus.Windows.GridEX
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			dragStart = e.Location;
+			HitTestInfo hitTestInfo = base.HitTest(e.X, e.Y);
+			headerPressed = e.Button == MouseButtons.Left && hitTestInfo.Type == DataGridViewHitTestType.ColumnHeader ? ColumnOf(hitTestInfo.ColumnIndex) : null;
 			base.OnMouseDown(e);
 		}
 

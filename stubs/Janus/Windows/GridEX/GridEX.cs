@@ -21,6 +21,7 @@ namespace Janus.Windows.GridEX
 			base.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			RootTable = new GridEXTable();
 			SelectedItems = new GridEXSelectedItemCollection(this);
+			groupByBox.MouseUp += GroupByBox_MouseUp;
 		}
 
 		public event RowLoadEventHandler FormattingRow;
@@ -148,10 +149,6 @@ namespace Janus.Windows.GridEX
 			AutoResizeColumns();
 		}
 
-		public void ExpandRecords()
-		{
-		}
-
 		public void LoadLayoutFile(System.IO.Stream stream)
 		{
 		}
@@ -220,8 +217,6 @@ namespace Janus.Windows.GridEX
 			set { base.ScrollBars = (System.Windows.Forms.ScrollBars)(int)value; }
 		}
 
-		public bool GroupByBoxVisible { get; set; }
-
 		public GridEXFormatStyle GroupByBoxFormatStyle { get; } = new GridEXFormatStyle();
 
 		public GridEXFormatStyle SelectedFormatStyle { get; } = new GridEXFormatStyle();
@@ -232,7 +227,7 @@ namespace Janus.Windows.GridEX
 
 		public bool ColumnAutoResize { get; set; }
 
-		public bool AutomaticSort { get; set; }
+		public bool AutomaticSort { get; set; } = true;
 
 		public InheritableBoolean AllowRemoveColumns { get; set; }
 
@@ -269,8 +264,6 @@ namespace Janus.Windows.GridEX
 
 		public new int RowCount => Rows.Count;
 
-		public int RecordCount => Rows.Count;
-
 		public void SetDataBinding(object dataSource, string dataMember)
 		{
 			DataMember = dataMember ?? string.Empty;
@@ -292,6 +285,8 @@ namespace Janus.Windows.GridEX
 
 		public void ClearStructure()
 		{
+			rootTable.Groups.Clear();
+			rootTable.SortKeys.Clear();
 			rootTable.Columns.Clear();
 		}
 
@@ -329,11 +324,15 @@ namespace Janus.Windows.GridEX
 				dataGridViewColumn.Width = item.Width;
 				dataGridViewColumn.Visible = item.Visible;
 				dataGridViewColumn.Tag = item;
+				// sorted by the table's sort keys (AutomaticSort: a click on the header)
+				dataGridViewColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
+				dataGridViewColumn.DefaultCellStyle.Alignment = item.TextAlignment == TextAlignment.Far ? DataGridViewContentAlignment.MiddleRight : item.TextAlignment == TextAlignment.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
 				if (!same)
 				{
 					Columns.Add(dataGridViewColumn);
 				}
 			}
+			ShowSortGlyphs();
 		}
 
 		private Type ColumnTypeOf(GridEXColumn item)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 
 namespace Janus.Windows.GridEX
 {
@@ -33,9 +34,9 @@ namespace Janus.Windows.GridEX
 
 		public TypeCode DataTypeCode => Type.GetTypeCode(Type);
 
-		public GridEXSortKey SortKey => Table?.SortKeys.Find(k => k.Column == this);
+		public GridEXSortKey SortKey => Table?.SortKeys.FirstOrDefault(k => k.Column == this);
 
-		public GridEXGroup Group => Table?.Groups.Find(g => g.Column == this);
+		public GridEXGroup Group => Table?.Groups.FirstOrDefault(g => g.Column == this);
 
 		public char MaskPrompt { get; set; }
 
@@ -92,7 +93,13 @@ namespace Janus.Windows.GridEX
 
 		public FilterEditType FilterEditType { get; set; }
 
-		public TextAlignment TextAlignment { get; set; }
+		private TextAlignment textAlignment;
+
+		public TextAlignment TextAlignment
+		{
+			get { return textAlignment; }
+			set { textAlignment = value; Table?.OnChanged(); }
+		}
 
 		public ColumnCompareTarget CompareTarget { get; set; }
 

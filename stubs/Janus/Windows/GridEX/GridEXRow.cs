@@ -81,13 +81,27 @@ namespace Janus.Windows.GridEX
 
 		public int Position { get; }
 
-		public RowType RowType => RowType.Record;
+		public RowType RowType => grid.IsGroupRow(Position) ? RowType.GroupHeader : RowType.Record;
 
 		public GridEXCellCollection Cells { get; }
 
-		public object DataRow => grid.Rows[Position].DataBoundItem;
+		public object DataRow => grid.IsGroupRow(Position) ? null : grid.Rows[Position].DataBoundItem;
 
-		public bool Expanded { get; set; }
+		private bool expanded;
+
+		// a group row shows or hides its records
+		public bool Expanded
+		{
+			get { return grid.IsGroupRow(Position) ? grid.IsExpanded(Position) : expanded; }
+			set
+			{
+				if (grid.IsGroupRow(Position))
+				{
+					grid.SetExpanded(Position, value);
+				}
+				expanded = value;
+			}
+		}
 
 		public GridEXTable Table => grid.RootTable;
 
@@ -126,7 +140,7 @@ namespace Janus.Windows.GridEX
 
 		public int Position { get; }
 
-		public RowType RowType => RowType.Record;
+		public RowType RowType => grid.IsGroupRow(Position) ? RowType.GroupHeader : RowType.Record;
 
 		public GridEXTable Table => grid.RootTable;
 

@@ -1,24 +1,33 @@
 // Stands in for the Janus WinForms controls: GridEX tables with their sort keys, groups, filter and self-reference settings.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace Janus.Windows.GridEX
 {
 	public class GridEXSortKey
 	{
+		private SortOrder sortOrder;
+
 		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder)
 		{
 			Column = column;
-			SortOrder = sortOrder;
+			this.sortOrder = sortOrder;
 		}
 
 		public GridEXColumn Column { get; }
 
-		public SortOrder SortOrder { get; set; }
+		public SortOrder SortOrder
+		{
+			get { return sortOrder; }
+			set { sortOrder = value; Column.Table?.OnSortChanged(); }
+		}
 	}
 
 	public class GridEXGroup
 	{
+		private SortOrder sortOrder;
+
 		public GridEXGroup(GridEXColumn column)
 		{
 			Column = column;
@@ -26,18 +35,52 @@ namespace Janus.Windows.GridEX
 
 		public GridEXColumn Column { get; }
 
-		public SortOrder SortOrder { get; set; }
+		public SortOrder SortOrder
+		{
+			get { return sortOrder; }
+			set { sortOrder = value; Column.Table?.OnSortChanged(); }
+		}
 	}
 
-	public class GridEXSortKeyCollection : List<GridEXSortKey>
+	// a change of the sort keys or groups sorts and groups the grid's rows anew
+	public class GridEXSortKeyCollection : Collection<GridEXSortKey>
 	{
+		private readonly GridEXTable table;
+
+		internal GridEXSortKeyCollection(GridEXTable table)
+		{
+			this.table = table;
+		}
+
 		public void Add(GridEXColumn column, SortOrder sortOrder)
 		{
 			Add(new GridEXSortKey(column, sortOrder));
 		}
+
+		protected override void InsertItem(int index, GridEXSortKey item)
+		{
+			base.InsertItem(index, item);
+			table.OnSortChanged();
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			table.OnSortChanged();
+		}
+
+		protected override void ClearItems()
+		{
+			bool changed = Count > 0;
+			base.ClearItems();
+			if (changed)
+			{
+				table.OnSortChanged();
+			}
+		}
 	}
 
-	public class GridEXGroupCollection : List<GridEXGroup>
+	public class GridEXGroupCollection : Collection<GridEXGroup>
 	{
 		private readonly GridEXTable table;
 
@@ -49,6 +92,28 @@ namespace Janus.Windows.GridEX
 		public void Add(string key)
 		{
 			Add(new GridEXGroup(table.Columns[key]));
+		}
+
+		protected override void InsertItem(int index, GridEXGroup item)
+		{
+			base.InsertItem(index, item);
+			table.OnSortChanged();
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			table.OnSortChanged();
+		}
+
+		protected override void ClearItems()
+		{
+			bool changed = Count > 0;
+			base.ClearItems();
+			if (changed)
+			{
+				table.OnSortChanged();
+			}
 		}
 	}
 
@@ -106,13 +171,14 @@ namespace Janus.Windows.GridEX
 		{
 			Columns = new GridEXColumnCollection(this);
 			Groups = new GridEXGroupCollection(this);
+			SortKeys = new GridEXSortKeyCollection(this);
 		}
 
 		public GridEX GridEX { get; internal set; }
 
 		public GridEXColumnCollection Columns { get; }
 
-		public GridEXSortKeyCollection SortKeys { get; } = new GridEXSortKeyCollection();
+		public GridEXSortKeyCollection SortKeys { get; }
 
 		public GridEXGroupCollection Groups { get; }
 
@@ -132,6 +198,11 @@ namespace Janus.Windows.GridEX
 		internal void OnChanged()
 		{
 			Changed?.Invoke();
+		}
+
+		internal void OnSortChanged()
+		{
+			GridEX?.OnSortChanged();
 		}
 	}
 }
