@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
 
 		public bool TreeLines { get; set; }
 
-		public View View { get; set; }
+		public View View { get; set; } = View.Table;
 
 		public ImageList ImageList { get; set; }
 
@@ -415,7 +415,7 @@ namespace Janus.Windows.GridEX
 		public GridEXFieldChooser ShowFieldChooser(Form parentForm, string caption)
 		{
 			ShowFieldChooser();
-			fieldChooser = new GridEXFieldChooser { Text = caption, Owner = parentForm, ShowInTaskbar = false };
+			fieldChooser = new GridEXFieldChooser(this) { Text = caption, Owner = parentForm, ShowInTaskbar = false };
 			fieldChooser.FormClosed += (sender, e) => { fieldChooser = null; HideFieldChooser(); };
 			fieldChooser.Show();
 			return fieldChooser;
@@ -437,8 +437,40 @@ namespace Janus.Windows.GridEX
 
 namespace Janus.Windows.GridEX
 {
-	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid.</summary>
+	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid: it lists the hidden columns that
+	/// show in it, and a double click on one shows that column in the grid.</summary>
 	public class GridEXFieldChooser : Form
 	{
+		private readonly GridEX grid;
+		private readonly ListBox list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+
+		internal GridEXFieldChooser(GridEX grid)
+		{
+			this.grid = grid;
+			Controls.Add(list);
+			list.DoubleClick += List_DoubleClick;
+			FillList();
+		}
+
+		private void FillList()
+		{
+			list.Items.Clear();
+			foreach (GridEXColumn item in grid.RootTable.Columns)
+			{
+				if (!item.Visible && item.ShowInFieldChooser)
+				{
+					list.Items.Add(item);
+				}
+			}
+		}
+
+		private void List_DoubleClick(object sender, EventArgs e)
+		{
+			if (list.SelectedItem is GridEXColumn gridEXColumn)
+			{
+				gridEXColumn.Visible = true;
+				FillList();
+			}
+		}
 	}
 }

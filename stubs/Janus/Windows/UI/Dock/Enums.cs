@@ -46,6 +46,11 @@ namespace Janus.Windows.UI.Dock
 
 	public class PanelDragDropEventArgs : EventArgs
 	{
+		public PanelDragDropEventArgs(UIPanelBase panel)
+		{
+			Panel = panel;
+		}
+
 		public UIPanelBase Panel { get; }
 
 		public bool CanDrop { get; set; } = true;

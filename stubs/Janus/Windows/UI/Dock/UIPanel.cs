@@ -1,5 +1,5 @@
 // Stands in for the Janus WinForms controls: UIPanelBase and UIPanel, a dockable panel that shows and hides
-// (Closed) and holds its controls in an UIPanelInnerContainer.
+// (Closed), holds its controls in an UIPanelInnerContainer and is dragged by its caption.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -90,9 +90,24 @@ namespace Janus.Windows.UI.Dock
 		private readonly Label caption = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText };
 		private UIPanelInnerContainer innerContainer;
 
+		private Point? pressed;
+		private bool dragging;
+
 		public UIPanel()
 		{
 			Controls.Add(caption);
+			// dragged by its caption, the panel goes to its manager
+			caption.MouseDown += delegate(object sender, MouseEventArgs e) { pressed = e.Button == MouseButtons.Left ? e.Location : (Point?)null; dragging = false; };
+			caption.MouseMove += delegate(object sender, MouseEventArgs e) { dragging |= pressed != null && (Math.Abs(e.X - pressed.Value.X) > SystemInformation.DragSize.Width || Math.Abs(e.Y - pressed.Value.Y) > SystemInformation.DragSize.Height); };
+			caption.MouseUp += delegate(object sender, MouseEventArgs e)
+			{
+				if (dragging)
+				{
+					PanelManager?.DropPanel(this, caption.PointToScreen(e.Location));
+				}
+				pressed = null;
+				dragging = false;
+			};
 		}
 
 		protected override void OnTextChanged(EventArgs e)

@@ -1,6 +1,7 @@
 // Stands in for the Janus WinForms controls: UIPanelGroup, a group of panels shown as tabs (Tab style, open panels only)
-// or stacked (other styles); raises SelectedPanelChanged.
+// or stacked (Default style, resized by splitters); raises SelectedPanelChanged.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 
@@ -73,7 +74,10 @@ namespace Janus.Windows.UI.Dock
 			}
 			if (GroupStyle == PanelGroupStyle.Default)
 			{
-				for (int num = Panels.Count - 1; num >= 0; num--)
+				// the first fills what the others below it leave (docked last, in front); each other one is resized by a
+				// splitter above it
+				List<Control> list = new List<Control>();
+				for (int num = 0; num < Panels.Count; num++)
 				{
 					UIPanelBase uIPanelBase = Panels[num];
 					uIPanelBase.Dock = num == 0 ? System.Windows.Forms.DockStyle.Fill : System.Windows.Forms.DockStyle.Bottom;
@@ -81,8 +85,13 @@ namespace Janus.Windows.UI.Dock
 					{
 						uIPanelBase.Height = sizeOf(uIPanelBase.Id);
 					}
-					Controls.Add(uIPanelBase);
+					if (num > 0)
+					{
+						list.Add(new Splitter { Dock = System.Windows.Forms.DockStyle.Bottom, MinSize = 20 });
+					}
+					list.Add(uIPanelBase);
 				}
+				Controls.AddRange(list.ToArray());
 				return;
 			}
 			foreach (UIPanelBase item in Panels)

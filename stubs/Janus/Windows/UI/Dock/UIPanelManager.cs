@@ -1,5 +1,7 @@
 // Stands in for the Janus WinForms controls: UIPanelManager, docks its panels on the container control
-// from the dock infos it is given and raises the panel events.
+// from the dock infos it is given and raises the panel events. A docked panel is resized by the splitter along its
+// inner edge; one dragged by its caption raises DraggingPanel and, where it may be dropped, docks at the container's
+// edge nearest the pointer.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,6 +17,7 @@ namespace Janus.Windows.UI.Dock
 		private readonly Dictionary<Guid, int> sizes = new Dictionary<Guid, int>();
 		private readonly Dictionary<Guid, bool> shown = new Dictionary<Guid, bool>();
 		private readonly Dictionary<Guid, PanelGroupStyle> groupStyles = new Dictionary<Guid, PanelGroupStyle>();
+		private readonly Dictionary<UIPanelBase, Splitter> splitters = new Dictionary<UIPanelBase, Splitter>();
 
 		public UIPanelManager()
 		{
@@ -137,6 +140,15 @@ namespace Janus.Windows.UI.Dock
 				{
 					fill = item;
 				}
+				else if (ContainerControl != null)
+				{
+					Splitter splitter = new Splitter { Dock = item.Dock, MinSize = 20 };
+					splitters[item] = splitter;
+					ContainerControl.Controls.Add(splitter);
+					ContainerControl.Controls.SetChildIndex(splitter, 0);
+					splitter.Visible = item.Visible;
+					item.VisibleChanged += delegate { splitter.Visible = item.Visible; };
+				}
 			}
 			if (fill != null)
 			{
@@ -167,6 +179,34 @@ namespace Janus.Windows.UI.Dock
 				}
 			}
 			return null;
+		}
+
+		// a panel dropped after a drag by its caption
+		internal void DropPanel(UIPanelBase panel, Point screenPoint)
+		{
+			PanelDragDropEventArgs e = new PanelDragDropEventArgs(panel);
+			DraggingPanel?.Invoke(this, e);
+			if (!e.CanDrop || ContainerControl == null || !splitters.TryGetValue(panel, out Splitter splitter))
+			{
+				return;
+			}
+			Point point = ContainerControl.PointToClient(screenPoint);
+			Size size = ContainerControl.ClientSize;
+			int right = size.Width - point.X, bottom = size.Height - point.Y;
+			DockStyle dock = point.X <= right && point.X <= bottom ? DockStyle.Left : right <= bottom ? DockStyle.Right : DockStyle.Bottom;
+			if (dock != DockStyle.Bottom && panel.Dock == DockStyle.Bottom)
+			{
+				panel.Width = panel.Height;
+			}
+			else if (dock == DockStyle.Bottom && panel.Dock != DockStyle.Bottom)
+			{
+				panel.Height = Math.Min(panel.Width, size.Height / 3);
+			}
+			panel.Dock = dock;
+			splitter.Dock = dock;
+			// the innermost panel on its edge, beside the filling one
+			ContainerControl.Controls.SetChildIndex(panel, 1);
+			ContainerControl.Controls.SetChildIndex(splitter, 1);
 		}
 
 		internal void OnPanelClosedChanged(UIPanelBase panel)
