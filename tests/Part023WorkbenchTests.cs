@@ -190,6 +190,123 @@ namespace PowerConfig.Tests
             });
         }
 
+        // a PAC3200 as the device search puts it into the project, selected in the navigator
+        private static TreeNode SelectedPac3200(MainForm view)
+        {
+            Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+            Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+            DriverInfo info = DeviceDriverFactory.Instance.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+            project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, DeviceDriverFactory.Instance[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+            Application.DoEvents();
+            TreeView tree = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf");
+            tree.Focus();
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(x => x.Text == "PAC3200");
+            Application.DoEvents();
+            return tree.SelectedNode;
+        }
+
+        [Fact]
+        public void DeviceGridOfTheSelectedPac3200FillsTheContentPanelAndTakesEdits()
+        {
+            OnShownWorkbench(view =>
+            {
+                SelectedPac3200(view);
+                IDeviceParameterProvider parameters = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.DeviceList.Values.Single().DeviceConfig.ParameterProvider;
+                PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                Janus.Windows.GridEX.GridEX grid = gridView.View;
+                Control content = Descendants(view).Single(x => x.Name == "uipContentContainer");
+                Control toolbar = Descendants(gridView).Single(x => x.Name == "TopRebar1");
+                // below the view's toolbar, as wide and as high as the content panel leaves it
+                Assert.Equal(new System.Drawing.Rectangle(0, toolbar.Bottom, content.ClientSize.Width, content.ClientSize.Height - toolbar.Bottom), grid.Bounds);
+
+                // the drop-down and check-box columns shown from the header menu's field chooser
+                RightClick(grid, HeaderCenter(grid, "Name"), gridView, "cmHeader", "cmdFieldChooser");
+                ListBox hidden = Application.OpenForms.OfType<Janus.Windows.GridEX.GridEXFieldChooser>().Single().Controls.OfType<ListBox>().Single();
+                foreach (string key in new[] { "ParamVoltageConnectionType", "ParamCTTransformer" })
+                {
+                    hidden.SelectedItem = hidden.Items.Cast<Janus.Windows.GridEX.GridEXColumn>().Single(x => x.Key == key);
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hidden, new object[] { EventArgs.Empty });
+                }
+                Assert.True(grid.Columns["ParamVoltageConnectionType"].Visible && grid.Columns["ParamCTTransformer"].Visible);
+                // a value typed, chosen and unticked
+                Edit(grid, "Name", box => box.Text = "Feeder 1");
+                Edit(grid, "ParamVoltageConnectionType", box => ((ComboBox)box).SelectedIndex = ((ComboBox)box).SelectedIndex == 0 ? 1 : 0);
+                Edit(grid, "ParamCTTransformer", null);
+                Assert.Equal("Feeder 1", parameters.GetParameter("Name").Value);
+                Assert.NotEqual("_3P4W", parameters.GetParameter("ParamVoltageConnectionType").Value.ToString());
+                Assert.Equal(false, parameters.GetParameter("ParamCTTransformer").Value);
+            });
+        }
+
+        // a value given to a cell of the grid's first row as a user does: scrolled to, the cell made current, its editor
+        // changed and the edit ended (a check box clicked)
+        private static void Edit(Janus.Windows.GridEX.GridEX grid, string key, Action<Control> change)
+        {
+            grid.FirstDisplayedScrollingColumnIndex = grid.Columns[key].Index;
+            grid.CurrentCell = grid.Rows[0].Cells[key];
+            if (change == null)
+            {
+                System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
+            }
+            else
+            {
+                grid.BeginEdit(true);
+                change(grid.EditingControl);
+                grid.EndEdit();
+            }
+            // the presenter writes the value once the grid's messages are handled
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private static System.Drawing.Point HeaderCenter(Janus.Windows.GridEX.GridEX grid, string key)
+        {
+            System.Drawing.Rectangle header = grid.GetCellDisplayRectangle(grid.Columns[key].Index, -1, false);
+            return new System.Drawing.Point(header.X + header.Width / 2, header.Y + header.Height / 2);
+        }
+
+        // a right click at a point of the control, as the mouse gives it; while the context menu it opens shows (the
+        // UIContextMenu in the given field of its owner), the entry of the command is clicked, or the Escape key pressed
+        // (command null); gives the menu's entries
+        private static List<string> RightClick(Control control, System.Drawing.Point at, object owner, string menuField, string command)
+        {
+            object janusMenu = owner.GetType().GetField(menuField, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetValue(owner)
+                ?? owner.GetType().BaseType.GetField(menuField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            ContextMenuStrip menu = (ContextMenuStrip)janusMenu.GetType().GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(janusMenu);
+            List<string> shown = new List<string>();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (!menu.Visible)
+                    return;
+                timer.Stop();
+                shown.AddRange(menu.Items.Cast<ToolStripItem>().Where(x => x.Visible && x.Tag is UICommand).Select(x => ((UICommand)x.Tag).Key + (x.Enabled ? "" : " (disabled)")));
+                if (command == null)
+                    SendKeys.SendWait("{ESC}");
+                else
+                    menu.Items.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == command).PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, at.X, at.Y, 0);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.False(menu.Visible);
+            return shown;
+        }
+
         private static int s_ID = 23000;
 
         // the stand-in's PAC3200 (password 1234) in a new project, as the device search puts it there, selected and

@@ -23,13 +23,10 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		protected override void OnColumnStateChanged(DataGridViewColumnStateChangedEventArgs e)
+		// a column shown or hidden, by the code or the user
+		internal void OnColumnVisibleChanged(GridEXColumn column)
 		{
-			base.OnColumnStateChanged(e);
-			if (e.StateChanged == DataGridViewElementStates.Visible)
-			{
-				ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
-			}
+			ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(column));
 		}
 
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -134,16 +131,23 @@ namespace Janus.Windows.GridEX
 			base.OnCellBeginEdit(e);
 		}
 
-		protected override void OnCellParsing(DataGridViewCellParsingEventArgs e)
+		// an edit being committed (Mono's DataGridView validates the parsed value before it writes it and raises no
+		// CellParsing): UpdatingCell may cancel it or give another value
+		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
-			base.OnCellParsing(e);
-			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.Value);
-			UpdatingCell?.Invoke(this, updatingCellEventArgs);
-			if (updatingCellEventArgs.Cancel || updatingCellEventArgs.Value != e.Value)
+			base.OnCellValidating(e);
+			if (e.Cancel || e.RowIndex < 0 || !(IsCurrentCellDirty || IsCurrentCellInEditMode))
 			{
-				e.Value = updatingCellEventArgs.Cancel ? value : updatingCellEventArgs.Value;
-				e.ParsingApplied = true;
+				return;
+			}
+			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.FormattedValue);
+			UpdatingCell?.Invoke(this, updatingCellEventArgs);
+			e.Cancel = updatingCellEventArgs.Cancel;
+			if (!e.Cancel && updatingCellEventArgs.Value != e.FormattedValue)
+			{
+				int row = e.RowIndex, column = e.ColumnIndex;
+				BeginInvokeIfCreated(() => Rows[row].Cells[column].Value = updatingCellEventArgs.Value);
 			}
 		}
 
@@ -162,6 +166,16 @@ namespace Janus.Windows.GridEX
 			if (IsCurrentCellDirty && CurrentCell is DataGridViewCheckBoxCell)
 			{
 				CommitEdit(DataGridViewDataErrorContexts.Commit);
+			}
+		}
+
+		// a check box ticked by a click is written at once (Mono's cell only toggles its edited value)
+		protected override void OnCellContentClick(DataGridViewCellEventArgs e)
+		{
+			base.OnCellContentClick(e);
+			if (e.RowIndex >= 0 && CurrentCell is DataGridViewCheckBoxCell && IsCurrentCellInEditMode)
+			{
+				EndEdit();
 			}
 		}
 

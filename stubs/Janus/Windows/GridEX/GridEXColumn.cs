@@ -66,7 +66,16 @@ namespace Janus.Windows.GridEX
 		public bool Visible
 		{
 			get { return visible; }
-			set { visible = value; Table?.OnChanged(); }
+			set
+			{
+				bool changed = visible != value;
+				visible = value;
+				Table?.OnChanged();
+				if (changed)
+				{
+					GridEX?.OnColumnVisibleChanged(this);
+				}
+			}
 		}
 
 		public bool Selectable { get; set; } = true;
