@@ -216,8 +216,9 @@ namespace PowerConfig.Tests
                 Janus.Windows.GridEX.GridEX grid = gridView.View;
                 Control content = Descendants(view).Single(x => x.Name == "uipContentContainer");
                 Control toolbar = Descendants(gridView).Single(x => x.Name == "TopRebar1");
-                // below the view's toolbar, as wide and as high as the content panel leaves it
-                Assert.Equal(new System.Drawing.Rectangle(0, toolbar.Bottom, content.ClientSize.Width, content.ClientSize.Height - toolbar.Bottom), grid.Bounds);
+                // below the view's toolbar (and a group-by box shown earlier), as wide and as high as the content panel leaves it
+                Assert.Equal(new System.Drawing.Point(0, 0) + content.ClientSize, new System.Drawing.Point(grid.Left, grid.Top) + grid.Size);
+                Assert.InRange(grid.Top, toolbar.Bottom, toolbar.Bottom + 30);
 
                 // the drop-down and check-box columns shown from the header menu's field chooser
                 RightClick(grid, HeaderCenter(grid, "Name"), gridView, "cmHeader", "cmdFieldChooser");
@@ -228,6 +229,8 @@ namespace PowerConfig.Tests
                     typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hidden, new object[] { EventArgs.Empty });
                 }
                 Assert.True(grid.Columns["ParamVoltageConnectionType"].Visible && grid.Columns["ParamCTTransformer"].Visible);
+                RightClick(grid, HeaderCenter(grid, "Name"), gridView, "cmHeader", "cmdFieldChooser");
+                Assert.Empty(Application.OpenForms.OfType<Janus.Windows.GridEX.GridEXFieldChooser>());
                 // a value typed, chosen and unticked
                 Edit(grid, "Name", box => box.Text = "Feeder 1");
                 Edit(grid, "ParamVoltageConnectionType", box => ((ComboBox)box).SelectedIndex = ((ComboBox)box).SelectedIndex == 0 ? 1 : 0);
@@ -238,11 +241,101 @@ namespace PowerConfig.Tests
             });
         }
 
-        // a value given to a cell of the grid's first row as a user does: scrolled to, the cell made current, its editor
-        // changed and the edit ended (a check box clicked)
+        [Fact]
+        public void HeaderMenuOfTheDeviceGridSortsGroupsFitsAndRemovesItsColumn()
+        {
+            OnShownWorkbench(view =>
+            {
+                // two devices (the second is named PAC3200 (0)), both shown in the grid while the project is selected
+                TreeNode first = SelectedPac3200(view);
+                Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+                DriverInfo info = DeviceDriverFactory.Instance.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                IDeviceConfig second = DeviceDriverFactory.Instance[info].GetNewDeviceConfig(info);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, second, info, project.HWTree, project.HWTree.Root, null));
+                first.TreeView.SelectedNode = first.TreeView.Nodes[0];
+                Application.DoEvents();
+                PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                Janus.Windows.GridEX.GridEX grid = gridView.View;
+                string device = grid.RootTable.Columns[0].Key, date = "ParamManufDate";
+                Func<string> names = () => string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(x => x.Cells[device].Value));
+
+                RightClick(grid, HeaderCenter(grid, device), gridView, "cmHeader", "cmdSortDescending");
+                Assert.Equal("PAC3200 (0),PAC3200", names());
+                RightClick(grid, HeaderCenter(grid, device), gridView, "cmHeader", "cmdSortAscending");
+                Assert.Equal("PAC3200,PAC3200 (0)", names());
+
+                // the group-by box, and the date column's header dragged onto it: one group (same date) above both
+                RightClick(grid, HeaderCenter(grid, date), gridView, "cmHeader", "cmdGroupByBox");
+                Control box = Descendants(gridView).OfType<Label>().Single(x => x.Visible && x.Text.StartsWith("Drag a column header"));
+                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, HeaderCenter(grid, date).X, HeaderCenter(grid, date).Y, 0);
+                System.Drawing.Point drop = grid.PointToClient(box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2)));
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { press });
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, drop.X, drop.Y, 0) });
+                Assert.Equal(",PAC3200,PAC3200 (0)", names());
+                // its glyph collapses the group and expands it again
+                System.Drawing.Rectangle group = grid.GetRowDisplayRectangle(0, false);
+                foreach (string rows in new[] { "", ",PAC3200,PAC3200 (0)" })
+                {
+                    MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, grid.RowHeadersWidth + 8, group.Y + group.Height / 2, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                        typeof(Control).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
+                    for (int i = 0; i < 5; i++)
+                        Application.DoEvents();
+                    Assert.Equal(rows, names());
+                }
+
+                // Best Fit narrows the date column to its texts; Remove This Column hides it
+                int width = grid.Columns[date].Width, text = TextRenderer.MeasureText(grid.Columns[date].HeaderText, grid.Font).Width;
+                RightClick(grid, HeaderCenter(grid, date), gridView, "cmHeader", "cmdBestFit");
+                Assert.InRange(grid.Columns[date].Width, text, width - 1);
+                RightClick(grid, HeaderCenter(grid, date), gridView, "cmHeader", "cmdRemoveThisColumn");
+                Assert.False(grid.Columns[date].Visible);
+            });
+        }
+
+        [Fact]
+        public void PropertiesPanelWidenedByItsEdgeShowsItsValuesWider()
+        {
+            OnShownWorkbench(view =>
+            {
+                SelectedPac3200(view);
+                Control panel = Descendants(view).Single(x => x.Name == "uipPropertie");
+                PropertyGrid properties = Descendants(panel).OfType<PropertyGrid>().Single();
+                int width = panel.Width, grid = properties.Width;
+                // its splitter, dragged 150 pixels to the left
+                Splitter edge = panel.Parent.Controls.OfType<Splitter>().Single(x => x.Visible && x.Right == panel.Left);
+                System.Drawing.Point start = new System.Drawing.Point(edge.Width / 2, edge.Height / 2);
+                foreach (KeyValuePair<string, int> step in new Dictionary<string, int> { { "OnMouseDown", 0 }, { "OnMouseMove", -150 }, { "OnMouseUp", -150 } })
+                    typeof(Control).GetMethod(step.Key, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edge, new object[] { new MouseEventArgs(MouseButtons.Left, 1, start.X + step.Value, start.Y, 0) });
+                Application.DoEvents();
+                Assert.Equal(width + 150, panel.Width);
+                Assert.Equal(grid + 150, properties.Width);
+            });
+        }
+
+        [Fact]
+        public void RightClickOnTheDeviceOpensTheNavigatorMenuWhoseCopyAndPasteAddASecondPac3200()
+        {
+            OnShownWorkbench(view =>
+            {
+                TreeNode device = SelectedPac3200(view);
+                TreeView tree = device.TreeView;
+                object navigator = Descendants(view).OfType<PconfNaviView>().Single();
+                Func<TreeNode, System.Drawing.Point> center = node => new System.Drawing.Point(node.Bounds.X + node.Bounds.Width / 2, node.Bounds.Y + node.Bounds.Height / 2);
+                // the navigator's menu alone (the tree has none of its own): Copy, then Paste on the project
+                Assert.Null(tree.ContextMenuStrip);
+                Assert.Equal(new[] { "cmdCut", "cmdCopy", "cmdPaste (disabled)", "cmdDelete" }, RightClick(tree, center(device), navigator, "ContextMenuCustView", "cmdCopy"));
+                Application.DoEvents();
+                RightClick(tree, center(tree.Nodes[0]), navigator, "ContextMenuCustView", "cmdPaste");
+                Application.DoEvents();
+                Assert.Equal(new[] { "PAC3200", "PAC3200 (0)" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text).Where(x => x.StartsWith("PAC")));
+            });
+        }
+
+        // a value given to a cell of the grid's first row as a user does: the cell made current (the grid scrolls to it),
+        // its editor changed and the edit ended (a check box clicked)
         private static void Edit(Janus.Windows.GridEX.GridEX grid, string key, Action<Control> change)
         {
-            grid.FirstDisplayedScrollingColumnIndex = grid.Columns[key].Index;
             grid.CurrentCell = grid.Rows[0].Cells[key];
             if (change == null)
             {
@@ -272,8 +365,7 @@ namespace PowerConfig.Tests
         }
 
         // a right click at a point of the control, as the mouse gives it; while the context menu it opens shows (the
-        // UIContextMenu in the given field of its owner), the entry of the command is clicked, or the Escape key pressed
-        // (command null); gives the menu's entries
+        // UIContextMenu in the given field of its owner), the entry of the command is clicked; gives the menu's entries
         private static List<string> RightClick(Control control, System.Drawing.Point at, object owner, string menuField, string command)
         {
             object janusMenu = owner.GetType().GetField(menuField, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetValue(owner)
@@ -287,10 +379,7 @@ namespace PowerConfig.Tests
                     return;
                 timer.Stop();
                 shown.AddRange(menu.Items.Cast<ToolStripItem>().Where(x => x.Visible && x.Tag is UICommand).Select(x => ((UICommand)x.Tag).Key + (x.Enabled ? "" : " (disabled)")));
-                if (command == null)
-                    SendKeys.SendWait("{ESC}");
-                else
-                    menu.Items.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == command).PerformClick();
+                menu.Items.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == command).PerformClick();
             };
             timer.Start();
             try

@@ -301,6 +301,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (!same)
 			{
+				// the columns made anew are shown from the first: Mono's grid keeps the index of the column it was scrolled
+				// to (even with its rows gone) and would paint from a column the new ones may not have
+				typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(this, 0);
 				Columns.Clear();
 			}
 			for (int i = 0; i < rootTable.Columns.Count; i++)
