@@ -13,13 +13,20 @@ namespace Janus.Windows.GridEX
 			ColumnMoved?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
 		}
 
-		protected override void OnColumnStateChanged(DataGridViewColumnStateChangedEventArgs e)
+		// a width set by the mouse or Best Fit is kept when the columns are made anew
+		protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
 		{
-			base.OnColumnStateChanged(e);
-			if (e.StateChanged == DataGridViewElementStates.Visible)
+			base.OnColumnWidthChanged(e);
+			if (e.Column.Tag is GridEXColumn gridEXColumn)
 			{
-				ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.Column.Index)));
+				gridEXColumn.Width = e.Column.Width;
 			}
+		}
+
+		// a column shown or hidden, by the code or the user
+		internal void OnColumnVisibleChanged(GridEXColumn column)
+		{
+			ColumnVisibleChanged?.Invoke(this, new ColumnActionEventArgs(column));
 		}
 
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -94,6 +101,11 @@ namespace Janus.Windows.GridEX
 
 		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
 		{
+			if (IsGroupRow(e.RowIndex))
+			{
+				PaintGroupRow(e);
+				return;
+			}
 			if (e.RowIndex >= 0 && e.RowIndex < Rows.Count)
 			{
 				GridEXRow gridEXRow = new GridEXRow(this, e.RowIndex);
@@ -119,16 +131,23 @@ namespace Janus.Windows.GridEX
 			base.OnCellBeginEdit(e);
 		}
 
-		protected override void OnCellParsing(DataGridViewCellParsingEventArgs e)
+		// an edit being committed (Mono's DataGridView validates the parsed value before it writes it and raises no
+		// CellParsing): UpdatingCell may cancel it or give another value
+		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
-			base.OnCellParsing(e);
-			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.Value);
-			UpdatingCell?.Invoke(this, updatingCellEventArgs);
-			if (updatingCellEventArgs.Cancel || updatingCellEventArgs.Value != e.Value)
+			base.OnCellValidating(e);
+			if (e.Cancel || e.RowIndex < 0 || !(IsCurrentCellDirty || IsCurrentCellInEditMode))
 			{
-				e.Value = updatingCellEventArgs.Cancel ? value : updatingCellEventArgs.Value;
-				e.ParsingApplied = true;
+				return;
+			}
+			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.FormattedValue);
+			UpdatingCell?.Invoke(this, updatingCellEventArgs);
+			e.Cancel = updatingCellEventArgs.Cancel;
+			if (!e.Cancel && updatingCellEventArgs.Value != e.FormattedValue)
+			{
+				int row = e.RowIndex, column = e.ColumnIndex;
+				BeginInvokeIfCreated(() => Rows[row].Cells[column].Value = updatingCellEventArgs.Value);
 			}
 		}
 
@@ -150,9 +169,21 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// a check box ticked by a click is written at once (Mono's cell only toggles its edited value)
+		protected override void OnCellContentClick(DataGridViewCellEventArgs e)
+		{
+			base.OnCellContentClick(e);
+			if (e.RowIndex >= 0 && CurrentCell is DataGridViewCheckBoxCell && IsCurrentCellInEditMode)
+			{
+				EndEdit();
+			}
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			dragStart = e.Location;
+			HitTestInfo hitTestInfo = base.HitTest(e.X, e.Y);
+			headerPressed = e.Button == MouseButtons.Left && hitTestInfo.Type == DataGridViewHitTestType.ColumnHeader ? ColumnOf(hitTestInfo.ColumnIndex) : null;
 			base.OnMouseDown(e);
 		}
 

@@ -21,6 +21,7 @@ namespace Janus.Windows.GridEX
 			base.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			RootTable = new GridEXTable();
 			SelectedItems = new GridEXSelectedItemCollection(this);
+			groupByBox.MouseUp += GroupByBox_MouseUp;
 		}
 
 		public event RowLoadEventHandler FormattingRow;
@@ -148,10 +149,6 @@ namespace Janus.Windows.GridEX
 			AutoResizeColumns();
 		}
 
-		public void ExpandRecords()
-		{
-		}
-
 		public void LoadLayoutFile(System.IO.Stream stream)
 		{
 		}
@@ -220,8 +217,6 @@ namespace Janus.Windows.GridEX
 			set { base.ScrollBars = (System.Windows.Forms.ScrollBars)(int)value; }
 		}
 
-		public bool GroupByBoxVisible { get; set; }
-
 		public GridEXFormatStyle GroupByBoxFormatStyle { get; } = new GridEXFormatStyle();
 
 		public GridEXFormatStyle SelectedFormatStyle { get; } = new GridEXFormatStyle();
@@ -232,7 +227,7 @@ namespace Janus.Windows.GridEX
 
 		public bool ColumnAutoResize { get; set; }
 
-		public bool AutomaticSort { get; set; }
+		public bool AutomaticSort { get; set; } = true;
 
 		public InheritableBoolean AllowRemoveColumns { get; set; }
 
@@ -244,7 +239,7 @@ namespace Janus.Windows.GridEX
 
 		public bool TreeLines { get; set; }
 
-		public View View { get; set; }
+		public View View { get; set; } = View.Table;
 
 		public ImageList ImageList { get; set; }
 
@@ -269,8 +264,6 @@ namespace Janus.Windows.GridEX
 
 		public new int RowCount => Rows.Count;
 
-		public int RecordCount => Rows.Count;
-
 		public void SetDataBinding(object dataSource, string dataMember)
 		{
 			DataMember = dataMember ?? string.Empty;
@@ -292,6 +285,8 @@ namespace Janus.Windows.GridEX
 
 		public void ClearStructure()
 		{
+			rootTable.Groups.Clear();
+			rootTable.SortKeys.Clear();
 			rootTable.Columns.Clear();
 		}
 
@@ -306,6 +301,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (!same)
 			{
+				// the columns made anew are shown from the first: Mono's grid keeps the index of the column it was scrolled
+				// to (even with its rows gone) and would paint from a column the new ones may not have
+				typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(this, 0);
 				Columns.Clear();
 			}
 			for (int i = 0; i < rootTable.Columns.Count; i++)
@@ -329,11 +327,15 @@ namespace Janus.Windows.GridEX
 				dataGridViewColumn.Width = item.Width;
 				dataGridViewColumn.Visible = item.Visible;
 				dataGridViewColumn.Tag = item;
+				// sorted by the table's sort keys (AutomaticSort: a click on the header)
+				dataGridViewColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
+				dataGridViewColumn.DefaultCellStyle.Alignment = item.TextAlignment == TextAlignment.Far ? DataGridViewContentAlignment.MiddleRight : item.TextAlignment == TextAlignment.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
 				if (!same)
 				{
 					Columns.Add(dataGridViewColumn);
 				}
 			}
+			ShowSortGlyphs();
 		}
 
 		private Type ColumnTypeOf(GridEXColumn item)
@@ -416,7 +418,7 @@ namespace Janus.Windows.GridEX
 		public GridEXFieldChooser ShowFieldChooser(Form parentForm, string caption)
 		{
 			ShowFieldChooser();
-			fieldChooser = new GridEXFieldChooser { Text = caption, Owner = parentForm, ShowInTaskbar = false };
+			fieldChooser = new GridEXFieldChooser(this) { Text = caption, Owner = parentForm, ShowInTaskbar = false };
 			fieldChooser.FormClosed += (sender, e) => { fieldChooser = null; HideFieldChooser(); };
 			fieldChooser.Show();
 			return fieldChooser;
@@ -438,8 +440,40 @@ namespace Janus.Windows.GridEX
 
 namespace Janus.Windows.GridEX
 {
-	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid.</summary>
+	/// <summary>The field chooser window that ShowFieldChooser opens beside the grid: it lists the hidden columns that
+	/// show in it, and a double click on one shows that column in the grid.</summary>
 	public class GridEXFieldChooser : Form
 	{
+		private readonly GridEX grid;
+		private readonly ListBox list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+
+		internal GridEXFieldChooser(GridEX grid)
+		{
+			this.grid = grid;
+			Controls.Add(list);
+			list.DoubleClick += List_DoubleClick;
+			FillList();
+		}
+
+		private void FillList()
+		{
+			list.Items.Clear();
+			foreach (GridEXColumn item in grid.RootTable.Columns)
+			{
+				if (!item.Visible && item.ShowInFieldChooser)
+				{
+					list.Items.Add(item);
+				}
+			}
+		}
+
+		private void List_DoubleClick(object sender, EventArgs e)
+		{
+			if (list.SelectedItem is GridEXColumn gridEXColumn)
+			{
+				gridEXColumn.Visible = true;
+				FillList();
+			}
+		}
 	}
 }
