@@ -433,7 +433,7 @@ namespace PowerConfig.Tests
             var grid = DeviceGrid(control);
             ToolStripItem accept = Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).Single(x => x.Text == "Accept");
             Assert.False(accept.Enabled || grid.OptionsBehavior.Editable);
-            accept.Owner.Items.OfType<ToolStripButton>().Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+            accept.Owner.Items.OfType<ToolStripButton>().Single(x => x.Alignment == ToolStripItemAlignment.Right && x.Text == "Off").PerformClick();
             Assert.True(accept.Enabled && grid.OptionsBehavior.Editable);
 
             TypeInRow(grid, "__IPAddress", "300.1.1.1");

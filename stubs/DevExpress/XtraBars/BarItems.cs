@@ -274,6 +274,8 @@ namespace DevExpress.XtraBars
             else if (view is ToolStripButton button && Edit is RepositoryItemCheckEdit check)
             {
                 button.Checked = Equals(m_EditValue, check.ValueChecked);
+                // a toggle switch shows its state's text, as the real in-place switch does beside its knob
+                if (check is RepositoryItemToggleSwitch toggle) button.Text = button.Checked ? toggle.OnText : toggle.OffText;
             }
             else if (view is ToolStripTextBox)
             {
