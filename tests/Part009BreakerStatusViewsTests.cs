@@ -78,9 +78,47 @@ namespace PowerConfig.Tests
         [Fact]
         public void Sentron3WABreakerTestViewRunsASelfTest()
         {
+            WithSentron3WASelfTest((device, tests) =>
+            {
+                Assert.Equal(0x815, m_StandIn.HoldingRegisters[720]);
+                var result = device.TestData.TestDataDevices.Single().TestDataReports.Single().TestDataResults.Single();
+                Assert.Equal(TestDataResult.ResultType.Pass, result.Result);
+                Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+            });
+        }
+
+        /// <summary>
+        /// The 3WA's test data row, mapped to no device ("---"), gets its Name cell's look-up by F2, though the window's menu
+        /// has F2 too (the main window's Edit > Rename); the user picks the 3WA (D1) and presses Enter: the test data is D1's.
+        /// </summary>
+        [Fact]
+        public void Sentron3WATestDataIsMappedToAProjectBreakerByItsNameCell()
+        {
+            WithSentron3WASelfTest((device, tests) =>
+            {
+                var rename = new ToolStripMenuItem("Rename") { ShortcutKeys = Keys.F2 };
+                m_Form.MainMenuStrip = new MenuStrip();
+                m_Form.MainMenuStrip.Items.Add(rename);
+                m_Form.Controls.Add(m_Form.MainMenuStrip);
+                var tree = tests.GetChild<DevExpress.XtraTreeList.TreeList>();
+                var view = (TreeView)tree.Controls[0];
+                Assert.StartsWith("---", view.Nodes[0].Text);
+                tree.FocusedNode = tree.Nodes.FirstNode;
+                var f2 = Message.Create(view.Handle, 0x100, (IntPtr)Keys.F2, IntPtr.Zero);
+                Assert.True(view.PreProcessMessage(ref f2));
+                var list = tree.ActiveEditor.Controls.OfType<ComboBox>().Single();
+                list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(x => list.GetItemText(x) == "D1");
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal(device.Handle.ObjectId.ToGuid(), device.TestData.TestDataDevices.Single().DeviceId);
+                Assert.StartsWith("D1", view.Nodes[0].Text);
+            });
+        }
+
+        /// <summary>A 3WA (device identification, its registers all 0: ETU error flags clear, the test log's breaker identification and settings) whose breaker test view ran a self test without trip, the user closing the test box.</summary>
+        private void WithSentron3WASelfTest(Action<Sentron3WADevice, Sentron3WABreakerTestsDisplayControl> check)
+        {
             WindowThread.Run(() =>
             {
-                // a 3WA (device identification), its registers all 0: ETU error flags clear, the test log's breaker identification and settings
                 foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
                     m_StandIn.HoldingRegisters[(ushort)register] = 0;
                 var device = (Sentron3WADevice)NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
@@ -98,11 +136,7 @@ namespace PowerConfig.Tests
                 var run = (DevExpress.XtraBars.BarItem)typeof(Sentron3WABreakerTestsDisplayControl).GetField("barButtonItemRunSelftestWithouttrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tests);
                 run.PerformClick();
                 user.Dispose();
-
-                Assert.Equal(0x815, m_StandIn.HoldingRegisters[720]);
-                var result = device.TestData.TestDataDevices.Single().TestDataReports.Single().TestDataResults.Single();
-                Assert.Equal(TestDataResult.ResultType.Pass, result.Result);
-                Assert.Single(tests.GetChild<DevExpress.XtraTreeList.TreeList>().Nodes);
+                check(device, tests);
             });
         }
 

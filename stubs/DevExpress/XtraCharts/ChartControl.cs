@@ -31,6 +31,8 @@ namespace DevExpress.XtraCharts
             DoubleBuffered = true;
             // the designer may give a chart a transparent background
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            // its plot fills the control: a chart made shorter or taller (the measure history's panes) is drawn anew
+            SetStyle(ControlStyles.ResizeRedraw, true);
             BackColor = Color.White;
             Series.Changed += (s, e) => Invalidate();
             ChartElement.ElementChanged += OnElementChanged;

@@ -134,6 +134,8 @@ namespace DevExpress.XtraTreeList
         private sealed class PressFocusedTreeView : TreeView
         {
             protected override void OnMouseDown(MouseEventArgs e) { SelectedAtPress = SelectedNode; if (!ContainsFocus) Focus(); base.OnMouseDown(e); }
+            // F2 opens the focused cell's editor before the form's shortcuts see the key (the main window's Rename is F2)
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => keyData == Keys.F2 && Parent is TreeList tree && tree.ShowEditorByF2() || base.ProcessCmdKey(ref msg, keyData);
             // the row focused before the press: a click on it opens its editor
             internal TreeNode SelectedAtPress { get; private set; }
         }
@@ -331,6 +333,13 @@ namespace DevExpress.XtraTreeList
             var column = EditColumn();
             if (m_Focused == null || m_Focused == m_AutoFilter || column == null || !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly || m_View.LabelEdit || m_Editor != null) return;
             ShowEditor();
+        }
+
+        private bool ShowEditorByF2()
+        {
+            if (!OptionsBehavior.Editable) return false;
+            ShowEditorByUser();
+            return m_View.LabelEdit || m_Editor != null;
         }
 
         private TreeListColumn EditColumn() => FocusedColumn ?? Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).DefaultIfEmpty(Columns.FirstOrDefault()).First();
