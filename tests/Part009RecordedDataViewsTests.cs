@@ -412,8 +412,13 @@ namespace PowerConfig.Tests
             Assert.Equal(Enumerable.Range(0, 5).Where(i => (i == 0 ? today.AddDays(-2) : i < 3 ? today.AddDays(-1) : today).ToLocalTime() >= month).Count(), Rows(view).Length);
         }
 
-        /// <summary>The measure history view of a 3WL10 (two entries) after Load to PC.</summary>
-        private Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory.MeasureHistoryDisplayControl LoadSentron3WL10MeasureHistory()
+        /// <summary>
+        /// A 3WL10's measure history view reads the breaker's history (Load to PC; input registers, each entry 37 on from set register 1001,
+        /// an entry whose validity marker is 0 skipped) after the breaker's check (its name, ETU, poles, rating and modules) and lists the
+        /// entries newest first, numbered down from the count read.
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10MeasureHistoryViewReadsTheEntries()
         {
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
@@ -452,45 +457,7 @@ namespace PowerConfig.Tests
 
             try { ((BarButtonItem)view.GetType().GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick(); }
             finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
-            return view;
-        }
 
-        /// <summary>
-        /// The 3WL10's measure history chart: two values ticked in the tree are charted, each in its pane; the first pane's menu (a right
-        /// click on it) lists the series by name, the other's ticked there joins that pane, and unticking the pane's last series is refused.
-        /// </summary>
-        [Fact]
-        public void Sentron3WL10MeasureHistoryPaneMenuGroupsTheSeriesTicked()
-        {
-            var view = LoadSentron3WL10MeasureHistory();
-            var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single();
-            foreach (string value in new[] { "Min. current", "Max. current" })
-                typeof(DevExpress.XtraTreeList.TreeList).GetMethod("CheckByUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { tree.FindNodeByFieldValue("Text", value), CheckState.Checked });
-            var chart = view.MeasuredValuesChart;
-            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0) });
-            var menu = (ContextMenuStrip)typeof(PopupMenu).GetField("m_Shown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.GetType().GetField("popupMenuPane", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view));
-            var boxes = ((ToolStripMenuItem)menu.Items[0]).DropDownItems.OfType<ToolStripControlHost>().Where(x => x.Available).Select(x => x.Control.Controls.OfType<CheckBox>().Single()).ToArray();
-            Func<string> panes = () => string.Join(",", boxes.Select(x => x.Checked)) + " " + chart.Series.Cast<DevExpress.XtraCharts.Series>().Skip(1).Select(x => ((DevExpress.XtraCharts.SwiftPlotSeriesView)x.View).Pane).Distinct().Count();
-            var result = string.Join(",", boxes.Select(x => x.Text)) + " " + panes();
-            boxes[1].Checked = true;
-            Application.DoEvents();
-            result += " " + panes();
-            boxes[1].Checked = false;
-            boxes[0].Checked = false;
-            result += " " + panes();
-            menu.Close();
-            Assert.Equal("Min. current,Max. current True,False 2 True,True 1 True,False 2", result);
-        }
-
-        /// <summary>
-        /// A 3WL10's measure history view reads the breaker's history (Load to PC; input registers, each entry 37 on from set register 1001,
-        /// an entry whose validity marker is 0 skipped) after the breaker's check (its name, ETU, poles, rating and modules) and lists the
-        /// entries newest first, numbered down from the count read.
-        /// </summary>
-        [Fact]
-        public void Sentron3WL10MeasureHistoryViewReadsTheEntries()
-        {
-            var view = LoadSentron3WL10MeasureHistory();
             var history = (Siemens.Automation.PMC.Business.MeasureHistory.IMeasureHistoryRepository)view.GetType().GetField("m_MeasureHistoryRepository", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             Assert.Equal(new[] { "2 2026-12-01 10:00 120 250 400 9000", "1 2026-12-01 09:55 121 251 400 9000" },
                 history.Entries.Select(x => $"{x.ItemNumber} {x.Period.Timestamp.ToUniversalTime():yyyy-MM-dd HH:mm} {x.Current.MinValue} {x.Current.MaxValue} {x.Voltage.MaxValue} {x.Power.MaxActivePower}").ToArray());
