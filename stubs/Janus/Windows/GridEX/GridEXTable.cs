@@ -43,21 +43,16 @@ namespace Janus.Windows.GridEX
 	}
 
 	// a change of the sort keys or groups sorts and groups the grid's rows anew
-	public class GridEXSortKeyCollection : Collection<GridEXSortKey>
+	public abstract class GridEXSortCollection<T> : Collection<T>
 	{
-		private readonly GridEXTable table;
+		protected readonly GridEXTable table;
 
-		internal GridEXSortKeyCollection(GridEXTable table)
+		internal GridEXSortCollection(GridEXTable table)
 		{
 			this.table = table;
 		}
 
-		public void Add(GridEXColumn column, SortOrder sortOrder)
-		{
-			Add(new GridEXSortKey(column, sortOrder));
-		}
-
-		protected override void InsertItem(int index, GridEXSortKey item)
+		protected override void InsertItem(int index, T item)
 		{
 			base.InsertItem(index, item);
 			table.OnSortChanged();
@@ -80,40 +75,27 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXGroupCollection : Collection<GridEXGroup>
+	public class GridEXSortKeyCollection : GridEXSortCollection<GridEXSortKey>
 	{
-		private readonly GridEXTable table;
-
-		internal GridEXGroupCollection(GridEXTable table)
+		internal GridEXSortKeyCollection(GridEXTable table) : base(table)
 		{
-			this.table = table;
+		}
+
+		public void Add(GridEXColumn column, SortOrder sortOrder)
+		{
+			Add(new GridEXSortKey(column, sortOrder));
+		}
+	}
+
+	public class GridEXGroupCollection : GridEXSortCollection<GridEXGroup>
+	{
+		internal GridEXGroupCollection(GridEXTable table) : base(table)
+		{
 		}
 
 		public void Add(string key)
 		{
 			Add(new GridEXGroup(table.Columns[key]));
-		}
-
-		protected override void InsertItem(int index, GridEXGroup item)
-		{
-			base.InsertItem(index, item);
-			table.OnSortChanged();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
-			table.OnSortChanged();
-		}
-
-		protected override void ClearItems()
-		{
-			bool changed = Count > 0;
-			base.ClearItems();
-			if (changed)
-			{
-				table.OnSortChanged();
-			}
 		}
 	}
 
