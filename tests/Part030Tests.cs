@@ -57,10 +57,10 @@ namespace PowerConfig.Tests
                 try
                 {
                     var until = DateTime.Now.AddSeconds(90);
-                    while (!program.HasExited && DateTime.Now < until && !(File.Exists(log) && ReadShared(log).Contains("SetCurrentItem to: NewProjectName")))
+                    while (!program.HasExited && DateTime.Now < until && !(File.Exists(log) && ReadShared(log).Contains("SetCurrentItem to: " + Siemens.Automation.PMC.Properties.Resource.NewProjectName)))
                         Thread.Sleep(500);
                     Assert.False(program.HasExited);
-                    Assert.Contains("SetCurrentItem to: NewProjectName", ReadShared(log));
+                    Assert.Contains("SetCurrentItem to: " + Siemens.Automation.PMC.Properties.Resource.NewProjectName, ReadShared(log));
                 }
                 finally
                 {
