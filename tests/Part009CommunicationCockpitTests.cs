@@ -502,6 +502,7 @@ namespace PowerConfig.Tests
             {
                 ChooseEthernet(control);
                 var gatewayArea = (Control)typeof(CommunicationDisplayControl).GetField("gatewayParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Assert.True(gatewayArea.Visible);
                 var field = Descendants(gatewayArea).OfType<PopupContainerEdit>().Single(x => x.Name == "popupContainerEditGateway");
                 field.PerformClick(field.Properties.Buttons[0]);
                 Assert.True(field.IsPopupOpen);
@@ -645,6 +646,38 @@ namespace PowerConfig.Tests
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        /// <summary>Typed in the device grid (switched to edit), a 3WL10's RS485 address 300 and an ATC6300's COM2 address 999 are not taken, their rows
+        /// keeping to the range 1 to 247 of their set items; 12 is taken.</summary>
+        [Fact]
+        public void AddressOutsideItsRangeIsNotTaken()
+        {
+            foreach (var row in new[] { Tuple.Create(TypeId.Sentron3WL10, "SlotRS485_SlaveAddress", "300"), Tuple.Create(TypeId.ATC6300, "COM2_Address", "999") })
+                WindowThread.Run(() => ShowCockpit(row.Item1, device =>
+                {
+                    // a 3WL10 with an ETU650 (Ethernet offered) and its RS485 module in slot 2
+                    device.Handle.Communication.Slot2 = 1;
+                    if (row.Item1 == TypeId.Sentron3WL10)
+                        Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
+                }, (device, control) =>
+                {
+                    ChooseEthernet(control);
+                    var grid = DeviceGrid(control);
+                    Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                    // typed into the row editor's box, as the keys reach it
+                    Action<string> type = text =>
+                    {
+                        grid.FocusedRow = grid.GetRowByFieldName("__" + row.Item2);
+                        grid.ShowEditor();
+                        grid.ActiveEditor.Controls.OfType<TextBox>().Single().Text = text;
+                        PressKey(grid.ActiveEditor, Keys.Enter);
+                    };
+                    type(row.Item3);
+                    Assert.InRange(device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt(), 1, 247);
+                    type("12");
+                    Assert.Equal(12, device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt());
+                }));
         }
     }
 }

@@ -71,8 +71,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         }
 
         /// <summary>
-        /// A new PC interface is stored in the device (and its gateway chain) and the device
-        /// interface page is built again for it.
+        /// A new PC interface is stored in the device (and its gateway chain); the gateway levels
+        /// and the device interface page are built again for it, as when the device is shown.
         /// </summary>
         private void imageComboBoxEditPcInterface_SelectedValueChanged(object sender, EventArgs e)
         {
@@ -84,6 +84,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             m_PcInterface = pcInterface;
             SetPcInterface(m_SelectedHandle.GetGatewayParent() ?? m_SelectedHandle);
             propertyGridControlPcInterface.SetSource(m_PcInterface.GetProperties());
+            UpdateFirstLevelGatewaySettings();
+            UpdateSecondLevelGatewaySettings();
+            UpdateThirdLevelGatewaySettings();
             UpdateDeviceInterface();
             RunOfflineChecks();
         }

@@ -261,6 +261,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("Slot1_RS232_Address"):
                 case ("ModbusAddress"):
                 case ("SlotRS485_SlaveAddress"):
+                case ("RS485_Address"):
+                case ("RS232_Address"):
+                case ("Slot1_PacRS485_Address"):
+                case ("Slot2_PacRS485_Address"):
+                case ("COM1_Address"):
+                case ("COM2_Address"):
+                case ("COM3_Address"):
                     var r3 = new RepositoryItemSpinEdit();
                     // The casts require prop.MinValue and prop.MaxValue to be boxed ints. A null
                     // value, or a value boxed as another numeric type, throws at this point.
@@ -331,6 +338,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("Slot2_RS485_ResponseTime"):
                 case ("Slot1_PROFIBUSAddress"):
                 case ("Slot2_PROFIBUSAddress"):
+                case ("SlotProfiBus_Address"):
+                case ("ProfibusAddress"):
                 case ("KeepAliveTime"):
                 case ("CommunicationSupervisionTime"):
                 case ("UserPortNumber"):
