@@ -153,20 +153,34 @@ namespace PowerConfig.Tests
             return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
         }
 
-        /// <summary>The PAC4200's load profile view reads the device's three records (the last oid in its load profile counter, the records by function 100, two to a frame) and shows them.</summary>
+        /// <summary>The PAC4200's load profile view reads the device's four records (the last oid in its load profile counter, the records by function 100, two to a frame) and charts them one beside the other in time order, each labelled with its time.</summary>
         [Fact]
         public void Pac4200LoadProfileViewReadsAndShowsRecords()
         {
             DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 2\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18) + LoadProfileRecord(day.AddMinutes(30), 2, 1800, 18));
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 3\n" + LoadProfileRecord(day, 0, 1500, 18) + LoadProfileRecord(day.AddMinutes(15), 1, 2500, 18) + LoadProfileRecord(day.AddMinutes(30), 2, 1800, 18) + LoadProfileRecord(day.AddMinutes(45), 3, 3200, 18));
             Device device = NewDevice(TypeId.PAC4200);
             var view = OpenView<LoadProfileDisplayControl>(device, "CockpitLoadProfile");
 
             ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
 
             var profiles = (LoadProfiles)typeof(LoadProfileDisplayControl).GetField("m_LoadProfiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            Assert.Equal(new uint[] { 0, 1, 2 }, profiles.Select(x => x.Oid).ToArray());
-            Assert.Equal(new[] { 1500.0, 2500.0, 1800.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
+            Assert.Equal(new[] { 1500.0, 2500.0, 1800.0, 3200.0 }, profiles.Select(x => (double)x.CumulatedActivePowerImportActivePeriod).ToArray());
+            var chart = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single();
+            WaitFor(() => XLabels(chart).Length == 4);
+            Assert.Equal(profiles.OrderBy(x => x.TimeStamp).Select(x => x.TimeStamp.ToString()), XLabels(chart).Select(x => x.AxisValue));
+            Assert.All(XLabels(chart), x => Assert.EndsWith(day.ToLocalTime().ToShortDateString(), x.Text));
+        }
+
+        /// <summary>The X axis labels the chart draws, left to right, as its view's handlers leave them.</summary>
+        private static DevExpress.XtraCharts.AxisLabelItem[] XLabels(DevExpress.XtraCharts.ChartControl chart)
+        {
+            var labels = new List<DevExpress.XtraCharts.AxisLabelItem>();
+            DevExpress.XtraCharts.CustomDrawAxisLabelEventHandler drawn = (s, e) => { if (e.Item.Axis is DevExpress.XtraCharts.AxisX) labels.Add(e.Item); };
+            chart.CustomDrawAxisLabel += drawn;
+            using (var bitmap = new Bitmap(chart.Width, chart.Height)) chart.DrawToBitmap(bitmap, chart.ClientRectangle);
+            chart.CustomDrawAxisLabel -= drawn;
+            return labels.ToArray();
         }
 
         /// <summary>Clicks the view's toolbar item and answers the save dialog it shows (the program's own, not the feedback handler's) with the file.</summary>
@@ -275,6 +289,9 @@ namespace PowerConfig.Tests
             EnergyCounter month = counters.MonthlyEnergyCounters.Single(x => x.Timestamp.Date == new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1));
             Assert.Equal(new[] { 12500.0, 3000.0, 12500.0, 3000.0 }, new[] { today.WorkPortionTariff1, today.WorkPortionTariff2, month.WorkPortionTariff1, month.WorkPortionTariff2 });
             Assert.Equal(0, counters.DailyEnergyCounters.Where(x => x != today).Sum(x => x.WorkPortionTariff1));
+            // the axes show the days and the months by their text patterns ({A:d}, {A:y}), today's and this month's last
+            var charts = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().ToArray();
+            Assert.Equal(new[] { DateTime.Today.ToString("d"), DateTime.Today.ToString("y") }, charts.Select(x => XLabels(x).Last().Text).ToArray());
         }
 
         /// <summary>The PAC4200's daily/monthly energy counters read are saved to a CSV file and opened from it again: the charts show the same counters, from the file.</summary>
@@ -410,6 +427,15 @@ namespace PowerConfig.Tests
             var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             Assert.Equal(new object[] { month, month.AddMonths(1) }, new[] { range.SelectedRange.Minimum, range.SelectedRange.Maximum });
             Assert.Equal(Enumerable.Range(0, 5).Where(i => (i == 0 ? today.AddDays(-2) : i < 3 ? today.AddDays(-1) : today).ToLocalTime() >= month).Count(), Rows(view).Length);
+
+            // a click on yesterday in the month calendar shows yesterday's records
+            var calendar = (MonthCalendar)field("dateNavigator");
+            calendar.SetDate(DateTime.Today.AddDays(-1));
+            Point cell = Enumerable.Range(0, calendar.Width * calendar.Height).Select(i => new Point(i % calendar.Width, i / calendar.Width))
+                .First(p => calendar.HitTest(p).HitArea == MonthCalendar.HitArea.Date && calendar.HitTest(p).Time == DateTime.Today.AddDays(-1));
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(calendar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0) });
+            Assert.Equal("1 2", shown());
         }
 
         /// <summary>

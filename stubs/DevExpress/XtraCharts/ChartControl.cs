@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraCharts.ChartControl (DevExpress WinForms suite): draws its series plainly (lines, points
-// or bars over one scale, the X axis over its set range), the X axis' constant lines and the text annotations, and raises
+// or bars over one scale, the X axis over its set range, qualitative arguments side by side; axis labels by their text
+// patterns and CustomDrawAxisLabel), the X axis' constant lines and the text annotations, and raises
 // its mouse, hit and draw events (a hit names the constant line or series under the point).
 using System;
 using System.Collections.Generic;
@@ -153,6 +154,9 @@ namespace DevExpress.XtraCharts
             m_LogY = xy?.AxisY?.Logarithmic == true;
             var data = Series.Where(s => s.Visible).Select(s => new { Series = s, Points = s.GetPoints(m_DataSource).Where(p => !p.IsEmpty && (!m_LogX || p.NumericalArgument > 0) && (!m_LogY || p.Value > 0)).ToList() }).ToList();
             var all = data.SelectMany(d => d.Points).ToList();
+            // qualitative arguments are placed one after another in the order they come, each labelled with its text
+            var categories = data.Where(d => d.Series.ArgumentScaleType == ScaleType.Qualitative).SelectMany(d => d.Points).Select(p => p.Argument).Distinct().ToList();
+            Func<SeriesPoint, double> argument = p => categories.Contains(p.Argument) ? categories.IndexOf(p.Argument) : p.NumericalArgument;
             m_Drawn.Clear();
             m_Lines.Clear();
             // the X axis spans its range where the code sets one (a time window, a recording's 0 to 1000 ms), else the points'
@@ -162,31 +166,48 @@ namespace DevExpress.XtraCharts
                 if (!string.IsNullOrEmpty(EmptyChartText.Text)) TextRenderer.DrawText(g, EmptyChartText.Text, Font, ClientRectangle, Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 return;
             }
-            m_DateX = rangeX?.IsSet == true ? rangeX.MinValue is DateTime : all.Any(p => p.ArgumentValue is DateTime);
+            m_DateX = rangeX?.IsSet == true ? rangeX.MinValue is DateTime : categories.Count == 0 && all.Any(p => p.ArgumentValue is DateTime);
+            var ticks = all.Select(p => Scale(argument(p), m_LogX)).Distinct().OrderBy(x => x).ToList();
             if (rangeX?.IsSet == true) { m_MinX = Scale(Range.ToInternal(rangeX.MinValue), m_LogX); m_MaxX = Scale(Range.ToInternal(rangeX.MaxValue), m_LogX); }
-            else { m_MinX = all.Min(p => Scale(p.NumericalArgument, m_LogX)); m_MaxX = all.Max(p => Scale(p.NumericalArgument, m_LogX)); }
+            else { m_MinX = ticks.First(); m_MaxX = ticks.Last(); }
+            // bars keep half a step between the outer bars and the plot's sides
+            if (rangeX?.IsSet != true && data.Any(d => d.Series.View is BarSeriesView && d.Points.Count > 0))
+            {
+                double margin = ticks.Count > 1 ? (m_MaxX - m_MinX) / (ticks.Count - 1) / 2 : 0.5;
+                m_MinX -= margin;
+                m_MaxX += margin;
+            }
             m_MinY = all.Count == 0 ? 0 : m_LogY ? all.Min(p => Scale(p.Value, true)) : Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Count == 0 ? 1 : all.Max(p => Scale(p.Value, m_LogY));
             if (m_MaxX <= m_MinX) m_MaxX = m_MinX + 1;
             if (m_MaxY <= m_MinY) m_MaxY = m_MinY + 1;
             if (Diagram is XYDiagram2D diagram) diagram.Mapper = ToDiagram;
             g.DrawRectangle(Pens.Gray, m_Plot.X, m_Plot.Y, m_Plot.Width, m_Plot.Height);
-            g.DrawString(Unscale(m_MaxY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Top);
-            g.DrawString(Unscale(m_MinY, m_LogY).ToString("G4"), Font, Brushes.Black, 2, m_Plot.Bottom - Font.Height);
-            g.DrawString(AxisText(m_MinX), Font, Brushes.Black, m_Plot.Left, m_Plot.Bottom + 2);
-            var maxText = AxisText(m_MaxX);
-            g.DrawString(maxText, Font, Brushes.Black, m_Plot.Right - g.MeasureString(maxText, Font).Width, m_Plot.Bottom + 2);
+            DrawAxisLabel(g, AxisLabel(xy?.AxisY, Unscale(m_MaxY, m_LogY)), 2, m_Plot.Top);
+            DrawAxisLabel(g, AxisLabel(xy?.AxisY, Unscale(m_MinY, m_LogY)), 2, m_Plot.Bottom - Font.Height);
+            // the X axis is labelled at each category and at each date of its points, else at its ends; placed from the right, a
+            // label that would overlap the one after it is left out
+            var labels = (categories.Count > 0 || m_DateX && rangeX?.IsSet != true ? ticks : new List<double> { m_MinX, m_MaxX }).Select(x => new { X = ToScreen(Unscale(x, m_LogX), 0).X,
+                Item = AxisLabel(xy?.AxisX, categories.Count > 0 ? categories[(int)x] : m_DateX ? DateTime.FromOADate(Unscale(x, m_LogX)) : (object)Unscale(x, m_LogX)) }).ToList();
+            float labelsStart = float.MaxValue;
+            for (int i = labels.Count - 1; i >= 0; i--)
+            {
+                float width = g.MeasureString(labels[i].Item.Text, Font).Width, left = Math.Max(0, Math.Min(Width - width, labels[i].X - width / 2));
+                if (left + width + 4 > labelsStart) continue;
+                DrawAxisLabel(g, labels[i].Item, left, m_Plot.Bottom + 2);
+                labelsStart = left;
+            }
             g.SetClip(m_Plot);
             for (int i = 0; i < data.Count; i++)
             {
                 var view = data[i].Series.View;
                 var color = view.Color.IsEmpty ? s_Colors[i % s_Colors.Length] : view.Color;
-                var pts = data[i].Points.OrderBy(p => p.NumericalArgument).ToList();
+                var pts = data[i].Points.OrderBy(argument).ToList();
                 foreach (var point in pts)
                 {
                     var args = new CustomDrawSeriesPointEventArgs(data[i].Series, point);
                     CustomDrawSeriesPoint?.Invoke(this, args);
                 }
-                var screen = pts.Select(p => ToScreen(p.NumericalArgument, p.Value)).ToArray();
+                var screen = pts.Select(p => ToScreen(argument(p), p.Value)).ToArray();
                 m_Drawn.Add(new KeyValuePair<Series, PointF[]>(data[i].Series, screen));
                 using (var pen = new Pen(color, Math.Max(1, view.LineStyle.Thickness)))
                 using (var brush = new SolidBrush(color))
@@ -203,7 +224,21 @@ namespace DevExpress.XtraCharts
             DrawAnnotations(g);
         }
 
-        private string AxisText(double x) => m_DateX ? DateTime.FromOADate(Unscale(x, m_LogX)).ToString("T") : Unscale(x, m_LogX).ToString("G4");
+        // a label shows its value by the axis' text pattern ({A:d}, {V:0.##}; without one a date's time, a number's four
+        // digits), as the CustomDrawAxisLabel handlers change it
+        private AxisLabelItem AxisLabel(Axis2D axis, object value)
+        {
+            string pattern = axis?.Label.TextPattern;
+            var item = new AxisLabelItem { Axis = axis, AxisValue = value, TextColor = axis?.Label.TextColor ?? Color.Empty,
+                Text = !string.IsNullOrEmpty(pattern) ? string.Format(pattern.Replace("{A", "{0").Replace("{V", "{0"), value) : value is DateTime d ? d.ToString("T") : value is double v ? v.ToString("G4") : Convert.ToString(value) };
+            CustomDrawAxisLabel?.Invoke(this, new CustomDrawAxisLabelEventArgs(item));
+            return item;
+        }
+
+        private void DrawAxisLabel(Graphics g, AxisLabelItem item, float x, float y)
+        {
+            using (var brush = new SolidBrush(item.TextColor.IsEmpty ? Color.Black : item.TextColor)) g.DrawString(item.Text, Font, brush, x, y);
+        }
 
         private void DrawConstantLines(Graphics g, Axis2D axis)
         {

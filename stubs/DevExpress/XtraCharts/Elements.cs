@@ -131,8 +131,9 @@ namespace DevExpress.XtraCharts
             return list == null ? Points : list.Cast<object>().Select(item =>
             {
                 var props = TypeDescriptor.GetProperties(item);
-                var arg = props[argumentMember]?.GetValue(item);
-                var values = members.Select(m => Convert.ToDouble(props[m]?.GetValue(item) ?? double.NaN)).ToArray();
+                // data members are found whatever their case, as WinForms binding finds them (the load profile's "TimeStamp")
+                var arg = props.Find(argumentMember, true)?.GetValue(item);
+                var values = members.Select(m => Convert.ToDouble(props.Find(m, true)?.GetValue(item) ?? double.NaN)).ToArray();
                 return new SeriesPoint(arg, values);
             }).ToList();
         }

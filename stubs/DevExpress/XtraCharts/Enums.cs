@@ -76,7 +76,7 @@ namespace DevExpress.XtraCharts
     public delegate void CustomDrawSeriesPointEventHandler(object sender, CustomDrawSeriesPointEventArgs e);
 
     public class AxisLabelItem { public AxisBase Axis { get; set; } public string Text { get; set; } public object AxisValue { get; set; } public Color TextColor { get; set; } public Font Font { get; set; } }
-    public class CustomDrawAxisLabelEventArgs : EventArgs { public AxisLabelItem Item { get; } }
+    public class CustomDrawAxisLabelEventArgs : EventArgs { internal CustomDrawAxisLabelEventArgs(AxisLabelItem item) { Item = item; } public AxisLabelItem Item { get; } }
     public delegate void CustomDrawAxisLabelEventHandler(object sender, CustomDrawAxisLabelEventArgs e);
 
     public class CrosshairElement { public Series Series { get; set; } public SeriesPoint SeriesPoint { get; set; } public bool Visible { get; set; } = true; public CrosshairLabelElement LabelElement { get; } = new CrosshairLabelElement(); }

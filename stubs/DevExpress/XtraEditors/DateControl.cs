@@ -10,7 +10,14 @@ namespace DevExpress.XtraEditors.Controls
     public class DateControlEx : MonthCalendar
     {
         private DateEditCalendarViewType m_View;
-        public DateControlEx() { MaxSelectionCount = 366; }
+        public DateControlEx() { MaxSelectionCount = 366; DrawDays(this); }
+        // Mono's calendar draws a day's number or name only where a whole line fits (LineLimit), and its cells are one font
+        // height tall, mostly less than a line: the days are drawn without that limit
+        internal static void DrawDays(MonthCalendar calendar)
+        {
+            var format = typeof(MonthCalendar).GetField("centered_format", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(calendar) as System.Drawing.StringFormat;
+            if (format != null) format.FormatFlags &= ~System.Drawing.StringFormatFlags.LineLimit;
+        }
         public bool ShowTodayButton { get => ShowToday; set => ShowToday = value; }
         public DateTime DateTime { get => SelectionStart; set => SetSelection(value, value); }
         public DateEditCalendarViewType View { get => m_View; set => m_View = value; }

@@ -171,7 +171,7 @@ namespace DevExpress.XtraScheduler
         public void BeginInit() { }
         public void EndInit() { }
         public event EventHandler EditDateModified;
-        public DateNavigator() { DateSelected += (s, e) => EditDateModified?.Invoke(this, EventArgs.Empty); }
+        public DateNavigator() { DateSelected += (s, e) => EditDateModified?.Invoke(this, EventArgs.Empty); DevExpress.XtraEditors.Controls.DateControlEx.DrawDays(this); }
         public SchedulerControl SchedulerControl { get; set; }
         public DateTime HotDate { get; set; }
         public DefaultBoolean HighlightTodayCell { get; set; }
