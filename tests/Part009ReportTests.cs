@@ -72,10 +72,10 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrint(workspace)));
             form.Close();
 
-            // the device's name, then the set's categories and their properties' texts and values in the set's order
+            // the device's name (its label and its column's header), then the set's categories and their properties' texts and values in the set's order
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Properties", "Meter1", "General", "Name", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(10));
+            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(11));
         }
 
         private static IEnumerable<Control> Descendants(Control control)

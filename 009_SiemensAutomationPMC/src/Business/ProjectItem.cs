@@ -17,6 +17,7 @@ namespace Siemens.Automation.PMC.Business
     public abstract class ProjectItem
     {
         private Guid m_ID = Guid.NewGuid();
+        private string m_Name = string.Empty;
         private ParameterSetInstances m_ParameterSetProperties;
         private ParameterSetInstances m_ParameterSetChannels;
         private ParameterSetInstances m_ParameterSetCommands;
@@ -28,7 +29,19 @@ namespace Siemens.Automation.PMC.Business
             set { m_ID = value; }
         }
 
-        public string Name { get; set; } = string.Empty;
+        /// <summary>
+        /// The item's name in the project tree (its handle's); the parameter set's Name property,
+        /// which a device shows as its Text, is kept in step with it.
+        /// </summary>
+        public string Name
+        {
+            get { return m_Name; }
+            set
+            {
+                m_Name = value;
+                Text = value;
+            }
+        }
 
         public abstract string Text { get; set; }
 
