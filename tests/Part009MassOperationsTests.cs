@@ -141,6 +141,29 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>Download to two PAC4200s, the second's stand-in stopped: its line fails, and the pointer on its state cell shows why.</summary>
+        [Fact]
+        public void PanelShowsWhyALineFailed()
+        {
+            AddDevices();
+            m_Devices[1].Dispose();
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 600, Height = 500 })
+                {
+                    var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    DataGridView grid = CheckAll(panel);
+                    Run(panel, "Download configuration");
+                    Assert.Equal(new object[] { "Finished", "Failed" }, grid.Rows.Cast<DataGridViewRow>().Select(x => x.Cells[3].Value));
+                    typeof(DataGridView).GetMethod("OnCellMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(3, 1) });
+                    var toolTip = (ToolTip)typeof(MassOperationsControl).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Single(x => x.FieldType == typeof(ToolTip)).GetValue(panel);
+                    Assert.StartsWith(Siemens.Automation.PMC.Properties.Resource.ErrorMsgNetworkBroken_CAT_MESSAGE.Split('{')[0], toolTip.GetToolTip(grid));
+                }
+            });
+        }
+
         /// <summary>
         /// A 3WL10 (ETU650, RS485 module) below a universal Modbus gateway at the stand-in, its registers 4000 up (input N+3999): the panel's upload
         /// takes its nominal current 1000 (set register 2022) as In; its download checks the breaker, writes its trip settings (Ir 0.5 at set register 2102), leaves the module's IP settings (2201-2206) alone, reads the

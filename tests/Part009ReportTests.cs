@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Notification;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Cockpits;
 using Siemens.Automation.PMC.Controls.Navigation;
+using Siemens.Automation.PMC.Controls.Reports;
 using Siemens.Automation.PMC.Utils;
 using Xunit;
 
@@ -76,6 +77,39 @@ namespace PowerConfig.Tests
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
             Assert.Equal(new[] { "Properties", "Meter1", "General", "Name", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(10));
+        }
+
+        /// <summary>Print parameter with three devices chosen: the preview's page scrolls to the third device's last row.</summary>
+        [Fact]
+        public void PrintParameterPreviewScrollsToTheLastDevicesLastRow()
+        {
+            var project = m_Handler.Project;
+            var handles = Enumerable.Range(1, 3).Select(n =>
+            {
+                var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3220, InsertPosition.AsChild, project.MasterData.Handle, "Meter" + n);
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                return ((ICreatorCommand)command).Handles.Single();
+            }).ToList();
+            var mainForm = new Form();
+            mainForm.Show();
+            float lastRow = 0, shown = -1;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var preview = Application.OpenForms.OfType<ReportForm>().FirstOrDefault(x => x.Visible);
+                if (preview == null) return;
+                timer.Stop();
+                var report = (CockpitReport)typeof(ReportForm).GetField("m_Report", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(preview);
+                lastRow = report.Controls.Last().BoundsF.Bottom;
+                Panel page = Descendants(preview).OfType<Panel>().Single(x => x.AutoScroll);
+                page.AutoScrollPosition = new System.Drawing.Point(0, (int)lastRow);
+                shown = page.ClientSize.Height - page.AutoScrollPosition.Y;
+                preview.Close();
+            };
+            timer.Start();
+            Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrintPreviewAll(mainForm, handles, System.Drawing.Point.Empty, new System.Drawing.Size(600, 400), false)));
+            mainForm.Close();
+            Assert.InRange(lastRow, 1000, shown);
         }
 
         private static IEnumerable<Control> Descendants(Control control)

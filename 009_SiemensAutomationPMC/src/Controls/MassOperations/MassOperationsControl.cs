@@ -26,6 +26,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         private readonly ComboBox comboBoxType = new ComboBox();
         private readonly Button buttonRun = new Button();
         private readonly DataGridView gridLines = new DataGridView();
+        private readonly ToolTip toolTipLines = new ToolTip { ShowAlways = true };
         private readonly FlowLayoutPanel panelParameters = new FlowLayoutPanel();
         private readonly List<MassOperationDeviceLine> m_Lines = new List<MassOperationDeviceLine>();
         private readonly List<IParameterControl> m_ParameterControls = new List<IParameterControl>();
@@ -59,6 +60,9 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             gridLines.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Type", ReadOnly = true });
             gridLines.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "State", ReadOnly = true });
             gridLines.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "%", ReadOnly = true, FillWeight = 30 });
+            // a cell's tooltip is shown by the panel's own, as the panel floats inactive too (Mono's grid shows none)
+            gridLines.ShowCellToolTips = false;
+            gridLines.CellMouseEnter += (s, e) => toolTipLines.SetToolTip(gridLines, e.RowIndex >= 0 && e.ColumnIndex >= 0 ? gridLines[e.ColumnIndex, e.RowIndex].ToolTipText : "");
             gridLines.CurrentCellDirtyStateChanged += (s, e) =>
             {
                 if (gridLines.IsCurrentCellDirty)

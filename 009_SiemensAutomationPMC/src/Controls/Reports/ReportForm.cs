@@ -29,7 +29,16 @@ namespace Siemens.Automation.PMC.Controls.Reports
             Controls.Add(m_Page);
             Controls.Add(side);
             Size = new Size(1000, 800);
-            m_Page.Paint += (s, e) => { if (m_Report != null) m_Report.Draw(e.Graphics, 1); };
+            m_Page.Paint += (s, e) =>
+            {
+                if (m_Report != null)
+                {
+                    e.Graphics.TranslateTransform(m_Page.AutoScrollPosition.X, m_Page.AutoScrollPosition.Y);
+                    m_Report.Draw(e.Graphics, 1);
+                }
+            };
+            // the wheel goes to the focused control (Mono): the page takes the focus under the mouse
+            m_Page.MouseEnter += (s, e) => m_Page.Focus();
             m_Properties.SelectedIndexChanged += (s, e) => m_PropertyGrid.SelectedObject = m_Properties.SelectedItem;
             m_Print.Click += (s, e) => { if (m_Report != null) new ReportPrintTool(m_Report).PrintDialog(); };
         }
@@ -38,6 +47,8 @@ namespace Siemens.Automation.PMC.Controls.Reports
         {
             m_Report = report;
             m_ReportProperties = reportProperties;
+            // the page scrolls over the whole report
+            m_Page.AutoScrollMinSize = Size.Ceiling(new SizeF(report.Controls.Max(x => x.BoundsF.Right), report.Controls.Max(x => x.BoundsF.Bottom)));
             m_Properties.Items.Clear();
             if (reportProperties != null)
             {
