@@ -13,6 +13,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
+using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Powerconfig.Base;
 using Siemens.Automation.PMC.Powerconfig.Base.Dialogs;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers.Connection;
@@ -221,15 +222,8 @@ namespace PowerConfig.Tests
                 Assert.InRange(grid.Top, toolbar.Bottom, toolbar.Bottom + 30);
 
                 // the drop-down and check-box columns shown from the header menu's field chooser
-                RightClick(grid, HeaderCenter(grid, "Name"), gridView, "cmHeader", "cmdFieldChooser");
-                ListBox hidden = Application.OpenForms.OfType<Janus.Windows.GridEX.GridEXFieldChooser>().Single().Controls.OfType<ListBox>().Single();
-                foreach (string key in new[] { "ParamVoltageConnectionType", "ParamCTTransformer" })
-                {
-                    hidden.SelectedItem = hidden.Items.Cast<Janus.Windows.GridEX.GridEXColumn>().Single(x => x.Key == key);
-                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hidden, new object[] { EventArgs.Empty });
-                }
+                ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType", "ParamCTTransformer");
                 Assert.True(grid.Columns["ParamVoltageConnectionType"].Visible && grid.Columns["ParamCTTransformer"].Visible);
-                RightClick(grid, HeaderCenter(grid, "Name"), gridView, "cmHeader", "cmdFieldChooser");
                 Assert.Empty(Application.OpenForms.OfType<Janus.Windows.GridEX.GridEXFieldChooser>());
                 // a value typed, chosen and unticked
                 Edit(grid, "Name", box => box.Text = "Feeder 1");
@@ -239,6 +233,20 @@ namespace PowerConfig.Tests
                 Assert.NotEqual("_3P4W", parameters.GetParameter("ParamVoltageConnectionType").Value.ToString());
                 Assert.Equal(false, parameters.GetParameter("ParamCTTransformer").Value);
             });
+        }
+
+        // columns shown by a double click in the field chooser, opened and closed again by the grid's header menu
+        private static void ShowByTheFieldChooser(PconfGridEXView gridView, params string[] keys)
+        {
+            RightClick(gridView.View, HeaderCenter(gridView.View, "Name"), gridView, "cmHeader", "cmdFieldChooser");
+            ListBox hidden = Application.OpenForms.OfType<Janus.Windows.GridEX.GridEXFieldChooser>().Single().Controls.OfType<ListBox>().Single();
+            // those still hidden (the grid keeps its columns' visibility for the process)
+            foreach (Janus.Windows.GridEX.GridEXColumn column in hidden.Items.Cast<Janus.Windows.GridEX.GridEXColumn>().Where(x => keys.Contains(x.Key)).ToList())
+            {
+                hidden.SelectedItem = column;
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hidden, new object[] { EventArgs.Empty });
+            }
+            RightClick(gridView.View, HeaderCenter(gridView.View, "Name"), gridView, "cmHeader", "cmdFieldChooser");
         }
 
         [Fact]
@@ -329,6 +337,38 @@ namespace PowerConfig.Tests
                 RightClick(tree, center(tree.Nodes[0]), navigator, "ContextMenuCustView", "cmdPaste");
                 Application.DoEvents();
                 Assert.Equal(new[] { "PAC3200", "PAC3200 (0)" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text).Where(x => x.StartsWith("PAC")));
+            });
+        }
+
+        [Fact]
+        public void ClickBesideTheNavigatorsMenuClosesIt()
+        {
+            OnShownWorkbench(view =>
+            {
+                TreeNode device = SelectedPac3200(view);
+                PconfNaviView navigator = Descendants(view).OfType<PconfNaviView>().Single();
+                object janusMenu = typeof(PconfNaviView).GetField("ContextMenuCustView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(navigator);
+                ContextMenuStrip menu = (ContextMenuStrip)janusMenu.GetType().GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(janusMenu);
+                Control grid = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible).View;
+                System.Drawing.Point beside = grid.PointToScreen(new System.Drawing.Point(grid.Width / 2, 100));
+                int ticks = 0;
+                Timer timer = new Timer { Interval = 100 };
+                // the mouse clicks the grid while the menu shows; a menu still open 3 seconds later is closed, failing the test
+                timer.Tick += (sender, e) =>
+                {
+                    if (ticks++ == 2)
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove " + beside.X + " " + beside.Y + " click 1") { UseShellExecute = false }).WaitForExit();
+                    else if (ticks > 30)
+                        menu.Close(ToolStripDropDownCloseReason.Keyboard);
+                };
+                timer.Start();
+                using (timer)
+                {
+                    MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, device.Bounds.X + 5, device.Bounds.Y + 5, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(device.TreeView, new object[] { click });
+                }
+                Assert.InRange(ticks, 3, 30);
             });
         }
 
@@ -504,6 +544,44 @@ namespace PowerConfig.Tests
                     Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
                 }
             });
+        }
+
+        [Fact]
+        public void VoltageConnectionTypePickedInTheGridsComboIsDownloadedAndShownByItsText()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                    ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
+                    // the combo's last entry (_1P2W), then Update Configuration: the password, its question (Yes) and its end (OK)
+                    Edit(gridView.View, "ParamVoltageConnectionType", box => ((ComboBox)box).SelectedIndex = 4);
+                    Assert.Equal(new[] { "PasswordDialog", "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDownloadConfiguration").PerformClick(), null, form =>
+                    {
+                        foreach (TextBox box in Descendants(form).OfType<TextBox>())
+                            box.Text = "1234";
+                    }));
+                    Assert.Equal(4, device.HoldingRegisters[50002]);
+                    PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
+                    Assert.Equal("Voltage Connection Type 1P2W", Shown(properties.SelectedObject, "ParamVoltageConnectionType"));
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
+        // the text the Properties panel shows for a parameter (a grouped one in its group's nested table)
+        private static string Shown(object table, string key)
+        {
+            foreach (System.ComponentModel.PropertyDescriptor property in System.ComponentModel.TypeDescriptor.GetProperties(table))
+            {
+                object value = property.GetValue(table);
+                string shown = (property as PropertyCollection.PropertySpecDescriptor)?.Key == key ? property.Converter.ConvertToString(value) : value is PropertyCollection ? Shown(value, key) : null;
+                if (shown != null)
+                    return shown;
+            }
+            return null;
         }
 
         private static ToolStripMenuItem MainMenuItem(MainForm view, string key)

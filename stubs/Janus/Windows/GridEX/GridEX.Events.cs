@@ -141,10 +141,23 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, e.FormattedValue);
+			object newValue = e.FormattedValue;
+			// a value-list cell gives its item's value, not the text shown
+			if (Columns[e.ColumnIndex] is DataGridViewComboBoxColumn)
+			{
+				foreach (GridEXValueListItem item in ColumnOf(e.ColumnIndex).ValueList)
+				{
+					if (Equals(item.Text, e.FormattedValue))
+					{
+						newValue = item.Value;
+						break;
+					}
+				}
+			}
+			UpdatingCellEventArgs updatingCellEventArgs = new UpdatingCellEventArgs(ColumnOf(e.ColumnIndex), value, newValue);
 			UpdatingCell?.Invoke(this, updatingCellEventArgs);
 			e.Cancel = updatingCellEventArgs.Cancel;
-			if (!e.Cancel && updatingCellEventArgs.Value != e.FormattedValue)
+			if (!e.Cancel && updatingCellEventArgs.Value != newValue)
 			{
 				int row = e.RowIndex, column = e.ColumnIndex;
 				BeginInvokeIfCreated(() => Rows[row].Cells[column].Value = updatingCellEventArgs.Value);

@@ -56,9 +56,9 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				ReleaseCapture(form.Controls);
 			}
-			// Escape closes it, wherever the keyboard focus is
-			EscapeFilter escapeFilter = new EscapeFilter { Menu = menu };
-			Application.AddMessageFilter(escapeFilter);
+			// Escape closes it, wherever the keyboard focus is, and so does a click beside it
+			CloseFilter closeFilter = new CloseFilter { Menu = menu };
+			Application.AddMessageFilter(closeFilter);
 			try
 			{
 				while (menu.Visible)
@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			finally
 			{
-				Application.RemoveMessageFilter(escapeFilter);
+				Application.RemoveMessageFilter(closeFilter);
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
-		private class EscapeFilter : IMessageFilter
+		private class CloseFilter : IMessageFilter
 		{
 			public ContextMenuStrip Menu;
 
@@ -95,6 +95,11 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					Menu.Close(ToolStripDropDownCloseReason.Keyboard);
 					return true;
+				}
+				// a mouse button pressed on a window that is not one of the menu's drop-downs (the click goes on to it)
+				if ((m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0x207) && !(Control.FromHandle(m.HWnd)?.TopLevelControl is ToolStripDropDown))
+				{
+					Menu.Close(ToolStripDropDownCloseReason.AppClicked);
 				}
 				return false;
 			}
