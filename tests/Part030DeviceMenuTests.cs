@@ -361,7 +361,7 @@ namespace PowerConfig.Tests
                 return result;
             }
 
-            private static Project ShowWithNewProject(FormMain form)
+            internal static Project ShowWithNewProject(FormMain form)
             {
                 var user = new System.Windows.Forms.Timer { Interval = 200 };
                 user.Tick += (s, e) => { if (PmcFeedbackBox.Actual != null) Controls(PmcFeedbackBox.Actual).OfType<Button>().First().PerformClick(); };

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -122,6 +123,120 @@ namespace PowerConfig.Tests
         {
             // the program ships no help file: the help menu's command fails instead of opening one
             Assert.Equal(CommandResult.Error, CommandProcessor.Instance.Do(new CommandShowHelp(new Form(), new HelpProvider(), HelpNavigator.TableOfContents)));
+        }
+
+        /// <summary>Three PAC4200s found by the Quick search: the details panel dragged taller by its edge shows all three rows; a view picked
+        /// in the Views bar's overflow opens and the overflow closes.</summary>
+        [Fact]
+        public void QuickSearchPanelMadeTallerShowsThreeDevicesAndViewsOverflowClosesAfterAPick()
+        {
+            var domain = AppDomain.CreateDomain("Part030Panels" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("1 3 | True False", runner.SearchAndPickView());
+        }
+
+        /// <summary>A PAC4200's Communication view scrolled to its end and its device grid to its last editable row: after an edit of that row both
+        /// keep their scroll position (the Views bar, refilled as the project changes, keeps its height).</summary>
+        [Fact]
+        public void CommunicationViewKeepsItsScrollPositionAfterAnEditOfItsLastRow()
+        {
+            var domain = AppDomain.CreateDomain("Part030Communication" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            var scrolls = runner.EditLastGridRowOfCommunicationView().Split('|');
+            Assert.Equal(scrolls[0].Trim(), scrolls[1].Trim().Replace(" 8080", ""));
+            Assert.EndsWith(" 8080", scrolls[1]);
+        }
+
+        public class Runner : MarshalByRefObject
+        {
+            public string SearchAndPickView()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain { Size = new System.Drawing.Size(1016, 741) })
+                    {
+                        var project = ShowWithThreeMeters(form);
+                        var box = Controls(form).OfType<DevExpress.XtraEditors.ButtonEdit>().Single(x => x.Properties == Field(form, "repositoryItemMRUEditQuickSearch"));
+                        box.Controls.OfType<TextBox>().Single().Text = "Meter";
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                        Application.DoEvents();
+                        var rows = Controls((Control)Field(form, "gridControlQuickSearchResults")).OfType<DataGridView>().Single();
+                        result = rows.DisplayedRowCount(true) + " ";
+                        // the splitter above the details panel, dragged 250 pixels up
+                        var details = (Control)Field(form, "panelContainerDetails");
+                        var edge = form.Controls.OfType<Splitter>().Single(x => x.Visible && x.Bottom == details.Top);
+                        foreach (var step in new[] { Tuple.Create("OnMouseDown", 0), Tuple.Create("OnMouseMove", -250), Tuple.Create("OnMouseUp", -250) })
+                            typeof(Control).GetMethod(step.Item1, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edge, new object[] { new MouseEventArgs(MouseButtons.Left, 1, edge.Width / 2, edge.Height / 2 + step.Item2, 0) });
+                        Application.DoEvents();
+                        result += rows.DisplayedRowCount(true) + " | ";
+
+                        var views = Controls(form).OfType<ToolStrip>().Single(x => x.Text == "Views");
+                        views.OverflowButton.ShowDropDown();
+                        var overflow = views.OverflowButton.DropDown;
+                        var pick = views.Items.Cast<ToolStripItem>().First(x => x.IsOnOverflow && x.Available);
+                        result += overflow.Visible + " ";
+                        // the pick as the overflow raises it: the item's click and the drop-down's ItemClicked
+                        pick.PerformClick();
+                        typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(overflow, new object[] { new ToolStripItemClickedEventArgs(pick) });
+                        Application.DoEvents();
+                        result += overflow.Visible;
+                    }
+                });
+                return result;
+            }
+
+            public string EditLastGridRowOfCommunicationView()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain { Size = new System.Drawing.Size(1016, 741) })
+                    {
+                        ShowWithThreeMeters(form);
+                        ((BarItem)Field(form, "barCheckItemCockpitCommunication")).PerformClick();
+                        Application.DoEvents();
+                        var view = Controls(form).OfType<Siemens.Automation.PMC.Controls.Cockpits.Communication.CommunicationDisplayControl>().Single();
+                        Func<string, object> part = name => view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                        var layout = (ScrollableControl)part("AccLayoutControl");
+                        var grid = (DevExpress.XtraVerticalGrid.PropertyGridControl)part("propertyGridControlDeviceParameter");
+                        Controls(view).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Text == "Off").PerformClick();
+                        // the view scrolled to its end, the grid to its last editable row (HTTP port), whose value is edited
+                        layout.AutoScrollPosition = new System.Drawing.Point(0, 10000);
+                        grid.FocusedRow = grid.GetRowByFieldName("__HttpPort");
+                        Application.DoEvents();
+                        var bar = Controls(grid).OfType<System.Windows.Forms.VScrollBar>().Single();
+                        result = layout.AutoScrollPosition.Y + " " + bar.Value + " | ";
+                        grid.ShowEditor();
+                        grid.ActiveEditor.Text = "8080";
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.ActiveEditor, new object[] { new KeyEventArgs(Keys.Enter) });
+                        // the window refreshes its bars half a second after a value change
+                        for (int i = 0; i < 100; i++) { Application.DoEvents(); Thread.Sleep(20); }
+                        result += layout.AutoScrollPosition.Y + " " + bar.Value + " " + grid.GetCellDisplayText(grid.FocusedRow, 0);
+                    }
+                });
+                return result;
+            }
+
+            private static Project ShowWithThreeMeters(FormMain form)
+            {
+                var project = Part030DeviceMenuTests.Runner.ShowWithNewProject(form);
+                foreach (var name in new[] { "Meter1", "Meter2", "Meter3" })
+                    CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                ((BarStateHandler)Field(form, "m_BarStateHandler")).OnFocusedDeviceChanged(project.Index.Items.First(x => x.TypeId == TypeId.PAC4200));
+                Application.DoEvents();
+                return project;
+            }
+
+            private static object Field(FormMain form, string name)
+            {
+                return typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            }
+
+            private static System.Collections.Generic.IEnumerable<Control> Controls(Control control)
+            {
+                return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+            }
         }
 
 

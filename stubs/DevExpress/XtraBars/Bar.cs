@@ -80,6 +80,12 @@ namespace DevExpress.XtraBars
                     : DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
                 m_Strip.Text = Text;
                 m_Strip.Visible = m_Visible;
+                // Mono closes the drop-downs of a bar's items on a pick or a click elsewhere, but not its overflow's
+                var overflow = m_Strip.OverflowButton.DropDown;
+                var closer = new OverflowCloser { DropDown = overflow };
+                overflow.ItemClicked += (s, e) => overflow.Close(ToolStripDropDownCloseReason.ItemClicked);
+                overflow.Opened += (s, e) => Application.AddMessageFilter(closer);
+                overflow.Closed += (s, e) => Application.RemoveMessageFilter(closer);
                 host.Controls.Add(m_Strip);
                 if (host is BarDockControl dock) dock.Fit();
             }
@@ -89,7 +95,23 @@ namespace DevExpress.XtraBars
         private void Fill()
         {
             if (m_Strip == null) return;
+            // filled in one layout: the bar keeps its height, so the views below it don't move or lose their scroll position
+            m_Strip.SuspendLayout();
             m_ItemLinks.Fill(m_Strip.Items, IsMainMenu);
+            m_Strip.ResumeLayout();
+        }
+
+        // a press on a window other than the overflow's closes the overflow; one on its arrow does only that
+        private class OverflowCloser : IMessageFilter
+        {
+            public ToolStripDropDown DropDown;
+            public bool PreFilterMessage(ref Message m)
+            {
+                if (m.Msg != 0x201 && m.Msg != 0x204 && m.Msg != 0x207 || m.HWnd == DropDown.Handle) return false;
+                DropDown.Close(ToolStripDropDownCloseReason.AppClicked);
+                var arrow = DropDown.OwnerItem;
+                return m.HWnd == arrow.Owner.Handle && arrow.Bounds.Contains(arrow.Owner.PointToClient(Control.MousePosition));
+            }
         }
 
         private static DockStyle ToDock(BarDockStyle style) =>

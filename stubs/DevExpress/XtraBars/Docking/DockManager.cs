@@ -1,5 +1,5 @@
 // Stands in for DevExpress.XtraBars.Docking (DockManager, DockPanel, ControlContainer) of the DevExpress WinForms suite:
-// dock panels are plain panels docked to a side of the form that can be shown and hidden.
+// dock panels are plain panels docked to a side of the form that can be shown and hidden, resized by a splitter along their inner edge.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -159,6 +159,16 @@ namespace DevExpress.XtraBars.Docking
             DockManager?.RaiseClosedPanel(this);
         }
 
+        // a panel docked to an edge of the window is resized by a splitter along its inner edge
+        internal void AddSplitter()
+        {
+            if (Parent == null || Parent is DockPanel || m_Dock == DockingStyle.Fill || m_Dock == DockingStyle.Float) return;
+            var splitter = new Splitter { Dock = base.Dock, MinSize = 20, Visible = m_Visibility != DockVisibility.Hidden };
+            Parent.Controls.Add(splitter);
+            Parent.Controls.SetChildIndex(splitter, Parent.Controls.GetChildIndex(this));
+            VisibilityChanged += (s, e) => splitter.Visible = m_Visibility != DockVisibility.Hidden;
+        }
+
         internal void RaiseButton(IButton button)
         {
             var e = new ButtonEventArgs(button);
@@ -245,6 +255,7 @@ namespace DevExpress.XtraBars.Docking
             if (Panels.Contains(panel)) return;
             panel.DockManager = this;
             Panels.Add(panel);
+            panel.AddSplitter();
             panel.Enter += (s, e) => ActivePanel = panel;
         }
 
