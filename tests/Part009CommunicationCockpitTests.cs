@@ -679,5 +679,38 @@ namespace PowerConfig.Tests
                     Assert.Equal(12, device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt());
                 }));
         }
+
+        /// <summary>An ATC6300 on the stand-in: COM2 address 12 typed in its device grid is written by Accept's action to the address's set register
+        /// 421 (one below at the stand-in), then saved with the save-and-reboot command (303).</summary>
+        [Fact]
+        public void Atc6300AcceptWritesItsCom2Address()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                // the commands, password management (20524), the module trigger and slots, the L1N voltage channel (100) and COM2's address
+                standIn.Load(new StringReader("unit any\nslaveid 76\n" + string.Join("\n", new[] { 300, 302, 8432, 20523, 32781, 32783, 32785, 99, 100, 420 }.Select(r => "holding " + r + " 0"))));
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.ATC6300, (device, control) =>
+                {
+                    ChooseEthernet(control);
+                    SetAddress(control, device, standIn.Port);
+                    var grid = DeviceGrid(control);
+                    Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                    TypeInRow(grid, "__COM2_Address", "12");
+                    DeviceAction action = null;
+                    device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+                    {
+                        ((IConnectionProperties)x).ConnectionProperties = () => (PropertyGridProperties)grid.GetSource();
+                        x.DisableProgressBar = true;
+                        x.ValidateDevice = false;
+                        x.IsQuiet = true;
+                        x.DisableConfirmation = true;
+                        action = x;
+                    });
+                    Assert.False(action.Status.IsProblematic, action.Status.ToString());
+                    Assert.Equal(new ushort[] { 12, 5 }, new ushort[] { 420, 302 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
+                }));
+            }
+        }
     }
 }
