@@ -79,7 +79,7 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(11));
         }
 
-        /// <summary>Print parameter with three devices chosen: the preview's page scrolls to the third device's last row.</summary>
+        /// <summary>Print parameter with three devices chosen: the preview's page scrolls as far as the third device's last row.</summary>
         [Fact]
         public void PrintParameterPreviewScrollsToTheLastDevicesLastRow()
         {
@@ -99,12 +99,18 @@ namespace PowerConfig.Tests
                 var preview = Application.OpenForms.OfType<ReportForm>().FirstOrDefault(x => x.Visible);
                 if (preview == null) return;
                 timer.Stop();
-                var report = (CockpitReport)typeof(ReportForm).GetField("m_Report", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(preview);
-                lastRow = report.Controls.Last().BoundsF.Bottom;
-                Panel page = Descendants(preview).OfType<Panel>().Single(x => x.AutoScroll);
-                page.AutoScrollPosition = new System.Drawing.Point(0, (int)lastRow);
-                shown = page.ClientSize.Height - page.AutoScrollPosition.Y;
-                preview.Close();
+                try
+                {
+                    var report = (CockpitReport)typeof(ReportForm).GetField("m_Report", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(preview);
+                    lastRow = report.Controls.Last().BoundsF.Bottom;
+                    // the page's scroll range reaches the report's last row (scrolling it from here would wait in Mono's
+                    // ScrollWindow for an X event another thread reads)
+                    shown = Descendants(preview).OfType<Panel>().Single(x => x.AutoScroll).DisplayRectangle.Height;
+                }
+                finally
+                {
+                    preview.Close();
+                }
             };
             timer.Start();
             Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrintPreviewAll(mainForm, handles, System.Drawing.Point.Empty, new System.Drawing.Size(600, 400), false)));
