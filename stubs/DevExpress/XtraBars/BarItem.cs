@@ -103,6 +103,7 @@ namespace DevExpress.XtraBars
             view.Image = m_Glyph;
             view.Enabled = m_Enabled;
             view.Visible = IsVisible;
+            view.Owner?.PerformLayout();
             view.ToolTipText = SuperTip?.ToString() ?? Hint;
             view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
             view.DisplayStyle = view is ToolStripMenuItem || PaintStyle == BarItemPaintStyle.CaptionGlyph || m_Glyph == null || PaintStyle == BarItemPaintStyle.Caption
