@@ -137,6 +137,8 @@ namespace PowerConfig.Tests
                     Assert.Equal(daily[0].Timestamp.AddDays(-1), daily[1].Timestamp);
                     Assert.Equal(300, monthly[0].WorkPortionTariff1);
                     Assert.Equal(1, monthly[0].Timestamp.Day);
+                    // offline while the view is open, which stops its minute's reading (a view gone with its form would go on reading)
+                    Runtime.Instance.StartRuntime(false);
                 }
             });
         }

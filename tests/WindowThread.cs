@@ -30,11 +30,12 @@ namespace PowerConfig.Tests
                 s_Control.CreateControl();
                 ready.Set();
                 // windows made on a test's own thread share the X connection: Mono's invalid-area list of a window may be
-                // changed by that thread while this one reads it, which throws out of the loop; the loop goes on
+                // changed by that thread while this one reads it, which throws out of the loop (a changed list, or an area
+                // gone); the loop goes on
                 while (true)
                 {
                     try { Application.Run(); return; }
-                    catch (InvalidOperationException) { }
+                    catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException) { }
                 }
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
