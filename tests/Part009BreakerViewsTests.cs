@@ -959,10 +959,8 @@ namespace PowerConfig.Tests
             {
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
                 // one below the set's addresses, low byte first: manual mode (bit 1 of 200), line 1's breaker closed (bit 0 of 201), no password (20524),
-                // the module trigger (8433) and no modules (32865-32867), the breaker command register (302); the other values the overview polls
-                // (100-131, 202-211) are zero, as a register the controller lacks is retried for seconds and holds up the next test's poll
-                var device = NewDevice(TypeId.ATC6500, "unit any\nholding 199 512\nholding 200 256\nholding 20523 0\nholding 8432 0\nholding 32864 0\nholding 32865 0\nholding 32866 0\nholding 301 0\n"
-                    + string.Concat(Enumerable.Range(99, 32).Concat(Enumerable.Range(201, 10)).Select(r => $"holding {r} 0\n")));
+                // the module trigger (8433) and no modules (32865-32867), the breaker command register (302)
+                var device = NewDevice(TypeId.ATC6500, "unit any\nholding 199 512\nholding 200 256\nholding 20523 0\nholding 8432 0\nholding 32864 0\nholding 32865 0\nholding 32866 0\nholding 301 0\n");
                 // I&M 0 (set register 64522): manufacturer 42 and the ATC6500's order number
                 byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL50".PadRight(20));
                 for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
@@ -985,7 +983,11 @@ namespace PowerConfig.Tests
                 }
                 finally
                 {
+                    // offline with the polling pass stopped at once, as the main window does as it closes: the controller retries a
+                    // value it lacks for seconds, and a pass left to end would hold up the next test's poll
+                    Runtime.Instance.AbortPollingCyclesOnStop = true;
                     Runtime.Instance.StartRuntime(false);
+                    Runtime.Instance.AbortPollingCyclesOnStop = false;
                 }
             });
         }
