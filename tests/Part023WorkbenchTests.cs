@@ -60,6 +60,22 @@ namespace PowerConfig.Tests
             });
         }
 
+        [Fact]
+        public void ContrastOutOfItsRangeIsRefusedWithASentenceNamingTheRangeAndTheNavigatorsMenuReadsAsText()
+        {
+            OnShownWorkbench(view =>
+            {
+                SelectedPac3200(view);
+                IDeviceParameterProvider parameters = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.DeviceList.Values.Single().DeviceConfig.ParameterProvider;
+                PconfBasePresenter presenter = (PconfBasePresenter)PconfPresenterFactory.Instance().GetPresenter(PconfPresenterType.GridEX);
+                string shown = null;
+                Answer(() => presenter.SetDeviceParameter(parameters, "ParamDispContrast", (UInt64)15), null, form => shown = form.Text + ": " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                Assert.Equal("Error: The value is out of range. Valid range: [0], [10]", shown);
+                UIContextMenu menu = (UIContextMenu)typeof(PconfNaviView).GetField("ContextMenuCustView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Descendants(view).OfType<PconfNaviView>().Single());
+                Assert.Equal("Copy", menu.CommandManager.Commands["cmdCopy"].Text);
+            });
+        }
+
         // on the window thread, where the workbench an earlier test made lives, with its window shown
         private static void OnShownWorkbench(Action<MainForm> body)
         {
