@@ -79,9 +79,9 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(11));
         }
 
-        /// <summary>Print parameter with three devices chosen: the preview's page scrolls as far as the third device's last row.</summary>
+        /// <summary>Print parameter with three devices chosen: the preview is titled, its page scrolls as far as the third device's last row.</summary>
         [Fact]
-        public void PrintParameterPreviewScrollsToTheLastDevicesLastRow()
+        public void PrintParameterPreviewIsTitledAndScrollsToTheLastDevicesLastRow()
         {
             var project = m_Handler.Project;
             var handles = Enumerable.Range(1, 3).Select(n =>
@@ -93,6 +93,7 @@ namespace PowerConfig.Tests
             var mainForm = new Form();
             mainForm.Show();
             float lastRow = 0, shown = -1;
+            string title = null;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -101,6 +102,7 @@ namespace PowerConfig.Tests
                 timer.Stop();
                 try
                 {
+                    title = preview.Text;
                     var report = (CockpitReport)typeof(ReportForm).GetField("m_Report", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(preview);
                     lastRow = report.Controls.Last().BoundsF.Bottom;
                     // the page's scroll range reaches the report's last row (scrolling it from here would wait in Mono's
@@ -115,6 +117,7 @@ namespace PowerConfig.Tests
             timer.Start();
             Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrintPreviewAll(mainForm, handles, System.Drawing.Point.Empty, new System.Drawing.Size(600, 400), false)));
             mainForm.Close();
+            Assert.Equal("Print preview", title);
             Assert.InRange(lastRow, 1000, shown);
         }
 

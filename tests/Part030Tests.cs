@@ -147,8 +147,45 @@ namespace PowerConfig.Tests
             Assert.EndsWith(" 8080", scrolls[1]);
         }
 
+        /// <summary>A PAC4200 chosen: the Views bar and the Device menu read as text (the views' and the actions' own texts, sub menus in brackets).</summary>
+        [Fact]
+        public void ViewsBarAndDeviceMenuOfAPac4200ReadAsText()
+        {
+            var domain = AppDomain.CreateDomain("Part030Texts" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            var texts = runner.ViewsBarAndDeviceMenuTexts().Split('|');
+            Assert.Equal("Properties,Communication,Security,Online values,Overview,Voltage,Current,Power,Energy,Digital inputs and outputs,Harmonic voltage,Harmonic current,"
+                + "Message log,Load profile,Daily and monthly energy,Web administration,Cloud data,ITIC curve", texts[0]);
+            Assert.Equal("Date and time settings,Set blinking mode,Read load profile,Read daily energy counters,Digital output control,Switch tariff,Subnet firewall,"
+                + "Access protection(Enable or disable,Change password),Process energy(Start process energy counters,Stop process energy counters,Copy process energy counters,"
+                + "Reset process energy counters),EFB commands(Remote output),Reset(Reset extreme values,Reset diagnostic states,Reset load profile),Update(Update device firmware,"
+                + "Update bootloader,Update language pack,Update firmware,Update PROFIBUS module firmware,Update PROFINET module firmware,Update digital I/O module firmware,"
+                + "Update N conductor module firmware),Reset energy counters", texts[1]);
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string ViewsBarAndDeviceMenuTexts()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain { Size = new System.Drawing.Size(1016, 741) })
+                    {
+                        ShowWithThreeMeters(form);
+                        var views = Controls(form).OfType<ToolStrip>().Single(x => x.Text == "Views");
+                        var device = Controls(form).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(x => x.Text == "Device");
+                        result = string.Join(",", views.Items.Cast<ToolStripItem>().Where(x => x.Available && !(x is ToolStripSeparator)).Select(x => x.Text)) + "|" + Texts(device);
+                    }
+                });
+                return result;
+            }
+
+            private static string Texts(ToolStripMenuItem menu)
+            {
+                return string.Join(",", menu.DropDownItems.OfType<ToolStripMenuItem>().Where(x => x.Available).Select(x => x.HasDropDownItems ? x.Text + "(" + Texts(x) + ")" : x.Text));
+            }
+
             public string SearchAndPickView()
             {
                 string result = null;

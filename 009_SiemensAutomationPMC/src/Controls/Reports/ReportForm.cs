@@ -29,6 +29,7 @@ namespace Siemens.Automation.PMC.Controls.Reports
             Controls.Add(m_Page);
             Controls.Add(side);
             Size = new Size(1000, 800);
+            Text = Siemens.Automation.PMC.Business.Commands.Resources.CommandPrintPreview_Text;
             m_Page.Paint += (s, e) =>
             {
                 if (m_Report != null)
