@@ -49,7 +49,7 @@ namespace PowerConfig.Tests
                 {
                     Assert.True(view.Visible);
                     // the Powerconfig mode names the window after its own product caption
-                    Assert.Contains("pconfig", view.Text);
+                    Assert.Contains("Powerconfig", view.Text);
                 }
                 finally
                 {
@@ -658,6 +658,19 @@ namespace PowerConfig.Tests
                 Assert.Equal("ResetCountersStrategy", PconfStrategyProvider.getStrategy("pconfDMResetCounters", null, null).GetType().Name);
                 Assert.Equal("ResetPasswordStrategy", PconfStrategyProvider.getStrategy("pconfDMResetPassword", null, null).GetType().Name);
                 Assert.Equal("DisconnectStrategy", PconfStrategyProvider.getStrategy("ClosingDisconnect", null, null).GetType().Name);
+            });
+        }
+
+        [Fact]
+        public void TracePanelsToolbarShowsItsCommandsCaptions()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                Application.DoEvents();
+                // the trace view's filter buttons, captioned from its .resx (the stand-in shows a command's key without one)
+                UICommandBar bar = Descendants(Descendants(view).OfType<TraceView>().Single()).OfType<UICommandBar>().Single(x => x.Key == "ToolBar");
+                Assert.Equal(new[] { "Errors", "Warnings", "Custom Filter" }, bar.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Where(x => x.Tag is UICommand).Select(x => x.Text));
             });
         }
     }
