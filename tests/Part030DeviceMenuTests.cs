@@ -110,8 +110,46 @@ namespace PowerConfig.Tests
             Assert.Equal("Meter3,Meter1,Meter2 | Meter3,Meter1 | Meter1 | True False True", runner.DeviceTabs());
         }
 
+        [Fact]
+        public void BurstOfValueChangesRefreshesTheMenusOnce()
+        {
+            var domain = AppDomain.CreateDomain("Part030ValueBurst" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal(1, runner.RefreshesAfterValueBurst());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public int RefreshesAfterValueBurst()
+            {
+                int result = -1;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        var meter = project.Index.Items.Single(x => x.Name == "Meter1");
+                        ((BarStateHandler)typeof(FormMain).GetField("m_BarStateHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).OnFocusedDeviceChanged(meter);
+                        Action settle = () => { for (var end = DateTime.Now.AddSeconds(2); DateTime.Now < end; Thread.Sleep(20)) Application.DoEvents(); };
+                        settle();
+                        // each refresh of the menus fills the main menu again, the Device menu with it
+                        var caption = Item(form, "barSubItemDevice").Caption;
+                        result = 0;
+                        Controls(form).OfType<MenuStrip>().Single().ItemAdded += (s, e) => { if (e.Item.Text == caption) result++; };
+                        // twenty value changes, each told to the window, as an upload sets them
+                        var period = meter.GetBody<Siemens.Automation.PMC.Business.Devices.Device>().ParameterSetProperties.Get<Siemens.Automation.PMC.Business.Properties.IProperty>("DemandPeriod");
+                        for (int i = 1; i <= 20; i++)
+                        {
+                            period.SetValue(i);
+                            Application.DoEvents();
+                        }
+                        settle();
+                    }
+                });
+                return result;
+            }
+
             public string DeviceTabs()
             {
                 string result = null;

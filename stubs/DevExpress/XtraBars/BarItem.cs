@@ -39,7 +39,8 @@ namespace DevExpress.XtraBars
         public Image LargeGlyph { get; set; }
         public int ImageIndex { get; set; } = -1;
         public DxImageUri ImageUri { get; set; } = new DxImageUri();
-        public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); } }
+        // Mono can leave an item shown after its bar was filled at the bar's start until the bar is laid out again
+        public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); foreach (var view in Views) view.Owner?.PerformLayout(); } }
         public BarItemLinkAlignment Alignment { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public Guid CategoryGuid { get; set; }
@@ -103,7 +104,6 @@ namespace DevExpress.XtraBars
             view.Image = m_Glyph;
             view.Enabled = m_Enabled;
             view.Visible = IsVisible;
-            view.Owner?.PerformLayout();
             view.ToolTipText = SuperTip?.ToString() ?? Hint;
             view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
             view.DisplayStyle = view is ToolStripMenuItem || PaintStyle == BarItemPaintStyle.CaptionGlyph || m_Glyph == null || PaintStyle == BarItemPaintStyle.Caption

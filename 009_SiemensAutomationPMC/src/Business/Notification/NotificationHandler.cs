@@ -21,6 +21,7 @@ namespace Siemens.Automation.PMC.Business.Notification
 
         private readonly List<Subscription> m_Subscriptions = new List<Subscription>();
         private readonly NotificationRecorder m_Recorder;
+        private readonly Dictionary<string, DelayDo> m_Delays = new Dictionary<string, DelayDo>();
         private SynchronizationContext m_Context;
         private Project m_Project;
 
@@ -72,11 +73,22 @@ namespace Siemens.Automation.PMC.Business.Notification
 
         /// <summary>
         /// Each Do() restarts the interval; onFinished runs once the interval passes without a
-        /// further Do(), on the context that registered.
+        /// further Do(), on the context that registered. Registered again under the same id, it is the
+        /// same delay with the latest onFinished.
         /// </summary>
         public IDelayDo RegisterDelay(string id, int interval, string info, System.Action onFinished)
         {
-            return new DelayDo(interval, onFinished, SynchronizationContext.Current);
+            lock (m_Delays)
+            {
+                DelayDo delay;
+                if (!m_Delays.TryGetValue(id, out delay))
+                {
+                    return m_Delays[id] = new DelayDo(interval, onFinished, SynchronizationContext.Current);
+                }
+                delay.m_OnFinished = onFinished;
+                delay.m_Context = SynchronizationContext.Current;
+                return delay;
+            }
         }
 
         public IDelayDo RegisterDelayDo(string id, int interval, System.Action onFinished)
@@ -323,8 +335,8 @@ namespace Siemens.Automation.PMC.Business.Notification
         private class DelayDo : IDelayDo
         {
             private readonly int m_Interval;
-            private readonly System.Action m_OnFinished;
-            private readonly SynchronizationContext m_Context;
+            internal System.Action m_OnFinished;
+            internal SynchronizationContext m_Context;
             private Timer m_Timer;
 
             internal DelayDo(int interval, System.Action onFinished, SynchronizationContext context)
