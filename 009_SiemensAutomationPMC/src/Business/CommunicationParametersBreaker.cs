@@ -30,7 +30,8 @@ namespace Siemens.Automation.PMC.Business
                                             new PropertyMapping("EtuType", "EtuType"),
                                             new PropertyMapping("Tcp.MacAddress", "SlotModbus_MACAddress"),
                                             new PropertyMapping("Tcp.SubnetMask", "SlotModbusActual_SubnetMask"),
-                                            new PropertyMapping("Tcp.Gateway", "SlotModbusActual_Gateway")
+                                            new PropertyMapping("Tcp.Gateway", "SlotModbusActual_Gateway"),
+                                            new PropertyMapping("ModbusAddress", "SlotRS485_SlaveAddress", p => p.PCInterface == "OverGateway")
                                      };
         }
 
