@@ -188,5 +188,17 @@ namespace PowerConfig.Tests
             device.CommunicationChannel.Disconnect();
             form.Close();
         }
+
+        /// <summary>Print parameter of a 3WL: each row the report prints has its caption (the protection functions' switches that only a SIMARIS import writes are hidden).</summary>
+        [Fact]
+        public void PrintParameterRowsHaveTheirCaptions()
+        {
+            var report = new Siemens.Automation.PMC.Controls.Reports.CockpitAllPropertiesReport(new System.Collections.Generic.List<IProjectItemHandle> { NewBreaker().Handle }, new Siemens.Automation.PMC.Utils.FeedbackProgressToken("", false));
+
+            // the page as the print to file writes it: a row without a caption shows only its value
+            var page = (string)typeof(DevExpress.XtraReports.UI.XtraReport).GetMethod("ToText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(report, new object[] { 1 });
+            Assert.Contains("ParaIiA\t8000", page);
+            Assert.DoesNotContain("1", page.Split('\n').Select(x => x.TrimEnd('\r')));
+        }
     }
 }

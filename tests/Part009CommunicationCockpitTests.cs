@@ -360,6 +360,79 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A PAC3100 below a universal Modbus gateway at the stand-in: the cockpit's Ping (its set's command, as the view runs it) succeeds while the
+        /// stand-in answers as a PAC3100 and fails once it is stopped.</summary>
+        [Fact]
+        public void Pac3100BelowGatewayPingsOnlyWhileItAnswers()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid PAC3100\n"));
+                standIn.Start();
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC3100, device => SetGateway(device, standIn.Port), (device, control) =>
+                {
+                    Assert.True(Ping(device));
+                    standIn.Dispose();
+                    Assert.False(Ping(device));
+                }));
+            }
+        }
+
+        /// <summary>A 3WL10 with its RS485 module below a universal Modbus gateway whose stand-in answers only unit 12: Ping fails at the RS485 address a new
+        /// breaker has, and reaches it once 12 is typed in the device grid's RS485 address row.</summary>
+        [Fact]
+        public void Breaker3WL10BelowGatewayIsReachedAtItsRs485Address()
+        {
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit 12\n"));
+                standIn.Start();
+                int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+                KernelSettings.Default.TimeoutForModbusRtu = 10000;
+                try
+                {
+                    WindowThread.Run(() => ShowCockpit(TypeId.Sentron3WL10, device =>
+                    {
+                        Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
+                        device.Handle.Communication.Slot2 = 1;
+                        SetGateway(device, standIn.Port);
+                    }, (device, control) =>
+                    {
+                        Assert.False(Ping(device));
+                        Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                        TypeInRow(DeviceGrid(control), "__SlotRS485_SlaveAddress", "12");
+                        Assert.True(Ping(device));
+                    }));
+                }
+                finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+            }
+        }
+
+        /// <summary>The device put below a new universal Modbus gateway at 127.0.0.1 and the given gateway port.</summary>
+        private static void SetGateway(Device device, int port)
+        {
+            var command = new CommandNewProjectItem(device.Handle.Index.Project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, device.Handle.Index.Project.MasterData.Handle, "", false);
+            CommandProcessor.Instance.Do(command);
+            Device gateway = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+            Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandSetGatewayDevice(gateway.Handle, device.Handle, false, false)));
+            gateway.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Handle.Communication.Tcp.GatewayPort = (ushort)port;
+        }
+
+        /// <summary>The Ping command of the device's set, run as the cockpit's Ping button runs it; whether it succeeded.</summary>
+        private static bool Ping(Device device)
+        {
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["Ping"], x =>
+            {
+                x.CheckConfiguration = false;
+                x.DisableProgressBar = true;
+                x.DisableCommunicationError = true;
+                x.IsQuiet = true;
+                x.ValidateDevice = false;
+            });
+            return device.CmdDeviceActionSucceed;
+        }
+
         /// <summary>A new device of the type added below the gateway as the project tree's add-below does.</summary>
         private static Device AddBelow(Device gateway, TypeId typeId)
         {
