@@ -1,7 +1,8 @@
 // Stands in for DevExpress.XtraCharts.ChartControl (DevExpress WinForms suite): draws its series plainly (lines, points
-// or bars over one scale, the X axis over its set range, qualitative arguments side by side; axis labels by their text
-// patterns and CustomDrawAxisLabel), the X axis' constant lines and the text annotations, and raises
-// its mouse, hit and draw events (a hit names the constant line or series under the point).
+// or bars over one scale, bar series side by side at their argument, stacked ones stacked, the X axis over its set
+// range, qualitative arguments side by side; axis labels by their text patterns and CustomDrawAxisLabel), the X axis'
+// constant lines and the text annotations, and raises its mouse, hit and draw events (a hit names the constant line or
+// series under the point).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -178,6 +179,21 @@ namespace DevExpress.XtraCharts
                 m_MaxX += margin;
             }
             m_MinY = all.Count == 0 ? 0 : m_LogY ? all.Min(p => Scale(p.Value, true)) : Math.Min(0, all.Min(p => p.Value)); m_MaxY = all.Count == 0 ? 1 : all.Max(p => Scale(p.Value, m_LogY));
+            // bars stand side by side at their argument, 0.6 of a step wide together: a slot for each series, for stacked series
+            // one for each stack group, where positive values stack up from zero and negative ones down from it
+            Func<Series, object> slotOf = series => series.View is SideBySideStackedBarSeriesView v ? Convert.ToString(v.StackedGroupSerializable) : (object)series;
+            var slots = data.Where(d => d.Series.View is BarSeriesView).Select(d => slotOf(d.Series)).Distinct().ToList();
+            double slotWidth = (ticks.Count > 1 ? (ticks.Last() - ticks.First()) / (ticks.Count - 1) : 1) * 0.6 / Math.Max(1, slots.Count);
+            var stacks = new Dictionary<string, double>();
+            var bars = data.Select(d => d.Series.View is BarSeriesView ? d.Points.Select(p =>
+            {
+                int slot = slots.IndexOf(slotOf(d.Series));
+                string stack = slot + (p.Value < 0 ? "-" : "+") + argument(p);
+                double from = stacks.TryGetValue(stack, out double sum) ? sum : 0;
+                stacks[stack] = from + p.Value;
+                return new { X = argument(p) + (slot - (slots.Count - 1) / 2.0) * slotWidth, From = from, To = from + p.Value };
+            }).ToList() : null).ToList();
+            if (!m_LogY && stacks.Count > 0) { m_MinY = Math.Min(m_MinY, stacks.Values.Min()); m_MaxY = Math.Max(m_MaxY, stacks.Values.Max()); }
             if (m_MaxX <= m_MinX) m_MaxX = m_MinX + 1;
             if (m_MaxY <= m_MinY) m_MaxY = m_MinY + 1;
             if (Diagram is XYDiagram2D diagram) diagram.Mapper = ToDiagram;
@@ -213,7 +229,12 @@ namespace DevExpress.XtraCharts
                 using (var brush = new SolidBrush(color))
                 {
                     if (view is BarSeriesView)
-                        foreach (var p in screen) g.FillRectangle(brush, p.X - 3, p.Y, 6, Math.Max(1, ToScreen(0, Unscale(Math.Max(m_MinY, 0), m_LogY)).Y - p.Y));
+                        foreach (var bar in bars[i])
+                        {
+                            PointF high = ToScreen(bar.X, Math.Max(bar.From, bar.To)), low = ToScreen(bar.X, Math.Min(bar.From, bar.To));
+                            float width = Math.Max(1, (float)(slotWidth / (m_MaxX - m_MinX) * m_Plot.Width));
+                            g.FillRectangle(brush, high.X - width / 2, high.Y, width, Math.Max(1, low.Y - high.Y));
+                        }
                     else if (view is PointSeriesView && !(view is LineSeriesView))
                         foreach (var p in screen) g.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
                     else if (screen.Length > 1) g.DrawLines(pen, screen);

@@ -1,6 +1,7 @@
 // Stands in for DevExpress.XtraLayout (LayoutControl and its items) of the DevExpress WinForms suite: the controls keep
 // the places the designer gives them, moved up by the room of the hidden items above them in their column (an item alone
-// in its row fills it); items carry the layout settings and hide their control when made invisible.
+// in its row fills it); items carry the layout settings and hide their control when made invisible; a change of an item's
+// text or visibility lays the items out again and redraws their captions.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -55,8 +56,9 @@ namespace DevExpress.XtraLayout
         public void BeginInit() { }
         public void EndInit() { }
         private LayoutVisibility m_Visibility;
+        private string m_Text;
         public string Name { get; set; }
-        public string Text { get; set; }
+        public string Text { get => m_Text; set { m_Text = value; OnChanged(); } }
         public Point Location { get; set; }
         public Size Size { get; set; }
         public Size MinSize { get; set; }
@@ -75,9 +77,20 @@ namespace DevExpress.XtraLayout
         public object Tag { get; set; }
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public LayoutControlGroup Parent { get; internal set; }
-        public LayoutVisibility Visibility { get => m_Visibility; set { m_Visibility = value; OnVisibilityChanged(); } }
+        public LayoutVisibility Visibility { get => m_Visibility; set { m_Visibility = value; OnVisibilityChanged(); OnChanged(); } }
         public bool IsHidden => m_Visibility == LayoutVisibility.Never;
         protected virtual void OnVisibilityChanged() { }
+
+        /// <summary>The layout control places its items again and redraws their captions.</summary>
+        private void OnChanged()
+        {
+            BaseLayoutItem root = this;
+            while (root.Parent != null) root = root.Parent;
+            var control = (root as LayoutControlGroup)?.Owner;
+            if (control == null || !control.IsHandleCreated || control.IsDisposed || control.InvokeRequired) return;
+            control.PerformLayout();
+            control.Invalidate();
+        }
     }
 
     public class LayoutControlItem : BaseLayoutItem
@@ -112,6 +125,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup() { Items = new LayoutItemCollection(this); }
         public event EventHandler Click;
         public LayoutItemCollection Items { get; }
+        internal LayoutControl Owner { get; set; }
         public int CaptionImageIndex { get; set; } = -1;
         public Image CaptionImage { get; set; }
         public DevExpress.XtraLayout.Utils.Padding CaptionImagePadding { get; set; }
@@ -132,8 +146,9 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControl : ContainerControl, ISupportInitialize
     {
+        private LayoutControlGroup m_Root;
         public LayoutControl() { Root = new LayoutControlGroup { Name = "Root", GroupBordersVisible = false }; AutoScroll = true; }
-        public LayoutControlGroup Root { get; set; }
+        public LayoutControlGroup Root { get => m_Root; set { m_Root = value; if (value != null) value.Owner = this; } }
         public bool AllowCustomization { get; set; }
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public OptionsView OptionsView { get; } = new OptionsView();
