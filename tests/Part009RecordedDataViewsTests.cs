@@ -142,13 +142,15 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>A load profile record as the device keeps it: time (seconds since 1970 and four bytes), its oid, the number of values given (a PAC4200's 96-byte record holds 18: 16 powers and two power factors), then three words (the period length 900 s, 60 and flags 0).</summary>
-        private static string LoadProfileRecord(DateTime time, uint oid, float power, int values)
+        private static string LoadProfileRecord(DateTime time, uint oid, float power, int values) => LoadProfileRecord(time, oid, Enumerable.Repeat(power, values).ToArray());
+
+        private static string LoadProfileRecord(DateTime time, uint oid, float[] values)
         {
             var bytes = new List<byte>();
             bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes((uint)(time - new DateTime(1970, 1, 1)).TotalSeconds)));
             bytes.AddRange(new byte[4]);
             bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(oid)));
-            for (int i = 0; i < values; i++) bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(power)));
+            foreach (float value in values) bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(value)));
             bytes.AddRange(new byte[] { 0, 0, 3, 132, 0, 0, 0, 60, 0, 0, 0, 0 });
             return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
         }
@@ -170,6 +172,32 @@ namespace PowerConfig.Tests
             WaitFor(() => XLabels(chart).Length == 4);
             Assert.Equal(profiles.OrderBy(x => x.TimeStamp).Select(x => x.TimeStamp.ToString()), XLabels(chart).Select(x => x.AxisValue));
             Assert.All(XLabels(chart), x => Assert.EndsWith(day.ToLocalTime().ToShortDateString(), x.Text));
+        }
+
+        /// <summary>A PAC4200 record of export only (1200 W, between -1500 W and -800 W): the load profile chart stacks its max, value and min segments below zero, the max segment drawn as a bar, not a dash.</summary>
+        [Fact]
+        public void Pac4200LoadProfileChartShowsExportBars()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            var export = new float[] { 0, 1200, 0, 0, 1300, 0, 1200, 0, 0, 1300, -800, -1500, 0, 0, 1500, 1000, 0, 0.9f };
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 0\n" + LoadProfileRecord(day, 0, export));
+            var view = OpenView<LoadProfileDisplayControl>(NewDevice(TypeId.PAC4200), "CockpitLoadProfile");
+
+            ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var chart = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single();
+            WaitFor(() => XLabels(chart).Length == 1);
+            Assert.NotEmpty(BarColumns(chart, chart.Series.Single(x => (string)x.Tag == "CumulatedMaxValueActivePowerExport").View.Color));
+        }
+
+        /// <summary>The columns of the chart, drawn to a bitmap, that hold more than ten pixels of the colour one above the other: the bars drawn in it.</summary>
+        private static int[] BarColumns(DevExpress.XtraCharts.ChartControl chart, Color color)
+        {
+            using (var bitmap = new Bitmap(chart.Width, chart.Height))
+            {
+                chart.DrawToBitmap(bitmap, chart.ClientRectangle);
+                return Enumerable.Range(0, bitmap.Width).Where(x => Enumerable.Range(0, bitmap.Height).Count(y => bitmap.GetPixel(x, y).ToArgb() == color.ToArgb()) > 10).ToArray();
+            }
         }
 
         /// <summary>The X axis labels the chart draws, left to right, as its view's handlers leave them.</summary>
@@ -292,6 +320,21 @@ namespace PowerConfig.Tests
             // the axes show the days and the months by their text patterns ({A:d}, {A:y}), today's and this month's last
             var charts = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().ToArray();
             Assert.Equal(new[] { DateTime.Today.ToString("d"), DateTime.Today.ToString("y") }, charts.Select(x => XLabels(x).Last().Text).ToArray());
+        }
+
+        /// <summary>A day whose tariff 2 (12500 kWh) exceeds its tariff 1 (3000 kWh): the daily chart draws both bars, tariff 1's left of tariff 2's.</summary>
+        [Fact]
+        public void Pac4200DailyEnergyTariffBarsStandSideBySide()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "daily " + DateTime.Today.ToString("yyyy-MM-dd") + " 3000 12500 1 1 1 1 1 1 1 1\n");
+            var view = OpenView<DailyMonthlyEnergyCounterDisplayControl>(NewDevice(TypeId.PAC4200), "CockpitDailyMonthlyEnergyCounter");
+
+            ((BarButtonItem)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+
+            var daily = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().First();
+            int[] tariff1 = BarColumns(daily, daily.Series[0].View.Color), tariff2 = BarColumns(daily, daily.Series[1].View.Color);
+            Assert.NotEmpty(tariff1);
+            Assert.True(tariff1.Max() < tariff2.Min());
         }
 
         /// <summary>The PAC4200's daily/monthly energy counters read are saved to a CSV file and opened from it again: the charts show the same counters, from the file.</summary>
