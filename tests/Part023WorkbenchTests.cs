@@ -571,6 +571,25 @@ namespace PowerConfig.Tests
             });
         }
 
+        [Fact]
+        public void VoltageConnectionTypeComboOpenedAndLeftWithoutAPickKeepsItsValue()
+        {
+            OnShownWorkbench(view =>
+            {
+                SelectedPac3200(view);
+                IDeviceParameter parameter = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.DeviceList.Values.Single().DeviceConfig.ParameterProvider.GetParameter("ParamVoltageConnectionType");
+                parameter.Value = Enum.Parse(parameter.PropertyType, "_1P2W");
+                PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
+                Application.DoEvents();
+                object shown = gridView.View.Rows[0].Cells["ParamVoltageConnectionType"].Value;
+                // the combo opens at its first entry (the cell holds the text, the list the numbers) and is left as it opened
+                Edit(gridView.View, "ParamVoltageConnectionType", box => Assert.Equal("_3P4W", box.Text));
+                Assert.Equal("_1P2W", parameter.Value.ToString());
+                Assert.Equal(shown, gridView.View.Rows[0].Cells["ParamVoltageConnectionType"].Value);
+            });
+        }
+
         // the text the Properties panel shows for a parameter (a grouped one in its group's nested table)
         private static string Shown(object table, string key)
         {

@@ -76,9 +76,15 @@ namespace Janus.Windows.GridEX
 				comboBox.DropDownClosed -= Combo_DropDownClosed;
 				comboBox.DropDownClosed += Combo_DropDownClosed;
 			}
+			editingText = e.Control.Text;
 		}
 
 		private int dropDownIndex;
+
+		// the editor's text when the edit began, and the value of a cell whose editor was left unchanged
+		private string editingText;
+
+		private object[] keptValue;
 
 		private void Combo_DropDown(object sender, EventArgs e)
 		{
@@ -141,6 +147,13 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			// an editor left unchanged raises no update; the value Mono's grid then writes from it (a drop-down opens
+			// at its first item when none is the cell's) is put back
+			if (EditingControl != null && EditingControl.Text == editingText)
+			{
+				keptValue = Equals(value, e.FormattedValue) ? null : new[] { value };
+				return;
+			}
 			object newValue = e.FormattedValue;
 			// a value-list cell gives its item's value, not the text shown
 			if (Columns[e.ColumnIndex] is DataGridViewComboBoxColumn)
@@ -166,6 +179,18 @@ namespace Janus.Windows.GridEX
 
 		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
 		{
+			// neither the write from an editor left unchanged nor putting its value back is a change
+			object[] kept = keptValue;
+			if (kept != null)
+			{
+				keptValue = new object[0];
+				if (kept.Length > 0)
+				{
+					Rows[e.RowIndex].Cells[e.ColumnIndex].Value = kept[0];
+				}
+				keptValue = null;
+				return;
+			}
 			base.OnCellValueChanged(e);
 			if (e.RowIndex >= 0)
 			{
