@@ -126,6 +126,7 @@ namespace ModbusDeviceStandIn
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { } // stopped before the loop reached its first accept
         }
 
         private void Serve(TcpClient client)
