@@ -22,6 +22,10 @@ namespace PowerConfig.Tests
             // no X input method: Mono's windows on several test threads share one X connection, and the input method's
             // event filtering from two threads at once brought the test host down
             Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
+            // the main window tests' domains stay loaded, and in each 009's logger and its buffers hold a pool thread
+            // until a dump: with the pool at its minimum every other work item (a Modbus answer's, a timer's) waited
+            // for the pool to grow
+            ThreadPool.SetMinThreads(200, 200);
             var ready = new ManualResetEventSlim();
             var thread = new Thread(() =>
             {
