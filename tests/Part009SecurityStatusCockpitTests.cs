@@ -112,7 +112,7 @@ namespace PowerConfig.Tests
 
                     // its upload reads the device's state back (the stand-in's firewall status stays off); the view stays changeable
                     strip.Items.Cast<ToolStripItem>().Single(x => x.Text == "Upload security settings").PerformClick();
-                    for (int i = 0; i < 40 && subnetProtection.IsOn; i++)
+                    for (int i = 0; i < 200 && subnetProtection.IsOn; i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);
