@@ -217,6 +217,8 @@ namespace PowerConfig.Tests
                 PAC3200Config config;
                 OnlineDevice online = Online(device.Port, out config);
                 Assert.True(Run(online, "Connect"));
+                // the actions ask for the password once the device's protection register has been polled
+                for (int i = 0; i < 100 && !(bool)Action(online, "ResetCounters").Parameters["PasswordRequired"].Value; i++) System.Threading.Thread.Sleep(100);
 
                 Assert.False(Run(online, "ResetCounters", "4321"));
                 Assert.Equal(0, device.HoldingRegisters[60004]);
