@@ -54,17 +54,17 @@ namespace PowerConfig.Tests
             m_StandIn.Dispose();
         }
 
-        /// <summary>A 3WL added to a new project, reached over Ethernet at the stand-in (its default Modbus address 126).</summary>
-        private Device NewBreaker()
+        /// <summary>A 3WL (or a breaker of the type given) added to a new project, reached over Ethernet at the stand-in (a 3WL's default Modbus address 126).</summary>
+        private Device NewBreaker(TypeId? typeId = null, ModbusDevice standIn = null)
         {
             var project = Project.NewProject();
-            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, null, "CB1", false);
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, typeId ?? TypeId.Sentron3WL, InsertPosition.AsChild, null, "CB1", false);
             command.Do();
             var device = command.Handles.First().GetBody<Device>();
             // the PC interface the user picks in the communication settings (an internal setter)
             typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
             device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
-            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            device.Handle.Communication.Tcp.Port = (ushort)(standIn ?? m_StandIn).Port;
             return device;
         }
 
@@ -187,6 +187,51 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { new DateTime(2026, 1, 1, 9, 0, 0), new DateTime(2026, 1, 1, 12, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0) }, rows.Select(x => x.DateTime).OrderBy(x => x).ToArray());
             device.CommunicationChannel.Disconnect();
             form.Close();
+        }
+
+        /// <summary>
+        /// Device > Output > I/O module 2 > Output 0, then Reset output, of a 3WA: with the output configured for remote use
+        /// (48 in its configuration) the module's output command is written, 1 then 0; configured as an input (32), the user
+        /// is told that the outputs can't be set from here, and nothing is written.
+        /// </summary>
+        [Fact]
+        public void Sentron3WAOutputIsSetAndResetWhenConfiguredForRemoteUse()
+        {
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            try
+            {
+                using (var standIn = new ModbusDevice(0))
+                {
+                    // a 3WA's identification; the registers its device check reads all 0 (set registers 1-1100, 41991-44290)
+                    standIn.Load(new StringReader("unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n"));
+                    foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                        standIn.HoldingRegisters[(ushort)register] = 0;
+                    // I/O module 2's output 0 configuration (set register 911) and its output command (set register 742)
+                    standIn.HoldingRegisters[910] = 48;
+                    standIn.HoldingRegisters[741] = 7;
+                    standIn.Start();
+                    var device = NewBreaker(TypeId.Sentron3WA, standIn);
+                    const string notSettable = "The inputs and outputs cannot be set or reset from this program.";
+
+                    Assert.True(Run(device, "SetOutputIoModule1Output0"));
+                    Assert.Equal((ushort)1, standIn.HoldingRegisters[741]);
+                    Assert.True(Run(device, "ResetOutputIoModule1Output0"));
+                    Assert.Equal((ushort)0, standIn.HoldingRegisters[741]);
+                    Assert.DoesNotContain(notSettable, feedback.Messages);
+
+                    standIn.HoldingRegisters[910] = 32;
+                    standIn.HoldingRegisters[741] = 7;
+                    Assert.False(Run(device, "SetOutputIoModule1Output0"));
+                    Assert.True(m_Action.Status.IsCancelled);
+                    Assert.Contains(notSettable, feedback.Messages);
+                    Assert.Equal((ushort)7, standIn.HoldingRegisters[741]);
+                }
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
         }
 
         /// <summary>Print parameter of a 3WL: each row the report prints has its caption (the protection functions' switches that only a SIMARIS import writes are hidden).</summary>
