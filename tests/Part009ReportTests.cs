@@ -76,7 +76,7 @@ namespace PowerConfig.Tests
             // the device's name (its label and its column's header), then the set's categories and their properties' texts and values in the set's order
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "TypeId\tPAC3220", "LED colours", "ColorOnProp\tColor [Red]", "ColorOffProp\tColor [Red]", "Color_on\t7", "Color_off\t0" }, printed.Take(11));
+            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "Device type\tPAC3220", "LED colours", "LED colour when on\tColor [Red]", "LED colour when off\tColor [Red]", "LED colour code when on\t7", "LED colour code when off\t0" }, printed.Take(11));
         }
 
         /// <summary>Print parameter with three devices chosen: the preview is titled, its page scrolls as far as the third device's last row.</summary>
