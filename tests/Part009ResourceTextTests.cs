@@ -1,8 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Resources;
 using System.Text.RegularExpressions;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Powerconfig.Base;
 using Xunit;
 
@@ -29,6 +33,29 @@ namespace PowerConfig.Tests
                 .Where(x => (string)x.Value == (string)x.Key ? Regex.IsMatch((string)x.Key, "[a-z][A-Z]|[_.]") && (string)x.Key != "DailyMonthlyEnergyCounters" : (string)x.Value == "" && (string)x.Key != "String1")
                 .Select(x => (string)x.Key).ToList();
             Assert.Empty(keys);
+        }
+
+        /// <summary>
+        /// Every item of every set that the Properties view and the Print parameter report show (all but the Internal, Hidden
+        /// and Visible="false" items and what lies under them) has a caption, read as the view reads it (the set's
+        /// `Name_Text`), that is text: not empty, not its own name, nor its name with underscores as spaces or its camel
+        /// case split (a name's own single word, e.g. "Firmware", is its caption).
+        /// </summary>
+        [Fact]
+        public void EveryShownItemOfEverySetHasACaptionInWords()
+        {
+            var sets = TypeId.GetAllDevices().Select(x => x.GetParameterSet())
+                .Concat(new[] { TypeId.Project.GetParameterSet(), TypeId.Folder.GetParameterSet(), TestLog.ParameterSet, TestLogV2.ParameterSet }).Distinct();
+            var named = sets.SelectMany(set => Shown(set.PropertyTree.Items).Select(item => new { set, item, text = item.Text }))
+                .Where(x => x.text == "" || Regex.IsMatch(x.item.Name, "[a-z0-9][A-Z]|[_/]") &&
+                    new[] { x.item.Name, x.item.Name.Replace('_', ' '), Regex.Replace(x.item.Name, "(?<=[a-z0-9])(?=[A-Z])|_", " ") }.Contains(x.text))
+                .Select(x => x.set.Name + "/" + x.item.Name + ": " + x.text).ToList();
+            Assert.True(named.Count == 0, string.Join("\n", named));
+        }
+
+        private static IEnumerable<ParameterSetItem> Shown(IEnumerable items)
+        {
+            return items.OfType<ParameterSetItem>().Where(x => x.Visible && !x.Internal && !x.Hidden).SelectMany(x => new[] { x }.Concat(Shown(x.Items)));
         }
     }
 }
