@@ -504,7 +504,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 return;
             }
-            if (!DisableConfirmation && !Confirmation())
+            if (!DisableConfirmation && (!Confirmation() || Status.IsCancelled))
             {
                 if (!Status.IsCritical)
                 {

@@ -867,12 +867,12 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA
         {
             DialogResult result = DialogResult.Cancel;
 
-            // The box offers only OK. The action is cancelled whatever the answer, so nothing is
-            // written to the output.
+            // The box offers only OK, so the result is OK unless it is closed another way. The
+            // action is marked cancelled whatever the answer.
             DoInMainThread(() => result = FeedbackHandler.Show(String.Format(Resource.SetResetIOConfirmationText), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK));
             Status.IsCancelled = true;
 
-            return false;
+            return result == DialogResult.OK;
         }
         #endregion
     }
