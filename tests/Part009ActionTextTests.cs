@@ -60,5 +60,38 @@ namespace PowerConfig.Tests
                 KernelSettings.Default.TimeoutForModbusTcp = timeout;
             }
         }
+
+        /// <summary>A 3WL on Ethernet: Device > Reset > Reset last trip message asks (and traces) its question naming that action, as the action deletes the message (it reads none).</summary>
+        [Fact]
+        public void Sentron3WLResetLastTripMessageQuestionNamesTheAction()
+        {
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            try
+            {
+                int port;
+                using (var standIn = new ModbusDevice(0))
+                {
+                    standIn.Start();
+                    port = standIn.Port;
+                }
+                Project project = Project.NewProject();
+                var create = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, project.MasterData.Handle, "CB1", false);
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)create).Do();
+                Device device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                // the PC interface the user picks in the communication settings (an internal setter)
+                typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+                device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                device.Handle.Communication.Tcp.Port = (ushort)port;
+
+                // on the window thread, as the Device menu runs it, behind its progress bar
+                WindowThread.Run(() => device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["LastTripMessage"], x => x.DisableConfirmation = true));
+                Assert.Contains(feedback.Messages, x => x.EndsWith(" Do you want to run Reset last trip message?"));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+        }
     }
 }

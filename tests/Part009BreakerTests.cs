@@ -197,7 +197,7 @@ namespace PowerConfig.Tests
 
             // the page as the print to file writes it: a row without a caption shows only its value
             var page = (string)typeof(DevExpress.XtraReports.UI.XtraReport).GetMethod("ToText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(report, new object[] { 1 });
-            Assert.Contains("ParaIiA\t8000", page);
+            Assert.Contains("Instantaneous pickup current Ii\t8000", page);
             Assert.DoesNotContain("1", page.Split('\n').Select(x => x.TrimEnd('\r')));
         }
     }
