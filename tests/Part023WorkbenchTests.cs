@@ -581,7 +581,7 @@ namespace PowerConfig.Tests
                     }));
                     Assert.Equal(4, device.HoldingRegisters[50002]);
                     PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
-                    Assert.Equal("Voltage Connection Type 1P2W", Shown(properties.SelectedObject, "ParamVoltageConnectionType"));
+                    Assert.Equal("1 phase, 2 wires (1P2W)", Shown(properties.SelectedObject, "ParamVoltageConnectionType"));
                     Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
                 }
             });

@@ -263,5 +263,20 @@ namespace PowerConfig.Tests
                 factory.CloseProject(project);
             });
         }
+
+        /// <summary>026's texts (the workbench's parameter names, categories, list values, device information and state rows) are
+        /// words, not their keys spelt out: none is its key split into words ("Disp Contrast" for strDispContrast).</summary>
+        [Fact]
+        public void TextsAreNotTheirKeysInWords()
+        {
+            var texts = new System.Resources.ResourceManager("Siemens.Automation.PMC.Properties.Resources", typeof(PAC3200Config).Assembly)
+                .GetResourceSet(CultureInfo.InvariantCulture, true, true).Cast<System.Collections.DictionaryEntry>();
+            var keysInWords = texts.Where(x =>
+            {
+                string key = System.Text.RegularExpressions.Regex.Replace((string)x.Key, "^str|_?Desc$", "").Replace("_", "");
+                return ((string)x.Value).Replace(" ", "").TrimEnd('.') == key && key.Count(char.IsUpper) > 1;
+            }).Select(x => x.Key + " = " + x.Value);
+            Assert.Empty(keysInWords);
+        }
     }
 }
