@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraReports.UI;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -119,6 +120,49 @@ namespace PowerConfig.Tests
             mainForm.Close();
             Assert.Equal("Print preview", title);
             Assert.InRange(lastRow, 1000, shown);
+        }
+
+        /// <summary>Print parameter of a 3WL prints the rows its Properties view shows, no more (not Type_3WT, Visible="false" in its set), and
+        /// the page's foot (page number, timestamp) below them, not among them.</summary>
+        [Fact]
+        public void PrintParameterPrintsTheRowsThePropertiesViewShows()
+        {
+            var project = m_Handler.Project;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, project.MasterData.Handle, "CB1");
+            Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+            var handle = ((ICreatorCommand)command).Handles.Single();
+            var mainForm = new Form { Width = 900, Height = 600 };
+            var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+            mainForm.Controls.Add(workspace);
+            mainForm.Show();
+            ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = handle, Topic = "Properties" });
+            var shown = workspace.GetItemNodeContainer(typeof(PropertyDisplayControl)).Lines.Select(x => x.Text).ToList();
+            List<string> printed = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var preview = Application.OpenForms.OfType<ReportForm>().FirstOrDefault(x => x.Visible);
+                if (preview == null) return;
+                timer.Stop();
+                try
+                {
+                    var report = (CockpitReport)typeof(ReportForm).GetField("m_Report", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(preview);
+                    // what the page holds left of the values from the device's name down, top to bottom (a page info as such)
+                    printed = report.Controls.Where(x => x.BoundsF.Left < 500 && x.BoundsF.Top >= 200).OrderBy(x => x.BoundsF.Top)
+                        .Select(x => x is XRPageInfo ? "page info" : x.Text).ToList();
+                }
+                finally
+                {
+                    preview.Close();
+                }
+            };
+            timer.Start();
+            Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrintPreviewAll(mainForm, new List<IProjectItemHandle> { handle }, System.Drawing.Point.Empty, new System.Drawing.Size(600, 400), false)));
+            mainForm.Close();
+            Assert.Contains("Type", printed);
+            Assert.DoesNotContain(handle.GetBody<Device>().ParameterSetProperties.Get<IProperty>("Type_3WT").Text, printed);
+            // the device's name, the view's rows, then the page's foot
+            Assert.Equal(new[] { "CB1" }.Concat(shown).Concat(new[] { "page info" }), printed);
         }
 
         private static IEnumerable<Control> Descendants(Control control)

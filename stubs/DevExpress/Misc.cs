@@ -56,6 +56,7 @@ namespace DevExpress.XtraPrinting
     public class ProgressReflector { public event EventHandler PositionChanged; }
     public class PrintingSystem : PrintingSystemBase { public ProgressReflector ProgressReflector { get; } = new ProgressReflector(); }
     public class VisualBrick { public string Text { get; set; } public object Value { get; set; } }
+    public enum PageInfo { None, PageNumber, DateTime }
 }
 
 namespace DevExpress.XtraPrinting.Native
@@ -90,7 +91,12 @@ namespace DevExpress.XtraReports.UI
     }
 
     public class XRLabel : XRControl { }
-    public class XRPageInfo : XRLabel { }
+    // a page info without a text prints what it names: the page number (the default) or the date and time
+    public class XRPageInfo : XRLabel
+    {
+        public DevExpress.XtraPrinting.PageInfo PageInfo { get; set; } = DevExpress.XtraPrinting.PageInfo.PageNumber;
+        internal string Shown(int pageNumber) => !string.IsNullOrEmpty(Text) ? Text : PageInfo == DevExpress.XtraPrinting.PageInfo.DateTime ? DateTime.Now.ToString() : pageNumber.ToString();
+    }
     public class XRPictureBox : XRControl { public Image Image { get; set; } }
 
     /// <summary>A report: the controls it prints on its page, drawn plainly (images and texts at their bounds).</summary>
@@ -104,7 +110,7 @@ namespace DevExpress.XtraReports.UI
             {
                 var picture = control as XRPictureBox;
                 if (picture != null) { if (picture.Image != null) g.DrawImage(picture.Image, control.BoundsF); continue; }
-                var text = control is XRPageInfo && string.IsNullOrEmpty(control.Text) ? pageNumber.ToString() : control.Text;
+                var text = control is XRPageInfo info ? info.Shown(pageNumber) : control.Text;
                 using (var brush = new SolidBrush(control.ForeColor.IsEmpty ? Color.Black : control.ForeColor))
                     g.DrawString(text ?? "", control.Font ?? SystemFonts.DefaultFont, brush, control.BoundsF);
             }
@@ -116,7 +122,7 @@ namespace DevExpress.XtraReports.UI
             var sb = new System.Text.StringBuilder();
             foreach (var row in Controls.Where(x => x.Visible && !(x is XRPictureBox)).GroupBy(x => x.BoundsF.Top).OrderBy(x => x.Key))
             {
-                var texts = row.OrderBy(x => x.BoundsF.Left).Select(x => x is XRPageInfo && string.IsNullOrEmpty(x.Text) ? pageNumber.ToString() : x.Text).Where(x => !string.IsNullOrEmpty(x));
+                var texts = row.OrderBy(x => x.BoundsF.Left).Select(x => x is XRPageInfo info ? info.Shown(pageNumber) : x.Text).Where(x => !string.IsNullOrEmpty(x));
                 if (texts.Any()) sb.AppendLine(string.Join("\t", texts));
             }
             return sb.ToString();

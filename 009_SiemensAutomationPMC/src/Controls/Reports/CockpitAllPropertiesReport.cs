@@ -11,8 +11,8 @@ using Siemens.Automation.PMC.Utils;
 namespace Siemens.Automation.PMC.Controls.Reports
 {
     /// <summary>
-    /// The properties of the given devices: per device its name, then each property that is neither
-    /// internal nor hidden with its value, as the property grid shows them.
+    /// The properties of the given devices: per device its name, then each property that the Properties view
+    /// shows, with its value, as the property grid shows them.
     /// </summary>
     public class CockpitAllPropertiesReport : CockpitReport
     {
@@ -36,27 +36,30 @@ namespace Siemens.Automation.PMC.Controls.Reports
 
         private static ReportDataList GetDeviceProperties(IProjectItemHandle handle)
         {
+            // the rows of the device's properties that the Properties view shows, built by the view's own container
+            var itemNodeContainer = new ItemNodeContainer();
+            itemNodeContainer.InitItemNodeLineTree(handle.GetBody<Device>().ParameterSetProperties.GetTree());
             return new ReportDataList
             {
                 Name = handle.Name,
-                Properties = GetProperties(handle.GetBody<Device>().ParameterSetProperties.GetTree(), 0)
+                Properties = GetProperties(itemNodeContainer.LineTree)
             };
         }
 
-        private static List<AllPropertiesReportData> GetProperties(IEnumerable<IParameterSetItem> items, int level)
+        private static List<AllPropertiesReportData> GetProperties(IEnumerable<ItemNodeLine> lines)
         {
-            return items.Where(x => !x.Internal && !x.Hidden).Select(x => new AllPropertiesReportData
+            return lines.Select(x => new AllPropertiesReportData
             {
                 Name = x.Text,
-                Level = level,
-                Value = x is IProperty ? x.ToString() : string.Empty,
-                Children = GetProperties(x.GetChildren(), level + 1)
+                Level = x.Level,
+                Value = x[0].ParameterSetItem is IProperty ? x[0].ParameterSetItem.ToString() : string.Empty,
+                Children = GetProperties(x.Children)
             }).ToList();
         }
 
         /// <summary>
         /// The header texts, then a line per property (its name indented by its level, its value),
-        /// each device's lines under its name.
+        /// each device's lines under its name; the page's foot below them.
         /// </summary>
         private void AddLines(CockpitPropertiesReportData propertiesData)
         {
@@ -75,6 +78,12 @@ namespace Siemens.Automation.PMC.Controls.Reports
                 Controls.Add(new XRLabel { Text = line.Name, BoundsF = new RectangleF(60 + line.Level * 15, y, 400, 20) });
                 Controls.Add(new XRLabel { Text = line.Value1, BoundsF = new RectangleF(500, y, 250, 20) });
                 y += 20;
+            }
+            // the page's foot (page number, timestamp) below the rows that reach it
+            if (y > xrPageInfo.BoundsF.Top)
+            {
+                xrPageInfo.BoundsF = new RectangleF(new PointF(xrPageInfo.BoundsF.Left, y), xrPageInfo.BoundsF.Size);
+                xrPageInfoDateTime.BoundsF = new RectangleF(new PointF(xrPageInfoDateTime.BoundsF.Left, y), xrPageInfoDateTime.BoundsF.Size);
             }
         }
     }

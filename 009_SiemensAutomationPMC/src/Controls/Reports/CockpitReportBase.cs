@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Controls.Reports
             xrLabelProjectDescription = AddLabel(5);
             xrLabelProjectVersion = AddLabel(6);
             xrPageInfo = new XRPageInfo { Name = "xrPageInfo", BoundsF = new RectangleF(650, 1050, 100, 20) };
-            xrPageInfoDateTime = new XRPageInfo { Name = "xrPageInfoDateTime", BoundsF = new RectangleF(50, 1050, 200, 20) };
+            xrPageInfoDateTime = new XRPageInfo { Name = "xrPageInfoDateTime", BoundsF = new RectangleF(50, 1050, 200, 20), PageInfo = DevExpress.XtraPrinting.PageInfo.DateTime };
             xrPictureBoxLogo = new XRPictureBox { Name = "xrPictureBoxLogo", BoundsF = new RectangleF(600, 30, 150, 50) };
             Controls.Add(xrPageInfo);
             Controls.Add(xrPageInfoDateTime);
