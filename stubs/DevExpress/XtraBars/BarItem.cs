@@ -24,6 +24,7 @@ namespace DevExpress.XtraBars
         private bool m_Enabled = true;
         private Image m_Glyph;
         private BarItemVisibility m_Visibility;
+        private DxImageUri m_ImageUri = new DxImageUri();
         protected readonly List<ToolStripItem> Views = new List<ToolStripItem>();
 
         public event ItemClickEventHandler ItemClick;
@@ -38,7 +39,8 @@ namespace DevExpress.XtraBars
         public Image Glyph { get => m_Glyph; set { m_Glyph = value; Update(); } }
         public Image LargeGlyph { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public DxImageUri ImageUri { get; set; } = new DxImageUri();
+        // the image its uri names shows where the item has no glyph, as it changes
+        public DxImageUri ImageUri { get => m_ImageUri; set { m_ImageUri.Changed -= OnImageUriChanged; m_ImageUri = value ?? new DxImageUri(); m_ImageUri.Changed += OnImageUriChanged; Update(); } }
         // Mono can leave an item shown after its bar was filled at the bar's start until the bar is laid out again
         public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); foreach (var view in Views) view.Owner?.PerformLayout(); } }
         public BarItemLinkAlignment Alignment { get; set; }
@@ -55,7 +57,9 @@ namespace DevExpress.XtraBars
         public List<BarItemLink> Links { get; } = new List<BarItemLink>();
         public bool IsVisible => m_Visibility == BarItemVisibility.Always || m_Visibility == BarItemVisibility.OnlyInRuntime;
 
-        public BarItem() { }
+        public BarItem() { m_ImageUri.Changed += OnImageUriChanged; }
+
+        private void OnImageUriChanged(object sender, EventArgs e) => Update();
 
         public BarItem(BarManager manager, string caption) : this()
         {
@@ -100,13 +104,14 @@ namespace DevExpress.XtraBars
 
         protected virtual void UpdateView(ToolStripItem view)
         {
+            var image = m_Glyph ?? m_ImageUri.Image;
             view.Text = m_Caption;
-            view.Image = m_Glyph;
+            view.Image = image;
             view.Enabled = m_Enabled;
             view.Visible = IsVisible;
             view.ToolTipText = SuperTip?.ToString() ?? Hint;
             view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
-            view.DisplayStyle = view is ToolStripMenuItem || PaintStyle == BarItemPaintStyle.CaptionGlyph || m_Glyph == null || PaintStyle == BarItemPaintStyle.Caption
+            view.DisplayStyle = view is ToolStripMenuItem || PaintStyle == BarItemPaintStyle.CaptionGlyph || image == null || PaintStyle == BarItemPaintStyle.Caption
                 ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
         }
 
