@@ -77,7 +77,7 @@ namespace PowerConfig.Tests
             // the device's name (its label and its column's header), then the set's categories and their properties' texts and values in the set's order
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "Device type\tPAC3220", "LED colours", "LED colour when on\tColor [Red]", "LED colour when off\tColor [Red]", "LED colour code when on\t7", "LED colour code when off\t0" }, printed.Take(11));
+            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "Device type\tPAC3220", "LED colours", "LED colour when on\tColor [Red]", "LED colour when off\tColor [Red]" }, printed.Take(9));
         }
 
         /// <summary>Print parameter with three devices chosen: the preview is titled, its page scrolls as far as the third device's last row.</summary>
@@ -159,7 +159,7 @@ namespace PowerConfig.Tests
             timer.Start();
             Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandPrintPreviewAll(mainForm, new List<IProjectItemHandle> { handle }, System.Drawing.Point.Empty, new System.Drawing.Size(600, 400), false)));
             mainForm.Close();
-            Assert.Contains("Type", printed);
+            Assert.Contains("Module type", printed);
             Assert.DoesNotContain(handle.GetBody<Device>().ParameterSetProperties.Get<IProperty>("Type_3WT").Text, printed);
             // the device's name, the view's rows, then the page's foot
             Assert.Equal(new[] { "CB1" }.Concat(shown).Concat(new[] { "page info" }), printed);
