@@ -200,5 +200,31 @@ namespace PowerConfig.Tests
             Assert.Contains("ParaIiA\t8000", page);
             Assert.DoesNotContain("1", page.Split('\n').Select(x => x.TrimEnd('\r')));
         }
+
+        /// <summary>
+        /// An ATC6300 in manual mode: line 1's breaker button in its overview (the view's line breaker, Open as the button
+        /// runs it) checks the controller and writes the open command to the set's breaker command register 302.
+        /// </summary>
+        [Fact]
+        public void Atc6300LineBreakerIsOpened()
+        {
+            // one below the set's addresses: no password (20524), the module trigger (8433), no modules (32782-32786), the breaker command register
+            foreach (ushort register in new ushort[] { 20523, 8432, 32781, 32783, 32785, 301 }) m_StandIn.HoldingRegisters[register] = 0;
+            // I&M 0 (set register 64522): manufacturer 42 and the ATC6300's order number
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL40".PadRight(20));
+            for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.ATC6300, InsertPosition.AsChild, null, "ATC", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            device.Handle.Communication.ModbusAddress = 126;
+
+            new Siemens.Automation.PMC.Business.Devices.ATC6300.Action.Atc6300LineBreaker(device, 1).Open();
+
+            Assert.True(device.CmdDeviceActionSucceed);
+            Assert.Equal((ushort)Siemens.Automation.PMC.Business.Devices.ATC6300.OpenClose.OpenBreaker1, m_StandIn.HoldingRegisters[301]);
+        }
     }
 }

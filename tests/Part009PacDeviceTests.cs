@@ -425,6 +425,53 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 1.5f, 2.5f }, profiles.Select(x => x.AvgActivePowerImportActivePeriod).ToArray());
         }
 
+        /// <summary>
+        /// A PAC1500 on RS485 below a universal Modbus gateway (its Modbus port at the stand-in): Reset energy counters as the
+        /// Device menu runs it checks the meter (connection type, serial number, data format), the user ticks all counters in
+        /// its dialog and the reset command (3) is written to the set's command register 302.
+        /// </summary>
+        [Fact]
+        public void Pac1500EnergyCountersAreReset()
+        {
+            var map = new StringBuilder("unit any\nholding 200 3\nholding 201 0\nholding 301 0\n");
+            byte[] serialNumber = Encoding.ASCII.GetBytes("7G7A000012345678");
+            for (int i = 0; i < 8; i++) map.AppendFormat("holding {0} {1}\n", 210 + i, serialNumber[2 * i] << 8 | serialNumber[2 * i + 1]);
+            m_Device.Load(new StringReader(map.ToString()));
+            m_Device.Start();
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1500, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<RestoreEnergyCountersForm>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                Descendants(dialog).OfType<CheckBox>().Last().Checked = true;
+                dialog.AcceptButton.PerformClick();
+            };
+            user.Start();
+
+            DeviceAction reset;
+            try
+            {
+                reset = Run(device, "ResetEnergyCounters", x => x.DisableConfirmation = false);
+            }
+            finally
+            {
+                user.Dispose();
+            }
+
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.Equal((ushort)3, m_Device.HoldingRegisters[301]);
+        }
+
         /// <summary>A load profile record (96 bytes): time (seconds since 1970), OID, then the period's averages, the first the active power imported.</summary>
         private static string LoadProfileRecord(byte oid, string activePowerImport)
         {
