@@ -515,6 +515,37 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void DisconnectOfTheDeviceMenuTakesThePac3200OfflineAndItsConnectReachesItAgain()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    TreeNode node = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf").SelectedNode;
+                    Func<bool> session = () => System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Any(x => x.RemoteEndPoint.Port == device.Port && x.State == System.Net.NetworkInformation.TcpState.Established);
+                    Assert.True(session());
+                    // the question (Yes) and its end (OK): the stand-in's session ends, Connect is offered again
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null));
+                    Assert.Equal(DeviceOnlineStateEnum.Offline, config.OnlineDevice.State);
+                    Assert.False(session());
+                    Assert.True(DeviceMenuItem(view, "pconfDMConnect").Enabled);
+                    // the navigator shows the device off line once the presenter has handled the state change
+                    for (int i = 0; i < 500 && node.StateImageIndex != 1; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Equal(1, node.StateImageIndex);
+                    Assert.Equal(new[] { "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMConnect").PerformClick(), null));
+                    Assert.Equal(DeviceOnlineStateEnum.Online, config.OnlineDevice.State);
+                    Assert.True(session());
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
+        [Fact]
         public void ChangePasswordOfTheDeviceMenuOpenWhileTheMenuIsMadeAnewAfterAnUploadReachesTheDevice()
         {
             OnShownWorkbench(view =>

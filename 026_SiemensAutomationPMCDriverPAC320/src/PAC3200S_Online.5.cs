@@ -92,7 +92,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                             IDeviceParameterProvider ParameterProvider = deviceConfig.ParameterProvider;
                             PortConfig IPP = ddi.P.PConfig;
                             IPAddress NewIP = (IPAddress)ParameterProvider.GetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString()).Value;
-                            ddi.P.Startup();
+                            ddi.P.Connect();
                             DateTime now;
                             DateTime Timeout = (now = System.DateTime.Now).Add(timeout);
                             // Polls every 100 ms until connectState turns true or the timeout
@@ -143,7 +143,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                                 if (Compatible == false)
                                 {
                                     deviceAction.Parameters["FeedbackInfoFail"].Value = Resources.strIncompatibleVersions;
-                                    ddi.P.Pause();
+                                    ddi.P.Disconnect();
+                                    StateChangedInDDI(this, EventArgs.Empty);
                                     return false;
                                 }
                                 else
@@ -232,7 +233,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {
                 case ConnectionTypeEnum.tcp:
                     {
-                        ddi.P.Pause();
+                        ddi.P.Disconnect();
+                        // the port polls no more, so the ended link is told here
+                        StateChangedInDDI(this, EventArgs.Empty);
                         return true;
                     }
                 default:

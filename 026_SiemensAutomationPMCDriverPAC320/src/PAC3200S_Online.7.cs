@@ -163,7 +163,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 				// The connection may have been dropped by the restart, so it is reopened on every
 				// pass until the version arrives.
 				if (!ddi.P.IsConnected())
-					ddi.P.Startup();
+					ddi.P.Connect();
 
 				Thread.Sleep(1000);
 			}
@@ -330,7 +330,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 			while (DateTime.Now < dataexpiredate && !ddi.Regs[253].ValueValid())
 			{
 				if (!ddi.P.IsConnected())
-					ddi.P.Startup();
+					ddi.P.Connect();
 
 				Thread.Sleep(1000);
 			}

@@ -226,6 +226,20 @@ namespace Siemens.Automation.PMC.Comm
 			SetT(Config.Ta, 1);
 		}
 
+		public void Connect()
+		{
+			Startup();
+		}
+
+		/// <summary>
+		/// Ends the link and stops the send timer; Connect opens it again.
+		/// </summary>
+		public void Disconnect()
+		{
+			StopT();
+			CloseLink();
+		}
+
 		public void Pause()
 		{
 			PausePoll = true;
