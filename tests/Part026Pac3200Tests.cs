@@ -99,6 +99,18 @@ namespace PowerConfig.Tests
                 });
             }
         }
+        [Fact]
+        public void ScannerFindsNoDeviceWhereNothingAnswers()
+        {
+            // nothing listens on the settings' address and port: the search ends without a device, as it does when
+            // one answers that is no PAC3200
+            WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Assert.Empty(factory.DeviceDriverFactory[info].GetScanner().ScanNetwork().Results);
+            });
+        }
+
             private static DeviceAction Action(OnlineDevice online, string name, string password = null)
         {
             DeviceAction action = new DeviceAction(name, name, name, DeviceActionTypeEnum.Simple);

@@ -50,7 +50,16 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 if (cancelled)
                     break;
                 IPAddress address = IPAddress.Parse(text.Trim());
-                Port p = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, address, port, 0, 0, "Scan " + address + ":" + port, true);
+                Port p;
+                try
+                {
+                    p = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, address, port, 0, 0, "Scan " + address + ":" + port, true);
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    // nothing answers at this address: no device found there
+                    continue;
+                }
                 DDI d;
                 mgr.CreateDevice(DeviceTypes.i3200M, p, 1, "scan", Interlocked.Increment(ref s_DevID), out d, false);
                 Register manufacturer = d.Regs[(int)DDI3200M.RegEnum.ManufacturersDeviceName_PAC3200M];
