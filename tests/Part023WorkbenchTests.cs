@@ -739,5 +739,40 @@ namespace PowerConfig.Tests
                 Assert.Equal(new[] { "Errors", "Warnings", "Custom Filter" }, bar.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Where(x => x.Tag is UICommand).Select(x => x.Text));
             });
         }
+
+        [Fact]
+        public void TracePanelsFiltersShowItsErrorsItsWarningsAndTheRowsOfAConditionTypedInItsEditor()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                TraceView trace = Descendants(view).OfType<TraceView>().Single();
+                // an error and a warning as the trace presenter lists broken rules (their severity in TypeID)
+                trace.TableToShow.Rows.Add(1, 1, "Error", DateTime.Now.AddMinutes(-1), "E");
+                trace.TableToShow.Rows.Add(1, 3, "Warn", DateTime.Now, "W");
+                ToolStrip bar = Descendants(trace).OfType<UICommandBar>().Single(x => x.Key == "ToolBar").Controls.OfType<ToolStrip>().Single();
+                Janus.Windows.FilterEditor.FilterEditor editor = Descendants(trace).OfType<Janus.Windows.FilterEditor.FilterEditor>().Single();
+                Func<string, string> click = key =>
+                {
+                    bar.Items.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == key).PerformClick();
+                    Application.DoEvents();
+                    return string.Join(" ", trace.GridEx.GetRows().Select(x => x.Cells["Type"].Value));
+                };
+                // the editor is hidden until the custom filter, so nothing covers the toolbar
+                Assert.False(editor.Visible);
+                Assert.Equal("Error", click("cmdTraceError"));
+                Assert.Equal("Warn", click("cmdTraceWarning"));
+                Assert.Equal("Warn Error", click("cmdTraceCustom"));
+                Assert.True(editor.Visible);
+                Assert.True(editor.Top >= Descendants(trace).Single(x => x.Name == "TopRebar1").Bottom);
+                // a condition made in the editor: column, operator (Equal) and value
+                Descendants(editor).OfType<ComboBox>().First().SelectedItem = trace.GridEx.RootTable.Columns["Type"];
+                Descendants(editor).OfType<TextBox>().Single().Text = "Warn";
+                Application.DoEvents();
+                Assert.Equal("Warn", string.Join(" ", trace.GridEx.GetRows().Select(x => x.Cells["Type"].Value)));
+                Assert.Equal("Warn Error", click("cmdTraceCustom"));
+                Assert.False(editor.Visible);
+            });
+        }
     }
 }

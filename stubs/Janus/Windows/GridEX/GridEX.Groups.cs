@@ -1,4 +1,4 @@
-// Stands in for the Janus WinForms controls: GridEX showing its rows in the order of the root table's groups and sort keys, a
+// Stands in for the Janus WinForms controls: GridEX showing the rows its root table's filter holds for, in the order of the root table's groups and sort keys, a
 // group row above each group's records (expanded or collapsed by its glyph or a double click, raising ExpandingRow and
 // CollapsingRow) and the group-by box above the grid, onto which a column header is dragged to group by that column.
 using System;
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
 			}
 			ShowSortGlyphs();
 			ShowGroupByBox();
-			if (rootTable.Groups.Count + rootTable.SortKeys.Count == 0 || list == null)
+			if (rootTable.Groups.Count + rootTable.SortKeys.Count == 0 && rootTable.FilterCondition == null || list == null)
 			{
 				if (base.DataSource != dataSource || base.DataMember != dataMember)
 				{
@@ -135,8 +135,13 @@ namespace Janus.Windows.GridEX
 			}
 			GridEXGroupRows rows = new GridEXGroupRows(properties);
 			string last = null;
+			GridEXFilterCondition filter = rootTable.FilterCondition as GridEXFilterCondition;
 			foreach (object item in ordered ?? items)
 			{
+				if (filter != null && !filter.Matches(column => properties.Find(column.DataMember ?? column.Key, true)?.GetValue(item)))
+				{
+					continue;
+				}
 				string key = null;
 				foreach (GridEXGroup group in rootTable.Groups)
 				{

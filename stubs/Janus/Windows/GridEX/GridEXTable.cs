@@ -128,6 +128,39 @@ namespace Janus.Windows.GridEX
 		{
 			Conditions.Add(new KeyValuePair<LogicalOperator, GridEXFilterCondition>(logicalOperator, condition));
 		}
+
+		// a condition on a column compares the row's value with Value1 (converted to the value's type); its added
+		// conditions join in with their logical operators; an empty condition holds for every row
+		internal bool Matches(Func<GridEXColumn, object> valueOf)
+		{
+			bool? result = null;
+			if (Column != null)
+			{
+				result = ValueEquals(valueOf(Column), Value1) == (ConditionOperator != ConditionOperator.NotEqual);
+			}
+			foreach (KeyValuePair<LogicalOperator, GridEXFilterCondition> condition in Conditions)
+			{
+				bool matches = condition.Value.Matches(valueOf);
+				result = result == null ? matches : condition.Key == LogicalOperator.Or ? result.Value || matches : result.Value && matches;
+			}
+			return result ?? true;
+		}
+
+		private static bool ValueEquals(object value, object wanted)
+		{
+			if (value != null && wanted != null && value.GetType() != wanted.GetType())
+			{
+				try
+				{
+					wanted = wanted is string text ? System.ComponentModel.TypeDescriptor.GetConverter(value.GetType()).ConvertFromString(text) : Convert.ChangeType(wanted, value.GetType());
+				}
+				catch (Exception)
+				{
+					return false;
+				}
+			}
+			return Equals(value, wanted);
+		}
 	}
 
 	public class SelfReferencingSettings
@@ -170,7 +203,14 @@ namespace Janus.Windows.GridEX
 
 		public CellLayoutMode CellLayoutMode { get; set; }
 
-		public IFilterCondition FilterCondition { get; set; }
+		private IFilterCondition filterCondition;
+
+		// the grid shows the rows the condition holds for
+		public IFilterCondition FilterCondition
+		{
+			get { return filterCondition; }
+			set { filterCondition = value; OnSortChanged(); }
+		}
 
 		public void RemoveFilter()
 		{

@@ -175,7 +175,10 @@ namespace Janus.Windows.UI.CommandBars
 			CommandType commandType = uICommand.CommandType;
 			if (commandType == CommandType.Check || commandType == CommandType.CheckBoxCommand || commandType == CommandType.CheckButton || commandType == CommandType.ToggleButton)
 			{
-				uICommand.Checked = uICommand.Checked == InheritableBoolean.True ? InheritableBoolean.False : InheritableBoolean.True;
+				// the clicked copy turns from the state it shows (its own, else its master's), and both take the new one
+				InheritableBoolean value = (command.Checked == InheritableBoolean.Default ? uICommand.Checked : command.Checked) == InheritableBoolean.True ? InheritableBoolean.False : InheritableBoolean.True;
+				uICommand.Checked = value;
+				command.Checked = value;
 			}
 			CommandEventArgs e = new CommandEventArgs(uICommand);
 			uICommand.OnClick(e);
