@@ -637,6 +637,40 @@ namespace PowerConfig.Tests
             });
         }
 
+        [Fact]
+        public void VoltageConnectionTypesFirstEntryPickedInTheComboIsDownloaded()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    device.HoldingRegisters[50002] = 4;
+                    IDeviceParameter parameter = config.ParameterProvider.GetParameter("ParamVoltageConnectionType");
+                    parameter.Value = Enum.Parse(parameter.PropertyType, "_1P2W");
+                    PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                    ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
+                    Application.DoEvents();
+                    // at 1P2W the combo opens at its first entry, _3P4W, which the user picks in its list
+                    Edit(gridView.View, "ParamVoltageConnectionType", box =>
+                    {
+                        Assert.Equal("_3P4W", box.Text);
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                    });
+                    Assert.Equal("_3P4W", parameter.Value.ToString());
+                    Assert.Equal(new[] { "PasswordDialog", "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDownloadConfiguration").PerformClick(), null, form =>
+                    {
+                        foreach (TextBox box in Descendants(form).OfType<TextBox>())
+                            box.Text = "1234";
+                    }));
+                    Assert.Equal(0, device.HoldingRegisters[50002]);
+                    // disconnected as a user does, which ends the password session the download began
+                    Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null);
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
         // the text the Properties panel shows for a parameter (a grouped one in its group's nested table)
         private static string Shown(object table, string key)
         {

@@ -75,8 +75,11 @@ namespace Janus.Windows.GridEX
 				comboBox.DropDown += Combo_DropDown;
 				comboBox.DropDownClosed -= Combo_DropDownClosed;
 				comboBox.DropDownClosed += Combo_DropDownClosed;
+				comboBox.SelectionChangeCommitted -= Combo_SelectionChangeCommitted;
+				comboBox.SelectionChangeCommitted += Combo_SelectionChangeCommitted;
 			}
 			editingText = e.Control.Text;
+			picked = false;
 		}
 
 		private int dropDownIndex;
@@ -86,6 +89,14 @@ namespace Janus.Windows.GridEX
 
 		private object[] keptValue;
 
+		// an item the user picked in the editor's drop-down, even the one it opened at
+		private bool picked;
+
+		private void Combo_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			picked = true;
+		}
+
 		private void Combo_DropDown(object sender, EventArgs e)
 		{
 			dropDownIndex = ((ComboBox)sender).SelectedIndex;
@@ -94,7 +105,7 @@ namespace Janus.Windows.GridEX
 		private void Combo_DropDownClosed(object sender, EventArgs e)
 		{
 			GridEXColumn gridEXColumn = CurrentCell == null ? null : ColumnOf(CurrentCell.ColumnIndex);
-			bool flag = ((ComboBox)sender).SelectedIndex != dropDownIndex;
+			bool flag = ((ComboBox)sender).SelectedIndex != dropDownIndex || picked;
 			if (flag)
 			{
 				NotifyCurrentCellDirty(true);
@@ -147,9 +158,9 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-			// an editor left unchanged raises no update; the value Mono's grid then writes from it (a drop-down opens
-			// at its first item when none is the cell's) is put back
-			if (EditingControl != null && EditingControl.Text == editingText)
+			// an editor left unchanged (no item picked) raises no update; the value Mono's grid then writes from it (a
+			// drop-down opens at its first item when none is the cell's) is put back
+			if (EditingControl != null && !picked && EditingControl.Text == editingText)
 			{
 				keptValue = Equals(value, e.FormattedValue) ? null : new[] { value };
 				return;
