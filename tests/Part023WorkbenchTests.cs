@@ -515,6 +515,37 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void DisconnectOfTheDeviceMenuTakesThePac3200OfflineAndItsConnectReachesItAgain()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    TreeNode node = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf").SelectedNode;
+                    Func<bool> session = () => System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Any(x => x.RemoteEndPoint.Port == device.Port && x.State == System.Net.NetworkInformation.TcpState.Established);
+                    Assert.True(session());
+                    // the question (Yes) and its end (OK): the stand-in's session ends, Connect is offered again
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null));
+                    Assert.Equal(DeviceOnlineStateEnum.Offline, config.OnlineDevice.State);
+                    Assert.False(session());
+                    Assert.True(DeviceMenuItem(view, "pconfDMConnect").Enabled);
+                    // the navigator shows the device off line once the presenter has handled the state change
+                    for (int i = 0; i < 500 && node.StateImageIndex != 1; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Equal(1, node.StateImageIndex);
+                    Assert.Equal(new[] { "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMConnect").PerformClick(), null));
+                    Assert.Equal(DeviceOnlineStateEnum.Online, config.OnlineDevice.State);
+                    Assert.True(session());
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
+        [Fact]
         public void ChangePasswordOfTheDeviceMenuOpenWhileTheMenuIsMadeAnewAfterAnUploadReachesTheDevice()
         {
             OnShownWorkbench(view =>
@@ -603,6 +634,40 @@ namespace PowerConfig.Tests
                 Edit(gridView.View, "ParamVoltageConnectionType", box => Assert.Equal("_3P4W", box.Text));
                 Assert.Equal("_1P2W", parameter.Value.ToString());
                 Assert.Equal(shown, gridView.View.Rows[0].Cells["ParamVoltageConnectionType"].Value);
+            });
+        }
+
+        [Fact]
+        public void VoltageConnectionTypesFirstEntryPickedInTheComboIsDownloaded()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    device.HoldingRegisters[50002] = 4;
+                    IDeviceParameter parameter = config.ParameterProvider.GetParameter("ParamVoltageConnectionType");
+                    parameter.Value = Enum.Parse(parameter.PropertyType, "_1P2W");
+                    PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                    ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
+                    Application.DoEvents();
+                    // at 1P2W the combo opens at its first entry, _3P4W, which the user picks in its list
+                    Edit(gridView.View, "ParamVoltageConnectionType", box =>
+                    {
+                        Assert.Equal("_3P4W", box.Text);
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                    });
+                    Assert.Equal("_3P4W", parameter.Value.ToString());
+                    Assert.Equal(new[] { "PasswordDialog", "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDownloadConfiguration").PerformClick(), null, form =>
+                    {
+                        foreach (TextBox box in Descendants(form).OfType<TextBox>())
+                            box.Text = "1234";
+                    }));
+                    Assert.Equal(0, device.HoldingRegisters[50002]);
+                    // disconnected as a user does, which ends the password session the download began
+                    Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null);
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
             });
         }
 
@@ -706,6 +771,41 @@ namespace PowerConfig.Tests
                 // the trace view's filter buttons, captioned from its .resx (the stand-in shows a command's key without one)
                 UICommandBar bar = Descendants(Descendants(view).OfType<TraceView>().Single()).OfType<UICommandBar>().Single(x => x.Key == "ToolBar");
                 Assert.Equal(new[] { "Errors", "Warnings", "Custom Filter" }, bar.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Where(x => x.Tag is UICommand).Select(x => x.Text));
+            });
+        }
+
+        [Fact]
+        public void TracePanelsFiltersShowItsErrorsItsWarningsAndTheRowsOfAConditionTypedInItsEditor()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                TraceView trace = Descendants(view).OfType<TraceView>().Single();
+                // an error and a warning as the trace presenter lists broken rules (their severity in TypeID)
+                trace.TableToShow.Rows.Add(1, 1, "Error", DateTime.Now.AddMinutes(-1), "E");
+                trace.TableToShow.Rows.Add(1, 3, "Warn", DateTime.Now, "W");
+                ToolStrip bar = Descendants(trace).OfType<UICommandBar>().Single(x => x.Key == "ToolBar").Controls.OfType<ToolStrip>().Single();
+                Janus.Windows.FilterEditor.FilterEditor editor = Descendants(trace).OfType<Janus.Windows.FilterEditor.FilterEditor>().Single();
+                Func<string, string> click = key =>
+                {
+                    bar.Items.Cast<ToolStripItem>().Single(x => x.Tag is UICommand && ((UICommand)x.Tag).Key == key).PerformClick();
+                    Application.DoEvents();
+                    return string.Join(" ", trace.GridEx.GetRows().Select(x => x.Cells["Type"].Value));
+                };
+                // the editor is hidden until the custom filter, so nothing covers the toolbar
+                Assert.False(editor.Visible);
+                Assert.Equal("Error", click("cmdTraceError"));
+                Assert.Equal("Warn", click("cmdTraceWarning"));
+                Assert.Equal("Warn Error", click("cmdTraceCustom"));
+                Assert.True(editor.Visible);
+                Assert.True(editor.Top >= Descendants(trace).Single(x => x.Name == "TopRebar1").Bottom);
+                // a condition made in the editor: column, operator (Equal) and value
+                Descendants(editor).OfType<ComboBox>().First().SelectedItem = trace.GridEx.RootTable.Columns["Type"];
+                Descendants(editor).OfType<TextBox>().Single().Text = "Warn";
+                Application.DoEvents();
+                Assert.Equal("Warn", string.Join(" ", trace.GridEx.GetRows().Select(x => x.Cells["Type"].Value)));
+                Assert.Equal("Warn Error", click("cmdTraceCustom"));
+                Assert.False(editor.Visible);
             });
         }
     }
