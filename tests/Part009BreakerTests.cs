@@ -7,6 +7,7 @@ using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.BDS.Action;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
@@ -52,6 +53,7 @@ namespace PowerConfig.Tests
         public void Dispose()
         {
             m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
         /// <summary>A 3WL added to a new project, reached over Ethernet at the stand-in (its default Modbus address 126).</summary>
@@ -82,6 +84,9 @@ namespace PowerConfig.Tests
             });
             return device.CmdDeviceActionSucceed;
         }
+
+        /// <summary>The last action's error and the messages shown, for a failed run.</summary>
+        private string Diag() => m_Action?.Status?.Error + " " + string.Join("|", ((TestFeedback)AppDomain.CurrentDomain.GetData("FeedbackHandler"))?.Messages ?? new System.Collections.Generic.List<string>());
 
         private static void Set(Device device, string name, object value)
         {
@@ -199,6 +204,118 @@ namespace PowerConfig.Tests
             var page = (string)typeof(DevExpress.XtraReports.UI.XtraReport).GetMethod("ToText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(report, new object[] { 1 });
             Assert.Contains("ParaIiA\t8000", page);
             Assert.DoesNotContain("1", page.Split('\n').Select(x => x.TrimEnd('\r')));
+        }
+    
+
+        /// <summary>A COM800 on a stand-in of its own at 127.0.0.1: its identification (device identification, I&amp;M 0 with order number and firmware V3.1), not in update mode.</summary>
+        private static ModbusDevice StartCom800(string map = "")
+        {
+            var standIn = new ModbusDevice(0);
+            standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid COM800\nholding 510 0\n" + map));
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3VW9011-0AB80".PadRight(20));
+            standIn.HoldingRegisters[64521] = 42;
+            for (int i = 0; i < 10; i++) standIn.HoldingRegisters[(ushort)(64522 + i)] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            for (int i = 11; i < 27; i++) standIn.HoldingRegisters[(ushort)(64521 + i)] = 0;
+            standIn.HoldingRegisters[64541] = 'V' << 8 | 3;
+            standIn.HoldingRegisters[64542] = 1 << 8;
+            // the device commands (set registers 1401-1520)
+            for (ushort register = 1400; register < 1520; register++) standIn.HoldingRegisters[register] = 0;
+            standIn.Start();
+            return standIn;
+        }
+
+        /// <summary>A device of the type added to a new project, reached over Ethernet at the stand-in.</summary>
+        private static Device NewDevice(TypeId typeId, ModbusDevice standIn, Project project)
+        {
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, null, "D1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)standIn.Port;
+            return device;
+        }
+
+        /// <summary>A COM800's Set blinking mode, Include and Exclude breaker and Reset to factory defaults each write their command register.</summary>
+        [Fact]
+        public void Com800CommandsWriteTheirRegisters()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            using (var standIn = StartCom800())
+            {
+                var device = NewDevice(TypeId.COM800, standIn, Project.NewProject());
+
+                Assert.True(Run(device, "SetBlinkingMode"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1514]);
+                Assert.True(Run(device, "IncludeBreaker", x => { ((IncludeBreaker)x).OrderNumber = "3VA2110-5KQ32-0AA0"; ((IncludeBreaker)x).SerialNumber = "SN0001"; }), Diag());
+                Assert.Equal((ushort)('3' << 8 | 'V'), standIn.HoldingRegisters[1480]);
+                Assert.True(Run(device, "ExcludeBreaker", x => { ((ExcludeBreaker)x).OrderNumber = "3VA2110-5KQ32-0AA0"; ((ExcludeBreaker)x).SerialNumber = "SN0001"; }), Diag());
+                Assert.Equal((ushort)('3' << 8 | 'V'), standIn.HoldingRegisters[1460]);
+                Assert.True(Run(device, "ResetToFactoryDefaults"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1515]);
+            }
+        }
+
+        /// <summary>A 3VA below a COM800: its Set blinking mode, EFB test activate and deactivate and RCD test each write their command register through the COM800.</summary>
+        [Fact]
+        public void Mccb3VaCommandsWriteTheirRegisters()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            // the 3VA's identification as in the trip log view's test (market, frame 160 A, ETU860, In 100 A, 3 poles, no EFB; its
+            // ETU's I&M 0 with firmware V4.1), COM state 0, RCD supplied (bit 0 of set register 532) and its device commands (1301-1304)
+            var im0 = new ushort[27];
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+            for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 4;
+            im0[21] = 1 << 8;
+            var map = "holding 500 0\nholding 530 0\nholding 531 1\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) + "holding 1300 0\nholding 1301 0\nholding 1302 0\nholding 1303 0\n";
+            using (var standIn = StartCom800(map))
+            {
+                var project = Project.NewProject();
+                var com800 = NewDevice(TypeId.COM800, standIn, project);
+                var create = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, null, "3VA", false);
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(create, com800.Handle)).Do();
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+
+                Assert.True(Run(device, "SetBlinkingMode"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1302]);
+                Assert.True(Run(device, "ActivateEFBTest"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1300]);
+                Assert.True(Run(device, "DeactivateEFBTest"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1301]);
+                // the breaker trips by the remote test once the command is written (bit 4 of its RCD state)
+                var trip = System.Threading.Tasks.Task.Run(() =>
+                {
+                    for (int i = 0; i < 1200 && standIn.HoldingRegisters[1303] != 0x815; i++) System.Threading.Thread.Sleep(50);
+                    standIn.HoldingRegisters[531] = 0x11;
+                });
+                Assert.True(Run(device, "RCDTest"), Diag());
+                trip.Wait();
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1303]);
+            }
+        }
+
+        /// <summary>A DSP800's Set blinking mode writes the ping command (at the boot address 255) and, once the blinking box closes, the stop.</summary>
+        [Fact]
+        public void Dsp800BlinkingModeWritesItsRegister()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            using (var standIn = new ModbusDevice(0))
+            {
+                // not in update mode (set register 511), its I&M 0 (order number, firmware V1.0) and the ping command (1501)
+                standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid DSP800\nholding 510 0\nholding 1500 0\nholding 65298 0\nholding 65299 0\n"));
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("7KM8000-0AA00-0AA0".PadRight(20));
+                standIn.HoldingRegisters[64521] = 42;
+                for (int i = 0; i < 10; i++) standIn.HoldingRegisters[(ushort)(64522 + i)] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                for (int i = 11; i < 27; i++) standIn.HoldingRegisters[(ushort)(64521 + i)] = 0;
+                standIn.HoldingRegisters[64541] = 'V' << 8 | 1;
+                standIn.Start();
+                var device = NewDevice(TypeId.DSP800, standIn, Project.NewProject());
+
+                Assert.True(Run(device, "SetBlinkingMode"), Diag());
+                Assert.Equal((ushort)1, standIn.HoldingRegisters[1500]);
+            }
         }
     }
 }
