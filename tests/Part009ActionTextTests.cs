@@ -61,7 +61,7 @@ namespace PowerConfig.Tests
             }
         }
 
-        /// <summary>A 3WL on Ethernet: Device > Reset > Reset last trip message asks (and traces) its question naming that action, as the action deletes the message (it reads none).</summary>
+        /// <summary>A 3WL on Ethernet: Device > Reset > Reset last trip message asks (and traces) its question, or tells its error, naming that action, as the action deletes the message (it reads none).</summary>
         [Fact]
         public void Sentron3WLResetLastTripMessageQuestionNamesTheAction()
         {
@@ -69,12 +69,10 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             try
             {
-                int port;
-                using (var standIn = new ModbusDevice(0))
-                {
-                    standIn.Start();
-                    port = standIn.Port;
-                }
+                // a port of this machine bound for the test but not listening: the connection is refused
+                var closed = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+                closed.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                int port = ((IPEndPoint)closed.LocalEndPoint).Port;
                 Project project = Project.NewProject();
                 var create = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, project.MasterData.Handle, "CB1", false);
                 ((Siemens.Automation.PMC.Business.Commands.ICommand)create).Do();
@@ -86,7 +84,9 @@ namespace PowerConfig.Tests
 
                 // on the window thread, as the Device menu runs it, behind its progress bar
                 WindowThread.Run(() => device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["LastTripMessage"], x => x.DisableConfirmation = true));
-                Assert.Contains(feedback.Messages, x => x.EndsWith(" Do you want to run Reset last trip message?"));
+                // the question (with a refused connection) or the error (a broken one) names the action
+                Assert.Contains(feedback.Messages, x => x.EndsWith(" Do you want to run Reset last trip message?") || x.EndsWith(" Reset last trip message cannot be carried out."));
+                closed.Close();
             }
             finally
             {

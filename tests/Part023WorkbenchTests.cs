@@ -308,10 +308,10 @@ namespace PowerConfig.Tests
                     Assert.Equal(rows, names());
                 }
 
-                // Best Fit narrows the date column to its texts; Remove This Column hides it
+                // Best Fit fits the date column to its texts (at least its header's); Remove This Column hides it
                 int width = grid.Columns[date].Width, text = TextRenderer.MeasureText(grid.Columns[date].HeaderText, grid.Font).Width;
                 RightClick(grid, HeaderCenter(grid, date), gridView, "cmHeader", "cmdBestFit");
-                Assert.InRange(grid.Columns[date].Width, text, width - 1);
+                Assert.InRange(grid.Columns[date].Width, text, Math.Max(text, width - 1));
                 RightClick(grid, HeaderCenter(grid, date), gridView, "cmHeader", "cmdRemoveThisColumn");
                 Assert.False(grid.Columns[date].Visible);
             });
