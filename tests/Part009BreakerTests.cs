@@ -108,6 +108,20 @@ namespace PowerConfig.Tests
             Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);
         }
     
+        /// <summary>A 3WL whose trip unit is type 22 is uploaded: its device check reads the trip unit's firmware (set registers 18-19, V1.0.4 here) and takes it for an ETU776 (7).</summary>
+        [Fact]
+        public void BreakerWithTripUnit22IsUploaded()
+        {
+            m_StandIn.HoldingRegisters[1] = 22;
+            m_StandIn.HoldingRegisters[17] = 'V' << 8 | 1;
+            m_StandIn.HoldingRegisters[18] = 4;
+            var device = NewBreaker();
+            Set(device, "ETU", 7);
+
+            Assert.True(Run(device, "UploadConfiguration"), m_Action.Status.ToString());
+            Assert.Equal(7, device.ParameterSetProperties.Get<IProperty>("ETU").Value.ToInt());
+        }
+
         [Fact]
         public void MessageLogListsTripsAndWarningsByTime()
         {

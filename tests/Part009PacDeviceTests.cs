@@ -472,6 +472,29 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)3, m_Device.HoldingRegisters[301]);
         }
 
+        /// <summary>
+        /// A PAC1600 on RS485 below a universal Modbus gateway: its upload as the Device menu runs it: its device check reads the meter's I&amp;M 0 (order number 7KT1665) and
+        /// its general password word (401-402, 0: no password), then the upload runs to its end.
+        /// </summary>
+        [Fact]
+        public void Pac1600ConfigurationIsUploaded()
+        {
+            StartDevice("PAC1600", "7KT1665", "unit any\nholding 400 0\nholding 401 0\n");
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1600, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.CheckConfiguration = true);
+
+            Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+        }
+
         /// <summary>A load profile record (96 bytes): time (seconds since 1970), OID, then the period's averages, the first the active power imported.</summary>
         private static string LoadProfileRecord(byte oid, string activePowerImport)
         {
