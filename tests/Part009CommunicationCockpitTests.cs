@@ -367,7 +367,12 @@ namespace PowerConfig.Tests
         {
             using (var standIn = new ModbusDevice(0))
             {
-                standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid PAC3100\n"));
+                standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid PAC3100\nholding 65298 0\nholding 65299 0\n"));
+                // its I&M 0 (27 registers at set register 64522): Siemens (42), firmware V3.1
+                for (ushort register = 64521; register < 64548; register++) standIn.HoldingRegisters[register] = 0;
+                standIn.HoldingRegisters[64521] = 42;
+                standIn.HoldingRegisters[64541] = 'V' << 8 | 3;
+                standIn.HoldingRegisters[64542] = 1 << 8;
                 standIn.Start();
                 WindowThread.Run(() => ShowCockpit(TypeId.PAC3100, device => SetGateway(device, standIn.Port), (device, control) =>
                 {

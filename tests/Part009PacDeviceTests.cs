@@ -13,6 +13,7 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Dialogs;
 using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Siemens.Automation.PMC.Controls.Cockpits.Security;
 using Siemens.Automation.PMC.Utils;
@@ -473,22 +474,87 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC1600 on RS485 below a universal Modbus gateway: its upload as the Device menu runs it: its device check reads the meter's I&amp;M 0 (order number 7KT1665) and
-        /// its general password word (401-402, 0: no password), then the upload runs to its end.
+        /// A PAC3200's digital output control as the Device menu runs it: its output set for remote switching (action 2 at
+        /// set register 50037) is offered in the dialog with its state (set register 205), the user ticks it and OK writes the
+        /// output's command (1: on) to 0xEA69.
         /// </summary>
         [Fact]
-        public void Pac1600ConfigurationIsUploaded()
+        public void Pac3200DigitalOutputIsSwitched()
         {
-            StartDevice("PAC1600", "7KT1665", "unit any\nholding 400 0\nholding 401 0\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50036 0\nholding 50037 2\nholding 204 0\nholding 205 0\nholding 60008 0\n");
+            Device device = CreateDevice(TypeId.PAC3200);
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<ChangingDigitalOutputs>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                Descendants(dialog).OfType<CheckBox>().Single().Checked = true;
+                dialog.AcceptButton.PerformClick();
+            };
+            user.Start();
+
+            DeviceAction control;
+            try
+            {
+                control = Run(device, "DigitalOutputControl", x => x.DisableConfirmation = false);
+            }
+            finally
+            {
+                user.Dispose();
+            }
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[0xEA68]);
+        }
+
+        /// <summary>A meter of the type on RS485 in a new project, below a universal Modbus gateway whose Modbus port is the stand-in.</summary>
+        private Device CreateDeviceBelowGateway(TypeId typeId)
+        {
             Project project = Project.NewProject();
             var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
             ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
             IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
             gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
             gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
-            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1600, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
             ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
-            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            return ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+        }
+
+        /// <summary>
+        /// A PAC1600 below a gateway: its upload as the Device menu runs it checks the meter (its I&amp;M 0, order number
+        /// 7KT1665, and its general password word at 401-402, 0: no password), then runs to its end.
+        /// </summary>
+        [Fact]
+        public void Pac1600ConfigurationIsUploaded()
+        {
+            StartDevice("PAC1600", "7KT1665", "unit any\nholding 400 0\nholding 401 0\n");
+            Device device = CreateDeviceBelowGateway(TypeId.PAC1600);
+
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.CheckConfiguration = true);
+
+            Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+        }
+
+        /// <summary>A PAC3100 below a gateway: its upload checks the meter's I&amp;M 0 and password protection word, then runs to its end.</summary>
+        [Fact]
+        public void Pac3100ConfigurationIsUploaded()
+        {
+            StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "unit any\nholding 0 0\nholding 1 0\n");
+            Device device = CreateDeviceBelowGateway(TypeId.PAC3100);
+
+            DeviceAction upload = Run(device, "UploadConfiguration", x => x.CheckConfiguration = true);
+
+            Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+        }
+
+        /// <summary>A PAC1020 below a gateway: its upload checks the meter's I&amp;M 0 and password protection word, then runs to its end.</summary>
+        [Fact]
+        public void Pac1020ConfigurationIsUploaded()
+        {
+            StartDevice("PAC1020", "7KM1020-0BA01-1DA0", "unit any\n");
+            Device device = CreateDeviceBelowGateway(TypeId.PAC1020);
 
             DeviceAction upload = Run(device, "UploadConfiguration", x => x.CheckConfiguration = true);
 
