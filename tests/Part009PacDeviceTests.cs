@@ -473,39 +473,76 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)3, m_Device.HoldingRegisters[301]);
         }
 
-        /// <summary>
-        /// A PAC3200's digital output control as the Device menu runs it: its output set for remote switching (action 2 at
-        /// set register 50037) is offered in the dialog with its state (set register 205), the user ticks it and OK writes the
-        /// output's command (1: on) to 0xEA69.
-        /// </summary>
-        [Fact]
-        public void Pac3200DigitalOutputIsSwitched()
+        /// <summary>Digital output control as the Device menu runs it: the user ticks every output its dialog offers and clicks OK.</summary>
+        private DeviceAction SwitchDigitalOutputsOn(Device device)
         {
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50036 0\nholding 50037 2\nholding 204 0\nholding 205 0\nholding 60008 0\n");
-            Device device = CreateDevice(TypeId.PAC3200);
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
             {
                 var dialog = Application.OpenForms.OfType<ChangingDigitalOutputs>().FirstOrDefault();
                 if (dialog == null) return;
                 user.Stop();
-                Descendants(dialog).OfType<CheckBox>().Single().Checked = true;
+                foreach (CheckBox box in Descendants(dialog).OfType<CheckBox>()) box.Checked = true;
                 dialog.AcceptButton.PerformClick();
             };
             user.Start();
-
-            DeviceAction control;
             try
             {
-                control = Run(device, "DigitalOutputControl", x => x.DisableConfirmation = false);
+                return Run(device, "DigitalOutputControl", x => x.DisableConfirmation = false);
             }
             finally
             {
                 user.Dispose();
             }
+        }
+
+        /// <summary>
+        /// A PAC3200's digital output control: its output set for remote switching (action 2 at set register 50037) is offered
+        /// with its state (set register 205), the user ticks it and OK writes the output's command (1: on) to 0xEA69.
+        /// </summary>
+        [Fact]
+        public void Pac3200DigitalOutputIsSwitched()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50036 0\nholding 50037 2\nholding 204 0\nholding 205 0\nholding 60008 0\n");
+            Device device = CreateDevice(TypeId.PAC3200);
+
+            DeviceAction control = SwitchDigitalOutputsOn(device);
 
             Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
             Assert.Equal((ushort)1, m_Device.HoldingRegisters[0xEA68]);
+        }
+
+        /// <summary>
+        /// A PAC3220's digital output control: output 0.1, whose action in the project is 2 (remote switching), is offered with
+        /// its state (set register 207), the user ticks it and OK writes its command 0x0101 (output 0.1 on) to 0xEA69.
+        /// </summary>
+        [Fact]
+        public void Pac3220DigitalOutputIsSwitched()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "holding 206 0\nholding 207 0\nholding 60008 0\nholding 65302 0\nholding 65303 0\n");
+            Device device = CreateDevice(TypeId.PAC3220);
+            device.ParameterSetProperties.Get<IProperty>("DigitalOutput0.1Action").SetValue(2);
+
+            DeviceAction control = SwitchDigitalOutputsOn(device);
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Equal((ushort)0x0101, m_Device.HoldingRegisters[0xEA68]);
+        }
+
+        /// <summary>
+        /// A PAC4200's digital output control: output 0.0, whose action read from the meter is 2 (set register 50041), is
+        /// offered with its state (set register 211), the user ticks it and OK writes its command (0x0001, output 0.0 on) to 60009.
+        /// </summary>
+        [Fact]
+        public void Pac4200DigitalOutputIsSwitched()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 50040 2\nholding 50042 0\nholding 210 0\nholding 211 0\nholding 60008 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction control = SwitchDigitalOutputsOn(device);
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[60008]);
         }
 
         /// <summary>A meter of the type on RS485 in a new project, below a universal Modbus gateway whose Modbus port is the stand-in.</summary>
