@@ -122,6 +122,26 @@ namespace PowerConfig.Tests
             Assert.Equal(7, device.ParameterSetProperties.Get<IProperty>("ETU").Value.ToInt());
         }
 
+        /// <summary>
+        /// Upload security settings of a 3WL (the Security view's Upload): the subnet firewall and whitelisting switches (set
+        /// registers 41311, 41312) and the IP whitelist (20 entries of IP address, subnet mask and status word from set register
+        /// 41401; one entry here, enabled) are read; the empty entries are left out.
+        /// </summary>
+        [Fact]
+        public void SecuritySettingsAreUploaded()
+        {
+            ushort[] whitelist = { 0xC0A8, 0x010A, 0xFFFF, 0xFF00, 0x8001 };
+            for (ushort register = 41400; register < 41500; register++) m_StandIn.HoldingRegisters[register] = register < 41405 ? whitelist[register - 41400] : (ushort)0;
+            m_StandIn.HoldingRegisters[41310] = 1;
+            m_StandIn.HoldingRegisters[41311] = 1;
+            var device = NewBreaker();
+
+            Assert.True(Run(device, "UploadSecuritySettings"), m_Action.Status.ToString());
+            var entry = ((Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice)device).lstWhitelisting.Single();
+            Assert.Equal(new object[] { "192.168.1.10", "255.255.255.0", true }, new object[] { entry.IPaddress, entry.subnet, entry.status });
+            Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("SubnetFirewallProtection").Value.ToInt());
+        }
+
         [Fact]
         public void MessageLogListsTripsAndWarningsByTime()
         {
