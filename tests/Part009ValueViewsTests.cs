@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusDeviceStandIn;
@@ -140,6 +141,54 @@ namespace PowerConfig.Tests
                     // offline while the view is open, which stops its minute's reading (a view gone with its form would go on reading)
                     Runtime.Instance.StartRuntime(false);
                 }
+            });
+        }
+
+        /// <summary>
+        /// The PAC3220's daily and monthly energy view online reads the counters again on its timer's thread: the read's progress
+        /// dialog and the daily chart's refresh are done on the window's thread (Mono's windows and libgdiplus take one thread at a time).
+        /// </summary>
+        [Fact]
+        public void Pac3220DailyMonthlyEnergyReReadDoesItsWindowWorkOnTheWindowThread()
+        {
+            WindowThread.Run(() =>
+            {
+                SynchronizationContext mainContext = CommandProcessor.Instance.MainContext;
+                CommandProcessor.Instance.MainContext = SynchronizationContext.Current;
+                StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "");
+                for (int i = 0; i < 64 * 6; i++) m_Device.HoldingRegisters[(ushort)(2999 + i)] = 0;
+                for (int i = 0; i < 25 * 6; i++) m_Device.HoldingRegisters[(ushort)(3399 + i)] = 0;
+                Device device = NewDevice(TypeId.PAC3220);
+                // a second caller of the read command shares its action, whose progress asks on which thread its dialog is
+                Command command = device.ParameterSet.CommandTree.Items.GetAllItems().OfType<Command>().First(x => x.CompareId == "ReadDailyMonthlyEnergyCounter");
+                DeviceAction read = null;
+                device.CommunicationChannel.Connect(command.Name, command.ActionText, x => read = x);
+                var threads = new System.Collections.Concurrent.ConcurrentDictionary<string, Thread>();
+                try
+                {
+                    using (var form = new Form { Width = 900, Height = 600 })
+                    {
+                        var view = Descendants(ShowView(form, device, "CockpitDailyMonthlyEnergyCounter")).OfType<DailyMonthlyEnergyCounterDisplayControl>().Single();
+                        Runtime.Instance.SetSelectedItems(new[] { device });
+                        Runtime.Instance.StartRuntime(true);
+                        WaitFor(() => ((BindingSource)view.ChartMonthly.DataSource).DataSource is List<EnergyCounter>);
+
+                        read.Progress += (s, e) => read.ProgressBarDialog.Invoke(() => threads.TryAdd("dialog", Thread.CurrentThread));
+                        view.ChartDaily.BoundDataChanged += (s, e) => threads.TryAdd("chart", Thread.CurrentThread);
+                        // the view's minute, once and sooner
+                        var timer = (System.Timers.Timer)typeof(DailyMonthlyEnergyCounterDisplayControl).GetField("m_OnlineUpdateTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        timer.AutoReset = false;
+                        timer.Interval = 100;
+                        WaitFor(() => threads.Count == 2);
+                        Runtime.Instance.StartRuntime(false);
+                    }
+                }
+                finally
+                {
+                    device.CommunicationChannel.Disconnect(command.Name);
+                    CommandProcessor.Instance.MainContext = mainContext;
+                }
+                Assert.Equal(new[] { "chart", "dialog" }, threads.Where(x => x.Value == Thread.CurrentThread).Select(x => x.Key).OrderBy(x => x).ToArray());
             });
         }
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -40,7 +41,7 @@ namespace DevExpress.XtraBars
         public int ImageIndex { get; set; } = -1;
         public DxImageUri ImageUri { get; set; } = new DxImageUri();
         // Mono can leave an item shown after its bar was filled at the bar's start until the bar is laid out again
-        public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(); foreach (var view in Views) view.Owner?.PerformLayout(); } }
+        public BarItemVisibility Visibility { get => m_Visibility; set { m_Visibility = value; Update(true); } }
         public BarItemLinkAlignment Alignment { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public Guid CategoryGuid { get; set; }
@@ -93,9 +94,13 @@ namespace DevExpress.XtraBars
             return view;
         }
 
-        protected void Update()
+        // an item set on another thread (a view's timer) updates its entries on their window's thread, where the bar redraws
+        protected void Update(bool layout = false)
         {
+            var owner = Views.Select(v => v.Owner).FirstOrDefault(o => o != null && o.IsHandleCreated);
+            if (owner != null && owner.InvokeRequired) { owner.BeginInvoke((Action)(() => Update(layout))); return; }
             foreach (var view in Views) UpdateView(view);
+            if (layout) foreach (var view in Views) view.Owner?.PerformLayout();
         }
 
         protected virtual void UpdateView(ToolStripItem view)

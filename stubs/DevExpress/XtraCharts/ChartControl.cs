@@ -86,7 +86,8 @@ namespace DevExpress.XtraCharts
 
         public void BeginInit() { }
         public void EndInit() => Invalidate();
-        public void RefreshData() { BoundDataChanged?.Invoke(this, EventArgs.Empty); Invalidate(); }
+        // refreshed from another thread (a view's timer), the chart takes its data and redraws on its window's thread
+        public void RefreshData() { if (IsHandleCreated && InvokeRequired) { BeginInvoke((Action)RefreshData); return; } BoundDataChanged?.Invoke(this, EventArgs.Empty); Invalidate(); }
         public PaletteEntry[] GetPaletteEntries(int count) => Enumerable.Range(0, count).Select(i => new PaletteEntry(s_Colors[i % s_Colors.Length])).ToArray();
         public ChartHitInfo CalcHitInfo(Point point) => CalcHitInfo(point.X, point.Y);
         public ChartHitInfo CalcHitInfo(int x, int y)

@@ -557,11 +557,14 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// </summary>
         protected void RunActionProgressBar()
         {
-            ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
-            ReportProgressOf(ProgressBarDialog);
             Exception executeException = null;
-            RunWhileShown(ProgressBarDialog, Execute, ex => executeException = ex);
-            ProgressBarDialog.ShowDialog();
+            OnWindowThread(() =>
+            {
+                ProgressBarDialog = new PercentageProgressBar(Text, ProgressBarUpdateMode.Manual, 0, 100, this);
+                ReportProgressOf(ProgressBarDialog);
+                RunWhileShown(ProgressBarDialog, Execute, ex => executeException = ex);
+                ProgressBarDialog.ShowDialog();
+            });
             if (executeException != null)
             {
                 logger.Error("Device action " + Text + " failed", executeException);
@@ -576,20 +579,24 @@ namespace Siemens.Automation.PMC.Business.Devices
         public void RunWithProgressBar(string text, int maximum, System.Action action, bool isStoppable)
         {
             PercentageProgressBar outerProgressBar = ProgressBarDialog;
-            var progressBar = new PercentageProgressBar(text, ProgressBarUpdateMode.Manual, 0, maximum, isStoppable ? this : null);
-            ReportProgressOf(progressBar);
-            ProgressBarDialog = progressBar;
             Exception jobException = null;
-            RunWhileShown(progressBar, action, ex => jobException = ex);
+            System.Action show = () =>
+            {
+                var progressBar = new PercentageProgressBar(text, ProgressBarUpdateMode.Manual, 0, maximum, isStoppable ? this : null);
+                ReportProgressOf(progressBar);
+                ProgressBarDialog = progressBar;
+                RunWhileShown(progressBar, action, ex => jobException = ex);
+                progressBar.ShowDialog();
+            };
             try
             {
                 if (outerProgressBar != null && outerProgressBar.IsHandleCreated && outerProgressBar.InvokeRequired)
                 {
-                    outerProgressBar.Invoke((System.Action)(() => progressBar.ShowDialog()));
+                    outerProgressBar.Invoke(show);
                 }
                 else
                 {
-                    progressBar.ShowDialog();
+                    OnWindowThread(show);
                 }
             }
             finally
@@ -600,6 +607,22 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 logger.Error("Device action " + Text + ": " + text + " failed", jobException);
                 throw new TargetInvocationException(jobException);
+            }
+        }
+
+        /// <summary>
+        /// Makes and shows a progress bar on the calling thread when it has windows (the main window's), else on the main
+        /// window's thread: an action run on a thread without windows (a view's timer) shows its bar there.
+        /// </summary>
+        private static void OnWindowThread(System.Action show)
+        {
+            if (SynchronizationContext.Current is WindowsFormsSynchronizationContext)
+            {
+                show();
+            }
+            else
+            {
+                Commands.CommandProcessor.Instance.MainContext.Send(show);
             }
         }
 
