@@ -282,6 +282,52 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WA online, connected and open: its overview's breaker status bar offers Close breaker; a click, its question
+        /// answered OK, writes the close command (set register 725).
+        /// </summary>
+        [Fact]
+        public void Sentron3WAOverviewClosesTheBreaker()
+        {
+            WindowThread.Run(() =>
+            {
+                foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                    m_StandIn.HoldingRegisters[(ushort)register] = 0;
+                var device = NewDevice(TypeId.Sentron3WA, "unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\n");
+                var status = Open(device, "Overview").CockpitControl.GetChild<BreakerStatusDisplayControl>();
+                var close = (DevExpress.XtraBars.BarItem)typeof(BreakerStatusDisplayControl).GetField("barButtonItemSwitchOn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(status);
+
+                Runtime.Instance.SetSelectedItems(new[] { device });
+                Runtime.Instance.StartRuntime(true);
+                try
+                {
+                    for (int i = 0; i < 1200 && !close.Enabled; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.True(close.Enabled);
+                    Assert.Equal("Close breaker", close.Caption);
+                    var user = new Timer { Interval = 200 };
+                    user.Tick += (s, e) =>
+                    {
+                        var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && x.AcceptButton != null);
+                        if (box == null) return;
+                        user.Stop();
+                        box.AcceptButton.PerformClick();
+                    };
+                    user.Start();
+                    close.PerformClick();
+                    user.Dispose();
+                }
+                finally
+                {
+                    Runtime.Instance.StartRuntime(false);
+                }
+                Assert.Equal(2069, m_StandIn.HoldingRegisters[724]);
+            });
+        }
+
         /// <summary>The 3WA's overview watches its breaker health and remaining lifetime: the runtime polls those channels for the condition monitoring display.</summary>
         [Fact]
         public void Sentron3WAConditionMonitoringWatchesTheHealthChannels()
