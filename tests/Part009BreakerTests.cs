@@ -147,6 +147,29 @@ namespace PowerConfig.Tests
             Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("SubnetFirewallProtection").Value.ToInt());
         }
 
+        /// <summary>
+        /// Download security settings of a 3WL (the Security view's Download) after an upload: an entry switched on in the
+        /// view is written with its address, subnet mask and status word (bit 0 on, bit 15 valid); the download writes at
+        /// unit 255, as every action's master on Ethernet does.
+        /// </summary>
+        [Fact]
+        public void SecuritySettingsAreDownloaded()
+        {
+            ushort[] whitelist = { 0x0A00, 0x0005, 0xFF00, 0x0000, 0x8000 };
+            for (ushort register = 41400; register < 41500; register++) m_StandIn.HoldingRegisters[register] = register < 41405 ? whitelist[register - 41400] : (ushort)0;
+            m_StandIn.HoldingRegisters[41310] = 0;
+            m_StandIn.HoldingRegisters[41311] = 0;
+            m_StandIn.AnyUnit = true;
+            var device = NewBreaker();
+            Assert.True(Run(device, "UploadSecuritySettings"), m_Action.Status.ToString());
+            var entry = ((Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice)device).lstWhitelisting.Single();
+            Assert.False(entry.status);
+
+            entry.status = true;
+            Assert.True(Run(device, "DownloadSecuritySettings"), m_Action.Status.ToString());
+            Assert.Equal(new ushort[] { 0x0A00, 0x0005, 0xFF00, 0x0000, 0x8001 }, Enumerable.Range(41400, 5).Select(x => m_StandIn.HoldingRegisters[(ushort)x]));
+        }
+
         [Fact]
         public void MessageLogListsTripsAndWarningsByTime()
         {
