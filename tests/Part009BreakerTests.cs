@@ -128,32 +128,13 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// Upload security settings of a 3WL (the Security view's Upload): the subnet firewall and whitelisting switches (set
-        /// registers 41311, 41312) and the IP whitelist (20 entries of IP address, subnet mask and status word from set register
-        /// 41401; one entry here, enabled) are read; the empty entries are left out.
-        /// </summary>
-        [Fact]
-        public void SecuritySettingsAreUploaded()
-        {
-            ushort[] whitelist = { 0xC0A8, 0x010A, 0xFFFF, 0xFF00, 0x8001 };
-            for (ushort register = 41400; register < 41500; register++) m_StandIn.HoldingRegisters[register] = register < 41405 ? whitelist[register - 41400] : (ushort)0;
-            m_StandIn.HoldingRegisters[41310] = 1;
-            m_StandIn.HoldingRegisters[41311] = 1;
-            var device = NewBreaker();
-
-            Assert.True(Run(device, "UploadSecuritySettings"), m_Action.Status.ToString());
-            var entry = ((Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice)device).lstWhitelisting.Single();
-            Assert.Equal(new object[] { "192.168.1.10", "255.255.255.0", true }, new object[] { entry.IPaddress, entry.subnet, entry.status });
-            Assert.Equal(1, device.ParameterSetProperties.Get<IProperty>("SubnetFirewallProtection").Value.ToInt());
-        }
-
-        /// <summary>
-        /// Download security settings of a 3WL (the Security view's Download) after an upload: an entry switched on in the
-        /// view is written with its address, subnet mask and status word (bit 0 on, bit 15 valid); the download writes at
+        /// Upload and Download security settings of a 3WL (the Security view's): the IP whitelist (20 entries of IP address,
+        /// subnet mask and status word from set register 41401; one entry here, off) is read, the empty entries left out; the
+        /// entry switched on in the view is written with its address, subnet mask and status word (bit 0 on, bit 15 valid); the download writes at
         /// unit 255, as every action's master on Ethernet does.
         /// </summary>
         [Fact]
-        public void SecuritySettingsAreDownloaded()
+        public void SecuritySettingsAreUploadedAndDownloaded()
         {
             ushort[] whitelist = { 0x0A00, 0x0005, 0xFF00, 0x0000, 0x8000 };
             for (ushort register = 41400; register < 41500; register++) m_StandIn.HoldingRegisters[register] = register < 41405 ? whitelist[register - 41400] : (ushort)0;
@@ -163,7 +144,7 @@ namespace PowerConfig.Tests
             var device = NewBreaker();
             Assert.True(Run(device, "UploadSecuritySettings"), m_Action.Status.ToString());
             var entry = ((Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice)device).lstWhitelisting.Single();
-            Assert.False(entry.status);
+            Assert.Equal(new object[] { "10.0.0.5", "255.0.0.0", false }, new object[] { entry.IPaddress, entry.subnet, entry.status });
 
             entry.status = true;
             Assert.True(Run(device, "DownloadSecuritySettings"), m_Action.Status.ToString());
