@@ -39,7 +39,7 @@ namespace PowerConfig.Tests
         /// Every item of every set that the Properties view and the Print parameter report show (all but the Internal, Hidden
         /// and Visible="false" items and what lies under them) has a caption, read as the view reads it (the set's
         /// `Name_Text`), that is text: not empty, not its own name, nor its name with underscores as spaces or its camel
-        /// case split (a name's own single word, e.g. "Firmware", is its caption).
+        /// case split (a name's own single word, e.g. "Firmware", is its caption), nor two words joined (e.g. "IPAddress").
         /// </summary>
         [Fact]
         public void EveryShownItemOfEverySetHasACaptionInWords()
@@ -47,7 +47,7 @@ namespace PowerConfig.Tests
             var sets = TypeId.GetAllDevices().Select(x => x.GetParameterSet())
                 .Concat(new[] { TypeId.Project.GetParameterSet(), TypeId.Folder.GetParameterSet(), TestLog.ParameterSet, TestLogV2.ParameterSet }).Distinct();
             var named = sets.SelectMany(set => Shown(set.PropertyTree.Items).Select(item => new { set, item, text = item.Text }))
-                .Where(x => x.text == "" || Regex.IsMatch(x.item.Name, "[a-z0-9][A-Z]|[_/]") &&
+                .Where(x => x.text == "" || Regex.IsMatch(x.text, "^[A-Za-z]*([a-z][A-Z]|[A-Z]{2}[a-z])[A-Za-z]*$") || Regex.IsMatch(x.item.Name, "[a-z0-9][A-Z]|[_/]") &&
                     new[] { x.item.Name, x.item.Name.Replace('_', ' '), Regex.Replace(x.item.Name, "(?<=[a-z0-9])(?=[A-Z])|_", " ") }.Contains(x.text))
                 .Select(x => x.set.Name + "/" + x.item.Name + ": " + x.text).ToList();
             Assert.True(named.Count == 0, string.Join("\n", named));

@@ -45,7 +45,7 @@ namespace PowerConfig.Tests
             m_Device.Dispose();
         }
 
-        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled); the subnet protection switched on there is downloaded to the device by the view's toolbar, whose upload reads it back.</summary>
+        /// <summary>The Security view of a PAC4200 shows the states polled from the stand-in (its Modbus TCP port, 0 until polled) in rows captioned in words; the subnet protection switched on there is downloaded to the device by the view's toolbar, whose upload reads it back.</summary>
         [Fact]
         public void Pac4200SecurityShowsStatesAndDownloadsChangedSetting()
         {
@@ -90,6 +90,7 @@ namespace PowerConfig.Tests
                     Thread.Sleep(50);
                 }
                 Assert.Equal(502, port.GetChannelValue().Value);
+                Assert.Equal(new[] { "DHCP", "Modbus TCP port", "Subnet firewall protection", "Password protection", "Write protection" }, Descendants(security).OfType<Label>().Select(x => x.Text));
 
                 SecurityToggle subnetProtection = Descendants(security).OfType<SubnetProtectionControl>().Single().Controls.Cast<Control>().SelectMany(Descendants).OfType<SecurityToggle>().Single();
                 Assert.True(subnetProtection.Enabled && !subnetProtection.IsOn);
@@ -129,7 +130,7 @@ namespace PowerConfig.Tests
             }
         }
 
-        /// <summary>The Status view of a UDC shows its service states polled from the UDC stand-in's data points.</summary>
+        /// <summary>The Status view of a UDC shows its service states polled from the UDC stand-in's data points, each box beside its caption; its Security view captions each row in words, the external firewall's as the external's.</summary>
         [Fact]
         public void UdcStatusShowsServiceStates()
         {
@@ -168,7 +169,15 @@ namespace PowerConfig.Tests
                     }
                     Assert.Equal(1, states.Single(x => x.Name == "InternalIdentificationServiceState").GetChannelValue().Value);
                     Assert.Equal(2, states.Single(x => x.Name == "MqttServiceState").GetChannelValue().Value);
+                    CheckBox mqtt = Descendants(status).OfType<CheckBox>().Last();
+                    Assert.InRange(Descendants(status).OfType<Label>().Single(x => x.Text == "MQTT").Top - mqtt.Top, -mqtt.Height, mqtt.Height);
                     Runtime.Instance.StartRuntime(false);
+
+                    page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Security"]);
+                    var captions = Descendants(page.GetChild<SecurityDisplayControl>()).OfType<Label>().Select(x => x.Text).ToList();
+                    Assert.Equal("Internal identification service", captions[0]);
+                    Assert.Equal("External firewall rule 1 enabled", captions[16]);
+                    Assert.DoesNotContain(captions, x => x == null || System.Text.RegularExpressions.Regex.IsMatch(x, "[a-z][A-Z]"));
                     page.CloseProject();
                 }
             }

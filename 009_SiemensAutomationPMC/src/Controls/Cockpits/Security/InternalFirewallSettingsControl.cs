@@ -10,6 +10,18 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
     /// </summary>
     public class InternalFirewallSettingsControl : SecuritySettingsControl
     {
+        private readonly string m_Firewall;
+
+        public InternalFirewallSettingsControl()
+            : this("Internal")
+        {
+        }
+
+        protected InternalFirewallSettingsControl(string firewall)
+        {
+            m_Firewall = firewall;
+        }
+
         public void RegisterAction(
             Action<ushort> setInternalFirewallEnable1, Func<ParameterChannelValueChanges> internalFirewallEnable1,
             Action<ushort> setInternalFirewallEnable2, Func<ParameterChannelValueChanges> internalFirewallEnable2,
@@ -24,16 +36,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             Func<bool> waitingForUserAction)
         {
             ClearRows();
-            AddToggleRow("InternalFirewallEnable1", value => setInternalFirewallEnable1(value), internalFirewallEnable1);
-            AddToggleRow("InternalFirewallEnable2", value => setInternalFirewallEnable2(value), internalFirewallEnable2);
-            AddToggleRow("InternalFirewallEnale3", value => setInternalFirewallEnale3(value), internalFirewallEnale3);
-            AddToggleRow("InternalFirewallEnable4", value => setInternalFirewallEnable4(value), internalFirewallEnable4);
-            AddToggleRow("InternalFirewallEnable5", value => setInternalFirewallEnable5(value), internalFirewallEnable5);
-            AddTextRow("InternalFirewall1", setInternalFirewall1, internalFirewall1);
-            AddTextRow("InternalFirewall2", setInternalFirewall2, internalFirewall2);
-            AddTextRow("InternalFirewall3", setInternalFirewall3, internalFirewall3);
-            AddTextRow("InternalFirewall4", setInternalFirewall4, internalFirewall4);
-            AddTextRow("InternalFirewall5", setInternalFirewall5, internalFirewall5);
+            AddToggleRow(m_Firewall + "FirewallEnable1", value => setInternalFirewallEnable1(value), internalFirewallEnable1);
+            AddToggleRow(m_Firewall + "FirewallEnable2", value => setInternalFirewallEnable2(value), internalFirewallEnable2);
+            AddToggleRow(m_Firewall + "FirewallEnable3", value => setInternalFirewallEnale3(value), internalFirewallEnale3);
+            AddToggleRow(m_Firewall + "FirewallEnable4", value => setInternalFirewallEnable4(value), internalFirewallEnable4);
+            AddToggleRow(m_Firewall + "FirewallEnable5", value => setInternalFirewallEnable5(value), internalFirewallEnable5);
+            AddTextRow(m_Firewall + "Firewall1", setInternalFirewall1, internalFirewall1);
+            AddTextRow(m_Firewall + "Firewall2", setInternalFirewall2, internalFirewall2);
+            AddTextRow(m_Firewall + "Firewall3", setInternalFirewall3, internalFirewall3);
+            AddTextRow(m_Firewall + "Firewall4", setInternalFirewall4, internalFirewall4);
+            AddTextRow(m_Firewall + "Firewall5", setInternalFirewall5, internalFirewall5);
             WaitingForUserAction = waitingForUserAction;
         }
     }

@@ -66,9 +66,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
                 Use(tcpIp, tcpIp.Close);
                 var subnet = new SubnetProtectionLogic(this, Add(new SubnetProtectionControl()), device);
                 Use(subnet, subnet.Close);
-                var password = new PasswordProtectionLogic(this, Add(new ProtectionControl("Password protection")), device);
+                var password = new PasswordProtectionLogic(this, Add(new ProtectionControl("PasswordProtection")), device);
                 Use(password, password.Close);
-                var write = new WriteProtectionLogic(this, Add(new ProtectionControl("Write protection")), device);
+                var write = new WriteProtectionLogic(this, Add(new ProtectionControl("WriteProtection")), device);
                 Use(write, write.Close);
             }
             Runtime.Runtime.Instance.AfterRuntimeModeChanged += OnAfterRuntimeModeChanged;

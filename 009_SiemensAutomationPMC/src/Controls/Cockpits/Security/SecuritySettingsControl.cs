@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
+using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 {
     /// <summary>
-    /// Base of the panels of the security cockpit: one row per setting, a toggle for an on/off
+    /// Base of the panels of the security cockpit: one row per setting, captioned by the Resource
+    /// text of its name, a toggle for an on/off
     /// setting, a text field for an address or name and a number field for a port. Each row reads
     /// its values through the getter its logic registered (offline value shown, online value and
     /// any difference in the tooltip) and writes a change through the registered setter.
@@ -21,7 +23,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 
         public SecuritySettingsControl()
         {
-            m_Table = new TableLayoutPanel { AutoSize = true, ColumnCount = 2 };
+            // no height of its own: a table's last row would take the room below the rows
+            m_Table = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Height = 0 };
             Controls.Add(m_Table);
             AutoSize = true;
         }
@@ -128,7 +131,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         private T AddRow<T>(string name, T control) where T : Control
         {
             int row = m_Table.RowCount++;
-            m_Table.Controls.Add(new Label { Text = name, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
+            m_Table.Controls.Add(new Label { Text = Resource.ResourceManager.GetString(name), AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
             m_Table.Controls.Add(control, 1, row);
             return control;
         }

@@ -27,7 +27,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Status
 
         public ServiceStatusControl()
         {
-            m_Table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = s_ServiceNames.Length, AutoScroll = true };
+            // an empty last row takes the room below the services (the last row of a table takes what its rows leave)
+            m_Table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = s_ServiceNames.Length + 1, AutoScroll = true };
             for (int i = 0; i < s_ServiceNames.Length; i++)
             {
                 int index = i;
