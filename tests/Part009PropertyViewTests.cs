@@ -186,7 +186,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A 3WL10 given an order number shows its ratings in its Properties view by their drop-down texts (InMax, In, Aic), not as bracketed numbers; a new 3WL shows its frame size, metering and BSS by their list items' texts.</summary>
+        /// <summary>A 3WL10 given an order number shows its ratings in its Properties view by their drop-down texts (InMax, In, Aic), not as bracketed numbers; a new 3WL shows its frame size, metering and BSS by their list items' texts; a new 3VA its short-time delay as its set gives it.</summary>
         [Fact]
         public void PropertiesViewShowsTheBreakersRatingsByTheirTexts()
         {
@@ -198,6 +198,8 @@ namespace PowerConfig.Tests
                 Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("MLFB"), "3WL1010-2AE3")).IsSuccess());
                 var wl = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WL, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker2");
                 Assert.True(CommandProcessor.Instance.Do(wl).IsSuccess());
+                var va = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker3");
+                Assert.True(CommandProcessor.Instance.Do(va).IsSuccess());
                 Func<Device, string[], IEnumerable<string>> shown = (shownDevice, names) =>
                 {
                     using (var form = new Form { Width = 900, Height = 600 })
@@ -212,6 +214,7 @@ namespace PowerConfig.Tests
                 };
                 Assert.Equal(new[] { "1000", "400", "N" }, shown(device, new[] { "InMax", "In", "Aic" }));
                 Assert.Equal(new[] { "Size 1", "not available", "not available" }, shown(((ICreatorCommand)wl).Handles.Single().GetBody<Device>(), new[] { "FrameSize", "Metering Fct.", "BSS" }));
+                Assert.Equal(new[] { "0.1" }, shown(((ICreatorCommand)va).Handles.Single().GetBody<Device>(), new[] { "ParatsdA" }));
             });
         }
 

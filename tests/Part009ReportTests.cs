@@ -77,7 +77,7 @@ namespace PowerConfig.Tests
             // the device's name (its label and its column's header), then the set's categories and their properties' texts and values in the set's order
             var printed = File.ReadAllLines("PropertiesReport.prn");
             File.Delete("PropertiesReport.prn");
-            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "Device type\tPAC3220", "LED colours", "LED colour when on\tColor [Red]", "LED colour when off\tColor [Red]" }, printed.Take(9));
+            Assert.Equal(new[] { "Properties", "Meter1", "Meter1", "General", "Name\tMeter1", "Device type\tPAC3220", "LED colours", "LED colour when on\tRed", "LED colour when off\tRed" }, printed.Take(9));
         }
 
         /// <summary>Print parameter with three devices chosen: the preview is titled, its page scrolls as far as the third device's last row.</summary>

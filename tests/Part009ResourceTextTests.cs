@@ -16,7 +16,8 @@ namespace PowerConfig.Tests
     {
         /// <summary>
         /// The texts the main window shows from 009's Resource (dialog titles, new item names, test result rows, print
-        /// properties, import messages) and the workbench grid's Excel export message are read as text: none holds its
+        /// properties, import messages), the workbench grid's Excel export message and 013's texts (type and command names,
+        /// rule messages) are read as text: none holds its
         /// own key (a name with an inner capital or an underscore) or nothing. Two entries are names, not texts: the energy
         /// counter file's format version, which the reader parses as its enum, and the tree list's data member (none).
         /// </summary>
@@ -27,6 +28,7 @@ namespace PowerConfig.Tests
             {
                 Siemens.Automation.PMC.Properties.Resource.ResourceManager,
                 new ResourceManager("Siemens.Automation.PMC.Client.Base.Gui.Workbench.GridEXView", typeof(PconfGridEXView).Assembly),
+                new ResourceManager("Siemens.Automation.PMC.Properties.Resources", typeof(Siemens.Automation.PMC.Base.DOM.Common.Entities.Project).Assembly),
             };
             var keys = sets.SelectMany(x => x.GetResourceSet(CultureInfo.InvariantCulture, true, true).Cast<DictionaryEntry>())
                 .Where(x => x.Value is string)

@@ -338,7 +338,7 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
-        public void RightClickOnTheDeviceOpensTheNavigatorMenuWhoseCopyAndPasteAddASecondPac3200()
+        public void RightClickOnTheDeviceOpensTheNavigatorMenuWhoseCopyAndPasteAddASecondPac3200OfTheSameIpAddressTheTraceWarnsOf()
         {
             OnShownWorkbench(view =>
             {
@@ -353,6 +353,8 @@ namespace PowerConfig.Tests
                 RightClick(tree, center(tree.Nodes[0]), navigator, "ContextMenuCustView", "cmdPaste");
                 Application.DoEvents();
                 Assert.Equal(new[] { "PAC3200", "PAC3200 (0)" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text).Where(x => x.StartsWith("PAC")));
+                // the project's rule, in words
+                Assert.Contains("Two devices have the same IP address.", Descendants(view).OfType<TraceView>().Single().TableToShow.Rows.Cast<System.Data.DataRow>().Select(x => x["Message"]));
             });
         }
 
@@ -630,8 +632,8 @@ namespace PowerConfig.Tests
                 ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
                 Application.DoEvents();
                 object shown = gridView.View.Rows[0].Cells["ParamVoltageConnectionType"].Value;
-                // the combo opens at its first entry (the cell holds the text, the list the numbers) and is left as it opened
-                Edit(gridView.View, "ParamVoltageConnectionType", box => Assert.Equal("_3P4W", box.Text));
+                // the combo lists the texts the cells show, opens at its first entry (the cell holds the text, the list the numbers) and is left as it opened
+                Edit(gridView.View, "ParamVoltageConnectionType", box => Assert.Equal("3 phases, 4 wires (3P4W) 1 phase, 2 wires (1P2W)", box.Text + " " + ((ComboBox)box).Items.Cast<object>().Select(((ComboBox)box).GetItemText).Last()));
                 Assert.Equal("_1P2W", parameter.Value.ToString());
                 Assert.Equal(shown, gridView.View.Rows[0].Cells["ParamVoltageConnectionType"].Value);
             });
@@ -651,10 +653,10 @@ namespace PowerConfig.Tests
                     PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
                     ShowByTheFieldChooser(gridView, "ParamVoltageConnectionType");
                     Application.DoEvents();
-                    // at 1P2W the combo opens at its first entry, _3P4W, which the user picks in its list
+                    // at 1P2W the combo opens at its first entry, 3P4W, which the user picks in its list
                     Edit(gridView.View, "ParamVoltageConnectionType", box =>
                     {
-                        Assert.Equal("_3P4W", box.Text);
+                        Assert.Equal("3 phases, 4 wires (3P4W)", box.Text);
                         typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
                     });
                     Assert.Equal("_3P4W", parameter.Value.ToString());

@@ -509,7 +509,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         colInfo = null;
                         #region Speciel
 
-                        if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.ListIndexed)
+                        if (colInfo == null && curParameter.FormatProvider != null && (curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.ListIndexed || curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.LocalizedStrings))
                         {
                             colInfo = new ColumnInfo(ColumnEditType.Combo, (Dictionary<object, string>)curParameter.FormatProvider.LocalizedStrings, _showInSelChooser);
                         }

@@ -153,6 +153,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         if (value is bool) return (bool)value ? 1.0 : 0.0;
                         if (value is Enum) return (double)System.Convert.ToInt64(value, culture);
                         if (value is byte[]) return format == PropertyFormat.Compound || format == PropertyFormat.CompoundStraightFormat ? value : (object)((byte[])value).Aggregate(0.0, (n, b) => n * 256 + b);
+                        if (value is float) return double.Parse(((float)value).ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                         return System.Convert.ToDouble(value, culture);
                     case Kind.DateTime:
                         if (value is DateTime) return value;
@@ -271,6 +272,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (m_Value is Format) return ((Format)m_Value).ToDisplayString();
             if (m_Value is byte[]) return BitConverter.ToString((byte[])m_Value);
             if (m_Value is bool) return (bool)m_Value ? "1" : "0";
+            if (m_Value is System.Drawing.Color) return ((System.Drawing.Color)m_Value).Name;
             return m_Value is IFormattable ? ((IFormattable)m_Value).ToString(null, CultureInfo.CurrentCulture) : m_Value.ToString();
         }
 
