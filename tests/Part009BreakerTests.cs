@@ -130,8 +130,8 @@ namespace PowerConfig.Tests
         /// <summary>
         /// Upload and Download security settings of a 3WL (the Security view's): the IP whitelist (20 entries of IP address,
         /// subnet mask and status word from set register 41401; one entry here, off) is read, the empty entries left out; the
-        /// entry switched on in the view is written with its address, subnet mask and status word (bit 0 on, bit 15 valid); the download writes at
-        /// unit 255, as every action's master on Ethernet does.
+        /// entry switched on in the view (its Active box ticked, still in edit when the download starts) is written with its address,
+        /// subnet mask and status word (bit 0 on, bit 15 valid); the download writes at unit 255, as every action's master on Ethernet does.
         /// </summary>
         [Fact]
         public void SecuritySettingsAreUploadedAndDownloaded()
@@ -146,8 +146,22 @@ namespace PowerConfig.Tests
             var entry = ((Siemens.Automation.PMC.Business.Devices.Sentron3WL.Sentron3WLDevice)device).lstWhitelisting.Single();
             Assert.Equal(new object[] { "10.0.0.5", "255.0.0.0", false }, new object[] { entry.IPaddress, entry.subnet, entry.status });
 
-            entry.status = true;
-            Assert.True(Run(device, "DownloadSecuritySettings"), m_Action.Status.ToString());
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var page = new CockpitControl();
+                form.Controls.Add(page);
+                form.Show();
+                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Security"]);
+                var grid = ControlExtensions.GetChild<Siemens.Automation.PMC.Controls.Cockpits.Security.IPwhitelisting>(page).GetChild<System.Windows.Forms.DataGridView>();
+                // the grid shows all its columns: its table is as wide as the grid
+                Assert.True(grid.Parent.Width >= grid.Right && grid.DisplayedColumnCount(false) == 3, grid.Bounds + " " + grid.Parent.Bounds);
+                // the user clicks the entry's Active box: the cell shows the tick, still in edit
+                grid.CurrentCell = grid[2, 0];
+                grid.BeginEdit(false);
+                ((System.Windows.Forms.IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = true;
+                grid.NotifyCurrentCellDirty(true);
+                Assert.True(Run(device, "DownloadSecuritySettings"), m_Action.Status.ToString());
+            }
             Assert.Equal(new ushort[] { 0x0A00, 0x0005, 0xFF00, 0x0000, 0x8001 }, Enumerable.Range(41400, 5).Select(x => m_StandIn.HoldingRegisters[(ushort)x]));
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Siemens.Automation.PMC.Controls.Cockpits.Security
@@ -18,7 +19,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
             m_List.Columns.Add("IPaddress", "IP address");
             m_List.Columns.Add("subnet", "Subnet");
             m_List.Columns.Add(new DataGridViewCheckBoxColumn { Name = "status", HeaderText = "Active" });
-            AddRow(m_List);
+            m_List.MinimumSize = m_List.Size;
+            // the table sizes its columns by the rows beside it (Mono leaves out a control that spans them): it takes the
+            // grid's width, so all its columns show
+            AddRow(m_List).Parent.MinimumSize = new Size(m_List.Width + m_List.Margin.Horizontal, 0);
         }
 
         public void RegisterAction(
@@ -52,6 +56,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
         public List<IPwhitelistingproperties> getIPAddress()
         {
             var list = new List<IPwhitelistingproperties>();
+            m_List.EndEdit();
             foreach (DataGridViewRow row in m_List.Rows)
             {
                 if (!row.IsNewRow)
