@@ -80,7 +80,7 @@ namespace PowerConfig.Tests
             return file;
         }
 
-        private DeviceAction Update(string file, TestFeedback feedback)
+        private DeviceAction Update(string file, TestFeedback feedback, bool shown = false)
         {
             Project project = Project.NewProject();
             var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
@@ -97,7 +97,7 @@ namespace PowerConfig.Tests
             DeviceAction action = null;
             device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UpdateDeviceFirmware"], x =>
             {
-                x.DisableProgressBar = true;
+                x.DisableProgressBar = !shown;
                 x.CheckConfiguration = false;
                 x.DisableCommunicationError = true;
                 action = x;
@@ -119,6 +119,52 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[] { 2, 3, (ushort)(22 << 8 | payload[478]) }, Enumerable.Range(61201, 3).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
             Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages.Last());
+        }
+
+        /// <summary>
+        /// The device's demand period (30) differs from the project's (15): the update, run on the window's thread with its progress
+        /// bars shown as the main window runs it, asks there; Cancel writes nothing, the other answers go on to the package, the
+        /// one loading the differences first.
+        /// </summary>
+        [Theory]
+        [InlineData("Cancel", 0, 15)]
+        [InlineData("Continue without loading", 3, 15)]
+        [InlineData("Load differences from device", 3, 30)]
+        public void Pac4200UpdateAsksWhenTheDeviceDiffers(string answer, int blocks, int demandPeriod)
+        {
+            m_Device.HoldingRegisters[50011] = 30;
+            // the rest of what the upload of the device's values reads
+            foreach (int register in Enumerable.Range(63000, 20).Concat(Enumerable.Range(797, 4)).Concat(new[] { 50010, 50231, 50232, 65298, 65299 }))
+                m_Device.HoldingRegisters[(ushort)register] = 0;
+            string file = MakePackage("pac4200.fwp", "PAC4200", 14, new byte[500]);
+            WindowThread.Run(() =>
+            {
+                System.Threading.SynchronizationContext mainContext = CommandProcessor.Instance.MainContext;
+                CommandProcessor.Instance.MainContext = System.Threading.SynchronizationContext.Current;
+                bool? onWindowThread = null;
+                var timer = new Timer { Interval = 200, Enabled = true };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (ParameterSetConsistencyBox box in Application.OpenForms.OfType<ParameterSetConsistencyBox>().ToList())
+                    {
+                        onWindowThread = !box.InvokeRequired;
+                        box.Controls.OfType<Button>().Single(x => x.Text == answer).PerformClick();
+                    }
+                };
+                try
+                {
+                    DeviceAction update = Update(file, new TestFeedback(), true);
+                    Assert.Equal(true, onWindowThread);
+                    Assert.Equal(answer == "Cancel", update.Status.IsCancelled);
+                    Assert.Equal((ushort)blocks, m_Device.HoldingRegisters[61202]);
+                    Assert.Equal(demandPeriod, update.Device.ParameterSetProperties.Get<IProperty>("DemandPeriod").Value.ToInt());
+                }
+                finally
+                {
+                    timer.Dispose();
+                    CommandProcessor.Instance.MainContext = mainContext;
+                }
+            });
         }
 
         /// <summary>A package of another device is refused; so is a valid unsigned .bin, with the code's message. Nothing is sent.</summary>

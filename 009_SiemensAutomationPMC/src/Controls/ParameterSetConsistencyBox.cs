@@ -1,6 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Properties;
 
@@ -27,7 +29,7 @@ namespace Siemens.Automation.PMC.Controls
             ControlBox = false;
             ClientSize = new Size(420, 190);
 
-            var label = new Label { Text = string.Format(Resource.ErrorMsgProjectModifiedDeviceSynchronize_CAT_MESSAGE, deviceName), Location = new Point(12, 12), Size = new Size(396, 48) };
+            var label = new Label { Text = string.Format(Resource.DifferentConfigurations_CAT_MESSAGE, deviceName), Location = new Point(12, 12), Size = new Size(396, 48) };
             Controls.Add(label);
             AddButton(afterFirmwareUpdateMode ? Resource.MassOperationConsistencyCheckOptionLoadDifferencesToDevice : Resource.MassOperationConsistencyCheckOptionLoadDifferencesFromDevice,
                 ParameterSetConsistencyCheckerStrategy.PSCCheckerStatus.SyncAndContinue, 66);
@@ -48,13 +50,21 @@ namespace Siemens.Automation.PMC.Controls
             return button;
         }
 
+        /// <summary>
+        /// Shown on the main window's thread, as the feedback box is: the check runs on the action's worker.
+        /// </summary>
         public static ParameterSetConsistencyCheckerStrategy.PSCCheckerStatus Show(string deviceName, bool afterFirmwareUpdateMode)
         {
-            using (var box = new ParameterSetConsistencyBox(deviceName, afterFirmwareUpdateMode))
+            var result = ParameterSetConsistencyCheckerStrategy.PSCCheckerStatus.Cancel;
+            CommandProcessor.Instance.MainContext.Send(() =>
             {
-                box.ShowDialog();
-                return box.m_Result;
-            }
+                using (var box = new ParameterSetConsistencyBox(deviceName, afterFirmwareUpdateMode))
+                {
+                    box.ShowDialog();
+                    result = box.m_Result;
+                }
+            });
+            return result;
         }
     }
 }

@@ -115,15 +115,24 @@ namespace Siemens.Automation.PMC.Controls
         /// </summary>
         public void Invoke(Action action)
         {
-            ControlExtensions.Invoke(this, action);
+            // Mono keeps the thread of a closed dialog as its own (InvokeRequired) while it has no window to invoke on
+            if (IsHandleCreated)
+            {
+                ControlExtensions.Invoke(this, action);
+            }
+            else
+            {
+                action();
+            }
         }
 
         /// <summary>
-        /// Hides the dialog from any thread: the hide runs on the dialog's thread.
+        /// Hides the dialog from any thread: the hide runs on the dialog's thread. The dialog turns transparent, as the
+        /// ATC strategies hide the running dialog, since a hidden dialog's ShowDialog would end while its job goes on.
         /// </summary>
         public new void Hide()
         {
-            ControlExtensions.Invoke(this, base.Hide);
+            Invoke(() => Opacity = 0);
         }
 
         internal void FireProgress(int percentage)
