@@ -353,8 +353,29 @@ namespace PowerConfig.Tests
                 RightClick(tree, center(tree.Nodes[0]), navigator, "ContextMenuCustView", "cmdPaste");
                 Application.DoEvents();
                 Assert.Equal(new[] { "PAC3200", "PAC3200 (0)" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text).Where(x => x.StartsWith("PAC")));
-                // the project's rule, in words
-                Assert.Contains("Two devices have the same IP address.", Descendants(view).OfType<TraceView>().Single().TableToShow.Rows.Cast<System.Data.DataRow>().Select(x => x["Message"]));
+                // the project's rule and its severity, in words
+                Assert.Contains("Warning: Two devices have the same IP address.", Descendants(view).OfType<TraceView>().Single().TableToShow.Rows.Cast<System.Data.DataRow>().Select(x => x["Type"] + ": " + x["Message"]));
+            });
+        }
+
+        [Fact]
+        public void CostCentersTimeFrameInPropertiesListsWordsAndThePickedTextStoresItsMember()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+                var cc = new Siemens.Automation.PMC.Base.DOM.CostCenters.Costcenter("Hall", "");
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, cc, null));
+                PropView properties = new PropView { DisplayedObjects = new object[] { cc } };
+                GridItem root = properties.PropertyGrid.SelectedGridItem;
+                while (root.Parent != null)
+                    root = root.Parent;
+                GridItem item = root.GridItems.Cast<GridItem>().SelectMany(x => x.GridItems.Cast<GridItem>()).Single(x => x.Label == "Fixed Costs Time Frame");
+                // the drop-down's list and the value shown, then the picked item set as .NET's grid sets it (Mono's asks the converter, which takes no text)
+                Assert.Equal("One year: One year, Cost center validity", item.Value + ": " + string.Join(", ", item.PropertyDescriptor.Converter.GetStandardValues((System.ComponentModel.ITypeDescriptorContext)item).Cast<string>()));
+                item.PropertyDescriptor.SetValue(properties.PropertyGrid.SelectedObject, "Cost center validity");
+                Assert.Equal(Siemens.Automation.PMC.Base.DOM.CostCenters.Costcenter.FixedCostsTimeFrameEnum.ccValidity, cc.FixedCostsTimeFrame);
             });
         }
 
