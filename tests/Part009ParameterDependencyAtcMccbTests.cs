@@ -116,6 +116,34 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// Upload configuration (as Mass operations runs it) of an ATC6300 whose line configuration (set register 501) has a generator
+        /// on line 2: it stores the module and revision items it reads by name, takes the line configuration from the device and tags it U_G.
+        /// </summary>
+        [Fact]
+        public void Atc6300UploadReadsLineConfiguration()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            // as above, plus the communication settings (401-411, 421-431) and the line configuration the upload reads
+            var map = "unit any\nholding 20523 0\nholding 8432 0\nholding 32781 0\nholding 32783 0\nholding 32785 0\nholding 500 2\n";
+            for (int register = 400; register < 431; register++) map += "holding " + register + " 0\n";
+            var device = NewDevice(TypeId.ATC6300, map, Project.NewProject());
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL40".PadRight(20));
+            for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
+            DeviceAction upload = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UploadConfiguration"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckConfiguration = false;
+                x.IsQuiet = true;
+                upload = x;
+            });
+
+            Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+            Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("LineConfiguration").Value.ToInt());
+            Assert.Contains("U_G", device.Tags);
+        }
+
+        /// <summary>
         /// A 3VA behind a COM800 whose check finds an EFB (set register 1106): Digital output control offers the remote-controlled
         /// EFB output 0 (21 at 1321) with its state from EFB_IO_STATE (bit 0 of 1331, on; MMB_IO_STATE at 1332 off); the user
         /// switches it off and OK writes its deactivate bit (2) to EFB_MMB_OUT_REMOTE (1306).
