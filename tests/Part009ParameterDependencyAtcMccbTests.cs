@@ -144,6 +144,34 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// Upload configuration (as Mass operations runs it) of an ATC6500 with an RS485 module in slot 1 (set register 32865)
+        /// and COM1 address 5 (401): it stores the revision items and the slots' modules through their drop-down list, then reads the set.
+        /// </summary>
+        [Fact]
+        public void Atc6500UploadReadsModulesAndSettings()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            // no password (20524), the module trigger (8433), the modules (32865-32867), the layout (300) and communication settings (401-451)
+            var map = "unit any\nholding 20523 0\nholding 8432 0\nholding 32864 193\nholding 32865 0\nholding 32866 0\nholding 299 0\n";
+            for (int register = 400; register < 451; register++) map += "holding " + register + " " + (register == 400 ? 5 : 0) + "\n";
+            var device = NewDevice(TypeId.ATC6500, map, Project.NewProject());
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL50".PadRight(20));
+            for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
+            DeviceAction upload = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UploadConfiguration"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.CheckConfiguration = false;
+                x.IsQuiet = true;
+                upload = x;
+            });
+
+            Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+            Assert.Equal(193, device.ParameterSetProperties.Get<IProperty>("DeviceExpansionModule1").Value.ToInt());
+            Assert.Equal(5, device.ParameterSetProperties.Get<IProperty>("COM1_Address").Value.ToInt());
+        }
+
+        /// <summary>
         /// A 3VA behind a COM800 whose check finds an EFB (set register 1106): Digital output control offers the remote-controlled
         /// EFB output 0 (21 at 1321) with its state from EFB_IO_STATE (bit 0 of 1331, on; MMB_IO_STATE at 1332 off); the user
         /// switches it off and OK writes its deactivate bit (2) to EFB_MMB_OUT_REMOTE (1306).
