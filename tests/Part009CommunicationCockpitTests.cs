@@ -425,7 +425,7 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>The Ping command of the device's set, run as the cockpit's Ping button runs it; whether it succeeded.</summary>
-        private static bool Ping(Device device)
+        internal static bool Ping(Device device)
         {
             device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["Ping"], x =>
             {
@@ -474,7 +474,7 @@ namespace PowerConfig.Tests
         {
             using (var standIn = new ModbusDevice(0))
             {
-                standIn.Load(new StringReader("unit any\nholding 63000 0\nholding 63001 0\nholding 63002 0\nholding 63004 65535\nholding 63005 65280\nholding 63006 0\nholding 63007 0\nholding 63008 49320\nholding 63009 316\n"));
+                standIn.Load(new StringReader("unit any\nholding 63000 0\nholding 63001 0\nholding 63002 0\nholding 63004 65535\nholding 63005 65280\nholding 63006 0\nholding 63007 0\nholding 63008 49320\nholding 63009 316\nholding 63010 0\nholding 63011 0\n"));
                 standIn.Start();
                 WindowThread.Run(() => ShowCockpit(TypeId.COM800, null, (device, control) =>
                 {
@@ -637,14 +637,14 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>The PC interface chosen in the cockpit's list: Ethernet.</summary>
-        private static void ChooseEthernet(Control control)
+        internal static void ChooseEthernet(Control control)
         {
             var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
             pcInterface.EditValue = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().Single(x => x.InterfaceKind == InterfaceKind.Ethernet);
         }
 
         /// <summary>127.0.0.1 typed in the host address field (and the port, when given), each taken with Enter.</summary>
-        private static void SetAddress(Control control, Device device, int? port)
+        internal static void SetAddress(Control control, Device device, int? port)
         {
             var hostAddress = Descendants(control).OfType<TextEdit>().Single(x => x.Name == "textEditDeviceParameterHostAddress");
             Assert.True(hostAddress.Visible);
@@ -661,7 +661,7 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>The read the cockpit's upload button runs, with the cockpit's parameters, quietly (no confirmation box or progress window).</summary>
-        private static void Upload(Device device, CommunicationDisplayControl control)
+        internal static void Upload(Device device, CommunicationDisplayControl control)
         {
             var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
             Assert.NotEmpty(grid);
@@ -689,7 +689,7 @@ namespace PowerConfig.Tests
             ShowCockpit(typeId, null, check);
         }
 
-        private static void ShowCockpit(TypeId typeId, Action<Device> prepare, Action<Device, CommunicationDisplayControl> check)
+        internal static void ShowCockpit(TypeId typeId, Action<Device> prepare, Action<Device, CommunicationDisplayControl> check)
         {
             var processor = (ICommandProcessor)CommandProcessor.Instance;
             SynchronizationContext mainContext = processor.MainContext;
