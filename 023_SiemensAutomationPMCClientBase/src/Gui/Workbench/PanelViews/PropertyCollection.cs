@@ -67,9 +67,20 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 get { return Attributes.Matches(ReadOnlyAttribute.Yes); }
             }
 
+            /// <summary>A property with an editor of its own takes back what the editor returns, a value of the kind
+            /// the table holds (the text shown for an enum or a bool, which the table's SetValue maps to its value):
+            /// its type is then that of the held value, as the grid refuses a returned value of another type that
+            /// the converter cannot convert.</summary>
             public override Type PropertyType
             {
-                get { return Type.GetType(item.TypeName); }
+                get
+                {
+                    Type type = Type.GetType(item.TypeName);
+                    object value = item.EditorTypeName != null ? GetValue(null) : null;
+                    if (type != null && value != null && !type.IsInstanceOfType(value))
+                        return value.GetType();
+                    return type;
+                }
             }
 
             public override bool CanResetValue(object component)
