@@ -100,10 +100,18 @@ namespace PowerConfig.Tests
         {
             using (Timer timer = new Timer { Interval = 200 })
             {
+                int ticks = 0;
                 timer.Tick += (sender, e) =>
                 {
                     if (answer())
                         timer.Stop();
+                    else if (++ticks > 300)
+                    {
+                        // not answered within a minute: its window is closed, and the test fails on what it finds
+                        timer.Stop();
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(x => x.Visible && !(x is MainForm)).ToList())
+                            form.Hide();
+                    }
                 };
                 timer.Start();
                 step();
