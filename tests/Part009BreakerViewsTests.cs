@@ -716,6 +716,32 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// An ATC6300's and a COM800's overview, closed with their window: none of the device's channels stays in the runtime's polling
+        /// cycles, so a view that is gone neither polls its device when it is online again nor holds up the next device's poll.
+        /// </summary>
+        [Theory]
+        [InlineData("ATC6300")]
+        [InlineData("COM800")]
+        public void ClosedOverviewLeavesNoChannelOfItsDeviceInThePolling(string family)
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice((TypeId)typeof(TypeId).GetField(family).GetValue(null), "unit any\n");
+                Open(device, "Overview");
+                m_Form.Close();
+                m_Form = null;
+
+                var cycles = (PollingCycles<int, TimeBasedPollingCycle>)typeof(Runtime).GetField("m_TimeBasedPollingCycles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Runtime.Instance);
+                Assert.DoesNotContain(cycles.SelectMany(x => x.PollingJobs).SelectMany(x => x.GetChannels()), x => x.Device == device);
+            });
+        }
+
         /// <summary>A CDC whose device status changed, with a SMARTFUSE paired at unit 2: online, its overview lists the end device.</summary>
         [Fact]
         public void CdcOverviewListsTheEndDevices()

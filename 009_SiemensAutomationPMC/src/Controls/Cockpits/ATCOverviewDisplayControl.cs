@@ -624,7 +624,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		{
             m_AtcDevice.OnlineStatus.CheckOut();
             this.atcLineTileWithHeader1.CheckOut();
+			this.m_LineCloseStateTile1.CheckOut();
 			this.atcLineTileWithHeader2.CheckOut();
+			this.m_LineCloseStateTile2.CheckOut();
 			this.atcSupplyTile.CheckOut();
 			this.m_LoadTile.CheckOut();
 			this.m_AlarmTile.CheckOut();

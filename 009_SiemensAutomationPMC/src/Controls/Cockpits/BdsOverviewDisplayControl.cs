@@ -69,6 +69,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             base.Close();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ClosePolling();
+            }
+            base.Dispose(disposing);
+        }
+
         private void ClosePolling()
         {
             if (m_PollBreakerData != null)
