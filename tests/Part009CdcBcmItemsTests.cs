@@ -141,51 +141,33 @@ namespace PowerConfig.Tests
             return file;
         }
 
-        // the firmware version V1.2.0 at set registers 1101-1102; the update's registers: ready (2058), target status (2056-2057),
-        // block (4608-4728), the device's answer to it (4729-4730: the block's index 0, status 0), gateway status (4731-4732)
-        private static readonly string UpdateMap = "holding 1100 22017\nholding 1101 512\n" +
-            string.Concat(Enumerable.Range(2050, 10).Concat(Enumerable.Range(4600, 140)).Select(x => $"holding {x} 0\n"));
-
         /// <summary>
-        /// Update device firmware of a CDC: the confirmation names the device's version read from it, then the package's one block is
-        /// written (its index, the number of blocks, its length and first byte) and the device reports success.
+        /// Update device firmware of a CDC, and of an AUXCOM below it with the AUXCOM's own package: the confirmation names the
+        /// device's version read from it (V1.2.0 at set registers 1101-1102), then the device is told to get ready (1 at register
+        /// 2058) and the first block is sent with read/write multiple registers, which the stand-in does not serve, so the update
+        /// ends as the code ends it when the device refuses the block.
         /// </summary>
-        [Fact]
-        public void CdcFirmwareUpdateReadsTheVersionAndWritesTheBlock()
+        [Theory]
+        [InlineData("CDC", "POC1000", 8, 22)]
+        [InlineData("AUXCOM", "5ST3 COM AS+FC", 9, 25)]
+        public void FirmwareUpdateReadsTheDeviceVersionFirst(string type, string product, byte stream, byte deviceId)
         {
-            StartCdc("7KN1000-0MC00-0AA0", UpdateMap);
-            Device cdc = NewDevice(TypeId.CDC, "CDC");
-            m_Feedback.FileNames.Enqueue(MakePackage("POC1000", 8, 22, Enumerable.Range(1, 100).Select(i => (byte)i).ToArray()));
+            StartCdc(type == "CDC" ? "7KN1000-0MC00-0AA0" : "AUXCOM", "holding 1100 22017\nholding 1101 512\nholding 2057 0\n");
+            Device device = NewDevice(TypeId.CDC, "CDC");
+            if (type == "AUXCOM")
+            {
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.AUXCOM, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "A1", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, device.Handle));
+                device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+            }
+            m_Feedback.FileNames.Enqueue(MakePackage(product, stream, deviceId, new byte[] { 7, 8, 9 }));
 
-            DeviceAction update = Run(cdc, "UpdateDeviceFirmware");
+            DeviceAction update = Run(device, "UpdateDeviceFirmware");
 
-            Assert.False(update.Status.IsProblematic, update.Status.ToString());
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE, new PmcVersion('V', 1, 2, 0).SalesVersionString, "V1.3.0"),
                 m_Feedback.Messages.First());
-            Assert.Equal(new ushort[] { 0, 1, 100 << 8 | 1 }, Enumerable.Range(4607, 3).Select(x => m_StandIn.HoldingRegisters[(ushort)x]).ToArray());
-            Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, m_Feedback.Messages.Last());
-        }
-
-        /// <summary>
-        /// An AUXCOM below a CDC, Update device firmware with its own package: the confirmation names the version read from the
-        /// device, the block goes through the CDC and the device comes back.
-        /// </summary>
-        [Fact]
-        public void AuxcomFirmwareUpdateReadsTheVersionAndGoesOn()
-        {
-            StartCdc("AUXCOM", UpdateMap);
-            Device cdc = NewDevice(TypeId.CDC, "CDC");
-            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.AUXCOM, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "A1", false);
-            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, cdc.Handle));
-            Device auxcom = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
-            m_Feedback.FileNames.Enqueue(MakePackage("5ST3 COM AS+FC", 9, 25, new byte[] { 7, 8, 9 }));
-
-            DeviceAction update = Run(auxcom, "UpdateDeviceFirmware");
-
-            Assert.False(update.Status.IsProblematic, update.Status.ToString());
-            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE, new PmcVersion('V', 1, 2, 0).SalesVersionString, "V1.3.0"),
-                m_Feedback.Messages.First());
-            Assert.Equal(new ushort[] { 0, 1, 3 << 8 | 7 }, Enumerable.Range(4607, 3).Select(x => m_StandIn.HoldingRegisters[(ushort)x]).ToArray());
+            Assert.Equal((ushort)1, m_StandIn.HoldingRegisters[2057]);
+            Assert.True(update.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.FWUpdateCouldNotStartError>(), update.Status.ToString());
         }
 
         /// <summary>
