@@ -48,6 +48,7 @@ namespace PowerConfig.Tests
         {
             m_Handler.Dispose();
             m_StandIn.Dispose();
+            Directory.Delete(m_Dir, true);
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
