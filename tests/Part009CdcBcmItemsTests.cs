@@ -171,6 +171,27 @@ namespace PowerConfig.Tests
             Assert.True(update.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.FWUpdateCouldNotStartError>(), update.Status.ToString());
         }
 
+        /// <summary>An end device below a CDC (its order number among its variants): Upload configuration keeps the Modbus address it was reached at.</summary>
+        [Theory]
+        [InlineData("AUXCOM")]
+        [InlineData("SMARTFUSE")]
+        [InlineData("MCBEM")]
+        [InlineData("MCBAFDDEM")]
+        public void EndDeviceUploadKeepsItsModbusAddress(string type)
+        {
+            StartCdc(type, "");
+            Device cdc = NewDevice(TypeId.CDC, "CDC");
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, (TypeId)typeof(TypeId).GetField(type).GetValue(null), InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "E1", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, cdc.Handle));
+            Device device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.ModbusAddress = 7;
+
+            DeviceAction upload = Run(device, "UploadConfiguration");
+
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            Assert.Equal(7, device.ParameterSetProperties.Get<IProperty>("ModbusAddress").Value.ToInt());
+        }
+
         /// <summary>
         /// Date and time of a CDC, as a mass operation runs it: with its SNTP mode (set register 50232) 0 the clock (set registers
         /// 1024-1025) gets the PC's time in seconds since 1970; with SNTP on it is refused with the warning and the clock stays.
