@@ -145,15 +145,17 @@ namespace PowerConfig.Tests
         /// <summary>
         /// Update device firmware of a CDC, and of an AUXCOM below it with the AUXCOM's own package: the confirmation names the
         /// device's version read from it (V1.2.0 at set registers 1101-1102), then the device is told to get ready (1 at register
-        /// 2058) and the first block is sent with read/write multiple registers, which the stand-in does not serve, so the update
-        /// ends as the code ends it when the device refuses the block.
+        /// 2058), the one block (index 0 of 1 block, 3 bytes, padded with 0xFF) is written with read/write multiple registers to
+        /// 4608 and the device's answer read at 4729 (index 0, status 0), and with gateway and target status 0 the update ends
+        /// with its success message.
         /// </summary>
         [Theory]
         [InlineData("CDC", "POC1000", 8, 22)]
         [InlineData("AUXCOM", "5ST3 COM AS+FC", 9, 25)]
-        public void FirmwareUpdateReadsTheDeviceVersionFirst(string type, string product, byte stream, byte deviceId)
+        public void FirmwareUpdateReadsTheDeviceVersionAndSendsTheBlock(string type, string product, byte stream, byte deviceId)
         {
-            StartCdc(type == "CDC" ? "7KN1000-0MC00-0AA0" : "AUXCOM", "holding 1100 22017\nholding 1101 512\nholding 2057 0\n");
+            StartCdc(type == "CDC" ? "7KN1000-0MC00-0AA0" : "AUXCOM", "holding 1100 22017\nholding 1101 512\n" +
+                string.Concat(Enumerable.Range(2050, 10).Concat(Enumerable.Range(4600, 140)).Select(i => $"holding {i} 0\n")));
             Device device = NewDevice(TypeId.CDC, "CDC");
             if (type == "AUXCOM")
             {
@@ -168,7 +170,10 @@ namespace PowerConfig.Tests
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE, new PmcVersion('V', 1, 2, 0).SalesVersionString, "V1.3.0"),
                 m_Feedback.Messages.First());
             Assert.Equal((ushort)1, m_StandIn.HoldingRegisters[2057]);
-            Assert.True(update.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.FWUpdateCouldNotStartError>(), update.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 1, 0x0307, 0x0809, 0xFFFF }, Enumerable.Range(4607, 5).Select(i => m_StandIn.HoldingRegisters[(ushort)i]));
+            Assert.Equal((ushort)0xFFFF, m_StandIn.HoldingRegisters[4727]);
+            Assert.False(update.Status.IsProblematic, update.Status.ToString());
+            Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, m_Feedback.Messages.Last());
         }
 
         /// <summary>An end device below a CDC (its order number among its variants): Upload configuration keeps the Modbus address it was reached at.</summary>

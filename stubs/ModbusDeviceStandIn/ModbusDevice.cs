@@ -12,6 +12,7 @@ namespace ModbusDeviceStandIn
     /// Listens on 127.0.0.1 and answers Modbus TCP requests for its unit id from the register map it is given:
     /// 0x01 read coils, 0x02 read discrete inputs, 0x03 read holding registers, 0x04 read input registers, 0x05 write single coil,
     /// 0x06 write single register, 0x10 write multiple registers, 0x11 report slave id,
+    /// 0x17 read/write multiple registers (the holding registers written first, then read),
     /// 0x2B/0x0E read device identification (the objects it is given, from the object asked for on),
     /// 0x68 read holding registers followed by four status bytes,
     /// 0x64 read event memory (the records from the object id on), 0x6C read a device file (open, packets of 240 bytes, close),
@@ -258,6 +259,33 @@ namespace ModbusDeviceStandIn
                             HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
                         }
                         return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
+                    case 0x17:
+                        {
+                            // read start and count in pdu[1..4], write start, count and byte count in pdu[5..9], then the values
+                            ushort writeAddress = (ushort)(pdu[5] << 8 | pdu[6]);
+                            ushort writeCount = (ushort)(pdu[7] << 8 | pdu[8]);
+                            for (int i = 0; i < writeCount; i++)
+                            {
+                                if (!HoldingRegisters.ContainsKey((ushort)(writeAddress + i))) return Exception(function, 0x02);
+                            }
+                            for (int i = 0; i < count; i++)
+                            {
+                                if (!HoldingRegisters.ContainsKey((ushort)(address + i))) return Exception(function, 0x02);
+                            }
+                            for (int i = 0; i < writeCount; i++)
+                            {
+                                HoldingRegisters[(ushort)(writeAddress + i)] = (ushort)(pdu[10 + 2 * i] << 8 | pdu[11 + 2 * i]);
+                            }
+                            byte[] result = new byte[2 + 2 * count];
+                            result[0] = function;
+                            result[1] = (byte)(2 * count);
+                            for (int i = 0; i < count; i++)
+                            {
+                                result[2 + 2 * i] = (byte)(HoldingRegisters[(ushort)(address + i)] >> 8);
+                                result[3 + 2 * i] = (byte)HoldingRegisters[(ushort)(address + i)];
+                            }
+                            return result;
+                        }
                     case 0x11:
                         {
                             byte[] result = new byte[2 + SlaveIdData.Length];
