@@ -5,7 +5,9 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Runtime;
 
 namespace Siemens.Automation.PMC.Controls
 {
@@ -35,7 +37,8 @@ namespace Siemens.Automation.PMC.Controls
             {
                 var counter = m_Counters[i];
                 var activeBox = new CheckBox { Text = counter.Text, Checked = allActive, Location = new Point(12, 12 + 28 * i), Size = new Size(260, 22) };
-                var valueBox = new TextBox { Text = "0", Location = new Point(280, 12 + 28 * i), Size = new Size(90, 22) };
+                var lastValue = ((IRuntimeInfo)counter).LastValueEventArgs;
+                var valueBox = new TextBox { Text = lastValue != null && lastValue.DataTransfer == DataTransfer.ValidData ? lastValue.Value.ToString(CultureInfo.CurrentCulture) : "0", Location = new Point(280, 12 + 28 * i), Size = new Size(90, 22) };
                 var unitLabel = new Label { Text = counter.Unit, Location = new Point(374, 15 + 28 * i), Size = new Size(40, 22) };
                 m_ActiveBoxes.Add(activeBox);
                 m_ValueBoxes.Add(valueBox);

@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Dialogs;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The PAC meters' actions that read their sets' module, output, counter and serial items, run as the Device menu runs
+    /// them against the Modbus device stand-in on 127.0.0.1.
+    /// </summary>
+    public class Part009PacModuleItemsTests : IDisposable
+    {
+        private const string Rs485Module = "7KM9300-0AM00-0AA0";
+        private const string ProfinetModule = "7KM9300-0AE02-0AA0";
+
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly TestFeedback m_Feedback = new TestFeedback { Answer = DialogResult.Yes };
+
+        public Part009PacModuleItemsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>An I&amp;M 0 block (27 registers) with the order number and firmware V3.1.0 from the set register given.</summary>
+        private void PutIm0(int register, string orderId)
+        {
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(register - 1 + i)] = im0[i];
+        }
+
+        /// <summary>The stand-in as a meter of the type: identification, its I&amp;M 0, password, Ethernet registers, the given set registers zero, and the map's lines.</summary>
+        private void StartDevice(string type, string orderId, IEnumerable<int> zeros, string map = "")
+        {
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            PutIm0(64522, orderId);
+            foreach (int register in zeros.Concat(Enumerable.Range(65293, 14)).Concat(Enumerable.Range(63001, 20)))
+                if (!m_Device.HoldingRegisters.ContainsKey((ushort)(register - 1))) m_Device.HoldingRegisters[(ushort)(register - 1)] = 0;
+            m_Device.Start();
+        }
+
+        private Device CreateDevice(TypeId typeId)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            device.Handle.Communication.ModbusAddress = 255;
+            return device;
+        }
+
+        /// <summary>Runs the command as the Device menu does (its confirmation and the device check on, no progress bar), a user answering its
+        /// forms and Yes to its questions (kept in m_Feedback).</summary>
+        private DeviceAction Run(Device device, string commandName, Func<Form, bool> user = null)
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (user != null && form.Visible && user(form)) timer.Stop();
+            };
+            timer.Start();
+            try
+            {
+                DeviceAction action = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[commandName], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.DisableCommunicationError = true;
+                    x.IsQuiet = true;
+                    action = x;
+                });
+                return action;
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+
+        private double ReadDouble(int register)
+        {
+            var bytes = Enumerable.Reverse(Enumerable.Range(register - 1, 4).SelectMany(x => new[] { (byte)(m_Device.HoldingRegisters[(ushort)x] >> 8), (byte)m_Device.HoldingRegisters[(ushort)x] })).ToArray();
+            return BitConverter.ToDouble(bytes, 0);
+        }
+
+        /// <summary>
+        /// A PAC2200's Digital output control: with its output set for remote switching (action 2 at set register 50037) the dialog
+        /// lists output 0.0 with its state (set register 207) and OK writes its command (1: on) to 0xEA69; with another action the
+        /// dialog lists nothing and nothing is written.
+        /// </summary>
+        [Theory]
+        [InlineData(2, 1)]
+        [InlineData(0, 0)]
+        public void Pac2200DigitalOutputIsListedWhenSetForRemoteSwitching(int action, int written)
+        {
+            StartDevice("PAC2200", "7KM2200-2EA30-1EA1", new[] { 50037, 50038, 207, 208, 60009 });
+            m_Device.HoldingRegisters[50037] = (ushort)action;
+            Device device = CreateDevice(TypeId.PAC2200);
+            int listed = -1;
+
+            DeviceAction control = Run(device, "DigitalOutputControl", form =>
+            {
+                if (!(form is ChangingDigitalOutputs)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                listed = boxes.Count;
+                boxes.ForEach(x => x.Checked = true);
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.False(control.Status.IsProblematic, control.Status.ToString());
+            Assert.Equal(written, listed);
+            Assert.Equal((ushort)written, m_Device.HoldingRegisters[60008]);
+        }
+
+        /// <summary>
+        /// Set energy counters lists the meter's ten energy counters (import/export active and reactive, apparent, tariffs 1 and 2,
+        /// set registers 801-840) with the device's values; two changed and OK are written; Reset energy counters writes 0 to all.
+        /// The PAC3220's Set counters also lists its operating hours and universal counters (213-218).
+        /// </summary>
+        [Theory]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0")]
+        [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
+        public void EnergyCountersAreListedSetAndReset(string type, string orderId)
+        {
+            TypeId typeId = type == "PAC3220" ? TypeId.PAC3220 : TypeId.PAC4200;
+            StartDevice(type, orderId, Enumerable.Range(801, 40).Concat(Enumerable.Range(213, 6)).Concat(new[] { 50232, 50233 }));
+            byte[] value = Enumerable.Reverse(BitConverter.GetBytes(1500.0)).ToArray();
+            for (int i = 0; i < 4; i++) m_Device.HoldingRegisters[(ushort)(804 + i)] = (ushort)(value[2 * i] << 8 | value[2 * i + 1]);
+            Device device = CreateDevice(typeId);
+            device.Password = "0";
+            List<string> rows = null;
+            Func<Form, bool> user = form =>
+            {
+                if (!(form is SetCountersForm)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                var values = Descendants(form).OfType<TextBox>().ToList();
+                rows = boxes.Select((x, i) => x.Text + "=" + values[i].Text).ToList();
+                boxes[0].Checked = boxes[1].Checked = true;
+                values[0].Text = "1234";
+                values[1].Text = "5678";
+                form.AcceptButton.PerformClick();
+                return true;
+            };
+
+            DeviceAction set = Run(device, "SetEnergyCounters", user);
+
+            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString());
+            Assert.Equal(10, rows.Count);
+            Assert.Equal("Active energy import tariff 2=1500", rows[1]);
+            Assert.Equal(1234.0, ReadDouble(801));
+            Assert.Equal(5678.0, ReadDouble(805));
+
+            DeviceAction reset = Run(device, "ResetEnergyCounters");
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.All(Enumerable.Range(800, 40), x => Assert.Equal((ushort)0, m_Device.HoldingRegisters[(ushort)x]));
+
+            if (typeId == TypeId.PAC3220)
+            {
+                Run(device, "SetCounters", user);
+                Assert.Equal(13, rows.Count);
+                Assert.Contains("Operating hours=0", rows);
+            }
+        }
+
+        /// <summary>
+        /// A PAC4200 with an RS485 module in slot 1 and a PROFINET module in slot 2 (their I&amp;M 0 at set registers 64550 and 64609),
+        /// as the project has them: Read communication settings checks the device without a question, reads the settings and, the
+        /// device's MAC address being the PROFINET module's (set register 63348), takes the device as reached through the module.
+        /// </summary>
+        [Fact]
+        public void Pac4200ModulesAreTakenByTheDeviceCheck()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(64577, 32).Concat(Enumerable.Range(64636, 32)).Concat(Enumerable.Range(63348, 3)));
+            PutIm0(64550, Rs485Module);
+            PutIm0(64609, ProfinetModule);
+            m_Device.HoldingRegisters[63000] = m_Device.HoldingRegisters[63347] = 0x0800;
+            m_Device.HoldingRegisters[63001] = m_Device.HoldingRegisters[63348] = 0x0601;
+            m_Device.HoldingRegisters[63002] = m_Device.HoldingRegisters[63349] = 0x0203;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(1);
+            device.ParameterSetProperties.Get<IProperty>("Slot2_PluggedModule").SetValue(4);
+
+            DeviceAction read = Run(device, "UpdateCommunicationProperties");
+
+            Assert.False(read.Status.IsProblematic || read.Status.IsCancelled, read.Status.ToString());
+            Assert.Empty(m_Feedback.Messages);
+            Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+        }
+    }
+}
