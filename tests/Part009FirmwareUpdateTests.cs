@@ -44,7 +44,8 @@ namespace PowerConfig.Tests
             im0[21] = 1 << 8;
             for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
             // password words, the block transfer and update command registers, the flash status (no error, done)
-            foreach (int register in Enumerable.Range(65293, 7).Concat(Enumerable.Range(61200, 124)).Concat(new[] { 65305, 65009, 65010 }))
+            // and the slots' empty module I&M 0 blocks (set registers 64550 and 64609)
+            foreach (int register in Enumerable.Range(65293, 7).Concat(Enumerable.Range(61200, 124)).Concat(new[] { 65305, 65009, 65010 }).Concat(Enumerable.Range(64549, 87)))
                 m_Device.HoldingRegisters[(ushort)register] = 0;
             m_Device.Start();
         }

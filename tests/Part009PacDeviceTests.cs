@@ -142,7 +142,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac4200EnergyCountersAreReset()
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 800 16531\nholding 801 0\nholding 802 0\nholding 803 0\n");
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 800 16531\n" + string.Concat(Enumerable.Range(801, 39).Select(x => "holding " + x + " 0\n")));
             Device device = CreateDevice(TypeId.PAC4200);
 
             DeviceAction reset = Run(device, "ResetEnergyCounters");

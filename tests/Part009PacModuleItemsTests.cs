@@ -216,5 +216,38 @@ namespace PowerConfig.Tests
             Assert.Empty(m_Feedback.Messages);
             Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
         }
+
+        /// <summary>
+        /// A PAC1500 on RS485 below a universal Modbus gateway (its Modbus port at the stand-in): address 17, 38400 baud and 8N2 set in
+        /// the Communication view and taken by Accept's action are written one register each (set registers 63101-63105: address,
+        /// baud rate, parity 0 and stop bits 2 of the bit settings, protocol), then committed (1 to the save register 301).
+        /// </summary>
+        [Fact]
+        public void Pac1500SerialSettingsAreWritten()
+        {
+            var map = new StringBuilder("unit any\nholding 200 3\nholding 201 0\nholding 300 0\n");
+            byte[] serialNumber = Encoding.ASCII.GetBytes("7G7A000012345678");
+            for (int i = 0; i < 8; i++) map.AppendFormat("holding {0} {1}\n", 210 + i, serialNumber[2 * i] << 8 | serialNumber[2 * i + 1]);
+            for (int i = 63100; i < 63105; i++) map.AppendFormat("holding {0} 0\n", i);
+            m_Device.Load(new StringReader(map.ToString()));
+            m_Device.Start();
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1500, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_Address").SetValue(17);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_BaudRate").SetValue(38400);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_BitSettings").SetValue("8N2");
+
+            DeviceAction change = Run(device, "ChangeConnection");
+
+            Assert.False(change.Status.IsProblematic || change.Status.IsCancelled, change.Status.ToString());
+            Assert.Equal(new ushort[] { 17, 38400, 0, 2, 0, 1 }, new[] { 63100, 63101, 63102, 63103, 63104, 300 }.Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
     }
 }

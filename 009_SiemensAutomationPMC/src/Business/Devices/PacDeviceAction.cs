@@ -1096,7 +1096,8 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         /// <summary>
         /// Slot 1 to slotCount with the module each one holds, read from the modules' I&amp;M 0 data
-        /// ("Slot&lt;n&gt;_" + moduleInfoName).
+        /// ("Slot&lt;n&gt;_" + moduleInfoName); a slot whose I&amp;M 0 can't be read or names no order
+        /// number holds none.
         /// </summary>
         protected Dictionary<int, SlotInfo> GetSlotOccupancy(int slotCount, string moduleInfoName)
         {
@@ -1104,7 +1105,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             for (int slot = 1; slot <= slotCount; slot++)
             {
                 IMData im0Data = GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("Slot" + slot + "_" + moduleInfoName));
-                ModuleTypeEnum moduleType = im0Data.Equals(IMData.NullData) ? ModuleTypeEnum.None : GetPluggedModule(im0Data);
+                ModuleTypeEnum moduleType = im0Data.Equals(IMData.NullData) || im0Data.OrderID.Length == 0 ? ModuleTypeEnum.None : GetPluggedModule(im0Data);
                 slotInfos.Add(slot, new SlotInfo(moduleType, im0Data));
             }
             return slotInfos;

@@ -181,7 +181,8 @@ namespace Siemens.Automation.PMC.Business.Devices
                         if (text != null)
                         {
                             int protocol;
-                            return int.TryParse(text, out protocol) ? (SerialProtocolType)protocol : (SerialProtocolType)Enum.Parse(typeof(SerialProtocolType), text);
+                            SerialProtocolType named;
+                            return int.TryParse(text, out protocol) ? (SerialProtocolType)protocol : Enum.TryParse(text, out named) ? named : SerialProtocolTypeExtensions.FromDisplayName(text);
                         }
                         return (SerialProtocolType)System.Convert.ToInt32(value, culture);
                     case Kind.Binary:
@@ -270,6 +271,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
             if (m_Value is BaudRate) return ((BaudRate)m_Value).ToDisplayString();
             if (m_Value is Format) return ((Format)m_Value).ToDisplayString();
+            if (m_Value is SerialProtocolType) return ((SerialProtocolType)m_Value).ToDisplayString();
             if (m_Value is byte[]) return BitConverter.ToString((byte[])m_Value);
             if (m_Value is bool) return (bool)m_Value ? "1" : "0";
             if (m_Value is System.Drawing.Color) return ((System.Drawing.Color)m_Value).Name;
