@@ -25,6 +25,7 @@ namespace PowerConfig.Tests
     {
         private const string Rs485Module = "7KM9300-0AM00-0AA0";
         private const string ProfinetModule = "7KM9300-0AE02-0AA0";
+        private const string DidoModule = "7KM9200-0AB00-0AA0";
 
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly TestFeedback m_Feedback = new TestFeedback { Answer = DialogResult.Yes };
@@ -193,28 +194,78 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC4200 with an RS485 module in slot 1 and a PROFINET module in slot 2 (their I&amp;M 0 at set registers 64550 and 64609),
-        /// as the project has them: Read communication settings checks the device without a question, reads the settings and, the
-        /// device's MAC address being the PROFINET module's (set register 63348), takes the device as reached through the module.
+        /// A PAC4200 with a PROFINET module in slot 1 and a digital I/O module in slot 2 (their I&amp;M 0 at set registers 64550 and
+        /// 64609; its code lets one communication module be plugged), a PAC3220 with an RS485 module in slot 1: Read communication
+        /// settings checks the device. A project holding the modules is not asked; one holding none is asked whether to take the
+        /// device's configuration, and Yes sets the slots. The PAC4200's MAC address being its PROFINET module's (set register
+        /// 63248), it is taken as reached through the module.
         /// </summary>
-        [Fact]
-        public void Pac4200ModulesAreTakenByTheDeviceCheck()
+        [Theory]
+        [InlineData("PAC4200", true)]
+        [InlineData("PAC4200", false)]
+        [InlineData("PAC3220", true)]
+        public void ModulesAreTakenByTheDeviceCheck(string type, bool projectHasModules)
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(64577, 32).Concat(Enumerable.Range(64636, 32)).Concat(Enumerable.Range(63348, 3)));
-            PutIm0(64550, Rs485Module);
-            PutIm0(64609, ProfinetModule);
-            m_Device.HoldingRegisters[63000] = m_Device.HoldingRegisters[63347] = 0x0800;
-            m_Device.HoldingRegisters[63001] = m_Device.HoldingRegisters[63348] = 0x0601;
-            m_Device.HoldingRegisters[63002] = m_Device.HoldingRegisters[63349] = 0x0203;
-            Device device = CreateDevice(TypeId.PAC4200);
-            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(1);
-            device.ParameterSetProperties.Get<IProperty>("Slot2_PluggedModule").SetValue(4);
+            bool pac4200 = type == "PAC4200";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
+                Enumerable.Range(64577, 32).Concat(Enumerable.Range(64636, 32)).Concat(Enumerable.Range(63248, 3)).Concat(Enumerable.Range(64609, 27)));
+            PutIm0(64550, pac4200 ? ProfinetModule : Rs485Module);
+            if (pac4200) PutIm0(64609, DidoModule);
+            m_Device.HoldingRegisters[63000] = m_Device.HoldingRegisters[63247] = 0x0800;
+            m_Device.HoldingRegisters[63001] = m_Device.HoldingRegisters[63248] = 0x0601;
+            m_Device.HoldingRegisters[63002] = m_Device.HoldingRegisters[63249] = 0x0203;
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : TypeId.PAC3220);
+            if (projectHasModules)
+            {
+                device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(pac4200 ? 4 : 1);
+                if (pac4200) device.ParameterSetProperties.Get<IProperty>("Slot2_PluggedModule").SetValue(3);
+            }
 
             DeviceAction read = Run(device, "UpdateCommunicationProperties");
 
             Assert.False(read.Status.IsProblematic || read.Status.IsCancelled, read.Status.ToString());
-            Assert.Empty(m_Feedback.Messages);
-            Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+            Assert.Equal(projectHasModules ? 0 : 1, m_Feedback.Messages.Count);
+            Assert.Equal(pac4200 ? new[] { 4, 3 } : new[] { 1, 0 }, new[] { 1, 2 }.Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
+            if (pac4200) Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+        }
+
+        /// <summary>
+        /// The Properties view shows a PAC3220's plugged module rows by their list texts and its RS485 protocol in words, as the
+        /// Communication view does; a PAC3200's Ethernet protocol likewise.
+        /// </summary>
+        [Fact]
+        public void PropertiesViewShowsModulesAndProtocolsInWords()
+        {
+            var app = new TestApplication();
+            var handler = app.ProjectHandler = new ProjectHandler(app);
+            WindowThread.Run(() =>
+            {
+                handler.CreateProject(new NewProject("", "", "Plant"));
+                try
+                {
+                    Func<TypeId, string[], IEnumerable<string>> shown = (typeId, names) =>
+                    {
+                        var command = new CommandNewProjectItem(handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, handler.Project.MasterData.Handle, "Meter");
+                        Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                        Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                        using (var form = new Form { Width = 900, Height = 600 })
+                        {
+                            var workspace = new Siemens.Automation.PMC.Controls.Cockpits.WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = handler };
+                            form.Controls.Add(workspace);
+                            form.Show();
+                            ((Siemens.Automation.PMC.Controls.Navigation.INavigationContext)workspace).SetContext(new Siemens.Automation.PMC.Controls.Navigation.NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                            ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
+                            return names.Select(x => lines.GetItemNode(device.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
+                        }
+                    };
+                    Assert.Equal(new[] { "None", "None", "Modbus RTU", "Modbus RTU" }, shown(TypeId.PAC3220, new[] { "Slot1_PluggedModule", "Slot2_PluggedModule", "Slot1_PacRS485_Protocol", "Slot2_PacRS485_Protocol" }));
+                    Assert.Equal(new[] { "Modbus TCP" }, shown(TypeId.PAC3200, new[] { "Protocol" }));
+                }
+                finally
+                {
+                    handler.CloseProject();
+                }
+            });
         }
 
         /// <summary>
