@@ -195,29 +195,30 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// A PAC4200 with a PROFINET module in slot 1 and a digital I/O module in slot 2 (their I&amp;M 0 at set registers 64550 and
-        /// 64609; its code lets one communication module be plugged), a PAC3220 with an RS485 module in slot 1: Read communication
+        /// 64609; its code lets one communication module be plugged), a PAC3220 with an RS485 module in slot 1, a PAC3200 with a PROFINET module: Read communication
         /// settings checks the device. A project holding the modules is not asked; one holding none is asked whether to take the
-        /// device's configuration, and Yes sets the slots. The PAC4200's MAC address being its PROFINET module's (set register
+        /// device's configuration, and Yes sets the slots. The PAC4200's and PAC3200's MAC address being its PROFINET module's (set register
         /// 63248), it is taken as reached through the module.
         /// </summary>
         [Theory]
         [InlineData("PAC4200", true)]
         [InlineData("PAC4200", false)]
         [InlineData("PAC3220", true)]
+        [InlineData("PAC3200", true)]
         public void ModulesAreTakenByTheDeviceCheck(string type, bool projectHasModules)
         {
-            bool pac4200 = type == "PAC4200";
-            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
+            bool pac4200 = type == "PAC4200", pac3200 = type == "PAC3200", pac3220 = type == "PAC3220";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : pac3200 ? "7KM2112-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
                 Enumerable.Range(64577, 32).Concat(Enumerable.Range(64636, 32)).Concat(Enumerable.Range(63248, 3)).Concat(Enumerable.Range(64609, 27)));
-            PutIm0(64550, pac4200 ? ProfinetModule : Rs485Module);
+            PutIm0(64550, pac4200 || pac3200 ? ProfinetModule : Rs485Module);
             if (pac4200) PutIm0(64609, DidoModule);
             m_Device.HoldingRegisters[63000] = m_Device.HoldingRegisters[63247] = 0x0800;
             m_Device.HoldingRegisters[63001] = m_Device.HoldingRegisters[63248] = 0x0601;
             m_Device.HoldingRegisters[63002] = m_Device.HoldingRegisters[63249] = 0x0203;
-            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : TypeId.PAC3220);
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : pac3200 ? TypeId.PAC3200 : TypeId.PAC3220);
             if (projectHasModules)
             {
-                device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(pac4200 ? 4 : 1);
+                device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(pac4200 || pac3200 ? 4 : 1);
                 if (pac4200) device.ParameterSetProperties.Get<IProperty>("Slot2_PluggedModule").SetValue(3);
             }
 
@@ -225,8 +226,8 @@ namespace PowerConfig.Tests
 
             Assert.False(read.Status.IsProblematic || read.Status.IsCancelled, read.Status.ToString());
             Assert.Equal(projectHasModules ? 0 : 1, m_Feedback.Messages.Count);
-            Assert.Equal(pac4200 ? new[] { 4, 3 } : new[] { 1, 0 }, new[] { 1, 2 }.Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
-            if (pac4200) Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+            if (!pac3200) Assert.Equal(pac4200 ? new[] { 4, 3 } : new[] { 1, 0 }, new[] { 1, 2 }.Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
+            if (!pac3220) Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
         }
 
         /// <summary>
