@@ -144,6 +144,38 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC4200 with a digital I/O module in slot 1 (its I&amp;M 0 at set register 64550; the project's Slot 1 plugged module DI/DO
+        /// tags it MOD_DIDO_SLOT1): Digital
+        /// output control lists the module's output 4.0, whose action read from the meter is 2 (set register 50045), with its state
+        /// (set register 219), and OK writes its command 0x4001 (output 4.0 on) to 60009.
+        /// </summary>
+        [Fact]
+        public void Pac4200ModuleOutputIsSwitched()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", new[] { 50041, 50043, 50045, 50047, 50049, 50051, 211, 212, 219, 220, 221, 222, 60009 });
+            m_Device.HoldingRegisters[50044] = 2;
+            PutIm0(64550, DidoModule);
+            Device device = CreateDevice(TypeId.PAC4200);
+            // the module chosen as the Properties view sets it
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule"), "3")).Do();
+            List<string> listed = null;
+
+            DeviceAction control = Run(device, "DigitalOutputControl", form =>
+            {
+                if (!(form is ChangingDigitalOutputs)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                listed = boxes.Select(x => x.Text).ToList();
+                boxes.ForEach(x => x.Checked = true);
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Equal(new[] { "Digital output 4.0" }, listed);
+            Assert.Equal((ushort)0x4001, m_Device.HoldingRegisters[60008]);
+        }
+
+        /// <summary>
         /// Set energy counters lists the meter's ten energy counters (import/export active and reactive, apparent, tariffs 1 and 2,
         /// set registers 801-840) with the device's values; two changed and OK are written; Reset energy counters writes 0 to all.
         /// The PAC3220's Set counters also lists its operating hours and universal counters (213-218).
