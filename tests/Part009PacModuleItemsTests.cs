@@ -144,20 +144,25 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC4200 with a digital I/O module in slot 1 (its I&amp;M 0 at set register 64550; the project's Slot 1 plugged module DI/DO
-        /// tags it MOD_DIDO_SLOT1): Digital
-        /// output control lists the module's output 4.0, whose action read from the meter is 2 (set register 50045), with its state
-        /// (set register 219), and OK writes its command 0x4001 (output 4.0 on) to 60009.
+        /// A PAC4200 and a PAC3220 with a digital I/O module in slot 1 (its I&amp;M 0 at set register 64550; the project's Slot 1
+        /// plugged module DI/DO tags it MOD_DIDO_SLOT1): Digital output control lists the module's output 4.0, whose action (read
+        /// from the PAC4200 at set register 50045, the PAC3220's project value) is 2, with its state (set register 219 or 209), and
+        /// OK writes its command 0x4001 (output 4.0 on) to 60009 or 0xEA69.
         /// </summary>
-        [Fact]
-        public void Pac4200ModuleOutputIsSwitched()
+        [Theory]
+        [InlineData("PAC4200", 60008)]
+        [InlineData("PAC3220", 0xEA68)]
+        public void ModuleOutputIsSwitched(string type, int commandRegister)
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", new[] { 50041, 50043, 50045, 50047, 50049, 50051, 211, 212, 219, 220, 221, 222, 60009 });
+            bool pac4200 = type == "PAC4200";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
+                new[] { 50041, 50043, 50045, 50047, 50049, 50051, 207, 208, 209, 210, 211, 212, 219, 220, 221, 222, commandRegister + 1, 65302, 65303, 65304 });
             m_Device.HoldingRegisters[50044] = 2;
             PutIm0(64550, DidoModule);
-            Device device = CreateDevice(TypeId.PAC4200);
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : TypeId.PAC3220);
             // the module chosen as the Properties view sets it
             ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule"), "3")).Do();
+            if (!pac4200) device.ParameterSetProperties.Get<IProperty>("DigitalOutput4.0Action").SetValue(2);
             List<string> listed = null;
 
             DeviceAction control = Run(device, "DigitalOutputControl", form =>
@@ -172,7 +177,7 @@ namespace PowerConfig.Tests
 
             Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
             Assert.Equal(new[] { "Digital output 4.0" }, listed);
-            Assert.Equal((ushort)0x4001, m_Device.HoldingRegisters[60008]);
+            Assert.Equal((ushort)0x4001, m_Device.HoldingRegisters[(ushort)commandRegister]);
         }
 
         /// <summary>
