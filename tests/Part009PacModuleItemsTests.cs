@@ -1,0 +1,342 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Dialogs;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The PAC meters' actions that read their sets' module, output, counter and serial items, run as the Device menu runs
+    /// them against the Modbus device stand-in on 127.0.0.1.
+    /// </summary>
+    public class Part009PacModuleItemsTests : IDisposable
+    {
+        private const string Rs485Module = "7KM9300-0AM00-0AA0";
+        private const string ProfinetModule = "7KM9300-0AE02-0AA0";
+        private const string DidoModule = "7KM9200-0AB00-0AA0";
+
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+        private readonly TestFeedback m_Feedback = new TestFeedback { Answer = DialogResult.Yes };
+
+        public Part009PacModuleItemsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>An I&amp;M 0 block (27 registers) with the order number and firmware V3.1.0 from the set register given.</summary>
+        private void PutIm0(int register, string orderId)
+        {
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(register - 1 + i)] = im0[i];
+        }
+
+        /// <summary>The stand-in as a meter of the type: identification, its I&amp;M 0, password, Ethernet registers, the given set registers zero, and the map's lines.</summary>
+        private void StartDevice(string type, string orderId, IEnumerable<int> zeros, string map = "")
+        {
+            m_Device.Load(new StringReader("unit 255\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            PutIm0(64522, orderId);
+            foreach (int register in zeros.Concat(Enumerable.Range(65293, 14)).Concat(Enumerable.Range(63001, 20)))
+                if (!m_Device.HoldingRegisters.ContainsKey((ushort)(register - 1))) m_Device.HoldingRegisters[(ushort)(register - 1)] = 0;
+            m_Device.Start();
+        }
+
+        private Device CreateDevice(TypeId typeId)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            device.Handle.Communication.ModbusAddress = 255;
+            return device;
+        }
+
+        /// <summary>Runs the command as the Device menu does (its confirmation and the device check on, no progress bar), a user answering its
+        /// forms and Yes to its questions (kept in m_Feedback).</summary>
+        private DeviceAction Run(Device device, string commandName, Func<Form, bool> user = null)
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (user != null && form.Visible && user(form)) timer.Stop();
+            };
+            timer.Start();
+            try
+            {
+                DeviceAction action = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[commandName], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.DisableCommunicationError = true;
+                    x.IsQuiet = true;
+                    action = x;
+                });
+                return action;
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+
+        private double ReadDouble(int register)
+        {
+            var bytes = Enumerable.Reverse(Enumerable.Range(register - 1, 4).SelectMany(x => new[] { (byte)(m_Device.HoldingRegisters[(ushort)x] >> 8), (byte)m_Device.HoldingRegisters[(ushort)x] })).ToArray();
+            return BitConverter.ToDouble(bytes, 0);
+        }
+
+        /// <summary>
+        /// A PAC2200's Digital output control: with its output set for remote switching (action 2 at set register 50037) the dialog
+        /// lists output 0.0 with its state (set register 207) and OK writes its command (1: on) to 0xEA69; with another action the
+        /// dialog lists nothing and nothing is written.
+        /// </summary>
+        [Theory]
+        [InlineData(2, 1)]
+        [InlineData(0, 0)]
+        public void Pac2200DigitalOutputIsListedWhenSetForRemoteSwitching(int action, int written)
+        {
+            StartDevice("PAC2200", "7KM2200-2EA30-1EA1", new[] { 50037, 50038, 207, 208, 60009 });
+            m_Device.HoldingRegisters[50037] = (ushort)action;
+            Device device = CreateDevice(TypeId.PAC2200);
+            int listed = -1;
+
+            DeviceAction control = Run(device, "DigitalOutputControl", form =>
+            {
+                if (!(form is ChangingDigitalOutputs)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                listed = boxes.Count;
+                boxes.ForEach(x => x.Checked = true);
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.False(control.Status.IsProblematic, control.Status.ToString());
+            Assert.Equal(written, listed);
+            Assert.Equal((ushort)written, m_Device.HoldingRegisters[60008]);
+        }
+
+        /// <summary>
+        /// A PAC4200 and a PAC3220 with a digital I/O module in slot 1 (its I&amp;M 0 at set register 64550; the project's Slot 1
+        /// plugged module DI/DO tags it MOD_DIDO_SLOT1): Digital output control lists the module's output 4.0, whose action (read
+        /// from the PAC4200 at set register 50045, the PAC3220's project value) is 2, with its state (set register 219 or 209), and
+        /// OK writes its command 0x4001 (output 4.0 on) to 60009 or 0xEA69.
+        /// </summary>
+        [Theory]
+        [InlineData("PAC4200", 60008)]
+        [InlineData("PAC3220", 0xEA68)]
+        public void ModuleOutputIsSwitched(string type, int commandRegister)
+        {
+            bool pac4200 = type == "PAC4200";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
+                new[] { 50041, 50043, 50045, 50047, 50049, 50051, 207, 208, 209, 210, 211, 212, 219, 220, 221, 222, commandRegister + 1, 65302, 65303, 65304 });
+            m_Device.HoldingRegisters[50044] = 2;
+            PutIm0(64550, DidoModule);
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : TypeId.PAC3220);
+            // the module chosen as the Properties view sets it
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule"), "3")).Do();
+            if (!pac4200) device.ParameterSetProperties.Get<IProperty>("DigitalOutput4.0Action").SetValue(2);
+            List<string> listed = null;
+
+            DeviceAction control = Run(device, "DigitalOutputControl", form =>
+            {
+                if (!(form is ChangingDigitalOutputs)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                listed = boxes.Select(x => x.Text).ToList();
+                boxes.ForEach(x => x.Checked = true);
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Equal(new[] { "Digital output 4.0" }, listed);
+            Assert.Equal((ushort)0x4001, m_Device.HoldingRegisters[(ushort)commandRegister]);
+        }
+
+        /// <summary>
+        /// Set energy counters lists the meter's ten energy counters (import/export active and reactive, apparent, tariffs 1 and 2,
+        /// set registers 801-840) with the device's values; two changed and OK are written; Reset energy counters writes 0 to all.
+        /// The PAC3220's Set counters also lists its operating hours and universal counters (213-218).
+        /// </summary>
+        [Theory]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0")]
+        [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
+        public void EnergyCountersAreListedSetAndReset(string type, string orderId)
+        {
+            TypeId typeId = type == "PAC3220" ? TypeId.PAC3220 : TypeId.PAC4200;
+            StartDevice(type, orderId, Enumerable.Range(801, 40).Concat(Enumerable.Range(213, 6)).Concat(new[] { 50232, 50233 }));
+            byte[] value = Enumerable.Reverse(BitConverter.GetBytes(1500.0)).ToArray();
+            for (int i = 0; i < 4; i++) m_Device.HoldingRegisters[(ushort)(804 + i)] = (ushort)(value[2 * i] << 8 | value[2 * i + 1]);
+            Device device = CreateDevice(typeId);
+            device.Password = "0";
+            List<string> rows = null;
+            Func<Form, bool> user = form =>
+            {
+                if (!(form is SetCountersForm)) return false;
+                var boxes = Descendants(form).OfType<CheckBox>().ToList();
+                var values = Descendants(form).OfType<TextBox>().ToList();
+                rows = boxes.Select((x, i) => x.Text + "=" + values[i].Text).ToList();
+                boxes[0].Checked = boxes[1].Checked = true;
+                values[0].Text = "1234";
+                values[1].Text = "5678";
+                form.AcceptButton.PerformClick();
+                return true;
+            };
+
+            DeviceAction set = Run(device, "SetEnergyCounters", user);
+
+            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString());
+            Assert.Equal(10, rows.Count);
+            Assert.Equal("Active energy import tariff 2=1500", rows[1]);
+            Assert.Equal(1234.0, ReadDouble(801));
+            Assert.Equal(5678.0, ReadDouble(805));
+
+            DeviceAction reset = Run(device, "ResetEnergyCounters");
+            Assert.False(reset.Status.IsProblematic, reset.Status.ToString());
+            Assert.All(Enumerable.Range(800, 40), x => Assert.Equal((ushort)0, m_Device.HoldingRegisters[(ushort)x]));
+
+            if (typeId == TypeId.PAC3220)
+            {
+                Run(device, "SetCounters", user);
+                Assert.Equal(13, rows.Count);
+                Assert.Contains("Operating hours=0", rows);
+            }
+        }
+
+        /// <summary>
+        /// A PAC4200 with a PROFINET module in slot 1 and a digital I/O module in slot 2 (their I&amp;M 0 at set registers 64550 and
+        /// 64609; its code lets one communication module be plugged), a PAC3220 with an RS485 module in slot 1, a PAC3200 with a PROFINET module: Read communication
+        /// settings checks the device. A project holding the modules is not asked; one holding none is asked whether to take the
+        /// device's configuration, and Yes sets the slots. The PAC4200's and PAC3200's MAC address being its PROFINET module's (set register
+        /// 63248), it is taken as reached through the module.
+        /// </summary>
+        [Theory]
+        [InlineData("PAC4200", true)]
+        [InlineData("PAC4200", false)]
+        [InlineData("PAC3220", true)]
+        [InlineData("PAC3200", true)]
+        public void ModulesAreTakenByTheDeviceCheck(string type, bool projectHasModules)
+        {
+            bool pac4200 = type == "PAC4200", pac3200 = type == "PAC3200", pac3220 = type == "PAC3220";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : pac3200 ? "7KM2112-0BA00-3AA0" : "7KM3220-0BA01-1DA0",
+                Enumerable.Range(64577, 32).Concat(Enumerable.Range(64636, 32)).Concat(Enumerable.Range(63248, 3)).Concat(Enumerable.Range(64609, 27)));
+            PutIm0(64550, pac4200 || pac3200 ? ProfinetModule : Rs485Module);
+            if (pac4200) PutIm0(64609, DidoModule);
+            m_Device.HoldingRegisters[63000] = m_Device.HoldingRegisters[63247] = 0x0800;
+            m_Device.HoldingRegisters[63001] = m_Device.HoldingRegisters[63248] = 0x0601;
+            m_Device.HoldingRegisters[63002] = m_Device.HoldingRegisters[63249] = 0x0203;
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : pac3200 ? TypeId.PAC3200 : TypeId.PAC3220);
+            if (projectHasModules)
+            {
+                device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(pac4200 || pac3200 ? 4 : 1);
+                if (pac4200) device.ParameterSetProperties.Get<IProperty>("Slot2_PluggedModule").SetValue(3);
+            }
+
+            DeviceAction read = Run(device, "UpdateCommunicationProperties");
+
+            Assert.False(read.Status.IsProblematic || read.Status.IsCancelled, read.Status.ToString());
+            Assert.Equal(projectHasModules ? 0 : 1, m_Feedback.Messages.Count);
+            if (!pac3200) Assert.Equal(pac4200 ? new[] { 4, 3 } : new[] { 1, 0 }, new[] { 1, 2 }.Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
+            if (!pac3220) Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+        }
+
+        /// <summary>
+        /// The Properties view shows a PAC3220's plugged module rows by their list texts and its RS485 protocol in words, as the
+        /// Communication view does; a PAC3200's Ethernet protocol likewise.
+        /// </summary>
+        [Fact]
+        public void PropertiesViewShowsModulesAndProtocolsInWords()
+        {
+            var app = new TestApplication();
+            var handler = app.ProjectHandler = new ProjectHandler(app);
+            WindowThread.Run(() =>
+            {
+                handler.CreateProject(new NewProject("", "", "Plant"));
+                try
+                {
+                    Func<TypeId, string[], IEnumerable<string>> shown = (typeId, names) =>
+                    {
+                        var command = new CommandNewProjectItem(handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, handler.Project.MasterData.Handle, "Meter");
+                        Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                        Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                        using (var form = new Form { Width = 900, Height = 600 })
+                        {
+                            var workspace = new Siemens.Automation.PMC.Controls.Cockpits.WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = handler };
+                            form.Controls.Add(workspace);
+                            form.Show();
+                            ((Siemens.Automation.PMC.Controls.Navigation.INavigationContext)workspace).SetContext(new Siemens.Automation.PMC.Controls.Navigation.NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                            ItemNodeContainer lines = Descendants(workspace).OfType<ItemGrid>().Single().ItemNodeContainer;
+                            return names.Select(x => lines.GetItemNode(device.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
+                        }
+                    };
+                    Assert.Equal(new[] { "None", "None", "Modbus RTU", "Modbus RTU" }, shown(TypeId.PAC3220, new[] { "Slot1_PluggedModule", "Slot2_PluggedModule", "Slot1_PacRS485_Protocol", "Slot2_PacRS485_Protocol" }));
+                    Assert.Equal(new[] { "Modbus TCP" }, shown(TypeId.PAC3200, new[] { "Protocol" }));
+                }
+                finally
+                {
+                    handler.CloseProject();
+                }
+            });
+        }
+
+        /// <summary>
+        /// A PAC1500 on RS485 below a universal Modbus gateway (its Modbus port at the stand-in): address 17, 38400 baud and 8N2 set in
+        /// the Communication view and taken by Accept's action are written one register each (set registers 63101-63105: address,
+        /// baud rate, parity 0 and stop bits 2 of the bit settings, protocol), then committed (1 to the save register 301).
+        /// </summary>
+        [Fact]
+        public void Pac1500SerialSettingsAreWritten()
+        {
+            var map = new StringBuilder("unit any\nholding 200 3\nholding 201 0\nholding 300 0\n");
+            byte[] serialNumber = Encoding.ASCII.GetBytes("7G7A000012345678");
+            for (int i = 0; i < 8; i++) map.AppendFormat("holding {0} {1}\n", 210 + i, serialNumber[2 * i] << 8 | serialNumber[2 * i + 1]);
+            for (int i = 63100; i < 63105; i++) map.AppendFormat("holding {0} 0\n", i);
+            m_Device.Load(new StringReader(map.ToString()));
+            m_Device.Start();
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1500, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_Address").SetValue(17);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_BaudRate").SetValue(38400);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PacRS485_BitSettings").SetValue("8N2");
+
+            DeviceAction change = Run(device, "ChangeConnection");
+
+            Assert.False(change.Status.IsProblematic || change.Status.IsCancelled, change.Status.ToString());
+            Assert.Equal(new ushort[] { 17, 38400, 0, 2, 0, 1 }, new[] { 63100, 63101, 63102, 63103, 63104, 300 }.Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+    }
+}
