@@ -684,14 +684,15 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         /// <summary>
-        /// The identification data (I&amp;M 0) the device holds in the given property.
+        /// The identification data (I&amp;M 0) the device holds in the given property; a read the device
+        /// refuses with a Modbus exception (as a password-protected ATC does) gives the exception object.
         /// </summary>
         protected virtual IMData GetIM0Data(IDeviceProperty imProperty)
         {
             ushort[] data;
             if (imProperty == null || !ReceiveFromDevice(imProperty, out data))
             {
-                return IMData.NullData;
+                return imProperty != null && Status.Error.Is<ModbusExceptionError>() ? IMData.ModbusExceptionData : IMData.NullData;
             }
             return IMData.Create(new BigEndianUShortArray(data));
         }
