@@ -57,10 +57,10 @@ namespace PowerConfig.Tests
             for (int i = 0; i < 27; i++) m_StandIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
         }
 
-        /// <summary>An ATC6x00: password management and the three passwords (set registers 20521-20524), the password preset (8182), the commands (301-303), the module trigger (8433) and slots.</summary>
+        /// <summary>An ATC6x00: password management and the three passwords (set registers 20521-20524), the password preset (0x1FEE, 8174), the commands (301-303), the module trigger (8433) and slots.</summary>
         private static string AtcMap(string slaveId, IEnumerable<int> slots, int protection)
         {
-            return "unit any\nslaveid " + slaveId + "\n" + string.Join("\n", new[] { 300, 301, 302, 8181, 8432, 20520, 20521, 20522 }.Concat(slots).Select(r => "holding " + r + " 0")) +
+            return "unit any\nslaveid " + slaveId + "\n" + string.Join("\n", new[] { 300, 301, 302, 8173, 8432, 20520, 20521, 20522 }.Concat(slots).Select(r => "holding " + r + " 0")) +
                 "\nholding 20523 " + protection + "\n";
         }
 
@@ -162,7 +162,7 @@ namespace PowerConfig.Tests
         /// <summary>
         /// A protected ATC6300 answers its I&amp;M 0 only once it has the password: Access protection > Disable asks for it; the dialog
         /// refuses a password that is not four digits (and says so), takes 1234, which the device gets at its password register
-        /// (8182) before the protection is switched off (0 at 20524) and saved with a reboot.
+        /// (0x1FEE) before the protection is switched off (0 at 20524) and saved with a reboot.
         /// </summary>
         [Fact]
         public void ProtectedAtcTakesTheRightPasswordAndIsUnprotected()
@@ -188,7 +188,7 @@ namespace PowerConfig.Tests
 
                 Assert.False(disable.Status.IsProblematic || disable.Status.IsCancelled, disable.Status.ToString());
                 Assert.Equal(Siemens.Automation.PMC.Properties.Resource.WrongPasswordEntered, refused);
-                Assert.Equal(new ushort[] { 1234, 0, 5 }, Registers(8182, 20524, 303));
+                Assert.Equal(new ushort[] { 1234, 0, 5 }, Registers(8174, 20524, 303));
             });
         }
     
