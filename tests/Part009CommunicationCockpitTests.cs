@@ -767,6 +767,9 @@ namespace PowerConfig.Tests
             {
                 // the commands, password management (20524), the module trigger and slots, the L1N voltage channel (100) and COM2's address
                 standIn.Load(new StringReader("unit any\nslaveid 76\n" + string.Join("\n", new[] { 300, 302, 8432, 20523, 32781, 32783, 32785, 99, 100, 420 }.Select(r => "holding " + r + " 0"))));
+                // I&M 0 (set register 64522): an unprotected ATC6300 answers it (a refused read means password protection)
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3KC9000-8TL40".PadRight(20));
+                for (int i = 0; i < 27; i++) standIn.HoldingRegisters[(ushort)(64521 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
                 standIn.Start();
                 WindowThread.Run(() => ShowCockpit(TypeId.ATC6300, (device, control) =>
                 {
