@@ -191,7 +191,6 @@ namespace PowerConfig.Tests
                 Assert.Equal(new ushort[] { 1234, 0, 5 }, Registers(8174, 20524, 303));
             });
         }
-    
 
         /// <summary>
         /// Download configuration of a DSP800 whose monitored COM800 address is its own (127.0.0.1): the check of the monitored devices
