@@ -88,8 +88,9 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
 	}
 
 	/// <summary>
-	/// 3WA self test without trip. The response carries the state word in its first two bytes and
-	/// the action/alarm bit field after it; the factory's findings give the partial results.
+	/// 3WA self test without trip. The response carries the function code and byte count in its first
+	/// two bytes and the action/alarm bit field (the ETU error flags) after it; the factory's findings
+	/// give the partial results.
 	/// </summary>
 	public class SelfTestWithoutTripResultStructure : TripTestResultStructure
 	{
@@ -99,7 +100,7 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
 
 		public SelfTestWithoutTripResultStructure(byte[] content, Sentron3WABreakerTestResult result)
 		{
-			StateAndResult = content.Length >= 2 ? BitConverter.ToUInt16(content, 0) : 0u;
+			StateAndResult = content.Length >= 6 ? BitConverter.ToUInt32(content, 2) : 0u;
 			ResultEvaluationMemoryTest = result.Memory_Test ? ResultEvaluationType.Fail : ResultEvaluationType.Pass;
 			ResultEvaluationTransducerTest = result.Transducer_Test ? ResultEvaluationType.Fail : ResultEvaluationType.Pass;
 			ResultEvaluationOptionPlugTest = result.Option_plug_Test ? ResultEvaluationType.Fail : ResultEvaluationType.Pass;

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.Properties.SnGTestDataModel;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
+using Siemens.Automation.PMC.Controls.Navigation;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>The breaker families' actions and views that read items by name from their sets (3WL, 3WA, 3WL10/3VA27, the breaker test logs), against the Modbus stand-in on 127.0.0.1.</summary>
+    public class Part009BreakerItemsTests : IDisposable
+    {
+        private readonly ModbusDevice m_StandIn = new ModbusDevice(0);
+        private readonly TestFeedback m_Feedback = new TestFeedback { Answer = DialogResult.Yes };
+        private readonly ProjectHandler m_Handler;
+        private DeviceAction m_Action;
+
+        public Part009BreakerItemsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
+            var app = new TestApplication();
+            m_Handler = app.ProjectHandler = new ProjectHandler(app);
+            m_Handler.CreateProject(new NewProject("", "", "Plant"));
+        }
+
+        public void Dispose()
+        {
+            m_Handler.CloseProject();
+            m_StandIn.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>A device of the type added to the open project, reached over Ethernet at the stand-in answering from the map.</summary>
+        private Device NewDevice(TypeId typeId, string map)
+        {
+            m_StandIn.Load(new StringReader(map));
+            m_StandIn.Start();
+            ICreatorCommand command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, typeId, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            typeof(CommunicationParameters).GetProperty("PCInterface", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device.Handle.Communication, "Ethernet");
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            return device;
+        }
+
+        /// <summary>Runs a command of the device's set as the Device menu does, its questions answered Yes, without the progress dialog.</summary>
+        private bool Run(Device device, string command, bool checkConfiguration = false)
+        {
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
+            {
+                m_Action = action;
+                action.DisableProgressBar = true;
+                action.CheckConfiguration = checkConfiguration;
+                action.DisableCommunicationError = true;
+            });
+            return device.CmdDeviceActionSucceed;
+        }
+
+        private string Diag() => m_Action?.Status?.Error + " " + string.Join("|", m_Feedback.Messages);
+
+        /// <summary>The rows a details grid shows for the items: caption and value.</summary>
+        private static string[] Rows(IEnumerable<IParameterSetItem> items)
+        {
+            using (var grid = new ItemGrid())
+            {
+                grid.SetParameterSetItems(items);
+                return grid.ItemNodeContainer.GetPotentialVisibleLines().Where(x => !x.IsCategory).Select(x => x.Text + ": " + x[0]?.Content).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// A 3WL on Ethernet (COM35) sets its clock: the action reads the SNTP client mode (set register 41313, chosen) and, with SNTP
+        /// off, writes the PC's time as S7 date and time at 17411 (its first byte the year in BCD); with SNTP on it warns and writes nothing.
+        /// </summary>
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(1, false)]
+        public void Sentron3WLClockIsSetUnlessSntpIsOn(int sntpMode, bool written)
+        {
+            var device = NewDevice(TypeId.Sentron3WL, "unit any\n" + string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) +
+                "holding 1 4\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" + $"holding 41312 {sntpMode}\nholding 17410 0\nholding 17411 0\nholding 17412 0\nholding 17413 0\n");
+
+            Assert.Equal(written, Run(device, "DateAndTimeSettings"));
+            Assert.Equal(written ? (DateTime.Now.Year % 100 / 10 << 12 | DateTime.Now.Year % 10 << 8) : 0, m_StandIn.HoldingRegisters[17410] & 0xFF00);
+            Assert.Equal(!written, m_Feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgSetDateTimeNotValid));
+        }
+
+        /// <summary>
+        /// A 3WA's Set parameter set reads which set is active (bit 13 of its ETU state, set registers 831-832) and switches to the
+        /// other one at 0xF618: B active (parameter sets changeable over COM A, the interface in use) writes 0, A active writes 1.
+        /// </summary>
+        [Theory]
+        [InlineData(0x2000, 0)]
+        [InlineData(0, 1)]
+        public void Sentron3WASetParameterSetSwitchesToTheOther(int etuStateLow, int written)
+        {
+            foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                m_StandIn.HoldingRegisters[(ushort)register] = 0;
+            var device = NewDevice(TypeId.Sentron3WA, $"unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 831 {etuStateLow}\nholding 846 1\nholding 62999 9\n");
+
+            Assert.True(Run(device, "SetParameterSet"), Diag());
+            Assert.Equal(written, m_StandIn.HoldingRegisters[62999]);
+        }
+
+        /// <summary>
+        /// A 3WA self test whose ETU error flags (the read's answer: function 3, 6 bytes of set registers 701-703) have the RTC error
+        /// (bit 1) and the UCP RAM error (bit 24): its details name those two flags, and no other.
+        /// </summary>
+        [Fact]
+        public void Sentron3WASelfTestDetailsNameItsErrorFlags()
+        {
+            ICreatorCommand command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3WA, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            var file = new TestLogFileV2(new byte[] { 3, 6, 0x02, 0, 0, 0x01, 0, 0 }, TestType.SelfTestWithoutTrip, device, false, device.ParameterSetProperties.Get<IProperty>("ModuleBSS"));
+            var result = new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataResult(file.TestRecords.Single());
+
+            var rows = Rows(((Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.IVirtualTreeListDataForTestDataTree)result).Details);
+            Assert.True(new[] { "Real-time clock error", "RAM error (microcontroller P)" }.SequenceEqual(rows.Where(x => x.EndsWith(": 1")).Select(x => x.Split(':')[0])), string.Join("|", rows));
+        }
+
+        /// <summary>A TD500 test log record (an I test whose state and result word is 0x0103: trip unit ready, test device ready, result acknowledged) shows its state bits in its details.</summary>
+        [Fact]
+        public void TdTestRecordDetailsShowItsStateBits()
+        {
+            var record = BitConverter.GetBytes(1u).Concat(BitConverter.GetBytes((ushort)TestTypeType.ITest)).Concat(BitConverter.GetBytes(0x0103u)).Concat(BitConverter.GetBytes(80f)).ToArray();
+            var file = new TestLogFile(new byte[54].Concat(BitConverter.GetBytes((ushort)record.Length)).Concat(record).ToArray());
+            var result = new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult(file.TestRecords.Single());
+
+            var rows = Rows(((Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.IVirtualTreeListDataForTestDataTree)result).Details);
+            Assert.True(new[] { "Test device ready", "Trip unit ready", "Test result acknowledged" }.SequenceEqual(rows.Where(x => x.EndsWith(": 1")).Select(x => x.Split(':')[0])), string.Join("|", rows));
+            Assert.Contains("Test log full: 0", rows);
+        }
+        /// <summary>
+        /// A 3VA27 (ETU650: slave id 142, execution 1; 1600 A, breaking capacity H by its order number, three poles, L protection off:
+        /// rating plug L off) below a universal Modbus gateway at the stand-in, its registers 4000 up (input N+3999).
+        /// </summary>
+        private Device New3VA27BelowGateway(int poles)
+        {
+            var registers = Enumerable.Range(2011, 35).Concat(Enumerable.Range(2101, 112)).Concat(Enumerable.Range(401, 12)).Concat(Enumerable.Range(3001, 4)).Concat(Enumerable.Range(4001, 17)).ToDictionary(x => x, x => 0);
+            byte[] name = Encoding.ASCII.GetBytes("3VA2716-2AE0".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            registers[2019] = 142; registers[2020] = 1; registers[2021] = poles; registers[2022] = 1000; registers[2031] = 2;
+            registers[401] = 256;
+            var gateway = NewDevice(TypeId.UMG, "unit any\n" + string.Concat(registers.Select(x => $"input {x.Key + 3999} {x.Value}\n"))
+                + string.Concat(Enumerable.Range(6100, 108).Concat(new[] { 2300, 2301 }).Select(x => $"holding {x} 0\n")));
+            gateway.Handle.Communication.Tcp.GatewayPort = (ushort)m_StandIn.Port;
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA27, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Breaker", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, gateway.Handle));
+            return ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+        }
+
+        /// <summary>A 3VA27 below a gateway whose configuration differs from the project: Yes to the take-over once, and a second action asks no more.</summary>
+        [Fact]
+        public void Sentron3VA27BelowGatewayKeepsTheTakenOverConfiguration()
+        {
+            Device breaker = New3VA27BelowGateway(0);
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
+            try
+            {
+                Assert.True(Run(breaker, "LastTripMessage", true), Diag());
+                Assert.Single(m_Feedback.Messages);
+                Func<string> values = () => string.Join(",", new[] { "MLFB", "EtuType", "Aic", "UsedPoleNumber", "InType", "InMax", "In" }.Select(x => x + "=" + breaker.ParameterSetProperties.Get<IProperty>(x).Value));
+                string first = values();
+                m_Feedback.Messages.Clear();
+                Assert.True(Run(breaker, "LastTripMessage", true), Diag());
+                Assert.True(m_Feedback.Messages.Count == 0, first + " | " + values() + " | " + Diag());
+            }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+        }
+    }
+}
