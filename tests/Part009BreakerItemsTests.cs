@@ -69,6 +69,7 @@ namespace PowerConfig.Tests
                 m_Action = action;
                 action.DisableProgressBar = true;
                 action.CheckConfiguration = checkConfiguration;
+                action.IsQuiet = true;
                 action.DisableCommunicationError = true;
             });
             return device.CmdDeviceActionSucceed;
@@ -98,6 +99,9 @@ namespace PowerConfig.Tests
             var device = NewDevice(TypeId.Sentron3WL, "unit any\n" + string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) +
                 "holding 1 4\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" + $"holding 41312 {sntpMode}\nholding 17410 0\nholding 17411 0\nholding 17412 0\nholding 17413 0\n");
 
+            // its COM35 module chosen and, in its Communication view, device interface TCP
+            device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3);
+            device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
             Assert.Equal(written, Run(device, "DateAndTimeSettings"));
             Assert.Equal(written ? (DateTime.Now.Year % 100 / 10 << 12 | DateTime.Now.Year % 10 << 8) : 0, m_StandIn.HoldingRegisters[17410] & 0xFF00);
             Assert.Equal(!written, m_Feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgSetDateTimeNotValid));
