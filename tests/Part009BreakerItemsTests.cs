@@ -62,14 +62,14 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>Runs a command of the device's set as the Device menu does, its questions answered Yes, without the progress dialog.</summary>
-        private bool Run(Device device, string command, bool checkConfiguration = false)
+        private bool Run(Device device, string command, bool checkConfiguration = false, bool quiet = true)
         {
             device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[command], action =>
             {
                 m_Action = action;
                 action.DisableProgressBar = true;
                 action.CheckConfiguration = checkConfiguration;
-                action.IsQuiet = true;
+                action.IsQuiet = quiet;
                 action.DisableCommunicationError = true;
             });
             return device.CmdDeviceActionSucceed;
@@ -172,24 +172,70 @@ namespace PowerConfig.Tests
             return ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
         }
 
-        /// <summary>A 3VA27 below a gateway whose configuration differs from the project: Yes to the take-over once, and a second action asks no more.</summary>
+        /// <summary>
+        /// A 3VA27 below a gateway whose configuration differs from the project (four poles: pole code 1 at set register 2021; breaking
+        /// capacity H; rating plug L off): Yes to the take-over once, and a second action asks no more.
+        /// </summary>
         [Fact]
         public void Sentron3VA27BelowGatewayKeepsTheTakenOverConfiguration()
         {
-            Device breaker = New3VA27BelowGateway(0);
+            Device breaker = New3VA27BelowGateway(1);
             int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
             KernelSettings.Default.TimeoutForModbusRtu = 10000;
             try
             {
                 Assert.True(Run(breaker, "LastTripMessage", true), Diag());
                 Assert.Single(m_Feedback.Messages);
-                Func<string> values = () => string.Join(",", new[] { "MLFB", "EtuType", "Aic", "UsedPoleNumber", "InType", "InMax", "In" }.Select(x => x + "=" + breaker.ParameterSetProperties.Get<IProperty>(x).Value));
-                string first = values();
+                Assert.Equal(new[] { 1, 5, 1 }, new[] { "UsedPoleNumber", "Aic", "InType" }.Select(x => breaker.ParameterSetProperties.Get<IProperty>(x).Value.ToInt()));
                 m_Feedback.Messages.Clear();
                 Assert.True(Run(breaker, "LastTripMessage", true), Diag());
-                Assert.True(m_Feedback.Messages.Count == 0, first + " | " + values() + " | " + Diag());
+                Assert.Empty(m_Feedback.Messages);
             }
             finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+        }
+
+        /// <summary>
+        /// A 3VA27 below a gateway signals itself: in the Set blinking mode box, Start reads the wink bit (bit 1 of its status
+        /// flags, set register 403) and, off, writes the toggle command 0x000A to COMMAND (2301); once the device winks, Stop writes it again.
+        /// </summary>
+        [Fact]
+        public void Sentron3VA27BelowGatewayBlinks()
+        {
+            Device breaker = New3VA27BelowGateway(0);
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
+            var written = new List<ushort>();
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    var user = new Timer { Interval = 200 };
+                    int step = 0;
+                    user.Tick += (s, e) =>
+                    {
+                        var box = Application.OpenForms.OfType<SetBlinkingBox>().FirstOrDefault();
+                        if (box == null) return;
+                        var buttons = box.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().ToArray();
+                        if (step == 0) { step = 1; buttons.Single(x => x.Text == "Start").PerformClick(); }
+                        else if (step == 1 && box.Controls.OfType<Label>().Any(x => x.Text == "The device signals itself."))
+                        {
+                            step = 2;
+                            written.Add(m_StandIn.HoldingRegisters[2300]);
+                            m_StandIn.HoldingRegisters[2300] = 0;
+                            m_StandIn.InputRegisters[4402] = 2;
+                            buttons.Single(x => x.Text == "Stop").PerformClick();
+                            written.Add(m_StandIn.HoldingRegisters[2300]);
+                            user.Stop();
+                            box.Close();
+                        }
+                    };
+                    user.Start();
+                    Assert.True(Run(breaker, "SetBlinkingMode", quiet: false), Diag());
+                    user.Dispose();
+                });
+            }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+            Assert.Equal(new ushort[] { 0x000A, 0x000A }, written);
         }
     }
 }
