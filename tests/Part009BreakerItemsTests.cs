@@ -237,5 +237,40 @@ namespace PowerConfig.Tests
             finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
             Assert.Equal(new ushort[] { 0x000A, 0x000A }, written);
         }
+        /// <summary>
+        /// A 3WL10's message log (Load to PC; PC interface Ethernet, device interface TCP) with a trip of each type its details format
+        /// (17 registers a trip from set register 4001, parameters 1-3 at 4015-4017): each trip reads by its reason, and each of its
+        /// detail rows by name.
+        /// </summary>
+        [Fact]
+        public void Sentron3WL10MessageLogReadsEachTripAsText()
+        {
+            int[] types = { 1, 2, 4, 5, 6, 7, 8, 9, 10, 11, 12, 14, 15, 16, 17, 18, 20, 24, 39 };
+            var registers = Enumerable.Range(2011, 35).Concat(Enumerable.Range(3001, 4)).Concat(Enumerable.Range(4001, 17 * (types.Length + 1))).ToDictionary(x => x, x => 0);
+            byte[] name = Encoding.ASCII.GetBytes("3WL1006-2AA1".PadRight(20, (char)0));
+            for (int i = 0; i < 10; i++) registers[2001 + i] = name[2 * i] << 8 | name[2 * i + 1];
+            registers[2019] = 141; registers[2022] = 400;
+            long time = new DateTimeOffset(2026, 12, 1, 10, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds();
+            for (int i = 0; i < types.Length; i++)
+            {
+                int trip = 4001 + 17 * i;
+                registers[trip] = i + 1; registers[trip + 1] = types[i]; registers[trip + 2] = (int)((time - i) >> 16); registers[trip + 3] = (int)((time - i) & 0xFFFF);
+                registers[trip + 14] = 2048; registers[trip + 15] = 250; registers[trip + 16] = 4000;
+            }
+            Device device = NewDevice(TypeId.Sentron3WL10, "unit any\n" + string.Concat(registers.Select(x => $"input {x.Key - 1} {x.Value}\n")));
+            device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+            device.Handle.Communication.Tcp.Port = (ushort)m_StandIn.Port;
+            int rtuTimeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 10000;
+            try { Assert.True(Run(device, "ReadMessageLog"), Diag()); }
+            finally { KernelSettings.Default.TimeoutForModbusRtu = rtuTimeout; }
+
+            var trips = ((IReadMessageLog)m_Action).Messages.Cast<IMessageLogEntry>().ToArray();
+            Assert.Equal(types.Length, trips.Length);
+            Assert.All(trips, x => Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.UnknownEvent.Split('{')[0], x.Text));
+            Assert.Equal(types.Length, trips.Select(x => x.Text).Distinct().Count());
+            Assert.All(trips, x => Assert.All(x.Details.Cast<PropertyGridProperty>(), row => Assert.False(string.IsNullOrEmpty(row.DisplayName) || string.IsNullOrEmpty(Convert.ToString(row.GetValue(row))), x.Text)));
+            Assert.Contains(trips.Single(x => x.Text == "Underfrequency (UF)").Details.Cast<PropertyGridProperty>(), row => row.DisplayName == "Underfrequency threshold, set A" && Convert.ToString(row.GetValue(row)) == "2.5");
+        }
     }
 }
