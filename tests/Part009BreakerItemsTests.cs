@@ -272,5 +272,54 @@ namespace PowerConfig.Tests
             Assert.All(trips, x => Assert.All(x.Details.Cast<PropertyGridProperty>(), row => Assert.False(string.IsNullOrEmpty(row.DisplayName) || string.IsNullOrEmpty(Convert.ToString(row.GetValue(row))), x.Text)));
             Assert.Contains(trips.Single(x => x.Text == "Underfrequency (UF)").Details.Cast<PropertyGridProperty>(), row => row.DisplayName == "Underfrequency threshold, set A" && Convert.ToString(row.GetValue(row)) == "2.5");
         }
+        /// <summary>
+        /// A 3WL's COM35 module (firmware "V410" at set registers 15-16) is updated with an own package (COM35 application V1.1, 300 bytes; "Enable any firmware update" on):
+        /// the update state `FWStatus` (set register 56320, chosen) reads 0, the package is written in blocks of 239 bytes at 0xDC01,
+        /// the state reads 0 (done), and the module answers with V1.1.
+        /// </summary>
+        [Fact]
+        public void Sentron3WLCom35FirmwareIsUpdated()
+        {
+            var payload = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
+            var module = new byte[48 + payload.Length];
+            module[2] = 9;
+            module[3] = 18;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            Encoding.ASCII.GetBytes("V1.1.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            payload.CopyTo(module, 48);
+            uint crc = Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils.Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "com35" + Guid.NewGuid().ToString("N") + ".fwp");
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
+            {
+                var content = new System.Xml.Linq.XDocument(new System.Xml.Linq.XElement("Content", new System.Xml.Linq.XElement("ProductName", "COM35"), new System.Xml.Linq.XElement("ProductVersion", "V1.1.0"),
+                    new System.Xml.Linq.XElement("Modules", new System.Xml.Linq.XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            var device = NewDevice(TypeId.Sentron3WL, "unit any\n" + string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) +
+                "holding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 56319 0\n" + string.Concat(Enumerable.Range(56320, 122).Select(r => $"holding {r} 0\n")));
+            device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3);
+            device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
+            m_Feedback.FileNames.Enqueue(file);
+            // the module flashes after the last block and comes back with the new firmware
+            var flashed = System.Threading.Tasks.Task.Run(() =>
+            {
+                for (int i = 0; i < 1200 && m_StandIn.HoldingRegisters[56320] != 2; i++) System.Threading.Thread.Sleep(50);
+                m_StandIn.HoldingRegisters[14] = 'V' << 8 | 1;
+                m_StandIn.HoldingRegisters[15] = 1 << 8;
+            });
+
+            Siemens.Automation.PMC.Utils.FeatureToggle.EnableAnyFirmwareUpdate.IsActive = true;
+            try { Assert.True(Run(device, "UpdateCom35DeviceFirmware", quiet: false), Diag()); }
+            finally
+            {
+                Siemens.Automation.PMC.Utils.FeatureToggle.EnableAnyFirmwareUpdate.IsActive = false;
+                File.Delete(file);
+            }
+            // the last of the two blocks read back: block 2 of 2, the application's last 61 bytes, the first of them
+            Assert.Equal(new ushort[] { 2, 2, (ushort)(61 << 8 | payload[239]) }, Enumerable.Range(56320, 3).Select(r => m_StandIn.HoldingRegisters[(ushort)r]).ToArray());
+            Assert.True(flashed.IsCompleted);
+        }
     }
 }
