@@ -543,7 +543,9 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
                 if (!question.CheckFirmware(this, validationParam.ImDataCom, "FirmwareCom"))
                 {
                     var reference3 = GetBestOfflineComVersion(validationParam);
-                    question.CheckDifference(reference3, "FirmwareCom", "");
+                    // The project holds the version the take-over writes, so that version is
+                    // what the project's value is matched against.
+                    question.CheckDifference(reference3, "FirmwareCom", "^" + System.Text.RegularExpressions.Regex.Escape(validationParam.VersionCom ?? "") + "$");
                 }
 
                 if (validationParam.VersionBds.IsNotNullOrEmpty())

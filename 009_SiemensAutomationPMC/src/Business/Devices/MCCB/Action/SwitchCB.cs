@@ -32,6 +32,11 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             }
         }
 
+        public SwitchCB(Device device, string actionText)
+            : this(device, actionText, DeviceCommandFactory.SwitchSeoParameter.Reset)
+        {
+        }
+
         protected override bool Confirmation()
         {
             return StandardConfirmation();
