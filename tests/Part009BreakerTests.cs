@@ -342,6 +342,8 @@ namespace PowerConfig.Tests
             standIn.HoldingRegisters[64542] = 1 << 8;
             // the device commands (set registers 1401-1520)
             for (ushort register = 1400; register < 1520; register++) standIn.HoldingRegisters[register] = 0;
+            // slot 1 empty: its module's I&M 0 (set registers 1601-1627) reads zeros
+            for (ushort register = 1600; register < 1627; register++) standIn.HoldingRegisters[register] = 0;
             standIn.Start();
             return standIn;
         }

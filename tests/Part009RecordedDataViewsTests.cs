@@ -737,6 +737,8 @@ namespace PowerConfig.Tests
             // firmware V3.1 (the project's) in its I&M 0
             m_StandIn.HoldingRegisters[64541] = 'V' << 8 | 3;
             m_StandIn.HoldingRegisters[64542] = 1 << 8;
+            // slot 1 empty: its module's I&M 0 (set registers 1601-1627) reads zeros
+            for (ushort register = 1600; register < 1627; register++) m_StandIn.HoldingRegisters[register] = 0;
             Device device = NewDevice(TypeId.COM800);
             var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
 
