@@ -308,5 +308,5 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[8], Enumerable.Range(1410, 8).Select(x => m_StandIn.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal(100, (int)m_StandIn.HoldingRegisters[1401] + (m_StandIn.HoldingRegisters[1400] << 16));
         }
-}
+    }
 }
