@@ -3,6 +3,7 @@ using DevExpress.XtraBars;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.PowerConfig
@@ -10,7 +11,8 @@ namespace Siemens.Automation.PMC.PowerConfig
 	/// <summary>
 	/// The Device menu: its items carry the name of a device command in their Tag (a key of the
 	/// parameter set's DictionaryCommands). Only the commands the current item's device type has
-	/// are shown; a click runs the command on the device. ViewsMenu does the same for the views.
+	/// are shown; a click runs the command on the device (a firmware package's Update firmware after its
+	/// parameter page, ParameterControlForm). ViewsMenu does the same for the views.
 	/// </summary>
 	internal class DeviceMenu
 	{
@@ -63,7 +65,11 @@ namespace Siemens.Automation.PMC.PowerConfig
 			Device device = m_Handle != null ? m_Handle.GetBody<Device>() : null;
 			if (command != null && device != null)
 			{
-				device.CmdDeviceAction(command);
+				System.Action<DeviceAction> initDeviceAction;
+				if (ParameterControlForm.GetParameter(device, command, out initDeviceAction))
+				{
+					device.CmdDeviceAction(command, initDeviceAction);
+				}
 			}
 		}
 

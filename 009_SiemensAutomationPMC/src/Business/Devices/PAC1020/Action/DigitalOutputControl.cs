@@ -118,19 +118,20 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1020.Action
             {
                 ICompoundElement param = digitalOutputInstance.CustomParam as ICompoundElement;
 
-                ActionCommand actionCommand = GetCommand(param);
+                ActionCommand actionCommand = GetCommand(param, digitalOutputInstance.UValue);
                 SendToDevice(new Address(60009), actionCommand);
                 ProgressBarDialog.PerformStep(percentageValue);
             }
         }
 
         /// <summary>
-        /// This method builds up the action command: the value of the given bit element
+        /// This method builds up the action command: the state chosen for the given bit element
         /// is ORed into the base value of its digital output and sent as an ushort(16bit).
         /// </summary>
         /// <param name="bitCrumb">Property holding a definition of which Bit is to be set</param>
+        /// <param name="theBit">the state the user chose for the output</param>
         /// <returns>a user directed action to be pushed towards the plc</returns>
-        private ActionCommand GetCommand(ICompoundElement bitCrumb)
+        private ActionCommand GetCommand(ICompoundElement bitCrumb, ushort theBit)
         {
             // The base value for the output is ORed with the bit value, so for DO0.0 with base
             // 0x0000 the command word equals the bit itself (0 or 1).
@@ -145,7 +146,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1020.Action
             else
                 return null;
             
-            ushort theBit = bitCrumb.Value.ToUShort();
             baseOrOffsetDO0 = (ushort) (baseOrOffsetDO0 | theBit);
             return new ActionCommand(new ushort[] { baseOrOffsetDO0 });
         }

@@ -115,7 +115,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120.Action
 
             foreach (var digitalOut in m_DigitalOutputsDialog.DigitalOutputCollection)
             {
-                ActionCommand doCmd = GetCommand(digitalOut.CustomParam as ICompoundElement);         
+                ActionCommand doCmd = GetCommand(digitalOut.CustomParam as ICompoundElement, digitalOut.UValue);         
                 // Every output is written to the same control register; the high byte in the
                 // command selects the output.
                 SendToDevice(new Address(OutputStatusDeviceControlRegNumber), doCmd);
@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120.Action
             }
         }
 
-        private ActionCommand GetCommand(ICompoundElement bitCrumb)
+        private ActionCommand GetCommand(ICompoundElement bitCrumb, ushort doState)
         {
             ushort doClass;
             // The high byte selects the output (0x00 for DO 0.0, 0x100 for DO 0.1). Any other
@@ -140,7 +140,6 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120.Action
                     return null;
             }
 
-            ushort doState = bitCrumb.Value.ToUShort();
             // The requested state goes into the low bits, e.g. DO 0.1 switched to 1 gives 0x101.
             doClass |= doState;
 

@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using ModbusDeviceStandIn;
+using Siemens.Automation.PMC;
+using Siemens.Automation.PMC.Business;
+using Siemens.Automation.PMC.Business.Commands;
+using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.Properties.TypeConverters;
+using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Dialogs;
+using Siemens.Automation.PMC.Controls.MassOperations;
+using Siemens.Automation.PMC.PowerConfig;
+using Siemens.Automation.PMC.Utils;
+using Xunit;
+
+namespace PowerConfig.Tests
+{
+    /// <summary>
+    /// The PAC1020, PAC3100, PAC3120, PAC3200T and PAC1600 jobs whose set items were missing (energy counters, digital
+    /// outputs, LED colours, the PAC1600's variant items) and the Device menu's Update firmware of a firmware package
+    /// (PAC3100, COM800), run as the Device menu runs them against the Modbus device stand-in on 127.0.0.1.
+    /// </summary>
+    public class Part009PacCountersOutputsTests : IDisposable
+    {
+        private readonly ModbusDevice m_Device = new ModbusDevice(0);
+
+        public Part009PacCountersOutputsTests()
+        {
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
+        }
+
+        public void Dispose()
+        {
+            m_Device.Dispose();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+        }
+
+        /// <summary>The stand-in as a meter of the given type: identification, I&amp;M 0 (27 registers at 64522), password and write protection words and the map's registers.</summary>
+        private void StartDevice(string type, string orderId, string map)
+        {
+            m_Device.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\n" + map));
+            var im0 = new ushort[27];
+            im0[0] = 42;
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(64521 + i)] = im0[i];
+            for (ushort register = 65298; register < 65306; register++) m_Device.HoldingRegisters[register] = 0;
+            for (ushort register = 63000; register < 63020; register++) m_Device.HoldingRegisters[register] = 0;
+            m_Device.Start();
+        }
+
+        /// <summary>A meter of the type in a new project: on Ethernet at the stand-in, or on RS485 below a universal Modbus gateway whose Modbus port is the stand-in.</summary>
+        private Device CreateDevice(TypeId typeId, bool belowGateway)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, typeId, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            if (!belowGateway)
+            {
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+                device.Handle.Communication.ModbusAddress = 255;
+                return device;
+            }
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            return ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+        }
+
+        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/>.</summary>
+        private static DeviceAction Run<T>(Device device, string commandName, Action<T> user) where T : Form
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                user(dialog);
+                timer.Start();
+            };
+            timer.Start();
+            DeviceAction action = null;
+            try
+            {
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[commandName], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.CheckConfiguration = false;
+                    x.DisableCommunicationError = true;
+                    action = x;
+                });
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return action;
+        }
+
+        private static TypeId Type(string name)
+        {
+            return (TypeId)typeof(TypeId).GetField(name).GetValue(null);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
+
+        private ushort[] Registers(int first, int count)
+        {
+            return Enumerable.Range(first, count).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray();
+        }
+
+        /// <summary>
+        /// Digital output control lists the output set for remote switching (PAC3200T: action 2 read from set register 50037;
+        /// PAC1020: output 0.0's action 1 in the project; PAC3120: output 0.1's action 2) with its state (set register 207);
+        /// the user ticks it and OK writes its command to 60009 (0xEA69).
+        /// </summary>
+        [Theory]
+        [InlineData("PAC3200T", "7KM3200-0BA00-1AA0", false, null, 0, (ushort)1)]
+        [InlineData("PAC1020", "7KM1020-0BA01-1DA0", true, "DigitalOutput0.0Action", 1, (ushort)1)]
+        [InlineData("PAC3120", "7KM3120-0BA01-1DA0", true, "DigitalOutput0.1Action", 2, (ushort)0x0101)]
+        public void DigitalOutputIsSwitched(string type, string orderId, bool belowGateway, string actionProperty, int action, ushort command)
+        {
+            StartDevice(type, orderId, "holding 50036 0\nholding 50037 2\nholding 206 0\nholding 207 0\nholding 60008 0\n");
+            Device device = CreateDevice(Type(type), belowGateway);
+            if (actionProperty != null) device.ParameterSetProperties.Get<IProperty>(actionProperty).SetValue(action);
+            var offered = new List<string>();
+
+            DeviceAction control = Run<ChangingDigitalOutputs>(device, "DigitalOutputControl", dialog =>
+            {
+                foreach (CheckBox box in Descendants(dialog).OfType<CheckBox>())
+                {
+                    offered.Add(box.Text);
+                    box.Checked = true;
+                }
+                dialog.AcceptButton.PerformClick();
+            });
+
+            Assert.False(control.Status.IsProblematic || control.Status.IsCancelled, control.Status.ToString());
+            Assert.Single(offered);
+            Assert.Equal(command, m_Device.HoldingRegisters[60008]);
+        }
+
+        /// <summary>
+        /// Set energy counters lists the ten energy counters (active, reactive import and export, apparent, tariffs 1 and 2, at
+        /// set registers 801-840, doubles); two of them set, OK writes them; Reset energy counters then writes 0 to all.
+        /// </summary>
+        [Theory]
+        [InlineData("PAC1020", "7KM1020-0BA01-1DA0")]
+        [InlineData("PAC3100", "7KM3133-0BA00-3AA0")]
+        [InlineData("PAC3120", "7KM3120-0BA01-1DA0")]
+        public void EnergyCountersAreSetAndReset(string type, string orderId)
+        {
+            var map = new StringBuilder("holding 0 0\nholding 1 0\n");
+            for (int i = 800; i < 840; i++) map.AppendFormat("holding {0} 7\n", i);
+            StartDevice(type, orderId, map.ToString());
+            Device device = CreateDevice(Type(type), true);
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var listed = new List<string>();
+
+            DeviceAction set = Run<SetCountersForm>(device, "SetEnergyCounters", dialog =>
+            {
+                var boxes = Descendants(dialog).OfType<CheckBox>().ToList();
+                var values = Descendants(dialog).OfType<TextBox>().ToList();
+                listed.AddRange(boxes.Select(x => x.Text));
+                boxes[0].Checked = boxes[9].Checked = true;
+                values[0].Text = "1234.5";
+                values[9].Text = "42";
+                dialog.AcceptButton.PerformClick();
+            });
+
+            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString() + string.Join("|", feedback.Messages));
+            Assert.Equal(10, listed.Count);
+            Assert.Equal("Active energy import tariff 1", listed[0]);
+            Assert.Equal("Apparent energy tariff 2", listed[9]);
+            Assert.Equal(TransportValueConverter.DoubleToTransportValue(1234.5), Registers(800, 4));
+            Assert.Equal(TransportValueConverter.DoubleToTransportValue(42), Registers(836, 4));
+            Assert.Equal(new ushort[] { 7, 7, 7, 7 }, Registers(804, 4));
+
+            DeviceAction reset = Run<SetCountersForm>(device, "ResetEnergyCounters", dialog => dialog.AcceptButton.PerformClick());
+
+            Assert.False(reset.Status.IsProblematic || reset.Status.IsCancelled, reset.Status.ToString());
+            Assert.All(Registers(800, 40), x => Assert.Equal(0, x));
+        }
+
+        /// <summary>
+        /// Device > Update firmware of a firmware package (its action picks no file itself) shows the package's parameter page
+        /// (the mass operation's); its firmware row's button opens the file dialog. Cancel ends it with nothing run.
+        /// </summary>
+        [Theory]
+        [InlineData("PAC3100")]
+        [InlineData("COM800")]
+        public void UpdateFirmwareFromTheDeviceMenuReachesTheFileDialog(string type)
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, Type(type), InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
+            var feedback = new TestFeedback(Path.Combine(Path.GetTempPath(), "hpacb_missing.bin"));
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var menu = new DeviceMenu(new BarSubItem());
+            menu.Update(handle);
+            string page = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<ParameterControlForm>().FirstOrDefault();
+                if (form == null) return;
+                timer.Stop();
+                page = string.Join("|", Descendants(form).OfType<Label>().Where(x => x.Visible).Select(x => x.Text));
+                Descendants(form).OfType<Button>().First(x => x.Text == "...").PerformClick();
+                ((Button)form.CancelButton).PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                menu.OnItemClick("UpdateFirmware");
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+
+            Assert.StartsWith("Firmware", page);
+            Assert.Empty(feedback.FileNames);
+        }
+    }
+}
