@@ -89,7 +89,13 @@ namespace PowerConfig.Tests
             timer.Tick += (s, e) =>
             {
                 var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-                if (dialog == null) return;
+                if (dialog == null)
+                {
+                    // the action's own question (a message box): the user answers OK
+                    var question = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "MessageBoxForm");
+                    if (question != null) Descendants(question).OfType<Button>().First(x => x.Text == "OK").PerformClick();
+                    return;
+                }
                 timer.Stop();
                 user(dialog);
                 timer.Start();
@@ -188,7 +194,7 @@ namespace PowerConfig.Tests
                 dialog.AcceptButton.PerformClick();
             });
 
-            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString() + string.Join("|", feedback.Messages));
+            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString() + listed.Count + string.Join("|", feedback.Messages));
             Assert.Equal(10, listed.Count);
             Assert.Equal("Active energy import tariff 1", listed[0]);
             Assert.Equal("Apparent energy tariff 2", listed[9]);
@@ -200,6 +206,29 @@ namespace PowerConfig.Tests
 
             Assert.False(reset.Status.IsProblematic || reset.Status.IsCancelled, reset.Status.ToString());
             Assert.All(Registers(800, 40), x => Assert.Equal(0, x));
+        }
+
+        /// <summary>
+        /// A PAC1600 below a gateway: Switch tariff reads its input 1 function (set register 16641; 0: not the tariff input, so switching
+        /// is possible; its password words at 401-410 0: none), the user picks tariff 2, answers its question OK
+        /// and 2 is written.
+        /// </summary>
+        [Fact]
+        public void Pac1600TariffIsSwitched()
+        {
+            StartDevice("PAC1600", "7KT1665", string.Concat(Enumerable.Range(400, 10).Select(x => "holding " + x + " 0\n")) + "holding 16640 0\nholding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20482 0\nholding 20483 0\n");
+            Device device = CreateDevice(TypeId.PAC1600, true);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+
+            DeviceAction tariff = Run<TariffSwitchPAC1600Dialog>(device, "TariffSwitch", dialog =>
+            {
+                Descendants(dialog).OfType<RadioButton>().Last().Checked = true;
+                dialog.AcceptButton.PerformClick();
+            });
+
+            Assert.False(tariff.Status.IsProblematic || tariff.Status.IsCancelled, tariff.Status.ToString());
+            // the PAC1600 master sends every write as the selected menu parameter's content (its register 20484, 20483 on the wire)
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[20483]);
         }
 
         /// <summary>

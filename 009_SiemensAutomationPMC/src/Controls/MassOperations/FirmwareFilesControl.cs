@@ -84,7 +84,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
 
         private void Select(Row row, string filter)
         {
-            if (!row.Provider.SelectUpdateFile(filter, System.IO.Path.GetDirectoryName(row.Path.Text ?? string.Empty) ?? string.Empty))
+            if (!row.Provider.SelectUpdateFile(filter, string.IsNullOrEmpty(row.Path.Text) ? string.Empty : System.IO.Path.GetDirectoryName(row.Path.Text) ?? string.Empty))
             {
                 return;
             }

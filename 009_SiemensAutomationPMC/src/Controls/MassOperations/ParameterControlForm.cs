@@ -8,7 +8,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
 {
     /// <summary>
     /// The Device menu's way to a command that takes its files only as a mass operation's parameter: a firmware package
-    /// whose action picks no file itself (not an IFirmwareFilePath, e.g. a PAC3100's or COM800's Update firmware). The
+    /// whose action picks no file itself (no IFirmwareFilePath of its own, e.g. a PAC3100's or COM800's Update firmware). The
     /// parameter page the mass operation shows for the device's type (its static CreateParameterControl) is shown in a
     /// box with OK and Cancel; OK hands the page's parameter to the action as its MassOperationParameter.
     /// </summary>
@@ -40,6 +40,22 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         }
 
         /// <summary>
+        /// Whether the action, or an action class it derives from, is itself an IFirmwareFilePath (it chooses its file when
+        /// run without a mass operation); a family's base action that is one for all its actions does not count.
+        /// </summary>
+        private static bool PicksItsOwnFile(Type actionType)
+        {
+            for (Type type = actionType; type != null && type.Namespace == actionType.Namespace; type = type.BaseType)
+            {
+                if (typeof(IFirmwareFilePath).IsAssignableFrom(type) && (type.BaseType == null || !typeof(IFirmwareFilePath).IsAssignableFrom(type.BaseType)))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// False when the user cancels the page; otherwise true, with the initialisation that hands the action the page's
         /// parameter, or null when the command needs no page.
         /// </summary>
@@ -47,7 +63,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         {
             initDeviceAction = null;
             Type actionType = DeviceAction.GetTypeByCommandCompareId(command.CompareId, device.Handle.TypeId);
-            if (actionType == null || typeof(IFirmwareFilePath).IsAssignableFrom(actionType))
+            if (actionType == null || PicksItsOwnFile(actionType))
             {
                 return true;
             }
