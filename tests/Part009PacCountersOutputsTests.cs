@@ -82,13 +82,13 @@ namespace PowerConfig.Tests
             return ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
         }
 
-        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/>.</summary>
+        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/> and the action's message boxes by OK.</summary>
         private static DeviceAction Run<T>(Device device, string commandName, Action<T> user) where T : Form
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                var dialog = user == null ? null : Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
                 if (dialog == null)
                 {
                     // the action's own question (a message box): the user answers OK
@@ -179,8 +179,7 @@ namespace PowerConfig.Tests
             for (int i = 800; i < 840; i++) map.AppendFormat("holding {0} 7\n", i);
             StartDevice(type, orderId, map.ToString());
             Device device = CreateDevice(Type(type), true);
-            var feedback = new TestFeedback { Answer = DialogResult.Yes };
-            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
             var listed = new List<string>();
 
             DeviceAction set = Run<SetCountersForm>(device, "SetEnergyCounters", dialog =>
@@ -194,7 +193,7 @@ namespace PowerConfig.Tests
                 dialog.AcceptButton.PerformClick();
             });
 
-            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString() + listed.Count + string.Join("|", feedback.Messages));
+            Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString());
             Assert.Equal(10, listed.Count);
             Assert.Equal("Active energy import tariff 1", listed[0]);
             Assert.Equal("Apparent energy tariff 2", listed[9]);
@@ -229,6 +228,29 @@ namespace PowerConfig.Tests
             Assert.False(tariff.Status.IsProblematic || tariff.Status.IsCancelled, tariff.Status.ToString());
             // the PAC1600 master sends every write as the selected menu parameter's content (its register 20484, 20483 on the wire)
             Assert.Equal((ushort)2, m_Device.HoldingRegisters[20483]);
+        }
+
+        /// <summary>
+        /// A PAC3120's Update firmware and Update device firmware as the Device menu runs them take the LED colours
+        /// (ColorOnProp/Color_on) into the project, then reach the file dialog (the user picks a file that is no update
+        /// package: nothing is written).
+        /// </summary>
+        [Theory]
+        [InlineData("UpdateFirmware")]
+        [InlineData("UpdateDeviceFirmware")]
+        public void Pac3120UpdateFirmwareReachesTheFileDialog(string commandName)
+        {
+            StartDevice("PAC3120", "7KM3120-0BA01-1DA0", "");
+            Device device = CreateDevice(TypeId.PAC3120, true);
+            device.ParameterSetProperties.Get<IProperty>("ColorOnProp").SetValue(System.Drawing.Color.Green);
+            var feedback = new TestFeedback(Path.Combine(Path.GetTempPath(), "hpacb_no_package.zip")) { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+
+            DeviceAction update = Run<Form>(device, commandName, null);
+
+            Assert.Empty(feedback.FileNames);
+            Assert.Equal(3, device.ParameterSetProperties.Get<IProperty>("Color_on").Value.ToInt());
+            Assert.True(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
         }
 
         /// <summary>
