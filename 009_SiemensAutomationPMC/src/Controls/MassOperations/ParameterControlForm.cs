@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
@@ -21,8 +22,6 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         {
             m_ParameterControl = parameterControl;
             Text = text;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
@@ -31,7 +30,9 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             var buttons = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(m_Ok);
-            parameterControl.Dock = DockStyle.Top;
+            Size size = parameterControl.GetPreferredSize(Size.Empty);
+            ClientSize = new Size(Math.Max(size.Width, 480), size.Height + buttons.GetPreferredSize(Size.Empty).Height);
+            parameterControl.Dock = DockStyle.Fill;
             Controls.Add(parameterControl);
             Controls.Add(buttons);
             AcceptButton = m_Ok;
