@@ -82,7 +82,7 @@ namespace PowerConfig.Tests
             return ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
         }
 
-        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/> and the action's message boxes by OK.</summary>
+        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/> and the action's message boxes by OK or Yes.</summary>
         private static DeviceAction Run<T>(Device device, string commandName, Action<T> user) where T : Form
         {
             var timer = new Timer { Interval = 200 };
@@ -93,7 +93,7 @@ namespace PowerConfig.Tests
                 {
                     // the action's own question (a message box): the user answers OK
                     var question = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "MessageBoxForm");
-                    if (question != null) Descendants(question).OfType<Button>().First(x => x.Text == "OK").PerformClick();
+                    if (question != null) Descendants(question).OfType<Button>().First(x => x.Text == "OK" || x.Text == "Yes").PerformClick();
                     return;
                 }
                 timer.Stop();
@@ -251,6 +251,32 @@ namespace PowerConfig.Tests
             Assert.Empty(feedback.FileNames);
             Assert.Equal(3, device.ParameterSetProperties.Get<IProperty>("Color_on").Value.ToInt());
             Assert.True(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
+        }
+
+        /// <summary>
+        /// A PAC3100 below a universal Modbus gateway: Update language pack takes a PAC3100 pack (V22 header), reads the
+        /// device's language pack revision (set registers 65320-65321) for its question, answered Yes; the write is then
+        /// refused, as the gateway's network is not an internal one, and no block reaches 61802.
+        /// </summary>
+        [Fact]
+        public void Pac3100LanguagePackStopsAtTheGatewaysNetwork()
+        {
+            StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "holding 0 0\nholding 1 0\nholding 65319 22018\nholding 65320 256\nholding 65321 0\nholding 61801 0\n");
+            Device device = CreateDevice(TypeId.PAC3100, true);
+            var pack = new byte[64];
+            pack[0] = 0x34;
+            pack[3] = 1;
+            pack[14] = (byte)pack.Length;
+            new byte[] { (byte)'V', 3, 2, 0 }.CopyTo(pack, 16);
+            Encoding.ASCII.GetBytes("PAC3100").CopyTo(pack, 20);
+            string file = Path.Combine(Path.GetTempPath(), "hpacb_pac3100_lp.bin");
+            File.WriteAllBytes(file, pack);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file) { Answer = DialogResult.Yes });
+
+            DeviceAction update = Run<Form>(device, "UpdateLanguagePack", null);
+
+            Assert.True(update.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.WriteRejectedError>(), update.Status.ToString());
+            Assert.Equal(0, m_Device.HoldingRegisters[61801]);
         }
 
         /// <summary>
