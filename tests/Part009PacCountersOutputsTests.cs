@@ -280,6 +280,27 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC1600's order number changed in Properties takes its variant's phases, approval, tariffs and transformer
+        /// connection from the variant catalogue; the approval changed then keeps the rest.
+        /// </summary>
+        [Fact]
+        public void Pac1600VariantAndApprovalAreChanged()
+        {
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1600, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            Func<string, string> value = name => device.ParameterSetProperties.Get<IProperty>(name).Value.ToString();
+
+            device.SetValue(device.ParameterSetProperties.Get<IProperty>("Variant"), "7KT1682");
+            string afterVariant = string.Join(" ", new[] { "Variant", "Phase", "MID", "TariffCount", "Transformator" }.Select(value));
+            device.SetValue(device.ParameterSetProperties.Get<IProperty>("MID"), 0);
+
+            Assert.Equal("7KT1682 3 1 2 1", afterVariant);
+            Assert.Equal("7KT1682 3 0 2 1", string.Join(" ", new[] { "Variant", "Phase", "MID", "TariffCount", "Transformator" }.Select(value)));
+        }
+
+        /// <summary>
         /// Device > Update firmware of a firmware package (its action picks no file itself) shows the package's parameter page
         /// (the mass operation's); its firmware row's button opens the file dialog. Cancel ends it with nothing run.
         /// </summary>
