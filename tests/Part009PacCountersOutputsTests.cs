@@ -167,7 +167,8 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// Set energy counters lists the ten energy counters (active, reactive import and export, apparent, tariffs 1 and 2, at
-        /// set registers 801-840, doubles); two of them set, OK writes them; Reset energy counters then writes 0 to all.
+        /// set registers 801-840, doubles) with the device's values; two of them set, OK writes them; Reset energy counters
+        /// then writes 0 to all.
         /// </summary>
         [Theory]
         [InlineData("PAC1020", "7KM1020-0BA01-1DA0")]
@@ -176,7 +177,8 @@ namespace PowerConfig.Tests
         public void EnergyCountersAreSetAndReset(string type, string orderId)
         {
             var map = new StringBuilder("holding 0 0\nholding 1 0\n");
-            for (int i = 800; i < 840; i++) map.AppendFormat("holding {0} 7\n", i);
+            ushort[] hundred = TransportValueConverter.DoubleToTransportValue(100);
+            for (int i = 800; i < 840; i++) map.AppendFormat("holding {0} {1}\n", i, hundred[i % 4]);
             StartDevice(type, orderId, map.ToString());
             Device device = CreateDevice(Type(type), true);
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
@@ -186,7 +188,7 @@ namespace PowerConfig.Tests
             {
                 var boxes = Descendants(dialog).OfType<CheckBox>().ToList();
                 var values = Descendants(dialog).OfType<TextBox>().ToList();
-                listed.AddRange(boxes.Select(x => x.Text));
+                listed.AddRange(boxes.Select((x, i) => x.Text + " " + values[i].Text));
                 boxes[0].Checked = boxes[9].Checked = true;
                 values[0].Text = "1234.5";
                 values[9].Text = "42";
@@ -195,11 +197,11 @@ namespace PowerConfig.Tests
 
             Assert.False(set.Status.IsProblematic || set.Status.IsCancelled, set.Status.ToString());
             Assert.Equal(10, listed.Count);
-            Assert.Equal("Active energy import tariff 1", listed[0]);
-            Assert.Equal("Apparent energy tariff 2", listed[9]);
+            Assert.Equal("Active energy import tariff 1 100", listed[0]);
+            Assert.Equal("Apparent energy tariff 2 100", listed[9]);
             Assert.Equal(TransportValueConverter.DoubleToTransportValue(1234.5), Registers(800, 4));
             Assert.Equal(TransportValueConverter.DoubleToTransportValue(42), Registers(836, 4));
-            Assert.Equal(new ushort[] { 7, 7, 7, 7 }, Registers(804, 4));
+            Assert.Equal(hundred, Registers(804, 4));
 
             DeviceAction reset = Run<SetCountersForm>(device, "ResetEnergyCounters", dialog => dialog.AcceptButton.PerformClick());
 

@@ -10,8 +10,8 @@ using Siemens.Automation.PMC.Business.Properties;
 namespace Siemens.Automation.PMC.Controls
 {
     /// <summary>
-    /// Dialog listing the counters of a device: each one can be ticked and given the value it is
-    /// set to. Only the ticked counters are written.
+    /// Dialog listing the counters of a device with the values last read from it: each one can be
+    /// ticked and given the value it is set to. Only the ticked counters are written.
     /// </summary>
     public class SetCountersForm : XtraForm
     {
@@ -35,7 +35,8 @@ namespace Siemens.Automation.PMC.Controls
             {
                 var counter = m_Counters[i];
                 var activeBox = new CheckBox { Text = counter.Text, Checked = allActive, Location = new Point(12, 12 + 28 * i), Size = new Size(260, 22) };
-                var valueBox = new TextBox { Text = "0", Location = new Point(280, 12 + 28 * i), Size = new Size(90, 22) };
+                var runtimeInfo = counter as Siemens.Automation.PMC.Runtime.IRuntimeInfo;
+                var valueBox = new TextBox { Text = runtimeInfo != null && runtimeInfo.LastValueEventArgs != null ? runtimeInfo.LastValueEventArgs.Value.ToString(CultureInfo.CurrentCulture) : "0", Location = new Point(280, 12 + 28 * i), Size = new Size(90, 22) };
                 var unitLabel = new Label { Text = counter.Unit, Location = new Point(374, 15 + 28 * i), Size = new Size(40, 22) };
                 m_ActiveBoxes.Add(activeBox);
                 m_ValueBoxes.Add(valueBox);
