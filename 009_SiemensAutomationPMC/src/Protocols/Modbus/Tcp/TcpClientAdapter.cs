@@ -207,11 +207,13 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 						// Clearing the flag before closing the socket lets the read thread leave
 						// its loops when its pending receive fails.
 						m_DoRead = false;
-						if (m_Socket != null)
+						// The read thread may drop the socket meanwhile (a read that timed out), so it is taken once.
+						Socket socket = m_Socket;
+						if (socket != null)
 						{
-							if(m_Socket.Connected)
-								m_Socket.Shutdown(SocketShutdown.Both);
-							m_Socket.Close();
+							if(socket.Connected)
+								socket.Shutdown(SocketShutdown.Both);
+							socket.Close();
 							m_Socket = null;
 						}
 						// Releases anything blocked on waitOnRead so the read thread can finish
