@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Packaging;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
@@ -13,6 +15,8 @@ using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Controls.Dialogs;
+using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -263,8 +267,45 @@ namespace PowerConfig.Tests
 
             Assert.False(read.Status.IsProblematic || read.Status.IsCancelled, read.Status.ToString());
             Assert.Equal(projectHasModules ? 0 : 1, m_Feedback.Messages.Count);
-            if (!pac3200) Assert.Equal(pac4200 ? new[] { 4, 3 } : new[] { 1, 0 }, new[] { 1, 2 }.Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
+            Assert.Equal(pac4200 ? new[] { 4, 3 } : pac3200 ? new[] { 4 } : new[] { 1, 0 }, (pac3200 ? new[] { 1 } : new[] { 1, 2 }).Select(x => device.ParameterSetProperties.Get<IProperty>("Slot" + x + "_PluggedModule").Value.ToInt()));
             if (!pac3220) Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("DeviceInterface").Value.ToInt());
+        }
+
+        /// <summary>
+        /// A PAC4200 with a PROFINET module (V1.2, firmware V3.1.0) in slot 1, reached through it: Update PROFINET module firmware
+        /// reads the slots' modules, so the module's order number (set register 64550) picks the .fwp path; the package's version
+        /// (V1.3.0) and the module's are confirmed, its one block (1 of 1, 3 bytes) is written to 61202 and the module restarted
+        /// (input registers 65009-65010 read).
+        /// </summary>
+        [Fact]
+        public void Pac4200ProfinetModuleFirmwareIsSent()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(61202, 122).Concat(Enumerable.Range(64609, 27)), "unit any\ninput 65009 0\ninput 65010 0\n");
+            PutIm0(64550, ProfinetModule);
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
+            var module = new byte[] { 0, 0, 9, 21, 51, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("V1.3.0-0.0.1.0".PadRight(40))).Concat(new byte[] { 7, 8, 9 }).ToArray();
+            uint crc = Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "pnio" + Guid.NewGuid().ToString("N") + ".fwp");
+            using (var package = Package.Open(file, FileMode.Create))
+            {
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", "E024-PNIO"), new XElement("ProductVersion", "V1.3.0"),
+                    new XElement("Modules", new XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            m_Feedback.FileNames.Enqueue(file);
+
+            DeviceAction update = Run(device, "UpdateModulePACProfinetFirmware");
+            File.Delete(file);
+
+            Assert.False(update.Status.IsCancelled);
+            Assert.Equal(ProfinetModule, device.ParameterSetProperties.Get<ICompoundElement>("Slot1_ModuleInfo_OrderNumber").Value.ToString().Trim());
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ActUpdModule_Confirm_Format_CAT_MESSAGE, new PmcVersion('V', 3, 1, 0).SalesVersionString, "V1.3.0"),
+                m_Feedback.Messages.First());
+            Assert.Equal(new ushort[] { 1, 1, 3 << 8 | 7, 8 << 8 | 9 }, Enumerable.Range(61201, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Siemens.Automation.PMC.Business
     {
         NotConfigured = 0,
         RS485 = 1,
-        Profinet = 3,
+        Profinet = 4,
         DisplayInterface = 4
     }
 }

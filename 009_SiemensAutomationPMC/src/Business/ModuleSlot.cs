@@ -8,7 +8,7 @@ namespace Siemens.Automation.PMC.Business
     {
         ModuleRs485 = 1,
         ModuleProfibus = 2,
-        ModuleProfinet = 3,
+        ModuleProfinet = 4,
         ModuleLan = 5
     }
 }

@@ -1031,9 +1031,16 @@ namespace Siemens.Automation.PMC.Business.Devices
         }
 
         /// <summary>
-        /// The modules found in the slots by the last device validation of a family that checks them.
+        /// The modules found in the slots by the last device validation of a family that checks them; read from the
+        /// device when none has been.
         /// </summary>
-        protected internal Dictionary<int, SlotInfo> SlotInfos { get; set; }
+        protected internal Dictionary<int, SlotInfo> SlotInfos
+        {
+            get { return m_SlotInfos ?? (m_SlotInfos = GetSlotOccupancy()); }
+            set { m_SlotInfos = value; }
+        }
+
+        private Dictionary<int, SlotInfo> m_SlotInfos;
 
         /// <summary>
         /// Standard validation of a PAC family: the device type, then the checks of
@@ -1104,7 +1111,15 @@ namespace Siemens.Automation.PMC.Business.Devices
             var slotInfos = new Dictionary<int, SlotInfo>();
             for (int slot = 1; slot <= slotCount; slot++)
             {
-                IMData im0Data = GetIM0Data(Device.ParameterSetProperties.Get<IDeviceProperty>("Slot" + slot + "_" + moduleInfoName));
+                IDeviceProperty moduleInfo = Device.ParameterSetProperties.Get<IDeviceProperty>("Slot" + slot + "_" + moduleInfoName);
+                IMData im0Data = IMData.NullData;
+                ushort[] data;
+                if (moduleInfo != null && ReceiveFromDevice(moduleInfo, out data))
+                {
+                    // the module info's elements (the order number the module updates read) hold what was read
+                    moduleInfo.TransportValue = data;
+                    im0Data = IMData.Create(new Utils.Converter.BigEndianUShortArray(data));
+                }
                 ModuleTypeEnum moduleType = im0Data.Equals(IMData.NullData) || im0Data.OrderID.Length == 0 ? ModuleTypeEnum.None : GetPluggedModule(im0Data);
                 slotInfos.Add(slot, new SlotInfo(moduleType, im0Data));
             }

@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200
         /// </summary>
         protected internal override Dictionary<int, SlotInfo> GetSlotOccupancy()
         {
-            return GetSlotOccupancy(2, "IM0Data");
+            return GetSlotOccupancy(2, "ModuleInfo");
         }
 
         /// <summary>
