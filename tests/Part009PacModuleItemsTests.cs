@@ -272,17 +272,19 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC4200 with a PROFINET module (V1.2, firmware V3.1.0) in slot 1, reached through it: Update PROFINET module firmware
+        /// A PAC4200 and a PAC3220 with a PROFINET module (V1.2, firmware V3.1.0) in slot 1, reached through it: Update PROFINET module firmware
         /// reads the slots' modules, so the module's order number (set register 64550) picks the .fwp path; the package's version
         /// (V1.3.0) and the module's are confirmed, its one block (1 of 1, 3 bytes) is written to 61202 and the module restarted
         /// (input registers 65009-65010 read).
         /// </summary>
-        [Fact]
-        public void Pac4200ProfinetModuleFirmwareIsSent()
+        [Theory]
+        [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0")]
+        public void ProfinetModuleFirmwareIsSent(string type, string orderId)
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(61202, 122).Concat(Enumerable.Range(64609, 27)), "unit any\ninput 65009 0\ninput 65010 0\n");
+            StartDevice(type, orderId, Enumerable.Range(61202, 122).Concat(Enumerable.Range(64609, 27)), "unit any\ninput 65009 0\ninput 65010 0\n");
             PutIm0(64550, ProfinetModule);
-            Device device = CreateDevice(TypeId.PAC4200);
+            Device device = CreateDevice(type == "PAC4200" ? TypeId.PAC4200 : TypeId.PAC3220);
             device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
             device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
             var module = new byte[] { 0, 0, 9, 21, 51, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("V1.3.0-0.0.1.0".PadRight(40))).Concat(new byte[] { 7, 8, 9 }).ToArray();
