@@ -5,12 +5,14 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using DevExpress.XtraBars;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
+using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Controls;
@@ -342,6 +344,75 @@ namespace PowerConfig.Tests
 
             Assert.StartsWith("Firmware", page);
             Assert.Empty(feedback.FileNames);
+        }
+
+        /// <summary>
+        /// PAC4200 process energy (set registers 841-852, their saved copies 853-864): Reset process energy counters lists the
+        /// three counters, the reactive one ticked writes its selection 2 to 65325; Copy process energy counters lists the three
+        /// copies, the apparent one ticked writes 3 to 65324.
+        /// </summary>
+        [Fact]
+        public void Pac4200ProcessEnergyIsResetAndSaved()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", string.Concat(Enumerable.Range(840, 24).Select(x => "holding " + x + " 0\n")) + "holding 65323 0\nholding 65324 0\n");
+            Device device = CreateDevice(TypeId.PAC4200, false);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            var listed = new List<string>();
+            Action<Form, int> tick = (dialog, index) =>
+            {
+                var list = Descendants(dialog).OfType<CheckedListBox>().Single();
+                listed.AddRange(list.Items.Cast<IChannel>().Select(x => x.Text));
+                list.SetItemChecked(index, true);
+                dialog.AcceptButton.PerformClick();
+            };
+
+            DeviceAction reset = Run<ResetCounterForm>(device, "ProcessEnergyReset", dialog => tick(dialog, 1));
+            DeviceAction save = Run<CopyCountersForm>(device, "ProcessEnergySaveReset", dialog => tick(dialog, 2));
+
+            Assert.False(reset.Status.IsProblematic || reset.Status.IsCancelled, reset.Status.ToString());
+            Assert.False(save.Status.IsProblematic || save.Status.IsCancelled, save.Status.ToString());
+            Assert.Equal(new[] { "Process active energy", "Process reactive energy", "Process apparent energy", "Saved process active energy", "Saved process reactive energy", "Saved process apparent energy" }, listed);
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[65324]);
+            Assert.Equal((ushort)3, m_Device.HoldingRegisters[65323]);
+        }
+
+        /// <summary>
+        /// A PAC1600 below a gateway, its display protected by the general password 1234 (set registers 401-402), whose order and
+        /// serial number the device search put into the project (its communication parameters, the I&amp;M 0 elements) and
+        /// whose project holds an old password: Enable/Disable access protection, the old one refused by the display password
+        /// check, takes the password the safe keeps for the project's order and serial number, asks none, and disables the
+        /// protection.
+        /// </summary>
+        [Fact]
+        public void Pac1600PasswordIsFoundByItsOrderAndSerialNumber()
+        {
+            StartDevice("PAC1600", "7KT1665", string.Concat(Enumerable.Range(400, 10).Select(x => "holding " + x + (x == 401 ? " 1234\n" : " 0\n"))) + "holding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20482 0\nholding 20483 0\n");
+            // a serial number shorter than its 16 bytes: the I&M 0 read gives it with the zeros after it
+            byte[] serial = Encoding.ASCII.GetBytes("SN1600".PadRight(16, '\0'));
+            for (int i = 0; i < 8; i++) m_Device.HoldingRegisters[(ushort)(64532 + i)] = (ushort)(serial[2 * i] << 8 | serial[2 * i + 1]);
+            string safe = PasswordSafe.DefaultPSafeFile;
+            Directory.CreateDirectory(Path.GetDirectoryName(safe));
+            new XDocument(new XElement("PasswordSafe", new XAttribute("version", "1.2"),
+                new XElement("DevicePasswords", new XElement("Entry", new XAttribute("orderNumber", "7KT1665"), new XAttribute("serialNumber", "SN1600"),
+                    new XAttribute("lastUsed", "2020-01-02T03:04:05"), new XAttribute("lastChanged", "2020-01-02T03:04:05"), new XAttribute("password", PasswordCryptography.Encrypt("1234")))),
+                new XElement("GeneralPasswords", new XAttribute("orderBySuccessfulUseDesc", "True")))).Save(safe);
+            Device device = CreateDevice(TypeId.PAC1600, true);
+            device.Handle.Communication.OrderNumber = "7KT1665";
+            device.Handle.Communication.SerialNumber = "SN1600";
+            // the project's password is an old one (the display password was changed on the device)
+            device.Password = "1111";
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            bool asked = false;
+
+            DeviceAction protection = Run<PasswordDialog>(device, "EnableDisable", dialog =>
+            {
+                asked = true;
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+
+            Assert.False(asked);
+            Assert.False(protection.Status.IsProblematic || protection.Status.IsCancelled, protection.Status.ToString());
+            Assert.Equal("1234", device.Password);
         }
     }
 }
