@@ -361,7 +361,7 @@ namespace PowerConfig.Tests
             Action<Form, int> tick = (dialog, index) =>
             {
                 var list = Descendants(dialog).OfType<CheckedListBox>().Single();
-                listed.AddRange(list.Items.Cast<IChannel>().Select(x => x.Text));
+                listed.AddRange(list.Items.Cast<object>().Select(list.GetItemText));
                 list.SetItemChecked(index, true);
                 dialog.AcceptButton.PerformClick();
             };

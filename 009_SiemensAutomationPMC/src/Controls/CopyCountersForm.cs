@@ -26,7 +26,9 @@ namespace Siemens.Automation.PMC.Controls
             ShowInTaskbar = false;
             ClientSize = new Size(360, 260);
 
-            m_CounterList = new CheckedListBox { CheckOnClick = true, DisplayMember = "Text", Location = new Point(12, 12), Size = new Size(336, 142) };
+            m_CounterList = new CheckedListBox { CheckOnClick = true, FormattingEnabled = true, Location = new Point(12, 12), Size = new Size(336, 142) };
+            // a channel's Text is an explicit interface member, which a display member does not reach
+            m_CounterList.Format += (sender, e) => e.Value = ((IChannel)e.ListItem).Text;
             m_CounterList.Items.AddRange(copyableCounterCollection.Cast<object>().ToArray());
             var resetLabel = new Label
             {

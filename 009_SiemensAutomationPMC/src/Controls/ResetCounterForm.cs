@@ -25,7 +25,9 @@ namespace Siemens.Automation.PMC.Controls
             ShowInTaskbar = false;
             ClientSize = new Size(360, 200);
 
-            m_CounterList = new CheckedListBox { CheckOnClick = true, DisplayMember = "Text", Location = new Point(12, 12), Size = new Size(336, 142) };
+            m_CounterList = new CheckedListBox { CheckOnClick = true, FormattingEnabled = true, Location = new Point(12, 12), Size = new Size(336, 142) };
+            // a channel's Text is an explicit interface member, which a display member does not reach
+            m_CounterList.Format += (sender, e) => e.Value = ((IChannel)e.ListItem).Text;
             m_CounterList.Items.AddRange(resetCounterCollection.Cast<object>().ToArray());
             var okButton = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(192, 166), Size = new Size(75, 23) };
             var cancelButton = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(273, 166), Size = new Size(75, 23) };
