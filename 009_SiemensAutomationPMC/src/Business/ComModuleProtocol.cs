@@ -8,6 +8,6 @@ namespace Siemens.Automation.PMC.Business
         NotConfigured = 0,
         RS485 = 1,
         Profinet = 4,
-        DisplayInterface = 4
+        DisplayInterface = 6
     }
 }
