@@ -308,5 +308,28 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[8], Enumerable.Range(1410, 8).Select(x => m_StandIn.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal(100, (int)m_StandIn.HoldingRegisters[1401] + (m_StandIn.HoldingRegisters[1400] << 16));
         }
+
+        /// <summary>The COM800's identification as its device check reads it (firmware 3.1) and the module in slot 1 (1601), a PROFIBUS module with firmware 4.0.</summary>
+        private static readonly string s_Com800WithProfibusMap = "unit any\ndevid SIEMENS\ndevid COM800\nholding 510 0\n" + Im0(64522, "3VW9011-0AB80", "SN0800", 3, 1) +
+            Im0(1601, "7KM9300-0AB01-0AA0", "SN0002", 4, 0);
+
+        /// <summary>
+        /// A COM800 with a PROFIBUS module in slot 1 (BDS_ACC_IM0_DATA_MODULE_0, 1601) while the project has none: Yes to the difference
+        /// sets the project's plugged module, and a second action asks no more.
+        /// </summary>
+        [Fact]
+        public void DeviceCheckTakesTheModuleInSlot1()
+        {
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var device = NewCom800(s_Com800WithProfibusMap);
+
+            Assert.True(Run(device, "Ping", x => x.DisableConfirmation = true), string.Join("|", feedback.Messages));
+            Assert.Contains(feedback.Messages, x => x.Contains("differs"));
+            Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").Value.ToInt());
+            feedback.Messages.Clear();
+            Assert.True(Run(device, "Ping", x => x.DisableConfirmation = true), string.Join("|", feedback.Messages));
+            Assert.DoesNotContain(feedback.Messages, x => x.Contains("differs"));
+        }
     }
 }
