@@ -331,5 +331,39 @@ namespace PowerConfig.Tests
             Assert.True(Run(device, "Ping", x => x.DisableConfirmation = true), string.Join("|", feedback.Messages));
             Assert.DoesNotContain(feedback.Messages, x => x.Contains("differs"));
         }
+
+        /// <summary>
+        /// Device &gt; Update firmware of a COM800 (firmware 3.1) with an own package (COMx00 application V3.1.0), handed as the parameter page hands
+        /// it: the package's device check (its interface, DeviceInterface) passes, the package is loaded and checked against the device's
+        /// firmware, and the update is refused as the same firmware.
+        /// </summary>
+        [Fact]
+        public void UpdateFirmwareChecksThePackageAgainstTheDevice()
+        {
+            var module = new byte[48 + 16];
+            module[2] = 9;
+            module[3] = 5;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            Encoding.ASCII.GetBytes("V3.1.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            uint crc = Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils.Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(m_Dir, "com800.fwp");
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
+            {
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", "COMx00"), new XElement("ProductVersion", "V3.1.0"), new XElement("Modules", new XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var device = NewCom800("unit any\ndevid SIEMENS\ndevid COM800\nholding 510 0\n" + Im0(64522, "3VW9011-0AB80", "SN0800", 3, 1) + Text(1601, "", 54) +
+                string.Concat(Enumerable.Range(65292, 20).Select(x => $"holding {x} 0\n")));
+            var firmware = new Siemens.Automation.PMC.Business.Devices.BDS.Action.UpdateDeviceFirmware(null, null) { IsQuiet = true };
+            Assert.True(firmware.FileCheck(file));
+
+            DeviceAction run = null;
+            Run(device, "UpdateFirmware", x => { run = x; x.MassOperationParameter = new Siemens.Automation.PMC.Controls.MassOperations.MassOperationParameterCollection(firmware, null); });
+            Assert.True(run.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.SameFirmwareUpdateError>(), run.Status + " " + string.Join("|", feedback.Messages));
+        }
     }
 }
