@@ -97,7 +97,7 @@ namespace PowerConfig.Tests
         public void Sentron3WLClockIsSetUnlessSntpIsOn(int sntpMode, bool written)
         {
             var device = NewDevice(TypeId.Sentron3WL, "unit any\n" + string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) +
-                "holding 1 4\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n" + $"holding 41312 {sntpMode}\nholding 17410 0\nholding 17411 0\nholding 17412 0\nholding 17413 0\n");
+                "holding 1 4\nholding 12 1\nholding 13 1\nholding 14 22017\nholding 15 0\n" + $"holding 41312 {sntpMode}\nholding 17410 0\nholding 17411 0\nholding 17412 0\nholding 17413 0\n");
 
             // its COM35 module chosen and, in its Communication view, device interface TCP
             device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3);
@@ -273,9 +273,10 @@ namespace PowerConfig.Tests
             Assert.Contains(trips.Single(x => x.Text == "Underfrequency (UF)").Details.Cast<PropertyGridProperty>(), row => row.DisplayName == "Underfrequency threshold, set A" && Convert.ToString(row.GetValue(row)) == "2.5");
         }
         /// <summary>
-        /// A 3WL's COM35 module (firmware "V410" at set registers 15-16) is updated with an own package (COM35 application V1.1, 300 bytes; "Enable any firmware update" on):
-        /// the update state `FWStatus` (set register 56320, chosen) reads 0, the package is written in blocks of 239 bytes at 0xDC01,
-        /// the state reads 0 (done), and the module answers with V1.1.
+        /// A 3WL's COM35 module (firmware V1.0.0 at set registers 15-16, version bytes: letter, major, minor, patch, as the device check and
+        /// the update both read them) is updated with an own package (COM35 application V1.1, 300 bytes): the package's version is checked
+        /// against the module's (newer, listed), the update state `FWStatus` (set register 56320, chosen) reads 0, the package is written
+        /// in blocks of 239 bytes at 0xDC01, the state reads 0 (done), and the module answers with V1.1.
         /// </summary>
         [Fact]
         public void Sentron3WLCom35FirmwareIsUpdated()
@@ -298,7 +299,7 @@ namespace PowerConfig.Tests
                 using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
             }
             var device = NewDevice(TypeId.Sentron3WL, "unit any\n" + string.Concat(Enumerable.Range(0, 17).Select(r => $"holding {r} 0\n")) +
-                "holding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\nholding 56319 0\n" + string.Concat(Enumerable.Range(56320, 122).Select(r => $"holding {r} 0\n")));
+                "holding 1 4\nholding 10 1\nholding 12 1\nholding 13 1\nholding 14 22017\nholding 15 0\nholding 56319 0\n" + string.Concat(Enumerable.Range(56320, 122).Select(r => $"holding {r} 0\n")));
             device.ParameterSetProperties.Get<IProperty>("COM").SetValue(3);
             device.Handle.Communication.DeviceInterface = DeviceInterfaceEnum.Tcp;
             m_Feedback.FileNames.Enqueue(file);
@@ -310,16 +311,51 @@ namespace PowerConfig.Tests
                 m_StandIn.HoldingRegisters[15] = 1 << 8;
             });
 
-            Siemens.Automation.PMC.Utils.FeatureToggle.EnableAnyFirmwareUpdate.IsActive = true;
             try { Assert.True(Run(device, "UpdateCom35DeviceFirmware", quiet: false), Diag()); }
-            finally
-            {
-                Siemens.Automation.PMC.Utils.FeatureToggle.EnableAnyFirmwareUpdate.IsActive = false;
-                File.Delete(file);
-            }
+            finally { File.Delete(file); }
             // the last of the two blocks read back: block 2 of 2, the application's last 61 bytes, the first of them
             Assert.Equal(new ushort[] { 2, 2, (ushort)(61 << 8 | payload[239]) }, Enumerable.Range(56320, 3).Select(r => m_StandIn.HoldingRegisters[(ushort)r]).ToArray());
             Assert.True(flashed.IsCompleted);
+        }
+
+        /// <summary>The stand-in lines for an I&amp;M 0 block (27 registers from the stand-in's address): order and serial number, hardware revision 1, firmware V major.minor.0.</summary>
+        private static string Im0(int address, string order, string serial, int major, int minor)
+        {
+            var text = Encoding.ASCII.GetBytes(order.PadRight(20) + serial.PadRight(16));
+            return $"holding {address} 0\n" + string.Concat(Enumerable.Range(0, 18).Select(i => $"holding {address + 1 + i} {text[2 * i] << 8 | text[2 * i + 1]}\n")) +
+                $"holding {address + 19} 1\nholding {address + 20} {'V' << 8 | major}\nholding {address + 21} {minor << 8}\n" + string.Concat(Enumerable.Range(22, 5).Select(i => $"holding {address + i} 0\n"));
+        }
+
+        /// <summary>
+        /// A 3VA behind a COM800 (the COM800's firmware in the project as given), its ETU at 4.1 and its communication module (COM060,
+        /// COM_ACC_IM0_DATA 1201) at the version given: the check before an action warns of incompatible firmware as the rule says (COM800 3.0
+        /// or later with a COM060 2.1 or earlier and an ETU 3.1 or later; COM800 2.1 or earlier with a COM060 3.0 or later, or with a COM060
+        /// 2.1 or earlier and an ETU 3.1 or later); the COM060's version is a known one, taken over as it is, so the project's consistency
+        /// checks (run as the project's checker runs them) flag the same setups and no other.
+        /// </summary>
+        [Theory]
+        [InlineData("3.1", 3, 1, false)]
+        [InlineData("3.1", 1, 0, true)]
+        [InlineData("2.0", 3, 1, true)]
+        [InlineData("2.0", 2, 0, true)]
+        public void Sentron3VABelowCom800WarnsOfIncompatibleFirmwareOnly(string com800Firmware, int comMajor, int comMinor, bool warned)
+        {
+            // the 3VA's identification (frame 160 A, ETU860, In 100 A, 3 poles, no EFB), its ETU's I&M 0 and its ETU state
+            var com800 = NewDevice(TypeId.COM800, "unit any\nholding 500 0\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                Im0(1000, "3VA2110-5KQ32-0AA0", "SN0001", 4, 1) + Im0(1200, "3VA9987-0TB10", "SN0060", comMajor, comMinor) + "holding 1310 0\nholding 1311 0\n");
+            com800.ParameterSetProperties.Get<IProperty>("Firmware").SetValue(com800Firmware);
+            var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+            CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+            var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+
+            Assert.Equal(com800Firmware, com800.Handle.Communication.Firmware);
+            Assert.True(Run(device, "Ping", checkConfiguration: true), Diag());
+            Assert.Equal(warned, m_Feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgIncompatibility_CAT_MESSAGE));
+            Assert.Equal($"{comMajor}.{comMinor}", device.ParameterSetProperties.Get<IProperty>("FirmwareCom").Value.ToString());
+            var items = m_Handler.Project.Index.Items.ToArray();
+            var checks = typeof(CheckMessage).Assembly.GetTypes().Where(x => x.BaseType == typeof(CheckMessage)).Select(x => x.GetMethod("Check", BindingFlags.NonPublic | BindingFlags.Static)).Where(x => x != null)
+                .SelectMany(x => (IEnumerable<CheckMessage>)x.Invoke(null, new object[] { items })).Select(x => x.GetType().Name).ToArray();
+            Assert.Equal(warned, checks.Contains("CheckSAR0639BDS"));
         }
     }
 }

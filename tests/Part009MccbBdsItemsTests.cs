@@ -216,7 +216,8 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// A 3VA behind a COM800 whose ETU reads firmware 4.1 and whose communication module (COM_ACC_IM0_DATA, 1201) is a CAN module with
-        /// firmware 1.0: Yes to the take-over once, and a second action asks no more; the project saved and reopened traces no unsupported firmware.
+        /// a firmware no list holds (0.0, taken over as the newest listed, 3.1): Yes to the take-over once, and a second action asks no more; the
+        /// project saved and reopened traces no unsupported firmware.
         /// </summary>
         [Fact]
         public void TakenOverConfigurationStaysAndReopens()
@@ -229,7 +230,7 @@ namespace PowerConfig.Tests
             Assert.True(Run(device, "Ping", x => x.DisableConfirmation = true), string.Join("|", feedback.Messages));
             Assert.Equal("4.1", device.ParameterSetProperties.Get<IProperty>("Firmware").Value.ToString());
             Assert.Equal("4.1", device.Handle.Communication.Firmware);
-            Assert.Equal("1.0", device.ParameterSetProperties.Get<IProperty>("FirmwareCom").Value.ToString());
+            Assert.Equal("3.1", device.ParameterSetProperties.Get<IProperty>("FirmwareCom").Value.ToString());
             feedback.Messages.Clear();
             Assert.True(Run(device, "Ping", x => x.DisableConfirmation = true), string.Join("|", feedback.Messages));
             Assert.DoesNotContain(feedback.Messages, x => x.Contains("differs"));
