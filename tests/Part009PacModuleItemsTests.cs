@@ -272,21 +272,24 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC4200 and a PAC3220 with a PROFINET module (V1.2, firmware V3.1.0) in slot 1, reached through it: Update PROFINET module firmware
-        /// reads the slots' modules, so the module's order number (set register 64550) picks the .fwp path; the package's version
-        /// (V1.3.0) and the module's are confirmed, its one block (1 of 1, 3 bytes) is written to 61202 and the module restarted
-        /// (input registers 65009-65010 read).
+        /// A PAC4200, a PAC3220 and a PAC3200 with a PROFINET module (V1.2, firmware V3.1.0) in slot 1, reached through it: Update PROFINET
+        /// module firmware reads the slots' modules, so the module's order number (set register 64550) picks the .fwp path; the package's
+        /// version (V1.3.0) and the module's are confirmed, its one block (1 of 1, 3 bytes; the PAC3200 numbers its blocks from 0) is
+        /// written to 61202, the module restarted (input registers 65009-65010 read) and the update ends with success after its
+        /// post-check has read the device's I&amp;M 0 again.
         /// </summary>
         [Theory]
         [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
         [InlineData("PAC3220", "7KM3220-0BA01-1DA0")]
+        [InlineData("PAC3200", "7KM2112-0BA00-3AA0")]
         public void ProfinetModuleFirmwareIsSent(string type, string orderId)
         {
             StartDevice(type, orderId, Enumerable.Range(61202, 122).Concat(Enumerable.Range(64609, 27)), "unit any\ninput 65009 0\ninput 65010 0\n");
             PutIm0(64550, ProfinetModule);
-            Device device = CreateDevice(type == "PAC4200" ? TypeId.PAC4200 : TypeId.PAC3220);
+            Device device = CreateDevice(type == "PAC4200" ? TypeId.PAC4200 : type == "PAC3200" ? TypeId.PAC3200 : TypeId.PAC3220);
             device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
             device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
             var module = new byte[] { 0, 0, 9, 21, 51, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("V1.3.0-0.0.1.0".PadRight(40))).Concat(new byte[] { 7, 8, 9 }).ToArray();
             uint crc = Crc32.Calculate(uint.MaxValue, module);
             module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
@@ -303,11 +306,11 @@ namespace PowerConfig.Tests
             DeviceAction update = Run(device, "UpdateModulePACProfinetFirmware");
             File.Delete(file);
 
-            Assert.False(update.Status.IsCancelled);
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
             Assert.Equal(ProfinetModule, device.ParameterSetProperties.Get<ICompoundElement>("Slot1_ModuleInfo_OrderNumber").Value.ToString().Trim());
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ActUpdModule_Confirm_Format_CAT_MESSAGE, new PmcVersion('V', 3, 1, 0).SalesVersionString, "V1.3.0"),
                 m_Feedback.Messages.First());
-            Assert.Equal(new ushort[] { 1, 1, 3 << 8 | 7, 8 << 8 | 9 }, Enumerable.Range(61201, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+            Assert.Equal(new ushort[] { (ushort)(type == "PAC3200" ? 0 : 1), 1, 3 << 8 | 7, 8 << 8 | 9 }, Enumerable.Range(61201, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
         }
 
         /// <summary>

@@ -132,7 +132,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
             ModbusRequestProcessor = CreateModbusRequestProcessor(Master);
             ExecuteDeviceFirmwareUpdate();
             Master.Dispose();
-            Master = null;
+            // The post-check reads the device through the device's interface opened again.
+            EstablishCommunication();
         }
 
         /// <summary>

@@ -140,10 +140,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
             Master = CreateTcpMaster(255, Transport);
             ModbusRequestProcessor = CreateModbusRequestProcessor(Master);
             ExecuteDeviceFirmwareUpdate();
-            // The master is disposed even when the transfer failed, so a later action must create
-            // its own connection.
+            // The master is disposed even when the transfer failed; the post-check reads the device
+            // through the device's interface opened again.
             Master.Dispose();
-            Master = null;
+            EstablishCommunication();
         }
 
         private void ExecuteDeviceFirmwareUpdate()

@@ -307,9 +307,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
             ExecuteDeviceFirmwareUpdate();
             // The master is disposed only on a normal return. If an exception is thrown inside the
-            // update, it is left open.
+            // update, it is left open. The post-check reads the device through the device's
+            // interface opened again.
             Master.Dispose();
-            Master = null;
+            EstablishCommunication();
         }
         private void ExecuteDeviceFirmwareUpdate()
         {
