@@ -314,6 +314,87 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// Update language pack of a PAC4200 (firmware V2.0.0: a later one refuses language packs) and a PAC3200 on Ethernet and of a
+        /// PAC3100 on RS485 below the PAC4200 (its RS485 module a Modbus gateway), with a pack of their own (V22 header: device code at
+        /// byte 20, length at bytes 13-14, acceptance code 7 at byte 15, version V3.2.0 at byte 16; 70 bytes): the question names the
+        /// device's language pack revision (set registers 64700-64701, the PAC3100's 65320-65321) and the pack's version; the device's
+        /// acceptance code (64702-64703, its second word, checked; the PAC3100's 65322, read) matches, and the pack goes to 61802 in
+        /// 64-byte blocks (index from 0, count, length, the bytes), the last one (1 of 2, 6 bytes) read back; the PAC4200 sends it
+        /// unanswered (the stand-in's lastblock) and reports the update finished. The PAC3200 first reads its MAC address (63001) and
+        /// finds it by the IP-less query (the IP-less stand-in on 127.0.0.1).
+        /// </summary>
+        [Theory]
+        [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
+        [InlineData("PAC3200", "7KM2112-0BA00-3AA0")]
+        [InlineData("PAC3100", "7KM3133-0BA00-3AA0")]
+        public void LanguagePackIsSent(string type, string orderId)
+        {
+            bool pac4200 = type == "PAC4200", pac3100 = type == "PAC3100";
+            StartDevice(type, orderId, Enumerable.Range(64700, 4).Concat(Enumerable.Range(61802, 35)).Concat(Enumerable.Range(64550, 27)).Concat(Enumerable.Range(64609, 27)).Concat(new[] { 65320, 65321, 65322 }),
+                pac4200 ? "lastblock 61801\n" : pac3100 ? "unit any\n" : "");
+            m_Device.HoldingRegisters[65319] = 'V' << 8 | 3;
+            m_Device.HoldingRegisters[65320] = 1 << 8;
+            if (pac4200)
+            {
+                m_Device.HoldingRegisters[64541] = 'V' << 8 | 2;
+                m_Device.HoldingRegisters[64542] = 0;
+            }
+            m_Device.HoldingRegisters[64699] = 'V' << 8 | 3;
+            m_Device.HoldingRegisters[64700] = 1 << 8;
+            m_Device.HoldingRegisters[64702] = 7;
+            m_Device.HoldingRegisters[63000] = 0x0800;
+            m_Device.HoldingRegisters[63001] = 0x0601;
+            m_Device.HoldingRegisters[63002] = 0x0203;
+            Device device = CreateDevice(pac4200 || pac3100 ? TypeId.PAC4200 : TypeId.PAC3200);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            if (pac3100)
+            {
+                // a PAC3100 on RS485 below the PAC4200 (an RS485 module in slot 1, Modbus gateway protocol, its gateway port the stand-in)
+                device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(1);
+                device.Handle.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+                device.Handle.Communication.Rs485.Protocol = Siemens.Automation.PMC.Business.Devices.SerialProtocolType.GatewayModbus;
+                var command = new CommandNewProjectItem(device.Project.ObjectHandler, TypeId.PAC3100, InsertPosition.AsChild, device.Project.MasterData.Handle, "Meter 2", false);
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, device.Handle)).Do();
+                device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            }
+            string question = null;
+            Func<Form, bool> user = form =>
+            {
+                if (form.GetType().Name != "MessageBoxForm") return false;
+                question = (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                Descendants(form).OfType<Button>().First(x => x.Text == "Yes").PerformClick();
+                return true;
+            };
+            var pack = Enumerable.Range(0, 70).Select(x => (byte)x).ToArray();
+            new byte[] { 0x34, 0, 0, 1 }.CopyTo(pack, 0);
+            new byte[] { 0, 70, 7, (byte)'V', 3, 2, 0 }.CopyTo(pack, 13);
+            Encoding.ASCII.GetBytes(type.PadRight(8, '\0')).CopyTo(pack, 20);
+            string file = Path.Combine(Path.GetTempPath(), "lp" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(file, pack);
+            m_Feedback.FileNames.Enqueue(file);
+            DeviceAction update;
+            Siemens.Automation.PMC.Controls.DeviceSearch.UdpClientAdapter.DestinationAddress = IPAddress.Loopback;
+            using (var ipless = type == "PAC3200" ? new IPlessDevice() : null)
+            {
+                ipless?.Start();
+                try
+                {
+                    update = Run(device, "UpdateLanguagePack", user);
+                }
+                finally
+                {
+                    Siemens.Automation.PMC.Controls.DeviceSearch.UdpClientAdapter.DestinationAddress = IPAddress.Broadcast;
+                    File.Delete(file);
+                }
+            }
+
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString() + string.Join("|", m_Feedback.Messages));
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ActUpdDevLanguagePack_Confirm_Format_CAT_MESSAGE, "V3.1.0", "V3.2.0"), pac3100 ? question : m_Feedback.Messages.First());
+            Assert.Equal(new ushort[] { 1, 2, 6, 64 << 8 | 65, 66 << 8 | 67, 68 << 8 | 69, 0 }, Enumerable.Range(61801, 7).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+            if (pac4200) Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ActUpdDevLanguagePack_Finished_Success, m_Feedback.Messages.Last());
+        }
+
+        /// <summary>
         /// The Properties view shows a PAC3220's plugged module rows by their list texts and its RS485 protocol in words, as the
         /// Communication view does; a PAC3200's Ethernet protocol likewise.
         /// </summary>

@@ -42,6 +42,7 @@ namespace ModbusDeviceStandIn
         public ushort Password;
         public bool WriteProtected;
         public ushort PasswordRegister;
+        public ushort LastBlockRegister;
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
@@ -60,7 +61,9 @@ namespace ModbusDeviceStandIn
         /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
         /// "daily YYYY-MM-DD VALUES" (a day's ten energy counters, channel 1 to 5 each tariff 1 and 2; data log 2 of function 0x64),
         /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password),
-        /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C); '#' starts a comment.
+        /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C),
+        /// "lastblock ADDRESS" (LastBlockRegister: a block write (0x10) there whose first word is its second less one, the last
+        /// block of a transfer numbered from 0, is taken and not answered, as the device then stores what it was sent); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -80,6 +83,7 @@ namespace ModbusDeviceStandIn
                     case "devid": DeviceIdentification.Add(string.Join(" ", parts, 1, parts.Length - 1)); break;
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
+                    case "lastblock": LastBlockRegister = ushort.Parse(parts[1]); break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
@@ -144,6 +148,7 @@ namespace ModbusDeviceStandIn
                         if (!ReadFully(stream, pdu, pdu.Length)) break;
                         if (header[6] != UnitId && !AnyUnit || pdu.Length == 0) continue;
                         byte[] answer = Answer(pdu);
+                        if (answer == null) continue;
                         byte[] adu = new byte[7 + answer.Length];
                         Array.Copy(header, adu, 4);
                         adu[4] = (byte)((answer.Length + 1) >> 8);
@@ -170,7 +175,7 @@ namespace ModbusDeviceStandIn
         }
 
         /// <summary>
-        /// The response PDU for a request PDU.
+        /// The response PDU for a request PDU (null: none, for the last block of a transfer at LastBlockRegister).
         /// </summary>
         public byte[] Answer(byte[] pdu)
         {
@@ -258,6 +263,7 @@ namespace ModbusDeviceStandIn
                         {
                             HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
                         }
+                        if (LastBlockRegister != 0 && address == LastBlockRegister && count >= 2 && HoldingRegisters[address] + 1 == HoldingRegisters[(ushort)(address + 1)]) return null;
                         return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
                     case 0x17:
                         {
