@@ -365,5 +365,34 @@ namespace PowerConfig.Tests
             Run(device, "UpdateFirmware", x => { run = x; x.MassOperationParameter = new Siemens.Automation.PMC.Controls.MassOperations.MassOperationParameterCollection(firmware, null); });
             Assert.True(run.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.SameFirmwareUpdateError>(), run.Status + " " + string.Join("|", feedback.Messages));
         }
+
+        /// <summary>
+        /// Device &gt; Update PROFIBUS module firmware of a COM800 with a PROFIBUS module (firmware 4.0) in slot 1 and an own module image
+        /// (one 16384-byte cycle, the PROFIBUS trailer 0x01 12 bytes and the version V4.1.0 8 bytes before its end): the slot 1 update
+        /// command (41) goes to 65307, the image in 69 data commands to 61502 (the last one: number 68 of 69, 132 bytes), with the data
+        /// ready bit of the device status (203-204) clear; CTRL_SLOT_FW_UPDATE (1514) finishes it, and the project takes the module's
+        /// firmware as read back.
+        /// </summary>
+        [Fact]
+        public void UpdateProfibusModuleFirmwareRunsToItsResult()
+        {
+            var image = Enumerable.Range(0, 64 * 256).Select(x => (byte)(x % 251)).ToArray();
+            image[image.Length - 12] = 0x01;
+            new byte[] { (byte)'V', 4, 1, 0 }.CopyTo(image, image.Length - 8);
+            string file = Path.Combine(m_Dir, "profibus.bin");
+            File.WriteAllBytes(file, image);
+            var feedback = new TestFeedback(file) { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            var device = NewCom800(s_Com800WithProfibusMap + "holding 202 0\nholding 203 0\nholding 1513 0\nunanswered 1513\nholding 65306 0\n" +
+                string.Concat(Enumerable.Range(61501, 122).Select(x => $"holding {x} 0\n")));
+
+            DeviceAction run = null;
+            Assert.True(Run(device, "UpdateModulePACProfibusFirmware", x => run = x), run?.Status + " " + string.Join("|", feedback.Messages));
+
+            Assert.Equal(41, m_StandIn.HoldingRegisters[65306]);
+            Assert.Equal(new[] { 68 << 8, 69 << 8, 132 << 8 | image[16252] }, Enumerable.Range(61501, 3).Select(x => (int)m_StandIn.HoldingRegisters[(ushort)x]));
+            Assert.Equal(0x2B, m_StandIn.HoldingRegisters[1513]);
+            Assert.Equal("V4.0.0", device.ParameterSetProperties.Get<IProperty>("BDS_ACC_IM0_DATA_MODULE_0_FirmwareRevision").Value.ToString());
+        }
     }
 }

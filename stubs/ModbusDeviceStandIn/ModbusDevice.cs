@@ -23,7 +23,8 @@ namespace ModbusDeviceStandIn
     /// WriteProtected is set, writes (0x05, 0x06, 0x10) get exception 07; while PasswordRegister is set, a write
     /// (0x10) starting there whose second word is not Password gets exception 03 (a wrong password).
     /// Requests for another unit id get no answer (as behind a gateway with no such device), unless the
-    /// map says "unit any" (a meter on Ethernet answering every unit id).
+    /// map says "unit any" (a meter on Ethernet answering every unit id). A write (0x06, 0x10) starting at a register of
+    /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode).
     /// </summary>
     public class ModbusDevice : IDisposable
     {
@@ -37,6 +38,7 @@ namespace ModbusDeviceStandIn
         public readonly List<string> DeviceIdentification = new List<string>();
         public readonly Dictionary<DateTime, float[]> DailyEnergy = new Dictionary<DateTime, float[]>();
         public readonly Dictionary<ushort, List<byte>> Files = new Dictionary<ushort, List<byte>>();
+        public readonly HashSet<ushort> Unanswered = new HashSet<ushort>();
         public byte UnitId = 1;
         public bool AnyUnit;
         public ushort Password;
@@ -60,7 +62,8 @@ namespace ModbusDeviceStandIn
         /// "slaveid HEXBYTES", "devid TEXT" (the next device identification object), "event HEXBYTES" (one event memory record), "unit ID|any",
         /// "daily YYYY-MM-DD VALUES" (a day's ten energy counters, channel 1 to 5 each tariff 1 and 2; data log 2 of function 0x64),
         /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password),
-        /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C); '#' starts a comment.
+        /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C),
+        /// "unanswered ADDRESS" (a holding register whose write gets no answer); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -78,6 +81,7 @@ namespace ModbusDeviceStandIn
                     case "status": for (int i = 1; i < parts.Length && i <= 4; i++) StatusBytes[i - 1] = Convert.ToByte(parts[i], 16); break;
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(string.Join(" ", parts, 1, parts.Length - 1)); break;
+                    case "unanswered": Unanswered.Add(ushort.Parse(parts[1])); break;
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "slaveid":
@@ -144,6 +148,7 @@ namespace ModbusDeviceStandIn
                         if (!ReadFully(stream, pdu, pdu.Length)) break;
                         if (header[6] != UnitId && !AnyUnit || pdu.Length == 0) continue;
                         byte[] answer = Answer(pdu);
+                        if (answer == null) continue;
                         byte[] adu = new byte[7 + answer.Length];
                         Array.Copy(header, adu, 4);
                         adu[4] = (byte)((answer.Length + 1) >> 8);
@@ -170,7 +175,7 @@ namespace ModbusDeviceStandIn
         }
 
         /// <summary>
-        /// The response PDU for a request PDU.
+        /// The response PDU for a request PDU (null: none).
         /// </summary>
         public byte[] Answer(byte[] pdu)
         {
@@ -247,7 +252,7 @@ namespace ModbusDeviceStandIn
                     case 0x06:
                         if (!HoldingRegisters.ContainsKey(address)) return Exception(function, 0x02);
                         HoldingRegisters[address] = count;
-                        return (byte[])pdu.Clone();
+                        return Unanswered.Contains(address) ? null : (byte[])pdu.Clone();
                     case 0x10:
                         if (PasswordRegister != 0 && address == PasswordRegister && count >= 2 && (pdu[8] << 8 | pdu[9]) != Password) return Exception(function, 0x03);
                         for (int i = 0; i < count; i++)
@@ -258,7 +263,7 @@ namespace ModbusDeviceStandIn
                         {
                             HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
                         }
-                        return new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
+                        return Unanswered.Contains(address) ? null : new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
                     case 0x17:
                         {
                             // read start and count in pdu[1..4], write start, count and byte count in pdu[5..9], then the values
