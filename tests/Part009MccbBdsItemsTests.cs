@@ -333,14 +333,22 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// Device &gt; Update firmware of a COM800 (firmware 3.1) with an own package (COMx00 application V3.1.0), handed as the parameter page hands
-        /// it: the package's device check (its interface, DeviceInterface) passes, the package is loaded and checked against the device's
-        /// firmware, and the update is refused as the same firmware.
+        /// Device &gt; Update firmware of a COM800 with an own package (COMx00 application V3.1.0), handed as the parameter page hands it: the
+        /// package's device check (its interface, DeviceInterface) passes, the package is loaded and checked against the device's firmware.
+        /// On firmware 3.1 it is refused as the same firmware. On firmware 2.0 the update runs to its result as the device takes it:
+        /// ENTER_UPDATE_MODE (1521, not answered) sets update mode (BDS_GLOBAL_STATE, 511), PREPARE_UPDATE (1522-1524: file id, size) the
+        /// prepared bit (BDS_FIRMWARE_UPDATE_STATE, 512, high byte), the module's payload goes to its device file (device 5, stream 9),
+        /// VERIFY_UPDATE (1525) clears the prepared bit, LEAVE_UPDATE_MODE (1526-1528: confirm, the version; not answered) update mode, and
+        /// the device is reset (RESET_FACTORY_DEFAULT_EXCL_COMM, 1517, not answered), as firmware before 3.1 needs. Update mode and the
+        /// prepared bit are the high byte's bit 0 (stand-in value 256).
         /// </summary>
-        [Fact]
-        public void UpdateFirmwareChecksThePackageAgainstTheDevice()
+        [Theory]
+        [InlineData(3, 1)]
+        [InlineData(2, 0)]
+        public void UpdateFirmwareChecksThePackageAgainstTheDevice(int major, int minor)
         {
             var module = new byte[48 + 16];
+            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
             module[2] = 9;
             module[3] = 5;
             BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
@@ -356,14 +364,24 @@ namespace PowerConfig.Tests
             }
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
-            var device = NewCom800("unit any\ndevid SIEMENS\ndevid COM800\nholding 510 0\n" + Im0(64522, "3VW9011-0AB80", "SN0800", 3, 1) + Text(1601, "", 54) +
-                string.Concat(Enumerable.Range(65292, 20).Select(x => $"holding {x} 0\n")));
+            var device = NewCom800("unit any\ndevid SIEMENS\ndevid COM800\nholding 510 0\nholding 511 0\n" + Im0(64522, "3VW9011-0AB80", "SN0800", major, minor) + Text(1601, "", 54) +
+                Text(1561, $" 1.0.0.0-0.0.0.0", 16) + Text(1569, $" {major}.{minor}.0.0-0.0.0.0", 16) + Text(1577, "", 16) +
+                string.Concat(Enumerable.Range(65292, 20).Concat(Enumerable.Range(1516, 12)).Select(x => $"holding {x} 0\n")) +
+                "unanswered 1520\nonwrite 1520 510 256\nonwrite 1521 511 256\nonwrite 1524 511 0\nunanswered 1525\nonwrite 1525 510 0\nunanswered 1516\nfile 5 9\n");
             var firmware = new Siemens.Automation.PMC.Business.Devices.BDS.Action.UpdateDeviceFirmware(null, null) { IsQuiet = true };
             Assert.True(firmware.FileCheck(file));
 
             DeviceAction run = null;
             Run(device, "UpdateFirmware", x => { run = x; x.MassOperationParameter = new Siemens.Automation.PMC.Controls.MassOperations.MassOperationParameterCollection(firmware, null); });
-            Assert.True(run.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.SameFirmwareUpdateError>(), run.Status + " " + string.Join("|", feedback.Messages));
+            if (major == 3)
+            {
+                Assert.True(run.Status.Error.Is<Siemens.Automation.PMC.Business.Devices.DeviceActionError.SameFirmwareUpdateError>(), run.Status + " " + string.Join("|", feedback.Messages));
+                return;
+            }
+            Assert.False(run.Status.IsProblematic, run.Status + " " + string.Join("|", feedback.Messages));
+            Assert.Equal(module.Skip(48).Take(16), m_StandIn.Files[0x0509]);
+            Assert.Equal(new ushort[] { 0x815, 0x0509, 0, 48 + 16, 0x815, 0, 'V' << 8 | 3, 1 << 8 }, Enumerable.Range(1520, 8).Select(x => m_StandIn.HoldingRegisters[(ushort)x]));
+            Assert.Equal(new ushort[] { 0, 0, 0x815 }, new[] { 510, 511, 1516 }.Select(x => m_StandIn.HoldingRegisters[(ushort)x]));
         }
 
         /// <summary>

@@ -24,7 +24,9 @@ namespace ModbusDeviceStandIn
     /// (0x10) starting there whose second word is not Password gets exception 03 (a wrong password).
     /// Requests for another unit id get no answer (as behind a gateway with no such device), unless the
     /// map says "unit any" (a meter on Ethernet answering every unit id). A write (0x06, 0x10) starting at a register of
-    /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode).
+    /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode); one
+    /// starting at a register of OnWrite then sets the holding registers given there (the state a command puts the device in).
+    /// 0x6C also writes a device file of the map (open for writing, packets, close): the packets replace its bytes.
     /// </summary>
     public class ModbusDevice : IDisposable
     {
@@ -39,6 +41,7 @@ namespace ModbusDeviceStandIn
         public readonly Dictionary<DateTime, float[]> DailyEnergy = new Dictionary<DateTime, float[]>();
         public readonly Dictionary<ushort, List<byte>> Files = new Dictionary<ushort, List<byte>>();
         public readonly HashSet<ushort> Unanswered = new HashSet<ushort>();
+        public readonly Dictionary<ushort, List<ushort[]>> OnWrite = new Dictionary<ushort, List<ushort[]>>();
         public byte UnitId = 1;
         public bool AnyUnit;
         public ushort Password;
@@ -48,6 +51,7 @@ namespace ModbusDeviceStandIn
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
         private readonly Dictionary<ushort, byte[]> m_OpenFiles = new Dictionary<ushort, byte[]>();
+        private readonly Dictionary<ushort, List<byte>> m_WrittenFiles = new Dictionary<ushort, List<byte>>();
 
         public ModbusDevice(int port)
         {
@@ -63,7 +67,8 @@ namespace ModbusDeviceStandIn
         /// "daily YYYY-MM-DD VALUES" (a day's ten energy counters, channel 1 to 5 each tariff 1 and 2; data log 2 of function 0x64),
         /// "writeprotected 1|0" (WriteProtected), "password REGISTER VALUE" (PasswordRegister and Password),
         /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C),
-        /// "unanswered ADDRESS" (a holding register whose write gets no answer); '#' starts a comment.
+        /// "unanswered ADDRESS" (a holding register whose write gets no answer), "onwrite ADDRESS REGISTER VALUE" (a write starting at
+        /// ADDRESS sets holding REGISTER to VALUE); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -82,6 +87,10 @@ namespace ModbusDeviceStandIn
                     case "unit": if (parts[1] == "any") AnyUnit = true; else UnitId = byte.Parse(parts[1]); break;
                     case "devid": DeviceIdentification.Add(string.Join(" ", parts, 1, parts.Length - 1)); break;
                     case "unanswered": Unanswered.Add(ushort.Parse(parts[1])); break;
+                    case "onwrite":
+                        if (!OnWrite.ContainsKey(ushort.Parse(parts[1]))) OnWrite[ushort.Parse(parts[1])] = new List<ushort[]>();
+                        OnWrite[ushort.Parse(parts[1])].Add(new[] { ushort.Parse(parts[2]), ushort.Parse(parts[3]) });
+                        break;
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "slaveid":
@@ -252,7 +261,7 @@ namespace ModbusDeviceStandIn
                     case 0x06:
                         if (!HoldingRegisters.ContainsKey(address)) return Exception(function, 0x02);
                         HoldingRegisters[address] = count;
-                        return Unanswered.Contains(address) ? null : (byte[])pdu.Clone();
+                        return Written(address, (byte[])pdu.Clone());
                     case 0x10:
                         if (PasswordRegister != 0 && address == PasswordRegister && count >= 2 && (pdu[8] << 8 | pdu[9]) != Password) return Exception(function, 0x03);
                         for (int i = 0; i < count; i++)
@@ -263,7 +272,7 @@ namespace ModbusDeviceStandIn
                         {
                             HoldingRegisters[(ushort)(address + i)] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
                         }
-                        return Unanswered.Contains(address) ? null : new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] };
+                        return Written(address, new byte[] { function, pdu[1], pdu[2], pdu[3], pdu[4] });
                     case 0x17:
                         {
                             // read start and count in pdu[1..4], write start, count and byte count in pdu[5..9], then the values
@@ -409,8 +418,22 @@ namespace ModbusDeviceStandIn
                                     List<byte> result = new List<byte> { function, 0x02, pdu[2], pdu[3], pdu[4], pdu[5], pdu[6], pdu[7], (byte)size };
                                     for (int i = 0; i < size; i++) result.Add(file[240 * packet + i]);
                                     return result.ToArray();
+                                case 0x03:
+                                    // opens a file of the map for writing (file type, device and stream id, size): file type, file id, transaction id
+                                    List<byte> target;
+                                    if (pdu.Length < 10 || !Files.TryGetValue((ushort)(pdu[4] << 8 | pdu[5]), out target)) return Exception(function, 0x02);
+                                    target.Clear();
+                                    transaction = (ushort)(0x8000 + m_WrittenFiles.Count + 1);
+                                    m_WrittenFiles[transaction] = target;
+                                    return new byte[] { function, 0x03, pdu[2], pdu[3], pdu[4], pdu[5], (byte)(transaction >> 8), (byte)transaction };
+                                case 0x04:
+                                    // a packet (transaction id, packet number, size, bytes), added to the file: transaction id, packet number
+                                    List<byte> written;
+                                    if (pdu.Length < 9 || pdu.Length < 9 + pdu[8] || !m_WrittenFiles.TryGetValue(transaction, out written)) return Exception(function, 0x02);
+                                    for (int i = 0; i < pdu[8]; i++) written.Add(pdu[9 + i]);
+                                    return new byte[] { function, 0x04, pdu[2], pdu[3], pdu[4], pdu[5], pdu[6], pdu[7] };
                                 case 0x05:
-                                    if (!m_OpenFiles.Remove(transaction)) return Exception(function, 0x02);
+                                    if (!m_OpenFiles.Remove(transaction) && !m_WrittenFiles.Remove(transaction)) return Exception(function, 0x02);
                                     return new byte[] { function, 0x05, pdu[2], pdu[3] };
                                 default:
                                     return Exception(function, 0x01);
@@ -420,6 +443,16 @@ namespace ModbusDeviceStandIn
                         return Exception(function, 0x01);
                 }
             }
+        }
+
+        /// <summary>
+        /// The answer to a write starting at the address, after the state it sets (null: none).
+        /// </summary>
+        private byte[] Written(ushort address, byte[] answer)
+        {
+            List<ushort[]> effects;
+            if (OnWrite.TryGetValue(address, out effects)) foreach (ushort[] effect in effects) HoldingRegisters[effect[0]] = effect[1];
+            return Unanswered.Contains(address) ? null : answer;
         }
 
         private static byte[] Exception(byte function, byte code)
