@@ -226,6 +226,60 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// Device &gt; Update firmware of a DSP800 (firmware 0.9) with an own package (DSP800 application V1.0.0, stream 12 of device 10) runs to
+        /// its result as the device takes it: ENTER_UPDATE_MODE (1511, not answered) sets update mode (DSP_STATE, 511), PREPARE_UPDATE
+        /// (1512-1514: file id, size) the prepared bit (DSP_FIRMWARE_UPDATE_STATE, 512), the module's payload goes to its device file,
+        /// VERIFY_UPDATE (1515) clears the prepared bit and LEAVE_UPDATE_MODE (1516-1518: confirm, the version) update mode; both bits
+        /// are the high byte's bit 0 (stand-in value 256).
+        /// </summary>
+        [Fact]
+        public void Dsp800FirmwareUpdateRunsToItsResult()
+        {
+            var module = new byte[48 + 16];
+            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
+            module[2] = 12;
+            module[3] = 10;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            System.Text.Encoding.ASCII.GetBytes("V1.0.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            uint crc = Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils.Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "dsp800" + Guid.NewGuid().ToString("N") + ".fwp");
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
+            {
+                var content = new System.Xml.Linq.XElement("Content", new System.Xml.Linq.XElement("ProductName", "DSP800"), new System.Xml.Linq.XElement("ProductVersion", "V1.0.0"),
+                    new System.Xml.Linq.XElement("Modules", new System.Xml.Linq.XElement("Module", "app.bin")));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    var feedback = new TestFeedback(file) { Answer = DialogResult.Yes };
+                    AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+                    // not in update mode (511, 512), no password (65299-65300), the versions (1101-1108), the update commands (1511-1518)
+                    var device = NewDevice(TypeId.DSP800, "unit any\ndevid SIEMENS\ndevid DSP800\nholding 510 0\nholding 511 0\nholding 65298 0\nholding 65299 0\n" +
+                        string.Concat(Enumerable.Range(1100, 8).Concat(Enumerable.Range(1510, 8)).Select(r => "holding " + r + " 0\n")) +
+                        "unanswered 1510\nonwrite 1510 510 256\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 510 0\nfile 10 12\n");
+                    SetIm0("7KM8000-0AA00-0AA0");
+                    m_StandIn.HoldingRegisters[64541] = 'V' << 8;
+                    m_StandIn.HoldingRegisters[64542] = 9 << 8;
+
+                    var update = Run(device, "UpdateDeviceFirmware");
+
+                    Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status + " " + string.Join("|", feedback.Messages));
+                    Assert.Equal(module.Skip(48).Take(16), m_StandIn.Files[0x0A0C]);
+                    Assert.Equal(new ushort[] { 0x0A0C, 0, 48 + 16, 0, 'V' << 8 | 1, 0 }, Registers(1512, 1513, 1514, 1516, 1517, 1518));
+                    Assert.Equal(new ushort[] { 0, 0 }, Registers(511, 512));
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// Read message log of an ATC5300 on RS485 below a universal Modbus gateway (its Modbus port at the stand-in), as its message log
         /// view runs it: the device check reads its type (report slave id: code 0x61, software 7, parameters 2) and serial settings, then
         /// the log reads the most recent event's position (set register 301) and the number of events (302) and the events
