@@ -855,17 +855,17 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// After pingStartTimeout milliseconds, calls the check every second until it returns true, moving the
         /// progress bar from minPingInterval (the start value) to maxProgressValue; false when the timeout ends
-        /// first or the user stops. A timeout of -1 (Timeout.Infinite) sets no limit.
+        /// first or the user stops. The check runs at least once (a timeout of -1 or 0: a single call).
         /// </summary>
         public bool PingWithFunction(Func<bool> check, int minPingInterval = 0, int maxProgressValue = 100, int timeout = 90000, int pingStartTimeout = 0)
         {
             const int pollInterval = 1000;
             int startProgress = minPingInterval, endProgress = maxProgressValue;
             Wait(Math.Max(0, pingStartTimeout));
-            DateTime end = timeout == Timeout.Infinite ? DateTime.MaxValue : DateTime.Now.AddMilliseconds(timeout);
+            DateTime end = DateTime.Now.AddMilliseconds(timeout);
             double progress = startProgress;
             double step = (endProgress - startProgress) / Math.Max(1d, (double)timeout / pollInterval);
-            while (DateTime.Now < end && !Status.IsStopped)
+            do
             {
                 if (check())
                 {
@@ -876,6 +876,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 ProgressBarDialog?.SetCurrentProgress(progress);
                 Wait(pollInterval);
             }
+            while (DateTime.Now < end && !Status.IsStopped);
             return false;
         }
 
