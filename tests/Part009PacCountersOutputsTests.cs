@@ -20,6 +20,7 @@ using Siemens.Automation.PMC.Controls.Dialogs;
 using Siemens.Automation.PMC.Controls.MassOperations;
 using Siemens.Automation.PMC.PowerConfig;
 using Siemens.Automation.PMC.Utils;
+using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -344,6 +345,128 @@ namespace PowerConfig.Tests
 
             Assert.StartsWith("Firmware", page);
             Assert.Empty(feedback.FileNames);
+        }
+
+        /// <summary>
+        /// A PAC3100 below a PAC4200 whose RS485 module is a Modbus gateway (an internal network, as the update needs):
+        /// Device &gt; Update firmware, its page's firmware row given a PAC3100 firmware file (layout 1: marker 31 00 41 64 bytes
+        /// from the end, version V3.2.0, CRC last) and the language pack row left empty, OK: the update parameters go to 62502,
+        /// the restart to 65311 (the device answers no more), the file in blocks of 239 bytes to 61202, the flash state is read
+        /// at 65010, then the closing parameters and the restart again.
+        /// </summary>
+        [Fact]
+        public void Pac3100FirmwareIsWrittenFromTheDeviceMenu()
+        {
+            StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "unanswered 65310\nholding 0 0\nholding 1 0\n" + string.Concat(Enumerable.Range(62501, 22).Concat(Enumerable.Range(61201, 122)).Concat(new[] { 65009, 65010, 65310 }).Select(x => "holding " + x + " 0\n")));
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
+            gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3100, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+
+            var firmware = new byte[300];
+            for (int i = 0; i < 236; i++) firmware[i] = (byte)i;
+            new byte[] { 0x31, 0x00, 0x41 }.CopyTo(firmware, 236);
+            new byte[] { (byte)'V', 3, 2, 0 }.CopyTo(firmware, 288);
+            firmware[292] = 1;
+            uint crc = Crc32.Calculate(firmware.Take(296).ToArray());
+            new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }.CopyTo(firmware, 296);
+            string file = Path.Combine(Path.GetTempPath(), "hpacfw_pac3100.bin");
+            File.WriteAllBytes(file, firmware);
+            feedback.FileNames.Enqueue(file);
+            var menu = new DeviceMenu(new BarSubItem());
+            menu.Update(handle);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<ParameterControlForm>().FirstOrDefault(x => x.Visible);
+                if (form == null) return;
+                timer.Stop();
+                Descendants(form).OfType<Button>().First(x => x.Text == "...").PerformClick();
+                ((Button)form.AcceptButton).PerformClick();
+                if (!((Button)form.AcceptButton).Enabled) ((Button)form.CancelButton).PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                menu.OnItemClick("UpdateFirmware");
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+
+            Assert.Empty(feedback.FileNames);
+            Assert.Empty(feedback.Messages);
+            // the last block: its index, the number of blocks, its length with its first byte
+            Assert.Equal(new ushort[] { 1, 2, (ushort)(61 << 8 | firmware[239]) }, Registers(61201, 3));
+            // the closing parameters: reset reason 1, update reset reason 0x40, no length
+            Assert.Equal(new ushort[] { 0, 1, 0x4000, 0, 0 }, Registers(62501, 2).Concat(Registers(62520, 3)).ToArray());
+            Assert.Equal((ushort)4711, m_Device.HoldingRegisters[65310]);
+        }
+
+        /// <summary>
+        /// A PAC3120 (firmware V3.1.0 by its device identification) below a PAC4200 Modbus gateway: Device &gt; Update firmware
+        /// with an own package (.fwp: Content.xml product PAC3120 V3.2.0, one module of stream 9, device 16) asks, enters update
+        /// mode (ENTER_UPDATE_MODE 1511, no answer), prepares (PREPARE_UPDATE 1512: the file id and size), writes the payload as
+        /// a device file, verifies (1515) and leaves update mode (1516). The stand-in takes the meter's update state from its
+        /// map: update mode (set register 511 bit 0) on after the enter command, prepared (512 bit 0) after the prepare, off
+        /// after the verify and the leave.
+        /// </summary>
+        [Fact]
+        public void Pac3120FirmwareIsWrittenFromTheDeviceMenu()
+        {
+            StartDevice("PAC3120", "7KM3120-0BA01-1DA0", "devid V3.1.0\nunanswered 1510\nonwrite 1510 510 256\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 510 0\nfile 16 9\nholding 0 0\nholding 1 0\n"
+                + string.Concat(Enumerable.Range(65290, 20).Concat(new[] { 510, 511 }).Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
+            gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
+            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3120, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+
+            var module = new byte[48 + 300];
+            module[2] = 9;
+            module[3] = 16;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            Encoding.ASCII.GetBytes("V3.2.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
+            uint crc = Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "hpacfw_pac3120.fwp");
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
+            {
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", "PAC3120"), new XElement("ProductVersion", "V3.2.0"),
+                    new XElement("Modules", new XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            feedback.FileNames.Enqueue(file);
+            var menu = new DeviceMenu(new BarSubItem());
+            menu.Update(handle);
+
+            menu.OnItemClick("UpdateFirmware");
+
+            // enter, the prepare naming the file (device 16, stream 9) and the module's size without its CRC, verify, leave
+            // with confirm and the package's version; the file holds the payload
+            Assert.Equal(new ushort[] { 0x815, 16 << 8 | 9, 0, (ushort)(module.Length - 4), 0x815, 0 }, Registers(1510, 6));
+            Assert.Equal(module.Skip(48).Take(300).ToArray(), m_Device.Files[16 << 8 | 9].ToArray());
+            Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages);
         }
 
         /// <summary>

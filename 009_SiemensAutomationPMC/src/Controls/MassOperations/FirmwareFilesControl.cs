@@ -12,9 +12,9 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
     /// <summary>
     /// <summary>
     /// Parameter control of a firmware mass operation: one row per firmware file (a path and a
-    /// button that lets the file provider choose and check the file). Valid when every shown row
-    /// holds a file its provider accepted. The parameters are the providers, in row order; a
-    /// hidden row gives null.
+    /// button that lets the file provider choose and check the file). Valid when a shown row holds
+    /// a file and every chosen file was accepted by its provider (the actions skip a provider
+    /// without a file). The parameters are the providers, in row order; a hidden row gives null.
     /// </summary>
     public abstract class FirmwareFilesControl : UserControl, IParameterControl
     {
@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
 
         public bool IsValid
         {
-            get { return m_Rows.Where(x => x.Label.Visible).All(x => x.Valid); }
+            get { return m_Rows.Any(x => x.Label.Visible && x.Valid) && m_Rows.Where(x => x.Label.Visible && x.Path.Text.Length > 0).All(x => x.Valid); }
         }
 
         public bool IsValidToExecute
