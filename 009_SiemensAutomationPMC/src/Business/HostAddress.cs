@@ -18,9 +18,12 @@ namespace Siemens.Automation.PMC.Business
 
         public static readonly HostAddress Empty = new HostAddress(string.Empty);
 
+        /// <summary>
+        /// False when empty or the default IP 0.0.0.0, which stands for an address not given.
+        /// </summary>
         public bool IsSet
         {
-            get { return m_Value.Length != 0; }
+            get { return m_Value.Length != 0 && m_Value != IPAddress.Any.ToString(); }
         }
 
         /// <summary>
