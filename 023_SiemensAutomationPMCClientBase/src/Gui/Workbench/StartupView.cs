@@ -174,7 +174,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 // and leaves the static support link in place.
                 this.InitializeRecentProjects(mruList);
                 // DoWork runs on a pool thread with no completion handler, so all UI updates go
-                // through Invoke in InitializeProductSupport(string).
+                // through Invoke in InitializeProductSupport(string); the handles are made first,
+                // on this thread, so that InvokeRequired holds there.
+                this.CreateControl();
                 this.backgroundWorker1.RunWorkerAsync();
             }
             catch
