@@ -78,7 +78,14 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
 		private void entity_Changed(object sender, EventArgs e)
 		{
-			view.SelectedObject = entity.PropertyTable;
+			// an upload raises it on its action thread; the grid is refreshed on its own thread, for the entity still shown
+			if (view.InvokeRequired)
+			{
+				view.BeginInvoke(new Entity_ChangedEventDelegate(entity_Changed), sender, e);
+				return;
+			}
+			if (sender == entity)
+				view.SelectedObject = entity.PropertyTable;
 		}
 	}
 }
