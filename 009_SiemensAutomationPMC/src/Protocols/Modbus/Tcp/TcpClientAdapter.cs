@@ -373,7 +373,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 
 						lock (m_SocketLock)
 						{
-							this.m_Socket.Disconnect(false);
+							// Dispose may have closed and dropped the socket meanwhile.
+							Socket socket = m_Socket;
+							try { socket?.Disconnect(false); }
+							catch (ObjectDisposedException) { }
 							m_Socket = null;
 						}
 						isConnected = false;
