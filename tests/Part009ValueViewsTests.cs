@@ -129,7 +129,8 @@ namespace PowerConfig.Tests
                     Runtime.Instance.SetSelectedItems(new[] { device });
                     Runtime.Instance.StartRuntime(true);
 
-                    WaitFor(() => ((BindingSource)view.ChartMonthly.DataSource).DataSource is List<EnergyCounter>);
+                    // the daily and the monthly chart are each filled when their read ends
+                    WaitFor(() => (view.ChartMonthly.DataSource as BindingSource)?.DataSource is List<EnergyCounter> && (view.ChartDaily.DataSource as BindingSource)?.DataSource is List<EnergyCounter>);
                     var daily = (List<EnergyCounter>)((BindingSource)view.ChartDaily.DataSource).DataSource;
                     var monthly = (List<EnergyCounter>)((BindingSource)view.ChartMonthly.DataSource).DataSource;
                     Assert.Equal(64, daily.Count);
