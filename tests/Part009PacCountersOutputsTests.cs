@@ -347,6 +347,23 @@ namespace PowerConfig.Tests
             Assert.Empty(feedback.FileNames);
         }
 
+        // a new project's meter below a PAC4200 whose RS485 module is a Modbus gateway, the gateway at the stand-in
+        private IProjectItemHandle MeterBelowModbusGateway(TypeId type)
+        {
+            Project project = Project.NewProject();
+            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
+            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
+            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
+            gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
+            var command = new CommandNewProjectItem(project.ObjectHandler, type, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
+            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
+            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            return handle;
+        }
+
         /// <summary>
         /// A PAC3100 below a PAC4200 whose RS485 module is a Modbus gateway (an internal network, as the update needs):
         /// Device &gt; Update firmware, its page's firmware row given a PAC3100 firmware file (layout 1: marker 31 00 41 64 bytes
@@ -360,17 +377,7 @@ namespace PowerConfig.Tests
             StartDevice("PAC3100", "7KM3133-0BA00-3AA0", "unanswered 65310\nholding 0 0\nholding 1 0\n" + string.Concat(Enumerable.Range(62501, 22).Concat(Enumerable.Range(61201, 122)).Concat(new[] { 65009, 65010, 65310 }).Select(x => "holding " + x + " 0\n")));
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
-            Project project = Project.NewProject();
-            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
-            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
-            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
-            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
-            gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
-            gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
-            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3100, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
-            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
-            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
-            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            IProjectItemHandle handle = MeterBelowModbusGateway(TypeId.PAC3100);
 
             var firmware = new byte[300];
             for (int i = 0; i < 236; i++) firmware[i] = (byte)i;
@@ -428,17 +435,7 @@ namespace PowerConfig.Tests
                 + string.Concat(Enumerable.Range(65290, 20).Concat(new[] { 510, 511 }).Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
-            Project project = Project.NewProject();
-            var gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
-            ((Siemens.Automation.PMC.Business.Commands.ICommand)gatewayCommand).Do();
-            IProjectItemHandle gateway = ((ICreatorCommand)gatewayCommand).Handles.Single();
-            gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
-            gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
-            gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
-            var command = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC3120, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
-            ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(command, gateway)).Do();
-            IProjectItemHandle handle = ((ICreatorCommand)command).Handles.Single();
-            gateway.Communication.Tcp.GatewayPort = (ushort)m_Device.Port;
+            IProjectItemHandle handle = MeterBelowModbusGateway(TypeId.PAC3120);
 
             var module = new byte[48 + 300];
             module[2] = 9;
