@@ -158,6 +158,26 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A PAC4200 with a PROFINET module in slot 1 and the interface 2 (PROFINET, as the module updates take it) set in Properties: its cockpit
+        /// shows "PROFINET module (slot 1)" and keeps the 2; the module picked in slot 2 is stored as interface 2 as well.</summary>
+        [Fact]
+        public void Pac4200ProfinetModuleIsTheProfinetInterface()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, device =>
+            {
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule"), 4)).IsSuccess());
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("DeviceInterface"), 2)).IsSuccess());
+            }, (device, control) =>
+            {
+                var deviceInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditDeviceParameterDeviceInterface");
+                Assert.Equal("ProfinetSlot1", deviceInterface.EditValue);
+                Assert.Equal(2, device.Handle.Communication.DeviceInterface);
+                deviceInterface.EditValue = "ProfinetSlot2";
+
+                Assert.Equal(new[] { 2, 0, 4 }, new[] { device.Handle.Communication.DeviceInterface, device.Handle.Communication.Slot1, device.Handle.Communication.Slot2 });
+            }));
+        }
+
         /// <summary>An ATC5300's cockpit shows (its address limit comes from its set) with its RS232 port's baud-rate and format rows showing their values.</summary>
         [Fact]
         public void Atc5300ShowsItsRs232BaudRateAndFormat()

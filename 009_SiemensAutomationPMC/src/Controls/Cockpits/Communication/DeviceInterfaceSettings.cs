@@ -257,7 +257,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     }
                     return "RS485";
 
-                case (int)InterfaceKind.Profinet:
+                case DeviceInterfaceEnum.ETHERNET_PROFINET:
                     if (Handle.Communication.Slot1 == 4)
                     {
                         return "ProfinetSlot1";
@@ -355,7 +355,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 
                         ResetSlot2();
                         Handle.Communication.Slot1 = (int)ModuleType.Profinet;
-                        Handle.Communication.DeviceInterface = (int)InterfaceKind.Profinet;
+                        Handle.Communication.DeviceInterface = DeviceInterfaceEnum.ETHERNET_PROFINET;
                     }
                     break;
                 case "ProfinetSlot2":
@@ -365,7 +365,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 
                         ResetSlot1();
                         Handle.Communication.Slot2 = (int)ModuleType.Profinet;
-                        Handle.Communication.DeviceInterface = (int)InterfaceKind.Profinet;
+                        Handle.Communication.DeviceInterface = DeviceInterfaceEnum.ETHERNET_PROFINET;
                     }
                     break;
                 case "Profibus":

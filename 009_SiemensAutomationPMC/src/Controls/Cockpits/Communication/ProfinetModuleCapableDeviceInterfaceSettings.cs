@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         {
             // Only the built-in Ethernet port gets the full list; any other interface is limited
             // to Profinet.
-            return Handle.Communication.DeviceInterface == (int)InterfaceKind.Ethernet ? GetTcpProtocols(forParameterSection) : GetModuleTcpProtocols();
+            return Handle.Communication.DeviceInterface == DeviceInterfaceProtocol.Ethernet ? GetTcpProtocols(forParameterSection) : GetModuleTcpProtocols();
         }
 
         internal IEnumerable<Tuple<string, EthernetProtocol>> GetModuleTcpProtocols()
