@@ -157,6 +157,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>The LED colour palette of a PAC3220's Properties view offers the colours of the device's codes: the swatch clicked at each place, taken as
+        /// the colour when on, is stored as that place's code (0 red ... 3 green ... 6 purple, 7 white).</summary>
+        [Fact]
+        public void LedPaletteOffersTheColoursOfTheDeviceCodes()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC3220, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                for (int code = 0; code < 8; code++)
+                    using (var palette = new Siemens.Automation.PMC.Controls.Cockpits.LED.LEDcolorStandard(System.Drawing.Color.Red))
+                    {
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(palette.Controls[0].Controls[code], new object[] { EventArgs.Empty });
+                        device.GetProperty<IProperty>("ColorOnProp").SetValue(palette.SelectedColor);
+                        LEDColorHandler.setSelectedColorToProperty(device, TypeId.PAC3220);
+                        Assert.Equal(code, device.GetProperty<IProperty>("Color_on").Value.ToInt());
+                    }
+            });
+        }
+
         /// <summary>The project's, a 3WL10's and a PAC4200's Properties views draw their top-level lines as categories and every line with its caption; the project's planner name shows its value.</summary>
         [Fact]
         public void PropertiesViewShowsCaptionedCategoriesAndValues()

@@ -9,7 +9,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LED
     /// </summary>
     public class LEDcolorStandard : Form
     {
-        private static readonly Color[] s_Colors = { Color.Lime, Color.Red, Color.Yellow, Color.Orange, Color.Blue, Color.White, Color.Gray, Color.Black };
+        private static readonly Color[] s_Colors = { Color.Red, Color.Yellow, Color.Orange, Color.Green, Color.Cyan, Color.Blue, Color.Purple, Color.White };
 
         public LEDcolorStandard(Color color)
         {
