@@ -10,7 +10,11 @@ using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Business.Devices.ATC5300;
+using Siemens.Automation.PMC.Business.Devices.ATC6300.Messages;
+using Siemens.Automation.PMC.Business.Devices.ATC6500.Messages;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits.MessageLog;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
@@ -312,6 +316,23 @@ namespace PowerConfig.Tests
                 var events = ((Siemens.Automation.PMC.Business.Devices.ATC5300.Action.ReadMessageLog)read).Messages.ToList();
                 Assert.Equal(new[] { new DateTime(2024, 6, 15, 14, 30, 45), new DateTime(2024, 6, 15, 14, 31, 0) }, events.Select(x => x.DateTime).ToArray());
             });
+        }
+
+        /// <summary>
+        /// The message texts of the ATC5300 (records of four registers: time, date, code) and of the ATC6300 and ATC6500 (an ASCII record,
+        /// an alarm's id after the comma) are read from their resources: texts, not the codes' names.
+        /// </summary>
+        [Fact]
+        public void AtcMessageLogsReadTheirTexts()
+        {
+            var texts = new[] { 1, 7 }.Select(code => ((IMessageLogEntry)new ATC5300Message(new ushort[] { 3614, 11535, 1560, (ushort)code }, 1, false)).Text)
+                .Concat(new IATC6x00MessageHandler[] { new ATC6300MessageHandler(), new ATC6500MessageHandler() }.SelectMany(handler =>
+                    new[] { "E1200", "E0200,A01" }.Select(message =>
+                    {
+                        byte[] record = System.Text.Encoding.ASCII.GetBytes(("2026/12/01;10:00:00;" + message).PadRight(30));
+                        return ((IMessageLogEntry)new ATC6x00Message(Enumerable.Range(0, 15).Select(i => (ushort)(record[2 * i] << 8 | record[2 * i + 1])).ToArray(), handler)).Text;
+                    })));
+            Assert.Equal(new[] { "ATC power on", "Mode changed to AUT", "Line 1 OK (instantaneous)", "Alarm begin: A01 - Alarm A01", "Line 1 OK (instantaneous)", "Alarm begin: A01 - Alarm A01" }, texts.ToArray());
         }
     }
 }

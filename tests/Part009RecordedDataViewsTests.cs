@@ -841,7 +841,7 @@ namespace PowerConfig.Tests
 
             var rows = LoadMessages(OpenView<MessageLogDisplayControl>(device, "CockpitMessageLog"));
 
-            Assert.Equal(new[] { "1 | Information | 12/01/2026 10:00:00 | Line1OkInstantaneous" }, rows);
+            Assert.Equal(new[] { "1 | Information | 12/01/2026 10:00:00 | Line 1 OK (instantaneous)" }, rows);
         }
 
         /// <summary>A UDC's message log view, online, sees the last message oid (a data point) and reads the messages of the UDC stand-in's item, listed with their severity.</summary>
