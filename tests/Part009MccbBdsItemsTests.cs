@@ -12,6 +12,7 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.MassOperations;
 using Xunit;
 using Action = System.Action;
 
@@ -308,6 +309,23 @@ namespace PowerConfig.Tests
             Assert.True(Run(device, "ResetEnergyCounters", x => x.DisableConfirmation = true));
             Assert.Equal(new ushort[8], Enumerable.Range(1410, 8).Select(x => m_StandIn.HoldingRegisters[(ushort)x]).ToArray());
             Assert.Equal(100, (int)m_StandIn.HoldingRegisters[1401] + (m_StandIn.HoldingRegisters[1400] << 16));
+        }
+
+        /// <summary>A 3VA (COM060 3.1) behind a COM800 in the mass operation Download configuration, its set having nothing to write: the line ends finished.</summary>
+        [Fact]
+        public void MassDownloadLineOfA3VaEndsFinished()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            var line = new MassOperationDeviceLine(New3VaBelow(NewCom800(s_3VaMap + Im0(1201, "3VA9987-0TB10", "SN0060", 3, 1))).Handle);
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form())
+                {
+                    form.Show();
+                    new MassOperationTypes().Single(x => x.Name == "DownloadConfiguration").Run(new IParameterControl[0], new[] { line }, form, x => { });
+                }
+            });
+            Assert.Equal(MassOperationDeviceLine.StateType.Finished, line.State);
         }
 
         /// <summary>The COM800's identification as its device check reads it (firmware 3.1) and the module in slot 1 (1601), a PROFIBUS module with firmware 4.0.</summary>

@@ -80,8 +80,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             m_DeviceAction = deviceAction;
             m_DevicePropertiesToBeWritten = devicePropertiesToBeWritten.ToList();
             m_CommandType = commandType;
-            // -1 with an empty list; Step then indexes -1 and would throw if called.
-            m_CurrentParameterNr = m_DevicePropertiesToBeWritten.Count > 0 ? 0 : -1;
+            m_CurrentParameterNr = 0;
             if (deviceAction.Device is Business.Devices.PAC4200.PAC4200Device)
             {
                 // These registers are always sent as separate, unmergeable records for this device
