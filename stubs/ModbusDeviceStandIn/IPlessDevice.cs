@@ -1,4 +1,4 @@
-// Stands in for a PAC4200 answering the IP-less UDP messages (port 17008) that 027's IPless sends.
+// Stands in for a meter (a PAC4200 unless told otherwise) answering the IP-less UDP messages (port 17008) that 027's IPless and 009's IP-less search send.
 using System;
 using System.Net;
 using System.Net.Sockets;

@@ -48,6 +48,7 @@ namespace ModbusDeviceStandIn
         public bool WriteProtected;
         public ushort PasswordRegister;
         public ushort LastBlockRegister;
+        public IPlessDevice IPless;
 
         private readonly TcpListener m_Listener;
         private readonly object m_Lock = new object();
@@ -71,7 +72,8 @@ namespace ModbusDeviceStandIn
         /// "lastblock ADDRESS" (LastBlockRegister: a block write (0x10) there whose first word is its second less one, the last
         /// block of a transfer numbered from 0, is taken and not answered, as the device then stores what it was sent),
         /// "unanswered ADDRESS" (a holding register whose write gets no answer), "onwrite ADDRESS REGISTER VALUE" (a write starting at
-        /// ADDRESS sets holding REGISTER to VALUE); '#' starts a comment.
+        /// ADDRESS sets holding REGISTER to VALUE), "ipless MAC IP ORDERNUMBER" (IPless: the IP-less query on UDP 17008 is answered
+        /// with that MAC address (e.g. 08:00:06:01:02:03), IP address and order number); '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -97,6 +99,7 @@ namespace ModbusDeviceStandIn
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "lastblock": LastBlockRegister = ushort.Parse(parts[1]); break;
+                    case "ipless": IPless = new IPlessDevice { EthernetAddress = Array.ConvertAll(parts[1].Split(':', '-'), x => Convert.ToByte(x, 16)), IpAddress = IPAddress.Parse(parts[2]).GetAddressBytes(), OrderID = parts[3].PadRight(20) }; break;
                     case "slaveid":
                         SlaveIdData = new byte[parts.Length - 1];
                         for (int i = 1; i < parts.Length; i++) SlaveIdData[i - 1] = Convert.ToByte(parts[i], 16);
@@ -124,12 +127,14 @@ namespace ModbusDeviceStandIn
         public void Start()
         {
             m_Listener.Start();
+            IPless?.Start();
             new Thread(AcceptLoop) { IsBackground = true, Name = "ModbusDevice accept" }.Start();
         }
 
         public void Dispose()
         {
             m_Listener.Stop();
+            IPless?.Dispose();
         }
 
         private void AcceptLoop()

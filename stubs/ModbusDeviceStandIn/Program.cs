@@ -9,7 +9,7 @@ namespace ModbusDeviceStandIn
     {
         /// <summary>
         /// ModbusDeviceStandIn.exe map.txt [port]: answers Modbus TCP on 127.0.0.1:port (502 when not given)
-        /// from the register map until the process is ended.
+        /// from the register map (and the IP-less query on UDP 17008 when the map has an "ipless" line) until the process is ended.
         /// </summary>
         private static int Main(string[] args)
         {
