@@ -321,7 +321,7 @@ namespace PowerConfig.Tests
         /// acceptance code (64702-64703, its second word, checked; the PAC3100's 65322, read) matches, and the pack goes to 61802 in
         /// 64-byte blocks (index from 0, count, length, the bytes), the last one (1 of 2, 6 bytes) read back; the PAC4200 sends it
         /// unanswered (the stand-in's lastblock) and reports the update finished. The PAC3200 first reads its MAC address (63001) and
-        /// finds it by the IP-less query (the IP-less stand-in on 127.0.0.1).
+        /// finds it by the IP-less query (the stand-in's ipless line).
         /// </summary>
         [Theory]
         [InlineData("PAC4200", "7KM4212-0BA00-3AA0")]
@@ -331,7 +331,7 @@ namespace PowerConfig.Tests
         {
             bool pac4200 = type == "PAC4200", pac3100 = type == "PAC3100";
             StartDevice(type, orderId, Enumerable.Range(64700, 4).Concat(Enumerable.Range(61802, 35)).Concat(Enumerable.Range(64550, 27)).Concat(Enumerable.Range(64609, 27)).Concat(new[] { 65320, 65321, 65322 }),
-                pac4200 ? "lastblock 61801\n" : pac3100 ? "unit any\n" : "");
+                pac4200 ? "lastblock 61801\n" : pac3100 ? "unit any\n" : "ipless 08:00:06:01:02:03 127.0.0.1 " + orderId + "\n");
             m_Device.HoldingRegisters[65319] = 'V' << 8 | 3;
             m_Device.HoldingRegisters[65320] = 1 << 8;
             if (pac4200)
@@ -373,19 +373,13 @@ namespace PowerConfig.Tests
             File.WriteAllBytes(file, pack);
             m_Feedback.FileNames.Enqueue(file);
             DeviceAction update;
-            Siemens.Automation.PMC.Controls.DeviceSearch.UdpClientAdapter.DestinationAddress = IPAddress.Loopback;
-            using (var ipless = type == "PAC3200" ? new IPlessDevice() : null)
+            try
             {
-                ipless?.Start();
-                try
-                {
-                    update = Run(device, "UpdateLanguagePack", user);
-                }
-                finally
-                {
-                    Siemens.Automation.PMC.Controls.DeviceSearch.UdpClientAdapter.DestinationAddress = IPAddress.Broadcast;
-                    File.Delete(file);
-                }
+                update = Run(device, "UpdateLanguagePack", user);
+            }
+            finally
+            {
+                File.Delete(file);
             }
 
             Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString() + string.Join("|", m_Feedback.Messages));

@@ -16,10 +16,10 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         public const int HostUdpPort = 17009;
 
         /// <summary>
-        /// Where the requests go: the broadcast address, unless a run or test points the search at
-        /// another address (e.g. 127.0.0.1 for a device stand-in).
+        /// Where the requests go: the "IPlessAddress" setting (e.g. 127.0.0.1 for a device stand-in), else the broadcast address.
         /// </summary>
-        public static IPAddress DestinationAddress { get; set; } = IPAddress.Broadcast;
+        public static IPAddress DestinationAddress { get; } = System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"] != null
+            ? IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["IPlessAddress"]) : IPAddress.Broadcast;
 
         /// <summary>
         /// The lock is static, so every adapter instance serializes Send and ReceiveAndWait against
@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
 
         public UdpClientAdapter(IPAddress hostIpAddress, int timeout)
         {
-            // Requests go to the broadcast address on port 17008 while replies arrive on the local
+            // Requests go to the destination address on port 17008 while replies arrive on the local
             // port 17009.
             m_DestinationEndPoint = new IPEndPoint(DestinationAddress, 17008);
             m_PcEndPoint = new IPEndPoint(hostIpAddress, HostUdpPort);
