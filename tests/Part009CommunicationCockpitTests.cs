@@ -504,6 +504,76 @@ namespace PowerConfig.Tests
                 WindowThread.Run(() => ShowCockpit(TypeId.PAC3200, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
         }
 
+        /// <summary>A PAC4200 (MAC address 08:00:06:01:02:03 at set register 63001) with DHCP switched on in its Communication grid: Accept's
+        /// action writes DHCP 1 (set register 63019) and finds the device by the IP-less query (the stand-in's ipless line), taking the address
+        /// it answers with (127.0.0.1, not the 192.168.1.50 uploaded); switched off with 127.0.0.1 typed, both are written and an upload reads
+        /// them back. An IP-less answer with another order number (a PAC3200's) fails the action: the device has changed.</summary>
+        [Fact]
+        public void Pac4200DhcpSwitchedOnIsFoundByTheIpLessQuery()
+        {
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            try
+            {
+                foreach (string answered in new[] { "7KM4212-0BA00-3AA0", "7KM2112-0BA00-3AA0" })
+                    using (var standIn = StartPac("PAC4200", "7KM4212-0BA00-3AA0", "ipless 08:00:06:01:02:03 127.0.0.1 " + answered))
+                        WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, (device, control) =>
+                        {
+                            standIn.HoldingRegisters[63000] = 0x0800;
+                            standIn.HoldingRegisters[63001] = 0x0601;
+                            standIn.HoldingRegisters[63002] = 0x0203;
+                            SetAddress(control, device, standIn.Port);
+                            Upload(device, control);
+                            var view = DeviceGrid(control);
+                            var grid = (PropertyGridProperties)view.GetSource();
+                            // editing switched on, DHCP picked in its row's list (Off, On)
+                            Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                            Action<int> dhcp = index =>
+                            {
+                                view.FocusedRow = view.GetRowByFieldName("__DHCP");
+                                view.ShowEditor();
+                                ((ImageComboBoxEdit)view.ActiveEditor).SelectedIndex = index;
+                            };
+                            Func<DeviceAction> accept = () =>
+                            {
+                                DeviceAction action = null;
+                                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+                                {
+                                    ((IConnectionProperties)x).ConnectionProperties = () => grid;
+                                    x.DisableProgressBar = true;
+                                    x.IsQuiet = true;
+                                    x.DisableConfirmation = true;
+                                    action = x;
+                                });
+                                return action;
+                            };
+                            dhcp(1);
+                            DeviceAction on = accept();
+                            if (answered != "7KM4212-0BA00-3AA0")
+                            {
+                                Assert.IsType<Siemens.Automation.PMC.Business.Devices.DeviceActionError.DeviceChangedError>(on.Status.Error);
+                                return;
+                            }
+                            Assert.False(on.Status.IsProblematic, on.Status.ToString() + string.Join("|", feedback.Messages));
+                            Assert.Equal(1, standIn.HoldingRegisters[63019]);
+                            Assert.Equal("127.0.0.1", grid.First(x => x.Name == "__IPAddress").Value.ToString());
+
+                            dhcp(0);
+                            TypeInRow(view, "__IPAddress", "127.0.0.1");
+                            DeviceAction off = accept();
+                            Assert.False(off.Status.IsProblematic, off.Status.ToString());
+                            device.ParameterSetProperties.Get<IProperty>("IPAddress").Value = null;
+                            Upload(device, control);
+                            Assert.Equal(0, device.ParameterSetProperties.Get<IProperty>("DHCP").Value.ToInt());
+                            Assert.Equal("127.0.0.1", device.ParameterSetProperties.Get<IProperty>("IPAddress").Value.ToString());
+                        }));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+        }
+
         private static void AcceptAddressAndMaskEditedInGrid(Device device, CommunicationDisplayControl control, ModbusDevice standIn)
         {
             SetAddress(control, device, standIn.Port);
@@ -595,10 +665,10 @@ namespace PowerConfig.Tests
 
         /// <summary>The stand-in as a PAC of the type: identification, I&amp;M 0 with the order number (set register 64522), password and Ethernet
         /// registers (IP address 192.168.1.50, subnet mask 255.255.255.0, port 502).</summary>
-        private static ModbusDevice StartPac(string type, string orderId)
+        private static ModbusDevice StartPac(string type, string orderId, string map = "")
         {
             var standIn = new ModbusDevice(0);
-            standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\n"));
+            standIn.Load(new StringReader("unit any\ndevid SIEMENS\ndevid " + type + "\n" + map));
             var im0 = new ushort[27];
             im0[0] = 42;
             byte[] order = System.Text.Encoding.ASCII.GetBytes(orderId.PadRight(20));
