@@ -112,5 +112,60 @@ namespace PowerConfig.Tests
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
             }
         }
+
+        /// <summary>A PAC1020 with a firmware its set doesn't list is cut and pasted on a gateway while the window, selecting the
+        /// pasted item, reads its body and communication as the paste's loader traces the firmware to the window: the window
+        /// never hangs and the meter is below the gateway.</summary>
+        [Fact]
+        public void CutMeterWithAnUnlistedFirmwarePastedOnAGatewayLeavesTheWindowResponsive()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+            EventHandler<ContextEventArgs> select = (s, e) =>
+            {
+                SpinWait.SpinUntil(() => e.Context.Handle.IsLoading || e.Context.Handle.IsBodyLoaded, TimeSpan.FromSeconds(10));
+                e.Context.Handle.GetBody();
+                Assert.NotNull(e.Context.Handle.Communication);
+            };
+            NotificationHandler.Instance.SetCurrentHandle += select;
+            var app = new TestApplication();
+            var mainContext = CommandProcessor.Instance.MainContext;
+            IProjectItemHandle gateway = null, pasted = null;
+            // a name not reported before in this process
+            string name = "Meter " + Guid.NewGuid().ToString("N");
+            var paste = Task.Run(() => WindowThread.Run(() =>
+            {
+                // the trace is sent to the window thread, as the program's is
+                CommandProcessor.Instance.MainContext = SynchronizationContext.Current;
+                app.ProjectHandler = new ProjectHandler(app);
+                app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
+                var project = app.ProjectHandler.Project;
+                var add = new CommandNewProjectItem(project.ObjectHandler, TypeId.UMG, InsertPosition.AsChild, project.MasterData.Handle, "Gateway");
+                Assert.True(CommandProcessor.Instance.Do(add).IsSuccess());
+                gateway = ((ICreatorCommand)add).Handles.Single();
+                add = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC1020, InsertPosition.AsChild, project.MasterData.Handle, name);
+                Assert.True(CommandProcessor.Instance.Do(add).IsSuccess());
+                var meter = ((ICreatorCommand)add).Handles.Single();
+                meter.Communication.Firmware = "3.0";
+                Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(project.ObjectHandler, new[] { meter })).IsSuccess());
+                var command = new CommandPasteItemFromClipboardAndSetGateway(project.ObjectHandler, InsertPosition.AsLastChild, gateway);
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                pasted = project.Index.Items.Single(x => x.TypeId == TypeId.PAC1020);
+            }));
+            try
+            {
+                Assert.True(paste.Wait(TimeSpan.FromSeconds(30)), "the window hangs");
+                Assert.Same(gateway, pasted.GetGatewayParent());
+                Assert.Equal("3.0", pasted.Communication.Firmware);
+                // reported
+                Assert.True(Storage.unsupportedFwlst.Remove(name));
+            }
+            finally
+            {
+                NotificationHandler.Instance.SetCurrentHandle -= select;
+                CommandProcessor.Instance.MainContext = mainContext;
+                if (paste.IsCompleted) app.ProjectHandler?.CloseProject();
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+        }
     }
 }

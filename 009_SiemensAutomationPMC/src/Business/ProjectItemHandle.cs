@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 
@@ -202,7 +203,8 @@ namespace Siemens.Automation.PMC.Business
                 }
 
                 communication.Handle = this;
-                m_Communication = communication;
+                // the loader and the UI thread may both read it: the first one read is kept
+                Interlocked.CompareExchange(ref m_Communication, communication, null);
             }
         }
 
@@ -236,6 +238,7 @@ namespace Siemens.Automation.PMC.Business
         public ProjectItem LoadBody(LoadContext loadContext)
         {
             bool reset;
+            bool loaded = false;
             lock (m_BodyLock)
             {
                 if (m_Body == null && m_Storage != null)
@@ -252,12 +255,7 @@ namespace Siemens.Automation.PMC.Business
                             body.Project = Index != null ? Index.Project : null;
                         }
                         m_Body = body;
-                        if (body != null)
-                        {
-                            // its communication is read while that storage is open (a pasted item's
-                            // closes after loading)
-                            LoadCommunication();
-                        }
+                        loaded = body != null;
                     }
                     finally
                     {
@@ -273,6 +271,10 @@ namespace Siemens.Automation.PMC.Business
                     IsLoading = true;
                 }
             }
+
+            // its communication is read while that storage is open (a pasted item's closes after loading), outside the
+            // lock: an unsupported firmware's trace waits for the UI thread, which may be waiting here for the body
+            if (loaded) LoadCommunication();
 
             // outside the lock: the reset's change notices wait for the UI thread, which may be waiting here for the body
             if (reset)

@@ -208,10 +208,11 @@ namespace Siemens.Automation.PMC.Business
       CommunicationParameters IProjectItemStorage.LoadCommunicationParameter(TypeId typeId, ObjectId objectId)
       {
          string fwlvalue;
+         CommunicationParameters communicationParameter;
          lock (m_PackageLock)
          {
             if (!IsOpen) return null;
-            var communicationParameter = CommunicationParameters.Create(typeId);
+            communicationParameter = CommunicationParameters.Create(typeId);
             using (var xDocumentStream = m_Package.GetPart(GetCommunicationParameterUri(objectId)).GetStream())
             {
                var communicationParameterElement = XML.LoadValidXmlFromStream(xDocumentStream).Element("CommunicationParameters");
@@ -282,13 +283,6 @@ namespace Siemens.Automation.PMC.Business
                      .GetElement("Property").Value;
                }
 
-               // Each firmware value is reported only once per process because the dictionary is
-               // static; Add would throw if the same key reached CheckSupportedFirware twice.
-               if (!unsupportedFwlst.Keys.Contains(fwlvalue))
-               {
-                  CheckSupportedFirware(communicationParameter.Firmware, fwlvalue, typeId);
-               }
-
                // Bluetooth LE devices get their device id by scanning, which blocks this call, and
                // the package lock, for at least two seconds.
                if (communicationParameter.DeviceInterface == (int)DeviceInterface.BluetoothLdn)
@@ -307,9 +301,17 @@ namespace Siemens.Automation.PMC.Business
                      }
                   }
                }
-               return communicationParameter;
             }
          }
+
+         // Each firmware value is reported only once per process because the dictionary is
+         // static. Outside the package lock: the trace waits for the UI thread, which may be
+         // reading the package.
+         if (!unsupportedFwlst.Keys.Contains(fwlvalue))
+         {
+            CheckSupportedFirware(communicationParameter.Firmware, fwlvalue, typeId);
+         }
+         return communicationParameter;
       }
 
       private void SetBluetoothDeviceIDFromDeviceAddress(string deviceAddress, CommunicationParameters communicationParameters)
@@ -360,8 +362,10 @@ namespace Siemens.Automation.PMC.Business
             {
                return;
             }
+            // listed before the trace waits for the UI thread, so a read there meanwhile doesn't report it again (the
+            // loader and the UI thread may both read an item's communication)
+            unsupportedFwlst[device] = currentFw;
             FeedbackHandler.Trace(() => string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUnsupportedFwVersion, device, currentFw), () => TraceMessageType.Error);
-            unsupportedFwlst.Add(device, currentFw);
             s_Logger.ErrorFormat(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUnsupportedFwVersion, device, currentFw);
          }
       }
