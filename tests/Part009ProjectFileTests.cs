@@ -189,7 +189,7 @@ namespace PowerConfig.Tests
             Assert.Equal(TypeId.Folder, converted.GetParent().TypeId);
         }
 
-        /// <summary>A project with a PAC3200, a PAC4200 and a 3WL as their sets make them is saved and reopened without the warning of unsupported firmware; a meter with a firmware its set doesn't list is named in it.</summary>
+        /// <summary>A project with every device as its set makes it is saved and reopened without the warning of unsupported firmware; a meter with a firmware its set doesn't list is named in it.</summary>
         [Fact]
         public void ReopenedProjectWarnsOnlyOfUnlistedFirmware()
         {
@@ -197,12 +197,16 @@ namespace PowerConfig.Tests
             Add(TypeId.PAC3200, hall, "Meter1");
             var meter = Add(TypeId.PAC4200, hall, "Meter2");
             Add(TypeId.Sentron3WL, hall, "Breaker1");
+            foreach (var type in TypeId.GetAllDevices().Where(x => x != TypeId.PAC3200 && x != TypeId.PAC4200 && x != TypeId.Sentron3WL))
+                Add(type, hall, "Device " + type);
             string file = Path.Combine(m_Dir, "plant.splx");
             Func<string> reopen = () =>
             {
                 Assert.True(Project.Save(file).IsSuccess);
                 m_Handler.CloseProject();
                 m_Feedback.Messages.Clear();
+                // the list of reported devices is the process's: another test's project may have left one
+                Storage.unsupportedFwlst.Clear();
                 Assert.True(m_Handler.OpenProject(file));
                 foreach (var handle in Project.Index.Items)
                     Assert.NotNull(handle.Communication);
