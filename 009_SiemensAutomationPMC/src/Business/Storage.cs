@@ -362,9 +362,13 @@ namespace Siemens.Automation.PMC.Business
             {
                return;
             }
-            // listed before the trace waits for the UI thread, so a read there meanwhile doesn't report it again (the
-            // loader and the UI thread may both read an item's communication)
-            unsupportedFwlst[device] = currentFw;
+            // listed once, before the trace waits for the UI thread: the loader and the UI thread may both read an
+            // item's communication
+            lock (unsupportedFwlst)
+            {
+               if (unsupportedFwlst.ContainsKey(device)) return;
+               unsupportedFwlst.Add(device, currentFw);
+            }
             FeedbackHandler.Trace(() => string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUnsupportedFwVersion, device, currentFw), () => TraceMessageType.Error);
             s_Logger.ErrorFormat(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUnsupportedFwVersion, device, currentFw);
          }
