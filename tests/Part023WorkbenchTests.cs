@@ -582,14 +582,20 @@ namespace PowerConfig.Tests
                     ToolStripItem changePassword = online.DropDownItems.Cast<ToolStripItem>().Single(x => ((UICommand)x.Tag).Key == "pconfDMResetPassword");
                     menu.ShowDropDown();
                     online.ShowDropDown();
-                    // the device's configuration changes on a worker thread, as an upload's does: the grid is updated
-                    // and the Device menu is made anew while its drop-down is open, which stays as it is until it closes
-                    System.Threading.Tasks.Task change = System.Threading.Tasks.Task.Run(() => config.ParameterProvider.SetParameter("ParamDispContrast", (object)(UInt64)5));
+                    // the device's configuration changes on a worker thread as an upload's does (the value set, then one
+                    // change event, which the project and its tree don't get): the grid is updated and the Device menu is
+                    // made anew while its drop-down is open, which stays as it is until it closes
+                    System.Threading.Tasks.Task change = System.Threading.Tasks.Task.Run(() =>
+                    {
+                        config.ParameterProvider.GetParameter("ParamDispContrast").Value = (UInt64)5;
+                        ((Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider)config.ParameterProvider).FireChangedConfiguration(new Siemens.Automation.PMC.Base.Datatypes.Events.ParameterProviderChangedEventArgs(false));
+                    });
                     for (int i = 0; i < 10 || !change.IsCompleted; i++)
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(20);
                     }
+                    change.Wait();
                     Assert.Same(menu, MainMenuItem(view, "cmdDevice"));
                     Assert.True(online.DropDown.Visible);
 
