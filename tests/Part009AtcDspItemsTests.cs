@@ -283,6 +283,23 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>An ATC5300 on a COM port is talked to on the port its device check stores in its DeviceInterface: RS232 (6), RS485 (1).</summary>
+        [Fact]
+        public void Atc5300OnAComPortIsTalkedToOnThePortItsDeviceCheckStores()
+        {
+            Project project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.ATC5300, InsertPosition.AsChild, null, "D1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(device.Handle.Communication, "COM1");
+
+            Assert.Equal(new[] { ComInterfaceEnum.SerialRS232, ComInterfaceEnum.SerialRS485 }, new[] { 6, 1 }.Select(x =>
+            {
+                device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValueRaw(x);
+                return device.GetCommunicationType();
+            }).ToArray());
+        }
+
         /// <summary>
         /// Read message log of an ATC5300 on RS485 below a universal Modbus gateway (its Modbus port at the stand-in), as its message log
         /// view runs it: the device check reads its type (report slave id: code 0x61, software 7, parameters 2) and serial settings, then

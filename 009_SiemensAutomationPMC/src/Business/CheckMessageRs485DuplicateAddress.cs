@@ -20,7 +20,7 @@ namespace Siemens.Automation.PMC.Business
             // Devices on the same gateway parent, PC interface and Modbus address collide; "---"
             // and empty interfaces mean none is set and are skipped.
             return handles
-                    .Where(handle => handle.Communication.DeviceInterface != DeviceInterfaceProtocol.RS232)
+                    .Where(handle => handle.Communication.DeviceInterface != (int)DeviceIdentifier.FrontInterface)
                     .Where(handle => handle.Communication.IsRs485)
                     .Where(handle => handle.Communication.PCInterface.IsNotNullOrEmpty() && handle.Communication.PCInterface != "---")
                     .GroupBy(handle => new { ParentDevice = handle.GetGatewayParent(), handle.Communication.PCInterface, ModbusAddress = handle.Communication.ModbusAddress })

@@ -25,9 +25,11 @@ namespace Siemens.Automation.PMC.Business
 
         public const int RS485_Bus = (int)DeviceIdentifier.RS232RS485;
 
-        public const int RS232 = (int)DeviceIdentifier.FrontInterface;
+        // the ATC's RS232 port (its device check stores 6 for it, 1 for RS485) and its CX01 infrared
+        // adapter (7, as choosing the PC interface CX01IR sets it)
+        public const int RS232 = 6;
 
-        public const int IR_USB = (int)DeviceIdentifier.FrontInterfaceOld;
+        public const int IR_USB = 7;
     }
 
     /// <summary>

@@ -108,7 +108,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     break;
                 case InterfaceKind.SerialUndefined:
                 case InterfaceKind.Serial:
-                    if (m_SelectedHandle.Communication.DeviceInterface != DeviceInterfaceProtocol.RS232)
+                    if (m_SelectedHandle.Communication.DeviceInterface != (int)DeviceIdentifier.FrontInterface)
                     {
                         // The Modbus address stays hidden for 3WA, and for 3WL10 or 3VA27 while
                         // the interface is still SerialUndefined. For every other case it is
@@ -153,14 +153,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     }
                     if (m_SelectedHandle.TypeId == TypeId.Sentron3WL10 || m_SelectedHandle.TypeId == TypeId.Sentron3VA27)
                     {
-                        if (m_SelectedHandle.Communication.DeviceInterface != DeviceInterfaceProtocol.RS232)
+                        if (m_SelectedHandle.Communication.DeviceInterface != (int)DeviceIdentifier.FrontInterface)
                         {
                             AccLayoutControlItemDeviceParameterModbusAddress.Visibility = LayoutVisibility.Always;
                         }
                         else
                         {
-                            // For these types on RsScb this leaves the switch early, so the baud
-                            // rate, format and protocol steps below never run.
+                            // For these types on the front interface this leaves the switch early, so
+                            // the baud rate, format and protocol steps below never run.
                             break;
                         }
                     }

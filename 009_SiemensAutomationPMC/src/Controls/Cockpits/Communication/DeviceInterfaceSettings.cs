@@ -287,7 +287,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case (int)InterfaceKind.Com060:
                     return "COM060";
 
-                case (int)InterfaceKind.Serial:
+                case DeviceInterfaceProtocol.RS232:
                     return "RS232";
 
                 default:
@@ -398,7 +398,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     Handle.Communication.DeviceInterface = (int)InterfaceKind.Com060;
                     break;
                 case "RS232":
-                    Handle.Communication.DeviceInterface = (int)InterfaceKind.Serial;
+                    Handle.Communication.DeviceInterface = DeviceInterfaceProtocol.RS232;
                     break;
                 case "USB":
                     Handle.Communication.DeviceInterface = (int)InterfaceKind.Fsb;
