@@ -247,6 +247,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                     break;
                 case ComInterfaceEnum.SerialRS485:
                 case ComInterfaceEnum.SerialRS232:
+                case ComInterfaceEnum.Cx01IrUsb:
                     RSxxxInterface = Device.GetRSxxxInterface();
                     if (RSxxxInterface == null)
                     {
@@ -293,6 +294,11 @@ namespace Siemens.Automation.PMC.Business.Devices
                     }
                     Transport = ModbusFactory.CreateModbusRtuTransport(RSxxxInterface.ComPort, RSxxxInterface.BaudRate.ToValue(),
                         RSxxxInterface.Format.Parity, RSxxxInterface.Format.DataBits, RSxxxInterface.Format.StopBits);
+                    Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
+                    break;
+                case ComInterfaceEnum.Cx01IrUsb:
+                    // the infrared adapter on USB needs no port settings
+                    Transport = ModbusFactory.CreateModbusRtuTransportViaUsb();
                     Master = CreateSerialMaster(RSxxxInterface.Address, Transport);
                     break;
                 case ComInterfaceEnum.Step7:
