@@ -504,6 +504,64 @@ namespace PowerConfig.Tests
                 WindowThread.Run(() => ShowCockpit(TypeId.PAC3200, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
         }
 
+        /// <summary>A PAC4200 (firmware 3.1) with its RS485 module in slot 1 at the stand-in: in the device grid (switched to edit) the module's
+        /// protocol and baud rate are picked from their lists, its address and the IP address typed; Accept's action writes the IP address and the
+        /// module's block from set register 63201 (protocol, address, baud-rate code, format code), and an upload reads them back.</summary>
+        [Theory]
+        [InlineData("Modbus gateway", 3, "38400 Bit/s", 3)]
+        [InlineData("Modbus RTU", 0, "9600 Bit/s", 1)]
+        public void Pac4200AcceptWritesItsRs485Module(string protocol, int protocolCode, string baudRate, int baudRateCode)
+        {
+            using (var standIn = StartPac("PAC4200", "7KM4212-0BA00-3AA0"))
+            {
+                // the module's I&M 0 (set register 64550) and its settings: the other protocol, address 5, 19200 Bit/s, 8E1
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("7KM9300-0AM00-0AA0".PadRight(20));
+                for (int i = 0; i < 27; i++) standIn.HoldingRegisters[(ushort)(64549 + i)] = (ushort)(i == 0 ? 42 : i <= 10 ? order[2 * i - 2] << 8 | order[2 * i - 1] : 0);
+                ushort[] module = { 0, (ushort)(3 - protocolCode), 0, 5, 0, 2, 0, 1, 0, 0 };
+                for (int i = 0; i < module.Length; i++) standIn.HoldingRegisters[(ushort)(63200 + i)] = module[i];
+                // the block is sent without awaiting an answer: the module takes its new settings
+                standIn.Unanswered.Add(63200);
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, device => device.Handle.Communication.Slot1 = 1, (device, control) =>
+                {
+                    SetAddress(control, device, standIn.Port);
+                    // the view's Upload: the read, then the grid shown anew
+                    Upload(device, control);
+                    typeof(CommunicationDisplayControl).GetMethod("UpdateDeviceInterface", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+                    var grid = DeviceGrid(control);
+                    Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                    foreach (var pick in new[] { Tuple.Create("__Slot1_PacRS485_Protocol", protocol), Tuple.Create("__Slot1_PacRS485_BaudRate", baudRate) })
+                    {
+                        grid.FocusedRow = grid.GetRowByFieldName(pick.Item1);
+                        grid.ShowEditor();
+                        var list = (ImageComboBoxEdit)grid.ActiveEditor;
+                        list.SelectedIndex = list.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToList().FindIndex(x => x.Description == pick.Item2);
+                    }
+                    TypeInRow(grid, "__Slot1_PacRS485_Address", "17");
+                    TypeInRow(grid, "__IPAddress", "127.0.0.1");
+                    Assert.Equal(protocol, grid.GetCellDisplayText(grid.GetRowByFieldName("__Slot1_PacRS485_Protocol"), 0));
+                    DeviceAction action = null;
+                    device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+                    {
+                        ((IConnectionProperties)x).ConnectionProperties = () => (PropertyGridProperties)grid.GetSource();
+                        x.DeviceValidationDifferenceIsAllowed = false;
+                        x.DisableProgressBar = true;
+                        x.IsQuiet = true;
+                        x.DisableConfirmation = true;
+                        action = x;
+                    });
+                    Assert.False(action.Status.IsProblematic, action.Status.ToString());
+                    Assert.Equal(new ushort[] { 0x7F00, 1, 0, (ushort)protocolCode, 0, 17, 0, (ushort)baudRateCode, 0, 1 },
+                        new ushort[] { 63008, 63009, 63200, 63201, 63202, 63203, 63204, 63205, 63206, 63207 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
+
+                    foreach (string name in new[] { "IPAddress", "Slot1_PacRS485_Protocol", "Slot1_PacRS485_Address", "Slot1_PacRS485_BaudRate" })
+                        device.ParameterSetProperties.Get<IProperty>(name).Value = null;
+                    Upload(device, control);
+                    Assert.Equal(new[] { "127.0.0.1", protocol, "17", baudRate }, new[] { "IPAddress", "Slot1_PacRS485_Protocol", "Slot1_PacRS485_Address", "Slot1_PacRS485_BaudRate" }
+                        .Select(x => device.ParameterSetProperties.Get<IProperty>(x).Value.ToString()).ToArray());
+                }));
+            }
+        }
+
         private static void AcceptAddressAndMaskEditedInGrid(Device device, CommunicationDisplayControl control, ModbusDevice standIn)
         {
             SetAddress(control, device, standIn.Port);

@@ -69,12 +69,20 @@ namespace Siemens.Automation.PMC.Business
 					case "Slot1_PacRS485_BitSettings":
 					case "Slot1_PacRS485_Protocol":
 					case "Slot1_PacRS485_ResponseTime":
+					case "Slot1_RS485_Address":
+					case "Slot1_RS485_BaudRate":
+					case "Slot1_RS485_BitSettings":
+					case "Slot1_RS485_Protocol":
 
 					case "Slot2_PacRS485_Address":
 					case "Slot2_PacRS485_BaudRate":
 					case "Slot2_PacRS485_BitSettings":
 					case "Slot2_PacRS485_Protocol":
 					case "Slot2_PacRS485_ResponseTime":
+					case "Slot2_RS485_Address":
+					case "Slot2_RS485_BaudRate":
+					case "Slot2_RS485_BitSettings":
+					case "Slot2_RS485_Protocol":
 
 					case "IPAddress":
 					case "SubnetMask":

@@ -263,8 +263,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("SlotRS485_SlaveAddress"):
                 case ("RS485_Address"):
                 case ("RS232_Address"):
-                case ("Slot1_PacRS485_Address"):
-                case ("Slot2_PacRS485_Address"):
                 case ("COM1_Address"):
                 case ("COM2_Address"):
                 case ("COM3_Address"):
@@ -284,8 +282,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("RS485_BaudRate"):
                 case ("CommunicationBaudRate"):
                 case ("Slot1_RS485_BaudRate"):
-                case ("Slot1_PacRS485_BaudRate"):
-                case ("Slot2_PacRS485_BaudRate"):
                 case ("RS232_BaudRate"):
                 case ("Slot2_RS485_BaudRate"):
                 case ("Slot1_RS232_BaudRate"):
@@ -304,8 +300,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("CommunicationBitSettings"):
                 case ("Slot1_RS485_BitSettings"):
                 case ("Slot2_RS485_BitSettings"):
-                case ("Slot1_PacRS485_BitSettings"):
-                case ("Slot2_PacRS485_BitSettings"):
                 case ("RS232_BitSettings"):
                 case ("Slot1_RS232_BitSettings"):
                 case ("SlotRS485_BitSetting"):
