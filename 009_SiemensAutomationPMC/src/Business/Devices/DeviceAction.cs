@@ -384,10 +384,10 @@ namespace Siemens.Automation.PMC.Business.Devices
         public virtual bool ReceiveFromDevice(IAddress address, out ushort[] data)
         {
             IModbusResponseWithData<ushort[]> response = FunctionCaller.Read<ushort[]>(Master, address, ModbusFunctionCodes.ReadHoldingRegisters3);
+            // Without a master (the communication closed) the read fails and leaves the status as it is, as the device types' own reads do.
             if (response == null)
             {
                 data = null;
-                Status.SetError<ReceivedError>();
                 return false;
             }
             data = response.Result;
