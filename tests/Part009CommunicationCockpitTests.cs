@@ -527,7 +527,8 @@ namespace PowerConfig.Tests
         /// <summary>A PAC4200 (MAC address 08:00:06:01:02:03 at set register 63001) with DHCP switched on in its Communication grid: Accept's
         /// action writes DHCP 1 (set register 63019) and finds the device by the IP-less query (the stand-in's ipless line), taking the address
         /// it answers with (127.0.0.1, not the 192.168.1.50 uploaded); switched off with 127.0.0.1 typed, both are written and an upload reads
-        /// them back. An IP-less answer with another order number (a PAC3200's) fails the action: the device has changed.</summary>
+        /// them back. An IP-less answer with another order number (a PAC3200's) fails the action: the device has changed. A PAC3220 (its own
+        /// action: write protection read at set register 65303, the activation command sent) runs the same.</summary>
         [Fact]
         public void Pac4200DhcpSwitchedOnIsFoundByTheIpLessQuery()
         {
@@ -535,9 +536,9 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             try
             {
-                foreach (string answered in new[] { "7KM4212-0BA00-3AA0", "7KM2112-0BA00-3AA0" })
-                    using (var standIn = StartPac("PAC4200", "7KM4212-0BA00-3AA0", "ipless 08:00:06:01:02:03 127.0.0.1 " + answered))
-                        WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, (device, control) =>
+                foreach (string[] run in new[] { new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM4212-0BA00-3AA0" }, new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM2112-0BA00-3AA0" }, new[] { "PAC3220", "7KM3220-0BA01-1DA0", "7KM3220-0BA01-1DA0" } })
+                    using (var standIn = StartPac(run[0], run[1], "holding 65302 0\nholding 65303 0\nipless 08:00:06:01:02:03 127.0.0.1 " + run[2]))
+                        WindowThread.Run(() => ShowCockpit(TypeId.FromString(run[0]), (device, control) =>
                         {
                             standIn.HoldingRegisters[63000] = 0x0800;
                             standIn.HoldingRegisters[63001] = 0x0601;
@@ -569,7 +570,7 @@ namespace PowerConfig.Tests
                             };
                             dhcp(1);
                             DeviceAction on = accept();
-                            if (answered != "7KM4212-0BA00-3AA0")
+                            if (run[2] != run[1])
                             {
                                 Assert.IsType<Siemens.Automation.PMC.Business.Devices.DeviceActionError.DeviceChangedError>(on.Status.Error);
                                 return;
