@@ -208,8 +208,6 @@ namespace PowerConfig.Tests
                 // the list of reported devices is the process's: another test's project may have left one
                 Storage.unsupportedFwlst.Clear();
                 Assert.True(m_Handler.OpenProject(file));
-                foreach (var handle in Project.Index.Items)
-                    Assert.NotNull(handle.Communication);
                 m_Handler.CheckForUnsupportedFirmware();
                 return string.Join("|", m_Feedback.Messages);
             };

@@ -361,6 +361,9 @@ namespace Siemens.Automation.PMC.Business {
 
             var project = Project.Open(projectConverterResult.FileName, openType);
             if(project != null) {
+                // the items' communication is read with the open, after the index released the package (the trace of a
+                // firmware its set doesn't list waits for the window thread), so the warning after the open names them
+                project.Index.Items.Select(x => x.Communication).ToList();
                 // The cleanup is handed to the project, so an imported temp copy lives exactly as
                 // long as the project that uses it.
                 project.AddCleanUp(projectConverterResult.CleanUp);
