@@ -235,6 +235,29 @@ namespace PowerConfig.Tests
             Assert.Equal(0, m_Device.HoldingRegisters[799] | m_Device.HoldingRegisters[800]);
         }
     
+        /// <summary>A PAC3220's LED colours: the download writes the codes of the picked colours (Green 3, Purple 6) to set registers 50053 and 50055;
+        /// an upload shows the colours of the device's codes (5 Blue, 7 White).</summary>
+        [Fact]
+        public void Pac3220LedColoursAreDownloadedAndUploaded()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", string.Concat(new[] { 50040, 50042, 50052, 50054, 65302 }.Select(x => "holding " + x + " 0\nholding " + (x + 1) + " 0\n")));
+            Device device = CreateDevice(TypeId.PAC3220);
+            device.ParameterSetProperties.Get<IProperty>("ColorOnProp").SetValue(System.Drawing.Color.Green);
+            device.ParameterSetProperties.Get<IProperty>("ColorOffProp").SetValue(System.Drawing.Color.Purple);
+
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal(new ushort[] { 3, 6 }, new[] { m_Device.HoldingRegisters[50053], m_Device.HoldingRegisters[50055] });
+
+            // the codes 5 and 7; subnet mask 255.255.255.0, gateway and IP address 127.0.0.1 (an upload warns of the 0.0.0.0 the download wrote)
+            new ushort[] { 0xFFFF, 0xFF00, 0x7F00, 1, 0x7F00, 1 }.Select((x, i) => m_Device.HoldingRegisters[(ushort)(63004 + i)] = x).ToList();
+            m_Device.HoldingRegisters[50053] = 5;
+            m_Device.HoldingRegisters[50055] = 7;
+            DeviceAction upload = Run(device, "UploadConfiguration");
+            Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            Assert.Equal(new[] { System.Drawing.Color.Blue, System.Drawing.Color.White }, new[] { "ColorOnProp", "ColorOffProp" }.Select(x => (System.Drawing.Color)device.ParameterSetProperties.Get<IProperty>(x).Value.Value));
+        }
+    
         /// <summary>The message log lists the device's event memory up to its event counter, with each event's id and time.</summary>
         [Fact]
         public void Pac4200MessageLogIsRead()
