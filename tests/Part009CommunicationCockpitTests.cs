@@ -218,7 +218,7 @@ namespace PowerConfig.Tests
                         var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
                         grid.First(x => x.Name == "__ETU_COM_MODBUS_TCP_FLAGS/ETU_COM_MODBUS_TCP_FLAGS_BITFIELD_ETU_COM_MODBUS_TCP_FLAGS_USE_STATIC_IP").SetValue(grid, "1");
                         grid.First(x => x.Name == "__SlotModbus_IPAddress").SetValue(grid, "127.0.0.1");
-                        DeviceAction action = Accept(device, grid, x => x.ValidateDevice = false);
+                        DeviceAction action = RunWithGrid(device, "ChangeConnection", grid, x => x.ValidateDevice = false);
                         Assert.False(action.Status.IsProblematic, action.Status.ToString());
 
                         Assert.Equal(new ushort[] { 0x7F00, 0x0001, 0x0101, 0 }, new ushort[] { 2200, 2201, 2206, 2207 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
@@ -256,7 +256,7 @@ namespace PowerConfig.Tests
                         var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
                         grid.First(x => x.Name == "__SlotRS485_SlaveAddress").SetValue(grid, "7");
                         grid.First(x => x.Name == "__SlotRS485_BaudRate").SetValue(grid, BaudRate.BaudRate38400);
-                        DeviceAction action = Accept(device, grid, x => x.ValidateDevice = false);
+                        DeviceAction action = RunWithGrid(device, "ChangeConnection", grid, x => x.ValidateDevice = false);
                         Assert.False(action.Status.IsProblematic, action.Status.ToString());
                         Assert.Equal(new ushort[] { 7, 2, 0 }, new ushort[] { 6208, 6209, 6210 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
                     }));
@@ -537,7 +537,7 @@ namespace PowerConfig.Tests
                                 view.ShowEditor();
                                 ((ImageComboBoxEdit)view.ActiveEditor).SelectedIndex = index;
                             };
-                            Func<DeviceAction> accept = () => Accept(device, grid);
+                            Func<DeviceAction> accept = () => RunWithGrid(device, "ChangeConnection", grid);
                             dhcp(1);
                             DeviceAction on = accept();
                             if (run[2] != run[1])
@@ -599,7 +599,7 @@ namespace PowerConfig.Tests
                     TypeInRow(grid, "__Slot1_PacRS485_Address", "17");
                     TypeInRow(grid, "__IPAddress", "127.0.0.1");
                     Assert.Equal(protocol, grid.GetCellDisplayText(grid.GetRowByFieldName("__Slot1_PacRS485_Protocol"), 0));
-                    DeviceAction action = Accept(device, (PropertyGridProperties)grid.GetSource(), x => x.DeviceValidationDifferenceIsAllowed = false);
+                    DeviceAction action = RunWithGrid(device, "ChangeConnection", (PropertyGridProperties)grid.GetSource(), x => x.DeviceValidationDifferenceIsAllowed = false);
                     Assert.False(action.Status.IsProblematic, action.Status.ToString());
                     Assert.Equal(new ushort[] { 0x7F00, 1, 0, (ushort)protocolCode, 0, 17, 0, (ushort)baudRateCode, 0, 1 },
                         new ushort[] { 63008, 63009, 63200, 63201, 63202, 63203, 63204, 63205, 63206, 63207 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
@@ -613,11 +613,11 @@ namespace PowerConfig.Tests
             }
         }
 
-        /// <summary>Accept's action (ChangeConnection) with the grid's values, quietly; <paramref name="setUp"/> sets what a test changes besides.</summary>
-        private static DeviceAction Accept(Device device, PropertyGridProperties grid, Action<DeviceAction> setUp = null)
+        /// <summary>Runs the view's command (ChangeConnection for Accept) with the grid's values, quietly; <paramref name="setUp"/> sets what a test changes besides.</summary>
+        private static DeviceAction RunWithGrid(Device device, string commandName, PropertyGridProperties grid, Action<DeviceAction> setUp = null)
         {
             DeviceAction action = null;
-            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ChangeConnection"], x =>
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands[commandName], x =>
             {
                 ((IConnectionProperties)x).ConnectionProperties = () => grid;
                 x.DisableProgressBar = true;
@@ -647,7 +647,7 @@ namespace PowerConfig.Tests
             TypeInRow(grid, "__SubnetMask", "255.0.0.0");
             Assert.Null(grid.ActiveEditor);
             // Accept's action, quietly
-            DeviceAction action = Accept(device, (PropertyGridProperties)grid.GetSource(), x => x.DeviceValidationDifferenceIsAllowed = false);
+            DeviceAction action = RunWithGrid(device, "ChangeConnection", (PropertyGridProperties)grid.GetSource(), x => x.DeviceValidationDifferenceIsAllowed = false);
             Assert.False(action.Status.IsProblematic, action.Status.ToString());
             Assert.Equal(new ushort[] { 0x7F00, 1, 0xFF00, 0 }, new ushort[] { 63008, 63009, 63004, 63005 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
 
@@ -781,16 +781,10 @@ namespace PowerConfig.Tests
         {
             var grid = (PropertyGridProperties)((DevExpress.XtraVerticalGrid.PropertyGridControl)typeof(CommunicationDisplayControl).GetField("propertyGridControlDeviceParameter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).GetSource();
             Assert.NotEmpty(grid);
-            DeviceAction action = null;
-            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["ReadConnectionSettings"], x =>
+            DeviceAction action = RunWithGrid(device, "ReadConnectionSettings", grid, x =>
             {
-                ((IConnectionProperties)x).ConnectionProperties = () => grid;
-                x.DisableProgressBar = true;
                 x.ValidateDevice = false;
-                x.IsQuiet = true;
                 x.DisableCommunicationError = true;
-                x.DisableConfirmation = true;
-                action = x;
             });
             Assert.False(action.Status.IsProblematic, action.Status.ToString());
         }
@@ -894,7 +888,7 @@ namespace PowerConfig.Tests
                     var grid = DeviceGrid(control);
                     Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
                     TypeInRow(grid, "__COM2_Address", "12");
-                    DeviceAction action = Accept(device, (PropertyGridProperties)grid.GetSource(), x => x.ValidateDevice = false);
+                    DeviceAction action = RunWithGrid(device, "ChangeConnection", (PropertyGridProperties)grid.GetSource(), x => x.ValidateDevice = false);
                     Assert.False(action.Status.IsProblematic, action.Status.ToString());
                     Assert.Equal(new ushort[] { 12, 5 }, new ushort[] { 420, 302 }.Select(r => standIn.HoldingRegisters[r]).ToArray());
                 }));
