@@ -164,6 +164,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>Download to two PAC4200s and a PAC2200 (its set has no Download configuration), all ticked: the PAC4200s' lines finish, the PAC2200's reads NotSupported.</summary>
+        [Fact]
+        public void PanelShowsALineItDoesNotRunAsNotSupported()
+        {
+            AddDevices();
+            Assert.True(CommandProcessor.Instance.Do(new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter3")).IsSuccess());
+            WindowThread.Run(() =>
+            {
+                using (var form = new Form { Width = 600, Height = 500 })
+                {
+                    var panel = new MassOperationsControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    DataGridView grid = Descendants(panel).OfType<DataGridView>().Single();
+                    grid.Rows.Cast<DataGridViewRow>().ForEach(x => x.Cells[0].Value = true);
+                    Run(panel, "Download configuration");
+                    Assert.Equal(new object[] { "Finished", "Finished", "NotSupported" }, grid.Rows.Cast<DataGridViewRow>().Select(x => x.Cells[3].Value));
+                }
+            });
+        }
+
         /// <summary>
         /// A 3WL10 (ETU650, RS485 module) below a universal Modbus gateway at the stand-in, its registers 4000 up (input N+3999): the panel's upload
         /// takes its nominal current 1000 (set register 2022) as In; its download checks the breaker, writes its trip settings (Ir 0.5 at set register 2102), leaves the module's IP settings (2201-2206) alone, reads the

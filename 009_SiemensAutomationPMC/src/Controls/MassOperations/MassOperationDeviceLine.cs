@@ -12,6 +12,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
     {
         public enum StateType
         {
+            NotSupported,
             Supported,
             Queued,
             InProgress,

@@ -14,8 +14,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
     /// <summary>
     /// Mass operations panel: the operation chosen by its text, one line per device of the project
     /// (a check box, the device and its state in the run), the operation's parameter controls of
-    /// the checked devices' types and a run over the checked devices that offer the operation. A
-    /// line's tooltip tells why it failed.
+    /// the checked devices' types and a run over the checked devices that offer the operation (a
+    /// line whose device does not reads NotSupported). A line's tooltip tells why it failed.
     /// </summary>
     public class MassOperationsControl : UserControl
     {
@@ -45,7 +45,11 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             comboBoxType.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBoxType.DisplayMember = "Text";
             comboBoxType.DataSource = new MassOperationTypes();
-            comboBoxType.SelectedIndexChanged += (s, e) => UpdateParameterControls();
+            comboBoxType.SelectedIndexChanged += (s, e) =>
+            {
+                ShowSupportedLines();
+                UpdateParameterControls();
+            };
             top.Controls.Add(comboBoxType);
             top.Controls.Add(buttonRun);
 
@@ -134,6 +138,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     gridLines.Rows[row].Tag = line;
                 }
             }
+            ShowSupportedLines();
             UpdateParameterControls();
         }
 
@@ -147,7 +152,22 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         /// </summary>
         private MassOperationDeviceLine[] GetSupportedLines(MassOperationType type)
         {
-            return CheckedLines.Where(x => x.Handle.TypeId.GetParameterSet().DictionaryCommands.Values.OfType<Command>().Any(c => c.CompareId == type.Name)).ToArray();
+            return CheckedLines.Where(x => IsSupported(x, type)).ToArray();
+        }
+
+        private static bool IsSupported(MassOperationDeviceLine line, MassOperationType type)
+        {
+            return line.Handle.TypeId.GetParameterSet().DictionaryCommands.Values.OfType<Command>().Any(c => c.CompareId == type.Name);
+        }
+
+        /// <summary>
+        /// Each line's state tells whether its device type offers the chosen operation, so a line
+        /// the run skips does not read Supported.
+        /// </summary>
+        private void ShowSupportedLines()
+        {
+            MassOperationType type = SelectedType;
+            m_Lines.ForEach(x => x.State = type != null && IsSupported(x, type) ? MassOperationDeviceLine.StateType.Supported : MassOperationDeviceLine.StateType.NotSupported);
         }
 
         /// <summary>
@@ -213,10 +233,10 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             }
             m_Lines.ForEach(x =>
             {
-                x.State = MassOperationDeviceLine.StateType.Supported;
                 x.ProgressState = 0;
                 x.CustomTooltipText = () => "";
             });
+            ShowSupportedLines();
             buttonRun.Enabled = false;
             type.WrongUpdateFirmware += OnWrongUpdateFirmware;
             try
