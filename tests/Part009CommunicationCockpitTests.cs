@@ -613,6 +613,26 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A PAC4200's and a PAC3220's Ethernet protocol and subnet firewall rows read their set lists' texts; switched to edit, the protocol
+        /// picked from its list is kept.</summary>
+        [Fact]
+        public void PacProtocolAndSubnetFirewallRowsReadTheirTexts()
+        {
+            foreach (TypeId typeId in new[] { TypeId.PAC4200, TypeId.PAC3220 })
+                WindowThread.Run(() => ShowCockpit(typeId, (device, control) =>
+                {
+                    var grid = DeviceGrid(control);
+                    Assert.Equal(new[] { "Modbus TCP", "Off" }, new[] { "__Protocol", "__SubnetFirewallProtection" }.Select(x => grid.GetCellDisplayText(grid.GetRowByFieldName(x), 0)).ToArray());
+                    Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                    grid.FocusedRow = grid.GetRowByFieldName("__Protocol");
+                    grid.ShowEditor();
+                    ((ImageComboBoxEdit)grid.ActiveEditor).SelectedIndex = 0;
+                    grid.PostEditor();
+                    Assert.Equal("Modbus TCP", grid.GetCellDisplayText(grid.GetRowByFieldName("__Protocol"), 0));
+                    Assert.Equal(0, device.ParameterSetProperties.Get<IProperty>("Protocol").Value.ToInt());
+                }));
+        }
+
         /// <summary>Runs the view's command (ChangeConnection for Accept) with the grid's values, quietly; <paramref name="setUp"/> sets what a test changes besides.</summary>
         private static DeviceAction RunWithGrid(Device device, string commandName, PropertyGridProperties grid, Action<DeviceAction> setUp = null)
         {

@@ -235,6 +235,23 @@ namespace PowerConfig.Tests
             Assert.Equal(0, m_Device.HoldingRegisters[799] | m_Device.HoldingRegisters[800]);
         }
     
+        /// <summary>A PAC3220 added from the Library (its Ethernet rows empty): Download configuration writes the changed digital output action
+        /// (set register 50041) and leaves the device's Ethernet registers (set registers 63001-63020) as they are.</summary>
+        [Fact]
+        public void Pac3220DownloadLeavesTheEthernetRegisters()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", string.Concat(new[] { 50040, 50042, 50052, 50054, 65302 }.Select(x => "holding " + x + " 0\nholding " + (x + 1) + " 0\n")));
+            new ushort[] { 0xFFFF, 0xFF00, 0x7F00, 1, 0x7F00, 1, 0, 0, 0, 502 }.Select((x, i) => m_Device.HoldingRegisters[(ushort)(63004 + i)] = x).ToList();
+            ushort[] ethernet = Enumerable.Range(63000, 20).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray();
+            Device device = CreateDevice(TypeId.PAC3220);
+            device.ParameterSetProperties.Get<IProperty>("DigitalOutput0.0Action").SetValue(2);
+
+            DeviceAction download = Run(device, "DownloadConfiguration");
+            Assert.False(download.Status.IsProblematic, download.Status.ToString());
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[50041]);
+            Assert.Equal(ethernet, Enumerable.Range(63000, 20).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
         /// <summary>A PAC3220's LED colours: the download writes the codes of the picked colours (Green 3, Purple 6) to set registers 50053 and 50055;
         /// an upload shows the colours of the device's codes (5 Blue, 7 White).</summary>
         [Fact]
@@ -249,7 +266,7 @@ namespace PowerConfig.Tests
             Assert.False(download.Status.IsProblematic, download.Status.ToString());
             Assert.Equal(new ushort[] { 3, 6 }, new[] { m_Device.HoldingRegisters[50053], m_Device.HoldingRegisters[50055] });
 
-            // the codes 5 and 7; subnet mask 255.255.255.0, gateway and IP address 127.0.0.1 (an upload warns of the 0.0.0.0 the download wrote)
+            // the codes 5 and 7; subnet mask 255.255.255.0, gateway and IP address 127.0.0.1 (an upload warns of an IP address 0.0.0.0)
             new ushort[] { 0xFFFF, 0xFF00, 0x7F00, 1, 0x7F00, 1 }.Select((x, i) => m_Device.HoldingRegisters[(ushort)(63004 + i)] = x).ToList();
             m_Device.HoldingRegisters[50053] = 5;
             m_Device.HoldingRegisters[50055] = 7;
