@@ -107,11 +107,16 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)60, m_Device.HoldingRegisters[50011]);
         }
 
-        [Fact]
-        public void Pac3200ParametersAreUploadedAndDownloaded()
+        /// <summary>A PAC3200 at SEAbus TCP (a new one's protocol) is reached in SEAbus IP frames, one set to Modbus TCP in Modbus TCP frames (the stand-in answers only those).</summary>
+        [Theory]
+        [InlineData(EthernetProtocol.SeabusTcp, "seabus 1")]
+        [InlineData(EthernetProtocol.ModbusTcp, "seabus 0")]
+        public void Pac3200ParametersAreUploadedAndDownloaded(EthernetProtocol protocol, string framing)
         {
-            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50034 0\nholding 50035 5\n");
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", framing + "\nholding 50034 0\nholding 50035 5\n");
             Device device = CreateDevice(TypeId.PAC3200);
+            device.Handle.Communication.Tcp.Protocol = protocol;
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
 
             DeviceAction upload = Run(device, "UploadConfiguration");
             Assert.False(upload.Status.IsProblematic, upload.Status.ToString());

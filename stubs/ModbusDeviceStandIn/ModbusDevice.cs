@@ -1,4 +1,4 @@
-// Stands in for a meter answering Modbus TCP (the device that 016's and 009's Modbus stacks and the drivers talk to).
+// Stands in for a meter answering Modbus TCP or SEAbus TCP (the device that 016's and 009's Modbus stacks and the drivers talk to).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,9 @@ namespace ModbusDeviceStandIn
     /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode); one
     /// starting at a register of OnWrite then sets the holding registers given there (the state a command puts the device in).
     /// 0x6C also writes a device file of the map (open for writing, packets, close): the packets replace its bytes.
+    /// A connection whose first frame starts with 0x14 0xF1 speaks SEAbus IP frames (0x14 0xF1, transaction id, length, unit
+    /// id, PDU, CRC), answered in kind (0x27 in place of 0x14, the CRC over the frame); another one Modbus TCP. Seabus, when
+    /// set, fixes the framing instead (true: SEAbus IP frames only, as at a device's SEAbus port; false: Modbus TCP only).
     /// </summary>
     public class ModbusDevice : IDisposable
     {
@@ -44,6 +47,7 @@ namespace ModbusDeviceStandIn
         public readonly Dictionary<ushort, List<ushort[]>> OnWrite = new Dictionary<ushort, List<ushort[]>>();
         public byte UnitId = 1;
         public bool AnyUnit;
+        public bool? Seabus;
         public ushort Password;
         public bool WriteProtected;
         public ushort PasswordRegister;
@@ -73,7 +77,8 @@ namespace ModbusDeviceStandIn
         /// block of a transfer numbered from 0, is taken and not answered, as the device then stores what it was sent),
         /// "unanswered ADDRESS" (a holding register whose write gets no answer), "onwrite ADDRESS REGISTER VALUE" (a write starting at
         /// ADDRESS sets holding REGISTER to VALUE), "ipless MAC IP ORDERNUMBER" (IPless: the IP-less query on UDP 17008 is answered
-        /// with that MAC address (e.g. 08:00:06:01:02:03), IP address and order number); '#' starts a comment.
+        /// with that MAC address (e.g. 08:00:06:01:02:03), IP address and order number), "seabus 1|0" (Seabus: SEAbus IP frames only or Modbus TCP only);
+        /// '#' starts a comment.
         /// </summary>
         public void Load(TextReader map)
         {
@@ -97,6 +102,7 @@ namespace ModbusDeviceStandIn
                         OnWrite[ushort.Parse(parts[1])].Add(new[] { ushort.Parse(parts[2]), ushort.Parse(parts[3]) });
                         break;
                     case "writeprotected": WriteProtected = parts[1] != "0"; break;
+                    case "seabus": Seabus = parts[1] != "0"; break;
                     case "password": PasswordRegister = ushort.Parse(parts[1]); Password = ushort.Parse(parts[2]); break;
                     case "lastblock": LastBlockRegister = ushort.Parse(parts[1]); break;
                     case "ipless": IPless = new IPlessDevice { EthernetAddress = Array.ConvertAll(parts[1].Split(':', '-'), x => Convert.ToByte(x, 16)), IpAddress = IPAddress.Parse(parts[2]).GetAddressBytes(), OrderID = parts[3].PadRight(20) }; break;
@@ -158,21 +164,34 @@ namespace ModbusDeviceStandIn
             using (NetworkStream stream = client.GetStream())
             {
                 byte[] header = new byte[7];
+                bool? seabus = Seabus;
                 try
                 {
-                    while (ReadFully(stream, header, 7))
+                    while (ReadFully(stream, header, 5))
                     {
-                        byte[] pdu = new byte[header[4] * 256 + header[5] - 1];
-                        if (!ReadFully(stream, pdu, pdu.Length)) break;
-                        if (header[6] != UnitId && !AnyUnit || pdu.Length == 0) continue;
+                        // the unit id ends the header: byte 4 of a SEAbus IP frame, byte 6 of a Modbus TCP frame
+                        seabus = seabus ?? (header[0] == 0x14 && header[1] == 0xF1);
+                        int unit = seabus.Value ? 4 : 6;
+                        if (!ReadFully(stream, header, unit + 1, 5)) break;
+                        byte[] pdu = new byte[seabus.Value ? Math.Max(0, header[3] - 2) : header[4] * 256 + header[5] - 1];
+                        if (!ReadFully(stream, pdu, pdu.Length) || seabus.Value && !ReadFully(stream, new byte[2], 2)) break;
+                        if (header[unit] != UnitId && !AnyUnit || pdu.Length == 0) continue;
                         byte[] answer = Answer(pdu);
                         if (answer == null) continue;
                         byte[] adu = new byte[7 + answer.Length];
                         Array.Copy(header, adu, 4);
                         adu[4] = (byte)((answer.Length + 1) >> 8);
                         adu[5] = (byte)(answer.Length + 1);
-                        adu[6] = header[6];
-                        Array.Copy(answer, 0, adu, 7, answer.Length);
+                        adu[unit] = header[unit];
+                        Array.Copy(answer, 0, adu, unit + 1, answer.Length);
+                        if (seabus.Value)
+                        {
+                            adu[0] = 0x27;
+                            adu[3] = (byte)(answer.Length + 2);
+                            ushort crc = Crc(adu, adu.Length - 2);
+                            adu[adu.Length - 2] = (byte)crc;
+                            adu[adu.Length - 1] = (byte)(crc >> 8);
+                        }
                         stream.Write(adu, 0, adu.Length);
                     }
                 }
@@ -180,9 +199,8 @@ namespace ModbusDeviceStandIn
             }
         }
 
-        private static bool ReadFully(Stream stream, byte[] buffer, int count)
+        private static bool ReadFully(Stream stream, byte[] buffer, int count, int got = 0)
         {
-            int got = 0;
             while (got < count)
             {
                 int n = stream.Read(buffer, got, count - got);
@@ -389,12 +407,7 @@ namespace ModbusDeviceStandIn
                             byte[] check = (byte[])pdu.Clone();
                             check[check.Length - 2] = (byte)(Password >> 8);
                             check[check.Length - 1] = (byte)Password;
-                            ushort crc = 0xFFFF;
-                            foreach (byte b in check)
-                            {
-                                crc ^= b;
-                                for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? (ushort)((crc >> 1) ^ 0xA001) : (ushort)(crc >> 1);
-                            }
+                            ushort crc = Crc(check, check.Length);
                             if (pdu[pdu.Length - 2] != (byte)crc || pdu[pdu.Length - 1] != (byte)(crc >> 8)) return Exception(function, 0x03);
                             for (int i = 0; i < count; i++)
                             {
@@ -463,6 +476,20 @@ namespace ModbusDeviceStandIn
             List<ushort[]> effects;
             if (OnWrite.TryGetValue(address, out effects)) foreach (ushort[] effect in effects) HoldingRegisters[effect[0]] = effect[1];
             return Unanswered.Contains(address) ? null : answer;
+        }
+
+        /// <summary>
+        /// The Modbus CRC-16 of the first length bytes (sent low byte first).
+        /// </summary>
+        private static ushort Crc(byte[] data, int length)
+        {
+            ushort crc = 0xFFFF;
+            for (int i = 0; i < length; i++)
+            {
+                crc ^= data[i];
+                for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? (ushort)((crc >> 1) ^ 0xA001) : (ushort)(crc >> 1);
+            }
+            return crc;
         }
 
         private static byte[] Exception(byte function, byte code)

@@ -1,4 +1,4 @@
-// Stands in for a meter answering Modbus TCP (the device that 016's and 009's Modbus stacks and the drivers talk to).
+// Stands in for a meter answering Modbus TCP or SEAbus TCP (the device that 016's and 009's Modbus stacks and the drivers talk to).
 using System;
 using System.IO;
 using System.Threading;
@@ -8,8 +8,8 @@ namespace ModbusDeviceStandIn
     internal static class Program
     {
         /// <summary>
-        /// ModbusDeviceStandIn.exe map.txt [port]: answers Modbus TCP on 127.0.0.1:port (502 when not given)
-        /// from the register map (and the IP-less query on UDP 17008 when the map has an "ipless" line) until the process is ended.
+        /// ModbusDeviceStandIn.exe map.txt [port]: answers Modbus TCP (SEAbus IP frames when the map says "seabus 1") on
+        /// 127.0.0.1:port (502 when not given) from the register map (and the IP-less query on UDP 17008 when the map has an "ipless" line) until the process is ended.
         /// </summary>
         private static int Main(string[] args)
         {

@@ -273,7 +273,9 @@ namespace Siemens.Automation.PMC.Business.Devices
             switch (ComInterfaceEnum)
             {
                 case ComInterfaceEnum.Ethernet:
-                    Transport = CreateModbusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp);
+                    Transport = EthernetInterface.Protocol == EthernetProtocol.SeabusTcp
+                        ? ModbusFactory.CreateSeabusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp)
+                        : (IModbusTransport)CreateModbusTcpTransport(EthernetInterface.HostAddress.GetIpAddress(), EthernetInterface.Port, KernelSettings.Default.TimeoutForModbusTcp);
                     Master = CreateTcpMaster(255, Transport);
                     break;
                 case ComInterfaceEnum.SerialRS485:
