@@ -506,11 +506,20 @@ namespace PowerConfig.Tests
                 WindowThread.Run(() => ShowCockpit(TypeId.PAC3200, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
         }
 
+        /// <summary>The same for a CDC (POWERCENTER 1000): its change-connection action sends the Ethernet items the grid shows.</summary>
+        [Fact]
+        public void CdcTakesAddressAndMaskEditedInGrid()
+        {
+            using (var standIn = StartPac("7KN Powercenter 1000", "7KN1110-0MC00-0AA0"))
+                WindowThread.Run(() => ShowCockpit(TypeId.CDC, (device, control) => AcceptAddressAndMaskEditedInGrid(device, control, standIn)));
+        }
+
         /// <summary>A PAC4200 (MAC address 08:00:06:01:02:03 at set register 63001) with DHCP switched on in its Communication grid: Accept's
         /// action writes DHCP 1 (set register 63019) and finds the device by the IP-less query (the stand-in's ipless line), taking the address
         /// it answers with (127.0.0.1, not the 192.168.1.50 uploaded); switched off with 127.0.0.1 typed, both are written and an upload reads
         /// them back. An IP-less answer with another order number (a PAC3200's) fails the action: the device has changed. A PAC3220 (its own
-        /// action: write protection read at set register 65303, the activation command sent) runs the same.</summary>
+        /// action: write protection read at set register 65303, the activation command sent) and a CDC (its own action, identified as
+        /// 7KN Powercenter 1000, answering with its order number 7KN1110-0MC00) run the same.</summary>
         [Fact]
         public void Pac4200DhcpSwitchedOnIsFoundByTheIpLessQuery()
         {
@@ -518,8 +527,8 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             try
             {
-                foreach (string[] run in new[] { new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM4212-0BA00-3AA0" }, new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM2112-0BA00-3AA0" }, new[] { "PAC3220", "7KM3220-0BA01-1DA0", "7KM3220-0BA01-1DA0" } })
-                    using (var standIn = StartPac(run[0], run[1], "holding 65302 0\nholding 65303 0\nipless 08:00:06:01:02:03 127.0.0.1 " + run[2]))
+                foreach (string[] run in new[] { new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM4212-0BA00-3AA0" }, new[] { "PAC4200", "7KM4212-0BA00-3AA0", "7KM2112-0BA00-3AA0" }, new[] { "PAC3220", "7KM3220-0BA01-1DA0", "7KM3220-0BA01-1DA0" }, new[] { "POC1000", "7KN1110-0MC00-0AA0", "7KN1110-0MC00-0AA0" } })
+                    using (var standIn = StartPac(run[0] == "POC1000" ? "7KN Powercenter 1000" : run[0], run[1], "holding 65302 0\nholding 65303 0\nipless 08:00:06:01:02:03 127.0.0.1 " + run[2]))
                         WindowThread.Run(() => ShowCockpit(TypeId.FromString(run[0]), (device, control) =>
                         {
                             standIn.HoldingRegisters[63000] = 0x0800;

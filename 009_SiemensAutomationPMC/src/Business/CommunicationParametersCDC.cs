@@ -21,7 +21,8 @@ namespace Siemens.Automation.PMC.Business
                                             new PropertyMapping("DeviceInterface", "DeviceInterface"),
                                             new PropertyMapping("OrderNumber", "OrderNumber"),
                                             new PropertyMapping("SerialNumber", "SerialNumber"),
-                                            new PropertyMapping("FirmwareRevision", "FirmwareVersion")
+                                            new PropertyMapping("FirmwareRevision", "FirmwareVersion"),
+                                            new PropertyMapping("Tcp.MacAddress", "MACAddress")
                                      };
         }
 
