@@ -32,7 +32,9 @@ namespace PowerConfig.Tests
 
         public Part009FirmwareUpdateTests()
         {
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
+            // the Modbus TCP adapter drops a connection idle for this time-out: at 1 s it dropped it within the update's own
+            // pauses (300 ms before its first read), and under load a read sent as it dropped lost its answer
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
             Directory.CreateDirectory(m_Dir);
             // a PAC4200 with firmware V3.1.0 in its I&M 0 (27 registers at 64522 of its set); its identification
             // names the firmware it runs after the update
