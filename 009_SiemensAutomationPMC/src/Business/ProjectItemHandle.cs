@@ -238,7 +238,6 @@ namespace Siemens.Automation.PMC.Business
         public ProjectItem LoadBody(LoadContext loadContext)
         {
             bool reset;
-            bool loaded = false;
             lock (m_BodyLock)
             {
                 if (m_Body == null && m_Storage != null)
@@ -255,7 +254,6 @@ namespace Siemens.Automation.PMC.Business
                             body.Project = Index != null ? Index.Project : null;
                         }
                         m_Body = body;
-                        loaded = body != null;
                     }
                     finally
                     {
@@ -273,8 +271,9 @@ namespace Siemens.Automation.PMC.Business
             }
 
             // its communication is read while that storage is open (a pasted item's closes after loading), outside the
-            // lock: an unsupported firmware's trace waits for the UI thread, which may be waiting here for the body
-            if (loaded) LoadCommunication();
+            // lock: an unsupported firmware's trace waits for the UI thread, which may be waiting here for the body; also
+            // by a thread finding the body another one loaded, which may not have read it yet when the loader ends
+            if (m_Body != null && m_Storage != null) LoadCommunication();
 
             // outside the lock: the reset's change notices wait for the UI thread, which may be waiting here for the body
             if (reset)
