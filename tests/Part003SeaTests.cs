@@ -53,7 +53,8 @@ namespace PowerConfig.Tests
 
         private static bool WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 200 && !condition(); i++) Thread.Sleep(50);
+            // up to 60 s, as the other tests against the stand-in wait: a loaded machine polled the first values after 10 s
+            for (int i = 0; i < 1200 && !condition(); i++) Thread.Sleep(50);
             return condition();
         }
 

@@ -169,8 +169,9 @@ namespace ModbusDeviceStandIn
                 {
                     while (ReadFully(stream, header, 5))
                     {
-                        // the unit id ends the header: byte 4 of a SEAbus IP frame, byte 6 of a Modbus TCP frame
-                        seabus = seabus ?? (header[0] == 0x14 && header[1] == 0xF1);
+                        // the unit id ends the header: byte 4 of a SEAbus IP frame, byte 6 of a Modbus TCP frame (whose byte 3, the
+                        // protocol id's low byte, is 0 where a SEAbus frame's length is not, whatever its transaction id)
+                        seabus = seabus ?? (header[0] == 0x14 && header[1] == 0xF1 && header[3] != 0);
                         int unit = seabus.Value ? 4 : 6;
                         if (!ReadFully(stream, header, unit + 1, 5)) break;
                         byte[] pdu = new byte[seabus.Value ? Math.Max(0, header[3] - 2) : header[4] * 256 + header[5] - 1];
