@@ -96,6 +96,11 @@ namespace Siemens.Automation.PMC.Comm
 		protected IsPktValid IsValid;
 
 		private System.Timers.Timer Ta;
+		/// <summary>
+		/// Taken by the send timer and by the Rx stage that hands a reply over: a stage arms Ta before it calls back, and
+		/// the next send sets the CallBack fields the stage passes on.
+		/// </summary>
+		private readonly object TransferLock = new object();
 		private int TaState;
 		private const int DemoReply = -1;
 		private System.IO.Stream Stream;
@@ -311,13 +316,16 @@ namespace Siemens.Automation.PMC.Comm
 
 		private void TaElapsed(object source, ElapsedEventArgs e)
 		{
-			if (TaState == DemoReply)
+			lock (TransferLock)
 			{
-				TaState = 1;
-				TDemoCall(source, e);
-				return;
+				if (TaState == DemoReply)
+				{
+					TaState = 1;
+					TDemoCall(source, e);
+					return;
+				}
+				TaCall(source, e);
 			}
-			TaCall(source, e);
 		}
 
 		/// <summary>
@@ -491,12 +499,14 @@ namespace Siemens.Automation.PMC.Comm
 				}
 				catch (Exception)
 				{
+					lock (TransferLock)
 					if (Seq == RxSeq)
 					{
 						TcCall(this, null);
 					}
 					return;
 				}
+				lock (TransferLock)
 				if (Seq == RxSeq)
 				{
 					Receive(RxState, 0, RxLength);
