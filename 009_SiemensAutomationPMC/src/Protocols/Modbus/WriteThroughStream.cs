@@ -254,14 +254,15 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         }
 
         /// <summary>
-        /// Discards every buffered byte, read or not; readPosition and the end both go to 0.
+        /// Discards the bytes already read; the unread ones (a reply that came in meanwhile) move to the buffer's start.
         /// </summary>
         public override void Flush()
         {
             lock (readBufferLock)
             {
+                Array.Copy(readBuffer, readPosition, readBuffer, 0, virtualFrameEnd - readPosition);
+                virtualFrameEnd -= readPosition;
                 readPosition = 0;
-                virtualFrameEnd = 0;
                 if (logger.IsDebugEnabled) logger.Debug("Flush: wooosh...");
             }
         }
