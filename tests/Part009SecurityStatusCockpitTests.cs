@@ -103,8 +103,14 @@ namespace PowerConfig.Tests
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
                 try
                 {
-                    // a bar above the view, not over it
+                    // a bar above the view, not over it (Mono takes a window's size from each size X reports back, an earlier one until
+                    // the last arrives)
                     var toolbar = page.GetChild<ToolbarDisplayControl>();
+                    for (int i = 0; i < 100 && !(toolbar.Bottom <= security.Top && toolbar.Width == security.Width); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
                     Assert.True(toolbar.Bottom <= security.Top && toolbar.Width == security.Width, toolbar.Bounds + " " + security.Bounds);
                     ToolStrip strip = Descendants(toolbar).OfType<ToolStrip>().Single();
                     strip.Items.Cast<ToolStripItem>().Single(x => x.Text == "Download security settings").PerformClick();
