@@ -164,7 +164,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>Download to two PAC4200s and a PAC2200 (its set has no Download configuration), all ticked: the PAC4200s' lines finish, the PAC2200's reads NotSupported.</summary>
+        /// <summary>Download to two PAC4200s and a PAC2200 (its set has no Download configuration), all ticked: the PAC4200s' lines finish, the PAC2200's reads NotSupported; another operation chosen, no line keeps its "%".</summary>
         [Fact]
         public void PanelShowsALineItDoesNotRunAsNotSupported()
         {
@@ -181,6 +181,10 @@ namespace PowerConfig.Tests
                     grid.Rows.Cast<DataGridViewRow>().ForEach(x => x.Cells[0].Value = true);
                     Run(panel, "Download configuration");
                     Assert.Equal(new object[] { "Finished", "Finished", "NotSupported" }, grid.Rows.Cast<DataGridViewRow>().Select(x => x.Cells[3].Value));
+                    // another operation chosen: the last run's "%" is cleared with the state
+                    ComboBox combo = Descendants(panel).OfType<ComboBox>().Single();
+                    combo.SelectedItem = combo.Items.Cast<MassOperationType>().Single(x => x.Text == "Upload configuration");
+                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), x => Assert.Equal("", x.Cells[4].Value));
                 }
             });
         }

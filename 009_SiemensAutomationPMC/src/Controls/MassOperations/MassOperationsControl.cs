@@ -162,11 +162,12 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
 
         /// <summary>
         /// Each line's state tells whether its device type offers the chosen operation, so a line
-        /// the run skips does not read Supported.
+        /// the run skips does not read Supported; the last run's progress is cleared.
         /// </summary>
         private void ShowSupportedLines()
         {
             MassOperationType type = SelectedType;
+            m_Lines.ForEach(x => x.ProgressState = 0);
             m_Lines.ForEach(x => x.State = type != null && IsSupported(x, type) ? MassOperationDeviceLine.StateType.Supported : MassOperationDeviceLine.StateType.NotSupported);
         }
 
