@@ -190,6 +190,25 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>An ATC5300's PC interface picked in its cockpit: the first serial port the list offers (the machine's, under Mono's names such as
+        /// /dev/ttyS0). The cockpit shown again for the device selects that port's entry.</summary>
+        [Fact]
+        public void Atc5300KeepsTheSerialPortPicked()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.ATC5300, (device, control) =>
+            {
+                var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                var port = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().First(x => x.InterfaceKind == InterfaceKind.Serial);
+                pcInterface.EditValue = port;
+                Assert.Equal(port.Value, device.Handle.Communication.PCInterface);
+                var page = (CockpitControl)control.Parent;
+                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Communication"]);
+
+                pcInterface = Descendants(page.GetChild<CommunicationDisplayControl>()).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                Assert.Equal(port.Name, ((PcInterface)pcInterface.EditValue).Name);
+            }));
+        }
+
         /// <summary>A 3WL10 with its Modbus TCP module, on Ethernet at the stand-in: the cockpit's download (static IP address chosen) writes the module's address and
         /// sets the static-IP bit (bit 0) of its flags (set registers 2207-2208), the SNTP bit (8) the device has kept.</summary>
         [Fact]

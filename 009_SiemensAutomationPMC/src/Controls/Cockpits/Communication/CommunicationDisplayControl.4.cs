@@ -123,10 +123,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                                     pcInterfaces.FirstOrDefault(x => x.InterfaceKind == InterfaceKind.SerialUndefined);
                     break;
                 default:
-                    // A "COMn" value selects the serial interface whose name contains that port
-                    // string. Note that "COM1" also matches a name containing "COM10". Values that
-                    // match no case leave m_PcInterface unchanged.
-                    if (interfaceValue.StartsWith("COM"))
+                    // A "COMn" value, or the value of a port the list offers (e.g. "/dev/ttyS0"),
+                    // selects the serial interface whose name contains that port string. Note that
+                    // "COM1" also matches a name containing "COM10". Values that match no case
+                    // leave m_PcInterface unchanged.
+                    if (interfaceValue.StartsWith("COM") || pcInterfaces.Any(x => x.Value == interfaceValue))
                     {
                         m_PcInterface =  pcInterfaces.FirstOrDefault(x => 
                                         (x.InterfaceKind == InterfaceKind.Serial ||
