@@ -190,23 +190,38 @@ namespace PowerConfig.Tests
             }));
         }
 
-        /// <summary>An ATC5300's PC interface picked in its cockpit: the first serial port the list offers (the machine's, under Mono's names such as
-        /// /dev/ttyS0). The cockpit shown again for the device selects that port's entry.</summary>
+        /// <summary>Serial ports as Mono gives them: the port search fails and the bare names (e.g. /dev/ttyS0) are listed.</summary>
+        class BarePortNames : IPortAccess
+        {
+            public List<PCInterfacePortData> GetPorts() => throw new PlatformNotSupportedException();
+            public string[] GetPortNames() => new[] { "/dev/ttyS7" };
+        }
+
+        /// <summary>An ATC5300's PC interface picked in its cockpit: a serial port the list offers under its bare name. The cockpit shown
+        /// again for the device selects that port's entry.</summary>
         [Fact]
         public void Atc5300KeepsTheSerialPortPicked()
         {
-            WindowThread.Run(() => ShowCockpit(TypeId.ATC5300, (device, control) =>
+            PCIPort.Instance.SwapPortAccess(new BarePortNames());
+            try
             {
-                var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
-                var port = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().First(x => x.InterfaceKind == InterfaceKind.Serial);
-                pcInterface.EditValue = port;
-                Assert.Equal(port.Value, device.Handle.Communication.PCInterface);
-                var page = (CockpitControl)control.Parent;
-                page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Communication"]);
+                WindowThread.Run(() => ShowCockpit(TypeId.ATC5300, (device, control) =>
+                {
+                    var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                    var port = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().First(x => x.InterfaceKind == InterfaceKind.Serial);
+                    pcInterface.EditValue = port;
+                    Assert.Equal(port.Value, device.Handle.Communication.PCInterface);
+                    var page = (CockpitControl)control.Parent;
+                    page.SetCockpit(device, device.GetParameterSet().GetCockpits()["Communication"]);
 
-                pcInterface = Descendants(page.GetChild<CommunicationDisplayControl>()).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
-                Assert.Equal(port.Name, ((PcInterface)pcInterface.EditValue).Name);
-            }));
+                    pcInterface = Descendants(page.GetChild<CommunicationDisplayControl>()).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                    Assert.Equal(port.Name, ((PcInterface)pcInterface.EditValue).Name);
+                }));
+            }
+            finally
+            {
+                PCIPort.Instance.SwapPortAccess(new PortAccessWmi());
+            }
         }
 
         /// <summary>A 3WL10 with its Modbus TCP module, on Ethernet at the stand-in: the cockpit's download (static IP address chosen) writes the module's address and
