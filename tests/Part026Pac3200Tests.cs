@@ -167,6 +167,17 @@ namespace PowerConfig.Tests
             return null;
         }
 
+        // the workbench's check of a value picked for a parameter with a list of values (display language: 6 is none)
+        [Fact]
+        public void ExplicitRangeTakesTheListedValuesOnly()
+        {
+            IDeviceParameter language = new PAC3200Config().ParameterProvider.GetParameter("ParamActiveLang");
+            language.Value = (UInt64)2;
+            Assert.True(language.StateProvider.IsRangeValid());
+            language.Value = (UInt64)6;
+            Assert.False(language.StateProvider.IsRangeValid());
+        }
+
         [Fact]
         public void ProvidersActionsReachTheStandInsPac3200AsTheWorkbenchRunsThem()
         {

@@ -370,6 +370,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util {
                 // parameter.
                 switch (this.parameter.StateProvider.RangeType) {
                     case RangeType.Simple:
+                    case RangeType.Explicit:
                         return this.IsRangeValidSimpleImpl();
                     case RangeType.Interval:
                     case RangeType.Range:
