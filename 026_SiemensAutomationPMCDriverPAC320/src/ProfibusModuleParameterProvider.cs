@@ -127,7 +127,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // This is the only parameter the user can edit. Every other parameter is set to
             // read-only right after it is created.
             param.StateProvider.State = ParameterState.Modifiable;
-            param.StateProvider.RangeType = RangeType.Explicit;
+            param.StateProvider.RangeType = RangeType.Range;
             // The bus address may only be 1 through 126. The bounds are passed as uint to match
             // the parameter's UInt32 type, and the default of 1 lies inside this range.
             param.StateProvider.SetRange(1u, (uint)126u); 
