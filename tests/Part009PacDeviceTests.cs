@@ -107,7 +107,8 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)60, m_Device.HoldingRegisters[50011]);
         }
 
-        /// <summary>A PAC3200 at SEAbus TCP (a new one's protocol) is reached in SEAbus IP frames, one set to Modbus TCP in Modbus TCP frames (the stand-in answers only those).</summary>
+        /// <summary>A PAC3200 at SEAbus TCP (a new one's protocol) is reached in SEAbus IP frames, one set to Modbus TCP in Modbus TCP frames (the stand-in answers only those);
+        /// the protocol uploaded (set registers 63011-63012) reads as its list text.</summary>
         [Theory]
         [InlineData(EthernetProtocol.SeabusTcp, "seabus 1")]
         [InlineData(EthernetProtocol.ModbusTcp, "seabus 0")]
@@ -117,9 +118,11 @@ namespace PowerConfig.Tests
             Device device = CreateDevice(TypeId.PAC3200);
             device.Handle.Communication.Tcp.Protocol = protocol;
             device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            m_Device.HoldingRegisters[63011] = (ushort)protocol;
 
             DeviceAction upload = Run(device, "UploadConfiguration");
             Assert.False(upload.Status.IsProblematic, upload.Status.ToString());
+            Assert.Equal(protocol == EthernetProtocol.SeabusTcp ? "SEAbus TCP" : "Modbus TCP", device.ParameterSetProperties.Get<IProperty>("Protocol").ToString());
             var menuScreen = device.ParameterSetProperties.Get<IProperty>("DeafaultMenuScreen");
             Assert.Equal(5, menuScreen.Value.ToInt());
             Assert.Equal(EditStatusEnum.Synchron, device.EditStatus);

@@ -390,7 +390,8 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// The Properties view shows a PAC3220's plugged module rows by their list texts and its RS485 protocol in words, as the
-        /// Communication view does; a PAC3200's Ethernet protocol, plugged module and RS485 protocol and a DSP800's protocol likewise.
+        /// Communication view does, and its DHCP row by the Off/On list the Communication view offers; a PAC3200's Ethernet protocol, plugged module
+        /// and RS485 protocol and a DSP800's protocol likewise.
         /// </summary>
         [Fact]
         public void PropertiesViewShowsModulesAndProtocolsInWords()
@@ -417,7 +418,7 @@ namespace PowerConfig.Tests
                             return names.Select(x => lines.GetItemNode(device.ParameterSetProperties.Get<IProperty>(x)).Content).ToArray();
                         }
                     };
-                    Assert.Equal(new[] { "None", "None", "Modbus RTU", "Modbus RTU" }, shown(TypeId.PAC3220, new[] { "Slot1_PluggedModule", "Slot2_PluggedModule", "Slot1_PacRS485_Protocol", "Slot2_PacRS485_Protocol" }));
+                    Assert.Equal(new[] { "None", "None", "Modbus RTU", "Modbus RTU", "Off" }, shown(TypeId.PAC3220, new[] { "Slot1_PluggedModule", "Slot2_PluggedModule", "Slot1_PacRS485_Protocol", "Slot2_PacRS485_Protocol", "DHCP" }));
                     Assert.Equal(new[] { "Modbus TCP", "None", "Modbus RTU" }, shown(TypeId.PAC3200, new[] { "Protocol", "Slot1_PluggedModule", "Slot1_PacRS485_Protocol" }));
                     Assert.Equal(new[] { "Modbus TCP" }, shown(TypeId.DSP800, new[] { "Protocol" }));
                 }
