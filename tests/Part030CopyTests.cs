@@ -66,8 +66,11 @@ namespace PowerConfig.Tests
             var file = Path.Combine(Path.GetTempPath(), "Part030Paste" + Guid.NewGuid().ToString("N") + ".splx");
             var copies = new IProjectItemHandle[3];
             // made on the window thread, as the program's project, so its change notices go there
+            var mainContext = CommandProcessor.Instance.MainContext;
             var paste = Task.Run(() => WindowThread.Run(() =>
             {
+                // the commands' posts go to the window thread, as the program's do
+                CommandProcessor.Instance.MainContext = SynchronizationContext.Current;
                 app.ProjectHandler = new ProjectHandler(app);
                 app.ProjectHandler.CreateProject(new NewProject("", "", "Plant"));
                 var project = app.ProjectHandler.Project;
@@ -107,6 +110,7 @@ namespace PowerConfig.Tests
             finally
             {
                 NotificationHandler.Instance.SetCurrentHandle -= select;
+                CommandProcessor.Instance.MainContext = mainContext;
                 if (paste.IsCompleted) app.ProjectHandler?.CloseProject();
                 File.Delete(file);
                 AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
