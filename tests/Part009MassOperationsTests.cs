@@ -141,7 +141,7 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>Download to two PAC4200s, the second's stand-in stopped: its line fails, and the pointer on its state cell shows why.</summary>
+        /// <summary>Download to two PAC4200s, the second's stand-in stopped: its line fails, and the pointer on its state cell shows why, until another operation is chosen.</summary>
         [Fact]
         public void PanelShowsWhyALineFailed()
         {
@@ -160,6 +160,10 @@ namespace PowerConfig.Tests
                     typeof(DataGridView).GetMethod("OnCellMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(3, 1) });
                     var toolTip = (ToolTip)typeof(MassOperationsControl).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Single(x => x.FieldType == typeof(ToolTip)).GetValue(panel);
                     Assert.StartsWith(Siemens.Automation.PMC.Properties.Resource.ErrorMsgNetworkBroken_CAT_MESSAGE.Split('{')[0], toolTip.GetToolTip(grid));
+                    // another operation chosen: the line reads Supported and no longer tells the last run's error
+                    ComboBox combo = Descendants(panel).OfType<ComboBox>().Single();
+                    combo.SelectedItem = combo.Items.Cast<MassOperationType>().Single(x => x.Text == "Upload configuration");
+                    Assert.Equal(new[] { "Supported", "" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[3].ToolTipText });
                 }
             });
         }

@@ -162,12 +162,16 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
 
         /// <summary>
         /// Each line's state tells whether its device type offers the chosen operation, so a line
-        /// the run skips does not read Supported; the last run's progress is cleared.
+        /// the run skips does not read Supported; the last run's progress and error are cleared.
         /// </summary>
         private void ShowSupportedLines()
         {
             MassOperationType type = SelectedType;
-            m_Lines.ForEach(x => x.ProgressState = 0);
+            m_Lines.ForEach(x =>
+            {
+                x.ProgressState = 0;
+                x.CustomTooltipText = () => "";
+            });
             m_Lines.ForEach(x => x.State = type != null && IsSupported(x, type) ? MassOperationDeviceLine.StateType.Supported : MassOperationDeviceLine.StateType.NotSupported);
         }
 
@@ -232,11 +236,6 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
             {
                 return;
             }
-            m_Lines.ForEach(x =>
-            {
-                x.ProgressState = 0;
-                x.CustomTooltipText = () => "";
-            });
             ShowSupportedLines();
             buttonRun.Enabled = false;
             type.WrongUpdateFirmware += OnWrongUpdateFirmware;
