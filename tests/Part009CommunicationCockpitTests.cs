@@ -224,6 +224,18 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>An ATC5300 whose project keeps a serial port this machine lacks (Mono's name of it): its cockpit shows the undefined interface "---", as
+        /// for a kept COM port the list lacks, instead of throwing at every showing.</summary>
+        [Fact]
+        public void Atc5300KeepingAPortTheMachineLacksShowsNoInterface()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.ATC5300, device => device.Handle.Communication.PCInterface = "/dev/ttyS99", (device, control) =>
+            {
+                var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                Assert.Equal("---", ((PcInterface)pcInterface.EditValue).Name);
+            }));
+        }
+
         /// <summary>A 3WL10 with its Modbus TCP module, on Ethernet at the stand-in: the cockpit's download (static IP address chosen) writes the module's address and
         /// sets the static-IP bit (bit 0) of its flags (set registers 2207-2208), the SNTP bit (8) the device has kept.</summary>
         [Fact]

@@ -37,6 +37,24 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void SettingLeftAtItsDefaultIsItsDefaultAtTheNextStart()
+        {
+            // the provider keeps the settings per application domain name: two domains of one name are two starts of the program
+            var name = "Part030Options" + Guid.NewGuid().ToString("N");
+            try
+            {
+                Assert.Equal("Siemens TD500 Siemens TD500", InOwnDomain(r => r.ReadTestDevicePortAndSave(), name) + " " + InOwnDomain(r => r.ReadTestDevicePortAndSave(), name));
+            }
+            finally
+            {
+                foreach (var folder in Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)).SelectMany(x => Directory.GetDirectories(x, name + "_*")))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
         public void FileSavedMessageAfterAnExportIsConfirmedWithEnter()
         {
             // shown without a modal loop; Enter answers OK instead of opening the file
@@ -65,9 +83,9 @@ namespace PowerConfig.Tests
             }
         }
 
-        private static string InOwnDomain(Func<Runner, string> job)
+        private static string InOwnDomain(Func<Runner, string> job, string name = null)
         {
-            var domain = AppDomain.CreateDomain("Part030Options" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var domain = AppDomain.CreateDomain(name ?? "Part030Options" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
             var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
             return job(runner);
         }
@@ -106,6 +124,14 @@ namespace PowerConfig.Tests
                         return Thread.CurrentThread.CurrentUICulture.Name + " " + Languages.GetCurrentLanguage().CultureInfoUi.Name;
                     }
                 });
+            }
+
+            /// <summary>What the main window does with the setting: reads it at its start (into the kernel's settings) and saves the settings at Exit.</summary>
+            public string ReadTestDevicePortAndSave()
+            {
+                var port = Settings.Default.TestDeviceComPortName;
+                Settings.Default.Save();
+                return port;
             }
 
             private static BarCheckItem Item(FormMain form, string name)

@@ -19,6 +19,28 @@ namespace Siemens.Automation.PMC.PowerConfig.Properties
             }
         }
 
+        public Settings()
+        {
+            this.SettingsSaving += this.SettingsSavingEventHandler;
+        }
+
+        /// <summary>
+        /// A setting still at its default is saved as its default: Mono's provider writes every
+        /// setting, one still at its default (never read, or read as its default) as an empty
+        /// value, which the next start reads as "" (TestDeviceComPortName "" made every port a
+        /// TD500 port).
+        /// </summary>
+        private void SettingsSavingEventHandler(object sender, global::System.ComponentModel.CancelEventArgs e)
+        {
+            foreach (global::System.Configuration.SettingsPropertyValue value in this.PropertyValues)
+            {
+                if (value.PropertyValue != null && value.UsingDefaultValue)
+                {
+                    value.SerializedValue = value.Property.DefaultValue;
+                }
+            }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]

@@ -126,8 +126,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     // A "COMn" value, or the value of a port the list offers (e.g. "/dev/ttyS0"),
                     // selects the serial interface whose name contains that port string. Note that
                     // "COM1" also matches a name containing "COM10". Values that match no case
-                    // leave m_PcInterface unchanged.
-                    if (interfaceValue.StartsWith("COM") || pcInterfaces.Any(x => x.Value == interfaceValue))
+                    // leave m_PcInterface unchanged. A kept port name under Mono ("/dev/...") that
+                    // the list lacks falls back to "---", as a kept "COMn" does.
+                    if (interfaceValue.StartsWith("COM") || interfaceValue.StartsWith("/dev/") || pcInterfaces.Any(x => x.Value == interfaceValue))
                     {
                         m_PcInterface =  pcInterfaces.FirstOrDefault(x => 
                                         (x.InterfaceKind == InterfaceKind.Serial ||
