@@ -973,6 +973,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>An ATC6300's and an ATC6500's overview: each alarm lamp (A01..., UA01...) lies inside the alarm tile, under no other tile.</summary>
+        [Theory]
+        [InlineData("ATC6300", 22)]
+        [InlineData("ATC6500", 30)]
+        public void AtcOverviewShowsEveryAlarmLamp(string family, int lamps)
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice((TypeId)typeof(TypeId).GetField(family).GetValue(null), "unit any\n");
+                var tile = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>().GetChild<Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles.ATCAlarmTile>();
+
+                Assert.Equal(lamps, tile.LedDisplays.Count);
+                foreach (Control lamp in tile.LedDisplays.Values)
+                {
+                    var bounds = tile.Parent.RectangleToClient(lamp.RectangleToScreen(lamp.ClientRectangle));
+                    Assert.True(tile.Bounds.Contains(bounds) && !tile.Parent.Controls.Cast<Control>().Any(x => x != tile && x.Visible && x.Bounds.IntersectsWith(bounds)), lamp.Text);
+                }
+            });
+        }
+
         /// <summary>
         /// An ATC6500 online in manual mode with line 1's breaker closed: pressing line 1's breaker button in its overview checks
         /// the controller (I&amp;M 0, password management, expansion modules) and writes the open command to the breaker command register.
