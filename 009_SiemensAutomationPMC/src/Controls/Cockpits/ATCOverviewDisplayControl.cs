@@ -535,7 +535,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		}
 		
 		/// <summary>
-		/// Hides the designer placeholder and puts the factory's alarm tile in its bounds. The
+		/// Hides the designer placeholder and puts the factory's alarm tile at its location. The
 		/// field is then set to null so that a second call does nothing.
 		/// </summary>
 		private void SetDeviceSpecificAlarmTile()
@@ -546,7 +546,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				this.m_AlarmTile = this.m_DeviceSpecificFactory.GetAlarmTile();
 				Control control = (Control)this.m_AlarmTile;
 				this.containerPanel.Controls.Add(control);
-				control.Bounds = this.alarmTilePlaceHolder1.Bounds;
+				control.Location = this.alarmTilePlaceHolder1.Location;
 				this.alarmTilePlaceHolder1 = null;
 			}
 		}
@@ -580,7 +580,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				this.m_LineCloseStateTile1 = this.m_DeviceSpecificFactory.GetLineCloseStateTile();
 				Control control = (Control)this.m_LineCloseStateTile1;
 				this.containerPanel.Controls.Add(control);
-				control.Bounds = this.atcLineCloseStateTile1.Bounds;
+				control.Location = this.atcLineCloseStateTile1.Location;
 				this.atcLineCloseStateTile1 = null;
 			}
 			if (this.atcLineCloseStateTile2 != null)
@@ -589,7 +589,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				this.m_LineCloseStateTile2 = this.m_DeviceSpecificFactory.GetLineCloseStateTile();
 				Control control2 = (Control)this.m_LineCloseStateTile2;
 				this.containerPanel.Controls.Add(control2);
-				control2.Bounds = this.atcLineCloseStateTile2.Bounds;
+				control2.Location = this.atcLineCloseStateTile2.Location;
 				this.atcLineCloseStateTile2 = null;
 			}
 		}

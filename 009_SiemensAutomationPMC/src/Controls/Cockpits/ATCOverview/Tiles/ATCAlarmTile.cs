@@ -18,6 +18,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         protected ATCAlarmTile(int alarmCount, int userAlarmCount)
             : base(FlowDirection.TopDown)
         {
+            // the size of the overview's placeholder, which the tile takes the place of
+            Size = new System.Drawing.Size(680, 160);
             var keys = Enumerable.Range(1, alarmCount).Select(x => "A" + x.ToString("00"))
                 .Concat(Enumerable.Range(1, userAlarmCount).Select(x => "UA" + x.ToString("00")));
             foreach (var key in keys)

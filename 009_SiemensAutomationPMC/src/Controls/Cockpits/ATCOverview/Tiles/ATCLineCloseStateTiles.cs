@@ -17,6 +17,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         public ATC5300LineCloseStateTile()
             : base(FlowDirection.TopDown)
         {
+            // the size of the overview's placeholder, which the tile takes the place of
+            Size = new System.Drawing.Size(220, 90);
             Panel.Controls.Add(m_LedDisplayOpen);
             Panel.Controls.Add(m_LedDisplayClose);
         }
