@@ -303,6 +303,29 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3VA (ETU860) in its trip curve view: each parameter field has its name, and the ETU shows below its caption (the caption is on top).</summary>
+        [Fact]
+        public void TripCurveViewNamesItsFields()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+
+                Assert.Equal(new[] { "Ir", "tr", "Isd", "tsd", "Ii" }, new[] { "Ir", "tr", "Isd", "tsd", "Ii" }.Select(x => Field<DevExpress.XtraLayout.LayoutControlItem>("layoutControlItem" + x).Text));
+                // the ETU's caption takes its item's top row, above its value, which starts at the item's left edge as the order number's does
+                Control order = Field<Control>("labelControlOrderNumber"), etu = Field<Control>("labelControlETU");
+                Assert.Equal("ETU860", etu.Text);
+                Assert.Equal(order.Left, etu.Left);
+                Assert.True(etu.Top - order.Bottom >= Field<DevExpress.XtraLayout.LayoutControlItem>("layoutControlItemETU").TextSize.Height, $"{etu.Bounds} below {order.Bounds}");
+            });
+        }
+
         /// <summary>A new 3WL's trip curve view shows tr (s) and tsd (ms) within their limits, and its Sync writes them into the project as shown.</summary>
         [Fact]
         public void TripCurveViewKeepsTheTimesItSyncs()

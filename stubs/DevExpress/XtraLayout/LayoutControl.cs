@@ -163,7 +163,7 @@ namespace DevExpress.XtraLayout
         public void SaveLayoutToStream(Stream stream) { }
         public void RestoreLayoutFromStream(Stream stream) { }
 
-        /// <summary>Each item's control takes the item's place (inside its groups), right of the item's caption.</summary>
+        /// <summary>Each item's control takes the item's place (inside its groups), right of the item's caption (below it for a caption on top).</summary>
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
@@ -192,8 +192,10 @@ namespace DevExpress.XtraLayout
                 else if (item is LayoutControlItem ci && !ci.IsHidden && ci.Control != null && ci.Control.Parent == this && !ci.Size.IsEmpty)
                 {
                     int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
-                    if (captions != null && text > 0) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, y + 3), ForeColor);
-                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y, Math.Max(Width(group, ci) - text, 10), ci.Size.Height - FreedBeside(group, ci));
+                    int top = text > 0 && ci.TextLocation == Locations.Top ? ci.TextSize.Height + ci.TextToControlDistance : 0;
+                    if (top > 0) text = 0;
+                    if (captions != null && (text > 0 || top > 0)) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, top > 0 ? y : y + 3), ForeColor);
+                    else if (captions == null) ci.Control.Bounds = new Rectangle(origin.X + ci.Location.X + text, y + top, Math.Max(Width(group, ci) - text, 10), ci.Size.Height - FreedBeside(group, ci) - top);
                 }
             }
         }
