@@ -178,6 +178,18 @@ namespace PowerConfig.Tests
             Assert.False(language.StateProvider.IsRangeValid());
         }
 
+        // the workbench's Properties row of a parameter with proposed values (secondary current, 5 as uploaded): the loaded
+        // value as the row's converter writes it, and a value picked from its list (1) as Mono's grid hands it to the row
+        [Fact]
+        public void ProposedValueRowShowsTheLoadedValueAndTakesAPick()
+        {
+            IDeviceParameter secondary = new PAC3200Config().ParameterProvider.GetParameter("ParamCTSecondary");
+            secondary.Value = (UInt64)5;
+            var converter = new Siemens.Automation.PMC.Powerconfig.Base.ProposedValuesConverter();
+            Assert.Equal("5", converter.ConvertToString(DeviceParameter.LoadValue(secondary)));
+            Assert.Equal((UInt64)1, converter.ConvertFrom((UInt64)1));
+        }
+
         [Fact]
         public void ProvidersActionsReachTheStandInsPac3200AsTheWorkbenchRunsThem()
         {

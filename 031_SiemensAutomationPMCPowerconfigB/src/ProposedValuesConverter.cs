@@ -21,5 +21,11 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // Culture and destinationType are ignored, so a non-string value is returned as-is.
             return value;
 		}
+        // Mono's property grid hands a value picked from the list (of the parameter's type) to the row, typed as its
+        // shown text, through ConvertFrom: it is taken as it is.
+        public   override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            return value;
+        }
 	}
 }

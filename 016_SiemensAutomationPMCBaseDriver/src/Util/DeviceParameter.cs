@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
         public bool IsImportant { get { return isImportant; } }
 
         // Written from its callers (031 Entity and PconfBaseGridExPresenter): the value as the grids show it, the
-        // localized text of a LocalizedStrings parameter, an address as text, else the value itself.
+        // localized text of a LocalizedStrings parameter, a proposed value or an address as text, else the value itself.
         public static object LoadValue(IDeviceParameter parameter)
         {
             object value = parameter.Value;
@@ -59,6 +59,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
             if (parameter.FormatProvider != null && parameter.FormatProvider.ParameterFormatType == Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType.LocalizedStrings
                 && parameter.FormatProvider.LocalizedStrings != null && parameter.FormatProvider.LocalizedStrings.ContainsKey(value))
                 return parameter.FormatProvider.LocalizedStrings[value];
+            if (parameter.FormatProvider != null && parameter.FormatProvider.ParameterFormatType == Siemens.Automation.PMC.Base.Datatypes.Drivers.ParameterFormatType.ProposedValues)
+                return value.ToString();
             if (value is System.Net.IPAddress)
                 return value.ToString();
             if (value is System.Net.NetworkInformation.PhysicalAddress)
