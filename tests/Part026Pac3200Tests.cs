@@ -79,6 +79,33 @@ namespace PowerConfig.Tests
             });
         }
 
+        // a PROFIBUS module as the upload adds it to a project's PAC3200 (its configuration goes through the data contract
+        // serializer): the saved project keeps the module with its bus address, which takes 1 to 126 only
+        [Fact]
+        public void Pac3200KeepsItsProfibusModuleWithItsBusAddressInTheSavedProject()
+        {
+            WithSPConfigFactory(factory =>
+            {
+                string dir = NewDir();
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                DriverInfo moduleInfo = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidProfibus);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P26m", "", dir);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.EDTTree, project.EDTTree.Root, null));
+                IDeviceModuleConfig module = factory.DeviceDriverFactory[moduleInfo].GetNewDeviceModuleConfig(moduleInfo);
+                module.ParameterProvider.GetParameter("ProfibusAddress").Value = 5u;
+                new CmdCreateDeviceModuleAndCreateNode(project, project.MeasuringDeviceList.Values.Single(), module, project.HWTree, null).ExecuteCommand();
+                factory.SaveProjectBase(project);
+                factory.CloseProject(project);
+
+                Project opened = factory.OpenProject("P26m", dir);
+                IDeviceParameter address = opened.MeasuringDeviceList.Values.Single().AssignedDeviceModules.Values.Single().DeviceModuleConfig.ParameterProvider.GetParameter("ProfibusAddress");
+                Assert.Equal(5u, address.Value);
+                address.Value = 127u;
+                Assert.False(address.StateProvider.IsRangeValid());
+                factory.CloseProject(opened);
+            });
+        }
+
         [Fact]
         public void ScannerOfTheFoundDriverFindsTheStandInsPac3200AndItsConfigurationGetsTheAddress()
         {

@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Base.Driver
       set
       {
         lastConfiguration = value;
-        PropertyProvider pp = SerializerHelpers.DeserializeObjectFromDataContract(typeof(PropertyProvider), value) as PropertyProvider;
+        PropertyProvider pp = SerializerHelpers.DeserializeObjectFromDataContract(parameterProvider != null ? parameterProvider.GetType() : typeof(PropertyProvider), value) as PropertyProvider;
         if (parameterProvider == null)
         {
           parameterProvider = pp;
@@ -147,6 +147,11 @@ namespace Siemens.Automation.PMC.Base.Driver
           {
             foreach (string k in pp.Parameters.Keys) { parameterProvider.Parameters[k].Value = pp.Parameters[k].Value; }
           }
+          // A DeviceParameterProvider keeps 013's parameters apart from Parameters: their values are copied, key by key.
+          DeviceParameterProvider joined = pp as DeviceParameterProvider;
+          var e = joined != null ? joined.GetParameters() : null;
+          while (e != null && e.MoveNext())
+            ((DeviceParameterProvider)parameterProvider).GetParameter(e.Current.Name).Value = e.Current.Value;
         }
       }
 

@@ -68,9 +68,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             get { return ((Siemens.Automation.PMC.Base.InterfacesPure.IDeviceModuleConfig)this).DriverInfo; }
         }
 
+        private readonly Siemens.Automation.PMC.Base.DOM.Framework.BusinessObject businessObject = new ModuleBusinessObject();
+
         Siemens.Automation.PMC.Base.DOM.Framework.BusinessObject Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig.GetBusinessObject()
         {
-            return null;
+            return businessObject;
         }
     }
 }

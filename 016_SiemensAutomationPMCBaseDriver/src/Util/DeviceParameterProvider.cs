@@ -35,12 +35,12 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
 
         protected DeviceParameterProvider(SerializationInfo info, StreamingContext context)
         {
-            parameters = (IDictionary<string, IDeviceParameter>)info.GetValue("parameters", typeof(Dictionary<string, IDeviceParameter>));
+            parameters = (IDictionary<string, IDeviceParameter>)SerializerHelpers.DeserializeObjectFromString(info.GetString("parameters"));
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("parameters", new Dictionary<string, IDeviceParameter>(parameters));
+            info.AddValue("parameters", SerializerHelpers.SerializeObjectToString(new Dictionary<string, IDeviceParameter>(parameters)));
         }
 
         public override CultureInfo CultureInfo
