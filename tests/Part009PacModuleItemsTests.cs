@@ -14,6 +14,7 @@ using Siemens.Automation.PMC.Business.Commands;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Controls;
+using Siemens.Automation.PMC.Controls.Cockpits.Communication;
 using Siemens.Automation.PMC.Controls.Dialogs;
 using Siemens.Automation.PMC.Utils;
 using Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils;
@@ -81,7 +82,7 @@ namespace PowerConfig.Tests
 
         /// <summary>Runs the command as the Device menu does (its confirmation and the device check on, no progress bar), a user answering its
         /// forms and Yes to its questions (kept in m_Feedback).</summary>
-        private DeviceAction Run(Device device, string commandName, Func<Form, bool> user = null)
+        private DeviceAction Run(Device device, string commandName, Func<Form, bool> user = null, Action<DeviceAction> setUp = null)
         {
             AppDomain.CurrentDomain.SetData("FeedbackHandler", m_Feedback);
             var timer = new Timer { Interval = 200 };
@@ -99,6 +100,7 @@ namespace PowerConfig.Tests
                     x.DisableProgressBar = true;
                     x.DisableCommunicationError = true;
                     x.IsQuiet = true;
+                    setUp?.Invoke(x);
                     action = x;
                 });
                 return action;
@@ -311,6 +313,41 @@ namespace PowerConfig.Tests
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ActUpdModule_Confirm_Format_CAT_MESSAGE, new PmcVersion('V', 3, 1, 0).SalesVersionString, "V1.3.0"),
                 m_Feedback.Messages.First());
             Assert.Equal(new ushort[] { (ushort)(type == "PAC3200" ? 0 : 1), 1, 3 << 8 | 7, 8 << 8 | 9 }, Enumerable.Range(61201, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+        }
+
+        /// <summary>
+        /// A PAC4200 and a PAC3220 with a PROFINET module in slot 1, on Ethernet: Change communication settings with a new subnet mask in the
+        /// Communication view's grid first reads the module's PROFINET diagnostics counter (set register 63251); at 0 the mask is written
+        /// (63005-63006), above 0 the user is warned that the station name cannot be written and nothing is written.
+        /// </summary>
+        [Theory]
+        [InlineData("PAC4200", 0)]
+        [InlineData("PAC4200", 1)]
+        [InlineData("PAC3220", 0)]
+        public void ProfinetModuleDiagCounterDecidesTheWrite(string type, int counter)
+        {
+            bool pac4200 = type == "PAC4200";
+            StartDevice(type, pac4200 ? "7KM4212-0BA00-3AA0" : "7KM3220-0BA01-1DA0", Enumerable.Range(63201, 52).Concat(Enumerable.Range(64577, 59)));
+            PutIm0(64550, ProfinetModule);
+            m_Device.HoldingRegisters[63008] = 0x7F00;
+            m_Device.HoldingRegisters[63009] = 1;
+            m_Device.HoldingRegisters[63004] = 0xFFFF;
+            m_Device.HoldingRegisters[63005] = 0xFF00;
+            m_Device.HoldingRegisters[63250] = (ushort)counter;
+            Device device = CreateDevice(pac4200 ? TypeId.PAC4200 : TypeId.PAC3220);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            // the view's grid, shown anew after its Upload
+            Func<PropertyGridProperties> view = () => (PropertyGridProperties)CommunicationDisplayFactory.CreateDeviceInterface(device.Handle, new PcInterface(InterfaceKind.Ethernet, "", "")).GetProperties();
+            PropertyGridProperties grid = view();
+            Run(device, "ReadConnectionSettings", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+            grid = view();
+            grid.First(x => x.Name == "__SubnetMask").SetValue(grid, "255.0.0.0");
+
+            DeviceAction change = Run(device, "ChangeConnection", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+
+            Assert.Equal(counter > 0, change.Status.IsCancelled);
+            Assert.Equal(counter > 0 ? 0xFFFF : 0xFF00, m_Device.HoldingRegisters[63004]);
+            Assert.Equal(counter > 0, m_Feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgStationNameCannotBeWrittenAfterV201_CAT_MESSAGE));
         }
 
         /// <summary>
