@@ -1017,6 +1017,31 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>An ATC6300's overview and an ATC6500's with a tie breaker (system layout 1): each part of the load tile (breakers, arrows, load picture) lies inside the tile, under no other tile.</summary>
+        [Theory]
+        [InlineData("ATC6300", 0)]
+        [InlineData("ATC6500", 1)]
+        public void AtcOverviewShowsEveryPartOfTheLoadTile(string family, int systemLayout)
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice((TypeId)typeof(TypeId).GetField(family).GetValue(null), "unit any\n");
+                if (systemLayout != 0)
+                    ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("SystemLayout"), systemLayout)).Do();
+                var panel = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>().GetChild<Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles.ATCTwoLineLoadTile>().Parent;
+                // the overview's own load tile, not the hidden designer one
+                var tile = panel.Controls.OfType<Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles.ATCTwoLineLoadTile>().Single(x => x.Visible);
+
+                Assert.Equal(systemLayout != 0, tile.BreakerControlT != null);
+                foreach (Control part in new Control[] { tile.BreakerControl1, tile.PictureBoxArrows, tile.BreakerControlT, tile.BreakerControl2, tile.PictureBoxLoad }.Where(x => x != null))
+                {
+                    var bounds = panel.RectangleToClient(part.RectangleToScreen(part.ClientRectangle));
+                    Assert.True(tile.Bounds.Contains(bounds) && !panel.Controls.Cast<Control>().Any(x => x != tile && x.Visible && x.Bounds.IntersectsWith(bounds)), bounds.ToString());
+                }
+            });
+        }
+
         /// <summary>
         /// An ATC6500 online in manual mode with line 1's breaker closed: pressing line 1's breaker button in its overview checks
         /// the controller (I&amp;M 0, password management, expansion modules) and writes the open command to the breaker command register.

@@ -24,15 +24,18 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         protected ATCTwoLineLoadTile(bool hasTieBreaker)
             : base(FlowDirection.LeftToRight)
         {
-            BreakerControl1 = new BreakerControl();
-            BreakerControl2 = new BreakerControl();
+            // the size of the overview's placeholder, which the tile takes the place of; the breaker symbols scale to their
+            // size, so breaker 1, the arrows and breaker 2 (or the tie breaker) fill one row and the rest the next
+            Size = new Size(220, 220);
+            BreakerControl1 = new BreakerControl { Size = new Size(60, 100) };
+            BreakerControl2 = new BreakerControl { Size = new Size(60, 100) };
             PictureBoxArrows = new PictureBox { Size = new Size(80, 40) };
             PictureBoxLoad = new PictureBox { Size = new Size(80, 40) };
             Panel.Controls.Add(BreakerControl1);
             Panel.Controls.Add(PictureBoxArrows);
             if (hasTieBreaker)
             {
-                BreakerControlT = new BreakerControl();
+                BreakerControlT = new BreakerControl { Size = new Size(60, 100) };
                 Panel.Controls.Add(BreakerControlT);
             }
             Panel.Controls.Add(BreakerControl2);
