@@ -439,6 +439,36 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3WL10 with an ETU650 and both parameter sets: its trip curve view offers the named characteristics; the one picked, in set A and then in set B, is synced into that set's curve type.</summary>
+        [Fact]
+        public void Sentron3WL10TripCurveViewSetsTheCurveTypePicked()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL10, "unit any\n");
+                // in its properties: ETU650, dual protection setting on
+                device.ParameterSetProperties.Get<IProperty>("EtuType").SetValue(3);
+                device.ParameterSetProperties.Get<IProperty>("UNIT_CONFIGURATION_3/UNIT_CONFIGURATION_3_BITFIELD_UNIT_CONFIGURATION_3_DUAL_SETTING").SetValue(1);
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                var curveType = Field<DevExpress.XtraEditors.RadioGroup>("radioGroupLCurveType");
+
+                Assert.Equal(new[] { "I²t", "Inverse", "Very inverse", "Extr. inverse", "I⁴t" }, curveType.Properties.Items.Select(x => x.Description));
+                curveType.SelectedIndex = 2;
+                Field<DevExpress.XtraBars.BarButtonItem>("barButtonItemSync").PerformClick();
+                Field<DevExpress.XtraEditors.RadioGroup>("radioGroupParameterSet").SelectedIndex = 1;
+                curveType.SelectedIndex = 4;
+                Field<DevExpress.XtraBars.BarButtonItem>("barButtonItemSync").PerformClick();
+
+                Assert.Equal(TripCurveParameterSet.B, view.ParameterSetInUse);
+                Assert.Equal(new[] { 2, 4 }, new[] { "L_CURVE_TYPE_A", "L_CURVE_TYPE_B" }.Select(x => device.ParameterSetProperties.Get<IProperty>(x).Value.ToInt()));
+            });
+        }
+
         /// <summary>
         /// A 3WL with a recorded waveform: its waveform view's Upload, with IL1 ticked for waveform A, asks the device for each
         /// block of the channel and shows the samples read from the waveform storage, with the trigger time read afterwards.

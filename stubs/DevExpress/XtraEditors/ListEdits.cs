@@ -210,7 +210,7 @@ namespace DevExpress.XtraEditors
     {
         private readonly FlowLayoutPanel m_Panel = new FlowLayoutPanel();
         public event EventHandler SelectedIndexChanged;
-        public RadioGroup() { SetInner(m_Panel); }
+        public RadioGroup() { SetInner(m_Panel); m_Panel.Resize += (s, e) => SizeItems(); }
         public new RepositoryItemRadioGroup Properties => (RepositoryItemRadioGroup)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemRadioGroup();
         public int SelectedIndex { get => Properties.Items.GetItemIndexByValue(EditValue); set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
@@ -230,6 +230,20 @@ namespace DevExpress.XtraEditors
                 var value = item.Value;
                 radio.CheckedChanged += (s, e) => { if (radio.Checked) EditValue = value; };
                 m_Panel.Controls.Add(radio);
+            }
+            SizeItems();
+        }
+        // with Columns set, the items take that many equal columns and their rows share the height
+        private void SizeItems()
+        {
+            int columns = Properties.Columns;
+            if (columns <= 0 || m_Panel.Controls.Count == 0) return;
+            int rows = (m_Panel.Controls.Count + columns - 1) / columns;
+            foreach (Control radio in m_Panel.Controls)
+            {
+                radio.AutoSize = false;
+                radio.Margin = Padding.Empty;
+                radio.Size = new Size(m_Panel.ClientSize.Width / columns, m_Panel.ClientSize.Height / rows);
             }
         }
     }
