@@ -326,6 +326,28 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3VA with its extended function box (xfb 2): arc flash reduction picked in its trip curve view shows Ii (ARC) in place of Ii.</summary>
+        [Fact]
+        public void TripCurveViewTakesTheArcFlashReductionPicked()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").SetValue(2);
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+
+                Field<DevExpress.XtraEditors.RadioGroup>("radioGroupMMB300").SelectedIndex = 1;
+                Application.DoEvents();
+                Assert.Equal(new[] { DevExpress.XtraLayout.Utils.LayoutVisibility.Always, DevExpress.XtraLayout.Utils.LayoutVisibility.Never },
+                    new[] { "layoutControlItemIiARC", "layoutControlItemIi" }.Select(x => Field<DevExpress.XtraLayout.LayoutControlItem>(x).Visibility).ToArray());
+            });
+        }
+
         /// <summary>A new 3WL's trip curve view shows tr (s) and tsd (ms) within their limits, and its Sync writes them into the project as shown.</summary>
         [Fact]
         public void TripCurveViewKeepsTheTimesItSyncs()
