@@ -110,6 +110,31 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void Slot1ModuleReportedByItsDiscreteInputOnlyIsDetected()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                // "slot 1 module communicates" is discrete input 117 (address 116); the 0x68 status bytes stay 0
+                device.DiscreteInputs[116] = true;
+                DDI d = Connect(device);
+                try
+                {
+                    Register slot1 = d.Regs[(int)DDI3200M.RegEnum.Bit0ModuleSlot1Comm_PAC3200M];
+                    bool communicates = false;
+                    slot1.CallBack += (r, e) => communicates |= slot1.Value[0] == 1;
+                    Assert.True(WaitFor(() => d.Regs[(int)DDI3200M.RegEnum.VPhA_PAC3200M].ValueSet));
+                    // as 026's module detection asks for it
+                    slot1.GetRequest = true;
+                    Assert.True(WaitFor(() => communicates));
+                }
+                finally
+                {
+                    DevMgr.GetInstance().DeleteDevice(d);
+                }
+            }
+        }
+
+        [Fact]
         public void DeviceThatStopsAnsweringShowsCommunicationFailed()
         {
             using (ModbusDevice device = Pac3200())

@@ -2898,7 +2898,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					for (int i = (int)BeginReg; i <= (int)EndReg; i++)
 					{
 						// Bits are packed eight per byte, least significant first, from data byte
-						// 3 onward. For example, the 10th requested input is bit 1 of byte 4.
+						// 0 onward. For example, the 10th requested input is bit 1 of byte 1.
 						int lbit = (int)(i - BeginReg) % 8;
 						int ldataB = (int)(i - BeginReg) / 8;
 						// A reply shorter than the requested bit count ends processing; the
@@ -2914,11 +2914,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							if (i == MBRegInfos[j].RegNum && MBRegInfos[j].ReadFn == Pkt.MsgT)
 							{
 								byte mbyte = (byte)(1 << lbit);
-								lValue = (byte)(Pkt.Data[3 + ldataB] & mbyte);
+								lValue = (byte)(Pkt.Data[ldataB] & mbyte);
 								lValue >>= lbit;
 								Regs[j].Value[0] = lValue;
 								LogWriteEntry(DDI.LogLevel.DEBUG,"DDI3200M.Receive: Copied Discrete Input bit value " + lValue +
-									" out of byte " + Pkt.Data[3 + ldataB] + " using bit mask " +
+									" out of byte " + Pkt.Data[ldataB] + " using bit mask " +
 									mbyte + ", into register " + Regs[j].Info.Name,EventLogEntryType.Information);
 								Regs[j].ValueSet = true;
 								Regs[j].GetRequest = false;
