@@ -120,12 +120,23 @@ namespace PowerConfig.Tests
                 try
                 {
                     Register slot1 = d.Regs[(int)DDI3200M.RegEnum.Bit0ModuleSlot1Comm_PAC3200M];
+                    Register parmChange = d.Regs[(int)DDI3200M.RegEnum.Bit0Slot1ParmCh_PAC3200M];
                     bool communicates = false;
                     slot1.CallBack += (r, e) => communicates |= slot1.Value[0] == 1;
+                    // the start-up's reads are in: the slot bit alone, then the 0x68 reads, whose status bytes clear it
                     Assert.True(WaitFor(() => d.Regs[(int)DDI3200M.RegEnum.VPhA_PAC3200M].ValueSet));
-                    // as 026's module detection asks for it
-                    slot1.GetRequest = true;
-                    Assert.True(WaitFor(() => communicates));
+                    communicates = false;
+                    // as 026's device state view asks for them: inputs 101 to 117 in one read, 117 in its third byte
+                    // (asked again while a 0x68 read still cancels the request)
+                    Assert.True(WaitFor(() =>
+                    {
+                        if (!slot1.GetRequest)
+                        {
+                            parmChange.GetRequest = true;
+                            slot1.GetRequest = true;
+                        }
+                        return communicates;
+                    }));
                 }
                 finally
                 {

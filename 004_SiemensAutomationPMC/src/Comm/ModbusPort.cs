@@ -169,11 +169,12 @@ namespace Siemens.Automation.PMC.Comm
             }
             else if (!ModbusTCP)
             {
-                // Only reads (3 and 4) keep the length taken from the byte count. Every other
+                // Only reads (2, 3 and 4) keep the length taken from the byte count. Every other
                 // serial function is taken to echo a fixed 5 more bytes after the 3-byte header,
                 // which means 8 bytes in all.
                 switch (IncomingPkt.MsgT)
                 {
+                    case 2:
                     case 3:
                     case 4:
                         break;
@@ -272,9 +273,6 @@ namespace Siemens.Automation.PMC.Comm
                 switch (P.MsgT)
                 {
                     case 0x02:
-                        // Function 2 copies only one body byte.
-                        i = 1;
-                        break;
                     case 3:
                     case 4:
                         if (ModbusTCP)
