@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,6 +29,14 @@ namespace PowerConfig.Tests
             var domain = AppDomain.CreateDomain("Part030DeviceMenu" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
             var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
             Assert.Equal("True False", runner.SelectPac2200());
+        }
+
+        [Fact]
+        public void SavedProjectIsListedInTheRecentProjectsMenuAndOpensFromIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030Recent" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Plant (file) | Meter1", runner.OpenRecentProject());
         }
 
         [Fact]
@@ -120,6 +129,41 @@ namespace PowerConfig.Tests
 
         public class Runner : MarshalByRefObject
         {
+            /// <summary>A project saved by Project > Save as, then a new one: Project > Recent projects lists the saved one in its own
+            /// menu, and its entry opens it.</summary>
+            public string OpenRecentProject()
+            {
+                string result = null;
+                var file = Path.Combine(Path.GetTempPath(), "Part030Recent" + Guid.NewGuid().ToString("N") + ".splx");
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        // the file dialog answers the file
+                        AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file));
+                        project.MasterData.ParameterSetProperties.Get<Siemens.Automation.PMC.Business.Properties.IProperty>("Name").SetValue("Plant");
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        Item(form, "barButtonItemSaveAs").PerformClick();
+                        AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                        CommandProcessor.Instance.Do(new CommandCreateProject(((IApplication)form).ProjectHandler, new NewProject()));
+                        var menu = Controls(form).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(x => x.Text == Item(form, "barSubItemProject").Caption);
+                        menu.ShowDropDown();
+                        var recent = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(x => x.Text == Item(form, "barSubItemRecentProjects").Caption);
+                        recent.ShowDropDown();
+                        var entry = recent.DropDownItems.Cast<ToolStripItem>().Single(x => x.Available);
+                        result = entry.Text.Replace(file, "file");
+                        entry.PerformClick();
+                        menu.HideDropDown();
+                        Func<string> names = () => string.Join(",", ((IApplication)form).ProjectHandler.Project.Index.Items.Select(x => x.Name).Where(x => x != "Plant"));
+                        for (var end = DateTime.Now.AddSeconds(20); DateTime.Now < end && names() != "Meter1"; Thread.Sleep(20)) Application.DoEvents();
+                        result += " | " + names();
+                    }
+                });
+                File.Delete(file);
+                return result;
+            }
+
             public int RefreshesAfterValueBurst()
             {
                 int result = -1;

@@ -116,7 +116,7 @@ namespace Siemens.Automation.PMC.Business
                 {
                     this.m_Task.Wait();
                 }
-                catch (TaskCanceledException ex)
+                catch (AggregateException ex)
                 {
                     s_Logger.WarnFormat("Caught exception in Dispose(): {0}", ex);
                 }

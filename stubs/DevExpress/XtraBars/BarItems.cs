@@ -178,22 +178,39 @@ namespace DevExpress.XtraBars
         public List<string> Strings { get; } = new List<string>();
         public bool ShowChecks { get; set; }
         public int ItemIndex { get; set; } = -1;
+        /// <summary>The list's strings stand in the menu in the item's place, as entries of that menu, made anew each time it opens.</summary>
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
             var view = new ToolStripMenuItem();
-            view.DropDownOpening += (s, e) =>
+            var entries = new List<ToolStripItem>();
+            ToolStrip owner = null;
+            CancelEventHandler opening = (s, e) =>
             {
-                view.DropDownItems.Clear();
+                entries.ForEach(x => owner.Items.Remove(x));
+                entries.Clear();
+                int at = owner.Items.IndexOf(view);
                 for (int i = 0; i < Strings.Count; i++)
                 {
                     int index = i;
                     var entry = new ToolStripMenuItem(Strings[i]) { Checked = ShowChecks && i == ItemIndex };
                     entry.Click += (s2, e2) => { ItemIndex = index; ListItemClick?.Invoke(this, new ListItemClickEventArgs(index)); };
-                    view.DropDownItems.Add(entry);
+                    entries.Add(entry);
+                    owner.Items.Insert(++at, entry);
                 }
             };
-            view.DropDownItems.Add(new ToolStripMenuItem());
+            view.OwnerChanged += (s, e) =>
+            {
+                if (owner is ToolStripDropDown old) old.Opening -= opening;
+                owner = view.Owner;
+                if (owner is ToolStripDropDown menu) menu.Opening += opening;
+            };
             return Track(view);
+        }
+
+        protected override void UpdateView(ToolStripItem view)
+        {
+            base.UpdateView(view);
+            view.Visible = false;
         }
     }
 
