@@ -351,6 +351,65 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC4200 with a PROFINET module in slot 1, on Ethernet, its diagnostics counter 0: a new module IP address and subnet mask set in
+        /// the Communication view's grid are written with the module's settings (Slot1_ProfinetData from set register 63222: IP address,
+        /// subnet mask, gateway, SNTP server, station name, protocol, diagnostics counter), then taken by the module: coil 1 set, which the
+        /// code writes unanswered, and bit 0 of set register 203 read clear.
+        /// </summary>
+        [Fact]
+        public void ProfinetModuleSettingsAreWritten()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(63201, 52).Concat(Enumerable.Range(64577, 59)).Concat(new[] { 203, 204 }), "coil 0 0\nunanswered 0\n");
+            PutIm0(64550, ProfinetModule);
+            m_Device.HoldingRegisters[63008] = 0x7F00;
+            m_Device.HoldingRegisters[63009] = 1;
+            m_Device.HoldingRegisters[63221] = 0xC0A8;
+            m_Device.HoldingRegisters[63222] = 2;
+            m_Device.HoldingRegisters[63223] = 0xFFFF;
+            m_Device.HoldingRegisters[63224] = 0xFF00;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            Func<PropertyGridProperties> view = () => (PropertyGridProperties)CommunicationDisplayFactory.CreateDeviceInterface(device.Handle, new PcInterface(InterfaceKind.Ethernet, "", "")).GetProperties();
+            PropertyGridProperties grid = view();
+            Run(device, "ReadConnectionSettings", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+            grid = view();
+            grid.First(x => x.Name == "__Slot1_PROFINET_IPAddress").SetValue(grid, "192.168.0.3");
+            grid.First(x => x.Name == "__Slot1_PROFINET_Subnet").SetValue(grid, "255.255.0.0");
+
+            DeviceAction change = Run(device, "ChangeConnection", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+
+            Assert.False(change.Status.IsProblematic || change.Status.IsCancelled, change.Status.ToString());
+            Assert.Equal(new ushort[] { 0xC0A8, 3, 0xFFFF, 0 }, Enumerable.Range(63221, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+        }
+
+        /// <summary>
+        /// A COM800 with a PROFINET module (its I&amp;M 0 at set register 1601), on Ethernet, the module's diagnostics counter (set register
+        /// 63251) 0: a new module IP address set in the Communication view's grid is written with the module's settings (from set register 63222).
+        /// </summary>
+        [Fact]
+        public void Com800ProfinetModuleSettingsAreWritten()
+        {
+            StartDevice("COM800", "3VW9011-0AB80", Enumerable.Range(63201, 52).Concat(Enumerable.Range(1601, 27)).Concat(new[] { 1512, 1531 }), "holding 510 0\n");
+            PutIm0(1601, ProfinetModule);
+            m_Device.HoldingRegisters[63008] = 0x7F00;
+            m_Device.HoldingRegisters[63009] = 1;
+            m_Device.HoldingRegisters[63221] = 0xC0A8;
+            m_Device.HoldingRegisters[63222] = 2;
+            Device device = CreateDevice(TypeId.COM800);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            Func<PropertyGridProperties> view = () => (PropertyGridProperties)CommunicationDisplayFactory.CreateDeviceInterface(device.Handle, new PcInterface(InterfaceKind.Ethernet, "", "")).GetProperties();
+            PropertyGridProperties grid = view();
+            Run(device, "ReadConnectionSettings", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+            grid = view();
+            grid.First(x => x.Name == "__SCRATCHPAD_MODULE_0_PROFINET_PowerConfig_SCRATCHPAD_PROFINET_IP_ADDRESS_IPV4_ADDR").SetValue(grid, "192.168.0.3");
+
+            DeviceAction change = Run(device, "ChangeConnection", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+
+            Assert.False(change.Status.IsProblematic || change.Status.IsCancelled, change.Status.ToString() + string.Join("|", m_Feedback.Messages));
+            Assert.Equal(new ushort[] { 0xC0A8, 3 }, Enumerable.Range(63221, 2).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+        }
+
+        /// <summary>
         /// Update language pack of a PAC4200 (firmware V2.0.0: a later one refuses language packs) and a PAC3200 on Ethernet and of a
         /// PAC3100 on RS485 below the PAC4200 (its RS485 module a Modbus gateway), with a pack of their own (V22 header: device code at
         /// byte 20, length at bytes 13-14, acceptance code 7 at byte 15, version V3.2.0 at byte 16; 70 bytes): the question names the

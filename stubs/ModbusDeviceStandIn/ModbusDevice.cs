@@ -24,7 +24,8 @@ namespace ModbusDeviceStandIn
     /// (0x10) starting there whose second word is not Password gets exception 03 (a wrong password).
     /// Requests for another unit id get no answer (as behind a gateway with no such device), unless the
     /// map says "unit any" (a meter on Ethernet answering every unit id). A write (0x06, 0x10) starting at a register of
-    /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode); one
+    /// Unanswered is taken but not answered (a command after which the device reboots or switches to update mode), and so is a
+    /// coil write (0x05) to a coil of Unanswered; one
     /// starting at a register of OnWrite then sets the holding registers given there (the state a command puts the device in).
     /// 0x6C also writes a device file of the map (open for writing, packets, close): the packets replace its bytes.
     /// A connection whose first frame starts with 0x14 0xF1 speaks SEAbus IP frames (0x14 0xF1, transaction id, length, unit
@@ -75,7 +76,7 @@ namespace ModbusDeviceStandIn
         /// "file DEVICE STREAM HEXBYTES" (bytes added to the device file of that device and stream id, read by function 0x6C),
         /// "lastblock ADDRESS" (LastBlockRegister: a block write (0x10) there whose first word is its second less one, the last
         /// block of a transfer numbered from 0, is taken and not answered, as the device then stores what it was sent),
-        /// "unanswered ADDRESS" (a holding register whose write gets no answer), "onwrite ADDRESS REGISTER VALUE" (a write starting at
+        /// "unanswered ADDRESS" (a holding register or coil whose write gets no answer), "onwrite ADDRESS REGISTER VALUE" (a write starting at
         /// ADDRESS sets holding REGISTER to VALUE), "ipless MAC IP ORDERNUMBER" (IPless: the IP-less query on UDP 17008 is answered
         /// with that MAC address (e.g. 08:00:06:01:02:03), IP address and order number), "seabus 1|0" (Seabus: SEAbus IP frames only or Modbus TCP only);
         /// '#' starts a comment.
@@ -285,7 +286,7 @@ namespace ModbusDeviceStandIn
                     case 0x05:
                         if (!Coils.ContainsKey(address)) return Exception(function, 0x02);
                         Coils[address] = pdu[3] == 0xFF;
-                        return (byte[])pdu.Clone();
+                        return Unanswered.Contains(address) ? null : (byte[])pdu.Clone();
                     case 0x06:
                         if (!HoldingRegisters.ContainsKey(address)) return Exception(function, 0x02);
                         HoldingRegisters[address] = count;

@@ -424,7 +424,18 @@ namespace Siemens.Automation.PMC.Business.Devices
         public object ReceiveFromDevice(string propertyName)
         {
             IDeviceProperty property = Device.ParameterSetProperties.Get<IDeviceProperty>(propertyName);
+            ICompoundElement element = Device.ParameterSetProperties.Get<ICompoundElement>(propertyName);
             ushort[] data;
+            // an element of a compound is read with its compound and keeps its project value likewise
+            if (property == null && element != null && ReceiveFromDevice(element.Compound, out data))
+            {
+                IParameterSetItemValue keptElement = element.Value;
+                element.Value = new ParameterSetItemValueInstance(null, element.Format, null);
+                element.Content = Properties.TypeConverters.TransportValueConverter.TransportValueToCrumbs(data).Skip(element.ByteOffset).Take(element.ByteCount).ToArray();
+                IParameterSetItemValue readElement = element.Value;
+                element.Value = keptElement;
+                return readElement;
+            }
             if (property == null || !ReceiveFromDevice(property, out data))
             {
                 return null;
