@@ -383,6 +383,41 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC4200 with a PROFIBUS module in slot 1, on Ethernet: a new PROFIBUS address set in the Communication view's grid is written
+        /// with the module's data (Slot1_ProfibusData1 from set register 63211, the address its element) to 63211-63212.
+        /// </summary>
+        [Fact]
+        public void ProfibusModuleAddressIsWritten()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", Enumerable.Range(63201, 52).Concat(Enumerable.Range(64577, 59)));
+            PutIm0(64550, "7KM9300-0AB00-0AA0");
+            m_Device.HoldingRegisters[63008] = 0x7F00;
+            m_Device.HoldingRegisters[63009] = 1;
+            m_Device.HoldingRegisters[63211] = 3;
+            Device device = CreateDevice(TypeId.PAC4200);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(2);
+            Func<PropertyGridProperties> view = () => (PropertyGridProperties)CommunicationDisplayFactory.CreateDeviceInterface(device.Handle, new PcInterface(InterfaceKind.Ethernet, "", "")).GetProperties();
+            PropertyGridProperties grid = view();
+            Run(device, "ReadConnectionSettings", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+            grid = view();
+            grid.First(x => x.Name == "__Slot1_PROFIBUSAddress").SetValue(grid, 9);
+            var processor = (ICommandProcessor)CommandProcessor.Instance;
+            System.Threading.SynchronizationContext mainContext = processor.MainContext;
+            processor.MainContext = new System.Threading.SynchronizationContext();
+            try
+            {
+                DeviceAction change = Run(device, "ChangeConnection", null, x => ((IConnectionProperties)x).ConnectionProperties = () => grid);
+
+                Assert.False(change.Status.IsProblematic || change.Status.IsCancelled, change.Status.ToString());
+                Assert.Equal(new ushort[] { 0, 9 }, Enumerable.Range(63210, 2).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+            }
+            finally
+            {
+                processor.MainContext = mainContext;
+            }
+        }
+
+        /// <summary>
         /// A COM800 with a PROFINET module (its I&amp;M 0 at set register 1601), on Ethernet, the module's diagnostics counter (set register
         /// 63251) 0: a new module IP address set in the Communication view's grid is written with the module's settings (from set register 63222).
         /// </summary>
