@@ -623,6 +623,37 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void PropertiesShowTheUploadedProtocolAndCurrentTransformerStateRightAfterTheUpload()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    // Upload: its question (Yes) and its end (OK); the stand-in's protocol 0 (Modbus TCP) and current
+                    // transformer 0 (No) replace the defaults (SEAbus, Yes), and the rows show them right after it
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMUploadConfiguration").PerformClick(), null));
+                    Application.DoEvents();
+                    PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
+                    Assert.Equal("Modbus TCP", Shown(properties.SelectedObject, "ParamProtocol"));
+                    Assert.True(ReadOnly(properties.SelectedObject, "ParamCTSecondary"));
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
+        private static bool? ReadOnly(object table, string key)
+        {
+            foreach (System.ComponentModel.PropertyDescriptor property in System.ComponentModel.TypeDescriptor.GetProperties(table))
+            {
+                bool? readOnly = (property as PropertyCollection.PropertySpecDescriptor)?.Key == key ? property.IsReadOnly : property.GetValue(table) is PropertyCollection ? ReadOnly(property.GetValue(table), key) : null;
+                if (readOnly != null)
+                    return readOnly;
+            }
+            return null;
+        }
+
+        [Fact]
         public void VoltageConnectionTypePickedInTheGridsComboIsDownloadedAndShownByItsText()
         {
             OnShownWorkbench(view =>

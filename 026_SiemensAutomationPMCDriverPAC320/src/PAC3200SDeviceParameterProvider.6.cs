@@ -228,6 +228,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'PwProtOn dev config'
                 this.parameters[PAC3200SParameterEnum.ParamPwProtOn.ToString()].Value = devConfigData.PwProtOn;
 
+                // the loaded values are checked as an edit's are: the states that depend on them follow
+                Checker();
                 // rise event to ensure PowerConfig pannel really be refreshed when new data loaded to parameter provider
                 this.FireChangedConfiguration(new ParameterProviderChangedEventArgs(false));
             }

@@ -228,10 +228,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 paramProvider.GetParameter(PAC3200SParameterEnum.ParamGateway.ToString()).Value = new IPAddress(ddi.Regs[(int)PAC3200S_DDI.IPGatewayRegister].uintValue());
             }
             // the values are set without an event each, as the module uploads do: one event refreshes the panels
-            // (an event each would reach the project, whose tree waits on the window thread, once a parameter)
-            Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider provider = paramProvider as Siemens.Automation.PMC.Base.Driver.Util.DeviceParameterProvider;
+            // (an event each would reach the project, whose tree waits on the window thread, once a parameter); loaded
+            // as the configuration is, the values take its form (a text's key, as an edit's round trip gives them) and
+            // are checked; the uploaded voltage transformer flag is its previous one, so the check seeds no ratio
+            paramProvider.GetParameter(PAC3200SParameterEnum.ParamPTTransformerPrev.ToString()).Value = paramProvider.GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).Value;
+            PAC3200SDeviceParameterProvider provider = paramProvider as PAC3200SDeviceParameterProvider;
             if (provider != null)
-                provider.FireChangedConfiguration(new Siemens.Automation.PMC.Base.Datatypes.Events.ParameterProviderChangedEventArgs(false));
+                provider.FromDevConfigData(provider.ToDevConfigData());
         }
 
         /// <summary>
