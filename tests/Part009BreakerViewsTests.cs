@@ -303,6 +303,27 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A new 3WL with an ETU776 (any trip unit of its list has its variant): its trip curve view draws the curve from its parameters, and an Ir typed draws it again.</summary>
+        [Fact]
+        public void TripCurveViewOfA3WLWithAnotherTripUnitFollowsItsIr()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+                device.ParameterSetProperties.Get<IProperty>("ETU").SetValue(7);
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                double[] Currents() => view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).Select(p => p.NumericalArgument).Distinct().ToArray();
+
+                Assert.Equal(new double[] { 1000, 3000, 8000, 120000 }, Currents());
+                ((SiemensFloatSpinControl)typeof(TripCurveDisplayControl).GetField("spinControlIr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).EditValueReal = 2000;
+                Assert.Equal(new double[] { 2000, 3000, 8000, 120000 }, Currents());
+            });
+        }
+
         /// <summary>A new 3VA (ETU860) in its trip curve view: each parameter field has its name, and the ETU shows below its caption (the caption is on top).</summary>
         [Fact]
         public void TripCurveViewNamesItsFields()
@@ -345,6 +366,93 @@ namespace PowerConfig.Tests
                 Application.DoEvents();
                 Assert.Equal(new[] { DevExpress.XtraLayout.Utils.LayoutVisibility.Always, DevExpress.XtraLayout.Utils.LayoutVisibility.Never },
                     new[] { "layoutControlItemIiARC", "layoutControlItemIi" }.Select(x => Field<DevExpress.XtraLayout.LayoutControlItem>(x).Visibility).ToArray());
+            });
+        }
+
+        /// <summary>A new 3VA with its extended function box: with arc flash reduction picked, Ii (ARC) shows its default (1500 A) and the curve is drawn to it.</summary>
+        [Fact]
+        public void TripCurveViewDrawsTheArcFlashReductionsDefault()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").SetValue(2);
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+
+                Field<DevExpress.XtraEditors.RadioGroup>("radioGroupMMB300").SelectedIndex = 1;
+                Application.DoEvents();
+                Assert.Equal(1500, Field<SiemensFloatSpinControl>("spinControlIiARC").EditValueReal);
+                Assert.Contains(1500, view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).Select(p => p.NumericalArgument).ToArray());
+            });
+        }
+
+        /// <summary>A 3VA behind a COM800: Upload configuration reads Ii (ARC) from the breaker (set register 138, 2500 A) with its other protection parameters (131-137).</summary>
+        [Fact]
+        public void UploadReadsTheArcFlashReductionsIi()
+        {
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the breaker's identification and its ETU's I&M 0 as in TripLogViewListsTheTrips, then its protection parameters and 511
+                var im0 = new ushort[27];
+                byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+                im0[20] = 'V' << 8 | 4;
+                im0[21] = 1 << 8;
+                var map = "unit any\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                    string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
+                    "holding 130 250\nholding 131 10\nholding 132 0\nholding 133 1250\nholding 134 15820\nholding 135 52429\nholding 136 3000\nholding 137 2500\nholding 510 0\n";
+                var com800 = NewDevice(TypeId.COM800, map);
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                DeviceAction upload = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UploadConfiguration"], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.IsQuiet = true;
+                    upload = x;
+                });
+
+                Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+                Assert.Equal(2500, device.ParameterSetProperties.Get<IProperty>("INST_II_ARC_A").Value.ToInt());
+            });
+        }
+
+        /// <summary>A 3VA's trip curve view with arc flash reduction picked: the field entered shows its name beside its range in the status line, and the Ii (ARC) field leaves room for its whole caption.</summary>
+        [Fact]
+        public void TripCurveViewShowsTheFieldsNameBesideItsRange()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").SetValue(2);
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                Field<DevExpress.XtraEditors.RadioGroup>("radioGroupMMB300").SelectedIndex = 1;
+                Application.DoEvents();
+
+                var spin = Field<SiemensFloatSpinControl>("spinControlIiARC");
+                spin.Focus();
+                Application.DoEvents();
+                Control title = Field<Control>("lblPropertyTitle"), range = Field<Control>("lblPropertyDescription");
+                Assert.Equal("IiARC", title.Text);
+                Assert.True(title.Right < range.Left, $"{title.Bounds} {range.Bounds}");
+                // the group's items start where the arc flash picker (its caption on top) starts
+                var caption = Field<DevExpress.XtraLayout.LayoutControlItem>("layoutControlItemIiARC").Text;
+                Assert.True(spin.Left - Field<Control>("radioGroupMMB300").Left >= TextRenderer.MeasureText(caption, spin.Parent.Font).Width, $"{spin.Left} {caption}");
             });
         }
 

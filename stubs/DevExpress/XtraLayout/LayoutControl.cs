@@ -1,7 +1,8 @@
 // Stands in for DevExpress.XtraLayout (LayoutControl and its items) of the DevExpress WinForms suite: the controls keep
-// the places the designer gives them, moved up by the room of the hidden items above them in their column (an item alone
-// in its row fills it); items carry the layout settings and hide their control when made invisible; a change of an item's
-// text or visibility lays the items out again and redraws their captions.
+// the places the designer gives them (right of a caption as wide as its text needs, unless its size is custom), moved up
+// by the room of the hidden items above them in their column (an item alone in its row fills it); items carry the layout
+// settings and hide their control when made invisible; a change of an item's text or visibility lays the items out again
+// and redraws their captions.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -191,7 +192,7 @@ namespace DevExpress.XtraLayout
                 if (item is LayoutControlGroup inner) Place(inner, new Point(origin.X, y - inner.Location.Y), captions);
                 else if (item is LayoutControlItem ci && !ci.IsHidden && ci.Control != null && ci.Control.Parent == this && !ci.Size.IsEmpty)
                 {
-                    int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? ci.TextSize.Width + 5 : 0;
+                    int text = ci.TextVisible && !string.IsNullOrEmpty(ci.Text) ? (ci.TextAlignMode == TextAlignModeItem.CustomSize ? ci.TextSize.Width : Math.Max(ci.TextSize.Width, TextRenderer.MeasureText(ci.Text, Font).Width)) + 5 : 0;
                     int top = text > 0 && ci.TextLocation == Locations.Top ? ci.TextSize.Height + ci.TextToControlDistance : 0;
                     if (top > 0) text = 0;
                     if (captions != null && (text > 0 || top > 0)) TextRenderer.DrawText(captions, ci.Text, Font, new Point(origin.X + ci.Location.X, top > 0 ? y : y + 3), ForeColor);
