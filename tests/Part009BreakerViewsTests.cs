@@ -400,6 +400,70 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A new 3WL's trip curve view: Ir typed beyond its range (99999, range 400...4000 A) reads its limit once the user tabs on, and
+        /// the curve is drawn from it; an emptied Isd shows its value again.
+        /// </summary>
+        [Fact]
+        public void TripCurveViewBringsTypedValuesIntoTheirLimits()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                // the user types into the field's box, then the focus goes on
+                void Type(string field, string text)
+                {
+                    var box = Field<Control>(field).Controls.OfType<TextBox>().Single();
+                    box.Focus();
+                    box.Text = text;
+                    view.TripCurveChart.Focus();
+                    Application.DoEvents();
+                }
+
+                Type("spinControlIr", "99999");
+                Type("spinControlIsd", "");
+
+                Assert.Equal(new[] { "4000", "3000" }, new[] { "spinControlIr", "spinControlIsd" }.Select(x => Field<Control>(x).Controls.OfType<TextBox>().Single().Text).ToArray());
+                Assert.Equal(new double[] { 4000, 3000 }, new[] { view.TripCurveParameter.LParam.Ir, view.TripCurveParameter.SParam.Isd });
+                // Ir at 4000 A lies beyond Isd: the curve runs from the S part's pickup (3000 A) through the I part's (8000 A) to its end
+                Assert.Equal(new double[] { 3000, 8000, 120000 }, view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).Select(p => p.NumericalArgument).Distinct().ToArray());
+            });
+        }
+
+        /// <summary>A new 3VA's trip curve view keeps the Ir typed (250 A to 400 A) when the user goes to its Communication view and back, and draws the curve from it.</summary>
+        [Fact]
+        public void TripCurveViewKeepsItsEditsWhenShownAgain()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                var workspace = Open(device, "TripCurve");
+                var view = workspace.CockpitControl.GetChild<TripCurveDisplayControl>();
+                var box = ((Control)typeof(TripCurveDisplayControl).GetField("spinControlIr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).Controls.OfType<TextBox>().Single();
+                box.Focus();
+                box.Text = "400";
+                view.TripCurveChart.Focus();
+                Application.DoEvents();
+
+                ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Communication" });
+                ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "TripCurve" });
+
+                view = workspace.CockpitControl.GetChild<TripCurveDisplayControl>();
+                Assert.Equal(400, view.TripCurveParameter.LParam.Ir);
+                Assert.Equal(400, view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).First().NumericalArgument);
+            });
+        }
+
+        /// <summary>
         /// A 3WL10 (ETU650) on Modbus TCP, read from input registers after the breaker's check: online, its overview shows the breaker
         /// closed and connected (status 401: switching state in bits 0-5, connected bit 9; supply present 403, open/close enabled 405).
         /// </summary>

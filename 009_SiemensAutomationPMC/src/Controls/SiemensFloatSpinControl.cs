@@ -7,7 +7,8 @@ namespace Siemens.Automation.PMC.Controls
 {
     /// <summary>
     /// Spin editor of a double with unit. The value spins by Step between Minimum and Maximum, or,
-    /// once SetItems gave a list of allowed values, from one allowed value to the next. IsValid tells whether the typed value is allowed.
+    /// once SetItems gave a list of allowed values, from one allowed value to the next. IsValid tells whether the typed value is allowed;
+    /// validated, the editor brings it into its limits.
     /// </summary>
     public class SiemensFloatSpinControl : SpinEdit
     {
@@ -53,6 +54,20 @@ namespace Siemens.Automation.PMC.Controls
             {
                 EditValueReal = values.OrderBy(x => Math.Abs(x - EditValueReal)).First();
             }
+        }
+
+        /// <summary>
+        /// Validated, a typed value outside the limits goes back into them (to the nearest allowed value), and the field shows its value
+        /// again (an emptied one too), before the Validated handlers take it. A value set by code stays until then.
+        /// </summary>
+        protected override void OnValidated(EventArgs e)
+        {
+            if (!CheckValue(EditValueReal))
+            {
+                EditValueReal = m_Items != null && m_Items.Length > 0 ? m_Items.OrderBy(x => Math.Abs(x - EditValueReal)).First() : Math.Min(Maximum, Math.Max(Minimum, EditValueReal));
+            }
+            RefreshEditValue();
+            base.OnValidated(e);
         }
 
         private bool CheckValue(double value)

@@ -71,7 +71,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                         control.BringToFront();
                     }
                     control.ShowItem(item);
-                    control.ChangeCulture(CultureInfo.CurrentUICulture);
+                    // the trip curve view shows its values, with the edits it kept from its last showing, in ShowItem; its ChangeCulture
+                    // would build them again from the device
+                    if (!(control is TripCurve.TripCurveDisplayControl))
+                    {
+                        control.ChangeCulture(CultureInfo.CurrentUICulture);
+                    }
                 }
             }
             CockpitIsSet?.Invoke(this, EventArgs.Empty);
