@@ -1094,6 +1094,26 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>An ATC6500 with a tie breaker (system layout 1), offline: breaker 1, the tie breaker and breaker 2 stand in line order on one row inside the load tile, and the load picture shows the offline load.</summary>
+        [Fact]
+        public void Atc6500OverviewShowsTheTieBreakerBetweenTheLineBreakers()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice(TypeId.ATC6500, "unit any\n");
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("SystemLayout"), 1)).Do();
+                var panel = Open(device, "Overview").CockpitControl.GetChild<ATCOverviewDisplayControl>().GetChild<Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles.ATCTwoLineLoadTile>().Parent;
+                var tile = panel.Controls.OfType<Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles.ATCTwoLineLoadTile>().Single(x => x.Visible);
+                var breakers = new[] { tile.BreakerControl1, tile.BreakerControlT, tile.BreakerControl2 };
+
+                Assert.Equal(breakers, breakers.OrderBy(x => x.Left).ToArray());
+                Assert.Single(breakers.Select(x => x.Top).Distinct().ToArray());
+                Assert.True(breakers.All(x => tile.ClientRectangle.Contains(tile.RectangleToClient(x.RectangleToScreen(x.ClientRectangle)))));
+                Assert.NotNull(tile.PictureBoxLoad.Image);
+            });
+        }
+
         /// <summary>
         /// An ATC6500 online in manual mode with line 1's breaker closed: pressing line 1's breaker button in its overview checks
         /// the controller (I&amp;M 0, password management, expansion modules) and writes the open command to the breaker command register.

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -65,6 +66,22 @@ namespace PowerConfig.Tests
                 var focused = dialog.ActiveControl ?? dialog;
                 var enter = Message.Create(focused.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
                 focused.PreProcessMessage(ref enter);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+        }
+
+        /// <summary>The message after an export (Edit > Export device): its OK lies inside the box, and a click on it answers OK.</summary>
+        [Fact]
+        public void FileSavedMessageAfterAnExportShowsItsOkInside()
+        {
+            using (var dialog = new OpenExportDialog(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".splx")))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var ok = (Button)dialog.AcceptButton;
+                var bounds = dialog.RectangleToClient(ok.RectangleToScreen(ok.ClientRectangle));
+                Assert.True(dialog.ClientRectangle.Contains(bounds), bounds + " " + dialog.ClientRectangle);
+                ok.PerformClick();
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
         }

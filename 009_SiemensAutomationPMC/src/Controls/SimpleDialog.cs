@@ -64,7 +64,6 @@ namespace Siemens.Automation.PMC.Controls
         {
             int row = m_Table.RowCount++;
             m_Table.Controls.Add(control, 0, row);
-            m_Table.SetColumnSpan(control, 2);
             return control;
         }
     }

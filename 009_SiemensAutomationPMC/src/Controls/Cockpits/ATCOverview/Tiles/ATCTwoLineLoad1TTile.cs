@@ -13,7 +13,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
         }
 
         /// <summary>
-        /// Offline, then the breaker states line 1, tie, line 2 (O open, C closed) in the order
+        /// Offline, then the breaker states line 1, line 2, tie (O open, C closed) in the order
         /// the tie-breaker picture update indexes them.
         /// </summary>
         public override IEnumerator GetImageEnumeratorForPictureBoxLoad()

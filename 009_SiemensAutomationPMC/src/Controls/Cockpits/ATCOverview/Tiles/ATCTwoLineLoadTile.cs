@@ -25,12 +25,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
             : base(FlowDirection.LeftToRight)
         {
             // the size of the overview's placeholder, which the tile takes the place of; the breaker symbols scale to their
-            // size, so breaker 1, the arrows and breaker 2 (or the tie breaker) fill one row and the rest the next
+            // size, so breaker 1, the arrows and breaker 2 (with a tie breaker: breaker 1, the tie breaker and breaker 2, in
+            // line order) fill one row and the rest the next
             Size = new Size(220, 220);
             BreakerControl1 = new BreakerControl { Size = new Size(60, 100) };
             BreakerControl2 = new BreakerControl { Size = new Size(60, 100) };
             PictureBoxArrows = new PictureBox { Size = new Size(80, 40) };
-            PictureBoxLoad = new PictureBox { Size = new Size(80, 40) };
+            PictureBoxLoad = new PictureBox { Size = new Size(80, 40), Image = CreateImage("Load") };
             Panel.Controls.Add(BreakerControl1);
             Panel.Controls.Add(PictureBoxArrows);
             if (hasTieBreaker)
@@ -39,6 +40,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.Tiles
                 Panel.Controls.Add(BreakerControlT);
             }
             Panel.Controls.Add(BreakerControl2);
+            if (hasTieBreaker)
+            {
+                Panel.Controls.SetChildIndex(PictureBoxArrows, 3);
+            }
             Panel.Controls.Add(PictureBoxLoad);
         }
 
