@@ -224,6 +224,26 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A PAC3100's PC interface picked in its cockpit (the undefined serial one "---" for Ethernet) is an edit of the project, which
+        /// undo takes back: the device and the cockpit's list have Ethernet again.</summary>
+        [Fact]
+        public void PcInterfacePickedIsUndone()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC3100, (device, control) =>
+            {
+                ChooseEthernet(control);
+                CommandProcessor.Instance.Do(new CommandClearUndo());
+                var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                pcInterface.EditValue = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().Single(x => x.InterfaceKind == InterfaceKind.SerialUndefined);
+                Assert.Equal("---", device.Handle.Communication.PCInterface);
+
+                CommandProcessor.Instance.Do(new CommandUndo());
+                Application.DoEvents();
+                Assert.Equal("Ethernet", device.Handle.Communication.PCInterface);
+                Assert.Equal(InterfaceKind.Ethernet, ((PcInterface)pcInterface.EditValue).InterfaceKind);
+            }));
+        }
+
         /// <summary>An ATC5300 whose project keeps a serial port this machine lacks (Mono's name of it): its cockpit shows the undefined interface "---", as
         /// for a kept COM port the list lacks, instead of throwing at every showing.</summary>
         [Fact]
@@ -668,6 +688,39 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A PAC4200's device grid switched to edit: a three-part address ("192.168.0") typed in its subnet mask row and in its PROFINET
+        /// module's IP address row does not match the rows' address mask and is refused (the editor stays open, nothing is taken); a full
+        /// address is taken.</summary>
+        [Fact]
+        public void Pac4200RefusesAThreePartAddress()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.PAC4200, device =>
+                Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule"), 4)).IsSuccess()),
+                (device, control) =>
+            {
+                var grid = DeviceGrid(control);
+                Descendants(control).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripButton>()).Single(x => x.Alignment == ToolStripItemAlignment.Right).PerformClick();
+                // typed into the row editor's box, as the keys reach it
+                Action<string> type = text =>
+                {
+                    grid.ActiveEditor.Controls.OfType<TextBox>().Single().Text = text;
+                    PressKey(grid.ActiveEditor, Keys.Enter);
+                };
+                foreach (string row in new[] { "SubnetMask", "Slot1_PROFINET_IPAddress" })
+                {
+                    object before = device.ParameterSetProperties.Get<IProperty>(row).Value;
+                    grid.FocusedRow = grid.GetRowByFieldName("__" + row);
+                    grid.ShowEditor();
+                    type("192.168.0");
+                    Assert.NotNull(grid.ActiveEditor);
+                    Assert.Equal(before, device.ParameterSetProperties.Get<IProperty>(row).Value);
+                    type("255.255.0.0");
+                    Assert.Null(grid.ActiveEditor);
+                    Assert.Equal("255.255.0.0", device.ParameterSetProperties.Get<IProperty>(row).Value.ToString());
+                }
+            }));
+        }
+
         /// <summary>A PAC4200's and a PAC3220's Ethernet protocol and subnet firewall rows read their set lists' texts; switched to edit, the protocol
         /// picked from its list is kept.</summary>
         [Fact]
@@ -911,8 +964,8 @@ namespace PowerConfig.Tests
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
         }
 
-        /// <summary>Typed in the device grid (switched to edit), a 3WL10's RS485 address 300 and an ATC6300's COM2 address 999 are not taken, their rows
-        /// keeping to the range 1 to 247 of their set items; 12 is taken.</summary>
+        /// <summary>Typed in the device grid (switched to edit), a 3WL10's RS485 address 300 and an ATC6300's COM2 address 999 are not taken (the rows'
+        /// masks keep to the range 1 to 247 of their set items), the addresses stay; 12 is taken.</summary>
         [Fact]
         public void AddressOutsideItsRangeIsNotTaken()
         {
@@ -936,8 +989,9 @@ namespace PowerConfig.Tests
                         grid.ActiveEditor.Controls.OfType<TextBox>().Single().Text = text;
                         PressKey(grid.ActiveEditor, Keys.Enter);
                     };
+                    int address = device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt();
                     type(row.Item3);
-                    Assert.InRange(device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt(), 1, 247);
+                    Assert.Equal(address, device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt());
                     type("12");
                     Assert.Equal(12, device.ParameterSetProperties.Get<IProperty>(row.Item2).Value.ToInt());
                 }));

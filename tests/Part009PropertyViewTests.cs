@@ -126,6 +126,38 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>Letters typed into a PAC3200's number line (Default display screen) and confirmed with Enter are no value: the device keeps its
+        /// value and the line reads it again.</summary>
+        [Fact]
+        public void PropertiesViewShowsTheValueAgainForLettersTyped()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC3200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    var screen = device.ParameterSetProperties.Get<IProperty>("DeafaultMenuScreen");
+                    Assert.True(CommandProcessor.Instance.Do(new CommandSetItemValue(screen, 12)).IsSuccess());
+                    var keys = typeof(ItemGrid).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    grid.SelectedLine = grid.ItemNodeContainer.GetPotentialVisibleLines().Single(x => x.Name == "DeafaultMenuScreen");
+                    keys.Invoke(grid, new object[] { new Message { Msg = 0x100 }, Keys.Tab });
+                    var editor = (Control)typeof(ItemGrid).GetField("m_CurrentEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(grid);
+                    editor.Controls.OfType<TextBox>().Single().Text = "abc";
+                    keys.Invoke(grid, new object[] { new Message { Msg = 0x100 }, Keys.Return });
+
+                    Assert.Equal(12, screen.Value.ToInt());
+                    Assert.Equal("12", grid.ItemNodeContainer.GetItemNode(screen).Content);
+                }
+            });
+        }
+
         /// <summary>A click on a PAC4200's list line in its Properties view opens the drop-down list editor; the choice confirmed with Enter is the device's value.</summary>
         [Fact]
         public void PropertiesViewTakesAListChoiceOfTheLineClicked()

@@ -160,9 +160,10 @@ namespace DevExpress.XtraEditors
         // the focus given to the editor goes on to its box, which takes the typed keys
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (Inner != null && !Inner.Focused) Inner.Focus(); }
         public virtual void SelectAll() { }
-        // validating takes the typed text into the value first, as the real editor does
-        public bool DoValidate() { Commit(); return true; }
+        // validating takes the typed text into the value first, as the real editor does; a text its mask refuses is not taken and fails
+        public bool DoValidate() { Commit(); return !MaskRefuses(); }
         protected virtual void Commit() { }
+        protected virtual bool MaskRefuses() => false;
         public void BeginInit() { }
         public void EndInit() { ShowValue(); }
         public void Reset() => EditValue = null;
@@ -177,6 +178,8 @@ namespace DevExpress.XtraEditors
             SetInner(m_Box);
             m_Box.Leave += (s, e) => Commit();
             m_Box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Commit(); };
+            // a text the mask refuses keeps the focus in the editor
+            m_Box.Validating += (s, e) => e.Cancel = MaskRefuses();
         }
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
@@ -184,7 +187,10 @@ namespace DevExpress.XtraEditors
         public int SelectionStart { get => m_Box.SelectionStart; set => m_Box.SelectionStart = value; }
         public int SelectionLength { get => m_Box.SelectionLength; set => m_Box.SelectionLength = value; }
         public override void SelectAll() => m_Box.SelectAll();
-        protected override void Commit() { if (m_Box.Text != Convert.ToString(EditValue)) EditValue = ParseText(m_Box.Text); }
+        protected override void Commit() { if (m_Box.Text != Convert.ToString(EditValue) && !MaskRefuses()) EditValue = ParseText(m_Box.Text); }
+        // a typed text a RegEx mask does not wholly match (but an empty one, where the mask lets blanks go)
+        protected override bool MaskRefuses() => Properties.Mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.RegEx && m_Box.Text != Convert.ToString(EditValue)
+            && !(m_Box.Text.Length == 0 && Properties.Mask.IgnoreMaskBlank) && !System.Text.RegularExpressions.Regex.IsMatch(m_Box.Text, "^(?:" + Properties.Mask.EditMask + ")$");
         protected virtual object ParseText(string text) => text;
         protected override void ShowValue()
         {
@@ -228,7 +234,8 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();
         public decimal Value { get => Convert.ToDecimal(EditValue ?? 0m); set => EditValue = value; }
-        protected override object ParseText(string text) => decimal.TryParse(text, out var d) ? Clamp(d) : EditValue;
+        // a text that is no number is dropped: the editor shows its value again
+        protected override object ParseText(string text) { if (decimal.TryParse(text, out var d)) return Clamp(d); ShowValue(); return EditValue; }
         private decimal Clamp(decimal d) => Properties.MaxValue > Properties.MinValue ? Math.Min(Properties.MaxValue, Math.Max(Properties.MinValue, d)) : d;
         protected override void OnKeyDown(KeyEventArgs e)
         {

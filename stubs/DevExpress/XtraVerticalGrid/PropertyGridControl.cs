@@ -186,12 +186,13 @@ namespace DevExpress.XtraVerticalGrid
             if (m_Editor == null) return true;
             var editor = m_Editor;
             var row = m_EditedRow;
-            editor.DoValidate();
-            if (Equals(editor.EditValue, GetCellValue(row, 0))) return true;
-            var e = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(editor.EditValue);
-            ValidatingEditor?.Invoke(this, e);
+            // a text the editor's mask refuses fails as a refused value does
+            var valid = editor.DoValidate();
+            if (valid && Equals(editor.EditValue, GetCellValue(row, 0))) return true;
+            var e = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(editor.EditValue) { Valid = valid };
             var cancel = new CancelEventArgs();
-            (editor.Properties as RepositoryItemTextEdit)?.RaiseValidating(editor, cancel);
+            if (valid) ValidatingEditor?.Invoke(this, e);
+            if (valid) (editor.Properties as RepositoryItemTextEdit)?.RaiseValidating(editor, cancel);
             if (!e.Valid || cancel.Cancel)
             {
                 var text = !string.IsNullOrEmpty(e.ErrorText) ? e.ErrorText : !string.IsNullOrEmpty(editor.ErrorText) ? editor.ErrorText : InvalidValueText;

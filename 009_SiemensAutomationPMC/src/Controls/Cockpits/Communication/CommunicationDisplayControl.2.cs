@@ -107,6 +107,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         {
             foreach (var change in cs)
             {
+                // a PC interface set from elsewhere (undo, redo) is shown as when the device is shown
+                if (change.CommunicationValueChanged.Name == "PCInterface" && change.Handle == (m_SelectedHandle.GetGatewayParent() ?? m_SelectedHandle) &&
+                    !Equals(change.CommunicationValueChanged.NewValue, m_PcInterface.Value))
+                {
+                    UpdatePcInterface();
+                    UpdateFirstLevelGatewaySettings();
+                    UpdateSecondLevelGatewaySettings();
+                    UpdateThirdLevelGatewaySettings();
+                    UpdateDeviceInterface();
+                }
                 if (change.Handle == m_SelectedHandle)
                 {
                     // #780628  reset all users for 4820 ethernet, access point or RS485 change, if the password is already used it will be reset.

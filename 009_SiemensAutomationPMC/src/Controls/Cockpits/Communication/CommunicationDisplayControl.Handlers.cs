@@ -71,8 +71,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         }
 
         /// <summary>
-        /// A new PC interface is stored in the device (and its gateway chain); the gateway levels
-        /// and the device interface page are built again for it, as when the device is shown.
+        /// A new PC interface is stored in the device (and its gateway chain) as an undoable edit;
+        /// the gateway levels and the device interface page are built again for it, as when the
+        /// device is shown.
         /// </summary>
         private void imageComboBoxEditPcInterface_SelectedValueChanged(object sender, EventArgs e)
         {
@@ -82,7 +83,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 return;
             }
             m_PcInterface = pcInterface;
-            SetPcInterface(m_SelectedHandle.GetGatewayParent() ?? m_SelectedHandle);
+            DisplayHelper.SetItemValue(sender, m_SelectedHandle.GetNotificationHandler(),
+                () => SetPcInterface(m_SelectedHandle.GetGatewayParent() ?? m_SelectedHandle));
             propertyGridControlPcInterface.SetSource(m_PcInterface.GetProperties());
             UpdateFirstLevelGatewaySettings();
             UpdateSecondLevelGatewaySettings();
