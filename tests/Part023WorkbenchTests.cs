@@ -478,8 +478,8 @@ namespace PowerConfig.Tests
         private static int s_ID = 23000;
 
         // the stand-in's PAC3200 (password 1234) in a new project, as the device search puts it there, selected and
-        // connected through the Device menu
-        private static ModbusDevice ConnectedPac3200(MainForm view, out IDeviceConfig config)
+        // connected through the Device menu (after the given set-up of the device and its configuration)
+        private static ModbusDevice ConnectedPac3200(MainForm view, out IDeviceConfig config, Action<ModbusDevice, IDeviceConfig> setUp = null)
         {
             ModbusDevice device = Part003SeaTests.Pac3200();
             device.DeviceIdentification[2] = "FW V\u0002\u0000\u0001"; // the firmware 026 takes
@@ -496,6 +496,7 @@ namespace PowerConfig.Tests
             connection.UnitAddress = 1;
             project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, config, info, project.HWTree, project.HWTree.Root, null));
             config.ID = System.Threading.Interlocked.Increment(ref s_ID); // runtimes are kept by ID for the process
+            setUp?.Invoke(device, config);
             Application.DoEvents();
             TreeView tree = Descendants(view).OfType<TreeView>().Single(x => x.Name == "Pconf");
             tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(x => x.Text == "PAC3200");
@@ -637,6 +638,42 @@ namespace PowerConfig.Tests
                     PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
                     Assert.Equal("Modbus TCP", Shown(properties.SelectedObject, "ParamProtocol"));
                     Assert.True(ReadOnly(properties.SelectedObject, "ParamCTSecondary"));
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
+        [Fact]
+        public void RatedInputVoltageAndCurrentWithoutTransformersAreUploadedAndDownloadedUnchanged()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                // the device: no voltage transformer at 230 V (230/230), no current transformer at 1 A (1/1); the project's
+                // device a voltage transformer 230/230, which the connect writes into the device's primary and secondary
+                using (ModbusDevice device = ConnectedPac3200(view, out config, (d, c) =>
+                {
+                    d.HoldingRegisters[50006] = d.HoldingRegisters[50008] = 230;
+                    d.HoldingRegisters[50012] = d.HoldingRegisters[50014] = 1;
+                    c.ParameterProvider.SetParameter("ParamPTTransformer", (object)true);
+                    c.ParameterProvider.SetParameter("ParamPTPrimary", (object)(UInt64)230);
+                    c.ParameterProvider.SetParameter("ParamPTSecondary", (object)(UInt64)230);
+                }))
+                {
+                    // Upload: its question (Yes) and its end (OK); the rows show the device's voltage and current
+                    Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMUploadConfiguration").PerformClick(), null));
+                    Application.DoEvents();
+                    PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
+                    Assert.Equal(new[] { "230", "1" }, new[] { Shown(properties.SelectedObject, "ParamMeasuredVoltage"), Shown(properties.SelectedObject, "ParamMeasuredCurrent") });
+                    // Update Configuration with no edit: the password, its question (Yes) and its end (OK) write them back as they were
+                    Assert.Equal(new[] { "PasswordDialog", "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDownloadConfiguration").PerformClick(), null, form =>
+                    {
+                        foreach (TextBox box in Descendants(form).OfType<TextBox>())
+                            box.Text = "1234";
+                    }));
+                    Assert.Equal(new ushort[] { 230, 230, 1, 1 }, new[] { device.HoldingRegisters[50006], device.HoldingRegisters[50008], device.HoldingRegisters[50012], device.HoldingRegisters[50014] });
+                    // disconnected as a user does, which ends the password session the download began
+                    Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null);
                     Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
                 }
             });

@@ -158,6 +158,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamCTTransformer, ddi.Regs[(int)PAC3200S_DDI.CTTransformerRegister]);
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamCTPrimary, ddi.Regs[(int)PAC3200S_DDI.CTPrimaryRegister]);
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamCTSecondary, ddi.Regs[(int)PAC3200S_DDI.CTSecondaryRegister]);
+            // without a transformer the Download writes the measured voltage and current into primary and secondary both
+            if (!(bool)paramProvider.GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).Value)
+                UploadParameter(paramProvider, PAC3200SParameterEnum.ParamMeasuredVoltage, ddi.Regs[(int)PAC3200S_DDI.PTSecondaryRegister]);
+            if (!(bool)paramProvider.GetParameter(PAC3200SParameterEnum.ParamCTTransformer.ToString()).Value)
+                UploadParameter(paramProvider, PAC3200SParameterEnum.ParamMeasuredCurrent, ddi.Regs[(int)PAC3200S_DDI.CTSecondaryRegister]);
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamPolarity, ddi.Regs[(int)PAC3200S_DDI.PolarityRegister]);
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamZPSuppress, ddi.Regs[(int)PAC3200S_DDI.ZPSuppressRegister]);
             UploadParameter(paramProvider, PAC3200SParameterEnum.ParamLPPeriodLength, ddi.Regs[(int)PAC3200S_DDI.LPPeriodLengthRegister]);
