@@ -624,6 +624,18 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void PropertiesShowTheProtocolOfANewPac3200()
+        {
+            OnShownWorkbench(view =>
+            {
+                // before any Upload: the default protocol (SEAbus) by its text, as the list of the row names it
+                SelectedPac3200(view);
+                PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
+                Assert.Equal("SEAbus TCP", Shown(properties.SelectedObject, "ParamProtocol"));
+            });
+        }
+
+        [Fact]
         public void PropertiesShowTheUploadedProtocolAndCurrentTransformerStateRightAfterTheUpload()
         {
             OnShownWorkbench(view =>

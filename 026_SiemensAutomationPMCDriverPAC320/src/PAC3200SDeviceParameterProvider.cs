@@ -415,7 +415,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             deviceParameter.StateProvider.State = ParameterState.Modifiable;
             
             strName = Enums.PAC3200SParameterEnum.ParamProtocol.ToString();
-            CreateDeviceParameter(strName, (UInt64)1, strCategory, typeof(UInt64), true);
+            CreateDeviceParameter(strName, Enums.PAC3200ProtocolTypeEnum.SEABUS, strCategory, typeof(UInt64), true);
             deviceParameter = GetParameter(strName);
             deviceParameter.StateProvider.State = ParameterState.Modifiable;
             deviceParameter.StateProvider.RangeType = RangeType.Range;
