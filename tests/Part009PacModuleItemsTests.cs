@@ -316,6 +316,34 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC3200 with a PROFIBUS module (firmware V3.1.0) in slot 1 and a module image of one 16384-byte cycle (the PROFIBUS trailer
+        /// 0x01 12 bytes and the version V4.1.0 8 bytes before its end): Update PROFIBUS module firmware sends the slot 1 update command
+        /// (41) to 65307 and the image in 69 data commands to 61502 (the last one: number 68 of 69, 132 bytes), each after the device
+        /// status (203-204) shows the module's buffer free (bit 3 clear).
+        /// </summary>
+        [Fact]
+        public void Pac3200ProfibusModuleFirmwareIsSent()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", Enumerable.Range(61502, 122).Concat(Enumerable.Range(64609, 27)).Concat(new[] { 203, 204, 65307 }), "unit any\n");
+            PutIm0(64550, "7KM9300-0AB00-0AA0");
+            Device device = CreateDevice(TypeId.PAC3200);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(2);
+            var image = Enumerable.Range(0, 64 * 256).Select(x => (byte)(x % 251)).ToArray();
+            image[image.Length - 12] = 0x01;
+            new byte[] { (byte)'V', 4, 1, 0 }.CopyTo(image, image.Length - 8);
+            string file = Path.Combine(Path.GetTempPath(), "profibus" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(file, image);
+            m_Feedback.FileNames.Enqueue(file);
+
+            DeviceAction update = Run(device, "UpdateModulePACProfibusFirmware");
+            File.Delete(file);
+
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
+            Assert.Equal(41, m_Device.HoldingRegisters[65306]);
+            Assert.Equal(new[] { 68 << 8, 69 << 8, 132 << 8 | image[16252] }, Enumerable.Range(61501, 3).Select(x => (int)m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>
         /// A PAC4200 and a PAC3220 with a PROFINET module in slot 1, on Ethernet: Change communication settings with a new subnet mask in the
         /// Communication view's grid first reads the module's PROFINET diagnostics counter (set register 63251); at 0 the mask is written
         /// (63005-63006), above 0 the user is warned that the station name cannot be written and nothing is written.
