@@ -427,6 +427,47 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3VA (ETU 4.2, no EFB, market value 1) behind a COM800 4.2 with its COM060 at 4.2: Upload configuration reads the arc flash box
+        /// (AFB_AVAILABLE, set register 1107) and the device has it (xfb 2, MMB), so its trip curve offers arc flash reduction.
+        /// </summary>
+        [Fact]
+        public void UploadFindsTheArcFlashBox()
+        {
+            WindowThread.Run(() =>
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                // the ETU's and the COM060's I&M 0 (1001-1027, 1201-1227): order and serial number, firmware V4.2
+                string Im0(int address, string order, int hardware)
+                {
+                    var text = System.Text.Encoding.ASCII.GetBytes(order.PadRight(20) + "SN0001".PadRight(16));
+                    return string.Concat(Enumerable.Range(0, 27).Select(i => $"holding {address + i} 0\n")) + string.Concat(Enumerable.Range(0, 18).Select(i => $"holding {address + 1 + i} {text[2 * i] << 8 | text[2 * i + 1]}\n")) +
+                        $"holding {address + 19} {hardware}\nholding {address + 20} {'V' << 8 | 4}\nholding {address + 21} {2 << 8}\n";
+                }
+                var map = "unit any\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\nholding 1106 1\n" +
+                    Im0(1000, "3VA2110-5KQ32-0AA0", 0) + Im0(1200, "3VA9987-0TB10", 1) +
+                    "holding 130 250\nholding 131 10\nholding 132 0\nholding 133 1250\nholding 134 15820\nholding 135 52429\nholding 136 3000\nholding 137 2500\nholding 510 0\n";
+                var com800 = NewDevice(TypeId.COM800, map);
+                com800.ParameterSetProperties.Get<IProperty>("Firmware").SetValue("4.2");
+                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
+                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+                DeviceAction upload = null;
+                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UploadConfiguration"], x =>
+                {
+                    x.DisableProgressBar = true;
+                    x.IsQuiet = true;
+                    upload = x;
+                });
+
+                Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
+                Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").Value.ToInt());
+            });
+        }
+
         /// <summary>A 3VA's trip curve view with arc flash reduction picked: the field entered shows its name beside its range in the status line, and the Ii (ARC) field leaves room for its whole caption.</summary>
         [Fact]
         public void TripCurveViewShowsTheFieldsNameBesideItsRange()
