@@ -391,45 +391,10 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A 3VA behind a COM800: Upload configuration reads Ii (ARC) from the breaker (set register 138, 2500 A) with its other protection parameters (131-137).</summary>
-        [Fact]
-        public void UploadReadsTheArcFlashReductionsIi()
-        {
-            WindowThread.Run(() =>
-            {
-                AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
-                var app = new TestApplication();
-                m_Handler = app.ProjectHandler = new ProjectHandler(app);
-                m_Handler.CreateProject(new NewProject("", "", "Plant"));
-                // the breaker's identification and its ETU's I&M 0 as in TripLogViewListsTheTrips, then its protection parameters and 511
-                var im0 = new ushort[27];
-                byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
-                for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
-                im0[20] = 'V' << 8 | 4;
-                im0[21] = 1 << 8;
-                var map = "unit any\nholding 530 0\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
-                    string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) +
-                    "holding 130 250\nholding 131 10\nholding 132 0\nholding 133 1250\nholding 134 15820\nholding 135 52429\nholding 136 3000\nholding 137 2500\nholding 510 0\n";
-                var com800 = NewDevice(TypeId.COM800, map);
-                var create = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "3VA", false);
-                CommandProcessor.Instance.Do(new CommandAddDeviceAndSetGateway(create, com800.Handle));
-                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
-                DeviceAction upload = null;
-                device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UploadConfiguration"], x =>
-                {
-                    x.DisableProgressBar = true;
-                    x.IsQuiet = true;
-                    upload = x;
-                });
-
-                Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
-                Assert.Equal(2500, device.ParameterSetProperties.Get<IProperty>("INST_II_ARC_A").Value.ToInt());
-            });
-        }
-
         /// <summary>
         /// A 3VA (ETU 4.2, no EFB, market value 1) behind a COM800 4.2 with its COM060 at 4.2: Upload configuration reads the arc flash box
-        /// (AFB_AVAILABLE, set register 1107) and the device has it (xfb 2, MMB), so its trip curve offers arc flash reduction.
+        /// (AFB_AVAILABLE, set register 1107) and the device has it (xfb 2, MMB), so its trip curve offers arc flash reduction; Ii (ARC) is read
+        /// with the other protection parameters (set registers 131-138).
         /// </summary>
         [Fact]
         public void UploadFindsTheArcFlashBox()
@@ -465,6 +430,9 @@ namespace PowerConfig.Tests
 
                 Assert.False(upload.Status.IsProblematic || upload.Status.IsCancelled, upload.Status.ToString());
                 Assert.Equal(2, device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").Value.ToInt());
+                // the ETU's firmware 4.2 is its variant's, not taken over as another
+                Assert.Equal("4.2", device.ParameterSetProperties.Get<IProperty>("Firmware").Value.ToString());
+                Assert.Equal(2500, device.ParameterSetProperties.Get<IProperty>("INST_II_ARC_A").Value.ToInt());
             });
         }
 
