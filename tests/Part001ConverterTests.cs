@@ -94,6 +94,33 @@ namespace PowerConfig.Tests
             }
         }
 
+        // a 1.x project whose PAC3200 has a PROFIBUS module at bus address 5 (as the workbench saves it) goes through 001 with it
+        [Fact]
+        public void OldProjectWithPac3200ProfibusModuleIsExtractedWithItsBusAddress()
+        {
+            string dir = NewDir();
+            Part026Pac3200Tests.WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                DriverInfo moduleInfo = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidProfibus);
+                Old.Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "Old", "", dir);
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                Siemens.Automation.PMC.Base.Interfaces.IDeviceModuleConfig module = factory.DeviceDriverFactory[moduleInfo].GetNewDeviceModuleConfig(moduleInfo);
+                module.ParameterProvider.GetParameter("ProfibusAddress").Value = 5u;
+                new CmdCreateDeviceModuleAndCreateNode(project, project.MeasuringDeviceList.Values.Single(), module, project.HWTree, null).ExecuteCommand();
+                factory.SaveProjectBase(project);
+                factory.CloseProject(project);
+                Assert.Equal(0, Run("Base.VersionConverterForVersion1_1", dir, "Old." + factory.ProjectExtension));
+            });
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(dir, "OldProject.xml"));
+            XmlElement module = (XmlElement)doc.SelectSingleNode("/SPCFGProject/DeviceModuleList/DeviceModule[DeviceModuleType/@Value='ProfibusModuleConfig']");
+            XmlDocument configuration = new XmlDocument();
+            configuration.LoadXml(module.SelectSingleNode("Configuration/@Value").Value.TrimStart('\uFEFF'));
+            Assert.Equal("5", configuration.SelectSingleNode("/ProfibusModuleParameters/ProfibusAddress").InnerText);
+        }
+
         [Fact]
         public void MissingInputFileEndsConvertersWithoutOutput()
         {

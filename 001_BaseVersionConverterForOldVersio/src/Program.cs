@@ -94,7 +94,7 @@ namespace Base.VersionConverterForOldVersion
 
             if (deviceModule.DeviceModuleConfig.GetType() == typeof(RS485ModuleConfig))
             {
-                RS485ModuleParameterProvider provider = SerializerHelpers.DeserializeObjectFromString(deviceModule.Configuration) as RS485ModuleParameterProvider;
+                RS485ModuleParameterProvider provider = SerializerHelpers.DeserializeObjectFromDataContract(typeof(RS485ModuleParameterProvider), deviceModule.Configuration) as RS485ModuleParameterProvider;
                 RS485ModuleParameters rs485ModuleConfig = CreateRS485ModuleParameters(provider);
                 xmlConfiguration = SerializerHelpers.SerializeObjectToXML(rs485ModuleConfig);
 
@@ -102,7 +102,7 @@ namespace Base.VersionConverterForOldVersion
             }
             else if (deviceModule.DeviceModuleConfig.GetType() == typeof(ProfibusModuleConfig))
             {
-                ProfibusModuleParameterProvider provider = SerializerHelpers.DeserializeObjectFromString(deviceModule.Configuration) as ProfibusModuleParameterProvider;
+                ProfibusModuleParameterProvider provider = SerializerHelpers.DeserializeObjectFromDataContract(typeof(ProfibusModuleParameterProvider), deviceModule.Configuration) as ProfibusModuleParameterProvider;
                 ProfibusModuleParameters profibusModuleConfig = CreateProfibusModuleParameters(provider);
                 xmlConfiguration = SerializerHelpers.SerializeObjectToXML(profibusModuleConfig);
 
