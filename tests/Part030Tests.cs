@@ -163,8 +163,69 @@ namespace PowerConfig.Tests
                 + "Update N conductor module firmware),Reset energy counters", texts[1]);
         }
 
+        /// <summary>A saved project's PAC4200: its Properties view with the focus in its grid, then its Communication view, whose PC interface drop-down
+        /// is clicked and another interface picked in it: Ctrl+S, sent to the control with the keyboard focus as the window sends it, saves the project
+        /// (the removed Properties view had taken the focus with it, so the click had to give it to the drop-down).</summary>
+        [Fact]
+        public void CtrlSAfterAPickInThePcInterfaceDropDownSavesTheProject()
+        {
+            var domain = AppDomain.CreateDomain("Part030CtrlS" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("True True True False", runner.CtrlSAfterPcInterfacePick());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string CtrlSAfterPcInterfacePick()
+            {
+                string result = null;
+                var file = Path.Combine(Path.GetTempPath(), "Part030CtrlS" + Guid.NewGuid().ToString("N") + ".splx");
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain { Size = new System.Drawing.Size(1016, 741) })
+                    {
+                        ShowWithThreeMeters(form);
+                        // saved under a file name (the file dialog answers it)
+                        AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback(file));
+                        ((BarItem)Field(form, "barButtonItemSaveAs")).PerformClick();
+                        AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
+                        File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddHours(-1));
+                        var saved = File.GetLastWriteTimeUtc(file);
+                        ((BarItem)Field(form, "barCheckItemCockpitProperties")).PerformClick();
+                        Application.DoEvents();
+                        Controls(form).OfType<ItemGrid>().Single().Focus();
+                        Application.DoEvents();
+                        // the Properties view, its grid focused, gives way to the Communication view
+                        ((BarItem)Field(form, "barCheckItemCockpitCommunication")).PerformClick();
+                        Application.DoEvents();
+                        var view = Controls(form).OfType<Siemens.Automation.PMC.Controls.Cockpits.Communication.CommunicationDisplayControl>().Single();
+                        var edit = (Control)view.GetType().GetField("imageComboBoxEditPcInterface", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                        var combo = edit.Controls.OfType<ComboBox>().Single();
+                        // the click on the drop-down, its button down and up as the window sends them; then the pick in its list
+                        var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                        wndProc.Invoke(combo, new object[] { Message.Create(combo.Handle, 0x201, (IntPtr)1, (IntPtr)((8 << 16) | 20)) });
+                        wndProc.Invoke(combo, new object[] { Message.Create(combo.Handle, 0x202, IntPtr.Zero, (IntPtr)((8 << 16) | 20)) });
+                        Application.DoEvents();
+                        var before = edit.Text;
+                        combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(x => x.ToString() != before && x.ToString() != "---");
+                        combo.DroppedDown = false;
+                        var save = (BarItem)Field(form, "barButtonItemSave");
+                        // the window refreshes its bars a moment after a value change
+                        for (var end = DateTime.Now.AddSeconds(10); DateTime.Now < end && !save.Enabled; Thread.Sleep(20)) Application.DoEvents();
+                        result = (edit.Text != before) + " " + save.Enabled + " ";
+                        // Ctrl+S to the control with Mono's keyboard focus
+                        var focus = (IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
+                        var focused = Control.FromHandle(focus);
+                        var key = Message.Create(focus, 0x100, (IntPtr)(int)(Keys.Control | Keys.S), IntPtr.Zero);
+                        if (focused != null && !focused.PreProcessMessage(ref key)) wndProc.Invoke(focused, new object[] { key });
+                        for (var end = DateTime.Now.AddSeconds(10); DateTime.Now < end && File.GetLastWriteTimeUtc(file) == saved; Thread.Sleep(20)) Application.DoEvents();
+                        result += (File.GetLastWriteTimeUtc(file) != saved) + " " + save.Enabled;
+                    }
+                });
+                File.Delete(file);
+                return result;
+            }
+
             public string ViewsBarAndDeviceMenuTexts()
             {
                 string result = null;

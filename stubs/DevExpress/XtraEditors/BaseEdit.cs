@@ -151,7 +151,8 @@ namespace DevExpress.XtraEditors
             inner.GotFocus += (s, e) => OnGotFocus(e);
             inner.KeyDown += (s, e) => OnKeyDown(e);
             inner.KeyPress += (s, e) => OnKeyPress(e);
-            inner.MouseDown += (s, e) => OnMouseDown(e);
+            // a click gives the editor the focus, as the real editor takes it (also where Mono's click leaves it nowhere: the focused control was removed)
+            inner.MouseDown += (s, e) => { if (!inner.Focused) inner.Focus(); OnMouseDown(e); };
             inner.Click += (s, e) => OnClick(e);
             Controls.Add(inner);
         }
