@@ -347,7 +347,8 @@ namespace PowerConfig.Tests
             });
         }
 
-        /// <summary>A new 3VA with its extended function box (xfb 2): arc flash reduction picked in its trip curve view shows Ii (ARC) in place of Ii.</summary>
+        /// <summary>A new 3VA with its extended function box (xfb 2): arc flash reduction picked in its trip curve view shows Ii (ARC) in place of Ii,
+        /// at its default, and the curve is drawn to it.</summary>
         [Fact]
         public void TripCurveViewTakesTheArcFlashReductionPicked()
         {
@@ -366,26 +367,7 @@ namespace PowerConfig.Tests
                 Application.DoEvents();
                 Assert.Equal(new[] { DevExpress.XtraLayout.Utils.LayoutVisibility.Always, DevExpress.XtraLayout.Utils.LayoutVisibility.Never },
                     new[] { "layoutControlItemIiARC", "layoutControlItemIi" }.Select(x => Field<DevExpress.XtraLayout.LayoutControlItem>(x).Visibility).ToArray());
-            });
-        }
-
-        /// <summary>A new 3VA with its extended function box: with arc flash reduction picked, Ii (ARC) shows its default (1500 A) and the curve is drawn to it.</summary>
-        [Fact]
-        public void TripCurveViewDrawsTheArcFlashReductionsDefault()
-        {
-            // on the tests' window thread, as the main window's views run on its thread
-            WindowThread.Run(() =>
-            {
-                var app = new TestApplication();
-                m_Handler = app.ProjectHandler = new ProjectHandler(app);
-                m_Handler.CreateProject(new NewProject("", "", "Plant"));
-                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
-                device.ParameterSetProperties.Get<IProperty>("Configuration/xfb").SetValue(2);
-                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
-                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-
-                Field<DevExpress.XtraEditors.RadioGroup>("radioGroupMMB300").SelectedIndex = 1;
-                Application.DoEvents();
+                // Ii (ARC) shows its default (1500 A) and the curve is drawn to it
                 Assert.Equal(1500, Field<SiemensFloatSpinControl>("spinControlIiARC").EditValueReal);
                 Assert.Contains(1500, view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).Select(p => p.NumericalArgument).ToArray());
             });
