@@ -15,19 +15,23 @@ namespace PowerConfig.Tests
     {
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly ICommunicationMaster m_Master;
+        private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
 
         public Part009ProtocolsMasterTests()
         {
             m_Device.Load(new StringReader("unit 1\nholding 100 0\nholding 101 0\n"));
             m_Device.Start();
-            KernelSettings.Default.TimeoutForModbusTcp = 1000;
-            m_Master = new ModbusTcpMaster(1, ModbusFactory.CreateModbusTcpTransport(IPAddress.Loopback, m_Device.Port, 1000));
+            // a reply comes at once; the first call of a test host just started may take seconds to connect, and a wait that ends
+            // first returns the call unfinished (Initiated)
+            KernelSettings.Default.TimeoutForModbusTcp = 10000;
+            m_Master = new ModbusTcpMaster(1, ModbusFactory.CreateModbusTcpTransport(IPAddress.Loopback, m_Device.Port, 10000));
         }
 
         public void Dispose()
         {
             m_Master.Dispose();
             m_Device.Dispose();
+            KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
         }
 
         [Fact]
