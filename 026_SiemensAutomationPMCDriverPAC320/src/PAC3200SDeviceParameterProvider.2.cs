@@ -124,7 +124,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         
         private void CheckPT()
         {
-            if (GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.Enabled)
+            if (GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).StateProvider.State == ParameterState.Modifiable)
             {
                 if ((bool)GetParameter(PAC3200SParameterEnum.ParamPTTransformer.ToString()).Value)
                 {
@@ -184,8 +184,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         
         private void CheckCT()
         {
-            // Unlike the voltage path, which tests for Enabled, this path tests the transformer
-            // flag for the Monitoring state. In any other state all three current fields stay
+            // Like the voltage path, this path tests the transformer flag for the state its row
+            // is made with (here ReadOnly). In any other state all three current fields stay
             // disabled. No values are seeded on a switch-over here; only the ranges follow the
             // flag.
             if (GetParameter(PAC3200SParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.ReadOnly)

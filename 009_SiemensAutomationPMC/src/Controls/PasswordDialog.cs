@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.PasswordHandling;
@@ -31,6 +33,7 @@ namespace Siemens.Automation.PMC.Controls
         private CheckBox m_DisplayProtected;
         private CheckBox m_ModbusProtected;
         private readonly DeviceAction m_DeviceAction;
+        private readonly List<TextBox> m_Numbers = new List<TextBox>();
 
         public PasswordDialog(DeviceAction deviceAction, State state, bool hideSaveOptions = false)
             : base(DialogResult.Yes, DialogResult.No)
@@ -47,6 +50,26 @@ namespace Siemens.Automation.PMC.Controls
                 OkButton.DialogResult = DialogResult.None;
                 OkButton.Click += (sender, e) => ValidatePassword();
             }
+            else
+            {
+                m_Numbers.Add(m_Password);
+            }
+        }
+
+        /// <summary>
+        /// Enable, Change, Disable: OK is enabled while every password the callers turn into a number is one from 0 to 65535.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_Numbers.ForEach(x => x.TextChanged += (sender, args) => OkButton.Enabled = m_Numbers.All(IsNumber));
+            OkButton.Enabled = m_Numbers.All(IsNumber);
+        }
+
+        private static bool IsNumber(TextBox textBox)
+        {
+            ushort password;
+            return ushort.TryParse(textBox.Text, out password);
         }
 
         /// <summary>
@@ -128,6 +151,7 @@ namespace Siemens.Automation.PMC.Controls
             m_UserLevelPassword.Text = userLevelPassword.ToString();
             m_AdvancedLevelPassword = AddTextBox("Advanced level password", true);
             m_AdvancedLevelPassword.Text = advancedLevelPassword.ToString();
+            m_Numbers.AddRange(new[] { m_UserLevelPassword, m_AdvancedLevelPassword });
         }
 
         /// <summary>
@@ -141,6 +165,8 @@ namespace Siemens.Automation.PMC.Controls
                 m_UserLevelPassword.Text = firstPassword.ToString();
                 m_AdvancedLevelPassword = AddTextBox("Advanced level password", true);
                 m_AdvancedLevelPassword.Text = secondPassword.ToString();
+                m_Numbers.Remove(m_Password);
+                m_Numbers.AddRange(new[] { m_UserLevelPassword, m_AdvancedLevelPassword });
             }
             else
             {

@@ -492,11 +492,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 			}
 
 			// When the I4t switch exists, it overrides the curve type chosen above: true means
-			// Fixed_ and false means I4T.
+			// I4T and false means I2T, as the view writes it.
 			if (tSwitchPara != null)
 			{
 				LParam.TripCurveCanChange = !((int)tSwitchPara.Min == (int)tSwitchPara.Max);
-                LParam.TripCurve = (tSwitchPara.Value.ToBool() ? TripCurveExponent.I4T_ : TripCurveExponent.I4T);
+                LParam.TripCurve = (tSwitchPara.Value.ToBool() ? TripCurveExponent.I4T : TripCurveExponent.I2T);
 			}
 		}
 	}
