@@ -427,6 +427,38 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// Enable access protection (protection off): with "abc" as password OK is disabled (the caller sends it as a
+        /// number); 1234 is taken and written twice with the protection switched on.
+        /// </summary>
+        [Fact]
+        public void Pac4200AccessProtectionIsEnabledWithANumber()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+            var okWithLetters = true;
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<PasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                var password = Descendants(dialog).OfType<TextBox>().First();
+                password.Text = "abc";
+                okWithLetters = ((Button)dialog.AcceptButton).Enabled;
+                password.Text = "1234";
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction enable = Run(device, "EnableDisable", x => x.DisableConfirmation = false);
+            user.Dispose();
+
+            Assert.False(okWithLetters);
+            Assert.False(enable.Status.IsProblematic || enable.Status.IsCancelled, enable.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 1234, 0, 1234, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>
         /// A protected device rejects the project's wrong password; the user cancels the password dialog the action then
         /// shows: a mass operation's action ends finished without running, the extrema stay.
         /// </summary>

@@ -143,8 +143,8 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
 
                 if (m_IsATC6x00)
                 {
-                    // Convert.ToUInt16 on a string throws FormatException for non-digits and
-                    // OverflowException above 65535 (for example "65536"); a null string gives 0.
+                    // The dialog's OK is enabled only while each of these is a number from 0 to
+                    // 65535, so Convert.ToUInt16 takes them.
                     CommunicationPassword = System.Convert.ToUInt16(PasswordDialog.Password);
                     UserLevelPassword = System.Convert.ToUInt16(PasswordDialog.UserLevelPassword);
                     AdvancedLevelPassword = System.Convert.ToUInt16(PasswordDialog.AdvancedLevelPassword);
