@@ -691,6 +691,38 @@ namespace PowerConfig.Tests
             });
         }
 
+        [Fact]
+        public void RatedInputVoltageTypedWithoutAVoltageTransformerIsDownloadedAndWithOneItsPrimaryAndSecondaryAreEditable()
+        {
+            OnShownWorkbench(view =>
+            {
+                IDeviceConfig config;
+                using (ModbusDevice device = ConnectedPac3200(view, out config))
+                {
+                    PropertyGrid properties = Descendants(Descendants(view).Single(x => x.Name == "uipPropertie")).OfType<PropertyGrid>().Single();
+                    PconfGridEXView gridView = Descendants(view).OfType<PconfGridEXView>().Single(x => x.Visible);
+                    ShowByTheFieldChooser(gridView, "ParamPTTransformer", "ParamMeasuredVoltage", "ParamPTPrimary", "ParamPTSecondary");
+                    // Voltage transformer No: the rated input voltage is editable, and 110 typed goes into primary and secondary both
+                    Assert.False(ReadOnly(properties.SelectedObject, "ParamMeasuredVoltage"));
+                    Edit(gridView.View, "ParamMeasuredVoltage", box => box.Text = "110");
+                    Assert.Equal(new[] { "PasswordDialog", "MessageBoxForm", "MessageBoxForm" }, Answer(() => DeviceMenuItem(view, "pconfDMDownloadConfiguration").PerformClick(), null, form =>
+                    {
+                        foreach (TextBox box in Descendants(form).OfType<TextBox>())
+                            box.Text = "1234";
+                    }));
+                    Assert.Equal(new ushort[] { 110, 110 }, new[] { device.HoldingRegisters[50006], device.HoldingRegisters[50008] });
+                    // Yes: primary and secondary start at the rated voltage and are editable, the primary from the secondary up,
+                    // the secondary up to the primary
+                    Edit(gridView.View, "ParamPTTransformer", null);
+                    Assert.Equal(new bool?[] { true, false, false }, new[] { "ParamMeasuredVoltage", "ParamPTPrimary", "ParamPTSecondary" }.Select(x => ReadOnly(properties.SelectedObject, x)));
+                    Func<string, string> range = key => string.Join("..", config.ParameterProvider.GetParameter(key).StateProvider.Range);
+                    Assert.Equal(new[] { "110..999999", "1..110" }, new[] { range("ParamPTPrimary"), range("ParamPTSecondary") });
+                    Answer(() => DeviceMenuItem(view, "pconfDMDisconnect").PerformClick(), null);
+                    Answer(() => MenuItem(view, "cmdClose").PerformClick(), null);
+                }
+            });
+        }
+
         private static bool? ReadOnly(object table, string key)
         {
             foreach (System.ComponentModel.PropertyDescriptor property in System.ComponentModel.TypeDescriptor.GetProperties(table))
