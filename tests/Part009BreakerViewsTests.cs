@@ -494,7 +494,7 @@ namespace PowerConfig.Tests
                 ((DevExpress.XtraBars.BarButtonItem)typeof(TripCurveDisplayControl).GetField("barButtonItemLoadToDevice", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).PerformClick();
                 user.Dispose();
 
-                Assert.Equal(new ushort[] { 1000, 10, 1, 3000, 100, 0, 8000 }, Enumerable.Range(130, 7).Select(r => m_StandIn.HoldingRegisters[(ushort)r]).ToArray());
+                Assert.Equal(new ushort[] { 1000, 10, 0, 3000, 100, 0, 8000 }, Enumerable.Range(130, 7).Select(r => m_StandIn.HoldingRegisters[(ushort)r]).ToArray());
             });
         }
 
@@ -559,6 +559,33 @@ namespace PowerConfig.Tests
                 view = workspace.CockpitControl.GetChild<TripCurveDisplayControl>();
                 Assert.Equal(400, view.TripCurveParameter.LParam.Ir);
                 Assert.Equal(400, view.TripCurveChart.Series[0].GetPoints(view.TripCurveChart.DataSource).First().NumericalArgument);
+            });
+        }
+
+        /// <summary>A new 3WL's trip curve view: I4t ticked and synced into the project reads back ticked after a Reset and draws I⁴t; unticked, I²t.</summary>
+        [Fact]
+        public void TripCurveViewOfA3WLKeepsItsI4tSwitch()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\n");
+                var view = Open(device, "TripCurve").CockpitControl.GetChild<TripCurveDisplayControl>();
+                T Field<T>(string name) => (T)typeof(TripCurveDisplayControl).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                var i4t = Field<DevExpress.XtraEditors.CheckEdit>("checkEditI4t");
+
+                foreach (var ticked in new[] { true, false })
+                {
+                    i4t.Checked = ticked;
+                    Field<DevExpress.XtraBars.BarButtonItem>("barButtonItemSync").PerformClick();
+                    Field<DevExpress.XtraBars.BarButtonItem>("barButtonItemReset").PerformClick();
+
+                    Assert.Equal(ticked, i4t.Checked);
+                    Assert.Equal(ticked ? TripCurveExponent.I4T : TripCurveExponent.I2T, view.TripCurveParameter.LParam.TripCurve);
+                }
             });
         }
 
