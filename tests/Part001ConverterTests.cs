@@ -30,6 +30,22 @@ namespace PowerConfig.Tests
             return dir;
         }
 
+        // 022, 036 and 009's conversion of their output, as 009 joins them; the 2.1 project file
+        private static string ConvertExtractedProjectTo21(string dir)
+        {
+            Run("Siemens.Automation.PMC.Base.VersionConverterForVersion2_0", dir, "P", "spl");
+            Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "P.spl", Path.Combine(dir, "P.xml"));
+
+            Type type = typeof(ProjectHandler).Assembly.GetType("Siemens.Automation.PMC.Business.Conversion.ProjectConverterToV21");
+            object converter = Activator.CreateInstance(type, true);
+            XDocument converted = new XDocument();
+            type.GetMethod("Do", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(XDocument), typeof(XDocument) }, null).Invoke(converter, new object[] { XDocument.Load(Path.Combine(dir, "P.xml")), converted });
+            type.GetMethod("DoPostProcessing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(converter, new object[] { converted });
+            string file = Path.Combine(NewDir(), "P.spl");
+            converted.Save(file);
+            return file;
+        }
+
         [Fact]
         public void OldProjectXmlIsWrittenAsSplProject()
         {
@@ -76,16 +92,7 @@ namespace PowerConfig.Tests
                 factory.CloseProject(project);
                 Assert.Equal(0, Run("Base.VersionConverterForVersion1_1", dir, "Old." + factory.ProjectExtension));
             });
-            Run("Siemens.Automation.PMC.Base.VersionConverterForVersion2_0", dir, "P", "spl");
-            Run("Siemens.Automation.PMC.VersionConverterFromVersion2_0", dir, "P.spl", Path.Combine(dir, "P.xml"));
-
-            Type type = typeof(ProjectHandler).Assembly.GetType("Siemens.Automation.PMC.Business.Conversion.ProjectConverterToV21");
-            object converter = Activator.CreateInstance(type, true);
-            XDocument converted = new XDocument();
-            type.GetMethod("Do", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(XDocument), typeof(XDocument) }, null).Invoke(converter, new object[] { XDocument.Load(Path.Combine(dir, "P.xml")), converted });
-            type.GetMethod("DoPostProcessing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(converter, new object[] { converted });
-            string file = Path.Combine(NewDir(), "P.spl");
-            converted.Save(file);
+            string file = ConvertExtractedProjectTo21(dir);
 
             using (ProjectHandler handler = new ProjectHandler(null))
             {
@@ -95,8 +102,9 @@ namespace PowerConfig.Tests
         }
 
         // a 1.x project whose PAC3200 has a PROFIBUS module at bus address 5 (as the workbench saves it) goes through 001 with it
+        // and opens with the module at that address
         [Fact]
-        public void OldProjectWithPac3200ProfibusModuleIsExtractedWithItsBusAddress()
+        public void OldProjectWithPac3200ProfibusModuleIsExtractedAndOpensWithItsBusAddress()
         {
             string dir = NewDir();
             Part026Pac3200Tests.WithSPConfigFactory(factory =>
@@ -119,6 +127,14 @@ namespace PowerConfig.Tests
             XmlDocument configuration = new XmlDocument();
             configuration.LoadXml(module.SelectSingleNode("Configuration/@Value").Value.TrimStart('\uFEFF'));
             Assert.Equal("5", configuration.SelectSingleNode("/ProfibusModuleParameters/ProfibusAddress").InnerText);
+
+            // 022 sets the module into the 2.0 set's Slot1_PluggedModule and Slot1_PROFIBUSAddress, which 009 reads
+            using (ProjectHandler handler = new ProjectHandler(null))
+            {
+                Assert.True(handler.OpenProject(ConvertExtractedProjectTo21(dir), Project.OpenType.Import));
+                CommunicationParameters communication = handler.Project.Index.Items.Single(x => x.TypeId == TypeId.PAC3200).Communication;
+                Assert.Equal(new[] { 2, 5 }, new[] { communication.Slot1, communication.Profibus.Address });
+            }
         }
 
         [Fact]

@@ -206,10 +206,11 @@ namespace Siemens.Automation.PMC.Base.Properties
             {
                 if (m_Items == null)
                 {
-                    // Loaded on first access and cached. Needs ParameterSet to be set by then, and
-                    // is not reloaded if the dictionary changes later.
-                    Dictionary<string, DropDownCollection> dicDropDowns = ParameterSet.DictionaryDropDown;
-                    if (dicDropDowns.ContainsKey(Type))
+                    // Loaded on first access and cached, and not reloaded if the dictionary changes
+                    // later. A property read back from a project (the 2.0 converter's) has no
+                    // ParameterSet and gets the empty list.
+                    Dictionary<string, DropDownCollection> dicDropDowns = ParameterSet != null ? ParameterSet.DictionaryDropDown : null;
+                    if (dicDropDowns != null && dicDropDowns.ContainsKey(Type))
                     {
                         DropDownCollection collection = dicDropDowns[Type];
                         // The cached list is the collection's own list instance, so changes to it

@@ -14,6 +14,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 	[DataContract(Name = "Property")]
 	[KnownType(typeof(String))]
 	[KnownType(typeof(IPAddress))]
+	[KnownType(typeof(PluggedModule))]
 	public class Property
 	{
 		/// <summary>
