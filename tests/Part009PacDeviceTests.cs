@@ -459,6 +459,44 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// PAC3220 and PAC3120 (RS485, below a gateway; protection off): Enable offers what the password protects, a
+        /// letter in the password keeps OK disabled, and the ticked boxes are written as the protection bits (1 display,
+        /// 2 Modbus).
+        /// </summary>
+        [Theory]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0", true, 3)]
+        [InlineData("PAC3120", "7KM3120-0BA01-1DA0", false, 1)]
+        public void Pac3x20AccessProtectionIsEnabledForTheTickedInterfaces(string type, string orderId, bool modbus, int protection)
+        {
+            StartDevice(type, orderId, "unit any\nholding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            Device device = type == "PAC3220" ? CreateDevice(TypeId.PAC3220) : CreateDeviceBelowGateway(TypeId.PAC3120);
+            var okWithLetters = true;
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<PasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                user.Stop();
+                var boxes = Descendants(dialog).OfType<CheckBox>().ToDictionary(x => x.Text);
+                boxes["Protect display"].Checked = true;
+                boxes["Protect Modbus access"].Checked = modbus;
+                var password = Descendants(dialog).OfType<TextBox>().First();
+                password.Text = "55a";
+                okWithLetters = ((Button)dialog.AcceptButton).Enabled;
+                password.Text = "555";
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            user.Start();
+
+            DeviceAction enable = Run(device, "EnableDisable", x => x.DisableConfirmation = false);
+            user.Dispose();
+
+            Assert.False(okWithLetters);
+            Assert.False(enable.Status.IsProblematic || enable.Status.IsCancelled, enable.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 555, 0, 555, 0, (ushort)protection }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>
         /// A protected device rejects the project's wrong password; the user cancels the password dialog the action then
         /// shows: a mass operation's action ends finished without running, the extrema stay.
         /// </summary>

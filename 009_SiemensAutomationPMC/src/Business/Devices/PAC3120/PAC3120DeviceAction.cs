@@ -1,4 +1,5 @@
 using Siemens.Automation.PMC.Business.Devices.PAC3120.Modbus;
+using Siemens.Automation.PMC.Business.Devices.PAC2200;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Business.Properties.TypeConverters;
@@ -9,9 +10,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120
 {
     /// <summary>
     /// Shared base for PAC3120 actions (also the standard action of a PAC3120): device identity and
-    /// firmware checks, password and write protection handling and the PAC3120 Modbus masters.
+    /// firmware checks, password and write protection handling and the PAC3120 Modbus masters. A
+    /// PAC2200 action, so that access protection offers what the password protects (display, Modbus).
     /// </summary>
-    public class PAC3120DeviceAction : PacDeviceAction
+    public class PAC3120DeviceAction : PAC2200DeviceAction
     {
         public PAC3120DeviceAction(Device device, string text)
             : base(device, text)

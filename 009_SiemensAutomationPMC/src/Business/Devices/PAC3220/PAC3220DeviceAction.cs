@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Siemens.Automation.PMC.Business.Devices.PAC2200;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
@@ -8,9 +9,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220
     /// <summary>
     /// Shared base for PAC3220 actions (also the standard action of a PAC3220): device identity,
     /// firmware and module checks of the two slots, password and protection handling and the
-    /// Modbus masters (the PAC3220 speaks the PAC4200 password protocol).
+    /// Modbus masters (the PAC3220 speaks the PAC4200 password protocol). A PAC2200 action, so that
+    /// access protection offers what the password protects (display, Modbus).
     /// </summary>
-    public class PAC3220DeviceAction : PacDeviceAction
+    public class PAC3220DeviceAction : PAC2200DeviceAction
     {
         public PAC3220DeviceAction(Device device, string text)
             : base(device, text)
