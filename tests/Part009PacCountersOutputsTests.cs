@@ -426,16 +426,21 @@ namespace PowerConfig.Tests
         /// mode (ENTER_UPDATE_MODE 1511, no answer), prepares (PREPARE_UPDATE 1512: the file id and size), writes the payload as
         /// a device file, verifies (1515) and leaves update mode (1516). The stand-in takes the meter's update state from its
         /// map: update mode (set register 511 bit 0) on after the enter command, prepared (512 bit 0) after the prepare, off
-        /// after the verify and the leave.
+        /// after the verify and the leave. A meter whose display and Modbus access are password protected (3; the project's
+        /// protection 0) has its protection switched off with its password for the update and back on at its level.
         /// </summary>
-        [Fact]
-        public void Pac3120FirmwareIsWrittenFromTheDeviceMenu()
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(3, 888)]
+        public void Pac3120FirmwareIsWrittenFromTheDeviceMenu(ushort protection, ushort password)
         {
             StartDevice("PAC3120", "7KM3120-0BA01-1DA0", "devid V3.1.0\nunanswered 1510\nonwrite 1510 510 256\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 510 0\nfile 16 9\nholding 0 0\nholding 1 0\n"
                 + string.Concat(Enumerable.Range(65290, 20).Concat(new[] { 510, 511 }).Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            m_Device.HoldingRegisters[65299] = protection;
             IProjectItemHandle handle = MeterBelowModbusGateway(TypeId.PAC3120);
+            handle.GetBody<Device>().Password = password.ToString();
 
             var module = new byte[48 + 300];
             module[2] = 9;
@@ -464,6 +469,7 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[] { 0x815, 16 << 8 | 9, 0, (ushort)(module.Length - 4), 0x815, 0 }, Registers(1510, 6));
             Assert.Equal(module.Skip(48).Take(300).ToArray(), m_Device.Files[16 << 8 | 9].ToArray());
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages);
+            Assert.Equal(new ushort[] { 0, password, 0, password, 0, protection }, Registers(65294, 6));
         }
 
         /// <summary>

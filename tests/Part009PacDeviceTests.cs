@@ -349,13 +349,18 @@ namespace PowerConfig.Tests
         /// <summary>
         /// The user changes the password in the dialog the action shows (old 0): with the new password empty OK is
         /// disabled, a confirmation typed differently is told and both are cleared; new 1234 confirmed, the device gets
-        /// old and new password with the protection switched on.
+        /// old and new password with the protection switched on. A PAC3120 (RS485, below a gateway) whose display only is
+        /// protected (1; the project's protection 0) keeps that protection.
         /// </summary>
-        [Fact]
-        public void Pac4200PasswordIsChanged()
+        [Theory]
+        [InlineData("PAC4200", "7KM4212-0BA00-3AA0", 0)]
+        [InlineData("PAC3120", "7KM3120-0BA01-1DA0", 1)]
+        public void PasswordIsChanged(string type, string orderId, ushort protection)
         {
-            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
-            Device device = CreateDevice(TypeId.PAC4200);
+            StartDevice(type, orderId, "unit any\nholding 65294 0\nholding 65295 0\nholding 65296 0\nholding 65297 0\n");
+            m_Device.HoldingRegisters[65299] = protection;
+            Device device = type == "PAC4200" ? CreateDevice(TypeId.PAC4200) : CreateDeviceBelowGateway(TypeId.PAC3120);
+            device.Password = "0";
             var feedback = new TestFeedback();
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             var okWithEmptyPassword = true;
@@ -494,6 +499,28 @@ namespace PowerConfig.Tests
             Assert.False(okWithLetters);
             Assert.False(enable.Status.IsProblematic || enable.Status.IsCancelled, enable.Status.ToString());
             Assert.Equal(new ushort[] { 0, 555, 0, 555, 0, (ushort)protection }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+        }
+
+        /// <summary>
+        /// Download security settings of a PAC3220 whose display and Modbus access are protected (3) sends the project's
+        /// protection (display only, 1) with the device's password; the project keeps it.
+        /// </summary>
+        [Fact]
+        public void Pac3220SecuritySettingsSendTheProjectsPasswordProtection()
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "holding 65294 0\nholding 65295 888\nholding 65296 0\nholding 65297 888\nholding 65302 0\nholding 65303 0\nholding 62997 0\nholding 62998 0\n");
+            m_Device.HoldingRegisters[65299] = 3;
+            m_Device.HoldingRegisters[63013] = 502;
+            Device device = CreateDevice(TypeId.PAC3220);
+            device.Password = "888";
+            IDeviceProperty protection = device.ParameterSetProperties.Get<IDeviceProperty>("PasswordProtection");
+            device.SetValue(protection, 1);
+
+            DeviceAction download = Run(device, "DownloadSecuritySettings");
+
+            Assert.False(download.Status.IsProblematic || download.Status.IsCancelled, download.Status.ToString());
+            Assert.Equal(new ushort[] { 0, 888, 0, 888, 0, 1 }, Enumerable.Range(65294, 6).Select(x => m_Device.HoldingRegisters[(ushort)x]).ToArray());
+            Assert.Equal(1, protection.Value.ToInt());
         }
 
         /// <summary>

@@ -1456,7 +1456,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// <summary>
         /// Reads the two words of the password protection register: PasswordProtected when the
         /// second word holds one of protectionBits. With keepValue the words are kept in the
-        /// property, where the firmware update reads the level.
+        /// property, where the firmware update reads the level; without, the project's value stays.
         /// </summary>
         protected bool ReadPasswordRequirement(bool keepValue, int protectionBits)
         {

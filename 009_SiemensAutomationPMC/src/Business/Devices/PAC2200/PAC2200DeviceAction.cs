@@ -52,11 +52,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
 
         /// <summary>
         /// The second word of the password protection register holds the protection bits: 1 display,
-        /// 2 Modbus. The value is kept in the property, where the firmware update reads the level.
+        /// 2 Modbus. A firmware update keeps the value in the property, where it reads the level; other
+        /// actions leave the project's value, the wanted level that Download security settings sends.
         /// </summary>
         public override bool CheckPasswordRequirement()
         {
-            return ReadPasswordRequirement(true, ushort.MaxValue);
+            return ReadPasswordRequirement(this is IFirmwareFilePath, ushort.MaxValue);
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using Siemens.Automation.PMC.Business.Devices.PAC3120.Modbus;
 using Siemens.Automation.PMC.Business.Devices.PAC2200;
 using Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus;
-using Siemens.Automation.PMC.Business.Properties;
-using Siemens.Automation.PMC.Business.Properties.TypeConverters;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Parameter;
 
@@ -27,7 +25,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120
 
         public override bool CheckPasswordRequirement()
         {
-            return ReadPasswordRequirement(true, ushort.MaxValue);
+            return ReadPasswordRequirement(this is IFirmwareFilePath, ushort.MaxValue);
         }
 
         public override PasswordValidationResult PasswordValidation(string enteredPassword, int count = 0, int sum = 0)
@@ -41,11 +39,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120
         }
 
         /// <summary>
-        /// Writes old and new password with the protection level the device has now.
+        /// Writes old and new password with the protection bits the device has now.
         /// </summary>
         protected bool ChangePassword(ushort oldPassword, ushort newPassword)
         {
-            return SendPasswordCommand(oldPassword, newPassword, (ushort)TransportValueConverter.TransportValueToInt32(Device.ParameterSetProperties.Get<IDeviceProperty>("PasswordProtection").TransportValue));
+            return SendPasswordCommand(oldPassword, newPassword, (ushort)((DisplayProtected ? 1 : 0) + (ModbusProtected ? 2 : 0)));
         }
 
         protected override ICommunicationMaster CreateTcpMaster(byte modbusAddress, IModbusTransport transport)

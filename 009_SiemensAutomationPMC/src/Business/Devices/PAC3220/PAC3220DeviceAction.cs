@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220
         /// </summary>
         public override bool CheckPasswordRequirement()
         {
-            return ReadPasswordRequirement(true, ushort.MaxValue);
+            return ReadPasswordRequirement(this is IFirmwareFilePath, ushort.MaxValue);
         }
 
         public override PasswordValidationResult PasswordValidation(string enteredPassword, int count = 0, int sum = 0)
