@@ -36,9 +36,11 @@ namespace PowerConfig.Tests
                 // windows made on a test's own thread share the X connection: Mono's invalid-area list of a window may be
                 // changed by that thread while this one reads it, which throws out of the loop (a changed list, or an area
                 // gone); the loop goes on
+                // and so it does after a quit: Mono answers an exception in a window's message handling, on any thread, with
+                // Application.Exit, whose quit goes to the thread of the first window, this one
                 while (true)
                 {
-                    try { Application.Run(); return; }
+                    try { Application.Run(); }
                     catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException) { }
                 }
             }) { IsBackground = true };
