@@ -441,24 +441,8 @@ namespace PowerConfig.Tests
             m_Device.HoldingRegisters[65299] = protection;
             IProjectItemHandle handle = MeterBelowModbusGateway(TypeId.PAC3120);
             handle.GetBody<Device>().Password = password.ToString();
-
-            var module = new byte[48 + 300];
-            module[2] = 9;
-            module[3] = 16;
-            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
-            Encoding.ASCII.GetBytes("V3.2.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
-            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
-            uint crc = Crc32.Calculate(uint.MaxValue, module);
-            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
-            string file = Path.Combine(Path.GetTempPath(), "hpacfw_pac3120.fwp");
-            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
-            {
-                var content = new XDocument(new XElement("Content", new XElement("ProductName", "PAC3120"), new XElement("ProductVersion", "V3.2.0"),
-                    new XElement("Modules", new XElement("Module", "app.bin"))));
-                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
-                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
-            }
-            feedback.FileNames.Enqueue(file);
+            byte[] module;
+            feedback.FileNames.Enqueue(FirmwarePackage("PAC3120", "V3.2.0", 16, out module));
             var menu = new DeviceMenu(new BarSubItem());
             menu.Update(handle);
 
@@ -470,6 +454,58 @@ namespace PowerConfig.Tests
             Assert.Equal(module.Skip(48).Take(300).ToArray(), m_Device.Files[16 << 8 | 9].ToArray());
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages);
             Assert.Equal(new ushort[] { 0, password, 0, password, 0, protection }, Registers(65294, 6));
+        }
+
+        /// <summary>An own firmware package (.fwp): Content.xml naming the product and version, one module of stream 9 for the device id (a 48-byte header, 300 bytes of payload, its CRC).</summary>
+        private static string FirmwarePackage(string product, string version, byte device, out byte[] module)
+        {
+            module = new byte[48 + 300];
+            module[2] = 9;
+            module[3] = device;
+            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
+            Encoding.ASCII.GetBytes((version + "-0.0.1.0").PadRight(40)).CopyTo(module, 8);
+            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
+            uint crc = Crc32.Calculate(uint.MaxValue, module);
+            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+            string file = Path.Combine(Path.GetTempPath(), "hpacfw_" + product + version + ".fwp");
+            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
+            {
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", product), new XElement("ProductVersion", version),
+                    new XElement("Modules", new XElement("Module", "app.bin"))));
+                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
+                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
+            }
+            return file;
+        }
+
+        /// <summary>
+        /// A PAC3220 on Ethernet at firmware V3.1.0 (its device identification): Device &gt; Update firmware with its own
+        /// package runs the update path the PAC3220, PAC2200, PAC3200T and PAC1020 share (their sets' FirmwareList, update
+        /// mode bit, FirmwareState and update commands): a V3.2.0 package enters update mode (1511), prepares (1512), is
+        /// written as the device file (device 15, stream 9), verified (1515) and update mode is left (1516); the stand-in's
+        /// update mode is bit 1 of the PAC3220's Local_Device_Status/DiagnosticsAndStatus (set register 203, stand-in value 2). A
+        /// package of an older version is refused before anything is written.
+        /// </summary>
+        [Theory]
+        [InlineData("V3.2.0", true)]
+        [InlineData("V3.0.0", false)]
+        public void Pac3220FirmwareIsUpdatedFromItsOwnPackage(string version, bool written)
+        {
+            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "devid V3.1.0\nunanswered 1510\nonwrite 1510 202 2\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 202 0\nfile 15 9\nholding 0 0\nholding 6 0\n"
+                + string.Concat(new[] { 202, 203, 511 }.Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
+            var feedback = new TestFeedback { Answer = DialogResult.Yes };
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            Device device = CreateDevice(TypeId.PAC3220, false);
+            byte[] module;
+            feedback.FileNames.Enqueue(FirmwarePackage("PAC3220", version, 15, out module));
+            var menu = new DeviceMenu(new BarSubItem());
+            menu.Update(device.Handle);
+
+            menu.OnItemClick("UpdateFirmware");
+
+            Assert.Equal(written ? new ushort[] { 0x815, 15 << 8 | 9, 0, (ushort)(module.Length - 4), 0x815, 0 } : new ushort[6], Registers(1510, 6));
+            Assert.Equal(written ? module.Skip(48).Take(300).ToArray() : new byte[0], m_Device.Files[15 << 8 | 9].ToArray());
+            Assert.Equal(written, feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE));
         }
 
         /// <summary>
