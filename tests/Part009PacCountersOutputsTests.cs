@@ -479,32 +479,34 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A PAC3220 on Ethernet at firmware V3.1.0 (its device identification): Device &gt; Update firmware with its own
-        /// package runs the update path the PAC3220, PAC2200, PAC3200T and PAC1020 share (their sets' FirmwareList, update
+        /// A PAC3220 or PAC2200 on Ethernet at firmware V3.1.0 (its device identification): Device &gt; Update firmware with its
+        /// own package runs the update path the PAC3220, PAC2200, PAC3200T and PAC1020 share (their sets' FirmwareList, update
         /// mode bit, FirmwareState and update commands): a V3.2.0 package enters update mode (1511), prepares (1512), is
-        /// written as the device file (device 15, stream 9), verified (1515) and update mode is left (1516); the stand-in's
-        /// update mode is bit 1 of the PAC3220's Local_Device_Status/DiagnosticsAndStatus (set register 203, stand-in value 2). A
-        /// package of an older version is refused before anything is written.
+        /// written as the device file (the type's device id, stream 9), verified (1515) and update mode is left (1516), and
+        /// the update's closing check takes the firmware read back into the set's I&amp;M 0. The stand-in's update mode: bit 1
+        /// of the PAC3220's Local_Device_Status/DiagnosticsAndStatus (set register 203, value 2), bit 0 of the PAC2200's (511,
+        /// value 256). A package of an older version is refused before anything is written.
         /// </summary>
         [Theory]
-        [InlineData("V3.2.0", true)]
-        [InlineData("V3.0.0", false)]
-        public void Pac3220FirmwareIsUpdatedFromItsOwnPackage(string version, bool written)
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0", 15, 202, 2, "V3.2.0", true)]
+        [InlineData("PAC2200", "7KM2200-2EA30-1EA1", 12, 510, 256, "V3.2.0", true)]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0", 15, 202, 2, "V3.0.0", false)]
+        public void MeterFirmwareIsUpdatedFromItsOwnPackage(string type, string orderId, byte deviceId, int updateMode, int updateModeValue, string version, bool written)
         {
-            StartDevice("PAC3220", "7KM3220-0BA01-1DA0", "devid V3.1.0\nunanswered 1510\nonwrite 1510 202 2\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 202 0\nfile 15 9\nholding 0 0\nholding 6 0\n"
-                + string.Concat(new[] { 202, 203, 511 }.Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
+            StartDevice(type, orderId, "devid V3.1.0\nunanswered 1510\nonwrite 1510 " + updateMode + " " + updateModeValue + "\nonwrite 1511 511 256\nonwrite 1514 511 0\nonwrite 1515 " + updateMode + " 0\nfile " + deviceId + " 9\nholding 0 0\nholding 6 0\n"
+                + string.Concat(new[] { 202, 203, 510, 511 }.Concat(Enumerable.Range(1510, 8)).Select(x => "holding " + x + " 0\n")));
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
-            Device device = CreateDevice(TypeId.PAC3220, false);
+            Device device = CreateDevice((TypeId)typeof(TypeId).GetField(type).GetValue(null), false);
             byte[] module;
-            feedback.FileNames.Enqueue(FirmwarePackage("PAC3220", version, 15, out module));
+            feedback.FileNames.Enqueue(FirmwarePackage(type, version, deviceId, out module));
             var menu = new DeviceMenu(new BarSubItem());
             menu.Update(device.Handle);
 
             menu.OnItemClick("UpdateFirmware");
 
-            Assert.Equal(written ? new ushort[] { 0x815, 15 << 8 | 9, 0, (ushort)(module.Length - 4), 0x815, 0 } : new ushort[6], Registers(1510, 6));
-            Assert.Equal(written ? module.Skip(48).Take(300).ToArray() : new byte[0], m_Device.Files[15 << 8 | 9].ToArray());
+            Assert.Equal(written ? new ushort[] { 0x815, (ushort)(deviceId << 8 | 9), 0, (ushort)(module.Length - 4), 0x815, 0 } : new ushort[6], Registers(1510, 6));
+            Assert.Equal(written ? module.Skip(48).Take(300).ToArray() : new byte[0], m_Device.Files[(ushort)(deviceId << 8 | 9)].ToArray());
             Assert.Equal(written, feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE));
         }
 
