@@ -60,22 +60,21 @@ namespace PowerConfig.Tests
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
-        /// <summary>A .fwp package: Content.xml naming the product and its version, one module of a 48-byte header (stream, device id, size, version), the payload and its CRC.</summary>
-        private string MakePackage(string name, string product, byte deviceId, byte[] payload)
+        /// <summary>A .fwp package at the path: Content.xml naming the product and its version, one module of a 48-byte header (stream, device id, size, version), the payload and its CRC.</summary>
+        internal static string MakePackage(string file, string product, string version, byte deviceId, byte[] payload)
         {
             var module = new byte[48 + payload.Length];
             module[2] = 9; // the application stream
             module[3] = deviceId;
             BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
-            Encoding.ASCII.GetBytes("V3.2.0-0.0.1.0".PadRight(40)).CopyTo(module, 8);
+            Encoding.ASCII.GetBytes((version + "-0.0.1.0").PadRight(40)).CopyTo(module, 8);
             payload.CopyTo(module, 48);
             uint crc = Crc32.Calculate(uint.MaxValue, module);
             module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
 
-            string file = Path.Combine(m_Dir, name);
             using (var package = Package.Open(file, FileMode.Create))
             {
-                var content = new XDocument(new XElement("Content", new XElement("ProductName", product), new XElement("ProductVersion", "V3.2.0"),
+                var content = new XDocument(new XElement("Content", new XElement("ProductName", product), new XElement("ProductVersion", version),
                     new XElement("Modules", new XElement("Module", "app.bin"))));
                 using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
                 using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
@@ -115,7 +114,7 @@ namespace PowerConfig.Tests
             var payload = Enumerable.Range(0, 500).Select(i => (byte)i).ToArray();
             var feedback = new TestFeedback();
 
-            DeviceAction update = Update(MakePackage("pac4200.fwp", "PAC4200", 14, payload), feedback);
+            DeviceAction update = Update(MakePackage(Path.Combine(m_Dir, "pac4200.fwp"), "PAC4200", "V3.2.0", 14, payload), feedback);
 
             Assert.False(update.Status.IsProblematic, update.Status.ToString());
             // the last block: its index, the number of blocks, its length with its first byte
@@ -139,7 +138,7 @@ namespace PowerConfig.Tests
             // the rest of what the upload of the device's values reads
             foreach (int register in Enumerable.Range(63000, 20).Concat(Enumerable.Range(797, 4)).Concat(new[] { 50010, 50231, 50232, 65298, 65299 }))
                 m_Device.HoldingRegisters[(ushort)register] = 0;
-            string file = MakePackage("pac4200.fwp", "PAC4200", 14, new byte[500]);
+            string file = MakePackage(Path.Combine(m_Dir, "pac4200.fwp"), "PAC4200", "V3.2.0", 14, new byte[500]);
             WindowThread.Run(() =>
             {
                 System.Threading.SynchronizationContext mainContext = CommandProcessor.Instance.MainContext;
@@ -174,7 +173,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void WrongPackagesAreRefused()
         {
-            DeviceAction update = Update(MakePackage("pac2200.fwp", "PAC2200", 12, new byte[10]), new TestFeedback());
+            DeviceAction update = Update(MakePackage(Path.Combine(m_Dir, "pac2200.fwp"), "PAC2200", "V3.2.0", 12, new byte[10]), new TestFeedback());
             Assert.True(update.Status.Error.Is<WrongUpdatePackageError>(), update.Status.ToString());
 
             // a PAC4200 .bin: CRC of the rest first, layout 3, version V3.2.0 at 60, the marker at 64

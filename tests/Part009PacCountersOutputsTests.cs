@@ -441,8 +441,8 @@ namespace PowerConfig.Tests
             m_Device.HoldingRegisters[65299] = protection;
             IProjectItemHandle handle = MeterBelowModbusGateway(TypeId.PAC3120);
             handle.GetBody<Device>().Password = password.ToString();
-            byte[] module;
-            feedback.FileNames.Enqueue(FirmwarePackage("PAC3120", "V3.2.0", 16, out module));
+            byte[] payload = Enumerable.Range(48, 300).Select(x => (byte)x).ToArray();
+            feedback.FileNames.Enqueue(Part009FirmwareUpdateTests.MakePackage(Path.Combine(Path.GetTempPath(), "hpacfw_pac3120.fwp"), "PAC3120", "V3.2.0", 16, payload));
             var menu = new DeviceMenu(new BarSubItem());
             menu.Update(handle);
 
@@ -450,32 +450,10 @@ namespace PowerConfig.Tests
 
             // enter, the prepare naming the file (device 16, stream 9) and the module's size without its CRC, verify, leave
             // with confirm and the package's version; the file holds the payload
-            Assert.Equal(new ushort[] { 0x815, 16 << 8 | 9, 0, (ushort)(module.Length - 4), 0x815, 0 }, Registers(1510, 6));
-            Assert.Equal(module.Skip(48).Take(300).ToArray(), m_Device.Files[16 << 8 | 9].ToArray());
+            Assert.Equal(new ushort[] { 0x815, 16 << 8 | 9, 0, (ushort)(48 + payload.Length), 0x815, 0 }, Registers(1510, 6));
+            Assert.Equal(payload, m_Device.Files[16 << 8 | 9].ToArray());
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE, feedback.Messages);
             Assert.Equal(new ushort[] { 0, password, 0, password, 0, protection }, Registers(65294, 6));
-        }
-
-        /// <summary>An own firmware package (.fwp): Content.xml naming the product and version, one module of stream 9 for the device id (a 48-byte header, 300 bytes of payload, its CRC).</summary>
-        private static string FirmwarePackage(string product, string version, byte device, out byte[] module)
-        {
-            module = new byte[48 + 300];
-            module[2] = 9;
-            module[3] = device;
-            BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
-            Encoding.ASCII.GetBytes((version + "-0.0.1.0").PadRight(40)).CopyTo(module, 8);
-            for (int i = 48; i < module.Length; i++) module[i] = (byte)i;
-            uint crc = Crc32.Calculate(uint.MaxValue, module);
-            module = module.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
-            string file = Path.Combine(Path.GetTempPath(), "hpacfw_" + product + version + ".fwp");
-            using (var package = System.IO.Packaging.Package.Open(file, FileMode.Create))
-            {
-                var content = new XDocument(new XElement("Content", new XElement("ProductName", product), new XElement("ProductVersion", version),
-                    new XElement("Modules", new XElement("Module", "app.bin"))));
-                using (var stream = package.CreatePart(new Uri("/Content.xml", UriKind.Relative), "text/xml").GetStream()) content.Save(stream);
-                using (var stream = package.CreatePart(new Uri("/app.bin", UriKind.Relative), "application/octet-stream").GetStream()) stream.Write(module, 0, module.Length);
-            }
-            return file;
         }
 
         /// <summary>
@@ -498,15 +476,15 @@ namespace PowerConfig.Tests
             var feedback = new TestFeedback { Answer = DialogResult.Yes };
             AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
             Device device = CreateDevice((TypeId)typeof(TypeId).GetField(type).GetValue(null), false);
-            byte[] module;
-            feedback.FileNames.Enqueue(FirmwarePackage(type, version, deviceId, out module));
+            byte[] payload = Enumerable.Range(48, 300).Select(x => (byte)x).ToArray();
+            feedback.FileNames.Enqueue(Part009FirmwareUpdateTests.MakePackage(Path.Combine(Path.GetTempPath(), "hpacfw_" + type + version + ".fwp"), type, version, deviceId, payload));
             var menu = new DeviceMenu(new BarSubItem());
             menu.Update(device.Handle);
 
             menu.OnItemClick("UpdateFirmware");
 
-            Assert.Equal(written ? new ushort[] { 0x815, (ushort)(deviceId << 8 | 9), 0, (ushort)(module.Length - 4), 0x815, 0 } : new ushort[6], Registers(1510, 6));
-            Assert.Equal(written ? module.Skip(48).Take(300).ToArray() : new byte[0], m_Device.Files[(ushort)(deviceId << 8 | 9)].ToArray());
+            Assert.Equal(written ? new ushort[] { 0x815, (ushort)(deviceId << 8 | 9), 0, (ushort)(48 + payload.Length), 0x815, 0 } : new ushort[6], Registers(1510, 6));
+            Assert.Equal(written ? payload : new byte[0], m_Device.Files[(ushort)(deviceId << 8 | 9)].ToArray());
             Assert.Equal(written, feedback.Messages.Contains(Siemens.Automation.PMC.Properties.Resource.ErrorMsgUpdateFinishedSuccess_CAT_MESSAGE));
         }
 
