@@ -168,8 +168,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Configuration
                 throw new MeasuringPointAlreadyAssignedException("IDFromConsumer: " + mpConfig.IDFromConsumer.ToString());
 
             var mp2 = new SEAMeasuringPoint(mpConfig, new SEAMeasuringPointParams());
-            // A configuration that cannot be applied is only logged. The point is still checked
-            // and assigned with default SEA parameters.
+            // A configuration that cannot be applied is logged and rethrown, so the point is not
+            // assigned.
             try
             {
                 // A null or empty configuration leaves the default parameters in place.
@@ -179,6 +179,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Configuration
             catch (Exception e)
             {
                 logger.Error("Configuration property error: " + e.Message, e);
+                throw;
             }
 
             // check if all rules are kept
