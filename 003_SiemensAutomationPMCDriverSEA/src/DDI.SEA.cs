@@ -35,14 +35,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     perms = new ClientSecPerms();
                     reg = new Registers();
                     SqlDataReader RegRead = reg.GetNameableRegisterList(perms, this.DevID);
-                    while (RegRead.Read())
+                    try
                     {
-                        int RegID = RegRead.GetInt32(0);
-                        // Assumes every returned register ID is a valid index; an out-of-range ID
-                        // throws and ends the whole load.
-                        RegInfos[RegID].Nameable = true;
+                        while (RegRead.Read())
+                        {
+                            int RegID = RegRead.GetInt32(0);
+                            // Assumes every returned register ID is a valid index; an out-of-range ID
+                            // throws and ends the whole load.
+                            RegInfos[RegID].Nameable = true;
+                        }
                     }
-                    RegRead.Close();
+                    finally
+                    {
+                        RegRead.Close();
+                    }
                 }
 
                 for (int i = 0; i < NumRegs; i++)
@@ -55,29 +61,42 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Runs after InitReg so the stored name, scale and offset overwrite the
                     // defaults that InitReg sets.
                     SqlDataReader RegRead = reg.GetCustomRegisterList(perms, this.DevID);
-                    while (RegRead.Read())
+                    try
                     {
-                        int RegID = RegRead.GetInt32(0);
-                        string RegName = RegRead.GetString(1);
-                        float RegScale = RegRead.GetFloat(2);
-                        float RegOffset = RegRead.GetFloat(3);
+                        while (RegRead.Read())
+                        {
+                            int RegID = RegRead.GetInt32(0);
+                            string RegName = RegRead.GetString(1);
+                            float RegScale = RegRead.GetFloat(2);
+                            float RegOffset = RegRead.GetFloat(3);
 
-                        // Copying the shared entry keeps the static RegInfos untouched, so a
-                        // custom name only affects this device's register.
-                        RegisterInfo tRegInfo = new RegisterInfo(RegInfos[RegID]);
-                        tRegInfo.Name = RegName;
-                        this.Regs[RegID].Info = tRegInfo;
-                        this.Regs[RegID].Scale = RegScale;
-                        this.Regs[RegID].Offset = RegOffset;
+                            // Copying the shared entry keeps the static RegInfos untouched, so a
+                            // custom name only affects this device's register.
+                            RegisterInfo tRegInfo = new RegisterInfo(RegInfos[RegID]);
+                            tRegInfo.Name = RegName;
+                            this.Regs[RegID].Info = tRegInfo;
+                            this.Regs[RegID].Scale = RegScale;
+                            this.Regs[RegID].Offset = RegOffset;
+                        }
                     }
-                    RegRead.Close();
+                    finally
+                    {
+                        RegRead.Close();
+                    }
                 }
             }
             catch (Exception eInitRegInfo)
             {
-                // Errors are only logged; registers already set keep their values and the rest
-                // stay at defaults.
+                // Errors are logged; registers already set keep their values, and any register
+                // not yet created is created with the defaults.
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + eInitRegInfo.Message, EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                {
+                    if (Regs[i] == null)
+                    {
+                        InitReg(i);
+                    }
+                }
             }
         }
     }
