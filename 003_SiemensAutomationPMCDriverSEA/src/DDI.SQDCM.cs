@@ -34,14 +34,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     perms = new ClientSecPerms();
                     regsAccess = new Registers();
                     SqlDataReader rdr = regsAccess.GetNameableRegisterList(perms, this.DevID);
-                    while (rdr.Read())
+                    try
                     {
-                        int reg = rdr.GetInt32(0);
-                        // Sets the flag on the shared static RegInfos entry, before InitReg runs,
-                        // so every register set up afterwards sees it.
-                        RegInfos[reg].Nameable = true;
+                        while (rdr.Read())
+                        {
+                            int reg = rdr.GetInt32(0);
+                            // Sets the flag on the shared static RegInfos entry, before InitReg runs,
+                            // so every register set up afterwards sees it.
+                            RegInfos[reg].Nameable = true;
+                        }
                     }
-                    rdr.Close();
+                    finally
+                    {
+                        rdr.Close();
+                    }
                 }
 
                 // Runs for every register whether or not the database is used.
@@ -56,27 +62,40 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     // update with custom information from REGISTERS table
                     SqlDataReader rdr = regsAccess.GetCustomRegisterList(perms, this.DevID);
-                    while (rdr.Read())
+                    try
                     {
-                        int reg = rdr.GetInt32(0);
-                        string name = rdr.GetString(1);
-                        float scale = rdr.GetFloat(2);
-                        float offs = rdr.GetFloat(3);
-                        // Copies the static description so the custom name changes only this
-                        // device's register.
-                        RegisterInfo ri = new RegisterInfo(RegInfos[reg]);
-                        ri.Name = name;
-                        this.Regs[reg].Info = ri;
-                        this.Regs[reg].Scale = scale;
-                        this.Regs[reg].Offset = offs;
+                        while (rdr.Read())
+                        {
+                            int reg = rdr.GetInt32(0);
+                            string name = rdr.GetString(1);
+                            float scale = rdr.GetFloat(2);
+                            float offs = rdr.GetFloat(3);
+                            // Copies the static description so the custom name changes only this
+                            // device's register.
+                            RegisterInfo ri = new RegisterInfo(RegInfos[reg]);
+                            ri.Name = name;
+                            this.Regs[reg].Info = ri;
+                            this.Regs[reg].Scale = scale;
+                            this.Regs[reg].Offset = offs;
+                        }
                     }
-                    rdr.Close();
+                    finally
+                    {
+                        rdr.Close();
+                    }
                 }
             }
             catch (Exception ex)
             {
                 LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + ex.Message,
                     System.Diagnostics.EventLogEntryType.Error);
+                for (int reg = 0; reg < NumRegs; reg++)
+                {
+                    if (Regs[reg] == null)
+                    {
+                        InitReg(reg);
+                    }
+                }
             }
         }
     }
