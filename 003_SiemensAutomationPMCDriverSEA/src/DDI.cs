@@ -346,7 +346,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			// one after reaches 5 and polls, so the poll happens on the second call instead of up
 			// to five calls later.
 			PollCount = PollPriority - 2;
-			if (PollCount < 0) PollCount = 0;
+			if (PollPriority < 2) PollCount = 0;
 		}
 
 		// Force language pack update
@@ -909,21 +909,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case RegTypes.SHORT:
 					// Bytes are stored low byte first. For example 300 gives OutValue[0]=44 and
 					// OutValue[1]=1, because 300 = 1*256 + 44.
-					R.OutValue[0] = (byte) ((short) V % 256);
-					R.OutValue[1] = (byte) ((short) V / 256);
+					R.OutValue[0] = (byte) ((short) V & 0xFF);
+					R.OutValue[1] = (byte) (((short) V >> 8) & 0xFF);
 					break;
 				case RegTypes.USHORT:
 					R.OutValue[0] = (byte) ((ushort) V % 256);
 					R.OutValue[1] = (byte) ((ushort) V / 256);
 					break;
 				case RegTypes.INT:
-					// Going through long lets negative values pass through the divisions. The
-					// bytes are split low byte first like UINT below, for example 65536 gives
-					// 0,0,1,0.
-					R.OutValue[0] = (byte) ((long) V        %256);
-					R.OutValue[1] = (byte) ((((long) V)/256) %256);
-					R.OutValue[2] = (byte) ((((long) V)/65536) %256);
-					R.OutValue[3] = (byte) ((((long) V)/16777216) %256);
+					// Going through long and shifting keeps the two's complement bytes of negative
+					// values. The bytes are split low byte first like UINT below, for example
+					// 65536 gives 0,0,1,0.
+					R.OutValue[0] = (byte) ((long) V        & 0xFF);
+					R.OutValue[1] = (byte) ((((long) V) >> 8) & 0xFF);
+					R.OutValue[2] = (byte) ((((long) V) >> 16) & 0xFF);
+					R.OutValue[3] = (byte) ((((long) V) >> 24) & 0xFF);
 					break;
 				case RegTypes.UINT:
 					R.OutValue[0] = (byte) ((uint) V        %256);
@@ -939,6 +939,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					byte[] Out = R.OutValue;
 					SetFloat (ref Out, (float) V);
 					R.OutValue = Out;
+					break;
+				case RegTypes.DOUBLE:
+					byte[] DOut = R.OutValue;
+					SetDouble (ref DOut, V);
+					R.OutValue = DOut;
 					break;
 			}
 			R.SetRequest = true;
@@ -1291,6 +1296,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 catch (Exception E)
                 {
                     string err = E.Message;
+                    LogWriteEntry (LogLevel.ALWAYS, "ConfigWrite: " + err, EventLogEntryType.Error);
                 }
 
                 con.Close();
@@ -2069,13 +2075,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		///  strlen (with offset)
 		/// </summary>
 		public static int strlen (byte[] Str, int Offset)
-		{	int i;
+		{	int i = 0;
 			try
 			{	for (i = 0; Str[Offset+i] != 0; i++) ;
 				return i;
 			}
 			catch(Exception)	// we may get to a place we don't want to ...
-			{return 0;
+			{return i;
 			}
 
 		}
