@@ -30,13 +30,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					reg = new Registers();
 					// Get a list of Nameable registers
 					SqlDataReader drList = reg.GetNameableRegisterList(perms, DevID);					
+					try
+					{
 					while (drList.Read()) 
 					{
 						int regID = drList.GetInt32(0);
 						// Register IDs from the database index RegInfos directly.
 						RegInfos[regID].Nameable = true;              
 					}
-					drList.Close();
+					}
+					finally
+					{
+						drList.Close();
+					}
 				}
 			
 				//Initialize the Registers array   
@@ -49,6 +55,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				{
 					// Read the customized DD Info if applicable
 					SqlDataReader drCust = reg.GetCustomRegisterList(perms, DevID);
+					try
+					{
 					while (drCust.Read()) 
 					{
 						int regID = drCust.GetInt32(0);					
@@ -64,12 +72,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[regID].Scale = scale;
 						Regs[regID].Offset = offset;						
 					}
-					drCust.Close();
+					}
+					finally
+					{
+						drCust.Close();
+					}
 				}
 			}
 			catch(Exception err)
 			{
 				LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. "+err.Message, EventLogEntryType.Error);				
+				for (int i=0; i<NumRegs; i++)
+					if (Regs[i] == null)
+						InitReg(i);
 			}
 		}
 	}
