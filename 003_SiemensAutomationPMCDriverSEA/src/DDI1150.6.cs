@@ -51,7 +51,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					Buf = $"{(byte)V}";
 					break;
 				case 24:
-					Buf = $"{(byte)V}";
+					Buf = $"{(sbyte)V}";
 					break;
 				case 26:
 					Buf = $"{(float)V:F2}";
@@ -143,12 +143,12 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					// The mantissa comes from the first two bytes. hex[2] carries a 5-bit exponent
 					// in its low bits and three flag bits above them.
 					short num = Short(hex);
-					byte b = (byte)(hex[2] & 0x1F);
-					// When bit 0x10 is set, adding 224 also sets the top three bits of the
-					// exponent byte.
+					sbyte b = (sbyte)(hex[2] & 0x1F);
+					// When bit 0x10 is set, subtracting 32 sign-extends the 5-bit exponent so it
+					// becomes negative.
 					if ((hex[2] & 0x10) != 0)
 					{
-						b = (byte)(b + 224);
+						b = (sbyte)(b - 32);
 					}
 					// When bit 0x40 is clear, the reading is returned as the marker 99999 instead
 					// of a value.
@@ -172,10 +172,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
 				case 16:
 					short value = Short(hex);
-					byte b2 = (byte)(hex[2] & 0x1F);
+					sbyte b2 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b2 = (byte)(b2 + 224);
+						b2 = (sbyte)(b2 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -193,10 +193,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
 				case 17:
 					short value2 = Short(hex);
-					byte b3 = (byte)(hex[2] & 0x1F);
+					sbyte b3 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b3 = (byte)(b3 + 224);
+						b3 = (sbyte)(b3 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -214,10 +214,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
 				case 48:
 					short value3 = Short(hex);
-					byte b4 = (byte)(hex[2] & 0x1F);
+					sbyte b4 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b4 = (byte)(b4 + 224);
+						b4 = (sbyte)(b4 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -237,10 +237,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
 				case 49:
 					short value4 = Short(hex);
-					byte b5 = (byte)(hex[2] & 0x1F);
+					sbyte b5 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b5 = (byte)(b5 + 224);
+						b5 = (sbyte)(b5 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -527,7 +527,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				case 20:
 					// Eight characters are written from the 32-bit value. A fraction in V is
 					// truncated by the cast.
-					int num = (int)V;
+					uint num = (uint)(int)V;
 					if (num / 268435456 % 16 > 9)
 						R.OutValue[7] = (byte)(55 + num / 268435456 % 16);
 					else
@@ -599,7 +599,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					break;
 
 				case 22:
-					short num3 = (short)V;
+					ushort num3 = (ushort)(short)V;
 					// 16-bit types write four characters and leave OutValue[4] and above
 					// untouched.
 					if (num3 / 4096 % 16 > 9)
