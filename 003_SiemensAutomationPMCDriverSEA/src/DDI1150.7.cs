@@ -301,6 +301,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								break;
 						
 							case 30:	//	Configuration	
+								bool AllConfigValid = true;
+								for (int RegId = 113; RegId <= 308; RegId++)
+								{
+									if (RegPktInfos[RegId].SetPkt == 30 && !Regs[RegId].SetRequest && !Regs[RegId].ValueValid())
+									{
+										Regs[RegId].GetRequest = true;
+										AllConfigValid = false;
+									}
+								}
+								if (!AllConfigValid) break;
 								((INCOMProtocol)S).SendPacket(OutPkt, LCB, this, OutPkt, TypeName);
 						
 								// Send is cleared here, before the reply arrives, so the
@@ -387,10 +397,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										}
 										else
 										{
-											// A register that is not yet valid is queued for
-											// reading, and this break leaves the whole register
-											// loop. Registers after it are not packed, but the
-											// block is still sent.
+											// A register that is not yet valid was already queued
+											// for reading by the check before the header, which
+											// holds the block back, so this break is only a
+											// safeguard.
 											if (! Regs[RegId].ValueValid())
 											{
 												Regs[RegId].GetRequest = true;
@@ -752,8 +762,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 				}
-				catch (Exception) 
-				{}
+				catch (Exception e) 
+				{
+					sqlConnection.Close();
+					return e.Message;
+				}
 				sqlConnection.Close();
 
 				return 582.ToString() + " registers OK";
