@@ -904,6 +904,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog applog = new EventLog("Application");
                 applog.Source = "Access Energy Manager DDI";
                 applog.WriteEntry("Error in InitStaticRegInfo. "+ex.Message, EventLogEntryType.Error);
+                applog.Dispose();
             }
             // Every slot must be filled after setup. The first empty index is logged and the check
             // stops there, and the driver carries on with that slot null.
@@ -914,6 +915,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog applog = new EventLog("Application");
                     applog.Source = "Access Energy Manager DDI";
                     applog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + R, EventLogEntryType.Error);
+                    applog.Dispose();
                     return;
                 }
             }
@@ -943,12 +945,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // The nameable flags are set on the static RegInfos shared by every instance
                     // of this device type, not on this instance only.
                     SqlDataReader rdr = R.GetNameableRegisterList(csp, DevID);
+                    try
+                    {
                     while (rdr.Read())
                     {
                         int RegID = rdr.GetInt32(0);
                         RegInfos[RegID].Nameable = true;
                     }
-                    rdr.Close();
+                    }
+                    finally
+                    {
+                        rdr.Close();
+                    }
                 }
                 // Registers are created only after the nameable flags are set, because each
                 // Register refers to its shared RegisterInfo.
@@ -959,6 +967,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (UseAEM_DB)
                 {
                     SqlDataReader rdr = R.GetCustomRegisterList(csp, DevID);
+                    try
+                    {
                     while (rdr.Read())
                     {
                         int RegID = rdr.GetInt32(0);
@@ -973,12 +983,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[RegID].Scale = Scale;
                         Regs[RegID].Offset = Offset;
                     }
-                    rdr.Close();
+                    }
+                    finally
+                    {
+                        rdr.Close();
+                    }
                 }
             }
             catch (Exception e)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+                for (int R0 = 0; R0 < NumRegs; R0++)
+                {
+                    if (Regs[R0] == null)
+                    {
+                        InitReg(R0);
+                    }
+                }
             }
         }
 
@@ -1667,9 +1688,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case (ushort)DataTypes.IP_PAC3200M:
 					return (((R.Value[0] * 256 + R.Value[1]) * 256 + R.Value[2]) * 256d + R.Value[3]);
 				case (ushort)DataTypes.Version_PAC3200M:
-					// Only bytes 0-2 are packed, matching the layout that SprintfdValue expects,
-					// so byte 3 is left out.
-					return ((R.Value[0] * 256 + R.Value[1]) * 256 + R.Value[2]);
+					// Only bytes 1-3 are packed, matching the layout that SprintfdValue expects,
+					// so the prefix character in byte 0 is left out.
+					return ((R.Value[1] * 256 + R.Value[2]) * 256 + R.Value[3]);
 				case (ushort)DataTypes.Slot1Status_PAC3200M:
 					return R.Value[0];
 				case (ushort)DataTypes.Slot1Comms_PAC3200M:
@@ -2833,11 +2854,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         // PasswordTest records the rejected function code (16 with the exception
                         // bit) so a listener can tell a rejected password from an accepted one,
-                        // which stores plain 16. The callbacks run on the Slot1_Status register,
-                        // not on PasswordTest.
+                        // which stores plain 16. The callbacks run on the PasswordTest register.
                         Regs[(int)RegEnum.PasswordTest_PAC3200M].Value[0] = (byte)(FN_WRITE_MULT_REGS | FN_ERROR_FLAG);
                         Regs[(int)RegEnum.PasswordTest_PAC3200M].ValueSet = true;
-                        Regs[(int)RegEnum.Slot1_Status_PAC3200M].DoCallBacks();
+                        Regs[(int)RegEnum.PasswordTest_PAC3200M].DoCallBacks();
                     }
                 }
                 // When DevT is 2, the optional IM3 and IM4 reads are given up as "not available".
@@ -2903,7 +2923,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						int ldataB = (int)(i - BeginReg) / 8;
 						// A reply shorter than the requested bit count ends processing; the
 						// registers read so far keep their new values.
-						if ((3 + ldataB) > Pkt.Len)
+						if ((3 + ldataB) >= Pkt.Len)
 						{
 							return;
 						}
@@ -2941,7 +2961,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					int DataLoc = 0;
 					for (int i = (int)BeginReg; i <= (int)EndReg; i++)
 					{
-						if (DataLoc > Pkt.Len)
+						if (3 + DataLoc + 2 > Pkt.Len)
 						{
 							return;
 						}
@@ -3357,8 +3377,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     con.Close();
                     return ((int)RegEnum.NumRegs).ToString() + " registers OK";
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    con.Close();
+                    return e.Message;
                 }
                 con.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
