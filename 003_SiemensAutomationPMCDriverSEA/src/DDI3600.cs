@@ -372,6 +372,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				EventLog eventLog = new EventLog("Application");
 				eventLog.Source = "Access Energy Manager DDI";
 				eventLog.WriteEntry ("Error in InitStaticRegInfo. "  + ex.Message , EventLogEntryType.Error);
+				eventLog.Dispose();
 			}
 			// Any slot left unfilled, for example because an exception stopped the list early, is
 			// logged at the first gap.
@@ -382,6 +383,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					EventLog eventLog = new EventLog("Application");
 					eventLog.Source = "Access Energy Manager DDI";
 					eventLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + R , EventLogEntryType.Error);
+					eventLog.Dispose();
 					return;
 				}
 			}
@@ -401,6 +403,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					registers = new Registers();
 					// mark nameable registers
 					SqlDataReader NameableListReader = registers.GetNameableRegisterList(CSP, DevID);
+					try
+					{
 					while (NameableListReader.Read())
 					{
 						int RegID = NameableListReader.GetInt32(0);
@@ -408,7 +412,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// rest of the setup loading.
 						RegInfos [RegID].Nameable = true;
 					}
-					NameableListReader.Close();
+					}
+					finally
+					{
+						NameableListReader.Close();
+					}
 				}
 				for (int N = 0 ; N < NumRegs ; N++) 
 				{
@@ -418,6 +426,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				{
 					// Assign custom names, scaling, and offsets.
 					SqlDataReader customListReader = registers.GetCustomRegisterList(CSP, DevID);
+					try
+					{
 					while (customListReader.Read())
 					{
 						int RegID = customListReader.GetInt32(0);
@@ -432,12 +442,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[RegID].Scale = Scale;
 						Regs[RegID].Offset = Offset;
 					}
-					customListReader.Close();
+					}
+					finally
+					{
+						customListReader.Close();
+					}
 				}
 			}
 			catch (Exception ex)
 			{
 				this.LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. "  + ex.Message , EventLogEntryType.Error);
+				for (int N = 0 ; N < NumRegs ; N++) 
+				{
+					if (Regs[N] == null)
+					{
+						InitReg (N);
+					}
+				}
 			}
 		}
 		private void InitRegPktInfo()
@@ -978,7 +999,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			TxPkt.DevT = 253;
 			TxPkt.MsgT = PktInfos[(int)PktEnum.WriteSetup_3600].MsgT;
 			TxPkt.Len = PktInfos[(int)PktEnum.WriteSetup_3600].Len;
-			TxPkt.Addr = (byte)Address;
+			TxPkt.Addr = (ushort)Address;
 			TxPkt.Response = false;
 			TxPkt.Name = Name;
 			for(int r = 0; r < NumRegs; r++)
@@ -1245,10 +1266,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				conn.Close ();
-				return ((int)RegEnum.NumRegs) + " registers OK";
+				return ex.Message;
 			}
 			conn.Close ();
 			return ((int)RegEnum.NumRegs) + " registers OK";
