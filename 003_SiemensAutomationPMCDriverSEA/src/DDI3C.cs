@@ -341,6 +341,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				Log.Source = "Access Energy Manager DDI";
 				Log.WriteEntry("Error in InitStaticRegInfo. "+e.Message,EventLogEntryType.Error);
+				Log.Dispose();
 			}
 
 
@@ -354,6 +355,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 					Log.Source = "Access Energy Manager DDI";
 					Log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+i,EventLogEntryType.Error);
+					Log.Dispose();
                     return;
 				}
 			}
@@ -382,13 +384,24 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					// every device of this type, and it must be set before InitReg so the new
 					// registers see it. A register ID from the database outside 0..NumRegs-1
 					// throws, and the catch below logs it.
-					SqlDataReader objDR = objRegisters.GetNameableRegisterList(objClientSecPerms,(int)this.DevID);
-					while (objDR.Read())
+					SqlDataReader objDR = null;
+					try
 					{
-						int iRegID = (int)(objDR.GetInt32(0));
-						RegInfos[iRegID].Nameable	= true;
+						objDR = objRegisters.GetNameableRegisterList(objClientSecPerms,(int)this.DevID);
+						while (objDR.Read())
+						{
+							int iRegID = (int)(objDR.GetInt32(0));
+							RegInfos[iRegID].Nameable	= true;
+						}
 					}
-					objDR.Close();
+					catch (Exception e)
+					{
+						LogWriteEntry(DDI.LogLevel.ALWAYS,"Error in InitRegInfo. "+e.Message,EventLogEntryType.Error);
+					}
+					finally
+					{
+						if (objDR != null) objDR.Close();
+					}
 				}
 
 				for (int i=0;i<(int)RegEnum.NumRegs;i++)
@@ -399,21 +412,27 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (UseAEM_DB)
 				{
 					SqlDataReader objDR = objRegisters.GetCustomRegisterList(objClientSecPerms,(int)this.DevID);
-					while (objDR.Read())
+					try
 					{
-						int iRegID				= (int)(objDR.GetInt32(0));
-						String CustomName		=		(objDR.GetString(1));
-						float fScale			=		(objDR.GetFloat(2));
-						float fOffset			=		(objDR.GetFloat(3));
-						// The custom name goes on a copy of the shared info, so other devices of
-						// the same type keep the default name.
-						RI = new RegisterInfo(RegInfos[iRegID]);
-						RI.Name	= CustomName;
-						Regs[iRegID].Info		= RI;
-						Regs[iRegID].Scale		= fScale;
-						Regs[iRegID].Offset		= fOffset;
+						while (objDR.Read())
+						{
+							int iRegID				= (int)(objDR.GetInt32(0));
+							String CustomName		=		(objDR.GetString(1));
+							float fScale			=		(objDR.GetFloat(2));
+							float fOffset			=		(objDR.GetFloat(3));
+							// The custom name goes on a copy of the shared info, so other devices of
+							// the same type keep the default name.
+							RI = new RegisterInfo(RegInfos[iRegID]);
+							RI.Name	= CustomName;
+							Regs[iRegID].Info		= RI;
+							Regs[iRegID].Scale		= fScale;
+							Regs[iRegID].Offset		= fOffset;
+						}
 					}
-					objDR.Close();
+					finally
+					{
+						objDR.Close();
+					}
 				}
 			}
 			catch (Exception e)
