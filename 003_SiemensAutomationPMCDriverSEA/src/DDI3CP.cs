@@ -808,6 +808,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				aEventLog = new System.Diagnostics.EventLog("Application");
 				aEventLog.Source = "Access Energy Manager DDI";
 				aEventLog.WriteEntry("Error in InitStaticRegInfo. "+E.Message,System.Diagnostics.EventLogEntryType.Error);
+				aEventLog.Dispose();
 			}
 			for(int i = 0; i < n; i++)
 			{
@@ -817,6 +818,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					aEventLog = new System.Diagnostics.EventLog("Application");
 					aEventLog.Source = "Access Energy Manager DDI";
 					aEventLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+i,System.Diagnostics.EventLogEntryType.Error);
+					aEventLog.Dispose();
 					return;
 				}
 			}
@@ -855,6 +857,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					objClientSecPerms = new Siemens.Automation.PMC.Driver.SEA.Utils.ClientSecPerms();
 					dbRegs = new DAL.Registers();
 					System.Data.SqlClient.SqlDataReader rdr = dbRegs.GetNameableRegisterList(objClientSecPerms, DevID);
+					try
+					{
 					while (rdr.Read())
 					{
 						// The register ID read from the database is used as an index with no range
@@ -863,7 +867,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						int regID = rdr.GetInt32(0);
 						RegInfos[regID].Nameable = true;
 					}
-					rdr.Close();
+					}
+					finally
+					{
+						rdr.Close();
+					}
 				}
 
 				// Registers must exist before the custom list is applied, because that list writes
@@ -876,6 +884,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (UseAEM_DB)
 				{
 					System.Data.SqlClient.SqlDataReader rdr = dbRegs.GetCustomRegisterList(objClientSecPerms, DevID);
+					try
+					{
 					while (rdr.Read())
 					{
 						int regID = rdr.GetInt32(0);
@@ -888,12 +898,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[regID].Scale = scale;
 						Regs[regID].Offset = offset;
 					}
-					rdr.Close();
+					}
+					finally
+					{
+						rdr.Close();
+					}
 				}
 			}
 			catch (Exception E)
 			{
 				LogWriteEntry(DDI.LogLevel.ALWAYS,"Error in InitRegInfo. "+E.Message,System.Diagnostics.EventLogEntryType.Error);
+				for(int i = 0; i < NumRegs; i++)
+				{
+					if (Regs[i] == null)
+					{
+						InitReg(i);
+					}
+				}
 			}
 		}
 		/// <summary>
@@ -2112,8 +2133,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Val1 = string.Format("{0}.{1}", ss/10,ss%10);
 						break;
 					case RPTAR:  //Reverse power
-						Val2 = string.Format("{0}", (short)((RVal2.Scale)*(RVal2.Offset+RVal2.shortValue( ))+0.5));
-						Val3 = string.Format("{0}", (short)((RVal3.Scale)*(RVal3.Offset+RVal3.shortValue( ))+0.5));
+						Val2 = string.Format("{0}", (short)Math.Floor((RVal2.Scale)*(RVal2.Offset+RVal2.shortValue( ))+0.5));
+						Val3 = string.Format("{0}", (short)Math.Floor((RVal3.Scale)*(RVal3.Offset+RVal3.shortValue( ))+0.5));
 						Val4 = "";
 						Val5 = "";
 						break;
@@ -2297,7 +2318,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				{
 					PrintTrip(R.shortValue(), R.shortValue(2), R.shortValue(4), R.shortValue(6),
 						R.shortValue(8), R.shortValue(12), R.shortValue(10), out Buf);
-					Buf = string.Format("{0} at {1:D2}/{2:D2}/{3:D4} %{4}:{5:D2}:{6:D2}.{7:D2}", Buf,
+					Buf = string.Format("{0} at {1:D2}/{2:D2}/{3:D4} {4}:{5:D2}:{6:D2}.{7:D2}", Buf,
 						R.Value[15],R.Value[16],1900+R.Value[14],R.Value[17],R.Value[18],R.Value[19],R.Value[20]);
 					break;
 				}
@@ -3529,8 +3550,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 				}
-				catch (Exception)
+				catch (Exception E)
 				{
+					Conn.Close();
+					return E.Message;
 				}
 				Conn.Close();
 				return ((int)RegEnum.NumRegs).ToString() + " registers OK";
