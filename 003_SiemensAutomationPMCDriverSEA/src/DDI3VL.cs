@@ -98,6 +98,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 System.Diagnostics.EventLog myLog = new System.Diagnostics.EventLog("Application");
                 myLog.Source = "Access Energy Manager DDI";
                 myLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                myLog.Dispose();
             }
 
             // Reports only the first slot left null. The break stops the log from getting one
@@ -109,6 +110,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     System.Diagnostics.EventLog myLog = new System.Diagnostics.EventLog("Application");
                     myLog.Source = "Access Energy Manager DDI";
                     myLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error);
+                    myLog.Dispose();
                     break;
                 }
             }
@@ -132,6 +134,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					C = new ClientSecPerms();
 					R = new Registers();
 					System.Data.SqlClient.SqlDataReader DR0 = R.GetNameableRegisterList(C, DevID);
+					try
+					{
 					while(DR0.Read())
 					{
 						int i = DR0.GetInt32(0);
@@ -140,7 +144,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// initialisation.
 						RegInfos[i].Nameable = true;
 					}
-					DR0.Close();
+					}
+					finally
+					{
+						DR0.Close();
+					}
 				}
 				for(int i=0; i < NumRegs; i++)
 				{
@@ -152,6 +160,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if(UseAEM_DB)
 				{  // NOte that this only applies to AEM database registers
 					System.Data.SqlClient.SqlDataReader DR0 = R.GetCustomRegisterList(C, DevID);
+					try
+					{
 					while(DR0.Read())
 					{
 						// This is really a set custom naming through the database...
@@ -168,12 +178,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[R0].Scale = R2;
 						Regs[R0].Offset = R3;
 					}
-					DR0.Close();
+					}
+					finally
+					{
+						DR0.Close();
+					}
 				}
 			}
 			catch(Exception ex)
 			{
 				LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
+				for(int i=0; i < NumRegs; i++)
+				{
+					if(Regs[i] == null)
+					{
+						InitReg(i);
+					}
+				}
 			}
         }
         private void InitMBRegInfo()
@@ -874,8 +895,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    DB0.Close();
+                    return (ex.Message);
                 }
                 DB0.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
