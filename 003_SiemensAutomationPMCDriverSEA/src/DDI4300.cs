@@ -215,6 +215,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog AppLog = new EventLog("Application");
                 AppLog.Source = "Access Energy Manager DDI";
                 AppLog.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
+                AppLog.Dispose();
             }
             // Stops at the first null slot, so only one missing register is reported per call.
             for (int i = 0; i < Num; i++)
@@ -224,6 +225,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog AppLog = new EventLog("Application");
                     AppLog.Source = "Access Energy Manager DDI";
                     AppLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+                    AppLog.Dispose();
                     return;
                 }
             }
@@ -248,12 +250,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Marks the shared static entry, so the Nameable flag applies to every
                     // instance of this type, not only this DevID.
                     System.Data.SqlClient.SqlDataReader oRdr = objReg.GetNameableRegisterList(objClientSecPerms, this.DevID);
+                    try
+                    {
                     while (oRdr.Read())
                     {
                         int iRegID = oRdr.GetInt32(0);
                         RegInfos[iRegID].Nameable = true;
                     }
-                    oRdr.Close();
+                    }
+                    finally
+                    {
+                        oRdr.Close();
+                    }
                 }
                 // Runs after Nameable is set and before custom names are applied, because the
                 // custom pass replaces Regs[i].Info.
@@ -265,6 +273,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
 
                     System.Data.SqlClient.SqlDataReader oRdr = objReg.GetCustomRegisterList(objClientSecPerms, this.DevID);
+                    try
+                    {
                     while (oRdr.Read())
                     {
 
@@ -282,12 +292,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[iRegID].Scale = Scale;
                         Regs[iRegID].Offset = Offset;
                     }
-                    oRdr.Close();
+                    }
+                    finally
+                    {
+                        oRdr.Close();
+                    }
                 }
             }
             catch (Exception e)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                {
+                    if (Regs[i] == null)
+                    {
+                        InitReg(i);
+                    }
+                }
             }
         }
 
@@ -648,6 +669,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 break;
                             case (int)PktEnum.SetAddress_4300: // Set Address
                                 Pkt.Data[0] = Regs[(int)RegEnum.Addr_4300].OutValue[0];
+                                Regs[(int)RegEnum.Addr_4300].SetRequest = false;
                                 break;
                             case (int)PktEnum.ReqCommVer_4300:
                                 // At address 0 the address-read message is sent. Its reply is
@@ -1019,6 +1041,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
                 catch (Exception e1)
                 {
+                    objConn.Close();
+                    return e1.Message;
                 }
                 objConn.Close();
                 return (int)RegEnum.NumRegs + " registers OK";
