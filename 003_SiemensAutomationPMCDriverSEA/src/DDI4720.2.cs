@@ -1079,9 +1079,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
             {
                 // Errors go to the Application log under a fixed source name, and the exception
                 // message is added to the text.
-                EventLog log = new EventLog("Application");
-                log.Source = "Access Energy Manager DDI";
-                log.WriteEntry("Error in InitStaticRegInfo. " + exc.Message, EventLogEntryType.Error);
+                using (EventLog log = new EventLog("Application"))
+                {
+                    log.Source = "Access Energy Manager DDI";
+                    log.WriteEntry("Error in InitStaticRegInfo. " + exc.Message, EventLogEntryType.Error);
+                }
             }
 
             // Runs even after a caught exception, so a partly built table is still reported.
@@ -1094,6 +1096,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog log = new EventLog("Application");
                     log.Source = "Access Energy Manager DDI";
                     log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error);
+                    log.Dispose();
                     // Only the first missing index is logged, so one run cannot flood the event
                     // log with one entry per empty slot.
                     break;
