@@ -33,16 +33,22 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // get list of IDs of NameableRegs and set that register's info to nameable
                     System.Data.SqlClient.SqlDataReader drNameable = dalReg.GetNameableRegisterList(cached_UserRole, this.DevID);
                     // Each ID read here must be below NumRegs, otherwise the indexer throws and
-                    // the catch below skips every later step.
+                    // the catch below skips every later step except creating the registers.
+                    try
+                    {
                     while (drNameable.Read())
                     {
                         //mark the register as nameable
                         int ID = drNameable.GetInt32 (0);
                         RegInfos[ID].Nameable = true;
                     }
-                    // Readers are closed only on the normal path; an exception before Close leaves
-                    // the reader open.
+                    }
+                    finally
+                    {
+                    // Readers are closed in a finally block, so an exception while reading still
+                    // closes the reader.
                     drNameable.Close();
+                    }
                 }
 
                 //initialize every register from the hardcoded tables.
@@ -57,6 +63,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     System.Data.SqlClient.SqlDataReader customRegsReader = dalReg.GetCustomRegisterList(cached_UserRole, this.DevID);
 
                     //Loop through all the customRegisters 
+                    try
+                    {
                     while (customRegsReader.Read())
                     {
                         //read the id and custom name from the custom register table
@@ -78,13 +86,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[ID].Scale  = customScale;
                         Regs[ID].Offset = customOffset;
                     }
+                    }
+                    finally
+                    {
                     customRegsReader.Close();
+                    }
                 }//end of if using use_aem_db and fetching reginfo for only custom registers.
             }
             catch(Exception e)
             {
                 //write an error log.
                 this.LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                {
+                    if (Regs[i] == null) InitReg(i);
+                }
             }//end catch
         }
         #endregion
