@@ -533,7 +533,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                         Effect = string.Format("{0} {1}", (object)Regs[effectReg].Info.Name, (object)effectValue);
                                         break;
                                     }
-                                    Effect = string.Format("{0:X4}{1}", (object)R.shortValue(18), (object)R.intValue(20));
+                                    Effect = string.Format("{0:X4} {1}", (object)R.shortValue(18), (object)R.intValue(20));
                                     break;
                             }
                             break;
@@ -1004,7 +1004,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     Buf = string.Format("Lag {0:F0}", (object)-V);
                     return;
                 case (ushort)16:
-                    Buf = string.Format("{0:F2}", (object)-V);
+                    Buf = string.Format("{0:F2}", (object)V);
                     return;
                 case (ushort)17:
                     // This assignment is replaced after the switch by the builder's text, which is
@@ -1123,7 +1123,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (ushort)19:
                     // Codes 6 and above return 0.0. The bound check keeps the index inside the
                     // six-entry table.
-                    double[] numArray = new double[6] { 0.0, 1200.0, 2400.0, 4800.0, 9600.0, 19200.0 };
+                    double[] numArray = new double[6] { 300.0, 1200.0, 2400.0, 4800.0, 9600.0, 19200.0 };
                     if (R.Value[0] < (byte)6)
                         return (double)numArray[(int)R.Value[0]];
                     return 0.0;
