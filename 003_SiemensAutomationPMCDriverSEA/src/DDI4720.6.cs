@@ -25,10 +25,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
           b[3] = (byte)((long)V / 0x1000000 % 256);
           break;
         case 16:
-          b[0] = (byte)((long)V * 100.0 % 256);
-          b[1] = (byte)((long)V * 100.0 / 256 % 256);
-          b[2] = (byte)((long)V * 100.0 / 0x10000 % 256);
-          b[3] = (byte)((long)V * 100.0 / 0x1000000 % 256);
+          b[0] = (byte)((long)Math.Round(V * 100.0) % 256);
+          b[1] = (byte)((long)Math.Round(V * 100.0) / 256 % 256);
+          b[2] = (byte)((long)Math.Round(V * 100.0) / 0x10000 % 256);
+          b[3] = (byte)((long)Math.Round(V * 100.0) / 0x1000000 % 256);
           break;
         #region Baud rate
         // Rates other than those listed are sent as code 3, the same as 4800.
@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             b[3] = (byte)((long)V / 0x1000000 % 256);
           }
           b[0] = (byte)((short)V % 256);
-          b[1] = (byte)((short)V / 256 % 256);
+          b[1] = (byte)((short)V >> 8);
           // The value is also stored into the partner register (662..664 pair with 665..667) so
           // both views hold the same 4 bytes. Type 32 places V in bytes 0-1, and type 33 places it
           // in bytes 2-3.
@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             b[3] = (byte)((long)V / 0x1000000 % 256);
           }
           b[2] = (byte)((short)V % 256);
-          b[3] = (byte)((short)V / 256 % 256);
+          b[3] = (byte)((short)V >> 8);
           if (R == Regs[665]) Regs[662].Set(b);
           if (R == Regs[666]) Regs[663].Set(b);
           if (R == Regs[667]) Regs[664].Set(b);
@@ -381,6 +381,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
           Offset = 6;
           ushort TotalOffset = 6;
           bool found = false;
+          int MaxLen = 240;
           RP.Data[4] = (byte)Qual;
           do
           {
@@ -409,10 +410,25 @@ namespace Siemens.Automation.PMC.Driver.SEA
               // buffer or the 4000-byte total.
               if ((Offset + 2 + Size > 1000) || (TotalOffset + 2 + Size > 4000))
               {
-                RP.Data[5] = (byte)(Offset % 256);
-                RP.Data[6] = (byte)(Offset / 256);
-                RP.Len = (byte)(RP.Data[5] + 1);
+                SetUShort(ref RP.Data, 5, Offset);
+                while (Offset > MaxLen)
+                {
+                  RP.Data[0] |= (byte)(Offset / (MaxLen + 7));
+                  RP.MsgT = 32;
+                  RP.Len = (byte)(MaxLen + 1);
+                  S.SendPacket(RP, LCB, this, RP, TypeName);
+                  Offset = (ushort)(Offset - MaxLen);
+                  memcpy(ref RP.Data, 1, RP.Data, MaxLen + 1, 1000 - MaxLen - 1);
+                  RP.Data[0] = 0;
+                  RP.MsgT = 0;
+                }
+                RP.Len = (byte)(Offset + 1);
                 S.SendPacket(RP, LCB, this, RP, TypeName);
+                RP.Data[0] = 0x40;
+                RP.Data[1] = 0x8F;
+                RP.Data[2] = 0x0C;
+                RP.Data[3] = 0;
+                RP.Data[4] = (byte)Qual;
                 Offset = 6;
                 TotalOffset = 6;
               }
@@ -441,7 +457,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
             i++;
           } while (i < NumRegs);
 
-          int MaxLen = 240;
           if (found)
           {
             SetUShort(ref RP.Data, 5, Offset);
@@ -455,8 +470,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
               RP.Response = true;
               RP.Len = (byte)(MaxLen + 1);
               S.SendPacket(RP, LCB, this, RP, TypeName);
-              Offset = (byte)(Offset - MaxLen);
-              memcpy(ref RP.Data, 1, RP.Data, MaxLen + 1, 1000 - MaxLen);
+              Offset = (ushort)(Offset - MaxLen);
+              memcpy(ref RP.Data, 1, RP.Data, MaxLen + 1, 1000 - MaxLen - 1);
               RP.Data[0] = 0;
               RP.MsgT = 0;
               RP.Len = (byte)(Offset + 1);
