@@ -244,8 +244,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						cmd.Parameters.Clear();
 						cmd.Parameters.AddWithValue("@DevTypeID", DevTypeID);
 						cmd.Parameters.AddWithValue("@RegisterID", i);
-						// Null names are stored as empty strings. DBRegCheck compares without this
-						// substitution, so a null Name or DDEName reads back as a mismatch.
+						// Null names are stored as empty strings. DBRegCheck applies the same
+						// substitution when comparing.
 						cmd.Parameters.AddWithValue("@Name", DDI4720.RegInfos[i].Name ?? "");
 						cmd.Parameters.AddWithValue("@CategoryID", DevMgr.RegCat2AEMCat((int)DDI4720.RegInfos[i].Category));
 						cmd.Parameters.AddWithValue("@DDEName", DDI4720.RegInfos[i].DDEName ?? "");
@@ -323,9 +323,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							if (dDevTypeID != DevTypeID || 
 								dRegID != i ||
 								dRegTypeID != (int)DDI4720.RegInfos[i].RegType ||
-								dName != DDI4720.RegInfos[i].Name ||
+								dName != (DDI4720.RegInfos[i].Name ?? "") ||
 								dCategoryID != DevMgr.RegCat2AEMCat((int)DDI4720.RegInfos[i].Category) ||
-								dDDEName != DDI4720.RegInfos[i].DDEName ||
+								dDDEName != (DDI4720.RegInfos[i].DDEName ?? "") ||
 								dDataTypeID != 8)
 							{
 								cn.Close();								
@@ -340,8 +340,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					}
 					
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					cn.Close();
+					return ex.Message;
 				}
 
 				cn.Close();
