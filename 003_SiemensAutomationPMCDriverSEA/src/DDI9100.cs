@@ -161,6 +161,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				System.Diagnostics.EventLog EL = new System.Diagnostics.EventLog("Application");
 				EL.Source = "Access Energy Manager DDI";
 				EL.WriteEntry("Error in InitStaticRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+				EL.Dispose();
 			}
 			// Any slot left null means a RegEnum entry has no InitStaticReg call. Only the first
 			// gap is logged.
@@ -171,6 +172,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					System.Diagnostics.EventLog EL = new System.Diagnostics.EventLog("Application");
 					EL.Source = "Access Energy Manager DDI";
 					EL.WriteEntry ("InitStaticRegInfo: Not all RegInfo classes initialized: " + R, System.Diagnostics.EventLogEntryType.Error);
+					EL.Dispose();
 					return;
 				}
 			}
@@ -194,6 +196,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			        Reg = new DAL.Registers();
 			        // Construct a list of Registers that can be renamed using the AEM client
 			        SqlDataReader rdr = Reg.GetNameableRegisterList(ClientSecPerms, DevID);		   
+			        try
+			        {
 			        while (rdr.Read()) 
 			        {
 				        int RegID = rdr.GetInt32(0);		    				
@@ -201,7 +205,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				        // 9100 instance, not just this device.
 				        RegInfos[RegID].Nameable=true;
 			        }
-				    rdr.Close();
+				    }
+				    finally
+				    {
+				        rdr.Close();
+				    }
 	            }
 
 				// Construct list of registers
@@ -211,6 +219,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	            if (UseAEM_DB) 
 		        {
 		    	    SqlDataReader rdr = Reg.GetCustomRegisterList(ClientSecPerms, DevID);		    	
+		    	    try
+		    	    {
 			        while (rdr.Read()) 
 			        {
 				        int RegID  = rdr.GetInt32(0);
@@ -226,12 +236,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				        Regs[RegID].Scale = Scale;
 				        Regs[RegID].Offset = Offset;
 			        }
-				    rdr.Close();
+				    }
+				    finally
+				    {
+				        rdr.Close();
+				    }
 				}
 		    }
             catch (Exception e) 
 		    {
             	LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. "+e.Message, System.Diagnostics.EventLogEntryType.Error);
+            	for (int i = 0; i < NumRegs; i++)
+            		if (Regs[i] == null)
+            			InitReg (i);
 		    }
         }
 
@@ -372,9 +389,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			switch (R.Info.Type)
 			{
                 case (UInt16)DataTypes.Double:
-                    // The "D1" format is meant for integer types. Passing a double to it makes
-                    // String.Format throw FormatException.
-                    Buf = String.Format("{0:D1}", (double)V);
+                    // The "F1" format shows the value with one decimal place.
+                    Buf = String.Format("{0:F1}", (double)V);
 					return;
 
 				default:
@@ -564,6 +580,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			catch (Exception e)
 			{
                 String err = e.Message;
+                LogWriteEntry(LogLevel.ALWAYS, "Error in DDI9100.WirelessReceive " + err, System.Diagnostics.EventLogEntryType.Error);
 			}
             // Do callbacks on the data registers
             for (int R = 0; R < 21; R++)
@@ -715,7 +732,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							}
 						}									
 					}
-					catch {;}
+					catch (Exception e)
+					{
+						Conn.Close();
+						return(e.Message);
+					}
 					Conn.Close();
 					return((int)RegEnum.NumRegs + " registers OK");
 				}                 
