@@ -214,6 +214,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 System.Diagnostics.EventLog Log=new System.Diagnostics.EventLog("Application");
                 Log.Source="Access Energy Manager DDI";
                 Log.WriteEntry("Error in InitStaticRegInfo. "+ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                Log.Dispose();
             }
             // Reports only the first unfilled slot and stops there. This catches a RegEnum entry
             // that was added without a matching InitStaticReg call.
@@ -222,6 +223,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     System.Diagnostics.EventLog Log=new System.Diagnostics.EventLog("Application");
                     Log.Source="Access Energy Manager DDI";
                     Log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+i, System.Diagnostics.EventLogEntryType.Error);
+                    Log.Dispose();
                     return;
                 }
             }
@@ -240,19 +242,23 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     objClientSecPerms=new Siemens.Automation.PMC.Driver.SEA.Utils.ClientSecPerms();
                     DALRegs=new DAL.Registers();
                     SqlDataReader dr=DALRegs.GetNameableRegisterList(objClientSecPerms, DevID);
+                    try {
                     while (dr.Read()) {
                         int mRegID=(int)dr.GetInt32(0);
                         // This flag is set on the shared RegisterInfo, so it affects every
                         // instance of this type, not just this device.
                         RegInfos[mRegID].Nameable=true;
                     }
-                    dr.Close();
+                    } finally {
+                        dr.Close();
+                    }
                 }
                 for (int i=0; i<NumRegs; i++) {
                     InitReg(i);
                 }
                 if (UseAEM_DB) {
                     SqlDataReader dr=DALRegs.GetCustomRegisterList(objClientSecPerms, DevID);
+                    try {
                     while (dr.Read()) {
                         int RegID=dr.GetInt32(0);
                         string Name=dr.GetString(1);
@@ -267,10 +273,15 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         Regs[RegID].Scale=Scale;
                         Regs[RegID].Offset=Offset;
                     }
-                    dr.Close();
+                    } finally {
+                        dr.Close();
+                    }
                 }
             } catch (Exception ex) {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. "+ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                for (int i=0; i<NumRegs; i++) {
+                    if (Regs[i]==null) InitReg(i);
+                }
             }
         }
         /// <summary>
@@ -555,9 +566,9 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     Buf=string.Format("{0}.{1:D1}", ((R.Value[0]*256+R.Value[1])/10), ((R.Value[0]*256+R.Value[1])%10));
                     break;
                 case DataTypes.TShort_9230:
-                    // This is a signed big-endian value. Adding 0.5 and then casting truncates
-                    // toward zero, so positive results round and negative ones shift up by half.
-                    Buf=string.Format("{0}", (short)(R.Scale*(R.Offset+(Int16)(R.Value[0]*256+R.Value[1]))+0.5));
+                    // This is a signed big-endian value. Adding 0.5 and flooring rounds to the
+                    // nearest whole number, e.g. 2.6 gives 3 and -2.6 gives -3.
+                    Buf=string.Format("{0}", (short)Math.Floor(R.Scale*(R.Offset+(Int16)(R.Value[0]*256+R.Value[1]))+0.5));
                     break;
                 case DataTypes.TUShort_9230:
                     Buf=string.Format("{0}", (ushort)(R.Scale*(R.Offset+(UInt16)(R.Value[0]*256+R.Value[1]))+0.5));
@@ -659,7 +670,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 case DataTypes.TUShort100_9230:
                     return (double)R.Scale * (((R.Value[0] * 256 + R.Value[1]) / 100.0) + R.Offset);
                 case DataTypes.TWatt_9230:
-                    float Tmp3=R.Value[0]*256+R.Value[1];
+                    float Tmp3=(Int16)(R.Value[0]*256+R.Value[1]);
                     switch (Regs[(int)RegEnum.WattDec_9230].Value[0]) {
                         case 0:
                         default:
@@ -770,7 +781,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                             case PktEnum.ResetMaxRMax_9230:
                                 Regs[(int)RegEnum.CmdResetMinMax_9230].SetRequest=false;
                                 break;
-                            case PktEnum.ClearWh_9230:
+                            case PktEnum.ClearWhRWh_9230:
                                 Regs[(int)RegEnum.CmdClearkWh_9230].SetRequest=false;
                                 break;
                         }
@@ -835,10 +846,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         }
                     }
                     string Source="N/A";
-                    // Bit 0x20 of the first Config byte selects megawatt naming. The six power
+                    // Bit 0x20 of the second Config byte selects megawatt naming. The six power
                     // registers are renamed to match, and they are restored from the shared
                     // definitions when the bit clears.
-                    if ((Regs[(int)RegEnum.Config_9230].Value[0]&0x20)!=0) {
+                    if ((Regs[(int)RegEnum.Config_9230].Value[1]&0x20)!=0) {
                         if (Regs[(int)RegEnum.kW_9230].Info.Name!="MW") {
                             SwitchName(Regs[(int)RegEnum.kW_9230], "MW");
                         }
@@ -854,8 +865,8 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         if (Regs[(int)RegEnum.MaxkW_9230].Info.Name!="Max MW Demand") {
                             SwitchName(Regs[(int)RegEnum.MaxkW_9230], "Max MW Demand");
                         }
-                        if (Regs[(int)RegEnum.RMaxkW_9230].Info.Name!="Max Reverse MW Hours") {
-                            SwitchName(Regs[(int)RegEnum.RMaxkW_9230], "Max Reverse MW Hours");
+                        if (Regs[(int)RegEnum.RMaxkW_9230].Info.Name!="Max Reverse MW Demand") {
+                            SwitchName(Regs[(int)RegEnum.RMaxkW_9230], "Max Reverse MW Demand");
                         }
                     } else {
                         // A register is switched back only if it still has the MW name, so a
@@ -875,7 +886,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         if (Regs[(int)RegEnum.MaxkW_9230].Info.Name=="Max MW Demand") {
                             SwitchBack(Regs[(int)RegEnum.MaxkW_9230], RegInfos[(int)RegEnum.MaxkW_9230]);
                         }
-                        if (Regs[(int)RegEnum.RMaxkW_9230].Info.Name=="Max Reverse MW Hours") {
+                        if (Regs[(int)RegEnum.RMaxkW_9230].Info.Name=="Max Reverse MW Demand") {
                             SwitchBack(Regs[(int)RegEnum.RMaxkW_9230], RegInfos[(int)RegEnum.RMaxkW_9230]);
                         }
                     }
@@ -1069,7 +1080,9 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                             return "Ran out of database registry entries at RegID = "+i.ToString();
                         }
                     }
-                } catch (Exception) {
+                } catch (Exception ex) {
+                    SQLConn.Close();
+                    return ex.Message;
                 }
                 SQLConn.Close();
                 return ((int)RegEnum.NumRegs).ToString()+" registers OK";
