@@ -423,6 +423,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				System.Diagnostics.EventLog EL = new System.Diagnostics.EventLog("Application");
 				EL.Source = "Access Energy Manager DDI";
 				EL.WriteEntry ("Error in InitStaticRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+				EL.Dispose();
 			}
 	                      
 			// Any gap in the table is reported once, with the first missing index. The gap is
@@ -434,6 +435,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					System.Diagnostics.EventLog EL = new System.Diagnostics.EventLog("Application");
 					EL.Source = "Access Energy Manager DDI";
 					EL.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error);
+					EL.Dispose();
 					return;
 				}
 			}
@@ -456,6 +458,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					ObjSecPerms = new ClientSecPerms();
 					ObjRegister = new DAL.Registers(); 
 					SqlDataReader reader1 = ObjRegister.GetNameableRegisterList(ObjSecPerms, DevID); 
+					try
+					{
 					while (reader1.Read() ==true)
 					{
 						int Y = reader1.GetInt32(0);
@@ -463,7 +467,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// at or above NumRegs throws, and the error is caught and logged below.
 						RegInfos[Y].Nameable = true;
 					}
-					reader1.Close();
+					}
+					finally
+					{
+						reader1.Close();
+					}
 				}
 
 				// Each Register is created from the shared info. Custom names below replace Info
@@ -477,6 +485,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (this.UseAEM_DB == true)
 				{
 					SqlDataReader reader2 = ObjRegister.GetCustomRegisterList(ObjSecPerms, DevID); 
+					try
+					{
 
 					while (reader2.Read())
 					{
@@ -493,12 +503,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[RId].Scale = CScale;
 						Regs[RId].Offset = COffset;
 					}
-					reader2.Close();
+					}
+					finally
+					{
+						reader2.Close();
+					}
 				}
 			}
 			catch (Exception e)
 			{
 				LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+				for (int R=0;R<this.NumRegs;R++)
+					if (Regs[R]==null)
+						InitReg(R);
 			}
 		}
 		/// <summary>
@@ -565,8 +582,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[(int)(Rx = RegEnum.VPhBCDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 9);
 				RegPktInfos[(int)(Rx = RegEnum.VPhCADmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 11);
 				RegPktInfos[(int)(Rx = RegEnum.kWDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 21);
-				RegPktInfos[(int)(Rx = RegEnum.kVADmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 23);
-				RegPktInfos[(int)(Rx = RegEnum.kVARDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 25);
+				RegPktInfos[(int)(Rx = RegEnum.kVADmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 25);
+				RegPktInfos[(int)(Rx = RegEnum.kVARDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 23);
 				RegPktInfos[(int)(Rx = RegEnum.PFDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 27);
 				RegPktInfos[(int)(Rx = RegEnum.FreqDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 29);
 				RegPktInfos[(int)(Rx = RegEnum.kWhDmd_9240)]= new RegPktInfo(-1, 0, (short)(PktEnum.ReqAvg_9240), 31);
@@ -1048,9 +1065,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					break;
 				case (ushort)DataTypes.TShort_9240:      // short
 					// Signed 16-bit value, big-endian (high byte first), scaled and offset. Adding
-					// 0.5 before the cast rounds positive results, e.g. 2.6 → 3. For negative
-					// results the cast truncates toward zero, so -2.6 → -2.
-					Buf = string.Format ("{0}", (short)(R.Scale*(R.Offset+(short)(R.Value[0]*256+R.Value[1]))+0.5));
+					// 0.5 and flooring rounds to the nearest whole number, e.g. 2.6 → 3 and
+					// -2.6 → -3.
+					Buf = string.Format ("{0}", (short)Math.Floor(R.Scale*(R.Offset+(short)(R.Value[0]*256+R.Value[1]))+0.5));
 					break;
 
 				case (ushort)DataTypes.TUShort_9240:      // ushort
@@ -1314,15 +1331,15 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					{
 						case 0:
 						default:
-							// Here the same watt bytes are read as unsigned. A negative reading
-							// such as 0xFF38 gives 65336 from dValue but -200 from Sprintf.
-							return (R.Scale * (R.Offset + (R.Value[0]*256+R.Value[1])/1.0));
+							// Here the same watt bytes are read as signed, so a reading such as
+							// 0xFF38 gives -200, as in Sprintf.
+							return (R.Scale * (R.Offset + (short)(R.Value[0]*256+R.Value[1])/1.0));
 						case 1:
-							return (R.Scale * (R.Offset + (R.Value[0]*256+R.Value[1])/10.0));
+							return (R.Scale * (R.Offset + (short)(R.Value[0]*256+R.Value[1])/10.0));
 						case 2:
-							return (R.Scale * (R.Offset + (R.Value[0]*256+R.Value[1])/100.0));
+							return (R.Scale * (R.Offset + (short)(R.Value[0]*256+R.Value[1])/100.0));
 						case 3:
-							return (R.Scale * (R.Offset + (R.Value[0]*256+R.Value[1])/1000.0));
+							return (R.Scale * (R.Offset + (short)(R.Value[0]*256+R.Value[1])/1000.0));
 					}
 				// Bit fields and strings have no numeric value and report 0.
 				case (ushort)DataTypes.TProfile_9240:           // Profile bit field
@@ -1805,7 +1822,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 	                }
 	            }
-	            catch (Exception) { }
+	            catch (Exception Err) { AEM_DBCon.Close(); return Err.Message; }
 	            AEM_DBCon.Close();
 			}
 	        catch (Exception E)
