@@ -23,8 +23,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 		private void InitRegInfo()
 		{
-			// Any exception is logged at ALWAYS level and swallowed, so a failed query leaves
-			// registers partly initialized with no error raised to the caller.
+			// Any exception is logged at ALWAYS level and swallowed; registers not created yet
+			// are then created without custom settings, and no error is raised to the caller.
 			try
 			{
 				InitStaticRegInfo();
@@ -37,6 +37,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					registers = new Siemens.Automation.PMC.Driver.SEA.DAL.Registers();
 				
 					System.Data.SqlClient.SqlDataReader sqlDReader = registers.GetNameableRegisterList(CLPerms,this.DevID);
+					try
+					{
 
 					while(sqlDReader.Read())
 					{
@@ -46,7 +48,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         RegInfos[iID].Nameable = true;
 
 					}
-					sqlDReader.Close();
+					}
+					finally
+					{
+						sqlDReader.Close();
+					}
 				}
 				
 				//Init reg infos
@@ -60,6 +66,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (UseAEM_DB)
 				{
 					System.Data.SqlClient.SqlDataReader sqlDReader = registers.GetCustomRegisterList(CLPerms, this.DevID);
+					try
+					{
 
 					while(sqlDReader.Read())
 					{
@@ -75,12 +83,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[iID].Scale=dScale;
 						Regs[iID].Offset=dOffset;
 					}
-					sqlDReader.Close();
+					}
+					finally
+					{
+						sqlDReader.Close();
+					}
 				}
 			}
 			catch(Exception e)
 			{
 				LogWriteEntry(LogLevel.ALWAYS,"Error in InitRegInfo. " + e.Message,EventLogEntryType.Error);
+				for (int i=0;i<NumRegs;i++)
+					if (Regs[i]==null)
+						InitReg(i);
 			}
 		}
         
