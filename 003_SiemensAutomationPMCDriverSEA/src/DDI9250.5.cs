@@ -153,12 +153,12 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     if (Regs[63].ValueValid() && Regs[40].ValueValid()
                         && Regs[41].ValueValid() && Regs[39].ValueValid()) {
                         double dScale;
-                        // The range check on register 40 here is 0.95 to 1.05, not the 9.5 to 10.5
-                        // used by the other power fields, so the same register values can pick a
-                        // different scale here.
+                        // The range check on register 40 here is 9.5 to 10.5, the same as the
+                        // one used by the other power fields, so the same register values pick
+                        // the same scale here.
                         if (((Regs[63].ushortValue() & 0x02) != 0)
-                            && (dValue(Regs[40]) > 0.95) 
-                            && (dValue(Regs[40]) < 1.05)) {
+                            && (dValue(Regs[40]) > 9.5) 
+                            && (dValue(Regs[40]) < 10.5)) {
                             dScale = 828.0;
                         }
                         else {
@@ -709,8 +709,8 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         Regs[39].ValueValid()) {
                         double dScale;
                         if (((Regs[63].ushortValue() & 0x02) != 0) && 
-                            (dValue(Regs[40]) > 0.95) &&
-                            (dValue(Regs[40]) < 1.05)) {
+                            (dValue(Regs[40]) > 9.5) &&
+                            (dValue(Regs[40]) < 10.5)) {
                             dScale = 828.0;
                         }
                         else {
@@ -807,7 +807,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
                 case (ushort)DDIFieldTypes.SEA9250PowerFullScale:
                     // KW Full Scale
-                    Buf = $"{(ushort)(V * 10000)}";
+                    Buf = $"{(long)(V * 10000)}";
                     break;
 
                 case (ushort)DDIFieldTypes.IntPoint4Bytes:
