@@ -334,9 +334,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					// Example: power with d = 10, so Min = -10 and Max = 10; a raw count of 4999.5
 					// gives about 0.
 					d = (double)R.uintValue() / 9999.0 * (Max - Min) + Min;
-					// The 0.5 is added before the register's own Scale and Offset are applied, so
-					// it shifts the result by half a unit times Scale.
-					return (R.Scale * (d + 0.5) + R.Offset);
+					// The register's own Scale and Offset are then applied to the scaled value.
+					return (R.Scale * d + R.Offset);
 				}
 				#endregion
 
@@ -378,8 +377,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 28:
 				case 29:
 				case 30:
-					Temp[0]=(byte)((((ushort)(V*10.0) /256) ) ) ;
-					Temp[1]=(byte)((((ushort)(V*10.0) % 256) ) ) ;
+					Temp[0]=(byte)((((ushort)(V) /256) ) ) ;
+					Temp[1]=(byte)((((ushort)(V) % 256) ) ) ;
 					break;
 
 				case 31:	//General Conversion
@@ -886,7 +885,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					for(int i=(int)start; i<=(int)end; i++)
 					{
 						// This stops when the reply runs short of the requested range.
-						if(j > Pkt.Len)
+						if(j + 2 > Pkt.Len)
 							return;
 						for(int r = 0; r < NumRegs - 2; ++r)
 						{
