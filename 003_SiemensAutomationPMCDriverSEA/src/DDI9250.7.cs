@@ -148,7 +148,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 				}
-				catch (Exception) {}
+				catch (Exception e) { dbconn.Close(); return e.Message; }
 				dbconn.Close(); return ((int)DDI9250.RegEnum.NumRegs).ToString() + " registers OK";
 			}
 			catch(Exception e)
