@@ -271,6 +271,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog Log = new EventLog("Application");
                 Log.Source = "Access Energy Manager DDI";
                 Log.WriteEntry("Error in InitStaticRegInfo. " + ex.Message, EventLogEntryType.Error);
+                Log.Dispose();
             }
 
             // Only the first missing slot is logged, then the method returns.
@@ -280,6 +281,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog Log=new EventLog("Application");
                     Log.Source="Access Energy Manager DDI";
                     Log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+R, EventLogEntryType.Error);
+                    Log.Dispose();
                     return;
                 }
         }
@@ -306,12 +308,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Each row's first column is a register ID. An ID outside 0 to NumRegs-1
                     // throws and is caught below, which also skips the custom-name loading.
                     SqlDataReader RR=RegistersDAL.GetNameableRegisterList(objClientSecPerms,DevID);
+                    try
+                    {
                     while (RR.Read())
                     {
                         int RegID=RR.GetInt32(0);
                         RegInfos[RegID].Nameable=true;
                     }
-                    RR.Close();
+                    }
+                    finally
+                    {
+                        RR.Close();
+                    }
                 }
 
                 // Registers are created only after the nameable flags are set, so each Register
@@ -323,6 +331,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     // Init custom naming and scaling
                     SqlDataReader R=RegistersDAL.GetCustomRegisterList(objClientSecPerms,DevID);
+                    try
+                    {
                     while (R.Read())
                     {
                         int RegID=R.GetInt32(0);
@@ -338,12 +348,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[RegID].Scale=Scale;
                         Regs[RegID].Offset=Offset;
                     }
-                    R.Close();
+                    }
+                    finally
+                    {
+                        R.Close();
+                    }
                 }
             }
             catch (Exception ex)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. "+ex.Message, EventLogEntryType.Error);
+                for (int i=0; i<NumRegs; i++)
+                    if (Regs[i]==null)
+                        InitReg(i);
             }
         }
         
@@ -588,10 +605,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     R.Set(Value);
                     break;
                 case((ushort) DataTypes.TMSBFirst_AIO):
-                    // The value is split big-endian, for example 300 gives bytes 1 and 44. A
-                    // negative V gives a negative remainder, so the bytes do not match the
-                    // original value.
-                    Value[0]=(byte) ((short) V/256);
+                    // The value is split big-endian, for example 300 gives bytes 1 and 44, and -1
+                    // gives bytes 255 and 255.
+                    Value[0]=(byte) ((short) V>>8);
                     Value[1]=(byte) ((short) V%256);
                     R.Set(Value);
                     break;
@@ -1057,8 +1073,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
 
                 }
-                catch (Exception ) 
+                catch (Exception Ex) 
                 {
+                    DB.Close();
+                    return(Ex.Message);
                 }
                 DB.Close();
                 return(((int) RegEnum.NumRegs).ToString()+" registers OK");
