@@ -1007,7 +1007,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								int DBDataTypef = Rdr.GetInt32(5);
 								int DBRegTypef = Rdr.GetInt32(6);
 								//
-								if(DevTypeIDf == DevTypeNum && RegisterIDf == j && DBRegTypef == (int)RegInfos[j].RegType && DBNamef == RegInfos[j].Name && DBCatf == DevMgr.RegCat2AEMCat((int)RegInfos[j].Category) && DBDDEf == RegInfos[j].DDEName && DBDataTypef == 8)
+								if(DevTypeIDf == DevTypeNum && RegisterIDf == j && DBRegTypef == (int)RegInfos[j].RegType && DBNamef == (RegInfos[j].Name ?? "") && DBCatf == DevMgr.RegCat2AEMCat((int)RegInfos[j].Category) && DBDDEf == (RegInfos[j].DDEName ?? "") && DBDataTypef == 8)
 								{
 									// OK
 								}
@@ -1026,9 +1026,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							}
 						}
 					}
-					catch(Exception)
+					catch(Exception e)
 					{
-						// nothing to do here
+						Link.Close();
+						return e.Message;//die and just report errors
 					}
 					Link.Close();
 					return 754.ToString() + " registers OK";
