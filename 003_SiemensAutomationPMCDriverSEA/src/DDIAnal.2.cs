@@ -922,6 +922,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// Only the exception message is logged, not the stack trace. Execution then
 				// carries on into the completeness check rather than rethrowing.
 				log.WriteEntry("Error in InitStaticRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+				log.Dispose();
 			}
 
 
@@ -938,6 +939,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					// The logged number is the first index left unset. Every entry from there on
 					// may be missing as well.
 					log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + x, System.Diagnostics.EventLogEntryType.Error);
+					log.Dispose();
 					// Only the first gap is logged. The method returns without throwing, so
 					// callers get no signal beyond the event-log entry.
 					return;
