@@ -35,15 +35,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     lPerms = new ClientSecPerms();
                     lRegs = new Registers();
-                    System.Data.SqlClient.SqlDataReader lDR = lRegs.GetNameableRegisterList(lPerms, DevID);
-                    while (lDR.Read())
+                    using (System.Data.SqlClient.SqlDataReader lDR = lRegs.GetNameableRegisterList(lPerms, DevID))
                     {
-                        int Index = lDR.GetInt32(0);
-                        // RegInfos is static, so this flag is set on the entry shared by every
-                        // DDIAnal instance, not just this device.
-                        RegInfos[Index].Nameable = true;
+                        while (lDR.Read())
+                        {
+                            int Index = lDR.GetInt32(0);
+                            // RegInfos is static, so this flag is set on the entry shared by every
+                            // DDIAnal instance, not just this device.
+                            RegInfos[Index].Nameable = true;
+                        }
+                        lDR.Close();
                     }
-                    lDR.Close();
                 }
 
                 // Custom values are applied after this loop, so they are the last written to Regs
@@ -57,30 +59,37 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // UseAEM_DB check.
                 if (UseAEM_DB)
                 {
-                    System.Data.SqlClient.SqlDataReader lDR = lRegs.GetCustomRegisterList(lPerms, DevID);
-                    while (lDR.Read())
+                    using (System.Data.SqlClient.SqlDataReader lDR = lRegs.GetCustomRegisterList(lPerms, DevID))
                     {
-                        int Index = lDR.GetInt32(0);
-                        string lName = lDR.GetString(1);
-                        float lScale = lDR.GetFloat(2);
-                        float lOffset = lDR.GetFloat(3);
-                        // A new RegisterInfo is built from the shared entry, so the custom name is
-                        // set on that object rather than on the RegInfos element other devices
-                        // read.
-                        RegisterInfo lRegInfo = new RegisterInfo(RegInfos[Index]);
-                        lRegInfo.Name = lName;
-                        Regs[Index].Info = lRegInfo;
-                        Regs[Index].Scale = lScale;
-                        Regs[Index].Offset = lOffset;
+                        while (lDR.Read())
+                        {
+                            int Index = lDR.GetInt32(0);
+                            string lName = lDR.GetString(1);
+                            float lScale = lDR.GetFloat(2);
+                            float lOffset = lDR.GetFloat(3);
+                            // A new RegisterInfo is built from the shared entry, so the custom name is
+                            // set on that object rather than on the RegInfos element other devices
+                            // read.
+                            RegisterInfo lRegInfo = new RegisterInfo(RegInfos[Index]);
+                            lRegInfo.Name = lName;
+                            Regs[Index].Info = lRegInfo;
+                            Regs[Index].Scale = lScale;
+                            Regs[Index].Offset = lOffset;
+                        }
+                        lDR.Close();
                     }
-                    lDR.Close();
                 }
             }
             catch (Exception e)
             {
-                // Any failure ends initialization at that point, leaving later registers unset or
-                // uncustomized; it is only logged.
+                // Any failure ends initialization at that point and is only logged; registers not
+                // created yet are then created without their custom values.
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                {
+                    if (Regs[i] == null)
+                        InitReg(i);
+                }
             }
         }
     }
