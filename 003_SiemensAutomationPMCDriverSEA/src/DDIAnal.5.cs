@@ -90,7 +90,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 PktInfos[46] = new CHPktInfo(1, 13, 0, 0);
                 PktInfos[47] = new CHPktInfo(1, 13, 0, 1);
-                PktInfos[48] = new CHPktInfo(1, 13, 14, 2);
+                PktInfos[48] = new CHPktInfo(1, 13, 0, 2);
                 PktInfos[49] = new CHPktInfo(1, 13, 0, 3);
 
                 //New registers in FW 3.01
