@@ -235,7 +235,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			switch(R.Info.Type)
 			{
 				case 21:
-					int ByteValue3=(int)V;
+					uint ByteValue3=(uint)(int)V;
 					// Types 20 and 21 are written as 8 ASCII hex digits, least significant nibble
 					// first, into OutValue[0..7]. Adding 0x37 to 10-15 yields 'A'-'F'.
 					if((ByteValue3/268435456)%16>9) 
@@ -307,7 +307,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						R.OutValue[0]=(byte)(0x30+((ByteValue4)%16));
 					break;
 				case 23:
-					short ByteValue=(short)V;
+					ushort ByteValue=(ushort)(short)V;
 					// Types 22 and 23 are written as 4 ASCII hex digits, low nibble first. For
 					// example, 0x1A2B becomes 'B','2','A','1'.
 					if((ByteValue/4096)%16>9) 
@@ -430,7 +430,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					R.OutValue[0]=(byte)(0x30 + (Bit46 % 16));
 					R.OutValue[1]=(byte)(0x30 + (Bit46 / 16));
 					// Any nibble digit above '9' is moved into the letter range by adding 7.
-					for (int I=0; I<=R.Info.Size; I++) if (R.OutValue[I] > 0x39) R.OutValue[I] += 7;
+					for (int I=0; I<R.Info.Size; I++) if (R.OutValue[I] > 0x39) R.OutValue[I] += 7;
 					Regs[361].Valuememcpy(R.OutValue, (int)R.Info.Size);
 					break;
 				case 16:
