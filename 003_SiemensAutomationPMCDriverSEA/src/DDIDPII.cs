@@ -466,6 +466,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog log = new EventLog("Application");
                 log.Source = "Access Energy Manager DDI";
                 log.WriteEntry("Error in InitStaticRegInfo. " + E.Message, EventLogEntryType.Error);
+                log.Dispose();
             }
 
             // Every slot from 0 to NumRegs-1 must be filled. Later code indexes RegInfos without
@@ -478,6 +479,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     log.Source = "Access Energy Manager DDI";
                     log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i,
                         EventLogEntryType.Error);
+                    log.Dispose();
                     return;	// Don't go on and cause null ref exception
                 }
             }
@@ -505,12 +507,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                     // Set Nameable Regs
                     SqlDataReader r = objReg.GetNameableRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (r.Read())
                     {
                         int RegID = r.GetInt32(0);
                         RegInfos[RegID].Nameable = true;
                     }
-                    r.Close();
+                    }
+                    finally
+                    {
+                        r.Close();
+                    }
                 }
 
                 // Registers are created after the Nameable flags are set, so each Register sees
@@ -524,6 +532,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     // Get Custom Register Settings
                     SqlDataReader r = objReg.GetCustomRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (r.Read())
                     {
                         int RegID = r.GetInt32(0);
@@ -539,12 +549,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[RegID].Scale = Scale;
                         Regs[RegID].Offset = Offset;
                     }
-                    r.Close();
+                    }
+                    finally
+                    {
+                        r.Close();
+                    }
                 }
             }
             catch (Exception E)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + E.Message, EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                    if (Regs[i] == null)
+                        InitReg(i);
             }
         }
 
@@ -961,12 +978,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // ten, bit 0x80 makes the mantissa signed, and the low five bits are the
                         // exponent, with 0x10 as its sign bit.
                         short IVal = Short(u);
-                        byte Exp = (byte)(u[2] & 0x1F);
+                        sbyte Exp = (sbyte)(u[2] & 0x1F);
                         if ((u[2] & 0x10) != 0)
                         {
                             // A set exponent sign bit also sets the upper three bits of the byte,
                             // so the 5-bit field is widened into the whole byte.
-                            Exp += 0xE0;
+                            Exp -= 0x20;
                         }
                         // When the valid bit is clear, the text is "Invalid data" and the mantissa
                         // is not used.
@@ -1015,10 +1032,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.TFloatFreq_DPII:
                     {
                         short IVal = Short(u);
-                        byte Exp = (byte)(u[2] & 0x1F);
+                        sbyte Exp = (sbyte)(u[2] & 0x1F);
                         if ((u[2] & 0x10) != 0)
                         {
-                            Exp += 0xE0;
+                            Exp -= 0x20;
                         }
                         if ((u[2] & 0x40) == 0)
                         {
@@ -1096,10 +1113,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.TkWh_DPII:// unsigned short with -1 for 9999
                     {
                         short IVal = Short(u);
-                        byte Exp = (byte)(u[2] & 0x1F);
+                        sbyte Exp = (sbyte)(u[2] & 0x1F);
                         if ((u[2] & 0x10) != 0)
                         {
-                            Exp += 0xE0;
+                            Exp -= 0x20;
                         }
                         if ((u[2] & 0x40) == 0)
                         {
@@ -1820,9 +1837,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.THertz_DPII:
                     {
                         if ((u[0] & 0x20) != 0)
-                            Buf = "60";
-                        else
                             Buf = "50";
+                        else
+                            Buf = "60";
                         break;
                     }
                 case (UInt16)DataTypes.TDelay_DPII:
@@ -1966,17 +1983,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.TSync_DPII:
                     {
                         if ((u[0] & 0x40) != 0)
-                            Buf = "Enabled";
-                        else
                             Buf = "Disabled";
+                        else
+                            Buf = "Enabled";
                         break;
                     }
                 case (UInt16)DataTypes.TProt_DPII:
                     {
                         if ((u[0] & 0x80) != 0)
-                            Buf = "Enabled";
-                        else
                             Buf = "Disabled";
+                        else
+                            Buf = "Enabled";
                         break;
                     }
                 case (UInt16)DataTypes.TVolt_DPII:
@@ -2184,10 +2201,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.TFloatFreq_DPII:
                     {
                         short IVal = Short(u);
-                        byte Exp = (byte)(u[2] & 0x1F);
+                        sbyte Exp = (sbyte)(u[2] & 0x1F);
                         if ((u[2] & 0x10) != 0)
                         {
-                            Exp += 0xE0;
+                            Exp -= 0x20;
                         }
 
                         // For the signed-magnitude form, the valid bit and the base-ten bit are
@@ -2236,10 +2253,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case (UInt16)DataTypes.TkWh_DPII:// unsigned short with -1 for 9999
                     {
                         short IVal = Short(u);
-                        byte Exp = (byte)(u[2] & 0x1F);
+                        sbyte Exp = (sbyte)(u[2] & 0x1F);
                         if ((u[2] & 0x10) != 0)
                         {
-                            Exp += 0xE0;
+                            Exp -= 0x20;
                         }
                         if ((u[2] & 0x80) != 0)
                         {	// Signed magnitude
@@ -3198,9 +3215,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-
+                    conn.Close();
+                    return e.Message;
                 }
                 conn.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
