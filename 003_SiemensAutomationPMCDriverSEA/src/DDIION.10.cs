@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Data.SqlClient;
+using System.Globalization;
 
 
 
@@ -99,23 +100,23 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
               try {
                 // With NoConstraint set, the device foreign keys are dropped for the whole save.
-                // They are added again just before COMMIT. If a key does not exist, the drop
-                // throws and the remaining drops in this block are skipped.
+                // They are added again just before COMMIT. A key that does not exist is
+                // skipped, and the remaining drops in this block still run.
                 if (NoConstraint == true) {
                   cmd.CommandText = "ALTER TABLE SEA_IONManagers DROP CONSTRAINT FK_SEA_IONManagers_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONMgrOwns DROP CONSTRAINT FK_SEA_IONMgrOwns_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONModInputs DROP CONSTRAINT FK_SEA_IONModInputs_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONModOutputs DROP CONSTRAINT FK_SEA_IONModOutputs_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONModSetups DROP CONSTRAINT FK_SEA_IONModSetups_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONModules DROP CONSTRAINT FK_SEA_IONModules_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                   cmd.CommandText = "ALTER TABLE SEA_IONRegEnums DROP CONSTRAINT FK_SEA_IONRegEnums_SEA_Devices";
-                  cmd.ExecuteNonQuery();
+                  try { cmd.ExecuteNonQuery(); } catch (Exception ex) { ex.ToString(); }
                 }
               } catch (Exception ex) { ex.ToString(); }
 
@@ -300,7 +301,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                     + "ONName, ONLabel, OFFName, OFFLabel, MinCnt, MaxCnt, EnumCnt) VALUES ("
                                     + DevID + ", " + setup + ", " + HModule[mod] + ", " + HSetup[mod][setup] + ", @Name, @Label, " + HSRegClass[mod][setup] + ", "
                                     + "@ONName, @ONLabel, @OFFName, @OFFLabel, "
-                                    + HSRegMin[mod][setup] + ", " + HSRegMax[mod][setup] + ", " + enumCnt + ")";
+                                    + HSRegMin[mod][setup].ToString(CultureInfo.InvariantCulture) + ", " + HSRegMax[mod][setup].ToString(CultureInfo.InvariantCulture) + ", " + enumCnt + ")";
                                 cmd.ExecuteNonQuery();
                             } catch (Exception ex) {
                                 ex.ToString();
@@ -328,7 +329,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                         + "ONName, ONLabel, OFFName, OFFLabel, MinCnt, MaxCnt, EnumCnt) VALUES ("
                                         + DevID + ", " + setup + ", " + HModule[mod] + ", " + HSetup[mod][setup] + ", @Name, @Label, " + HSRegClass[mod][setup] + ", "
                                         + "@ONName, @ONLabel, @OFFName, @OFFLabel, "
-                                        + HSRegMin[mod][setup] + ", " + HSRegMax[mod][setup] + ", " + enumCnt + ")";
+                                        + HSRegMin[mod][setup].ToString(CultureInfo.InvariantCulture) + ", " + HSRegMax[mod][setup].ToString(CultureInfo.InvariantCulture) + ", " + enumCnt + ")";
                                     cmd.ExecuteNonQuery();
                                 } catch (Exception ex2) { ex2.ToString(); }
                             }
