@@ -49,7 +49,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     LenUsed = Len;
                     break;
                 case DDI.INT16:
-                    DDI.SetInt(ref Value, ValueOffset, (int)Data[Offset]);
+                    short SValue = (short)(sbyte)Data[Offset];
+                    if (Len == 2) SValue = (short)(Data[Offset] * 256 + Data[Offset + 1]);
+                    DDI.SetInt(ref Value, ValueOffset, SValue);
                     LenUsed = 4;
                     break;
                 case DDI.FLOAT64:
@@ -312,7 +314,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     do
                     {
                         Value[ValLen - 1] = (byte)LastValType;
-                        ParseStateA(Data, ref Offset, ref Value, LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
+                        ParseStateA(Data, ref Offset, ref Value, ValueOffset + LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
                         LenUsed += LastLenUsed;
                     } while (LastValType != IONTYPE_Numeric);
                     return;
@@ -416,7 +418,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             LenUsed = 0;
             do
             {
-                ParseStateA(Data, ref Offset, ref Value, LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
+                ParseStateA(Data, ref Offset, ref Value, ValueOffset + LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
                 LenUsed += LastLenUsed;
             } while (LastValType != IONTYPE_Numeric);
         }
@@ -467,6 +469,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 Utils.ClientSecPerms CS = new Siemens.Automation.PMC.Driver.SEA.Utils.ClientSecPerms();
                 DAL.Registers GUIRegs = new Siemens.Automation.PMC.Driver.SEA.DAL.Registers();
                 System.Data.SqlClient.SqlDataReader SDR = GUIRegs.GetCustomRegisterList(CS, this.DevID);
+                try {
                 while (SDR.Read())
                 {
                     int RegNum = SDR.GetInt32(0);
@@ -479,7 +482,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     Regs[RegNum].Scale = C1;
                     Regs[RegNum].Offset = C0;
                 }
-                SDR.Close();
+                } finally { SDR.Close(); }
             }
 
             IONInfoRW.ReadFeatureMgr = true;
@@ -496,9 +499,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
             DeleteConfig();
 
+            System.Data.SqlClient.SqlConnection conn = null;
             try
             {
-                System.Data.SqlClient.SqlConnection conn = this.GetAEM_DB();
+                conn = this.GetAEM_DB();
                 if (conn == null)
                     return;
 
@@ -506,12 +510,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 System.Data.SqlClient.SqlCommand CMD = new System.Data.SqlClient.SqlCommand();
 
+                System.Data.SqlClient.SqlDataReader SDR = null;
                 try
                 {
                     CMD.Connection = conn;
                     CMD.CommandText = "SELECT PW, AggSetupCtr FROM SEA_Devices WHERE DeviceID = @DeviceID";
                     CMD.Parameters.AddWithValue("@DeviceID", this.DevID);
-                    System.Data.SqlClient.SqlDataReader SDR = CMD.ExecuteReader();
+                    SDR = CMD.ExecuteReader();
                     SDR.Read();
                     if (SDR.IsDBNull(0))
                     {
@@ -533,8 +538,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     CMD.Cancel();
                     SDR.Close();
                 }
-                catch(Exception)
+                catch(Exception E)
                 {
+                    LogMsg("Error reading device settings from database: " + E.Message, DDI.LogType.IONInfo);
+                    if (SDR != null) SDR.Close();
                 }
                 CMD.Parameters.Clear();
 
@@ -557,19 +564,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     try
                     {
-                        for (int j = 0; j < IONInfo.HInput[i].Length; j++)
+                        for (int j = 0; (IONInfo.HInput[i] != null) && (j < IONInfo.HInput[i].Length); j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
                                 if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HInput[i][j])
                                     ((IONRegPktInfo)RegPktInfos[k]).Avail |= 0x01;
                             }
-                        for (int j = 0; j < IONInfo.HSetup[i].Length; j++)
+                        for (int j = 0; (IONInfo.HSetup[i] != null) && (j < IONInfo.HSetup[i].Length); j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
                                 if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HSetup[i][j])
                                     ((IONRegPktInfo)RegPktInfos[k]).Avail |= 0x02;
                             }
-                        for (int j = 0; j < IONInfo.HOutput[i].Length; j++)
+                        for (int j = 0; (IONInfo.HOutput[i] != null) && (j < IONInfo.HOutput[i].Length); j++)
                             for (int k = 0; k < NumRegs; k++)
                             {
                                 if (((IONRegPktInfo)RegPktInfos[k]).Handle == IONInfo.HOutput[i][j])
@@ -602,6 +609,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             catch (Exception EE)
             {
                 string s = EE.Message;
+                if (conn != null) conn.Close();
                 this.ReloadConfig();
             }
         }
@@ -698,8 +706,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         if (IONInfo.HInput[i] != null)
                             HandleInputCount += IONInfo.HInput[i].Length;
 
-                        HandleOutputCount += IONInfo.HOutput[i].Length;
-                        HandleSetupCount += IONInfo.HSetup[i].Length;
+                        if (IONInfo.HOutput[i] != null)
+                            HandleOutputCount += IONInfo.HOutput[i].Length;
+                        if (IONInfo.HSetup[i] != null)
+                            HandleSetupCount += IONInfo.HSetup[i].Length;
                     }
                 }
                 catch (Exception E) { E.ToString(); }
