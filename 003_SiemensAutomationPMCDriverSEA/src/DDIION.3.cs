@@ -93,7 +93,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 							// Only the first input handle of the first module whose type matches
 							// is used; a handle of zero leaves the register name unchanged.
-							handle = IONInfo.HInput[z][0];
+							if (IONInfo.HInput[z] != null && IONInfo.HInput[z].Length > 0)
+								handle = IONInfo.HInput[z][0];
 							// Setting z past the end ends the search at the first matching module.
 							z=IONInfo.HModule.Length;//done
 						}
