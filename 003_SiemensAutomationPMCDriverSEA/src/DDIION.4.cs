@@ -1184,6 +1184,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                                     foreach (string s in strs)
                                     {
+                                        if (s == null)
+                                            break;
                                         packet.Data[packet.Len++] = 0xFA; //Len next three are always hardcoded
                                         int len = s.Length + 1;
                                         // Short strings fit their length into one descriptor byte;
@@ -1406,6 +1408,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     string xxx = exc.Message;
                     string str1 = exc.StackTrace;
+                    LogMsg(exc.ToString(), LogType.PacketIO);
                 }
 
                 #endregion
