@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	
 					// This reply pattern means the meter rejected its program. The reply is
 					// counted and the rest of the packet is not parsed.
-					if (Pkt.Data[21 - IONTYPE_Pulse_offset] == 0x01)
+					if (Pkt.Data.Length > 25 - IONTYPE_Pulse_offset && Pkt.Data[21 - IONTYPE_Pulse_offset] == 0x01)
 					if (Pkt.Data[22 - IONTYPE_Pulse_offset] == 0x00)
 					if (Pkt.Data[25 - IONTYPE_Pulse_offset] == 0x01)
 					{
@@ -120,7 +120,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					if (Handle == 0xFFFF)
 					{
 						Handle = (UInt16)((IONRequest.Data[ptr+0]*0x01000000) + (IONRequest.Data[ptr+1]*0x010000) + (IONRequest.Data[ptr+2]*0x0100) + (IONRequest.Data[ptr+3]*0x01));
-						ptr += 2;
+						ptr += 4;
 					}
 					
 					// Bit 7 of the method byte flags that the request carries a value. The byte
@@ -444,20 +444,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										// One callback is made per record in the requested range.
 										// Each call restamps the register with that record number
 										// and the scan/time fields before SSDataRcvd.
+										// The scan counter is the 32-bit field at byte 4
+										// doubled, plus one when bit 31 of the field at byte 8
+										// is set. For example, 10 with the bit set gives 21.
+										UInt32 ProgramScanCounter = UInt(Regs[i].Value, 4) * 2;
+										if ((UInt(Regs[i].Value, 8) & 0x80000000) != 0)
+											ProgramScanCounter++;
+										// The scaled field maps the 31-bit range 0..2^31 onto
+										// 0..1,000,000. For example, 1073741824 / 2147.483648
+										// gives 500000. The modulo by 2147483647 drops the top
+										// bit first, because that bit was already added to
+										// ProgramScanCounter above.
+										UInt32 Milliseconds = (UInt32)((double)(UInt(Regs[i].Value, 8) % 2147483647) / 2147.483648); // 1e9 * 2^31 ==> 10^6
 										for (UInt32 RecWanted = UseRecNum; RecWanted <= UseRecNumSearchEnd; RecWanted++)
 										{
-											// The scan counter is the 32-bit field at byte 4
-											// doubled, plus one when bit 31 of the field at byte 8
-											// is set. For example, 10 with the bit set gives 21.
-											UInt32 ProgramScanCounter = UInt(Regs[i].Value, 4) * 2;
-											if ((UInt(Regs[i].Value, 8) & 0x80000000) != 0)
-												ProgramScanCounter++;
-											// The scaled field maps the 31-bit range 0..2^31 onto
-											// 0..1,000,000. For example, 1073741824 / 2147.483648
-											// gives 500000. The modulo by 2147483647 drops the top
-											// bit first, because that bit was already added to
-											// ProgramScanCounter above.
-											UInt32 Milliseconds = (UInt32)((double)(UInt(Regs[i].Value, 8) % 2147483647) / 2147.483648); // 1e9 * 2^31 ==> 10^6
 											Regs[i].ValueSetUInt(RecWanted);
 											if (8 <= Regs[i].Info.Size)
 											{
@@ -1843,11 +1843,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										UInt16 prev_ins = 0;
 										int m = gMgr - 1;
 										// This finds the last module of the nearest earlier
-										// manager that has any. The condition skips manager index
+										// manager that has any. The condition includes manager index
 										// 0. With none found, ins_idx stays -1 and the new modules
 										// go first.
 										do {
-											if (m > 0 && IONInfo.HMgrOwn[m].Length > 0)
+											if (m >= 0 && IONInfo.HMgrOwn[m].Length > 0)
 												prev_ins = IONInfo.HMgrOwn[m][IONInfo.HMgrOwn[m].Length - 1];
 											m--;
 										} while (prev_ins == 0 && m >= 0);
@@ -1905,7 +1905,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										{
 											// With no anchor, the new modules fill the first slots
 											// before old modules are copied.
-											if (ins_idx == -1)
+											if (ins_idx == -1 && h == 0)
 											for (int i = 0; i < NewCnt - PrevCnt; i++) {
 												IONInfo.HModule[h] = IONInfo.HMgrOwn[gMgr][i];
 												IONInfoRW.ReadMod[h] = true;
