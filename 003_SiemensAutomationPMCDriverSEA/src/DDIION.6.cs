@@ -169,9 +169,8 @@ public partial class DDIION : DDI
 
 		try
 		{
-			// PulseMergePulse catches its own exceptions internally, so this fallback only runs
-			// for an exception raised in the call expression itself. Input 2 of the module drives
-			// on, input 3 drives off.
+			// PulseMergePulse rethrows its exceptions, so this fallback runs when it fails.
+			// Input 2 of the module drives on, input 3 drives off.
 			PulseMergePulse((UInt16)(0x300 + Output - 1), 2);
 		}
 		catch (System.Exception)
@@ -235,10 +234,10 @@ public partial class DDIION : DDI
 						}
 					}
 				}
-			// This is caught just below, so callers of IONSetBool never see a failure.
+			// This is rethrown just below, so callers of IONSetBool see the failure.
 			throw new System.Exception("Meter's module is not configured to allow manual operation.\nNo apporpriately linked External Boolean or External Pulse module found.\nCheck meter programming.");
 		}
-		catch(System.Exception e) { e.ToString(); }
+		catch(System.Exception e) { e.ToString(); throw; }
 	}
 
 	/// <summary>
@@ -282,7 +281,7 @@ public partial class DDIION : DDI
 			altModHandle = 0;
 			altModIdx = -1;
 			for (k=0; k < IONInfo.HModule.Length; k++)
-				for (k1=0; k1 < IONInfo.HOutput[k].Length; k1++)
+				for (k1=0; (IONInfo.HOutput[k] != null) && (k1 < IONInfo.HOutput[k].Length); k1++)
 				{
 					if (IONInfo.HOutput[k][k1] == shIn)
 					{
@@ -292,7 +291,7 @@ public partial class DDIION : DDI
 				}
 
 			// altModIdx stays -1 when no module output feeds shIn. The index then throws, and the
-			// catch below swallows it.
+			// catch below rethrows it.
 			if (DDI.strstr(IONInfo.ModNames[altModIdx], "Pulse Merge") != -1)
 			{
 				// The Pulse calls short-circuit, so the first input that pulses successfully is
@@ -318,7 +317,7 @@ public partial class DDIION : DDI
 				throw new Exception("Meter's module is not configured to allow manual operation.\nNo appropriate External Pulse or Pulse Merge module found.\nCheck meter programming.");
 			}
 		}
-		catch (System.Exception e) { e.ToString(); }
+		catch (System.Exception e) { e.ToString(); throw; }
 	}
 
 	/// <summary>
@@ -369,7 +368,7 @@ public partial class DDIION : DDI
 					}
 				}
 			}
-		// Unlike IONSetBool, this throws to the caller, and AnalogOutputSet passes it on.
+		// Like IONSetBool, this throws to the caller, and AnalogOutputSet passes it on.
 		throw new System.Exception("Meter's module is not configured to allow manual operation.\nNo apporpriately linked External Numeric module found.\nCheck meter programming.");
 	}
 
@@ -379,7 +378,8 @@ public partial class DDIION : DDI
 	/// <param name="Handle"></param>
 	public bool Clear(UInt32 Handle)
 	{
-		this.PulseMergePulse((UInt16) Handle, 3);
+		try { this.PulseMergePulse((UInt16) Handle, 3); }
+		catch (System.Exception) { return(false); }
 		return(true);
 	}
 
@@ -536,6 +536,12 @@ public partial class DDIION : DDI
 				int[] Rgs;
 				int Intv;
 				SSCfg(DataRecManIdx, ModIdx, i, out Rgs, out Intv);
+				if (Rgs == null)
+				{
+					// Cancel the config event
+					SSCfgEvt_Fire(i, null, 0);
+					return;
+				}
 
 				// Fire the configuration event
 				LogWriteEntry(DDI.LogLevel.DEBUG, "SSCfgEvt for timer snapshot is firing.  Log=" + i + "  Rgs.Length=" + Rgs.Length + "  Intv=" + Intv,
@@ -637,6 +643,12 @@ public partial class DDIION : DDI
 			else
 			{
 				SSCfg(DataRecManIdx, ModIdx, Log, out Rgs, out Intv);
+				if (Rgs == null)
+				{
+					// Cancel the config event
+					SSCfgEvt_Fire(Log, null, 0);
+					return;
+				}
 				LogWriteEntry(DDI.LogLevel.DEBUG, "SSCfgEvt for non-timer snapshot, is firing now.  Log=" + Log + "  Rgs.Length=" + Rgs.Length + "  Intv=" + Intv,
 					System.Diagnostics.EventLogEntryType.Information);
 				SSCfgEvt_Fire(Log, Rgs, Intv);
@@ -741,6 +753,7 @@ public partial class DDIION : DDI
 		catch(Exception e)
 		{
 			string Temp = e.Message;
+			Rgs = null;
 			return 0;
 		}
 	}
@@ -1316,8 +1329,9 @@ public partial class DDIION : DDI
 	/// <param name="Type"></param>
 	public override void WaveTrigger(Int32 Buffer, Int32 Type)
 	{
-		// PulseMergePulse swallows its own errors, so this polls even when no pulse was sent.
-		PulseMergePulse(0x880, 3);
+		// Errors from PulseMergePulse are ignored here, so this polls even when no pulse was sent.
+		try { PulseMergePulse(0x880, 3); }
+		catch (System.Exception) { }
 		PollNow();
 		P.HighPriority(Address);
 	}
