@@ -80,7 +80,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				uint p = IONInfo.HInput[Module][Input];
 				for (int i=0; i<IONInfo.HModule.Length; i++) 
 				{
-					for (int j=0; j<IONInfo.HOutput[i].Length; j++) 
+					for (int j=0; (IONInfo.HOutput[i] != null) && (j<IONInfo.HOutput[i].Length); j++) 
 					{
 						if (IONInfo.HOutput[i][j] == p) 
 						{
@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				uint p = IONInfo.HOutput[Module][Output];
 				for (int i=0; i<IONInfo.HModule.Length; i++) 
 				{
-					for (int j=0; j<IONInfo.HInput[i].Length; j++) 
+					for (int j=0; (IONInfo.HInput[i] != null) && (j<IONInfo.HInput[i].Length); j++) 
 					{
 						if (IONInfo.HInput[i][j] == p) 
 						{
