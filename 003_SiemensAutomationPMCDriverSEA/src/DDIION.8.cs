@@ -99,25 +99,37 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     catch
                     {
                     }
-                    // Both device types share one try, so if the insert for 17 throws, the insert
-                    // for 54 is skipped as well. The two types share the same name and
+                    // Each device type has its own try, so if the insert for 17 throws, the insert
+                    // for 54 still runs. The two types share the same name and
                     // capabilities value.
                     try
                     {
                         command.CommandText = "INSERT INTO SEA_DeviceTypes (DevTypeID, Name, Capabilities) VALUES (17, 'ION', 1711367858400791744);";
                         command.ExecuteNonQuery();
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
                         command.CommandText = "INSERT INTO SEA_DeviceTypes (DevTypeID, Name, Capabilities) VALUES (54, 'ION', 1711367858400791744);";
                         command.ExecuteNonQuery();
                     }
                     catch
                     {
                     }
-                    // Here too, a failure on the row for 17 skips the row for 54. The same applies
-                    // to the Ethernet pair below.
+                    // Here too, a failure on the row for 17 does not skip the row for 54. The same
+                    // applies to the Ethernet pair below.
                     try
                     {
                         command.CommandText = "INSERT INTO SEA_DevConnections (DeviceTypeID, ConnectionTypeID) VALUES (17, 1);";
                         command.ExecuteNonQuery();
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
                         command.CommandText = "INSERT INTO SEA_DevConnections (DeviceTypeID, ConnectionTypeID) VALUES (54, 1);";
                         command.ExecuteNonQuery();
                     }
@@ -128,6 +140,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         command.CommandText = "INSERT INTO SEA_DevConnections (DeviceTypeID, ConnectionTypeID) VALUES (17, 2);";
                         command.ExecuteNonQuery();
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
                         command.CommandText = "INSERT INTO SEA_DevConnections (DeviceTypeID, ConnectionTypeID) VALUES (54, 2);";
                         command.ExecuteNonQuery();
                     }
@@ -456,8 +474,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             return "Ran out of database registry entries at RegID = " + i.ToString();
                         }
                         // GetInt32 and GetString throw on a database NULL or a different column
-                        // type. Such an exception is discarded by the catch below, and the OK text
-                        // is then returned.
+                        // type. Such an exception is caught below, and its message is
+                        // then returned.
                         int num2 = reader.GetInt32(0);
                         int num3 = reader.GetInt32(1);
                         string str = reader.GetString(2);
@@ -470,18 +488,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // DBRegAdd wrote for index i: same RegisterID, RegType, Name, mapped
                         // category and DDEName, and DataTypeID 8. The first difference ends the
                         // check and reports that index.
-                        if (((num2 != 0x11) && (num2 != 0x36)) || (((num3 != i) || (num6 != (int) RegInfos[i].RegType)) || (((str != RegInfos[i].Name) || (num4 != DevMgr.RegCat2AEMCat((int) RegInfos[i].Category))) || ((str2 != RegInfos[i].DDEName) || (num5 != 8)))))
+                        if (((num2 != 0x11) && (num2 != 0x36)) || (((num3 != i) || (num6 != (int) RegInfos[i].RegType)) || (((str != (RegInfos[i].Name ?? string.Empty)) || (num4 != DevMgr.RegCat2AEMCat((int) RegInfos[i].Category))) || ((str2 != (RegInfos[i].DDEName ?? string.Empty)) || (num5 != 8)))))
                         {
                             connection.Close();
                             return "Register mismatch at RegID = " + i.ToString();
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception exception2)
                 {
+                    connection.Close();
+                    return exception2.Message;
                 }
-                // This is reached after all 26146 rows match, and also after any exception inside
-                // the read loop, because the inner catch discards it. In both cases the same OK
+                // This is reached only after all 26146 rows match, and the OK
                 // text is returned.
                 connection.Close();
                 return "26146 registers OK";
