@@ -185,6 +185,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     int j;
                     int n;
                     ushort handle, module_num, sreg, hmanager;
+                    SqlDataReader rdr = null;
                     try
                     {
                         // The manager count decides the size of every manager array, and the rows
@@ -193,7 +194,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         cmd = new SqlCommand("SELECT COUNT (*) FROM SEA_IONManagers WHERE DeviceID = @DevID");
                         cmd.Connection = db;
                         cmd.Parameters.AddWithValue("@DevID", DevID);
-                        SqlDataReader rdr;
                         int gathered_mgrs = (int)cmd.ExecuteScalar();
                         // A device with no managers counts as no stored configuration, and the
                         // read fails before any field is touched.
@@ -674,6 +674,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         string m;
                         m = e.Message;
                         return false;
+                    }
+                    finally
+                    {
+                        if (rdr != null)
+                            rdr.Close();
                     }
                     return true;
                 }
