@@ -272,7 +272,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					}
 
 					// Use the register packet to get the register name 
-					ushort handle = (ushort)(R.uintValue(24) + DDI.strlen(R.Value, 24) + 1);
+					ushort handle = (ushort)R.uintValue(24 + DDI.strlen(R.Value, 24) + 1);
 
 					string RegName = string.Format("Unknown Handle 0x{0:X4}", handle);
 					string EventLogRegName = RegName;
@@ -832,7 +832,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					i = 0; v = -1;
 					do
 					{
-						ParseStateA(Data, ref Offset, ref Value, i, ValLen - i, out v, out LenUsed, false);
+						ParseStateA(Data, ref Offset, ref Value, ValueOffset + i, ValLen - i, out v, out LenUsed, false);
 						// Only elements beyond the first 12 bytes are converted to float in place;
 						// an int or uint is replaced by its float form and a pulse by -1.
 						if (ConvertToFloats && (i > 11))
