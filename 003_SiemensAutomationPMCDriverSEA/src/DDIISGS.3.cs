@@ -15,7 +15,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
         /// <summary>
         /// Any exception, including a database index outside the register arrays, stops the
-        /// remaining setup and is only logged, never rethrown.
+        /// remaining setup and is only logged, never rethrown; registers not created yet are then
+        /// created with the defaults.
         /// </summary>
         private void InitRegInfo()
         {
@@ -35,12 +36,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     regDAL = new Registers();
                     SqlDataReader dr_nameable = regDAL.GetNameableRegisterList(clientSecPerms, DevID);
 
-                    while (dr_nameable.Read())
+                    try
                     {
-                        int iIDX = dr_nameable.GetInt32(0);
-                        RegInfos[iIDX].Nameable = true;
+                        while (dr_nameable.Read())
+                        {
+                            int iIDX = dr_nameable.GetInt32(0);
+                            RegInfos[iIDX].Nameable = true;
+                        }
                     }
-                    dr_nameable.Close();
+                    finally
+                    {
+                        dr_nameable.Close();
+                    }
                 }
 
                 for (i = 0; i < NumRegs; i++)
@@ -53,6 +60,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (UseAEM_DB)
                 {
                     SqlDataReader dr_custom = regDAL.GetCustomRegisterList(clientSecPerms, DevID);
+                    try
+                    {
                     while (dr_custom.Read())
                     {
                         int idx = dr_custom.GetInt32(0);
@@ -69,12 +78,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[idx].Scale = scale;
                         Regs[idx].Offset = offset;
                     }
-                    dr_custom.Close();
+                    }
+                    finally
+                    {
+                        dr_custom.Close();
+                    }
                 }
             }
             catch (Exception e)
             {
                 LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+                for (i = 0; i < NumRegs; i++)
+                    if (Regs[i] == null)
+                        InitReg(i);
             }
         }
     }
