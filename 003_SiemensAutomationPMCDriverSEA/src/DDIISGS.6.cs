@@ -298,7 +298,7 @@ public override double dValue(Register R) {
     	    switch(Regs[51].Value[0]) {
     	      case 1: WkConversion = ((float)Regs[50].uintValue())/115.0F; break;
     	      case 2: WkConversion = ((float)Regs[50].uintValue())/120.0F; break;
-    	      case 3: WkConversion = ((float)Regs[50].uintValue())/Regs[52].Value[0]; break;
+    	      case 3: if (Regs[52].ValueValid() && Regs[52].Value[0] != 0) WkConversion = ((float)Regs[50].uintValue())/Regs[52].Value[0]; break;
             }
     	  }
         }
@@ -667,16 +667,15 @@ public override void Receive(RawPacket Pkt, uint Err, object P1, object P2, byte
 
         // The copy is made only when the register buffer can hold this block. Each point is two
         // bytes and the payload starts at Pkt.Data[2]. For example, with NextWavePt 120 and
-        // Pkt.Len 245, the test is Size > 240 + 241.
-        if (Regs[Rn].Info.Size > (NextWavePt*2) + (Pkt.Len-5+1)) {
+        // Pkt.Len 245, the test is Size >= 240 + 240.
+        if (Regs[Rn].Info.Size >= (NextWavePt*2) + (Pkt.Len-5)) {
             Regs[Rn].Valuememcpy(NextWavePt*2, Pkt.Data, 2, Pkt.Len-5);
         }
 
         // This advances by the fixed 120-point block size rather than by what was actually
-        // received. Completion therefore triggers only once NextWavePt passes Point_Count, so a
-        // count that is an exact multiple of 120 needs one more reply before it completes.
+        // received. Completion therefore triggers once NextWavePt reaches or passes Point_Count.
         NextWavePt += 120;
-        if(NextWavePt > Point_Count) {
+        if(NextWavePt >= Point_Count) {
             Regs[Rn].ValueSet = true;
             Regs[Rn].GetRequest = false;
             ReadingWaveB = false;
@@ -839,7 +838,7 @@ public override double[] WaveData(int Type, int Phase, int Buffer) {
         for (int i = 0; i < Cnt; ++i) {
             V[i] = i;
         }
-        break;
+        return V;
     case 1: T = 4; break; // Va Phase 0
     case 2: T = 5; break; // Vb Phase 1
     case 3: T = 6; break; // Vc Phase 2
