@@ -339,8 +339,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
+					dbconnection.Close();
+					return e.Message;
 				}
 				dbconnection.Close();
 				return 758 + " registers OK";
