@@ -1147,7 +1147,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                         break;
 
                                     case 3:
-                                        x = (float)Regs[50].uintValue() / Regs[52].Value[0];
+                                        if (Regs[52].ValueValid() && Regs[52].Value[0] != 0)
+                                        {
+                                            x = (float)Regs[50].uintValue() / Regs[52].Value[0];
+                                        }
                                         break;
                                 }
                             }
@@ -1205,7 +1208,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             break;
 
                         case 10:
-                            Buf = "PF47";
+                            Buf = "PF47N";
                             break;
 
                         case 11:
