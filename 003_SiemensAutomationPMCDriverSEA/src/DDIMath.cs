@@ -127,6 +127,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog Ev = new EventLog("Application");
                 Ev.Source = "Access Energy Manager DDI";
                 Ev.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
+                Ev.Dispose();
             }
 
             for (int I = 0; I < NUMREGS; I++)
@@ -136,6 +137,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					EventLog Ev = new EventLog("Application");
 					Ev.Source = "Access Energy Manager DDI";
 					Ev.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + I, EventLogEntryType.Error);
+					Ev.Dispose();
 					return;
 				}
 			}
@@ -159,14 +161,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     obCsp = new ClientSecPerms();
                     oRegs = new Registers();
                     SqlDataReader oRdr = oRegs.GetNameableRegisterList(obCsp, this.DevID);
-                    while (oRdr.Read())
+                    try
                     {
-                        int rid = oRdr.GetInt32(0);
-                        // RegInfos is static, so this flag affects every DDIMath sharing the list,
-                        // not just this device.
-                        RegInfos[rid].Nameable = true;
+                        while (oRdr.Read())
+                        {
+                            int rid = oRdr.GetInt32(0);
+                            // RegInfos is static, so this flag affects every DDIMath sharing the list,
+                            // not just this device.
+                            RegInfos[rid].Nameable = true;
+                        }
                     }
-                    oRdr.Close();
+                    finally
+                    {
+                        oRdr.Close();
+                    }
                 }
 
                 for (int I = 0; I < this.NumRegs; I++)
@@ -178,6 +186,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			    {
                     SqlDataReader oRdr = oRegs.GetCustomRegisterList(obCsp, this.DevID);
 
+                    try
+                    {
                     while (oRdr.Read())
 				    {
                         int rid = oRdr.GetInt32(0);
@@ -193,8 +203,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[rid].Scale = scale;
                         Regs[rid].Offset = offset;
                     }
-
-                    oRdr.Close();
+                    }
+                    finally
+                    {
+                        oRdr.Close();
+                    }
 			    }
             }
             catch (Exception e)
@@ -284,6 +297,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             for (int I=0; I<this.NumRegs; I++)
                 newRegs[I] = Regs[I];
             newRegs[this.NumRegs] = new Register(RegInfos[this.NumRegs], this);
+            newRegs[this.NumRegs].RegID = this.NumRegs;
             Regs = newRegs;
 
             MathRegInfo[] newMathRegInfos = new MathRegInfo[this.NumRegs+1];
@@ -388,10 +402,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         case (byte)DataTypes.TFloat1_Math:
                         case (byte)DataTypes.TFloat2_Math:
                         case (byte)DataTypes.TFloat3_Math:
-                            // Float math types read the accumulator back through Scale and Offset,
-                            // so v1 = Scale*(Offset+raw). With Scale 1 and Offset 0 this is just
-                            // the stored value.
-                            v1 = R.Scale * (R.Offset + Float(R.Value));
+                            // Float math types read the raw accumulator; Scale and Offset are
+                            // applied once when the value is read.
+                            v1 = Float(R.Value);
                             break;
                         default:
                             v1 = base.dValue(R);
@@ -456,8 +469,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         case 12: //NOT
                             ((DDIMath)R.D).SetdValue(R, (v1 == 0) ? 1 : 0);
                             break;
-                        // Bitwise operators first truncate both values to int. BNOT XORs with
-                        // 0xFFFFFFFF, which promotes the operand to long.
+                        // Bitwise operators first truncate both values to int. BNOT takes the int
+                        // complement for Int registers; otherwise it XORs with 0xFFFFFFFF, which
+                        // promotes the operand to long.
                         case 13: //BAND
                             ((DDIMath)R.D).SetdValue(R, (int)v1 & (int)v2);
                             break;
@@ -465,7 +479,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             ((DDIMath)R.D).SetdValue(R, (int)v1 | (int)v2);
                             break;
                         case 15: //BNOT
-                            ((DDIMath)R.D).SetdValue(R, (int)v1 ^ 0xFFFFFFFF);
+                            ((DDIMath)R.D).SetdValue(R, (R.Info.Type == (byte)DataTypes.Int) ? ~(int)v1 : (int)v1 ^ 0xFFFFFFFF);
                             // Operator codes outside 0-15 leave the accumulator unchanged. Errors
                             // within one component are swallowed and evaluation moves on to the
                             // next.
@@ -494,13 +508,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // The three float math types differ only in the number of decimals shown: 1, 2 or
                 // 3.
                 case (byte)DataTypes.TFloat1_Math:
-                    Buf = String.Format("{0:F1}", (float)(R.Scale * (R.Offset + Float(R.Value)) + 0.5));
+                    Buf = String.Format("{0:F1}", (float)(R.Scale * (R.Offset + Float(R.Value))));
                     break;
                 case (byte)DataTypes.TFloat2_Math:
-                    Buf = String.Format("{0:F2}", (float)(R.Scale * (R.Offset + Float(R.Value)) + 0.5));
+                    Buf = String.Format("{0:F2}", (float)(R.Scale * (R.Offset + Float(R.Value))));
                     break;
                 case (byte)DataTypes.TFloat3_Math:
-                    Buf = String.Format("{0:F3}", (float)(R.Scale * (R.Offset + Float(R.Value)) + 0.5));
+                    Buf = String.Format("{0:F3}", (float)(R.Scale * (R.Offset + Float(R.Value))));
                     break;
                 default:
                     base.Sprintf(R, out Buf);
@@ -607,7 +621,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
         public override void SetCustomNaming(ClientSecPerms objClientSecPerms, int RegID, String Name, double Scale, double Offset)
         {
-            RegisterInfo RI = new RegisterInfo(RegInfos[RegID]);
+            RegisterInfo RI = new RegisterInfo(Regs[RegID].Info);
             RI.Name = Name;
             Regs[RegID].Info = RI;
             Regs[RegID].Scale = (float)Scale;
@@ -809,6 +823,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             case DataTypes.TFloat3_Math:
                                 size = 4;
                                 break;
+                            case DataTypes.Double:
                             case DataTypes.TimeType:
                                 size = 8;
                                 break;
