@@ -314,7 +314,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 									else
 									{
 										simNum += 100;
-										value = R.intValue() * Regs[arpmIndex].ushortValue();
+										value = (long)R.intValue() * Regs[arpmIndex].ushortValue();
 									}
 									break;
 								}
@@ -349,7 +349,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						if (((MBRegPktInfo)MBRegPktInfos[matchIndex]).Type + 1 == 1)
 							return R.shortValue() * Regs[index].ushortValue();
 						else
-							return R.intValue() * Regs[index].ushortValue();
+							return (long)R.intValue() * Regs[index].ushortValue();
 					}
 					else
 					{
