@@ -273,7 +273,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				first = -1;
 				last = -1;
-				for (i = 0; i < 9999; i++)
+				for (i = 0; i <= 9999; i++)
 				{
 					if (PollDisRegs[i])
 					{
@@ -380,16 +380,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
 									ModPkt.Len = (byte) (5 + ModPkt.Data[4]);
 									int idx = 5;
 									// For each address in the block, the first register whose
-									// RegNum matches that address supplies 2 bytes of OutValue.
+									// address range covers that address supplies the 2 bytes of
+									// OutValue for that word.
 									// Setting j to NumRegs stops the search after that match.
 									for (int k = first; k <= last; k++)
 									{
 										for (int j = 0; j < NumRegs - 2; j++)
 										{
 											if (((MBRegPktInfo) MBRegPktInfos[j]).WriteFn == 16 &&
-												((MBRegPktInfo) MBRegPktInfos[j]).RegNum == k)
+												k >= ((MBRegPktInfo) MBRegPktInfos[j]).RegNum &&
+												k <= ((MBRegPktInfo) MBRegPktInfos[j]).RegNum + ((MBRegPktInfo) MBRegPktInfos[j]).Type)
 											{
-												DDI.memcpy(ref ModPkt.Data, idx, Regs[j].OutValue, 2);
+												Array.Copy(Regs[j].OutValue, (k - ((MBRegPktInfo) MBRegPktInfos[j]).RegNum) * 2, ModPkt.Data, idx, 2);
 												j = NumRegs;
 												idx += 2;
 											}
@@ -434,9 +436,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						for (int j = 0; j < NumRegs - 2; j++)
 						{
 							if (((MBRegPktInfo) MBRegPktInfos[j]).WriteFn == 16 &&
-								((MBRegPktInfo) MBRegPktInfos[j]).RegNum == k)
+								k >= ((MBRegPktInfo) MBRegPktInfos[j]).RegNum &&
+								k <= ((MBRegPktInfo) MBRegPktInfos[j]).RegNum + ((MBRegPktInfo) MBRegPktInfos[j]).Type)
 							{
-								DDI.memcpy(ref ModPkt.Data, idx, Regs[j].OutValue, 2);
+								Array.Copy(Regs[j].OutValue, (k - ((MBRegPktInfo) MBRegPktInfos[j]).RegNum) * 2, ModPkt.Data, idx, 2);
 								j = NumRegs;
 								idx += 2;
 							}
@@ -448,18 +451,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				}
 
 				// Any register still holding SetRequest gets a single write using its own WriteFn.
-				// The value is placed in Data[0..1] with the OutValue bytes swapped, and RegNum
-				// goes in Data[2..3].
+				// RegNum goes in Data[0..1], and the value is placed in Data[2..3] with the
+				// OutValue bytes swapped.
 				for (i = 0; i < NumRegs - 2; i++)	// last two entries are end of structure 
 				{
 					if (Regs[i].SetRequest)
 					{
 						Regs[i].SetRequest = false;
 						ModPkt.MsgT = ((MBRegPktInfo) MBRegPktInfos[i]).WriteFn;
-						ModPkt.Data[0] = Regs[i].OutValue[1];
-						ModPkt.Data[1] = Regs[i].OutValue[0];
-						ModPkt.Data[2] = (byte) (((MBRegPktInfo) MBRegPktInfos[i]).RegNum / 256);
-						ModPkt.Data[3] = (byte) (((MBRegPktInfo) MBRegPktInfos[i]).RegNum % 256);
+						ModPkt.Data[0] = (byte) (((MBRegPktInfo) MBRegPktInfos[i]).RegNum / 256);
+						ModPkt.Data[1] = (byte) (((MBRegPktInfo) MBRegPktInfos[i]).RegNum % 256);
+						ModPkt.Data[2] = Regs[i].OutValue[1];
+						ModPkt.Data[3] = Regs[i].OutValue[0];
 						// Type 5402 overrides the value bytes with 0xFF00.
 						if ((int) Regs[i].Info.Type == 5402)
 						{
@@ -726,10 +729,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					case 04:
 						int k = 0;
 						// k walks the reply data, 2 bytes per address, or 4 in Mode32. Reading
-						// stops once k passes Pkt.Len.
+						// stops once a whole step no longer fits in Pkt.Len.
 						for (int j = first; j <= last; j++)
 						{
-							if (k > Pkt.Len)
+							if (k + (Mode32 ? 4 : 2) > Pkt.Len)
 							{
 								return;
 							}
@@ -814,6 +817,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								catch (Exception efirst)
 								{
                                     _ = efirst;
+                                    LogWriteEntry(LogLevel.DEBUG, "DDIMod.Receive: Error updating register. " + efirst.Message, EventLogEntryType.Error);
                                 }
 							}
 							if (Mode32)
