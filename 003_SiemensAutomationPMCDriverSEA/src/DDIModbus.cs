@@ -342,6 +342,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
         /// <param name="TemplateFile"></param>
         public void ReadTemplate(string TemplateFile) {
             try {
+                FileStream myFileStream = new FileStream(TemplateFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 while (NumRegs != 0) {
                     if (Regs[NumRegs - 1] != null) {
                         this.RemoveReg(NumRegs - 1);
@@ -349,7 +350,6 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 }
 
                 TemplateFilename = TemplateFile;
-                FileStream myFileStream = new FileStream(TemplateFilename, System.IO.FileMode.Open);
 
                 XmlTextReader reader = new XmlTextReader(myFileStream);
                 // With no resolver, external entities and DTDs referenced by the template are not
@@ -397,9 +397,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                 case XmlNodeType.Element: // The node is an element.  Name and attribute info available
                                     xmlElementStack.Push(reader.Name);
                                     xmlElementName = reader.Name;
-                                    // Only these fields are reset per REG. The name, type,
-                                    // register number and enum arrays keep their values from the
-                                    // previous REG unless the template supplies them again.
+                                    // Only these fields are reset per REG. The name, type and
+                                    // register number keep their values from the previous REG
+                                    // unless the template supplies them again. The enum arrays are
+                                    // cleared once a register has taken them.
                                     if (xmlElementName == "REG") {
                                         regCate = 1;
                                         regReadFn = 3;
@@ -518,7 +519,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                                     }
                                                     valList = tempValList;
                                                 }
-                                                valList[numListStrings] = Convert.ToInt16(xmlElementValue);
+                                                valList[numListStrings] = Convert.ToInt32(xmlElementValue);
                                             }
                                             catch (Exception e) {
                                                 String s = e.Message;   // needed so the compiler won't complain that e is assigned to but not used
@@ -596,6 +597,9 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                                 // and is cast to a byte in SetRegInfoStrings, so
                                                 // lists longer than 255 entries wrap.
                                                 SetRegInfoStrings(NumRegs - 1, valList.Length, enumList, valList, bitmasklist);
+                                                enumList = null;
+                                                valList = null;
+                                                bitmasklist = null;
                                             }
                                             break;
                                         case "ENUM":
@@ -663,9 +667,10 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         SqlCommand Cmd = new SqlCommand();
                         Cmd.Connection = DBConn;
 
-                        // Rows at or above the new count are deleted first. Lower rows are
-                        // inserted one by one, and a failed insert, such as an existing key, is
-                        // skipped so the rest continue.
+                        // Rows at or above the new count are deleted first. A lower row that
+                        // already exists takes the template's name, category and default flags,
+                        // keeping the current flags chosen for the device; a missing row is
+                        // inserted. A failed statement is skipped so the rest continue.
                         Cmd.CommandText = "DELETE FROM SEA_DevRegisters WHERE DeviceID = @DeviceID AND RegisterID >= @NumRegs";
                         Cmd.Parameters.AddWithValue("@DeviceID", DevID);
                         Cmd.Parameters.AddWithValue("@NumRegs", NumRegs);
@@ -674,12 +679,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         for (Int32 numReg = 0; numReg < NumRegs; numReg++) {
                             try {
                                 Cmd.Parameters.Clear();
-                                // DataTypeID is always 8, and the display name is the register
-                                // name. The real-time and min/max flags fill both the current and
-                                // default columns.
-                                Cmd.CommandText = "INSERT INTO SEA_DevRegisters (RegisterID, DeviceID, Name, CategoryID, DDEName, DataTypeID, DisplayName, CurRT, CurMM, DefRTReg, DefMMReg) VALUES ("
-                                    + "@RegisterID, @DeviceID, @Name, @CategoryID, @DDEName, 8, @Name, @CurRT, @CurMM, @CurRT, @CurMM"
-                                    + ")";
+                                Cmd.CommandText = "UPDATE SEA_DevRegisters SET Name = @Name, CategoryID = @CategoryID, DDEName = @DDEName, DefRTReg = @CurRT, DefMMReg = @CurMM WHERE RegisterID = @RegisterID AND DeviceID = @DeviceID";
                                 Cmd.Parameters.AddWithValue("@RegisterID", numReg);
                                 Cmd.Parameters.AddWithValue("@DeviceID", DevID);
                                 Cmd.Parameters.AddWithValue("@Name", Regs[numReg].Info.Name ?? String.Empty);
@@ -687,7 +687,15 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                                 Cmd.Parameters.AddWithValue("@DDEName", Regs[numReg].Info.DDEName ?? String.Empty);
                                 Cmd.Parameters.AddWithValue("@CurRT", cRT[numReg] ? 1 : 0);
                                 Cmd.Parameters.AddWithValue("@CurMM", mmRT[numReg] ? 1 : 0);
-                                Cmd.ExecuteNonQuery();
+                                if (Cmd.ExecuteNonQuery() == 0) {
+                                    // DataTypeID is always 8, and the display name is the register
+                                    // name. The real-time and min/max flags fill both the current and
+                                    // default columns.
+                                    Cmd.CommandText = "INSERT INTO SEA_DevRegisters (RegisterID, DeviceID, Name, CategoryID, DDEName, DataTypeID, DisplayName, CurRT, CurMM, DefRTReg, DefMMReg) VALUES ("
+                                        + "@RegisterID, @DeviceID, @Name, @CategoryID, @DDEName, 8, @Name, @CurRT, @CurMM, @CurRT, @CurMM"
+                                        + ")";
+                                    Cmd.ExecuteNonQuery();
+                                }
                             }
                             catch (Exception e) {
                                 String s = e.Message;   // needed so the compiler won't complain that e is assigned to but not used
