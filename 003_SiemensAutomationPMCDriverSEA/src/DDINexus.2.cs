@@ -33,12 +33,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Nameable flags must be set before InitReg runs, so each register is built
                     // already knowing whether users may rename it.
                     System.Data.SqlClient.SqlDataReader registers = reg.GetNameableRegisterList(user, DevID);
+                    try
+                    {
                     while (registers.Read())
                     {
                         int regID = registers.GetInt32(0);
                         RegInfos[regID].Nameable = true;   
                     }
+                    }
+                    finally
+                    {
                     registers.Close();
+                    }
                 }
 
                 for (int i = 0; i < NumRegs; i++)
@@ -49,6 +55,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (UseAEM_DB)
                 {
                     System.Data.SqlClient.SqlDataReader registers = reg.GetCustomRegisterList(user, DevID);
+                    try
+                    {
                     while (registers.Read())
                     {
                         int id = registers.GetInt32(0);
@@ -65,12 +73,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[id].Scale = scale;
                         Regs[id].Offset = offset;
                     }
+                    }
+                    finally
+                    {
                     registers.Close();
+                    }
                 }
 			}
 			catch (Exception e)
 			{
 				LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+				for (int i = 0; i < NumRegs; i++)
+					if (Regs[i] == null)
+						InitReg(i);
 			}
 		}
 	}
