@@ -352,11 +352,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     case RegisterTypes.PROF:
                         {
-                            // The range check uses the swapped value, but the printed value uses
-                            // the unswapped one.
+                            // The range check and the printed value both use the swapped value.
                             if (R.shortValueSwap() >= 0 && R.shortValueSwap() <= 19)
                             {
-                                Buf = (R.shortValue() + 1).ToString();
+                                Buf = (R.shortValueSwap() + 1).ToString();
                             }
                             else
                             {
@@ -770,7 +769,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // The function-4 space uses a smaller array of 10000 and a tighter limit of 50 per
                 // request. Packets built from it must have MsgT set to 4 before sending, because
                 // GetNewPkt defaults to 3.
-                for (i = 0; i < 9999; i++)
+                for (i = 0; i <= 9999; i++)
                 {
                     if (Regs4x[i])
                     {
@@ -851,15 +850,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 int n = 5;
                                 for (j = Start; j <= End; j++)
                                 {
-                                    // Each address is matched to the first register whose RegNum
-                                    // equals it, and that register's two OutValue bytes are
-                                    // copied. Setting k to NumRegs ends the search. A register
-                                    // with Type above 0 only matches its first address.
+                                    // Each address is matched to the first register whose span
+                                    // RegNum..RegNum+Type covers it, and that register's two
+                                    // OutValue bytes for that word are copied. Setting k to
+                                    // NumRegs ends the search.
                                     for (int k = 0; k < NumRegs - 2; k++)
                                     {
-                                        if (MBRegInfos[k].WriteFn == 16 && MBRegInfos[k].RegNum == j)
+                                        if (MBRegInfos[k].WriteFn == 16 && j >= MBRegInfos[k].RegNum && j - MBRegInfos[k].RegNum <= MBRegInfos[k].Type)
                                         {
-                                            memcpy(ref Pkt.Data, n, Regs[k].OutValue, 2);
+                                            int w = (j - MBRegInfos[k].RegNum) * 2;
+                                            Pkt.Data[n] = Regs[k].OutValue[w];
+                                            Pkt.Data[n + 1] = Regs[k].OutValue[w + 1];
                                             k = NumRegs;
                                             n = n + 2;
                                         }
@@ -892,9 +893,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         for (j = 0; j < NumRegs - 2; j++)
                         {
-                            if (MBRegInfos[j].WriteFn == 16 && MBRegInfos[j].RegNum == k)
+                            if (MBRegInfos[j].WriteFn == 16 && k >= MBRegInfos[j].RegNum && k - MBRegInfos[j].RegNum <= MBRegInfos[j].Type)
                             {
-                                memcpy(ref Pkt.Data, n, Regs[j].OutValue, 2);
+                                int w = (k - MBRegInfos[j].RegNum) * 2;
+                                Pkt.Data[n] = Regs[j].OutValue[w];
+                                Pkt.Data[n + 1] = Regs[j].OutValue[w + 1];
                                 j = NumRegs;
                                 n = n + 2;
                             }
@@ -905,19 +908,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
 
                 // Every SetRequest still pending here has a write function other than 16. Each one
-                // goes out as its own packet, with the two value bytes first and then the register
-                // number.
+                // goes out as its own packet, with the register number first and then the two
+                // value bytes.
                 for (i = 0; i < NumRegs - 2; i++)
                 {
                     if (Regs[i].SetRequest)
                     {
                         Regs[i].SetRequest = false;
                         Pkt.MsgT = MBRegInfos[i].WriteFn;
+                        Pkt.Data[0] = (byte)(MBRegInfos[i].RegNum / 256);
+                        Pkt.Data[1] = (byte)(MBRegInfos[i].RegNum % 256);
                         // OutValue bytes are swapped into wire order, so OutValue[1] goes first.
-                        Pkt.Data[0] = Regs[i].OutValue[1];
-                        Pkt.Data[1] = Regs[i].OutValue[0];
-                        Pkt.Data[2] = (byte)(MBRegInfos[i].RegNum / 256);
-                        Pkt.Data[3] = (byte)(MBRegInfos[i].RegNum % 256);
+                        Pkt.Data[2] = Regs[i].OutValue[1];
+                        Pkt.Data[3] = Regs[i].OutValue[0];
                         Pkt.Len = 4;
                         S.SendPacket(Pkt, LCB, this, Pkt, this.TypeName);
                         LogWriteEntry(LogLevel.DEBUG, "Setting command register: " + Regs[i].Info.Name, EventLogEntryType.Information);
@@ -951,7 +954,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // no register data.
                 if ((Pkt.MsgT & 0x80) != 0)
                 {
-                    LogWriteEntry(LogLevel.DEBUG, "DDINexus: Receive found Modbus exception code " + (Pkt.MsgT & 0x80), EventLogEntryType.Error);
+                    LogWriteEntry(LogLevel.DEBUG, "DDINexus: Receive found Modbus exception code " + (Pkt.Len != 0 ? Pkt.Len : Pkt.DevT), EventLogEntryType.Error);
                     return;
                 }
 
@@ -1026,7 +1029,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                                     Regs[j].Value[k * 2 + 1] = Pkt.Data[pp];
                                                     LogWriteEntry(LogLevel.VERBOSE, "DDINexus.Receive: Copied " + (Regs[j].Value[k * 2] + (Regs[j].Value[k * 2 + 1] * 256)) + " into register " + Regs[j].Info.Name, EventLogEntryType.Information);
                                                 }
-                                                else if (DDINexus.RegInfos[j].Size == 4 && MBRegInfos[j].Type == 1)
+                                                else if (DDINexus.RegInfos[j].Size == 4 && MBRegInfos[j].Type == 0)
                                                 {
                                                     Regs[j].Value[k * 2] = Pkt.Data[pp + 1];
                                                     Regs[j].Value[k * 2 + 1] = Pkt.Data[pp];
