@@ -369,10 +369,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         myCommand.ExecuteNonQuery();
                     }
                     myCommand.Parameters.Clear();
-                    myCommand.CommandText = "UPDATE SEA_DTRegisters SET DefRTReg=1 WHERE DevTypeID = 404 " +
+                    myCommand.Parameters.AddWithValue("@DevTypeID", DevTypeID);
+                    myCommand.CommandText = "UPDATE SEA_DTRegisters SET DefRTReg=1 WHERE DevTypeID = @DevTypeID " +
                         "AND RegisterID IN (" + 65 + ", " + 66 + ", " + 67 + ", " + 61 + ", " + 62 + ", " + 63 + ", " + 70 + ", " + 71 + ", " + 72 + ", " + 85 + ", " + 89 + ", " + 84 + ", " + 76 + ")";
                     myCommand.ExecuteNonQuery();
-                    myCommand.CommandText = "UPDATE SEA_DTRegisters SET DefSDReg=1 WHERE DevTypeID = 404 " +
+                    myCommand.CommandText = "UPDATE SEA_DTRegisters SET DefSDReg=1 WHERE DevTypeID = @DevTypeID " +
                         "AND RegisterID IN (" + 84 + ", " + 76 + ")";
                     myCommand.ExecuteNonQuery();
                     myConnection.Close();
@@ -458,8 +459,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    myConnection.Close();
+                    return (e.Message);
                 }
                 myConnection.Close();
                 return (5561.ToString() + " registers OK");
