@@ -114,9 +114,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 Buf = UIntToDateTime(R.uintValue()).ToString("ddd MMM dd HH:mm:ss yyyy") ;
                 break ;
             case (int) DataTypes.TSync_PRM:
-                // A non-zero stored byte reads as "Based on clock", but SprintfdValue shows that
-                // text for zero and Setd stores the opposite byte, so the byte sense and the
-                // double sense are reversed.
+                // A non-zero stored byte reads as "Based on clock", and dValue turns it into
+                // zero, the double for which SprintfdValue shows that text and Setd stores it.
                 if (R.Value[0] != 0)
 	                    Buf = "Based on clock" ;
                 else Buf = "External pulse" ;
@@ -167,7 +166,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             case (int) DataTypes.TThousandths_PRM:
                 return R.shortValue()/1000.0 ;
             case (int) DataTypes.TSync_PRM:
-                return R.Value[0] ;
+                return R.Value[0] != 0 ? 0 : 1 ;
             case (int) DataTypes.TSnap_PRM:
                 return R.intValue() ;
             default:
@@ -429,7 +428,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // ZeroDate rather than throwing out of Receive.
                         DTime = ZeroDate() ;
                     }
-                    Regs[SNAPREG + 0].ValueSetUInt(DateTimeToUInt(DTime)) ;
+                    Regs[SNAPREG + 2 * ss * 12].ValueSetUInt(DateTimeToUInt(DTime)) ;
                     for(int j = ss * 12; j < ss * 12 + 12; j++)
                     {
                         Regs[SNAPREG + 1 + 2 * j].Valuememcpy(Pkt.Data, 16 + 4 * (j - ss * 12), 4) ;
@@ -678,8 +677,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 				}
-				catch(Exception)
+				catch(Exception E)
 				{
+					cn.Close();
+					return E.Message ;
 				}
 				cn.Close();
                 return (1744).ToString() + " registers OK" ;
