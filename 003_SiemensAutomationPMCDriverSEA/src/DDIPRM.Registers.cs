@@ -20,7 +20,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
         private void InitRegInfo()
 		{
-			// Any failure is logged and ends initialization.
+			// Any failure is logged and ends initialization; registers not created yet are then
+			// created with the defaults.
 			try
 			{	InitStaticRegInfo();
 
@@ -34,13 +35,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					regs = new Siemens.Automation.PMC.Driver.SEA.DAL.Registers();
 				
 					SqlDataReader rdr = regs.GetNameableRegisterList(clSecPerms, DevID);
+					try
+					{
 					while(rdr.Read())
 					{
 						int SEARegRegID = rdr.GetInt32(0);
 						// The flag is set on the static list, so it holds for all instances.
 						RegInfos[SEARegRegID].Nameable = true;
 					} 
-					rdr.Close();
+					}
+					finally
+					{
+						rdr.Close();
+					}
 				}
 
 				// Runs after the nameable flags are set and before custom values are applied, so
@@ -54,6 +61,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (this.UseAEM_DB)
 				{
 					SqlDataReader rdr = regs.GetCustomRegisterList(clSecPerms, DevID);
+					try
+					{
 					
 					while (rdr.Read()) 
 					{
@@ -72,13 +81,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[regId].Scale = scale;
 						Regs[regId].Offset = offset;
 					} 
-					rdr.Close();
+					}
+					finally
+					{
+						rdr.Close();
+					}
 				}
                 #endregion                  
 			}
 			catch (Exception exc)
 			{
 				LogWriteEntry(LogLevel.ALWAYS,"Error in InitRegInfo. " + exc.Message,EventLogEntryType.Error);
+				for(int I=0; I < NumRegs; I++)
+					if (Regs[I] == null)
+						InitReg(I);
 			}
 		}
         #endregion
