@@ -38,6 +38,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					csp = new ClientSecPerms();
 					registers = new Registers();
 					SqlDataReader rdr = registers.GetNameableRegisterList(csp, DevID);
+					try
+					{
 
 					while (rdr.Read())
 					{
@@ -46,7 +48,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// must run before the InitReg loop copies the defaults into Regs.
 						RegInfos[reg].Nameable = true;
 					}
+					}
+					finally
+					{
 					rdr.Close();			
+					}
 				} //if UseAEM_DB
 
 				// initialize all registers individually for quad-4 cabinet 
@@ -59,6 +65,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				{
 					// check for custom names, scale and offset values set by the user
 					SqlDataReader rdr = registers.GetCustomRegisterList(csp, DevID);
+					try
+					{
 
 					while (rdr.Read())
 					{
@@ -78,7 +86,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[reg].Scale = scale;
 						Regs[reg].Offset = offset;
 					}
+					}
+					finally
+					{
 					rdr.Close();
+					}
 				} //if UseAEM_DB
 			}
 			catch(Exception xcp)
@@ -86,6 +98,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// Any failure, including a bad register number from the database, ends
 				// initialization here; registers after the failure keep their defaults.
 				this.LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + xcp.Message, EventLogEntryType.Error);
+				for (int i=0; i<NumRegs; i++)
+					if (Regs[i] == null)
+						InitReg(i);
 			}
 		}
 
