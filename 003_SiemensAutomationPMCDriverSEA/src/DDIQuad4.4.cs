@@ -603,7 +603,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 PSIRegPktInfos[540] = new PSIRegPktInfo(16, 1148, 28);
                 PSIRegPktInfos[541] = new PSIRegPktInfo(16, 1176, 28);
                 PSIRegPktInfos[542] = new PSIRegPktInfo(16, 1204, 28);
-                PSIRegPktInfos[543] = new PSIRegPktInfo(16, 1233, 28);
+                PSIRegPktInfos[543] = new PSIRegPktInfo(16, 1232, 28);
                 PSIRegPktInfos[544] = new PSIRegPktInfo(16, 1260, 28);
                 PSIRegPktInfos[545] = new PSIRegPktInfo(16, 1288, 28);
                 PSIRegPktInfos[546] = new PSIRegPktInfo(16, 1316, 28);
