@@ -237,7 +237,7 @@ String[] UOMNames = new String[]
 					if (j < 0) exit = true;
 				}
 				while (!exit);
-				RegisterInfo Info = new RegisterInfo (NewName, Regs[i].Info.DDEName, Type, DataType, RegCategories.REG_REALTIME);
+				RegisterInfo Info = new RegisterInfo (NewName, Regs[499 + i].Info.DDEName, Type, DataType, RegCategories.REG_REALTIME);
 			}
 		}
 
@@ -784,7 +784,7 @@ String[] UOMNames = new String[]
 						}
 					}
 				}
-				catch (Exception) { } // Exception means we ran out of rows
+				catch (Exception Ex) { conn.Close (); return Ex.Message; } // A read or database error ends the check
 				conn.Close ();
 				return 714 + " registers OK";
 			}
