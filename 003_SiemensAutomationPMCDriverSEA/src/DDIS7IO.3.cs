@@ -50,6 +50,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     //driver, then update our RegInfos with that new information.
                     System.Data.SqlClient.SqlDataReader namedRegReader 
                         = registersDAL.GetNameableRegisterList(clientSecPerms, DevID);
+                    try
+                    {
                     while (namedRegReader.Read())
                     {
                         //\/\/\/\/\/\/\/\/\/\/
@@ -75,7 +77,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // whole method.
                         RegInfos[regID].Nameable = true;
                     }
-                    namedRegReader.Close();
+                    }
+                    finally
+                    {
+                        namedRegReader.Close();
+                    }
                 }
 
                 // Runs on both paths; without the database every register keeps its default info,
@@ -92,6 +98,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // otherwise InitReg could overwrite them with defaults.
                     System.Data.SqlClient.SqlDataReader customRegReader
                         = registersDAL.GetCustomRegisterList(clientSecPerms, DevID);
+                    try
+                    {
                     while (customRegReader.Read())
                     {
                         //\/\/\/\/\/\/\/\/\/\/
@@ -114,15 +122,22 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         this.Regs[regID].Scale = customScaling;
                         this.Regs[regID].Offset = customOffset;
                     }
-                    customRegReader.Close();
+                    }
+                    finally
+                    {
+                        customRegReader.Close();
+                    }
                 }
             } 
             catch (Exception ex)
 	        {
-                // Any failure is only logged, so startup continues with whatever registers were
-                // set up before the error, and an open reader is not closed.
+                // Any failure is only logged; registers not set up before the error are then
+                // created with the defaults, and any open reader has already been closed.
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + ex.Message,
                     System.Diagnostics.EventLogEntryType.Error);
+                for (int i = 0; i < NumRegs; i++)
+                    if (Regs[i] == null)
+                        InitReg(i);
 	        }
         }
     }
