@@ -419,6 +419,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog MyLog = new EventLog("Application");
                 MyLog.Source = "Access Energy Manager DDI";
                 MyLog.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
+                MyLog.Dispose();
             }
             for (int i = 0; i < num; i++)
             {
@@ -430,6 +431,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     MyLog.Source = "Access Energy Manager DDI";
                     MyLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i.ToString(),
                                      EventLogEntryType.Error);
+                    MyLog.Dispose();
                     return;
                 }
             }
@@ -457,15 +459,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // registers are made from it. The flag is read from the database for this
                     // DevID, but it lands on data that all SAMMS instances share.
                     SqlDataReader Reader = OBJ.GetNameableRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (Reader.Read())
                     {
                         int RegID = Reader.GetInt32(0);
                         // The RegID from the database is used as an index without a range check.
-                        // An out-of-range ID throws, is logged below, and the rest of the
-                        // initialisation is skipped.
+                        // An out-of-range ID throws, is logged below, and the registers are then
+                        // created there without their custom values.
                         RegInfos[RegID].Nameable = true;
                     }
-                    Reader.Close();
+                    }
+                    finally
+                    {
+                        Reader.Close();
+                    }
                 }
 
                 // Registers must exist before the custom names below, which write to Regs[RegID].
@@ -475,6 +483,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (UseAEM_DB)
                 {
                     SqlDataReader Reader = OBJ.GetCustomRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (Reader.Read())
                     {
                         int RegID = Reader.GetInt32(0);
@@ -490,12 +500,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[RegID].Scale = Scale;
                         Regs[RegID].Offset = Offset;
                     }
-                    Reader.Close();
+                    }
+                    finally
+                    {
+                        Reader.Close();
+                    }
                 }
             }
             catch (System.Exception e)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+                for (int R = 0; R < NumRegs; R++)
+                    if (Regs[R] == null)
+                        InitReg(R);
             }
         }
 
@@ -1448,7 +1465,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     if ((byte)V == 0)	// TTimer_SAMMS
                         Buf = "Off";
                     else
-                        Buf = $"{R.Value[0]}";
+                        Buf = $"{(byte)V}";
 
                     break;
                 case (ushort)DataTypes.TFlashGF_SAMMS: // TFlashGF_SAMMS
@@ -1517,7 +1534,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     Buf = string.Format("{0:F1}", V);
                     break;
                 case (ushort)DataTypes.TMSBFirst_SAMMS:	// TMSBFirst_SAMMS
-                    Buf = string.Format("{0}", (short)V);
+                    Buf = string.Format("{0}", (ushort)V);
                     break;
                 case (ushort)DataTypes.TWatchdog_SAMMS:	// TWatchdog_SAMMS
                     wd_print((byte)V, out Buf);
@@ -1740,11 +1757,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         case 0:
                             return (0);	// special case for no control mode
                         case 1:
-                            return ((R.Value[0] + 2) / 10);
+                            return ((R.Value[0] + 2) / 10.0);
                         case 2:
-                            return ((R.Value[0] + 11) / 10);
+                            return ((R.Value[0] + 11) / 10.0);
                         case 3:
-                            return ((R.Value[0] + 47) / 10);
+                            return ((R.Value[0] + 47) / 10.0);
                         case 4:
                             return (R.Value[0] + 9);
                         case 5:
@@ -1767,11 +1784,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         case 0:
                             return (0);	// special case for no control mode
                         case 1:
-                            return ((R.Value[0] + 2) / 10);
+                            return ((R.Value[0] + 2) / 10.0);
                         case 2:
-                            return ((R.Value[0] + 11) / 10);
+                            return ((R.Value[0] + 11) / 10.0);
                         case 3:
-                            return ((R.Value[0] + 47) / 10);
+                            return ((R.Value[0] + 47) / 10.0);
                         case 4:
                             return (R.Value[0] + 9);
                         case 5:
@@ -2506,7 +2523,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         else { objConnection.Close(); return "Ran out of database registry entries at RegID = " + R.ToString(); }
                     }
                 }
-                catch (System.Exception) { }
+                catch (System.Exception ex) { objConnection.Close(); return ex.Message; }
                 objConnection.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
             }
