@@ -460,6 +460,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application");
                 log.Source = "Access Energy Manager DDI";
                 log.WriteEntry("Error in InitStaticRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+                log.Dispose();
             }
 
 			// Every slot must be filled. Only the first missing index is reported, and the method
@@ -471,6 +472,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application");
                     log.Source = "Access Energy Manager DDI";
                     log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error);
+                    log.Dispose();
                     return;
 				}	
 			}
@@ -497,12 +499,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // The Nameable flag is set on the shared static entry, so it applies to every
                     // device of this type, not only DevID.
                     System.Data.SqlClient.SqlDataReader objSqlDataReader = objRegisters.GetNameableRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (objSqlDataReader.Read())
                     {
                         int RegisterID = (int)objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
                         RegInfos[RegisterID].Nameable = true;
                     }
-                    objSqlDataReader.Close();
+                    }
+                    finally
+                    {
+                        objSqlDataReader.Close();
+                    }
                 }
 
                 // Register objects must exist before custom names are applied below, because that
@@ -515,6 +523,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (UseAEM_DB)
 				{
 					System.Data.SqlClient.SqlDataReader objSqlDataReader = objRegisters.GetCustomRegisterList(objClientSecPerms, DevID);
+					try
+					{
 					while (objSqlDataReader.Read())
 					{
 						int RegisterID = (int)objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
@@ -531,14 +541,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[RegisterID].Scale = Scale;
 						Regs[RegisterID].Offset = Offset;
 					}
-                    objSqlDataReader.Close();
+                    }
+                    finally
+                    {
+                        objSqlDataReader.Close();
+                    }
 				}
 			}
             catch (Exception e)
 			{
-				// Any database or index error stops the rest of the set-up. Registers built so far
-				// keep default names, and the constructor goes on to the next step.
+				// Any database or index error stops the rest of the set-up. Registers not yet built
+				// are built here with default names, and the constructor goes on to the next step.
 				LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+				for (i = 0; i < NumRegs; i++)
+					if (Regs[i] == null)
+						InitReg(i);
 			}
 		}//	InitRegInfo
 
@@ -1404,12 +1421,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Buf = "Off";
                     break;
                 case (ushort)DataTypes.TTimer_SAMMV:
-                    // A zero timer shows "Off". Any other value shows the register's raw byte
-                    // rather than V.
+                    // A zero timer shows "Off". Any other value shows V as a byte.
                     if ((byte)V == 0)
                         Buf = "Off";
                     else
-                        Buf = String.Format("{0}", R.Value[0]);
+                        Buf = String.Format("{0}", (byte)V);
                     break;
                 case (ushort)DataTypes.TPhase_SAMMV:
                 case (ushort)DataTypes.TGround_SAMMV:
@@ -1417,8 +1433,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     Buf = String.Format("{0:F1}", V);
                     break;
                 case (ushort)DataTypes.TMSBFirst_SAMMV:
-                    // The value is shown as a signed 16-bit number.
-                    Buf = String.Format("{0}", (short)V);
+                    // The value is shown as an unsigned 16-bit number.
+                    Buf = String.Format("{0}", (ushort)V);
                     break;
                 case (ushort)DataTypes.TWatchdog_SAMMV:
                     wd_print((byte)V, out Buf);
@@ -2136,10 +2152,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 Regs[(int)RegEnum.Target_SAMMV].Value[0] &= (byte)0x7Au;
 
                 // The Motor register spans bytes 12..13. Byte 0 is zeroed because ms_print takes
-                // its trip byte from Target. Byte 1 keeps only bits 5 and 6, the running
-                // indication.
+                // its trip byte from Target. Byte 1 keeps bits 5 and 6, the running indication,
+                // and bit 7, which pu_print reads as the hot motor bit.
                 Regs[(int)RegEnum.Motor_SAMMV].Value[0] = 0;
-                Regs[(int)RegEnum.Motor_SAMMV].Value[1] &= (byte)0x60u;
+                Regs[(int)RegEnum.Motor_SAMMV].Value[1] &= (byte)0xE0u;
             }
 
 			// The packet stops being resent only once its reply is processed. Callbacks then fire
@@ -2385,8 +2401,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }// Successful check if we get here.
                 }
-                catch (System.Exception)
+                catch (System.Exception objException)
                 {
+                    objAEM_DB_Connection.Close();
+                    return objException.Message;
                 }
                 objAEM_DB_Connection.Close();
                 // Reaching this point reports all 85 registers as OK.
