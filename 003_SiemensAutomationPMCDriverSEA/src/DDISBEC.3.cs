@@ -260,9 +260,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
             Lbl1 = "kVA"; Lbl2 = "kW"; Lbl3 = "kVAR";
             Val1 = string.Format("{0}", (ushort)(RVal1.Scale * (RVal1.Offset + RVal1.ushortValue()) + 0.5));
             // kW is read and cast as signed, so a negative reading survives. Every other value
-            // here goes through ushort. The cast truncates toward zero, so -12.7 + 0.5 = -12.2
-            // shows as -12.
-            Val2 = string.Format("{0}", (short)(RVal2.Scale * (RVal2.Offset + RVal2.shortValue()) + 0.5));
+            // here goes through ushort. Flooring before the cast rounds negatives the same way, so
+            // -12.7 + 0.5 = -12.2 shows as -13.
+            Val2 = string.Format("{0}", (short)Math.Floor(RVal2.Scale * (RVal2.Offset + RVal2.shortValue()) + 0.5));
             Val3 = string.Format("{0}", (ushort)(RVal3.Scale * (RVal3.Offset + RVal3.ushortValue()) + 0.5));
             break;
           case 10:
@@ -294,6 +294,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
       catch (Exception e)
       {
         string temp = e.Message;
+        LogWriteEntry(LogLevel.ALWAYS, "Error in GetTripLabelsAndValues. " + temp, EventLogEntryType.Error);
       }
     }
 
