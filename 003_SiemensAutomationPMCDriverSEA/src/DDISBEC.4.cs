@@ -568,9 +568,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						case 0xFF: Buf = string.Format("Log empty."); break;
 
 						default:
-							// An unknown code prints all five raw words. The last word has no
-							// separator before the time that follows it.
-							Buf = string.Format("Unknown ID code {0} Reg1 {1} Reg2 {2} Reg3 {3} Reg4 {4} Reg5 {5:D2}:{6:D2}:{7:D2}",
+							// An unknown code prints all five raw words. The last word is
+							// followed by a space and then the time.
+							Buf = string.Format("Unknown ID code {0} Reg1 {1} Reg2 {2} Reg3 {3} Reg4 {4} Reg5 {5} {6:D2}:{7:D2}:{8:D2}",
 										R.Value[0],
 										R.ushortValue(7),
 										R.ushortValue(9),
