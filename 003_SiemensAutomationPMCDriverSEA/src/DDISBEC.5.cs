@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                     else if (V < 0.0)
                     {
-                        Buf = "Lag " + (-((byte) V));
+                        Buf = "Lag " + ((byte) (-V));
                     }
                     else
                     {
@@ -534,7 +534,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     num3++;
                                 }
                                 num3 = 0x1bf;
-                                while (num3 <= 0x1c6)
+                                while (num3 < 0x1cc)
                                 {
                                     if (this.Regs[num3].GetRequest)
                                     {
