@@ -410,7 +410,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							return "Ran out of database registry entries at RegID = "+i.ToString();
 						}
 					}
-				} catch (Exception) {
+				} catch (Exception ex) {
+					DBConn.Close();
+					return ex.Message;
 				}
 
 				DBConn.Close();
