@@ -629,13 +629,15 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// Write the error to the Windows Application event log rather than throwing, so a
 				// bad entry does not stop the driver from loading. Setting Source to a name that
 				// is not yet registered can itself throw here.
-				System.Diagnostics.EventLog eLog = 
-					new System.Diagnostics.EventLog("Application");
-				// The source name and the "Application" log are the same in both error paths of
-				// this method.
-				eLog.Source = "Access Energy Manager DDI";
-				eLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message
-					, System.Diagnostics.EventLogEntryType.Error);
+				using (System.Diagnostics.EventLog eLog = 
+					new System.Diagnostics.EventLog("Application"))
+				{
+					// The source name and the "Application" log are the same in both error paths of
+					// this method.
+					eLog.Source = "Access Energy Manager DDI";
+					eLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message
+						, System.Diagnostics.EventLogEntryType.Error);
+				}
 			}
 
 			// Scans for the first slot that was not filled, whether from a missing call or an
@@ -651,6 +653,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					eLog2.Source = "Access Energy Manager DDI";
 					eLog2.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " 
 						+ i, System.Diagnostics.EventLogEntryType.Error);
+					eLog2.Dispose();
 					// Later gaps are not reported until the first one is filled.
 					break;
 				}
