@@ -657,6 +657,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog("Application");
                 eventLog.Source = "Access Energy Manager DDI";
                 eventLog.WriteEntry("Error in InitStaticRegInfo. " + Ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                eventLog.Dispose();
             }
             // This only reports the first missing entry and then stops. The table is not repaired,
             // and later uses of a null slot will fail.
@@ -667,6 +668,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     System.Diagnostics.EventLog eventLog1 = new System.Diagnostics.EventLog("Application");
                     eventLog1.Source = "Access Energy Manager DDI";
                     eventLog1.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error);
+                    eventLog1.Dispose();
                     return;
                 }
             }
@@ -692,6 +694,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                     SqlDataReader objSqlDataReader = objRegisters.GetNameableRegisterList(objClientSecPerms, DevID);
 
+                    try
+                    {
                     while (objSqlDataReader.Read())
                     {
                         int iRegID = objSqlDataReader.GetInt32(0);
@@ -699,7 +703,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // every SCOR device in the process, not just this one.
                         RegInfos[iRegID].Nameable = true;
                     }
-                    objSqlDataReader.Close();
+                    }
+                    finally
+                    {
+                        objSqlDataReader.Close();
+                    }
                 }
 
                 // The registers must exist before the custom overlay below, because it assigns
@@ -710,6 +718,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (UseAEM_DB)
                 {
                     SqlDataReader objSqlDataReader = objRegisters.GetCustomRegisterList(objClientSecPerms, DevID);
+                    try
+                    {
                     while (objSqlDataReader.Read())
                     {
                         int iRegID = objSqlDataReader.GetInt32(0);
@@ -725,12 +735,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[iRegID].Scale = fltScale;
                         Regs[iRegID].Offset = fltOffset;
                     }
-                    objSqlDataReader.Close();
+                    }
+                    finally
+                    {
+                        objSqlDataReader.Close();
+                    }
                 }
             }
             catch (Exception Ex)
             {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + Ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                for (int I = 0; I < NumRegs; I++) if (Regs[I] == null) InitReg(I);
             }
         }
 
@@ -809,21 +824,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[(int)RegEnum.MinAPhG_SCOR] = new RegPktInfo(16, 14);
                 RegPktInfos[(int)RegEnum.MinAPhGTime_SCOR] = new RegPktInfo(16, 44);
                 RegPktInfos[(int)RegEnum.MMRst_SCOR] = new RegPktInfo(17, 0);
-                // These share packet 15 with the demand values at different offsets. Whichever of
-                // them Receive copies from a reply, both sets take their bytes from the same
-                // demand payload.
-                RegPktInfos[(int)RegEnum.MaxAPhADmd_SCOR] = new RegPktInfo(15, 0);
-                RegPktInfos[(int)RegEnum.MaxAPhADmdT_SCOR] = new RegPktInfo(15, 12);
-                RegPktInfos[(int)RegEnum.MaxAPhBDmd_SCOR] = new RegPktInfo(15, 2);
-                RegPktInfos[(int)RegEnum.MaxAPhBDmdT_SCOR] = new RegPktInfo(15, 16);
-                RegPktInfos[(int)RegEnum.MaxAPhCDmd_SCOR] = new RegPktInfo(15, 4);
-                RegPktInfos[(int)RegEnum.MaxAPhCDmdT_SCOR] = new RegPktInfo(15, 20);
-                RegPktInfos[(int)RegEnum.MinAPhADmd_SCOR] = new RegPktInfo(15, 6);
-                RegPktInfos[(int)RegEnum.MinAPhADmdT_SCOR] = new RegPktInfo(15, 24);
-                RegPktInfos[(int)RegEnum.MinAPhBDmd_SCOR] = new RegPktInfo(15, 8);
-                RegPktInfos[(int)RegEnum.MinAPhBDmdT_SCOR] = new RegPktInfo(15, 28);
-                RegPktInfos[(int)RegEnum.MinAPhCDmd_SCOR] = new RegPktInfo(15, 10);
-                RegPktInfos[(int)RegEnum.MinAPhCDmdT_SCOR] = new RegPktInfo(15, 32);
+                // These take their bytes from the min/max demand packet.
+                RegPktInfos[(int)RegEnum.MaxAPhADmd_SCOR] = new RegPktInfo(18, 0);
+                RegPktInfos[(int)RegEnum.MaxAPhADmdT_SCOR] = new RegPktInfo(18, 12);
+                RegPktInfos[(int)RegEnum.MaxAPhBDmd_SCOR] = new RegPktInfo(18, 2);
+                RegPktInfos[(int)RegEnum.MaxAPhBDmdT_SCOR] = new RegPktInfo(18, 16);
+                RegPktInfos[(int)RegEnum.MaxAPhCDmd_SCOR] = new RegPktInfo(18, 4);
+                RegPktInfos[(int)RegEnum.MaxAPhCDmdT_SCOR] = new RegPktInfo(18, 20);
+                RegPktInfos[(int)RegEnum.MinAPhADmd_SCOR] = new RegPktInfo(18, 6);
+                RegPktInfos[(int)RegEnum.MinAPhADmdT_SCOR] = new RegPktInfo(18, 24);
+                RegPktInfos[(int)RegEnum.MinAPhBDmd_SCOR] = new RegPktInfo(18, 8);
+                RegPktInfos[(int)RegEnum.MinAPhBDmdT_SCOR] = new RegPktInfo(18, 28);
+                RegPktInfos[(int)RegEnum.MinAPhCDmd_SCOR] = new RegPktInfo(18, 10);
+                RegPktInfos[(int)RegEnum.MinAPhCDmdT_SCOR] = new RegPktInfo(18, 32);
                 RegPktInfos[(int)RegEnum.BFail_SCOR] = new RegPktInfo(19, 0);
                 RegPktInfos[(int)RegEnum.Diag_SCOR] = new RegPktInfo(20, 0);
                 RegPktInfos[(int)RegEnum.CalPhALow_SCOR] = new RegPktInfo(23, 0);
@@ -1596,7 +1609,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // the last time set. LastTimeSetTick starts out as a tick count, so on the first
                 // poll after start-up a zero value always qualifies.
                 if (tempBy.AddHours(1) < Now)
-                    Pkts[(int)PktEnum.ReqTime_SCOR].Send = true;
+                    Regs[(int)RegEnum.Time_SCOR].SetRequest = true;
                 int i;
                 // See which packets need to be written or read
                 for (i = 0; i < NumRegs; i++)
@@ -1847,7 +1860,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // silent.
                         if (!Warned)
                         {
-                            Warned = true;
+                            Warned = (Pkt.Data[3 + i] == 5 || Pkt.Data[3 + i] == 6);
                             // On a write reply, the status byte for entry i sits at Data[3 + i].
                             // Status codes other than 5 and 6 produce no message but still clear
                             // the pending request below.
@@ -2097,7 +2110,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     } // for each reg
                 }
-                catch { }
+                catch (Exception Ex)
+                {
+                    cnDBConn.Close();
+                    return (Ex.Message);
+                }
                 cnDBConn.Close();
                 return (NumRegs.ToString() + " registers OK");
             }
