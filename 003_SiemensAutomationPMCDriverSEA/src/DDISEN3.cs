@@ -166,6 +166,7 @@ if ( RegInfos [ R ] == null )
                 myLog1.Source = "Access Energy Manager DDI";
                 myLog1.WriteEntry ( "Error in InitStaticRegInfo. " +
                     e.Message, System.Diagnostics.EventLogEntryType.Error );
+                myLog1.Dispose ( );
             }
 
             // Reports only the first empty slot and then stops. Nothing is thrown, so callers
@@ -178,6 +179,7 @@ if ( RegInfos [ R ] == null )
                     myLog1.Source = "Access Energy Manager DDI";
                     myLog1.WriteEntry ( "InitStaticRegInfo: Not all RegInfo classes initialized: " + G,
                         System.Diagnostics.EventLogEntryType.Error );
+                    myLog1.Dispose ( );
 
                     return;
                 }
@@ -206,12 +208,18 @@ if ( RegInfos [ R ] == null )
                     // Each row's first column is a register ID that is used directly as an index,
                     // so it must lie in 0..24.
                     SqlDataReader RegReader = objRegisters.GetNameableRegisterList ( objClientSecPerms, DevID );
+                    try
+                    {
                     while ( RegReader.Read ( ) )
                     {
                         int RegID = RegReader.GetInt32 ( 0 );
                         RegInfos [ RegID ].Nameable = true;
                     }
-                    RegReader.Close ( );
+                    }
+                    finally
+                    {
+                        RegReader.Close ( );
+                    }
                 }
 
                 for ( int R = 0; R < NumRegs; R++ )
@@ -220,6 +228,8 @@ if ( RegInfos [ R ] == null )
                 if ( UseAEM_DB )
                 {
                     SqlDataReader CustomRegReader = objRegisters.GetCustomRegisterList ( objClientSecPerms, DevID );
+                    try
+                    {
                     while ( CustomRegReader.Read ( ) )
                     {
                         int RegID = CustomRegReader.GetInt32 ( 0 );
@@ -235,12 +245,19 @@ if ( RegInfos [ R ] == null )
                         Regs [ RegID ].Scale = Scale;
                         Regs [ RegID ].Offset = Offset;
                     }
-                    CustomRegReader.Close ();
+                    }
+                    finally
+                    {
+                        CustomRegReader.Close ();
+                    }
                 }
             }
             catch ( System.Exception e )
             {
                 LogWriteEntry ( LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error );
+                for ( int R = 0; R < NumRegs; R++ )
+                    if ( Regs [ R ] == null )
+                        InitReg ( R );
             }
 
         }
@@ -1131,8 +1148,7 @@ if ( RegInfos [ R ] == null )
 
         /// <summary>
         /// Compares the stored rows in order with the static table and reports the first mismatch
-        /// or missing row. An exception while reading falls through and reports all registers as
-        /// OK.
+        /// or missing row. An exception while reading returns its message.
         /// </summary>
         public static string DBRegCheck ()
         {
@@ -1191,9 +1207,10 @@ if ( RegInfos [ R ] == null )
                     }
 
                 }
-                catch ( System.Exception )
+                catch ( System.Exception e )
                 {
-                    // Fall though to return bottom line
+                    Connection.Close ();
+                    return ( e.Message );
                 }
                 Connection.Close ();
                 return ( (int) RegEnum.NumRegs + " registers OK" );
