@@ -326,12 +326,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 SQDRegPktInfos[280   /* q2SJ_Bias_Ct*/ ] = new SQDRegPktInfo(3280   /* Register BaseAddr */ , 4);
                 SQDRegPktInfos[281   /* q2SJ_Bias_Range*/ ] = new SQDRegPktInfo(3288   /* Register BaseAddr */ , 4);
                 SQDRegPktInfos[282   /* q2SJ_Bias_Current*/ ] = new SQDRegPktInfo(3296   /* Register BaseAddr */ , 4);
-                // The spacing drops here from 8 to 6 addresses (3296 to 3302 and onward) while the
-                // word count stays at 4.
-                SQDRegPktInfos[283   /* q2SJ_Guard_LowThresh*/ ] = new SQDRegPktInfo(3302   /* Register BaseAddr */ , 4);
-                SQDRegPktInfos[284   /* q2SJ_Guard_HiThresh*/ ] = new SQDRegPktInfo(3308   /* Register BaseAddr */ , 4);
-                SQDRegPktInfos[285   /* q2SJ_Triaxial_Rp*/ ] = new SQDRegPktInfo(3314   /* Register BaseAddr */ , 4);
-                SQDRegPktInfos[286   /* q2SJ_Bias_Time_Window*/ ] = new SQDRegPktInfo(3320   /* Register BaseAddr */ , 4);
+                // The spacing stays at 8 addresses (3296 to 3304 and onward) with the word count
+                // at 4.
+                SQDRegPktInfos[283   /* q2SJ_Guard_LowThresh*/ ] = new SQDRegPktInfo(3304   /* Register BaseAddr */ , 4);
+                SQDRegPktInfos[284   /* q2SJ_Guard_HiThresh*/ ] = new SQDRegPktInfo(3312   /* Register BaseAddr */ , 4);
+                SQDRegPktInfos[285   /* q2SJ_Triaxial_Rp*/ ] = new SQDRegPktInfo(3320   /* Register BaseAddr */ , 4);
+                SQDRegPktInfos[286   /* q2SJ_Bias_Time_Window*/ ] = new SQDRegPktInfo(3328   /* Register BaseAddr */ , 4);
                 SQDRegPktInfos[287   /* Correctionbase1*/ ] = new SQDRegPktInfo(3398   /* Register BaseAddr */ , 1);
                 SQDRegPktInfos[288   /* Correction_Calmode*/ ] = new SQDRegPktInfo(3400   /* Register BaseAddr */ , 1);
                 SQDRegPktInfos[289   /* Correction_Variablemode*/ ] = new SQDRegPktInfo(3402   /* Register BaseAddr */ , 1);
