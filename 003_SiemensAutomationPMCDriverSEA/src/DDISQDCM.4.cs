@@ -574,17 +574,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     else
                         Buf += ", resp en";
 
-                    if ((R.Value[1] & 0x02) != 0)
+                    if ((R.Value[0] & 0x02) != 0)
                         Buf += ", fcomm dis";
                     else
                         Buf += ", fcomm en";
 
-                    if ((R.Value[1] & 0x04) != 0)
+                    if ((R.Value[0] & 0x04) != 0)
                         Buf += ", fpset dis";
                     else
                         Buf += ", fpset en";
 
-                    if ((R.Value[1] & 0x08) != 0)
+                    if ((R.Value[0] & 0x08) != 0)
                         Buf += ", file dis";
                     else
                         Buf += ", file en";
