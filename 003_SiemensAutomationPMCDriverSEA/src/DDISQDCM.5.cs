@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		{
 			switch(R.Info.Type)
 			{
-				case 15:
+				case 15:	Buf = String.Format("{0}",(ushort)V);break;
 				case 16:	Buf = String.Format("{0}",(short)V);break;
 				// Types 44 to 49 take their decimal places from byte 1 of scale registers 375 to
 				// 380. In that byte, 255 means -1, 254 means -2 and 253 means -3. Until the scale
@@ -140,7 +140,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					case 6:		Buf = "Saturday";break;
 				}break;
 				case 32:	Buf = String.Format("{0:X2}",(ushort)V);break;
-				case 33:	Buf = String.Format("{0:X2}{1:X2}",((ushort)V)&0xff,((ushort)V)&0xff);break;
+				case 33:	Buf = String.Format("{0:X2}{1:X2}",((ushort)V)>>8,((ushort)V)&0xff);break;
 				case 36:	Buf = "";
 					if (((ushort)V & 0x0001) != 0)	Buf += "signed";
 					else							Buf += "abs";
@@ -225,7 +225,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					break;
 				// The sign picks the label and the magnitude is printed. dValue type 41 makes the
 				// value negative when bit 7 of byte 0 is set.
-				case 41:	Buf = String.Format("{0:F3} {1}",V,(V < 0)?"Lag":"Lead");break;
+				case 41:	Buf = String.Format("{0:F3} {1}",Math.Abs(V),(V < 0)?"Lag":"Lead");break;
 				case 42:	switch ((ushort)V)
 				{
 					default:
@@ -379,7 +379,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 26:	return R.Scale * (R.Offset + (((R.ushortValueSwap(6)*10000.0 + R.ushortValueSwap(4))*10000.0 + R.ushortValueSwap(2))*10000.0 + R.ushortValueSwap())/1000.0);
 				// The sign comes from bit 7 of the most significant word at offset 6.
 				case 27:	if ((R.Value[6] & 0x80) != 0)
-								return R.Scale * (R.Offset + (((Math.Abs((int)R.ushortValueSwap(6))*10000.0 + R.ushortValueSwap(4))*10000.0 + R.ushortValueSwap(2))*10000.0 + R.ushortValueSwap() * -1)/1000.0);
+								return R.Scale * (R.Offset + ((((R.ushortValueSwap(6) & 0x7fff)*10000.0 + R.ushortValueSwap(4))*10000.0 + R.ushortValueSwap(2))*10000.0 + R.ushortValueSwap()) * -1 /1000.0);
 							return R.Scale * (R.Offset + (((R.ushortValueSwap(6)*10000.0 + R.ushortValueSwap(4))*10000.0 + R.ushortValueSwap(2))*10000.0 + R.ushortValueSwap())/1000.0);
 				// This reads six 16-bit words with the high word first. Beyond 2^53 the double
 				// loses the low bits.
@@ -407,11 +407,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 15:	V2[0] = (byte)((ushort)V/256); V2[1] = (byte)((ushort)V%256);				break;
 				case 16:	V2[0] = (byte)((short)V>>8); V2[1] = (byte)((short)V%256);					break;
 				// The value is scaled to a fixed-point integer before the cast. For example, 12.3
-				// becomes 123, giving the bytes 0x00 0x7B. A value outside the short range wraps.
-				case 20:	V2[0] = (byte)((short)(V*10)/256); V2[1] = (byte)((short)(V*10)%256);		break;
-				case 21:	V2[0] = (byte)((short)(V*100)/256); V2[1] = (byte)((short)(V*100)%256);		break;
-				case 22:	V2[0] = (byte)((short)(V*1000)/256); V2[1] = (byte)((short)(V*1000)%256);	break;
-				case 23:	V2[0] = (byte)((short)(V*10000)/256); V2[1] = (byte)((short)(V*10000)%256);	break;
+				// becomes 123, giving the bytes 0x00 0x7B. A value outside the ushort range wraps.
+				case 20:	V2[0] = (byte)((ushort)(V*10)/256); V2[1] = (byte)((ushort)(V*10)%256);		break;
+				case 21:	V2[0] = (byte)((ushort)(V*100)/256); V2[1] = (byte)((ushort)(V*100)%256);		break;
+				case 22:	V2[0] = (byte)((ushort)(V*1000)/256); V2[1] = (byte)((ushort)(V*1000)%256);	break;
+				case 23:	V2[0] = (byte)((ushort)(V*10000)/256); V2[1] = (byte)((ushort)(V*10000)%256);	break;
 				default:	base.Setd(R, V);															return;
 			}
 			R.Set(V2);
