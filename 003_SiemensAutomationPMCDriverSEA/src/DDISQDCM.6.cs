@@ -195,13 +195,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			}
 			int n = payloadStart;
 			// The payload is unescaped in place up to the 16, 3 end pair. Each doubled 16 is
-			// collapsed by shifting the rest of the buffer left one byte, and n stays put so the
-			// kept 16 is not checked again as the start of a pair.
+			// collapsed by shifting the rest of the buffer left one byte, and n steps past the
+			// kept 16 so it is not checked again as the start of a pair.
 			while (n < 265 && n + 1 < Pkt.Data.Length && (Pkt.Data[n] != 16 || Pkt.Data[n + 1] != 3))
 			{
 				if (Pkt.Data[n] == 16 && Pkt.Data[n + 1] == 16)
 				{
 					DDI.memcpy(ref Pkt.Data, n, Pkt.Data, n + 1, Math.Min(266 - n, Pkt.Data.Length - (n + 1)));
+					n++;
 				}
 				else
 				{
@@ -694,8 +695,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							}
 						}
 					}
-					catch (Exception)
+					catch (Exception ex)
 					{
+						SqlCon.Close();
+						return ex.Message;
 					}
 					SqlCon.Close();
 					retVal = 1410.ToString() + " registers OK";
