@@ -357,7 +357,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 i++; InitStaticReg		("Amps Gnd Scale", "AGNDSCALE", i, 2, (int)DataTypes.TShortSwap_SQDDR,RegCategories.REG_CONFIG);
                 i++; InitStaticReg		("Password", "PASSWORD", i, 2, (int)DataTypes.TShortSwap2_SQDDR,RegCategories.REG_CONFIG);
                 i++; InitStaticReg		("Relay Label", "RLYLABEL", i, 4, (int)DataTypes.T4Char_SQDDR,RegCategories.REG_CONFIG);
-                i++; InitStaticReg		("Relay Nameplate", "RLYNAME", i, 8, (int)DataTypes.T16Char_SQDDR,RegCategories.REG_CONFIG);
+                i++; InitStaticReg		("Relay Nameplate", "RLYNAME", i, 16, (int)DataTypes.T16Char_SQDDR,RegCategories.REG_CONFIG);
                 i++; InitStaticReg		("Product ID Num", "PRODID", i, 2, (int)DataTypes.TShortSwap_SQDDR,RegCategories.REG_CONFIG);
 
                 i++; InitStaticReg		("Software Rev Sublevel", "REVSUB", i, 2, (int)DataTypes.TShortSwap_SQDDR,RegCategories.REG_CONFIG);
@@ -483,6 +483,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 EventLog Log = new EventLog("Application");
                 Log.Source = "Access Energy Manager DDI";
                 Log.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
+                Log.Dispose();
             }
 
             // Reports the first empty slot only, for example when an index was skipped or an
@@ -492,6 +493,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     EventLog Log = new EventLog("Application");
                     Log.Source = "Access Energy Manager DDI";
                     Log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+                    Log.Dispose();
                     break;
                 }
             }
@@ -500,7 +502,8 @@ namespace Siemens.Automation.PMC.Driver.SEA {
         /// <summary>
         /// Loads the static table, marks registers that can be renamed, creates the instance
         /// registers, then applies custom names, scales and offsets from the database. A database
-        /// error is logged, and registers created before it stay in use.
+        /// error is logged, registers created before it stay in use, and the rest are then created
+        /// with the defaults.
         /// </summary>
         private void InitRegInfo() {
             int i;
@@ -513,13 +516,16 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     objClientSecPerms = new ClientSecPerms();
                     Regis = new Registers();
                     SqlDataReader sqlreader = Regis.GetNameableRegisterList(objClientSecPerms, this.DevID);
+                    try {
                     while (sqlreader.Read()) {
                         int RegID = sqlreader.GetInt32(0);
                         // Sets the flag on the shared static description, so it is seen by every
                         // instance and by registers created after it.
                         RegInfos[RegID].Nameable = true;
                     }
-                    sqlreader.Close();
+                    } finally {
+                        sqlreader.Close();
+                    }
                 }
 
                 // Must run before the custom list below, because that loop replaces Info, Scale
@@ -529,6 +535,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 }
                 if (this.UseAEM_DB) {
                     SqlDataReader sqlreader = Regis.GetCustomRegisterList(objClientSecPerms, this.DevID);
+                    try {
                     while (sqlreader.Read()) {
                         int RegID = sqlreader.GetInt32(0);
                         String RegName = sqlreader.GetString(1);
@@ -543,10 +550,15 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                         Regs[RegID].Scale = RegScale;
                         Regs[RegID].Offset = RegOffset;
                     }
-                    sqlreader.Close();
+                    } finally {
+                        sqlreader.Close();
+                    }
                 }
             } catch (Exception e) {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error);
+                for (i = 0; i < NumRegs; i++) {
+                    if (Regs[i] == null) InitReg(i);
+                }
             }
         }
 
@@ -621,7 +633,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 
                 SQDRegPktInfos[i] = new SQDRegPktInfo(4798, 1); i++;
                 SQDRegPktInfos[i] = new SQDRegPktInfo(4802, 2); i++;
-                SQDRegPktInfos[i] = new SQDRegPktInfo(4806, 1); i++;
+                SQDRegPktInfos[i] = new SQDRegPktInfo(4806, 2); i++;
                 SQDRegPktInfos[i] = new SQDRegPktInfo(4810, 1); i++;
 
                 SQDRegPktInfos[i] = new SQDRegPktInfo(6038, 1); i++;
@@ -851,13 +863,13 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     // 0.
                     switch (s) {
                         case (-3):
-                            Buf = "0.0001";
-                            break;
-                        case (-2):
                             Buf = "0.001";
                             break;
-                        case (-1):
+                        case (-2):
                             Buf = "0.01";
+                            break;
+                        case (-1):
+                            Buf = "0.1";
                             break;
                         default:
                         case (0):
@@ -1182,13 +1194,13 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     short s = (short)V;
                     switch (s) {
                         case (-3):
-                            Buf = "0.0001";
-                            break;
-                        case (-2):
                             Buf = "0.001";
                             break;
-                        case (-1):
+                        case (-2):
                             Buf = "0.01";
+                            break;
+                        case (-1):
+                            Buf = "0.1";
                             break;
                         default:
                         case (0):
@@ -1904,7 +1916,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
             // shifting the rest of the buffer left by one. The scan stops at the 0x10 0x03 pair
             // that closes the frame, or at index 265, which keeps q + 1 inside the buffer.
             while (((Pkt.Data[q] != 0x10) || (Pkt.Data[q + 1] != 0x03)) && q < 265) {
-                if ((Pkt.Data[q] == 0x10) && (Pkt.Data[q + 1] != 0x10)) {
+                if ((Pkt.Data[q] == 0x10) && (Pkt.Data[q + 1] == 0x10)) {
                     memcpy(ref Pkt.Data, q, Pkt.Data, q + 1, 266 - q);
                 }
                 q++;
@@ -1961,6 +1973,14 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     }
                     break;
                 case 0xa2: //ACK
+                    RegNum = (UInt16)(Pkt1.Data[2 + m] * 256);
+                    if (Pkt1.Data[2 + m] == 0x10) m++;
+                    RegNum += Pkt1.Data[3 + m];
+                    for (int s = 0; s < NumRegs - 2; s++) {
+                        if (SQDRegPktInfos[s].RegNum == RegNum) {
+                            Regs[s].SetRequest = false;
+                        }
+                    }
                     break;
             }
         }
@@ -2110,7 +2130,9 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                             return "Ran out of database registry entries at RegID = " + i.ToString();
                         }
                     }
-                } catch (Exception) {
+                } catch (Exception e) {
+                    cnnAEM_DB.Close();
+                    return (e.Message);
                 }
                 cnnAEM_DB.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
