@@ -465,6 +465,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				EventLog log = new EventLog("Application");
 				log.Source = "Access Energy Manager DDI";
 				log.WriteEntry("Error in InitStaticRegInfo. " + Ex.Message, EventLogEntryType.Error);
+				log.Dispose();
 			}
 			// Stops at the first missing definition, so only one gap is reported per call.
 			for( int R = 0; R < NumRegs; R++)
@@ -475,6 +476,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					log.Source = "Access Energy Manager DDI";
 					log.WriteEntry( "InitStaticRegInfo: Not all RegInfo classes initialized: " + 
 						R, EventLogEntryType.Error);
+					log.Dispose();
 					return;
 				}
 			}
@@ -484,7 +486,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		/// Order matters here. Nameable flags are set on the shared RegInfos before InitReg wraps
 		/// them. Custom names, scales and offsets are applied after InitReg because they replace
 		/// the per-device Register.Info with a copy. Database errors are logged and leave whatever
-		/// part was already built.
+		/// part was already built; registers not built yet are then created with the defaults.
 		/// </summary>
 		private void InitRegInfo()
 		{
@@ -497,13 +499,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					objClientSecPerms = new ClientSecPerms();
 					regs = new Registers();
 					SqlDataReader dataReader = regs.GetNameableRegisterList(objClientSecPerms, DevID );
+					try {
 					while (dataReader.Read()) {
 						// Column 0 is used directly as a RegEnum index. An ID at or above NumRegs
 						// throws and ends setup through the catch below.
 						int RegID = dataReader.GetInt32( 0);
 						RegInfos[ RegID].Nameable = true;
 					}
-					dataReader.Close();
+					} finally {
+						dataReader.Close();
+					}
 				}
 				for(int i = 0; i < NumRegs; i++) {
 					InitReg( i);
@@ -511,6 +516,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if( UseAEM_DB) {
 					// Get custom register values to possibly override RegInfo structure
 					SqlDataReader dataReader = regs.GetCustomRegisterList(objClientSecPerms, DevID );
+					try {
 					while (dataReader.Read()) {
 						int RegID = dataReader.GetInt32( 0);
 						string A = dataReader.GetString( 1);
@@ -524,13 +530,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Regs[ RegID].Scale = B;
 						Regs[ RegID].Offset = C;
 					}
-					dataReader.Close();
+					} finally {
+						dataReader.Close();
+					}
 				}
 			}
 			catch(Exception Ex)
 			{
 				LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + Ex.Message, 
 					EventLogEntryType.Error);
+				for(int i = 0; i < NumRegs; i++) {
+					if (Regs[i] == null) InitReg( i);
+				}
 			}
 		}
 
@@ -815,17 +826,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					if( Regs[(int)RegEnum.KSCALE_SQDPM].ValueValid()) {
 						switch( Regs[(int)RegEnum.KSCALE_SQDPM].Value[1]) {
 							case 3:
-								Buf = String.Format("{0}", (int) (R.Scale * (R.Offset + R.shortValueSwap()*1000) + 0.5));			// Adding one to truncate
+								Buf = String.Format("{0}", (int) Math.Floor(R.Scale * (R.Offset + R.shortValueSwap()*1000) + 0.5));			// Adding one to truncate
 								break;
 							case 2:
-								Buf = String.Format("{0}", (int) (R.Scale * (R.Offset + R.shortValueSwap()*100) + 0.5));			// Adding one to truncate
+								Buf = String.Format("{0}", (int) Math.Floor(R.Scale * (R.Offset + R.shortValueSwap()*100) + 0.5));			// Adding one to truncate
 								break;
 							case 1:
-								Buf = String.Format("{0}", (int) (R.Scale * (R.Offset + R.shortValueSwap()*10) + 0.5));			// Adding one to truncate
+								Buf = String.Format("{0}", (int) Math.Floor(R.Scale * (R.Offset + R.shortValueSwap()*10) + 0.5));			// Adding one to truncate
 								break;
 							case 0:
 							default:
-								Buf = String.Format("{0}", (int) (R.Scale * (R.Offset + R.shortValueSwap()) + 0.5));			// Adding one to truncate
+								Buf = String.Format("{0}", (int) Math.Floor(R.Scale * (R.Offset + R.shortValueSwap()) + 0.5));			// Adding one to truncate
 								break;
 							case 0xff:
 								Buf = String.Format("{0:F1}", (float) (R.Scale * (R.Offset + ((float)R.shortValueSwap())/10.0) + 0.5));	// Adding one to truncate
@@ -842,10 +853,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					}
 					break;
 				case DataTypes.TShortSwap2_SQDPM:
-					Buf = String.Format("{0}", (int) (R.Scale * (R.Offset + R.shortValueSwap()) + 0.5));			// Adding one to truncate
+					Buf = String.Format("{0}", (int) Math.Floor(R.Scale * (R.Offset + R.shortValueSwap()) + 0.5));			// Adding one to truncate
 					break;
 				case DataTypes.TShortSwap2_2_SQDPM:
-					Buf = String.Format("{0:F2}", (float) (R.Scale * (R.Offset + ((float)R.shortValueSwap())/100.0) + 0.5));	// Adding one to truncate
+					Buf = String.Format("{0:F2}", (float) (R.Scale * (R.Offset + ((float)R.shortValueSwap())/100.0)));
 					break;
 				case DataTypes.TShortSwap_1_SQDPM:
 					Buf = String.Format("{0:F1}", (float) (R.Scale * (R.Offset + ((float)R.ushortValueSwap())/10.0) + 0.5));	// Adding one to truncate
@@ -893,13 +904,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case DataTypes.TScale_SQDPM:
 					switch(R.shortValueSwap()) {
 						case -3:
-							Buf = "0.0001";
-							break;
-						case -2:
 							Buf = "0.001";
 							break;
-						case -1:
+						case -2:
 							Buf = "0.01";
+							break;
+						case -1:
+							Buf = "0.1";
 							break;
 						case 0:
 						default:
@@ -1111,8 +1122,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					break;
 				case DataTypes.T4Char_SQDPM:
 					Buf = Encoding.ASCII.GetString(new byte[] {(byte)((uint)V >> 24), 
-						(byte)((uint)V & 0xff), 
-						(byte)((uint)V & 0xff), 
+						(byte)(((uint)V >> 16) & 0xff), 
+						(byte)(((uint)V >> 8) & 0xff), 
 						(byte)((uint)V & 0xff)}
 						);
 					break;
@@ -1120,13 +1131,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					// Same code-to-text table as in Sprintf, applied to the double cast to short.
 					switch((short) V) {
 						case -3:
-							Buf = "0.0001";
-							break;
-						case -2:
 							Buf = "0.001";
 							break;
-						case -1:
+						case -2:
 							Buf = "0.01";
+							break;
+						case -1:
+							Buf = "0.1";
 							break;
 						case 0:
 						default:
@@ -1156,8 +1167,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					break;
 				case DataTypes.T16Char_SQDPM:
 					Buf = Encoding.ASCII.GetString(new byte[] {(byte)((uint)V >> 24), 
-						(byte)((uint)V & 0xff), 
-						(byte)((uint)V & 0xff), 
+						(byte)(((uint)V >> 16) & 0xff), 
+						(byte)(((uint)V >> 8) & 0xff), 
 						(byte)((uint)V & 0xff)}
 						) + "...";
 					break;
@@ -1293,7 +1304,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case DataTypes.TIDNUM_SQDPM:
 					return (double) (R.Scale * (R.Offset + R.shortValueSwap() + 0.5));			// Adding one to truncate
 				case DataTypes.TShortSwap2_2_SQDPM:
-					return (double) (R.Scale * (R.Offset + ((float)R.shortValueSwap())/100.0) + 0.5);	// Adding one to truncate
+					return (double) (R.Scale * (R.Offset + ((float)R.shortValueSwap())/100.0));
 				case DataTypes.TShortSwap_1_SQDPM:
 					return (double) (R.Scale * (R.Offset + ((float)R.ushortValueSwap())/10.0) + 0.5);	// Adding one to truncate
 				case DataTypes.TShortSwap_3_SQDPM:
@@ -1606,7 +1617,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			// doubled 0x10. The Pos limit keeps the Pos+1 read and the 266-byte copy inside the
 			// 260-byte buffer at most.
 			while( (Pkt.Data[Pos] != 0x10 || Pkt.Data[Pos+1] != 0x03) && Pos < 265) {
-				if( Pkt.Data[Pos] == 0x10 && Pkt.Data[Pos+1] != 0x10)
+				if( Pkt.Data[Pos] == 0x10 && Pkt.Data[Pos+1] == 0x10)
 					DDI.memcpy( ref Pkt.Data, Pos, Pkt.Data, Pos+1, 266 - Pos);
 				Pos++;
 			}
@@ -1791,8 +1802,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 		/// <summary>
 		/// Compares database register rows in RegisterID order against RegInfos. It reports the
-		/// first mismatch or missing row. Errors inside the inner block are swallowed and still
-		/// reported as "registers OK".
+		/// first mismatch or missing row. Errors inside the inner block are returned as their
+		/// message.
 		/// </summary>
 		public static string DBRegCheck()
 		{
@@ -1841,8 +1852,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					}		
 					
 				}
-				catch(Exception)
+				catch(Exception Ex)
 				{
+					conSEA.Close();
+					return Ex.Message;
 				}
 				conSEA.Close();
 				return (int)RegEnum.NumRegs + " registers OK";
