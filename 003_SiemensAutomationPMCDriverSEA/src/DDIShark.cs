@@ -672,6 +672,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 EventLog el = new EventLog("Application");
                 el.Source = "Access Energy Manager DDI";
                 el.WriteEntry("Error in InitStaticRegInfo. " + ex.Message, EventLogEntryType.Error);
+                el.Dispose();
             }
             // This reports only the first missing index, then stops.
             for (int i = 0; i < Num; i++) {
@@ -679,6 +680,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog el = new EventLog("Application");
                     el.Source = "Access Energy Manager DDI";
                     el.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+                    el.Dispose();
                     break;
                 }
             }
@@ -694,18 +696,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 Registers dal = null;
                 ClientSecPerms objClientSecPerms = null;
                 // A register ID from the database indexes the static table directly. An ID at or
-                // beyond NumRegs throws, and the outer catch abandons the rest of the setup.
+                // beyond NumRegs throws, and the outer catch then only creates missing registers.
                 if (UseAEM_DB) {
                     objClientSecPerms = new ClientSecPerms();
                     dal = new Registers();
                     SqlDataReader oDBReader = dal.GetNameableRegisterList(objClientSecPerms, DevID);
+                    try {
                     while (oDBReader.Read()) {
                         Int32 iRegID = oDBReader.GetInt32(0);
                         // Nameable is set on the shared static info, so it affects every device of
                         // this type in the process.
                         RegInfos[iRegID].Nameable = true;
                     }
-                    oDBReader.Close();
+                    } finally {
+                        oDBReader.Close();
+                    }
                 }
                 // Registers are created after the Nameable pass, so each device shares the
                 // already-flagged info.
@@ -716,6 +721,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Individual RegInfo
                 if (UseAEM_DB) {
                     SqlDataReader oDBReader = dal.GetCustomRegisterList(objClientSecPerms, DevID);
+                    try {
                     while (oDBReader.Read()) {
                         Int32 iRegID = oDBReader.GetInt32(0);
                         String sRegName = oDBReader.GetString(1);
@@ -728,11 +734,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[iRegID].Scale = Scale;
                         Regs[iRegID].Offset = Offset;
                     }
-                    oDBReader.Close();
+                    } finally {
+                        oDBReader.Close();
+                    }
                 }
             }
             catch (Exception ex) {
                 LogWriteEntry(LogLevel.ALWAYS, "Error in InitRegInfo. " + ex.Message, EventLogEntryType.Error);
+                for (Int32 R = 0; R < NumRegs; R++) {
+                    if (Regs[R] == null) InitReg(R);
+                }
             }
 		}
 
@@ -1354,11 +1365,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     break;
                 case ((ushort)DataTypes.TMB_MStat_Shark) :   // 22
                     // Six low bits all set means every EEPROM block passed. Any other pattern
-                    // shows the second byte, which is also the state code.
+                    // shows the failed block bits of the first byte.
                     if ((R.Value[0] & 0x3F) == 0x3F)
                         Buf = "EEPROM Ok";
                     else
-                        Buf = "EEPROM Failure: " + R.Value[1];
+                        Buf = "EEPROM Failure: " + (R.Value[0] & 0x3F);
                     Buf = Buf + ", State: ";
                     switch ((R.Value[1] & 0xFF))
                     {
@@ -1619,12 +1630,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // fall through
             case ((ushort)DataTypes.TMB_Int32_Shark):
                 // The low word is taken as V cast to UInt16, which wraps modulo 65536. The high
-                // word divides by 65535, not 65536, so the halves can disagree for large values.
+                // word divides by 65536, so the two halves together hold the whole value.
                 // This layout is what the write path sends.
                 Val[0] = (byte)(((UInt16)V) / 256);
                 Val[1] = (byte)(((UInt16)V) % 256);
-                Val[2] = (byte)((((UInt32)(V / 65535.0)) / 256));
-                Val[3] = (byte)((((UInt32)(V / 65535.0)) % 256));
+                Val[2] = (byte)((((UInt32)(V / 65536.0)) / 256));
+                Val[3] = (byte)((((UInt32)(V / 65536.0)) % 256));
                 break;
             case ((ushort)DataTypes.TMB_UInt16_Shark):
                 // fall through
@@ -1702,7 +1713,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     dr.Close();
                 }
                 catch (Exception ex) {
-                    String Dummy = ex.Message;
+                    LogWriteEntry(LogLevel.ALWAYS, "Error in DDIShark.ConfigRead: " + ex.Message, EventLogEntryType.Error);
                 }
                 objSQLCon.Close();
             }
@@ -1738,7 +1749,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     cmd.ExecuteNonQuery();
                 }
                 catch (Exception ex) {
-                    ex.ToString();
+                    LogWriteEntry(LogLevel.ALWAYS, "Error in DDIShark.ConfigWrite: " + ex.Message, EventLogEntryType.Error);
                 }
                 objSQLCon.Close();
             }
@@ -1918,13 +1929,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     int pd;
                                     pd = 5;
                                     // Several logical registers share one Modbus address (30000,
-                                    // 30004, 30005, 30006, 30025, 30026). Only the first match in
-                                    // enum order supplies the packed bytes, but every match has
-                                    // SetRequest cleared.
+                                    // 30004, 30005, 30006, 30025, 30026). Only the first requested
+                                    // match in enum order supplies the packed bytes, and every
+                                    // requested match has SetRequest cleared.
                                     for (int j = st; j <= en; j++) {
                                         Boolean Found = false;
                                         for (int k = 0; k < NumRegs - 2; k++) {
-                                            if (MBRegInfos[k].WriteFn == (byte)TModbusFunctions.ePresetMultipleRegisters && MBRegInfos[k].RegNum == j) {
+                                            if (Regs[k].SetRequest && MBRegInfos[k].WriteFn == (byte)TModbusFunctions.ePresetMultipleRegisters && MBRegInfos[k].RegNum == j) {
                                                 Regs[k].SetRequest = false;
                                                 if (!Found) {
                                                     // The copy length is the logical register's Size,
@@ -1964,8 +1975,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         for (int j = st; j <= en; j++) {
                             Boolean Found = false;
                             for (i = 0; i < NumRegs - 2; i++) {
-                                // This last run checks SetRequest before copying, while the loop
-                                // above does not. Registers sharing an address are handled the
+                                // This last run checks SetRequest before copying, as the loop
+                                // above does. Registers sharing an address are handled the
                                 // same way in both.
                                 if (Regs[i].SetRequest && MBRegInfos[i].WriteFn == (byte)TModbusFunctions.ePresetMultipleRegisters && MBRegInfos[i].RegNum == j) {
                                     Regs[i].SetRequest = false;
@@ -2078,9 +2089,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // on it.
                     for (j = (int)st; j <= (int)en; j++)
 					{
-						// This stops when the reply runs out of data. The comparison allows pd to
-						// equal Len, so the last read can touch bytes just past the payload.
-						if (pd > Pkt.Len)
+						// This stops when the reply runs out of data. The comparison requires a
+						// whole word left, so reads stay inside the payload.
+						if (pd + 2 > Pkt.Len)
 							return;
                         for (i = 0; i < NumRegs - 2; i++)
 						{
@@ -2382,7 +2393,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                 }
                 }
-                catch (Exception) {
+                catch (Exception ex) {
+                    objSQLCon.Close();
+                    return ex.Message;
                 }
                 objSQLCon.Close();
                 return ((int)RegEnum.NumRegs).ToString() + " registers OK";
