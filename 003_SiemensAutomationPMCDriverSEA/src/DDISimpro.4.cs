@@ -315,7 +315,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				case 32:
 					// XX:XX:XX.XX
-					Buf = String.Format("{0}:{1}:{2}.{3:D4}",
+					Buf = String.Format("{0}:{1}:{2}.{3:D2}",
 						R.Value[1], R.Value[0], R.shortValue(2)/100, R.shortValue(2)%100);
 					return;
 
@@ -438,7 +438,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 21:
 					// TEN_UINT16
 					Buf = (((ushort)V == (ushort)65535)?
-						"Reset" : ((short)V).ToString());
+						"Reset" : ((ushort)V).ToString());
 					return;
 
 				case 22:
@@ -472,7 +472,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				case 31:
 					// XX JAN 2000
-					DateTime x = new DateTime((long)(uint)V);
+					DateTime x = new DateTime((long)V);
 					Buf = x.ToString("dd MMM yyyy");
 					return;
 
