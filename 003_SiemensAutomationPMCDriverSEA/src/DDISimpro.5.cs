@@ -435,15 +435,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[i].SetRequest = false;
                         New.MsgT = ((MBRegPktInfo)(MBRegPktInfos[i])).WriteFn;
 
-                        // The value goes first here with its bytes swapped, and the address
-                        // follows. This is the reverse of the address-first order used in the
-                        // batched packets.
-                        New.Data[0] = Regs[i].OutValue[1];
-                        New.Data[1] = Regs[i].OutValue[0];
-                        // This sends the full RegNum, with the 30001/40001 base not subtracted as
-                        // it is in the batches.
-                        New.Data[2] = (byte)(((MBRegPktInfo)(MBRegPktInfos[i])).RegNum / 256);
-                        New.Data[3] = (byte)(((MBRegPktInfo)(MBRegPktInfos[i])).RegNum % 256);
+                        // The address goes first, as in the batched packets, sent zero-based with
+                        // the 40001 base subtracted as it is in the batches.
+                        New.Data[0] = (byte)((((MBRegPktInfo)(MBRegPktInfos[i])).RegNum - 40001) / 256);
+                        New.Data[1] = (byte)((((MBRegPktInfo)(MBRegPktInfos[i])).RegNum - 40001) % 256);
+                        // The value follows with its bytes swapped.
+                        New.Data[2] = Regs[i].OutValue[1];
+                        New.Data[3] = Regs[i].OutValue[0];
 
                         New.Len = 4;
 
@@ -589,7 +587,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         // Stops before the reply data runs out. Each address takes 2 bytes at
                         // Pkt.Data[count].
-                        if (count > Pkt.Len)
+                        if (count + 1 >= Pkt.Len)
                             return;
                         for (j = 0; j < (NumRegs - 2); j++)
                         {
@@ -947,7 +945,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }
                 }
-                catch (System.Exception) { }
+                catch (System.Exception ex)
+                {
+                    con.Close();
+                    return ex.Message;
+                }
 
                 con.Close();
                 return (896).ToString() + " registers OK";
