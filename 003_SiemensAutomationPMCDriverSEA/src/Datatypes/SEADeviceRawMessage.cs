@@ -120,8 +120,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             {
                 // The key is the derived name, so every message ID needs a resource entry named
                 // SEADeviceMsg followed by its number. A key with no entry returns null here
-                // without throwing, and that null is what the caller gets.
-                txt = global::Driver.SEA_DDI.Properties.Resources.ResourceManager.GetString(this.name, cultureInfo);
+                // without throwing, and then the name is kept as the text.
+                txt = global::Driver.SEA_DDI.Properties.Resources.ResourceManager.GetString(this.name, cultureInfo) ?? this.name;
             }
             catch (ArgumentNullException Ex)
             {
@@ -139,7 +139,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                 if (logger.IsInfoEnabled) logger.Info("Try to get the resource in the current culture.");
                 try
                 {
-                    txt = global::Driver.SEA_DDI.Properties.Resources.ResourceManager.GetString(this.name);
+                    txt = global::Driver.SEA_DDI.Properties.Resources.ResourceManager.GetString(this.name) ?? this.name;
                 }
                 catch (Exception Ex) { logger.Error(Ex.Message, Ex); }
             }
