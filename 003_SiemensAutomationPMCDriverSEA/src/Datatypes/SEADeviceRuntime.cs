@@ -137,9 +137,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
         /// <param name="config"></param>
         public virtual void PreUpdateConfiguration(IDeviceConfig config)
         {
-            // Here the cache is keyed by IDFromProvider, while UpdateConfiguration and
-            // InitializeDeviceRuntime add entries under IDFromConsumer. The removal matches only
-            // where the two IDs agree.
+            // The cache is keyed by IDFromConsumer, as UpdateConfiguration and
+            // InitializeDeviceRuntime add entries under IDFromConsumer.
             foreach (IMeasuringPointConfig item in ((IMeasuringPointConfigProvider)this.devConfig).AssignedMeasuringPoints.Values)
             {
                 //Is new config available for measuringpoint
@@ -148,14 +147,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                     //No available -> delete runtime for measuringpoint
                     IMeasuringPointRuntime mpRT = null;
 
-                    if (runtimeMeasuringPoints.TryGetValue(item.IDFromProvider, out mpRT))
+                    if (runtimeMeasuringPoints.TryGetValue(item.IDFromConsumer, out mpRT))
                     {
                         SEAMeasuringPointRuntime sEAMeasuringPointRuntime = mpRT as SEAMeasuringPointRuntime;
                         //Release measuringpoint 
                         ReleaseMeasuringPointRuntime(sEAMeasuringPointRuntime);
 
                         //Remove measuringpoint from measuringpoint-list
-                        this.runtimeMeasuringPoints.Remove(item.IDFromProvider);
+                        this.runtimeMeasuringPoints.Remove(item.IDFromConsumer);
                     }
                 }
             }
@@ -203,7 +202,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                 else
                 {
                     //No create and add new MeasuringPointRuntime
-                    SEAMeasuringPointRuntime newSEAMeasuringPointRuntime = InitializeMeasuringPointRuntime(item, devConfig);
+                    SEAMeasuringPointRuntime newSEAMeasuringPointRuntime = InitializeMeasuringPointRuntime(item, (IMeasuringDeviceConfig)config);
 
                     // Add throws if the consumer ID is already in the cache.
                     this.runtimeMeasuringPoints.Add(item.IDFromConsumer, newSEAMeasuringPointRuntime);
@@ -309,7 +308,11 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
                 // This uses the singleton DevMgr instance, not the devMgr field given to the
                 // constructor.
                 DevMgr devMgr = DevMgr.GetInstance();
-                devMgr.DeleteDevice(D);
+                if (D != null)
+                {
+                    devMgr.DeleteDevice(D);
+                    D = null;
+                }
             }
         }
 
@@ -442,6 +445,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             if (devMgr != null && D != null)
             {
                 devMgr.DeleteDevice(D);
+                D = null;
             }
         }
 
@@ -513,7 +517,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
         /// <returns></returns>
         private SEAMeasuringPointRuntime InitializeMeasuringPointRuntime(IMeasuringPointConfig mpConfig, IMeasuringDeviceConfig devConfig)
         {
-            SEAMeasuringPointRuntime mpPageRT = new SEAMeasuringPointRuntime(mpConfig, this.devConfig);
+            SEAMeasuringPointRuntime mpPageRT = new SEAMeasuringPointRuntime(mpConfig, devConfig);
             //hook up local event handler for raster samples
             mpPageRT.OnNewRasterMedianMeasurement += this.NewRasterMedianMeasurementNotified;
             return mpPageRT;
