@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                System.Diagnostics.Trace.TraceError("SEA measurement callback failed: " + ex.ToString());
             }
 
         }
