@@ -248,7 +248,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
       if (PollingUnReadItemsInAppList || !ReadingFlagged) {
         // Runs on the first callback (-1) or when the counter differs from the last value stored.
         if (AggSetupCtr == -1 || AggSetupCtrNow != AggSetupCtr) {
-          // At -2 no log or manager poll happens, and the counter is set back to -2.
+          // At -2 no log or manager poll happens, and the current counter is stored.
           if (AggSetupCtr != -2) {
             D.LogMsg("Feature Manager AggSetupCtr changed from " + AggSetupCtr + " to " + AggSetupCtrNow + ".\n" +
                      "So we now read all Manager AggSetupCtrs to find which changed.",DDI.LogType.IONInfo);
@@ -283,7 +283,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
             if(!PollingUnReadItemsInAppList) { ((DDIION)D).ReloadConfig(); }
           }
 
-          AggSetupCtr = -2;
+          AggSetupCtr = (AggSetupCtr == -2) ? AggSetupCtrNow : -2;
         }
       }
       D.Regs[26143].Poll();
