@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         private Port[] m_Ports;   // The Port objects
         private DDI[] m_DDIs;     // The Device objects
 
-        private System.Collections.Hashtable DropInDDIs;
+        private System.Collections.Hashtable DropInDDIs = new System.Collections.Hashtable();
 
         private DelegateClass DC;
         private SEA.DAL.DBMgr m_DB;
@@ -179,7 +179,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public void Clear()
         {
-            for (int i = 0; this.m_Ports != null && i < this.m_Ports.Length; i++)
+            for (int i = (this.m_Ports == null) ? -1 : this.m_Ports.Length - 1; i >= 0; i--)
             {
                 this.RemovePort(i);
             }
@@ -189,6 +189,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public void Reload()
         {
+            for (int i = 0; m_DDIs != null && i < m_DDIs.Length; i++)
+                m_DDIs[i].Dispose();
+            if (m_Ports != null)
+                Close();
             DevMgrStartup();
         }
 
@@ -588,7 +592,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 SqlConnection cnn = DDI.GetAEM_DB_Static();
                                 if (cnn == null)
                                 {
-                                    return;
+                                    continue;
                                 }
                                 cnn.Open();
                                 try
@@ -618,6 +622,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                                 CreateDevice(DevType, Con, DevAdr, DevName, DevID, DroppedInFilename, out Dev, false);
                             }
+                            if (Dev == null)
+                                continue;
                             Dev.Polled = System.Convert.ToBoolean(row["PollStatus"]);
                             Dev.PollPriority = System.Convert.ToUInt32(row["PollPriorityID"]);
                             Dev.DevID = System.Convert.ToInt32(row["DeviceID"]);
@@ -709,6 +715,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     string elementName = "";
                     string value;
                     int RegisterNumber = 1;
+                    int baseAddress = 0;
+                    int subnet = 0;
 
                     while (reader.Read())
                     {
@@ -718,8 +726,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             {
                                 case XmlNodeType.Text: //Display the text in each element.
                                     value = reader.Value;
-                                    int baseAddress = 0;
-                                    int subnet = 0;
                                     switch (elementName)
                                     {
                                         case "Location":
@@ -748,6 +754,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                                         DevID = m_DB.Devices.AddDevice(P.PortID, DeviceName, (int)DeviceTypes.i9100, 3, baseAddress, 1, subnet, 0);
                                                     }
                                                     CreateDevice(DeviceTypes.i9100, P, baseAddress, DeviceName, DevID, out Dev, UseAEM_DB);
+                                                    if (Dev == null)
+                                                    {
+                                                        if (UseAEM_DB)
+                                                            m_DB.Devices.DeleteDevice(new ClientSecPerms(), DevID);
+                                                        break;
+                                                    }
                                                     Dev.Polled = true;
                                                     Dev.PollPriority = 3;
                                                     Dev.SubnetMasterAddress = (ushort)subnet;
@@ -814,6 +826,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             }
                                         case "NetworkAddress":
                                             {
+                                                baseAddress = 0;
+                                                subnet = 0;
                                                 bool first = true;
                                                 for (int i = 0; i < value.Length; i++)
                                                 {
@@ -931,7 +945,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
             }
 
             cmd.Cancel();
-            dr.Close();
+            if (dr != null)
+                dr.Close();
             cnn.Close();
             return Ta;
         }
@@ -956,7 +971,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                     else
                     {
-                        if ((cType == (ConnectionTypes)ConnectionTypes.TCPConnection) && (a.IPAddr == ip) && (a.IPPort == port))
+                        if ((cType == (ConnectionTypes)ConnectionTypes.TCPConnection) && Equals(a.IPAddr, ip) && (a.IPPort == port))
                         {
                             return p;
                         }
@@ -1445,6 +1460,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     AppLog.WriteEntry(e.Message, EventLogEntryType.Error);
                 }
+                throw;
             }
         }
 
@@ -1522,6 +1538,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         newDevID = m_DB.Devices.AddDevice(objClientSecPerms, dsDevice);
                     }
                     CreateDevice((DeviceTypes)DeviceAddress, P, Addr, DeviceName, newDevID, out D, UseAEM_DB);
+                    if (D == null)
+                    {
+                        if (UseAEM_DB)
+                            m_DB.Devices.DeleteDevice(objClientSecPerms, newDevID);
+                        continue;
+                    }
                     D.Polled = pol;
                     D.PollPriority = (uint)pri;
                     D.SubnetMasterAddress = SubMaster;
@@ -2246,6 +2268,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegInfo = new string[1];
                 RegInfo[0] = e.Message;
             }
+            finally
+            {
+                if (myReader != null)
+                    myReader.Close();
+            }
 
 
             return RegInfo;
@@ -2535,6 +2562,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                                 IndexFound++;
                                                 if (m_DDIs.Length > IndexFound)
                                                     Dev = m_DDIs[IndexFound];
+                                                else
+                                                    Dev = null;
                                                 if (Dev == null)
                                                     found = true;
                                                 else if (ReferenceEquals(Dev.P, P))
@@ -2634,6 +2663,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                                 IndexFound++;
                                                 if (m_DDIs.Length > IndexFound)
                                                     Dev = m_DDIs[IndexFound];
+                                                else
+                                                    Dev = null;
                                                 if (Dev == null)
                                                     found = true;
                                                 else if (ReferenceEquals(Dev.P, P))
