@@ -396,6 +396,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 catch (Exception e)
                 {
                     String E = e.Message;
+                    AEM_DB.Close();
                     WaveID = new int[1];
                     Timestamp = new String[1];
                     Device = new String[1];
@@ -486,6 +487,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 catch (Exception e)
                 {
                     String E = e.Message;
+                    AEM_DB.Close();
                     Waves = new double[0][];
                     StartTime = e.Message;
                     TrigTime = e.Message;
@@ -618,6 +620,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 return;
             }
             AEM_DB.Open();
+            try
+            {
             SqlCommand c = new SqlCommand();
             c.Connection = AEM_DB;
             c.CommandText = "SELECT RegisterID FROM SEA_DevRegisters WHERE DeviceID=" + D.DevID + " AND CurRT=1";
@@ -643,7 +647,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
             {
                 e.ToString();
             }
-            AEM_DB.Close();
+            }
+            finally
+            {
+                AEM_DB.Close();
+            }
         }
 
         private StandardUnitEnum[] RTUnits;
