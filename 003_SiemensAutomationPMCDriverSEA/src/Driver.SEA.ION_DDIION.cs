@@ -22,15 +22,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				{
 					sec = new ClientSecPerms();
 					r = new Registers();
-					System.Data.SqlClient.SqlDataReader reader = r.GetNameableRegisterList(sec, this.DevID);
+					using (System.Data.SqlClient.SqlDataReader reader = r.GetNameableRegisterList(sec, this.DevID))
+					{
 					while (reader.Read())
 					{
 						int iRADDR = reader.GetInt32(0);
-						// A register address from the database that is out of range throws here,
-						// and the catch skips all remaining registers.
-						RegInfos[iRADDR].Nameable = true;
+						// A register address from the database that is out of range is skipped.
+						if (iRADDR >= 0 && iRADDR < this.NumRegs)
+							RegInfos[iRADDR].Nameable = true;
 					}
 					reader.Close();
+					}
 				}
 
 				for (int i = 0; i < this.NumRegs; i++)
@@ -40,7 +42,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				if (UseAEM_DB)
 				{
-					System.Data.SqlClient.SqlDataReader reader = r.GetCustomRegisterList(sec, this.DevID);
+					using (System.Data.SqlClient.SqlDataReader reader = r.GetCustomRegisterList(sec, this.DevID))
+					{
 					while (reader.Read())
 					{
 						int iRADDR = reader.GetInt32(0);
@@ -57,13 +60,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						this.Regs[iRADDR].Offset = fROFFSET;
 					}
 					reader.Close();
+					}
 
 				}
 			}
 			catch (Exception ex)
 			{
-				// Failures are only logged; setup continues with whatever was applied so far.
+				// Failures are only logged; registers not created yet are then created with the defaults.
 				LogWriteEntry(DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
+				for (int i = 0; i < this.NumRegs; i++)
+					if (Regs[i] == null)
+						InitReg(i);
 			}
 		}
 	}
