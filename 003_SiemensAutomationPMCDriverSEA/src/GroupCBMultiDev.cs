@@ -53,6 +53,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		}
 		public void DDICallThis(Object RegisterClass, EventArgs e)
 		{
+			bool delivered = false;
 			try
 			{
 				for (int i = 0; i < Rs.Length; i++)
@@ -107,6 +108,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							}
 							// Results keep the order of Rs; unused slots are empty strings,
 							// unpolled devices read "Disabled".
+							delivered = true;
 							ag(msg, new EventArgs());
 						}
 						else
@@ -136,6 +138,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								else
 									msg[i] = 0.0;
 							}
+							delivered = true;
 							ag(msg, new EventArgs());
 						}
 						ag -= DCB;
@@ -143,7 +146,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				}
 			}
-			catch{}
+			catch (Exception ex)
+			{
+				AppLog.WriteEntry("DevMgr.GroupCBMultiDev callback failed: " + ex.Message, EventLogEntryType.Error);
+				if (!delivered && Counter == 0)
+					Stop();
+			}
 		}
 		/// <summary>
 		/// Detaches all register callbacks and delivers "n/a" for every slot.
