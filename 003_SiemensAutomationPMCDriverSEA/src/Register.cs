@@ -485,8 +485,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public void ValueSetShort (int Offset, short Val)
         {
-            Value [Offset + 0] = (byte)(Val % 256);
-            Value [Offset + 1] = (byte)(Val / 256);
+            Value [Offset + 0] = (byte)(Val & 0xFF);
+            Value [Offset + 1] = (byte)((Val >> 8) & 0xFF);
         }
 
         #endregion
@@ -506,10 +506,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public void ValueSetInt (int Offset, int Val)
         {
-            Value [Offset + 0] = (byte)(Val % 256);
-            Value [Offset + 1] = (byte)(Val / 256 % 256);
-            Value [Offset + 2] = (byte)(Val / 256 / 256 % 256);
-            Value [Offset + 3] = (byte)(Val / 256 / 256 / 256 % 256);
+            Value [Offset + 0] = (byte)(Val & 0xFF);
+            Value [Offset + 1] = (byte)((Val >> 8) & 0xFF);
+            Value [Offset + 2] = (byte)((Val >> 16) & 0xFF);
+            Value [Offset + 3] = (byte)((Val >> 24) & 0xFF);
         }
 
         #endregion
@@ -659,8 +659,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
         public void OutValueSetShort (int Offset, short Val)
         {
-            OutValue [Offset + 0] = (byte)(Val % 256);
-            OutValue [Offset + 1] = (byte)(Val / 256);
+            OutValue [Offset + 0] = (byte)(Val & 0xFF);
+            OutValue [Offset + 1] = (byte)((Val >> 8) & 0xFF);
         }
 
         #endregion
@@ -692,10 +692,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public void OutValueSetInt (int Offset, int Val)
         {
-            OutValue [Offset + 0] = (byte)(Val % 256);
-            OutValue [Offset + 1] = (byte)(Val / 256 % 256);
-            OutValue [Offset + 2] = (byte)(Val / 256 / 256 % 256);
-            OutValue [Offset + 3] = (byte)(Val / 256 / 256 / 256 % 256);
+            OutValue [Offset + 0] = (byte)(Val & 0xFF);
+            OutValue [Offset + 1] = (byte)((Val >> 8) & 0xFF);
+            OutValue [Offset + 2] = (byte)((Val >> 16) & 0xFF);
+            OutValue [Offset + 3] = (byte)((Val >> 24) & 0xFF);
         }
 
         #endregion
