@@ -24,12 +24,18 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Nameable flags must be set before the InitReg loop so that each register is
                     // built from entries already marked.
                     IDataReader nameable_reader = reg_dal.GetNameableRegisterList(client_sec_perms, DevID);
+                    try
+                    {
                     while (nameable_reader.Read())
                     {
                         int reg_id = nameable_reader.GetInt32(0);
                         RegInfos[reg_id].Nameable = true;
                     }
+                    }
+                    finally
+                    {
                     nameable_reader.Close();
+                    }
                 }
 
 				for(int pos = 0; pos < NumRegs; pos++)
@@ -42,6 +48,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // Custom names go on a copy of the shared entry, so renaming one device's
                     // register leaves RegInfos unchanged for other devices.
                     IDataReader custom_reader = reg_dal.GetCustomRegisterList(client_sec_perms, DevID);
+                    try
+                    {
                     while (custom_reader.Read())
                     {
                         int reg_id = custom_reader.GetInt32(0);
@@ -57,7 +65,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Regs[reg_id].Scale = scale;
                         Regs[reg_id].Offset = offset;
                     }
+                    }
+                    finally
+                    {
                     custom_reader.Close();
+                    }
                 }
 			}
 			catch (Exception e)
@@ -65,6 +77,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// Any failure is only logged, so registers after the failing step stay at their
 				// defaults.
 				LogWriteEntry ( DDI.LogLevel.ALWAYS, "Error in InitRegInfo. " + e.Message, EventLogEntryType.Error ) ;
+				for(int pos = 0; pos < NumRegs; pos++)
+					if (Regs[pos] == null)
+						InitReg(pos);
 			}
 		}	
 	}
