@@ -28,8 +28,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
    
    	public void DDICallThis(Object RegisterClass, EventArgs e)
    	{
-   		// Any exception is swallowed here, including one thrown by a subscriber, so the register
-   		// that raised the event never sees it.
+   		// Any exception is logged and not passed on, including one thrown by a subscriber, so the
+   		// register that raised the event never sees it.
    		try
    		{
    			for(int i = 0 ; i < Rs.Length ; i++)
@@ -72,8 +72,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
    				}
    			}
    		}
-   		catch
-   		{ }
+   		catch (Exception ex)
+   		{ System.Diagnostics.Trace.WriteLine(ex); }
    	}
       private event DDICallback DDICallback;
       public event DDICallback CallBack
@@ -147,8 +147,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
    				}
    			}
    		}
-   		catch
-   		{ }
+   		catch (Exception ex)
+   		{ System.Diagnostics.Trace.WriteLine(ex); }
    	}
       private event DDICallback DDICallback;
       public event DDICallback CallBack
