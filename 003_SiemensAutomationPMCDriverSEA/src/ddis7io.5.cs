@@ -302,8 +302,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception exception2)
                 {
+                    aEM_DB_Static.Close();
+                    return exception2.Message;
                 }
                 aEM_DB_Static.Close();
                 return (0x29a.ToString() + " registers OK");
@@ -634,6 +636,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     this.Failed = true;
                     return;
                 }
+                byte[] prevInputs = new byte[8];
+                bool[] prevInputsSet = new bool[8];
                 switch (msgT)
                 {
                     // This is the output-config reply. When the set-config packet (index 1) is
@@ -751,7 +755,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // callbacks.
                             this.Regs[110].Valuememcpy(Pkt.Data, 0x53 + ((num5 - 1) * 14), 6);
                             this.Regs[110].DoCallBacks();
-                            for (int n = 110; n <= 0xae; n++)
+                            for (int n = 0x6f; n <= 0xae; n++)
                             {
                                 this.Regs[n].Valuememcpy(Pkt.Data, (int) (RegPktInfos[n].GetOffset + ((num5 - 1) * 14)), 1);
                                 // Each bit register in 0x6f..0xae picks its own bit of the copied
@@ -766,6 +770,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 }
                                 this.Regs[n].DoCallBacks();
                             }
+                        }
+                        for (int num20 = 0; num20 < 8; num20++)
+                        {
+                            prevInputs[num20] = this.Regs[0x6f + num20].Value[0];
+                            prevInputsSet[num20] = this.Regs[0x6f + num20].ValueSet;
                         }
                         for (int num6 = 0; num6 < this.NumRegs; num6++)
                         {
@@ -836,22 +845,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // 0x6f). For example, 0x71 goes to 0x292.
                         for (int num10 = 0x6f; num10 <= 0xae; num10++)
                         {
-                            // The comparison runs against the byte before it is collapsed to 0/1,
-                            // and the previous 0/1 value is overwritten by the new raw byte. A 1
-                            // that stays 1 reads as a raw byte other than 1 (except bit 0) and so
-                            // still stamps.
+                            // The new raw byte is tested before it is collapsed to 0/1 and is
+                            // compared with the 0/1 value saved before the copy.
                             if (num10 <= 0x76)
                             {
                                 if ((this.Regs[num10].Value[0] & (((int) 1) << ((num10 - 0x6f) % 8))) != 0)
                                 {
                                     // A timestamp is also written when the register was never set,
                                     // so the first reading always gets a time.
-                                    if ((this.Regs[num10].Value[0] != 1) || !this.Regs[num10].ValueSet)
+                                    if ((prevInputs[num10 - 0x6f] != 1) || !prevInputsSet[num10 - 0x6f])
                                     {
                                         this.Regs[((num10 - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
                                     }
                                 }
-                                else if ((this.Regs[num10].Value[0] != 0) || !this.Regs[num10].ValueSet)
+                                else if ((prevInputs[num10 - 0x6f] != 0) || !prevInputsSet[num10 - 0x6f])
                                 {
                                     this.Regs[((num10 - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
                                 }
