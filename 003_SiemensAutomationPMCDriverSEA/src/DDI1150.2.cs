@@ -724,6 +724,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // handler, and that exception is not caught here.
                 myEventLog.Source = "Access Energy Manager DDI";
                 myEventLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message, EventLogEntryType.Error);
+                myEventLog.Dispose();
             }
             // This check runs even after a failure, so a partly built table is reported by the
             // first empty id.
@@ -736,6 +737,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     EventLog myEventLog = new EventLog("Application");
                     myEventLog.Source = "Access Energy Manager DDI";
                     myEventLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+                    myEventLog.Dispose();
                     // Only the first empty slot is logged; the method returns without filling or
                     // removing the gap, so later slots may also be empty.
                     return;
