@@ -1030,6 +1030,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Application log.
                 evLog.Source = "Access Energy Manager DDI";
                 evLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message, EventLogEntryType.Error);
+                evLog.Dispose();
             }
             // This check runs whether or not an exception was caught. It stops at the first empty
             // slot and logs only that index, so more than one gap shows up as one message per run.
@@ -1042,6 +1043,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // The number appended is the first index with no entry. For example, a missing
                     // call for index 200 logs ": 200".
                     evLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+                    evLog.Dispose();
                     // The method returns after the first report and does not look at later slots.
                     return;
                 }
