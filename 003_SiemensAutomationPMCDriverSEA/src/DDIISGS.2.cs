@@ -1755,6 +1755,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// so the first index reported by the check below is the best clue to where the
 				// build stopped.
 				PowerMonitorLog.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
+				PowerMonitorLog.Dispose();
 			}
 
 
@@ -1770,6 +1771,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					EventLog PowerMonitorLog = new EventLog("Application");
 					PowerMonitorLog.Source = "Access Energy Manager DDI";
 					PowerMonitorLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, EventLogEntryType.Error);
+					PowerMonitorLog.Dispose();
 					// The partial table is left in place. Returning here ends the check and does
 					// not undo or clear anything already built.
 					return;
