@@ -1902,6 +1902,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Only ex.Message is written, with no stack trace and no index. The check that
                 // follows is what names the first slot left empty.
                 evLog.WriteEntry("Error in InitStaticRegInfo. " + ex.Message,EventLogEntryType.Error);
+                evLog.Dispose();
             }
 
             // This check sits outside the try block, so it also runs after a caught exception. On
@@ -1922,6 +1923,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // i is the first empty index found, counting up from 0.
                     evLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + 
                         i.ToString(), EventLogEntryType.Error);
+                    evLog.Dispose();
                     // Only the first gap is logged. The method then returns normally and gives its
                     // caller no other signal, so an incomplete table is visible only in the
                     // Application event log.
