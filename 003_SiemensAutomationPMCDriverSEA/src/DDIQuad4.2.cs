@@ -840,6 +840,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // registered on the machine.
                 eventLog.Source = "Access Energy Manager DDI";
                 eventLog.WriteEntry("Error in InitStaticRegInfo. " + e_InitException.Message, System.Diagnostics.EventLogEntryType.Error);
+                eventLog.Dispose();
             }
 
             // Scans all 714 indexes and logs only the first unset one, then stops. This catches a
@@ -851,6 +852,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog("Application");
                     eventLog.Source = "Access Energy Manager DDI";
                     eventLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + ctr, System.Diagnostics.EventLogEntryType.Error);
+                    eventLog.Dispose();
                     break;
                 }
             }
