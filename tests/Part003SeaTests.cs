@@ -66,6 +66,48 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void MathRegisterAppliesItsScaleOnceToTheFormulaResult()
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            Port port = mgr.GetConnection(PortTypes.MathLogic, ConnectionTypes.FilesDirectory, IPAddress.Loopback, 0, 0, 0, "Math / Logic", false);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.iMath, port, 0, "math", Interlocked.Increment(ref s_DevID), out d, false);
+            try
+            {
+                // 3, then times 2, shown with scale 2: 2 * 6 = 12.0
+                ((DDIMath)d).AddReg("Result", "Result", new Register[2], new double[] { 3, 2 }, new byte[] { 0, 2 },
+                    (byte)DDIMath.DataTypes.TFloat1_Math, 2, 4, true);
+                d.SetCustomNaming(null, 0, "Result", 2, 0);
+                Assert.Equal("12.0", Text(d, 0));
+            }
+            finally
+            {
+                mgr.DeleteDevice(d);
+            }
+        }
+
+        [Fact]
+        public void DataPlusPowerFactorWithANegativeExponentIsShownAsSuch()
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            Port port = mgr.GetConnection(PortTypes.INCOM, ConnectionTypes.FilesDirectory, IPAddress.Loopback, 0, 0, 0, "INCOM", false);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.iDPII, port, 1, "dpii", Interlocked.Increment(ref s_DevID), out d, false);
+            try
+            {
+                // as the meter sends it, two hex characters a byte, low nibble first: mantissa 85,
+                // flags valid and base ten, exponent -2 (0x1E)
+                Register pf = d.Regs[(int)DDIDPII.RegEnum.StdPF_DPII];
+                Array.Copy(System.Text.Encoding.ASCII.GetBytes("5500E7"), pf.Value, 6);
+                Assert.Equal("0.85", Text(d, (int)DDIDPII.RegEnum.StdPF_DPII));
+            }
+            finally
+            {
+                mgr.DeleteDevice(d);
+            }
+        }
+
+        [Fact]
         public void DevMgrPollsPac3200MeasuredValuesFromTheDevice()
         {
             using (ModbusDevice device = Pac3200())
