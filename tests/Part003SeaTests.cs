@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Threading;
 using ModbusDeviceStandIn;
@@ -208,6 +209,57 @@ namespace PowerConfig.Tests
                     DevMgr.GetInstance().DeleteDevice(d);
                 }
             }
+        }
+
+        [Fact]
+        public void CustomModbusDeviceKeepsItsRegistersWhenItsTemplateIsMissing()
+        {
+            DDIModbus d = new DDIModbus(null, 1, "custom", Interlocked.Increment(ref s_DevID), false);
+            d.ReadTemplate(Path.Combine(Path.GetTempPath(), "no template " + d.DevID + ".xml"));
+            Assert.Equal(2, d.NumRegs);
+            Assert.Equal("Communications Status", d.Regs[0].Info.Name);
+        }
+
+        [Fact]
+        public void CustomModbusTemplateKeepsEachRegistersOwnEnumStrings()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "custom template " + Interlocked.Increment(ref s_DevID) + ".xml");
+            File.WriteAllText(file, "<TEMPLATE><TYPENAME>Custom</TYPENAME>"
+                + "<REG><NAME>Breaker</NAME><MBREGNUM>40001</MBREGNUM><ENUMLIST>"
+                + "<ENUM><STRING>Open</STRING><VALUE>0</VALUE></ENUM><ENUM><STRING>Closed</STRING><VALUE>1</VALUE></ENUM>"
+                + "</ENUMLIST></REG>"
+                + "<REG><NAME>Motor</NAME><MBREGNUM>40002</MBREGNUM><ENUMLIST>"
+                + "<ENUM><STRING>Stopped</STRING><VALUE>0</VALUE></ENUM><ENUM><STRING>Running</STRING><VALUE>1</VALUE></ENUM>"
+                + "<ENUM><STRING>Tripped</STRING><VALUE>2</VALUE></ENUM>"
+                + "</ENUMLIST></REG></TEMPLATE>");
+            try
+            {
+                DDIModbus d = new DDIModbus(null, 1, "custom", s_DevID, false);
+                d.ReadTemplate(file);
+                Assert.Equal(new[] { "Open", "Closed" }, d.Regs[0].Info.Strings);
+                Assert.Equal(new[] { "Stopped", "Running", "Tripped" }, d.Regs[1].Info.Strings);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SammsValuesPassedOnAsNumbersKeepTenthsAndLargeCounts()
+        {
+            DDISAMMS d = new DDISAMMS(null, 1, "samms", Interlocked.Increment(ref s_DevID), false);
+            // NEMA size 1: full load current in tenths, raw 49 is 5.1 A
+            d.Regs[(int)DDISAMMS.RegEnum.NEMA1_SAMMS].Valuememcpy(new byte[] { 1 }, 1);
+            Register flc = d.Regs[(int)DDISAMMS.RegEnum.FLCur1_SAMMS];
+            flc.Valuememcpy(new byte[] { 49 }, 1);
+            Assert.Equal(5.1, d.dValue(flc), 6);
+            // 40000 motor starts, high byte first
+            Register starts = d.Regs[(int)DDISAMMS.RegEnum.Starts_SAMMS];
+            starts.Valuememcpy(new byte[] { 0x9C, 0x40 }, 2);
+            string s;
+            d.SprintfdValue(starts, d.dValue(starts), out s);
+            Assert.Equal("40000", s);
         }
     }
 }
