@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Comm;
@@ -260,6 +261,32 @@ namespace PowerConfig.Tests
             string s;
             d.SprintfdValue(starts, d.dValue(starts), out s);
             Assert.Equal("40000", s);
+        }
+
+        [Fact]
+        public void PowerMonitorFrequencyIsShownAndReadWithoutAHalfUnitAdded()
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            int id = Interlocked.Increment(ref s_DevID);
+            // a Square D power monitor on a SY/MAX connection that never answers: only its formatting runs
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Port port = mgr.GetConnection(PortTypes.PortTypeSYMAX, ConnectionTypes.Socket, IPAddress.Loopback, (ushort)((IPEndPoint)silent.LocalEndpoint).Port, 0, 0, "Power Monitor " + id, true);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.iSQDPM, port, 1, "pm", id, out d, false);
+            try
+            {
+                Register frequency = d.Regs[(int)DDISQDPM.RegEnum.Freq_SQDPM];
+                // 60.00 Hz as the meter sends it: 6000 hundredths, high byte first
+                frequency.Valuememcpy(new byte[] { 0x17, 0x70 }, 2);
+                Assert.Equal("60.00", Text(d, (int)DDISQDPM.RegEnum.Freq_SQDPM));
+                Assert.Equal(60.0, frequency.dValue(), 3);
+            }
+            finally
+            {
+                mgr.DeleteDevice(d);
+                silent.Stop();
+            }
         }
     }
 }
