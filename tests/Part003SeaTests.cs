@@ -132,6 +132,28 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void SecondConnectionToTheSameAddressAndPortUsesTheOpenPort()
+        {
+            using (ModbusDevice device = Pac3200())
+            {
+                DevMgr mgr = DevMgr.GetInstance();
+                // as 026's driver asks for it: the address parsed anew from the device's configuration each time
+                Port first = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, IPAddress.Parse("127.0.0.1"), (ushort)device.Port, 0, 0, "Port 1", true);
+                DDI d;
+                mgr.CreateDevice(DeviceTypes.i3200M, first, 1, "pac", Interlocked.Increment(ref s_DevID), out d, false);
+                try
+                {
+                    Port second = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, IPAddress.Parse("127.0.0.1"), (ushort)device.Port, 0, 0, "Port 1", true);
+                    Assert.Same(first, second);
+                }
+                finally
+                {
+                    mgr.DeleteDevice(d);
+                }
+            }
+        }
+
+        [Fact]
         public void SettingWrittenThroughTheDriverReachesTheDevice()
         {
             using (ModbusDevice device = Pac3200())
