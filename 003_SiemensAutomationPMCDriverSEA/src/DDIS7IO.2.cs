@@ -674,6 +674,7 @@ RegInfos[665].BitMasks[1]=255;
           // Only the exception's message is logged. The row that was being filled when it failed
           // is not included, but the null check that follows gives its index.
           Eventlog.WriteEntry("Error in InitStaticRegInfo. " + exception.Message,System.Diagnostics.EventLogEntryType.Error);
+          Eventlog.Dispose();
 	    }
 
 	// Runs even after the catch above has logged an exception. Because the rows are filled in
@@ -688,6 +689,7 @@ RegInfos[665].BitMasks[1]=255;
        // The message carries the index of the first unfilled slot. For example, a failure while
        // filling row 300 would leave 300 null, so the entry ends with ": 300".
        Eventlog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+i,System.Diagnostics.EventLogEntryType.Error);
+       Eventlog.Dispose();
        // Stops at the first gap, so the rest of the table is not checked.
        return;}
        }
