@@ -1554,6 +1554,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog("Application");
 				eventLog.Source = "Access Energy Manager DDI";
 				eventLog.WriteEntry("Error in InitStaticRegInfo. " + exc.Message, System.Diagnostics.EventLogEntryType.Error); 
+				eventLog.Dispose();
 			}
 
 			// Runs whether or not an exception was caught, so a partly built table is reported
@@ -1565,6 +1566,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog("Application");
 					eventLog.Source = "Access Energy Manager DDI";
 					eventLog.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: " + i, System.Diagnostics.EventLogEntryType.Error); 
+					eventLog.Dispose();
 					// Only the first null slot is logged, because later gaps are hidden by the
 					// break.
 					break;
