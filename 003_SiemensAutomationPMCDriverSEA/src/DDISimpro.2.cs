@@ -1360,6 +1360,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// the check below so both messages appear under the same name.
 				log.Source = "Access Energy Manager DDI";
 				log.WriteEntry("Error in InitStaticRegInfo. " + e.Message, System.Diagnostics.EventLogEntryType.Error );
+				log.Dispose();
 			}
 
   			// Runs after the try block, whether or not it failed, so gaps left by an exception or
@@ -1373,6 +1374,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("Application");
 					log.Source="Access Energy Manager DDI";
 					log.WriteEntry("InitStaticRegInfo: Not all RegInfo classes initialized: "+ i , System.Diagnostics.EventLogEntryType.Error );
+					log.Dispose();
 					break;	// No sense in processing entire table.
 				}
 			}
