@@ -280,14 +280,13 @@ namespace Siemens.Automation.PMC.Comm
 
                 ReqPkt = P;
 
-                if (Config.Mode == (int)ConnectionModes.ModeDemo)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     int i;
 
                     // In demo mode the stored header is rebuilt with SCOMM taken from byte 7 of
                     // the packet instead of byte 4.
-                    if ((P.Response) || (P.Byte[1] == (byte)'0'))
+                    if ((Config.Mode == (int)ConnectionModes.ModeDemo) && ((P.Response) || (P.Byte[1] == (byte)'0')))
                     {
                         CD = (byte)'1';
                         INST = P.Byte[2];
@@ -390,9 +389,10 @@ namespace Siemens.Automation.PMC.Comm
                         return;
                     }
                 } 
+            }
 
-                // This is always false inside the enclosing Buf[1] == '2' block, so the
-                // queue-dropping branches below do not run from here.
+                // Any other reply drops the queued follow-ups of a multi-step request, so they
+                // are not sent without their first step.
                 if (Buf[1] != '2')
                 {
                     if ((CD == (byte)'1') && (INST == (byte)'3') && (COMM == (byte)'0') && (SCOMM == (byte)'F'))
@@ -442,7 +442,6 @@ namespace Siemens.Automation.PMC.Comm
                     SetT(Config.Ta, 1);
                     return;
                 }
-            }
 
             // When the first frame's second byte is '0' and MsgCnt is still -1 (set for the 3 0 F
             // and 3 C subcommands or by a chained request), the frame count comes from the reply
@@ -537,10 +536,10 @@ namespace Siemens.Automation.PMC.Comm
             }
 
             Pkt.Data = new byte[777];
-            // Frame i is copied to the front of Pkt.Data and validated on its own. The first
-            // frame, at offset 0 of Buf, is not validated here because it was already checked in
-            // RxFirst. The bound 267 keeps copies within the demo-sized area.
-            for (i = 1; (i * 10) < numBytes; i++)
+            // Frame i is copied to the front of Pkt.Data and validated on its own. Every frame
+            // in Buf, from offset 0 on, is validated here, since RxFirst checked only the first
+            // frame. The bound 267 keeps copies within the demo-sized area.
+            for (i = 0; (i * 10) < numBytes; i++)
             {
                 if ((i * 10 + 10) < 267) memcpy(ref Pkt.Data, Buf, i * 10, 10);
                 if ((IsValid != null) && (!IsValid(Pkt)))
@@ -561,9 +560,8 @@ namespace Siemens.Automation.PMC.Comm
                 if ((j * 6 + 6) < 777) memcpy(ref Pkt.Data, j * 6, Buf, (j * 10) + 2 - 10, 6);
             }
 
-            // Pkt.Len is a byte, so the count wraps past 255. The maximum of 63 frames would give
-            // 378, which wraps to 122.
-            Pkt.Len = (byte)(((numBytes) / 10) * 6 + 6);
+            // The maximum of 63 frames gives a length of 378.
+            Pkt.Len = (short)(((numBytes) / 10) * 6 + 6);
 
             SetT(Config.Ta, 1);
             CallBack(Pkt, Err, CallBackParm, CallBackParm2, Data); // process the long packet
