@@ -88,6 +88,7 @@ namespace Siemens.Automation.PMC.Comm
 				V.Byte = new byte[10];
 				V.Byte[0] = 0x02;
 				V.Byte[1] = (byte)(Pkt.CD + '0');
+				V.Subnetworked = Pkt.SubNetworked;
 			}
 
 			if(Pkt.CD == 1)
@@ -189,6 +190,7 @@ namespace Siemens.Automation.PMC.Comm
 			if(Pkt.CD == 1 && Pkt.INST==3 && Pkt.COMM==0 && Pkt.SCOMM==0x0F)
 			{
 				V = new ValidPacket();
+				V.Subnetworked = Pkt.SubNetworked;
 				V.Byte = new byte[10];
 				V.Byte[0] = 0x02;
 				V.Byte[1] = (byte)'0';
@@ -242,6 +244,7 @@ namespace Siemens.Automation.PMC.Comm
 			else if(Pkt.CD == 1 && Pkt.INST==3 && Pkt.COMM == 0xD && Pkt.SCOMM==0)
 			{
 				V = new ValidPacket();
+				V.Subnetworked = Pkt.SubNetworked;
 				V.Byte = new byte[10];
 				V.Byte[0] = 0x02;	// 02D 3 0D00 XX YY ZZ SUM SUM
 				V.Byte[1] = (byte)'0';
@@ -290,6 +293,7 @@ namespace Siemens.Automation.PMC.Comm
 			else if(Pkt.CD == 1 && Pkt.INST==3 && Pkt.COMM == 0xC && Pkt.SCOMM==0x0F)
 			{
 				V = new ValidPacket();
+				V.Subnetworked = Pkt.SubNetworked;
 				V.Byte = new byte[10];
 				V.Byte[0] = 0x02;
 				V.Byte[1] = (byte)'0';
