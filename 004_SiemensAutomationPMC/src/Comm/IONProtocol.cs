@@ -63,9 +63,9 @@ namespace Siemens.Automation.PMC.Comm
             else
             {
                 bool bfirst = true;                
-                // Frame count is one first frame, plus one per further 240 bytes, plus one last
-                // frame. For Len 600: 1 + 362/240 + 1 = 3.
-                int iPkts = 1 /*first packet*/ + ((Pkt.Len - 238) / 240) + 1; //last packet which has the master address value
+                // Frame count is one first frame, plus one per further 240 bytes or part of them.
+                // For Len 600: 1 + 597/240 = 3.
+                int iPkts = 1 /*first packet*/ + ((Pkt.Len - 3) / 240); //further packets, the last of which has the master address value
                 int iDestIndex =0;
                 // Each pass consumes one chunk from the front and lowers Pkt.Len, so the caller's
                 // packet object is changed. iDestIndex keeps track of where the next chunk starts
