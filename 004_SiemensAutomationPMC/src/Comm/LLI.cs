@@ -348,7 +348,11 @@ namespace Siemens.Automation.PMC.Comm
 			if(MaxLength == -1)
 				Length = strlen(Str, Offset);
 			else
-				Length = Math.Min(MaxLength, strlen(Str,Offset));
+			{
+				Length = 0;
+				while(Length < MaxLength && Offset + Length < Str.Length && Str[Offset + Length] != 0)
+					Length++;
+			}
 		
 			// The ASCII decoder turns bytes above 0x7F into '?'.
 			return System.Text.Encoding.ASCII.GetString(Str, Offset, Length);
@@ -434,6 +438,9 @@ namespace Siemens.Automation.PMC.Comm
 		/// </summary>
 		public static int strstr(string Str1, string Str2)
 		{			
+			if(Str2.Length == 0)
+				return 0;
+
 			//For each possible distinct string to start with
 			for(int i = 0; i <= (Str1.Length - Str2.Length); i++)
 			{
@@ -511,10 +518,12 @@ namespace Siemens.Automation.PMC.Comm
 				key = Registry.LocalMachine;
 				key = key.OpenSubKey("SOFTWARE\\SIEMENS\\AEM\\PATH");
 				strProjectPath = key.GetValue("SysxPath").ToString();
+				key.Close();
 
 				key = Registry.LocalMachine;
 				key = key.OpenSubKey("SOFTWARE\\SIEMENS\\AEM\\PATH");
 				strDBPath = key.GetValue("DBPath").ToString();
+				key.Close();
 
 				// get connection String from DBSCRIPT.SQL
 				strDBPath=strDBPath + @"\";
