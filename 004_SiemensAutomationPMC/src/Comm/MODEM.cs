@@ -136,7 +136,7 @@ namespace Siemens.Automation.PMC.Comm
 				m_ConnectTimer.Stop();
 				m_ConnectTimer.Dispose();
 			}
-			if (m_DisconnectTimer != null)
+			if (m_DisconnectTimer != null && !Connected)
 			{
 				m_DisconnectTimer.Stop();
 				m_DisconnectTimer.Dispose();
@@ -169,11 +169,11 @@ namespace Siemens.Automation.PMC.Comm
 				{
 					P.Pause();
 					Connect();
-					if (!Connected)
+					if (!Connected && ConnectState > 45)
 					{
 						// Connect only starts the timer, so Connected is usually still false at
-						// this point. This queues a hang-up whenever the answer has not yet
-						// arrived.
+						// this point. This queues a hang-up only if the attempt has already
+						// timed out.
 						Disconnect();
 					}
 					PhoneNumber = P.TheNumber;
@@ -211,6 +211,11 @@ namespace Siemens.Automation.PMC.Comm
 					}
 					PhoneNumber = null;
 					Disconnect();
+					// wait, at most 20 ticks, for the hang-up to finish before dialing again
+					for (int w = 0; Connected && w < 20; ++w)
+					{
+						System.Threading.Thread.Sleep((int)m_DisconnectTimer.Interval);
+					}
 					P.Resume();
 				}
 				P.PollCycle = 0;
@@ -218,7 +223,7 @@ namespace Siemens.Automation.PMC.Comm
 				P.Pause();
 				DialStr = P.TheNumber;
 				Connect();
-				if (!Connected)
+				if (!Connected && ConnectState > 45)
 				{
 					//We need to dial the next number in the next buffer empty 
 					Disconnect();
@@ -266,9 +271,9 @@ namespace Siemens.Automation.PMC.Comm
 				StringBuilder hexSB;
 				StringBuilder asciiSB;
 				hexSB = new StringBuilder();
-				for (int j = 0; j < NumToRead; j++)
+				for (int j = 0; j < NumRead; j++)
 				{
-					hexSB.AppendFormat("{0}", (char)RxBuffer[j]);
+					hexSB.AppendFormat("{0}", (char)Buffer[(int)BufPtr - NumRead + j]);
 				}
 				asciiSB = new StringBuilder();
 				for (int j = 0; j < BufPtr; j++)
@@ -336,13 +341,13 @@ namespace Siemens.Automation.PMC.Comm
 					}
 					else
 					{
-						// Scans for the seven bytes of CONNECT, and the bound BufPtr - 7 keeps j +
-						// 6 inside the filled part. BufPtr is unsigned, so with fewer than 7 bytes
-						// the subtraction must not be allowed to go negative. The outer loop only
-						// repeats the inner scan.
-						for (int i = 0; i < (BufPtr - 7); ++i)
+						// Scans for the seven bytes of CONNECT, and the bound j + 7 <= BufPtr keeps
+						// j + 6 inside the filled part, up to the last received byte; with fewer
+						// than 7 bytes nothing is scanned. The outer loop only repeats the inner
+						// scan.
+						for (int i = 0; i + 7 <= BufPtr; ++i)
 						{
-							for (int j = i; j < (BufPtr - 7); ++j)
+							for (int j = i; j + 7 <= BufPtr; ++j)
 							{
 								if (Buffer[j] == 67 && Buffer[j + 1] == 79 && Buffer[j + 2] == 78 && Buffer[j + 3] == 78 && Buffer[j + 4] == 69 && Buffer[j + 5] == 67 && Buffer[j + 6] == 84)
 								{
@@ -524,7 +529,7 @@ namespace Siemens.Automation.PMC.Comm
 									DialPrefix = dr.GetString(i);
 									break;
 								case "CommandChar":
-									CommandChar = dr.GetChar(i);
+									CommandChar = dr.GetString(i)[0];
 									break;
 								case "ConnectInterval":
 									ConnectInterval = dr.GetInt32(i);
@@ -634,6 +639,8 @@ namespace Siemens.Automation.PMC.Comm
 			}
 			catch (Exception)
 			{
+				conn.Close();
+				throw;
 			}
 			conn.Close();
 		}
