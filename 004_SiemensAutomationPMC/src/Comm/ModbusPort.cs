@@ -822,8 +822,8 @@ namespace Siemens.Automation.PMC.Comm
                                 case 30003:
                                     P.Data[2 * nData] = (byte)(PTMult_Shark % 256);
                                     // The high nibble of the second byte carries PTMult_Shark/256.
-                                    // The write handler at case 30003 below does not undo this
-                                    // packing, so read-back can differ.
+                                    // The write handler at case 30003 below undoes this
+                                    // packing.
                                     P.Data[2 * nData + 1] = (byte)((PTMult_Shark / 256 << 4) + VoltMode_Shark);
                                     break;
                             }
@@ -1091,9 +1091,9 @@ namespace Siemens.Automation.PMC.Comm
                                     PTDen_Shark = (UInt16)(P.Data[8 + 2 * nData] + P.Data[7 + 2 * nData] * 256);
                                     break;
                                 case 30003:
-                                    // Here + binds tighter than <<, so the sum is shifted.
-                                    PTMult_Shark = (UInt16)(P.Data[7 + 2 * nData] + (P.Data[8 + 2 * nData] & 0xF0) << 4);
-                                    VoltMode_Shark = (byte)(P.Data[7 + 2 * nData] + P.Data[8 + 2 * nData] * 256);
+                                    // The high nibble of the second byte is shifted on its own before it is added.
+                                    PTMult_Shark = (UInt16)(P.Data[7 + 2 * nData] + ((P.Data[8 + 2 * nData] & 0xF0) << 4));
+                                    VoltMode_Shark = (byte)(P.Data[8 + 2 * nData] & 0x0F);
                                     break;
                             }
                         }
