@@ -40,9 +40,9 @@ namespace Siemens.Automation.PMC.Comm
                 v.Byte[8 + i] = Pkt.Data[i];
             }
             byte sum = 0;
-            // This sum stops at index Len + 3, so with a nonzero Len the last four data bytes are
-            // not summed.
-            for (int i = 1; i <= (Pkt.Len + 3); ++i)
+            // This sum runs from index 1 through index Len + 7, covering the header and all data
+            // bytes.
+            for (int i = 1; i <= (Pkt.Len + 7); ++i)
             {
                 sum += v.Byte[i];
             }
