@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Comm
         }
         public override bool IsValid(RawPacket Pkt)
         {
-            if (Pkt.Len == 0)
+            if (Pkt.Len < 3)
             {
                 return false;
             }
