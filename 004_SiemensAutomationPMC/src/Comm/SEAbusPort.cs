@@ -372,6 +372,7 @@ namespace Siemens.Automation.PMC.Comm
             }
             else
             {
+                IONMissingPreamble = 0;
                 IncomingPkt.Sync = RxBuffer[0];
                 IncomingPkt.DevT = RxBuffer[1];
                 IncomingPkt.MsgT = RxBuffer[2];
@@ -479,6 +480,10 @@ namespace Siemens.Automation.PMC.Comm
                                 }
 
                                 PktFrameEnd = (UInt16)(Pkt.Len - 31 - dstart);
+                            }
+                            else
+                            {
+                                PktFrameEnd = 0;
                             }
 
                             if ((IncomingPkt.MsgT & 0x20) != 0)
@@ -628,6 +633,8 @@ namespace Siemens.Automation.PMC.Comm
                     Pkt.DevT = IncomingPkt.DevT;
                     Pkt.MsgT = IncomingPkt.MsgT;
                     Pkt.Len = IncomingPkt.Len;
+                    Pkt.Data[0] = IONExtraByte0;
+                    Pkt.Data[1] = IONExtraByte1;
 
                     // Iterate through expected data.
 
@@ -776,7 +783,7 @@ namespace Siemens.Automation.PMC.Comm
             {
                 int last_msg = (ReqPkt.Byte[8] & 0x3f);
 
-                while (TxPktQ.Count >= last_msg--)
+                while (last_msg-- > 0 && TxPktQ.Count > 0)
                 {
                     ValidPacket v = (ValidPacket)TxPktQ.Dequeue();
                 }
