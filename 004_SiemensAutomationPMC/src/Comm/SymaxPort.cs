@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Comm
           }
 
         }
-        for (int I = 0; I < StripLeadingEchos; I++)
+        for (int I = 0; I < PktFrameEnd - StripLeadingEchos; I++)
         {
           PktFrame[I] = PktFrame[I + StripLeadingEchos];
         }
