@@ -17,6 +17,7 @@ namespace Siemens.Automation.PMC.Comm {
 		public ArrayList Addr1;
 		public ArrayList Addr2;
 		public delegate void WirelessLLICallback(ArrayList TimeStamps, ArrayList Values);
+		private Random SimRand = new Random();
 		/// <summary>
 		/// CallBacks, Addr1 and Addr2 are parallel lists, and index i ties a callback to its
 		/// address pair. All three must be added to together, under the same lock order that TaCall
@@ -103,7 +104,8 @@ namespace Siemens.Automation.PMC.Comm {
 
 							//Start from lower meter number to
 							// higher meter number.
-							for(int i = 0; i < CallBacks.Count; ++i) {
+							int PassCount = CallBacks.Count;
+							for(int i = 0; i < PassCount; ++i) {
 								// The file name is built as
 								// Path\Transmit\Addr1.Addr2.Transmit.xml. For example, Path
 								// C:\Data with addresses 3 and 1 gives
@@ -126,7 +128,7 @@ namespace Siemens.Automation.PMC.Comm {
 								if(Config.Mode == 1) {
 									//Generate Dual Random Integer
 									//15 min interval data, 10 long.
-									Random Rand = new Random();
+									Random Rand = SimRand;
 									
 									int RandVal = Rand.Next(3456);
 									for(int j = 9; j >= 0; --j) {
@@ -158,13 +160,13 @@ namespace Siemens.Automation.PMC.Comm {
 									++Status.RxPacketCount;
 								} else {
 									//Need to load file and read post entries from XML.
+									FileStream XmlInput = null;
 									try {
 										//Open the file
-										FileStream XmlInput = new FileStream(Temp.ToString(),FileMode.Open);
+										XmlInput = new FileStream(Temp.ToString(),FileMode.Open);
 										XmlTextReader MyTextReader = new XmlTextReader(XmlInput);
 										Stack Path = new Stack();
 										string CurrTS = null;
-										++Status.RxPacketCount;
 										while(MyTextReader.Read()) {
 											try {
                                                 switch (MyTextReader.NodeType)
@@ -214,6 +216,8 @@ namespace Siemens.Automation.PMC.Comm {
 									} catch(FileNotFoundException) {
 									} catch(Exception) {
 										++Status.DataErrorCount;
+									} finally {
+										if(XmlInput != null) XmlInput.Close();
 									}
 								}
 
@@ -221,17 +225,17 @@ namespace Siemens.Automation.PMC.Comm {
 								WirelessLLICallback CB;
 								CB = (WirelessLLICallback)CallBacks[i];
 								// The callback runs while all three locks are held. A callback
-								// that re-registers on this thread is appended and served in this
-								// same pass before the Clear.
+								// that re-registers on this thread is appended and served on the
+								// next pass.
 								CB(TimeStamps, Values);
 
 
                             }
 							// Registrations are one-shot: every callback is dropped after one
 							// delivery and must be added again.
-							CallBacks.Clear();
-							Addr1.Clear();
-							Addr2.Clear();
+							CallBacks.RemoveRange(0, PassCount);
+							Addr1.RemoveRange(0, PassCount);
+							Addr2.RemoveRange(0, PassCount);
                             
 						}
 					}
