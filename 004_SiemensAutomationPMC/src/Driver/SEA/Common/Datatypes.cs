@@ -444,7 +444,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 			try
 			{
 				if (CanCompare(rhs))
-					return dblValue.CompareTo((double)((RegDouble)rhs).dblValue);
+					return Math.Abs(dblValue - ((RegDouble)rhs).dblValue) <= Epsilon ? 0 : dblValue.CompareTo((double)((RegDouble)rhs).dblValue);
 				else
 					throw new InvalidRegisterComparisonException("An invalid register comparison was attempted");
 			}
@@ -948,10 +948,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 		{
 			try
 			{
-				// When the element types differ but the lengths are equal, this returns 0, the
-				// same as equal. The cast throws for a non-array rhs, which is wrapped.
-				if (GetEncapsulatedType() != rhs.GetEncapsulatedType() || aValue.Length != ((RegArray)rhs).aValue.Length)
+				// When the element types differ but the lengths are equal, this returns -1, not
+				// equal. The cast throws for a non-array rhs, which is wrapped.
+				if (aValue.Length != ((RegArray)rhs).aValue.Length)
 					return aValue.Length.CompareTo(((RegArray)rhs).aValue.Length);
+				if (GetEncapsulatedType() != rhs.GetEncapsulatedType())
+					return -1;
 				for (int n = 0; n < aValue.Length; n++)
 				{
 					// The != compares object references, so boxed values are unequal even when
