@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 			string sConcat;
 
 			sConcat = m_nDevID.ToString ( ) + "0" + m_nRegID.ToString ( );
-			return Convert.ToInt32 ( sConcat, 10 );
+			return sConcat.GetHashCode ( );
 		}
 
 		#endregion Obvious collision problem, but not an issue since we only
