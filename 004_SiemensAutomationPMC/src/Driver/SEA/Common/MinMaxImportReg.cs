@@ -22,6 +22,13 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 		/// <summary>
 		/// Constructor for MinMaxImportReg
 		/// </summary>
+		public MinMaxImportReg()
+		{
+		}
+
+		/// <summary>
+		/// Constructor for MinMaxImportReg
+		/// </summary>
 		/// <param name="objMinReg">register type </param>
 		public MinMaxImportReg(RegType objMinReg, RegType objMaxReg, DateTime dtmMinReg, DateTime dtmMaxReg)
 		{
@@ -41,9 +48,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 			{
 				try
 				{
-					if ( 0 != m_objMinReg.DeviceID)
+					if ( null != m_objMinReg && 0 != m_objMinReg.DeviceID)
 						return m_objMinReg.DeviceID;
-					else if ( 0 != m_objMaxReg.DeviceID)
+					else if ( null != m_objMaxReg && 0 != m_objMaxReg.DeviceID)
 						return m_objMaxReg.DeviceID;
 					else
 						return 0;
@@ -65,9 +72,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 			{
 				try
 				{
-					if ( 0 != m_objMinReg.RegisterID)
+					if ( null != m_objMinReg && 0 != m_objMinReg.RegisterID)
 						return m_objMinReg.RegisterID;
-					else if ( 0 != m_objMaxReg.RegisterID)
+					else if ( null != m_objMaxReg && 0 != m_objMaxReg.RegisterID)
 						return m_objMaxReg.RegisterID;
 					else
 						return 0;
