@@ -42,11 +42,22 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 		#region Object overrides
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			// Equality is defined by Compare, so no value-based hash is available at this level.
+			return 0;
 		}
 		public override bool Equals(object obj)
 		{
-			return base.Equals(obj);
+			RegType rhs = obj as RegType;
+			if ((object)rhs == null)
+				return false;
+			try
+			{
+				return (Compare(rhs) == 0);
+			}
+			catch(InvalidRegisterComparisonException)
+			{
+				return false;
+			}
 		}
 		public override string ToString()
 		{
