@@ -14,9 +14,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
         public static string GetAppPath()
         {
 
-            // The key is opened writable, so this read needs write access to HKLM; returns "" when
-            // the key is absent.
-            RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Siemens\\AEM\\Path", true);
+            // The key is opened read-only; returns "" when the key is absent.
+            RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Siemens\\AEM\\Path", false);
             if (rk == null)
             {
                 return "";
@@ -24,7 +23,10 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
 
             // Throws if the key exists but has no SysXPath value, since GetValue then returns
             // null.
-            return rk.GetValue("SysXPath").ToString();
+            using (rk)
+            {
+                return rk.GetValue("SysXPath").ToString();
+            }
         }
 
         /// <summary>
@@ -48,7 +50,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Common
             if (ex != null)
             {
                 //Get message for current exception
-                strError = ex.Message + " { " + ex.StackTrace.ToString() + " } ";
+                strError = ex.Message + " { " + ex.StackTrace + " } ";
 
                 //Get nested inner exceptions
                 strError += GetErrorDetails(ex.InnerException);
