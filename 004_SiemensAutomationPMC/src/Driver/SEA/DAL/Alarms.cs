@@ -439,7 +439,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 
 				// DEBUG
 				// Write note to Event Log 
-				EventLog.WriteEntry(DBMgr.Source, strNote, EventLogEntryType.Error, 2222);		
+				try
+				{
+					EventLog.WriteEntry(DBMgr.Source, strNote, EventLogEntryType.Information, 2222);
+				}
+				catch(Exception)
+				{
+					// Debug note could not be written; the save goes on
+				}
 			}
 
 			
