@@ -139,7 +139,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				else
 					sqlParams[5].Value = System.DBNull.Value;
 
-				m_DAO.RunSP("sp_Update_Report", sqlParams);
+				nRetval = m_DAO.RunSP("sp_Update_Report", sqlParams);
 
 				if(nRetval == -1)
 					throw new Exception("operation Failed in SPROC");
@@ -224,7 +224,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				sqlParams[0].Value = i_nReportID;
 				sqlParams[1].Value = i_nGroupID;
 
-				m_DAO.RunSP("sp_Update_ReportGroup", sqlParams);
+				nRetval = m_DAO.RunSP("sp_Update_ReportGroup", sqlParams);
 				if(nRetval == -1)
 					throw new Exception("operation Failed in SPROC");
 			}
@@ -477,7 +477,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				sqlParams[0].Value = i_nReportID;
 				sqlParams[1].Value = i_nContactID;
 
-				m_DAO.RunSP("sp_Update_ReportContact", sqlParams);
+				nRetval = m_DAO.RunSP("sp_Update_ReportContact", sqlParams);
 				if(nRetval == -1)
 					throw new Exception("operation Failed in SPROC");
 			}
@@ -1018,7 +1018,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				sqlParams[1].Value = i_nTOUTypeID;
 				sqlParams[2].Value = i_strTarrif;
 
-				m_DAO.RunSP("sp_Update_ReportTarrif", sqlParams);
+				nRetval = m_DAO.RunSP("sp_Update_ReportTarrif", sqlParams);
 				if(nRetval == -1)
 					throw new Exception("operation Failed in SPROC");
 			}
