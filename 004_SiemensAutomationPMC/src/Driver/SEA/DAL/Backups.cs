@@ -173,9 +173,10 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 m_DAO.RunQuery("RESTORE FILELISTONLY FROM DISK = '" + strSafeFile + "';", m_datamap, ds, 10);
                 return ds;
             }
-            catch
+            catch (Exception e)
             {
-                return null;
+                EventLog.WriteEntry(DBMgr.Source, e.ToString(), EventLogEntryType.Error);
+                throw e;
             }
         }
 
