@@ -470,7 +470,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 										  new SqlParameter("@strIPAddress", SqlDbType.VarChar, 80),
 								  };
 
-			_Paras[0].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionID"];
+			_Paras[0].Value = i_ConnID;
 			_Paras[1].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionName"];
 			_Paras[2].Value = Convert.ToSByte(i_ds.Tables["tblConnections"].Rows[0]["SimulationMode"]);
 			_Paras[3].Value = i_ds.Tables["tblEthernetPortInfo"].Rows[0]["PortNumber"];
@@ -490,7 +490,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 										  new SqlParameter("@strPassword", SqlDbType.VarChar, 25)
 								  };
 
-			_Paras[0].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionID"];
+			_Paras[0].Value = i_ConnID;
 			_Paras[1].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionName"];
 			_Paras[2].Value = Convert.ToSByte(i_ds.Tables["tblConnections"].Rows[0]["SimulationMode"]);
 			_Paras[3].Value = i_ds.Tables["tblFilePortInfo"].Rows[0]["Path"];
@@ -508,7 +508,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 										  new SqlParameter("@bSimulationMode",  SqlDbType.Bit,1)
 								  };
 
-			_Paras[0].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionID"];
+			_Paras[0].Value = i_ConnID;
 			_Paras[1].Value = i_ds.Tables["tblConnections"].Rows[0]["ConnectionName"];
 			_Paras[2].Value = Convert.ToSByte(i_ds.Tables["tblConnections"].Rows[0]["SimulationMode"]);
           nReturn = m_DAO.RunSP("sp_Update_MathLogicConnection", _Paras);
