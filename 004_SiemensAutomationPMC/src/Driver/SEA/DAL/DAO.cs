@@ -339,6 +339,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			}
 			catch(System.Exception ex)
 			{
+				if (command.Connection != null)
+					command.Connection.Close();
 				Console.WriteLine(ex.ToString());
 				EventLog.WriteEntry(DBMgr.Source, ex.ToString(), EventLogEntryType.Error);
 				result = -1;
@@ -404,6 +406,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			}
 			catch(System.Exception ex)
 			{
+				if (command.Connection != null)
+					command.Connection.Close();
 				Console.WriteLine(ex.ToString());
 				EventLog.WriteEntry(DBMgr.Source, ex.ToString(), EventLogEntryType.Error);
 				result = -1;
@@ -421,7 +425,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 
 		/// <summary>
 		/// Returns the affected row count, not the "ReturnValue". The finally block closes the
-		/// connection even when a transaction is passed, which leaves that transaction unusable.
+		/// connection only when no transaction is passed.
 		/// </summary>
 		public int RunNonQuery(string i_strNonQuery, SqlTransaction i_Trans, int i_Timeout)
 		{
@@ -454,7 +458,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			}
 			finally
 			{
-				command.Connection.Close();
+				if (i_Trans == null && command.Connection != null)
+					command.Connection.Close();
 			}
 			return result;
 		}
@@ -474,22 +479,24 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 		{
 			if(i_Trans != null)
 			{
+				SqlConnection conn = i_Trans.Connection;
 				i_Trans.Rollback();
 
-				if(i_Trans.Connection != null)
+				if(conn != null)
 				{
-					i_Trans.Connection.Close();
+					conn.Close();
 				}
 			}
 		}
 
 		public void CommitTransaction(SqlTransaction i_Trans)
 		{
+			SqlConnection conn = i_Trans.Connection;
 			i_Trans.Commit();
 
-			if(i_Trans.Connection != null)
+			if(conn != null)
 			{
-				i_Trans.Connection.Close();
+				conn.Close();
 			}
 		}
 	}
