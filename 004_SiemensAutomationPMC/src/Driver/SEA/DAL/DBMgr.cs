@@ -32,17 +32,17 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
         private MinMax      m_MinMax;
         private Backups     m_Backups;
         private Trims       m_Trims;
+        private readonly object m_oContactsLock = new object();
 
         /// <summary>
         /// class constructor
         /// </summary>
         public DBMgr()
         {
-            // Start runs before CreateLogClass, so m_oLog is still null at this point. A failure
-            // in Start is therefore not logged; Start only returns false.
-            Start();
             // Create Event log class
             CreateLogClass();
+            // CreateLogClass runs first, so a failure in Start is logged when the event log exists.
+            Start();
         }
 
         /// <summary>
@@ -76,11 +76,13 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
             {
                 try
                 {
-                    // The check and the creation are not locked, so two concurrent first calls can
-                    // each create an instance, and the last assignment wins.
-                    if (this.m_Contacts == null)
+                    // The check and the creation are locked, so concurrent first calls share one instance.
+                    lock (m_oContactsLock)
                     {
-                        this.m_Contacts = new Contacts();
+                        if (this.m_Contacts == null)
+                        {
+                            this.m_Contacts = new Contacts();
+                        }
                     }
                 }
                 catch (Exception e)
