@@ -39,10 +39,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 // throws. The outer catch turns that into a false return.
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String SysXPath = rkey.GetValue("SysxPath").ToString();
+                rkey.Close();
                 // get Database path from registry
                 rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String DBPath = rkey.GetValue("DBPath").ToString();
+                rkey.Close();
                 DBPath = DBPath + "\\";
 
                 // get UID,PWD from dbscript.sql
@@ -140,10 +142,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 RegistryKey rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String SysXPath = rkey.GetValue("SysxPath").ToString();
+                rkey.Close();
                 // get Database path from registry
                 rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String DBPath = rkey.GetValue("DBPath").ToString();
+                rkey.Close();
                 DBPath = DBPath + "\\";
 
                 // get UID,PWD from dbscript.sql
@@ -196,8 +200,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 // Server converts to the bit column.
                 if (WaveAutosave) Cmd.CommandText = "UPDATE SEA_Devices SET WaveAutosave='" + 1 + "' WHERE DeviceID=" + DevID;
                 else Cmd.CommandText = "UPDATE SEA_Devices SET WaveAutosave='" + 0 + "' WHERE DeviceID=" + DevID;
-                Cmd.ExecuteNonQuery();
-                SysXCon.Close();
+                try
+                {
+                    Cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    SysXCon.Close();
+                }
 
                 return true;
             }
@@ -225,10 +235,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 RegistryKey rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String SysXPath = rkey.GetValue("SysxPath").ToString();
+                rkey.Close();
                 // get Database path from registry
                 rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String DBPath = rkey.GetValue("DBPath").ToString();
+                rkey.Close();
                 DBPath = DBPath + "\\";
 
                 // get UID,PWD from dbscript.sql
@@ -307,6 +319,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
             catch (Exception e)
             {
                 String msg = e.Message;
+                if (SysXCon != null) SysXCon.Close();
                 return false;
             }
         }
@@ -324,10 +337,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 RegistryKey rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String SysXPath = rkey.GetValue("SysxPath").ToString();
+                rkey.Close();
                 // get Database path from registry
                 rkey = Registry.LocalMachine;
                 rkey = rkey.OpenSubKey(@"SOFTWARE\SIEMENS\AEM\PATH");
                 String DBPath = rkey.GetValue("DBPath").ToString();
+                rkey.Close();
                 DBPath = DBPath + "\\";
 
                 // get UID,PWD from dbscript.sql
@@ -378,8 +393,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                 // A null TheNumber is stored as an empty string, never as NULL. The value goes
                 // through a parameter, so its characters never become part of the SQL text.
                 Cmd.Parameters.AddWithValue("@TheNumber", TheNumber ?? "");
-                Cmd.ExecuteNonQuery();
-                SysXCon.Close();
+                try
+                {
+                    Cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    SysXCon.Close();
+                }
 
                 return true;
             }
