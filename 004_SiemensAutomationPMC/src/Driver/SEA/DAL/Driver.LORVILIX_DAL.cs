@@ -390,7 +390,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
                     }
                     strTemp+="\n";
                 }
-				System.Diagnostics.EventLog.WriteEntry(DBMgr.Source, strTemp, System.Diagnostics.EventLogEntryType.Error, 2222);
+				System.Diagnostics.Debug.WriteLine(strTemp);
 			}
 
             int nSnapshotID = -1;
@@ -416,7 +416,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 					new SqlParameter("@Offset_Sec",    SqlDbType.Int, 4, "IntOffset"),
 					new SqlParameter("@Interval",      SqlDbType.Int, 4, "Interval"),
                     
-					new SqlParameter("@SSID", SqlDbType.Int, 4, "Interval"),
+					new SqlParameter("@SSID", SqlDbType.Int, 4),
 					new SqlParameter("@bOffEnabled",   SqlDbType.Bit, 1, "IntOffsetEnabled"),
 					new SqlParameter("@bStartDTEnabled", SqlDbType.Bit, 1, "StartDateTimeEnabled"),
 					new SqlParameter("@bStopDTEnabled",   SqlDbType.Bit, 4, "StopDateTimeEnabled"),
