@@ -126,9 +126,10 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			}
 			catch(Exception allex)
 			{
-				// Any failure is only written to the console; the caller then gets an empty
-				// DataSet with no tables.
-				System.Console.WriteLine(allex.ToString());
+				// Any failure is written to the event log and passed on to the caller.
+				EventLog.WriteEntry(DBMgr.Source, allex.ToString(), EventLogEntryType.Error);
+				// rethrow
+				throw;
 			}
 
 			return ds;
@@ -250,8 +251,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 
 				// Only the first table of the DataSet is used; rows are matched to DeviceID and
 				// EventCounter by column name.
-				m_DAO.RunSP(ds, ds.Tables[0], "sp_Set_EventCounters", oSqlParams, (int)StoredProcedureAction.eUpdateRows);
-				// nRes is never assigned from RunSP, so this check never fires.
+				nRes = m_DAO.RunSP(ds, ds.Tables[0], "sp_Set_EventCounters", oSqlParams, (int)StoredProcedureAction.eUpdateRows);
 				if(-1 == nRes)
 				{
 					throw new Exception("set EventCounters Failed");
