@@ -42,10 +42,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			RegistryKey rkInstall = Registry.LocalMachine;
 			rkInstall = rkInstall.OpenSubKey("SOFTWARE\\SIEMENS\\AEM\\PATH");
 			m_strInstallPath = rkInstall.GetValue("SysxPath").ToString();
+			rkInstall.Close();
 
 			rkInstall = Registry.LocalMachine;
 			rkInstall = rkInstall.OpenSubKey("SOFTWARE\\SIEMENS\\AEM\\PATH");
 			m_strDBInstallPath = rkInstall.GetValue("DBPath").ToString();
+			rkInstall.Close();
 			m_strDBInstallPath += "\\";
 
 			StreamReader objSr = new StreamReader(File.OpenRead(m_strInstallPath + "\\DAL\\Database\\Scripts\\dbscript.sql"));
@@ -54,6 +56,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			m_strServerName = objSr.ReadLine();
 			m_strUserID = objSr.ReadLine();
 			m_strPasswd = objSr.ReadLine();
+			objSr.Close();
 		}
 
 		///<summary>
@@ -187,8 +190,22 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 					{
 						EventLog.WriteEntry(DBMgr.Source, "CreateNewProject Inner: " + e.ToString(), EventLogEntryType.Error);
 						//Incase of error, we delete the project entry, also we need to maintain the m_strCurrentProj so set it back to the default project before deleting the entry
-						LoadDefaultProject();
-						DeleteProject(null, objCount);
+						try
+						{
+							LoadDefaultProject();
+						}
+						catch(Exception exLoad)
+						{
+							EventLog.WriteEntry(DBMgr.Source, exLoad.ToString(), EventLogEntryType.Warning);
+						}
+						try
+						{
+							DeleteProject(null, objCount);
+						}
+						catch(Exception exDelete)
+						{
+							EventLog.WriteEntry(DBMgr.Source, exDelete.ToString(), EventLogEntryType.Error);
+						}
 					}
 					throw e;
 				}	
@@ -487,7 +504,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			{ 
 				//Connection String for the Project Database , initialized with the project database name
 				string projline="Data Source={0};Initial Catalog={1};User Id={2};Password={3};Pooling = 'false'";
-				using (SqlConnection sqlConnect = new SqlConnection(String.Format(projline, m_strServerName, DBName,m_strUserID,m_strPasswd)))
+				SqlConnectionStringBuilder csbTrim = new SqlConnectionStringBuilder(String.Format(projline, m_strServerName, String.Empty, m_strUserID, m_strPasswd));
+				csbTrim.InitialCatalog = DBName;
+				using (SqlConnection sqlConnect = new SqlConnection(csbTrim.ConnectionString))
 				{
 					sqlConnect.Open();
 					//Executing the Stored Procedure against the Database
@@ -531,7 +550,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			{ 
 				//Connection String for the Project Database , initialized with the project database name
 				string projline="Data Source={0};Initial Catalog={1};User Id={2};Password={3};Pooling = 'false'";
-				using (SqlConnection sqlConnect = new SqlConnection(String.Format(projline, m_strServerName, DBName,m_strUserID,m_strPasswd)))
+				SqlConnectionStringBuilder csbClear = new SqlConnectionStringBuilder(String.Format(projline, m_strServerName, String.Empty, m_strUserID, m_strPasswd));
+				csbClear.InitialCatalog = DBName;
+				using (SqlConnection sqlConnect = new SqlConnection(csbClear.ConnectionString))
 				{
 					sqlConnect.Open();
 
@@ -667,9 +688,10 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				//Get the appropriate database objects
 				string strFileName = @m_strInstallPath + "\\DAL\\Database\\Schema\\" + i_strProj + @"Upgrade2.sql";
 				string strUpgradeFile = @m_strInstallPath + "\\DAL\\Database\\Schema\\" + @"Upgrade2.sql";
-				File.Copy(strUpgradeFile, strFileName);
+				File.Copy(strUpgradeFile, strFileName, true);
+				byte[] original = File.ReadAllBytes(strFileName);
 				FileStream fs = File.OpenWrite(strFileName);
-				string strUse = "Use " + i_strProj;
+				string strUse = "Use " + i_strProj + "\r\nGO\r\n";
 				char[] strUseCh = strUse.ToCharArray();
 				byte[] toAppend = new byte[strUseCh.Length];
 				for (int i=0; i<strUseCh.Length; i++)
@@ -677,6 +699,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 					toAppend[i] = Convert.ToByte(strUseCh[i]);
 				}
 				fs.Write(toAppend, 0, strUse.Length);
+				fs.Write(original, 0, original.Length);
 				fs.Close();
 
 				string strBinPath = m_strSqlFile;
@@ -684,7 +707,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				ProcessStartInfo pi = new ProcessStartInfo(strBinPath, strArgs);
 				pi.WindowStyle = ProcessWindowStyle.Hidden;
 				Process p = Process.Start(pi);
-				p.WaitForExit(120000);
+				if (!p.WaitForExit(120000) || p.ExitCode != 0)
+					throw new Exception("Upgrade of project " + i_strProj + " did not complete");
 
 				strFileName = "UPDATE SEA_Projects SET DBVersion = " + 2.ToString() + " WHERE DatabaseName = '" + QuoteSqlLiteral(i_strProj) + @"'";
 				m_PDAO.RunNonQuery(strFileName, null);
