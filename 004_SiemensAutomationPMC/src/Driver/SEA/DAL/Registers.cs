@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 							SqlDbType.Int,4)};
 				aParams[0].Value = i_nDevID;
 
-				m_DAO.RunSP  ("sp_Add_DT_Registers", aParams );
+				nReturnValue = m_DAO.RunSP  ("sp_Add_DT_Registers", aParams );
 		
 		
 				if(nReturnValue == -1)
@@ -577,6 +577,8 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			}
 			catch (Exception e)
 			{
+				if (Trans != null && Trans.Connection != null)
+					m_DAO.RollBackTransaction (Trans);
 				EventLog.WriteEntry (DBMgr.Source,e.ToString(),EventLogEntryType.Error);
 				throw e;
 			}
@@ -913,7 +915,11 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				sqlparamVDRegisters[4].SourceColumn = "DataTypeID";
 				sqlparamVDRegisters[6] = null;
 			
-				m_DAO.RunSP(i_ds, i_ds.Tables["tblVDRegisters"], "sp_Set_MLRegisters", sqlparamVDRegisters, (int) CommandType.Text, Trans);
+				nReturnValue = m_DAO.RunSP(i_ds, i_ds.Tables["tblVDRegisters"], "sp_Set_MLRegisters", sqlparamVDRegisters, (int) CommandType.Text, Trans);
+				if(nReturnValue == -1)
+				{
+					throw new Exception ("operation Failed in SPROC");
+				}
 				
 				// The parameter array is cleared and refilled for the component call, so each slot
 				// gets a new SqlParameter object.
@@ -940,14 +946,14 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				sqlparamVDRegisters [5].SourceColumn = "DeviceID";
 				sqlparamVDRegisters [6].SourceColumn = "RegisterID";
 
-				m_DAO.RunSP(i_ds, i_ds.Tables["tblVDComponentList"], "sp_Set_MLComponents", sqlparamVDRegisters, (int) CommandType.Text, Trans);
-
-				m_DAO.CommitTransaction (Trans);
+				nReturnValue = m_DAO.RunSP(i_ds, i_ds.Tables["tblVDComponentList"], "sp_Set_MLComponents", sqlparamVDRegisters, (int) CommandType.Text, Trans);
 
 				if(nReturnValue == -1)
 				{
 					throw new Exception ("operation Failed in SPROC");
 				}	
+
+				m_DAO.CommitTransaction (Trans);
 			}
 
 			catch (Exception e)
