@@ -83,9 +83,9 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 			DateTime i_dtStop)
 		{
 			DataSet ds = new DataSet();			
+			SqlDataReader dr = null;
 			try
 			{
-				SqlDataReader dr = null;				
 
 				SqlParameter[] systemTagParam ={
 							new SqlParameter("@DevID", SqlDbType.Int, 4),
@@ -177,6 +177,13 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				EventLog.WriteEntry(DBMgr.Source, e.ToString(), EventLogEntryType.Error);
 				throw e;
 			}
+			finally
+			{
+				if( null != dr )
+				{
+					dr.Close();
+				}
+			}
 			return ds;
 		}
 
@@ -229,7 +236,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 					new SqlParameter("@WFCounter",SqlDbType.Int,4, "Counter")
 				};
 				// Foreach row in DataSet, Insert SQL data
-				m_DAO.RunSP(ds, ds.Tables[0], "sp_Set_WFCounters", p_SqlParams, 2);
+				nReturn = m_DAO.RunSP(ds, ds.Tables[0], "sp_Set_WFCounters", p_SqlParams, 2);
 				if(-1 == nReturn)
 				{
 					throw new Exception("set WFCounters Failed");
