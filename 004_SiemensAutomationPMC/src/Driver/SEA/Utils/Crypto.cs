@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Utils
       //transform the specified value using the specified key
       System.Security.Cryptography.ICryptoTransform DESDecrypt = des.CreateDecryptor();
       byte[] Buffer = Convert.FromBase64String( strValue );
-      return ASCIIEncoding.ASCII.GetString( DESDecrypt.TransformFinalBlock(Buffer, 0, Buffer.Length) );
+      return Encoding.UTF8.GetString( DESDecrypt.TransformFinalBlock(Buffer, 0, Buffer.Length) );
     }
     /// <summary>
     /// Encrypt a string using Triple DES
@@ -49,7 +49,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Utils
 
       //transform the specified value using the specified key
       System.Security.Cryptography.ICryptoTransform DESEncrypt = des.CreateEncryptor();
-      byte[] Buffer = ASCIIEncoding.ASCII.GetBytes(strValue);
+      byte[] Buffer = Encoding.UTF8.GetBytes(strValue);
       return Convert.ToBase64String(DESEncrypt.TransformFinalBlock(Buffer, 0, Buffer.Length));
     }
 	}
