@@ -131,7 +131,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Utils
                 {
                     if ( alPermissions[ ctr ] != SecPermissions.BASE_SECURITY )
                     {
-                        lKey = lKey + (long) alPermissions[ ctr ];
+                        lKey = lKey | (long) alPermissions[ ctr ];
                     }
                 }
 
@@ -141,7 +141,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Utils
                 }
                 else
                 {
-                    return ( lKey + (long) 0x20000000080 );
+                    return ( lKey | (long) 0x20000000080 );
                 }
 
             }
@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Utils
                     // Don't check for the base secury value - this will fail the check when the key is validated
                     if ( alPermissions[ctr] != SecPermissions.BASE_SECURITY )
                     {
-                        lLock = lLock + (long)alPermissions[ctr];
+                        lLock = lLock | (long)alPermissions[ctr];
                     }
                 }
 
