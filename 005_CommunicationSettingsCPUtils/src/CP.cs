@@ -300,9 +300,8 @@ namespace CommunicationSettings.CPUtils
                         {
                             LoggerImpl.LOG3(LoggerImpl.I.LD, LoggerImpl.C.TRACE, LoggerImpl.L.LEVEL_4, "CP: DeviceName (get): name ends with ... or <Board");
                             string devName = "";
-                            // If this throws, m_deviceName already holds the shortened name from
-                            // GetDisplayName, so later reads return that name without trying
-                            // again.
+                            // If this throws, m_deviceName is cleared again, so later reads build
+                            // the name anew.
                             try
                             {
                                 devName = (this as CPIE).GetCompleteName();
@@ -310,7 +309,8 @@ namespace CommunicationSettings.CPUtils
                             catch (Exception ex)
                             {
                                 LoggerImpl.LOG3(LoggerImpl.I.LD, LoggerImpl.C.TRACE, LoggerImpl.L.ERROR, "CP: DeviceName (get): exp = {0}", ex);
-                                throw ex;
+                                m_deviceName = null;
+                                throw;
                             }
 
                             if (devName != string.Empty)
@@ -321,11 +321,11 @@ namespace CommunicationSettings.CPUtils
                                     devName = devName.Substring(0, devName.IndexOf('#'));
 
                                 // When the raw device string carries a "<Board" part, the text
-                                // from the last '<' of the shortened name is kept and re-appended
+                                // from the last '<' of the raw device string is kept and re-appended
                                 // to the full name.
                                 if (this.m_Device.Contains("...<Board"))
                                 {
-                                    string[] splitStr = m_deviceName.Split('<');
+                                    string[] splitStr = this.m_Device.Split('<');
                                     boardName = "<" + splitStr[splitStr.Length - 1];
                                 }
                                 
