@@ -381,9 +381,11 @@ namespace CommunicationSettings.CPUtils
             else
             {
                 // On AMD64 the hardware ids come from the board enumeration instead of from the
-                // adapter. The returned struct's strHardwareInstanceId must be non-null here, or
-                // the Split below throws.
+                // adapter. When no board matches, strHardwareInstanceId stays null and no details
+                // are found.
                 s7DosNdisInfo = UpdOsSpecNdisVaViaS7Dos_PgSpEnumInstBoard();
+                if (s7DosNdisInfo.strHardwareInstanceId == null)
+                    return null;
                 {
                     string strHI = s7DosNdisInfo.strHardwareInstanceId;
                     // Splits the backslash-separated instance id into its segments, so the
@@ -455,14 +457,14 @@ namespace CommunicationSettings.CPUtils
             EthernetDeviceDetails result;
             try
             {
-                // Exceptions from GetDeviceDetails are logged and rethrown. The "throw excp" form
-                // resets the stack trace to this method.
+                // Exceptions from GetDeviceDetails are logged and rethrown with their original
+                // stack trace.
                 result = GetDeviceDetails();
             }
             catch (Exception excp)
             {
                 LOGGING.LOG(LOGGING.CP_UTILS_1613, 4, "*CPIE: GetCompleteName, excp = {0}", excp);
-                throw excp;
+                throw;
             }
             // A null result (no matching adapter) yields an empty name rather than an exception.
             if (result != null)
@@ -555,15 +557,17 @@ namespace CommunicationSettings.CPUtils
                 index++;
             }
 
-            // The fields are copied whether or not a match was found. After a failed walk they
-            // hold whatever the last, failing enumeration call wrote, so callers cannot tell a hit
-            // from a miss by these values. bFound is only logged, and state and strDeviceId are
-            // not copied.
-            ndisInfo.strBoardName = strBoardName;
-            ndisInfo.strBoardMap = strBoardMap;
-            ndisInfo.strHardwareInstanceId = strHardwareInstanceId;
-            ndisInfo.strHardwareId = strHardwareId;
-            ndisInfo.strNetType = strNetType;
+            // The fields are copied only when a match was found. After a failed walk they stay
+            // null, so callers can tell a hit from a miss by these values. State and strDeviceId
+            // are not copied.
+            if (bFound)
+            {
+                ndisInfo.strBoardName = strBoardName;
+                ndisInfo.strBoardMap = strBoardMap;
+                ndisInfo.strHardwareInstanceId = strHardwareInstanceId;
+                ndisInfo.strHardwareId = strHardwareId;
+                ndisInfo.strNetType = strNetType;
+            }
 
             LOGGING.LOG(LOGGING.CP_UTILS_1613, 2, "CPIE, call UpdOsSpecNdisVaViaS7Dos_PgSpEnumInstBoard...Done, CP found = {0}", bFound);
 
