@@ -86,7 +86,10 @@ namespace CommunicationSettings.CPUtils.CPManager
 
 				// A missing key, a missing Count value or a non-int value throws and is swallowed,
 				// which reads as "not connected".
-				isConnected = (int)Registry.LocalMachine.OpenSubKey(registryPath).GetValue("Count") > 0;
+				using (var key = Registry.LocalMachine.OpenSubKey(registryPath))
+				{
+					isConnected = (int)key.GetValue("Count") > 0;
+				}
 			}
 			catch
 			{ }
