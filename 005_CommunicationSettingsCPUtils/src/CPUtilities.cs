@@ -127,7 +127,7 @@ namespace CommunicationSettings.CPUtils
                 // mode accepts the cards and Ethernet stacks in the next list. Other modes accept
                 // nothing.
                 List<DeviceType> acceptedDeviceTypes = new List<DeviceType> { DeviceType.USB, DeviceType.PcInternal, DeviceType.PCAdapter, DeviceType.TSAdapterIE, DeviceType.TSAdapter };
-                List<DeviceType> acceptedDeviceTypesGeneral = new List<DeviceType>() {  DeviceType.CP1623, DeviceType.CP1628, DeviceType.CP1613, DeviceType.CP5613, DeviceType.CP5613A2, DeviceType.CP5614A2,
+                List<DeviceType> acceptedDeviceTypesGeneral = new List<DeviceType>() {  DeviceType.CP1623, DeviceType.CP1628, DeviceType.CP1613, DeviceType.CP1613A2, DeviceType.CP5613, DeviceType.CP5613A2, DeviceType.CP5614A2,
 				    DeviceType.CP5613A3, DeviceType.CP5614A3, DeviceType.CP5623, DeviceType.CP5624, DeviceType.CP5611_OR_5621, DeviceType.CP5612, DeviceType.CP5622, DeviceType.CP5511, DeviceType.CP5512, 
 				    DeviceType.SNTIE, DeviceType.MSTCP, DeviceType.CP1612, DeviceType.CP1616, DeviceType.CP1512, DeviceType.CP1515, DeviceType.CP5711, DeviceType.PCAdapterUsbA2};
                 switch (mode)
@@ -193,7 +193,8 @@ namespace CommunicationSettings.CPUtils
             // WaitOne with a zero timeout never blocks. A false result means another process holds
             // the named mutex, so the panel counts as running. A particular last Win32 error after
             // creating the mutex also counts as running.
-            if (S7EPAMutex.WaitOne(0, false) == false || Marshal.GetLastWin32Error() == 183)
+            bool acquired = S7EPAMutex.WaitOne(0, false);
+            if (acquired == false || Marshal.GetLastWin32Error() == 183)
                 result = true;
             else
             {
@@ -203,6 +204,9 @@ namespace CommunicationSettings.CPUtils
                 S7EPAMutex.ReleaseMutex();
                 result = false;
             }
+            if (acquired && result)
+                S7EPAMutex.ReleaseMutex();
+            S7EPAMutex.Dispose();
             LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "CheckPGPCPanelRunning: result = {0}", result);
             return result;
         }
@@ -525,7 +529,7 @@ namespace CommunicationSettings.CPUtils
                 }
             }
             LoggerImpl.LOG3Fe((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList (adapter list has been sorted)");
-            return cpList;
+            return cpListSorted;
         }
 
         public static string GetS7DllVersion(out int error)
@@ -887,10 +891,11 @@ namespace CommunicationSettings.CPUtils
 
            foreach(string subkeyname in subkeys)
            {
+                RegistryKey subkey = null;
                 try
                 {
                     Logger.Log("GetDeviceDescriptionFromUnit: trying to access Reg subkey: {0}", subkeyname);
-                    RegistryKey subkey = adapters.OpenSubKey(subkeyname, false);
+                    subkey = adapters.OpenSubKey(subkeyname, false);
                     Logger.Log("GetDeviceDescriptionFromUnit: succeed acess");
                     //NetCfgInstanceId is the unit id used in SECardInfo for custom parameters: it could be locatd directly from registry: @"SYSTEM\CurrentControlSet\Control\Class\{4D36E972-E325-11CE-BFC1-08002BE10318}\0000\Ndi\NetCfgInstanceId"
                     string netCfgInstanceId = subkey.GetValue("NetCfgInstanceId") as string;
@@ -909,6 +914,7 @@ namespace CommunicationSettings.CPUtils
                                 if (deviceInstanceId == service.Properties["PNPDeviceID"].Value as string)
                                 {
                                     Logger.Log("GetDeviceDescriptionFromUnit-> wmi matched -> return : {0}",service.Properties["Caption"].Value as string);
+                                    adapters.Close();
                                     return service.Properties["Caption"].Value as string;//here we get the Description: an example: "Siemens IWLAN PCIe Adapter CP1612"
                                 }
                                 else
@@ -923,8 +929,14 @@ namespace CommunicationSettings.CPUtils
                 {
                     Logger.Log("GetDeviceDescriptionFromUnit-> Not accessable: Skipping subkey: {0})", subkeyname);
                 }
+                finally
+                {
+                    if (subkey != null)
+                        subkey.Close();
+                }
            }
            Logger.Log("GetDeviceDescriptionFromUnit: not matched. return emtpy string");
+           adapters.Close();
            return String.Empty;
         }
 
