@@ -61,14 +61,19 @@ namespace CommunicationSettings.CPUtils
                 foreach (string logDeviceName in deviceList)
                 {
                     // The LLDP key is reopened for every device name. This throws if the key does
-                    // not exist, and the handles are not disposed.
-                    RegistryKey keyBase = Registry.LocalMachine.OpenSubKey("SOFTWARE\\SIEMENS\\SINEC\\LLDP", true);
+                    // not exist.
+                    using (RegistryKey keyBase = Registry.LocalMachine.OpenSubKey("SOFTWARE\\SIEMENS\\SINEC\\LLDP", true))
                     // Only missing device keys are created, so existing "Disabled" values are left
                     // unchanged.
-                    if (keyBase.OpenSubKey(logDeviceName) == null)
+                    using (RegistryKey keyProbe = keyBase.OpenSubKey(logDeviceName))
                     {
-                        RegistryKey key = keyBase.CreateSubKey(logDeviceName);
-                        key.SetValue("Disabled", "NO");
+                        if (keyProbe == null)
+                        {
+                            using (RegistryKey key = keyBase.CreateSubKey(logDeviceName))
+                            {
+                                key.SetValue("Disabled", "NO");
+                            }
+                        }
                     }
                 }
             }
@@ -102,10 +107,12 @@ namespace CommunicationSettings.CPUtils
                 else
                 {
                     // on 32 bit OS log device data are stored in registry
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(regpath_logDevices, true);
-                    // This throws when the subkey is absent. The catch turns that into error -1,
-                    // so a missing device counts as a failure on 32-bit systems.
-                    key.DeleteSubKeyTree(deviceName);
+                    using (RegistryKey key = Registry.LocalMachine.OpenSubKey(regpath_logDevices, true))
+                    {
+                        // This throws when the subkey is absent. The catch turns that into error -1,
+                        // so a missing device counts as a failure on 32-bit systems.
+                        key.DeleteSubKeyTree(deviceName);
+                    }
                 }
             }
             catch (Exception ex)
@@ -127,14 +134,16 @@ namespace CommunicationSettings.CPUtils
         /// <param name="newKeyName">the name of the destination key</param>
         public static bool CopyRegKey(string parent, string keyNameToCopy, string destinationParent, string newKeyName)
         {
-            RegistryKey rkey = Registry.LocalMachine.OpenSubKey(parent, true);
-            RegistryKey destRkey = Registry.LocalMachine.OpenSubKey(destinationParent, true);
+            using (RegistryKey rkey = Registry.LocalMachine.OpenSubKey(parent, true))
+            using (RegistryKey destRkey = Registry.LocalMachine.OpenSubKey(destinationParent, true))
             // CreateSubKey opens an existing key, so a copy into an existing name merges with what
             // is there and overwrites equal value names.
-            RegistryKey rkeyNew = destRkey.CreateSubKey(newKeyName);
+            using (RegistryKey rkeyNew = destRkey.CreateSubKey(newKeyName))
             //open a new recursion to continue copy:            
-            RegistryKey rkeyToCopy = rkey.OpenSubKey(keyNameToCopy);
-            RecurseCopyRegKey(rkeyToCopy, rkeyNew);
+            using (RegistryKey rkeyToCopy = rkey.OpenSubKey(keyNameToCopy))
+            {
+                RecurseCopyRegKey(rkeyToCopy, rkeyNew);
+            }
             LoggerImpl.LOG2Fx(LoggerImpl.I._MESSAGE, LoggerImpl.C._PUBLIC, LoggerImpl.L._IF_INPUT,
                 "CopyRegKey: {0},{1},{2},{3}", parent, keyNameToCopy, destinationParent, newKeyName);
             return true;
@@ -157,12 +166,13 @@ namespace CommunicationSettings.CPUtils
             //iterate through sub folders, copy new values:
             foreach (string sourceSubkeyName in sourceKey.GetSubKeyNames())
             {
-                RegistryKey sourceSubkey = sourceKey.OpenSubKey(sourceSubkeyName);
-                RegistryKey destSubkey = destinationKey.CreateSubKey(sourceSubkeyName);
-
-                // Subkeys are copied depth-first by recursion. Opened keys are not disposed, so
-                // each level holds handles until they are collected.
-                RecurseCopyRegKey(sourceSubkey, destSubkey);
+                using (RegistryKey sourceSubkey = sourceKey.OpenSubKey(sourceSubkeyName))
+                using (RegistryKey destSubkey = destinationKey.CreateSubKey(sourceSubkeyName))
+                {
+                    // Subkeys are copied depth-first by recursion. Opened keys are disposed once
+                    // their level has been copied.
+                    RecurseCopyRegKey(sourceSubkey, destSubkey);
+                }
             }
             LoggerImpl.LOG2Fx(LoggerImpl.I._MESSAGE, LoggerImpl.C._PUBLIC, LoggerImpl.L._IF_INPUT,
                 "RecurseCopyRegKey: src={0},dst={1}", sourceKey, destinationKey);
