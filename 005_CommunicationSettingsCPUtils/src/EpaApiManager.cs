@@ -369,7 +369,7 @@ namespace CommunicationSettings.CPUtils
       {
         // 32Bit
         logdevicedef = GetLogDeviceNdiValue(logdevice, "DefLogDevice", out error);
-        CreateLogDeviceFromDef64(newLogdeviceName, logdevicedef, out error);
+        CreateLogDeviceFromDef64(logdevicedef, newLogdeviceName, out error);
         SetLogDeviceNdiValue(newLogdeviceName, "enable_delete", "YES", out error);
         SetLogDeviceNdiValue(newLogdeviceName, "Hidden", isHidden ? "YES" : "NO", out error);
       }
@@ -496,7 +496,10 @@ namespace CommunicationSettings.CPUtils
         uint bufferSize = 260;
 
         error = LogDeviceGetEnum(null, i++, logDeviceResult, ref bufferSize);
-        logDeviceList.Add(logDeviceResult.ToString());
+        if (error == 0)
+        {
+          logDeviceList.Add(logDeviceResult.ToString());
+        }
       }
       return logDeviceList;
     }
@@ -547,7 +550,9 @@ namespace CommunicationSettings.CPUtils
       bool tmpIsSupported = false;
 
       LogStart("PGSP_EnumAdapters (index)", index.ToString());
-      int err = (int)_map["PGSP_EnumAdapters"].DynamicInvoke(index, tmpAdapterName, AdapterNameLength, tmpAdapterId, AdapterIdLength, tmpIsSupported);
+      object[] args = new object[] { index, tmpAdapterName, AdapterNameLength, tmpAdapterId, AdapterIdLength, tmpIsSupported };
+      int err = (int)_map["PGSP_EnumAdapters"].DynamicInvoke(args);
+      tmpIsSupported = (bool)args[5];
       LogResult("PGSP_EnumAdapters", err);
 
       if (err == 0)
@@ -637,8 +642,10 @@ namespace CommunicationSettings.CPUtils
 
 
       LogStart("PGSP_EnumInstBoard", iValue.ToString());
-      uint result = (uint)_map["PGSP_EnumInstBoard"].DynamicInvoke(iValue, tmp_strBoardName, strSize, tmp_strDeviceId, deviceIdSize, tmp_strNetType,
-        netTypeSize, tmp_strHardwareId, hardwareIdSize, tmp_strHardwareInstanceId, hardwareInstanceIdSize, tmp_strBoardMap, boardMapSize, t_state);
+      object[] args = new object[] { iValue, tmp_strBoardName, strSize, tmp_strDeviceId, deviceIdSize, tmp_strNetType,
+        netTypeSize, tmp_strHardwareId, hardwareIdSize, tmp_strHardwareInstanceId, hardwareInstanceIdSize, tmp_strBoardMap, boardMapSize, t_state };
+      uint result = (uint)_map["PGSP_EnumInstBoard"].DynamicInvoke(args);
+      t_state = (uint)args[13];
       LogResult("PGSP_EnumInstBoard", (int)result);
 
       strBoardName = tmp_strBoardName.ToString();
@@ -665,7 +672,9 @@ namespace CommunicationSettings.CPUtils
       uint returnvalue = 0xFFFF;
       try
       {
-        returnvalue = (uint)_map["PGSP_GetBoardInfoEx"].DynamicInvoke(infoType, strBoardName, strBoardMap, strHardwareInstanceId, tmp_ipAddressBuffer, tmp_ipAddressBufferLen);
+        object[] args = new object[] { infoType, strBoardName, strBoardMap, strHardwareInstanceId, tmp_ipAddressBuffer, tmp_ipAddressBufferLen };
+        returnvalue = (uint)_map["PGSP_GetBoardInfoEx"].DynamicInvoke(args);
+        tmp_ipAddressBufferLen = (uint)args[5];
       }
       catch (Exception ex)
       {
