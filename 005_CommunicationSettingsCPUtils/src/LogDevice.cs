@@ -201,10 +201,14 @@ namespace CommunicationSettings.CPUtils
         /// </summary>
         public void CopyDevice(string newDeviceName, string description, out int error)
         {
-            // The device is copied first and the flags are then written under the new name. Each
-            // call overwrites error, so the caller only sees the result of the last write
-            // (DescText).
+            // The device is copied first and the flags are then written under the new name. If the
+            // copy fails, its error is returned and nothing is written. Each write overwrites error,
+            // so the caller only sees the result of the last write (DescText).
             EpaApiManager.LogDeviceCopy(this.m_name, newDeviceName, out error);
+            if (error != 0)
+            {
+                return;
+            }
             // Set settings for 32Bit (old) or 64Bit
             if (Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE") == "AMD64")
             {
