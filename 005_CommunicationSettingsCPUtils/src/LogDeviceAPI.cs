@@ -7,7 +7,7 @@ namespace CommunicationSettings.CPUtils
     internal delegate int LogDeviceGetEnumDelegate32(string netType, int value, [MarshalAs(UnmanagedType.LPStr)] StringBuilder logDeviceName, ref uint count);
 
     /// <summary>Typedefinition of logdevice method 'PGLogDeviceGetEnum' for 64 Bit</summary>
-    internal delegate int LogDeviceGetEnumDelegate64(string netType, int value, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder logDeviceName, ref uint count);
+    internal delegate int LogDeviceGetEnumDelegate64([MarshalAs(UnmanagedType.LPWStr)] string netType, int value, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder logDeviceName, ref uint count);
 
     /// <summary>Typedefinition of logdevice method 'PGLogDeviceCopy' for 32 Bit</summary>
     internal delegate int LogDeviceCopyDelegate32([MarshalAs(UnmanagedType.LPStr)] string copyFromLogDeviceName, [MarshalAs(UnmanagedType.LPStr)] string copyToLogDeviceName);
