@@ -300,7 +300,7 @@ namespace CommunicationSettings.CPUtils
         /// <returns></returns>
         public void DeletePGIPAddress(int pgIndex,out int error)
         {
-            error = S7EpaApiWrapper.Instance.DeletePGIPAddress(this.Name, 0);
+            error = S7EpaApiWrapper.Instance.DeletePGIPAddress(this.Name, pgIndex);
         }
 
         /// <summary>
