@@ -26,10 +26,9 @@ namespace CommunicationSettings.CPUtils.StationPlusExtensions
 			var rightChunks = SplitMacAddress(right);
 			var leftChunks = SplitMacAddress(left);
 
-			// Compares chunk by chunk, ignoring case, so "00:1B" and "00-1b" match. Indexing
-			// follows the right-hand chunks, so a shorter left side throws
-			// IndexOutOfRangeException, while extra left chunks are ignored.
-			return !(rightChunks.Where((val, i) => !val.Equals(leftChunks[i], StringComparison.OrdinalIgnoreCase)).Any());
+			// Compares chunk by chunk, ignoring case, so "00:1B" and "00-1b" match. Addresses
+			// with a different number of chunks are not equal.
+			return rightChunks.Length == leftChunks.Length && !(rightChunks.Where((val, i) => !val.Equals(leftChunks[i], StringComparison.OrdinalIgnoreCase)).Any());
 		}
 
 		private static string[] SplitMacAddress(string value)
