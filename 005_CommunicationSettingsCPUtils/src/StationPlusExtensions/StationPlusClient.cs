@@ -68,15 +68,23 @@ namespace CommunicationSettings.CPUtils.StationPlusExtensions
 					// The session is ended before the COM objects are released; a remaining
 					// reference count only logs, and the fields are cleared regardless.
 					m_EiManagement.disconnect("ComSet", m_SessionKey);
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("Error at disposing station plus COM client.\n" + e);
+				}
+
+				try
+				{
 									
 					if (Marshal.ReleaseComObject(m_Comset) != 0)
 					{
-						throw new Exception("Couldn't release COMSET COM object.");
+						Console.Error.WriteLine("Couldn't release COMSET COM object.");
 					}
 					
 					if (Marshal.ReleaseComObject(m_EiManagement) != 0)
 					{
-						throw new ApplicationException("Couldn't release EI Management COM object.");
+						Console.Error.WriteLine("Couldn't release EI Management COM object.");
 					}
 				}
 				catch (Exception e)
