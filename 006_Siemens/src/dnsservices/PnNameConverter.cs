@@ -90,6 +90,9 @@ namespace dnsservices
         // Dot sign
         private const string c_Dot = ".";
 
+        // guards the one-time initialization of the shared tables
+        private static readonly object s_InitLock = new object();
+
         /// <summary>
         /// This function initializes the dictionary containing the second level
         /// mapping correspondences between characters and their escape.
@@ -97,11 +100,12 @@ namespace dnsservices
         /// </summary>
         private static void Initialize()
         {
+            lock (s_InitLock)
+            {
             // initialize the encoder
             if (null == s_Utf8Encoder)
             {
-                // Lazy, unsynchronised init; concurrent first calls may each build the objects,
-                // and the later assignment wins.
+                // Lazy init under a lock; only the first caller builds the objects.
                 s_Utf8Encoder = new UTF8Encoding();
             }
 
@@ -166,6 +170,7 @@ namespace dnsservices
                 s_DnsLabelEscapeTable.Add("|", "8");
                 s_DnsLabelEscapeTable.Add("}", "9");
             }
+            }
         }
 
         /// <summary>
@@ -196,7 +201,7 @@ namespace dnsservices
             string strCpuEsc;
 
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
-            string strCpu = cpuOrHeadName.ToLower(CultureInfo.CurrentCulture);
+            string strCpu = cpuOrHeadName.ToLower(CultureInfo.InvariantCulture);
 
             // Only the CPU name is passed as the first name part, so only its first label gets the
             // "port-" rule for 'p'.
@@ -221,7 +226,7 @@ namespace dnsservices
             {
                 // The interface name is optional; when it is null, no label and no dot are
                 // appended for it.
-                slotName = interfaceName.ToLower(CultureInfo.CurrentCulture);
+                slotName = interfaceName.ToLower(CultureInfo.InvariantCulture);
                 status = EscapeDnsName(slotName, out interfaceNameEsc, out interfaceNameCrcNeeded, false);
 
                 if (status != DnsNameConvertStatus.NoError)
@@ -239,7 +244,7 @@ namespace dnsservices
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
             if (ioSystemName != null)
             {
-                ioSystemName2 = ioSystemName.ToLower(CultureInfo.CurrentCulture);
+                ioSystemName2 = ioSystemName.ToLower(CultureInfo.InvariantCulture);
                 status = EscapeDnsName(ioSystemName2, out ioSystemNameEsc, out ioSystemNameCrcNeeded, false);
 
                 if (status != DnsNameConvertStatus.NoError)
@@ -392,7 +397,7 @@ namespace dnsservices
             {
                 // check if input contain '\0'.
                 // This caints can be found in dns names which comes from C programmes.
-                int dotIndex = input.LastIndexOf(c_EodNotation);
+                int dotIndex = input.IndexOf(c_EodNotation, StringComparison.Ordinal);
                 // Text from the first embedded null onward is cut. Index 0 is not cut, so a name
                 // starting with a null is passed on and fails in GetUnicode.
                 if (dotIndex > 0)
@@ -409,7 +414,7 @@ namespace dnsservices
             }
 
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
-            string strToConvert = unicodeString.ToLower(CultureInfo.CurrentCulture);
+            string strToConvert = unicodeString.ToLower(CultureInfo.InvariantCulture);
 
             string strCpuCrc;
             string strCpu;
