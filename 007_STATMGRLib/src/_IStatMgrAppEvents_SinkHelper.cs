@@ -229,10 +229,25 @@ namespace STATMGRLib
         }
 
         /// <summary>
-        /// Only suppresses finalization. Helpers stay advised until their handlers are removed.
+        /// Unadvises every helper still attached, releases the connection point and suppresses
+        /// finalization.
         /// </summary>
         public void Dispose()
         {
+            lock (this)
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    if (m_aEventSinkHelpers != null)
+                    {
+                        foreach (_IStatMgrAppEvents_SinkHelper helper in m_aEventSinkHelpers)
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        m_aEventSinkHelpers = null;
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
