@@ -232,10 +232,24 @@ namespace STATMGRLib
         }
 
         /// <summary>
-        /// Only suppresses finalization. Advised helpers stay connected.
+        /// Unadvises every helper, releases the connection point and suppresses finalization.
         /// </summary>
         public void Dispose()
         {
+            lock (this)
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    if (m_aEventSinkHelpers != null)
+                    {
+                        foreach (_IStatMgrCfgEvents_SinkHelper helper in m_aEventSinkHelpers)
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        m_aEventSinkHelpers = null;
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
