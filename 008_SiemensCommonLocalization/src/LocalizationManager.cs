@@ -289,8 +289,9 @@ namespace Siemens.Common.Localization
                                 m_resources.Add(resource);
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            Trace.WriteLine("Resource assembly " + dllFile + " could not be loaded: " + ex);
                         }
                     }
                 }
