@@ -115,7 +115,10 @@ namespace Siemens.Common.Localization
                 }
                 else
                 {
+                    int countBefore = Items.Count;
                     UpdateResValue(item);
+                    if (Items.Count < countBefore)
+                        --i;
                 }
             }
         }
