@@ -211,7 +211,10 @@ namespace Siemens.Automation.PMC.Business
                         continue;
                     }
                     if (Compare(currFwVersion, prod.ProductVersion) < 0)
+                    {
                       updatableDevices.Add(new Tuple<UpdateChecker.ProductLatestFwVersion, IProjectItemHandle>(prod, handle));
+                      break;
+                    }
                   }
                 }
               }
