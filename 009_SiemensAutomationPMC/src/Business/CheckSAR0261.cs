@@ -36,9 +36,10 @@ namespace Siemens.Automation.PMC.Business
                 var compatibleFW = true;
 
                 // The breaker firmware string must parse as a Version; an empty or malformed
-                // string makes the Version constructor throw. Firmware below 3.1 ends the check
+                // string counts as incompatible. Firmware below 3.1 ends the check
                 // with no message.
-                compatibleFW &= (new Version(handle.Communication.Firmware) >= new Version(3, 1));
+                Version breakerFW;
+                compatibleFW &= Version.TryParse(handle.Communication.Firmware, out breakerFW) && breakerFW >= new Version(3, 1);
 
                 // If the breaker is attached to a gateway, the gateway has its own version that also must match criteria
                 if (compatibleFW)
