@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 			{
 				Device device = handle.GetBody<Device>();
 				// Range adjustment stays off during the upload; if the user stops it, the method
-				// returns without switching it back on for that device.
+				// switches it back on for that device before it returns.
 				device.ParameterValueRangeAdjust = false;
 				device.CmdDeviceAction(device.ParameterSet.DictionaryCommands["UploadConfiguration"] as Command, m_InitDeviceAction);
 
@@ -45,6 +45,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 				}
 				else if (device.CmdDeviceActionStoppedByUser)
 				{
+					device.ParameterValueRangeAdjust = true;
 					return CommandResult.Canceled;
 				}
 
