@@ -50,10 +50,10 @@ namespace Siemens.Automation.PMC.Business.Commands
             
             // Only the first created handle gets the PAC2200 interface and MID adjustment,
             // although every handle is linked to the gateway below.
-            var newDevice = m_CreatorCommand.Handles.First();
+            var newDevice = m_CreatorCommand.Handles?.FirstOrDefault();
             // The adjustment runs only when the device cannot be a slave as configured, is a
             // PAC2200 and still has interface 0.
-            if (!newDevice.GetService<IGatewayDevice>().CanBeConfiguredAsSlave(out reason, m_GatewayDeviceHandle.TypeId) && newDevice.TypeId == TypeId.PAC2200 && newDevice.Communication.DeviceInterface == 0)
+            if (commandResult == CommandResult.Success && newDevice != null && !newDevice.GetService<IGatewayDevice>().CanBeConfiguredAsSlave(out reason, m_GatewayDeviceHandle.TypeId) && newDevice.TypeId == TypeId.PAC2200 && newDevice.Communication.DeviceInterface == 0)
             {
                 // Set default interface for PAC2200
                 newDevice.Communication.DeviceInterface = 1;
