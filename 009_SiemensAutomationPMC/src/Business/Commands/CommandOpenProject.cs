@@ -106,6 +106,7 @@ namespace Siemens.Automation.PMC.Business.Commands
 						PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK);
 					FeedbackHandler.Show(string.Format(PMC.Properties.Resource.ErrorMsgWrongFileFormat_CAT_MESSAGE, "", fileName), "",
 						PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Error, PmcFeedbackBoxAcceptButton.OK);
+					result = CommandResult.Error;
 				}
 				
 
