@@ -80,6 +80,7 @@ namespace Siemens.Automation.PMC.Business.Commands
             if(progressToken.IsStopped)
             {
                ret = CommandResult.Canceled;
+               return;
             }
 
             if(!report.IsModified)
@@ -110,7 +111,12 @@ namespace Siemens.Automation.PMC.Business.Commands
                }
             });
          }
+         else if(report != null)
+         {
+            report.Dispose();
+         }
 
+         reportForm.Dispose();
          return ret;
       }
 
