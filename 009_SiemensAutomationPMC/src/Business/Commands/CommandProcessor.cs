@@ -266,7 +266,7 @@ namespace Siemens.Automation.PMC.Business.Commands
                command = new AutoUndoCommand(command, memento);
             }
 
-            if(autoUndo && ret == CommandResult.Success)
+            if(_this.IsCommandRunning == false && ret == CommandResult.Success)
             {
                switch (command.CommandType)
                {
@@ -291,6 +291,7 @@ namespace Siemens.Automation.PMC.Business.Commands
                      }
                      // A new undoable step invalidates the redo history.
                      m_RedoStack.Clear();
+                     m_OnlineCheckPointRedo = 0;
                      TriggerUndoRedoStateChanged();
                      break;
 
