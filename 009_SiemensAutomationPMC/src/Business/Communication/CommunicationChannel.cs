@@ -187,7 +187,7 @@ namespace Siemens.Automation.PMC.Business.Communication
             bool isFirst = false;
             // Only the caller that raises the count from zero starts the communication; later
             // callers get the current state without waiting for the connect.
-            lock (m_ConnectGuard)
+            lock (m_ActionTableGuard)
             {
                 if (currentActionRecord.Reference == 0)
                 {
@@ -328,7 +328,7 @@ namespace Siemens.Automation.PMC.Business.Communication
                         returnReq = new CommandRequest
                         {
                             ChannelId = id,
-                            DeviceAction = m_ActionTable[id].DeviceAction
+                            DeviceAction = (m_ActionTable.ContainsKey(id) ? m_ActionTable[id] : m_ActionTable[DEF_ACTION_NAME]).DeviceAction
                         };
                         break;
                 }
@@ -395,7 +395,8 @@ namespace Siemens.Automation.PMC.Business.Communication
             return bReturn;
         }
 
-        private Dictionary<IAddress, ushort[]> m_CacheTable;
+        [ThreadStatic]
+        private static Dictionary<IAddress, ushort[]> m_CacheTable;
 
         public void CommunicationErrorMessage(out string text, out string details)
         {
