@@ -437,9 +437,12 @@ namespace Siemens.Automation.PMC.Business
             get { return m_FirmwareSlot3; }
             set
             {
-                // Unlike slots 1 and 2, a null Version is not replaced here and makes this line
-                // throw.
-                if (value.Version.Build == -1)
+                // if version is null we assume invalid
+                if (value.Version == null)
+                {
+                    value = new DeviceVersion(0, 0, 0, "");
+                }
+                else if (value.Version.Build == -1)
                 {
                     //convert it to (x.y.0) -> TD500 V150 ST
                     value = new DeviceVersion(value.Version.Major, value.Version.Minor, 0, value.Prefix);
@@ -1745,7 +1748,7 @@ namespace Siemens.Automation.PMC.Business
                 extIdentifierValue = availableIdentifiers.FirstOrDefault();
                 ExtModbusAddressMap.Add(itemId, extIdentifierValue);
             }
-            else if (ExtModbusAddressMap.Values.Contains(ExtModbusAddressMap[itemId]))
+            else if (ExtModbusAddressMap[itemId] == 0 || ExtModbusAddressMap.Count(x => x.Value == ExtModbusAddressMap[itemId]) > 1)
             {
                 var availableIdentifiers = Enumerable.Range(1, 247).Except(ExtModbusAddressMap.Values.ToList());
                 availableIdentifiers.ToList().Sort();
@@ -1790,7 +1793,7 @@ namespace Siemens.Automation.PMC.Business
 
         /// <summary>
         /// Goes down the gateway tree under handle. Each child is moved under its gateway parent,
-        /// gets a fresh external identifier from the root UDC when there is one, has
+        /// gets its external identifier from the root UDC when there is one, has
         /// IsCloudCockpitEnabled set to 1 and is marked not adjusted so it gets saved.
         /// </summary>
         protected void SetExtModbusAddressForChildHandles(IProjectItemHandle handle)
