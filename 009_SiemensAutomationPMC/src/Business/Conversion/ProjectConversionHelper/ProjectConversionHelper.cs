@@ -167,7 +167,7 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
             if (modbusAddressElement != null)
                 modbusAddressElement.AddAfterSelf(etuTypeElement);
             else
-                communicationParameterXml.Add(etuTypeElement);
+                communicationParameterXml.Root.Add(etuTypeElement);
         }
     }
 }
