@@ -111,8 +111,8 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 using (var reading = new StreamReader(fileName))
                 {
                     // Also check for character entities.
-                    var pattern = "C=\".*?&#x[0-9A-F]+;.*?\"";
-                    // The lazy quantifiers keep a match inside one attribute value, and IgnoreCase
+                    var pattern = "C=\"[^\"]*?&#x[0-9A-F]+;[^\"]*\"";
+                    // Excluding quotes keeps a match inside one attribute value, and IgnoreCase
                     // also matches lowercase hex digits.
                     return XDocument.Parse(Regex.Replace(reading.ReadToEnd(), pattern, "C=\"\"", RegexOptions.IgnoreCase));
                 }
