@@ -38,6 +38,10 @@ namespace Siemens.Automation.PMC.Business.Conversion
             // untouched and the result is unsuccessful.
             if (!RunConverterExeFromVersion20(file, path, outFile))
             {
+                if (File.Exists(outFile))
+                {
+                    File.Delete(outFile);
+                }
                 return new ProjectConverterResult(false, fileName, null);
             }
 
@@ -149,15 +153,15 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 else
                 {
                     // A folder takes the name passed from its parent folder, or else its own node
-                    // name, made unique. This value is then reused for the remaining siblings, so
-                    // later sibling folders get numbered variants of it, e.g. "Plant", "Plant #2".
-                    folderName = MakeUniqueFolderName(string.IsNullOrEmpty(folderName) ? deviceName : folderName);
+                    // name, made unique. A name already in use gets a numbered variant, e.g.
+                    // "Plant", "Plant #2".
+                    string uniqueFolderName = MakeUniqueFolderName(string.IsNullOrEmpty(folderName) ? deviceName : folderName);
                     XElement child = new XElement("Item",
                                 new XAttribute(xsiNs + "type", "Folder"),
-                                new XAttribute("Name", folderName)
+                                new XAttribute("Name", uniqueFolderName)
                             );
 
-                    foreach (var item in CreateItems(node, folderName))
+                    foreach (var item in CreateItems(node, uniqueFolderName))
                     {
                         child.Add(item);
                     }
@@ -166,7 +170,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                     XElement parameters = new XElement("Parameters", 
                                     new XElement("P", 
                                         new XAttribute("K", "Name"),
-                                        new XAttribute("C", folderName)));
+                                        new XAttribute("C", uniqueFolderName)));
 
                     child.Add(parameters);
 
@@ -366,13 +370,21 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 projectConverter.StartInfo.UseShellExecute = false;
                 projectConverter.Start();
                 // The tool is polled once a second and abandoned after about 30 seconds. When it
-                // times out, the process is not stopped here.
+                // times out, the process is stopped here.
                 DateTime expireDate = DateTime.Now.AddSeconds(30);
                 while (!projectConverter.HasExited)
                 {
                     System.Threading.Thread.Sleep(1000);
                     if (expireDate < DateTime.Now)
                     {
+                        try
+                        {
+                            projectConverter.Kill();
+                            projectConverter.WaitForExit();
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                         FeedbackHandler.Show(
                             String.Format(Resource.ErrorMsgBadFileFormat_CAT_MESSAGE, file),
                             "",
