@@ -168,10 +168,11 @@ namespace Siemens.Automation.PMC.Business.Conversion
             DateTime parseResult;
             // A slash selects day-first en-GB parsing; otherwise German dotted dates are assumed.
             var currentCulture = new CultureInfo(value.Contains("/") ? "en-GB" : "de-DE", false);
-            // The parse result is ignored, so any value that cannot be parsed is written as
-            // DateTime.MinValue in the target format.
-            DateTime.TryParse(value, currentCulture, DateTimeStyles.None, out parseResult);
-            parameter.SetAttributeValue("C", parseResult.ToString(format, CultureInfo.InvariantCulture));
+            // A value that cannot be parsed is left as it is.
+            if (DateTime.TryParse(value, currentCulture, DateTimeStyles.None, out parseResult))
+            {
+                parameter.SetAttributeValue("C", parseResult.ToString(format, CultureInfo.InvariantCulture));
+            }
         }
 
         private static void ConvertPageLayersToReportProperties(XDocument document)
