@@ -160,8 +160,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                        }
 
                        XElement orderNumberElement = communicationParameterXml.Element("CommunicationParameters").Element("OrderNumber");
-                       // Without OrderNumber no revisions are added, and converting back would
-                       // then fail on Remove.
+                       // Without OrderNumber no revisions are added.
                        if (orderNumberElement != null)
                        {
                           string firmwareRevision = GetFirmwareRevisionVersion(propertiesXml, typeOfDevice);
@@ -199,9 +198,9 @@ namespace Siemens.Automation.PMC.Business.Conversion
                      ProjectConversionHelper.ConversionHelper.OnCommunicationParameterXml(package, Mode.Write, id, communicationParameterXml =>
                      {
                         XElement communicationParameters = communicationParameterXml.Element("CommunicationParameters");
-                        // Assumes both elements exist; Remove on a missing element throws.
-                        communicationParameters.Element("FirmwareRevision").Remove();
-                        communicationParameters.Element("FirmwareComRevision").Remove();
+                        // Either element may be missing; only the existing ones are removed.
+                        communicationParameters.Elements("FirmwareRevision").Remove();
+                        communicationParameters.Elements("FirmwareComRevision").Remove();
                      });
                   }
                }
