@@ -332,7 +332,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                     new XElement("IsStep7Project", document.Element("Project").GetAttributeValue("IsStep7Project", "false")),
                     new XElement("ReportProperties", document.Descendants("ReportProperty").Select(CreateReportProperty))));
             WriteToPart(project, package.CreatePart(new Uri("/Project.xml", UriKind.Relative), "application/xml"));
-            package.CreateRelationship(GetProjectItemUri(GetProjectId(), "application/xml"), TargetMode.Internal, "http://powerconfig.de/package/2013/relationships/ProjectProperties");
+            package.CreateRelationship(GetProjectItemUri(GetProjectId(), "Properties"), TargetMode.Internal, "http://powerconfig.de/package/2013/relationships/ProjectProperties");
         }
 
         private static XElement CreateReportProperty(XElement reportPropertyNode)
