@@ -118,7 +118,7 @@ namespace Siemens.Automation.PMC.Business.Conversion
                 XElement etuFirmwareNew = propertiesXml.XPathSelectElement("//Property[@n='EnvHardSoftTripUnit_ETU776']");
                 XElement etuFirmwarePac3200Old = propertiesXml.XPathSelectElement("//Property[@n='EnvHardSoftTripUnit']");
 
-                if (etuFirmwareNew != null)
+                if (etuFirmwareNew != null && !String.IsNullOrEmpty(etuFirmwareNew.Value))
                 {
                     //The PAC3200 used the old etu value before V36. In the future the new key will be used.
                     if (etuFirmwarePac3200Old != null)
