@@ -132,6 +132,10 @@ namespace Siemens.Automation.PMC.Business.CsvExportImport.CsvExport
         public void Clear()
         {
             m_Rows.Clear();
+            if (m_CommonHeader != null)
+            {
+                AddRow(m_CommonHeader.GetElements());
+            }
         }
 
         protected int GetMaxElements()
