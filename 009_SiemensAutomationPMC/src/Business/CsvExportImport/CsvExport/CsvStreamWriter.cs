@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Business.CsvExportImport.CsvExport
     /// <summary>
     /// The class that extends <see cref="StreamWriter"/>, allows to write data in a csv.
     /// <remarks>
-    /// Data is quoted if data contains the used separator.
+    /// Data is quoted if data contains the used separator, a quote or a line break.
     /// </remarks>
     /// </summary>
     public class CsvStreamWriter : ICsvStreamWriter
@@ -53,11 +53,11 @@ namespace Siemens.Automation.PMC.Business.CsvExportImport.CsvExport
                 return;
             }
 
-            // Values holding the separator are quoted, but embedded quotes are not escaped; null
-            // becomes an empty cell.
+            // Values holding the separator, a quote or a line break are quoted, with embedded quotes
+            // doubled; null becomes an empty cell.
             var line = elements.Select(x => x != null
-                                            ? x.Contains(m_Separator)
-                                                ? string.Format("\"{0}\"", x)
+                                            ? x.Contains(m_Separator) || x.Contains("\"") || x.Contains("\r") || x.Contains("\n")
+                                                ? string.Format("\"{0}\"", x.Replace("\"", "\"\""))
                                                 : x
                                             : "");
 
