@@ -203,7 +203,7 @@ namespace Siemens.Automation.PMC.Business.CsvExportImport.CsvImport
             do
             {
                 // An unclosed quote masks separators up to the end of the line.
-                nextEndQuotationMark = nextEndQuotationMark == -1 ? line.Length : nextEndQuotationMark;
+                nextEndQuotationMark = nextEndQuotationMark == -1 ? line.Length - 1 : nextEndQuotationMark;
                 // Example with ';': a;"b;c";d masks as a;"b|c";d, splits to a, b|c, d, and
                 // restores b;c.
                 builder.Replace(m_Separator[0], fakeSeparator, nextQuotationMark, nextEndQuotationMark - nextQuotationMark + 1);
