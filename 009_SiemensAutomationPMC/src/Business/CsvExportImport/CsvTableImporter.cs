@@ -75,12 +75,12 @@ namespace Siemens.Automation.PMC.Business.CsvExportImport
             }
 
             // The table width is the longest line, so shorter rows are narrower than the table. An
-            // empty file makes Max throw.
-            DataTable = new StringTable(lines.Max(x => x.Length));
+            // empty file gives an empty table, so RowCount is 0.
+            DataTable = new StringTable(lines.Select(x => x.Length).DefaultIfEmpty().Max());
 
             // Only the first cell of the first line decides whether a header exists; a header line
             // with fewer than four cells becomes data.
-            if (lines[0][0] == CsvCommonHeader.HeaderStartSign
+            if (lines.Count > 0 && lines[0][0] == CsvCommonHeader.HeaderStartSign
                 && lines[0].Length >= CsvCommonHeader.ElementCount)
             {     // header indicating line available
 
