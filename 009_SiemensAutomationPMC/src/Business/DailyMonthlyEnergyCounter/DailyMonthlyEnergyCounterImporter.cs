@@ -76,7 +76,7 @@ namespace Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter
                 // The second cell of the first row must equal the device name for the file to
                 // count as this tool's own format. Otherwise only a PAC4200 device tries the
                 // foreign formats.
-                if (line[1].ToString() != m_Device.Name)
+                if (line.Length < 2 || line[1] != m_Device.Name)
                 {
                     if (m_Device.Name == TypeId.PAC4200.ToString())
                     {
@@ -125,6 +125,7 @@ namespace Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter
             catch (IOException ex)
             {
                 s_Logger.ErrorFormat("DailyMonthlyEnergyCounterImporter: could not open file {0}, exception: {1}", filePath, ex);
+                State = ImporterState.FileCannotBeOpened;
                 FeedbackHandler.Trace(() => Siemens.Automation.PMC.Properties.Resource.DailyMonthlyEnergyCounterErrorLoadingTraceMessage_CAT_MESSAGE, () => TraceMessageType.Error);
             }
         }
