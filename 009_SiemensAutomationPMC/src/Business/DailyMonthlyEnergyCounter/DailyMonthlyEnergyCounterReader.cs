@@ -172,7 +172,7 @@ namespace Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter
             // Only the last m_NbOfDailyCounters rows are read when the file is longer. For
             // example, 100 rows give rows 35 to 99.
             for (int currentRow = energyCsvImporter.RowCount<m_NbOfDailyCounters?0:energyCsvImporter.RowCount - m_NbOfDailyCounters;
-                     currentRow <= m_NbOfDailyCounters || currentRow < energyCsvImporter.RowCount;
+                     currentRow < energyCsvImporter.RowCount;
                      ++currentRow)
             {
                 rowData = energyCsvImporter.GetRow(currentRow);
