@@ -30,6 +30,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action
             if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
                 Status.IsCancelled = true;
+                dialog.Dispose();
                 return false;
             }
 
@@ -38,6 +39,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6300.Action
             m_AdvancedLevelPassword = dialog.AdvancedLevelPassword;
             m_SavePassword = dialog.SavePassword;
             m_ReusePassword = dialog.ReusePassword;
+            dialog.Dispose();
 
             // On a protected device the current password is checked before the new one is stored.
             if(PasswordProtected)
