@@ -118,7 +118,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             var sequence = new[]
                 {
-                    new Tuple<string, int>("Year", timestamp.Year - 2000 > 0 ? timestamp.Year : 0),
+                    new Tuple<string, int>("Year", timestamp.Year - 2000 > 0 ? timestamp.Year - 2000 : 0),
                     new Tuple<string, int>("Month", timestamp.Month),
                     new Tuple<string, int>("Day", timestamp.Day),
                     new Tuple<string, int>("Hour", timestamp.Hour),
