@@ -162,11 +162,11 @@ namespace Siemens.Automation.PMC.Business.Devices
 				// because those describe the gateway link and not this device's ports.
 				if (m_Action.Device.Handle.GetGatewayParent() == null)
 				{
-					if (IPAddressChanged(usedCom))
+					if ((usedCom != CommunicationType.COM1 || !m_COM3) && IPAddressChanged(usedCom))
 					{
 						m_Action.Device.Handle.Communication.Tcp.HostAddress = HostAddress.FromStorageString(GetConnProperty(usedCom, "IPAddress").Value.ToString());
 					}
-					if (IPPortChanged(usedCom))
+					if ((usedCom != CommunicationType.COM1 || !m_COM3) && IPPortChanged(usedCom))
 					{
 						m_Action.Device.Handle.Communication.Tcp.Port = ushort.Parse(GetConnProperty(usedCom, "IPPort").Value.ToString());
 					}
@@ -634,7 +634,8 @@ namespace Siemens.Automation.PMC.Business.Devices
 
 
 			// some tcp properties
-			if (IPAddressChanged(communicationType))
+			bool ipParamsPresent = communicationType != CommunicationType.COM1 || !m_COM3;
+			if (ipParamsPresent && IPAddressChanged(communicationType))
 			{
 				// IP address and subnet mask are sent as converted transport values, not as text.
 				var ipAdress = TransportValueConverter.IPAddressToTransportValue(GetConnProperty(communicationType, "IPAddress").Value.ToString());
@@ -647,7 +648,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 			progress += 3;
 			m_Action.ProgressBarDialog.SetCurrentProgress(progress);
 
-			if (SubnetMaskChanged(communicationType))
+			if (ipParamsPresent && SubnetMaskChanged(communicationType))
 			{
 				var subnetMask = TransportValueConverter.IPAddressToTransportValue(GetConnProperty(communicationType, "SubnetMask").Value.ToString());
 				IAddress para = m_Action.Device.ParameterSetProperties.Get<IAddress>(communicationType + "_SubnetMask");
@@ -659,7 +660,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 			progress += 3;
 			m_Action.ProgressBarDialog.SetCurrentProgress(progress);
 
-			if (IPPortChanged(communicationType))
+			if (ipParamsPresent && IPPortChanged(communicationType))
 			{
 				var ipPort = ushort.Parse(GetConnProperty(communicationType, "IPPort").Value.ToString());
 				IAddress para = m_Action.Device.ParameterSetProperties.Get<IAddress>(communicationType + "_IPPort");
@@ -679,7 +680,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 			m_Action.ProgressBarDialog.SetCurrentProgress(progress);
 
 
-			if (ClientServerChanged(communicationType))
+			if (ipParamsPresent && ClientServerChanged(communicationType))
 			{
 				var clientServer = ushort.Parse(GetConnProperty(communicationType, "ClientServer").Value.ToString());
 				IAddress para = m_Action.Device.ParameterSetProperties.Get<IAddress>(communicationType + "_ClientServer");
