@@ -747,14 +747,14 @@ namespace Siemens.Automation.PMC.Business.Devices
 
     /// <summary>
     /// Inputs must be four digit characters. "0000" parses to 0 and is rejected, so valid passwords
-    /// run from 0001 to 9999. A leading sign, such as "-123", passes TryParse but makes
-    /// Convert.ToUInt16 throw.
+    /// run from 0001 to 9999. A leading minus sign, such as "-123", fails TryParse and is
+    /// rejected.
     /// </summary>
     public override PasswordValidationResult PasswordValidation(string enteredPassword, int count = 0, int sum = 0)
     {
       //Password can only consists of numbers with length 4
-      int tempResult;
-      if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !int.TryParse(enteredPassword, out tempResult)))
+      ushort tempResult;
+      if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !ushort.TryParse(enteredPassword, out tempResult)))
       {
         return PasswordValidationResult.Invalid;
       }
