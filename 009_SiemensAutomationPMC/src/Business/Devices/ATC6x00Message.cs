@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         private int GetLastIndexOfSemicolon(string unparsedMessage)
         {
-            return unparsedMessage.LastIndexOf(';');
+            return unparsedMessage.IndexOf(';', unparsedMessage.IndexOf(';') + 1);
         }
 
         /// <summary>
