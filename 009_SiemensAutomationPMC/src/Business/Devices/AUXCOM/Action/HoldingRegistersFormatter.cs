@@ -80,8 +80,8 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
             var copy = new ushort[registers.Count];
             for (int i = 0; i < quantity; ++i)
             {
-                // For FP_32_TS this reads the first two of four registers, so the count check
-                // would throw unless quantity equals the count.
+                // For FP_32_TS only the first two of the four registers are passed in here, so
+                // quantity equals the count.
                 copy[i] = SwapRegisterBytes(registers[quantity - 1 - i]);
             }
             return copy.ToList();
@@ -89,7 +89,12 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
 
         private List<ushort> SwapTimestampedRegisters(int quantity)
         {
-            var swapped = SwapRegisters(quantity);
+            if (registers.Count != quantity + 2)
+            {
+                throw new ArgumentException(string.Format("Formatter received incorrect amount of register values to format correctly! Should receive {0}, instead received: {1}",
+                                                          quantity + 2, registers.Count));
+            }
+            var swapped = new HoldingRegistersFormatter(registers.Take(quantity).ToList()).SwapRegisters(quantity);
             SwapTimestamp(swapped);
             
             return swapped;
