@@ -79,13 +79,13 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
                 var readAddress = new Address(address) { ModbusAddress = Device.Handle.Communication.ModbusAddress };
                 ushort[] data;
                 // A failed read only clears the status when the error is NetworkBrokenError; the
-                // text is still built from whatever data holds.
+                // text is still built, with the invalid version when nothing was read.
                 if( !ReceiveFromDevice(readAddress, out data) && Status.Error.Is<NetworkBrokenError>() )
                 {
                     // consider it as connection failure, but try to connect anyway 
                     Status.Reset();
                 }
-                var sieComInfo = new PmcVersion(TransportValueConverter.TransportValueToCrumbs(data));
+                var sieComInfo = data != null ? new PmcVersion(TransportValueConverter.TransportValueToCrumbs(data)) : PmcVersion.Invalid;
                 var deviceVersion = sieComInfo.SalesVersionString;
                 // m_UpdateFile must already be loaded, so this text is only valid after
                 // LoadFirmwareFile has succeeded.
@@ -102,9 +102,9 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
                 // AUXCOM is not matching the current password level. Action cannot be executed.
                 return false;
             }
-            // The result of the base validation is ignored; once the password check passes this
-            // always returns true.
-            base.DeviceValidation();
+            // Once the password check passes, the result of the base validation decides.
+            if (!base.DeviceValidation())
+                return false;
             return true;
 
         }
@@ -215,16 +215,16 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
         /// <returns>True if success</returns>
         private bool CheckFirmware()
         {
-            // Only the first module's device code is checked; a null list skips this check.
-            if (m_TargetFirmware != null && m_TargetFirmware[0].MDeviceCode != "5ST3 COM AS+FC")
+            // Only the first module's device code is checked; a null list is rejected.
+            if (m_TargetFirmware == null || m_TargetFirmware[0].MDeviceCode != "5ST3 COM AS+FC")
             {
                 Status.SetError<WrongUpdatePackageError>();
                 return false;
             }
             if (FilePath.IsNotNullOrEmpty())
             {
-                // The extension check is case sensitive, so ".FWP" is rejected.
-                if (Path.GetExtension(FilePath) != ".fwp")
+                // The extension check ignores case, so ".FWP" is accepted.
+                if (!string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
                 {
                     Status.SetError<WrongUpdatePackageNoDowngradeError>();
                     return false;
@@ -598,16 +598,19 @@ namespace Siemens.Automation.PMC.Business.Devices.AUXCOM.Action
                 SendCancelcommand();
                 return 0x01;
             }
-            if (response != null)
+            if (response?.Result != null)
             {
                 byte[] act_values = TransportValueConverter.TransportValueToCrumbs(response.Result);
-                // The second byte is scaled by 0.4 to get the progress percentage; for example 250
-                // gives 100, which ends the polling loop.
-                percentage = Convert.ToInt32(act_values[1] * 0.4);
-                logger.Info("======Gateway======");
-                logger.Info(act_values);
-                logger.Info("=======================");
-                return act_values[0];
+                if (act_values != null && act_values.Length > 1)
+                {
+                    // The second byte is scaled by 0.4 to get the progress percentage; for example 250
+                    // gives 100, which ends the polling loop.
+                    percentage = Convert.ToInt32(act_values[1] * 0.4);
+                    logger.Info("======Gateway======");
+                    logger.Info(act_values);
+                    logger.Info("=======================");
+                    return act_values[0];
+                }
             }
             // A null response returns 2, shown as host uploading, so polling goes on.
             return 0x02;
