@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
       m_ProgressBarStep = 100.0/(availableDevices.Count + missingBreakerAdresses.Count() + 1);
 
       // The gateway's own data is the base that breaker results are appended to; if this read
-      // fails the value is null and the appends below will throw.
+      // fails the first successful breaker result becomes the base instead.
       m_DiagnosticData = ReadBdsDiagnosticData(Device);
 
       var searchDevice = new AnonymousDevices();
@@ -56,7 +56,11 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
       {
         Device device = (Device) dummyDevice.GetBody();
         var diagnosticData = Read3VADiagnosticData(device);
-        if (diagnosticData != null)
+        if (diagnosticData != null && m_DiagnosticData == null)
+        {
+          m_DiagnosticData = diagnosticData;
+        }
+        else if (diagnosticData != null)
         {
           // A breaker whose read failed contributes nothing; the export continues with the
           // remaining breakers.
@@ -79,7 +83,11 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
       {
         tempDevice.Handle.Communication.ModbusAddress = address;
         var diagnosticData = Read3VADiagnosticData(tempDevice);
-        if (diagnosticData != null)
+        if (diagnosticData != null && m_DiagnosticData == null)
+        {
+          m_DiagnosticData = diagnosticData;
+        }
+        else if (diagnosticData != null)
         {
           m_DiagnosticData.WithEntities(m_DiagnosticData.Entities.Concat(diagnosticData.Entities));
           m_DiagnosticData.WithData(m_DiagnosticData.Data.Concat(diagnosticData.Data));
