@@ -31,10 +31,11 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.Action
             if (result != Protocols.Modbus.CallStateEnum.Finished)
             {
                 Status.SetFromCallStateEnum(result);
+                return;
             }
 
-            // Runs even after a failed call, so a failed read can also be reported as a changed
-            // device when the returned type is not in the list.
+            // Runs only after a successful call; reports a changed device when the returned type
+            // is not in the list.
             if (!(TypeId.FromType(Device.GetType()).GetDeviceTypes()).Contains(deviceType))
             {
                 Status.SetError<DeviceActionError.DeviceChangedError>();
