@@ -295,8 +295,8 @@ namespace Siemens.Automation.PMC.Business.Devices.BDS.FlexibleAccess
                     var data = rawData.Skip(10 + DELAYED_ACKNOWLEDGE_PART_LENGTH).ToArray();
                     // The low 6 bits of the first byte give the length of the selector data that
                     // precedes the count byte read next.
-                    var numberOfSelectorData = data[0] & 0x3F;
-                    var numberOfIswData = data[numberOfSelectorData];
+                    var numberOfSelectorData = data.ElementAtOrDefault(0) & 0x3F;
+                    var numberOfIswData = data.ElementAtOrDefault(numberOfSelectorData);
                     var bdsStateDataOffset = numberOfSelectorData + numberOfIswData;
                     return data.Skip(bdsStateDataOffset).Take(BDS_STATE_LENGTH).ToArray(); }
             }
