@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
                     Status.Reset();
                 }
 
-                var currentVersionString = new PmcVersion(TransportValueConverter.TransportValueToCrumbs(willBeSet)).SalesVersionString;
+                var currentVersionString = (willBeSet != null ? new PmcVersion(TransportValueConverter.TransportValueToCrumbs(willBeSet)) : PmcVersion.Invalid).SalesVersionString;
 
                 // Reads m_UpdateFile, so LoadFirmwareFile must run before this text is requested.
                 return string.Format(Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE,
@@ -126,8 +126,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
             {
                 return false;
             }
-            base.DeviceValidation();
-            return true;
+            return base.DeviceValidation();
 
         }
 
@@ -254,14 +253,15 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
         private bool CheckFirmware()
         {
             // Only packages whose first module has device code "POC1000" are accepted. A null list
-            // means loading the modules failed, and it passes this check.
-            if (m_TargetFirmware != null && m_TargetFirmware[0].MDeviceCode != ("POC1000"))
+            // means loading the modules failed, and it fails this check.
+            if (m_TargetFirmware == null || m_TargetFirmware[0].MDeviceCode != ("POC1000"))
             {
                 Status.SetError<WrongUpdatePackageError>();
                 return false;
             }
-            // The selected file must end in ".fwp". This check is skipped when no path was chosen.
-            if (this.FilePath.IsNotNullOrEmpty() && Path.GetExtension(FilePath) != ".fwp")
+            // The selected file must end in ".fwp", in any case. This check is skipped when no path
+            // was chosen.
+            if (this.FilePath.IsNotNullOrEmpty() && !string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<WrongUpdatePackageNoDowngradeError>();
                 return false;
@@ -728,8 +728,8 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
                          
                 if (gwStatus != lastGateway)
                 {
-                    // The state is taken from the low 8 bits and the diagnostic code from bits 24
-                    // to 31.
+                    // The state is taken from the low 8 bits. The reader returns only that byte and
+                    // logs the diagnostic code itself, so bits 24 to 31 are 0 here.
                     gwSt = (uint)(gwStatus & 0x000000ff);
                     gwDiName = (uint)((gwStatus & 0xff000000) >> 24);
 
@@ -865,6 +865,11 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
             logger.Info(crumbs);
             logger.Info("************************");
 
+            if (crumbs != null && crumbs[0] == (byte)TargetStatus.Error)
+            {
+                GetTargetStatusErrorMessage(crumbs[3]);
+            }
+
             // A reply that cannot be converted is reported as PrepareDownload, so polling keeps
             // going.
             return crumbs is null ? (byte)TargetStatus.PrepareDownload : crumbs[0];
@@ -884,7 +889,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
             }
 
             else if (response == null || response.CallState == CallStateEnum.NetworkBroken ||
-                response.CallState == CallStateEnum.Timeout)
+                response.CallState == CallStateEnum.Timeout || response.Result == null)
             {
                 return (byte)Gatewaystatus.HostUpload;
             }
@@ -897,6 +902,10 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
             logger.Info(crumbs);
             logger.Info("=======================");
 
+            if (crumbs[0] == (byte)Gatewaystatus.Error)
+            {
+                GetGatewayStatusErrorMessage(crumbs[3]);
+            }
             return crumbs[0];
           
         }
@@ -1035,7 +1044,14 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
 
             private List<ushort> SwapTimestampedRegisters(int quantity)
             {
-                List<ushort> swapped = SwapRegisters(quantity);
+                if (registers.Count != quantity + 2)
+                {
+                    // Wrong amount 
+                    throw new ArgumentException("Formatter received incorrect amount of register values "
+                        + string.Format("to format correctly! Should receive {0}, instead received: ", quantity + 2)
+                        + string.Format("{0}", registers.Count));
+                }
+                List<ushort> swapped = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
                 SwapTimestamp(swapped);
                 return swapped;
             }
