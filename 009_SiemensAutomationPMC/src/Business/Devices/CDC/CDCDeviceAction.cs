@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC
             var text = ConfirmationText;
             // An empty ConfirmationText skips the dialog and returns false, so the action counts
             // as not confirmed but is not marked cancelled.
-            if(text == string.Empty)
+            if(string.IsNullOrEmpty(text))
             {
                 return false;
             }
