@@ -118,11 +118,11 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Modbus
 
                     if (processRecord != null)
                     {
-                        // Percent is records counted from currentStartOid over the requested end
-                        // OID. For example, start 0, end 200, first record gives 1/200*100 = 0.5.
-                        // The value assumes the read starts near zero.
-                        var totalCount = (float)originalEndOidFromRequest;
-                        var recordsCount = (float)currentStartOid;
+                        // Percent is records counted from the requested start OID over the
+                        // requested OID range. For example, start 0, end 199, first record gives
+                        // 1/200*100 = 0.5.
+                        var totalCount = (float)originalEndOidFromRequest - startOid + 1;
+                        var recordsCount = (float)currentStartOid - startOid;
 
                         // Records go to the callback newest first. readRecords keeps them in
                         // device order.
@@ -146,7 +146,11 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Modbus
                 }
 
                 // Resumes after the last delivered OID, or skips one OID when every attempt for
-                // this chunk failed.
+                // this chunk failed, ending once the requested end OID has been passed.
+                if (!oldStartReceived && currentStartOid >= originalEndOidFromRequest)
+                {
+                    break;
+                }
                 currentStartOid = oldStartReceived ? endOid + 1 : currentStartOid + 1;
             }
 
