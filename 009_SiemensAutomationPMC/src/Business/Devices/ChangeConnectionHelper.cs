@@ -550,7 +550,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             m_DeviceAction.Master.WriteSingleCoilNoResponse(coin, new ActionCommand(true));
             Thread.Sleep(3000);
-            bool isBitSet = false;
+            bool isBitSet = true;
             int num = 20;
             ICompound comDiag = Device.ParameterSetChannels.Get<ICompound>("Local_Device_Status/DiagnosticsAndStatus");
             do
