@@ -181,8 +181,8 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             var serialConverters = GetUSBSerialConverters();
             // GetUSBSerialConverters returns null when the class GUID lookup or device enumeration
-            // fails, and this Count access then throws.
-            if (serialConverters.Count == 0)
+            // fails, which ends the search here as well.
+            if (serialConverters == null || serialConverters.Count == 0)
             {
                 return; // no known USB devices are connected
             }
@@ -347,13 +347,14 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         /// <summary>
         /// Asks for one GUID first; if the class maps to more, asks again with an array of the
-        /// reported size. Returns null when the first call fails.
+        /// reported size. Returns null when the first call fails for any reason other than a short
+        /// array.
         /// </summary>
         private static Guid[] GetClassGUIDs(string className)
         {
             uint requiredSize = 0; // size reported back
             var guids = new Guid[1];
-            if (SetupDiClassGuidsFromName(className, ref guids[0], 1, out requiredSize))
+            if (SetupDiClassGuidsFromName(className, ref guids[0], 1, out requiredSize) || requiredSize > 1)
             {
                 if (requiredSize > 1)
                 {
