@@ -149,7 +149,7 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
 
         /// <summary>
         /// Zip-based DSP800 updater that can apply a bridge firmware first and toggles password
-        /// protection around each flash.
+        /// protection around the whole update.
         /// </summary>
         internal class UpdateDSP800DeviceFirmwareZip : UpdateSnGDeviceFirmwareZip
         {
@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
                 // the caller passed.
                 isResetDevice = isResetDevice || m_UpdateFile.ProductVersion.Version.Major < 2;
                 // Remembers the starting protection state. It decides whether protection is
-                // restored after each flash and feeds ReEnablePasswordProtectionFailed.
+                // restored after the last flash and feeds ReEnablePasswordProtectionFailed.
                 m_PasswordProtectedBeforeFWUpgrade = m_DeviceAction.PasswordProtected;
 
                 // If protection cannot be lifted, the update is not started at all.
@@ -253,18 +253,19 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
                     // overwrite it. It is restored afterwards so the original cause is reported.
                     DeviceActionStatus status = DeviceActionStatus.Clone(m_DeviceAction.Status);
                     RecoverFromUpdateMode(); //Recover from Updatemode, because of timeoutException or CommuncationError occur
-                    // Protection was lifted before this flash, so it is restored here. When there
-                    // is also a bridge, this toggles once per flash.
+                    // Protection was lifted before this flash, so it is restored here. No further
+                    // flash follows a failure, so this also applies after a failed bridge.
                     if (m_PasswordProtectedBeforeFWUpgrade && !ChangeAccessProtection())
                     {
                         m_DeviceAction.Status.SetFromOtherStatusObject(status);
                         return false;
                     }
                     m_DeviceAction.Status.SetFromOtherStatusObject(status);
+                    return false;
                 }
                 else
                 {
-                    if (m_PasswordProtectedBeforeFWUpgrade && !ChangeAccessProtection())
+                    if (m_PasswordProtectedBeforeFWUpgrade && !bridgeFw && !ChangeAccessProtection())
                     {
                         return false;
                     }
@@ -276,8 +277,8 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
                             PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK);
                     }
                 }
-                // A flash failure still returns true once recovery and re-protection went through,
-                // so Execute goes on to the main firmware.
+                // Only a successful flash reaches this point, so Execute may go on to the main
+                // firmware.
                 return true;
             }
 
