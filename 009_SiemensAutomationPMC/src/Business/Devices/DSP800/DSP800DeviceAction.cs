@@ -165,15 +165,15 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800
       public override PasswordValidationResult PasswordValidation(String enteredPassword, int count = 0, int sum = 0)
       {
          int i;
-         // The password must be exactly four characters that parse as an integer.
-         if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !int.TryParse(enteredPassword, out i)))
+         // The password must be exactly four characters that parse as a non-negative integer.
+         if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !int.TryParse(enteredPassword, out i) || i < 0))
          {
             Status.SetError<DeviceActionError.PasswordRejectedError>();
             return PasswordValidationResult.Invalid;
          }
 
-         // Four digits always fit a ushort (max 9999); a leading sign like "-123" passes TryParse
-         // but throws here.
+         // Four digits always fit a ushort (max 9999); a negative value like "-123" was rejected
+         // above.
          var genericPassword = Convert.ToUInt16(enteredPassword);
 
          var address_command = DeviceCommandFactory.CreatePasswordTest(this, genericPassword);
