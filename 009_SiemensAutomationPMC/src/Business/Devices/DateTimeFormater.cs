@@ -148,8 +148,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         if ( device != null )
         {
           df = device.GetDateFormatValue();
-          // Maps the full patterns 0, 1 and 2 to their date-only versions 3, 4 and 5. Indexes 6
-          // and 7 stay as they are, so index 6 still prints the time.
+          // Maps the full patterns 0, 1, 2 and 6 to their date-only versions 3, 4, 5 and 7.
           if ( df == 0 ) // DDMMYYYY
           {
             df = 3;
@@ -161,6 +160,10 @@ namespace Siemens.Automation.PMC.Business.Devices
           if ( df == 2 ) //YYYMMDD
           {
             df = 5;
+          }
+          if ( df == 6 ) //DD/MM/YYYY
+          {
+            df = 7;
           }
         }
         else
