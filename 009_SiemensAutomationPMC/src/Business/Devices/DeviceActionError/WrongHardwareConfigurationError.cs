@@ -12,9 +12,9 @@ namespace Siemens.Automation.PMC.Business.Devices.DeviceActionError
         #region Members
         public override string Text
         {
-            // The device text is inserted twice: once in the inner format of the resource, and
-            // again as {0} of the outer format.
-            get { return string.Format(DeviceAction.FeedbackComposer.FormatNewline(string.Format(Resource.ErrorMsgWrongHardwareConfiguration_CAT_MESSAGE, DeviceAction.Device.Text)), DeviceAction.Device.Text, DeviceAction.FeedbackComposer.ActionCannotProcess); }
+            // The device text is inserted as {0} and the action text as {1} of the resource
+            // format.
+            get { return string.Format(DeviceAction.FeedbackComposer.FormatNewline(Resource.ErrorMsgWrongHardwareConfiguration_CAT_MESSAGE), DeviceAction.Device.Text, DeviceAction.FeedbackComposer.ActionCannotProcess); }
         }
 
         public override string Details
