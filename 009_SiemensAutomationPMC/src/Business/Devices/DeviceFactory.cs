@@ -26,14 +26,17 @@ namespace Siemens.Automation.PMC.Business.Devices
             get { return m_Enabled; }
             set
             {
-                // Enabling starts every queued task; setting true twice would call Start again on
-                // tasks already started, which throws InvalidOperationException.
+                // Enabling starts every queued task that has not been started yet; tasks already
+                // started are skipped.
                 m_Enabled = value;
                 if (m_Enabled)
                 {
                     foreach (var tuple in m_CreatorQueue)
                     {
-                        tuple.Item2.Start();
+                        if (tuple.Item2.Status == TaskStatus.Created)
+                        {
+                            tuple.Item2.Start();
+                        }
                     }
                 }
             }
