@@ -34,9 +34,13 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             foreach (XElement propertyElement in rootElement.Elements())
             {
-                // A missing "n" attribute throws NullReferenceException; an unknown name depends
-                // on what Get returns for it.
+                // A missing "n" attribute throws NullReferenceException; a name with no matching
+                // property is skipped, so older files still load.
                 IProperty property = device.ParameterSetProperties.Get<IProperty>(propertyElement.Attribute("n").Value);
+                if (property == null)
+                {
+                    continue;
+                }
 
                 // The value text is parsed with the property's own scale, so it must be in the
                 // format ToSaveString wrote.
