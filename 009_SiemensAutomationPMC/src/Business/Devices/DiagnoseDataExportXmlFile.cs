@@ -1,6 +1,7 @@
 namespace Siemens.Automation.PMC.Business.Devices
 {
     using System;
+    using System.Globalization;
     using System.Linq;
     using System.Xml.Linq;
 
@@ -26,8 +27,8 @@ namespace Siemens.Automation.PMC.Business.Devices
                 new XAttribute("xmlns", xmlns.NamespaceName),
                 new XAttribute("version", @"1.1"),
                 new XElement(xmlns + "Created",
-                             new XElement(xmlns + "Date", DateTime.Now.ToString( @"yyyy-MM-dd" )),
-                             new XElement(xmlns + "Time", DateTime.Now.ToString( @"HH:mm:sszzz" ))),
+                             new XElement(xmlns + "Date", DateTime.Now.ToString( @"yyyy-MM-dd", CultureInfo.InvariantCulture )),
+                             new XElement(xmlns + "Time", DateTime.Now.ToString( @"HH:mm:sszzz", CultureInfo.InvariantCulture ))),
                 new XElement(xmlns + "Group"),
                 new XElement(xmlns + "Data")));
 
