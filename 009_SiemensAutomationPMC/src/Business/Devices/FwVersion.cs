@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 return true;
             }
             // Only major and minor are compared. For example, "4.2.1" matches a list item "4.2.3".
-            return firmwareCollection.Items.ToArray().Any(x => this.Compare(((DropDownListItem)x).ValueMember , toVersion.Version.ToString()));
+            return toVersion.Version != null && firmwareCollection.Items.ToArray().Any(x => this.Compare(((DropDownListItem)x).ValueMember , toVersion.Version.ToString()));
         }
 
         private bool Compare(string first, string second)
