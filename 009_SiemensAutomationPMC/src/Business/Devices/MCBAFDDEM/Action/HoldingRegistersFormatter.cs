@@ -92,9 +92,13 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
         /// </summary>
         private List<UInt16> SwapTimestampedRegisters(int quantity)
         {
-            // SwapRegisters throws unless the list holds exactly the given number of registers, so
-            // the timestamp step runs only on a two-register list.
-            List<UInt16> swapped = SwapRegisters(quantity);
+            // Only the first registers form the value; they are swapped here, and the timestamp
+            // step appends the registers that follow them.
+            List<UInt16> swapped = new List<UInt16>();
+            for (int i = 0; i < quantity; i++)
+            {
+                swapped.Add(SwapRegisterBytes(registers[(quantity - 1) - i]));
+            }
             SwapTimestamp(swapped);
             return swapped;
         }
