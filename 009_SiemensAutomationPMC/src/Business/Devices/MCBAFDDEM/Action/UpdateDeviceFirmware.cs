@@ -78,9 +78,11 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
                     }
                 }
 
-                // If the read fails and leaves a non-network error, deviceFw may be unset when it
-                // is converted here.
-                string mSvString = new PmcVersion(TransportValueConverter.TransportValueToCrumbs(deviceFw)).SalesVersionString;
+                // If the read fails, deviceFw may be unset, and the invalid version is shown
+                // instead.
+                string mSvString = deviceFw != null
+                    ? new PmcVersion(TransportValueConverter.TransportValueToCrumbs(deviceFw)).SalesVersionString
+                    : PmcVersion.Invalid.SalesVersionString;
                 
                 return string.Format(catMessage, mSvString, m_UpdateFile.ProductVersion.ToString());
             }
@@ -92,8 +94,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
             {
                 return false;
             }
-            base.DeviceValidation();
-            return true;
+            return base.DeviceValidation();
         }
         /// <summary>
         /// Order matters: the file must be picked and loaded before CheckFirmware and
@@ -245,13 +246,13 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
         private bool CheckFirmware()
         {
             // Only a package whose first module has the device code "5SV6 COM AFDD" is accepted.
-            if (m_TargetFirmware != null && m_TargetFirmware[0].MDeviceCode != "5SV6 COM AFDD")
+            if (m_TargetFirmware == null || m_TargetFirmware[0].MDeviceCode != "5SV6 COM AFDD")
             {
                 Status.SetError<WrongUpdatePackageError>();
                 return false;
             }
-            // A chosen file must have the .fwp extension.
-            if ((FilePath.IsNotNullOrEmpty()) && (Path.GetExtension(FilePath) != ".fwp"))
+            // A chosen file must have the .fwp extension, in any case.
+            if ((FilePath.IsNotNullOrEmpty()) && !string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<WrongUpdatePackageNoDowngradeError>();
                 return false;
@@ -536,7 +537,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBAFDDEM.Action
                 SendCancelcommand();
                 return 1;
             }
-            else if (feedback != null)
+            else if (feedback?.Result != null)
             {
                 var result = TransportValueConverter.TransportValueToCrumbs(feedback.Result);
                 percentage = Convert.ToInt32(result[1] * 0.4);
