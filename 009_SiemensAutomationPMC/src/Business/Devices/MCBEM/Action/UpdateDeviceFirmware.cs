@@ -90,8 +90,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action
             {
                 return false;
             }
-                base.DeviceValidation();
-                return true;
+                return base.DeviceValidation();
         }
 
         protected override bool Confirmation()
@@ -210,19 +209,24 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action
                 return false;
             }
             m_TargetFirmware = GetDeviceFirmwareFile();
+            if (m_TargetFirmware == null)
+            {
+                Status.SetError<DeviceActionError.WrongUpdatePackageError>();
+                return false;
+            }
             return true;
         }
         private bool CheckFirmware()
         {
             // Only the first module in the package is compared with the expected device code; a
-            // null list passes this check.
+            // null list was already rejected by LoadFirmwareFile.
             if ((m_TargetFirmware != null) && ((m_TargetFirmware[0].MDeviceCode != "5SL6 COM MCB")))
             {
                 Status.SetError<DeviceActionError.WrongUpdatePackageError>();
                 return false;
             }
-            // An empty path passes; any other extension than .fwp is rejected.
-            if ((StringExtensions.IsNotNullOrEmpty(FilePath)) && (Path.GetExtension(FilePath) != ".fwp"))
+            // An empty path passes; any other extension than .fwp, in any case, is rejected.
+            if ((StringExtensions.IsNotNullOrEmpty(FilePath)) && !string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<DeviceActionError.WrongUpdatePackageNoDowngradeError>();
                 return false;
@@ -231,8 +235,8 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action
         }
 
         /// <summary>
-        /// Copies every module of the package; any exception while reading them yields null, and
-        /// CheckFirmware lets null pass.
+        /// Copies every module of the package; any exception while reading them yields null, which
+        /// LoadFirmwareFile rejects.
         /// </summary>
         private List<SnGFirmwareFile> GetDeviceFirmwareFile()
         {
@@ -569,7 +573,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action
 
             private List<ushort> SwapTimestampedRegisters(int quantity)
             {
-                var swapped = SwapRegisters(quantity);
+                var swapped = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
                 SwapTimestamp(swapped);
                 return swapped;
             }
@@ -893,7 +897,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM.Action
                 SendCancelcommand();
                 return (byte)0x1;
             }
-            if (gatewayStatus != null)
+            if (gatewayStatus?.Result != null)
             {
                 var gValue = TransportValueConverter.TransportValueToCrumbs(gatewayStatus.Result);
                 percentage = Convert.ToInt32(gValue[1] * 0.4);
