@@ -43,7 +43,10 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
 
             // If the dialog result is OK, write the new output control values to the device
             if (digitalOutputsDialog.DigitalOutputCollection.Count == 0)
+            {
+                ((System.Windows.Forms.Form)digitalOutputsDialog).Dispose();
                 return;
+            }
 
             double step = Convert.ToDouble(100) / Convert.ToDouble(digitalOutputsDialog.DigitalOutputCollection.Count +1);
 
@@ -74,6 +77,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
                 outs[((IProperty)instance.CustomParam).Name] = instance.Value ? DeviceCommandFactory.RemoteOutputCommands.Activate : DeviceCommandFactory.RemoteOutputCommands.Deactivate;
                 ProgressBarDialog.PerformStep(step);
             }
+            ((System.Windows.Forms.Form)digitalOutputsDialog).Dispose();
 
             if (Device.Handle.Communication.PCInterface == "OverTD")
             {
@@ -157,6 +161,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             digitalOutputsDialog = new ChangingDigitalOutputs(m_DigitalOutputs);
             if (((System.Windows.Forms.Form)digitalOutputsDialog).ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
+                ((System.Windows.Forms.Form)digitalOutputsDialog).Dispose();
                 Status.Reset();
                 return false;
             }
