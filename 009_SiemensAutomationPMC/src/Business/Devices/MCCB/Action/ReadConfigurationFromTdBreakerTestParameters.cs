@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
         }
 
         /// <summary>
-        /// Unlike GetIM0Data, this path uses the stored words without swapping bytes.
+        /// Like GetIM0Data, this path swaps the bytes of the stored words before use.
         /// </summary>
         protected override bool TryGetIm0Data(string im0DataName, out IMData imData)
         {
@@ -119,7 +119,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB.Action
             var im0DeviceProperty = Device.ParameterSetProperties.Get<ICompound>(im0DataName);
             if (im0DeviceProperty != null && GetDataFromBreakerParameter(im0DeviceProperty, out data))
             {
-                imData = IMData.Create(new BigEndianUShortArray(data));
+                imData = IMData.Create(new BigEndianUShortArray(SwapBytes(data)));
             }
             return !imData.IsNullObject;
         }
