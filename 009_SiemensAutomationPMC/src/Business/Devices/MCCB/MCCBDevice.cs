@@ -650,7 +650,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             switch (property.DropDownListName)
             {
                 case "DDC_Market":
-                    return BreakerVariants.GetFrameSizeValueMembers(ProductRange).Any() == false;
+                    return BreakerVariants.GetFrameSizeValueMembers(property.Value.ToInt()).Any() == false;
                 case "DDC_FrameSize":
                     return BreakerVariants.GetEtuTypeValueMembers(ProductRange, property.Value.ToInt()).Any() == false;
                 case "ETU_TYPE":
