@@ -680,7 +680,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
             validationParams.IsSeoAvailable = !value.IsNull && IsSeoAvailable();
             validationParams.IsPidoAvailable = IsPidoAvailable();
 
-            // The COM module is optional. If it is absent, Com stays 0 and ImDataCom stays null.
+            // The COM module is optional. If it is absent, Com stays 0 and ImDataCom stays unset.
             // Later code reads ImDataCom only when Com is not 0.
             if (TryGetIm0Data("COM_ACC_IM0_DATA", out ImData))
             {
@@ -725,13 +725,17 @@ namespace Siemens.Automation.PMC.Business.Devices.MCCB
                 }
                 else if (Device.Handle.Communication.PCInterface != "---")
                 {
-                    minimalBdsVersion = (validationParams.ImDataCom.SoftwareRevision.Function > 4) ||
+                    minimalBdsVersion = validationParams.Com == 0 ||
+                                      (validationParams.ImDataCom.SoftwareRevision.Function > 4) ||
                                       (validationParams.ImDataCom.SoftwareRevision.Function == 4 && validationParams.ImDataCom.SoftwareRevision.Revision >= 2);
                     // VersionBds is only set in DeviceValidation when a gateway parent exists and
                     // the interface is not OverTD or OverTD400. Without a gateway it stays null
-                    // and this Split throws.
-                    var bdsSplit = validationParams.VersionBds.Split('.').Select(x => int.Parse(x)).ToArray();
-                    minimalBdsVersion &= bdsSplit[0] > 4 || (bdsSplit[0] == 4 && bdsSplit[1] >= 2);
+                    // and no gateway version is checked.
+                    if (validationParams.VersionBds.IsNotNullOrEmpty())
+                    {
+                        var bdsSplit = validationParams.VersionBds.Split('.').Select(x => int.Parse(x)).ToArray();
+                        minimalBdsVersion &= bdsSplit[0] > 4 || (bdsSplit[0] == 4 && bdsSplit[1] >= 2);
+                    }
                 }
 
                 // Only an ETU without an EFB and with market value 1 is probed for an MMB. The EFB
