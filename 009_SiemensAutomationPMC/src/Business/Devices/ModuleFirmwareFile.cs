@@ -78,6 +78,11 @@ namespace Siemens.Automation.PMC.Business.Devices
 				isValid = false;
 				return false;
 			}
+			catch (ArgumentOutOfRangeException)
+			{
+				isValid = false;
+				return false;
+			}
 
 			// If we reached this point, the module file is compatible with no known device family.
 			return false;
