@@ -20,7 +20,16 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1020.Action
 			// ignores any edits made in it.
 			List<IChannel> channels = Device.GetResetableCounterList(true);
 			m_DailyWorkCounters = new SetCountersForm(channels,false);
-			if (m_DailyWorkCounters.ShowDialog() != DialogResult.OK)
+			DialogResult result;
+			try
+			{
+				result = m_DailyWorkCounters.ShowDialog();
+			}
+			finally
+			{
+				m_DailyWorkCounters.Dispose();
+			}
+			if (result != DialogResult.OK)
 			{
 				Status.IsCancelled = true;
 				return false;
