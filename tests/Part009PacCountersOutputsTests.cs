@@ -220,7 +220,7 @@ namespace PowerConfig.Tests
         [Fact]
         public void Pac1600TariffIsSwitched()
         {
-            StartDevice("PAC1600", "7KT1665", string.Concat(Enumerable.Range(400, 10).Select(x => "holding " + x + " 0\n")) + "holding 16640 0\nholding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20482 0\nholding 20483 0\n");
+            StartDevice("PAC1600", "7KT1665", string.Concat(Enumerable.Range(400, 10).Select(x => "holding " + x + " 0\n")) + "holding 16640 0\nholding 16895 0\nholding 20479 0\nholding 20480 0\nholding 20481 0\nholding 20482 0\nholding 20483 0\n");
             Device device = CreateDevice(TypeId.PAC1600, true);
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
 
@@ -231,8 +231,9 @@ namespace PowerConfig.Tests
             });
 
             Assert.False(tariff.Status.IsProblematic || tariff.Status.IsCancelled, tariff.Status.ToString());
-            // the PAC1600 master sends every write as the selected menu parameter's content (its register 20484, 20483 on the wire)
-            Assert.Equal((ushort)2, m_Device.HoldingRegisters[20483]);
+            // the tariff register 0x4200 (16895 on the wire), not the content of whatever menu parameter was selected last
+            Assert.Equal((ushort)2, m_Device.HoldingRegisters[16895]);
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[20483]);
         }
 
         /// <summary>

@@ -251,7 +251,14 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600.Modbus
             }
             lock (CommunicationMaster.Transport)
             {
-                MenuIndexParser(startAddress);
+                if (!MenuIndexParser(startAddress))
+                {
+                    // A plain register address is written directly, without any menu selection.
+                    var directRequest = new WriteMultipleRegistersRequest(this.CommunicationMaster.SlaveId, this.CommunicationMaster.ResponseTimeout, (UInt16)(startAddress.RegisterAddress - 1), command.ToUShorts());
+                    var directAsyncResult = this.CommunicationMaster.Transport.BeginRequest(directRequest, null);
+                    response = this.CommunicationMaster.Transport.EndRequest(directAsyncResult);
+                    return new ModbusResponseWithData<ushort[]>(response, (ushort[])null);
+                }
                 // Up to 5 passes, but a new pass starts only when the last state is Received. Any
                 // other failure state ends the loop and is returned.
                 for (int retryCount = 5; ; retryCount--)
