@@ -354,7 +354,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600
                 pwdCheck = this.getFirstPassword();
             }
 
-            if (Convert.ToUInt16(password == "" ? "11111" : password) == pwdCheck)
+            ushort candidate;
+            if (ushort.TryParse(password == "" ? "11111" : (password ?? "0"), out candidate) && candidate == pwdCheck)
             {
                 return true;
             }
@@ -391,18 +392,20 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600
                 return true;
             }
 
-            var passwordDialog = new PasswordDialog(this, PasswordDialog.State.Default, false);
-            if (passwordDialog.ShowDialog() != System.Windows.Forms.DialogResult.Yes)
+            using (var passwordDialog = new PasswordDialog(this, PasswordDialog.State.Default, false))
             {
-                Status.IsCancelled = true;
-                return false;
-            }
+                if (passwordDialog.ShowDialog() != System.Windows.Forms.DialogResult.Yes)
+                {
+                    Status.IsCancelled = true;
+                    return false;
+                }
 
-            if (this.CheckDisplayPassword(passwordDialog.Password))
-            {
-                passwordHandler.SetPassword(passwordDialog.Password, passwordDialog.SavePassword, passwordDialog.ReusePassword);
-                this.Device.Password = passwordDialog.Password;
-                return true;
+                if (this.CheckDisplayPassword(passwordDialog.Password))
+                {
+                    passwordHandler.SetPassword(passwordDialog.Password, passwordDialog.SavePassword, passwordDialog.ReusePassword);
+                    this.Device.Password = passwordDialog.Password;
+                    return true;
+                }
             }
 
             FeedbackHandler.Show(Resource.WrongPasswordEntered, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
@@ -465,7 +468,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1600
                     return DeviceAction.PasswordValidationResult.Invalid;
                 }
 
-                ushort pa = Convert.ToUInt16(enteredPassword);
+                ushort pa;
+                if (!ushort.TryParse(enteredPassword, out pa))
+                {
+                    return DeviceAction.PasswordValidationResult.Invalid;
+                }
 
                 if (pa >= 1 && pa < 10000)
                 {
