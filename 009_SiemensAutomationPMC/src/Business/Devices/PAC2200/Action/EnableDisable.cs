@@ -209,7 +209,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200.Action
 			{
 				return WaitingDialogResult.Running;
 			}
-			else if ((globalDeviceStatus7.GetBitCrumbValue(localDeviceStatus) == 1) != this.m_PasswordProtectionHandler.ModbusProtected)
+			this.ReceiveFromDevice(globalDeviceStatus7.Compound, out transportValue);
+			if (this.Status.IsProblematic || transportValue == null)
+			{
+				return WaitingDialogResult.Failed;
+			}
+			var globalDeviceStatus = TransportValueConverter.TransportValueToUInt32(transportValue);
+			if ((globalDeviceStatus7.GetBitCrumbValue(globalDeviceStatus) == 1) != this.m_PasswordProtectionHandler.ModbusProtected)
 			{
 				return WaitingDialogResult.Failed;
 			}
