@@ -28,6 +28,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             m_DailyWorkCounters =  new SetCountersForm(energyCounterList,false);
 
             var dialogResult = m_DailyWorkCounters.ShowDialog();
+            m_DailyWorkCounters.Dispose();
             if (dialogResult != System.Windows.Forms.DialogResult.OK)
             {
                 Status.IsCancelled = true;
@@ -48,6 +49,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             m_DailyWorkCounters.ResetAllCounters();
             m_DailyWorkCounters.SetAllActive(true);
             SetCounters(m_DailyWorkCounters);
+            m_DailyWorkCounters.Dispose();
         }
 
     }
