@@ -28,6 +28,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
             if (dialogResult != System.Windows.Forms.DialogResult.OK)
             {
                 Status.IsCancelled = true;
+                m_DailyWorkCounters.Dispose();
                 return false;
             }
             return true;
@@ -36,7 +37,14 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
         public override void Execute()
         {
             // Writes the counter values and selections made in the confirmation dialog.
-            SetCounters(m_DailyWorkCounters);
+            try
+            {
+                SetCounters(m_DailyWorkCounters);
+            }
+            finally
+            {
+                m_DailyWorkCounters.Dispose();
+            }
         }
     }
 }
