@@ -419,10 +419,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
                 }
             }
 
-            // A timeout here leaves Status without an error, so FinalizeAction's success message
-            // depends only on earlier status.
+            // A timeout here records a timeout error, so FinalizeAction shows no success message.
             if (waiting2)
             {
+                Status.SetError<TimeoutError>();
                 ProgressBarDialog.SetCurrentProgress(100.0, Resource.ActUpdDev_Interrupted);
                 return;
             }
