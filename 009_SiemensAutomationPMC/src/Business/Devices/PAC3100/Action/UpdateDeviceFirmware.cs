@@ -376,9 +376,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100.Action
                 }
             }
 
-            // On a timeout here the progress shows as interrupted, but no error is set on Status.
+            // On a timeout here the progress shows as interrupted and a timeout error is set on Status.
             if (waiting2)
             {
+                Status.SetError<TimeoutError>();
                 ProgressBarDialog.SetCurrentProgress(100.0, Resource.ActUpdDev_Interrupted);
                 return;
             }
