@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3100
             {
                 // The number of languages is parsed from the device's own parameter value, so the
                 // list holds only the languages this device reports.
-                int count = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>("Language_NumberOfLanguages").ToString());
+                int count = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>("Language_NumberOfLanguages").Value.ToString());
                 var list = new List<string>(count);
 
                 for (int i = 0; i < count; i++)
