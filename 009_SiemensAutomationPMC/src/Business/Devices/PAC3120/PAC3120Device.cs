@@ -102,7 +102,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3120
                     var supportedLanguages = new System.Collections.Generic.List<string>();
                     // The language list holds exactly the count reported by the device, read from
                     // Language_LanguageId_0 up to count-1; a non-numeric count throws.
-                    var numberofLanguages = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>(Params.Language_NumberOfLanguages).ToString());
+                    var numberofLanguages = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>(Params.Language_NumberOfLanguages).Value.ToString());
                     for (int langcount=0; langcount < numberofLanguages; langcount++ )
                     {
                         supportedLanguages.Add(ParameterSetProperties.GetByCompareId<IProperty>(string.Format("Language_LanguageId_{0}", langcount)).Value.ToString());
