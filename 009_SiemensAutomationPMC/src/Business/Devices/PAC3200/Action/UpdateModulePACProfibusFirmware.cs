@@ -109,11 +109,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
          int numWrittenBlocks = 0;
          int resersCount = 0;
 
-         // This command must succeed before any packet is sent; on failure the method returns
-         // without setting an error status.
+         // This command must succeed before any packet is sent; on failure the method sets an
+         // error status and returns.
          var returnvalue = Master.WriteSingleRegister((new Address(65307)), (new ActionCommand(41)));
          if (returnvalue.CallState != CallStateEnum.Finished)
          {
+            Status.SetError<DeviceActionError.TimeoutError>();
+            ProgressBarDialog.SetCurrentProgress(100, Siemens.Automation.PMC.Properties.Resource.ActUpdDev_Interrupted);
             return;
          }
 
