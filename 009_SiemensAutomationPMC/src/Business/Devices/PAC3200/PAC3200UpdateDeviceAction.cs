@@ -102,13 +102,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200
 					waitTime--;
 				}
 				waitTimeout--;
-				// After the dialog is closed on timeout, the loop keeps polling until the slot
-				// matches or Master becomes null.
+				// After the dialog is closed on timeout, polling stops.
 				if (waitTimeout <= 0)
 				{
 					mTimeout = true;
 					mNewSlotInfo = null;
 					progressForm.Close(DialogResult.Abort);
+					return;
 				}
 				// Progress is the share of the init time elapsed. With an init time of 30 and 12 s
 				// left, it shows (30-12)*100/30 = 60 %.
@@ -136,7 +136,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200
 			var form = new PercentageProgressBar(Resource.ActUpdModulStillInitializingDialog, ProgressBarUpdateMode.Manual, 0, 100, this);
 			form.SetCurrentProgress(0, Resource.ActUpdModulStillInitializing);
 			//start synchronization thread
-			var progressThread = new Thread(DoFinalizeAction) { CurrentCulture = Application.CurrentCulture, CurrentUICulture = Application.CurrentCulture, IsBackground = true };
+			var progressThread = new Thread(DoFinalizeAction) { CurrentCulture = Application.CurrentCulture, CurrentUICulture = Thread.CurrentThread.CurrentUICulture, IsBackground = true };
 			progressThread.Start(form);
 
 			//show dialog
