@@ -67,6 +67,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action {
                                          PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning,
                                          PmcFeedbackBoxAcceptButton.OK);
                 }
+                dialog.Dispose();
 
                 // Reset so errors from the dialog's own communication are not reported as the
                 // action's result.
