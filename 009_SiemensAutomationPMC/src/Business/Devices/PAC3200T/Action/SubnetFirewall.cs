@@ -61,6 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action {
                                                       c_CommandAddress);
 
                 dialog.ShowDialog();
+                dialog.Dispose();
 
                 // Status is reset after the dialog so that the dialog's reads and writes do not
                 // decide the outcome.
