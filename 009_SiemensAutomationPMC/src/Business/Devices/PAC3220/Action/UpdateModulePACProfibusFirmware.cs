@@ -343,7 +343,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 
             Thread thrd = new Thread(DoFinalizeAction);
             thrd.CurrentCulture = Application.CurrentCulture;
-            thrd.CurrentUICulture = Application.CurrentCulture;
+            thrd.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
             thrd.IsBackground = true;
             thrd.Start(progressBar);
             progressBar.ShowDialog();
@@ -390,6 +390,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
                 if (!SendToDevice(new Address(65307), new ActionCommand(UpdateCommandEnd)))
                 {
                     mFailed = true;
+                    progressBar.Close(DialogResult.Abort);
                     return;
                 }
                 mNewSlotInfo = GetSlotOccupancy();
