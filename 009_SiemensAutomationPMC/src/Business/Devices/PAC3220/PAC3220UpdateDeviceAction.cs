@@ -125,6 +125,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220
 					mTimeout = true;
 					mNewSlotInfo = null;
 					progressBar.Close(DialogResult.Abort);
+					return;
 				}
 				progressBar.SetCurrentProgress((double)((mApproxModulInitTime - remainingInitTime) * 100) / (double)mApproxModulInitTime, Resource.ActUpdModulStillInitializing);
 				// The wait stops when the connection is gone, and the dialog then closes as OK.
@@ -156,7 +157,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220
 			new Thread(DoFinalizeAction)
 			{
 				CurrentCulture = Application.CurrentCulture,
-				CurrentUICulture = Application.CurrentCulture,
+				CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
 				IsBackground = true
 			}.Start(percentageProgressBar);
 			percentageProgressBar.ShowDialog();
@@ -183,8 +184,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220
 
 		protected virtual void GetUpdatedFWVersion()
 		{
-			// Writes only slot 1's new revision into the project, so it requires mNewSlotInfo to
-			// be filled. After a timeout it is null.
+			// Writes only slot 1's new revision into the project. After a timeout mNewSlotInfo is
+			// null and nothing is written.
+			if (mNewSlotInfo == null)
+			{
+				return;
+			}
 			Device.ParameterSetProperties.Get<IProperty>("Slot1_ModuleInfo_FirmwareRevision").SetValueRaw(mNewSlotInfo[1].Im0Data.SoftwareRevision.SalesVersionString);
 		}
 
