@@ -86,8 +86,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
         public override bool DeviceValidation()
         {
-            // The base result is ignored; only the SNTP check decides.
-            base.DeviceValidation();
+            // The base validation must pass before the SNTP check is made.
+            if (!base.DeviceValidation())
+            {
+                return false;
+            }
 
             //Check whether SNTP is turned on.
             if (false == CheckSNTPMode())
