@@ -119,8 +119,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     this.WriteSumToFile();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                FeedbackHandler.Show(ex.Message, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
             }
             this.ProgressBarDialog.PerformStep(100.0);
         }
@@ -172,10 +173,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 DateTime dateTime = time1.AddDays(-1.0);
                 dailyEnergyCounters.endDate = dateTime;
                 this.tarifStartID = this.ConvertToULong(this.startDate);
+                int entryCount = this.workCountEntries.Count;
                 this.SumAllChannels(master);
-                // Relies on SumAllChannels having added an entry. After a network failure Last()
-                // either throws on an empty list or re-dates an earlier month's entry.
-                this.workCountEntries.Last<WorkCountEntry>().DateTime = this.startDate;
+                // Only re-dates the entry when SumAllChannels has added one for this month.
+                if (this.workCountEntries.Count > entryCount)
+                    this.workCountEntries.Last<WorkCountEntry>().DateTime = this.startDate;
                 this.ProgressBarDialog.PerformStep(step);
             }
         }
@@ -207,9 +209,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 if (modbusResponseWithData.CallState != CallStateEnum.NetworkBroken && modbusResponseWithData.CallState != CallStateEnum.Timeout && modbusResponseWithData.CallState != CallStateEnum.CorruptedDataReceived)
                 {
                     this.WorkCountEntryResultSet(modbusResponseWithData.Result, modbusResponseWithData.ResponseData[3]);
-                    // The device can return fewer or more records than remain. If a response is
-                    // usable but holds no records, days never drops and the loop repeats the same
-                    // request.
+                    // The device can return fewer or more records than remain. A usable response
+                    // with no records ends the loop.
+                    if (modbusResponseWithData.Result.Count == 0)
+                        break;
                     days -= modbusResponseWithData.Result.Count;
 
                     this.ProgressBarDialog.PerformStep(Convert.ToDouble(modbusResponseWithData.Result.Count) * step);
