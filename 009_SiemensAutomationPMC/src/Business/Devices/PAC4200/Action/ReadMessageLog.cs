@@ -137,7 +137,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 TimeZoneInfo timeZoneInfo = TimeZoneReaderFactory.CreateTimeZoneReader(this).ReadTimeZoneInfo();
 
                 // Calculate the number of events
-                uint numberOfEvents = (globalOID - startOID);
+                uint numberOfEvents = startOID > globalOID ? 0 : (globalOID - startOID);
                 ProgressBarDialog.SetMaximum((int)numberOfEvents);
 
                 // Read events in chunks of 10 events
@@ -152,6 +152,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     {
                         this.Status.SetFromCallStateEnum(response1.CallState);
                         return;
+                    }
+
+                    if (response1.Result.Count == 0)
+                    {
+                        break;
                     }
 
                     // Evaluate messages
@@ -207,8 +212,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     }                   
 
                     // Advancing by the returned count, not 10, keeps the OIDs contiguous when the
-                    // device returns a short chunk. An empty chunk adds zero, so the loop repeats
-                    // the same request indefinitely.
+                    // device returns a short chunk. An empty chunk ends the loop above.
                     i += (uint)response1.Result.Count;
                     logger.DebugFormat("PAC4200.ReadMessages.Execute Excute numberOfRecords = {0}", i);
                     startOID += (uint)response1.Result.Count;
