@@ -59,6 +59,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
         res = m_Converter.ConvertFrom(oidConv);
         uint firstMemoryOid = (uint)m_Converter.ConvertTo(res, typeof(uint));
 
+        m_FirstOID = ((IPqDataReader)this).StartOID;
         if (m_FirstOID < firstMemoryOid) {
           m_FirstOID = firstMemoryOid; //don't read events with lower OIDs than the firstMemoryOID (OIDs can be lost because of overflow)
         }
@@ -71,7 +72,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
 
         // The record count is the gap between the oldest and newest OIDs. With first 100 and last
         // 130 it is 30.
-        uint nrOfRecords = lastOID - currentOid;
+        uint nrOfRecords = currentOid <= lastOID ? lastOID - currentOid : 0;
         ProgressBarDialog.SetMaximum((int)nrOfRecords);
 
         const int RECORDS_PER_READ = 10;
@@ -79,13 +80,16 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
         uint loop = 0;
         // The loop uses <=, so it runs until one more block than the gap has been read. Each
         // request asks for RECORDS_PER_READ entries, and the device may return fewer.
-        while (loop <= nrOfRecords) {
+        while (currentOid <= lastOID && loop <= nrOfRecords) {
           logger.DebugFormat("PAC4200.ReadPqData.Execute (currentOid = {0})", currentOid);
 
           IModbusResponseWithData<IList<byte[]>> response2 = myMaster.ReadEventMemory(currentOid, RECORDS_PER_READ);
           if (response2.CallState != CallStateEnum.Finished) {
             Status.SetFromCallStateEnum(response2.CallState);
             return; //*******************************************   return   *******************************
+          }
+          if (response2.Result.Count == 0) {
+            break;
           }
 
           foreach (var data in response2.Result) {
@@ -140,6 +144,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action {
           // any OIDs.
           currentOid += (uint)response2.Result.Count;
         }
+        m_FirstOID = currentOid;
+        ((IPqDataReader)this).StartOID = currentOid;
 
 
         IModbusResponseWithData<ushort[]> response3 = Master.ReadHoldingRegisters(Device.ParameterSetChannels.Get<IAddress>("Counter/Internal/dip counter"));
