@@ -38,6 +38,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             if (m_DailyWorkCounters.ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
                 Status.IsCancelled = true;
+                m_DailyWorkCounters.Dispose();
                 return false;
             }
 
@@ -50,6 +51,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // Relies on Confirmation having filled the form first; if it did not, this passes
             // null.
             SetCounters(m_DailyWorkCounters);
+            m_DailyWorkCounters.Dispose();
         }
 
     }
