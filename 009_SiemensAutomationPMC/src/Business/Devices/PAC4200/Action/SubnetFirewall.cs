@@ -36,6 +36,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 SubnetFirewallDialog dlg = new SubnetFirewallDialog(this, Device.ParameterSetProperties.Get<Properties.IDeviceProperty>("SubnetFirewallProtection"), c_CommandAddress);
 
                 dlg.ShowDialog();
+                dlg.Dispose();
                 this.Status.Reset();
             }
             else
