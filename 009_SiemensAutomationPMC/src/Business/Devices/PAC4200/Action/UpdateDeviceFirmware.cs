@@ -111,7 +111,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         /// Both .fwp and .signed count as signed packages; CheckFirmware and SelectUpdateFile look
         /// only at .fwp.
         /// </summary>
-        private bool IsSignedFirmwareFile => Path.GetExtension(FilePath) == ".fwp" || Path.GetExtension(FilePath) == ".signed";
+        private bool IsSignedFirmwareFile => string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase) || Path.GetExtension(FilePath) == ".signed";
         #endregion
 
         #endregion
@@ -234,7 +234,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // Devices with firmware function 2 or above accept only .fwp packages.
             if (FilePath.IsNotNullOrEmpty() &&
                 m_ImData.SoftwareRevision.Function >= 2 &&
-                Path.GetExtension(FilePath) != ".fwp")
+                !string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 if (!IsQuiet)
                 {
@@ -644,6 +644,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             if (NeedBridgeFirmware() && IsCurrentBootloaderUnsigned())
             {
                 ExecuteBridgeBootloaderUpdate();
+                if (Status.IsProblematic)
+                {
+                    return;
+                }
                 Thread.Sleep(3000); //give the server time to reboot
             }
 
@@ -861,13 +865,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     logger.Info(info.ToString());
                 }
 
-                // A failed block write re-enables protection and returns true, not false, so
-                // Execute continues with the later steps; the error is carried only in Status.
+                // A failed block write re-enables protection and returns false, so Execute stops
+                // before the later steps.
                 if (!SendToDevice(new Address(61202), new ActionCommand(fwblData)))
                 {
                     ReEnableAccessProtectionWithLog(m_PasswordProtectedBeforeFWUpgrade,
                         "Failed to send FW_UPDATE_DATA_ADDRESS." + Status);
-                    return true;
+                    return false;
                 }
 
                 // Block transfer fills 0 to 95 percent; 97 is shown for the reboot step and 100 is
@@ -896,9 +900,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 ReEnableAccessProtectionWithLog(m_PasswordProtectedBeforeFWUpgrade,
                     "Failed to send FW_UPDATE_COMMAND." + Status);
-                // As with a failed block write, a failed update command returns true and leaves
-                // the failure in Status.
-                return true;
+                // As with a failed block write, a failed update command returns false.
+                return false;
             }
 
             return CheckOnlineFw();
