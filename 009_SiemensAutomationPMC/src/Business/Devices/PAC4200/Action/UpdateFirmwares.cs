@@ -218,8 +218,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             }
 
             // Identification is read again after the device answered, and its result is used for
-            // the version check.
-            connect = Master.ReadDeviceIdentification(0, 0);
+            // the version check when that read finishes; otherwise the polled result is used.
+            var reread = Master.ReadDeviceIdentification(0, 0);
+            if (reread.CallState == Protocols.Modbus.CallStateEnum.Finished)
+            {
+                connect = reread;
+            }
             var newBlVersion = GetBlVersionFromDeviceIdentification(connect.Result[2]);
             if (newBlVersion.SalesVersionString == version.SalesVersionString)
             {
