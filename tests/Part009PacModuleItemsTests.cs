@@ -479,7 +479,7 @@ namespace PowerConfig.Tests
         /// device's language pack revision (set registers 64700-64701, the PAC3100's 65320-65321) and the pack's version; the device's
         /// acceptance code (64702-64703, its second word, checked; the PAC3100's 65322, read) matches, and the pack goes to 61802 in
         /// 64-byte blocks (index from 0, count, length, the bytes), the last one (1 of 2, 6 bytes) read back; the PAC4200 sends it
-        /// unanswered (the stand-in's lastblock) and reports the update finished. The PAC3200 first reads its MAC address (63001) and
+        /// unanswered (the stand-in's lastblock) and, run quietly, shows no success box. The PAC3200 first reads its MAC address (63001) and
         /// finds it by the IP-less query (the stand-in's ipless line).
         /// </summary>
         [Theory]
@@ -544,7 +544,7 @@ namespace PowerConfig.Tests
             Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString() + string.Join("|", m_Feedback.Messages));
             Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ActUpdDevLanguagePack_Confirm_Format_CAT_MESSAGE, "V3.1.0", "V3.2.0"), pac3100 ? question : m_Feedback.Messages.First());
             Assert.Equal(new ushort[] { 1, 2, 6, 64 << 8 | 65, 66 << 8 | 67, 68 << 8 | 69, 0 }, Enumerable.Range(61801, 7).Select(x => m_Device.HoldingRegisters[(ushort)x]));
-            if (pac4200) Assert.Equal(Siemens.Automation.PMC.Properties.Resource.ActUpdDevLanguagePack_Finished_Success, m_Feedback.Messages.Last());
+            if (pac4200) Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.ActUpdDevLanguagePack_Finished_Success, m_Feedback.Messages);
         }
 
         /// <summary>

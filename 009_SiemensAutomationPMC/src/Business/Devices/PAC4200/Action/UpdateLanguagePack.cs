@@ -166,9 +166,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
 		protected override void FinalizeAction()
 		{
-			// Success is reported only when no error was set and the post-check still matches the
-			// device.
-			if (!base.Status.IsProblematic && base.ConsistencyChecker.PostCheck())
+			// Success is reported only when no error was set, the post-check still matches the
+			// device and the action is not running quietly.
+			if (!base.Status.IsProblematic && base.ConsistencyChecker.PostCheck() && !IsQuiet)
 			{
 				FeedbackHandler.Show(Resource.ActUpdDevLanguagePack_Finished_Success, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
 			}
