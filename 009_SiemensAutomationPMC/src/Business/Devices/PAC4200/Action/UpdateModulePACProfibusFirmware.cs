@@ -295,7 +295,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 			new Thread(DoFinalizeAction)
 			{
 				CurrentCulture = Application.CurrentCulture,
-				CurrentUICulture = Application.CurrentCulture,
+				CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
 				IsBackground = true
 			}.Start(percentageProgressBar);
 			percentageProgressBar.ShowDialog();
@@ -317,13 +317,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 					remainingInitTime--;
 				}
 				remainingTimeout--;
-				// A timeout closes the dialog but does not leave the loop. The loop keeps polling
-				// until the sync flag clears.
+				// A timeout closes the dialog and ends the polling.
 				if (remainingTimeout <= 0)
 				{
 					mTimeout = true;
 					mNewSlotInfo = null;
 					progressBar.Close(DialogResult.Abort);
+					return;
 				}
 				progressBar.SetCurrentProgress((mApproxModulInitTime - remainingInitTime) * 100 / mApproxModulInitTime, Resource.ActUpdModulStillInitializing);
 				initialized = !GetBitCrumbValue(UpdateActiveSyncFlagAddress);
