@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     byte[] result = new byte[readPosition];
                     Array.Copy(buffer, 0, result, 0, readPosition);
 
-                    if (result[1] == deviceAddress)
+                    if (records != null && result[1] == deviceAddress)
                     {
                         response = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, (ModbusExceptionEnum)0x00, result, records);
                         doFinally = false;
@@ -232,14 +232,21 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 for (; k > 0; k--)
                 {
                     size = ((payLoadLength - offset) / entries);
-                    int bytesReceived = this.network.Read(this.buffer, this.readPosition, size);
-
-                    if (bytesReceived == 0)
+                    int bytesReceived = 0;
+                    while (bytesReceived < size)
                     {
-                        if (logger.IsDebugEnabled)
+                        int read = this.network.Read(this.buffer, this.readPosition + bytesReceived, size - bytesReceived);
+
+                        if (read == 0)
                         {
-                            logger.Debug("GetValues: stream closed.");
+                            if (logger.IsDebugEnabled)
+                            {
+                                logger.Debug("GetValues: stream closed.");
+                            }
+                            throw new EndOfStreamException("GetValues: stream closed.");
                         }
+
+                        bytesReceived += read;
                     }
 
                     byte[] temp = new byte[size];
@@ -251,6 +258,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
             catch (Exception ex)
             {
                 logger.Error("unable to get payloadlength or data identifier ", ex);
+                if (ex is TimeoutException) throw;
+                return null;
             }
             return records;
         }
@@ -300,6 +309,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
             catch (Exception ex)
             {
                 logger.Error("unable to get payloadlength or data identifier ", ex);
+                throw;
             }
             return headerStructs;
         }
