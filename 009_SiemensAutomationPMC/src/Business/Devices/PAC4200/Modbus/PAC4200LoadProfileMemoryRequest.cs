@@ -89,8 +89,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     {
                         // normal answer
                         case PAC4200LoadProfileMemoryRequest.functionCode:
-                            // In a normal answer, the byte after the function code is the echoed
-                            // data identifier.
+                            // In a normal answer, the byte after the function code is the byte
+                            // count.
                             specifiedDataIdentifier = byteAfterFunctionCode;
                             byte numberOfRecords;
                             IList<byte[]> values;
@@ -101,10 +101,11 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                                 Byte[] bufferTemp = new byte[readPosition];
                                 Array.Copy(buffer, 0, bufferTemp, 0, readPosition);
 
-                                // The check compares buffer[1] with the header byte that was
-                                // itself stored from buffer[1] position. If they differ, the
+                                // The check compares the echoed data identifier (buffer[3], after
+                                // the byte count and the data log identifier) with the one sent in
+                                // the request. If they differ, the
                                 // result stays CorruptedDataReceived and the stream is rewound.
-                                if (bufferTemp[1] == specifiedDataIdentifier)
+                                if (bufferTemp[3] == PduFrame[2])
                                 {
                                     result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, ModbusExceptionEnum.None, bufferTemp, values);
                                     resetReadPosition = false;
@@ -226,7 +227,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 numberBytesToRead = 1;
                 readLoops = 0;
                 // get length and check the length to prevent overflow
-                if (readPosition + 1 > 255)
+                if (readPosition + 1 > buffer.Length)
                 {
                     logger.Error("GetValues: reading the object length would overflow the maximum response packet length.");
                     values = null;
@@ -264,7 +265,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     logger.Debug("GetValues: the currently read object length: " + currentObjectLength);
                 }
                 // check the length of the object data to prevent the overflow
-                if (readPosition + currentObjectLength > 255)
+                if (currentObjectLength == 0 || readPosition + currentObjectLength - 1 > buffer.Length)
                 {
                     logger.Error("GetValues: the currently read object length would overflow the maximum response packet length.");
                     values = null;
