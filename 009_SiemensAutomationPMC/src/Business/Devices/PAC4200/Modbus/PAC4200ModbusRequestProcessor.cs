@@ -147,9 +147,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                         return true;
 
                     case Protocols.Modbus.CallStateEnum.ModbusException:
-                        // A Modbus exception is a definite answer from the device, so it counts as
-                        // finished and is not retried.
-                        requestInfo.RequestState = RequestStateEnum.Finished;
+                        // A Modbus exception is a definite answer from the device, so it is not
+                        // retried, but the write did not take place.
+                        requestInfo.RequestState = RequestStateEnum.CommunicationFailed;
                         return true;
 
                     case Protocols.Modbus.CallStateEnum.Timeout:
