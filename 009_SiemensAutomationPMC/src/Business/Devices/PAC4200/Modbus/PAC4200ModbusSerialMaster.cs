@@ -18,6 +18,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
     public class PAC4200ModbusSerialMaster : ModbusSerialMaster, IPAC4200CustomMaster
     {
 
+        private IModbusResponse mPreselectResponse;
+
         public PAC4200ModbusSerialMaster(byte slaveId,IModbusTransport transport) :base(slaveId, transport)
         {
         }
@@ -123,6 +125,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 if (startAddress is ICompound)
                 {
                     this.SendPreselectCommandWithPassword(startAddress, password);
+                    if (mPreselectResponse != null && mPreselectResponse.CallState != CallStateEnum.Finished)
+                    {
+                        return new ModbusResponseWithData<ushort[]>(mPreselectResponse, null);
+                    }
                 }
                 // A non-zero ModbusAddress replaces mSlaveId for this read, and the cast keeps
                 // only its low byte.
@@ -294,6 +300,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
         private void SendPreselectCommandWithPassword(IAddress startAddress, UInt16 password)
         {
             var compound = (ICompound)startAddress;
+            mPreselectResponse = null;
             // 0xFFFF and 0 mean there is no selector, so no preselect is written.
             if (compound.SelectorAddress != 0xFFFF && compound.SelectorAddress != 0)
             {
@@ -304,10 +311,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     compound.SelectorId,
                     password);
 
-                // The preselect result is ignored. The read that follows runs whatever the
-                // outcome.
+                // The preselect result is kept so the caller skips the read when it does not
+                // finish.
                 IAsyncResult ar = mTransport.BeginRequest(request, null);
-                mTransport.EndRequest(ar);
+                mPreselectResponse = mTransport.EndRequest(ar);
             }
         }
     }
