@@ -18,6 +18,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
     /// </summary>
     public class PAC4200ModbusTcpMaster : ModbusTcpMaster, IPAC4200CustomMaster
     {
+        private IModbusResponse mPreselectResponse;
 
         public PAC4200ModbusTcpMaster(byte slaveId,IModbusTransport transport) :base(slaveId, transport)
         {
@@ -135,7 +136,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                 // them and change the selection.
                 if (startAddress is ICompound)
                 {
+                    mPreselectResponse = null;
                     SendPreselectCommandWithPassword(startAddress, password);
+                    if (mPreselectResponse != null && mPreselectResponse.CallState != CallStateEnum.Finished)
+                    {
+                        return new ModbusResponseWithData<ushort[]>(mPreselectResponse, null);
+                    }
                 }
 
                 // A non-zero ModbusAddress on the address replaces this master's slave id. Only
@@ -333,10 +339,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
                     startAddress.PreSelectorId,
                     password);
 
-                // The outcome of the preselect is discarded. The following read runs even if this
-                // write failed or timed out.
+                // The outcome of the preselect is kept, so the caller skips the following read if
+                // this write failed or timed out.
                 IAsyncResult ar = mTransport.BeginRequest(request, null);
-                mTransport.EndRequest(ar);
+                mPreselectResponse = mTransport.EndRequest(ar);
             }
         }
     }
