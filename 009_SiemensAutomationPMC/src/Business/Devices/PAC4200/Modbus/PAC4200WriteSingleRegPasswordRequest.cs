@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
     class PAC4200WriteSingleRegPasswordRequest : ModbusRequest
     {
         private const byte functionCode = 0X66;
-        private const byte exceptionCode = 0xE7;
+        private const byte exceptionCode = 0xE6;
 
         /// <summary>
         /// constructor
