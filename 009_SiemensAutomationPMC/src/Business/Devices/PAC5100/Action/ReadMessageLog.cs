@@ -130,7 +130,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100.Action
             // Registers 6 and 7 of the event block hold the duration in seconds as a float.
             float remainingSeconds = Properties.TypeConverters.TransportValueConverter.TransportValueToFloat(values.Skip(6).Take(2).ToArray());
 
-            uint totalSeconds = (uint)remainingSeconds;
+            ulong totalMilliseconds = (ulong)Math.Round((double)remainingSeconds * 1000);
+            uint totalSeconds = (uint)(totalMilliseconds / 1000);
 
             // Example: 3725.25 s gives totalSeconds 3725, hours 1, minutes 2, seconds 5 and
             // milliseconds 250, shown as "01:02:05.250".
@@ -138,9 +139,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100.Action
             uint minutes = (totalSeconds - hours * 3600) / 60;
             uint seconds = totalSeconds - (hours * 3600 + minutes * 60);
 
-            // The fraction is rounded to whole milliseconds, so 59.9996 s gives 999.6, which
-            // rounds to 1000 and prints as a four-digit field.
-            uint milliseconds = (uint)(Math.Round((remainingSeconds - (float)totalSeconds) * 1000));
+            // The duration is rounded to whole milliseconds before splitting, so 59.9996 s
+            // carries into the seconds and prints as "00:01:00.000".
+            uint milliseconds = (uint)(totalMilliseconds % 1000);
 
             return String.Format("{0}:{1}:{2}.{3}", hours.ToString("00"), minutes.ToString("00"), seconds.ToString("00"), milliseconds.ToString("000"));
         }
