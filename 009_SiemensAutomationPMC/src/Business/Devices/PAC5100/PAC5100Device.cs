@@ -183,7 +183,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC5100
                      break;
                   List<string> items = property.DropDownCollection.Items
                      .Cast<DropDownListItem>().Where(x => !x.IsFiltered(property, property.DropDownListName))
-                     .Where(x => int.Parse(x.ValueMember) / 255 != 2 && int.Parse(x.ValueMember) / 255 != 255)
+                     .Where(x => int.Parse(x.ValueMember) / 256 != 2 && int.Parse(x.ValueMember) / 256 != 255)
                      .Select(x => x.ValueMember).ToList();
                   return DropDownListInstance.Create(property, items);
                }
