@@ -519,10 +519,10 @@ namespace Siemens.Automation.PMC.Business.Devices
 
       // If the primary voltage is so low that the maximum would fall below the minimum, the
       // maximum is taken from the 480 V reference scaled by the transformer ratio. A secondary
-      // voltage of 0 makes the ratio infinite or NaN.
+      // voltage of 0 is treated as a ratio of 1.
       if (val < this.GetMinUphn()) // Max 120% * 480V = 576V (definition for secondary U)
       {
-        val = (this.PrimaryVoltage/this.SecondaryVoltage*PacChannelDescriptor.Us_PH_N_MAXf*1.2f)/m_SquareRoot3; // Max 120% * 480V / sqrt(3)
+        val = (this.GetVoltageRatio()*PacChannelDescriptor.Us_PH_N_MAXf*1.2f)/m_SquareRoot3; // Max 120% * 480V / sqrt(3)
       }
 
       return val;
@@ -532,7 +532,12 @@ namespace Siemens.Automation.PMC.Business.Devices
     {
       // 5% of the 480 V reference, scaled by the primary/secondary ratio. Example: 20000/100 V
       // gives 200*480*0.05 = 4800 V.
-      return (float) (this.PrimaryVoltage/this.SecondaryVoltage*PacChannelDescriptor.Us_PH_N_MAXf*0.05);
+      return (float) (this.GetVoltageRatio()*PacChannelDescriptor.Us_PH_N_MAXf*0.05);
+    }
+
+    private float GetVoltageRatio()
+    {
+      return this.SecondaryVoltage == 0f ? 1f : this.PrimaryVoltage/this.SecondaryVoltage;
     }
 
     private float GetMaxS()
