@@ -554,7 +554,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 // byte is filled with 0.
                 for (int i = 0, j = 3; j < innerBlockData.Length && i < currentDataLength; j++, i += 2)
                 {
-                    if (currentDataLength % 2 == 0)
+                    if (currentDataLength % 2 != 0)
                     {
                         if ((currentDataLength - i) > 1)
                         {
