@@ -164,7 +164,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 var finalizeModuleInitTask = new Thread(this.DoFinalizeAction)
                 {
                     CurrentCulture = System.Windows.Forms.Application.CurrentCulture,
-                    CurrentUICulture = System.Windows.Forms.Application.CurrentCulture,
+                    CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
                     IsBackground = true
                 };
                 finalizeModuleInitTask.Start(progressBar);
@@ -377,9 +377,13 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 return false;
             }
-            // May be null if the package has no PROFINET application stream; CheckFirmwareFWP then
-            // throws.
+            // May be null if the package has no PROFINET application stream; the load is then
+            // rejected.
             m_TargetFirmware = GetDeviceFirmwareFile();
+            if (m_TargetFirmware == null)
+            {
+                return false;
+            }
             NEW_VERSION = GetSalesVersion(m_TargetFirmware);
             return true;
         }
@@ -419,8 +423,8 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (FilePath.IsNotNullOrEmpty())
             {
                 var extension = System.IO.Path.GetExtension(FilePath);
-                // The comparison is case-sensitive, so ".FWP" is rejected.
-                if (extension != ".fwp")
+                // The comparison ignores case, so ".FWP" is accepted.
+                if (!string.Equals(extension, ".fwp", StringComparison.OrdinalIgnoreCase))
                 {
                     m_Action.Status.SetError<DeviceActionError.WrongUpdatePackageNoDowngradeError>();
                     return false;
@@ -582,8 +586,8 @@ namespace Siemens.Automation.PMC.Business.Devices
             var ethernetInterface = this.Device.GetEthernetInterface();           
             var remoteEndPoint = new IPEndPoint(ethernetInterface.HostAddress.GetIpAddress(), ethernetInterface.Port);
             bool connected = false;
-            // Up to 10 failed connects about a second apart; the method returns silently whether
-            // or not the module came back.
+            // Up to 10 failed connects about a second apart; if the module does not come back,
+            // the result is reported as a timeout.
             int timeout = 10;
 
             using (var transport = new Socket(remoteEndPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
@@ -606,6 +610,10 @@ namespace Siemens.Automation.PMC.Business.Devices
                         timeout--;
                     }
                 }
+            }
+            if (!connected)
+            {
+                mTimeout = true;
             }
         }
 
