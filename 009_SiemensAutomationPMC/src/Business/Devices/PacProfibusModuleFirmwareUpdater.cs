@@ -61,7 +61,10 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// </summary>
         public void Execute()
         {
-            PrepareModuleConfiguration();
+            if (PrepareModuleConfiguration() == false)
+            {
+                return;
+            }
 
             m_Action.ProgressBarDialog.ShowControlBox(false);
 
@@ -134,6 +137,11 @@ namespace Siemens.Automation.PMC.Business.Devices
                         return;
                     }
                     Thread.Sleep(100);
+                }
+
+                if (m_Action.Status.IsCancelled)
+                {
+                    return;
                 }
 
                 // Passing 16384 starts a new cycle. After the 69th command the offset reaches 69 *
