@@ -17,9 +17,9 @@ namespace Siemens.Automation.PMC.Business.Devices
 		private ParameterDependencyBitMaskOr(ParameterDependencyItem item, XElement element)
 		{
 			m_Item = item;
-			// The first two characters are skipped as a prefix and the rest is parsed as a plain
-			// decimal number, not as hexadecimal.
-			Value = uint.Parse(element.Attribute("value").Value.Substring(2), CultureInfo.InvariantCulture);
+			// The first two characters are skipped as a prefix and the rest is parsed as a
+			// hexadecimal number.
+			Value = uint.Parse(element.Attribute("value").Value.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
 			If = ParameterDependencyIfExpression.Create(item, element).First();
 		}
 
