@@ -157,7 +157,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         else
                         {
                             propertyA = (IProperty)device.GetParameterSetItem(OperandA);
-                            scaleA = Math.Abs(propertyA.GetScale());
+                            if (propertyA != null) scaleA = Math.Abs(propertyA.GetScale());
 
                             if (propertyA != null && propertyA.Value.Value != null)
                             {
@@ -187,7 +187,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
                         if(valTmp != null)
                         {
-                            isNumeratedA = double.TryParse(valTmp.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out numA);
+                            isNumeratedA = double.TryParse(valTmp.Value.ToString(CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out numA);
 
                             numA = numA / cor;
                             strNumA = numA.ToString(CultureInfo.InvariantCulture);
@@ -208,7 +208,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                         else
                         {
                             propertyB = (IProperty)device.GetParameterSetItem(OperandB);
-                            scaleB = Math.Abs(propertyB.GetScale());
+                            if (propertyB != null) scaleB = Math.Abs(propertyB.GetScale());
 
                             if (propertyB != null && propertyB.Value.Value != null)
                             {
@@ -231,7 +231,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 
                         if(valTmp != null)
                         {
-                            isNumeratedB = double.TryParse(valTmp.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out numB);
+                            isNumeratedB = double.TryParse(valTmp.Value.ToString(CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out numB);
 
                             strNumB = numB.ToString(CultureInfo.InvariantCulture);
                         }
