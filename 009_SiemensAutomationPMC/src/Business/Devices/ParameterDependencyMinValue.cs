@@ -51,9 +51,11 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             if (CalculatedValue != null)
             {
-                // This reports the target field name, such as "MinValue", rather than the operand
-                // names.
-                yield return this.CalculatedValue.FieldTarg;
+                // This reports the operand names used by the calculation.
+                foreach (var name in this.CalculatedValue.GetReferencedNames())
+                {
+                    yield return name;
+                }
             }
         }
     }
