@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Business.Properties;
@@ -19,9 +20,9 @@ namespace Siemens.Automation.PMC.Business.Devices
 		{
 			m_Item = item;
 			If = ParameterDependencyIfExpression.Create(item, element).First();
-			// The parse uses the current culture, so the decimal separator in the XML has to match
-			// the running culture.
-			Value = float.Parse(ReplaceWithPattern(element.GetAttributeValue("Value", "")));
+			// The parse uses the invariant culture, so the decimal separator in the XML does not
+			// depend on the running culture.
+			Value = float.Parse(ReplaceWithPattern(element.GetAttributeValue("Value", "")), CultureInfo.InvariantCulture);
 		}
 
 		internal static ParameterDependencyStep Create(ParameterDependencyItem item, XElement element)
