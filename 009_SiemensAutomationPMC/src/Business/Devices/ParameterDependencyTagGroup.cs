@@ -33,6 +33,11 @@ namespace Siemens.Automation.PMC.Business.Devices
                 EvaluateTags(device, device.Tags, Tags);
                 EvaluateTags(device, device.ReadOnlyTags, TagsReadOnly);
             }
+            else
+            {
+                device.Tags.Remove(Tags.SelectMany(x => x.Name.Split('|')).ToArray());
+                device.ReadOnlyTags.Remove(TagsReadOnly.SelectMany(x => x.Name.Split('|')).ToArray());
+            }
         }
 
         internal IEnumerable<string> GetReferencedNames()
