@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Business.Devices
 					{
 						// With "default", a value out of range is replaced by the parsed default
 						// rather than clamped.
-						value = (property.Value.ToFloat().IsBetween(property.MinValue, property.MaxValue) ? property.Value.ToFloat() : float.Parse(property.Default));
+						value = (property.Value.ToFloat().IsBetween(property.MinValue, property.MaxValue) ? property.Value.ToFloat() : float.Parse(property.Default, CultureInfo.InvariantCulture));
 					}
 					// Written raw, so the value goes in as given.
 					property.SetValueRaw(value);
