@@ -77,7 +77,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
 
             // A failed read of single properties still returns true; only a missing online copy
-            // makes the check fail here.
+            // or a network break makes the check fail here.
             if (GetOnlineParameters())
             {                
                 CompareProperties();
@@ -273,9 +273,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                 {
                     s_Logger.WarnFormat("ParameterSetConsistencyCheckerStrategy.GetOnlineParameters: device property {0} error = {1}", deviceProperty.Name, action.Status);
 
-                    // After a network break further reads cannot succeed, so the loop stops; other
+                    // After a network break further reads cannot succeed, so the read fails; other
                     // errors only skip that property.
-                    if (action.Status.Error.Is<DeviceActionError.NetworkBrokenError>()) break;
+                    if (action.Status.Error.Is<DeviceActionError.NetworkBrokenError>()) return false;
 
                     continue;
                 }
