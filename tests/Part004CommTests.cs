@@ -3,6 +3,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Siemens.Automation.PMC.Comm;
+using Siemens.Automation.PMC.Driver.SEA.Common;
+using Siemens.Automation.PMC.Driver.SEA.Utils;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -215,6 +217,25 @@ namespace PowerConfig.Tests
             ValidPacket sent = (ValidPacket)port.TxPktQ.Dequeue();
             // 0x33 + 0x01 + 0x06 + 'A' + 'A' + 0x05 + 0x00 + 0x10 + 0x20 = 0xF1, inverted 0x0E
             Assert.Equal(new byte[] { 0x00, 0x33, 0x01, 0x06, 0x41, 0x41, 0x05, 0x00, 0x10, 0x20, 0x0E }, sent.Byte);
+        }
+
+        [Fact]
+        public void SecurityKeyWithRepeatedOrBaseEntriesOpensItsLock()
+        {
+            SecPerm perm = new SecPerm();
+            long key = perm.CreateKey(new[] { SecPermissions.SETUP_USERS, SecPermissions.SETUP_USERS, SecPermissions.BASE_SEC1 });
+            Assert.True(perm.Check(perm.CreateLock(new[] { SecPermissions.SETUP_USERS, SecPermissions.SETUP_USERS }), key));
+            Assert.False(perm.Check(perm.CreateLock(new[] { SecPermissions.SETUP_CONNECTIONS }), key));
+        }
+
+        [Fact]
+        public void RegisterEqualityFollowsValueComparison()
+        {
+            RegDouble sum = new RegDouble(1, 1, 0.1 + 0.2);
+            Assert.Equal(0, sum.Compare(new RegDouble(1, 2, 0.3)));
+            Assert.True(sum.Equals(new RegDouble(2, 1, 0.1 + 0.2)));
+            Assert.False(sum.Equals(new RegString(1, 1, "0.3")));
+            Assert.NotEqual(0, new RegArray(1, 1, new string[] { "a" }).Compare(new RegArray(1, 1, new object[] { "a" })));
         }
     }
 }
