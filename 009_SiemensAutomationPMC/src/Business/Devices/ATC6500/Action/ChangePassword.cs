@@ -33,6 +33,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action
             if (result != DialogResult.OK)
             {
                 Status.IsCancelled = true;
+                setPasswordDialog.Dispose();
                 return false;
             }
             m_RemotePassword = setPasswordDialog.RemotePassword;
@@ -40,6 +41,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC6500.Action
             m_AdvancedLevelPassword = setPasswordDialog.AdvancedLevelPassword;
             m_SavePassword = setPasswordDialog.SavePassword;
             m_ReusePassword = setPasswordDialog.ReusePassword;
+            setPasswordDialog.Dispose();
             // On a protected device the current stored password is checked before any new one is
             // taken over.
             if (PasswordProtected)
