@@ -55,7 +55,8 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
 
                 // The second cell of the first row must equal the device name, so files exported
                 // from another device type are refused.
-                if (csvImporter.GetRow(0)[1].ToString() != m_Device.Name)
+                var line = csvImporter.GetRow(0);
+                if (line.Length < 2 || line[1] != m_Device.Name)
                 {
                     State = MeasureHistoryImporterState.FileContainsAnotherDeviceType;
                     return;
