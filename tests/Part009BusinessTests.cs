@@ -1,6 +1,10 @@
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using Siemens.Automation.PMC.Business.CsvExportImport;
+using Siemens.Automation.PMC.Business.CsvExportImport.CsvExport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
+using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Xunit;
 
@@ -36,6 +40,43 @@ namespace PowerConfig.Tests
             Assert.Single(importer.GetRows(1, importer.RowCount - 1));
             Assert.True(importer.Contains("10.0.0.2"));
             Assert.Null(CsvTableImporter.Create(Path.Combine(Path.GetTempPath(), "h3_missing.csv"), new CsvReaderFactory()));
+        }
+
+        /// <summary>An empty CSV file is read as no rows, and a value whose quote is not closed keeps the rest of its line.</summary>
+        [Fact]
+        public void CsvEmptyFileAndUnclosedQuoteAreImported()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h4_import.csv");
+            File.WriteAllText(file, "");
+            Assert.Equal(0, CsvTableImporter.Create(file, new CsvReaderFactory()).RowCount);
+
+            File.WriteAllLines(file, new[] { "Meter1;PAC3200", "Meter2;\"PAC4200" });
+            Assert.Equal(new[] { "Meter2", "PAC4200" }, CsvTableImporter.Create(file, new CsvReaderFactory()).GetRow(1));
+        }
+
+        /// <summary>A cell holding a quote or a line break is written quoted, its quotes doubled, so the row stays one row of two cells.</summary>
+        [Fact]
+        public void CsvCellsWithQuotesAndLineBreaksAreExportedQuoted()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h4_export.csv");
+            var exporter = new CsvExporter(null, null, ";");
+            exporter.AddRow(new[] { "Meter \"A\"", "Hall 1\nLeft" });
+
+            Assert.True(exporter.ExportSilent(file));
+            Assert.Equal("\"Meter \"\"A\"\"\";\"Hall 1\nLeft\"" + System.Environment.NewLine, File.ReadAllText(file));
+        }
+
+        /// <summary>A PAC4200 energy file of fewer than 65 days is read whole: one daily counter a row and the month's sum.</summary>
+        [Fact]
+        public void ShortEnergyCounterFileIsImported()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "h4_energy.csv");
+            File.WriteAllLines(file, new[] { "Date;Day;Tariff 1;Tariff 2", "01.06.2024;1;5,5;3", "02.06.2024;2;2;1", "03.06.2024;3;1;1" });
+
+            var counters = new DailyMonthlyEnergyCounterReader(CsvTableImporter.Create(file, new CsvReaderFactory()), new CultureInfo("de-DE")).impDataCollection;
+
+            Assert.Equal(new[] { 5.5, 2, 1 }, counters.DailyEnergyCounters.Select(x => x.WorkPortionTariff1).ToArray());
+            Assert.Equal(new[] { 8.5 }, counters.MonthlyEnergyCounters.Select(x => x.WorkPortionTariff1).ToArray());
         }
     }
 }
