@@ -94,14 +94,14 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
                 Address register = new Address(detailFirmwarRegister);
                 register.ModbusAddress = Device.Handle.Communication.ModbusAddress;
                 // A broken network while reading the old version is cleared here so the dialog
-                // still opens; the version is then built from whatever swappedValues holds.
+                // still opens, with the invalid version when nothing was read.
                 if (!ReceiveFromDevice(register, out swappedValues))
                 {
                     if (Status.Error.Is<NetworkBrokenError>())
                         Status.Reset();
                 }
 
-                string oldVersion = new PmcVersion(TransportValueConverter.TransportValueToCrumbs(swappedValues)).SalesVersionString;
+                string oldVersion = (swappedValues != null ? new PmcVersion(TransportValueConverter.TransportValueToCrumbs(swappedValues)) : PmcVersion.Invalid).SalesVersionString;
 
                 return string.Format(Resource.ConfirmMsgUpdateDevice_CAT_MESSAGE,
                     oldVersion, m_UpdateFile.ProductVersion.ToString());
@@ -109,8 +109,8 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
         }
 
         /// <summary>
-        /// The password check gates the action; the result of the base validation is ignored and
-        /// true is returned once the password requirement passes.
+        /// The password check gates the action; once the password requirement passes, the result
+        /// of the base validation decides.
         /// </summary>
         public override bool DeviceValidation()
         {
@@ -119,8 +119,7 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
                 return false;
             }
 
-            base.DeviceValidation();
-            return true;
+            return base.DeviceValidation();
         }
 
         /// <summary>
@@ -206,8 +205,8 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
                 return false;
             }
 
-            // GetDeviceFirmwareFile returns null if enumerating the modules throws, and this
-            // method still returns true in that case.
+            // GetDeviceFirmwareFile returns null if enumerating the modules throws; CheckFirmware
+            // then rejects the package.
             m_TargetFirmware = GetDeviceFirmwareFile();
 
             return true;
@@ -241,15 +240,15 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
 
         private bool CheckFirmware()
         {
-            // Only the first module's device code is checked; a null list skips this check.
-            if (m_TargetFirmware != null && m_TargetFirmware[0].MDeviceCode != "3NA FUSE Com")
+            // Only the first module's device code is checked; a null list is rejected.
+            if (m_TargetFirmware == null || m_TargetFirmware[0].MDeviceCode != "3NA FUSE Com")
             {
                 Status.SetError<WrongUpdatePackageError>();
                 return false;
             }
 
-            // The extension comparison is case-sensitive, so ".FWP" is rejected here.
-            if (FilePath.IsNotNullOrEmpty() && Path.GetExtension(FilePath) != ".fwp")
+            // The extension comparison ignores case, so ".FWP" is accepted here.
+            if (FilePath.IsNotNullOrEmpty() && !string.Equals(Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<WrongUpdatePackageNoDowngradeError>();
                 return false;
@@ -701,7 +700,7 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
 
         /// <summary>
         /// The gateway is addressed with unit ID 0xFF. A user stop is reported as error status 1,
-        /// and a null reply as status 2, so the caller keeps polling.
+        /// and a reply without data as status 2, so the caller keeps polling.
         /// </summary>
         private byte ReadGatewayStatusRegister()
         {
@@ -715,7 +714,7 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
                 return 0x01;
             }
 
-            if (response != null)
+            if (response?.Result != null)
             {
 
                 var statusArray = TransportValueConverter.TransportValueToCrumbs(response.Result);
@@ -934,13 +933,13 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
         }
 
         /// <summary>
-        /// The count check in SwapRegisters runs first, so it requires exactly quantity registers.
-        /// The timestamp words are then taken from the last two of those same registers and
-        /// appended in reverse order with their bytes swapped.
+        /// The first quantity registers are the value and are swapped on their own. The timestamp
+        /// words are then taken from the last two registers and appended in reverse order with
+        /// their bytes swapped.
         /// </summary>
         private List<ushort> SwapTimestampedRegisters(int quantity)
         {
-            List<ushort> swapped = SwapRegisters(quantity);
+            List<ushort> swapped = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
             SwapTimestamp(swapped);
             return swapped;
         }
