@@ -244,7 +244,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
                 return false;
             }
             
-            // This can be null if the package has no modules. CheckFirmware then dereferences it.
+            // This can be null if the package has no modules. CheckFirmware then rejects it.
             m_TargetFirmware = GetDeviceFirmwareFile();
                       
 
@@ -255,17 +255,17 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 
         /// <summary>
         /// The package module code must match the module this action targets. The file must also
-        /// have the .fwp extension when a path is set.
+        /// have the .fwp extension, in any case, when a path is set.
         /// </summary>
         private bool CheckFirmware ()
         {
-            if (m_TargetFirmware.MDeviceCode != m_3WAModuleName)
+            if (m_TargetFirmware == null || m_TargetFirmware.MDeviceCode != m_3WAModuleName)
             {
                 Status.SetError<DeviceActionError.WrongUpdatePackageError>();
                 return false;
             }
 
-            if (FilePath.IsNotNullOrEmpty() && (System.IO.Path.GetExtension(FilePath) != ".fwp"))
+            if (FilePath.IsNotNullOrEmpty() && !string.Equals(System.IO.Path.GetExtension(FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<DeviceActionError.WrongUpdatePackageNoDowngradeError>();
                 return false;
@@ -813,15 +813,15 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         // Format Timestamp: 4 UInt values
         private List<ushort> SwapTimestampedRegisters(int quantity)
         {
-            List<ushort> timestampedRegisters = SwapRegisters(quantity);
+            List<ushort> timestampedRegisters = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
             SwapTimestamp(timestampedRegisters);
 
             return timestampedRegisters;
         }
 
         /// <summary>
-        /// Appends the last two registers in reverse, byte-swapped. FP_32_TS with quantity 2
-        /// already throws unless exactly two registers were given.
+        /// Appends the last two registers in reverse, byte-swapped. For FP_32_TS these are the
+        /// two registers after the value.
         /// </summary>
         private void SwapTimestamp(List<ushort> swapped)
         {
