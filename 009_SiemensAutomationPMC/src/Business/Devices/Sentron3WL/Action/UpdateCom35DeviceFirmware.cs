@@ -91,8 +91,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                     this.Status.Reset();
                 }
 
-                // The version is parsed from the array even when the read failed.
-                string salesVersionString = new PmcVersion(TransportValueConverter.TransportValueToCrumbs(array)).SalesVersionString;
+                // When the read failed, the invalid version is shown.
+                string salesVersionString = (array != null ? new PmcVersion(TransportValueConverter.TransportValueToCrumbs(array)) : PmcVersion.Invalid).SalesVersionString;
 
                 // m_UpdateFile must already be loaded, so this text is only valid after
                 // LoadFirmwareFile.
@@ -237,6 +237,11 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
             }
 
             m_TargetFirmware = GetDeviceFirmwareFile();
+            if (m_TargetFirmware == null)
+            {
+                Status.SetError<DeviceActionError.WrongUpdatePackageError>();
+                return false;
+            }
             NEW_VERSION = GetSalesVersion(m_TargetFirmware);
             return true;
         }
@@ -252,8 +257,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 
             if (this.FilePath.IsNotNullOrEmpty())
             {
-                // The extension check is case-sensitive, so ".FWP" is rejected.
-                if (System.IO.Path.GetExtension(this.FilePath) != ".fwp")
+                // The extension check ignores case, so ".FWP" is accepted.
+                if (!string.Equals(System.IO.Path.GetExtension(this.FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
                 {
                     Status.SetError<DeviceActionError.WrongUpdatePackageNoDowngradeError>();
                     return false;
