@@ -70,7 +70,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200
             Status.SetError<PasswordRejectedError>();
 
             int passwordValue;
-            if (enteredPassword.IsNullOrEmpty() || enteredPassword.Length != 4 || !Int32.TryParse(enteredPassword, out passwordValue))
+            if (enteredPassword.IsNullOrEmpty() || enteredPassword.Length != 4 || !Int32.TryParse(enteredPassword, out passwordValue) || passwordValue < 0)
             {
                 return PasswordValidationResult.Invalid;
             }
