@@ -118,8 +118,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T
 			Status.SetError<DeviceActionError.PasswordRejectedError>();
 
 			int passwordValue;
-			// Only exactly four characters that parse as an integer are accepted, e.g. "0042".
-			if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !Int32.TryParse(enteredPassword, out passwordValue)))
+			// Only exactly four characters that parse as a non-negative integer are accepted, e.g. "0042".
+			if (enteredPassword.IsNullOrEmpty() || (enteredPassword.Length != 4 || !Int32.TryParse(enteredPassword, out passwordValue) || passwordValue < 0))
 				return PasswordValidationResult.Invalid;
 
 
