@@ -351,5 +351,17 @@ namespace PowerConfig.Tests
                     })));
             Assert.Equal(new[] { "ATC power on", "Mode changed to AUT", "Line 1 OK (instantaneous)", "Alarm begin: A01 - Alarm A01", "Line 1 OK (instantaneous)", "Alarm begin: A01 - Alarm A01" }, texts.ToArray());
         }
+
+        /// <summary>An ATC6500 log entry whose message text holds a semicolon itself: the entry is kept, with its date and time and its text.</summary>
+        [Fact]
+        public void AtcMessageWithSemicolonInItsTextIsRead()
+        {
+            byte[] record = System.Text.Encoding.ASCII.GetBytes("2026/12/01;10:00:00;E1200;1".PadRight(30));
+            var message = new ATC6x00Message(Enumerable.Range(0, 15).Select(i => (ushort)(record[2 * i] << 8 | record[2 * i + 1])).ToArray(), new ATC6500MessageHandler());
+
+            Assert.True(message.IsValid);
+            Assert.Equal(new DateTime(2026, 12, 1, 10, 0, 0), ((IMessageLogEntry)message).DateTime);
+            Assert.Equal("Line 1 OK (instantaneous)", ((IMessageLogEntry)message).Text);
+        }
     }
 }
