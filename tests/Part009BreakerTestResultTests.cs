@@ -27,6 +27,23 @@ namespace PowerConfig.Tests
             Assert.Equal("Fail", Row(result.TestLogDevice, "Result"));
         }
 
+        /// <summary>A TD500 test result saved with a property this version's test log lacks (as a file of another version holds it) loads: its result row still reads "Fail".</summary>
+        [Fact]
+        public void TdTestResultWithUnknownPropertyLoads()
+        {
+            var record = BitConverter.GetBytes(1u).Concat(BitConverter.GetBytes((ushort)TestTypeType.ITest)).Concat(BitConverter.GetBytes(2u)).Concat(BitConverter.GetBytes(80f)).ToArray();
+            var file = new TestLogFile(new byte[54].Concat(BitConverter.GetBytes((ushort)record.Length)).Concat(record).ToArray());
+            var xReport = new System.Xml.Linq.XElement("Report");
+            new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult(file.TestRecords.Single()).AcceptVisitor(new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataVisitors.VersionedXmlSerializationVisitor(), xReport);
+            var xResult = xReport.Element("Result");
+            xResult.Element("Properties").AddFirst(new System.Xml.Linq.XElement("Property", new System.Xml.Linq.XAttribute("n", "NoSuchProperty"), new System.Xml.Linq.XCData("1")));
+
+            var loaded = new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataResult();
+            loaded.AcceptVisitor(new Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests.TestDataVisitors.VersionedXmlDeserializationVisitor(), xResult);
+
+            Assert.Equal("Fail", Row(loaded.TestLogDevice, "Result"));
+        }
+
         /// <summary>A 3WA's self test without trip whose ETU error flags (the read's answer: function 3, 6 bytes of set registers 701-703) set bit 21 of the action/alarm bits (bit 13 of 702), in the memory group: the memory test and the test read "Fail", the transducer test "Pass".</summary>
         [Fact]
         public void Sentron3WASelfTestWithMemoryFlagReadsFail()
