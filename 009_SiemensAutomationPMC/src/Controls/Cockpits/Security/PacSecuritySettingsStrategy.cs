@@ -408,11 +408,14 @@ namespace Siemens.Automation.PMC.Business.Devices
             // A failed read or a problematic status ends the wait as failed.
             if (DeviceAction.Status.IsProblematic || transportValue == null) { return WaitingDialogResult.Failed; }
 
-            // One value read from the local status compound is tested with the global status bit
-            // masks as well; they are assumed to share that word.
             uint compundValue = TransportValueConverter.TransportValueToUInt32(transportValue);
             // While this bit is set the device is still waiting for the user's input.
             if (running.GetBitCrumbValue(compundValue) == 1) { return WaitingDialogResult.Running; }
+
+            // The protection bits are in the global status word, read on its own.
+            DeviceAction.ReceiveFromDevice(gds6.Compound, out transportValue);
+            if (DeviceAction.Status.IsProblematic || transportValue == null) { return WaitingDialogResult.Failed; }
+            compundValue = TransportValueConverter.TransportValueToUInt32(transportValue);
 
             bool hardware_protection = (gds6.GetBitCrumbValue(compundValue) == 1);
             bool communication_protection = (gds7.GetBitCrumbValue(compundValue) == 1);
