@@ -44,7 +44,10 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
 
         public override bool DeviceValidation()
         {
-            base.DeviceValidation();
+            if (!base.DeviceValidation())
+            {
+                return false;
+            }
 
             // Setting the time is refused, and the action cancelled, when the SNTP mode check
             // fails.
