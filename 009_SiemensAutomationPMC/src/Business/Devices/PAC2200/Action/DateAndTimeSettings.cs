@@ -27,7 +27,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC2200.Action
 
 		public override bool DeviceValidation()
 		{
-			base.DeviceValidation();
+			if (!base.DeviceValidation())
+			{
+				return false;
+			}
 
 			// Over TCP the time can be set only if the SNTP mode check passes; serial connections
 			// skip the check.
