@@ -30,8 +30,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200T.Action
 
 		public override bool DeviceValidation()
 		{
-			// The base result is ignored; only the SNTP check below can reject the action.
-			base.DeviceValidation();
+			if (!base.DeviceValidation())
+			{
+				return false;
+			}
 
 			if (!CheckSNTPMode())
 			{
