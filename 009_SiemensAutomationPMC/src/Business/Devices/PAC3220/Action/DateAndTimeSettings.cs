@@ -34,7 +34,10 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
 
         public override bool DeviceValidation()
         {
-            base.DeviceValidation();
+            if (!base.DeviceValidation())
+            {
+                return false;
+            }
             // Setting the time is refused while the check on the SNTP mode fails; the run is
             // marked cancelled after the warning.
             if (!CheckSNTPMode())
