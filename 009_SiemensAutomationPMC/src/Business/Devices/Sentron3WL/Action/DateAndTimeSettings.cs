@@ -27,7 +27,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
         /// </summary>
         public override bool DeviceValidation()
         {
-            base.DeviceValidation();
+            if (!base.DeviceValidation())
+            {
+                return false;
+            }
             if(this.Device.Handle.Communication.IsTcp && !this.CheckSNTPMode())
             {
                 FeedbackHandler.Show(Resource.ErrorMsgSetDateTimeNotValid, "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK);
