@@ -205,6 +205,19 @@ namespace PowerConfig.Tests
             Assert.InRange(new DateTime(1970, 1, 1).AddSeconds(seconds), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         }
     
+        /// <summary>A PAC3200 answers where the project's PAC4200 is (SNTP off): the device check fails and the clock is not set.</summary>
+        [Fact]
+        public void Pac4200DateAndTimeAreNotSetOnAnotherDeviceType()
+        {
+            StartDevice("PAC3200", "7KM2112-0BA00-3AA0", "holding 50231 0\nholding 50232 0\nholding 797 0\nholding 798 0\nholding 799 0\nholding 800 0\n");
+            Device device = CreateDevice(TypeId.PAC4200);
+
+            DeviceAction setTime = Run(device, "DateAndTimeSettings");
+
+            Assert.True(setTime.Status.IsProblematic, setTime.Status.ToString());
+            Assert.Equal(0, m_Device.HoldingRegisters[797] | m_Device.HoldingRegisters[798]);
+        }
+    
         /// <summary>The PAC3220 with SNTP off and no write protection: its clock is set to the PC's time (seconds since 1970 at register 800).</summary>
         [Fact]
         public void Pac3220DateAndTimeAreSet()
