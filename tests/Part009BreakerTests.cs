@@ -420,6 +420,31 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A 3VA below a COM800 without a COM module of its own, its ETU with firmware V4.2: its device check (the one that probes for an MMB) passes and Set blinking mode writes its command.</summary>
+        [Fact]
+        public void Mccb3VaWithEtuFirmware42PassesItsDeviceCheck()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            var im0 = new ushort[27];
+            byte[] order = System.Text.Encoding.ASCII.GetBytes("3VA2110-5KQ32-0AA0".PadRight(20) + "SN0001".PadRight(16));
+            for (int i = 0; i < 18; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 4;
+            im0[21] = 2 << 8;
+            var map = "holding 500 0\nholding 530 0\nholding 531 1\nholding 1100 1\nholding 1101 160\nholding 1102 9\nholding 1103 100\nholding 1104 3\nholding 1105 0\n" +
+                string.Concat(im0.Select((x, i) => $"holding {1000 + i} {x}\n")) + "holding 1300 0\nholding 1301 0\nholding 1302 0\nholding 1303 0\n";
+            using (var standIn = StartCom800(map))
+            {
+                var project = Project.NewProject();
+                var com800 = NewDevice(TypeId.COM800, standIn, project);
+                var create = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3VA, InsertPosition.AsChild, null, "3VA", false);
+                ((Siemens.Automation.PMC.Business.Commands.ICommand)new CommandAddDeviceAndSetGateway(create, com800.Handle)).Do();
+                var device = ((ICreatorCommand)create).Handles.Single().GetBody<Device>();
+
+                Assert.True(Run(device, "SetBlinkingMode"), Diag());
+                Assert.Equal((ushort)0x815, standIn.HoldingRegisters[1302]);
+            }
+        }
+
         /// <summary>A DSP800's Set blinking mode writes the ping command (at the boot address 255) and, once the blinking box closes, the stop.</summary>
         [Fact]
         public void Dsp800BlinkingModeWritesItsRegister()
