@@ -196,14 +196,14 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
         public bool CheckFirmwareFWP()
         {
-            // Apart from the device code, the extension must be exactly ".fwp". The comparison is
-            // case-sensitive, and a wrong extension is reported as a no-downgrade error.
+            // Apart from the device code, the extension must be ".fwp". The comparison ignores
+            // case, and a wrong extension is reported as a no-downgrade error.
             if (m_TargetFirmware.MDeviceCode != "E024-PNIO")
             {
                 Status.SetError<WrongUpdatePackageError>();
                 return false;
             }
-            if (this.FilePath.IsNotNullOrEmpty() && System.IO.Path.GetExtension(this.FilePath) != ".fwp")
+            if (this.FilePath.IsNotNullOrEmpty() && !string.Equals(System.IO.Path.GetExtension(this.FilePath), ".fwp", StringComparison.OrdinalIgnoreCase))
             {
                 Status.SetError<WrongUpdatePackageNoDowngradeError>();
                 return false;
