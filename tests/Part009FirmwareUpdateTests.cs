@@ -190,5 +190,17 @@ namespace PowerConfig.Tests
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.ActUpdDev4200_FWUpdateToNonSigned_CAT_MESSAGE, feedback.Messages);
             Assert.Equal((ushort)0, m_Device.HoldingRegisters[61202]);
         }
+
+        /// <summary>A package whose name ends in capitals (.FWP, which the file dialog's filter shows) is written like a .fwp one.</summary>
+        [Fact]
+        public void PackageWithUpperCaseExtensionIsWritten()
+        {
+            var feedback = new TestFeedback();
+
+            DeviceAction update = Update(MakePackage(Path.Combine(m_Dir, "PAC4200.FWP"), "PAC4200", "V3.2.0", 14, new byte[10]), feedback);
+
+            Assert.False(update.Status.IsProblematic, update.Status.ToString());
+            Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+        }
     }
 }

@@ -548,6 +548,21 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// The last block of a language pack of odd length (69 bytes: 5 left after the first block) is built as the others are, its
+        /// last byte in the high byte of a word padded with 0.
+        /// </summary>
+        [Fact]
+        public void LanguagePackOfOddLengthEndsInAPaddedWord()
+        {
+            var pack = Enumerable.Range(1, 69).Select(x => (byte)x).ToArray();
+
+            var block = (ushort[])typeof(PacDeviceAction).GetMethod("CreateLpDataBlock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { (ushort)2, (ushort)1, 64, pack });
+
+            Assert.Equal(new ushort[] { 1, 2, 5, 65 << 8 | 66, 67 << 8 | 68, 69 << 8, 0 }, block.Take(7));
+        }
+
+        /// <summary>
         /// The Properties view shows a PAC3220's plugged module rows by their list texts and its RS485 protocol in words, as the
         /// Communication view does, and its DHCP row by the Off/On list the Communication view offers; a PAC3200's Ethernet protocol, plugged module
         /// and RS485 protocol and a DSP800's protocol likewise.
