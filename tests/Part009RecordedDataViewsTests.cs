@@ -674,6 +674,18 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A PAC5100 event lasting just under a minute (59.9996 s) is shown rounded to the millisecond, carried into the minute.
+        /// </summary>
+        [Fact]
+        public void Pac5100EventDurationIsCarriedIntoTheMinute()
+        {
+            uint s = BitConverter.ToUInt32(BitConverter.GetBytes(59.9996f), 0);
+            var method = typeof(Siemens.Automation.PMC.Business.Devices.PAC5100.Action.ReadMessageLog).GetMethod("GetTimeDuration", BindingFlags.NonPublic | BindingFlags.Static);
+
+            Assert.Equal("00:01:00.000", method.Invoke(null, new object[] { new ushort[] { 0, 0, 0, 0, 0, 0, (ushort)(s >> 16), (ushort)s } }));
+        }
+
+        /// <summary>
         /// A 3WL10's trip of type 1 (L), read into the set's last-trip items and made a message as its message log read makes it: its row,
         /// expanded in the view, shows the trip's number, currents and parameters, the second the thermal memory (bit 8 of parameter 2).
         /// </summary>
