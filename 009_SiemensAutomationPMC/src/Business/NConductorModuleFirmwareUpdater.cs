@@ -154,7 +154,7 @@ namespace Siemens.Automation.PMC.Business
             progressBarDialog.ShowControlBox(false);
 
             //Start Thread der wartet bis Active Sync vorbei ist
-            var waitThread = new Thread(DoFinalizeAction) { CurrentCulture = Application.CurrentCulture, CurrentUICulture = Application.CurrentCulture, IsBackground = true };
+            var waitThread = new Thread(DoFinalizeAction) { CurrentCulture = Application.CurrentCulture, CurrentUICulture = Thread.CurrentThread.CurrentUICulture, IsBackground = true };
             waitThread.Start(progressBarDialog);
 
             // This call blocks until DoFinalizeAction closes the dialog, so Timeout and Failed are
