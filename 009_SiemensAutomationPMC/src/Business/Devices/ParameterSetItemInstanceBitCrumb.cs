@@ -160,15 +160,15 @@ namespace Siemens.Automation.PMC.Business.Devices
 
     public int ByteOffset
     {
-      // This derives from BitCount, not BitOffset. Example: BitCount 16 gives 2.
-      get { return ((ICompoundElement) this).BitCount/8; }
+      // This derives from BitOffset. Example: BitOffset 32 gives 4.
+      get { return ((ICompoundElement) this).BitOffset/8; }
     }
 
     int ICompoundElement.ByteCount
     {
-      // The + binds before <=, so the expression is (BitCount/8 + BitCount%8) <= 0 ? 0 : 1. The
-      // result is 1 for any positive BitCount.
-      get { return BitCrumb.BitCount/8 + BitCrumb.BitCount%8 <= 0 ? 0 : 1; }
+      // Whole bytes plus one more for any remaining bits. Example: BitCount 16 gives 2, BitCount
+      // 12 gives 2.
+      get { return BitCrumb.BitCount/8 + (BitCrumb.BitCount%8 <= 0 ? 0 : 1); }
     }
 
     ICompound ICompoundElement.Compound
