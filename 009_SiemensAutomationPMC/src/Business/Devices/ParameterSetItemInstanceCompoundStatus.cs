@@ -453,18 +453,18 @@ namespace Siemens.Automation.PMC.Business.Devices
 			int byteIndex = compoundElement.BitOffset / 8;
 			int bitIndex = compoundElement.BitOffset % 8;
 			int crumbIndex = byteIndex;
-			for (int index = 0; index < compoundElement.Content.Count(); index++)
+			for (int index = 0; index <= compoundElement.Content.Count(); index++)
 			{
 				TransportValueConverter.Union union; 
 				if (index == 0)
 				{
 					// Pairing each byte with the previous one carries the bits shifted out of the
 					// previous byte into this one; the first byte has no predecessor.
-					union = new TransportValueConverter.Union { B0 = 0, B1 = masktest[index] };
+					union = new TransportValueConverter.Union { B0 = 0, B1 = index < masktest.Count() ? masktest[index] : (byte)0 };
 				}
 				else
 				{
-					union = new TransportValueConverter.Union { B0 = masktest[index - 1] , B1 = masktest[index]};
+					union = new TransportValueConverter.Union { B0 = masktest[index - 1] , B1 = index < masktest.Count() ? masktest[index] : (byte)0 };
 				}
 				ushort scalar = union.UShort;
 				// After the shift the high byte holds the current byte's bits moved up by
