@@ -147,11 +147,11 @@ namespace Siemens.Automation.PMC.Business.Devices
         public ChannelValueEventArgs LastValueEventArgs
         {
             get { return m_LastValueEventArgs ?? (m_LastValueEventArgs = new ChannelValueEventArgs { Channel = this }); }
-            // Refreshes Value only after Value has been read once and only when the new value
-            // differs. Before that first read, the getter starts Value at 0.
+            // Refreshes Value when none is stored yet or when the new value differs. If nothing
+            // has been recorded before the first read, the getter starts Value at 0.
             private set
             {
-                if (m_LastRuntimeInfoValue != null && (m_LastValueEventArgs == null || m_LastValueEventArgs.Value != value.Value))
+                if (m_LastRuntimeInfoValue == null || m_LastValueEventArgs == null || m_LastValueEventArgs.Value != value.Value)
                     m_LastRuntimeInfoValue = new RuntimeInfoValue(value.Value);
                 m_LastValueEventArgs = value;
             }
