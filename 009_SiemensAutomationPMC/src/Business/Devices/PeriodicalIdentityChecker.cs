@@ -62,8 +62,8 @@ namespace Siemens.Automation.PMC.Business.Devices
         #region Constructors and Destructors
 
         /// <summary>
-        /// The handler added here is never removed by this class, so the runtime keeps a reference
-        /// to the checker.
+        /// The handler added here is removed by UnregisterChannels, after which the runtime no longer
+        /// keeps a reference to the checker.
         /// </summary>
         protected PeriodicalIdentityChecker(Device device)
         {
@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
 
             // Disabling checks before raising the event makes it fire once; checking resumes only
-            // after a runtime mode change sets the flag again.
+            // after a runtime mode change or a new registration sets the flag again.
             m_CheckIsActive = false;
             BreakerChanged(m_CheckedInChannels[channelToCheck].Property.Text, propertyValue, channelValue);
         }
@@ -125,6 +125,9 @@ namespace Siemens.Automation.PMC.Business.Devices
         /// </summary>
         public void RegisterChannels()
         {
+            Runtime.Runtime.Instance.AfterRuntimeModeChanged -= InstanceOnAfterRuntimeModeChanged;
+            Runtime.Runtime.Instance.AfterRuntimeModeChanged += InstanceOnAfterRuntimeModeChanged;
+            m_CheckIsActive = Runtime.Runtime.Running;
             m_CheckedInChannels.Clear();
 
             foreach (var channelName in ChannelToProperty.Keys)
@@ -166,6 +169,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
 
             m_CheckedInChannels.Clear();
+            Runtime.Runtime.Instance.AfterRuntimeModeChanged -= InstanceOnAfterRuntimeModeChanged;
         }
 
         protected virtual string GetChannelValue(ChannelValueEventArgs args)
