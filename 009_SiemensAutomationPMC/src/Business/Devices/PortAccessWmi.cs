@@ -30,14 +30,25 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         private static void GetCOMPorts(List<PCInterfacePortData> ports)
         {
-            var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity");
-
-            // Entities with no Name become an empty string so Contains never sees null; any entity
-            // whose name holds "COM" passes, not only serial ports.
-            var ports2 = from x in searcher.Get().OfType<ManagementObject>()
-                         select x["Name"] as string ?? "" into name
-                         where name.Contains("COM")
-                         select name;
+            List<string> ports2;
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity"))
+            using (var results = searcher.Get())
+            {
+                var entities = results.Cast<ManagementBaseObject>().ToList();
+                try
+                {
+                    // Entities with no Name become an empty string so Contains never sees null; any entity
+                    // whose name holds "COM" passes, not only serial ports.
+                    ports2 = (from x in entities.OfType<ManagementObject>()
+                              select x["Name"] as string ?? "" into name
+                              where name.Contains("COM")
+                              select name).ToList();
+                }
+                finally
+                {
+                    entities.ForEach(e => e.Dispose());
+                }
+            }
 
             foreach (var item in ports2)
             {
@@ -59,16 +70,22 @@ namespace Siemens.Automation.PMC.Business.Devices
             // A failing WMI query is only logged, so the other port searches still run.
             try
             {
-                var searcher = new ManagementObjectSearcher(@"SELECT * FROM Win32_PnPEntity WHERE PNPDeviceID LIKE ""%USB\\VID_0483&PID_5750%""");
-                foreach (var port in searcher.Get())
+                using (var searcher = new ManagementObjectSearcher(@"SELECT * FROM Win32_PnPEntity WHERE PNPDeviceID LIKE ""%USB\\VID_0483&PID_5750%"""))
+                using (var results = searcher.Get())
                 {
-                    if (port is ManagementObject)
+                    foreach (var port in results)
                     {
-                        var portName = port["Name"].ToString();
-                        var comID = portName.RegexReplace(@"^.*\((.*)\)$", "$1");
-                        // Every matching device is added without a duplicate check and is labelled
-                        // as an infrared port.
-                        ports.Add(new PCInterfacePortData(comID, Resource.ATCUSBDongleName, CommPortType.Cx01InfraRed));
+                        using (port)
+                        {
+                            if (port is ManagementObject)
+                            {
+                                var portName = port["Name"].ToString();
+                                var comID = portName.RegexReplace(@"^.*\((.*)\)$", "$1");
+                                // Every matching device is added without a duplicate check and is labelled
+                                // as an infrared port.
+                                ports.Add(new PCInterfacePortData(comID, Resource.ATCUSBDongleName, CommPortType.Cx01InfraRed));
+                            }
+                        }
                     }
                 }
             }
@@ -82,15 +99,21 @@ namespace Siemens.Automation.PMC.Business.Devices
         {
             try
             {
-                var searcher = new ManagementObjectSearcher(@"SELECT * FROM Win32_SerialPort WHERE PNPDeviceID LIKE ""%USB\\VID_28B2&PID_0002%""");
-                foreach (var port in searcher.Get())
+                using (var searcher = new ManagementObjectSearcher(@"SELECT * FROM Win32_SerialPort WHERE PNPDeviceID LIKE ""%USB\\VID_28B2&PID_0002%"""))
+                using (var results = searcher.Get())
                 {
-                    if (port is ManagementObject)
+                    foreach (var port in results)
                     {
-                        var portName = port.Properties["DeviceID"].Value.ToString();
-                        // The friendly name is the configured TD400 label plus the port id, e.g.
-                        // "<label> (COM7)", which is what IsTD400 matches on.
-                        ports.Add(new PCInterfacePortData(portName, KernelSettings.Default.TestDevice400ComPortName + " (" + portName + ")"));
+                        using (port)
+                        {
+                            if (port is ManagementObject)
+                            {
+                                var portName = port.Properties["DeviceID"].Value.ToString();
+                                // The friendly name is the configured TD400 label plus the port id, e.g.
+                                // "<label> (COM7)", which is what IsTD400 matches on.
+                                ports.Add(new PCInterfacePortData(portName, KernelSettings.Default.TestDevice400ComPortName + " (" + portName + ")"));
+                            }
+                        }
                     }
                 }
             }
