@@ -264,11 +264,12 @@ namespace Siemens.Automation.PMC.Business.Devices
       if (recordsToRead == 0)
       {
         // The real number of records may be 4000 if the pac device got the full range, but this is not mandatory.
-        recordsToRead = (m_LastRecordOid == UInt32.MaxValue) ? c_MaxNumberOfRecordsInDevice : m_LastRecordOid - (m_NextReceivedOid + 1);
+        recordsToRead = (m_LastRecordOid == UInt32.MaxValue) ? c_MaxNumberOfRecordsInDevice
+          : (m_LastRecordOid > m_NextReceivedOid) ? m_LastRecordOid - (m_NextReceivedOid + 1) : recordsReadSoFar;
         m_DeviceAction.ProgressBarDialog.SetMaximum((int)recordsToRead);
       }
       // Position is the total minus the oids still outstanding.
-      double currentPosition = (recordsToRead > recordsReadSoFar) ? Convert.ToDouble(recordsToRead - (m_LastRecordOid - m_NextReceivedOid)) : recordsToRead;
+      double currentPosition = (recordsToRead > recordsReadSoFar) ? Math.Max(0.0, Convert.ToDouble(recordsToRead) - (Convert.ToDouble(m_LastRecordOid) - Convert.ToDouble(m_NextReceivedOid))) : recordsToRead;
       m_DeviceAction.ProgressBarDialog.SetCurrentProgress(currentPosition, Resource.ActReadLoadProfile_Msg);
       return recordsToRead;
     }
