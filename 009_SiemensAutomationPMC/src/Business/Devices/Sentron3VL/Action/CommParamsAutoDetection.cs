@@ -178,6 +178,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
                         if (logger.IsDebugEnabled) logger.Debug("SetModbusAddressViaBroadCast: write broadCastAddress end: Access Denied! ");
                         // Access denied ends at once without a check read, since the port cannot
                         // be used.
+                        Status.SetError<ComPortAccessDeniedError>();
                         return false;
                         
 
@@ -240,6 +241,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
                 }
 
                 // Reached when the check finished with a wrong value or did not finish.
+                if (result == CallStateEnum.Finished)
+                    Status.SetError<ComPortAccessDeniedError>();
                 return false;
             }
         }
