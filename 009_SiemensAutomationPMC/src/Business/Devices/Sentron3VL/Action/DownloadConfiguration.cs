@@ -132,6 +132,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
             // would become infinity.
             incrementTime = (Convert.ToDouble(40) / Convert.ToDouble(propertiesForCompare.Count));
             ProgressBarDialog.SetText(Resource.DownloadMessageText_ReceiveOnlineData);
+            Boolean readFailed = false;
 
             foreach (var address in propertiesForCompare)
             {
@@ -139,9 +140,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
                 if (this.ReceiveFromDevice(address, out rawData) == false)
                 {
                     s_Logger.WarnFormat("UploadConfiguration.Execute: device property {0} error = {1}", address.Name, Status);
+                    readFailed = true;
                     if (Status.IsProblematic)
                     {
-                        // A single failed read is only logged, and the loop goes on; it stops only
+                        // A single failed read is logged and remembered, and the loop goes on; it stops only
                         // once Status turns problematic.
                         break;
                     }
@@ -154,13 +156,18 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3VL.Action
                 ProgressBarDialog.PerformStep(incrementTime);
             }
 
+            if (Status.IsProblematic)
+            {
+                return;
+            }
+
             var propertiesOnDevice = offlineDevice.ParameterSetProperties.GetAll().ToArray();
 
             // Compare downloaded properties property one by one
             incrementTime = (Convert.ToDouble(10) / Convert.ToDouble(propertiesOnDevice.Length));
             ProgressBarDialog.SetText(Resource.DownloadMessageText_ValidateDownload);
 
-            Boolean compareResult = true;
+            Boolean compareResult = !readFailed;
             foreach (var sourceItem in propertiesOnDevice)
             {
                 if (sourceItem is IProperty)
