@@ -123,16 +123,23 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
 				// Add a small delay  for 3s, help to clear any tcp connection last active buffer
 				System.Threading.Thread.Sleep(3000);
 				// Only when this interface carries the active connection does the tool move to the
-				// new address. Here the result of WaitForDeviceToReboot is not checked, while the
-				// role B path reverts to the old host address if the device does not reappear.
+				// new address. As in the role B path, it reverts to the old host address if the
+				// device does not reappear.
 				if (ActiveComrole == ActiveCommunicationComRole.roleA)
 				{
+					var previousTcpSettings = this.Device.Handle.Communication.Tcp.HostAddress;
 					this.CloseCommunication();
 					this.ApplyCOM190Settings(ActiveCommunicationComRole.roleA);
 					this.ProgressBarDialog.SetCurrentProgress(35);
 					// We now move to the new IP address, given the new IP address we have to re-establish the connection
 					this.CreateCommunication();
-					this.WaitForDeviceToReboot(30000);
+					if (!this.WaitForDeviceToReboot(30000))
+					{
+						this.CloseCommunication();
+						// if device doesn't re-emerge in its new address, then revert back to its old settings, use old TCP connection parameters
+						this.Device.Handle.Communication.Tcp.HostAddress = previousTcpSettings;
+						this.CreateCommunication();
+					}
 					this.ProgressBarDialog.SetCurrentProgress(40);
 				}
 				this.ProgressBarDialog.SetCurrentProgress(50);
