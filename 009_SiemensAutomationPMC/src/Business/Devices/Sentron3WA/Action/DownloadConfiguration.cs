@@ -48,8 +48,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
             }
 
             var executor = Master.GetExecutor(reqestType, this, dprops.Cast<IAddress>().ToArray());
-            // The write phase fills the whole bar: with 50 steps each step advances it by 2.
-            double progressStep = Convert.ToDouble(100) / Convert.ToDouble(executor.NumberOfSteps);
+            // The write phase fills what the later phases leave free: 2.5 for waiting, 40 for the
+            // read-back and 10 for the compare.
+            double progressStep = Convert.ToDouble(100 - 2.5 - 40 - 10) / Convert.ToDouble(executor.NumberOfSteps);
 
             foreach (var dprop in dprops)
             {
@@ -112,10 +113,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
                     logger.WarnFormat("UploadConfiguration.Execute: device property {0} error = {1}", op.Name, Status);
                     if (Status.Error.Is<NetworkBrokenError>())
                     {
-                        // After a network break any further read would also fail, so reading
-                        // stops. Properties not read yet keep the values copied from the offline
-                        // device.
-                        break; 
+                        // After a network break any further read would also fail, so the action
+                        // ends here with the error status kept and EditStatus left as it was.
+                        return; 
                     }
                 }
                 else
