@@ -61,6 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
                     StopSelfTest();
                     Status.IsStopped = true;
                 }
+                form.Dispose();
             }
             else
             {
