@@ -37,15 +37,14 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
             // ReadTestLog.
             ProgressBarDialog.PerformStep((1d / 3d)*100);
             // A self-test with trip waits 10 seconds before reading, one second per loop; each
-            // loop performs another third-sized step, so the bar reaches the full range well
-            // before the log is read.
+            // loop performs a tenth of a third-sized step, so the wait fills one third of the bar.
             if (Sentron3WADevice.TestType == TestType.SelfTestWithTrip)
             {
                 var count = 10;
                 while (count > 0)
                 {
                     count--;
-                    ProgressBarDialog.PerformStep((1d/3d)*100);
+                    ProgressBarDialog.PerformStep((1d/3d)*100/10);
                     Thread.Sleep(1000);
                 }
             }      
