@@ -89,7 +89,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA
         {
             // Logs vendor, product code and firmware, and advances the progress bar before the
             // comparisons start.
-            CheckDeviceIdentification();
+            if (!CheckDeviceIdentification())
+            {
+                return false;
+            }
 
             DeviceValidationQuestion question = new DeviceValidationQuestion(Device.Text, this.Text, Device.ParameterSetProperties, m_ParameterSetPropertiesShadow);
 
