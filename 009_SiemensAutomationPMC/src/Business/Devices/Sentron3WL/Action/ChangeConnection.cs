@@ -210,8 +210,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
 
         /// <summary>
         /// Packs two characters per register, the first in the high byte. Example: "ab" becomes
-        /// 0x6162. An odd length leaves the last low byte as 0. Names longer than 240 characters
-        /// overflow the 120-register array.
+        /// 0x6162. An odd length leaves the last low byte as 0. Names longer than 240 characters,
+        /// which would overflow the 120-register array, are rejected by IsStationNameValid.
         /// </summary>
         private void DownloadProfinetParametersStationName(ushort[] values)
         {
@@ -258,7 +258,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                 this.Status.SetError<DeviceActionError.ErrorMsgEmptyStationName>();
                 return false;
             }
-            if(!erg.Success || isUpperCase)
+            if(!erg.Success || isUpperCase || stationName.Length > values.Length * 2)
             {
                 this.Status.SetError<DeviceActionError.ErrorMsgIncorrectStationName>();
                 return false;
