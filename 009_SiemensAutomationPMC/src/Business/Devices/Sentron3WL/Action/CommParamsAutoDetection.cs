@@ -173,6 +173,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                     {
                         logger.Debug("SetModbusAddressViaBroadCast: write broadCastAddress end: Access Denied! ");
                     }
+                    this.Status.SetError<DeviceActionError.ComPortAccessDeniedError>();
                     return false;
                 }
                 else
@@ -218,6 +219,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                         logger.Debug("SetModbusAddressViaBroadCast: Diagnostics didn't finish.");
                     }
                     this.Status.SetFromCallStateEnum(returnData.CallState);
+                }
+                if(callState == CallStateEnum.Finished)
+                {
+                    this.Status.SetError<DeviceActionError.ComPortAccessDeniedError>();
                 }
                 return false;
             }
