@@ -92,9 +92,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
             // Only compound elements are written here; each compound register block gets one
             // read-modify-write.
             var groupByCompoundId = this.Parameter.Select(x => x.Item1).OfType<ICompoundElement>().GroupBy(y => y.Compound).ToList();
-            // Integer division: with 3 groups each step is 13, so the bar reaches about 109 before
-            // it is set to 100.
-            step = groupByCompoundId.Any() ? (40 / groupByCompoundId.Count()) : 40;
+            // The compound groups fill the remaining 70–100 %, shared equally across the groups,
+            // before the bar is set to 100.
+            step = groupByCompoundId.Any() ? (30.0 / groupByCompoundId.Count()) : 30;
 
             foreach (var group in groupByCompoundId)
             {
