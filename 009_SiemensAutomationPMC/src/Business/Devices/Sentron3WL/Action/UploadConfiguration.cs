@@ -41,7 +41,7 @@ class UploadConfiguration
             if (this.Device.Tags.Contains("COM16"))
             {
                 var resultIntoPckComm = Master.ReadHoldingRegisters(Device.ParameterSetChannels.Get<IAddress>("Internal/DataSetData/DS160DataChannel"));
-                Status.SetFromCallStateEnum(resultIntoPckComm.CallState);
+                if (!Status.IsProblematic) Status.SetFromCallStateEnum(resultIntoPckComm.CallState);
                 // Stops before indexing Result when the read failed, so the three properties keep
                 // their old values.
                 if (Status.IsProblematic) return;
