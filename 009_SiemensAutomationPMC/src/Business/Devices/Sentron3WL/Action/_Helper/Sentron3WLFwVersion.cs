@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action._Helper
         {
             // The status is saved here and restored in the finally block, so reading the version
             // never leaves a device error behind, even when the read fails.
-            DeviceActionStatus tmpStatus = this.m_DeviceAction.Status;
+            DeviceActionStatus tmpStatus = DeviceActionStatus.Clone(this.m_DeviceAction.Status);
             try
             {
                 // Only the COM35 application stream is answered. Every other stream id falls
@@ -78,7 +78,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action._Helper
                 if (this.m_DeviceAction.Status.Error.Is<DeviceActionError.NetworkBrokenError>())
                 {
                     this.m_DeviceAction.Status.Reset();
+                    return true;
                 }
+                return false;
             }
 
             // The raw words are converted to a version and only major.minor is kept, so two builds
