@@ -18,6 +18,11 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
         private bool m_IsDeviceWriteProtected;
 
         /// <summary>
+        /// Indicates whether the last read of the write protection state succeeded.
+        /// </summary>
+        private bool m_IsWriteProtectionRead;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="Action3WL" /> class.
         /// </summary>
         /// <param name="device">Device on which the action is executed.</param>
@@ -87,7 +92,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                 return false;
             }
 
-            if (!firmwareWriteProtected)
+            if (!firmwareWriteProtected && m_IsWriteProtectionRead)
             {
                 return true;
             }
@@ -104,7 +109,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
         {
             var _ = WriteProtectionStatus;
             ushort[] requestResponse;
-            if (ReceiveFromDevice(WriteProtectionStatus, out requestResponse))
+            m_IsWriteProtectionRead = ReceiveFromDevice(WriteProtectionStatus, out requestResponse);
+            if (m_IsWriteProtectionRead)
             {
                 WriteProtectionStatus.TransportValue = requestResponse;
                 // The flag is set unless the first register is exactly 1; for example, a reading
