@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Annotations;
 using Siemens.Automation.PMC.Business.Properties;
@@ -170,8 +171,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                     break;
 
                 // Only Ue values that appear in an ICS IfExpression together with the current
-                // FrameSize and Aic are offered. The check is a substring test, so "Ue=4" also
-                // matches an expression containing "Ue=40".
+                // FrameSize and Aic are offered. The Ue condition must not be followed by further
+                // digits, so "Ue=4" does not match an expression containing "Ue=40".
                 case "DDC_Ue":
                     var frameSize = ExpressionValueProvider.GetValue("FrameSize");
                     var aic = ExpressionValueProvider.GetValue("Aic");
@@ -181,7 +182,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                                             select new { dropDownListItem, conditionUe = "Ue=" + dropDownListItem.ValueMember }
                             into x
                                             where BreakerVariants.Variables.First(variable => variable.Name == "ICS").Values
-                                                .Any(value => value.IfExpression.Contains(conditionFrameSize) && value.IfExpression.Contains(conditionAic) && value.IfExpression.Contains(x.conditionUe))
+                                                .Any(value => value.IfExpression.Contains(conditionFrameSize) && value.IfExpression.Contains(conditionAic) && Regex.IsMatch(value.IfExpression, Regex.Escape(x.conditionUe) + @"(?![\w.])"))
                                             select x.dropDownListItem.ValueMember;
                     return DropDownListInstance.Create(property, filteredDropDowns);
 
@@ -256,9 +257,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
         /// <summary>
         /// Keeps the current selection consistent with the "ICS" variant table. Each pass tests
         /// every ICS IfExpression; if none matches, the next of Ue, Aic and FrameSize is reset to
-        /// the first entry of its filtered list and the table is tested again. The loop only ends
-        /// once some expression matches, and i is not bounded, so a fourth failing pass indexes
-        /// past the three conditions and throws.
+        /// the first entry of its filtered list and the table is tested again. The loop ends once
+        /// some expression matches or all three conditions have been reset.
         /// </summary>
         void UpdateValues()
         {
@@ -287,7 +287,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                     ue.SetDropDownValueRaw(updateNeeded);
                     i = i + 1;
                 }
-            } while (!(isDefault));
+            } while (!(isDefault) && i < listOfConditions.Length);
             // The default variant is applied before the ETU-specific one so that the specific
             // variant's data points override the defaults, while data points it does not mention
             // keep the default expressions.
