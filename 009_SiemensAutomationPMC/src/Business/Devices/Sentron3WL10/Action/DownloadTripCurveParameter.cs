@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
 
         /// <summary>
         /// Each visible parameter is written on its own. A failed write resumes communication and
-        /// aborts the command, then the loop goes on with the next parameter. Status is reset only
+        /// aborts the command, and no further parameter is sent. Status is reset only
         /// if the logout succeeds.
         /// </summary>
         public override void Execute()
@@ -61,6 +61,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.Action
                 {
                     master.ResumeCommunication();
                     master.Abort(COMMAND);
+                    return;
                 }
             }
             if (Logout())
