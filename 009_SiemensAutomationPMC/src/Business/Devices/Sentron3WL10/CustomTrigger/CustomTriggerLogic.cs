@@ -256,6 +256,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10.CustomTrigger
 
                     maskValue.StatusValue = CustomTriggerMaskFieldValue.DontCare_X;
                     m_MaskValues.ForEach((x,i)=> m_MaskValues[i].Enabled = true);
+                    m_Operator = CustomTriggerOperator.And;
                     m_OperatorNeeded = false;
                 }
                 else
