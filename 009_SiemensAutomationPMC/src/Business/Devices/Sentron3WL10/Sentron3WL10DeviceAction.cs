@@ -217,7 +217,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
         /// <summary>
         /// Constant value of Alarm Condition in status warnings and alarms register 2.
         /// </summary>
-        const int RegisterTwoHwSwWarningAlarm = -0x0280;
+        const int RegisterTwoHwSwWarningAlarm = 0x0280;
 
         /// <summary>
         /// Constant value of Alarm Condition in status warnings and alarms register 3.
