@@ -3,6 +3,7 @@ using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Utils;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -40,7 +41,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
         }
 
         /// <summary>
-        /// Min and Max are parsed with the current culture's number format. When an attribute is
+        /// Min and Max are parsed with the invariant culture's number format. When an attribute is
         /// absent its flag is false and the value is -1. Editable is true only for the exact,
         /// case-sensitive text "true".
         /// </summary>
@@ -53,9 +54,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL10
                 Memeonic = dataPoint.GetAttributeValue("M", ""),
                 Editable = dataPoint.GetAttributeValue("Editable", "").Equals("true"),
                 IsMin = dataPoint.HasAttribute("Min"),
-                Min = dataPoint.HasAttribute("Min") ? float.Parse(dataPoint.GetAttributeValue("Min", "")) : -1,
+                Min = dataPoint.HasAttribute("Min") ? float.Parse(dataPoint.GetAttributeValue("Min", ""), CultureInfo.InvariantCulture) : -1,
                 IsMax = dataPoint.HasAttribute("Max"),
-                Max = dataPoint.HasAttribute("Max") ? float.Parse(dataPoint.GetAttributeValue("Max", "")) : -1,
+                Max = dataPoint.HasAttribute("Max") ? float.Parse(dataPoint.GetAttributeValue("Max", ""), CultureInfo.InvariantCulture) : -1,
                 IsJim = dataPoint.HasAttribute("J"),
                 JimValues = GetJimValues(dataPoint.GetAttributeValue("J", ""))
             }).ForEach(x => returnList.Add(x));
