@@ -112,9 +112,12 @@ namespace Siemens.Automation.PMC.Business.Devices
       try
       {
         mData = new byte[ fileStream.Length ];
-        // A read that returns fewer bytes than the stream length is treated as a failure. Streams
-        // longer than Int32 cannot be read.
-        if ( fileStream.EndRead( fileStream.BeginRead( mData, 0, (Int32)fileStream.Length, null, null ) ) < (Int32)fileStream.Length )
+        // Reading continues until the stream ends; fewer bytes than the stream length is treated as
+        // a failure. Streams longer than Int32 cannot be read.
+        Int32 total = 0, read;
+        while ( total < (Int32)fileStream.Length && ( read = fileStream.Read( mData, total, (Int32)fileStream.Length - total ) ) > 0 )
+          total += read;
+        if ( total < (Int32)fileStream.Length )
         {
           s_Logger.Error( "Load: Not enough byte loaded" );
           return ( false );
@@ -220,7 +223,10 @@ namespace Siemens.Automation.PMC.Business.Devices
       try
       {
         mData = new byte[fileStream.Length];
-        if ( fileStream.EndRead( fileStream.BeginRead( mData, 0, (Int32)fileStream.Length, null, null ) ) < (Int32)fileStream.Length )
+        Int32 total = 0, read;
+        while ( total < (Int32)fileStream.Length && ( read = fileStream.Read( mData, total, (Int32)fileStream.Length - total ) ) > 0 )
+          total += read;
+        if ( total < (Int32)fileStream.Length )
         {
           s_Logger.Error( "Load: Not enough byte loaded" );
           return ( false );
