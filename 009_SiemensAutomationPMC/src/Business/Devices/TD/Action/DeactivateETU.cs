@@ -15,9 +15,9 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
 			ProgressBarDialog.PerformStep(progressStep);
 			bool isEtuReady =
 				Device.ParameterSetChannels.Get<IRuntimeInfo>("TD_STATE_AND_RESULT/TD_DEVICE_STATUS_ETU_READY").Value.ToBool();
-			// If the trip unit is already off, the action returns without sending and leaves
-			// progress below 100.
-			if (!isEtuReady) return;
+			// If the trip unit is already off, the action returns without sending and sets
+			// progress to 100.
+			if (!isEtuReady) { ProgressBarDialog.SetCurrentProgress(100); return; }
 			var command = DeviceCommandFactory.CreateDeactivateEtu(Device);
 			// The send result is ignored; the command flag is awaited for up to 5000 ms anyway.
 			SendToDevice(command.Item1, command.Item2);
