@@ -151,7 +151,6 @@ namespace Siemens.Automation.PMC.Business.Devices.TD
             SendToDevice( commands.Item1, commands.Item2 );
             ProgressBarDialog.PerformStep(step);
             WaitUntilExecuted( step, "TD_STATE_AND_RESULT/TD_DEVICE_STATUS_ETU_CMD_IN_PROGRESS" );
-            ProgressBarDialog.PerformStep(step);
         }
 
         protected bool CheckDeviceIdentification()
