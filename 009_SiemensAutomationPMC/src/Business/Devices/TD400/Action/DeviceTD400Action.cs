@@ -111,10 +111,16 @@ namespace Siemens.Automation.PMC.Business.Devices.TD400.Action
         {
             // Enable and disable write to the same address and differ only in the command value, 1
             // here and 2 in the disable action.
-            SendToDevice(new Address(0x1182), new ActionCommand((ushort)1));
-            // The confirmation message is shown even if the send fails, because the result of the
-            // send is not checked.
-            FeedbackHandler.Show("Bluetooth is activated on TD400 device", "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+            // The confirmation message is shown only if the send succeeds; otherwise a
+            // communication error is shown.
+            if (SendToDevice(new Address(0x1182), new ActionCommand((ushort)1)))
+            {
+                FeedbackHandler.Show("Bluetooth is activated on TD400 device", "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+            }
+            else
+            {
+                FeedbackComposer.ShowCommunicationError();
+            }
         }
     }
 
@@ -127,8 +133,14 @@ namespace Siemens.Automation.PMC.Business.Devices.TD400.Action
 
         public override void Execute()
         {
-            SendToDevice(new Address(0x1182), new ActionCommand((ushort)2));
-            FeedbackHandler.Show("Bluetooth is deactivated on TD400 device", "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+            if (SendToDevice(new Address(0x1182), new ActionCommand((ushort)2)))
+            {
+                FeedbackHandler.Show("Bluetooth is deactivated on TD400 device", "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Info, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+            }
+            else
+            {
+                FeedbackComposer.ShowCommunicationError();
+            }
         }
     }
 
