@@ -29,7 +29,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD400.Action._Helper
         {
             // Reading may change the action status; the finally block restores it so a version
             // query never leaves an error behind.
-            var originalStatus = m_DeviceAction.Status;
+            var originalStatus = DeviceActionStatus.Clone(m_DeviceAction.Status);
             try
             {
                 if (streamId == SystemFileStreamIds.TD400_APPLICATION)
