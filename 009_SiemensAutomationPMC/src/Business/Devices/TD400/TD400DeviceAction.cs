@@ -88,9 +88,9 @@ namespace Siemens.Automation.PMC.Business.Devices.TD400
         {
             IModbusResponseWithData<ushort[]> response = Master.ReadHoldingRegisters(Device.ParameterSetProperties.Get<IDeviceProperty>("DeviceName"));
             // The device name is decoded from the registers with the reverse text conversion, and
-            // only its first five characters are compared. Substring throws if the decoded text is
-            // shorter than five.
-            if (response.CallState != CallStateEnum.Finished || TransportValueConverter.TransportValueToTextReverse(response.Result, 4).Substring(0, 5) != "TD400")
+            // only its first five characters are compared. Shorter text is padded with spaces
+            // first, so it never matches.
+            if (response.CallState != CallStateEnum.Finished || TransportValueConverter.TransportValueToTextReverse(response.Result, 4).PadRight(5).Substring(0, 5) != "TD400")
             {
                 return false;
             }
