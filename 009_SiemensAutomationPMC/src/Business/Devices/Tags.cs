@@ -114,15 +114,23 @@ namespace Siemens.Automation.PMC.Business.Devices
       }
 
       /// <summary>
-      /// Replaces the whole set with the given one. The inner Add may also raise an event; the
+      /// Replaces the whole set with the given one. The inner Add raises no event of its own; the
       /// final trigger compares against the set before clearing.
       /// </summary>
       internal void Reset(Tags tags)
       {
          var oldTags = Clone();
 
-         m_Tags.Clear();
-         Add(tags.m_Tags.ToArray());
+         m_BeginUpdateCount++;
+         try
+         {
+            m_Tags.Clear();
+            Add(tags.m_Tags.ToArray());
+         }
+         finally
+         {
+            m_BeginUpdateCount--;
+         }
 
          TriggerTagsChanged(oldTags);
       }
