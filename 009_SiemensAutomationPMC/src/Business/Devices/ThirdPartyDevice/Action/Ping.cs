@@ -39,11 +39,13 @@ namespace Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice.Action
         {
             try
             {
-                var ping = new System.Net.NetworkInformation.Ping();
-                // Waits at most 2000 milliseconds for the echo reply before the send returns.
-                var pingReply = ping.Send(this.Device.Handle.Communication.Tcp.HostAddress.IpAddress.ToString(), 2000);
+                using (var ping = new System.Net.NetworkInformation.Ping())
+                {
+                    // Waits at most 2000 milliseconds for the echo reply before the send returns.
+                    var pingReply = ping.Send(this.Device.Handle.Communication.Tcp.HostAddress.IpAddress.ToString(), 2000);
 
-                return pingReply.Status == IPStatus.Success;
+                    return pingReply.Status == IPStatus.Success;
+                }
             }
             catch
             {
