@@ -203,7 +203,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ThirdPartyDevice
             }
             else
             {
-              string categoryItemName = property.GetDropDownList().FindItemByValueMember(property.Value.ToString()).Name;
+              string categoryItemName = property.GetDropDownList().FindItemByValueMember(property.Value.ToString())?.Name ?? property.Value.ToString();
               // A category already in the tree with the same name is reused so data points sharing
               // a category end up under one node.
               Item existingCategory = ParameterSet.ChannelTree.Items.GetAllItems().Where(x => x.Name == categoryItemName).FirstOrDefault();
