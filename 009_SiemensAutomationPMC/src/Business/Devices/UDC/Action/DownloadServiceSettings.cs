@@ -46,6 +46,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
                         if (command.Status.Problem != null)
                         {
                             FeedbackComposer.ShowCommunicationError( command.Status.Problem.Detail.ToString(), "", PmcFeedbackBoxButton.OK );
+                            Status.SetError<CommandFailedError>();
                             // This return skips the final step to 100, so the bar stays where the
                             // loop left it.
                             return;
