@@ -19,9 +19,10 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
     public class ExportProject : UDCDeviceAction
     {
         /// <summary>
-        /// Has IncludeSelf of Export/Import Command to set.
+        /// Has IncludeSelf of Export/Import Command to set. The device itself is included unless a
+        /// caller sets it to false.
         /// </summary>
-        public bool IncludeSelf { get; set; }
+        public bool IncludeSelf { get; set; } = true;
 
         /// <summary>
         /// Max version of UDC to set
@@ -42,7 +43,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
             {
                 var exportCommand = new PostActionWithResponseCommand(
                                         HttpCommunicationContext,
-                                        new ExportPayload() { IncludeSelf = true },
+                                        new ExportPayload() { IncludeSelf = IncludeSelf },
                                         HttpCommunicationContext.UriProvider.GetCommandsUri(
                                             HttpCommunicationContext.UdcId,
                                             "2005"));
