@@ -116,13 +116,19 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
                     PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
                 }
 
-                // On every early return and on exceptions, ProjectToSend stays undisposed.
-                ProjectToSend.Dispose();
+                // ProjectToSend is disposed in the finally block on every path.
             }
             catch (System.Exception ex)
             {
                 Console.WriteLine(ex);
                 Status.SetError<CommandFailedError>();
+            }
+            finally
+            {
+                if (ProjectToSend != null)
+                {
+                    ProjectToSend.Dispose();
+                }
             }
         }
 
