@@ -60,7 +60,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
                     ProgressBarDialog.PerformStep(80);
                 }
             }
-            catch (System.ExecutionEngineException)
+            catch (System.Exception)
             {
                 Status.SetError<CommandFailedError>();
                 return;
