@@ -16,8 +16,10 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
         /// </summary>
         public override void Execute()
         {
-            var fDialog = new EnergyValueReportDownload( this );
-            fDialog.ShowDialog();
+            using ( var fDialog = new EnergyValueReportDownload( this ) )
+            {
+                fDialog.ShowDialog();
+            }
         }
     }
 }
