@@ -258,20 +258,28 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Modbus
             if (valuesDictionary != null)
             {
                 // If no key matches SourceId, the result is a default pair and jsonResponse.Value
-                // is null, so the next line throws.
+                // is null, which is reported as a Timeout with no registers.
                 var jsonResponse = valuesDictionary.FirstOrDefault(x => x.Key.ToString() == startAddress.SourceId.ToString());
+                if (jsonResponse.Value == null)
+                {
+                    return new ModbusResponseWithData<ushort[]>(new ModbusResponse(CallStateEnum.Timeout), new ushort[0] { });
+                }
                 var modbusResponse = new ModbusResponse(CallStateEnum.Finished, System.Text.Encoding.ASCII.GetBytes(jsonResponse.Value.Value));
 
                 try
                 {
-                    // A value that the typed conversion rejects, such as a number that fails to
-                    // parse, is caught here. Execution then falls through to the per-character
-                    // form below.
+                    // A value that the typed conversion rejects is caught here. A channel number
+                    // that fails to parse is reported as a Timeout with no registers; otherwise
+                    // execution falls through to the per-character form below.
                     return new ModbusResponseWithData<ushort[]>(modbusResponse, ParseJsonDataToUShort(startAddress, jsonResponse.Value));
                 }
                 catch (Exception ex)
                 {
                    ex.ToString();
+                   if (channelItem != null && (ex is FormatException || ex is OverflowException))
+                   {
+                       return new ModbusResponseWithData<ushort[]>(new ModbusResponse(CallStateEnum.Timeout), new ushort[0] { });
+                   }
                 }
 
                 // As a fallback, each character of the raw value becomes one register. For
