@@ -79,9 +79,9 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
                     return false;
                 }
                 var val = result[orderNumber];
-                // Only the order numbers listed in m_OrderNumber are accepted. Any other value
-                // counts as a changed device.
-                if (!m_OrderNumber.Contains(val.Value))
+                // Only the order numbers listed in m_OrderNumber are accepted, where a trailing '!'
+                // stands for any digit. Any other value counts as a changed device.
+                if (!m_OrderNumber.Any(o => IsMatchingOrderNumber(o, val.Value)))
                 {
                     Status.SetError<DeviceChangedError>();
                     return false;
@@ -224,6 +224,17 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
             }
 
             return true;
+        }
+
+        private static bool IsMatchingOrderNumber(string expected, string actual)
+        {
+            if (expected == actual)
+            {
+                return true;
+            }
+            return actual != null && expected.EndsWith("!") && actual.Length == expected.Length &&
+                   actual.StartsWith(expected.Substring(0, expected.Length - 1), StringComparison.Ordinal) &&
+                   char.IsDigit(actual[actual.Length - 1]);
         }
 
         private List<Version> GetKnownFirmwareVersions(DropDownCollection dropDownCollection)
