@@ -34,9 +34,13 @@ namespace Siemens.Automation.PMC.Business.Devices.UniversalModbusGateway.Action
         {
             // Written out in full because this class is itself named Ping, and a bare "Ping" here
             // would refer to this device action rather than the network class.
-            System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
-            IPAddress ipAddress = this.Device.Handle.Communication.Tcp.HostAddress.GetIpAddress();
-            PingReply pingStatus = ping.Send(ipAddress);
+            IPAddress ipAddress;
+            PingReply pingStatus;
+            using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
+            {
+                ipAddress = this.Device.Handle.Communication.Tcp.HostAddress.GetIpAddress();
+                pingStatus = ping.Send(ipAddress);
+            }
             // Any one of these conditions counts as unreachable: the address equal to
             // IPAddress.None, no reply, or a reply whose status is not Success. Each leads to the
             // same error.
