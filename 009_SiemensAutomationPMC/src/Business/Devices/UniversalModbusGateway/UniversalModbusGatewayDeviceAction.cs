@@ -32,8 +32,11 @@ namespace Siemens.Automation.PMC.Business.Devices.UniversalModbusGateway
         public override bool DeviceValidation()
         {
             // Ping the device to check if it exists in the network.
-            Ping ping = new Ping();
-            PingReply pingStatus = ping.Send(this.Device.Handle.Communication.Tcp.HostAddress.GetIpAddress());
+            PingReply pingStatus;
+            using (Ping ping = new Ping())
+            {
+                pingStatus = ping.Send(this.Device.Handle.Communication.Tcp.HostAddress.GetIpAddress());
+            }
             // Both a null reply and any status other than Success count as the device being absent
             // from the network.
             if (pingStatus == null || pingStatus.Status != IPStatus.Success)
