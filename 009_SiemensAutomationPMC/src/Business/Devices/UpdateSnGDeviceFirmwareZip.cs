@@ -439,8 +439,8 @@ namespace Siemens.Automation.PMC.Business.Devices
                         // Entering update mode passes when the device reports update mode within
                         // the 20 percent window. The second wait is only tried when the
                         // prepared-error flag is clear.
-                        if (!(m_DeviceAction.Status.IsProblematic ||
-                            m_DeviceAction.PingWithFunction(IsUpdateMode, progressIndex, progressIndex + 20) ||
+                        if (m_DeviceAction.Status.IsProblematic ||
+                            !(m_DeviceAction.PingWithFunction(IsUpdateMode, progressIndex, progressIndex + 20) ||
                             !IsPreparedError() &&
                             m_DeviceAction.PingWithFunction(IsUpdateMode, progressIndex, progressIndex + 20)))
 
@@ -631,6 +631,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             }
             catch (Exception e)
             {
+                m_DeviceAction.Status.SetError<DeviceActionError.FWUpdateCouldNotFinishError>();
                 LogErrorFlags();
                 s_Logger.Error("Unknown error during fw update.", e);
                 return false;
@@ -693,9 +694,11 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         private bool Ping()
         {
-            Ping pingSender = new Ping();
-            PingReply reply = pingSender.Send(this.m_DeviceAction.Device.Handle.Communication.Tcp.HostAddress.ToDisplayString());
-            return (reply != null) && (reply.Status == IPStatus.Success);
+            using (Ping pingSender = new Ping())
+            {
+                PingReply reply = pingSender.Send(this.m_DeviceAction.Device.Handle.Communication.Tcp.HostAddress.ToDisplayString());
+                return (reply != null) && (reply.Status == IPStatus.Success);
+            }
         }
 
         private void LogErrorFlags()
@@ -807,7 +810,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 // Maps transfer steps linearly onto the range from progressStart to progressEnd.
                 // For example, with start 20, end 30, step 3 of 4: 20 + 10 * (1 - 1/4) = 27.5.
                 double progress = (double)progressStart + ((double)(progressEnd - progressStart)*(1.0 - ((double)(stepsCount - currentStep)/(double)stepsCount)));
-                this.m_DeviceAction.ProgressBarDialog.SetCurrentProgress(progress, Siemens.Automation.PMC.Properties.Resource.ActUpdDev_TransferFw);
+                this.UpdateProgressBar(progress, Siemens.Automation.PMC.Properties.Resource.ActUpdDev_TransferFw);
                 return true;});
 
             s_Logger.InfoFormat("FileTransfer... - {0} ", response.CallState);
