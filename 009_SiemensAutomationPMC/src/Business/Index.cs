@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Business
         public void Dispose()
         {
             m_BodyLoader.CompleteAdding();
-            while (!m_BodyLoader.IsCompleted) m_BodyLoader.Take();
+            while (m_BodyLoader.TryTake(out _)) { }
             if (m_LoaderTask != null) m_LoaderTask.Wait(TimeSpan.FromSeconds(10));
         }
 
@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Business
                     case InsertPosition.Below:
                         // Above or Below places the item beside the target, so it becomes a child
                         // of the target's parent; with no target no parent link is added.
-                        if (target != null) handle.Links.Add(target.GetParent().ObjectId, RelationId.Parent);
+                        if (target != null && target.GetParent() != null) handle.Links.Add(target.GetParent().ObjectId, RelationId.Parent);
                         break;
                     case InsertPosition.AsChild:
                         handle.Links.Add(targetId, RelationId.Parent);
@@ -335,7 +335,8 @@ namespace Siemens.Automation.PMC.Business
                     }
                     // Requeue only after the inner loop has emptied the queue, otherwise TryTake
                     // would keep handing back the same failed loaders.
-                    notLoaded.ForEach(x => m_BodyLoader.Add(x));
+                    try { notLoaded.ForEach(x => m_BodyLoader.Add(x)); }
+                    catch (InvalidOperationException) { break; }
                 } while (notLoaded.Count > 0);
             };
 
@@ -433,6 +434,7 @@ namespace Siemens.Automation.PMC.Business
             sortedHandles.Sort(delegate(KeyValuePair<IProjectItemHandle, long> x, KeyValuePair<IProjectItemHandle, long> y) { return x.Value.CompareTo(y.Value); });
             foreach (KeyValuePair<IProjectItemHandle, long> handle in sortedHandles)
             {
+                if (m_Touches.Count <= MaxNumberOfLoadedBodies) break;
                 if (handle.Key.Evict()) m_Touches.Remove(handle.Key);
             }
             // A full collection follows so the logged byte count after eviction reflects freed
