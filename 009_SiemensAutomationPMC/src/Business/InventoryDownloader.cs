@@ -107,14 +107,16 @@ namespace Siemens.Automation.PMC.Business
                     }
                     responseStream.ReadTimeout = 5000;
                     StringBuilder text = new StringBuilder();
+                    Decoder decoder = Encoding.UTF8.GetDecoder();
+                    var charBuffer = new char[Encoding.UTF8.GetMaxCharCount(readBuffer.Length)];
                     int numberOfBytesRead;
                     do
                     {
                         numberOfBytesRead = responseStream.Read(readBuffer, 0, readBuffer.Length);
-                        // Each 2048-byte chunk keeps only printable 7-bit bytes (32 to 127), so
-                        // line breaks, tabs and all multi-byte UTF-8 characters are dropped.
-                        string bufferString = Encoding.UTF8.GetString(readBuffer.Take(numberOfBytesRead).Where(IsAscii).ToArray());
-                        text.Append(bufferString);
+                        // Each 2048-byte chunk is decoded as UTF-8; the decoder keeps state so
+                        // multi-byte characters split across chunks stay intact.
+                        int charCount = decoder.GetChars(readBuffer, 0, numberOfBytesRead, charBuffer, 0, numberOfBytesRead == 0);
+                        text.Append(charBuffer, 0, charCount);
                     } while (numberOfBytesRead > 0);
 
                     return text.ToString();
@@ -151,9 +153,8 @@ namespace Siemens.Automation.PMC.Business
 
             try
             {
-                // The text is re-encoded as ASCII, which loses nothing since only 7-bit bytes were
-                // kept during download.
-                XmlFile parsedInventory = XmlFile.Create(new MemoryStream(Encoding.ASCII.GetBytes(inventoryContent)), new ResourceFile(schemaFileName).GetStream(), targetNamespace.NamespaceName, new ParseFeedbackCollection());
+                // The text is re-encoded as UTF-8, matching how it was decoded during download.
+                XmlFile parsedInventory = XmlFile.Create(new MemoryStream(Encoding.UTF8.GetBytes(inventoryContent)), new ResourceFile(schemaFileName).GetStream(), targetNamespace.NamespaceName, new ParseFeedbackCollection());
                 if (parsedInventory != null)
                 {
                     string errorsXml = parsedInventory.ValidateXml();
