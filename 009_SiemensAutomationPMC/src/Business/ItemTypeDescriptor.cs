@@ -52,12 +52,12 @@ namespace Siemens.Automation.PMC.Business
 
 		public virtual PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
-			return TypeDescriptor.GetProperties(this, attributes);
+			return TypeDescriptor.GetProperties(this, attributes, true);
 		}
 
 		public virtual PropertyDescriptorCollection GetProperties()
 		{
-			return TypeDescriptor.GetProperties(this);
+			return TypeDescriptor.GetProperties(this, true);
 		}
 
 		public object GetPropertyOwner(PropertyDescriptor pd)
