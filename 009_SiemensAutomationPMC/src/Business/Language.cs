@@ -112,6 +112,7 @@ namespace Siemens.Automation.PMC.Business
                 case "EN": return EN;
                 case "DE": return DE;
                 case "ES": return ES;
+                case "FR": return FR;
                 case "PT_BR": return PT_BR;
                 case "ZH_HANS": return ZH_HANS;
                 case "IT": return IT;
@@ -192,7 +193,7 @@ namespace Siemens.Automation.PMC.Business
         {
             if (!IsDefaultLanguage)
             {
-                return string.Format("{0}.{1}.resx", fileName, CultureInfoResources.Parent);
+                return string.Format("{0}.{1}.resx", fileName, GetResourceFileExtension());
             }
                 
             return string.Format("{0}.resx", fileName);
