@@ -76,7 +76,8 @@ namespace Siemens.Automation.PMC.Business
 			//if no match until end of loop, fallback to "EN" language
 			return m_Languages.FirstOrDefault(x => String.Equals(x.CultureInfoUi.Name, cultureUi, StringComparison.InvariantCultureIgnoreCase)) ??
 			       m_Languages.FirstOrDefault(
-				       x => String.Equals(x.CultureInfoUi.Parent.Name, cultureUi, StringComparison.InvariantCultureIgnoreCase)) ??
+				       x => String.Equals(x.CultureInfoUi.Parent.Name, cultureUi, StringComparison.InvariantCultureIgnoreCase) ||
+				            String.Equals(x.CultureInfoUi.Parent.Name, cultureUi?.Split('-')[0], StringComparison.InvariantCultureIgnoreCase)) ??
 			       Language.EN;
 		}
 
