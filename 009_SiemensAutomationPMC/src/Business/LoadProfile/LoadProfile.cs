@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             {
                 if (TimeZoneInfo != null)
                 {
-                    return TimeZoneInfo.ConvertTimeFromUtc(UTCTimeStamp, TimeZoneInfo.Local);
+                    return TimeZoneInfo.ConvertTimeFromUtc(UTCTimeStamp, m_TimeZoneInfo);
                 }
                 else
                 {
@@ -538,12 +538,9 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
                 result.Concat(((BigEndianByteArray)m_BigEndianConverter.ConvertFrom(RealLoadProfilePeriodLengthActivePeriod)).Bytes)
                 //RealLoadProfileSubinterlLengthActivePeriod
                 .Concat(((BigEndianByteArray)m_BigEndianConverter.ConvertFrom(RealLoadProfileSubinterlLengthActivePeriod)).Bytes);
-            // The flag word is written only for PAC4200_1_3. A PAC4200_1_3 record then gives 96
-            // bytes.
-            if (Version == LoadProfileDataVersion.PAC4200_1_3)
-            {
-                result = result.Concat(((BigEndianByteArray)m_BigEndianConverter.ConvertFrom(InformationFlagBytesActivePeriod)).Bytes);
-            }
+            // The flag word is always written, as the reader always reads it. A PAC4200_1_3 record
+            // then gives 96 bytes, other versions 88.
+            result = result.Concat(((BigEndianByteArray)m_BigEndianConverter.ConvertFrom(InformationFlagBytesActivePeriod)).Bytes);
             // Materialised so the caller gets one snapshot of the field values at this moment, not
             // a lazy sequence.
             return result.ToArray();
@@ -599,8 +596,8 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
 
         private bool TryParseUTCFromISO8601(IList<String> values, Int32 index, out DateTime dateTime)
         {
-            // The offset suffix (K) is required. Only the DateTime part of the parsed offset value
-            // is kept.
+            // The offset suffix (K) is required. The parsed value is converted to UTC using its
+            // offset.
             bool result = DateTimeOffset.TryParseExact(values[index], 
                 "yyyy-MM-ddTHH:mm:ssK", 
                 CultureInfo.InvariantCulture, 
@@ -611,7 +608,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
                 s_Logger.ErrorFormat("Could not parse date time '{0}' at index '{1}' in line '{2}'", values[index], index, values.ToString(";"));
             }
             // On failure this yields the default value. Callers must check the returned flag.
-            dateTime = parsedDateTime.DateTime;
+            dateTime = parsedDateTime.UtcDateTime;
             return result;
         }
 
@@ -684,9 +681,8 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             {
                 // The first two characters, such as a 0x prefix, are dropped before hex parsing. A
                 // cell shorter than two characters throws and is reported as a failure.
-                uint.TryParse(values[index].Substring(2), NumberStyles.HexNumber, culture.NumberFormat, out UInt32 utmpFixone);
+                result = uint.TryParse(values[index].Substring(2), NumberStyles.HexNumber, culture.NumberFormat, out UInt32 utmpFixone);
                 parsedValue = utmpFixone;
-                result = true;
             }
             catch (Exception)
             {
