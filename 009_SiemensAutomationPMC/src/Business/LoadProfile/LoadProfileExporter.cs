@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             {
                 // Uses the zone's base offset only, so the formatted time ignores daylight saving;
                 // e.g. a UTC+1 zone always yields "+01:00".
-                var formattedTimeInfo = new DateTimeOffset(DateTime.SpecifyKind(loadProfile.UTCTimeStamp, DateTimeKind.Unspecified), loadProfile.TimeZoneInfo.BaseUtcOffset);
+                var formattedTimeInfo = new DateTimeOffset(DateTime.SpecifyKind(loadProfile.UTCTimeStamp, DateTimeKind.Utc)).ToOffset(loadProfile.TimeZoneInfo.BaseUtcOffset);
                 // Invariant culture keeps this column as ISO-style text whatever the export
                 // culture.
                 yield return formattedTimeInfo.ToString("yyyy-MM-dd'T'HH:mm:ssK", System.Globalization.CultureInfo.InvariantCulture);
