@@ -104,6 +104,7 @@ namespace Siemens.Automation.PMC.Business.LoadProfile
             catch(System.IO.IOException e)
             {
                 s_Logger.ErrorFormat("LoadProfileImporter: could not open file {0}, exception: {1}", filePath, e);
+                State = ImporterState.FileCannotBeOpened;
                 FeedbackHandler.Trace(() => Resource.LoadProfileErrorLoadingTraceMessage_CAT_MESSAGE, () => TraceMessageType.Error);
             }
         }
