@@ -82,6 +82,7 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
                     filePath, exception);
                 FeedbackHandler.Trace(() => Resource.MeasuringHistoryErrorLoadingTraceMessage_CAT_MESSAGE,
                     () => TraceMessageType.Error);
+                State = MeasureHistoryImporterState.FileCannotBeOpened;
             }
         }
 
