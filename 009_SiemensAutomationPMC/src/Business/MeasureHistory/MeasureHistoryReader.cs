@@ -237,9 +237,8 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
                 return false;
 
             DateTime timestamp;
-            // The timestamp is parsed in the current thread culture, not in m_FileCultureInfo, so
-            // the file may fail to load on a machine with a different date format.
-            if (!DateTime.TryParse(rowData[4], out timestamp))
+            // The timestamp is parsed in the culture named in the file header, like the numbers.
+            if (!DateTime.TryParse(rowData[4], m_FileCultureInfo, DateTimeStyles.None, out timestamp))
                 return false;
 
             period = new MeasureHistoryPeriod()
