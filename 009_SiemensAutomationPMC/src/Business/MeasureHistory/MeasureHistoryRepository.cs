@@ -69,6 +69,10 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
             // The first entry is passed as the newest one known, and the returned values are
             // placed in front of the existing ones, so the list stays newest first.
             var updatedValues = ReadMesureHistory(m_Entries.FirstOrDefault());
+            if (updatedValues == null)
+            {
+                return;
+            }
             Entries = updatedValues.Concat(m_Entries);
             Source = SourceType.Device;
         }
