@@ -142,7 +142,7 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
                             case MeasurementFormatType.HighByteSigned:
                                 // Dropdown items are looked up by the value rounded to a whole
                                 // number, as text; for example 2.6 looks up "3".
-                                var item = collection.FindItemByValueMember(Convert.ToInt64(oriValue).ToString());
+                                var item = Double.IsNaN(oriValue) ? null : collection.FindItemByValueMember(Convert.ToInt64(oriValue).ToString());
                                 if (item != null)
                                 {
                                     return item.DisplayMember;
@@ -157,11 +157,15 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
                 case DisplayFormatType.Timestamp_Dropdown:
                     var result = UtcToLocal("", dateTime) + "  -  ";
                     // An unknown value falls back to the item for "0"; if that item is also
-                    // missing, item2 is null and reading DisplayMember throws.
-                    var item2 = actCompoundElement.DropDownCollection.FindItemByValueMember(Convert.ToUInt16(oriValue).ToString(CultureInfo.InvariantCulture));
+                    // missing, a not-supported text is returned.
+                    var item2 = (oriValue >= -0.5 && oriValue < 65535.5) ? actCompoundElement.DropDownCollection.FindItemByValueMember(Convert.ToUInt16(oriValue).ToString(CultureInfo.InvariantCulture)) : null;
                     if (item2 == null)
                     {
                         item2 = actCompoundElement.DropDownCollection.FindItemByValueMember("0");
+                    }
+                    if (item2 == null)
+                    {
+                        return result + String.Format("DropDownList value {0} not supported for DropDownList {1}!", oriValue, actCompoundElement.DropDownCollection.Text);
                     }
                     return result + item2.DisplayMember;
 
@@ -742,15 +746,16 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
 
         private static String FormatValueToHHMMSSXXX(double value)
         {
-            var totalSeconds = (uint)value;
+            var totalMilliseconds = (ulong)Math.Round(value * 1000);
+            var totalSeconds = (uint)(totalMilliseconds / 1000);
 
             var hours = totalSeconds / 3600;
             var rest = totalSeconds - (hours * 3600);
             var minutes = rest / 60;
             var seconds = rest - minutes * 60;
-            // The fraction is rounded to milliseconds; for example 1.9996 gives 1000 and is shown
-            // as "00:00:01.1000".
-            var milliseconds = (uint)Math.Round((value - totalSeconds) * 1000);
+            // The value is rounded to milliseconds first; for example 1.9996 is shown
+            // as "00:00:02.000".
+            var milliseconds = (uint)(totalMilliseconds % 1000);
 
             return hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00") + "." + milliseconds.ToString("000");
         }
