@@ -123,8 +123,8 @@ namespace Siemens.Automation.PMC.Business
                 }
 
                 // After the loop k is -1 when all 100 polls run out, so this check is hit only
-                // when the final poll breaks out.
-                if (k == 0)
+                // when the block buffer was never freed.
+                if (k < 0)
                 {
                     Action.Status.SetError<DeviceActionError.ModbusExceptionError>();
                     return;
