@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
             var currentPassword = m_Passwords.FirstOrDefault(x => x.Password == password);
             if (currentPassword == null)
             {
-                m_Passwords.Add(new PasswordSafeValue("", password, System.DateTime.Now, System.DateTime.Now));
+                m_Passwords.Add(new PasswordSafeValue("", password, System.DateTime.Now, lastUsed));
             }
             else
             {
