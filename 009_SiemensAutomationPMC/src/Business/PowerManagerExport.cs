@@ -183,13 +183,13 @@ namespace Siemens.Automation.PMC.Business
         /// <summary>
         /// Replaces every character that is not an ASCII letter or digit with an underscore, e.g.
         /// "PAC 1/A" becomes "PAC_1_A". A repeated name gets a suffix counting the earlier names
-        /// that start with it, e.g. the second "PAC_1_A" becomes "PAC_1_A_1".
+        /// that start with it, raised until the name is unique, e.g. the second "PAC_1_A" becomes "PAC_1_A_1".
         /// </summary>
         private static String GetNameOf(String name, List<String> names)
         {
             string returnName = "";
             name.ForEach((x) => {
-                           byte b = (byte)x;
+                           int b = x;
                            if ( ( (b >= 65 && b <= 90) || (b >= 97 && b <= 122) || (char.IsDigit(x)) )  ) {
                                returnName += x;
                            } else {
@@ -200,7 +200,12 @@ namespace Siemens.Automation.PMC.Business
 
             if (names.Contains(returnName))
             {
-                returnName = returnName + "_" + (names.Count(x => x.StartsWith(returnName)));
+                int suffix = names.Count(x => x.StartsWith(returnName));
+                while (names.Contains(returnName + "_" + suffix))
+                {
+                    suffix++;
+                }
+                returnName = returnName + "_" + suffix;
             }
             names.Add(returnName);
             return returnName;
