@@ -367,9 +367,9 @@ namespace Siemens.Automation.PMC.Business {
                 // The cleanup is handed to the project, so an imported temp copy lives exactly as
                 // long as the project that uses it.
                 project.AddCleanUp(projectConverterResult.CleanUp);
-                // The recent list stores the converted file name, which for an import is a path
-                // inside the temp folder.
-                m_RecentProjects.Add(project.ProjectName, projectConverterResult.FileName);
+                // The recent list stores the converted file name, except for an import, where the
+                // original file name is stored because the temp folder is deleted on close.
+                m_RecentProjects.Add(project.ProjectName, openType == Project.OpenType.Import ? fileName : projectConverterResult.FileName);
                 // The property setter must run before FireAfterProjectOpen, so the notification
                 // handler already holds the new project through SetProject.
                 Project = project;
