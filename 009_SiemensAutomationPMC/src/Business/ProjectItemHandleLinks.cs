@@ -204,6 +204,7 @@ namespace Siemens.Automation.PMC.Business
 
         internal void Remove(ObjectId targetId, RelationId relationId)
         {
+            if (targetId.IsEmpty) return;
             IProjectItemHandle targetHandle = m_Handle.Index.Items.Get(targetId);
             targetHandle.Links.RemoveUni(m_Handle.ObjectId, relationId.Inverse);
             RemoveUni(targetId, relationId);
