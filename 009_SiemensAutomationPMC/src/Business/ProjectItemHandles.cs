@@ -563,7 +563,7 @@ namespace Siemens.Automation.PMC.Business
 		}
 
 		/// <summary>
-		/// Raises no ListChanged, unlike IList.Remove.
+		/// Raises ItemDeleted, like IList.Remove.
 		/// </summary>
 		void IList.RemoveAt(int index)
 		{
@@ -574,6 +574,7 @@ namespace Siemens.Automation.PMC.Business
 				RemoveInternal(handle);
 				// (up):	external notification
 			}
+			FireListChanged(ListChangedType.ItemDeleted, index);
 		}
 
 		bool IList.IsFixedSize
@@ -809,9 +810,17 @@ namespace Siemens.Automation.PMC.Business
 			{
 				m_Handles.Remove(handle);
 				m_Ids.Remove(handle.ObjectId);
-				// Removes the name entry even when it belongs to a different handle of the same
-				// name.
-				m_Names.Remove(handle.Name);
+				// Removes the name entry only when this handle owns it, then hands the name to the
+				// next handle of the same name, if any.
+				if (m_Names.TryGetValue(handle.Name, out IProjectItemHandle owner) && owner.ObjectId == handle.ObjectId)
+				{
+					m_Names.Remove(handle.Name);
+					var next = m_Handles.FirstOrDefault(x => x.Name == handle.Name);
+					if (next != null)
+					{
+						m_Names.Add(handle.Name, next);
+					}
+				}
 			}
 			return index;
 		}
