@@ -311,7 +311,7 @@ namespace Siemens.Automation.PMC.Business
 
         bool IBindingList.AllowRemove
         {
-            get { return true; }
+            get { return false; }
         }
 
         bool IBindingList.SupportsChangeNotification
@@ -331,7 +331,7 @@ namespace Siemens.Automation.PMC.Business
 
         bool IBindingList.IsSorted
         {
-            get { return true; }
+            get { return false; }
         }
 
         PropertyDescriptor IBindingList.SortProperty
