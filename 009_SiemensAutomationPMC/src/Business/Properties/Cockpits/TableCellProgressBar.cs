@@ -54,8 +54,7 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
             set
             {
                 m_ChannelStartValue = value;
-                if (value == null)
-                    m_ChannelStartValueName = "";
+                m_ChannelStartValueName = value == null ? "" : value.Name;
             }
         }
 
@@ -106,8 +105,7 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
             set
             {
                 m_ChannelActualValue = value;
-                if (value == null)
-                    m_ChannelActualValueName = "";
+                m_ChannelActualValueName = value == null ? "" : value.Name;
             }
         }
 
@@ -150,8 +148,7 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
             set
             {
                 m_RangeProperty = value;
-                if (value == null)
-                    m_RangePropertyName = "";
+                m_RangePropertyName = value == null ? "" : value.Name;
             }
         }
 
@@ -232,6 +229,8 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
 
         private float GetProgressBySeconds()
         {
+            if (m_Range == 0)
+                return 0;
             return (float) (m_ActualDateTime - m_StartDateTime).TotalSeconds/m_Range;
         }
 
@@ -302,7 +301,8 @@ namespace Siemens.Automation.PMC.Business.Properties.Cockpits
         /// </summary>
         public void CheckOut()
         {
-            m_Cell.ValueGridControl.CockpitFrame.CockpitIsSet -= OnCockpitIsSet;
+            if (m_Cell != null)
+                m_Cell.ValueGridControl.CockpitFrame.CockpitIsSet -= OnCockpitIsSet;
             OnCheckOut(EventArgs.Empty);
             m_PreviousValue = 0;
             if (string.IsNullOrEmpty(m_ChannelActualValueName) || string.IsNullOrEmpty(m_ChannelStartValueName) || m_ValueHandler == null)
