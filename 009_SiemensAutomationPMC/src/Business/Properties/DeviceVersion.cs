@@ -156,8 +156,8 @@ namespace Siemens.Automation.PMC.Business.Properties
 
         public override string ToString()
         {
-            // Only three parts are printed, so any revision is dropped from the text.
-            return Prefix + Version.ToString(3);
+            // At most three parts are printed, so any revision is dropped from the text.
+            return Prefix + Version.ToString(Version.Build < 0 ? 2 : 3);
         }
 
         #region Compare
