@@ -123,10 +123,14 @@ namespace Siemens.Automation.PMC.Business.Properties
             }
             set
             {
-                // The name field is not updated here. ChannelDefaultPowerDirectionName takes the
-                // name from the item while the item is set, and null falls back to the stored
+                // The name field is not updated for a non-null item. ChannelDefaultPowerDirectionName
+                // takes the name from the item while the item is set, and null clears the stored
                 // name.
                 m_ChannelDefaultPowerDirection = value;
+                if (value == null)
+                {
+                    m_ChannelDefaultPowerDirectionName = "";
+                }
             }
         }
         #endregion
@@ -171,6 +175,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             set
             {
                 m_ChannelActualPowerDirection = value;
+                if (value == null)
+                {
+                    m_ChannelActualPowerDirectionName = "";
+                }
             }
         }
         #endregion
@@ -215,6 +223,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             set
             {
                 m_ChannelDasAvailable = value;
+                if (value == null)
+                {
+                    m_ChannelDasAvailableName = "";
+                }
             }
         }
         #endregion
@@ -259,6 +271,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             set
             {
                 m_ChannelDasStatus = value;
+                if (value == null)
+                {
+                    m_ChannelDasStatusName = "";
+                }
             }
         }
         #endregion
