@@ -107,6 +107,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                     val = val + "; " + dataCollection[checkedListBox.CheckedIndices[i]].C;
                 }
             }
+            checkedListBox.Dispose();
             return val;
         }
 
