@@ -817,8 +817,10 @@ namespace Siemens.Automation.PMC.Business.Properties
         /// </summary>
         public override bool ResourceNameExist(string name)
         {
-            // No null check here, unlike the other members: calling this on an unresolved link
-            // dereferences null.
+            // Like the other members, an unresolved link falls back to the base behaviour.
+            if (ExternalChannel == null)
+                return base.ResourceNameExist(name);
+
             return ExternalChannel.ResourceNameExist(name);
         }
 
