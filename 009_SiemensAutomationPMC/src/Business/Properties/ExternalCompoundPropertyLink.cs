@@ -658,12 +658,11 @@ namespace Siemens.Automation.PMC.Business.Properties
             {
                 if (ExternalCompoundProperty == null)
                 {
-                    // PreSelectorId mirrors SelectorId, both from the base and from the source; no
-                    // separate pre-selector value is read.
-                    return base.SelectorId;
+                    // PreSelectorId is read from the base here and from the source below.
+                    return base.PreSelectorId;
                 }
 
-                return ExternalCompoundProperty.SelectorId;
+                return ExternalCompoundProperty.PreSelectorId;
             }
         }
 
