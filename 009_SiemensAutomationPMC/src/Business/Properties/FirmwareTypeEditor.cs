@@ -39,11 +39,10 @@ namespace Siemens.Automation.PMC.Business.Properties
     protected override void FillListBox(List<Entry> entries, object value, CheckedListBox checkedListBox1)
     {
       var multiSelectString = value as string;
-      // A non-string value adds no items at all, so the list stays empty instead of showing
-      // everything unchecked.
+      // A non-string value adds every item unchecked.
       if (multiSelectString == null)
       {
-        return;
+        multiSelectString = string.Empty;
       }
 
       string[] selected = multiSelectString.Split(';');
