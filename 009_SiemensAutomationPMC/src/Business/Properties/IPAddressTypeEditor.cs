@@ -32,6 +32,10 @@ namespace Siemens.Automation.PMC.Business.Properties
       escapePressed = false;
 
       // Each octet gets three digit places; the dots are escaped so they stay literal.
+      if (textBox != null)
+      {
+        textBox.Dispose();
+      }
       textBox = new MaskedTextBox("###\\.###\\.###\\.###");
       textBox.PromptChar = ' ';
 
@@ -49,7 +53,7 @@ namespace Siemens.Automation.PMC.Business.Properties
       {
         if (!byte.TryParse(s[i], out b[i]))
         {
-          return IPAddress.None;
+          return value;
         }
       }
 
