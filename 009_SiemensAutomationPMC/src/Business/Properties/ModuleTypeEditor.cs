@@ -102,6 +102,8 @@ namespace Siemens.Automation.PMC.Business.Properties
             s += "; " + entries[checkedListBox1.CheckedIndices[i]].K;
           }
         }
+
+        checkedListBox1.Dispose();
       }
 
       return s;
