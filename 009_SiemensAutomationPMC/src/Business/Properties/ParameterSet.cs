@@ -283,9 +283,10 @@ namespace Siemens.Automation.PMC.Business.Properties
                     // ReSharper disable once LocalizableElement
                     // ReSharper disable once PossibleIntendedRethrow
                     MessageBox.Show(string.Format("Cannot save to {0}: {1}", fileName, exception), "Error");
+                    return false;
                 }
-                // Reached even after the access error above is shown, so FileName and the resx
-                // files are still updated though the XML was not written.
+                // Reached only after the XML was written, so FileName and the resx files are
+                // updated to match it.
                 FileName = fileName;
                 string directoryName = Path.GetDirectoryName(fileName) ?? string.Empty;
                 foreach (LanguagePack lanuguagePack in Languages.Instance.GetDefaultLanguages().Select(x => LanguagePacks.Get(x)))
