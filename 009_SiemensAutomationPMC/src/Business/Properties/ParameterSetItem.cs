@@ -323,11 +323,14 @@ namespace Siemens.Automation.PMC.Business.Properties
         {
             // Must follow an isolate or store; afterwards the saved resources are released so they
             // are not inserted twice.
-            ParameterSet.SetItemResources(this, m_IsolatedResource);
-            m_IsolatedResource = null;
+            if (ParameterSet != null)
+            {
+                ParameterSet.SetItemResources(this, m_IsolatedResource);
+                m_IsolatedResource = null;
 
-            foreach (Item item in Items)
-                item.InsertSpecialData();
+                foreach (Item item in Items)
+                    item.InsertSpecialData();
+            }
         }
         #endregion overrides from Item
 
