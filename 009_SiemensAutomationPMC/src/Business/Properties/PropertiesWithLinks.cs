@@ -28,8 +28,8 @@ namespace Siemens.Automation.PMC.Business.Properties
         public ExternalBitCrumbLink() : base(42)
         {
             // Active is virtual and forwards to the linked item. At construction no link exists,
-            // so this assignment reaches nothing.
-            Active = true;
+            // so the entry's own value is set directly.
+            base.Active = true;
         }
 
         protected ExternalBitCrumbLink(int imageIndex) : base(imageIndex)
@@ -847,9 +847,8 @@ namespace Siemens.Automation.PMC.Business.Properties
 
         public override bool ResourceNameExist(string name)
         {
-            // Unlike the other members, this has no unlinked fallback and dereferences the linked
-            // item directly.
-            return ExternalCompoundStatus.ResourceNameExist(name);
+            // As with the other members, an unlinked entry falls back to its own resources.
+            return ExternalCompoundStatus == null ? base.ResourceNameExist(name) : ExternalCompoundStatus.ResourceNameExist(name);
         }
 
         public override void SetActive(bool active)
