@@ -65,13 +65,12 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
             try
             {
                 DataPointId = (ushort)sourceId;
-                // Length1 stays 4 and Length2 follows the description's length, not the data's, so
-                // GetSize and GetBinary of a record built here need not match the arrays they
-                // write.
-                Length1 = 4;
+                // Length1 follows the description's length and Length2 the data's, so GetSize and
+                // GetBinary of a record built here match the arrays they write.
                 DataPointDescription = parameter.Description.ToByteArray();
-                Length2 = (ushort)DataPointDescription.Length;
+                Length1 = (ushort)DataPointDescription.Length;
                 Data = parameter.Text.ToByteArray();
+                Length2 = (ushort)Data.Length;
             }
             catch (ArgumentOutOfRangeException ex)
             {
@@ -239,7 +238,7 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
                 // The original type is checked here because a plain "TS" is never stripped, while
                 // a suffixed type was shortened earlier and so no longer ends in "_TS" at this
                 // point.
-                if (conversionInfo.InternalDpsDataType == "TS" || internalDpsDataType.EndsWith("_TS"))
+                if (conversionInfo.InternalDpsDataType == "TS" || conversionInfo.InternalDpsDataType.EndsWith("_TS"))
                 {
                     ushort[] timestamp = new ushort[4];
                     // Each word is read high byte first from Data[0..7], and the two 32-bit halves
