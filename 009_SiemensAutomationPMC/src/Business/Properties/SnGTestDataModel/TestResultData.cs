@@ -76,9 +76,10 @@ namespace Siemens.Automation.PMC.Business.Properties.SnGTestDataModel
 		{
 			OID = BitConverter.ToUInt32(content, offset); offset += 4;
 			m_TestType = TestTypeTypeExtensions.Parse(content, offset); offset += 2;
-			// The result structures receive only the bytes after the header, yet still get the
-			// original offset.
+			// The result structures receive only the bytes after the header, so their offset
+			// starts at zero.
 			byte[] result = content.Skip(offset).ToArray();
+			offset = 0;
 
 		    switch (m_TestType)
 		    {
