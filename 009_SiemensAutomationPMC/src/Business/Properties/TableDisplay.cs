@@ -379,7 +379,7 @@ namespace Siemens.Automation.PMC.Business.Properties
       for (int index = 0; index < rowCount * columnCount; ++index)
       {
         TableCell tableCell = TableCell.NewItem();
-        tableCell.InternalName = string.Format("{0}.{1}", (object) (index % rowCount), (object) (index / columnCount));
+        tableCell.InternalName = string.Format("{0}.{1}", (object) (index / columnCount), (object) (index % columnCount));
         tableDisplay.Items.Add((object) tableCell);
       }
       TableCell tableCell1 = TableCell.NewItem();
@@ -411,9 +411,9 @@ namespace Siemens.Automation.PMC.Business.Properties
         this.Cells.TreeNode.Nodes.Insert(index1, treeNode);
         ++index1;
       }
-      // Incrementing through the property runs AddRemoveRows, which would append another row while
-      // the count is behind; the count is raised last on purpose.
-      ++this.RowCount;
+      // Incrementing through the property would run AddRemoveRows and append another row, so the
+      // backing field is raised instead; the count is raised last on purpose.
+      ++this.m_RowCount;
     }
 
     public void AddTableColumn(TableColumn tableColumn, out int index, out int pos)
@@ -440,7 +440,7 @@ namespace Siemens.Automation.PMC.Business.Properties
         index1 += this.ColumnCount;
         ++index1;
       }
-      ++this.ColumnCount;
+      ++this.m_ColumnCount;
     }
 
     public void RemoveTableRow(Item tableRow)
@@ -448,24 +448,24 @@ namespace Siemens.Automation.PMC.Business.Properties
       // Cells of the removed row are not removed here; callers must handle them.
       this.Rows.Items.Remove((object) tableRow);
       this.RowProperties.Remove(tableRow);
-      --this.RowCount;
+      --this.m_RowCount;
     }
 
     public void RemoveTableColumn(Item tableColumn)
     {
       this.Columns.Items.Remove((object) tableColumn);
       this.ColumnProperties.Remove(tableColumn);
-      --this.ColumnCount;
+      --this.m_ColumnCount;
     }
 
     private void CreateCells(int rowCount, int columnCount)
     {
-      // Row numbers use index % RowCount and column numbers index / ColumnCount; names are made
+      // Row numbers use index / ColumnCount and column numbers index % ColumnCount; names are made
       // unique by the parameter set. A final "Header" cell follows the grid.
       for (int index = 0; index < rowCount * columnCount; ++index)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("Cell ( {0} | {1} )", (object) (index % this.RowCount + 1), (object) (index / this.ColumnCount + 1)));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("Cell ( {0} | {1} )", (object) (index / this.ColumnCount + 1), (object) (index % this.ColumnCount + 1)));
         tableCell.Name = uniqueName;
         this.Items.Add((object) tableCell);
       }
