@@ -25,12 +25,16 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 			this.tokenizer.Tokenize(expression);
 
 			Token parseTree;
-			// Input left over after the first complete EXPRESSION is not checked here, so trailing
-			// tokens can be dropped silently.
+			// Input left over after the first complete EXPRESSION is rejected with an exception.
 			if (Expression(
 				this.tokenizer.NextToken(),
 				out parseTree))
 			{
+				Token rest = this.tokenizer.NextToken();
+				if (rest.Type != BooleanConstants.ENDTOKEN)
+				{
+					Error(rest.Value);
+				}
 				return parseTree;
 			}
 			// Null means the first token could not start a term. Malformed input further along
@@ -285,9 +289,9 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 					}
 					else
 					{
-						// The inner expression failed. One token is pushed back and the PushBack
-						// result becomes this method's return value.
-						return tokenizer.PushBack();
+						// The inner expression failed, so the parenthesised factor is malformed.
+						Error(token.Value);
+						return false;
 					}
 
 					// ')'
@@ -299,9 +303,9 @@ namespace Siemens.Automation.PMC.Business.Properties.TagExpressions
 						parseToken.Children = children.ToArray();
 						return true;
 					}
-					// There is no matching ')'. Two tokens are pushed back and the PushBack result
-					// is returned.
-					return tokenizer.PushBack(2);
+					// There is no matching ')', so the factor is malformed.
+					Error(token.Value);
+					return false;
 				}
 			}
 
