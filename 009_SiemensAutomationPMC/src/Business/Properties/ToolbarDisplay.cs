@@ -73,10 +73,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             }
 
             item.Toolbar = this;
-            // A new item is appended to the list, yet the control gets the requested index, so the
-            // list order and the control order can differ until CreateControl rebuilds the
-            // control.
-            m_Items.Add(item);
+            // A new item is inserted into the list at the same index the control gets (an index
+            // past the end appends, as in the control), so the list order and the control order
+            // stay the same.
+            m_Items.Insert(Math.Min(index, m_Items.Count), item);
             m_Control.AddToolbarElement(index, item, null);
         }
 
