@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
                 var erg = string.Empty;
 
                 // Salvage pass: scans right to left, keeping digits and '-' and turning the first
-                // other character into a decimal point, so the invariant parse below can read it.
+                // other character left of a digit into a decimal point, so the invariant parse below can read it.
                 // Example: "1,5 mm" gives "1.5".
                 for (var i = value.Length - 1; i >= 0; i--)
                 {
@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Business.Properties.TypeConverters
                     {
                         // Only one '.' is allowed, so any separators further left than the first
                         // one are simply dropped. Example: "1.234,5" gives "1234.5".
-                        if (!erg.Contains("."))
+                        if (!erg.Contains(".") && erg.Any(c => char.IsNumber(c)))
                         {
                             erg = "." + erg;
                         }
