@@ -642,6 +642,7 @@ namespace Siemens.Automation.PMC.Business.Properties
 
         public void Draw( PaintEventArgs e, int offset )
         {
+            m_DrawOffset = offset;
             if( !double.IsNaN( this.SpikeValue ) )
             {
                 // Scales the value linearly into pixels against the chart maximum. Example: value
@@ -882,7 +883,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                     if (double.IsNaN(e.Value))
                         return;
                     this.Chart.IncreaseScaling(e.Value);
-                    this.Chart.Invalidate(this.ClientRectangle);
+                    this.Chart.Invalidate(new Rectangle(this.ClientRectangle.Left - m_DrawOffset, this.ClientRectangle.Top, this.ClientRectangle.Width, this.ClientRectangle.Height));
                 }
             } );
         }
@@ -904,7 +905,7 @@ namespace Siemens.Automation.PMC.Business.Properties
                         if( double.IsNaN( e.Value ) )
                             return;
                         this.Chart.IncreaseScaling( e.Value );
-                        this.Chart.Invalidate( this.ClientRectangle );
+                        this.Chart.Invalidate( new Rectangle( this.ClientRectangle.Left - m_DrawOffset, this.ClientRectangle.Top, this.ClientRectangle.Width, this.ClientRectangle.Height ) );
                     }
                 }
             } );
@@ -962,6 +963,8 @@ namespace Siemens.Automation.PMC.Business.Properties
         private ChannelValueEventHandler m_ValueHandler;
         [NonSerialized()]
         private ChannelValueEventHandler m_MaxValueHandler;
+        [NonSerialized()]
+        private int m_DrawOffset;
 
 
         public IChannel ValueChannel
