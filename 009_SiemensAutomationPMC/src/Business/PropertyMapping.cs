@@ -102,9 +102,14 @@ namespace Siemens.Automation.PMC.Business
         /// <returns>Project item property value.</returns>
         internal object GetPropertyValue(CommunicationParameters p)
         {
-            // The selector may return null (for example with no Handle), which reaches GetValue as
-            // the target object.
+            // The selector may return null (for example with no Handle), in which case there is
+            // no value to read.
             var parentObj = m_ObjectSelector(p);
+            if (parentObj == null)
+            {
+                return null;
+            }
+
             return m_PropertyInfo.GetValue(parentObj, null);
         }
 
