@@ -66,6 +66,20 @@ namespace Siemens.Automation.PMC.Business.SimarisImport
         s_Logger.ErrorFormat("SimarisXmlFile.Create: FileNotFoundException, InvalidDataException message={0}, innerException message={1}",
                                  e.Message, (e.InnerException != null ? e.InnerException.Message : ""));
       }
+      catch (IOException e)
+      {
+        logger.Add(() => { return string.Format(Resource.SimarisOpenXmlError_ErrorOpeningFile_CAT_MESSAGE); },
+                   ParseFeedbackCollection.Severity.Error);
+        s_Logger.ErrorFormat("SimarisXmlFile.Create: IOException message={0}, innerException message={1}",
+                                 e.Message, (e.InnerException != null ? e.InnerException.Message : ""));
+      }
+      catch (UnauthorizedAccessException e)
+      {
+        logger.Add(() => { return string.Format(Resource.SimarisOpenXmlError_ErrorOpeningFile_CAT_MESSAGE); },
+                   ParseFeedbackCollection.Severity.Error);
+        s_Logger.ErrorFormat("SimarisXmlFile.Create: UnauthorizedAccessException message={0}, innerException message={1}",
+                                 e.Message, (e.InnerException != null ? e.InnerException.Message : ""));
+      }
       return null;
     }
 
