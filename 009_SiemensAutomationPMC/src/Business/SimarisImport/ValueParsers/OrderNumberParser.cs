@@ -103,15 +103,15 @@ namespace Siemens.Automation.PMC.Business.SimarisImport.ValueParsers
         return new OrderNumber { TypeId = TypeId.Sentron3WL10 };
       }
 
-      // Needs at least three characters, and the 3VA branch needs four. Unknown prefixes, and 3VA
-      // with '9' at index 3, become Folder.
-      switch (valueToParse.Substring(0, 3))
+      // Values shorter than three characters, unknown prefixes, and 3VA with '9' at index 3, become
+      // Folder.
+      switch (valueToParse.Length < 3 ? valueToParse : valueToParse.Substring(0, 3))
       {
         case "3WL":
           return new Sentron3WLOrderNumberValues { TypeId = TypeId.Sentron3WL };
         case "3VA":
           Sentron3VAOrderNumber orderNumber = new Sentron3VAOrderNumber();
-          if (valueToParse[3] == '9')
+          if (valueToParse.Length > 3 && valueToParse[3] == '9')
           {
             orderNumber.TypeId = TypeId.Folder;
           }
