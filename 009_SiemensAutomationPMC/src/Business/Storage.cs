@@ -166,9 +166,8 @@ namespace Siemens.Automation.PMC.Business
                }
                catch (PathTooLongException)
                {
-                  // Truncates the reported name to 260 characters, the classic Windows path limit;
-                  // a shorter name here would throw.
-                  return new ProjectErrorCode(ProjectErrorCode.ErrorCode.PathTooLong, fileName.Substring(0, 260), "");
+                  // Truncates the reported name to at most 260 characters, the classic Windows path limit.
+                  return new ProjectErrorCode(ProjectErrorCode.ErrorCode.PathTooLong, fileName.Substring(0, Math.Min(fileName.Length, 260)), "");
                }
                catch (IOException)
                {
@@ -187,9 +186,12 @@ namespace Siemens.Automation.PMC.Business
          {
             // A temporary package is written to the stream without becoming this storage's
             // package, and handles are not rebound.
-            SaveToPackage(project, x => true,
-                          Package.Open(stream, FileMode.CreateNew, FileAccess.ReadWrite),
-                          null, progressToken);
+            using (Package tempPackage = Package.Open(stream, FileMode.CreateNew, FileAccess.ReadWrite))
+            {
+               SaveToPackage(project, x => true,
+                             tempPackage,
+                             null, progressToken);
+            }
             return;
          }
          else
@@ -322,11 +324,11 @@ namespace Siemens.Automation.PMC.Business
          Thread.Sleep(2000);
          List<string> bluetoothIDs = new List<string>();
          var lstPair = td.lstBleDevices.Where(x => x.IsPaired.Equals("True"));
-         // With no paired device the id is "---" and the scan is returned from without calling
-         // StopFindingBleDevices.
+         // With no paired device the id is "---" and the scan is stopped before returning.
          if (lstPair != null && !lstPair.Any())
          {
             communicationParameters.BluetoothLeDeviceId = "---";
+            td.StopFindingBleDevices();
             return;
          }
          else
@@ -770,7 +772,7 @@ namespace Siemens.Automation.PMC.Business
 
          // Parts for items no longer in the index are removed after all current items are written,
          // so a link from a kept item is rebuilt first. Relationships on the parts they point at
-         // are cleared before the stale part itself is deleted.
+         // that lead back to the stale part are removed before the stale part itself is deleted.
          foreach (var part in package.GetParts().Where(x => x.Uri.ToString().EndsWith("Properties.xml")).ToArray())
          {
             ObjectId objectId = GetProjectItemObjectId(part.Uri);
@@ -778,7 +780,7 @@ namespace Siemens.Automation.PMC.Business
             foreach (var relationship in part.GetRelationships())
             {
                PackagePart otherPart = GetPart(package, relationship.TargetUri);
-               foreach (var relationship2 in otherPart.GetRelationships().ToArray())
+               foreach (var relationship2 in otherPart.GetRelationships().Where(r => r.TargetUri == part.Uri).ToArray())
                {
                   otherPart.DeleteRelationship(relationship2.Id);
                }
