@@ -557,6 +557,7 @@ namespace Siemens.Automation.PMC.Business
                return Sentron3VL;
 
             case "3WA":
+            case "Sentron3WA":
                return Sentron3WA;
 
             case "3VA":
@@ -615,6 +616,7 @@ namespace Siemens.Automation.PMC.Business
             case "powercenter1000":
             case "POWERCENTER 1000":
             case "POC1000":
+            case "CDC":
                return CDC;
 
             case "5ST3 AS+FC COM":
