@@ -219,7 +219,7 @@ namespace Siemens.Automation.PMC.Business.Update
             {
                 try
                 {
-                    var process = new Process
+                    using (var process = new Process
                     {
                         StartInfo =
                         {
@@ -227,8 +227,10 @@ namespace Siemens.Automation.PMC.Business.Update
                             UseShellExecute = false,
                             CreateNoWindow = true
                         }
-                    };
-                    process.Start();
+                    })
+                    {
+                        process.Start();
+                    }
                 }
                 catch(Exception ex)
                 {
