@@ -110,9 +110,10 @@ namespace Siemens.Automation.PMC.Business.Update
                 foreach (var product in products)
                 {
                     Version version;
-                    // Substring(1) throws if ProductVersion is present but empty, and would drop a
-                    // digit if the value has no leading "V".
-                    if (Version.TryParse(product.GetElement(TargetNameSpace + "ProductVersion").GetValue().Substring(1), out version))
+                    // Products with an empty or missing ProductVersion are skipped; Substring(1) would
+                    // drop a digit if the value has no leading "V".
+                    string productVersion = product.GetElement(TargetNameSpace + "ProductVersion").GetValue();
+                    if (!productVersion.IsNullOrEmpty() && Version.TryParse(productVersion.Substring(1), out version))
                     {
                         ProductLatestFwVersion producLatestFwVersion
                             = new ProductLatestFwVersion(product.GetElement(TargetNameSpace + "Name").GetValue(),
