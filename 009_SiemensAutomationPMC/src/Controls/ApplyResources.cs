@@ -220,16 +220,13 @@ namespace Siemens.Automation.PMC.Controls
                                             if (ctrlorTSI != null)
                                             {
                                                 string ctlOrTsiName;
-                                                // For controls the content is passed as the key
-                                                // name, not as a text looked up from the resources,
-                                                // and the title lookup uses a key with no
-                                                // control-name prefix. Tool strip items look up both
+                                                // Controls and tool strip items look up both
                                                 // texts by their own name.
                                                 if (ctrlorTSI is Control)
                                                 {
                                                     ctlOrTsiName = (ctrlorTSI as Control).Name;
-                                                    ((SiemensToolTip)value).SetSiemensToolTipContent((ctrlorTSI as Control), ctlOrTsiName + ".SiemensToolTipContent");
-                                                    ((SiemensToolTip)value).SetSiemensToolTipTitle((ctrlorTSI as Control), resources.GetString(".SiemensToolTipTitle"));
+                                                    ((SiemensToolTip)value).SetSiemensToolTipContent((ctrlorTSI as Control), resources.GetString(ctlOrTsiName + ".SiemensToolTipContent"));
+                                                    ((SiemensToolTip)value).SetSiemensToolTipTitle((ctrlorTSI as Control), resources.GetString(ctlOrTsiName + ".SiemensToolTipTitle"));
                                                 }
                                                 else if (ctrlorTSI is ToolStripItem)
                                                 {
