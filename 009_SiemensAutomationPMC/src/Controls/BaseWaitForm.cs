@@ -68,6 +68,7 @@ namespace Siemens.Automation.PMC.Controls
 
 		protected override void OnLoad(EventArgs e)
 		{
+			base.OnLoad(e);
 			if (base.DesignMode)
 			{
 				return;
@@ -137,6 +138,7 @@ namespace Siemens.Automation.PMC.Controls
 			ImageAttributes imageAttributes = new ImageAttributes();
 			imageAttributes.SetColorMatrix(newColorMatrix);
 			graphics.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, imageAttributes);
+			imageAttributes.Dispose();
 			graphics.Dispose();
 			return bitmap;
 		}
@@ -155,6 +157,7 @@ namespace Siemens.Automation.PMC.Controls
 					// the frozen image behind the overlay matches what the user last saw.
 					IntPtr dC = BaseWaitForm.GetDC(base.Handle);
 					Bitmap bitmap = new Bitmap(base.ClientRectangle.Width, base.ClientRectangle.Height);
+					Bitmap snapshot = bitmap;
 					using (Graphics graphics = Graphics.FromImage(bitmap))
 					{
 						IntPtr hdc = graphics.GetHdc();
@@ -166,6 +169,7 @@ namespace Siemens.Automation.PMC.Controls
 						bitmap = BaseWaitForm.Grayscale(bitmap);
 						graphics.FillRectangle(this.m_FillBrushForm, 0, 0, bitmap.Width, bitmap.Height);
 					}
+					snapshot.Dispose();
 					this.m_BackgroundMask = bitmap;
 				}
 				// Without a handle no mask is captured and the overlay paints only the translucent
