@@ -109,9 +109,11 @@ namespace Siemens.Automation.PMC.Controls
 
         public void SelectWeek(DateTime dateTime)
         {
-            // Start and end are the same date with the time dropped, so only that one day is
-            // selected.
-            SelectRegion(new DateTime(dateTime.Year, dateTime.Month, dateTime.Day), new DateTime(dateTime.Year, dateTime.Month, dateTime.Day));
+            // Selects the seven days of the week containing the date, starting on the current
+            // culture's first day of the week, with the time dropped.
+            var date = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day);
+            var weekStart = date.AddDays(-(((int)date.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
+            SelectRegion(weekStart, weekStart.AddDays(6));
             this.CreateNormalState();
         }
 
