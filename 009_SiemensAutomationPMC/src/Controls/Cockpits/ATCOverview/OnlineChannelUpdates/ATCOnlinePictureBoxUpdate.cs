@@ -155,7 +155,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
         public bool ForceOfflineValue
         {
             get { return m_ForceOfflineValue; }
-            // Setting true shows offline at once and makes OnValueChanged1 ignore updates; setting
+            // Setting true shows offline at once and makes the source handlers ignore updates; setting
             // false shows nothing new until the next value.
             set
             {
@@ -178,7 +178,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         #region event handlers
         /// <summary>
-        /// Only this handler honours ForceOfflineValue; source 2 updates still change the picture
+        /// Both source handlers honour ForceOfflineValue; no source update changes the picture
         /// while it is set.
         /// </summary>
         private void OnValueChanged1(object sender, ChannelValueEventArgs e)
@@ -219,6 +219,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         private void OnValueChanged2(object sender, ChannelValueEventArgs e)
         {
+            if (m_ForceOfflineValue)
+            {
+                return;
+            }
+
             m_Display.CheckCommunicationError();
             if (e.DataTransfer != DataTransfer.ValidData)
             {
