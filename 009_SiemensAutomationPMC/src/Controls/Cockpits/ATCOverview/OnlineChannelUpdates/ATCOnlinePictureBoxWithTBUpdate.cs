@@ -228,7 +228,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
 
         /// <summary>
         /// While offline is forced, L1 voltage updates are ignored entirely, including the
-        /// communication check. The other handlers do not test this flag.
+        /// communication check. The L2 voltage handler stores its value but skips the redraw; the
+        /// breaker handlers do not test this flag.
         /// </summary>
         private void OnL1VoltageChanged(Object sender, ChannelValueEventArgs e)
         {
@@ -263,7 +264,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ATCOverview.OnlineChannelUpda
                 case DataTransfer.ValidData:
                     m_L2VoltageOK = m_L2VoltageOKCrumb.GetBitCrumbValue(e.Value) == 1 &&
                                     m_L2LimitOKCrumb.GetBitCrumbValue(e.Value) == 1;
-                    UpdatePitureBox();
+                    if (!m_ForceOfflineValue)
+                        UpdatePitureBox();
                     break;
                 default:
                     SetPicture(PicEnum.Offline);
