@@ -43,6 +43,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
         public override void ShowItem(ProjectItem item)
         {
+            if (m_Device != null)
+            {
+                m_Device.ParameterSetChanged -= this.OnConfigurationChanged;
+            }
             m_Device = item as Device;
             // A logic object is always created, even for AUXCOM devices, so ChangeCulture and
             // Dispose see a non-null logic; only the non-AUXCOM path opens it and subscribes to
@@ -53,8 +57,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
             {
                 this.m_BreakerCurrentBarLogic.Open(this.m_Device, new BreakerStatusBreakerCurrentBarDisplay(this.m_Device, this.m_Display));
                 m_BreakerCurrentBarLogic.ChannelValueEventHandler += new ChannelValueEventHandler(this.AfterChannelMultiplexerValueChanged);
-                // The handler is attached on every ShowItem call and is never detached in the
-                // shown code, so showing a second item adds another subscription.
+                // The handler is detached from the previous device on each ShowItem call and on
+                // dispose, so showing a second item keeps a single subscription.
                 m_Device.ParameterSetChanged += this.OnConfigurationChanged;
 
                 this.RefreshBreakerCurrentBarControl();
@@ -99,13 +103,20 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
         {
             base.ChangeCulture(culture);
 
-            this.breakerCurrentBarControl1.CBStatusValue = this.m_BreakerCurrentBarLogic != null ? this.m_BreakerCurrentBarLogic.CalculateBarValues(this.m_Device, this.m_Display) : null;
+            if (this.breakerCurrentBarControl1 != null)
+            {
+                this.breakerCurrentBarControl1.CBStatusValue = this.m_BreakerCurrentBarLogic != null ? this.m_BreakerCurrentBarLogic.CalculateBarValues(this.m_Device, this.m_Display) : null;
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                if (m_Device != null)
+                {
+                    m_Device.ParameterSetChanged -= this.OnConfigurationChanged;
+                }
                 // The logic is closed only when a Workbench is attached.
                 if (Workbench != null && this.m_BreakerCurrentBarLogic != null)
                 {
@@ -187,10 +198,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
                     var paintable = control as IPaintable;
                     if (paintable != null)
                     {
-                        // The original event args are passed, not childPaintEventArgs, so the
-                        // child draws with the translated graphics and the parent's clip
-                        // rectangle.
-                        paintable.Painting(e);
+                        // The child gets its own event args, with the translated graphics and
+                        // its own client rectangle.
+                        paintable.Painting(childPaintEventArgs);
                     }
                     graphics.Restore(graphicsState);
                 }
