@@ -38,8 +38,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
                 var display = breakerCurrentbarDisplay.Display;
 
                 // Version parsing throws if the firmware revision string is not in a version
-                // format, so Open fails for such devices.
-                var firmwareRevision = new Version(device.FirmwareRevision);
+                // format; the version is only needed for 3VA devices.
+                var firmwareRevision = device.Handle.TypeId == TypeId.Sentron3VA ? new Version(device.FirmwareRevision) : null;
 
                 m_ChannelMultiplexer.AddChannel(display.ChannelActiveParaSetName, device, idisplay.DoNotCareOfCommunicationState);
                 m_ChannelMultiplexer.AddChannel(display.ChannelMaxCurrentName, device, idisplay.DoNotCareOfCommunicationState);
@@ -295,12 +295,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
                                         // For 3VA firmware 4.3 or newer the raw bytes carry a
                                         // status in byte 0 and the time in seconds in byte 1; a
-                                        // status equal to UInt16.MaxValue marks the value as
-                                        // invalid, but a single byte converted to UInt16 is at
-                                        // most 255.
+                                        // status byte with all bits set marks the value as
+                                        // invalid.
                                         var timeToTripStatus = Convert.ToUInt16( timeToTripChannel.RawValue[ 0 ] );
 
-                                        if( timeToTripStatus != UInt16.MaxValue )
+                                        if( timeToTripStatus != byte.MaxValue )
                                         {
                                             cbStatusValue.DisplayMode = CBStatusCurrentBar.ShowCurrentAndTimeToTrip;
 
