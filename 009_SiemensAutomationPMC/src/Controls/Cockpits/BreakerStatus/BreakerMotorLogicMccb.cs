@@ -162,15 +162,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
             if (status.HasFlag(CBStatus.StatusTripped))
             {
                 var tripMode = m_SeoStatus.SeoTripModeDropDownCollection.FindItemByValueMember(CrumbValue(TripMode, channel).ToString());
-                if (tripMode.Name == "SnG_CD_SEO_TRIP_M_AUTOMATIC_RESET")
+                if (tripMode?.Name == "SnG_CD_SEO_TRIP_M_AUTOMATIC_RESET")
                 {
                     RemoteTurnOnAllowed = true;
                 }
-                else if (tripMode.Name == "SnG_CD_SEO_TRIP_M_MANUAL_OR_AUTO_RESET")
+                else if (tripMode?.Name == "SnG_CD_SEO_TRIP_M_MANUAL_OR_AUTO_RESET")
                 {
                     RemoteTurnOffAllowed = true;
                 }
-                else if (tripMode.Name == "SnG_CD_SEO_TRIP_M_REMOTE_OPERATION")
+                else if (tripMode?.Name == "SnG_CD_SEO_TRIP_M_REMOTE_OPERATION")
                 {
                     // In remote operation a pending acknowledge replaces the off permission
                     // instead of adding to it.
