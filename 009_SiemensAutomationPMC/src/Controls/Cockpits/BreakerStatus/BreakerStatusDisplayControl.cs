@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
                 var controlPaintArgs = new PaintEventArgs(g, control.ClientRectangle);
                 if (control is IPaintable)
                 {
-                    (control as IPaintable).Painting(e);
+                    (control as IPaintable).Painting(controlPaintArgs);
                 }
                 g.Restore(state);
                 controlPaintArgs.Dispose();
