@@ -409,7 +409,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 			}
 
 			// POC end devices behind a CDC gateway
-			if (!(m_Device is Sentron3WADevice) && m_Device.Handle.GetGatewayParent().TypeId == TypeId.CDC)
+			if (!(m_Device is Sentron3WADevice) && m_Device?.Handle.GetGatewayParent()?.TypeId == TypeId.CDC)
 			{
 				if (!double.IsNaN(valueArguments_StatusCB.CurrentValue.Value))
 				{
