@@ -33,8 +33,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
                 ChannelValue result = null;
                 // An unknown name yields null rather than throwing; a constant channel returns its
                 // fixed value, a watched one returns null until its first update arrives.
-                if (m_Channels.ContainsKey(channelName)) {
-                    result = m_Channels[channelName].CurrentValue;
+                lock (m_Lock) {
+                    if (m_Channels.ContainsKey(channelName)) {
+                        result = m_Channels[channelName].CurrentValue;
+                    }
                 }
 
                 return result;
@@ -46,10 +48,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
         /// </summary>
         /// <returns></returns>
         public IEnumerable<ChannelValue> Values() {
-            // Deferred query: it is evaluated against the dictionary when enumerated, outside the
-            // lock, so a concurrent add or remove can break enumeration.
-            var channelValueList = from x in m_Channels select x.Value.CurrentValue;
-            return channelValueList;
+            // The query is evaluated under the lock into a snapshot list, so a concurrent add or
+            // remove does not affect enumeration by the caller.
+            lock (m_Lock) {
+                var channelValueList = (from x in m_Channels select x.Value.CurrentValue).ToList();
+                return channelValueList;
+            }
         }
 
         /// <summary>
