@@ -66,15 +66,17 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 // serial number; matched old instances are dropped in favour of the new ones, so
                 // the list holds only the new objects.
                 var currentDevice = newDevicesToProcess.FirstOrDefault(x => ReferenceEquals(x, newBreaker) || (x.OrderNumberComCan == newBreaker.OrderNumberComCan && x.SerialNumberComCan == newBreaker.SerialNumberComCan));
-                if (currentDevice == null)
+                if (!ReferenceEquals(currentDevice, newBreaker))
                 {
-                    // Only unmatched new devices get a handler here; a matched new object keeps
-                    // whatever subscription it already has.
+                    // Every new object that is not an already kept instance gets a handler here.
                     newBreaker.PropertyChanged += OnPropertyChanged;
                 }
-                // Removing null when nothing matched is harmless; removing the match stops it
-                // being disposed below.
-                newDevicesToProcess.Remove(currentDevice);
+                // Only a kept instance is removed, which stops it being disposed below; a matched
+                // old object replaced by a different new one stays and is disposed.
+                if (ReferenceEquals(currentDevice, newBreaker))
+                {
+                    newDevicesToProcess.Remove(currentDevice);
+                }
             }
 
             foreach (CdcOverviewDevice unusedDevice in newDevicesToProcess)
