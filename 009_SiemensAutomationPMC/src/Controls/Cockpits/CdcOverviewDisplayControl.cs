@@ -307,8 +307,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				bool isRunning = e.Running;
 				ControlExtensions.Invoke(this, () =>
 				{
-					// The offline flag takes the new running value; when it is set, only a repaint
-					// is done here and the data are rebuilt in the after-event.
+					// The before-event carries the running state before the change (true on a stop,
+					// false on a start), so the flag is set when runtime stops; when it is set, only a
+					// repaint is done here and the data are rebuilt in the after-event.
 					m_IsOffline = isRunning;
 
 					if(m_IsOffline)
@@ -409,7 +410,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		{
 			// The ping button is enabled only when exactly one active connected breaker is
 			// selected, so First always has an item.
-			var selectedBreaker = GetSelectedBreakerOverviews().First();
+			var selectedBreaker = GetSelectedBreakerOverviews().First(x => x.IsActive && x.IsConnected);
 			m_CdcDevice.CmdDeviceAction(m_CdcDevice.GetParameterSet().DictionaryCommands["PingBreaker"] as Command, x =>
 		   {
 			   var pingBreaker = (PingBreaker)x;
@@ -426,9 +427,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				.Where(x => x.IsQueryable && !x.IsMapped && x.IsConnected)
 				.ToHashSet();
 			
-			// When there is nothing to create, CreateOrderedBreakers returns false and the upload
-			// is skipped, even if mapped breakers were selected.
-			if(!CreateOrderedBreakers(cdcOverviewBreakers))
+			// CreateOrderedBreakers runs only when there is something to create; a failed create
+			// skips the upload.
+			if(cdcOverviewBreakers.Any() && !CreateOrderedBreakers(cdcOverviewBreakers))
 			{
 				return;
 			}
@@ -814,8 +815,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			var unmappedBreakers = cdcOverviewBreakersList.ToList();
 			var projectItemHandles = Workbench.Project.Index.Items;
 			var cdcOverviewDevices = cdcOverviewBreakers as CdcOverviewDevice[] ?? cdcOverviewBreakersList.ToArray();
-			// An empty input returns false without running the create command, which also makes
-			// the upload handler stop before uploading.
+			// An empty input returns false without running the create command; the upload
+			// handler does not call it then.
 			if(cdcOverviewDevices.Length < 1)
 			{
 				return false;
@@ -824,12 +825,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			foreach(var projectItem in projectItemHandles)
 			{
 				// A breaker counts as already present when any project item has the same bus
-				// address; only the rest are passed on for creation. SingleOrDefault throws if two
-				// passed breakers share that address.
+				// address; only the rest are passed on for creation. Every passed breaker with
+				// that address is removed.
 				if(cdcOverviewDevices.Any(endDevice => projectItem.Communication.ModbusAddress == endDevice.ModbusAddress))
 				{
-					var cdcOverviewDevice = cdcOverviewDevices.SingleOrDefault(endDevice => projectItem.Communication.ModbusAddress == endDevice.ModbusAddress);
-					unmappedBreakers.Remove(cdcOverviewDevice);
+					foreach(var cdcOverviewDevice in cdcOverviewDevices.Where(endDevice => projectItem.Communication.ModbusAddress == endDevice.ModbusAddress))
+					{
+						unmappedBreakers.Remove(cdcOverviewDevice);
+					}
 				}
 			}
 
