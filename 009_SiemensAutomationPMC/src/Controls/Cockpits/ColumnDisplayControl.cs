@@ -59,6 +59,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
     private Rectangle m_HoverRectangle;
     private Boolean m_IsHover;
     private Boolean m_VisibleToolTip = true;
+    private Boolean m_OwnsColumnNameFont;
     private System.Windows.Forms.Label labelActual;
 
     protected Int32 m_ColumnMinWidth = 10;
@@ -272,6 +273,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         }
         FeatureToggle.Internal.IsActiveEvent -= InternalChangeCallback;
         Disposer.Dispose(ToolTip);
+        if (m_OwnsColumnNameFont)
+        {
+          ColumnNameFont.Dispose();
+          m_OwnsColumnNameFont = false;
+        }
       }
       base.Dispose(disposing);
     }
@@ -425,11 +431,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         g.TranslateTransform(c.Location.X, c.Location.Y);
 
         PaintEventArgs pe2 = new PaintEventArgs(g, c.ClientRectangle);
-        // Children are drawn with the parent's event args after translating the graphics to the
-        // child's location; pe2 is created but not passed on.
+        // Children are drawn with their own event args after translating the graphics to the
+        // child's location.
         if (c is IPaintable && c.Visible)
         {
-          (c as IPaintable).Painting(e);
+          (c as IPaintable).Painting(pe2);
         }
         g.Restore(state);
 
@@ -463,6 +469,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         if (!MaximumValuesUsed)
         {
           m_ValueMode = ValueModes.Actual;
+        }
+        else
+        {
+          m_ValueMode = ValueModes.ActualMaximum;
         }
 
         // With the odd-only display style about half the columns are shown, so half the scroll
@@ -618,14 +628,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         Int32 columnSpace = c_ColumnSpace;
 
 
-        // Once width2 is clamped to minWidth the loop always breaks on its first pass, so
-        // columnSpace keeps its initial value of 4.
+        // The column space is reduced until the columns reach minWidth; width2 is clamped to
+        // minWidth only once the space cannot shrink further.
         while (true)
         {
 
           textWidth = ColumnArea.Width - m_ShowedColumnsNumber * columnSpace;
           width2 = textWidth / emptySpace;
-          if (width2 < minWidth)
+          if (width2 < minWidth && columnSpace <= 1)
           {
             width2 = minWidth;
           }
@@ -677,15 +687,22 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
               lineHeight = 1;
             }
 
+            Font previousFont = m_OwnsColumnNameFont ? ColumnNameFont : null;
             if (Font.Height <= lineHeight)
             {
               ColumnNameFont = Font;
+              m_OwnsColumnNameFont = false;
             }
             else
             {
               // When the label area is shorter than the font, a smaller font sized to that height
               // is created.
               ColumnNameFont = new Font(Font.FontFamily, (float)lineHeight);
+              m_OwnsColumnNameFont = true;
+            }
+            if (previousFont != null)
+            {
+              previousFont.Dispose();
             }
 
             // calculate the column position
