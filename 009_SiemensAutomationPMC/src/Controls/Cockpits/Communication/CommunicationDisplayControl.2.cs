@@ -72,8 +72,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 
         private void ShowPingResult(PingResult pingResult)
         {
-            // Hide does not hide anything here; it only skips the update, so callers passing Hide
-            // leave any shown items as they are.
+            // Hide hides the result icon and caption; any other value shows the matching result.
             if (pingResult != PingResult.Hide)
             {
                 // Requires an open form named "FormMain". For a 1200x800 main form at 0,0 the
@@ -96,6 +95,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     barStaticItem1.Caption = Properties.Resource.PingFailed;
                     barStaticItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                 }
+            }
+            else
+            {
+                barButtonItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
+                barStaticItem1.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
             }
         }
 
