@@ -316,6 +316,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             {
                 // Ignore errors while pinging. Default is valid because no error indicates the valid case
             }
+            finally
+            {
+                pingSender.Dispose();
+            }
 
             // Only a successful reply marks the address as taken; no reply, a timeout or an
             // exception while pinging all leave the address valid.
