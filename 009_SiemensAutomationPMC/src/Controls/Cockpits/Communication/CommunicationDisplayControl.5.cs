@@ -126,23 +126,26 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     || !m_ResetValues.ContainsKey(property.Name))
                 { return; }
 
-                // The comparison uses Equals on the current value, so a null current value throws
-                // here, while a null stored value only counts as modified. Boxed numbers compare
-                // by type as well as value, so an int 1 and a long 1 count as different.
-                if (!property.Value.Equals(m_ResetValues[property.Name]))
+                // A null current or stored value counts as modified only when the other one is not
+                // null. Boxed numbers compare by type as well as value, so an int 1 and a long 1
+                // count as different.
+                if (!object.Equals(property.Value, m_ResetValues[property.Name]))
                 {
-                    // A new Font is built on every pass because Appearance.Font can't have its
-                    // style changed in place. The family and size are kept and only the style
-                    // switches between bold and regular.
-                    row.Appearance.Font = new Font(
-                      row.Appearance.Font.FontFamily,
-                      row.Appearance.Font.Size,
-                      FontStyle.Bold);
+                    // A new Font is built only when the style must change, because Appearance.Font
+                    // can't have its style changed in place. The family and size are kept and only
+                    // the style switches between bold and regular.
+                    if (row.Appearance.Font.Style != FontStyle.Bold)
+                    {
+                        row.Appearance.Font = new Font(
+                          row.Appearance.Font.FontFamily,
+                          row.Appearance.Font.Size,
+                          FontStyle.Bold);
+                    }
                     // The count only grows, so a fresh operation is needed for each check.
                     // Otherwise rows from an earlier pass are counted again.
                     ModifiedCount += 1;
                 }
-                else
+                else if (row.Appearance.Font.Style != FontStyle.Regular)
                 {
                     row.Appearance.Font = new Font(
                       row.Appearance.Font.FontFamily,
