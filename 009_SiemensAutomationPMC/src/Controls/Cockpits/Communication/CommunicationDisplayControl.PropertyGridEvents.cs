@@ -233,25 +233,27 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 distinctNumber = owner.Communication.ExtModbusAddressMap;
             }
 
-            // If NewValue is already in the gateway map, this indexer throws KeyNotFoundException
-            // when the selected device's NameAndObjId has no entry yet.
+            // If NewValue is already in the gateway map, a selected device whose NameAndObjId has
+            // no entry yet does not own it.
             if (distinctNumber.Values.Contains(NewValue))
             {
                 // A value already mapped to this same device is not a conflict; only a value owned
                 // by another device raises the warning.
-                if (distinctNumber[m_SelectedHandle.NameAndObjId] != NewValue)
+                int currentValue;
+                if (!distinctNumber.TryGetValue(m_SelectedHandle.NameAndObjId, out currentValue) || currentValue != NewValue)
                 {
                     string nameandId = distinctNumber.FirstOrDefault(x => x.Value == NewValue).Key.ToString();
                     // Only the text before the first '[' is shown in the warning, so the message
                     // names the device without the bracketed part of its NameAndObjId.
                     string name = nameandId.Split('[')[0];
-                    // The warning does not set e.Cancel, so the duplicate value still passes
-                    // validation and is written by the Validated handler.
+                    // The warning cancels validation, so the duplicate value is not written by the
+                    // Validated handler.
                     FeedbackHandler.Show(
                         string.Format(SR.ErrSetExtModbusAddress, name),
                         "", PmcFeedbackBoxButton.OK,
                         PmcFeedbackBoxIcon.Warning,
                         PmcFeedbackBoxAcceptButton.OK);
+                    e.Cancel = true;
                 }
             }
             else
@@ -290,6 +292,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             if (e.KeyChar == '\r')
             {
                 SpinEdit edit = (SpinEdit)sender;
+                var validatingArgs = new CancelEventArgs();
+                spinEditDeviceParameterExternalIdentifier_Validating(sender, validatingArgs);
+                if (validatingArgs.Cancel)
+                {
+                    return;
+                }
                 DisplayHelper.SetItemValue(
                     sender, this.m_SelectedHandle.GetNotificationHandler(), () =>
                     {
