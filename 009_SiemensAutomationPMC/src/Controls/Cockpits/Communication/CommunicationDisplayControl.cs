@@ -250,10 +250,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("MACAddressP2"):
                 case ("COM35_StationName"):
                     var r2 = new RepositoryItemTextEdit();
-                    // The value is cast to string before matching. A null EditValue makes
-                    // Regex.IsMatch throw ArgumentNullException, and a non-string value makes the
-                    // cast throw.
-                    r2.Validating += (sTmp, eTmp) => { var s = (TextEdit)sTmp; eTmp.Cancel = !Regex.IsMatch((string)s.EditValue, EditMaskPatterns.CreateStationName()); };
+                    // The value is cast to string before matching. An unset (null) EditValue is
+                    // left as it is, and a non-string value makes the cast throw.
+                    r2.Validating += (sTmp, eTmp) => { var s = (TextEdit)sTmp; eTmp.Cancel = s.EditValue != null && !Regex.IsMatch((string)s.EditValue, EditMaskPatterns.CreateStationName()); };
                     e.RepositoryItem = r2;
                     break;
                 case ("Slot1_RS485_Address"):
@@ -358,8 +357,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case ("ComProfinet_1_CONF_COM_PROFINET_DEVICE_NAME"):
                     var r5 = new RepositoryItemTextEdit();
                     // Station and device names use the same name pattern and the same string cast
-                    // as the read-only group above, so a null value also throws here.
-                    r5.Validating += (sTmp, eTmp) => { var s = (TextEdit)sTmp; eTmp.Cancel = !Regex.IsMatch((string)s.EditValue, EditMaskPatterns.CreateStationName()); };
+                    // as the read-only group above; an unset (null) value is left as it is.
+                    r5.Validating += (sTmp, eTmp) => { var s = (TextEdit)sTmp; eTmp.Cancel = s.EditValue != null && !Regex.IsMatch((string)s.EditValue, EditMaskPatterns.CreateStationName()); };
                     e.RepositoryItem = r5;
                     break;
                 case ("AccessRightsForPort502"):
