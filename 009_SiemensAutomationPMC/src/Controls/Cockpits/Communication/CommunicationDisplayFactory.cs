@@ -642,11 +642,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                             bool isLegacySentron3VABelow700 =
                                 selectedHandle.Communication.EtuType < 7 &&
                                 selectedHandle.Communication.EtuType != -1;
-                            // && binds tighter than ||, so the legacy ETU check (EtuType below 7
-                            // and not -1) only restricts COM800; COM100, TD500 and TD400 stay
-                            // enabled for every Sentron3VA on this interface kind.
-                            isEnabled = possibleGateway.TypeId == TypeId.COM100 ||
-                                        possibleGateway.TypeId == TypeId.COM800 && !isLegacySentron3VABelow700 ||
+                            // The legacy ETU check (EtuType below 7 and not -1) restricts COM100
+                            // and COM800; TD500 and TD400 stay enabled for every Sentron3VA on
+                            // this interface kind.
+                            isEnabled = (possibleGateway.TypeId == TypeId.COM100 ||
+                                        possibleGateway.TypeId == TypeId.COM800) && !isLegacySentron3VABelow700 ||
                                         possibleGateway.TypeId == TypeId.TD500 ||
                                         possibleGateway.TypeId == TypeId.TD400;
                         }
