@@ -470,7 +470,7 @@ public partial class CommunicationDisplayControl : DisplayControl
 		this.spinEditDeviceParameterPort.Properties.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
 		this.spinEditDeviceParameterPort.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("spinEditDeviceParameterPort.Properties.Buttons"))))});
 		this.spinEditDeviceParameterPort.Properties.Mask.MaskType = ((DevExpress.XtraEditors.Mask.MaskType)(resources.GetObject("spinEditDeviceParameterPort.Properties.Mask.MaskType")));
-		this.spinEditDeviceParameterPort.Properties.MaxValue = new decimal(new int[] {65536, 0, 0, 0});
+		this.spinEditDeviceParameterPort.Properties.MaxValue = new decimal(new int[] {65535, 0, 0, 0});
 		this.spinEditDeviceParameterPort.StyleController = this.AccLayoutControl;
 		this.spinEditDeviceParameterPort.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.spinEdit_EditValueChanging);
 		this.spinEditDeviceParameterPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.spinEditDeviceParameterPort_KeyPress);
@@ -670,7 +670,7 @@ public partial class CommunicationDisplayControl : DisplayControl
 		this.spinEditDeviceParameterHttpPort.Properties.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
 		this.spinEditDeviceParameterHttpPort.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("spinEditDeviceParameterHttpPort.Properties.Buttons"))))});
 		this.spinEditDeviceParameterHttpPort.Properties.Mask.MaskType = ((DevExpress.XtraEditors.Mask.MaskType)(resources.GetObject("spinEditDeviceParameterHttpPort.Properties.Mask.MaskType")));
-		this.spinEditDeviceParameterHttpPort.Properties.MaxValue = new decimal(new int[] {65536, 0, 0, 0});
+		this.spinEditDeviceParameterHttpPort.Properties.MaxValue = new decimal(new int[] {65535, 0, 0, 0});
 		this.spinEditDeviceParameterHttpPort.StyleController = this.AccLayoutControl;
 		this.spinEditDeviceParameterHttpPort.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.spinEdit_EditValueChanging);
 		this.spinEditDeviceParameterHttpPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.spinEditDeviceParameterHttpPort_KeyPress);
