@@ -275,7 +275,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 }
 
                 // Draw line between gw#1 and device
-                if (DeviceHandle.Communication.PCInterface == "OverPowerCenter1000")
+                bitmap.Dispose();
+                if (DeviceHandle != null && DeviceHandle.Communication.PCInterface == "OverPowerCenter1000")
                 {
                     bitmap = new Bitmap(3, pointDevice.Y - m_PointGw.Y);
                     // IsGatewayPresent is always true inside this block, so the serial image is
@@ -314,6 +315,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 
                     graphics.DrawImage(bitmap, new Point(47, m_PointGw.Y + 48));
                 }
+
+                bitmap.Dispose();
             }
             else if (PcInterface.InterfaceKind == InterfaceKind.Bluetooth)
             {
@@ -331,6 +334,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 }
 
                 graphics.DrawImage(bitmap, new Point(47, 48));
+                bitmap.Dispose();
             }
 
             // Draw text on picture
@@ -400,7 +404,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             {
                 CommandProcessor.Instance.Do(new CommandMarkItems(GatewayHandle2));
             }
-            else if (gatewayPoint3.IntersectsWith(mousePoint))
+            else if (GatewayCount == 3 && gatewayPoint3.IntersectsWith(mousePoint))
             {
                 CommandProcessor.Instance.Do(new CommandMarkItems(GatewayHandle3));
             }
