@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         public static void DrawText(System.Drawing.Graphics graphics, string text, string fontFamily, float fontSize, FontStyle style,
          Brush color, Point position)
         {
-            // A new Font is created on every call and is never disposed.
+            // A new Font is created on every call and is disposed once the text is drawn.
             Font font = new Font(fontFamily, fontSize, style);
             SizeF fSize = graphics.MeasureString(text, font);
             // Rounding up keeps the layout rectangle from clipping the last glyphs. For example, a
@@ -63,6 +63,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             Rectangle rc = new Rectangle(position, size);
 
             graphics.DrawString(text, font, color, rc);
+            font.Dispose();
         }
 
         protected void DrawText(string text, Point position)
