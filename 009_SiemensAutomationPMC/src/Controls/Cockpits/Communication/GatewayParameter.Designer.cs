@@ -376,7 +376,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 			this.spinEditPort.Properties.Mask.MaskType = ((DevExpress.XtraEditors.Mask.MaskType)(resources.GetObject("spinEditPort.Properties.Mask.MaskType")));
 			this.spinEditPort.Properties.Mask.ShowPlaceHolders = ((bool)(resources.GetObject("spinEditPort.Properties.Mask.ShowPlaceHolders")));
 			this.spinEditPort.Properties.MaxValue = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
@@ -562,7 +562,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 			this.spinEditHttpPort.Properties.Mask.MaskType = ((DevExpress.XtraEditors.Mask.MaskType)(resources.GetObject("spinEditHttpPort.Properties.Mask.MaskType")));
 			this.spinEditHttpPort.Properties.Mask.ShowPlaceHolders = ((bool)(resources.GetObject("spinEditHttpPort.Properties.Mask.ShowPlaceHolders")));
 			this.spinEditHttpPort.Properties.MaxValue = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
