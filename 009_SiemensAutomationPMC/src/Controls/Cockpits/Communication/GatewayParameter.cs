@@ -537,7 +537,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     repositoryItemTextEdit.Validating += (sTmp, eTmp) =>
                                                              {
                                                                  var textEdit = (TextEdit)sTmp;
-                                                                 eTmp.Cancel = !Regex.IsMatch((string)textEdit.EditValue, EditMaskPatterns.CreateStationName());
+                                                                 eTmp.Cancel = textEdit.EditValue != null && !Regex.IsMatch((string)textEdit.EditValue, EditMaskPatterns.CreateStationName());
                                                              };
                     e.RepositoryItem = repositoryItemTextEdit;
                     break;
@@ -628,6 +628,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             var treeList = ((TreeList)sender);
             if (e.KeyChar == '\r')
             {
+                if (treeList.FocusedNode == null || !CommunicationDisplayFactory.IsGatewayEnabled(m_GatewaySettings.InterfaceKind, treeList.FocusedNode.GetItem<IProjectItemHandle>(), m_SlaveHandle))
+                {
+                    return;
+                }
                 CommandProcessor.Instance.Do(new CommandFunction(m_NotificationHandlerProject, () => Business.Commands.Resources.CommandSetItemValue_Text, () =>
                 {
                     SetGateway(treeList.FocusedNode.GetItem<IProjectItemHandle>());
@@ -855,6 +859,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     barStaticItem1.Caption = Resource.PingFailed;
                     barStaticItem1.Visibility = BarItemVisibility.Always;
                 }
+            }
+            else if (pingResult == PingResult.Hide)
+            {
+                barButtonItem1.Visibility = BarItemVisibility.Never;
+                barStaticItem1.Visibility = BarItemVisibility.Never;
             }
         }
 
@@ -1261,6 +1270,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
 					var strDenyDeviceName = extMODBUSAdressMap.FirstOrDefault(x => x.Value == NewValue).Key.ToString().Split('[');
 					var strText1 = string.Format(Resource.ErrSetExtModbusAddress, strDenyDeviceName[0]);
 					FeedbackHandler.Show(strText1, string.Empty, PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning);
+					e.Cancel = true;
 					return;
 				}
 			}
@@ -1287,6 +1297,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             if (e.KeyChar == '\r')
             {
                 var spinEdit = (SpinEdit)sender;
+                var validatingArgs = new CancelEventArgs();
+                spinEditExternalIdentifier_Validating(sender, validatingArgs);
+                if (validatingArgs.Cancel)
+                {
+                    return;
+                }
                 DisplayHelper.SetItemValue(
                 sender,
                 m_NotificationHandlerProject,
