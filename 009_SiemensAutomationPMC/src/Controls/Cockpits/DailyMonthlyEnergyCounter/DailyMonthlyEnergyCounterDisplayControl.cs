@@ -467,7 +467,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter
 
         private void chartControl_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            var diagram = (XYDiagram)chartControl.Diagram;
+            var diagram = (XYDiagram)((ChartControl)sender).Diagram;
 
             diagram.AxisX.VisualRange.Auto = true;
             diagram.AxisY.VisualRange.Auto = true;
@@ -654,7 +654,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter
                 return;
             }
 
-            SetButtonState();
+            Business.Commands.CommandProcessor.Instance.MainContext.Send(() => SetButtonState());
         }
 
         private void UpdateAxesTitle()
@@ -682,7 +682,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter
             if (m_Device is PAC4200Device)
                 divideBy = 1000;
 
-            SetChartTitle();
+            Business.Commands.CommandProcessor.Instance.MainContext.Send(() => SetChartTitle());
             if (m_DailyMonthlyEnergyCounters != null && m_DailyMonthlyEnergyCounters.DailyEnergyCounters != null && m_DailyMonthlyEnergyCounters.MonthlyEnergyCounters != null)
             {
                 foreach (Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter.EnergyCounter item in m_DailyMonthlyEnergyCounters.DailyEnergyCounters)
@@ -727,8 +727,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter
                     }
                 });
             }
-            chartControl.RefreshData();
-            SetButtonState();
+            Business.Commands.CommandProcessor.Instance.MainContext.Send(() =>
+            {
+                chartControl.RefreshData();
+                SetButtonState();
+            });
         }
 
         private void chartControl2_BoundDataChanged(object sender, EventArgs e)
