@@ -66,9 +66,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         private void OnQueryPopUp(object sender,EventArgs e)
         {
             var currentDeviceLookup=m_Container.GetFocusedDeviceLookup();
-            // Devices already chosen in other rows are left out of the additions, so one device
-            // cannot be picked twice. The focused row keeps its own device.
+            // Devices already chosen in other rows are removed from the list and left out of the
+            // additions, so one device cannot be picked twice. The focused row keeps its own device.
             var otherDeviceLookups=m_Container.GetDeviceLookups().Where(x=>x!=currentDeviceLookup).Select(x=>ObjectId.FromGuid(x.DeviceId)).ToHashSet();
+            foreach(var mapping in this.Where(x=>x.Handle!=null&&otherDeviceLookups.Contains(x.Handle.ObjectId)).ToList())
+                Remove(mapping);
             Refresh(m_Gateway.Handle.Index.Items.Where(x=>x.TypeId==TypeId.Sentron3VA).Where(x=>!otherDeviceLookups.Contains(x.ObjectId)));
         }
 
@@ -88,8 +90,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         private void OnMouseMove(object sender,MouseEventArgs e)
         {
             var popUp=(PopupLookUpEditForm)sender;
-            // Hovering an entry marks the matching project item.
-            MarkDevices((Guid)popUp.CurrentValue);
+            // Hovering an entry marks the matching project item; an unset value marks nothing.
+            if(popUp.CurrentValue is Guid currentId)
+                MarkDevices(currentId);
         }
 
         private void MarkDevices(Guid currentId)
