@@ -170,7 +170,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits {
 						for( int i = 0 ; i < m_MaxValue ; i++ ) {
 							m_Tickmarks[ i ] = new Tickmark() { 
                                 Value = i, 
-                                Text = this.m_DateTimeFormatInfo.MonthGenitiveNames[ i ]
+                                Text = this.m_DateTimeFormatInfo.MonthNames[ i ]
 							};							
 						}
 						m_Tickmarks[ (int)m_MaxValue ] = new Tickmark() { Value = (float)m_MaxValue }; // end, last tickmark without value
