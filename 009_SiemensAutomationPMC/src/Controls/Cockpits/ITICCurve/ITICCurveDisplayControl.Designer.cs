@@ -606,7 +606,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
             this.RangeLayoutControlItem.Location = new System.Drawing.Point(0, 0);
             this.RangeLayoutControlItem.MinSize = new System.Drawing.Size(7, 7);
             this.RangeLayoutControlItem.Name = "RangeLayoutControlItem";
-            this.RangeLayoutControlItem.Size = new System.Drawing.Size(404, 65);
+            this.RangeLayoutControlItem.Size = new System.Drawing.Size(404, 57);
             this.RangeLayoutControlItem.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             this.RangeLayoutControlItem.TextSize = new System.Drawing.Size(0, 0);
             this.RangeLayoutControlItem.TextVisible = false;
@@ -614,7 +614,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
             // ITICChartLayoutControlItem
             // 
             this.ITICChartLayoutControlItem.Control = this.ITICChartGroupControl;
-            this.ITICChartLayoutControlItem.Location = new System.Drawing.Point(0, 169);
+            this.ITICChartLayoutControlItem.Location = new System.Drawing.Point(0, 112);
             this.ITICChartLayoutControlItem.Name = "ITICChartLayoutControlItem";
             this.ITICChartLayoutControlItem.Size = new System.Drawing.Size(1104, 438);
             this.ITICChartLayoutControlItem.TextSize = new System.Drawing.Size(0, 0);
@@ -623,18 +623,18 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
             // TimeEventCounterLayoutControlItem
             // 
             this.TimeEventCounterLayoutControlItem.Control = this.TotalEventCounterGroupControl;
-            this.TimeEventCounterLayoutControlItem.Location = new System.Drawing.Point(0, 56);
+            this.TimeEventCounterLayoutControlItem.Location = new System.Drawing.Point(404, 0);
             this.TimeEventCounterLayoutControlItem.Name = "TimeEventCounterLayoutControlItem";
-            this.TimeEventCounterLayoutControlItem.Size = new System.Drawing.Size(1104, 65);
+            this.TimeEventCounterLayoutControlItem.Size = new System.Drawing.Size(700, 57);
             this.TimeEventCounterLayoutControlItem.TextSize = new System.Drawing.Size(0, 0);
             this.TimeEventCounterLayoutControlItem.TextVisible = false;
             // 
             // PhaseSelectionLayoutControlItem
             // 
             this.PhaseSelectionLayoutControlItem.Control = this.PhaseGroupControl;
-            this.PhaseSelectionLayoutControlItem.Location = new System.Drawing.Point(0, 113);
+            this.PhaseSelectionLayoutControlItem.Location = new System.Drawing.Point(0, 57);
             this.PhaseSelectionLayoutControlItem.Name = "PhaseSelectionLayoutControlItem";
-            this.PhaseSelectionLayoutControlItem.Size = new System.Drawing.Size(1104, 65);
+            this.PhaseSelectionLayoutControlItem.Size = new System.Drawing.Size(1104, 55);
             this.PhaseSelectionLayoutControlItem.TextSize = new System.Drawing.Size(0, 0);
             this.PhaseSelectionLayoutControlItem.TextVisible = false;
             // 
