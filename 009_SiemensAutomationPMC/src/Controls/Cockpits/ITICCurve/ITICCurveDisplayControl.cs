@@ -294,7 +294,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
         /// Reads the event log from the device through the "ReadPqData" command. When the command
         /// succeeds, it replaces both the filtered and the original list with the same list, takes
         /// the device totals, sets the date range to span the events, and redraws. Any exception is
-        /// written to the console and the current chart is left as it was.
+        /// written to the console and shown to the user, and the current chart is left as it was.
         /// </summary>
         public void ReadPqDataFromDevice()
         {
@@ -322,10 +322,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
                     this.m_InterruptCounter = pqEventsLog.InterruptCounter;
 
                     // A null list stops here with a message, but an empty list only does so
-                    // outside a ShowItem pass. When it stops, ChartRefreshing stays true, so later
-                    // date edits are ignored until something resets it.
+                    // outside a ShowItem pass. When it stops, ChartRefreshing is cleared first, so
+                    // later date edits are still handled.
                     if (this.m_pqDataList == null || (this.m_pqDataList.Count == 0 && !ValidationPopup))
                     {
+                        ChartRefreshing = false;
                         FeedbackHandler.Show(this.resources.GetString("NoEvents.Text"), "");
                         return;
                     }
@@ -348,7 +349,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.ITICCurve
             }
             catch (Exception ex)
             {
+                ChartRefreshing = false;
                 Console.WriteLine(ex);
+                FeedbackHandler.Show(ex.Message, "");
             }
         }
 
