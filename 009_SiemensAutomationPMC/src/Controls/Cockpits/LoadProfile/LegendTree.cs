@@ -135,7 +135,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
         private Bitmap CreateStripeImage(Color color)
         {
             var bitmap = new Bitmap(10, 10);
-            Graphics graphics = Graphics.FromImage(bitmap);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             using (Brush brush = new SolidBrush(color))
             {
                 graphics.FillRectangle(brush, 0, 2, 10, 5);
