@@ -120,6 +120,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
                 case LoadProfileChannel.MaxValueActivePower:
                 case LoadProfileChannel.MaxValueReactivePower:
                 case LoadProfileChannel.MaxValueApparentPower:
+                case LoadProfileChannel.CumulatedMaxValueApparentPower:
+                case LoadProfileChannel.AverageMaxValueApparentPower:
                     return Resource.LoadProfileLegend_Max;
 
                 case LoadProfileChannel.CumulatedMaxValueActivePowerImport:
@@ -137,6 +139,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
                 case LoadProfileChannel.MinValueActivePower:
                 case LoadProfileChannel.MinValueReactivePower:
                 case LoadProfileChannel.MinValueApparentPower:
+                case LoadProfileChannel.CumulatedMinValueApparentPower:
+                case LoadProfileChannel.AverageMinValueApparentPower:
                     return Resource.LoadProfileLegend_Min;
 
                 case LoadProfileChannel.CumulatedMinValueActivePowerImport:
@@ -364,7 +368,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             if (channel.ToString().Contains("ApparentPower"))
                 return "VA";
 
-            if (channel.ToString().Contains("Energy"))
+            if (channel.ToString().Contains("Energy") || channel.ToString().Contains("ActiveEn"))
                 return "kWh";
 
             return string.Empty;
