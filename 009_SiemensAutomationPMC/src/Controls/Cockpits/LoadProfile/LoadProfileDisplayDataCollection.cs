@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
             // Integer division rounded so the bar count never exceeds the limit. With a limit of
             // 96: 96 readings give size 1 and 96 bars; 97 readings give size 2 and 49 bars; 200
             // readings give size 3 and 67 bars.
-            var sliceSize = selectedLoadProfiles.Length / (maxNumberOfDisplayEntries + 1) + 1;
+            var sliceSize = (selectedLoadProfiles.Length - 1) / maxNumberOfDisplayEntries + 1;
 
             for (var i = 0; i < selectedLoadProfiles.Length; i += sliceSize)
             {
@@ -119,12 +119,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
                     reactivePowerImportMaxValue = Math.Max(reactivePowerImportMaxValue, selectedLoadProfiles[i + j].MaxValueReactivePowerActivePeriod);
                     apparentPowerImportMaxValue = Math.Max(apparentPowerImportMaxValue, selectedLoadProfiles[i + j].MaxValueApparentPowerActivePeriod);
 
-                    loadProfile.ActiveEnergyImport = selectedLoadProfiles[i].ActiveEnergyImport;
-                    loadProfile.ActiveEnergyExport = selectedLoadProfiles[i].ActiveEnergyExport;
-                    loadProfile.ActiveEnImportT1 = selectedLoadProfiles[i].ActiveEnergyImportTariff1;
-                    loadProfile.ActiveEnExportT1 = selectedLoadProfiles[i].ActiveEnergyExportTariff1;
-                    loadProfile.ActiveEnImportT2 = selectedLoadProfiles[i].ActiveEnergyImportTariff2;
-                    loadProfile.ActiveEnExportT2 = selectedLoadProfiles[i].ActiveEnergyExportTariff2;
+                    loadProfile.ActiveEnergyImport += selectedLoadProfiles[i + j].ActiveEnergyImport;
+                    loadProfile.ActiveEnergyExport += selectedLoadProfiles[i + j].ActiveEnergyExport;
+                    loadProfile.ActiveEnImportT1 += selectedLoadProfiles[i + j].ActiveEnergyImportTariff1;
+                    loadProfile.ActiveEnExportT1 += selectedLoadProfiles[i + j].ActiveEnergyExportTariff1;
+                    loadProfile.ActiveEnImportT2 += selectedLoadProfiles[i + j].ActiveEnergyImportTariff2;
+                    loadProfile.ActiveEnExportT2 += selectedLoadProfiles[i + j].ActiveEnergyExportTariff2;
                     // Overwritten on each pass, so the bar carries the timestamp of the slice's
                     // last reading. Load removes duplicate timestamps by this value.
                     loadProfile.Timestamp = selectedLoadProfiles[i + j].TimeStamp;
