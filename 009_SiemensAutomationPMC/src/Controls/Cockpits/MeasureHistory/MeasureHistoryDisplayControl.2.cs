@@ -202,7 +202,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                         // timestamp. The value written is the point Tag, meaning the raw content,
                         // not the charted number.
                         exporter.EditRow(0, ((DateTime)point.DateTimeArgument).ToString(System.Globalization.CultureInfo.CurrentCulture),
-                            index, point.Tag.ToString());
+                            index, Convert.ToString(point.Tag));
                     }
                 }
             }
