@@ -57,7 +57,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                     // The built-in default pane is never used. Every series goes into a pane
                     // created by AddPane.
                     diagram.DefaultPane.Visible = false;
-                    diagram.PaneDistance = 10;
+                    diagram.PaneDistance = 40;
                     AddPane(added);
                 }
                 else if (whatToDo == WorkEnum.DoJoin)
@@ -171,9 +171,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
             diagram.SecondaryAxesY[secondaryAxisIndex].Title.Visibility = DevExpress.Utils.DefaultBoolean.True;
             seriesView.AxisY = (SwiftPlotDiagramAxisYBase)diagram.SecondaryAxesY[secondaryAxisIndex];
             seriesView.Pane = newpane;
-            // The pane is set to 250 px here, while the height and hit-test arithmetic assume 240
-            // px panes.
-            seriesView.Pane.SizeInPixels = 250;
+            // The pane is set to 240 px here, matching the height and hit-test arithmetic.
+            seriesView.Pane.SizeInPixels = 240;
             seriesView.LineStyle.Thickness = 2;
             seriesView.Pane.Tag = new PaneSeries(series);
         }
