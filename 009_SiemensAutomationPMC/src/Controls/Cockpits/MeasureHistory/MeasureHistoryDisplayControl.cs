@@ -49,6 +49,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         private MeasureHistoryDisplayDataEntry m_SelectedEntry;
         private IMonitoringSynchronizer m_MonitoringSynchronizer;
         private PhaseIdentifierType m_PhaseIdentifierType;
+        private Font m_NodeFontBase;
+        private Font m_NodeFontBold;
+        private Font m_NodeFontRegular;
 
         private IContainer components;
         private BarManager barManager;
@@ -253,6 +256,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 m_Device = (Device)item;
                 m_MeasureHistoryRepository = new MeasureHistoryRepository(m_Device);
 
+                if (m_MonitoringSynchronizer != null)
+                {
+                    m_MonitoringSynchronizer.Stop();
+                    m_MonitoringSynchronizer.InSync -= OnMonitoringInSync;
+                }
+                Runtime.Runtime.Instance.AfterRuntimeModeChanged -= MeasureHistoryDisplayControl_RuntimeModeChanged;
+
                 //get device specific monitoring synchronizer
                 m_MonitoringSynchronizer = new MonitoringSynchronizer(m_Device);
 
@@ -370,7 +380,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
 
                 if (c is IPaintable)
                 {
-                    ((IPaintable)c).Painting(e);
+                    ((IPaintable)c).Painting(newArgs);
                 }
 
                 g.Restore(gs);
@@ -465,8 +475,23 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 m_PopupbarCheckItems.DisposeAll();
                 Disposer.Dispose(m_ToolTip);
                 Disposer.Dispose(components);
+                m_NodeFontBold?.Dispose();
+                m_NodeFontRegular?.Dispose();
             }
             base.Dispose(disposing);
+        }
+
+        private Font GetNodeFont(Font baseFont, bool bold)
+        {
+            if (baseFont != m_NodeFontBase && baseFont != m_NodeFontBold && baseFont != m_NodeFontRegular)
+            {
+                m_NodeFontBold?.Dispose();
+                m_NodeFontRegular?.Dispose();
+                m_NodeFontBase = baseFont;
+                m_NodeFontBold = new Font(baseFont, FontStyle.Bold);
+                m_NodeFontRegular = new Font(baseFont, FontStyle.Regular);
+            }
+            return bold ? m_NodeFontBold : m_NodeFontRegular;
         }
 
         #region Printing
@@ -703,9 +728,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         private void treeListMeasuredValues_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e)
         {
             // Checked nodes, which are the charted values, are drawn in bold.
-            e.Appearance.Font = e.Node.Checked
-              ? new Font(e.Appearance.Font, FontStyle.Bold)
-              : new Font(e.Appearance.Font, FontStyle.Regular);
+            e.Appearance.Font = GetNodeFont(e.Appearance.Font, e.Node.Checked);
 
             MeasuredValue measuredValue = e.Node.GetItem<MeasuredValue>();
             if (measuredValue != null &&
@@ -719,7 +742,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
         {
             // Unchecking is always allowed. Checking is refused once MaxSeriesCount nodes are
             // already checked, and values that cannot be charted can never be checked.
-            if (e.Node.GetItem<MeasuredValue>().IsAbleForCharting)
+            if (e.Node.GetItem<MeasuredValue>()?.IsAbleForCharting == true)
             {
                 if (e.State == CheckState.Unchecked)
                 {
