@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             get { return SnGEventFactory.GetEventCategoryText(this.ID); }
         }
 
-        public int EventID { get; }
+        public int EventID => BigEndianConverter.ToUInt16(this.ID.GetBinary().ToArray(), 0);
 
         /// <summary>
         /// The stored timestamp is converted to the local time zone for display.
