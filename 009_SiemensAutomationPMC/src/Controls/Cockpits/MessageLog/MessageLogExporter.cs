@@ -76,7 +76,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
       for (var i = 0; i < m_GridViewMessages.DataRowCount; i++)
       {
         var row = new string[header.Count];
-        var rowHandle = m_GridViewMessages.GetVisibleRowHandle(i);
+        var rowHandle = i;
         var k = 0;
         foreach (var gridColumn in GetColumns())
         {
@@ -91,7 +91,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             var utcDateTime = TimeZoneInfo.ConvertTime(logEntry.DateTime, logEntry.TimeZoneInfo, TimeZoneInfo.Utc);
             // Offset is the zone's base offset, so daylight saving is not reflected in the K
             // suffix.
-            var offsetDateTime = new DateTimeOffset(DateTime.SpecifyKind(utcDateTime, DateTimeKind.Unspecified), logEntry.TimeZoneInfo.BaseUtcOffset);
+            var offsetDateTime = new DateTimeOffset(DateTime.SpecifyKind(utcDateTime, DateTimeKind.Unspecified), TimeSpan.Zero).ToOffset(logEntry.TimeZoneInfo.BaseUtcOffset);
             row[++k] = offsetDateTime.ToString("yyyy-MM-dd'T'HH:mm:ssK", System.Globalization.CultureInfo.InvariantCulture);
             row[++k] = logEntry.DateTimeState.GetAttributeOfType<LocalizedNameAttribute>().DisplayName;
           }
@@ -102,9 +102,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         // Add Details
         foreach (var propertyGridProperty in GetPropertyDetails(rowHandle))
         {
-          // The header holds DisplayName while lookup uses Name; this only matches when they are
-          // equal.
-          var indexOfValue = header.IndexOf(propertyGridProperty.Name);
+          // The header holds DisplayName, so the lookup uses DisplayName as well.
+          var indexOfValue = header.IndexOf(propertyGridProperty.DisplayName);
           row[indexOfValue] = Convert.ToString(propertyGridProperty.GetValue(propertyGridProperty));
         }
 
