@@ -160,7 +160,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
                     LastOID = readMessageLog.LastEntry.OID;
 
-                    m_EventHandler.Invoke(new NewMessageEventArgs
+                    m_EventHandler?.Invoke(new NewMessageEventArgs
                     {
                         AllMessages = m_MessageLogEntries,
                         NewMessages = readMessageLog.Messages,
