@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
     public override void ReadAllEvents()
     {
       ReadEvents(MessageEventType.All, false);
-      m_EventHandler.Invoke(new NewMessageEventArgs { AllMessages = MessageLogEntries, Update = false });
+      m_EventHandler?.Invoke(new NewMessageEventArgs { AllMessages = MessageLogEntries, Update = false });
     }
 
     private void HandleDIPStartTimeChanged(object sender, ChannelValueEventArgs e)
@@ -82,7 +82,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             ReadEvents(MessageEventType.DIP, true);
             // Stored after the read, so an exception from the read leaves the old time and the
             // next change retries.
-            m_DIPStartTime = e.Timestamp;
+            if (m_Device.CmdDeviceActionSucceed)
+            {
+              m_DIPStartTime = e.Timestamp;
+            }
           }
         }
       }
@@ -107,7 +110,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
           if (m_SwellStartTime.Ticks == 0 || m_SwellStartTime < e.Timestamp)
           {
             ReadEvents(MessageEventType.Swell, true);
-            m_SwellStartTime = e.Timestamp;
+            if (m_Device.CmdDeviceActionSucceed)
+            {
+              m_SwellStartTime = e.Timestamp;
+            }
           }
         }
       }
@@ -130,7 +136,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
           if (m_VInterStartTime.Ticks == 0 || m_VInterStartTime < e.Timestamp)
           {
             ReadEvents(MessageEventType.VInter, true);
-            m_VInterStartTime = e.Timestamp;
+            if (m_Device.CmdDeviceActionSucceed)
+            {
+              m_VInterStartTime = e.Timestamp;
+            }
           }
         }
       }
@@ -138,7 +147,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
       // Listeners are told only when the full cycle found entries not already in the log.
       if (m_NewEntries.Count > 0)
       {
-        m_EventHandler.Invoke(new NewMessageEventArgs { AllMessages = MessageLogEntries, NewMessages = m_NewEntries, Update = true });
+        m_EventHandler?.Invoke(new NewMessageEventArgs { AllMessages = MessageLogEntries, NewMessages = m_NewEntries, Update = true });
       }
       m_NextEventType = MessageEventType.DIP;
     }
