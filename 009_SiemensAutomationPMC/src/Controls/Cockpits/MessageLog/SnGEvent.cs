@@ -125,7 +125,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
                     // This text is formatted here with the gateway name. The same string is then
                     // formatted again at the end of the method, so any braces left in it after
                     // this step still count as placeholders there.
-                    messageCausationKey = string.Format(MCCBMessages.TripLogReasonCausationTypeTripTransformerTestTripIsTestTrip, gatwayDeviceName);
+                    messageCausationKey = string.Format(MCCBMessages.TripLogReasonCausationTypeTripTransformerTestTripIsTestTrip, (gatwayDeviceName ?? string.Empty).Replace("{", "{{").Replace("}", "}}"));
                     break;
                       
                 case TripLogReason.CausationType.TripRCDTestButton:
