@@ -30,7 +30,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             get { return SnGEventFactory.GetEventCategoryText(EventId.BreakerSwitched); }
         }
 
-        public Int32 EventID { get; }
+        public Int32 EventID
+        {
+            get { return EventId.BreakerSwitched.ToUShort(); }
+        }
 
         DateTime IMessageLogEntry.DateTime
         {
