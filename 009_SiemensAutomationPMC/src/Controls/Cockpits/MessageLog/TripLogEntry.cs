@@ -50,6 +50,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         public TripLogOptionalAreaMCCBTripInfo               MCCBTripInfo       { get; set; }
         public Siemens.Automation.PMC.Business.Properties.SnGTimestamp Timestamp          { get; set; }
         public UInt32                                        ReferenceOID       { get; set; }
+        private TripLogSelector?                             m_Selector;
 
         public TripLogOptionalArea()
         {
@@ -64,6 +65,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             : this()
         {
             int currentOffset = offset;
+            m_Selector = selector;
 
             if (selector.IsMCCBTripInfoSet())
             {
@@ -89,9 +91,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         }
 
         /// <summary>
-        /// Presence is decided from the values, not the selector. A null MCCB trip info, an empty
-        /// timestamp or a zero ReferenceOID is left out even when its selector bit is set, which
-        /// makes the result shorter than the bytes that were parsed.
+        /// For a parsed area the timestamp and ReferenceOID follow the selector; otherwise an empty
+        /// timestamp or a zero ReferenceOID is left out. A null MCCB trip info is always left out.
         /// </summary>
         public IEnumerable<byte> GetBinary()
         {
@@ -102,12 +103,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
                 result = result.Concat(MCCBTripInfo.GetBinary());
             }
 
-            if (Timestamp != Business.Properties.SnGTimestamp.Empty)
+            if (m_Selector.HasValue ? m_Selector.Value.IsTimestampSet() : Timestamp != Business.Properties.SnGTimestamp.Empty)
             {
                 result = result.Concat(Timestamp.GetBinary(Endianess.LittleEndian));
             }
 
-            if (ReferenceOID != 0)
+            if (m_Selector.HasValue ? m_Selector.Value.IsReferenceOIDSet() : ReferenceOID != 0)
             {
                 result = result.Concat(BitConverter.GetBytes(ReferenceOID));
             }
@@ -116,8 +117,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
         }
 
         /// <summary>
-        /// The size is measured by serializing the area, so it follows the value-based presence
-        /// rules in GetBinary and not the selector.
+        /// The size is measured by serializing the area, so it follows the presence
+        /// rules in GetBinary.
         /// </summary>
         public int GetSize()
         {
@@ -275,7 +276,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
             get { return SnGEventFactory.GetEventCategoryText(EventId.BreakerTripped); }
         }
 
-        public Int32 EventID { get; }
+        public Int32 EventID { get; } = EventId.BreakerTripped.ToUShort();
 
         DateTime IMessageLogEntry.DateTime
         {
@@ -734,8 +735,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
         /// <summary>
         /// Throws InvalidDataException when the CRC16 over the whole record, CRC included, is not
-        /// zero. Because the bytes are re-serialized, an optional part that was dropped for a zero
-        /// or empty value also makes the check fail.
+        /// zero. The bytes are re-serialized, with the optional parts chosen as in the parsed
+        /// selector.
         /// </summary>
         public void VerifyCrc()
         {
