@@ -96,7 +96,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             // enumerate a list in flux.
             if(m_IsUpdating>0)
                 yield break;
-            yield return m_BreakerMapChangesChannel;
+            if(m_BreakerMapChangesChannel!=null)
+                yield return m_BreakerMapChangesChannel;
             foreach(var breaker in m_Data)
             foreach(var runtimeInfo in breaker.GetCheckedInChannels())
                 yield return runtimeInfo;
