@@ -74,10 +74,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Security
 
         public void Close()
         {
-            // Close detaches only SecuritySettingsUpdated; the IPwhitelistUpdated and ValueChanged
-            // handlers stay attached.
+            // Close detaches SecuritySettingsUpdated and IPwhitelistUpdated; the ValueChanged
+            // handler stays attached.
             m_IpwhitelistingStatus.CheckOut();
             m_Device.SecuritySettingsUpdated -= OnSecuritySettingsUpdated;
+            ((Sentron3WLDevice)m_Device).IPwhitelistUpdated -= OnIPwhitelistUpdated;
         }
 
         public void RuntimeModeChanged(bool running)
