@@ -436,7 +436,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (!DeviceAction.SendToDevice(new Address(0xFF0B), new ActionCommand(0, (ushort)hardware_protection)))
                 return;
 
-            IDeviceProperty property = (IDeviceProperty)DeviceAction.Device.ParameterSetProperties.Get("CommunicationPassword").GetShadow();
+            IDeviceProperty property = (IDeviceProperty)DeviceAction.Device.ParameterSetProperties.Get("PasswordProtection").GetShadow();
             ushort[] transportValue;
             DeviceAction.ReceiveFromDevice(property, out transportValue);
 
