@@ -24,6 +24,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
         {
             if (parameters[0] is StringBuilder builder)
             {
+                builder.AppendFormat("\n\tDevice {0}, {1} IsDeleted={2}: ", device.SerialNumber, device.OrderNumber, device.IsDeleted);
                 device.TestDataReports.Where(x => !x.IsDeleted).ForEach(x => x.AcceptVisitor(this, builder));
                 // Deleted reports are written after the live ones, so live data comes first within
                 // each device.
