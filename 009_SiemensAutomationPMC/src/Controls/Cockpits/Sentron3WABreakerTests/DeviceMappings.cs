@@ -112,8 +112,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             // to two rows.
             var otherDeviceLookups = m_Container.GetDeviceLookups().Where(x => x != currentLookup).Select(x => ObjectId.FromGuid(x.DeviceId)).ToHashSet();
 
-            // Refresh only adds entries and never removes any, so devices already in the list stay
-            // visible even if another row has them.
+            // Refresh only adds entries and never removes any, so devices chosen in other rows are
+            // removed from the list first.
+            foreach(var mapping in this.Where(x => x.Handle != null && otherDeviceLookups.Contains(x.Handle.ObjectId)).ToList())
+            {
+                Remove(mapping);
+            }
             Refresh(m_Gateway.Handle.Index.Items.Where(x => x.TypeId == TypeId.Sentron3WA)
                 .Where(x => !otherDeviceLookups.Contains(x.ObjectId)));
         }
@@ -134,8 +138,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
         private void OnMouseMove(object sender, MouseEventArgs e)
         {
             var popupWindow = (PopupLookUpEditForm)sender;
-            // The cast assumes the current value is a Guid; if it is null, it throws.
-            MarkDevices((Guid)popupWindow.CurrentValue);
+            // Only a Guid current value marks devices; an unset value marks nothing.
+            var currentValue = popupWindow.CurrentValue as Guid?;
+            if (currentValue.HasValue)
+            {
+                MarkDevices(currentValue.Value);
+            }
         }
 
         private void MarkDevices(Guid currentId)
