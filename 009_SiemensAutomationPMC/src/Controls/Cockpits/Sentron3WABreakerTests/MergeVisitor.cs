@@ -23,12 +23,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             var changedElements = parameters[1] as List<TestDataResult>;
             var sentron3WASourceDevice = parameters.Count() > 2 ? parameters[2] as Sentron3WADevice : null;
 
-            // The cast reads index 2 without the count check used on the previous line, so fewer
-            // than three parameters throws here.
-            Siemens.Automation.PMC.Business.Devices.Sentron3WA.Sentron3WADevice sentron3WA = (Sentron3WADevice) parameters[2];
+            // The source device is optional; without it no record can be matched to a device.
+            Siemens.Automation.PMC.Business.Devices.Sentron3WA.Sentron3WADevice sentron3WA = sentron3WASourceDevice;
             var records = IO.TestRecords;
 
-            if (records.Count > 0)
+            if (sentron3WA != null && records.Count > 0)
             {
                 for (int i = 0; i < records.Count; i++)
                 {
