@@ -23,9 +23,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             var memoryTestBoolList = new List<bool>();
             var transducerTestBoolList = new List<bool>();
 
-            // The loop stops at 29, so the case for bit 31 is never reached and that bit is never
-            // read.
-            for (int i = 0; i <= 29; i++)
+            // The loop runs through bit 31, so every grouped bit is read.
+            for (int i = 0; i <= 31; i++)
             {
                 switch (i)
                 {
@@ -37,7 +36,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
                     case 25:
                     case 26:
                     case 27:
-                    case 29:
                     case 31:
                         memoryTestBoolList.Add(actionAlarmBitField[i]);
                         break;
