@@ -87,10 +87,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
                 {
                     bool isBreakerTripped = false;
                     var bssAvailable = m_sentron3WADevice.ParameterSetProperties.Get<IProperty>("ModuleBSS");
-                    // This reads the TestType stored on the device type, not the testName
-                    // argument. Unless that says SelfTestWithTrip, isBreakerTripped stays false
+                    // Unless the test being run is SelfTestWithTrip, isBreakerTripped stays false
                     // and the log is uploaded as not tripped.
-                    if (Sentron3WADevice.TestType == TestType.SelfTestWithTrip)
+                    if (testName == TestType.SelfTestWithTrip)
                     {
                         // The BSS module counts as present when the ModuleBSS value matches the
                         // drop-down item whose value member is "1". Only then can the trip state
@@ -100,14 +99,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
                             var bssSatus = m_sentron3WADevice.ParameterSetChannels.Get<ICompound>("Bss_BSS_STATUS");
                             ushort[] outValue;
                             // If the read fails, the compound keeps its previous transport value,
-                            // and the trip state below is taken from that older value.
+                            // so the trip state is only taken from a successful read.
                             if (deviceAction.ReceiveFromDevice(bssSatus, out outValue))
                             {
                                 bssSatus.TransportValue = outValue;
+                                // The breaker is treated as tripped when the main contacts are
+                                // reported as not closed.
+                                isBreakerTripped = !m_sentron3WADevice.ParameterSetChannels.Get<ICompoundElement>("Bss_BSS_STATUS_MAIN_CONTACTS_CLOSED").Value.ToBool();
                             }
-                            // The breaker is treated as tripped when the main contacts are
-                            // reported as not closed.
-                            isBreakerTripped = !m_sentron3WADevice.ParameterSetChannels.Get<ICompoundElement>("Bss_BSS_STATUS_MAIN_CONTACTS_CLOSED").Value.ToBool();
                         }
                         else
                         {
