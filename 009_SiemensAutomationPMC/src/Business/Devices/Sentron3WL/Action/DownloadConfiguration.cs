@@ -155,11 +155,12 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                 {
                     s_Logger.WarnFormat("UploadConfiguration.Execute: device property {0} error = {1}", dp.Name, Status);
 
-                    // Only a broken network stops the read; other read errors are logged and leave
-                    // that property with its copied value.
+                    // A broken network ends the action with the error status kept and EditStatus
+                    // left as it was; other read errors are logged and leave that property with its
+                    // copied value.
                     if (Status.Error.Is<DeviceActionError.NetworkBrokenError>())
                     {
-                        break;
+                        return;
                     }
                 }
                 else
