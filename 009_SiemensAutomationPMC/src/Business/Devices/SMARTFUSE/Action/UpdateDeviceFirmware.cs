@@ -166,10 +166,11 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
         public override void Execute()
         {
             // A transfer or post-transfer status failure has already set a more specific error,
-            // which this generic error then overrides.
+            // which this generic error does not override.
             if (!ExecuteDeviceFirmwareUpdate(m_TargetFirmware))
             {
-                Status.SetError<FWUpdateCouldNotStartError>();
+                if (!Status.IsProblematic)
+                    Status.SetError<FWUpdateCouldNotStartError>();
                 return;
             }
 
@@ -933,12 +934,20 @@ namespace Siemens.Automation.PMC.Business.Devices.SMARTFUSE.Action
         }
 
         /// <summary>
-        /// The first quantity registers are the value and are swapped on their own. The timestamp
+        /// Requires exactly quantity value registers followed by two timestamp registers. The
+        /// first quantity registers are the value and are swapped on their own. The timestamp
         /// words are then taken from the last two registers and appended in reverse order with
         /// their bytes swapped.
         /// </summary>
         private List<ushort> SwapTimestampedRegisters(int quantity)
         {
+            if (registers.Count != quantity + 2)
+            {
+                throw new ArgumentException("Formatter received incorrect amount of register values " +
+                    String.Format("to format correctly! Should receive {0}, instead received: ", quantity + 2) +
+                    String.Format("{0}", registers.Count));
+            }
+
             List<ushort> swapped = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
             SwapTimestamp(swapped);
             return swapped;
