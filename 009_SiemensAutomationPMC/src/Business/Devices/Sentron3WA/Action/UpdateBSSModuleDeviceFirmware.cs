@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         : base(device, actionText)
         {
             // An empty role is passed since only communication modules are told apart by role.
-            UpdateFirmware.ModuleName(m_ModuleName, m_ModuleFwProperty, "");
+            ModuleName(m_ModuleName, m_ModuleFwProperty, "");
         }
 
         #endregion

@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         {
             // The role name is passed so the base class can pick the role B module among modules
             // of the same type.
-            UpdateFirmware.ModuleName(m_ModuleName, m_ModuleFwProperty, m_ComIomRoleName);
+            ModuleName(m_ModuleName, m_ModuleFwProperty, m_ComIomRoleName);
         }
 
         #endregion

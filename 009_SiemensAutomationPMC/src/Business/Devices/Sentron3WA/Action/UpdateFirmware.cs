@@ -29,9 +29,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         protected string mUpdateFilePath = string.Empty;
         protected IMData m_ImData = IMData.NullData;
         protected byte mSlaveID = 1;
-        private static string m_3WAModuleName = string.Empty;
-        private static string m_3WAModuleFwproperty = string.Empty;
-        private static string m_ComIomRoleName = string.Empty;
+        private string m_3WAModuleName = string.Empty;
+        private string m_3WAModuleFwproperty = string.Empty;
+        private string m_ComIomRoleName = string.Empty;
 
         public UpdateFirmware(Device device, string actionText) : base(device, actionText)
         {
@@ -50,11 +50,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         }
 
         /// <summary>
-        /// These values are static, so they are shared by every UpdateFirmware instance. Each
-        /// subclass constructor overwrites them, and the last constructed action decides the module
-        /// for all of them.
+        /// These values belong to each UpdateFirmware instance. Each subclass constructor sets
+        /// them, so every action keeps its own module.
         /// </summary>
-        public static void ModuleName(string ModuleName, string ModuleFwProperty , string ComIomRoleName)
+        public void ModuleName(string ModuleName, string ModuleFwProperty , string ComIomRoleName)
         {
             m_3WAModuleName = ModuleName;
             m_3WAModuleFwproperty = ModuleFwProperty;
@@ -813,6 +812,12 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
         // Format Timestamp: 4 UInt values
         private List<ushort> SwapTimestampedRegisters(int quantity)
         {
+            if (registers.Count != quantity + 2)
+            {
+                throw new ArgumentException("Formatter received incorrect amount of register values " +
+                    String.Format("to format correctly! Should receive {0}, instead received: ", quantity + 2) +
+                    String.Format("{0}", registers.Count));
+            }
             List<ushort> timestampedRegisters = new HoldingRegistersFormatter(registers.GetRange(0, quantity)).SwapRegisters(quantity);
             SwapTimestamp(timestampedRegisters);
 
