@@ -327,9 +327,9 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                         logger.Error(new StringBuilder("Failed to send FW_DATA_ADDRESS." + this.Status));
                     }
 
-                    // A failed send stops the transfer but still returns true, so Execute goes on
-                    // to WaitForFlashing with the error left in Status.
-                    return true;
+                    // A failed send stops the transfer and returns false, so Execute stops with
+                    // the error left in Status.
+                    return false;
                 }
 
 
@@ -438,8 +438,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
         /// </returns>
         private bool WaitForFlashing()
         {
-            // The loop ends only on status 1 or 0 and returns early on 4. A read that keeps
-            // failing with no data retries without delay, and any other status repeats forever.
+            // The loop ends on status 1 or 0 or when a read fails with no data, and returns early
+            // on 4. Any other status repeats forever.
             bool flagForFrimwareUpdateStates = true;
             double demoTimer = 0;
 
@@ -448,10 +448,10 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
                 ushort[] firmwareUpdateStatus;
                 if (!ReceiveFromDevice(this.Device.ParameterSetProperties.Get<IAddress>("FWStatus"), out firmwareUpdateStatus))
                 {
-                    // With no data there is nothing to test, so the read is retried.
+                    // With no data there is nothing to test, so the bounded reboot wait takes over.
                     if (firmwareUpdateStatus == null)
                     {
-                        continue;
+                        break;
                     }
 
                     if (this.Status.Error.Is<DeviceActionError.NetworkBrokenError>())
