@@ -291,6 +291,25 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A 3WA whose address answers with another product code (a PAC3200 here): its device check fails, and the output command is not written.</summary>
+        [Fact]
+        public void Sentron3WAOutputIsNotSetOnAnotherDevice()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            using (var standIn = new ModbusDevice(0))
+            {
+                standIn.Load(new StringReader("unit any\ndevid Vendor\ndevid PAC3200\ndevid V1.0\n"));
+                foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
+                    standIn.HoldingRegisters[(ushort)register] = 0;
+                standIn.HoldingRegisters[910] = 48;
+                standIn.HoldingRegisters[741] = 7;
+                standIn.Start();
+
+                Assert.False(Run(NewBreaker(TypeId.Sentron3WA, standIn), "SetOutputIoModule1Output0"));
+                Assert.Equal((ushort)7, standIn.HoldingRegisters[741]);
+            }
+        }
+
         /// <summary>Print parameter of a 3WL: each row the report prints has its caption (the protection functions' switches that only a SIMARIS import writes are hidden).</summary>
         [Fact]
         public void PrintParameterRowsHaveTheirCaptions()
