@@ -183,8 +183,11 @@ namespace Siemens.Automation.PMC.Business.Devices.DSP800.Action
             // An address that is not set counts as acceptable.
             if (hostAddress.IsSet)
             {
-                System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping();
-                PingReply reply = p.Send(hostAddress.GetIpAddress() /*IP Adresse*/);
+                PingReply reply;
+                using (System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping())
+                {
+                    reply = p.Send(hostAddress.GetIpAddress() /*IP Adresse*/);
+                }
 
                 // A failed ICMP ping fails straight away, without any device-level check.
                 if (reply == null || reply.Status != IPStatus.Success)
