@@ -55,6 +55,15 @@ namespace PowerConfig.Tests
             Assert.True(named.Count == 0, string.Join("\n", named));
         }
 
+        /// <summary>A regional culture the list doesn't hold (German for Austria) gets its parent's language, as the neutral name does.</summary>
+        [Fact]
+        public void RegionalCultureGetsItsParentLanguage()
+        {
+            var languages = new Languages();
+            languages.InitFromDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString()));
+            Assert.Equal(new[] { "de-DE", "de-DE" }, new[] { "de-AT", "de" }.Select(x => languages.GetLanguage(x).CultureInfoUi.Name));
+        }
+
         private static IEnumerable<ParameterSetItem> Shown(IEnumerable items)
         {
             return items.OfType<ParameterSetItem>().Where(x => x.Visible && !x.Internal && !x.Hidden).SelectMany(x => new[] { x }.Concat(Shown(x.Items)));
