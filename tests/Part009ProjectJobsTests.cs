@@ -373,6 +373,19 @@ namespace PowerConfig.Tests
             Assert.False(reopened.GetProperty<IProperty>("INST_II_A").ReadOnly);
         }
 
+        /// <summary>Of two handles with one name, the one removed by position (as a bound list removes) is reported as deleted, and the other is still found by the name.</summary>
+        [Fact]
+        public void HandleRemovedByPositionIsReportedAndItsNamesakeStaysFound()
+        {
+            var items = new ProjectItemHandles(new[] { new ProjectItemHandle(null, null, ObjectId.New(), "Meter", TypeId.PAC3200), new ProjectItemHandle(null, null, ObjectId.New(), "Meter", TypeId.PAC3200) });
+            var changes = new List<System.ComponentModel.ListChangedType>();
+            items.ListChanged += (sender, e) => changes.Add(e.ListChangedType);
+            ((System.Collections.IList)items).RemoveAt(0);
+            Assert.Equal(System.ComponentModel.ListChangedType.ItemDeleted, Assert.Single(changes));
+            Assert.Equal(1, items.Count);
+            Assert.Same(items[0], items.Get("Meter"));
+        }
+
         /// <summary>The parameters of a PAC4200 of a reopened project are exported for mass parameterization; the file's changed demand period is imported onto it, and into a device made anew; a file without devices changes nothing.</summary>
         [Fact]
         public void MassParametersAreExportedAndImported()
