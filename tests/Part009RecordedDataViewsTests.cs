@@ -155,6 +155,16 @@ namespace PowerConfig.Tests
             return "event " + BitConverter.ToString(bytes.ToArray()).Replace("-", " ") + "\n";
         }
 
+        /// <summary>A load profile record's local time is its UTC time in the device's time zone (here UTC+05:45), not in the PC's.</summary>
+        [Fact]
+        public void LoadProfileRecordTimeIsInTheDeviceTimeZone()
+        {
+            var zone = TimeZoneInfo.CreateCustomTimeZone("Device", new TimeSpan(5, 45, 0), "Device", "Device");
+            var record = Siemens.Automation.PMC.Business.LoadProfile.LoadProfile.Create(new byte[96], LoadProfileDataVersion.PAC4200_1_3, zone);
+            record.UTCTimeStamp = new DateTime(2024, 3, 1, 12, 0, 0, DateTimeKind.Utc);
+            Assert.Equal(new DateTime(2024, 3, 1, 17, 45, 0), record.TimeStamp);
+        }
+
         /// <summary>The PAC4200's load profile view reads the device's four records (the last oid in its load profile counter, the records by function 100, two to a frame) and charts them one beside the other in time order, each labelled with its time.</summary>
         [Fact]
         public void Pac4200LoadProfileViewReadsAndShowsRecords()
