@@ -267,7 +267,7 @@ namespace Siemens.Automation.PMC.Controls
                 var e2 = new PaintEventArgs(gr, control.ClientRectangle);
                 if (control is IPaintable)
                 {
-                    (control as IPaintable).Painting(e);
+                    (control as IPaintable).Painting(e2);
                 }
 
                 gr.Restore(status);
