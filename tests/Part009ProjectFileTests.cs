@@ -230,6 +230,23 @@ namespace PowerConfig.Tests
             Assert.Equal(8080, Project.Index.Items.Single(x => x.TypeId == TypeId.UDC).Communication.Tcp.HttpPort);
         }
 
+        /// <summary>One of two meters in a saved folder is deleted: saved again and reopened, the folder and the other meter keep their places.</summary>
+        [Fact]
+        public void DeletedMeterLeavesItsFolderInPlace()
+        {
+            var hall = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            var meter = Add(TypeId.PAC3220, hall, "Meter1");
+            Add(TypeId.PAC3220, hall, "Meter2");
+            string file = Path.Combine(m_Dir, "plant.splx");
+            Assert.True(Project.Save(file).IsSuccess);
+            Assert.True(CommandProcessor.Instance.Do(new CommandDeleteProjectItem(Project.ObjectHandler, new[] { meter })).IsSuccess());
+            string tree = Tree(Project);
+            Assert.True(Project.Save(file).IsSuccess);
+            m_Handler.CloseProject();
+            Assert.True(m_Handler.OpenProject(file));
+            Assert.Equal(tree, Tree(Project));
+        }
+
         /// <summary>A SEM3 and a PAC1200 (sets without parameters of their own) are saved and reopened with their communication.</summary>
         [Fact]
         public void DevicesWithOnlyTheirNameAreReopened()
