@@ -317,6 +317,14 @@ namespace PowerConfig.Tests
             Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.SimarisParseError_UnknownError_CAT_MESSAGE, m_Feedback.Messages);
         }
 
+        /// <summary>A transfer file's order number cell holding only "3V" is refused as an order number, not failing the import.</summary>
+        [Fact]
+        public void ShortOrderNumberIsRefused()
+        {
+            object parsed;
+            Assert.False(new Siemens.Automation.PMC.Business.SimarisImport.ValueParsers.OrderNumberParser().TryParseValue("3V", out parsed));
+        }
+
         /// <summary>
         /// The checks run over a project with a 3WL10 as the main window runs them: its Isd set at its Ii gives the check's message (and no other),
         /// set below it none; the checker is let go as the window does before a project closes, and Project > New and Open work after it.
