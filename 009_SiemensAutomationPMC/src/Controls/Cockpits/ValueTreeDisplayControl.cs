@@ -157,6 +157,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         private IDelayDo m_DelayDo;
         private SiemensToolTip m_ToolTip;
         private int m_TimeIntervalInS;
+        private Font m_NodeFontBase;
+        private Font m_NodeFontBold;
+        private Font m_NodeFontRegular;
 
         /// <summary>
         /// The series colours; a colour maps to the series using it, or null while it is free.
@@ -314,7 +317,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                     new PaintEventArgs(graphics, item.ClientRectangle);
                 graphics.TranslateTransform(item.Location.X, item.Location.Y);
                 if (item is IPaintable)
-                    (item as IPaintable).Painting(e);
+                    (item as IPaintable).Painting(eventArg);
                 graphics.Restore(containerState);
                 eventArg.Dispose();
             }
@@ -368,8 +371,23 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 Disposer.DisposeAll(m_PopupbarCheckItems);
                 Disposer.Dispose(m_ToolTip);
                 Disposer.Dispose(components);
+                m_NodeFontBold?.Dispose();
+                m_NodeFontRegular?.Dispose();
             }
             base.Dispose(disposing);
+        }
+
+        private Font GetNodeFont(Font baseFont, bool bold)
+        {
+            if (baseFont != m_NodeFontBase && baseFont != m_NodeFontBold && baseFont != m_NodeFontRegular)
+            {
+                m_NodeFontBold?.Dispose();
+                m_NodeFontRegular?.Dispose();
+                m_NodeFontBase = baseFont;
+                m_NodeFontBold = new Font(baseFont, FontStyle.Bold);
+                m_NodeFontRegular = new Font(baseFont, FontStyle.Regular);
+            }
+            return bold ? m_NodeFontBold : m_NodeFontRegular;
         }
 
         private void ValueTreeDisplayControl_RuntimeModeChanged(object sender, RuntimeEventArgs e)
@@ -651,7 +669,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         private void treeListMeasuredValues_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e)
         {
             // A checked row shows in bold, so charted or selected values stand out in the tree.
-            e.Appearance.Font = e.Node.Checked ? new Font(e.Appearance.Font, FontStyle.Bold) : new Font(e.Appearance.Font, FontStyle.Regular);
+            e.Appearance.Font = GetNodeFont(e.Appearance.Font, e.Node.Checked);
 
             MeasuredValue mv = e.Node.GetItem<MeasuredValue>();
             if (mv != null && mv.Item.Internal)
@@ -666,11 +684,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             MeasuredValue mv = e.Node.GetItem<MeasuredValue>();
             // In cloud mode any end node can be checked without limit, because there it selects a
             // data group, not a curve.
-            if (m_CloudSupport && mv.IsEndNode)
+            if (m_CloudSupport && mv?.IsEndNode == true)
             {
                 e.CanCheck = true;
             }
-            else if (mv.IsAbleForCharting)
+            else if (mv?.IsAbleForCharting == true)
             {
                 // Unchecking is always allowed, so the user can go back below the limit.
                 if (e.State == CheckState.Unchecked)
