@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
                     LastOID = readMessageLog.LastEntry.OID;
 
-                    m_EventHandler(new NewMessageEventArgs { AllMessages = MessageLogEntries, NewMessages = readMessageLog.Messages, Update = true });
+                    m_EventHandler?.Invoke(new NewMessageEventArgs { AllMessages = MessageLogEntries, NewMessages = readMessageLog.Messages, Update = true });
                 }
             }
             finally
