@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Business.Devices.ATC5300
             get { return ""; }
         }
 
-        public Int32 EventID { get; }
+        public Int32 EventID => (Int32)EventCode;
 
         DateTime IMessageLogEntry.DateTime
         {
