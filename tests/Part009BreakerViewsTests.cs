@@ -903,6 +903,27 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
+        /// A 3VA trip log holding one trip whose selector names a reference OID that is 0 (oid 1, instantaneous, 30 °C, PS1 8000,
+        /// reference OID 0, then its CRC): the log reads that trip.
+        /// </summary>
+        [Fact]
+        public void TripLogReadsATripWithReferenceOidZero()
+        {
+            var record = new byte[] { 1, 0, 1, 30, 0x40, 0x1F, 0x04, 0, 0, 0, 0 };
+            var crc = Siemens.Automation.SNGPSE.SnGPowerConfigInterface.Utils.Crc16.Calculate(record);
+            var log = new TripLogEntries(record.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray());
+
+            Assert.Equal(new uint[] { 1 }, log.Select(x => x.OID.Value).ToArray());
+        }
+
+        /// <summary>A 3VA's transformer test trip logged behind a COM800 named "COM800 {1}": its text names the COM800 as it is named.</summary>
+        [Fact]
+        public void TransformerTestTripNamesItsGatewayAsNamed()
+        {
+            Assert.Equal("Test trip by COM800 {1}", SnGEvent.GetTextBreakerTripped(new TripLogReason(12), true, "COM800 {1}"));
+        }
+
+        /// <summary>
         /// A 3VA behind a COM800: its message log view (Load to PC) reads the breaker's trip log and the COM800's switching log files and
         /// the event log records up to the last event oid, and lists them merged.
         /// </summary>
