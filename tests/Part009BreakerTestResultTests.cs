@@ -57,5 +57,14 @@ namespace PowerConfig.Tests
 
             Assert.Equal(new[] { "Fail", "Fail", "Pass" }, new[] { "Result", "MEMORY_TEST_Result", "TRANSDUCER_TEST_Result" }.Select(x => Row(result.TestLogDevice, x)));
         }
+
+        /// <summary>A 3WA's action/alarm bits with only bit 31 set (a memory fault), then only bit 29 (the measuring circuit): the memory test fails for the first only.</summary>
+        [Fact]
+        public void Sentron3WAMemoryTestReadsOnlyItsOwnBits()
+        {
+            Func<byte, bool> memoryFailed = high => new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.Sentron3WABreakerTestResultStructureFactory(new byte[] { 3, 6, 0, 0, 0, high }).BreakerTestResults().Memory_Test;
+
+            Assert.Equal(new[] { true, false }, new[] { memoryFailed(0x80), memoryFailed(0x20) });
+        }
     }
 }
