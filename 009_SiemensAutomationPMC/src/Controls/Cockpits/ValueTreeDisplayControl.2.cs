@@ -90,7 +90,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                             // Finds the row whose column 0 equals this point's formatted time and
                             // writes the point's Tag as the value; both sides use the current
                             // culture, so the strings match only if formatted the same way.
-                            exporter.EditRow(0, chartPoint.DateTimeArgument.ToString(CultureInfo.CurrentCulture), rowIndex, chartPoint.Tag.ToString());
+                            exporter.EditRow(0, chartPoint.DateTimeArgument.ToString(CultureInfo.CurrentCulture), rowIndex, Convert.ToString(chartPoint.Tag));
                         }
                     }
                 }
