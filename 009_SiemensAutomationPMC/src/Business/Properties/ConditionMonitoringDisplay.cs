@@ -46,7 +46,12 @@ namespace Siemens.Automation.PMC.Business.Properties
                 return m_channelBreakerHealthIndicator;
             }
 
-            set { m_channelBreakerHealthIndicator = value; }
+            set
+            {
+                m_channelBreakerHealthIndicator = value;
+                if (value == null)
+                    m_channelBreakerHealthIndicatorName = "";
+            }
         }
 
         [NonSerialized]
@@ -78,7 +83,12 @@ namespace Siemens.Automation.PMC.Business.Properties
                 return m_channelBreakerRemainingLifeTime;
             }
 
-            set { m_channelBreakerRemainingLifeTime = value; }
+            set
+            {
+                m_channelBreakerRemainingLifeTime = value;
+                if (value == null)
+                    m_channelBreakerRemainingLifeTimeName = "";
+            }
         }
 
         // Prefers the name of the resolved item so a newly chosen item is saved, falling back to
