@@ -84,6 +84,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             set
             {
                 m_ChannelErrors = value;
+                if (value == null)
+                {
+                    m_ChannelErrorsName = "";
+                }
             }
         }
         #endregion
