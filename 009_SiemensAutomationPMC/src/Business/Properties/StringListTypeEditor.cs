@@ -53,7 +53,9 @@ namespace Siemens.Automation.PMC.Business.Properties
       var editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
       editorService.DropDownControl(checkedListBox1);
 
-      return ReportSelectedValues(checkedListBox1, entries);
+      object selectedValues = ReportSelectedValues(checkedListBox1, entries);
+      checkedListBox1.Dispose();
+      return selectedValues;
     }
   }
 }
