@@ -66,5 +66,18 @@ namespace PowerConfig.Tests
 
             Assert.Equal(new[] { true, false }, new[] { memoryFailed(0x80), memoryFailed(0x20) });
         }
+
+        /// <summary>A 3WA self test's record holds the breaker's parameters as it found them: written out, they read back the same.</summary>
+        [Fact]
+        public void Sentron3WASelfTestParametersReadBack()
+        {
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WA, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            TestBreakerParameters parameters = new TestLogFileV2(new byte[] { 3, 6, 0, 0, 0, 0, 0, 0 }, TestType.SelfTestWithoutTrip, device, false, device.ParameterSetProperties.Get<IProperty>("ModuleBSS")).TestRecords.Single().BreakerParameters;
+
+            Assert.True(parameters.Equals(new TestBreakerParameters(parameters.GetSize(), parameters.GetBinary().ToArray())));
+        }
     }
 }
