@@ -397,6 +397,53 @@ namespace PowerConfig.Tests
             }));
         }
 
+        /// <summary>A PAC3100 below a UDC, whose other PAC3100 holds external identifier 1: typing that identifier in its cockpit and taking it
+        /// with Enter warns and keeps its own identifier.</summary>
+        [Fact]
+        public void DeviceBelowUdcKeepsItsExternalIdentifierWhenTakenOneIsEntered()
+        {
+            var feedback = new TestFeedback();
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            Device other = null;
+            try
+            {
+                WindowThread.Run(() => ShowCockpit(TypeId.PAC3100, device =>
+                {
+                    var command = new CommandNewProjectItem(device.Handle.Index.Project.ObjectHandler, TypeId.UDC, InsertPosition.AsChild, device.Handle.Index.Project.MasterData.Handle, "", false);
+                    CommandProcessor.Instance.Do(command);
+                    Device udc = ((ICreatorCommand)command).Handles.First().GetBody<Device>();
+                    other = AddBelow(udc, TypeId.PAC3100);
+                    Assert.Equal(CommandResult.Success, CommandProcessor.Instance.Do(new CommandSetGatewayDevice(udc.Handle, device.Handle, false, false)));
+                }, (device, control) =>
+                {
+                    int own = device.Handle.Communication.ExternalIdentifier;
+                    Assert.NotEqual(own, other.Handle.Communication.ExternalIdentifier);
+                    var identifier = Descendants(control).OfType<SpinEdit>().Single(x => x.Name == "spinEditDeviceParameterExternalIdentifier");
+                    identifier.EditValue = other.Handle.Communication.ExternalIdentifier;
+                    PressEnter(identifier);
+                    Assert.Equal(own, device.Handle.Communication.ExternalIdentifier);
+                    Assert.NotEmpty(feedback.Messages);
+                }));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
+            }
+        }
+
+        /// <summary>A 3VA with a legacy ETU (type 3) on an undefined serial interface is offered no COM100 as its gateway, as the new-gateway list
+        /// for it leaves out COM100 and COM800.</summary>
+        [Fact]
+        public void Legacy3VAIsNotOfferedCom100AsGateway()
+        {
+            WindowThread.Run(() => ShowCockpit(TypeId.Sentron3VA, device => device.Handle.Communication.EtuType = 3, (device, control) =>
+            {
+                var command = new CommandNewProjectItem(device.Handle.Index.Project.ObjectHandler, TypeId.COM100, InsertPosition.AsChild, device.Handle.Index.Project.MasterData.Handle, "", false);
+                CommandProcessor.Instance.Do(command);
+                Assert.False(CommunicationDisplayFactory.IsGatewayEnabled(InterfaceKind.SerialUndefined, ((ICreatorCommand)command).Handles.First(), device.Handle));
+            }));
+        }
+
         /// <summary>A PAC4200 added below a UDC is put on its LAN module, in its first free slot.</summary>
         [Fact]
         public void Pac4200BelowUdcTakesLanModule()

@@ -200,6 +200,22 @@ namespace PowerConfig.Tests
             Assert.NotEmpty(BarColumns(chart, chart.Series.Single(x => (string)x.Tag == "CumulatedMaxValueActivePowerExport").View.Color));
         }
 
+        /// <summary>193 load profile records of 10 kWh each, shown with the default limit of 96 bars: at most 96 bars, three records to a bar, each bar
+        /// showing 10 kWh (the mean of its records), not the first record's energy shared out over the bar.</summary>
+        [Fact]
+        public void LoadProfileBarsKeepTheirLimitAndEnergy()
+        {
+            var profiles = new LoadProfiles(null, LoadProfileSourceType.None, LoadProfileType.LoadProfileEnergy);
+            DateTime day = new DateTime(2026, 12, 1, 0, 0, 0, DateTimeKind.Utc);
+            for (int i = 0; i < 193; i++)
+                typeof(LoadProfiles).GetMethod("AddLoadProfile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(profiles, new object[] { new Siemens.Automation.PMC.Business.LoadProfile.LoadProfile { UTCTimeStamp = day.AddMinutes(15 * i), Oid = (uint)i, ActiveEnergyImport = 10 } });
+            var bars = new LoadProfileDisplayDataCollection();
+            bars.Load(profiles);
+
+            Assert.Equal(65, bars.Count);
+            Assert.All(bars, x => Assert.Equal(10f, x.ActiveEnergyImport));
+        }
+
         /// <summary>The columns of the chart, drawn to a bitmap, that hold more than ten pixels of the colour one above the other: the bars drawn in it.</summary>
         private static int[] BarColumns(DevExpress.XtraCharts.ChartControl chart, Color color)
         {
