@@ -23,7 +23,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action._Helper
       {
          // The read changes the action status; the saved status is restored in finally so a
          // version query leaves progress and errors as they were.
-         DeviceActionStatus savedProgressStatus = m_DeviceAction.Status;
+         DeviceActionStatus savedProgressStatus = DeviceActionStatus.Clone(m_DeviceAction.Status);
 
          try
          {                       
