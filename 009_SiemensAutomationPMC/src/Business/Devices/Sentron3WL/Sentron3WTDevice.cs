@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Siemens.Automation.PMC.Business.Properties;
 using Siemens.Automation.PMC.Common;
@@ -137,7 +138,8 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                     {
                         // Builds text tokens such as "FrameSize=2" and "Aic=1" matched by
                         // substring against variant if-expressions; substring matching also
-                        // accepts "FrameSize=21" for "FrameSize=2".
+                        // accepts "FrameSize=21" for "FrameSize=2". The Ue token must not be
+                        // followed by further digits, so "Ue=4" does not match "Ue=40".
                         string conditionFrameSize = $"FrameSize={(int)ExpressionValueProvider.GetValue("FrameSize")}";
                         string conditionAic = $"Aic={(int)ExpressionValueProvider.GetValue("Aic")}";
                         var items = from dropDownListItem in property.DropDownCollection.Items.Cast<IDropDownListItem>()
@@ -146,7 +148,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL
                         // A voltage stays when one 3WT variant has all three tokens. First throws
                         // when the variants file has no "3WT" variable.
                         IEnumerable<string> filtered = from candidate in items
-                                                       where BreakerVariants.Variables.First(x => x.Name == "3WT").Values.Any(x => x.IfExpression.Contains(conditionFrameSize) && x.IfExpression.Contains(conditionAic) && x.IfExpression.Contains(candidate.conditionUe))
+                                                       where BreakerVariants.Variables.First(x => x.Name == "3WT").Values.Any(x => x.IfExpression.Contains(conditionFrameSize) && x.IfExpression.Contains(conditionAic) && Regex.IsMatch(x.IfExpression, Regex.Escape(candidate.conditionUe) + @"(?![\w.])"))
                                                        select candidate.dropDownListItem.ValueMember;
 
                         return DropDownListInstance.Create(property, filtered);
