@@ -21,6 +21,7 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
 			// Three steps of 33.3 for the shared activation sequence.
 			double progressStep = 100.0 / 3;
 			ActivateEtu(progressStep);
+			ProgressBarDialog.SetCurrentProgress(100);
 		}
 	}
 }
