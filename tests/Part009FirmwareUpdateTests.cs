@@ -202,5 +202,20 @@ namespace PowerConfig.Tests
             Assert.False(update.Status.IsProblematic, update.Status.ToString());
             Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
         }
+
+        /// <summary>A 3WA module whose package part hands out its bytes in pieces (a compressed part may) is read whole, not refused.</summary>
+        [Fact]
+        public void FirmwarePartReadInPiecesIsLoaded()
+        {
+            var module = new byte[48 + 500];
+            module[3] = 24; // a 3WA module
+            Assert.True(new SnGFirmwareFile().Load(new PieceStream(module), "3WA_ETU600", "3WA_COM190RoleA"));
+        }
+
+        private class PieceStream : MemoryStream
+        {
+            public PieceStream(byte[] data) : base(data) { }
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 100));
+        }
     }
 }
