@@ -265,7 +265,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                     // Once any pane of our own is added the default pane stays hidden, so only the
                     // per-series panes are shown.
                     diagram.DefaultPane.Visible = false;
-                    diagram.PaneDistance = 10;
+                    diagram.PaneDistance = 40;
 
                     AddPane(serie);
                 }
@@ -417,8 +417,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
             // new pane update the serie with it.
             seriesView.Pane = newPane;
-            // Pane height is fixed in pixels because SizeMode is UseSizeInPixels.
-            seriesView.Pane.SizeInPixels = 250;
+            // Pane height is fixed in pixels because SizeMode is UseSizeInPixels: 240, as the height and
+            // hit-test arithmetic assume.
+            seriesView.Pane.SizeInPixels = 240;
 
             // update the series
             seriesView.LineStyle.Thickness = 2;
