@@ -210,7 +210,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
             {
                 NotificationHandler.Instance.TestDataTreeChangedFor3WA -= OnCollectionChangedEventFor3WA;
                 Workbench.RemoveFromRightToolbar(barRight);
-                m_Sentron3WABreakerTestsDisplayControlActions.Close();
+                if (m_Sentron3WABreakerTestsDisplayControlActions != null)
+                {
+                    m_Sentron3WABreakerTestsDisplayControlActions.Close();
+                }
                 Disposer.Dispose(this.m_DeviceMappings);
                 Disposer.Dispose(components);
             }
