@@ -251,7 +251,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         private DateTime m_Time;
 
-        public DateTime Time { get; set; }
+        public DateTime Time
+        {
+            get { return m_Time; }
+            set { m_Time = value; }
+        }
 
         public UInt32 OID { get; set; }
 
@@ -266,8 +270,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         public TestDataResult(TestDataReport parentReport = null)
         {
-            // This is the creation moment shown in the colDetails cell. It is not the Time
-            // property, which stays at its default unless it is set.
+            // This is the creation moment shown in the colDetails cell. The Time property
+            // reads and writes the same value.
             m_Time = DateTime.Now;
             TestLogDevice = TestLogV2.NewItem();
             ParentReport = parentReport;
