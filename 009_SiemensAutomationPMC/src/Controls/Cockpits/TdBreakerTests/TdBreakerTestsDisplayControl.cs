@@ -117,12 +117,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             itemGrid.UpdateDeviceEventSubscription(Workbench.Project.NotificationHandler);
 
             barButtonItemLoadFile.Visibility = FeatureToggle.LoadSaveLogs.IsActive ? BarItemVisibility.Always : BarItemVisibility.Never;
-            // This lambda is never unsubscribed, so it stays attached to the toggle after the
-            // control is disposed.
-            FeatureToggle.LoadSaveLogs.IsActiveEvent += (object s, EventArgs<bool> e) =>
-            {
-                barButtonItemLoadFile.Visibility = e.Value ? BarItemVisibility.Always : BarItemVisibility.Never;
-            };
+            // Removed again in Dispose, so the toggle does not keep the control alive.
+            FeatureToggle.LoadSaveLogs.IsActiveEvent -= OnLoadSaveLogsIsActiveChanged;
+            FeatureToggle.LoadSaveLogs.IsActiveEvent += OnLoadSaveLogsIsActiveChanged;
 
             // TestData needs the project before binding and before UpdateDeviceMapping below.
             m_TDDevice.TestData.Project = Workbench.Project;
@@ -180,8 +177,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             if (disposing)
             {
                 NotificationHandler.Instance.TestDataTreeChanged -= OnCollectionChangedEvent;
+                FeatureToggle.LoadSaveLogs.IsActiveEvent -= OnLoadSaveLogsIsActiveChanged;
                 Workbench.RemoveFromRightToolbar(barRight);
-                m_TdBreakerTestsDisplayControlActions.Close();
+                if (m_TdBreakerTestsDisplayControlActions != null)
+                {
+                    m_TdBreakerTestsDisplayControlActions.Close();
+                }
                 Disposer.Dispose(m_DeviceMappings);
                 Disposer.Dispose(components);
             }
@@ -267,6 +268,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
                     this.treeList.FocusedNode = treeListNode;
                 }
             }
+        }
+
+        private void OnLoadSaveLogsIsActiveChanged(object s, EventArgs<bool> e)
+        {
+            barButtonItemLoadFile.Visibility = e.Value ? BarItemVisibility.Always : BarItemVisibility.Never;
         }
 
         private void barButtonItemCollapse_ItemClick(object sender, ItemClickEventArgs e)
