@@ -67,6 +67,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             // Reset per export so unmapped device file numbers start at 0 each time.
             m_UnmappedDeviceCounter = 0;
             m_ExportProgressBar = new TaskRunnerProgressBar<TestDataDevice>(parentControl, deviceIdentifierSetXml, ExportAsync, Properties.Resource.ExportTestDataDeviceToCsv);
+            CsvExporter = null;
             try
             {
                 m_ExportProgressBar.RunTasks();
@@ -74,11 +75,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
             catch(IOException)
             {
                 System.Windows.Forms.MessageBox.Show(Properties.Resource.ErrorMsgDuringTdTestDataExport_CAT_MESSAGE, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                return;
             }
             
-            // CsvExporter is set by ExportDevice, so this relies on at least one device having
-            // been exported.
-            CsvExporter.ShowOpenExportDialog();
+            // CsvExporter is set by ExportDevice, so the dialog is only offered when at least one
+            // device has been exported.
+            CsvExporter?.ShowOpenExportDialog();
         }
 
         private void ExportAsync(TestDataDevice device, int unused)
@@ -193,7 +195,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
                 for (int i = 0; i < fields.Item2.Count() - 1; i++)
                 {
-                    headerLine.Add(CsvExporter.Separator);
+                    headerLine.Add(string.Empty);
                 }
             }
             CsvExporter.AddRow(headerLine);            
