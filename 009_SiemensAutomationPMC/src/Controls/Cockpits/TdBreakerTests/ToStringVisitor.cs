@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
     {
         void ITestDataVisitor.VisitTestDataRoot(TestDataRoot root, params object[] parameters)
         {
-            var builder = parameters[0] as System.Text.StringBuilder;
+            var builder = parameters.FirstOrDefault() as System.Text.StringBuilder;
             if (null != builder)
             {
                 builder.AppendFormat("Root ");
@@ -23,7 +23,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataDevice(TestDataDevice device, params object[] parameters)
         {
-            var builder = parameters[0] as System.Text.StringBuilder;
+            var builder = parameters.FirstOrDefault() as System.Text.StringBuilder;
             if (null != builder)
             {
                 builder.AppendFormat("\n\tDevice TdIm0={0}, OID={1}: ", device.TDIm0.SerialNumber, device.OID);
@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataReport(TestDataReport report, params object[] parameters)
         {
-            var builder = parameters[0] as System.Text.StringBuilder;
+            var builder = parameters.FirstOrDefault() as System.Text.StringBuilder;
             if (null != builder)
             {
                 builder.AppendFormat("\n\t\tReport {0}, OID = {1} IsDeleted={2}: ", report.Name, report.OID, report.IsDeleted);
@@ -51,7 +51,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataResult(TestDataResult result, params object[] parameters)
         {
-            var builder = parameters[0] as System.Text.StringBuilder;
+            var builder = parameters.FirstOrDefault() as System.Text.StringBuilder;
             if (null != builder)
             {
                 AppendTestDataResult(result, builder);
