@@ -17,7 +17,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         {
             // Ratio to In rounded to two decimals by formatting, e.g. Ii 4000 with In 1000 gives
             // 4. Parsing uses the current culture, and In of zero gives infinity.
-            get { return float.Parse(string.Format("{0:##.##}", Ii/m_BasicParameters.In)); }
+            get { return float.Parse(string.Format("{0:0.##}", Ii/m_BasicParameters.In)); }
         }
 
         public double IiMin { get; set; }
