@@ -208,11 +208,25 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
                 return double.PositiveInfinity;
             }
 
-            // Inverts only I2T and, for every other curve, the fourth-power form; e.g. I2T with
+            // Inverts the formula of the selected curve; e.g. I2T with
             // RefPoint 6000, Tr 10, time 40 gives 3000 A.
-            return TripCurve == TripCurveExponent.I2T 
-                ? RefPoint * Math.Sqrt(Tr / time)
-                : RefPoint * Math.Sqrt(Math.Sqrt(Tr / time));
+            switch (TripCurve)
+            {
+                case TripCurveExponent.I2T:
+                    return RefPoint * Math.Sqrt(Tr / time);
+                case TripCurveExponent.I4T:
+                    return RefPoint * Math.Sqrt(Math.Sqrt(Tr / time));
+                case TripCurveExponent.SI:
+                    return Ir * Math.Pow(1 + Tr * 0.14 * 0.26 / time, 1 / 0.02);
+                case TripCurveExponent.VI:
+                    return Ir * (1 + Tr * 13.5 * 0.37 / time);
+                case TripCurveExponent.EI:
+                    return Ir * Math.Sqrt(1 + Tr * 80 * 0.44 / time);
+                case TripCurveExponent.I4T_:
+                    return Ir * Math.Sqrt(Math.Sqrt(1 + Tr * 80 * 16.19 / time));
+                default:
+                    return RefPoint * Tr / time;
+            }
         }
 
     }
