@@ -116,9 +116,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
                 return RefPoint * Math.Sqrt(convertedTsd / time);
             }
             
-            // With a fixed delay the curve is flat: times up to the delay map to Isd, longer times
-            // to infinity.
-            if (time <= convertedTsd)
+            // With a fixed delay the curve is flat: times at or beyond the delay map to Isd, shorter
+            // times to infinity.
+            if (time >= convertedTsd)
             {
                 return Isd;
             }
