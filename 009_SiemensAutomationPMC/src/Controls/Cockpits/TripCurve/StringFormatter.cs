@@ -112,11 +112,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
             }
             if (ms == 0 && ms2 == 0)
             {
-                return string.Format(cc, "{0:ff} ms", 0);
+                return string.Format(cc, "{0:0}{1}{2:00} ms", 0, Sep, 0);
             }
-            // Under 1 ms all three microsecond digits are kept, but the "00" format pads to two,
-            // so e.g. 0.05 ms shows "0.50 ms".
-            return string.Format(cc, "{0:0}{1}{2:00} ms", ms, Sep, ms2);
+            // Under 1 ms all three microsecond digits are kept, padded to three,
+            // so e.g. 0.05 ms shows "0.050 ms".
+            return string.Format(cc, "{0:0}{1}{2:000} ms", ms, Sep, ms2);
         }
 
         /// <summary>
