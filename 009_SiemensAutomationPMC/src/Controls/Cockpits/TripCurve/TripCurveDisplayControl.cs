@@ -343,7 +343,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         public override void ChangeCulture(CultureInfo culture)
         {
             new ApplyResources(this).Do(culture);
-            ResetParameter();
+            ResetParameter(false);
             SetCommonParameters();
             UpdateChart();
             UpdateStatusBar(null);
@@ -1400,6 +1400,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
                     control.TripCurveParameter.IParam.Enabled = I_Enabled;
                     if (I_Enabled)
                     {
+                        control.TripCurveParameter.IParam.MaintenanceModeUsed = MMB300Used;
                         if (Ii >= control.TripCurveParameter.IParam.IiMin && Ii <= control.TripCurveParameter.IParam.IiMax)
                         {
                             control.TripCurveParameter.IParam.Ii = Ii;
