@@ -152,8 +152,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 				IiSpinValuesDisplay = iiDisplayValues
 			};
 
-			// The ARC threshold is optional. Its selector values and display strings are copied
-			// unscaled, unlike Ii.
+			// The ARC threshold is optional. Its selector values and display strings are scaled
+			// to amperes, like Ii.
 			if (iiArcPara != null)
 			{
 				IParam.IiARC = iiArcPara.Value.ToDouble() * basicParameters.In;
@@ -161,8 +161,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
 				IParam.IiARCMax = iiArcPara.Max * basicParameters.In;
 				IParam.IiARCStep = iiArcPara.Step * basicParameters.In;
 				IParam.IiARCUnit = "A";
-				IParam.IiARCSpinValues = iiArcPara.RotarySwitchValues;
-				IParam.IiARCSpinValuesDisplay = iiArcPara.RotarySwitchValuesDisplay;
+				IParam.IiARCSpinValues = iiArcPara.RotarySwitchValues != null ? iiArcPara.RotarySwitchValues.Select(x => x * basicParameters.In).ToArray() : null;
+				IParam.IiARCSpinValuesDisplay = IParam.IiARCSpinValues != null ? IParam.IiARCSpinValues.Select(x => x.ToString(CultureInfo.InvariantCulture)).ToArray() : null;
 			}
 		}
 
