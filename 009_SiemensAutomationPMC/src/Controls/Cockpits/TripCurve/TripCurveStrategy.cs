@@ -16,10 +16,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
     public abstract class TripCurveStrategy
     {
         /// <summary>
-        /// This field is static, so every strategy reports the device of the most recent Create
-        /// call, not necessarily its own device.
+        /// The device this strategy was created for.
         /// </summary>
-        private static Device m_Device;
+        private Device m_Device;
         public abstract bool IsMotorProtectionEtu { get; }
 
         public abstract float RefL { get; }
@@ -48,25 +47,31 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         /// </summary>
         public static TripCurveStrategy Create(ProjectItem projectItem)
         {
-            m_Device = (Device)projectItem;
+            var device = (Device)projectItem;
             var mccbDevice = projectItem as MCCBDevice;
             if (mccbDevice != null)
             {
-                return new TripCurveStrategy3VA(mccbDevice);
+                return WithDevice(new TripCurveStrategy3VA(mccbDevice), device);
             }
             var sentron3WLDevice = projectItem as Sentron3WLDevice;
             if (sentron3WLDevice != null)
             {
-                return new TripCurveStrategy3WL(sentron3WLDevice);
+                return WithDevice(new TripCurveStrategy3WL(sentron3WLDevice), device);
             }
 
             var sentron3WL10Device = projectItem as Sentron3WL10Device;
             if (sentron3WL10Device != null)
             {
-                return new TripCurveStrategy3WL10(sentron3WL10Device);
+                return WithDevice(new TripCurveStrategy3WL10(sentron3WL10Device), device);
             }
 
             throw new ArgumentException("Unknown device type: " + projectItem.GetType().FullName);
+        }
+
+        private static TripCurveStrategy WithDevice(TripCurveStrategy strategy, Device device)
+        {
+            strategy.m_Device = device;
+            return strategy;
         }
 
         public abstract TripCurveProperty GetProperty(string compareId);
@@ -77,7 +82,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
         }
 
         /// <summary>
-        /// Reads tags from the shared static device, not the subclass's own device field.
+        /// Reads tags from the device this strategy was created for.
         /// </summary>
         public bool HasTag(string tagName)
         {
