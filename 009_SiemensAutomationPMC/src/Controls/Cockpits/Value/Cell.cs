@@ -535,6 +535,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                 e.Graphics.TranslateTransform((float) control.Location.X, (float) control.Location.Y);
                 using (PaintEventArgs args = new PaintEventArgs(e.Graphics, control.ClientRectangle))
                 {
+                    IPaintable paintable = control as IPaintable;
+                    if (paintable != null)
+                    {
+                        paintable.Painting(args);
+                    }
+                    else
+                    {
+                        base.InvokePaint(control, args);
+                    }
                     e.Graphics.Restore(state);
                 }
             }
