@@ -36,9 +36,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
             };
             lock (m_Lock)
             {
-                // Skips a channel that is already waiting, so one read serves duplicate requests;
+                // Skips a cell whose channel is already waiting for it, so one read serves duplicate requests;
                 // once dequeued, the same channel can be queued again.
-                if (m_CellInfos.Any(x => x.ChannelName == channelName))
+                if (m_CellInfos.Any(x => x.Cell == cell && x.ChannelName == channelName))
                 {
                     return;
                 }
@@ -128,6 +128,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
             lock (m_Lock)
             {
                 m_CycleThread = null;
+                if (m_CellInfos.Count > 0)
+                {
+                    Start();
+                }
             }
         }
 
@@ -136,9 +140,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
             var name = property is ICompoundElement
                 ? ((ICompoundElement) property).Compound.Name
                 : property.Name;
-            // Returns without a device read when the name resolves to a plain IProperty; reads go
-            // only to properties found under another type, such as a compound.
-            if (actualInfo.Device.ParameterSetProperties.Get(name) is IProperty)
+            // Returns without a device read when the name resolves to no property; reads go
+            // to every property found, such as a plain property or a compound.
+            if (!(actualInfo.Device.ParameterSetProperties.Get(name) is IProperty))
             {
                 return;
             }
