@@ -55,7 +55,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
                 seriesArray = enumerableSeries.ToArray<Series>();
             }
             // Picks the first series with the most points; its timestamps define the export rows.
-            // With no series beyond the first, Max throws on the empty array.
+            // With no series beyond the first, there is nothing to export.
+            if (seriesArray.Length == 0)
+            {
+                return;
+            }
             Series longestSeries = seriesArray.First<Series>(x => x.Points.Count == seriesArray.Max<Series>(y => y.Points.Count));
             if (longestSeries != null)
             {
@@ -209,13 +213,44 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             }
         }
 
+        private DevExpress.XtraBars.PopupMenu m_CloudGroupsMenu;
+
+        private void ReleaseCloudGroupsMenu()
+        {
+            if (this.m_CloudGroupsMenu == null)
+            {
+                return;
+            }
+            List<BarItem> items = new List<BarItem>();
+            foreach (BarItemLink link in this.m_CloudGroupsMenu.ItemLinks)
+            {
+                items.Add(link.Item);
+                if (link.Item is BarSubItem subItem)
+                {
+                    foreach (BarItemLink subLink in subItem.ItemLinks)
+                    {
+                        items.Add(subLink.Item);
+                    }
+                }
+            }
+            this.m_CloudGroupsMenu.Dispose();
+            this.m_CloudGroupsMenu = null;
+            foreach (BarItem barItem in items)
+            {
+                this.barManager.Items.Remove(barItem);
+                barItem.Dispose();
+            }
+        }
+
         private void treeListCloudGroups_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
+                this.ReleaseCloudGroupsMenu();
                 DevExpress.XtraBars.PopupMenu menu = new DevExpress.XtraBars.PopupMenu {
                     Manager = this.barManager
                 };
+                this.m_CloudGroupsMenu = menu;
                 DevExpress.XtraBars.BarButtonItem barButtonItemNewGroup = new DevExpress.XtraBars.BarButtonItem {
                     Caption = Siemens.Automation.PMC.Properties.Resource.Cloud_NewGroup
                 };
