@@ -408,7 +408,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             // update the title with the serie name
             UpdateAxisTitle(diagram.SecondaryAxesY[indexAxis], serie);
             // we use the font we used everywhere
-            diagram.SecondaryAxesY[indexAxis].Title.Font = this.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)), false);
+            diagram.SecondaryAxesY[indexAxis].Title.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)), false);
             // display the title of the secondaries axes
             diagram.SecondaryAxesY[indexAxis].Title.Visibility = DefaultBoolean.True;
 
