@@ -306,8 +306,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		{
 			double valueRange = v - m_MinValue;
 			double range = m_ValueRange;
-			// A zero range falls back to 100 so the division never fails; ToValue has no such
-			// guard and divides by the raw range.
+			// A zero range falls back to 100 so the division never fails; ToValue uses the
+			// same fallback.
 			if (range == 0)
 				range = 100;
 			// The fraction is cast to int, which truncates toward zero, so a value can land one
@@ -325,6 +325,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 			int h;
 			Double valueRange;
 			range = m_ValueRange;
+			if (range == 0)
+				range = 100;
 			h = m_ClientRectangle.Height;
 			valueRange = ((double)(m_ClientRectangle.Bottom - y)) * range / h + m_MinValue;
 			return valueRange;
