@@ -110,7 +110,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
         {
             using (var saveDialog = new SaveFileDialog
                                         {
-                                            DefaultExt = Resource.FileFilterCsv,
+                                            DefaultExt = "csv",
                                             Filter = Resource.FileFilterCsv,
                                             FilterIndex = 1
                                         })
