@@ -166,15 +166,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             if (e.Delta > 0)
             {
                 // zoom in
-                if (ctrlPressed || shiftPressed) diagram.AxisX.Range.SetInternalMinMaxValues(lastViewMinX, lastViewMaxX);
+                if (shiftPressed) diagram.AxisX.Range.SetInternalMinMaxValues(lastViewMinX, lastViewMaxX);
                 else if (lastViewMaxX - lastViewMinX > 5) diagram.AxisX.Range.SetInternalMinMaxValues(0.8 * lastViewMinX + timeShiftCorrectionFactor, 0.8 * lastViewMaxX + timeShiftCorrectionFactor);
 
-                // Ctrl keeps the primary Y axis fixed, so only time and the secondary axis change.
+                // Ctrl keeps the primary Y axis fixed, so only time changes.
                 if (ctrlPressed) diagram.AxisY.Range.SetInternalMinMaxValues(lastViewMinY, lastViewMaxY);
                 else if (lastViewMaxY - lastViewMinY > 50) diagram.AxisY.Range.SetInternalMinMaxValues(0.8 * lastViewMinY, 0.8 * lastViewMaxY);
 
-                // Shift keeps the secondary Y axis fixed.
-                if (shiftPressed) diagram.SecondaryAxesY[0].Range.SetInternalMinMaxValues(lastViewMinY2, lastViewMaxY2);
+                // Ctrl keeps the secondary Y axis fixed.
+                if (ctrlPressed) diagram.SecondaryAxesY[0].Range.SetInternalMinMaxValues(lastViewMinY2, lastViewMaxY2);
                 else if (lastViewMaxY2 - lastViewMinY2 > 50) diagram.SecondaryAxesY[0].Range.SetInternalMinMaxValues(0.8 * lastViewMinY2, 0.8 * lastViewMaxY2);
             }
 
@@ -190,9 +190,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                 var MinY2 = diagram.SecondaryAxesY[0].Range.ScrollingRange.MinValueInternal;
                 var MaxY2 = diagram.SecondaryAxesY[0].Range.ScrollingRange.MaxValueInternal;
 
-                // X is held when either modifier is pressed. For [10, 90] with the pointer at 50
+                // X is held when Shift is pressed. For [10, 90] with the pointer at 50
                 // (shift 10), the new range is [max(2, MinX), min(98, MaxX)].
-                if (ctrlPressed || shiftPressed) diagram.AxisX.Range.SetInternalMinMaxValues(lastViewMinX, lastViewMaxX);
+                if (shiftPressed) diagram.AxisX.Range.SetInternalMinMaxValues(lastViewMinX, lastViewMaxX);
                 else diagram.AxisX.Range.SetInternalMinMaxValues(Math.Max(1.2 * lastViewMinX - timeShiftCorrectionFactor, MinX),  // try to make Minimum-s smaller
                                                                  Math.Min(1.2 * lastViewMaxX - timeShiftCorrectionFactor, MaxX)); // try to make Maximum-s larger
 
@@ -211,7 +211,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     diagram.AxisY.Range.SetInternalMinMaxValues(min, max);
                 }
 
-                if (shiftPressed) diagram.SecondaryAxesY[0].Range.SetInternalMinMaxValues(lastViewMinY2, lastViewMaxY2);
+                if (ctrlPressed) diagram.SecondaryAxesY[0].Range.SetInternalMinMaxValues(lastViewMinY2, lastViewMaxY2);
                 else
                 {
                     var min = Math.Max(1.2 * lastViewMinY2, MinY2); // try to make Minimum smaller
@@ -610,7 +610,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     superToolTipSetupArgs.Title.Text = Siemens.Automation.PMC.Properties.Resource.WaveformTooltipTrigger;
                     superToolTipSetupArgs.Contents.Text = string.Format(Siemens.Automation.PMC.Properties.Resource.WaveformTooltipOnlineValue, @"<i>" + comboBoxEdit.Properties.Items[dataValue] + @"</i>", @"<i>" + comboBoxEdit.EditValue + @"</i>");
                     superToolTip.Setup(superToolTipSetupArgs);
-                    superToolTip.AllowHtmlText = DevExpress.Utils.DefaultBoolean.False;
+                    superToolTip.AllowHtmlText = DevExpress.Utils.DefaultBoolean.True;
                     comboBoxEdit.ToolTip = null;
                     comboBoxEdit.SuperTip = superToolTip;
                     appearance.Font = new Font(appearance.Font.Name, appearance.Font.Size, FontStyle.Bold);
@@ -637,7 +637,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     superToolTipSetupArgs.Title.Text = Siemens.Automation.PMC.Properties.Resource.WaveformTooltipPreTrigger;
                     superToolTipSetupArgs.Contents.Text = string.Format(Siemens.Automation.PMC.Properties.Resource.WaveformTooltipOnlineValue, @"<i>" + runtimeValue + @"</i>", @"<i>" + valueText + @"</i>");
                     superToolTip.Setup(superToolTipSetupArgs);
-                    superToolTip.AllowHtmlText = DevExpress.Utils.DefaultBoolean.False;
+                    superToolTip.AllowHtmlText = DevExpress.Utils.DefaultBoolean.True;
                     trackBarControl.ToolTip = null;
                     trackBarControl.SuperTip = superToolTip;
                     appearance.Font = new Font(appearance.Font.Name, appearance.Font.Size, FontStyle.Bold);
