@@ -253,6 +253,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     // With no trigger time in the new data, the annotation is hidden and dropped,
                     // so a later load with a trigger time builds a new one.
                     selector.TriggerAnnotation.Visible = false;
+                    selector.ChartControl.AnnotationRepository.Remove(selector.TriggerAnnotation);
                     selector.TriggerAnnotation = null;
                 }
             }
