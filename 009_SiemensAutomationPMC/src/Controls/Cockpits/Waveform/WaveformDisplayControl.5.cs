@@ -867,7 +867,6 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             this.trackBarControlPreTriggerA.Properties.ShowLabels = true;
             this.trackBarControlPreTriggerA.Properties.ShowValueToolTip = true;
             this.trackBarControlPreTriggerA.Properties.TickFrequency = 10;
-            this.trackBarControlPreTriggerA.Properties.EditValueChanged += new System.EventHandler(this.trackBarControlPreTrigger_EditValueChanged);
             this.trackBarControlPreTriggerA.StyleController = this.layoutControl;
             this.trackBarControlPreTriggerA.Value = 50;
             this.trackBarControlPreTriggerA.EditValueChanged += new System.EventHandler(this.trackBarControlPreTrigger_EditValueChanged);
