@@ -433,7 +433,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
             using (var openFileDialog = new System.Windows.Forms.OpenFileDialog
             {
                 Title = Resource.OpenCSVFile,
-                InitialDirectory = m_Path ?? Path.GetTempPath(),
+                InitialDirectory = m_Path != null ? Path.GetDirectoryName(m_Path) : Path.GetTempPath(),
                 RestoreDirectory = true,
                 Filter = $"{Resource.FileFilterCsv}|{Resource.FileFilterAll}"
             })
@@ -442,7 +442,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                     return;
 
                 fileName = openFileDialog.FileName;
-                // The full path is kept as the next start location for the dialog. Before any file
+                // The full path is kept; its folder is the next start location for the dialog. Before any file
                 // is chosen, the dialog opens in the temp folder.
                 m_Path = Path.GetFullPath(fileName);
             }
