@@ -66,7 +66,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Waveform
                 int countOfStartLines = 1;
                 string[] line;
 
+                int timestampStartLine = countOfStartLines;
                 line = GetLine("Timestamp", reader, ref countOfStartLines, 2);
+                if (line == null)
+                {
+                    countOfStartLines = timestampStartLine;
+                }
                 // Substring(10) skips "Timestamp " so only the date text is parsed; a missing or
                 // unparsable stamp leaves m_Timestamp null.
                 if (line != null && line.Any() && DateTime.TryParse(line[0].Substring(10), out DateTime triggerTime))
