@@ -38,12 +38,13 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
         }
 
         /// <summary>
-        /// The cache entry for this type is kept, so a later Get for the same type returns this
-        /// removed handle rather than a new device.
+        /// The cache entry for this type is dropped, so a later Get for the same type creates
+        /// a new device.
         /// </summary>
         public void ReleaseDevice(IProjectItemHandle handleToRemove)
         {
             m_Project.Index.RemoveItems(new IProjectItemHandle[] { handleToRemove });
+            m_DeviceHandles.Remove(handleToRemove.TypeId);
         }
 
         #endregion
