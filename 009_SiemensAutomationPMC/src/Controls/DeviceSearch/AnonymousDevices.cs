@@ -52,7 +52,16 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
                     m_DeviceHandles.Add(typeId, new Queue<IProjectItemHandle>());
                     return new AnonymousProjectItem(CreateAnonymousDevice(typeId, name), this);
 	            }
-                return new AnonymousProjectItem(availableHandles.Any() ? availableHandles.Dequeue() : CreateAnonymousDevice(typeId, name), this);
+                if (availableHandles.Any())
+                {
+                    var pooledHandle = availableHandles.Dequeue();
+                    if (!name.IsNullOrEmpty())
+                    {
+                        pooledHandle.Name = name;
+                    }
+                    return new AnonymousProjectItem(pooledHandle, this);
+                }
+                return new AnonymousProjectItem(CreateAnonymousDevice(typeId, name), this);
             }
         }
 
@@ -72,7 +81,10 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
 
         public void MoveAnonymousDevices(IEnumerable<IProjectItemHandle> sourceHandles, IProjectItemHandle targetHandle, InsertPosition insertPosition)
         {
-            CommandProcessor.Instance.Do(new Siemens.Automation.PMC.Business.Commands.CommandMoveProjectItem(new ObjectHandlerProject(m_Project), sourceHandles, insertPosition, targetHandle));
+            lock (s_Lock)
+            {
+                CommandProcessor.Instance.Do(new Siemens.Automation.PMC.Business.Commands.CommandMoveProjectItem(new ObjectHandlerProject(m_Project), sourceHandles, insertPosition, targetHandle));
+            }
         }
 
         public void ReleaseDevice(IProjectItemHandle unusedHandle)
