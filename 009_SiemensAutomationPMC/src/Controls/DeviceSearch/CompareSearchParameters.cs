@@ -128,7 +128,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
                 {
                     result = rawBody.ParameterSetProperties.Get<IProperty>("SoftwareRevision").Value.ToDisplayString();
                 }
-                else if (handle.TypeId == TypeId.ATC6300 || handle.TypeId == TypeId.PAC1600)
+                else if (handle.TypeId.IsATC6x00ATL() || handle.TypeId == TypeId.PAC1600)
                 {
                     result = rawBody.ParameterSetProperties.Get<IProperty>("IM0_DATA_ORIG_FirmwareRevision").Value.ToDisplayString();
                 }
