@@ -73,7 +73,9 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
         {
             IpLessSearchController ipLessSearchController = s_ControllerManager.Get(localAddress, onDiscoveredEventHandler, onFinishedEventHandler, onConfiguredEventHandler);
             ipLessSearchController.m_PollingCycle.Cancel(RequestPathway.Discover);
-            ipLessSearchController.m_IpLessDiscoverResponseList.Clear();
+            lock (s_ControllerManager.SynchRoot) {
+                ipLessSearchController.m_IpLessDiscoverResponseList.Clear();
+            }
             ipLessSearchController.FireFinishedThreadSafe();
         }
 
@@ -146,8 +148,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
         }
 
         /// <summary>
-        /// Runs on the polling cycle's thread. Events are posted to the captured context, but the
-        /// dictionary and list are changed here directly.
+        /// Runs on the polling cycle's thread. Events are posted to the captured context; the
+        /// dictionary and list are changed here under the controller manager's lock.
         /// </summary>
         private void OnDataReceived(object sender, DataRecievedEventArgs e)
         {
@@ -161,21 +163,26 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
                 if (ipLessConfigureResponse.AddressChangeWasSuccessful) {
                     // The indexer throws KeyNotFoundException if no change data was stored for
                     // this MAC, for example after a second configure response for the same device.
-                    FireConfiguredThreadSafe(new ConfigureEventArgs(m_IpLessChangeAddressDataDictionary[ipLessConfigureResponse.MacAddressString], ipLessConfigureResponse.AddressChangeWasSuccessful, -1));
-                    // Removed before the reboot is queued, so a repeated success response for the
-                    // same MAC does not find an entry.
-                    m_IpLessChangeAddressDataDictionary.Remove(response.MacAddressString);
+                    lock (s_ControllerManager.SynchRoot) {
+                        FireConfiguredThreadSafe(new ConfigureEventArgs(m_IpLessChangeAddressDataDictionary[ipLessConfigureResponse.MacAddressString], ipLessConfigureResponse.AddressChangeWasSuccessful, -1));
+                        // Removed before the reboot is queued, so a repeated success response for the
+                        // same MAC does not find an entry.
+                        m_IpLessChangeAddressDataDictionary.Remove(response.MacAddressString);
+                    }
                     m_PollingCycle.EnqueRequest(RequestFactory.Create(new IpLessRebootRequest(response.MacAddress), m_PollingCycle.Clock.GetFutureTimeStamp(m_TimeoutMillisecsGeneral), RequestPathway.Configure));
                     return;
                 }
                 FireConfiguredThreadSafe(new ConfigureEventArgs(null, ipLessConfigureResponse.AddressChangeWasSuccessful, ipLessConfigureResponse.ErrorCode));
+                s_ControllerManager.DecrementCount(m_HostIpAddress);
                 return;
             }
             IpLessDiscoverResponse ipLessDiscoverResponse = response as IpLessDiscoverResponse;
             if (ipLessDiscoverResponse != null) {
                 // Kept until the discover request times out, at which point each device in this
                 // list is sent a detailed query.
-                m_IpLessDiscoverResponseList.Add(ipLessDiscoverResponse);
+                lock (s_ControllerManager.SynchRoot) {
+                    m_IpLessDiscoverResponseList.Add(ipLessDiscoverResponse);
+                }
                 FireDiscoveredThreadSafe(ipLessDiscoverResponse);
                 return;
             }
@@ -185,8 +192,10 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
                 // Only queries that started from Configure continue to a configure request.
                 // Queries from discovery or QueryDevice just report the device.
                 if (arg.RequestPathway.HasFlag(RequestPathway.Configure)) {
-                    IpLessMessage request = CreateIpLessConfigRequest(ipLessQueryResponse, m_IpLessChangeAddressDataDictionary[response.MacAddressString]);
-                    m_PollingCycle.EnqueRequest(RequestFactory.Create(request, m_PollingCycle.Clock.GetFutureTimeStamp(m_TimeoutMillisecsGeneral), RequestPathway.Configure));
+                    lock (s_ControllerManager.SynchRoot) {
+                        IpLessMessage request = CreateIpLessConfigRequest(ipLessQueryResponse, m_IpLessChangeAddressDataDictionary[response.MacAddressString]);
+                        m_PollingCycle.EnqueRequest(RequestFactory.Create(request, m_PollingCycle.Clock.GetFutureTimeStamp(m_TimeoutMillisecsGeneral), RequestPathway.Configure));
+                    }
                 }
                 // Finished is raised once the last outstanding discovery request has been
                 // answered.
@@ -216,23 +225,27 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
         {
             foreach (Request request in e.RequestList) {
                 if (request.IpLessMessage.IsDiscoverRequest()) {
-                    // No devices answered, so the search ends right away and no queries are sent.
-                    // The return also skips any later requests in this list.
-                    if (!m_IpLessDiscoverResponseList.Any()) {
-                        FireFinishedThreadSafe();
-                        return;
+                    lock (s_ControllerManager.SynchRoot) {
+                        // No devices answered, so the search ends right away and no queries are sent.
+                        // The loop then moves on to any later requests in this list.
+                        if (!m_IpLessDiscoverResponseList.Any()) {
+                            FireFinishedThreadSafe();
+                            continue;
+                        }
+                        foreach (IpLessDiscoverResponse ipLessDiscoverResponse in m_IpLessDiscoverResponseList) {
+                            m_PollingCycle.EnqueRequest(RequestFactory.Create(new IpLessQueryRequest(ipLessDiscoverResponse.MacAddress), m_PollingCycle.Clock.GetFutureTimeStamp(m_TimeoutMillisecsGeneral), RequestPathway.Discover));
+                        }
+                        // Cleared so that a later discovery does not query the same devices again.
+                        m_IpLessDiscoverResponseList.Clear();
                     }
-                    foreach (IpLessDiscoverResponse ipLessDiscoverResponse in m_IpLessDiscoverResponseList) {
-                        m_PollingCycle.EnqueRequest(RequestFactory.Create(new IpLessQueryRequest(ipLessDiscoverResponse.MacAddress), m_PollingCycle.Clock.GetFutureTimeStamp(m_TimeoutMillisecsGeneral), RequestPathway.Discover));
-                    }
-                    // Cleared so that a later discovery does not query the same devices again.
-                    m_IpLessDiscoverResponseList.Clear();
                 }
                 if (request.IpLessMessage.IsQueryRequest() && request.RequestPathway == RequestPathway.Discover && !m_PollingCycle.Pending(RequestPathway.Discover)) {
                     FireFinishedThreadSafe();
                 }
                 if (request.IpLessMessage.IsIdentifyRequest() || request.IpLessMessage.IsConfigureRequest()) {
-                    s_ControllerManager.DecrementCount(m_HostIpAddress);
+                    if (request.IpLessMessage.IsIdentifyRequest()) {
+                        s_ControllerManager.DecrementCount(m_HostIpAddress);
+                    }
                     if (request.IpLessMessage.IsConfigureRequest()) {
                         // The first timeout (RetryNumber 0) becomes 5, and each later one counts
                         // down by 1. It is re-queued while the value is above 1, which gives at
@@ -241,6 +254,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
                         if (retryNumber > 1) {
                             request.RetryNumber = retryNumber;
                             EnqueRequest(request);
+                        } else {
+                            s_ControllerManager.DecrementCount(m_HostIpAddress);
                         }
                     }
                 }
