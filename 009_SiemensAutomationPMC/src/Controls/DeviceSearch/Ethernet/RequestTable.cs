@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
             {
                 // A duplicate key is not replaced; the existing entry keeps its timeout and just
                 // gains the new pathway flags.
-                if (!request.RequestPathway.HasFlag(m_RequestDictionary[key].RequestPathway))
+                if (!m_RequestDictionary[key].RequestPathway.HasFlag(request.RequestPathway))
                 {
                     m_RequestDictionary[key].RequestPathway = m_RequestDictionary[key].RequestPathway
                                                               | request.RequestPathway;
