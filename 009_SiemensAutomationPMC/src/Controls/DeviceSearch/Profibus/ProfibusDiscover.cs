@@ -236,13 +236,14 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Profibus
         protected virtual AdditionalData ReadAdditionalData(int profibusAddress, bool flexibleAccessPossible)
         {
             var additionalData = new AdditionalData();
+            var connected = false;
 
             try
             {                
-                // The connection is kept in a field, and on an exception it is left without
-                // Disconnect being called.
+                // The connection is kept in a field and is disconnected even when a read throws.
                 m_Connection = new S7DosDirectProfibusConnection(profibusAddress, 1000);
                 m_Connection.Connect();
+                connected = true;
                 
                 //101983331 => 0x00 0x01 0x00 0x1B
                 //Get order number, serial number. Thats the only way of identifying PAC3200.
@@ -332,6 +333,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Profibus
                     additionalData.FirmwareVersion = strBuilder.ToString();
                 }
 
+                connected = false;
                 m_Connection.Disconnect();
             }
             catch (S7DosException ex)
@@ -344,6 +346,13 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Profibus
             catch (Exception ex)
             {
                 logger.ErrorFormat("ReadAdditionalData: Exception occured: {0}{1}Error code: {2}", ex.Message, Environment.NewLine, additionalData.ErrorCode);                
+            }
+            finally
+            {
+                if (connected)
+                {
+                    m_Connection.Disconnect();
+                }
             }
 
             return additionalData;
