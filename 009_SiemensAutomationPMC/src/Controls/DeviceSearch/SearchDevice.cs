@@ -72,6 +72,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
             m_DeviceHandles.Clear();
             if (handlesToAdd == null)
             {
+                this.SelectedHandle = m_DefaultHandle;
                 return;
             }
             var p = handlesToAdd.ToList();
