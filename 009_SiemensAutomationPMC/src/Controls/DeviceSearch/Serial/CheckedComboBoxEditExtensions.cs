@@ -182,11 +182,10 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             comboBox.Properties.PopupControl = null;
 
             //mark prior checked (if still existing)
-            foreach (var checkedValue in checkedValues)
+            foreach (CheckedListBoxItem element in comboBox.Properties.Items)
             {
-                // Only items that were already checked are visited, so this can uncheck items but
-                // never check new ones.
-                var item = comboBox.GetElement(checkedValue.Value);
+                // Every item is visited, so this can both check and uncheck items.
+                var item = element;
                 // A null value is skipped, because the cast to T and the Contains lookup would
                 // fail on it.
                 if (item != null && item.Value != null)
