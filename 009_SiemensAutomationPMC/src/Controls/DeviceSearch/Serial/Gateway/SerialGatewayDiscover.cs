@@ -29,6 +29,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway
         protected IPortParameterFactory PortParameterFactory;
         private readonly SerialCommunicationParametersCollection m_FoundParameters = new SerialCommunicationParametersCollection();
         private IDeviceCommunicationParameterChecker m_GatewayCommunicationChecker;
+        private SerialSearchState m_StateBeforeRun;
 
         internal IDeviceCommunicationParameterChecker GatewayCommunicationChecker
         {
@@ -129,6 +130,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway
             {
                 return;
             }
+            m_StateBeforeRun = State;
             State = SerialSearchState.Running;
             // Clears earlier results so each run starts fresh.
             m_FoundParameters.Clear();
@@ -147,6 +149,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway
             {
                 if (m_SerialDiscoverManager.IsCancellationRequested)
                 {
+                    State = m_StateBeforeRun;
                     return;
                 }
                 // The address the gateway's checker currently reports is probed first, so a known
@@ -233,11 +236,11 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial.Gateway
 
         private void HandleOnFinished(object sender, FinishedEventArgs e)
         {
-            // When no device was found, Finished is raised with NoDeviceFound and execution then
-            // still goes on to CheckAndFireFinished.
+            // When no device was found, Finished is raised with NoDeviceFound and nothing else.
             if (e.ParametersFound == false)
             {
                 FireFinished();
+                return;
             }
             CheckAndFireFinished(e.PortParameters, e.ModbusAddress, e.DeviceIdentificationData);
         }
