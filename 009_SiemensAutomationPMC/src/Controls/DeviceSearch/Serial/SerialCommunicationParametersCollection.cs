@@ -35,12 +35,18 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
 
         public bool Contains(SerialCommunicationParameters parameters)
         {
-            return m_SerialCommunicationParameters.ContainsKey(parameters);
+            lock (SLocker)
+            {
+                return m_SerialCommunicationParameters.ContainsKey(parameters);
+            }
         }
 
         public void Clear()
         {
-            m_SerialCommunicationParameters.Clear();
+            lock (SLocker)
+            {
+                m_SerialCommunicationParameters.Clear();
+            }
         }
 
         /// <summary>
@@ -73,6 +79,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
         {
             if (reader.IsEmptyElement)
             {
+                reader.Read();
                 return;
             }
             // The stored format alternates SerialCommunicationParameters and FoundDateTime
@@ -101,17 +108,24 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                         break;
                     }
                 }
+                if (reader.NodeType == XmlNodeType.EndElement)
+                {
+                    reader.ReadEndElement();
+                }
             }
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            foreach (var entry in m_SerialCommunicationParameters)
+            lock (SLocker)
             {
-                writer.WriteElementString("SerialCommunicationParameters", entry.Key.ToString());
-                // Invariant culture keeps the number parseable regardless of the machine's
-                // regional settings.
-                writer.WriteElementString("FoundDateTime", entry.Value.ToBinary().ToString(CultureInfo.InvariantCulture));
+                foreach (var entry in m_SerialCommunicationParameters)
+                {
+                    writer.WriteElementString("SerialCommunicationParameters", entry.Key.ToString());
+                    // Invariant culture keeps the number parseable regardless of the machine's
+                    // regional settings.
+                    writer.WriteElementString("FoundDateTime", entry.Value.ToBinary().ToString(CultureInfo.InvariantCulture));
+                }
             }
         }
         #endregion
