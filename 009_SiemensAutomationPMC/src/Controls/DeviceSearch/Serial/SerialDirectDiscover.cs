@@ -183,6 +183,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             {
                 if (m_SerialDiscoverManager.IsCancellationRequested)
                 {
+                    State = SerialSearchState.Off;
                     return;
                 }
 
@@ -778,7 +779,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
             }
             while (response.CallState != CallStateEnum.Finished && tries < 10);
 
-            if (tries >= 10)
+            if (response.CallState != CallStateEnum.Finished)
             {
                 return false;
             }
@@ -799,8 +800,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Serial
                 registerValue = BitConverter.ToInt16(response.ResponseData.Reverse().ToArray(), 0);
             }
 
-            // The loop can also end with an unfinished call on the tenth try; that is also
-            // rejected here.
+            // The loop can also end with an unfinished call on the tenth try; that is rejected
+            // above.
             if (response.CallState == CallStateEnum.Finished)
             {
                 if (deviceAction.Device.Handle.TypeId == TypeId.ATC5300)
