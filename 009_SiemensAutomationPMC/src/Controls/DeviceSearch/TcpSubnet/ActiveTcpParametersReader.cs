@@ -111,6 +111,8 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
         protected virtual TcpParameters ReadBasicTcpParameters3WA(Device device, TcpParameters tcpParameters)
         {
             m_AnonymousTcpCommunication.Login();
+            try
+            {
 
             string comNetmask = "";
             string comGateway = "";
@@ -128,9 +130,12 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
                 comMac = "ComProfinet_"+ usedcom + "_CONF_COM_MAC_ADDR_A";
                 IDeviceProperty uploadedProperty = m_AnonymousTcpCommunication.UploadOneParameter(device, comIpV4Suite, ModbusFunctionCodes.ReadHoldingRegisters3);
                 // Mask and gateway are both cut out of the one IPv4 suite upload through their
-                // compound element definitions. This line assumes that upload was not null.
+                // compound element definitions. Both are set only when that upload returns a property.
+                if (uploadedProperty != null)
+                {
                 tcpParameters.Netmask = TransportValueConverter.GetIPAddress(TransportValueConverter.TransportValueToIPAddress(device.ParameterSetProperties.Get<ICompoundElement>(comNetmask).GetBytes(uploadedProperty.TransportValue)).ToString());
                 tcpParameters.GatewayAddress = TransportValueConverter.GetIPAddress(TransportValueConverter.TransportValueToIPAddress(device.ParameterSetProperties.Get<ICompoundElement>(comGateway).GetBytes(uploadedProperty.TransportValue)).ToString());
+                }
 
                 uploadedProperty = m_AnonymousTcpCommunication.UploadOneParameter(device, comMac, ModbusFunctionCodes.ReadHoldingRegisters3);
                 if(uploadedProperty != null)
@@ -138,8 +143,11 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
                     tcpParameters.MacAddress = uploadedProperty.Value.ToSaveString();
                 }
             }
-
-            m_AnonymousTcpCommunication.Logout();
+            }
+            finally
+            {
+                m_AnonymousTcpCommunication.Logout();
+            }
             return tcpParameters;
         }
 
