@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
 
         /// <summary>
         /// Returns a shadow copy filled from the device, or null on cancellation, an unknown
-        /// compare id, or an unfinished call.
+        /// compare id, an unfinished call, or an HTTP reply without the property's element.
         /// </summary>
         public IDeviceProperty UploadOneParameter(Device device, string compareId, ModbusFunctionCodes readerModbusFunction = ModbusFunctionCodes.ReadHoldingRegisters3)
         {
@@ -135,7 +135,12 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
             }
             else
             {
-                string rawValue = httpResponse.HttpFullResponse.XPathSelectElement(shadowProperty.HttpPropertyPath).Value;
+                var element = httpResponse.HttpFullResponse.XPathSelectElement(shadowProperty.HttpPropertyPath);
+                if (element == null)
+                {
+                    return null;
+                }
+                string rawValue = element.Value;
                 DeviceProperty.HttpStringToValue(shadowProperty, rawValue);
             }
             return shadowProperty;
