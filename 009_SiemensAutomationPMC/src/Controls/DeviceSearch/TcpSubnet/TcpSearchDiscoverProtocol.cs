@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
             using (var deviceLessTcpCommunication = TryCommunicateWithDevice(addressAndPort.Item1, addressAndPort.Item2, timeout, devicesToFind, out deviceType, modbusAddress))
             {
                 // Progress is reported for every probed address, whether or not a device answered.
-                FireNextParameter(addressAndPort.Item1);
+                FireNextParameter(addressAndPort.Item1, addressAndPort.Item2);
                 // A protocol can identify a device type that was not requested, for example a
                 // Modbus probe hitting a type outside the set, so the type is checked again here.
                 if (deviceLessTcpCommunication == null || !devicesToFind.Contains(deviceType))
@@ -440,7 +440,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
             }
         }
 
-        private void FireNextParameter(IPAddress address)
+        private void FireNextParameter(IPAddress address, ushort port)
         {
             if (m_CancellationTokenSource.IsCancellationRequested)
             {
@@ -448,8 +448,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
             }
             if (NextParameter != null)
             {
-                // The port reported is always 502, whatever port is actually being probed.
-                NextParameter(this, new TcpSubnetSearchNextParameter(address, 502));
+                NextParameter(this, new TcpSubnetSearchNextParameter(address, port));
             }
         }
 
