@@ -135,12 +135,14 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch
 
         public void Dispose()
         {
-            // Not guarded by the lock, so a concurrent Send or receive may still be using the
-            // socket while it closes.
-            if (m_UdpClient != null)
+            // Guarded by the lock, so the socket is not closed while a Send or receive is using it.
+            lock (s_Locker)
             {
-                m_UdpClient.Close();
-                m_UdpClient = null;
+                if (m_UdpClient != null)
+                {
+                    m_UdpClient.Close();
+                    m_UdpClient = null;
+                }
             }
         }
     }
