@@ -92,15 +92,16 @@ namespace Siemens.Automation.PMC.Controls
                 editorService.DropDownControl(dropDownListBox);
 
                 var theItem = dropDownListBox.SelectedItem as Item;
+                dropDownListBox.Dispose();
                 if (theItem != null)
                 {
                     // Returns the chosen name; closing the drop-down without a selection returns
-                    // null rather than the original value.
+                    // the original value.
                     return theItem.Name;
                 }
             }
 
-            return null;
+            return value;
         }
 
         private void SelectedValueChanged(object sender, EventArgs e)
