@@ -42,7 +42,7 @@ namespace Siemens.Automation.PMC.Controls
                 // Entries with a null Name never match the current value.
                 if (item.Name != null && item.Name.Equals(value))
                 {
-                    selected = pItem;
+                    selected = item;
                 }
             }
 
@@ -69,13 +69,14 @@ namespace Siemens.Automation.PMC.Controls
             editorService.DropDownControl(editorControl);
 
             Item selectedItem = editorControl.SelectedItem as Item;
+            editorControl.Dispose();
             if (selectedItem != null)
             {
                 return selectedItem.Name;
             }
 
-            // Null comes back when no selected entry is an Item.
-            return null;           
+            // The original value comes back when no selected entry is an Item.
+            return value;           
         }
 
         void SelectedValueChanged(object sender, EventArgs e)
