@@ -108,6 +108,7 @@ namespace Siemens.Automation.PMC.Controls
             // Dispose restores it.
             r.Intersect(path);
             _g.Clip = r;
+            r.Dispose();
         }
 
         public UseClipping(Graphics g, Region region)
@@ -122,12 +123,14 @@ namespace Siemens.Automation.PMC.Controls
             Region r = _old.Clone();
             r.Intersect(region);
             _g.Clip = r;
+            r.Dispose();
         }
 
 
         public void Dispose()
         {
             _g.Clip = _old;
+            _old.Dispose();
         }
 
         #endregion
