@@ -154,7 +154,7 @@ namespace Siemens.Automation.PMC.Controls
                     gridLine.Expanded ? ButtonStyle.FolderOpen : ButtonStyle.FolderClosed);
 
             // The clip is reset to the paint clip before the image is drawn.
-            e.Graphics.Clip = new Region(clipRect);
+            e.Graphics.SetClip(clipRect);
 
             DrawImage(e.Graphics, gridLine, gridRectangle);
 
