@@ -511,7 +511,7 @@ namespace Siemens.Automation.PMC.Controls
             /// </summary>
             internal static Rectangle GetLineBounds(ItemGrid itemGrid, int realIndex)
             {
-                Point screenPoint = itemGrid.PointToScreen(itemGrid.Location);
+                Point screenPoint = itemGrid.PointToScreen(Point.Empty);
                 // When the scroll bar is shown, 18 pixels are taken off the width so the row
                 // bounds leave out the bar.
                 int w = itemGrid.vScrollBar.Visible ? itemGrid.Width - 18 : itemGrid.Width;
