@@ -586,7 +586,7 @@ public partial class ItemGrid : UserControl, IPaintable
 			get
 			{
 				ItemGrid itemGrid = m_GridLine.ItemGrid;
-				Point point = itemGrid.PointToScreen(itemGrid.Location);
+				Point point = itemGrid.PointToScreen(Point.Empty);
 				// Index is corrected for the header row and then for the scroll position.
 				int index = m_GridLine.Index;
 				int num = (itemGrid.ShowHeader ? (index + 1) : index);
@@ -874,8 +874,8 @@ public partial class ItemGrid : UserControl, IPaintable
 			{
 				if ((State & AccessibleStates.ReadOnly) != AccessibleStates.ReadOnly)
 				{
-					IProperty property = (IProperty)m_GridLine.GridLine[0].ParameterSetItem;
-					// The value is parsed using the column-0 property's format and scale, in the
+					IProperty property = (IProperty)m_GridLine.GridLine[m_Column].ParameterSetItem;
+					// The value is parsed using this column's property format and scale, in the
 					// current UI culture. A parse failure throws before the selection changes.
 					object value2 = property.Value.FromString(value, property.GetScale(), Thread.CurrentThread.CurrentUICulture);
 					// The line is selected before the command runs.
