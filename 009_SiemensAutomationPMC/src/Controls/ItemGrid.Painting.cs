@@ -33,12 +33,12 @@ namespace Siemens.Automation.PMC.Controls
                 return;
             }
 
-            this.SuspendLayout();
             // Only the first line of the selection is edited. A null or non-IProperty item leaves
-            // the method without an editor, and without the matching ResumeLayout call.
+            // the method without an editor, and without suspending the layout.
             var parameterSetItem = m_SelectedLine[0].ParameterSetItem as IProperty;
             if (parameterSetItem != null && !(parameterSetItem is ICompound/*condition added to avoid compound properties*/))
             {
+                this.SuspendLayout();
                 // due to priority, ColorOnProp,ColorOffProp will be checked first 
                 // and if the properties satisfies the other comparison also it will not reach there
                 if (parameterSetItem.Name == "ColorOnProp")
@@ -58,6 +58,7 @@ namespace Siemens.Automation.PMC.Controls
                     // whatever SelectedColor holds at that moment, including when the user made no
                     // change.
                     parameterSetItem.SetValue(SelectedColorForm.SelectedColor);                    
+                    SelectedColorForm.Dispose();
                 }
                 else if (parameterSetItem.Name == "ColorOffProp")
                 {
@@ -70,6 +71,7 @@ namespace Siemens.Automation.PMC.Controls
                     SelectedColorForm.Height = rectangle.Height;
                     SelectedColorForm.ShowDialog(this);
                     parameterSetItem.SetValue(SelectedColorForm.SelectedColor);
+                    SelectedColorForm.Dispose();
                 }
                 else if (parameterSetItem.IsReadOnly())
                 {
@@ -543,7 +545,7 @@ namespace Siemens.Automation.PMC.Controls
             else
             {
                 Point p = this.PointToClient(Control.MousePosition);
-                if (this.Bounds.Contains(p))
+                if (this.ClientRectangle.Contains(p))
                 {
                     this.contextMenuLeft.Show(System.Windows.Forms.Cursor.Position);
                 }
@@ -803,6 +805,7 @@ namespace Siemens.Automation.PMC.Controls
             attributes.SetColorKey(imageList1.TransparentColor, imageList1.TransparentColor);
             // The colour key prepared above is not passed to this DrawImage overload.
             g.DrawImage(folderImage, targetRectangle);
+            attributes.Dispose();
         }
 
         private void DrawButtonImage(Graphics g, System.Drawing.Rectangle rc, Siemens.Automation.PMC.Business.Properties.ButtonType buttonType)
@@ -833,6 +836,7 @@ namespace Siemens.Automation.PMC.Controls
             ImageAttributes attributes = new ImageAttributes();
             attributes.SetColorKey(imageList5.TransparentColor, imageList5.TransparentColor);
             g.DrawImage(openButton, targetRectangle, 0, 0, openButton.Width, openButton.Height, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
         }
 
         private void DrawButton(Graphics g, System.Drawing.Rectangle rc, ButtonStyle buttonStyle)
