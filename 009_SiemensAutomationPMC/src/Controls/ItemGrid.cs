@@ -654,10 +654,10 @@ namespace Siemens.Automation.PMC.Controls
                 // item 7.
                 int firstItem = m_SelectionIndex - pos;
                 m_FirstVisibleItem = firstItem > 0 ? firstItem : 0;
-                // If there are fewer lines than visible slots, this upper bound is negative and
-                // wins over the earlier clamp to 0, so the result can be below zero.
+                // If there are fewer lines than visible slots, this upper bound is itself
+                // kept at 0, so the result is never below zero.
                 m_FirstVisibleItem = m_FirstVisibleItem > lines.Count - m_VisibleItemCount
-                    ? lines.Count - m_VisibleItemCount
+                    ? Math.Max(0, lines.Count - m_VisibleItemCount)
                     : m_FirstVisibleItem;
 
                 // The scroll bar works in pixels, not rows. The value is clamped into the bar's
