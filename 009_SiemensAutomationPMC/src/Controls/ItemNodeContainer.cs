@@ -131,7 +131,7 @@ namespace Siemens.Automation.PMC.Controls
 				{
 					BuildItemNodeLineDiffTree();
 				}
-				m_CurrentCompleteItemNodeLines = value ? m_CompleteItemNodeDiffLines : m_CompleteItemNodeLines;
+				m_CurrentCompleteItemNodeLines = (value && Devices.Count() >= 2) ? m_CompleteItemNodeDiffLines : m_CompleteItemNodeLines;
 			}
 		}
 
@@ -172,9 +172,9 @@ namespace Siemens.Automation.PMC.Controls
 		{
 			if (line != null)
 			{
-				// Looks in column 0's supported names by Name, while the sets are filled with
-				// CompareId. Falls back to the first current line.
-				if (m_SupportedNames[0].Contains(line.Name))
+				// Looks in column 0's supported names by CompareId. Falls back to the first
+				// current line.
+				if (m_SupportedNames[0].Contains(line.CompareId))
 				{
 					return m_CurrentCompleteItemNodeLines.FirstOrDefault(x => line.Name == x.Name);
 				}
@@ -389,7 +389,6 @@ namespace Siemens.Automation.PMC.Controls
 				if (ShowOnlyDifferences)
 				{
 					BuildItemNodeLineDiffTree();
-					m_CurrentCompleteItemNodeLines = m_CompleteItemNodeDiffLines;
 				}
 				else
 				{
@@ -628,7 +627,6 @@ namespace Siemens.Automation.PMC.Controls
 			if (ShowOnlyDifferences)
 			{
 				BuildItemNodeLineDiffTree();
-				m_CurrentCompleteItemNodeLines = m_CompleteItemNodeDiffLines;
 			}
 			else
 			{
@@ -702,7 +700,6 @@ namespace Siemens.Automation.PMC.Controls
 			if (ShowOnlyDifferences)
 			{
 				BuildItemNodeLineDiffTree();
-				m_CurrentCompleteItemNodeLines = m_CompleteItemNodeDiffLines;
 			}
 			else
 			{
@@ -977,13 +974,13 @@ namespace Siemens.Automation.PMC.Controls
 				var item2 = CreateItemNode(paramSetItem);
 				var insertedLine = InsertItemNode(item2, index, parent);
 				BuildItemNodeLineTree(index, paramSetItem.GetChildren(), paramSetItem);
-				// A category row that gained no children is removed again, and its name is dropped
-				// from this column's supported set so later lookups against this column no longer
-				// find it.
+				// A category row that gained no children is removed again, and its compare id is
+				// dropped from this column's supported set so later lookups against this column no
+				// longer find it.
 				if (insertedLine.IsCategory && insertedLine.Children.Count == 0)
 				{
 					// delete the supported set from the set. The next device will not be able to found this id
-					m_SupportedNames[index].Remove(insertedLine.Name);
+					m_SupportedNames[index].Remove(insertedLine.CompareId);
 					RemoveLine(insertedLine);
 				}
 			}
@@ -1133,10 +1130,10 @@ namespace Siemens.Automation.PMC.Controls
 			if (items.Count(x => !x.Filtered()) == 1)
 			{
 				// This filter also excludes internal items when the feature toggle is off, which
-				// the count above does not do. When the only unfiltered child is internal, First
-				// throws.
-				var child = items.First(x => !x.Filtered() && (!x.Internal || FeatureToggle.Internal.IsActive));
-				if (child.IsOfType<ChannelGroup>())
+				// the count above does not do. When the only unfiltered child is internal, no
+				// child is returned.
+				var child = items.FirstOrDefault(x => !x.Filtered() && (!x.Internal || FeatureToggle.Internal.IsActive));
+				if (child != null && child.IsOfType<ChannelGroup>())
 				{
 					return child;
 				}
@@ -1352,11 +1349,11 @@ namespace Siemens.Automation.PMC.Controls
 				CompareId = sampleItem.CompareId,
 				Text = sampleItem.Text,
 			};
-			// Only the columns before index get placeholders, and they all share one dummy node
+			// Only the columns before index get placeholders, and each gets its own dummy node
 			// instance. Columns after index stay null until CompleteDataStructure fills them.
 			for (var i = 0; i < index; i++)
 			{
-				line[i] = dummyNode;
+				line[i] = (i == 0) ? dummyNode : CreateDummyNode(parent == null, sampleItem);
 			}
 
 			return line;
