@@ -18,10 +18,9 @@ namespace Siemens.Automation.PMC.Controls
         public override void PerformUpdateValue(int newProgressBarValue)
         {
             // Maps the value onto 0..100, e.g. minimum 10, maximum 60, value 35 gives 50. If
-            // maximum equals minimum, the division gives infinity or NaN and Convert.ToInt32
-            // throws.
+            // maximum equals minimum, the percentage is 100, as in PerformStep.
             var percentageOfNewValueInProgressBar =
-                Convert.ToInt32((Convert.ToDouble(newProgressBarValue - minimum) / Convert.ToDouble(maximum - minimum)) * 100);
+                Convert.ToInt32((maximum != minimum ? Convert.ToDouble(newProgressBarValue - minimum) / Convert.ToDouble(maximum - minimum) : 1) * 100);
             // Stores the raw value, not the percentage, so that later PerformStep calls continue
             // from this value.
             CurrentValueField = newProgressBarValue;
