@@ -230,10 +230,11 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                         ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.InProgress);
                         progress(deviceLine);
 
-                        // Unsupported devices return here while still InProgress; nothing later
-                        // resets them.
+                        // Unsupported devices are marked Canceled and return here without being
+                        // executed.
                         if (!deviceLine.Handle.TypeId.GetParameterSet().DictionaryCommands.Values.OfType<Command>().Any(x => x.CompareId == m_Command.Name))
                         {
+                            ControlExtensions.Invoke(control, () => deviceLine.State = MassOperationDeviceLine.StateType.Canceled);
                             return true;
                         }
 
