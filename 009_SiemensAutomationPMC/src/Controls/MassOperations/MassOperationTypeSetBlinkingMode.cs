@@ -69,6 +69,8 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 }
 
                 var commandProvider = GetProvider(deviceLine.Handle);
+                try
+                {
                 var internalDeviceLine = (MassOperationDeviceLine)deviceLine;
                 // A null provider (connection failed) is treated like a refused start: the line
                 // becomes Failed.
@@ -89,9 +91,13 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                     });
                 }
 
-                // The connection is released right after starting; StopBlinking reconnects per
-                // device.
-                ReleaseProvider(deviceLine.Handle);
+                }
+                finally
+                {
+                    // The connection is released right after starting; StopBlinking reconnects per
+                    // device.
+                    ReleaseProvider(deviceLine.Handle);
+                }
             }
 
             return m_SupportedDevices.Any(x => x.State == MassOperationDeviceLine.StateType.InProgress);
