@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Controls.Navigation
         {
             get
             {
-                return m_ForwardStack.Count != 0 && m_ForwardStack.Any(x => !x.Item2.Handle.IsDeleted && !Equals(m_CurrentContext, x.Item2));
+                return m_ForwardStack.Count != 0 && m_ForwardStack.Any(x => x.Item2.Handle != null && !x.Item2.Handle.IsDeleted && !Equals(m_CurrentContext, x.Item2));
             }
         }
 
@@ -77,7 +77,7 @@ namespace Siemens.Automation.PMC.Controls.Navigation
                 {
                     var context = m_ForwardStack.Pop();
                     m_BackwardStack.Push(context);
-                    if (!context.Item2.Handle.IsDeleted && !Equals(m_CurrentContext, context.Item2))
+                    if (context.Item2.Handle != null && !context.Item2.Handle.IsDeleted && !Equals(m_CurrentContext, context.Item2))
                     {
                         m_CurrentContext = context.Item2;
                         CommandProcessor.Instance.Do(new CommandSetCurrentItem(context.Item2, NavigationCommand.Navigation));
