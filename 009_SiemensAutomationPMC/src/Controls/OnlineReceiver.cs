@@ -72,6 +72,7 @@ namespace Siemens.Automation.PMC.Controls
                 if (m_OnlineState & onlineState)
                 {
                     SwitchToOffline();
+                    m_OnlineState = false;
                 }
 
                 if (onlineState)
@@ -87,7 +88,7 @@ namespace Siemens.Automation.PMC.Controls
                 }
 
                 // The state is only recorded after the switch finished, so a failed SwitchToOnline
-                // leaves m_OnlineState as it was.
+                // does not record the online state.
                 m_OnlineState = onlineState;
             }
             finally
@@ -105,7 +106,7 @@ namespace Siemens.Automation.PMC.Controls
         {
             // Before the first switch online there is no copied device to upload from, so there is
             // nothing to refresh.
-            if (m_Device == null)
+            if (m_Device == null || !m_OnlineState)
             {
                 return false;
             }
@@ -114,6 +115,7 @@ namespace Siemens.Automation.PMC.Controls
             if (!UpdateOnlineContent())
             {
                 SwitchToOffline();
+                m_OnlineState = false;
                 return false;
             }
 
