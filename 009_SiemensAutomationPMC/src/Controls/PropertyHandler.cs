@@ -119,7 +119,7 @@ namespace Siemens.Automation.PMC.Controls {
 
       // The dependent action runs before ValueChanged, so linked entries are already updated when
       // listeners are notified.
-      if (m_Value != value) {
+      if (!object.Equals(m_Value, value)) {
         m_Value = value;
         if (ValueChangedDependentAction != null) {
           ValueChangedDependentAction();
@@ -237,7 +237,7 @@ namespace Siemens.Automation.PMC.Controls {
     }
 
     object ICustomTypeDescriptor.GetEditor(Type editorBaseType) {
-      return TypeDescriptor.GetEditor(this, editorBaseType);
+      return TypeDescriptor.GetEditor(this, editorBaseType, true);
     }
 
     EventDescriptorCollection ICustomTypeDescriptor.GetEvents() {
