@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Controls.Reports
                 Level = node.Level,
                 HasChildren = node.HasChildren,
                 IsExpanded = cloudNode.IsGroup,
-                Description = "sfsdf"
+                Description = string.Empty
             };
 
             // Only groups become bookmarks. A group shows its sampling period in the value column,
