@@ -113,9 +113,8 @@ namespace Siemens.Automation.PMC.Controls.Reports
 
         internal ReportForm PrepareReport(ReportForm reportForm, CockpitReport report, ReportProperties reportProperties, IFeedbackProgressToken progressToken)
         {
-            // The report is disposed as soon as this method returns, although the handler stays
+            // The report stays open in the form after this method returns, and the handler stays
             // attached to its printing system.
-            using (report)
             {
                 report.PrintingSystem.ProgressReflector.PositionChanged += delegate(object s, EventArgs e)
                     {
@@ -127,6 +126,8 @@ namespace Siemens.Automation.PMC.Controls.Reports
 
                         progressToken.Progress(1.0);
                     };
+
+                reportForm.OpenReport(report, reportProperties);
 
                 // A null result means the user stopped the operation, and callers must not show
                 // the form.
