@@ -52,11 +52,13 @@ namespace Siemens.Automation.PMC.Controls.Reports
 				{
 					// System.Drawing substitutes another family when the requested one is not
 					// installed, so constructing the font doubles as an install check.
-					System.Drawing.Font font = new System.Drawing.Font(current, 8f, System.Drawing.FontStyle.Regular);
-					// A name match means the requested family is installed and not substituted.
-					if (font.Name == current)
+					using (System.Drawing.Font font = new System.Drawing.Font(current, 8f, System.Drawing.FontStyle.Regular))
 					{
-						return current;
+						// A name match means the requested family is installed and not substituted.
+						if (font.Name == current)
+						{
+							return current;
+						}
 					}
 				}
 			}
