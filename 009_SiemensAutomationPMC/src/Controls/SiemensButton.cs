@@ -106,7 +106,8 @@ namespace Siemens.Automation.PMC.Controls
                             // Show underlines the character after an ampersand in Text instead of
                             // printing the ampersand.
                             StringFormat.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
-                            Graph.DrawString(this.Text, new Font("tahoma", 10), BrushText, Rect, StringFormat);
+                            using (var TextFont = new Font("tahoma", 10))
+                                Graph.DrawString(this.Text, TextFont, BrushText, Rect, StringFormat);
                         }
                     }
                 }
@@ -120,7 +121,8 @@ namespace Siemens.Automation.PMC.Controls
                             StringFormat.Alignment = StringAlignment.Center;
                             StringFormat.LineAlignment = StringAlignment.Center;
                             StringFormat.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
-                            Graph.DrawString(this.Text, new Font("tahoma", 10), BrushText, Rect, StringFormat);
+                            using (var TextFont = new Font("tahoma", 10))
+                                Graph.DrawString(this.Text, TextFont, BrushText, Rect, StringFormat);
                         }
                     }
                     return;
@@ -155,7 +157,8 @@ namespace Siemens.Automation.PMC.Controls
                 {
                     var RectangleImage = new Rectangle(0, 0, Width - 1, Height - 1);
 
-                    Graph.FillRectangle(new SolidBrush(Color.OrangeRed), RectangleImage);
+                    using (var FillBrush = new SolidBrush(Color.OrangeRed))
+                        Graph.FillRectangle(FillBrush, RectangleImage);
                 }
             }
         }
