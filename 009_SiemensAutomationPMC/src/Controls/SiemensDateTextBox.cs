@@ -263,6 +263,7 @@ namespace Siemens.Automation.PMC.Controls
                 base.Text = vTC.Text;
                 this.SelectionStart = vTC.SelStart;
                 this.SelectionLength = vTC.SelLength;
+                e.SuppressKeyPress = true;
             }
             base.OnKeyDown(e);
         }
@@ -484,7 +485,8 @@ namespace Siemens.Automation.PMC.Controls
             vDateTime= new DateTime(iYear, iMonth, iDay);
 
             // The out value never exceeds m_MaxDate; e.g. 31 Dec 2106 becomes 6 Feb 2106.
-            dr = (vDateTime < m_MaxDate) ? vDateTime : m_MaxDate;
+            vDateTime = (vDateTime < m_MaxDate) ? vDateTime : m_MaxDate;
+            dr = vDateTime;
 
             return vDateTime.ToShortDateString();
         }
