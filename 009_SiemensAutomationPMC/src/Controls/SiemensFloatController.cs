@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Controls
         public double Validate(string text)
         {
             double limitedNumber = LimitNumber(text);
-            return RoundToStep(limitedNumber);
+            return LimitNumber(RoundToStep(limitedNumber));
         }
 
         private double LimitNumber(string text)
@@ -172,8 +172,8 @@ namespace Siemens.Automation.PMC.Controls
 
         public bool MaxPrecisionReached(string text)
         {
-            // True once the digits after the separator reach Precision, e.g. "1.23" with Precision
-            // 2.
+            // The caller passes the text with the typed digit already in, so this is true once the
+            // digits after the separator exceed Precision, e.g. "1.234" with Precision 2.
             if (text.IndexOf(DecimalSeparator) > 0 && text.Length - Precision > 1 + text.IndexOf(DecimalSeparator)) // max. Stellen erreicht
             {
                 return true;
