@@ -101,7 +101,7 @@ namespace Siemens.Automation.PMC.Controls
                 var valueInLimits = m_FloatController.LimitNumber(value);
 
                 m_NumValue = valueInLimits;
-                Text = value.ToString(PrecisionString(), CultureInfo.CurrentCulture);
+                Text = valueInLimits.ToString(PrecisionString(), CultureInfo.CurrentCulture);
 
                 if (Math.Abs(value - m_NumValue) > 0.000001)
                 {
@@ -156,7 +156,7 @@ namespace Siemens.Automation.PMC.Controls
                 if (m_FloatController.IsInLimit(textWithoutSelecteText))
                 {
                     Text = m_FloatController.FormatToFloatWithValidation(textWithoutSelecteText);
-                    SelectionStart = selectStart + (Text.Length - pastedText.Length);
+                    SelectionStart = Math.Min(selectStart + pastedText.Length, Text.Length);
                 }
 
                 // The message is consumed either way, so a paste outside the limits leaves the
