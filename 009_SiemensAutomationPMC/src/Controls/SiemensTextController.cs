@@ -89,6 +89,7 @@ namespace Siemens.Automation.PMC.Controls
         {
             // Pasted separators are dropped so that only digits are placed, and the existing
             // separators stay in the text.
+            int end = SelStart + SelLength;
             string t = s.Replace(Separator.ToString(), "");
             // Input beyond the selection length is ignored; with no selection (SelLength 0)
             // nothing is inserted at all.
@@ -99,10 +100,10 @@ namespace Siemens.Automation.PMC.Controls
                     SelLength--;
                 }
             }
-            for (int i = 1; i < SelLength; i++)
-            {
-                DoKey(Keys.Delete);
-            }
+            // The rest of the selection, from the caret to its end, is blanked; separators in it
+            // stay.
+            SelLength = Math.Max(0, end - SelStart);
+            DoKeys(Keys.Delete);
             SelLength = 0;
         }
 
