@@ -213,10 +213,10 @@ namespace Siemens.Automation.PMC.Controls
                     {
                         base.Text = (LeadingZero) ? MakeValidZeroes(sSource, m_Delimeter)
                             : MakeValidSpaces(sSource, m_Delimeter);
-                        // The caret lands after the inserted text, measured from the end of the
-                        // reformatted string. For example, pasting "12" at 0 into "  :  " gives
-                        // "12:  " and leaves the caret at 0 + (5 - 2) = 3.
-                        this.SelectionStart = iPos + (this.Text.Length - clip.Length);
+                        // The caret lands right after the inserted text. For example, pasting
+                        // "12" over the first two blanks of "  :  " gives "12:  " and leaves the
+                        // caret at 0 + 2 = 2.
+                        this.SelectionStart = Math.Min(iPos + clip.Length, this.Text.Length);
                     }
 
                     // Setting the result and not calling the base swallows the message, so the
@@ -229,7 +229,8 @@ namespace Siemens.Automation.PMC.Controls
                     int iPosC = this.SelectionStart;
                     string clipstr = Text.Substring(this.SelectionStart, this.SelectionLength);
                     string sSourceT = Text.Remove(this.SelectionStart, this.SelectionLength);
-                    Clipboard.SetText(clipstr);
+                    if (clipstr.Length > 0)
+                        Clipboard.SetText(clipstr);
                     // This tests the text with the selection removed. When everything was
                     // selected, the field goes back to its empty pattern.
                     if (sSourceT.Length == 0)
@@ -421,6 +422,8 @@ namespace Siemens.Automation.PMC.Controls
                             // rather than a separator.
                             while (chars[iPos] == '.' | chars[iPos] == ':')
                             {
+                                if (iLen > 0)
+                                    iLen--;
                                 if (++iPos >= chars.Length)
                                     break;
                             }
@@ -463,7 +466,7 @@ namespace Siemens.Automation.PMC.Controls
                         {
                             // This skips back over delimiters, so Backspace clears the previous
                             // digit.
-                            while (iPos > 0 && (chars[iPos - 1] == '.' | chars[iPos - 1] == ':' | chars[iPos - 1] == '/'))
+                            while (iLen <= 1 && iPos > 0 && (chars[iPos - 1] == '.' | chars[iPos - 1] == ':' | chars[iPos - 1] == '/'))
                             {
 
                                 if (--iPos <= 0)
@@ -547,7 +550,7 @@ namespace Siemens.Automation.PMC.Controls
                             sSource = sSource.Insert(iPos, clip);
                             base.Text = sSource;
                             MakeValidTime();
-                            this.SelectionStart = iPos + (Text.Length - clip.Length);
+                            this.SelectionStart = Math.Min(iPos + clip.Length, Text.Length);
                         }
                     }
                     break;
@@ -574,6 +577,8 @@ namespace Siemens.Automation.PMC.Controls
         {
             string strTmp = this.Text;
             ArrayList strValues = new ArrayList(strTmp.Split(m_Delimeter));
+            if (strValues.Count < 2)
+                return;
             string strElement = string.Empty;
             int iEl = 0;
             switch (iPos)
@@ -649,6 +654,8 @@ namespace Siemens.Automation.PMC.Controls
         {
             string strTmp = this.Text;
             ArrayList strValues = new ArrayList(strTmp.Split(m_Delimeter));
+            if (strValues.Count < 2)
+                return;
             string strElement = string.Empty;
             int iEl = 0;
             switch (iPos)
@@ -746,7 +753,7 @@ namespace Siemens.Automation.PMC.Controls
                 int iEl = 0;
                 while (strElement.Length < 2)
                     strElement = "0" + strElement;
-                iEl = Convert.ToInt32(strElement, 10);
+                iEl = (strElement.TrimStart('0').Length > 9) ? int.MaxValue : Convert.ToInt32(strElement, 10);
                 if (i == 0)
                 {
                     if (iEl > 23)
