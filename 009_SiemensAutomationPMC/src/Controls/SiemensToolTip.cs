@@ -132,6 +132,11 @@ namespace Siemens.Automation.PMC.Controls
             return GetToolTipIconImplementation(item);
         }
 
+        public Image GetToolStripItemToolTipIcon(ToolStripItem item)
+        {
+            return GetToolTipIconImplementation(item);
+        }
+
         #endregion
 
         #region ToolStripItem
