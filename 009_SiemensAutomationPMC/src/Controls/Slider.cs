@@ -219,15 +219,15 @@ namespace Siemens.Automation.PMC.Controls
             // decide in which direction we are scrolling
             if (0 + e.Delta > 0)
             {
-                // The wheel moves one long step at a time, which under scaling may round back to
-                // the same track position.
-                if (Value < Maximum)
-                    Value++;
+                // The wheel moves one track position at a time, so scaling cannot round the step
+                // back to the same position.
+                if (base.Value < base.Maximum)
+                    base.Value++;
             }
             else
             {
-                if (Value > Minimum)
-                    Value--;
+                if (base.Value > base.Minimum)
+                    base.Value--;
             }
         }
     }
