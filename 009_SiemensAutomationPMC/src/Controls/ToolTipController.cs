@@ -266,18 +266,18 @@ namespace Siemens.Automation.PMC.Controls {
 
 
             var newSize = formToolTip.Size;
-            // Clamping uses only the virtual screen's size, measured from 0,0. With a width of
+            // Clamping uses the virtual screen's right and bottom edges. With a width of
             // 1920 and a tip 300 wide, pX 1700 becomes 1620.
-            var workingArea = SystemInformation.VirtualScreen.Size;
-            if (pX + formToolTip.Width > workingArea.Width) {
-                pX = workingArea.Width - formToolTip.Width;
+            var workingArea = SystemInformation.VirtualScreen;
+            if (pX + formToolTip.Width > workingArea.Right) {
+                pX = workingArea.Right - formToolTip.Width;
                 
             }
-            if (pY + formToolTip.Height > workingArea.Height) {
-                pY = workingArea.Height - formToolTip.Height;
+            if (pY + formToolTip.Height > workingArea.Bottom) {
+                pY = workingArea.Bottom - formToolTip.Height;
                 // If the tip would still run past the bottom from p, it flips to 15 px above p.
                 // With height 80, p.Y 1050 and screen height 1080, pY becomes 955.
-                if (p.Y + formToolTip.Height > workingArea.Height) {
+                if (p.Y + formToolTip.Height > workingArea.Bottom) {
                     pY = p.Y - 15 - formToolTip.Height;
                 }
             }
@@ -378,6 +378,7 @@ namespace Siemens.Automation.PMC.Controls {
         void control_Disposed(object sender, EventArgs e)
         {
             HideTooltip();
+            Remove(sender);
         }
 
         void control_VisibleChanged(object sender, EventArgs e)
