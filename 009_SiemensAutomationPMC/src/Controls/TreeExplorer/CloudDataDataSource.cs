@@ -196,8 +196,9 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 				// remove all subnodes of the group too
 				if (element.IsGroup == true)
 					{
-					// Children of a selected group are taken out of the list before the move. A
-					// child that then fails the duplicate check below is not put back.
+					// Children of a selected group are taken out of the list before the move. Each
+					// child is put back below, in the target group or, if it fails the duplicate
+					// check, in its own group.
 					List<CloudDataGroupElement> toRemove = m_CloudDataElements.Where(x => x.Parent == element.Id).ToList();
 					toRemove.ForEach(x => m_CloudDataElements.Remove(x));
 					elementList.AddRange(toRemove);
@@ -219,6 +220,10 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 					m_CloudData.AddRemoveElement(element.Name, element.GroupName, true, toGroup.Name);
 					element.Parent = toGroup.Id;
 					element.GroupName = toGroup.Name;
+					}
+				if (!m_CloudDataElements.Contains(element))
+					{
+					InsertNode(element, m_CloudDataElements.First(x => x.Id == element.Parent));
 					}
 				}
 			}
@@ -243,6 +248,10 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 
 			foreach (CloudDataGroupElement element in elementList)
 				{
+				if (!m_CloudDataElements.Contains(element))
+					{
+					InsertNode(element, m_CloudDataElements.First(x => x.Id == element.Parent));
+					}
 				if (m_CloudDataElements.All(x => x.Parent != toGroup.Id || x.Name != element.Name))
 					{
 					// The copy is a new element with a new Id, placed in channel order through
@@ -387,8 +396,8 @@ namespace Siemens.Automation.PMC.Controls.TreeExplorer
 			String directory = "";
 			IParameterSetItem parent = m_Device.ParameterSetChannels.Get<IParameterSetItem>(channelName);
 			// Walks up to the root. The root's own text is left out, so a channel two levels deep
-			// gives "\\A\\B". Get must return an item here.
-			while (parent.Parent != null)
+			// gives "\\A\\B". A channel not found in the parameter set gives "".
+			while (parent != null && parent.Parent != null)
 				{
 				parent = parent.Parent;
 				directory = "\\" + parent.Text + directory;
