@@ -190,6 +190,12 @@ namespace Siemens.Automation.PMC.Controls.TreeSelector
       m_TreeNode = null;
       // show this model stuff
       m_EditorService.DropDownControl(m_Panel);
+      // The drop-down can close without a click, so the panel is released here as well.
+      if (m_Panel != null)
+      {
+        m_Panel.Dispose();
+        m_Panel = null;
+      }
       // Nothing was clicked, so the incoming value is returned unchanged and the property is not
       // modified.
       if (m_TreeNode == null)
