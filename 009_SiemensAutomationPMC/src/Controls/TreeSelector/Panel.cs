@@ -70,8 +70,8 @@ namespace Siemens.Automation.PMC.Controls.TreeSelector
 		}
 
 		/// <summary>
-		/// A check is cancelled only when every type from the node's tagged type up through its
-		/// base types is in the exclusive list. Untagged nodes, such as "(none)" and tree root
+		/// A check is cancelled when neither the node's tagged type nor any of its base types
+		/// is in the exclusive list. Untagged nodes, such as "(none)" and tree root
 		/// nodes, can always be checked.
 		/// </summary>
 		private void m_TreeView_BeforeCheck(object sender, TreeViewCancelEventArgs e)
@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Controls.TreeSelector
 			if (e.Node.Tag != null)
 			{
 				Type type = e.Node.Tag.GetType();
-				while (type != null && IsExclusiveType(type))
+				while (type != null && !IsExclusiveType(type))
 				{
 					type = type.BaseType;
 				}
