@@ -81,8 +81,7 @@ namespace Siemens.Automation.PMC.Controls.Utils {
 
         public static Bitmap GetMarkerImage(Color seriesColor) {
             Bitmap image = new Bitmap(16, 16);
-            Pen pen = new Pen(seriesColor, 4);
-
+            using(Pen pen = new Pen(seriesColor, 4))
             using(System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image)) {
                 g.DrawLine(pen, 3, 8, 13, 8);
             }
@@ -126,9 +125,10 @@ namespace Siemens.Automation.PMC.Controls.Utils {
                     // Matrix33 scales the alpha channel, so an opacity of 0.5 halves every pixel's
                     // alpha; values run from 0 (invisible) to 1 (unchanged).
                     ColorMatrix matrix = new ColorMatrix() { Matrix33 = opacity };
-                    ImageAttributes att = new ImageAttributes();
-                    att.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-                    g.DrawImage(image, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, att);
+                    using(ImageAttributes att = new ImageAttributes()) {
+                        att.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+                        g.DrawImage(image, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, att);
+                    }
                 }
                 return bmp;
             }
@@ -222,9 +222,8 @@ namespace Siemens.Automation.PMC.Controls.Utils {
                     g.FillRectangle(backbrush, area);
 
 
-                // Here the text is always centred, and the given alignment argument is not passed
-                // on.
-                DrawFormatedText(g, text, nFont, foreColor, backColor, area, StringAlignment.Center, true, false);
+                // The given alignment argument is passed on.
+                DrawFormatedText(g, text, nFont, foreColor, backColor, area, alignment, true, false);
             }
         }
 
@@ -419,9 +418,9 @@ namespace Siemens.Automation.PMC.Controls.Utils {
             if(token.Type.IsSet(ScriptType.SubScript) || token.Type.IsSet(ScriptType.SuperScript))
                 size *= SCRIPTFACTOR;
 
-            // The font created for measuring is not disposed here.
-            var nfont = new Font(font.FontFamily, size, fs);
-            return ComputeTextWidth(token.Value, nfont, g);
+            // The font created for measuring is disposed after use.
+            using(var nfont = new Font(font.FontFamily, size, fs))
+                return ComputeTextWidth(token.Value, nfont, g);
         }
 
 
@@ -603,7 +602,7 @@ namespace Siemens.Automation.PMC.Controls.Utils {
                     // Without Far alignment the ellipsis goes at the right end; a patch in the
                     // background colour is painted first so the clipped characters beneath it are
                     // covered.
-                    xpos = area.Width - dottedWidth + 1;
+                    xpos = area.X + area.Width - dottedWidth + 1;
                 }
                 using(var brush = new SolidBrush(backColor))
                     g.FillRectangle(brush, xpos, vpos / 1.05f, area.Width - xpos + area.X, textheight * 1.08f);
@@ -759,9 +758,9 @@ namespace Siemens.Automation.PMC.Controls.Utils {
         /// </summary>
         public static void DrawDragDropLine(Graphics g, Point left, Point right) {
             using(HatchBrush p = new HatchBrush(HatchStyle.Percent50, Color.FromArgb(0, 122, 204), Color.Transparent)) {
-                // The 2-pixel-high band ends 2 px above left.Y. Its width is right.X - 2, measured
-                // from left.X + 1, not up to right.X.
-                Rectangle rect = new Rectangle(left.X + 1, left.Y - 2, right.X - 2, 2);
+                // The 2-pixel-high band ends 2 px above left.Y. It runs from left.X + 1 to one
+                // pixel before right.X.
+                Rectangle rect = new Rectangle(left.X + 1, left.Y - 2, right.X - left.X - 2, 2);
                 g.FillRectangle(p, rect);
             }
         }
