@@ -3,11 +3,12 @@ using System.ServiceModel;
 
 namespace Siemens.Automation.PMC.Ipc
 {
-    public class IpcClient
+    public class IpcClient : IDisposable
     {
         private readonly string m_Address;
         private readonly int m_TimoutInMs;
         private ITpfHandler m_TpfHandler;
+        private ChannelFactory<ITpfHandler> m_ChannelFactory;
 
         public ITpfHandler Handler
         {
@@ -20,7 +21,7 @@ namespace Siemens.Automation.PMC.Ipc
                     // One timeout applies to open, send, receive and close, so a hung peer blocks
                     // a call for up to that long (60 s by default).
                     TimeSpan timeout = TimeSpan.FromMilliseconds(m_TimoutInMs);
-                    ChannelFactory<ITpfHandler> channelFactory = new ChannelFactory<ITpfHandler>(
+                    m_ChannelFactory = new ChannelFactory<ITpfHandler>(
                         new NetNamedPipeBinding
                         {
                             CloseTimeout = timeout,
@@ -30,7 +31,7 @@ namespace Siemens.Automation.PMC.Ipc
                         }
                         ,
                         new EndpointAddress("net.pipe://localhost/" + m_Address));
-                    m_TpfHandler = channelFactory.CreateChannel();
+                    m_TpfHandler = m_ChannelFactory.CreateChannel();
                 }
                 return m_TpfHandler;
             }
@@ -60,6 +61,16 @@ namespace Siemens.Automation.PMC.Ipc
             catch (EndpointNotFoundException)
             {
                 return false;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_ChannelFactory != null)
+            {
+                m_ChannelFactory.Abort();
+                m_ChannelFactory = null;
+                m_TpfHandler = null;
             }
         }
     }
