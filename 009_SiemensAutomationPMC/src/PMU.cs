@@ -92,7 +92,7 @@ namespace Siemens.Automation.PMC
         /// <summary>
         /// 有功能量. 输入/输出。
         /// </summary>
-        [Unit("KWh")]
+        [Unit("kWh")]
         ActiveEnergy,
 
         /// <summary>
