@@ -168,8 +168,7 @@ namespace Siemens.Automation.PMC
             Macro.Add("L-G", handler);
             Macro.Add("ph-g", handler);
             // Keys such as "Ln", "a-a", "ph-G", "Ø" and "tr_sub" are handled in
-            // ProcessPhaseIdentifier but are not registered here. "ph-g" is registered here but
-            // falls to the default "".
+            // ProcessPhaseIdentifier but are not registered here.
             Macro.Add("tld", handler);
             Macro.Add("tr", handler);
         }
@@ -188,7 +187,7 @@ namespace Siemens.Automation.PMC
                 {
                     if (tempVersion.IsNotNullOrEmpty() && !versionSplit[i].Equals("0"))
                     {
-                        tempVersion = string.Format(".{0}", versionSplit[i]);
+                        tempVersion = string.Format(".{0}", versionSplit[i]) + tempVersion;
                     }
                     else if (!versionSplit[i].Equals("0"))
                     {
@@ -297,6 +296,7 @@ namespace Siemens.Automation.PMC
                     case "Ø-LN": return "Ø ph-n";
 
                     case "L-G": 
+                    case "ph-g": 
                     case "ph-G": return "ph-ground";
                     case "tld": 
                     // This returns HTML subscript markup, so the caller has to render HTML. The
@@ -351,7 +351,8 @@ namespace Siemens.Automation.PMC
                 case "L-L": 
                 case "ph-ph": return "L-L";
                 case "L-G": 
-                // The IEC ground label is the literal "L-Erde" in both cases.
+                // The IEC ground label is the literal "L-Erde" in every case.
+                case "ph-g": 
                 case "ph-G": return "L-Erde";
                 case "Ø": return "Ø";
                 case "Ø-LL": return "Ø L-L";
