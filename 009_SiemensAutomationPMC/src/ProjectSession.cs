@@ -65,11 +65,9 @@ namespace Siemens.Automation.PMC
 		/// <param name="willConverted"></param>
 		public ProjectErrorCode Create(string fileName, bool willConverted = false)
 		{
-			// Lets go of the marker held for a different file before taking a new one.
-			if (fileName != m_FileName)
-			{
-				RemoveSessionFile();
-			}
+			// Lets go of the marker held by this session before taking a new one.
+			RemoveSessionFile();
+			IsLocked = false;
 
 			// A new id even for the same file, so a marker from an earlier call no longer counts
 			// as ours.
