@@ -16,12 +16,12 @@ namespace Siemens.Automation.PMC.Protocols
         public bool HasSingleElement => !(Data is System.Collections.IEnumerable);
 
         /// <summary>
-        /// Gets the length of the command (if it's a single data element, this will return 1, otherwise the array length).
+        /// Gets the length of the command (if it's a single data element, this will return 1, otherwise the array or string length).
         /// </summary>
         /// <value>
         /// The length.
         /// </value>
-        public int Length => HasSingleElement ? 1 : ((Array) Data).Length;
+        public int Length => HasSingleElement ? 1 : Data is string ? ((string) Data).Length : ((Array) Data).Length;
 
         [DataMember]
         private object Data { get; set; }
