@@ -112,11 +112,15 @@ namespace Siemens.Automation.PMC.Protocols
         {
             lock (syncRoot)
             {
-                // The wait happens only once, with no loop. If another consumer takes the item
-                // first, this call returns default with timeoutOccured set to false.
-                if (open && myQueue.Count == 0)
+                // The wait is repeated while the queue stays open and empty. If another consumer
+                // takes the item first, this call waits again for the rest of the timeout.
+                var start = Environment.TickCount;
+                while (open && myQueue.Count == 0)
                 {
-                    if (!Monitor.Wait(syncRoot, timeout))
+                    var remaining = timeout < 0
+                        ? timeout
+                        : Math.Max(0, timeout - unchecked(Environment.TickCount - start));
+                    if (!Monitor.Wait(syncRoot, remaining))
                     {
                         timeoutOccured = true;
                         // For value types, default(T) cannot be told apart from a real item, so
@@ -132,8 +136,8 @@ namespace Siemens.Automation.PMC.Protocols
                 }
                 else
                 {
-                    // This branch is reached when the queue is closed or has been drained by
-                    // another consumer. Items left in a closed queue are not handed out.
+                    // This branch is reached when the queue is closed. Items left in a closed
+                    // queue are not handed out.
                     return default(T);
                 }
             }
@@ -159,7 +163,7 @@ namespace Siemens.Automation.PMC.Protocols
         /// <returns>An array containing all emelents of the queue.</returns>
         public T[] DequeueAll(int timeout, out bool timeoutOccured)
         {
-            // Has the same single-wait behaviour as Dequeue. When the queue is open it returns an
+            // Waits only once, unlike Dequeue. When the queue is open it returns an
             // empty array if another consumer took the items first, and null if it timed out or
             // the queue is closed.
             lock (syncRoot)
