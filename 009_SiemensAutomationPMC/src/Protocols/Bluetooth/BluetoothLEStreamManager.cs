@@ -187,6 +187,7 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
                 // The asynchronous platform call is waited on synchronously, so the calling thread
                 // blocks until the device object is returned. A null result means no device was
                 // obtained for this Id.
+                this.bluetoothLeDevice?.Dispose();
                 this.bluetoothLeDevice = BluetoothLEDevice.FromIdAsync(this.Id).AsTask().GetAwaiter().GetResult();
                 if (this.bluetoothLeDevice == null)
                 {
@@ -365,12 +366,15 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
             {
                 // The handler is attached before notifications are turned on, so a notice the
                 // device sends as soon as it is enabled still reaches the handler.
+                this.notifyCharacteristic.ValueChanged -= this.NotifyCharacteristicValueChanged;
                 this.notifyCharacteristic.ValueChanged += this.NotifyCharacteristicValueChanged;
 
                 // Writing the client configuration descriptor is what makes the device start
-                // sending notices. Only Notify is requested, even though the channel check also
-                // accepts channels that support Indicate alone.
-                var writeStatus = this.notifyCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask().GetAwaiter().GetResult();
+                // sending notices. Notify is requested when supported, otherwise Indicate.
+                var descriptorValue = this.notifyCharacteristic.CharacteristicProperties.HasFlag(GattCharacteristicProperties.Notify)
+                    ? GattClientCharacteristicConfigurationDescriptorValue.Notify
+                    : GattClientCharacteristicConfigurationDescriptorValue.Indicate;
+                var writeStatus = this.notifyCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(descriptorValue).AsTask().GetAwaiter().GetResult();
 
                 if (writeStatus.Status != GattCommunicationStatus.Success)
                 {
@@ -512,12 +516,12 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
                 catch (Exception ex)
                 {
                     logger.Error(ex.StackTrace);
+                    return new CommunicationResponse()
+                    {
+                        Data = new List<byte>(),
+                        Error = new CommunicationError($"Reading the GATT characteristic failed! {ex.Message}", null)
+                    };
                 }
-
-                return new CommunicationResponse()
-                {
-                    Error = CommunicationError.NoError
-                };
             }
 
             private CommunicationError WaitForData()
@@ -569,6 +573,7 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
                     StringBuilder sb = new StringBuilder();
                     sb.Append("Bluetooth connection failed at Write with exception " + ex.Message);
                     logger.Info(sb);
+                    return new CommunicationError($"Writing to GATT characteristic failed! {ex.Message}", null);
                 }
                 return CommunicationError.NoError;
             }
