@@ -69,7 +69,7 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
             {
                 registerValues[i] = Convert.ToUInt16(data[i * 2] << 8);
             }
-            else
+            else if (length > 0)
             {
                 registerValues[i] = ConvertToRegisterValue(data[i * 2], data[i * 2 + 1]);
             }
