@@ -23,15 +23,17 @@ namespace Siemens.Automation.PMC.Protocols.Com32
 
         #pragma warning disable 1591
         /// <summary>
-        /// Throws NullReferenceException if Init never created a master, since the master is
-        /// disposed without a null check.
+        /// Releases the master if Init created one; otherwise only the references are dropped.
         /// </summary>
         void IDisposable.Dispose()
         {
             // The master is disposed before the reference is dropped so its communication
             // resources are released; the executor only wraps the master's executor and is simply
             // dropped.
-            m_ProfibusMaster.Dispose();
+            if (m_ProfibusMaster != null)
+            {
+                m_ProfibusMaster.Dispose();
+            }
             m_ProfibusMaster = null;
 
             m_CommandExecutorCom32Server = null;
@@ -167,7 +169,12 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                     // A direct cast is used, so a constructed type that does not implement
                     // IProfibusMaster throws InvalidCastException here instead of leaving the
                     // field null.
-                    m_ProfibusMaster = (IProfibusMaster)ret;
+                    var newMaster = (IProfibusMaster)ret;
+                    if (m_ProfibusMaster != null)
+                    {
+                        m_ProfibusMaster.Dispose();
+                    }
+                    m_ProfibusMaster = newMaster;
                 }
             }
         }
