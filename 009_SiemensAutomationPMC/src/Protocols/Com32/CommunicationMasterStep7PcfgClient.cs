@@ -33,12 +33,14 @@ namespace Siemens.Automation.PMC.Protocols.Com32
         /// process, and it is started lazily by the first access to the server property.
         /// </summary>
         private static Process s_CommunicationMasterStep7Com32ServerExecutable;
+        private static readonly object s_ProcessLock = new object();
         private readonly string m_ProfibusMasterTypeName;
         private readonly string m_DeviceReference;
         private readonly string m_CommServerProgId;
         private readonly int m_Timeout;
         private readonly int m_SlaveAddress;
         private ICommunicationMasterStep7Com32 m_CommunicationMasterStep7Com32Server;
+        private bool m_WriteRejected;
 
         public CommunicationMasterStep7PcfgClient(string profibusMasterTypeName, string deviceReference, string commServerProgId, int timeout, int slaveAddress)
         {
@@ -106,6 +108,12 @@ namespace Siemens.Automation.PMC.Protocols.Com32
             {
                 lock (m_Lock)
                 {
+                    // Written values that never read back the same report the write as rejected.
+                    if (m_WriteRejected)
+                    {
+                        return CallStateEnum.WriteRejected;
+                    }
+
                     // After Dispose the channel is null; the call state saved at disposal is
                     // returned instead of starting a new helper process.
                     if (m_CommunicationMasterStep7Com32Server == null)
@@ -189,6 +197,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                     // Stays true when a channel already exists, so the loop ends after one round.
                     found = true;
 
+                    lock (s_ProcessLock)
                     if (s_CommunicationMasterStep7Com32ServerExecutable == null)
                     {
                         String executable = Path.Combine(PowerManagement.GetCurrentDirectory(), "Siemens.Automation.PMC.Com32.exe");
@@ -211,6 +220,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                         found = InitPcfgClient();
                         if (!found)
                         {
+                            lock (s_ProcessLock)
                             if (s_CommunicationMasterStep7Com32ServerExecutable != null)
                             {
                                 // Dispose only releases the handle; it does not end the helper
@@ -257,11 +267,14 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                 {
                     // Only a missing endpoint is retried; any other exception propagates to the
                     // caller.
+                    ((ICommunicationObject)m_CommunicationMasterStep7Com32Server).Abort();
+                    m_CommunicationMasterStep7Com32Server = null;
                     timeout = timeout.Sleep();
                 }
             }
-            if (timeout.IsElapsed)
+            if (m_CommunicationMasterStep7Com32Server == null)
             {
+                factory.Abort();
                 return false;
             }
 
@@ -333,9 +346,10 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                 lock (m_Lock)
                 {
                     // The wait after a write grows on later attempts (200, then 400, then 12000
-                    // ms), giving slow devices more time before the last check. The wait stays set
-                    // after this loop ends.
+                    // ms), giving slow devices more time before the last check. The previous wait
+                    // is restored after this loop ends.
                     int retry = 5;
+                    var waitTimeAfterWrite = Step7RequestDispatcher.WaitTimeAfterWrite;
 
                     bool writeAndCheckSuccessfully;
                     do
@@ -365,12 +379,14 @@ namespace Siemens.Automation.PMC.Protocols.Com32
 
                         // On a faulted channel no repeat is sent; the loop still runs until the
                         // retries are used up.
-                        if (!IsFaulted && !writeAndCheckSuccessfully)
+                        if (!IsFaulted && !writeAndCheckSuccessfully && retry > 1)
                         {
                             m_CommunicationMasterStep7Com32Server.ExecutorRepeatStep();
                         }
 
                     } while (--retry > 0 && !writeAndCheckSuccessfully);
+                    Step7RequestDispatcher.WaitTimeAfterWrite = waitTimeAfterWrite;
+                    m_WriteRejected = !IsFaulted && !writeAndCheckSuccessfully;
                 }
             }
         }
@@ -378,7 +394,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
         public bool ExecutorStep()
         {
             bool returnValue = false;
-            if (!IsFaulted && !IsClosed)
+            if (m_CommunicationMasterStep7Com32Server != null && !IsFaulted && !IsClosed)
             {
                 lock (m_Lock)
                 {
@@ -387,7 +403,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
                 // Runs outside the lock, which it takes again itself where needed.
                 ExecutePostStepAction();
             }
-            return returnValue;
+            return returnValue && !m_WriteRejected;
         }
 
         public bool ExecutorRepeatStep()
@@ -517,6 +533,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
             {
                 this.m_Properties = data;
                 this.m_RequestType = commandType;
+                m_WriteRejected = false;
 
                 CommunicationMasterStep7Com32Server.InitExecutor(commandType,
                         commandType.IsWriteRequest() ? data.Select(x => new AddressCom32((IAddressWithTransportValue)x)).ToArray() : data.Select(x => new AddressCom32(x)).ToArray());
