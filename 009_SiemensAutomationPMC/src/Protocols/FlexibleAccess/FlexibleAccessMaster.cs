@@ -340,8 +340,8 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
                 {
 
                     // The counter is decremented before the test, so at most 19 read-back checks
-                    // run. The 20th write is sent unchecked and ends the loop. The response then
-                    // carries the call state of the last check.
+                    // run. The 20th write is sent unchecked and the call then reports the write as
+                    // rejected, since the values never matched.
                     if ((numberOfTries = --numberOfTries) > 0)
                     {
                         tryAgain = !CheckValues(addressCommandPairs, out callState);
@@ -349,6 +349,7 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
                     else
                     {
                         tryAgain = false;
+                        return new ProfibusResponse<UInt16[]>(CallStateEnum.WriteRejected, (ModbusExceptionEnum)0);
                     }
                 }
             } while (tryAgain && callState == CallStateEnum.Finished);
