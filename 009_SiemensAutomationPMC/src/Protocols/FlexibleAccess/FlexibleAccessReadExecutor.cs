@@ -60,8 +60,8 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
                 }
             }
 
-            // An empty reply counts as NetworkBroken; with the toggle on the loop below still runs
-            // on the empty data.
+            // An empty reply counts as NetworkBroken; with the toggle on the block is not parsed
+            // and the step goes on with the next block.
             if (string.IsNullOrEmpty(data))
             {
                 m_Result = CallStateEnum.NetworkBroken;
@@ -76,6 +76,10 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
             ushort runner = 0;
             foreach (IDeviceProperty deviceProperty in m_CurrentList)
             {
+                if (dummy != CallStateEnum.Finished || string.IsNullOrEmpty(data))
+                {
+                    break;
+                }
                 deviceProperty.TransportValue = DataParser.ToUShortArray(data, runner, deviceProperty.RegisterCount);
                 deviceProperty.Device.AdjustProperty(deviceProperty);
                 runner += deviceProperty.RegisterCount;
