@@ -31,9 +31,8 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
                 // holds at most 24.
                 int numberOfWriteMtus = deviceProperty.Count + 2; //mtus + header
 
-                // A single property over 120 still gets a block of its own, after an empty block
-                // is added first when it is the very first property.
-                if ((mtuWriteBlock + numberOfWriteMtus) > 120)
+                // A single property over 120 still gets a block of its own.
+                if (tempList.Count > 0 && (mtuWriteBlock + numberOfWriteMtus) > 120)
                 {
                     m_WriteList.Add(tempList);
                     tempList = new List<AddressCommandPair>();
