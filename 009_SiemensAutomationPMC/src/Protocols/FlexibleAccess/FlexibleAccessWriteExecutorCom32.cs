@@ -55,9 +55,9 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess {
 
                 const int maxWriteLength = 120;
 
-                // A single property over 120 still goes into a group of its own; the first one can
-                // leave an empty group ahead of it.
-                if (totalWriteLength + writeLength > maxWriteLength) {
+                // A single property over 120 still goes into a group of its own; no empty group is
+                // left ahead of it.
+                if (list.Count > 0 && totalWriteLength + writeLength > maxWriteLength) {
                     m_WriteList.Add(list);
                     list = new List<AddressCommandPair>();
                     totalWriteLength = 0;
