@@ -92,8 +92,8 @@ namespace Siemens.Automation.PMC.Protocols.Http
 
             foreach (IDeviceProperty tmpDeviceProperty in ((HttpAddressReadRecord)m_HttpAddressToBeRead[m_CurrentHttpAddressNr]).Properties)
             {
-                // A missing path makes XPathSelectElement return null and so throws here; the rest
-                // of this record is skipped and Result is left unchanged.
+                // A missing path makes XPathSelectElement return null and so throws here; that
+                // property is logged and skipped and reading goes on with the next one.
                 try
                 {
                     var returnValue = miraWebResponse.HttpFullResponse.XPathSelectElement(tmpDeviceProperty.HttpPropertyPath).Value;
@@ -102,7 +102,7 @@ namespace Siemens.Automation.PMC.Protocols.Http
                 catch (Exception)
                 {
                     s_Logger.Error(String.Format("Value {0} is not found in the http answer: {1}", tmpDeviceProperty.HttpPropertyPath, miraWebResponse.HttpFullResponse));
-                    return false;
+                    continue;
                 }
             }
 
