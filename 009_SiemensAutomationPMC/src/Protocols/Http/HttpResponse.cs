@@ -126,6 +126,11 @@ namespace Siemens.Automation.PMC.Protocols.Http
                 return this.Result.HasValue && this.Result ==CallStateEnum.Finished;
             }
 
+            if (modbusResponse != null && modbusResponse.CallState != CallStateEnum.Finished)
+            {
+                this.Result = modbusResponse.CallState;
+            }
+
             return false;
         }
 
