@@ -73,9 +73,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 				switch (openCode[0])
 				{
 					case functionCode:
-						// A normal reply carries six more bytes; the result of GetValues is
-						// ignored here.
-						GetValues(6, out values);
+						// A normal reply carries six more bytes.
+						if (!GetValues(6, out values))
+							return new ModbusResponse(CallStateEnum.CorruptedDataReceived, null);
 						break;
 					case exceptionCode:
 						return new ModbusResponse(CallStateEnum.ModbusException, (ModbusExceptionEnum)openCode[1], openCode);
