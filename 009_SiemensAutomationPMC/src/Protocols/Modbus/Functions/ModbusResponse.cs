@@ -15,8 +15,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 
         public int ResponsePduLength
         {
-            // Throws NullReferenceException for responses built with null data, such as timeouts.
-            get { return ResponseData.Length; }
+            // Responses built with null data, such as timeouts, report a length of zero.
+            get { return ResponseData == null ? 0 : ResponseData.Length; }
         }
 
         /// <summary>
