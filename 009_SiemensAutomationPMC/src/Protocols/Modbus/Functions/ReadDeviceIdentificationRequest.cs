@@ -39,8 +39,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
             {
                 byte[] moreFollows;
                 byte nrOfRecs;
-                // The buffer is two bytes shorter than the serial data field.
-                buffer = new byte[SerialDataFieldLength - 2];
+                // The buffer is as long as the serial data field.
+                buffer = new byte[SerialDataFieldLength];
                 // GetHeader fills the first buffer bytes and advances readPosition; the byte after
                 // the function code is passed on as opCode.
                 if (GetHeader(out var recievedFunctionCode, out var opCode))
@@ -185,7 +185,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
                 int tempReadPosition = 0;
 
                 //safeguard so that while fetching the length of this object we would not overflow the PDU length.
-                if (readPosition + 1> SerialDataFieldLength)
+                if (readPosition + 2 > SerialDataFieldLength)
                 {
                     logger.Error("GetValues: reading the object length would overflow the maximum response packet length.");
                     values = null;
