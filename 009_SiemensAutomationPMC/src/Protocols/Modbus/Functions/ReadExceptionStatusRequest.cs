@@ -68,7 +68,12 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 					// exception response
 					else if (newFunCode[0] == exceptionCode)
 					{
-						revertParse = false;
+						byte[] newExceptionCode = new byte[1];
+						if (GetValues(1, out newExceptionCode))
+						{
+							result = new ModbusResponse(exceptionCode, (ModbusExceptionEnum)newExceptionCode[0]);
+							revertParse = false;
+						}
 					}
 					else
 					{
