@@ -60,7 +60,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
                 byte byteCount;
                 if (GetHeader(out functionCode, out byteCount))
                 {
-                    switch (functionCode)
+                    switch (functionCode == PduFrame[0] ? (byte)0x04 : functionCode)
                     {
                         case exceptionCode:
                             result = new ModbusResponse(exceptionCode, (ModbusExceptionEnum)byteCount);
