@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 						msg.Append(newPosition);
 						logger.Debug(msg.ToString());
 					}
-					((WriteThroughStream)network).Position = 0;
+					((WriteThroughStream)network).Seek(newPosition, SeekOrigin.Current);
 					readPosition = 0;
 				}
 				network = null;
