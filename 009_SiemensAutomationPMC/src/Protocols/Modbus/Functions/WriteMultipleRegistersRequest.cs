@@ -65,16 +65,15 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
 
             noResponse = responseTimeout == 0;
 
-            byte[] temp = new byte[6 + values.Length];
+            byte[] temp = new byte[6 + 2 * numberOfRegisters];
             temp[0] = functionCode;
             temp[1] = (byte)(startAddress / 256);
             temp[2] = (byte)(startAddress % 256);
             temp[3] = (byte)(numberOfRegisters / 256);
             temp[4] = (byte)(numberOfRegisters % 256);
-            temp[5] = (byte)(values.Length);
+            temp[5] = (byte)(2 * numberOfRegisters);
 
-            // The raw bytes are copied as given, so an odd length sends a byte count that is not
-            // twice the register count.
+            // The raw bytes are copied as given; an odd length leaves the last byte as zero padding.
             values.CopyTo(temp, 6);
 
             PduFrame = temp;
