@@ -43,8 +43,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             {
                 //we might need to repeat a few times as long as the previous response was busy
                 bool requestFinished = false;
+                IModbusResponse failedResponse = null;
                 // Up to five attempts per OID with a 2 s pause after each unfinished one; if all
-                // fail, the previous response is reused below.
+                // fail, the previous response is reused below, or the read ends when there is none.
                 for (int i = 0; i < 5; i++)
                 {
                     IModbusResponse localResponse = processReq(currentOid, 0);
@@ -57,12 +58,15 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
                     else
                     {
                         logger.ErrorFormat("Request could not completed. Communication state: {0}  currentOID: {1}", localResponse.CallState, currentOid);
+                        failedResponse = localResponse;
                         Thread.Sleep(2 * 1000);
                     }
                 }
 
-                // The cast assumes processReq always returns a response carrying a
-                // ReadDataLogRequest.Result, including the initial placeholder response.
+                // The cast assumes processReq returns a response carrying a
+                // ReadDataLogRequest.Result once a request has finished.
+                if (!requestFinished && !(response is IModbusResponseWithData<ReadDataLogRequest.Result>))
+                    return new ModbusResponseWithData<IEnumerable<byte[]>>(failedResponse, logRecordList);
                 ReadDataLogRequest.Result result = ((IModbusResponseWithData<ReadDataLogRequest.Result>)response).Result;
                 // Last OID covered by this response, e.g. StartOid 100 with 3 records gives 102.
                 // With zero records it underflows, so the empty check below runs before it is
