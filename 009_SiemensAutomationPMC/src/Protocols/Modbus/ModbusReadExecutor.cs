@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
 
                     // Once if ever read response takes too long, we skip to the next property.
                     m_CurrentProperty = (IDeviceProperty)m_DevicePropertiesToBeRead.Distinct().SkipWhile(x => x != m_CurrentProperty).Skip(1).FirstOrDefault();
-                    return isInternal;
+                    return isInternal && m_CurrentProperty != null;
                 }
                 else
                 {
