@@ -154,11 +154,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
                     modbusRequest.RequestState = RequestStateEnum.Timeout;
                     return false;
 
-                // A user stop still returns false, so the processor retries once more unless
-                // attempts are used up.
+                // A user stop returns true, so the cancelled request is not sent again.
                 case CallStateEnum.StoppedByUser:
                     modbusRequest.RequestState = RequestStateEnum.CancelledByUser;
-                    return false;
+                    return true;
 
                 default:
                     modbusRequest.RequestState = RequestStateEnum.CommunicationFailed;
@@ -190,7 +189,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
 
                 case CallStateEnum.StoppedByUser:
                     modbusRequest.RequestState = RequestStateEnum.CancelledByUser;
-                    return false;
+                    return true;
 
                 default:
                     modbusRequest.RequestState = RequestStateEnum.CommunicationFailed;
@@ -223,7 +222,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
 
                 case CallStateEnum.StoppedByUser:
                     modbusRequest.RequestState = RequestStateEnum.CancelledByUser;
-                    return false;
+                    return true;
 
                 default:
                     modbusRequest.RequestState = RequestStateEnum.CommunicationFailed;
@@ -256,7 +255,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Parameter
 
                 case CallStateEnum.StoppedByUser:
                     modbusRequest.RequestState = RequestStateEnum.CancelledByUser;
-                    return false;
+                    return true;
 
                 default:
                     modbusRequest.RequestState = RequestStateEnum.CommunicationFailed;
