@@ -111,8 +111,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
             first = mAsciiNetwork.ReadOneByte();
             second = mAsciiNetwork.ReadOneByte();
 
-            // Accepts the frame when either CR or LF is in place.
-            return (first == 0x0d) || (second == 0x0a);
+            // Accepts the frame only when both CR and LF are in place.
+            return (first == 0x0d) && (second == 0x0a);
         }
     }
 }
