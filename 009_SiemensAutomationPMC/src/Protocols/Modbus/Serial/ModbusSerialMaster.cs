@@ -646,18 +646,20 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                 }
                 if (response.CallState != CallStateEnum.Finished)
                 {
+                    SendTerminateFileTransaction(transactionId);
                     return new ModbusResponseWithData<byte[]>(response, null);
                 }
                 // A false callback result stops the transfer and returns the last chunk's response
                 // with null data.
                 if (callback != null && callback(nOffset, count) == false)
                 {
+                    SendTerminateFileTransaction(transactionId);
                     return new ModbusResponseWithData<byte[]>(response, null);
                 }
             }
 
-            // Terminate is sent only after every chunk was accepted. If it fails, its response is
-            // returned with null data.
+            // This terminate is reached only after every chunk was accepted. If it fails, its
+            // response is returned with null data.
             lock (mTransportLock)
             {
                 var asyncResult = mTransport.BeginRequest(
@@ -779,6 +781,20 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
         }
 
         /// <summary>
+        /// Ends a device-side file transaction. The response is not inspected.
+        /// </summary>
+        /// <param name="transactionId">Transaction to terminate</param>
+        private void SendTerminateFileTransaction(ushort transactionId)
+        {
+            lock (mTransportLock)
+            {
+                var asyncResult = mTransport.BeginRequest(
+                    new TerminateFileTransactionRequest(mSlaveId, mResponseTimeout, transactionId), null);
+                mTransport.EndRequest(asyncResult);
+            }
+        }
+
+        /// <summary>
         /// In case of Modbus Address is targets any subobject of a compound object like a structure, then
         /// You need to write, this special register for it and send modbus command.
         /// </summary>
@@ -795,7 +811,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
             {
                 IAsyncResult asyncResult =
                 mTransport.BeginRequest(
-                    new WriteSingleRegisterRequest((startAddress.ModbusAddress >= 0 ? (byte)startAddress.ModbusAddress : mSlaveId),
+                    new WriteSingleRegisterRequest((startAddress.ModbusAddress > 0 ? (byte)startAddress.ModbusAddress : mSlaveId),
                     mResponseTimeout,
             coumpoundStartAddress.SelectorAddress,
                     coumpoundStartAddress.SelectorId), null);
