@@ -72,8 +72,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
         }
 
         /// <summary>
-        /// Runs synchronously. Every exit sets completed and waitHandle, except a TimeoutException
-        /// on send followed by a read that still goes ahead.
+        /// Runs synchronously. Every exit sets completed and waitHandle.
         /// </summary>
         public void Send()
         {
@@ -146,6 +145,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                 completed = true;
                 // No response is expected after a failed write, so the request ends here.
                 noResponseExpected = true;
+                network.DataAvailableEvent -= network_DataAvailableEvent;
                 waitHandle.Set();
                 return;
             }
@@ -167,10 +167,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                     operationResult = new ModbusResponse(CallStateEnum.Timeout,
                                                  ModbusExceptionEnum.ServerDeviceFailure);
                 }
-                // There is no return here, so the request goes on to the NoResponse check and may
-                // still wait for and read a reply.
+                // The request ends here; no reply is read after a send timeout.
+                network.DataAvailableEvent -= network_DataAvailableEvent;
                 completed = true;
                 waitHandle.Set();
+                return;
             }
 
             // This checks request.NoResponse, not the field, so it is unaffected by the
@@ -208,6 +209,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                 {
                     logger.Debug("Request timeout on receive.");
                 }
+
+                network.DataAvailableEvent -= network_DataAvailableEvent;
 
                 Siemens.Automation.PMC.Utils.Logging.Logger.Logger.AddLogEntry("Request timeout on receive.",
                     BufferType.ModbusRTU,
@@ -280,9 +283,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
 
         /// <summary>
-        /// Looks for a valid reply in the buffered stream. When the slave id or the parse does not
-        /// match, the stream is moved back and one byte is dropped, so the next try starts one byte
-        /// later; the loop stops on success, timeout or a closed stream.
+        /// Looks for a valid reply in the buffered stream. When the slave id does not match or the
+        /// parse gives no final state, the stream is moved back and one byte is dropped, so the next
+        /// try starts one byte later; the loop stops on success, timeout, corrupted data or a
+        /// closed stream.
         /// </summary>
         private void Receive()
         {
@@ -312,6 +316,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                                 break;
                             case CallStateEnum.Timeout:
                                 // Mark as timed out.
+                                retry = false;
                                 Confirm();
                                 if (logger.IsDebugEnabled)
                                 {
@@ -324,6 +329,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
                                 break;
                             case CallStateEnum.CorruptedDataReceived:
+                                retry = false;
                                 Confirm();
                                 break;
                             default:
@@ -421,6 +427,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                     "ParseADU: stream closed.",
                     BufferType.ModbusRTU,
                     GetType().Name + "." + MethodBase.GetCurrentMethod().Name);
+
+                if (!completed)
+                {
+                    RejectAndConfirm(CallStateEnum.NetworkBroken);
+                }
             }
 
             // Clear incomplete/corrupted(?) bytes inside
