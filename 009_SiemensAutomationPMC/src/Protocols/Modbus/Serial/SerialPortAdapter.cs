@@ -278,7 +278,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 		private void port_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
 			// Checked before taking the lock so events arriving after a close return early.
-			if (!this.m_Port.IsOpen)
+			var port = this.m_Port;
+			if (port == null || !port.IsOpen)
 			{
 				return;
 			}
@@ -314,9 +315,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 				}
 				byte[] buffer;
 				if(NumberOfRegisters > 0) {
-					// The buffer holds at most 253 bytes, so a register count whose expected size
-					// exceeds that would index past its end.
-					buffer = new byte[MaxPduFrameSize];
+					// The buffer holds at least 253 bytes, and more when the expected reply is larger.
+					buffer = new byte[Math.Max(MaxPduFrameSize, 3 + NumberOfRegisters * 2 + 2)];
 					int size = 0;
 					int retries = 0;
 					// A reply is address, function code and byte count (3), two bytes per
@@ -343,6 +343,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 						}
 					}
 					this.FillBuffer(buffer, 0, size);
+					bytesRead = size;
 				}
 				else
 				{
@@ -358,15 +359,14 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 					var sb = new System.Text.StringBuilder("Network: ReadFromSerialPort: read ");
 					sb.Append(bytesRead);
 					sb.Append(" bytes: ");
-					sb.Append(Protocols.Modbus.Util.Helper.ToHexaDecimal(buffer, 0, 0, ' '));
+					sb.Append(Protocols.Modbus.Util.Helper.ToHexaDecimal(buffer, 0, bytesRead, ' '));
 					logger.Debug(sb.ToString());
 				}
 				doClose = false;
 			}
 			catch (IOException ex)
 			{
-                Thread.Sleep(5000);
-				throw ex;
+				logger.Error("Network: IOException at Read() call: ", ex);
 			}
 			catch (InvalidOperationException ex)
 			{
