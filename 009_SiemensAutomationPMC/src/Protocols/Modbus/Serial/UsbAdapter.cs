@@ -74,7 +74,18 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
                 // When the first open attempt fails, a retry loop runs until Open_USB succeeds or
                 // an exception leaves the method.
-                if (!m_Usb.Open_USB())
+                bool opened;
+                try
+                {
+                    opened = m_Usb.Open_USB();
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // Port may not be ready yet; the retry loop below handles it.
+                    opened = false;
+                }
+
+                if (!opened)
                 {
                     int retryCounter = 0;
                     bool fail = true;
@@ -85,6 +96,15 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                         {
                             retryCounter++;
                             fail = !m_Usb.Open_USB();
+                            if (fail)
+                            {
+                                if (retryCounter > 1)
+                                {
+                                    throw new IOException("USB port not accessible. Maybe port is occupied by an other application.");
+                                }
+
+                                Thread.Sleep(1000);
+                            }
                         }
                         catch (UnauthorizedAccessException ex)
                         {
@@ -122,10 +142,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                         }
                     }
                 }
-            }
 
-            // Sending and reading happen outside portLock, so the lock covers only logging and
-            // opening the port.
+            // Sending and reading happen inside portLock too, so a request and its reply are not
+            // interleaved with another Write or with Dispose.
             try
             {
                 // count is cast to byte, so only the low 8 bits of the frame length reach
@@ -172,6 +191,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                 logger.Error(errorText.ToString(), ex);
 
                 throw;
+            }
             }
         }
 
