@@ -20,6 +20,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp {
     private readonly object asyncState;
     private readonly System.Threading.ManualResetEvent waitHandle;
     private bool completed;
+    private readonly object responseLock = new object();
+    private bool responseReceived;
 
     private readonly WriteThroughStream ipNetwork;
     private readonly IModbusRequest request;
@@ -107,9 +109,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp {
         Utils.Logging.Logger.Logger.AddLogEntry("Request timeout on send.", Utils.Logging.Logger.BufferType.ModbusTCP, GetType().Name + "." + System.Reflection.MethodBase.GetCurrentMethod().Name);
         Utils.Logging.Logger.Logger.Dump();
         IsCompleted = true;
+        return;
       }
-      // This check also runs after a send timeout, because that catch does not return; a one-way
-      // request then ends as OneWayCall instead of Timeout.
+      // A send timeout returns above, so only a request that was written ends here as OneWayCall.
       if (request.NoResponse) {
         if (logger.IsDebugEnabled) {
           logger.Debug("Request complete. No response expected.");
@@ -130,8 +132,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp {
     /// Init a response and read from ModbusTCPNetwork.
     /// </summary>
     public void Receive() {
-      lock (operationResult) {
+      lock (responseLock) {
         operationResult = request.Parse(ipNetwork);
+        responseReceived = true;
       }
     }
 
@@ -175,11 +178,17 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp {
           logger.Debug("Receive Aborted for transaction: " + TransactionId);
         }
         Utils.Logging.Logger.Logger.AddLogEntry("Receive Aborted for transaction.", Utils.Logging.Logger.BufferType.ModbusTCP, GetType().Name + "." + System.Reflection.MethodBase.GetCurrentMethod().Name);
-        lock (operationResult) {
-          operationResult = new Functions.ModbusResponse(CallStateEnum.Timeout, null);
+        bool timedOut = false;
+        lock (responseLock) {
+          if (!responseReceived) {
+            operationResult = new Functions.ModbusResponse(CallStateEnum.Timeout, null);
+            timedOut = true;
+          }
         }
 
-        Confirm();
+        if (timedOut) {
+          Confirm();
+        }
       }
     }
 
