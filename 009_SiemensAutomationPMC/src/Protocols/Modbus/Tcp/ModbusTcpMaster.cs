@@ -580,17 +580,21 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
                 }
 
                 if (response.CallState != CallStateEnum.Finished)
+                {
+                    SendTerminateFileTransaction(transactionId);
                     return new ModbusResponseWithData<byte[]>(response, null);
+                }
 
                 // Returning false from the callback stops the write and returns the last chunk's
                 // response with null data.
                 if (callback != null && !callback(i, length))
                 {
+                    SendTerminateFileTransaction(transactionId);
                     return new ModbusResponseWithData<byte[]>(response, null);
                 }
             }
 
-            // Terminate is reached only after all chunks were written. If it fails, that failure
+            // This terminate is reached only after all chunks were written. If it fails, that failure
             // is returned instead of the last chunk's response.
             lock (mTransportLock)
             {
@@ -715,6 +719,20 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
             // The preselect response is not checked, and the read that follows is sent in any
             // case.
             mTransport.EndRequest(result);
+        }
+
+        /// <summary>
+        /// Ends a device-side file transaction. The response is not inspected.
+        /// </summary>
+        /// <param name="transactionId">Transaction to terminate</param>
+        private void SendTerminateFileTransaction(ushort transactionId)
+        {
+            lock (mTransportLock)
+            {
+                var result = mTransport.BeginRequest(
+                    new TerminateFileTransactionRequest(mSlaveId, mResponseTimeout, transactionId), null);
+                mTransport.EndRequest(result);
+            }
         }
     }
 }
