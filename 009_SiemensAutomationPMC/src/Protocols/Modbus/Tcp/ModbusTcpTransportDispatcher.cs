@@ -162,6 +162,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
           }
           WORKER_THREAD_PROCESS_REQUESTS = null;
 
+          TIMER50_MILLI_SECONDS.Stop();
+          TIMER50_MILLI_SECONDS.Dispose();
+
           if (NETWORK != null) {
             NETWORK.Dispose();
           }
@@ -305,10 +308,6 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
           ushort pduLength;
           lock (OPEN_REQUESTS) {
             validTransactionId = OPEN_REQUESTS.ContainsKey(transactionId);
-            if (!validTransactionId) {
-              transactionId++;
-              validTransactionId = OPEN_REQUESTS.ContainsKey(transactionId);
-            }
           }
           if (!validTransactionId) {
             if (logger.IsDebugEnabled) logger.Debug("Transport: ParseADU: Invalid TransactionId: ");
