@@ -34,6 +34,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
             int bytesReady;
             lock (readBufferLock)
             {
+                // Reset before checking so a signal for data arriving after the check is kept.
+                waitOnRead.Reset();
                 bytesReady = BytesAvailable();
             }
 
@@ -42,12 +44,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
             int numberOfRetries = reqBytes + 1;
             while ((bytesReady < reqBytes) && (numberOfRetries-- > 0))
             {
-                // Reset before waiting so an older signal does not end this wait early.
-                waitOnRead.Reset();
                 if (waitOnRead.WaitOne(readTimeout, false))
                 {
                     lock (readBufferLock)
                     {
+                        waitOnRead.Reset();
                         bytesReady = BytesAvailable();
                     }
                 }
