@@ -276,8 +276,12 @@ namespace Siemens.Automation.PMC.Protocols.Profibus
                 var reqRead = new ProfibusReadRequest(m_CommunicationRefference, m_TransactionIdCounter.GetNextId(), SLOT, startAddress.DataSet.ToString(CultureInfo.InvariantCulture));
                 m_RequestDispatcher.BeginRequest(reqRead);
                 m_RequestDispatcher.EndRequest(reqRead);
-                // The success of this read is not checked. A failed read leaves whatever
-                // ResponseData holds as the base for the splice.
+                // A failed read ends the call before anything is spliced or written.
+                if (!reqRead.Success)
+                {
+                    EvaluateError(reqRead);
+                    return new ProfibusResponse<ushort[]>();
+                }
                 originalContent = reqRead.ResponseData;
             }
 
@@ -348,6 +352,7 @@ namespace Siemens.Automation.PMC.Protocols.Profibus
                 originalContent = GetWriteRequest(originalContent, variable);
             ProfibusWriteRequest req = new ProfibusWriteRequest(m_CommunicationRefference, m_TransactionIdCounter.GetNextId(), SLOT, firstAddress.DataSet.ToString(), originalContent);
             state = CallStateEnum.Finished;
+            int previousWaitTimeAfterWrite = Step7RequestDispatcher.WaitTimeAfterWrite;
             // Writes, waits, and then reads the dataset back to verify it, for at most 4 attempts.
             // The pause before the next check grows from 100 to 200, 400 and then 12000 ms, so a
             // failed sequence can block for over 12 seconds.
@@ -373,6 +378,7 @@ namespace Siemens.Automation.PMC.Protocols.Profibus
                     Step7RequestDispatcher.WaitTimeAfterWrite = sleepMiliSecondsBetween;
                 }
             } while (repeat && state == CallStateEnum.Finished);
+            Step7RequestDispatcher.WaitTimeAfterWrite = previousWaitTimeAfterWrite;
             // The result only reflects whether the last write request went through, not whether
             // the values were verified.
             if (req.Success)
