@@ -272,6 +272,9 @@ public class S7DosRequestDispatcher : ProfibusRequestDispatcher, IDisposable {
                     break;
                 }
             }
+            catch (Exception) {
+                break;
+            }
             if (!repeat) {
                 break;
             }
@@ -285,7 +288,7 @@ public class S7DosRequestDispatcher : ProfibusRequestDispatcher, IDisposable {
         
         request.Success = SendRequest(() => {
                 // SlotNr and DatasetNumber are strings; byte.Parse throws on text outside 0-255,
-                // which SendRequest does not catch.
+                // which SendRequest catches and reports as a failed request.
                 m_S7DosConnection.WriteDataSet(byte.Parse(request.SlotNr), byte.Parse(request.DatasetNumber), request.DataToWrite);
             }, request);
     }
