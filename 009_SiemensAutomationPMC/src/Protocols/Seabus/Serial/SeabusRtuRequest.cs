@@ -103,6 +103,7 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                 {
                     this.operationResult = new ModbusResponse(CallStateEnum.NetworkBroken);
                 }
+                this.network.DataAvailableEvent -= this.network_DataAvailableEvent;
                 this.completed = true;
                 // Marks this request as needing no reply so the following request does not read
                 // data meant for this one.
@@ -120,12 +121,13 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                 {
                     this.operationResult = new ModbusResponse(CallStateEnum.Timeout);
                 }
+                this.network.DataAvailableEvent -= this.network_DataAvailableEvent;
                 this.completed = true;
                 this.waitHandle.Set();
+                return;
             }
 
-            // This checks the request, not the field, so after a send timeout the code still goes
-            // on and waits for data.
+            // This checks the request, not the field; a send timeout has already returned above.
             if (request.NoResponse)
             {
                 if (logger.IsDebugEnabled)
@@ -153,6 +155,7 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
             {
                 logger.Debug("Request timeout on receive.");
             }
+            this.network.DataAvailableEvent -= this.network_DataAvailableEvent;
 
             lock (this.operationResult)
             {
@@ -316,6 +319,7 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                 catch (TimeoutException)
                 {
                     recurse = false;
+                    RejectAndConfirm(CallStateEnum.Timeout);
                     if (logger.IsDebugEnabled)
                     {
                         StringBuilder sb = new StringBuilder();
@@ -345,6 +349,10 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                             this.readPosition = 0;
                             network.Seek(vorlauf, SeekOrigin.Current);
                         }
+                        else
+                        {
+                            this.readPosition = 0;
+                        }
                     }
                 }
             } while (recurse && !this.streamClosed);
@@ -354,6 +362,10 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                 if (logger.IsDebugEnabled)
                 {
                     logger.Debug("ParseADU: stream closed.");
+                }
+                if (!this.completed)
+                {
+                    RejectAndConfirm(CallStateEnum.NetworkBroken);
                 }
             }
 
