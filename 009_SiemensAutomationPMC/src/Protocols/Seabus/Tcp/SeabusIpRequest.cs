@@ -19,6 +19,8 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
 
         private readonly ManualResetEvent waitHandle;
         private bool completed;
+        private readonly object receiveLock = new object();
+        private bool received;
 
         private readonly WriteThroughStream ipNetwork;
         private readonly IModbusRequest request;
@@ -116,6 +118,7 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
                 }
                 completed = true;
                 waitHandle.Set();
+                return;
             }
 
             if (request.NoResponse)
@@ -143,11 +146,15 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
 
         public void Receive()
         {
-            lock (operationResult)
+            lock (receiveLock)
             {
-                // Parses the reply straight from the network stream. Completion is signalled
-                // separately through Confirm.
-                operationResult = request.Parse(ipNetwork);
+                lock (operationResult)
+                {
+                    // Parses the reply straight from the network stream. Completion is signalled
+                    // separately through Confirm.
+                    operationResult = request.Parse(ipNetwork);
+                }
+                received = true;
             }
         }
 
@@ -181,17 +188,20 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
         {
             // Aborting is ignored once the request has completed, so a late timer tick cannot
             // overwrite a result.
-            if (!completed)
+            lock (receiveLock)
             {
-                if (logger.IsDebugEnabled)
+                if (!completed && !received)
                 {
-                    logger.Debug("Receive Aborted for transaction: " + TransactionId);
+                    if (logger.IsDebugEnabled)
+                    {
+                        logger.Debug("Receive Aborted for transaction: " + TransactionId);
+                    }
+                    lock (operationResult)
+                    {
+                        operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
+                    }
+                    Confirm();
                 }
-                lock (operationResult)
-                {
-                    operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
-                }
-                Confirm();
             }
         }
 
