@@ -223,6 +223,9 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
 
                     WORKER_THREAD_PROCESS_REQUESTS = null;
 
+                    TIMER50_MILLI_SECONDS.Stop();
+                    TIMER50_MILLI_SECONDS.Dispose();
+
                     if (NETWORK != null)
                     {
                         // The stream is disposed only after both threads are stopped, so neither
@@ -398,13 +401,12 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
                     {
                         // Header rejected or stream closed: nextADU stays true, so the seek below
                         // resyncs unless the stream is closed.
-                        break;
+                        goto Resync;
                     }
 
                     lock (OPEN_REQUESTS)
                     {
-                        // A reply whose id has no open request is dropped the same way as a bad
-                        // header.
+                        // A reply whose id has no open request is dropped.
                         if (!OPEN_REQUESTS.ContainsKey(transactionId))
                         {
                             if (logger.IsDebugEnabled)
@@ -444,6 +446,8 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
                             {
                                 // load finished, confirm
                                 seabusIpRequest.Confirm();
+                                // another reply may already be waiting on the stream
+                                DATA_AVAILABLE.Set();
                                 lock (OPEN_REQUESTS)
                                 {
                                     OPEN_REQUESTS.Remove(seabusIpRequest.TransactionId);
@@ -506,6 +510,7 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Tcp
                 }
 
                 // flush what we can, seek to end of the ADU bytes on stream - we can no longer trust what's in the read buffer
+            Resync:
                 if (nextADU && !STREAM_CLOSED)
                 {
                     // Moves the stream back to one byte after the start of the rejected frame, so
