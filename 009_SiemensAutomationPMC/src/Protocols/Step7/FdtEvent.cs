@@ -132,7 +132,7 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                     {
                         // An abort signals without storing a reply, so this can be the previous
                         // reply or null.
-                        if (m_ResponseXml.TransactionId == transactionId)
+                        if (m_ResponseXml != null && m_ResponseXml.TransactionId == transactionId)
                         {
                             m_ResponseReceivedEvent.Reset();
                             return true;
