@@ -63,9 +63,9 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                         new XElement("WriteRequest",
                             new XAttribute("slot", slot),
                             new XAttribute("index", index),
-                            new XAttribute("communicationReference", communicationReferenceString)),
-                        new XElement(nsFdt + "CommunicationData",
-                            new XAttribute("byteArray", data)))).ToString();
+                            new XAttribute("communicationReference", communicationReferenceString),
+                            new XElement(nsFdt + "CommunicationData",
+                                new XAttribute("byteArray", data))))).ToString();
         }
     }
 }
