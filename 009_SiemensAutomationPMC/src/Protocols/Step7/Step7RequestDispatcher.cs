@@ -58,8 +58,8 @@ namespace Siemens.Automation.PMC.Protocols.Step7
         private readonly object lockObj = new object();
 
         /// <summary>
-        /// Never reset in the shown code, so the extra pause keeps growing for the whole life of
-        /// the dispatcher.
+        /// Reset at the start of each request, so the extra pause grows only across the retries
+        /// of one request.
         /// </summary>
         private int m_SWaitTime = 0;
 
@@ -250,6 +250,7 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                 if (!timedOut && request != null)
                 {
                     request.Success = false;
+                    m_SWaitTime = 0;
 
                     // When not connected, only a connect request is sent. Any other request
                     // completes at once with Success false.
@@ -260,6 +261,7 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                     }
 
                     bool repeat;
+                    bool transactionResult;
                     // Up to 6 tries in all. Only error code "80c200" from a reply triggers a
                     // retry. Any other error ends the loop.
                     int repeatCount = 5;
@@ -267,7 +269,7 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                     {
                         repeat = false;
 
-                        bool transactionResult = true;
+                        transactionResult = true;
                         switch (request.RequestType)
                         {
                             case RequestType.Transaction_Read:
@@ -309,10 +311,10 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                         }
 
                         // transactionResult false means the send itself failed, so no reply is
-                        // awaited and the state of the previous reply is still what gets checked.
+                        // awaited and the error set during the send is kept.
                         if (!transactionResult || !m_FdtEvent.LastResponseState)
                         {
-                            EvaluateError(request);
+                            if (transactionResult) EvaluateError(request);
                             
                             repeat = (repeatCount-- > 0) &&
                                       request.LastError.ErrorType == ProfibusErrorType.ErrorCode &&
@@ -320,7 +322,7 @@ namespace Siemens.Automation.PMC.Protocols.Step7
 
                             if (repeat)
                             {
-                                if (request.RequestType == RequestType.Transaction_WriteRead)
+                                if (request.RequestType == RequestType.Transaction_WriteRead && transactionResult)
                                 {
                                     // if writeRead repeat read
                                     repeat = RepeatReadRequest(request);
@@ -339,9 +341,9 @@ namespace Siemens.Automation.PMC.Protocols.Step7
 
                     // Checked again after the loop, because a retry that gives up leaves the last
                     // reply failed.
-                    if (!m_FdtEvent.LastResponseState)
+                    if (!transactionResult || !m_FdtEvent.LastResponseState)
                     {
-                        EvaluateError(request);
+                        if (transactionResult) EvaluateError(request);
                         RequestProcessed(request);
                         continue;
                     }
@@ -396,8 +398,8 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                 }
             } while (repeat);
 
-            // repeatCount reaches 0 or below only after every busy retry has been used.
-            return repeatCount <= 0 || request.LastError.ErrorType != ProfibusErrorType.NoError;
+            // Any error left after the last read makes the outer loop try again.
+            return request.LastError.ErrorType != ProfibusErrorType.NoError;
         }
 
         private bool SendReadOrWriteRequest(ProfibusRequest request)
