@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Runtime
             // obviously no channels are polled anymore therefore we can remove this non polling cycle
             if (pollingJobArray.Length == 0 && this.m_ContainingCollection != null)
             {
-                this.m_ContainingCollection.RemoveByKey(this.m_EventPublisher);
+                DoOnCheckout();
             }
 
             return;
