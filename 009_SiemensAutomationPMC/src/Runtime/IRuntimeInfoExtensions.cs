@@ -29,8 +29,8 @@ namespace Siemens.Automation.PMC.Runtime
             // without a polling cycle.
             ChannelValueEventArgs channelValueEventArgs = runtimeInfo.GetChannelValue();
             runtimeInfo.UpdateData(channelValueEventArgs);
-            // A null result from GetChannelValue, as the null object returns, throws here.
-            return channelValueEventArgs.DataTransfer;
+            // A null result from GetChannelValue, as the null object returns, gives NotAvailable here.
+            return channelValueEventArgs?.DataTransfer ?? DataTransfer.NotAvailable;
         }
 
 
