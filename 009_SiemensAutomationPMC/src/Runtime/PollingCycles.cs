@@ -54,17 +54,17 @@ namespace Siemens.Automation.PMC.Runtime
             {
                 // The cycle type needs a public constructor taking (TKey, this collection), or
                 // CreateInstance throws.
-                pollingCycle = (TPollingCycle)Activator.CreateInstance(typeof(TPollingCycle), key, this);
+                var createdCycle = (TPollingCycle)Activator.CreateInstance(typeof(TPollingCycle), key, this);
+                // Two threads may both miss the key; only the stored cycle is used and started,
+                // and every caller gets that same instance.
+                pollingCycle = this.m_PollingCycles.GetOrAdd(key, createdCycle);
+
                 // A cycle created while the runtime is stopped is not started here; it waits for a
                 // later Start.
-                if (Runtime.Running)
+                if (ReferenceEquals(pollingCycle, createdCycle) && Runtime.Running)
                 {
                     pollingCycle.Start();
                 }
-
-                // Two threads may both miss the key; the loser's cycle is started but not stored,
-                // and each caller gets its own instance.
-                this.m_PollingCycles.TryAdd(key, pollingCycle);
             }
 
             return pollingCycle;
