@@ -878,7 +878,7 @@ namespace Siemens.Automation.PMC.Runtime
           }
           break;
         case MeasurementFormatType.SnGTimestamp:
-          // Only the Seconds component (0-59) of the returned value is kept.
+          // Seconds is the whole count of seconds since 1970, not a 0-59 component.
           value = TransportValueConverter.TransportValueToSnGTimestamp(data).Seconds;
           break;
 
@@ -1251,13 +1251,17 @@ namespace Siemens.Automation.PMC.Runtime
           {
             var timestampText = UtcToLocal("", lastTimestamp) + "  -  ";
             // Falls back to the entry with key "0" when the value has no entry. If neither exists
-            // the lookup result is null and dereferencing it throws.
+            // the unknown dropdown value text is shown.
             var dropDownListItem = ((IChannel)LastValueEventArgs.Channel).DropDownCollection.FindItemByValueMember(
               Convert.ToUInt16(LastValueEventArgs.Value).ToString(CultureInfo.InvariantCulture)
               );
             if (dropDownListItem == null)
             {
               dropDownListItem = ((IChannel)LastValueEventArgs.Channel).DropDownCollection.FindItemByValueMember("0");
+            }
+            if (dropDownListItem == null)
+            {
+              return timestampText + Properties.Resource.UnknownDropDownValueText;
             }
             return timestampText + dropDownListItem.DisplayMember;
           }
