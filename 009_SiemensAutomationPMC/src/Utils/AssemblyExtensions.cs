@@ -8,8 +8,7 @@ using System.Resources;
 namespace Siemens.Automation.PMC.Utils
 {
     /// <summary>
-    /// Reads assembly attributes; a missing attribute gives an empty string or a configured
-    /// fallback.
+    /// Reads assembly attributes; a missing attribute gives an empty string.
     /// </summary>
     public static class AssemblyExtensions
     {
@@ -41,9 +40,8 @@ namespace Siemens.Automation.PMC.Utils
             {
                 return attribute.Version;
             }
-            // Without the attribute the value comes from the "DefaultIP" app setting, which is
-            // null when that key is absent.
-            return ConfigurationManager.AppSettings["DefaultIP"];
+            // Without the attribute the value is an empty string.
+            return "";
         }
 
         public static string GetAssemblyInformationalVersion(this Assembly assembly)
@@ -53,8 +51,8 @@ namespace Siemens.Automation.PMC.Utils
             {
                 return attribute.InformationalVersion;
             }
-            // Same "DefaultIP" fallback as the file version, null when the key is absent.
-            return ConfigurationManager.AppSettings["DefaultIP"];
+            // Same empty-string fallback as the file version.
+            return "";
         }
 
         public static string GetAssemblyProduct(this Assembly assembly)
