@@ -50,13 +50,13 @@ namespace Siemens.Automation.PMC.Utils
             StringBuilder id = new StringBuilder();
 
             id.Append("Offset: ");
-            // Without adjustment rules the id stops here and holds no offset, so every rule-less
-            // offset yields the same id and can hit the same cached zone.
-            id.Append("UTC" + (offset >= new TimeSpan(0) ? "+" : ""));
+            // Without adjustment rules the id stops here, after the offset, so each rule-less
+            // offset yields its own id.
+            id.Append("UTC" + (offset >= new TimeSpan(0) ? "+" : "") + offset);
 
             if (adjustmentRules != null)
             {
-                id.Append(offset + "|");
+                id.Append("|");
 
                 int i = 0;
                 foreach (TimeZoneInfo.AdjustmentRule rule in adjustmentRules)
