@@ -25,10 +25,9 @@ namespace Siemens.Automation.PMC.Utils
                 if (!match.Value.StartsWith("fn:"))
                 {
                     var value = valueProvider.GetValue(match.Value);
-                    // Invariant culture keeps '.' as the decimal point that XPath expects; a plain
-                    // Replace also hits every other occurrence of the text, including inside
-                    // longer names.
-                    xpathExpression = xpathExpression.Replace(match.Value, value.ToString(CultureInfo.InvariantCulture));
+                    // Invariant culture keeps '.' as the decimal point that XPath expects; only
+                    // whole names are replaced, never text inside longer names.
+                    xpathExpression = Regex.Replace(xpathExpression, @"(?<![a-zA-Z_:0-9])" + Regex.Escape(match.Value) + @"(?![a-zA-Z_:0-9])", value.ToString(CultureInfo.InvariantCulture).Replace("$", "$$"));
                 }
             }
             xpathExpression = xpathExpression.Replace("fn:", "");
