@@ -16,12 +16,15 @@ namespace Siemens.Automation.PMC.Utils
         {
             var xpathExpression = expression;
             var regexVariable = new Regex("[a-zA-Z_][a-zA-Z_?:0-9]+");
+            var offset = 0;
             foreach (Match match in regexVariable.Matches(expression))
             {
                 if (!match.Value.StartsWith("fn:") &&! match.Value.StartsWith("or"))
                 {
                     var value = valueProvider.GetValue(match.Value);
-                    xpathExpression = xpathExpression.Replace(match.Value, value.ToString(CultureInfo.InvariantCulture));
+                    var text = value.ToString(CultureInfo.InvariantCulture);
+                    xpathExpression = xpathExpression.Substring(0, match.Index + offset) + text + xpathExpression.Substring(match.Index + offset + match.Length);
+                    offset += text.Length - match.Length;
                 }
             }
             // Only "fn:(" is removed, together with its bracket.
@@ -88,6 +91,7 @@ namespace Siemens.Automation.PMC.Utils
                         elsePos = pos;
                         continue;
                     }
+                    pos++;
                     continue;
                 }
 
@@ -110,8 +114,9 @@ namespace Siemens.Automation.PMC.Utils
 			if (expression.TrimStart().StartsWith("?"))
             {
                 expression = expression.Substring(1);
-                // Every trailing ')' is trimmed, including one that belongs to the false branch.
-                expression = expression.TrimEnd(")".ToCharArray());
+                // Trailing ')' are trimmed only while they have no matching '('.
+                while (expression.EndsWith(")") && expression.Split(')').Length > expression.Split('(').Length)
+                    expression = expression.Substring(0, expression.Length - 1);
                 // The condition must sit in one pair of brackets with no inner ')', and the true
                 // part cannot contain ':'.
                 Regex regex = new Regex(@"^\s*(?<condition>\x28[^\x29)]+\s*\x29)\s*(?<trueexp>[^:]+):\s*(?<falseexp>.*)");
