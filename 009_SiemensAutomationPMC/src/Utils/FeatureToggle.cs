@@ -202,6 +202,7 @@ namespace Siemens.Automation.PMC.Utils
 				new FeatureAction("SaveParameterSet", "Save the actual parameters to file", null),
 				new FeatureCategory("EnableDevicesModules", "Enable devices...")
 					.Add(new Feature("Enable3WL10ProfibusModule", "Enable 3WL10 Profibus Module", ""))
+					.Add(new Feature("Enable3VA27", "Enable 3VA2 3VA7", ""))
 					.Add(new Feature("Enable3VA37", "Enable 3VA3 3VA7", ""))
 					.Add(new Feature("EnableCDC", "Enable CDC", ""))
 					.Add(new Feature("EnableAUXCOM", "Enable AUXCOM", ""))
