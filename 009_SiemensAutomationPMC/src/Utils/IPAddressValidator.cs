@@ -90,8 +90,12 @@ namespace Siemens.Automation.PMC.Utils
             {
                 if (ipAddress != null && ipAddress.Value.ToString().Split('.')[0].Length <= 3)//First Octet cannot be 000
                 {
-                    // Parse throws on bad text here; it is not caught.
-                    var ip = IPAddress.Parse(ipAddress.Value.ToString());
+                    // Text that does not parse makes the scan range invalid.
+                    IPAddress ip;
+                    if (!IPAddress.TryParse(ipAddress.Value.ToString(), out ip))
+                    {
+                        return false;
+                    }
                     var defaultVal = IPAddress.Parse(defaultIp);
                     if (ip.ToString() != defaultVal.ToString() && ip.GetAddressBytes()[0] <= 0)//if it is 0 i.e,scan range is not valid
                     {
