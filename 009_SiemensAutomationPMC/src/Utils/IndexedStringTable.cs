@@ -105,7 +105,7 @@ namespace Siemens.Automation.PMC.Utils
 
         private void UpdateIndex(string[] newDataLine)
         {
-            if (!IsIndexDefined || (newDataLine == null) || !HasValidIndexedColumn(newDataLine))
+            if (!IsIndexDefined || (newDataLine == null) || !HasValidIndexedColumn(newDataLine) || newDataLine[m_IndexedColumn] == null)
             {
                 return;
             }
@@ -125,13 +125,13 @@ namespace Siemens.Automation.PMC.Utils
             {
                 return;
             }
-            // Clearing the key leaves the old key in the index, still pointing at this row.
+            // Clearing the key drops the old key from the index and adds no new one.
+            if (oldValue != null) m_Indexer.Remove(oldValue);
             if (newValue == "")
             {
                 return;
             }
 
-            m_Indexer.Remove(oldValue);
             m_Indexer[newValue] = dataLine;
         }
 
