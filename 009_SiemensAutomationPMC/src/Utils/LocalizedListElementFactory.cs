@@ -47,8 +47,8 @@ namespace Siemens.Automation.PMC.Utils
                 return new LocalizedListElement(Macro.Expand(localizedName), listItem);
             }
             // try to update resourceset in case of a firmware upgrade with new translations
-            InitializeResourceSet(m_TypeId, m_CultureInfo);
-            // The set is not replaced by the reload above, so this second lookup uses the same set
+            m_ResourceSet = InitializeResourceSet(m_TypeId, m_CultureInfo);
+            // The set is replaced by the reload above, so this second lookup uses the refreshed set
             // with the qualified key.
             localizedName = m_ResourceSet.GetString(ResourceNameFactory.Create(listItem.Name, m_TypeId));
             if (localizedName != null)
