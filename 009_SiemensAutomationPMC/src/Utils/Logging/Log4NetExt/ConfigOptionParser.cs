@@ -39,12 +39,12 @@ namespace Siemens.Automation.PMC.Utils.Logging.Log4NetExt {
 				int confSymbolPos = source.IndexOf(ESCAPE_CHAR, pos);
 				// A lone trailing '%' is copied literally.
 				if (confSymbolPos < 0 || confSymbolPos == source.Length - 1) {
-					formatted.Append(source, pos, source.Length - pos);
+					AppendEscaped(formatted, source, pos, source.Length - pos);
 					pos = source.Length;
 					break;
 				}
 
-				formatted.Append(source, pos, confSymbolPos - pos);
+				AppendEscaped(formatted, source, pos, confSymbolPos - pos);
 
 				// "%%" collapses to one literal '%'.
 				if (source[confSymbolPos + 1] == ESCAPE_CHAR) {
@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Utils.Logging.Log4NetExt {
 							} else {
 								// If the processor cannot be created, the consumed source text
 								// from pos onward is copied instead.
-								formatted.Append(source, pos, confSymbolPos - pos - 1);
+								AppendEscaped(formatted, source, pos, confSymbolPos - pos - 1);
 							}
 							pos = confSymbolPos;
 							matched = true;
@@ -115,8 +115,8 @@ namespace Siemens.Automation.PMC.Utils.Logging.Log4NetExt {
 			}
 
 			using (StringWriter writer = new StringWriter()) {
-				// Literal braces in the source are not escaped, so a '{' or '}' outside a symbol
-				// breaks this composite formatting.
+				// Literal braces in the source are doubled when copied, so only the placeholders
+				// are expanded by this composite formatting.
 				writer.Write(formatted.ToString(), processorList.ToArray());
 				return writer.GetStringBuilder().ToString();
 			}
@@ -162,6 +162,13 @@ namespace Siemens.Automation.PMC.Utils.Logging.Log4NetExt {
 
 				return yStr.Length.CompareTo(xStr.Length);
 			}
+		}
+
+		/// <summary>
+		/// Appends a part of the source with braces doubled for composite formatting
+		/// </summary>
+		private static void AppendEscaped(StringBuilder sb, string s, int start, int count) {
+			sb.Append(s.Substring(start, count).Replace("{", "{{").Replace("}", "}}"));
 		}
 
 		private const char ESCAPE_CHAR = '%';
