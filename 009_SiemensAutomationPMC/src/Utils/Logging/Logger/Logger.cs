@@ -56,9 +56,13 @@ namespace Siemens.Automation.PMC.Utils.Logging.Logger {
 			while (true){
 			if (s_writeToFile) {
 				lock (s_Lock) {
+					// Clears the dump request before each pass so one request triggers one dump.
+					s_writeToFile = false;
+					BufferType writeOnlyBufferType = s_writeOnlyBufferType;
+					s_writeOnlyBufferType = BufferType.None;
 					List<Task> tList = new List<Task>();
 					// With None selected, all buffers dump; otherwise only the chosen category.
-					foreach (LogBuffer logBuffer in s_LogBuffers.Where(x => BufferType.Equals(s_writeOnlyBufferType, BufferType.None) || BufferType.Equals(x.Type, s_writeOnlyBufferType))) {
+					foreach (LogBuffer logBuffer in s_LogBuffers.Where(x => BufferType.Equals(writeOnlyBufferType, BufferType.None) || BufferType.Equals(x.Type, writeOnlyBufferType))) {
 						logBuffer.Dump();
 						tList.Add(logBuffer.Task);
 					}
@@ -79,9 +83,6 @@ namespace Siemens.Automation.PMC.Utils.Logging.Logger {
 					}
 					break;
 				}
-				// Clears the dump request after each pass so one request triggers one dump.
-				s_writeOnlyBufferType = BufferType.None;
-				s_writeToFile = false;
 				RemoveFinishedBuffers();
 				MoveToCommonLogFile();
 
@@ -91,6 +92,13 @@ namespace Siemens.Automation.PMC.Utils.Logging.Logger {
 					// The pipe thread blocks until a client connects, so it is waited on for at
 					// most 15 seconds.
 					if (!waitForProcess.Join(15000)) {
+						// A local client connection releases the pipe wait, which Abort cannot interrupt.
+						try {
+							using (NamedPipeClientStream releasePipe = new NamedPipeClientStream(".", "PowerConfigDumpDir", PipeDirection.In)) {
+								releasePipe.Connect(0);
+							}
+						} catch (Exception) {
+						}
 						//Abort thread if waited for 15 sek.
 						waitForProcess.Abort();
 					}
@@ -127,14 +135,19 @@ namespace Siemens.Automation.PMC.Utils.Logging.Logger {
 
 		private static void RemoveFinishedBuffers() {
 			if (s_LogBuffers != null && s_LogBuffers.Count > 0) {
-				foreach (LogBuffer logBuffer in s_LogBuffers.Where(x => x.Finished)) {
-					try {
-						// Take removes whichever item comes first, not necessarily logBuffer; the
-						// buffer's token cancels the wait.
-						s_LogBuffers.Take(logBuffer.CancellationToken);
-					} catch (Exception e) {
-						Logger.AddLogEntry(string.Format("{0} Exception occured." + e.Message, MethodInfo.GetCurrentMethod().DeclaringType), BufferType.InnerException, "");
-						Logger.Dump(BufferType.InnerException);
+				lock (s_Lock) {
+					int count = s_LogBuffers.Count;
+					for (int i = 0; i < count; i++) {
+						LogBuffer logBuffer;
+						try {
+							// Each buffer is taken once; unfinished ones are added back in order.
+							if (s_LogBuffers.TryTake(out logBuffer) && !logBuffer.Finished) {
+								s_LogBuffers.Add(logBuffer);
+							}
+						} catch (Exception e) {
+							Logger.AddLogEntry(string.Format("{0} Exception occured." + e.Message, MethodInfo.GetCurrentMethod().DeclaringType), BufferType.InnerException, "");
+							Logger.Dump(BufferType.InnerException);
+						}
 					}
 				}
 			}
