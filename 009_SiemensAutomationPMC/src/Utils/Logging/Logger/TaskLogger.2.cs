@@ -75,7 +75,7 @@ namespace Siemens.Automation.PMC.Utils.Logging.Logger
         private T DoWork()
         {
             T retVal = this.m_Function();
-            Logger.AddLogEntry(string.Format("Thread {0} has ended.", this.m_Task.Id), BufferType.Thread, this.m_Caller);
+            Logger.AddLogEntry(string.Format("Thread {0} has ended.", Task.CurrentId), BufferType.Thread, this.m_Caller);
             return retVal;
         }
 
