@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Net;
@@ -12,8 +13,7 @@ namespace Siemens.Automation.PMC.Utils.Network {
 
 		/// <summary>
 		/// Returns the first IPv4 address of the host, or an empty string when the name cannot be
-		/// resolved; IPv6-only hosts make First throw an InvalidOperationException, which is not
-		/// caught here.
+		/// resolved or has no IPv4 address.
 		/// </summary>
 		public string ResolveByName(string name) {
 			try {
@@ -24,6 +24,9 @@ namespace Siemens.Automation.PMC.Utils.Network {
 					.ToString();
 			} catch (SocketException e){
 				s_Logger.WarnFormat("Unknown DNS name \"{0}\", error: {1}", name, e.Message);
+				return "";
+			} catch (InvalidOperationException) {
+				s_Logger.WarnFormat("No IPv4 address for DNS name \"{0}\"", name);
 				return "";
 			}
 		}
@@ -40,6 +43,9 @@ namespace Siemens.Automation.PMC.Utils.Network {
 					});
 			} catch (SocketException e) {
 				s_Logger.WarnFormat("Unknown DNS name \"{0}\", error: {1}", name, e.Message);
+				return IPAddress.None;
+			} catch (InvalidOperationException) {
+				s_Logger.WarnFormat("No IPv4 address for DNS name \"{0}\"", name);
 				return IPAddress.None;
 			}
 		}
