@@ -36,7 +36,7 @@ namespace Siemens.Automation.PMC.Utils.Network {
 		public override string ToString() {
 			StringBuilder builder = new StringBuilder(this.Name);
 			foreach (IPAddress address in this.IpV4Adresses) {
-				builder.Append(address);
+				builder.Append(", ").Append(address);
 			}
 			return builder.ToString();
 		}
