@@ -55,9 +55,9 @@ namespace Siemens.Automation.PMC.Utils
 
         public PmcVersion(char codeletter, byte function, byte revision, byte servicePack)
         {
-            // The stored bytes are taken modulo 255, so a field of 255 is kept as 255 but shows as
-            // 0 in the strings built from data.
-            this.data = new byte[] { (byte)codeletter, (byte)(function % 255), (byte)(revision % 255), (byte)(servicePack % 255) };
+            // The stored bytes hold the same values as the public fields, so the strings built from
+            // data match them.
+            this.data = new byte[] { (byte)codeletter, function, revision, servicePack };
             this.Codeletter = codeletter;
             this.Function = function;
             this.Revision = revision;
@@ -283,10 +283,13 @@ namespace Siemens.Automation.PMC.Utils
             byte[] bytes = ConvertFromRegisterValuesToBytes(versionValues);
             var buffer = new StringBuilder("");
             buffer.Append((char) bytes[0]);
-            for (int i = 1; i < bytes.Length - 1; i++)
+            for (int i = 1; i < bytes.Length; i++)
             {
                 buffer.Append(bytes[i].ToString("D2"));
-                if (i == 4)
+                if (i == bytes.Length - 1)
+                {
+                }
+                else if (i == 4)
                 {
                     buffer.Append("_");
                 }
