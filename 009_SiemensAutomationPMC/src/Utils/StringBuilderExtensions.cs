@@ -19,10 +19,10 @@ namespace Siemens.Automation.PMC.Utils
             for (int i = 0; i < lines.Length - 1; i++)
             {
                 // Double quotes are escaped so the output can be pasted as a C# literal;
-                // backslashes are left as they are.
-                debugBuilder.AppendLine("    .AppendLine(\"" + lines[i].Replace("\"", "\\\"") + "\")");
+                // backslashes are escaped as well.
+                debugBuilder.AppendLine("    .AppendLine(\"" + lines[i].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\")");
             }
-            debugBuilder.AppendLine("    .Append(\"" + lines[lines.Length - 1].Replace("\"", "\\\"") + "\");");
+            debugBuilder.AppendLine("    .Append(\"" + lines[lines.Length - 1].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\");");
             return debugBuilder.ToString();
         }
     }
