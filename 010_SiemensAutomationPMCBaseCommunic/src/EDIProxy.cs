@@ -309,6 +309,7 @@ namespace Siemens.Automation.PMC.Base.Communication
         private void ConfigureLog4Net()
         {
             bool configured = false;
+            Exception configError = null;
             string AssemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Looks for "<assembly file>.config" beside this assembly, e.g. X.dll.config, not the
             // host executable's config file.
@@ -323,11 +324,10 @@ namespace Siemens.Automation.PMC.Base.Communication
                     Doc.XmlResolver = null;
                     Doc.Load(ConfigFilePath);
                     XmlElement Log4NetSectionNode = Doc.DocumentElement["log4net"];
-                    // Every child of the log4net element is cast to XmlElement. A comment or text
-                    // node there throws, the catch below clears the flag and the default file
-                    // logging is used instead. A missing log4net element throws as well and has
-                    // the same result.
-                    foreach (XmlElement AppenderNode in Log4NetSectionNode.ChildNodes)
+                    // Only element children of the log4net element are visited; comments and text
+                    // nodes are skipped. A missing log4net element throws, the catch below clears
+                    // the flag and the default file logging is used instead.
+                    foreach (XmlElement AppenderNode in Log4NetSectionNode.SelectNodes("*"))
                     {
                         if (AppenderNode.Name.ToLower() != "appender")
                         {
@@ -340,7 +340,7 @@ namespace Siemens.Automation.PMC.Base.Communication
                             {
                                 XmlElement FileNode = null;
                                 XmlElement ApplicationSeparateFileNode = null;
-                                foreach (XmlElement LogNode in AppenderNode.ChildNodes)
+                                foreach (XmlElement LogNode in AppenderNode.SelectNodes("*"))
                                 {
                                     if (LogNode.Name.ToLower() == "file")
                                     {
@@ -393,9 +393,10 @@ namespace Siemens.Automation.PMC.Base.Communication
                     }
                     log4net.Config.XmlConfigurator.Configure(Log4NetSectionNode);
                 }
-                catch
+                catch (Exception ex)
                 {
                     configured = false;
+                    configError = ex;
                 }
             }
             if (!configured)
@@ -419,7 +420,14 @@ namespace Siemens.Automation.PMC.Base.Communication
                 log4net.Config.BasicConfigurator.Configure(RollingFileAppender);
                 // Logged after BasicConfigurator has run, so the warning goes to the new fallback
                 // file.
-                logger.Warn("No config file for log4net found");
+                if (configError != null)
+                {
+                    logger.Warn("Config file for log4net could not be applied: " + ConfigFilePath, configError);
+                }
+                else
+                {
+                    logger.Warn("No config file for log4net found");
+                }
             }
         }
 
@@ -470,8 +478,8 @@ namespace Siemens.Automation.PMC.Base.Communication
         }
 
         /// <summary>
-        /// Only drops references. Timers, the alive thread and the AppDomain hooks keep running,
-        /// and methods that use the cleared list or dictionary throw afterwards.
+        /// Only drops references and stops the alive check. Timers and the AppDomain hooks keep
+        /// running, and methods that use the cleared list or dictionary throw afterwards.
         /// </summary>
         public void Dispose()
         {
@@ -485,6 +493,7 @@ namespace Siemens.Automation.PMC.Base.Communication
             }
             if (this.serverLibrary != null)
             {
+                this.serverLibrary.AliveCheckRunning = false;
                 this.serverLibrary = null;
             }
         }
