@@ -284,7 +284,8 @@ namespace Siemens.Automation.PMC.Base.Communication
             if (removeChannel)
             {
                 IChannel channel = GetExistingChannel(serverInformation.Protocol);
-				ChannelServices.UnregisterChannel(channel);
+                if (channel != null)
+				    ChannelServices.UnregisterChannel(channel);
             }
 
             if (forcedestroy && sessionListener != null)
@@ -367,6 +368,8 @@ namespace Siemens.Automation.PMC.Base.Communication
             if (!isLoggingIn)
             {
                 isLoggingIn = true;
+                try
+                {
                 if (serverConnector.Session != null && !login && !isLoggedOut)
                 {
                     isLoggedOut = true;
@@ -400,7 +403,11 @@ namespace Siemens.Automation.PMC.Base.Communication
                     else
                         result = serverConnector.Session.Login(userName, password);
                 }
-                isLoggingIn = false;
+                }
+                finally
+                {
+                    isLoggingIn = false;
+                }
 
                 if (result)
                 {
@@ -445,9 +452,10 @@ namespace Siemens.Automation.PMC.Base.Communication
         /// <param name="o"></param>
         private void OnConnectionTimer(object o)
         {
-            if (reconnectionTimer != null)
+            System.Threading.Timer timer = reconnectionTimer;
+            if (timer != null)
             {
-                reconnectionTimer.Change(-1, -1);
+                timer.Change(-1, -1);
                 connecting = true;
                 connected = false;
 
@@ -504,9 +512,11 @@ namespace Siemens.Automation.PMC.Base.Communication
                         waitTime = 60 * 1000;
                     else
                         waitTime = 300 * 1000;
-                    reconnectionTimer.Change(waitTime, -1);
+                    timer.Change(waitTime, -1);
                     failedConnectionCount++;
                 }
+                else
+                    connecting = false;
             }
         }
 
@@ -594,6 +604,14 @@ namespace Siemens.Automation.PMC.Base.Communication
                         port++;
                     else
                         throw se;
+                }
+                catch (System.Runtime.Remoting.RemotingException)
+                {
+                    // Only a channel that could not be created (port name in use) moves on to the next port.
+                    if (serverInformation.Protocol == ServerProtocolEnum.IPC && channel == null)
+                        port++;
+                    else
+                        throw;
                 }
             }
 
