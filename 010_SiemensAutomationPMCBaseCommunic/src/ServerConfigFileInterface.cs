@@ -237,19 +237,29 @@ namespace Siemens.Automation.PMC.Base.Communication
         /// Loads the configuration file and creates an xml document for read/write access to the configuration file.
         /// </summary>
         /// <param name="createNew">Requests a new configuration file; the value is not evaluated.</param>
-        /// <returns>The new XmlDocument, or <b>null</b> if the configuration file does not exist.</returns>
+        /// <returns>The new XmlDocument, or <b>null</b> if the configuration file does not exist or is not valid XML.</returns>
         private static XmlDocument LoadConfigDocument(bool createNew)
         {
             XmlDocument doc = null;
             string fileName = GetConfigFilePath();
-            // A missing file returns null instead of throwing; a malformed file still throws from
-            // Load.
+            // A missing or malformed file returns null instead of throwing.
             if (File.Exists(fileName))
             {
                 doc = new XmlDocument();
                 // With no resolver, external DTDs and entities in the file are never fetched.
                 doc.XmlResolver = null;
-                doc.Load(ServerConfigFileInterface.GetConfigFilePath());
+                try
+                {
+                    doc.Load(ServerConfigFileInterface.GetConfigFilePath());
+                }
+                catch (XmlException)
+                {
+                    if (logger.IsErrorEnabled)
+                    {
+                        logger.Error("Error reading config file for HMI server configuration");
+                    }
+                    doc = null;
+                }
             }
 
             return doc;
