@@ -156,7 +156,10 @@ namespace Siemens.Automation.PMC.Base.Communication
             EDIServer server = new EDIServer(serverInformation);
             // No duplicate check is made, so adding an existing name gives a second entry with
             // that name.
-            this.serverList.Add(server);
+            lock (this.serverList)
+            {
+                this.serverList.Add(server);
+            }
 
             if (addToStore)
             {
@@ -187,7 +190,10 @@ namespace Siemens.Automation.PMC.Base.Communication
             }
             for (int i = 0; i < serversToRemove.Count; ++i )
             {
-                this.serverList.Remove(serversToRemove[i]);
+                lock (this.serverList)
+                {
+                    this.serverList.Remove(serversToRemove[i]);
+                }
 
                 if (removeFromStore)
                 {
@@ -252,9 +258,14 @@ namespace Siemens.Automation.PMC.Base.Communication
                     // be called on a thread that has to survive.
                     Thread.CurrentThread.Abort();
                 }
-                // The list is walked without a lock, so adding or removing servers from another
-                // thread while this runs can throw.
-                foreach (EDIServer hmiServer in this.serverList)
+                // A copy of the list is taken under a lock, so adding or removing servers from
+                // another thread while this runs does not disturb the walk.
+                EDIServer[] servers;
+                lock (this.serverList)
+                {
+                    servers = this.serverList.ToArray();
+                }
+                foreach (EDIServer hmiServer in servers)
                 {
                     if (hmiServer.Connected)
                     {
