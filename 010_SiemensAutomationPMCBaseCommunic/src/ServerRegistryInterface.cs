@@ -90,18 +90,20 @@ namespace Siemens.Automation.PMC.Base.Communication
             {
                 // The registry is written before the in-memory list, so a failed registry write
                 // leaves the list unchanged and returns false.
-                RegistryKey ediServers = GetCreateEdiServersRegistryKey();
+                using (RegistryKey ediServers = GetCreateEdiServersRegistryKey())
                 // CreateSubKey opens an existing key, so adding a name that already exists
                 // overwrites its values, yet the list still gets a second entry.
-                RegistryKey serverKey = ediServers.CreateSubKey(server.Name);
-                // A null value makes SetValue throw, which lands in the catch below and returns
-                // false.
-                serverKey.SetValue(IPADDRESS, server.IPAddress);
-                // Port is written as an int, which the registry stores as a DWORD; the loader
-                // reads it back with Convert.ToInt32.
-                serverKey.SetValue(PORT, server.Port);
-                serverKey.SetValue(PROTOCOL, server.Protocol);
-                serverKey.SetValue(DESCRIPTION, server.Description);
+                using (RegistryKey serverKey = ediServers.CreateSubKey(server.Name))
+                {
+                    // A null value makes SetValue throw, which lands in the catch below and returns
+                    // false.
+                    serverKey.SetValue(IPADDRESS, server.IPAddress);
+                    // Port is written as an int, which the registry stores as a DWORD; the loader
+                    // reads it back with Convert.ToInt32.
+                    serverKey.SetValue(PORT, server.Port);
+                    serverKey.SetValue(PROTOCOL, server.Protocol);
+                    serverKey.SetValue(DESCRIPTION, server.Description);
+                }
                 this.serverList.Add(server);
 
                 retValue = true;
@@ -129,14 +131,16 @@ namespace Siemens.Automation.PMC.Base.Communication
 
             try
             {
-                RegistryKey ediServers = GetCreateEdiServersRegistryKey();
-                // OpenSubKey returns null for an unknown name, so the next line throws and the
+                using (RegistryKey ediServers = GetCreateEdiServersRegistryKey())
+                // OpenSubKey returns null for an unknown name, so the first SetValue throws and the
                 // method returns false without touching the list.
-                RegistryKey serverKey = ediServers.OpenSubKey(server.Name, true);
-                serverKey.SetValue(IPADDRESS, server.IPAddress);
-                serverKey.SetValue(PORT, server.Port);
-                serverKey.SetValue(PROTOCOL, server.Protocol);
-                serverKey.SetValue(DESCRIPTION, server.Description);
+                using (RegistryKey serverKey = ediServers.OpenSubKey(server.Name, true))
+                {
+                    serverKey.SetValue(IPADDRESS, server.IPAddress);
+                    serverKey.SetValue(PORT, server.Port);
+                    serverKey.SetValue(PROTOCOL, server.Protocol);
+                    serverKey.SetValue(DESCRIPTION, server.Description);
+                }
 
                 // Every list entry with the same name gets the new Url and Description.
                 foreach (ServerInformation serverInformation in this.serverList)
@@ -209,13 +213,16 @@ namespace Siemens.Automation.PMC.Base.Communication
                 RegistryKey rootKey = Registry.LocalMachine.OpenSubKey(HMIKEY);
                 if (rootKey != null)
                 {
-                    RegistryKey lastSelectedKey = rootKey.OpenSubKey(LASTSELECTED);
-                    if (lastSelectedKey != null)
+                    using (rootKey)
+                    using (RegistryKey lastSelectedKey = rootKey.OpenSubKey(LASTSELECTED))
                     {
-                        string serverName = (string)lastSelectedKey.GetValue(NAME);
-                        // The name is resolved through the global ServerLibrary, not this store's
-                        // list, so null comes back unless that library already holds the server.
-                        retValue = EDIProxy.Instance.ServerLibrary.GetServer(serverName);
+                        if (lastSelectedKey != null)
+                        {
+                            string serverName = (string)lastSelectedKey.GetValue(NAME);
+                            // The name is resolved through the global ServerLibrary, not this store's
+                            // list, so null comes back unless that library already holds the server.
+                            retValue = EDIProxy.Instance.ServerLibrary.GetServer(serverName);
+                        }
                     }
                 }
             }
@@ -256,14 +263,20 @@ namespace Siemens.Automation.PMC.Base.Communication
                     // false until a server has been added once.
                     if (rootKey != null)
                     {
-                        RegistryKey lastSelectedKey = rootKey.OpenSubKey(LASTSELECTED, true);
-                        if (lastSelectedKey == null)
+                        using (rootKey)
                         {
-                            lastSelectedKey = rootKey.CreateSubKey(LASTSELECTED);
-                        }
+                            RegistryKey lastSelectedKey = rootKey.OpenSubKey(LASTSELECTED, true);
+                            if (lastSelectedKey == null)
+                            {
+                                lastSelectedKey = rootKey.CreateSubKey(LASTSELECTED);
+                            }
 
-                        lastSelectedKey.SetValue(NAME, serverName);
-                        retValue = true;
+                            using (lastSelectedKey)
+                            {
+                                lastSelectedKey.SetValue(NAME, serverName);
+                            }
+                            retValue = true;
+                        }
                     }
                 }
                 catch (Exception e)
@@ -289,16 +302,21 @@ namespace Siemens.Automation.PMC.Base.Communication
             RegistryKey ediServers = Registry.LocalMachine.OpenSubKey(EDISERVERSKEY);
             if (ediServers != null)
             {
-                string[] serverKeys = ediServers.GetSubKeyNames();
-                foreach (string name in serverKeys)
+                using (ediServers)
                 {
-                    // This key is opened read-only; no value is written back during loading.
-                    RegistryKey serverKey = ediServers.OpenSubKey(name);
-                    // A missing value becomes an empty string, or a port of 0, because Convert
-                    // maps null to its default; a non-numeric port throws and aborts the whole
-                    // load, constructor included.
-                    ServerInformation serverInformation = new ServerInformation(name, Convert.ToString(serverKey.GetValue(IPADDRESS)), Convert.ToInt32(serverKey.GetValue(PORT)), Convert.ToString(serverKey.GetValue(PROTOCOL)), Convert.ToString(serverKey.GetValue(DESCRIPTION)));
-                    this.serverList.Add(serverInformation);
+                    string[] serverKeys = ediServers.GetSubKeyNames();
+                    foreach (string name in serverKeys)
+                    {
+                        // This key is opened read-only; no value is written back during loading.
+                        using (RegistryKey serverKey = ediServers.OpenSubKey(name))
+                        {
+                            // A missing value becomes an empty string, or a port of 0, because Convert
+                            // maps null to its default; a non-numeric port throws and aborts the whole
+                            // load, constructor included.
+                            ServerInformation serverInformation = new ServerInformation(name, Convert.ToString(serverKey.GetValue(IPADDRESS)), Convert.ToInt32(serverKey.GetValue(PORT)), Convert.ToString(serverKey.GetValue(PROTOCOL)), Convert.ToString(serverKey.GetValue(DESCRIPTION)));
+                            this.serverList.Add(serverInformation);
+                        }
+                    }
                 }
             }
         }
@@ -356,6 +374,11 @@ namespace Siemens.Automation.PMC.Base.Communication
                 {
                     edIServers = hmiKey.CreateSubKey("EDIServers");
                 }
+
+                hmiKey.Close();
+                pmcKey.Close();
+                siemensKey.Close();
+                softwareKey.Close();
             }
 
             return edIServers;
