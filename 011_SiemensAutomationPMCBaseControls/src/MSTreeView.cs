@@ -141,8 +141,8 @@ namespace Siemens.Automation.PMC.Base.Controls
                 //Select all nodes if the above condition is true.
                 if (ctrlA)
                 {
-                    // Ctrl+A adds nodes without clearing the list, so nodes that were already
-                    // selected are added a second time.
+                    // Ctrl+A clears the list before adding nodes, so every node is added once.
+                    this.ClearNodes();
                     SelectAllNodes(Nodes);                    
                 }                
             }            
@@ -159,6 +159,13 @@ namespace Siemens.Automation.PMC.Base.Controls
 
             //Call the base class to do the other things.
             base.OnBeforeSelect(e);
+
+            //A cancelled selection never reaches OnAfterSelect, so resume drawing here.
+            if (e.Cancel)
+            {
+                this.EndUpdate();
+                return;
+            }
 
             //Check for multi select only.
             if (multiSelect)
@@ -286,7 +293,7 @@ namespace Siemens.Automation.PMC.Base.Controls
                     this.ClearNodes();
 
                     //Select all the nodes in between the last and the first.
-                    bool lastDone = false;
+                    bool lastDone = (tmpNode == bottomNode);
                     // The walk follows NextVisibleNode from the upper node, so nodes inside
                     // collapsed parents are skipped and never join a Shift range. If bottomNode is
                     // never reached, the walk stops at the last visible node.
