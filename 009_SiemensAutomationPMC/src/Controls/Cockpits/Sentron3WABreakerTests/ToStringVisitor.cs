@@ -11,11 +11,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
     public class ToStringVisitor : ITestDataVisitor
     {
         /// <summary>
-        /// Any other first argument makes every visit do nothing; an empty parameter array throws.
+        /// Any other first argument, or none, makes every visit do nothing.
         /// </summary>
         void ITestDataVisitor.VisitTestDataRoot(TestDataRoot root, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 builder.AppendFormat("Root ");
                 root.TestDataDevices.Where(x => !x.IsDeleted).ForEach(x => x.AcceptVisitor(this, builder));
@@ -24,7 +24,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataDevice(TestDataDevice device, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 device.TestDataReports.Where(x => !x.IsDeleted).ForEach(x => x.AcceptVisitor(this, builder));
             }
@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataReport(TestDataReport report, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 builder.AppendFormat("\n\t\tReport {0}, OID = {1} IsDeleted={2}: ", report.Name, report.OID, report.IsDeleted);
                 // Sorting by OID keeps the output order stable however results were added to the
@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataResult(TestDataResult result, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 AppendTestDataResult(result, builder);
             }
