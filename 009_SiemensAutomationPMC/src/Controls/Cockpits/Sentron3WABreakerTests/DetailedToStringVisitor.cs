@@ -12,7 +12,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
     {
         void ITestDataVisitor.VisitTestDataRoot(TestDataRoot root, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 builder.AppendFormat("\n\tRoot");
                 // Unlike ToStringVisitor, deleted devices are not filtered out here.
@@ -22,7 +22,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataDevice(TestDataDevice device, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 builder.AppendFormat("\n\tDevice {0}, {1} IsDeleted={2}: ", device.SerialNumber, device.OrderNumber, device.IsDeleted);
                 device.TestDataReports.Where(x => !x.IsDeleted).ForEach(x => x.AcceptVisitor(this, builder));
@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataReport(TestDataReport report, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 builder.AppendFormat("\n\t\tReport {0}, OID = {1} IsDeleted={2}: ", report.Name, report.OID, report.IsDeleted);
                 report.TestDataResults.Where(x => !x.IsDeleted).ForEach(x => x.AcceptVisitor(this, builder));
@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
 
         void ITestDataVisitor.VisitTestDataResult(TestDataResult result, params object[] parameters)
         {
-            if (parameters[0] is StringBuilder builder)
+            if (parameters.FirstOrDefault() is StringBuilder builder)
             {
                 ToStringVisitor.AppendTestDataResult(result, builder);
             }
