@@ -8,9 +8,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
     {
         void ITestDataVisitor.VisitTestDataRoot(TestDataRoot root, params object[] parameters)
         {
-            // Every visit expects the StringBuilder as the first parameter; anything else makes
+            // Every visit expects the StringBuilder as the first parameter; anything else, or none, makes
             // the visit write nothing.
-            StringBuilder builder = parameters[0] as StringBuilder;
+            StringBuilder builder = parameters.FirstOrDefault() as StringBuilder;
 
             if (builder != null)
             {
@@ -24,7 +24,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataDevice(TestDataDevice device, params object[] parameters)
         {
-            StringBuilder builder = parameters[0] as StringBuilder;
+            StringBuilder builder = parameters.FirstOrDefault() as StringBuilder;
 
             if (builder != null)
             {
@@ -38,7 +38,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataReport(TestDataReport report, params object[] parameters)
         {
-            StringBuilder builder = parameters[0] as StringBuilder;
+            StringBuilder builder = parameters.FirstOrDefault() as StringBuilder;
 
             if (builder != null)
             {
@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
 
         void ITestDataVisitor.VisitTestDataResult(TestDataResult result, params object[] parameters)
         {
-            StringBuilder builder = parameters[0] as StringBuilder;
+            StringBuilder builder = parameters.FirstOrDefault() as StringBuilder;
 
             if (builder != null)
             {
