@@ -498,7 +498,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         { 
             using (var saveFileDialog = new SaveFileDialog())
             {
-                saveFileDialog.DefaultExt = Properties.Resource.FileFilterCsv;
+                saveFileDialog.DefaultExt = "csv";
                 saveFileDialog.Filter = Properties.Resource.FileFilterCsv;
                 saveFileDialog.FilterIndex = 1;
 
