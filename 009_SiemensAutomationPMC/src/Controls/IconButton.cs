@@ -148,7 +148,10 @@ namespace Siemens.Automation.PMC.Controls
                 }
             }
 
-            pe.Graphics.FillRectangle(new SolidBrush(ddd), ClientRectangle);
+            using (var brush = new SolidBrush(ddd))
+            {
+                pe.Graphics.FillRectangle(brush, ClientRectangle);
+            }
 
             if (Image != null)
             {
@@ -247,6 +250,8 @@ namespace Siemens.Automation.PMC.Controls
             {
                 m_ToolBar.Focus();
             }
+
+            base.OnGotFocus(e);
         }
 
         private void Draw(PaintEventArgs e)
