@@ -468,6 +468,22 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A trip time of 50 µs, as the trip curve view's labels show it: 0.050 ms.</summary>
+        [Fact]
+        public void TripCurveTimeUnderAMillisecondShowsItsMicroseconds()
+        {
+            Assert.Matches(@"^0\D050 ms$", StringFormatter.FormatTime(0.00005));
+        }
+
+        /// <summary>A long-time part with the EI curve (Ir 1000 A, tr 1 s): the current it gives for its own trip time at 3000 A is 3000 A.</summary>
+        [Fact]
+        public void TripCurveLongTimeEICurveGivesTheCurrentOfItsTime()
+        {
+            var l = new LParams(new BasicParameters { In = 1000, Ir = 1000 }) { Tr = 1, TripCurve = TripCurveExponent.EI };
+
+            Assert.Equal(3000, l.GetCurrent(l.GetTime(3000)), 6);
+        }
+
         /// <summary>
         /// A 3WL on Modbus TCP: its trip curve view's Load to device (after the device validation) writes the parameters as shown into
         /// the breaker (set registers 131-137: Ir, tr, I4t switch, Isd, tsd, I2t switch, Ii).
