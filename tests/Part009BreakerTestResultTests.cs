@@ -79,5 +79,24 @@ namespace PowerConfig.Tests
 
             Assert.True(parameters.Equals(new TestBreakerParameters(parameters.GetSize(), parameters.GetBinary().ToArray())));
         }
+
+        /// <summary>A 3WA self test's result saved into the project and loaded again: its time (the report's and the export's date) is the time of the test.</summary>
+        [Fact]
+        public void Sentron3WATestResultKeepsItsTime()
+        {
+            var project = Project.NewProject();
+            ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.Sentron3WA, InsertPosition.AsChild, null, "CB1", false);
+            command.Do();
+            var device = command.Handles.First().GetBody<Device>();
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            var file = new TestLogFileV2(new byte[] { 3, 6, 0, 0, 0, 0, 0, 0 }, TestType.SelfTestWithoutTrip, device, false, device.ParameterSetProperties.Get<IProperty>("ModuleBSS"));
+            var xReport = new System.Xml.Linq.XElement("Report");
+            new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataResult(file.TestRecords.Single()).AcceptVisitor(new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataVisitors.VersionedXmlSerializationVisitor(), xReport);
+
+            var loaded = new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataResult();
+            loaded.AcceptVisitor(new Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDataVisitors.VersionedXmlDeserializationVisitor(), xReport.Element("Result"));
+
+            Assert.InRange(loaded.Time, before, DateTime.Now.AddSeconds(1));
+        }
     }
 }
