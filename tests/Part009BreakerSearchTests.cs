@@ -95,6 +95,18 @@ namespace PowerConfig.Tests
             Assert.Equal("WA67890", hit.SerialNumber.Trim());
         }
 
+        /// <summary>A 3WA whose COM module 0 is in use but gives no IPv4 settings: it is found all the same, without netmask and gateway.</summary>
+        [Fact]
+        public void Sentron3WaWhoseComModuleGivesNoIpSettingsIsFound()
+        {
+            var wa = Start("devid SIEMENS\ndevid 3WA;ETU600\nholding 39000 0\n", Tuple.Create(1000, "3WA1120-2AB42-0AA0".PadRight(20)), Tuple.Create(1010, "WA67890".PadRight(16)));
+
+            var hit = Search(wa, TypeId.Sentron3WA);
+            Assert.Equal("WA67890", hit.SerialNumber.Trim());
+            Assert.Null(hit.NetMask);
+            Assert.Null(hit.GatewayIpAddress);
+        }
+
         /// <summary>
         /// A PAC3200 whose base unit names no IP address is looked for behind a PROFINET module in its slot; it is found and
         /// added all the same. (Its I&amp;M 0 is then read on port 502: choosing Modbus TCP sets its standard port.)
