@@ -529,7 +529,7 @@ namespace Siemens.Automation.PMC.Controls
                 // Clipping to the identifier column keeps the plus/minus button of a deeply
                 // indented line from spilling into the value columns. The clip is restored
                 // afterwards so later drawing calls are not cut off.
-                e.Graphics.Clip = new Region(
+                e.Graphics.SetClip(
                     new Rectangle(0, drawOffset + i * m_GridItemHeight - 1, m_IdentifierCol.Width, m_GridItemHeight));
 
                 Rectangle indentationRect = new Rectangle(indent, drawOffset + i * m_GridItemHeight + 1,
@@ -544,7 +544,7 @@ namespace Siemens.Automation.PMC.Controls
                 }
 
                 // Restore Clip-Region
-                e.Graphics.Clip = new Region(oldClip);
+                e.Graphics.SetClip(oldClip);
             }
 
             // The description splitter and textbox are drawn with each row. Outside screen view,
