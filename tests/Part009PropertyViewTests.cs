@@ -72,6 +72,32 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>Only differences turned on in a PAC4200's Properties view, with no second device to compare, still shows all its lines.</summary>
+        [Fact]
+        public void PropertiesViewOfOneDeviceShowsItsLinesWithOnlyDifferences()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    int count = grid.ItemNodeContainer.Lines.Count;
+
+                    grid.SetShowOnlyDifferences(true);
+
+                    Assert.NotEqual(0, count);
+                    Assert.Equal(count, grid.ItemNodeContainer.Lines.Count);
+                }
+            });
+        }
+
         /// <summary>The Properties view of a UDC, 3VL, 3WL and 3WL10 shows a caption on each category and row.</summary>
         [Fact]
         public void PropertiesViewShowsACaptionOnEachLine()
