@@ -70,6 +70,9 @@ namespace Siemens.Automation.PMC.Ipc
                         }
                     }
                 }
+                // A copy that does not match is let go at once, so its pipe does not stay open.
+                if (!clients.Contains(client))
+                    client.Dispose();
             }
 
             if (clients.Any())
