@@ -78,17 +78,18 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             {
                 // The thread that tries to dequeue an item when the queue
                 // is both open and empty will wait until there is an item
-                // to dequeue.
-                if (this.open && (this.myQueue.Count == 0))
+                // to dequeue, again for the rest of the timeout if another
+                // thread took the item first.
+                var start = Environment.TickCount;
+                while (this.open && (this.myQueue.Count == 0))
                 {
-                    if (!Monitor.Wait(this.syncRoot, timeout)) throw new TimeoutException();
+                    var remaining = timeout < 0 ? timeout : Math.Max(0, timeout - unchecked(Environment.TickCount - start));
+                    if (!Monitor.Wait(this.syncRoot, remaining)) throw new TimeoutException();
                 }
                 // If we make it here, then either the queue is now closed, or there are
                 // items available.
                 if (!this.open) throw new InvalidOperationException("Queue closed.");
                 // If we make it here, then the queue was open, and there are items.
-                // When the thread that does the pulsing releases the lock on the waiters,
-                // at most one of the waiting threads wakes up and proceeds.
                 return this.myQueue.Dequeue();
             }
         }
