@@ -69,11 +69,13 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             T temp = default(T);
             lock (syncRoot)
             {
-                if (count == 0)
+                var start = Environment.TickCount;
+                while (count == 0)
                 {
-                    // Waits at most timeout milliseconds for an Enqueue; Wait releases the lock
-                    // while waiting.
-                    if (!Monitor.Wait(syncRoot, timeout)) 
+                    // Waits at most timeout milliseconds in all for an Enqueue, again if another
+                    // reader took the item first; Wait releases the lock while waiting.
+                    var remaining = timeout < 0 ? timeout : Math.Max(0, timeout - unchecked(Environment.TickCount - start));
+                    if (!Monitor.Wait(syncRoot, remaining)) 
                         throw new TimeoutException();
                 }
                 temp = storage[tail];
