@@ -338,6 +338,22 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>A value above the maximum given to the number editor of a line whose step does not divide the range shows and holds the maximum.</summary>
+        [Fact]
+        public void FloatEditorHoldsTheMaximumForAValueAboveIt()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var editor = new SiemensFloatEditor { Minimum = 0, Maximum = 10, Step = 4 })
+                {
+                    editor.NumValue = 50;
+
+                    Assert.Equal("10", editor.Text);
+                    Assert.Equal(10, editor.NumValue);
+                }
+            });
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
