@@ -354,6 +354,23 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>Delete on a time line's selection from the delimiter to the end blanks the minutes.</summary>
+        [Fact]
+        public void TimeBoxDeleteFromTheDelimiterBlanksTheMinutes()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var box = new SiemensTimeBox { Text = "12:34" })
+                {
+                    box.Select(2, 3);
+                    var message = new Message { Msg = 0x100, WParam = (IntPtr)Keys.Delete };
+
+                    Assert.True(box.PreProcessMessage(ref message));
+                    Assert.Equal("12:  ", box.Text);
+                }
+            });
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
