@@ -55,9 +55,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
                         if (!GetValues(7, out data)) return new ModbusResponse(CallStateEnum.CorruptedDataReceived, @byte);
                         break;
                     case exceptionCode:
-                        // The exception byte is not decoded here; the result always reports
-                        // ModbusExceptionEnum.None.
-                        return new ModbusResponse(CallStateEnum.ModbusException, ModbusExceptionEnum.None, @byte);
+                        // The second byte of an exception reply carries the exception code.
+                        return new ModbusResponse(CallStateEnum.ModbusException, (ModbusExceptionEnum)@byte[1], @byte);
                     default:
                         return new ModbusResponse(CallStateEnum.CorruptedDataReceived, @byte);
                 }
