@@ -52,7 +52,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
             get
             {
                 // Any nonzero value set from outside takes precedence over the raw data length.
-                return m_RealPduLength != 0 ? m_RealPduLength : ResponseData.Length;
+                return m_RealPduLength != 0 ? m_RealPduLength : ResponseData == null ? 0 : ResponseData.Length;
             }
             set
             {
