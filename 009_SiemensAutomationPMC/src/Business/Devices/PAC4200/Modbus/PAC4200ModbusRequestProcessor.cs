@@ -158,7 +158,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
 
                     case Protocols.Modbus.CallStateEnum.StoppedByUser:
                         requestInfo.RequestState = RequestStateEnum.CancelledByUser;
-                        return false;
+                        return true;
 
                     case Protocols.Modbus.CallStateEnum.CorruptedDataReceived:
                     case Protocols.Modbus.CallStateEnum.NetworkBroken:
