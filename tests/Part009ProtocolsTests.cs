@@ -49,5 +49,32 @@ namespace PowerConfig.Tests
             Assert.Equal(CallStateEnum.ModbusException, response.CallState);
             Assert.Equal(ModbusExceptionEnum.IllegalDataAddress, response.ExceptionCode);
         }
+
+        [Fact]
+        public void ExceptionStatusExceptionReplyCarriesItsCode()
+        {
+            var response = new ReadExceptionStatusRequest(1, 1000).Parse(new ReceivedStream(0x87, 0x01));
+
+            Assert.Equal(CallStateEnum.ModbusException, response.CallState);
+            Assert.Equal(ModbusExceptionEnum.IllegalFunction, response.ExceptionCode);
+        }
+
+        [Fact]
+        public void OddByteCountIsWrittenAsPaddedRegisters()
+        {
+            var frame = new WriteMultipleRegistersRequest(1, 1000, 0, new byte[] { 1, 2, 3 }).PduFrame;
+
+            Assert.Equal(new byte[] { 0x10, 0x00, 0x00, 0x00, 0x02, 0x04, 1, 2, 3, 0 }, frame);
+        }
+
+        [Fact]
+        public void DataLogReadThatNeverAnswersEndsWithItsCallState()
+        {
+            // every attempt for the first OID times out (five attempts, 2 s apart)
+            var response = new ModbusHelper(null, null).ReadDataLog(1, 3, null, (oid, progress) => new ModbusResponse(CallStateEnum.Timeout, null));
+
+            Assert.Equal(CallStateEnum.Timeout, response.CallState);
+            Assert.Empty(response.Result);
+        }
     }
 }
