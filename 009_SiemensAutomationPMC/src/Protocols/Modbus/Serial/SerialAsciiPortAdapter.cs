@@ -25,6 +25,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
             lock (readBufferLock)
             {
+                // Reset before checking so a signal for data arriving after the check is kept.
+                waitOnRead.Reset();
                 available = BytesAvailable();
             }
 
@@ -34,13 +36,12 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
 
             while (available < bufferedResponse && (leftRetries-- > 0))
             {
-                waitOnRead.Reset();
-
                 // A single timed-out wait ends the read with -1 and no more retries.
                 if (WaitHandle.WaitAll(new WaitHandle[] {waitOnRead}, readTimeout, false))
                 {
                     lock (readBufferLock)
                     {
+                        waitOnRead.Reset();
                         // If we don't get all bytes here we leave the
                         // while-loop  and abort the reading with 
                         // stream closed to trigger the error 
