@@ -216,14 +216,14 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
             int bytesAvailable;
             lock (readBuffer)
             {
+                // Clears a signal left by an earlier fill whose data is already consumed; reset
+                // before the check, so a fill coming after the check still ends the wait.
+                waitOnRead.Reset();
                 bytesAvailable = BytesAvailable();
             }
             if (bytesAvailable == 0)
             {
                 if (logger.IsDebugEnabled) logger.Debug("Read: wait for data...");
-                // Clears a signal left by an earlier fill whose data is already consumed, so the
-                // wait ends only for a new fill.
-                waitOnRead.Reset();
                 if (!WaitHandle.WaitAll(new WaitHandle[] { waitOnRead }, readTimeout, false))
                 {
                     if (logger.IsDebugEnabled) logger.Debug("Read: ...timeout. Throwing TimeoutException.");
