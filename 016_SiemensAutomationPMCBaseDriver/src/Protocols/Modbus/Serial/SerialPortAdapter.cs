@@ -368,7 +368,10 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial {
     {
       // SerialPort raises DataReceived on a secondary thread, so this can run while Write is in
       // progress. BytesToRead can be 0 when the bytes were already drained, and then nothing is
-      // read.
+      // read. An event that comes after Dispose finds the port null and returns.
+      var port = this.port;
+      if (port == null)
+        return;
       int count = port.BytesToRead;
       if (count > 0)
         this.ReadFromSerialPort(count);
@@ -432,6 +435,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial {
         }
 
         doClose = false;
+      }
+      catch (IOException ex)
+      {
+        // Logged, not rethrown: this runs on the port's event thread. The port is closed below.
+        logger.Error("IOException at Read() call: ", ex);
       }
       catch (InvalidOperationException ex)
       {
