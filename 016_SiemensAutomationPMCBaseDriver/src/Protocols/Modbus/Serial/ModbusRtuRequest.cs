@@ -105,6 +105,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                     else
                         this.operationResult = new ModbusResponse(CallStateEnum.NetworkBroken, null);
                 }
+                this.network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>(network_DataAvailableEvent);
                 this.completed = true;
                 // Setting this to true stops any later path from treating the request as waiting
                 // for a reply. The return below skips the wait entirely.
@@ -120,10 +121,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                     this.operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
                 }
 
-                // Execution continues after a send timeout. For a request that expects a reply,
-                // the wait below may then overwrite this Timeout result.
+                // The request ends here; no reply is read after a send timeout.
+                this.network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>(network_DataAvailableEvent);
                 this.completed = true;
                 this.waitHandle.Set();
+                return;
             }
 
 
@@ -159,6 +161,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                 {
                     // timeout
                     if (logger.IsDebugEnabled) logger.Debug("Request timeout on receive.");
+                    this.network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>(network_DataAvailableEvent);
                     lock (this.operationResult)
                     {
                         this.operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
@@ -310,6 +313,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                 if (logger.IsDebugEnabled)
                 {
                     logger.Debug("ParseADU: stream closed.");
+                }
+                if (!this.completed)
+                {
+                    this.Reject(CallStateEnum.NetworkBroken);
+                    this.Confirm();
                 }
             }
 
