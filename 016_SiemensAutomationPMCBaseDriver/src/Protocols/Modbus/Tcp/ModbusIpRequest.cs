@@ -35,6 +35,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 		private ManualResetEvent waitHandle;
 
 		private bool completed;
+		private readonly object responseLock = new object();
+		private bool responseReceived;
 
 		private WriteThroughStream ipNetwork;
 		
@@ -150,9 +152,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 				}                
                 completed = true;
                 waitHandle.Set();
+                return;
 			}
-			// Also reached after a send timeout; a one-way request then overwrites the Timeout
-			// result with OneWayCall.
+			// A send timeout returns above, so only a request that was written ends here as OneWayCall.
 			if (request.NoResponse)
 			{
 				if (logger.IsDebugEnabled)
@@ -191,9 +193,10 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 		/// </summary>
 		public void Receive()
 		{
-			lock (operationResult)
+			lock (responseLock)
 			{
 				operationResult = request.Parse(ipNetwork);
+				responseReceived = true;
 			}
 		}
 
@@ -233,11 +236,17 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 				if (logger.IsDebugEnabled)
 					logger.Debug("Receive Aborted for transaction: " + TransactionId);
 
-				lock (operationResult)
+				bool timedOut = false;
+				lock (responseLock)
 				{
-					operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
+					if (!responseReceived)
+					{
+						operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
+						timedOut = true;
+					}
 				}
-				Confirm();
+				if (timedOut)
+					Confirm();
 			}
 		}
 
