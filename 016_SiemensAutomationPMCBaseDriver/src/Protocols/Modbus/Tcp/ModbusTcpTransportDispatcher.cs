@@ -200,6 +200,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
                     }
                     workerThreadProcessRequests = null;
 
+                    timer50MilliSeconds.Stop();
+                    timer50MilliSeconds.Dispose();
+
                     // Dispose managed resources here...
                     if (null != network)
                     {
