@@ -197,6 +197,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                     }
                     this.workerThreadProcessRequests = null;
 
+                    this.timer50MilliSeconds.Stop();
+                    this.timer50MilliSeconds.Dispose();
+
                     if (this.network != null)
                     {
                         this.network.Dispose();
@@ -436,6 +439,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                                         if (CheckCRC(request.OperationResult.ResponsePdu))
                                         {
                                             request.Confirm();
+                                            // another reply may already be waiting on the stream
+                                            dataAvailable.Set();
 
                                             lock (openRequests)
                                             {
