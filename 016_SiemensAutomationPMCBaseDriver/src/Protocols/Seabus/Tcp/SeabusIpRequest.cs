@@ -20,6 +20,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
         private object asyncState;
         private ManualResetEvent waitHandle;
         private bool completed;
+        private readonly object receiveLock = new object();
+        private bool received;
 
         private WriteThroughStream ipNetwork;
         private IModbusRequest request;
@@ -141,10 +143,10 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                 {
                     operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
                 }
-                // No return follows, so a one-way request still overwrites Timeout with OneWayCall
-                // below.
+                // The request ends here, so a one-way request keeps its Timeout result.
                 completed = true;
                 waitHandle.Set();
+                return;
 			}
 
             if (request.NoResponse)
@@ -169,11 +171,15 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
         
         public void Receive()
         {
-            lock (operationResult)
+            lock (receiveLock)
             {
-                // Parse reads from the shared stream and may seek back on failure; the caller
-                // decides whether to Confirm afterwards.
-                operationResult = request.Parse(ipNetwork);
+                lock (operationResult)
+                {
+                    // Parse reads from the shared stream and may seek back on failure; the caller
+                    // decides whether to Confirm afterwards.
+                    operationResult = request.Parse(ipNetwork);
+                }
+                received = true;
             }
         }
 
@@ -212,15 +218,18 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
         /// </summary>
         public void Abort()
         {
-            if (!completed)
+            lock (receiveLock)
             {
-                if (logger.IsDebugEnabled)
-                    logger.Debug("Receive Aborted for transaction: " + TransactionId);
-                lock (operationResult)
+                if (!completed && !received)
                 {
-                    operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
+                    if (logger.IsDebugEnabled)
+                        logger.Debug("Receive Aborted for transaction: " + TransactionId);
+                    lock (operationResult)
+                    {
+                        operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
+                    }
+                    Confirm();
                 }
-                Confirm();
             }
         }
 
