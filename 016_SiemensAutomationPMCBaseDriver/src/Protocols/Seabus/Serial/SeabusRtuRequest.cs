@@ -103,6 +103,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                     operationResult = new ModbusResponse( CallStateEnum.NetworkBroken );
                 }
 
+                network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>( network_DataAvailableEvent );
                 completed = true;
 
                 // Marks the request as one-way, because no reply can follow a failed write.
@@ -123,9 +124,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                     operationResult = new ModbusResponse( CallStateEnum.Timeout );
                 }
 
+                network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>( network_DataAvailableEvent );
                 completed = true;
 
                 waitHandle.Set();
+
+                // No reply is read after a send timeout.
+                return;
             }
 
             if( !request.NoResponse )
@@ -146,6 +151,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                 {
                     if( logger.IsDebugEnabled )
                         logger.Debug( "Request timeout on receive." );
+
+                    network.DataAvailableEvent -= new EventHandler<DataAvailableEventArgs>( network_DataAvailableEvent );
 
                     lock( operationResult )
                     {
@@ -310,8 +317,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                 }
                 catch( TimeoutException )
                 {
-                    // Ends the loop, keeping whatever result is already set.
+                    // Ends the loop with the request timed out.
                     finished = false;
+                    RejectAndConfirm( CallStateEnum.Timeout );
 
                     if( logger.IsDebugEnabled )
                     {
@@ -351,6 +359,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                 if( logger.IsDebugEnabled )
                 {
                     logger.Debug( "ParseADU: stream closed." );
+                }
+
+                if( !completed )
+                {
+                    RejectAndConfirm( CallStateEnum.NetworkBroken );
                 }
             }
 
