@@ -1,6 +1,9 @@
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Modbus.Serial;
+using Siemens.Automation.PMC.Protocols.Step7;
+using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -39,6 +42,16 @@ namespace PowerConfig.Tests
 
             Assert.Equal(CallStateEnum.Finished, response.CallState);
             Assert.Equal(new ushort[] { 1, 0x1234 }, ((IModbusResponseWithData<ushort[]>)response).Result);
+        }
+
+        [Fact]
+        public void Step7WriteRequestCarriesItsData()
+        {
+            var requests = XDocument.Parse(RequestXml.WriteXml("ref", "1", "2", "0A0B")).Root.Elements().ToList();
+
+            var write = Assert.Single(requests);
+            Assert.Equal("WriteRequest", write.Name.LocalName);
+            Assert.Equal("0A0B", write.Elements().Single(x => x.Name.LocalName == "CommunicationData").Attribute("byteArray").Value);
         }
 
         [Fact]
