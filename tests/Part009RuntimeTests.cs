@@ -128,6 +128,13 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A synchronous read of the channel a crumb gives for its base (the null object, which has no value to read) ends not available.</summary>
+        [Fact]
+        public void ReadingTheNullChannelGivesNotAvailable()
+        {
+            Assert.Equal(DataTransfer.NotAvailable, new RuntimeInfoNullObject().ReadValue());
+        }
+
         /// <summary>The mass operation setting date and time, confirmed by the user, runs over two PAC2200 on two stand-ins: each line ends finished and each device's clock is set.</summary>
         [Fact]
         public void MassOperationRunsOverTwoDevices()
