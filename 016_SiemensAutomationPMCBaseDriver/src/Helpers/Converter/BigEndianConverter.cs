@@ -189,7 +189,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Helpers.Converter
                     throw new NotSupportedException();
                 }
                 else
-                    throw new NotSupportedException();
+                    return base.ConvertTo(context, culture, value, destinationType);
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
@@ -455,8 +455,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Helpers.Converter
 
         public static BigEndianByteArray Convert(ushort[] bigEndianOrderedUShorts)
         {
-            // An empty array throws here, because the offset check needs offset < Length and 0 < 0
-            // fails.
+            // An empty array gives an empty BigEndianByteArray, because the offset check allows
+            // offset == Length.
             return Convert(bigEndianOrderedUShorts, 0, bigEndianOrderedUShorts.Length);
         }
 
@@ -465,10 +465,10 @@ namespace Siemens.Automation.PMC.Base.Driver.Helpers.Converter
             if (length < 0)
                 throw new ArgumentOutOfRangeException("length", "length must not be less than zero.");
 
-            // offset must index an existing element even when length is 0, so an empty slice at
-            // the end of the array is rejected.
-            if (offset < 0 || offset >= bigEndianOrderedUShorts.Length)
-                throw new ArgumentOutOfRangeException("offset", "0 <= offset < bigEndianOrderedUShorts.Length");
+            // offset may equal the array length, so an empty slice at the end of the array is
+            // accepted.
+            if (offset < 0 || offset > bigEndianOrderedUShorts.Length)
+                throw new ArgumentOutOfRangeException("offset", "0 <= offset <= bigEndianOrderedUShorts.Length");
 
             if (offset + length > bigEndianOrderedUShorts.Length)
                 throw new ArgumentOutOfRangeException("bigEndianOrderedUShorts",
