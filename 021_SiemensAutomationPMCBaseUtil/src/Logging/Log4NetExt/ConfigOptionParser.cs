@@ -76,13 +76,13 @@ namespace Siemens.Automation.PMC.Base.Util.Logging.Log4NetExt
                 if (curPos < 0 || curPos == source.Length - 1)
                 {
                     // copy the remaining text unchanged
-                    sbModifiedSource.Append(source, lastPos, source.Length - lastPos);
+                    sbModifiedSource.Append(source.Substring(lastPos, source.Length - lastPos).Replace("{", "{{").Replace("}", "}}"));
                     lastPos = source.Length;
                 }
                 else
                 {
                     // add chars between the end of the last symbol (%) and this one to the result
-                    sbModifiedSource.Append(source, lastPos, curPos - lastPos);
+                    sbModifiedSource.Append(source.Substring(lastPos, curPos - lastPos).Replace("{", "{{").Replace("}", "}}"));
 
                     // skip if % is followed by %
                     if (source[curPos + 1] == ESCAPE_CHAR)
@@ -187,7 +187,7 @@ namespace Siemens.Automation.PMC.Base.Util.Logging.Log4NetExt
                                     else
                                     {
                                         // restore the % sign
-                                        sbModifiedSource.Append(source, lastPos, curPos - lastPos - 1);
+                                        sbModifiedSource.Append(source.Substring(lastPos, curPos - lastPos - 1).Replace("{", "{{").Replace("}", "}}"));
                                     }
 
                                     // set lastPos to point on the first char after the symbol
