@@ -78,5 +78,24 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 5.5, 2, 1 }, counters.DailyEnergyCounters.Select(x => x.WorkPortionTariff1).ToArray());
             Assert.Equal(new[] { 8.5 }, counters.MonthlyEnergyCounters.Select(x => x.WorkPortionTariff1).ToArray());
         }
+
+        private class Values : Siemens.Automation.PMC.Utils.IExpressionValueProvider
+        {
+            public double GetValue(string name) { return name == "Ir" ? 100 : name == "Ir_Factor" ? 2 : 0; }
+        }
+
+        /// <summary>An expression whose one name begins another's is worked out with each name's own value.</summary>
+        [Fact]
+        public void ExpressionWithNameStartingAnotherIsEvaluated()
+        {
+            Assert.Equal(200, Siemens.Automation.PMC.Utils.ExpressionEvaluator.Evaluate("Ir*Ir_Factor", new Values()));
+        }
+
+        /// <summary>A firmware version read from a device as three registers shows all five numbers after its letter.</summary>
+        [Fact]
+        public void FirmwareVersionFromRegistersShowsLastGroup()
+        {
+            Assert.Equal("V01.02.03.04_05", Siemens.Automation.PMC.Utils.PmcVersion.ConvertToVersionFormat(new ushort[] { 'V' << 8 | 1, 2 << 8 | 3, 4 << 8 | 5 }));
+        }
     }
 }
