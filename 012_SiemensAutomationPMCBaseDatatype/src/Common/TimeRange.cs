@@ -63,10 +63,9 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Common {
 		public TimeSpan Timespan {
 			get {
 				TimeRange range = ToEndExclusiveKind();
-                // Equal bounds return zero here; without this check the subtraction below gives
-                // minus one tick.
+                // Equal bounds return zero here.
                 if (range.start == range.end) return TimeSpan.Zero;
-				return new TimeSpan(range.end.Ticks - range.start.Ticks - 1);
+				return new TimeSpan(range.end.Ticks - range.start.Ticks);
 			}
 		}
 
@@ -306,9 +305,12 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Common {
 			} else {
 				if (r.kind == TimeRangeKind.EndExclusive) {
 					// this inclusive, other exclusive
-					DateTime maxExclusiveEnd = this.end.AddTicks(1);	// inclusive to exclusive, add one tick
-					if (olEnd > maxExclusiveEnd)
-						olEnd = maxExclusiveEnd;
+					DateTime maxInclusiveEnd = r.end.AddTicks(-1);	// exclusive to inclusive, subtract one tick
+					if (olEnd > maxInclusiveEnd)
+						olEnd = maxInclusiveEnd;
+					// An empty other range has no inclusive form: the overlap is empty.
+					if (olEnd < olStart)
+						return new TimeRange(olStart, olStart, TimeRangeKind.EndExclusive);
 				} else {
 					// Both inclusive
 					if (olEnd > r.end)
@@ -325,10 +327,9 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Common {
 		/// Purpose:		Check if 2 time ranges are same.
 		/// </summary>:
 		public override bool Equals(object obj) {
-			// Any argument that is not a TimeRange, null included, throws instead of returning
-			// false.
+			// Any argument that is not a TimeRange, null included, returns false.
 			if (!(obj is TimeRange))
-				throw new ArgumentException("Object is of wrong type.");
+				return false;
 
 			TimeRange tr = (TimeRange)obj;
 
