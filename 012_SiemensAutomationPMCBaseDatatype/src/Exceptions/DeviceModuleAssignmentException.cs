@@ -1,5 +1,6 @@
 namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
 {
+	[System.Serializable]
 	public class DeviceModuleAssignmentException : PMCException
 	{
 		private int deviceID;
