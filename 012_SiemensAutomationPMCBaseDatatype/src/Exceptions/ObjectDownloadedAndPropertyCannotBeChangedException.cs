@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Properties;
 
 namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
@@ -22,6 +23,14 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
 		/// </summary>
 		public ObjectDownloadedAndPropertyCannotBeChangedException(string propertyName, string entityIdentifier) :
 			base(propertyName, entityIdentifier)
+		{
+		}
+
+		/// <summary>
+		/// Creates an instance of the ObjectDownloadedAndPropertyCannotBeChangedException from serialized data.
+		/// </summary>
+		protected ObjectDownloadedAndPropertyCannotBeChangedException(SerializationInfo info, StreamingContext context) :
+			base(info, context)
 		{
 		}
 		#endregion
