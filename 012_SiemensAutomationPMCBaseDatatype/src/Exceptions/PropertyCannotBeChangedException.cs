@@ -113,6 +113,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
     }
 
 
+    [Serializable()]
     public class NameLenghtException : PropertyCannotBeChangedException
     {
         /// <summary>
