@@ -13,6 +13,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
 	/// Beispielsweise durch Löschen von Vereinbarungen aus dem Komponenten-Mapping oder
 	/// Verschieben von Elementen aus der Hierarchie, an der sie ursprünglich hingen.
 	/// </summary>
+	[Serializable]
 	public class SupplierAgreementUsedException : SupplierAgreementException
 	{
 		#region Members
