@@ -19,10 +19,11 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
 
 		public static Measurement CopyWithDifferentTime(Measurement from, DateTime withTime)
 		{
-			// The four-argument constructor always sets the type to Current. A measurement of
-			// another type loses it here, and a MedianMeasurement also loses its minimum and
-			// maximum.
-			return new Measurement(from.sourceID, withTime, from.quality, from.value);
+			// The four-argument constructor always sets the type to Current, so the type is copied
+			// afterwards. A MedianMeasurement still loses its minimum and maximum.
+			Measurement copy = new Measurement(from.sourceID, withTime, from.quality, from.value);
+			copy.measurementType = from.measurementType;
+			return copy;
 		}
 
 
@@ -82,9 +83,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
 			}
 			set
 			{
-				if (value < meansZero)
+				if (System.Math.Abs(value) < meansZero)
 					this.value = 0;
-				this.value = value;
+				else
+					this.value = value;
 			}
 		}
 		/// <summary>
