@@ -146,7 +146,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData {
 
 			// Should be of same type....
 			if (!(obj is MessageEventInfo))
-				throw new ArgumentException("Object is of wrong type.");
+				return false;
 
 			MessageEventInfo meInfo = (MessageEventInfo)obj;
 
