@@ -143,9 +143,11 @@ public class AssemblySettings
             // referenced by the file.
             doc.XmlResolver = null;
 
-            XmlTextReader reader = new XmlTextReader(cfgFile);
-            reader.XmlResolver = null;
-            doc.Load(reader);
+            using (XmlTextReader reader = new XmlTextReader(cfgFile))
+            {
+                reader.XmlResolver = null;
+                doc.Load(reader);
+            }
             // The search is for elements with this tag name at any depth, not only at the root.
             l = doc.GetElementsByTagName("assemblySettings");
 
