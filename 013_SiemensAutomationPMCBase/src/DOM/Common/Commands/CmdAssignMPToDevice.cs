@@ -136,6 +136,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 
 			this.mpToBeAssigned.Configuration = this.mpConfiguration;
 			this.mpToBeAssigned.OwnerInfo = this.ownerInfo;
+			this.device.Configuration = this.deviceConfiguration;
 		}
 
 		/// <summary>
