@@ -174,9 +174,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                     return;
                 }
 
-                // A work unit can belong to only one capacity unit. A null value throws a
-                // NullReferenceException here before the null check further down.
-                if (value.IsUsedByType(typeof(CapacityUnit)))
+                // A work unit can belong to only one capacity unit. A null value skips this
+                // check and detaches the unit.
+                if (value != null && value.IsUsedByType(typeof(CapacityUnit)))
                 {
                     throw new PropertyCannotBeChangedAlreadyInUseException(" ", value.CapacityBaseUnitSafe.Name);
                 }
