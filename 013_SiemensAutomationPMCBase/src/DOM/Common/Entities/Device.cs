@@ -463,7 +463,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                 mp.AssignMeasuringPointFromDeviceDriver(mpConfig);
 
                 // check for slot restriction:
-                if (this.MeasuringPointsInSlots.Keys.Contains(mp.Slot))
+                if (mp.Slot != MeasuringPointSlotEnum.None && IsSlotUsedByOtherMeasuringPoint(mp))
                 {
                     logger.Debug("Slot: " + mp.Slot + " of " + this.ToString()
                         + " is already occupied. Slot of the " + mp.ToString() + " is reset.");
@@ -476,6 +476,18 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
                 OnMeasuringPointAssigned(mp);
             }
+        }
+
+        private bool IsSlotUsedByOtherMeasuringPoint(MeasuringPoint mp)
+        {
+            foreach (MeasuringPoint other in this.assignedMeasuringPoints.Values)
+            {
+                if (!object.ReferenceEquals(other, mp) && other.Slot == mp.Slot)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
