@@ -136,7 +136,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // A proxy whose config is not an IMeasuringDeviceConfig yields null here, so
                 // callers must handle null rather than expect an exception.
-                if (!(this.deviceProxy.DriverConfig is IMeasuringDeviceConfig))
+                if (this.deviceProxy == null || !(this.deviceProxy.DriverConfig is IMeasuringDeviceConfig))
                 {
                     logger.Error("My proxy does not contain a IMeasuringDeviceConfig! FIXME!");
                     return null;
@@ -194,7 +194,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             get
             {
-               return this.deviceProxy.DriverConfig;
+               return this.deviceProxy == null ? null : this.deviceProxy.DriverConfig;
             }
             set
             {
@@ -265,8 +265,6 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
                     //assig the new driverconfig proxy
                     this.DeviceConfig = this.deviceProxy.DriverConfig;
-                
-                    SubscribeEvents();
 
                     //When the DriverInfo has been changed in the "Can be downloaded" state, we need to check the member object which could have broke rules
                     this.BrokenRules.AddMemberBrokenRules(this.deviceProxy.DriverConfig.GetBusinessObject());
@@ -321,7 +319,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             this.SubscribeEvents();
 
             //When the DriverInfo has been changed in the "Can be downloaded" state, we need to check the member object which could have broke rules
-            this.BrokenRules.AddMemberBrokenRules(this.deviceProxy.DriverConfig.GetBusinessObject());
+            if (this.DeviceConfig != null)
+            {
+                this.BrokenRules.AddMemberBrokenRules(this.DeviceConfig.GetBusinessObject());
+            }
         }
 
         /// <summary>
