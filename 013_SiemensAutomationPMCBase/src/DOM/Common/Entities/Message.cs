@@ -300,9 +300,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                     throw new ArgumentNullException("MessageCategory");
                 }
 
-                // A separate strategy for the old category is built so it can still be resolved
-                // and released after categoryStrategy is replaced.
-                CategoryStrategy previousStrategy = CategoryStrategy.Create(this, this.categoryStrategy.Category);
+                // The old strategy is kept so it can still be resolved and released after
+                // categoryStrategy is replaced.
+                CategoryStrategy previousStrategy = this.categoryStrategy;
                 this.categoryStrategy = CategoryStrategy.Create(this, value);
                 this.categoryStrategy.StartUsingCategory();
 
