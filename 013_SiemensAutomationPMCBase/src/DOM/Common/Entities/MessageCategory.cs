@@ -444,19 +444,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         }
 
         /// <summary>
-        /// Reports dirty only when all three states and the base are dirty; a single clean state
-        /// makes the whole category read as clean.
+        /// Reports dirty when any of the three states or the base is dirty; only when all are
+        /// clean does the whole category read as clean.
         /// </summary>
         public override bool Dirty
         {
             get
             {
-                if (!stateAcknowledgment.Dirty)
-                    return false;
-                if (!stateCameIn.Dirty)
-                    return false;
-                if (!stateWentOut.Dirty)
-                    return false;
+                if (stateAcknowledgment.Dirty)
+                    return true;
+                if (stateCameIn.Dirty)
+                    return true;
+                if (stateWentOut.Dirty)
+                    return true;
                 return base.Dirty;
             }
             set
