@@ -146,16 +146,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages
             // same array slot, which string.Format then fills in.
             string[] entries = new string[placeholdersToEntry.Count];
             int i = 0;
-            // Tokens are replaced in dictionary order, so "%1" also matches the start of "%10" to
-            // "%12" if it comes first; for example "%10" becomes "{0}0".
-            foreach (string placeHolder in placeholdersToEntry.Keys)
+            // Tokens are replaced longest first, so "%1" cannot match the start of "%10" to
+            // "%12"; for example "%10" becomes its own format index.
+            List<string> tokens = new List<string>(placeholdersToEntry.Keys);
+            tokens.Sort((a, b) => b.Length.CompareTo(a.Length));
+            msgText = msgText.Replace("{", "{{").Replace("}", "}}");
+            foreach (string placeHolder in tokens)
             {
                 msgText = msgText.Replace(placeHolder, "{" + i + "}");
                 entries[i] = placeholdersToEntry[placeHolder];
                 ++i;
             }
-            // Braces already in the message text are read as format items, so a stray "{" or "}"
-            // makes string.Format throw.
+            // Braces already in the message text were doubled above, so string.Format keeps a
+            // stray "{" or "}" as text.
             return string.Format(msgText, entries);
         }
 
