@@ -103,7 +103,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             {
                 // Null when the config is not an IPLCConfig or its connection is not a
                 // PlcConnection; callers dereference it directly.
-                return PLCConfig.Connection as PlcConnection;
+                IPLCConfig plcConfig = PLCConfig;
+                return plcConfig == null ? null : plcConfig.Connection as PlcConnection;
             }
         }
 
@@ -280,8 +281,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             get
             {
                 // Logs and returns null rather than throwing; callers such as
-                // AssignMeasuringDevice and OnLoad dereference the result.
-                if (!(deviceProxy.DriverConfig is IPLCConfig))
+                // AssignMeasuringDevice dereference the result after checking DeviceConfig.
+                if (deviceProxy == null || !(deviceProxy.DriverConfig is IPLCConfig))
                 {
                     logger.Error("My proxy does not contain a IPLCConfig! FIXME!");
                     return null;
@@ -426,7 +427,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             get
             {
-                return deviceProxy.DriverConfig;
+                return deviceProxy == null ? null : deviceProxy.DriverConfig;
             }
             set
             {
@@ -550,18 +551,21 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // Events are subscribed after base loading, once the proxy has been deserialized.
             this.SubscribeEvents();
 
-            BrokenRules.AddMemberBrokenRules(this.PLCConfig.GetBusinessObject());
+            IPLCConfig plcConfig = this.PLCConfig;
+            if (plcConfig != null)
+            {
+                BrokenRules.AddMemberBrokenRules(plcConfig.GetBusinessObject());
+            }
         }
 
         #region new rules
         private static bool CheckConnectionStringMustBeUnique(object entity)
         {
-            // Assumes entity is a PLC with a PlcConnection; a non-PLC would cause a null
-            // dereference.
+            // Assumes entity is a PLC; a non-PLC would cause a null dereference.
             PLC plcObject = entity as PLC;
 
             //return OK if not connected with project yet
-            if (plcObject.Project != null &&
+            if (plcObject.Project != null && plcObject.PLCConnection != null &&
                 !string.IsNullOrEmpty(plcObject.PLCConnection.ConnectionString))
             {
                 foreach (PLC plc in plcObject.Project.PLCList.Values)
@@ -569,6 +573,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                     // Example: two PLCs in the project with connection string "A" both fail; an
                     // empty string is never checked.
                     if (!object.ReferenceEquals(plcObject, plc) &&
+                        plc.PLCConnection != null &&
                         plc.PLCConnection.ConnectionString == plcObject.PLCConnection.ConnectionString)
                     {
                         return false;
