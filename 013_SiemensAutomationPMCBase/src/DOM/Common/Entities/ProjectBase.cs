@@ -3144,7 +3144,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             catch (Exception ex)
             {
                 logger.Error("ProjectionTree couldn't be created", ex);
-                throw ex;
+                throw;
             }
             return projTree;
 
