@@ -141,6 +141,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
                         if (!hasRS485)
                         {
                             logger.Warn("The configured object-libary '" + totalPath + "' doesn't contain a RS 485 module. So it is outdated.");
+                            try
+                            {
+                                standardObjectLibrary.Close();
+                            }
+                            catch (Exception exc)
+                            {
+                                logger.Error("Standard Object-Library " + standardObjectLibrary.ToString() + " couldn't be closed", exc);
+                            }
                             File.Delete(totalPath);
                             standardObjectLibrary = null;
                         }
