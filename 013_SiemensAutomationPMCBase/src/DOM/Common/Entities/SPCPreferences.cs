@@ -157,6 +157,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities {
 
             // The cache key is only the assembly name, so once a name is cached, later calls use
             // that configuration even if the path would differ.
+            Configuration configuration;
+            lock (configurationList)
+            {
             if (!configurationList.ContainsKey(assemblyName))
             {
                 try
@@ -173,7 +176,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities {
                 }
             }
 
-            Configuration configuration = (Configuration)configurationList[assemblyName];
+            configuration = (Configuration)configurationList[assemblyName];
+            }
             if (configuration == null)
             {
                 throw new Exception("Configuration for assembly '" + assemblyName + " ' doesn't exist in configuration list");
