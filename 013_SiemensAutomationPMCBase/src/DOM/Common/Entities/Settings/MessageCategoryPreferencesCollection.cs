@@ -74,7 +74,15 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings
         {
             get
             {
-                return (MessageCategoryPreferencesElement)BaseGet(Name);
+                for (Int32 i = 0; i < Count; i++)
+                {
+                    MessageCategoryPreferencesElement element = (MessageCategoryPreferencesElement)BaseGet(i);
+                    if (element != null && element.Name == Name)
+                    {
+                        return element;
+                    }
+                }
+                return null;
             }
         }
 
