@@ -375,7 +375,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             // every read.
             get
             {
-                if (!(deviceProxy.DriverConfig is PMC.Base.Interfaces.ISwitchingDeviceConfig))
+                if (deviceProxy == null || !(deviceProxy.DriverConfig is PMC.Base.Interfaces.ISwitchingDeviceConfig))
                 {
 					logger.Error("My proxy does not contain a ISwitchingDeviceConfig! FIXME!");
                     return null;
@@ -623,7 +623,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             get
             {
-                return deviceProxy.DriverConfig;
+                return deviceProxy == null ? null : deviceProxy.DriverConfig;
             }
             set
             {
@@ -1717,7 +1717,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 
             // This reads SwitchingDeviceConfig, which returns null and logs an error when the
             // proxy's configuration is not an ISwitchingDeviceConfig.
-            BrokenRules.AddMemberBrokenRules(SwitchingDeviceConfig.GetBusinessObject());
+            PMC.Base.Interfaces.ISwitchingDeviceConfig config = SwitchingDeviceConfig;
+            if (config != null)
+                BrokenRules.AddMemberBrokenRules(config.GetBusinessObject());
 		}
 
 	}
