@@ -457,7 +457,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             if (base.CanBeRemoved(out elementWithObjections))
             {
                 // the unit has to be an empty unit if it is the last, one for each type
-                if (this.Medium == null || (this.Medium.CapacityBaseUnits.Count + this.Medium.WorkBaseUnits.Count > 1))
+                if (this.Medium == null || ((this is CapacityUnit ? this.Medium.CapacityBaseUnits.Count : this.Medium.WorkBaseUnits.Count) > 1))
                 {
                     return true;
                 }
