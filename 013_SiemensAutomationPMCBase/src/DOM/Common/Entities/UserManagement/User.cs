@@ -253,6 +253,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement
 					throw new ArgumentOutOfRangeException("string.Length > User.MAX_LENGTH_NAME");
 				}
 				base.Name = value; // set the name
+				identity = new GenericIdentity(value);
 			}
 		}
 		#endregion
@@ -391,7 +392,15 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement
         public bool IsInRole(string role)
         {
             // check, whether the role is valid
-            UserRightEnum useRole = (UserRightEnum)System.Enum.Parse(typeof(UserRightEnum), role);
+            UserRightEnum useRole;
+            try
+            {
+                useRole = (UserRightEnum)System.Enum.Parse(typeof(UserRightEnum), role);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
             return this.HasTheRight(useRole);
         }
 
