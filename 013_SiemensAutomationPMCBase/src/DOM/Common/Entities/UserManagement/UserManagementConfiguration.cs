@@ -589,6 +589,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement
                 throw new UserNotFoundException("ID: " + userID);
             }
 
+            //Administrators must have at least one member otherwise administrativ tasks cannot be done.
+            if (groupID == ADMINISTRATORSGROUPID && user.IsMemberOf(ADMINISTRATORSGROUPID) && GetAllAdministrators().Count < 2)
+            {
+                throw new UserCouldNotBeRemovedException(user.Name, "last administrator");
+            }
+
             user.RemoveFromUserGroup(group);
         }
 
