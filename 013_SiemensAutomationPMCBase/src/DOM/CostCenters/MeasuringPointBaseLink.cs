@@ -382,12 +382,15 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
             base.OnRemovedFromProjectBase(project);
             // Keeps the measuring point's used-by list in step with project membership.
             this.measuringPointBase.RemoveUsedByElement(this);
+            this.measuringPointBase.NameChanged -= this.OnMeasuringPointBaseNameChanged;
         }
 
         internal override void OnAddedInProjectBase(ProjectBase project)
         {
             base.OnAddedInProjectBase(project);            
             this.measuringPointBase.AddUsedByElement(this);
+            this.measuringPointBase.NameChanged -= this.OnMeasuringPointBaseNameChanged;
+            this.measuringPointBase.NameChanged += this.OnMeasuringPointBaseNameChanged;
         }
 
         public TimeRange TimeRange
