@@ -524,10 +524,9 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                 mpblCollection.MoveNext();
                 u = mpblCollection.Current.MeasuringPointBase.Unit.BaseUnitSafe;
                 WorkUnit workUnit = u as WorkUnit;
-                // The first element takes CapacityUnitProp without BaseUnitSafe, while later
-                // elements take its BaseUnitSafe; matching relies on reference equality between
-                // them.
-                if (workUnit != null) u = workUnit.CapacityUnitProp;
+                // The first element and later elements both take the BaseUnitSafe of
+                // CapacityUnitProp; matching relies on reference equality between them.
+                if (workUnit != null) u = workUnit.CapacityUnitProp.BaseUnitSafe;
                 while (mpblCollection.MoveNext())
                 {
                     Unit chosenUnit = mpblCollection.Current.MeasuringPointBase.Unit.BaseUnitSafe;
@@ -543,7 +542,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                     saCollection.MoveNext();
                     u = saCollection.Current.SupplierAgreement.Unit.BaseUnitSafe;
                     WorkUnit workUnit = u as WorkUnit;
-                    if (workUnit != null) u = workUnit.CapacityUnitProp;
+                    if (workUnit != null) u = workUnit.CapacityUnitProp.BaseUnitSafe;
                 }
                 while (saCollection.MoveNext())
                 {
@@ -560,7 +559,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
                     ccfmpCollection.MoveNext();
                     u = ccfmpCollection.Current.Unit.BaseUnitSafe;
                     WorkUnit workUnit = u as WorkUnit;
-                    if (workUnit != null) u = workUnit.CapacityUnitProp;
+                    if (workUnit != null) u = workUnit.CapacityUnitProp.BaseUnitSafe;
                 }
                 while (ccfmpCollection.MoveNext())
                 {
@@ -580,9 +579,8 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
         {
             MediumLink me = entity as MediumLink;
 
-            List<MeasuringPointBaseLink> mpblCollection = me.measuringPointBaseLinks;
-            // Sort reorders the link list itself, so MeasuringPointBaseLinks shows the sorted
-            // order afterwards.
+            List<MeasuringPointBaseLink> mpblCollection = new List<MeasuringPointBaseLink>(me.measuringPointBaseLinks);
+            // Sort reorders a copy, so MeasuringPointBaseLinks keeps its stored order.
             mpblCollection.Sort();
 
             for (int i = 0; i < mpblCollection.Count; ++i)
@@ -607,8 +605,8 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
         {
             MediumLink me = entity as MediumLink;
 
-            List<SupplyAgreementLink> saCollection = me.supplyAgreementLinks;
-            // Like the check above, this sorts the stored list in place.
+            List<SupplyAgreementLink> saCollection = new List<SupplyAgreementLink>(me.supplyAgreementLinks);
+            // Like the check above, this sorts a copy of the stored list.
             saCollection.Sort();
 
             for (int i = 0; i < saCollection.Count; ++i)
