@@ -120,6 +120,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
             base.OnLoad(prj);
             // After loading, only the name handler is attached here; the property handler is
             // attached in OnAddedInProjectBase.
+            this.supplyAgreement.NameChanged -= OnSupplyAggreementNameChanged;
             this.supplyAgreement.NameChanged += OnSupplyAggreementNameChanged;
         }
 
@@ -132,6 +133,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
             if (this.supplyAgreement != null)
             {
                 this.supplyAgreement.PropertyChanged += OnSupplyAgreementPropertyChanged;
+                this.supplyAgreement.NameChanged -= OnSupplyAggreementNameChanged;
                 this.supplyAgreement.NameChanged += OnSupplyAggreementNameChanged;
 
                 this.supplyAgreement.AddUsedByElement(this);
