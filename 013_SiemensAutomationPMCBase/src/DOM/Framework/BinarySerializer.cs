@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             catch (Exception e)
             {
                 logger.Error( "BinarySerializer : Failed to open project. Reason: " + e.Message , e);
-                return null;
+                throw;
             }
         }
 
@@ -87,6 +87,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             BinaryFormatter formatter = new BinaryFormatter();
             try
             {
+                this.CloseFileStream();
                 fileStream = File.Open(Path.Combine(storagePath, storageName), FileMode.Open, FileAccess.Read, FileShare.None);
                 formatter = new BinaryFormatter();
                 ProjectBase pb = formatter.Deserialize(this.fileStream) as ProjectBase;
@@ -101,6 +102,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             catch (SerializationException se)
             {
                 logger.Error("BinarySerializer : Failed to deserialize. Reason: " + se.Message, se);
+                this.CloseFileStream();
                 throw;
             }
             catch (FileLoadException fe)
@@ -124,6 +126,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             catch (Exception e)
             {
                 logger.Error( "BinarySerializer : Failed to open project. Reason: " + e.Message , e);
+                this.CloseFileStream();
                 throw;
             }
         }
@@ -304,7 +307,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 
                 this.fileStream = File.Open(
                     fileNameWithPathWithExtension,
-                    FileMode.OpenOrCreate,
+                    FileMode.Create,
                     FileAccess.ReadWrite,
                     FileShare.None);
 
