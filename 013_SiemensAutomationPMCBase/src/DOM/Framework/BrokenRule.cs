@@ -58,21 +58,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework {
 			if(obj == null || !(obj is BrokenRule)) {
 				return false;
 			} else {
-				// Rule and entity count as matching when their hash codes are equal. A record with
+				// Rule and entity count as matching when they are equal. A record with
 				// a wrapped record never equals one without.
 				if (wrappedBrokenRule == null && ((BrokenRule)obj).WrappedBrokenRule == null){
-					if (this.Rule.GetHashCode() == ((BrokenRule)obj).Rule.GetHashCode() &&
-						this.Entity.GetHashCode() == ((BrokenRule)obj).Entity.GetHashCode()) {
+					if (this.Rule.Equals(((BrokenRule)obj).Rule) &&
+						this.Entity.Equals(((BrokenRule)obj).Entity)) {
 						return true;
 					} else {
 						return false;
 					}
 				} else if (wrappedBrokenRule != null && ((BrokenRule)obj).WrappedBrokenRule != null) {
-					// The wrapped records must be the same instance, because == is not overloaded
-					// for this class.
-					if (this.Rule.GetHashCode() == ((BrokenRule)obj).Rule.GetHashCode() &&
-						this.Entity.GetHashCode() == ((BrokenRule)obj).Entity.GetHashCode() &&
-						this.WrappedBrokenRule == ((BrokenRule)obj).wrappedBrokenRule) {
+					if (this.Rule.Equals(((BrokenRule)obj).Rule) &&
+						this.Entity.Equals(((BrokenRule)obj).Entity) &&
+						this.WrappedBrokenRule.Equals(((BrokenRule)obj).wrappedBrokenRule)) {
 						return true;
 					} else {
 						return false;
