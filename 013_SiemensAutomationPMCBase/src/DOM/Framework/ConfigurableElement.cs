@@ -240,8 +240,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 		{
             this.downloaded = false;
             this.versionHasBeenModified = false;
-			// Unlike the Downloaded setter, this clears Dirty rather than setting it.
-			this.Dirty = false;
+			// Like the Downloaded setter, this marks the element dirty so the change is stored.
+			this.Dirty = true;
 		}
 
         /// <summary>
