@@ -60,7 +60,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			{
 				// Any exception here is swallowed on purpose, so a missing entry does not stop
 				// creation.
-				System.IO.File.Delete(dir + "\\" + CUSTOMLIBNAME);
+				System.IO.Directory.Delete(dir + "\\" + CUSTOMLIBNAME, true);
 			}
 			catch (Exception)
 			{
