@@ -46,12 +46,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			{
 				string value = null;
 
-				// Names are looked up by numeric value equal to the index, so this only matches an
-				// enum whose values run 0..Count-1; a negative index passes this check and yields
-				// null from GetName.
-				if (index < this.Count)
+				// Names are taken by position in value order; an index outside 0..Count-1 yields
+				// null.
+				if (index >= 0 && index < this.Count)
 				{
-					value = Enum.GetName(enumType, index);
+					value = Enum.GetNames(enumType)[index];
 				}
 
 				return value;
@@ -72,7 +71,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 			// pass.
 			for (int index = 0; index < this.Count; index++)
 			{
-				if (Enum.GetName(enumType, index) == value)
+				if (Enum.GetNames(enumType)[index] == value)
 				{
 					rslt = index;
 					break;
