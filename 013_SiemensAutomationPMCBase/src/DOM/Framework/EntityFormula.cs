@@ -136,6 +136,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
     public EntityFormula(EntityFormula from)
       : base(from)
     {
+      this.owner = from.owner;
       this.CopyFrom(from);
     }
 
@@ -150,8 +151,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
       this.testFormula = new Formula(from.testFormula);
       this.formulaID = from.formulaID;
 
-      // Entries are added, not replaced, so UpdateFrom on an object whose maps are not empty
-      // throws on duplicate keys.
+      // Entries are added, not replaced, so UpdateFrom clears the maps before calling this.
       foreach (KeyValuePair<int, int> kvp in from.objectIDsToArrayIndexes)
       {
         this.objectIDsToArrayIndexes.Add(kvp.Key, kvp.Value);
@@ -182,6 +182,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
         // Only another EntityFormula can be applied; any other element type is rejected.
         throw new ArgumentOutOfRangeException();
       }
+
+      foreach (MeasuringPointBase m in usedObjects.Values)
+      {
+        m.RemoveUsedByElement(Owner);
+      }
+      usedObjects.Clear();
+      objectIDsToVariables.Clear();
+      objectIDsToArrayIndexes.Clear();
 
       this.CopyFrom(p);
 
