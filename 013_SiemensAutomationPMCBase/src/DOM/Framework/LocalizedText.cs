@@ -46,6 +46,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
 
         public LocalizedText(CultureInfo ci, string text)
         {
+            // use neutral culture info ("en-US" == > "en")
+            if (!ci.IsNeutralCulture)
+            {
+                ci = ci.Parent;
+            }
             //overwritten in default case
             if (this.texts.ContainsKey(ci.LCID))
             {
@@ -145,7 +150,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             LocalizationSectionHandler localizationConfig = SPCPreferences.Instance.GetSection(LocalizationSectionHandler.SECTIONNAME) as LocalizationSectionHandler;
             if (!this.texts.ContainsKey(localizationConfig.DefaultCultureInfo.LCID))
             {
-                this.texts.Add(localizationConfig.DefaultCultureInfo.LCID, localizationConfig.DefaultText);
+                return localizationConfig.DefaultText;
             }
             return this.texts[localizationConfig.DefaultCultureInfo.LCID];
         }
