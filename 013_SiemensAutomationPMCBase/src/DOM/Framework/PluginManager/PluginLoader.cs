@@ -100,9 +100,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.PluginManager
             // compile the script
             CompilerResults results = compiler.CompileAssemblyFromFile(options, new string[] { filename });
 
-            // Any entry counts, including warnings, so a script that yields only warnings is
-            // treated as failed too.
-            if (results.Errors.Count > 0)
+            // Only real errors count; a script that yields only warnings is accepted.
+            if (results.Errors.HasErrors)
             {
                 compilerErrors = results.Errors;
                 throw (new Exception(
