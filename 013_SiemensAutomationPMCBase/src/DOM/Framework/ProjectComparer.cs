@@ -15,32 +15,53 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
         public void Compare(ProjectBase oldProject, ProjectBase newProject)
         {
             // With no earlier project, everything in the new one counts as added. The result
-            // dictionaries then share the new project's own collections instead of copies, and the
-            // deleted and modified sets keep whatever an earlier call left in them.
+            // dictionaries then hold copies of the new project's own collections, and the
+            // deleted and modified sets are emptied.
             if (oldProject == null)
             {
+                DeletedMeasuringDevices.Clear();
+                DeletedSwitchingDevices.Clear();
+                DeletedPlcs.Clear();
+                DeletedDeviceModules.Clear();
+                ModifiedMeasuringDevices.Clear();
+                ModifiedSwitchingDevices.Clear();
+                ModifiedPlcs.Clear();
+                ModifiedDeviceModules.Clear();
+                DeletedMPs.Clear();
+                ModifiedMPs.Clear();
+                DeletedVMPs.Clear();
+                ModifiedVMPs.Clear();
+                DeletedMMPs.Clear();
+                ModifiedMMPs.Clear();
+                DeletedFMPs.Clear();
+                ModifiedFMPs.Clear();
+                ModifiedMessages.Clear();
+                ModifiedSystemMessages.Clear();
+                DeletedMessages.Clear();
+                DeletedSystemMessages.Clear();
+
                 AddedMeasuringDevices.Clear();
-                this.AddedMeasuringDevices = newProject.MeasuringDeviceList;
+                this.AddedMeasuringDevices = new Dictionary<int, MeasuringDevice>(newProject.MeasuringDeviceList);
                 AddedSwitchingDevices.Clear();
-                this.AddedSwitchingDevices = newProject.SwitchingDeviceList;
+                this.AddedSwitchingDevices = new Dictionary<int, SwitchingDevice>(newProject.SwitchingDeviceList);
                 AddedPlcs.Clear();
-                this.AddedPlcs = newProject.PLCList;
+                this.AddedPlcs = new Dictionary<int, PLC>(newProject.PLCList);
                 AddedDeviceModules.Clear();
-                this.AddedDeviceModules = newProject.DeviceModuleList;
+                this.AddedDeviceModules = new Dictionary<int, DeviceModule>(newProject.DeviceModuleList);
 
                 AddedMPs.Clear();
-                this.AddedMPs = newProject.MeasuringPointList;
+                this.AddedMPs = new Dictionary<int, MeasuringPoint>(newProject.MeasuringPointList);
                 AddedVMPs.Clear();
-                this.AddedVMPs = newProject.VirtualMeasuringPointList;
+                this.AddedVMPs = new Dictionary<int, VirtualMeasuringPoint>(newProject.VirtualMeasuringPointList);
                 AddedMMPs.Clear();
-                this.AddedMMPs = newProject.ManualMeasuringPointList;
+                this.AddedMMPs = new Dictionary<int, ManualMeasuringPoint>(newProject.ManualMeasuringPointList);
                 AddedFMPs.Clear();
-                this.AddedFMPs = newProject.FormulaMeasuringPointList;
+                this.AddedFMPs = new Dictionary<int, FormulaMeasuringPoint>(newProject.FormulaMeasuringPointList);
 
                 AddedSystemMessages.Clear();
                 // System messages are only listed as added when there is no earlier project; a
                 // normal comparison reports only their changes and deletions.
-                this.AddedSystemMessages = newProject.SystemMessageProvider.ConfiguredMessages;
+                this.AddedSystemMessages = new Dictionary<int, IMessageConfig>(newProject.SystemMessageProvider.ConfiguredMessages);
                 return;
             }
             // This check comes after the null-old branch, so a call with both projects null fails
