@@ -61,10 +61,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                 }
 
                 T itemToBeRemoved = stack[stack.Count - 1];
-                // Remove deletes the first equal item, not necessarily the last one. With
-                // duplicates or value-equal items an earlier copy can be removed instead, while
-                // the last item is still the one returned.
-                stack.Remove(itemToBeRemoved);
+                // Removes by index, so the last item is the one deleted even when equal
+                // copies appear earlier in the list.
+                stack.RemoveAt(stack.Count - 1);
                 return itemToBeRemoved;
             }
         }
