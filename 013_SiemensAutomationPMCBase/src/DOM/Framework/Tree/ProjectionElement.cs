@@ -81,9 +81,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
             ID = from.ID;
             imageIndex = from.imageIndex;
             typeOfConfigurableElement = from.typeOfConfigurableElement;
-            // Goes through the Image property, so for a driver-backed source this stores a driver
-            // image while di is also copied.
-            image = from.Image;
+            // Copies the stored field, so a driver-backed source keeps a null image and its di.
+            image = from.image;
 
             if (from.di != null)
             {
