@@ -47,6 +47,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         private EventHandler beforeBulkOperation;
         [NonSerialized]
         private EventHandler afterBulkOperation;
+        [NonSerialized]
         private EventHandler<PropertyChangedEventArgs> propertyChanged;
 
         #endregion
@@ -293,10 +294,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
                 this.containedBaseNodes.Add(n.Data.ID, n);
 
                 this.RegisterForNodeEvents(n);
-                // This fires once per node in e.nodes, and each time it passes the whole e.
+                // This fires once per node in e.nodes, and each time it passes only that node.
                 // Listeners receive the parent's notification before the recursive calls report
                 // its descendants.
-                this.FireTreeStructureChanged(this, e);
+                this.FireTreeStructureChanged(this, new TreeStructureChangedEventArgs(new BaseNode[] { n }, e.changeType));
 
                 if (n.Children.Count > 0)
                 {
