@@ -133,7 +133,9 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 throw new ArgumentOutOfRangeException();
             }
 
+            DeRegisterAtMPsOfFormula();
             entityFormula.UpdateFrom(from.entityFormula);
+            RegisterAtMPsOfFormula();
             substituteValueFixed = from.substituteValueFixed;
             // The formula and the substitute value are updated before the base data.
             base.UpdateFrom(updateFrom);
@@ -152,6 +154,10 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
 
             // add formula to project base
             project.AddEntity(this.entityFormula);
+
+            // register once at the used objects of the formula
+            DeRegisterAtMPsOfFormula();
+            RegisterAtMPsOfFormula();
         }
 
         /// <summary>
@@ -167,6 +173,9 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
 
             // Remove / deregister EntityFormula
             project.RemoveEntity(this.entityFormula);
+
+            // deregister from the used objects of the formula
+            DeRegisterAtMPsOfFormula();
         }
 
         /// <summary>
@@ -359,6 +368,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                     // The loop guard ensures there is at least one used object, so this first
                     // MoveNext always succeeds.
                     enumerator.MoveNext();
+                    var oldMedium = Medium;
                     if (Medium != enumerator.Current.Medium)
                     {
                         try
@@ -397,6 +407,12 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                             {
                                 // In case of error reset the old value.
                                 DeRegisterAtMPsOfFormula();
+
+                                // restore the previous medium
+                                if (Medium != oldMedium)
+                                {
+                                    Medium = oldMedium;
+                                }
 
                                 // reset to previous value since we are back to old state
                                 this.entityFormula.FormulaString = oldValue;
