@@ -186,9 +186,9 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                     Modified = true;
 
                     DateTime oldTime = manualMeasuringPoint.alarmMessageTask.TimeTrigger.FirstExecutionDate;
-                    oldTime.AddHours(-TotalHours);
+                    manualMeasuringPoint.alarmMessageTask.TimeTrigger.FirstExecutionDate = manualMeasuringPoint.readingCycleStart.AddHours(-manualMeasuringPoint.AlarmLimit.TotalHours);
 
-                    manualMeasuringPoint.warningMessageTask.TimeTrigger.FirstExecutionDate.AddHours(-TotalHours);
+                    manualMeasuringPoint.warningMessageTask.TimeTrigger.FirstExecutionDate = manualMeasuringPoint.readingCycleStart.AddHours(-manualMeasuringPoint.WarningLimit.TotalHours);
 
                     FirePropertyChangeEvent("LimitTimeUnit", oldValue, value);
                 }
@@ -205,9 +205,9 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                     Modified = true;
 
                     DateTime oldTime = manualMeasuringPoint.alarmMessageTask.TimeTrigger.FirstExecutionDate;
-                    oldTime.AddHours(-TotalHours);
+                    manualMeasuringPoint.alarmMessageTask.TimeTrigger.FirstExecutionDate = manualMeasuringPoint.readingCycleStart.AddHours(-manualMeasuringPoint.AlarmLimit.TotalHours);
 
-                    manualMeasuringPoint.warningMessageTask.TimeTrigger.FirstExecutionDate.AddHours(-TotalHours);
+                    manualMeasuringPoint.warningMessageTask.TimeTrigger.FirstExecutionDate = manualMeasuringPoint.readingCycleStart.AddHours(-manualMeasuringPoint.WarningLimit.TotalHours);
 
                     FirePropertyChangeEvent("LimitValue", oldValue, value);
                 }
