@@ -689,9 +689,12 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
         public void ConfigurationPropertyChanged(object propertyOldValue, object propertyNewValue)
         {
             PropertyChangedEventArgs args = new PropertyChangedEventArgs(ChangeTypeEnum.Replace, EntityPropertyEnum.Configuration.ToString(), propertyOldValue, propertyNewValue, null);
-            // Throws a NullReferenceException when nobody is subscribed, because the delegate is
-            // called without a null check.
-            MPConfigurationPropertyChangedDelegate(this, args);
+            // The delegate is copied first, so nothing is raised when nobody is subscribed.
+            EventHandler<PropertyChangedEventArgs> handler = MPConfigurationPropertyChangedDelegate;
+            if (handler != null)
+            {
+                handler(this, args);
+            }
         }
 
         public BusinessObject GetBusinessObject()
