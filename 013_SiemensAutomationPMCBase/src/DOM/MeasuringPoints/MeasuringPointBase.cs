@@ -146,7 +146,9 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
             }
 
             // Copy all the properties from the update object to the present one
+            medium.PropertyChanged -= OnMediumPropertyChanged;
             CopyFrom( updateFromMP );
+            medium.PropertyChanged += OnMediumPropertyChanged;
 
             // Call the base class function
             base.UpdateFrom( updateFrom );
