@@ -83,11 +83,14 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints {
         internal override void OnAddedInProjectBase(ProjectBase project) {
             base.OnAddedInProjectBase(project);
             project.AddEntity(this.entityFormula);
+            this.DeRegisterAtMPsOfFormula();
+            this.RegisterAtMPsOfFormula();
         }
 
         internal override void OnRemovedFromProjectBase(ProjectBase project) {
             base.OnRemovedFromProjectBase(project);
             project.RemoveEntity(this.entityFormula);
+            this.DeRegisterAtMPsOfFormula();
         }
 
         /// <summary>
@@ -397,6 +400,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints {
                 // has no medium yet (NullMedium) and all of the used points share a medium.
                 if ((this.entityFormula.UsedObjects.Count > 0) && (base.Medium is NullMedium)) {
                     Unit unitOfMpInFormula = null;
+                    NullMedium oldMedium = (NullMedium) base.Medium;
                     if (this.AreAllMediumsSame()) {
                         IEnumerator<MeasuringPointBase> enumerator = this.entityFormula.UsedObjects.Values.GetEnumerator();
                         enumerator.MoveNext();
@@ -415,11 +419,14 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints {
                         }
                         unitOfMpInFormula = enumerator.Current.Unit;
                         // The unit is copied only when all used points agree on it. A failure
-                        // rolls the formula back the same way as a medium failure.
+                        // rolls back the medium and the formula.
                         if (AreAllUnitsSame(this) && (base.Unit != unitOfMpInFormula)) {
                             try {
                                 base.Unit = unitOfMpInFormula;
                             } catch (Exception) {
+                                if (base.Medium != oldMedium) {
+                                    base.Medium = oldMedium;
+                                }
                                 this.DeRegisterAtMPsOfFormula();
                                 this.entityFormula.FormulaString = oldFormulaString;
                                 this.RegisterAtMPsOfFormula();
