@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
         /// Keyed by cycle time, so all subscribers with the same cycle share one EdiTimer.
         /// </summary>
         private SortedList<int, EdiTimer> availableTimers = new SortedList<int, EdiTimer>();
-        private static EdiTimerManager _instance = null;
+        private static EdiTimerManager _instance = new EdiTimerManager();
 
         private EdiTimerManager()
         {
@@ -40,33 +40,33 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
         public void RegisterToTimer(int timerCycle, EventHandler<EdiTimerEvent> eventHandler)
         {
             EdiTimer requested = null;
-            if (!availableTimers.ContainsKey(timerCycle))
+            lock (availableTimers)
             {
-                requested = new EdiTimer(timerCycle);
-                lock (availableTimers)
+                if (!availableTimers.ContainsKey(timerCycle))
                 {
+                    requested = new EdiTimer(timerCycle);
                     availableTimers.Add(timerCycle, requested);
                 }
+                else
+                {
+                    requested = availableTimers[timerCycle];
+                }
+                requested.TimeSpanElapsed += eventHandler;
             }
-            else
-            {
-                requested = availableTimers[timerCycle];
-            }
-            requested.TimeSpanElapsed += eventHandler;
         }
 
         public void UnRegisterFromTimer(int timerCycle, EventHandler<EdiTimerEvent> eventHandler)
         {
             // Unregistering from a cycle that has no timer does nothing.
-            if (availableTimers.ContainsKey(timerCycle))
+            lock (availableTimers)
             {
-                var timer = availableTimers[timerCycle];
-                timer.TimeSpanElapsed -= eventHandler;
-                // The entry is removed only when Timer reads null after the handler is taken off;
-                // otherwise the timer stays registered for reuse.
-                if (timer.Timer == null)
+                if (availableTimers.ContainsKey(timerCycle))
                 {
-                    lock (availableTimers)
+                    var timer = availableTimers[timerCycle];
+                    timer.TimeSpanElapsed -= eventHandler;
+                    // The entry is removed only when Timer reads null after the handler is taken off;
+                    // otherwise the timer stays registered for reuse.
+                    if (timer.Timer == null)
                     {
                         availableTimers.Remove(timerCycle);
                     }
