@@ -228,7 +228,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             List<MedianMeasurement> resultList = new List<MedianMeasurement>();
             // These arrays are reused for every timestamp and are not cleared, so a source missing
             // at one timestamp keeps its value from the previously processed timestamp (zero if
-            // none).
+            // none); such a timestamp therefore gets the substitute value below.
             double[] meanValues = new double[formulaMPConfig.EntityFormula.UsedObjects.Count];
             double[] minValues = new double[formulaMPConfig.EntityFormula.UsedObjects.Count]; // holds min values of all measurements for a single timestamp.
             double[] maxValues = new double[formulaMPConfig.EntityFormula.UsedObjects.Count]; // holds max values of all measurements for a single timestamp.
@@ -259,7 +259,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 }
 
                 // Substitute value if result is not acceptable. 
-                bool resultIsOk = CheckResult(mean, min, max);
+                bool resultIsOk = CheckResult(mean, min, max)
+                    && measurements.Count == formulaMPConfig.EntityFormula.UsedObjects.Count;
 
                 // if result is not acceptable use substitute value
                 if (resultIsOk == false)
@@ -359,9 +360,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 return 0d;
             // find last element 
             int last = measurements.Length - 1;
-            // The scan stops at index 2, so indexes 0 and 1 are never checked here; the check
+            // The scan stops at index 0, so index 0 is never checked here; the check
             // after the loop catches a final position still past range.End.
-            for (; last > 2; last--)
+            for (; last > 0; last--)
             {
                 if (measurements[last].Timestamp.Ticks <= range.End.Ticks)
                     break;
