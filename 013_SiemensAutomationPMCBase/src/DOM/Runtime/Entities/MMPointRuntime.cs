@@ -233,7 +233,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 (manualMeasurment as Measurement).Value = (manualMeasurment as Measurement).Value * manualMeasuringPoint.Factor;
             }
             // This can be null when no counter change exists. The rollover path in
-            // CheckIsSystemCounterChangeNeeded dereferences it.
+            // CheckIsSystemCounterChangeNeeded then uses an empty counter number.
             counterChange = GetLastEnteredCounterChange();
         }
 
@@ -303,6 +303,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
             archive.InsertCounterChange(cc);
             counterChange = cc;
+            UpdateNeeded = true;
             //Bug5364: If the factor was changed, because of sensor exchange
             ManualMeasurement mangual_m = new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation = ((cc.RawValueInstallation) * manualMeasuringPoint.Factor), cc.Comment);
             manualMeasurment = mangual_m;
@@ -322,8 +323,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 throw new PMCException("it´s not possible to enter the value, because it´s greater then " + manualMeasuringPoint.CounterOverflowAt);
             }
 
-            // This must run before manualMeasurment is replaced. It reads and rescales the
-            // previous measurement, which therefore must be non-null.
+            // This must run before manualMeasurment is replaced. It reads the previous
+            // measurement, if there is one.
             CounterChange CC = CheckIsSystemCounterChangeNeeded(mm);
             if (CC != null)
             {
@@ -341,6 +342,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             }
             //Bug5364: If the factor was changed, because of sensor exchange
             (manualMeasurment as Measurement).Value = (manualMeasurment as Measurement).Value * manualMeasuringPoint.Factor;
+            UpdateNeeded = true;
 
             if (MeasurementChanged != null)
                 MeasurementChanged(this, new MeasurementChangedEventArgs(manualMeasurment));
@@ -348,16 +350,17 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
         private CounterChange CheckIsSystemCounterChangeNeeded(ManualMeasurement mm)
         {
+            if (manualMeasurment == null)
+                return null;
             //Bug5654: If the factor was not changed, zu hoch hitting
             double raw_val = (manualMeasurment.Value / manualMeasuringPoint.Factor);
-            manualMeasurment.Value = raw_val;
 
             // A raw reading lower than the previous one is treated as a rollover. A system counter
             // change is built with removal at CounterOverflowAt and installation at the new raw
             // value, timestamped one minute apart so that removal precedes installation. Example:
             // the previous reading is 9990, the overflow is at 10000, and the entry is 20, which
             // gives removal 10000 and install 20.
-            if ((manualMeasurment.Value) > mm.Value)
+            if (raw_val > mm.Value)
             {
                 // The modulo check rejects readings below CounterStart. With CounterStart 0 this
                 // check can never fail for non-negative values.
@@ -366,8 +369,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     throw new PMCException("it´s not possible to enter the value, because counter start at " + manualMeasuringPoint.CounterStart);
                 }
                 //Die maximal mögliche Wert des Zählers wird überschritten
-                return new CounterChange(ID, counterChange.CounterNumber, mm.Timestamp, mm.Timestamp.AddMinutes(-1), 
-                    mm.Value, manualMeasuringPoint.CounterOverflowAt, counterChange.CounterNumber, 0, "by " + this.Name, "Counter overflow", false);
+                return new CounterChange(ID, counterChange != null ? counterChange.CounterNumber : string.Empty, mm.Timestamp, mm.Timestamp.AddMinutes(-1), 
+                    mm.Value, manualMeasuringPoint.CounterOverflowAt, counterChange != null ? counterChange.CounterNumber : string.Empty, 0, "by " + this.Name, "Counter overflow", false);
             }
             else if (manualMeasuringPoint.CounterOverflowAt < mm.Value)
             {
@@ -414,11 +417,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
                 // Neighbours are compared in dictionary enumeration order, which the shown code
                 // does not sort. An out-of-order pair only fails when the earlier entry also lies
-                // in the future. The last element is never checked against CounterOverflowAt.
-                for (int i = 0; i < allMMCValues.Length - 1; i++)
+                // in the future. Every element is checked against CounterOverflowAt.
+                for (int i = 0; i < allMMCValues.Length; i++)
                 {
                     // Wenn noch zwei aufeinanderfolgende Zählerstände vorhanden sind...
-                    if (allMMCValues[i].Timestamp >= allMMCValues[i + 1].Timestamp)
+                    if (i + 1 < allMMCValues.Length && allMMCValues[i].Timestamp >= allMMCValues[i + 1].Timestamp)
                     {
                         if (allMMCValues[i].Timestamp.ToUniversalTime() >= DateTime.UtcNow)
                         {
@@ -460,10 +463,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 CounterChange[] allCCValues = new CounterChange[counterDictionary.Values.Count];
                 valueColl.CopyTo(allCCValues, 0);
 
-                for (int i = 0; i < allCCValues.Length - 1; i++)
+                for (int i = 0; i < allCCValues.Length; i++)
                 {
                     // Wenn noch zwei aufeinanderfolgende Zählerstände vorhanden sind...
-                    if (allCCValues[i].InstallTimeStamp >= allCCValues[i + 1].InstallTimeStamp)
+                    if (i + 1 < allCCValues.Length && allCCValues[i].InstallTimeStamp >= allCCValues[i + 1].InstallTimeStamp)
                     {
                         if (allCCValues[i].Timestamp >= DateTime.UtcNow)
                         {
@@ -471,7 +474,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                         }
                     }                   
                     // Entweder Aus und Einbauwert oder Aus und Einbauwert müssen immer zusammenpassen
-                    if (!(allCCValues[i].RawValueInstallation <= allCCValues[i + 1].RawValueRemoval))
+                    if (i + 1 < allCCValues.Length && !(allCCValues[i].RawValueInstallation <= allCCValues[i + 1].RawValueRemoval))
                     {
                         logger.Debug("Update of the counter change with DBRowNumber: " + allCCValues[i].DatabaseRowNumber);
                     }
@@ -857,6 +860,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         /// <returns></returns>
         public MedianMeasurement GetCurrentMedianMeasurement(MeasurementTypeEnum measurementTypeEnum)
         {
+            if (manualMeasurment == null)
+                return null;
             return new MedianMeasurement(manualMeasurment.SourceID, manualMeasurment.Timestamp,
                 manualMeasurment.Quality, manualMeasurment.Value, manualMeasurment.Value, manualMeasurment.Value, manualMeasurment.MeasurementType);
         }
@@ -1068,8 +1073,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 medianRaster = new MedianMeasurement(ID, args.EventTime, QualityEnum.Valid, rasterMedian, minValue, maxValue,
                     MeasurementTypeEnum.MedianRaster);
 
-                // UpdateNeeded starts true and is only cleared here, so in the shown code the
-                // archive recalculation runs on the first tick only.
+                // UpdateNeeded is set when a reading or counter change is entered and cleared
+                // here, so the archive recalculation runs once per change.
                 if (UpdateNeeded)
                 {
                     List<MMPandCounterChangesCombined> measurements = GetMMPandCounterChangesCombined();
@@ -1080,6 +1085,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     if (measurements != null && measurements.Count > 1)
                     {
                         CalculateRasterMedianMeasurement(out rasterMedian, out minValue, out maxValue);
+                        medianRaster = new MedianMeasurement(ID, args.EventTime, QualityEnum.Valid, rasterMedian, minValue, maxValue,
+                            MeasurementTypeEnum.MedianRaster);
                         // The end time comes from the in-memory current measurement, which must be
                         // non-null here.
                         UpdateRasterMedianMeasurement(measurements[measurements.Count-2].LastReadingDateTime, manualMeasurment.Timestamp, rasterMedian, maxValue, minValue);
