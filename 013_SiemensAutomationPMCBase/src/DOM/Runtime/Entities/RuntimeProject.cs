@@ -121,25 +121,28 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         /// <returns></returns>
         public IMeasuringPointRTData GetMPRuntimeData(int idMeasuringPoint)
         {
-            // Lookup order matters: a proxy wins over a formula point, which wins over the plain
-            // runtime entry for the same id.
-            if (measuringPointProxies.ContainsKey(idMeasuringPoint))
+            lock (this)
             {
-                return measuringPointProxies[idMeasuringPoint];
-            }
+                // Lookup order matters: a proxy wins over a formula point, which wins over the plain
+                // runtime entry for the same id.
+                if (measuringPointProxies.ContainsKey(idMeasuringPoint))
+                {
+                    return measuringPointProxies[idMeasuringPoint];
+                }
 
-            if (fmpMeasuringPointList.ContainsKey(idMeasuringPoint))
-            {
-                return fmpMeasuringPointList[idMeasuringPoint];
-            }
+                if (fmpMeasuringPointList.ContainsKey(idMeasuringPoint))
+                {
+                    return fmpMeasuringPointList[idMeasuringPoint];
+                }
 
-            if (measuringPointList.ContainsKey(idMeasuringPoint))
-            {
-                // Returns null if the stored runtime does not implement IMeasuringPointRTData.
-                return measuringPointList[idMeasuringPoint] as IMeasuringPointRTData;
-            }
+                if (measuringPointList.ContainsKey(idMeasuringPoint))
+                {
+                    // Returns null if the stored runtime does not implement IMeasuringPointRTData.
+                    return measuringPointList[idMeasuringPoint] as IMeasuringPointRTData;
+                }
 
-            return null;
+                return null;
+            }
         }
 
         /// <summary>
