@@ -465,7 +465,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                     mp = rtProject.GetMeasuringPointRuntime(observedObjectID);
 
                     // Points that no longer resolve to a runtime are skipped. The flag is cleared
-                    // only when at least one runtime is found.
+                    // after the loop either way.
                     if (mp != null)
                     {
                         switch (forType)
@@ -488,6 +488,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                         }
 
                     }
+                }
+
+                if (forType == MeasurementTypeEnum.Current)
+                {
+                    registrationActiveForCurrent = false;
+                }
+                else if (forType == MeasurementTypeEnum.MedianRuntime)
+                {
+                    registrationActiveForMedian = false;
+                }
+                else if (forType == MeasurementTypeEnum.MedianRaster)
+                {
+                    registrationActiveForRaster = false;
                 }
             }
         }
@@ -620,6 +633,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 // The calculation, limit check and forwarding all run under the lock, so
                 // subscribers are called while it is held.
                 currentMeasurement = Calc(currentValueMeasuringPoints.Values);
+                currentMeasurement = new Measurement(ID, measurementChangedEventArgs.Measurement.Timestamp, currentMeasurement.Quality, currentMeasurement.Value);
 
                 if (this.limitCheckType == LimitCheckType.Current)
                 {
@@ -793,6 +807,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             lock (this)
             {
                 ObservableDictionary<int, MedianMeasurement> sourceMedianDictionary = (ObservableDictionary<int, MedianMeasurement>)sender;
+                if (sourceMedianDictionary.Count != this.usedMeasuringPoints.Count)
+                {
+                    return;
+                }
                 // Calc needs exactly one value per used point, so a result is only produced once
                 // every source has reported for this timestamp.
                 medianRuntime = Calc(sourceMedianDictionary.Values);
@@ -861,6 +879,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             lock (this)
             {
                 ObservableDictionary<int, MedianMeasurement> sourceMedianDictionary = (ObservableDictionary<int, MedianMeasurement>)sender;
+                if (sourceMedianDictionary.Count != this.usedMeasuringPoints.Count)
+                {
+                    return;
+                }
                 medianRaster = Calc(sourceMedianDictionary.Values);
 
                 // Raster medians are forwarded only. Limits are never checked against them.
@@ -951,8 +973,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
         public MedianMeasurement[] GetMeasurements(MeasurementTypeEnum e, TimeRange range, bool exclusive)
         {
-            // The exclusive argument is not forwarded. The archive is always queried with false.
-            return this.archive.GetMeasurements(this.ID, e, range, false);
+            // The exclusive argument is forwarded to the archive.
+            return this.archive.GetMeasurements(this.ID, e, range, exclusive);
         }
 
         public double GetWork(TimeRange range)
