@@ -20,7 +20,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 		public bool InitDefaultTimer
 		{
 			get { return initDefaultTimer; }
-			set { initDefaultTimer = value; }
+			set
+			{
+				initDefaultTimer = value;
+				if (initDefaultTimer)
+				{
+					CreateTimer(500);
+				}
+				else if (usedTimers.ContainsKey(500))
+				{
+					usedTimers[500].Stop();
+					usedTimers.Remove(500);
+				}
+			}
 		}
 
 
@@ -30,7 +42,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 		private VirtualMPManager()
 		{
 			// The constructor runs before any caller can set InitDefaultTimer, so this check
-			// always sees true and a 500 ms timer always exists.
+			// always sees true; setting InitDefaultTimer to false later removes the 500 ms timer.
 			if (initDefaultTimer)
 			{
 				// create the default timer cycle
