@@ -68,14 +68,17 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
       RasterTimer result = null;
       // There is one timer per cycle length. A later request for an existing cycle gets that
       // instance, and its measurement type stays the one passed first; mte is then ignored.
-      if (usedTimers.ContainsKey(defaultTimerCycle))
+      lock (usedTimers)
       {
-        result = usedTimers[defaultTimerCycle];
-      }
-      else
-      {
-        result = new RasterTimer(defaultTimerCycle, mte);
-        usedTimers.Add(defaultTimerCycle, result);
+        if (usedTimers.ContainsKey(defaultTimerCycle))
+        {
+          result = usedTimers[defaultTimerCycle];
+        }
+        else
+        {
+          result = new RasterTimer(defaultTimerCycle, mte);
+          usedTimers.Add(defaultTimerCycle, result);
+        }
       }
       return result;
     }
@@ -127,10 +130,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
           int cycleTimeMinSec = (min + timerCycleMin + cycleTimeSecRest2) % 60;
           int cycleTimeMinRest = (min + timerCycleMin + cycleTimeSecRest2) / 60;
 
-          active = true;
-          // The due time is the aligned wait; the period is the field this.timerCycle, not the
-          // local of the same name.
-          this.timer = new Timer(new TimerCallback(OnTimerCallback), null, timerCycle, this.timerCycle);
+          if (!active)
+          {
+            active = true;
+            // The due time is the aligned wait; the period is the field this.timerCycle, not the
+            // local of the same name.
+            this.timer = new Timer(new TimerCallback(OnTimerCallback), null, timerCycle, this.timerCycle);
+          }
           if (cycleTimeMinRest > 1)
           {
             throw new PMCException("RasterTimer.Start(): overflow must not be greater than 1.");
@@ -143,6 +149,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
           {
             eventTime = eventTime.AddHours(1);
           }
+          eventTime = eventTime.AddHours(timerCycle / 3600000);
         }
         if (logger.IsDebugEnabled)
         {
@@ -192,6 +199,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
           {
             eventTime = eventTime.AddHours(1);
           }
+          eventTime = eventTime.AddHours(timerCycle / 3600000);
         }
       }
     }
@@ -248,7 +256,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime
       // Observers receive the raster time computed in advance, not the moment the callback ran.
       // Start then moves eventTime on to the next raster point.
       OnTimerEvent(eventTime, measurementType);
-      Start();
+      lock (this)
+      {
+        if (active)
+        {
+          Start();
+        }
+      }
     }
 
     /// <summary>
