@@ -193,9 +193,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                     throw new PMCException("Too many cost centers. Only " + this.GetNumberOfAllowedCCs() + " allowed.");
                 }
 
+                List<Costcenter> newCCs = new List<Costcenter>(value);
                 this.RemoveAllCCs();
 
-                foreach (Costcenter cc in value)
+                foreach (Costcenter cc in newCCs)
                 {
                     this.AddCC(cc);
                 }
