@@ -88,9 +88,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
             : base(from)
         {
             // CopyFrom replaces the settings object with a clone and does not subscribe to it, so
-            // changes on a copied task's settings are not forwarded until OnLoad attaches the
-            // handler.
+            // the handler is attached to the clone here.
             this.CopyFrom(from);
+            this.printablePageSettings.PropertyChanged += this.OnPrintablePageSettingsPropertyChanged;
         }
         #endregion
 
