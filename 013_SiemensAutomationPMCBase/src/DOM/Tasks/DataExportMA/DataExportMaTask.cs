@@ -149,11 +149,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
             this.PathToExecutable = from.PathToExecutable;
             outputFormat = from.outputFormat;
 
-            // Each element is passed itself, not this task, so the used-by link is registered and
-            // removed on the element against its own reference.
+            // Each element is passed this task, so the used-by link is registered and
+            // removed on the element against the task's reference.
             foreach (ConfigurableElement e in elementsToBeExported)
             {
-                e.RemoveUsedByElement(e);
+                e.RemoveUsedByElement(this);
             }
 
             elementsToBeExported.Clear();
@@ -163,7 +163,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
 
             foreach (ConfigurableElement e in elementsToBeExported)
             {
-                e.AddUsedByElement(e);
+                e.AddUsedByElement(this);
             }
         }
 
@@ -309,18 +309,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA
             set
             {
                 // Links are removed from the old elements before the list is cleared; a null value
-                // makes AddRange throw after the old list has already been emptied.
+                // throws after the links of the old elements have already been removed.
                 foreach (ConfigurableElement e in elementsToBeExported)
                 {
-                    e.RemoveUsedByElement(e);
+                    e.RemoveUsedByElement(this);
                 }
 
+                List<ConfigurableElement> newElements = new List<ConfigurableElement>(value);
                 elementsToBeExported.Clear();
-                elementsToBeExported.AddRange(value);
+                elementsToBeExported.AddRange(newElements);
 
                 foreach (ConfigurableElement e in elementsToBeExported)
                 {
-                    e.AddUsedByElement(e);
+                    e.AddUsedByElement(this);
                 }
 
                 // Unlike the other setters, no property change event is raised here.
