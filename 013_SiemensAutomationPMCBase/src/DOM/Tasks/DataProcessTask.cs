@@ -130,9 +130,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                 object oldValue = this.execPath;
                 this.execPath = value;
                 this.Modified = true;
-                // The event name carries a trailing space and differs from the key the other
-                // setters take from EntityPropertyEnum, so listeners must match this exact string.
-                FirePropertyChangeEvent("execPath ", oldValue, value);
+                // The event name is the property name, matching the key form the other setters
+                // take from EntityPropertyEnum.
+                FirePropertyChangeEvent("ExecPath", oldValue, value);
             }
         }
 
