@@ -96,9 +96,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.Misc
             }
 
             this.messageID = messageSupressorTask.messageID;
-            // Unlike Update, this adds to the current list without clearing it first, so a message
-            // present in both lists ends up listed twice.
-            foreach (Message msg in messageSupressorTask.suppressedMessageList)
+            // Like Update, the current list is cleared with its back references before the source
+            // messages are added.
+            List<Message> sourceMessages = new List<Message>(messageSupressorTask.suppressedMessageList);
+            this.RemoveAllSuppressedMessages();
+            foreach (Message msg in sourceMessages)
             {
                 this.AddSMessage(msg);
             }
@@ -190,12 +192,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks.Misc
 
             set
             {
-                // New messages are added straight to the list, so no back references are
-                // registered for them, unlike in AddSuppressedMessage.
+                // New messages are added with their back references registered, as in
+                // AddSuppressedMessage.
+                List<Message> newMessages = new List<Message>(value);
                 this.RemoveAllSuppressedMessages();
-                foreach (Message msg in value)
+                foreach (Message msg in newMessages)
                 {
-                    this.suppressedMessageList.Add(msg);
+                    this.AddSMessage(msg);
                 }
 
                 this.Modified = true;
