@@ -44,8 +44,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
         /// </summary>
         public PrintableDataProcessTask(string name, string description) : base(name, description)
         {
-            // The copy constructor does not subscribe here; the cloned settings get their handler
-            // only when OnLoad runs.
+            // The copy constructor subscribes its cloned settings separately.
             printablePageSettings.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(OnPrintablePageSettingsPropertyChanged);
         }
 
@@ -57,6 +56,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
             : base(from)
         {
             CopyFrom(from);
+            printablePageSettings.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(OnPrintablePageSettingsPropertyChanged);
         }
 
         /// <summary>
