@@ -189,7 +189,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
                 footerTextRight = value;
                 Modified = true;
 
-                this.FirePropertyChangeEvent("PrintablePageSettings.footerTextRight", oldValue, footerTextRight);
+                this.FirePropertyChangeEvent("PrintablePageSettings.FooterTextRight", oldValue, footerTextRight);
             }
         }
 
