@@ -187,11 +187,12 @@ namespace Siemens.Automation.PMC.Base.Resources
 
         /// <summary>
         /// Returns the cached dictionary for the culture, or builds and caches it on first use. The
-        /// check and the add are separate steps, so two threads asking for a new culture at the
-        /// same moment can both build one, and the second Add throws.
+        /// check and the add run under one lock, so a culture is built and added only once.
         /// </summary>
         public static DOMDictionary GetDictionary(CultureInfo ci)
         {
+          lock (dictDicts)
+          {
           if(dictDicts.ContainsKey(ci))
             {
                 return dictDicts[ci];        
@@ -200,6 +201,7 @@ namespace Siemens.Automation.PMC.Base.Resources
           DOMDictionary newDict = new DOMDictionary(ci);
           dictDicts.Add(ci, newDict);
           return newDict;
+          }
                  
         }
         /// <summary>
