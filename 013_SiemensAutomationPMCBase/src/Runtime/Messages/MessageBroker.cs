@@ -23,6 +23,11 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
 
     private object syncMessageBrokerThread = new object();
 
+    /// <summary>
+    /// Stop signals left in the queue by threads that were aborted before reaching them.
+    /// </summary>
+    private int staleStopSignals;
+
     public MessageBroker(String name)
     {
       this.name = name;
@@ -100,6 +105,7 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
             logger.Info("Thread " + messageBrokerThread.Name + " Closing went wrong. Forcing Abort...");
           }
           messageBrokerThread.Abort();
+          Interlocked.Increment(ref staleStopSignals);
           if (logger.IsInfoEnabled)
           {
             logger.Info("Thread " + messageBrokerThread.Name + " Aborted.");
@@ -125,6 +131,11 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
           smh = queue.Dequeue();
           if (smh == null)
           {
+            int stale = staleStopSignals;
+            if (stale > 0 && Interlocked.CompareExchange(ref staleStopSignals, stale - 1, stale) == stale)
+            {
+              continue;
+            }
             if (logger.IsInfoEnabled)
             {
               logger.Info(name + " - MessageBrokerThreadMethod: dequeue has a null. Will close the thread.");
