@@ -180,8 +180,9 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
                     {
                         ids = configHolder.GetAllMessagesConfigIDs();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        logger.Error("Could not get message config IDs from holder for MPR id: " + id, e);
                         ids = new List<int>();
                     }
                 }
