@@ -314,12 +314,12 @@ namespace Siemens.Automation.PMC.Base.Runtime.Messages
 
       lock (this)
       {
-        // For an unknown ID this returns null and the Dispose call below throws after RemoveMPR
-        // has done nothing.
+        // For an unknown ID this returns null, RemoveMPR does nothing and nothing is disposed.
         IMessageProviderRuntime mpr = this.GetMessageProviderRuntime(toDel.ID);
 
         this.RemoveMPR(toDel.ID);
-        mpr.Dispose();
+        if (mpr != null)
+          mpr.Dispose();
       }
     }
 
