@@ -93,10 +93,25 @@ namespace Siemens.Automation.PMC.Base.Util
             MemoryStream msDecrypt = new MemoryStream();
 
             CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write);
-            csDecrypt.Write(toDecrypt, 0, toDecrypt.Length);
+            try
+            {
+                csDecrypt.Write(toDecrypt, 0, toDecrypt.Length);
 
-            csDecrypt.FlushFinalBlock();
-            csDecrypt.Close();
+                csDecrypt.FlushFinalBlock();
+            }
+            finally
+            {
+                // Close retries the final block and throws again after a padding error.
+                try
+                {
+                    csDecrypt.Close();
+                }
+                finally
+                {
+                    decryptor.Dispose();
+                    encrProvider.Clear();
+                }
+            }
 
             return UTF8Encoding.UTF8.GetString(msDecrypt.ToArray());
         }
