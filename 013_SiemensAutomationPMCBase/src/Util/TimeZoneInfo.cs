@@ -239,7 +239,7 @@ namespace Siemens.Automation.PMC.Base.Util
             this.daylightName = (string)timeZoneKey.GetValue("Dlt");
             this.standardName = (string)timeZoneKey.GetValue("Std");
             // The cast assumes the registry value is a DWORD; any other kind makes the cast throw.
-            this.index = (int)timeZoneKey.GetValue("Index");
+            this.index = (int)timeZoneKey.GetValue("Index", 0);
 
             // get the timezone time information
             byte[] timeInformation = (byte[])timeZoneKey.GetValue("TZI");
@@ -393,9 +393,9 @@ namespace Siemens.Automation.PMC.Base.Util
                 string[] timeZoneNames = timeZonesKey.GetSubKeyNames();
                 for (int index = 0; index < timeZoneNames.Length; index++)
                 {
-                    // The per-zone keys opened here are not disposed inside the loop.
-                    RegistryKey timeZoneKey = timeZonesKey.OpenSubKey(timeZoneNames[index]);
-
+                    // The per-zone keys opened here are disposed inside the loop.
+                    using (RegistryKey timeZoneKey = timeZonesKey.OpenSubKey(timeZoneNames[index]))
+                    {
                     // The loop does not stop on a match, so when several zones share the standard
                     // name the last one enumerated wins.
                     if (timeZoneStandardName == (string)timeZoneKey.GetValue("Std"))
@@ -403,6 +403,7 @@ namespace Siemens.Automation.PMC.Base.Util
                         // create a new time zone information object...
                         targetZone = new TimeZoneInfo();
                         targetZone.InitFromTimeZoneKey(timeZoneKey);
+                    }
                     }
                 }
             }
@@ -437,10 +438,11 @@ namespace Siemens.Automation.PMC.Base.Util
                 }
                 for (int index = 0; index < timeZoneNames.Length; index++)
                 {
-                    RegistryKey timeZoneKey = keyTimeZones.OpenSubKey(timeZoneNames[index]);
-
                     TimeZoneInfo info = new TimeZoneInfo();
-                    info.InitFromTimeZoneKey(timeZoneKey);
+                    using (RegistryKey timeZoneKey = keyTimeZones.OpenSubKey(timeZoneNames[index]))
+                    {
+                        info.InitFromTimeZoneKey(timeZoneKey);
+                    }
 
                     // and add the info to the arraylist...
                     timeZones.Add(info);
