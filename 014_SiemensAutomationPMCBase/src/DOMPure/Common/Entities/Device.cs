@@ -300,7 +300,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             if (dm == null) throw new ArgumentNullException("dm");
             if (!this.AssignedDeviceModules.ContainsKey(dm.ID)) throw new DeviceModuleAlreadyUnassignedException();
 
-            if (dm.DeviceModuleConfig != null)
+            if (this.DeviceConfig != null)
             {
                 this.assignedDeviceModules.Remove(dm.ID);
                 dm.Device = null;
@@ -333,6 +333,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 this.DeviceConfig.Configuration = value;
                 this.Modified = true;
                 this.FirePropertyChangeEvent(EntityPropertyEnum.Configuration.ToString(), oldValue, value);
+                this.deviceProxy.DriverConfig.ParameterProvider.NameChanged -= new EventHandler<NameChangedEventArgs>(this.OnChangedName);
                 this.deviceProxy.DriverConfig.ParameterProvider.NameChanged += new EventHandler<NameChangedEventArgs>(this.OnChangedName);
             }
         }
@@ -459,6 +460,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             if (deviceRuntime != null)
             {
                 this.DeviceDriver.ReleaseDeviceRuntime(this.deviceRuntime);    
+                this.deviceRuntime = null;
             }
         }
 
@@ -712,13 +714,13 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         }
 
         /// <summary>
-        /// The getter needs an existing proxy. The setter keeps the proxy's DriverInfo and wraps
+        /// The getter returns null without a proxy. The setter keeps the proxy's DriverInfo and wraps
         /// the new config, which must be non-null because the proxy constructor throws otherwise.
         /// Handlers move from the old config to the new one.
         /// </summary>
         public override IDeviceConfig DeviceConfig
         {
-            get { return this.deviceProxy.DriverConfig; }
+            get { return this.deviceProxy == null ? null : this.deviceProxy.DriverConfig; }
             set
             {
                 this.UnsubscribeEvents();
@@ -746,6 +748,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 if (value.Equals(base.DriverInfo)) return;
                 // The proxy is cleared first, so if the driver is missing or fails, the device is
                 // left without a config rather than one built for the previous driver.
+                this.UnsubscribeEvents();
                 this.deviceProxy = null; // unreference the proxy.
                 base.DriverInfo = value;
 
@@ -757,11 +760,9 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 {
                     try
                     {
-                        this.UnsubscribeEvents();
                         IDeviceConfig deviceConfig = this.DeviceDriver.GetNewDeviceConfig(this.DriverInfo);
                         this.deviceProxy = new DriverSerializationProxy(this.DriverInfo, deviceConfig);
                         this.DeviceConfig = this.deviceProxy.DriverConfig;
-                        this.SubscribeEvents();
                         // Broken rules reported by the driver config's business object are added
                         // to this entity's broken rules.
                         BrokenRules.AddMemberBrokenRules(this.deviceProxy.DriverConfig.GetBusinessObject());
@@ -795,7 +796,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         {
             base.OnLoad(prj);
             this.SubscribeEvents();
-            BrokenRules.AddMemberBrokenRules(this.deviceProxy.DriverConfig.GetBusinessObject());
+            if (this.DeviceConfig != null)
+                BrokenRules.AddMemberBrokenRules(this.DeviceConfig.GetBusinessObject());
         }
 
         protected override void OnDeviceModuleAssigned(DeviceModule dm)
