@@ -34,7 +34,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            config.ParameterProvider.NameChanged += this.OnChangedName;
+            GetFolderConfig().ParameterProvider.NameChanged += this.OnChangedName;
         }
 
         /// <summary>
@@ -124,6 +124,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         public LocalizedFolder(LocalizedFolder from)
             : base (from)
         {            
+            localizedName = from.localizedName;
         }
 
         public override ConfigurableElement PMCClone()
