@@ -94,7 +94,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             set
             {
                 lastConfiguration = value;
+                if (parameterProvider != null)
+                    parameterProvider.ConfigurationChanged -= new EventHandler<ParameterProviderChangedEventArgs>(OnParameterProviderChanged);
                 parameterProvider = (FolderPropertyProvider) SerializerHelpers.DeserializeObjectFromDataContract(typeof(FolderPropertyProvider), value);
+                if (parameterProvider != null)
+                    parameterProvider.ConfigurationChanged += new EventHandler<ParameterProviderChangedEventArgs>(OnParameterProviderChanged);
             }
         }
 
@@ -113,6 +117,13 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             }
         }
         #endregion
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (parameterProvider != null)
+                parameterProvider.ConfigurationChanged += new EventHandler<ParameterProviderChangedEventArgs>(OnParameterProviderChanged);
+        }
 
         private void OnConfigurationPropertyChanged(object sender, DeviceConfigurationChangedEventArgs arg)
         {
