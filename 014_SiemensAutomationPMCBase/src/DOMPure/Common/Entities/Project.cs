@@ -46,7 +46,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         {
             // To avoid circular references we remove the static
             // reference here.
-            ActualProject = null;
+            if (ActualProject == this)
+                ActualProject = null;
         }
 
         // Hardware Project
@@ -295,7 +296,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                                 Addressvalue = oldAddr.ValueString;
                             }
                             
-                            tmp.DeviceConfig.ParameterProvider.TryGetParameter(moduleName, out oldAddr);
+                            if (!tmp.DeviceConfig.ParameterProvider.TryGetParameter(moduleName, out oldAddr))
+                                continue;
                             // The key has the form interface_address or
                             // OverSerialGateway_gateway_address. For example, interface "X" with
                             // address "3" gives "X_3".
