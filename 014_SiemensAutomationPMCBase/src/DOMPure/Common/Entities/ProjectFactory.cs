@@ -171,7 +171,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 				string relFilePath = Path.Combine(objLibrary.FilePath, actualCultureInfo.TwoLetterISOLanguageName);
 				string filePath = Path.Combine(Application.LocalUserAppDataPath, relFilePath);
 				string fileName = Path.Combine(filePath, string.Format("{0}.{1}", objLibrary.FileName, ProjectExtension));
-				if (File.Exists(filePath))
+				if (File.Exists(fileName))
 				{
 					try
 					{
@@ -185,6 +185,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 						File.Delete(fileName);
 						result = null;
 					}
+					if (result == null)
+						return null;
 					bool containsModule = false;
 					foreach(DeviceModule dm in result.DeviceModuleList.Values)
 					{
@@ -197,6 +199,14 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 					if(!containsModule)
 					{
 						logger.Warn("The configured object-libary '" + fileName + "' doesn't contain a RS 485 module. So it is outdated.");
+						try
+						{
+							result.Close();
+						}
+						catch (Exception e)
+						{
+							logger.Error("Standard Object-Library " + result.ToString() + " couldn't be closed", e);
+						}
 						File.Delete(fileName);
 						result = null;
 					}
@@ -628,7 +638,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 			try
 			{
 				// A new Guid makes the saved copy a distinct project. The list entry moves from
-				// the old Guid to the new one only after both saves succeed.
+				// the old Guid to the new one once the first save succeeds.
 				project.Guid = Guid.NewGuid();
 				project.StorageName = storageName;
 				project.Name = storageName;
@@ -643,11 +653,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 				project.StoragePath = oldPath;
 				throw;
 			}
+			openedProjects.Remove(oldGuid);
+			openedProjects.Add(project.Guid, project);
 			// Download state is reset on the renamed project and persisted with a second save.
 			project.ResetDownload();
 			SaveProjectBase(project);
-			openedProjects.Remove(oldGuid);
-			openedProjects.Add(project.Guid, project);
 		}
 
 		/// <summary>
