@@ -62,6 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             ProjectBase result;
             try {
+                CloseFileStream();
                 fileStream = File.Open(Path.Combine(storagePath, storageName), FileMode.Open, FileAccess.Read, FileShare.None);
                 binaryFormatter = new BinaryFormatter();
                 ProjectBase projectBase = binaryFormatter.Deserialize(fileStream) as ProjectBase;
@@ -72,6 +73,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 throw;
             } catch (SerializationException ex2) {
                 logger.Error("BinarySerializer : Failed to deserialize. Reason: " + ex2.Message, ex2);
+                CloseFileStream();
                 throw;
             } catch (FileLoadException ex3) {
                 fileStream.Position = 0L;
@@ -85,6 +87,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 return projectBase;
             } catch (Exception ex4) {
                 logger.Error("BinarySerializer : Failed to open project. Reason: " + ex4.Message, ex4);
+                CloseFileStream();
                 throw;
             }
             return result;
@@ -217,7 +220,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 logger.Debug("Try to serialize " + obj.ToString() + " typeof '" + obj.GetType().ToString() + " ' in '" + fileNameWithPathWithExtension + "'");
                 if (fileStream != null)
                     fileStream.Close();
-                fileStream = File.Open(fileNameWithPathWithExtension, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                fileStream = File.Open(fileNameWithPathWithExtension, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
                 binaryFormatter.AssemblyFormat = FormatterAssemblyStyle.Simple;
                 binaryFormatter.Serialize(fileStream, obj);
