@@ -83,9 +83,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
         {
             EntityPropertyEnum ret = EntityPropertyEnum.NotDefined;
             Type type = target.GetType();
-            // A missing propertyName leaves prop_info null, and the following call throws
-            // NullReferenceException. If several attributes match, the last one wins.
+            // A missing propertyName leaves prop_info null, and NotDefined is returned.
+            // If several attributes match, the last one wins.
             PropertyInfo prop_info = type.GetProperty(propertyName);
+            if (prop_info == null)
+                return ret;
             foreach (EntityProperty prop in prop_info.GetCustomAttributes(typeof(EntityProperty), true))
             {
                 ret = ((EntityProperty)prop).ID;
