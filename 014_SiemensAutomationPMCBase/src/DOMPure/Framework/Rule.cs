@@ -215,19 +215,18 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 			// When only one side wraps a broken rule, the result is false.
 			if(wrappedBrokenRule == null && ((BrokenRule)obj).WrappedBrokenRule == null)
 			{
-				// Rules and entities are matched by hash code, so rules with the same description
-				// ID count as the same.
-				if(this.Rule.GetHashCode() == ((BrokenRule)obj).Rule.GetHashCode() &&
-					this.Entity.GetHashCode() == ((BrokenRule)obj).Entity.GetHashCode())
+				// Rules are matched by Equals, so rules with the same description ID count as the same.
+				if(this.Rule.Equals(((BrokenRule)obj).Rule) &&
+					this.Entity.Equals(((BrokenRule)obj).Entity))
 				{
 					return true;
 				}
 			}
 			else if(wrappedBrokenRule != null && ((BrokenRule)obj).WrappedBrokenRule != null)
 			{
-				if(this.Rule.GetHashCode() == ((BrokenRule)obj).Rule.GetHashCode() &&
-					this.Entity.GetHashCode() == ((BrokenRule)obj).Entity.GetHashCode() &&
-					this.WrappedBrokenRule == ((BrokenRule)obj).wrappedBrokenRule)
+				if(this.Rule.Equals(((BrokenRule)obj).Rule) &&
+					this.Entity.Equals(((BrokenRule)obj).Entity) &&
+					this.WrappedBrokenRule.Equals(((BrokenRule)obj).wrappedBrokenRule))
 				{
 					return true;
 				}
