@@ -48,7 +48,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
                 if (this.Count == 0)
                     throw new InvalidOperationException("Cannot pop from emtpy stack");
                 T item = stack[stack.Count - 1];
-                stack.Remove(item);
+                stack.RemoveAt(stack.Count - 1);
                 return item;
             }
         }
