@@ -49,11 +49,11 @@ namespace Siemens.Automation.PMC.Base.Properties
                 }
                 calendar.SetDate(DateTime.FromBinary(val));
                 editorService.DropDownControl(calendar);
-                value = calendar.SelectionStart;
+                value = calendar.SelectionStart.ToBinary();
             }
             // The result is stored as a DateTime binary value, the same form that FromBinary reads
             // above.
-            return ((DateTime)value).ToBinary();
+            return value;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
