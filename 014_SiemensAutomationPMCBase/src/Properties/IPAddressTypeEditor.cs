@@ -57,13 +57,15 @@ namespace Siemens.Automation.PMC.Base.Properties
             editorService =
             (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             editorService.DropDownControl(textBox);
+            string text = textBox.Text;
+            textBox.Dispose();
 
             // Escape keeps the original value; any other close parses the text through the
             // property.
             if (!escapePressed)
             {
                 Property prop = Property.GetContextProperty(context);
-                return prop.ConvertFromString(textBox.Text);
+                return prop.ConvertFromString(text);
             }
             else
             {
