@@ -57,8 +57,8 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
             // Example: a stored revision number is first turned into a version string, that
             // version is looked up as a language package, and only the package is formatted for
-            // display. The cast to int throws if the value is boxed as UInt32.
-            return base.ConvertToString(ParameterSet.GetLanguagePack(RevisionNumber.ConvertToVersionString((int)value)));
+            // display. The value is converted to int whether it is boxed as Int32 or UInt32.
+            return base.ConvertToString(ParameterSet.GetLanguagePack(RevisionNumber.ConvertToVersionString(Convert.ToInt32(value))));
 		}
 		#endregion
 	}
