@@ -100,7 +100,11 @@ namespace Siemens.Automation.PMC.Base.Properties
                 }
             }
 
-            // A '{' that is never closed drops everything after it, so "x{abc" returns "x".
+            // A '{' that is never closed is kept as plain text, so "x{abc" returns "x{abc".
+            if (state == 1)
+            {
+                stringBuilder.Append('{').Append(macroBuilder.ToString());
+            }
             return stringBuilder.ToString();
         }
     }
