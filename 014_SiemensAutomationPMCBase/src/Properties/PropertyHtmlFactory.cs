@@ -314,9 +314,8 @@ namespace Siemens.Automation.PMC.Base.Properties
                 for (int index = 0; index < categories.Count; index++)
                 {
                     PropertyHtmlFactory.Category category = categories[index];
-                    // The category name is inserted without escaping, unlike the parameter names
-                    // and values below.
-                    this.m_StringBuilder.Append("<tr style=\"background-color: #C0C0C0;\"><td style=\"padding-right: 5px; padding-left: 5px; margin-left: 2px; margin-right: 2px; \"><img src=\"" + small + "\" /></td><td colspan=\"2\" width=\"100%\" style=\"padding-right: 5px; padding-left: 5px; margin-left: 2px; margin-right: 2px; \"><strong>" + category.Name + "</strong></td></tr>\r\n");
+                    // The category name is escaped, like the parameter names and values below.
+                    this.m_StringBuilder.Append("<tr style=\"background-color: #C0C0C0;\"><td style=\"padding-right: 5px; padding-left: 5px; margin-left: 2px; margin-right: 2px; \"><img src=\"" + small + "\" /></td><td colspan=\"2\" width=\"100%\" style=\"padding-right: 5px; padding-left: 5px; margin-left: 2px; margin-right: 2px; \"><strong>" + ConvertToHtml(category.Name) + "</strong></td></tr>\r\n");
                     foreach (Parameter parameter in category.Parameters)
                     {
                         this.m_StringBuilder.Append("<tr><td style=\"background-color: #C0C0C0; padding-right: 5px; padding-left: 5px; margin-left: 2px; margin-right: 2px; \">");
@@ -439,8 +438,8 @@ namespace Siemens.Automation.PMC.Base.Properties
                 }
 
                 MethodInfo getMethod = propertyInfo.GetGetMethod();
-                // Every public property needs a public getter, since each getter is invoked here.
-                object o = getMethod.Invoke(property, null);
+                // Only a public getter without index parameters is invoked; otherwise the value stays empty.
+                object o = (getMethod != null && getMethod.GetParameters().Length == 0) ? getMethod.Invoke(property, null) : null;
                 if (o != null)
                 {
                     TypeDescriptorContext context = new TypeDescriptorContext();
@@ -449,15 +448,15 @@ namespace Siemens.Automation.PMC.Base.Properties
 
                     // Converts with the current thread culture, so the same value can be rendered
                     // differently on different machines.
-                    TypeConverter tc = propertyDescriptor.Converter;
+                    TypeConverter tc = propertyDescriptor != null ? propertyDescriptor.Converter : TypeDescriptor.GetConverter(propertyInfo.PropertyType);
                     if (tc.CanConvertTo(context, typeof(string)))
                     {
                         sValue = tc.ConvertTo(context, Thread.CurrentThread.CurrentCulture, o, typeof(string)) as string;
                     }
                 }
 
-                // A property without a matching descriptor throws here.
-                if (propertyDescriptor.IsBrowsable)
+                // A property without a matching descriptor is listed as browsable.
+                if (propertyDescriptor == null || propertyDescriptor.IsBrowsable)
                 {
                     List<Parameter> parameters = GetCategory(parameterCategory);
 
