@@ -102,8 +102,8 @@ namespace Siemens.Automation.PMC.Base.Properties
 			Union value = new Union();
 			bool succeeded;
 			// The expected text is one prefix character followed by three dot-separated numbers
-			// from 0 to 255, e.g. "V1.2.3". Convert.ToByte throws for parts that are non-numeric
-			// or out of range, so only a wrong dot count produces errMsg.
+			// from 0 to 255, e.g. "V1.2.3". A wrong dot count or a part that is empty, non-numeric
+			// or out of range produces errMsg.
 			string[] vs = text.Split(new char[] { '.' });
 			if (vs.Length != 3)
 			{
@@ -111,13 +111,28 @@ namespace Siemens.Automation.PMC.Base.Properties
 			}
 			else
 			{
-				value.B3 = Convert.ToByte(vs[0].Substring(0, 1)[0]);
+				try
+				{
+					value.B3 = Convert.ToByte(vs[0].Substring(0, 1)[0]);
 
-				value.B2 = Convert.ToByte(vs[0].Substring(1));
-				value.B1 = Convert.ToByte(vs[1]);
-				value.B0 = Convert.ToByte(vs[2]);
+					value.B2 = Convert.ToByte(vs[0].Substring(1));
+					value.B1 = Convert.ToByte(vs[1]);
+					value.B0 = Convert.ToByte(vs[2]);
 
-				succeeded = true;
+					succeeded = true;
+				}
+				catch (FormatException)
+				{
+					succeeded = false;
+				}
+				catch (OverflowException)
+				{
+					succeeded = false;
+				}
+				catch (ArgumentOutOfRangeException)
+				{
+					succeeded = false;
+				}
 			}
 
 			if (succeeded)
