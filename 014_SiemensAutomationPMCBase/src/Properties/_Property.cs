@@ -290,7 +290,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		/// <summary>
 		/// Localized category.
 		/// </summary>
-		private string localizedCategory = string.Empty;
+		private string localizedCategory = null;
 
 		/// <summary>
 		///     Gets the localized category to which the property belongs.
@@ -299,9 +299,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			get
 			{
-				// localizedCategory starts as string.Empty, so this fallback only applies after
-				// CurrentCultureInfo is set or after deserialization. Until then the result is
-				// empty even when Category has a value. Once cached, later Category changes do not
+				// Cached on first read. Once cached, later Category changes do not
 				// show until the cache is cleared again.
 				if (null == localizedCategory)
 				{
