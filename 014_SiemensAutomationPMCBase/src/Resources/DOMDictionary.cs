@@ -96,12 +96,14 @@ namespace Siemens.Automation.PMC.Base.Resources
         /// culture name.
         /// </summary>
         public static DOMDictionary GetDictionary(CultureInfo ci) {
+            lock (dictDicts) {
             if (dictDicts.ContainsKey(ci))
                 return dictDicts[ci];
             else {
                 DOMDictionary newDict = new DOMDictionary(ci);
                 dictDicts.Add(ci, newDict);
                 return newDict;
+            }
             }
         }
 
