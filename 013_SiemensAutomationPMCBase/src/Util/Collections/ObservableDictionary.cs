@@ -123,11 +123,12 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                                              value);
 
                 //fire event (before change)
-                if (m_CollectionChanging != null)
+                EventHandler<DictionaryChangeEventArgs> changing = m_CollectionChanging;
+                if (changing != null)
                 {
                     // CollectionChanging is raised even when the key already exists, in which case
                     // the add is then silently skipped and CollectionChanged is not raised.
-                    m_CollectionChanging(this, ev);
+                    changing(this, ev);
                     // A cancelling listener makes the whole Add throw instead of returning
                     // quietly, so callers must expect an exception.
                     if (ev.Cancel) throw new Exception("A listener of this collection has denied the change action");
@@ -140,9 +141,10 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                     encapsulatedDictionary.Add(key, value);
 
                     //fire event (after change)
-                    if (m_CollectionChanged != null && Values.Count == fireEventAtSize ||
-                        m_CollectionChanged != null && fireEventAtSize == 0)//0 cause raising event each new value
-                        m_CollectionChanged(this, ev);
+                    EventHandler<DictionaryChangeEventArgs> changed = m_CollectionChanged;
+                    if (changed != null && Values.Count == fireEventAtSize ||
+                        changed != null && fireEventAtSize == 0)//0 cause raising event each new value
+                        changed(this, ev);
                 }
             }
         }
@@ -185,10 +187,10 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
 
             lock (syncRoot)
             {
-                // The indexer is read before the key is checked, so removing a missing key throws
-                // from the getter instead of returning false.
+                // The old value is read only when the key exists, so removing a missing key
+                // returns false.
                 ev = new DictionaryChangeEventArgs(ChangeTypeEnum.Remove,
-                                           this[key],
+                                           ContainsKey(key) ? (object)this[key] : null,
                                            null);
 
                 //fire event (before change)
@@ -263,9 +265,11 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
 
                 lock (syncRoot)
                 {
-                    // When nobody listens to CollectionChanging, ev stays null and
-                    // CollectionChanged receives null args.
-                    ev = null;
+                    // The args are built before any listener runs, so CollectionChanged always
+                    // receives them.
+                    ev = ContainsKey(key)
+                        ? new DictionaryChangeEventArgs(ChangeTypeEnum.Change, this[key], value)
+                        : new DictionaryChangeEventArgs(ChangeTypeEnum.Add, null, value);
 
                     if (m_CollectionChanging != null)
                     {
@@ -344,8 +348,10 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
         {
             lock (syncRoot)
             {
-                // Only the key is compared; the value in item is ignored.
-                return ContainsKey(item.Key);
+                // Both the key and the value in item are compared.
+                TValue value;
+                return encapsulatedDictionary.TryGetValue(item.Key, out value) &&
+                       EqualityComparer<TValue>.Default.Equals(value, item.Value);
             }
         }
 
@@ -386,8 +392,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
         {
             lock (syncRoot)
             {
-                // This overload removes by key only and raises no events.
-                return encapsulatedDictionary.Remove(item.Key);
+                // This overload removes only when the value matches and raises the usual events.
+                return Contains(item) && Remove(item.Key);
             }
         }
 
@@ -420,8 +426,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
         /// </summary>
         public void Add(object key, object value)
         {
-            // The object-keyed members below change the inner dictionary directly and raise
-            // neither CollectionChanging nor CollectionChanged.
+            // The object-keyed Add and Remove below change the inner dictionary directly and raise
+            // neither CollectionChanging nor CollectionChanged; the object-keyed indexer raises them.
             lock (syncRoot)
             {
                 // A null key fails the type test and is reported as an invalid key type.
@@ -532,7 +538,7 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                 {
                     if (key is TKey)
                         if (value is TValue)
-                            encapsulatedDictionary[(TKey)key] = (TValue)value;
+                            this[(TKey)key] = (TValue)value;
                         else
                             throw new ArgumentException("Invalid value type!");
                     else
@@ -596,7 +602,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             // serializer writes; ReadXml expects the same nesting.
             w.WriteStartElement(ObservableDictionary<TKey, TValue>.XmlElementNameDictionary);
 
-            // The inner dictionary is read without taking syncRoot.
+            // The inner dictionary is read while holding syncRoot.
+            lock (syncRoot)
             foreach (TKey key in this.encapsulatedDictionary.Keys)
             {
                 w.WriteStartElement(ObservableDictionary<TKey, TValue>.XmlElementNameItem);
@@ -627,6 +634,9 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             // The first Read moves past the wrapper element the XmlSerializer positions on, so the
             // Dictionary element is next.
             r.Read();
+            // An empty Dictionary element is written as one self-closing tag and has no end tag.
+            r.MoveToContent();
+            bool emptyDictionary = r.IsEmptyElement;
             r.ReadStartElement(ObservableDictionary<TKey, TValue>.XmlElementNameDictionary);
 
             // Items are read until the closing Dictionary tag; an empty Dictionary element with no
@@ -653,6 +663,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                 r.MoveToContent();
             }
 
+            if (!emptyDictionary)
+                r.ReadEndElement();
             r.ReadEndElement();
         }
 
