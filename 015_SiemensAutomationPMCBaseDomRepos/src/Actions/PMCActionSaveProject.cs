@@ -59,6 +59,7 @@ namespace Siemens.Automation.PMC.Base.DomRepository.Actions
       if (Path.GetExtension(_filePath) == string.Empty)
       {
         _filePath += ".sip";
+        Content.Location = _filePath;
       }
 
       m_Serialser.ExecSerialise();
