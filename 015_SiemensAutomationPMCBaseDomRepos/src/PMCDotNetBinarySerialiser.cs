@@ -57,11 +57,16 @@ namespace Siemens.Automation.PMC.Base.DomRepository
 
                         formater.Deserialize(serializedProject);
                     }
+                    else
+                    {
+                        formater.Deserialize(serializedProject);
+                    }
                 }
             }
             catch (SerializationException e)
             {
                 Console.WriteLine("An error occurred:\n" + e.ToString());
+                throw;
             }
             finally
             {
