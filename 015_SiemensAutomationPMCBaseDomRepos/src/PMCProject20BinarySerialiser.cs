@@ -29,6 +29,7 @@ namespace Siemens.Automation.PMC.Base.DomRepository
             catch (SerializationException e)
             {
                 Console.WriteLine("An error occurred:\n" + e.ToString());
+                throw;
             }
             finally
             {
@@ -55,6 +56,7 @@ namespace Siemens.Automation.PMC.Base.DomRepository
             catch (SerializationException e)
             {
                 Console.WriteLine("An error occurred:\n" + e.ToString());
+                throw;
             }
             finally
             {
