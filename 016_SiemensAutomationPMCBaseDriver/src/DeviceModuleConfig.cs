@@ -145,13 +145,14 @@ namespace Siemens.Automation.PMC.Base.Driver
             parameterProvider.Parameters = pp.Parameters;
           else
           {
-            foreach (string k in pp.Parameters.Keys) { parameterProvider.Parameters[k].Value = pp.Parameters[k].Value; }
+            foreach (string k in pp.Parameters.Keys) { Property p = null; if (parameterProvider.TryGetParameter(k, out p)) p.Value = pp.Parameters[k].Value; }
           }
           // A DeviceParameterProvider keeps 013's parameters apart from Parameters: their values are copied, key by key.
           DeviceParameterProvider joined = pp as DeviceParameterProvider;
           var e = joined != null ? joined.GetParameters() : null;
+          Siemens.Automation.PMC.Base.Interfaces.IDeviceParameter dp;
           while (e != null && e.MoveNext())
-            ((DeviceParameterProvider)parameterProvider).GetParameter(e.Current.Name).Value = e.Current.Value;
+            if (((DeviceParameterProvider)parameterProvider).TryGetParameter(e.Current.Name, out dp)) dp.Value = e.Current.Value;
         }
       }
 
