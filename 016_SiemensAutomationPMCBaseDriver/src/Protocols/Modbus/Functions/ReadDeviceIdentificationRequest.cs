@@ -169,7 +169,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
 
         /// <summary>
         /// Each object is read as an id byte and a length byte, then that many value bytes. Every
-        /// step is checked against the 255-byte buffer end.
+        /// step is checked against the 253-byte buffer end.
         /// </summary>
         private bool GetValues(byte numberOfRecords, out IList<byte[]> values, byte[] moreFollows)
         {
@@ -184,7 +184,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
                 remainingLength = 2;
                 readInLoop = 0;
 
-                if (readPosition + 1 > 255)
+                if (readPosition + 1 >= buffer.Length)
                 {
 					ModbusRequest.logger.Error("GetValues: reading the object length would overflow the maximum response packet length.");
                     values = null;
@@ -225,7 +225,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
 				}
 
                 // Example: at position 200 a length of 60 would end at 260, so it is rejected.
-                if (readPosition + freeObjectIdLength > 255)
+                if (readPosition + freeObjectIdLength > buffer.Length)
                 {
 					ModbusRequest.logger.Error("GetValues: the currently read object length would overflow the maximum response packet length.");
                     values = null;
