@@ -20,6 +20,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
         /// </summary>
         private const int MaxNumberOfRegisters = 125;
 
+        private readonly ushort requestedRegisters;
+
         public ReadHoldingRegistersRequest(byte slaveId, int responseTimeout,
             ushort startAddress, ushort numberOfRegisters)
             : base(slaveId, responseTimeout)
@@ -28,6 +30,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
             {
                 throw new ArgumentOutOfRangeException("numberOfRegisters", "The maximum number of registers to be read (which is 125) was exceeded.");
             }
+
+            this.requestedRegisters = numberOfRegisters;
 
             this.PduFrame = new byte[] {
                                 functionCode,
@@ -61,6 +65,14 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
                     {
                         case functionCode:
                             length = numberOfBytesOrException;
+
+                            if (length > 2 * this.requestedRegisters)
+                            {
+                                // A byte count beyond the requested registers is reported as
+                                // corrupted without rewinding the stream.
+                                goReset = false;
+                                break;
+                            }
 
                             ushort[] values;
 
