@@ -449,7 +449,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial {
           sb.Append("SerialPort is closed and has to be opened first. ");
         logger.Error(sb.ToString(), ex);
 
-        throw;
+        return;
       }
       finally
       {
