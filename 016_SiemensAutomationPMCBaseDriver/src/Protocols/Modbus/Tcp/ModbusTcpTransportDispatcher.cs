@@ -301,7 +301,12 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
                     // Add in dictionary. send() thus be called after registering a transaction id.
                     lock (this.openRequests)
                     {
-                        this.openRequests.Add(mbRequest.TransactionId, mbRequest);
+                        ModbusIpRequest staleRequest;
+                        if (this.openRequests.TryGetValue(mbRequest.TransactionId, out staleRequest))
+                        {
+                            staleRequest.Abort();
+                        }
+                        this.openRequests[mbRequest.TransactionId] = mbRequest;
                     }
                 }
                 // Sending only after the id is registered means a fast reply finds its request.
@@ -577,7 +582,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
                 // A request whose PDU the parser rejects is removed without being re-enqueued,
                 // unlike a length mismatch.
                 case CallStateEnum.CorruptedDataReceived:
-                    mbRequest.Reject(CallStateEnum.CorruptedDataReceived);
+                    mbRequest.RejectAndConfirm(CallStateEnum.CorruptedDataReceived);
                     if (logger.IsDebugEnabled)
                     {
                         logger.Debug("ParseADU: Response from pdu-parser: CorruptedDataReceived.");
