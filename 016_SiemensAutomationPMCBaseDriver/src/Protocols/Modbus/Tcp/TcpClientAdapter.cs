@@ -98,14 +98,17 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
         readTimeout = value;
         // Also applied to the live socket. ObjectDisposedException is ignored because the read
         // thread may close the socket at any time.
-        if (socket != null)
+        lock (socketLock)
         {
-          try
+          if (socket != null)
           {
-            socket.ReceiveTimeout = value;
+            try
+            {
+              socket.ReceiveTimeout = value;
+            }
+            catch (ObjectDisposedException)
+            { /* We don't have to care about it */ }
           }
-          catch (ObjectDisposedException)
-          { /* We don't have to care about it */ }
         }
       }
     }
@@ -118,14 +121,17 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
       {
         // Same as ReadTimeout: stored, and pushed to the live socket if there is one.
         writeTimeout = value;
-        if (socket != null)
+        lock (socketLock)
         {
-          try
+          if (socket != null)
           {
-            socket.SendTimeout = value;
+            try
+            {
+              socket.SendTimeout = value;
+            }
+            catch (ObjectDisposedException)
+            { /* We don't have to care about it */ }
           }
-          catch (ObjectDisposedException)
-          { /* We don't have to care about it */ }
         }
       }
     }
@@ -296,6 +302,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
           if (socket == null)
           {
             socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            socket.ReceiveTimeout = readTimeout;
+            socket.SendTimeout = writeTimeout;
 
             if (logger.IsDebugEnabled)
             {
@@ -409,7 +417,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 
           // Also an idle limit: with readTimeout 1000 the connection is closed after 6000 ms
           // without incoming data.
-          if (WaitHandle.WaitAll(new WaitHandle[] { readResult.AsyncWaitHandle }, readTimeout + 5000, false))
+          if (WaitHandle.WaitAll(new WaitHandle[] { readResult.AsyncWaitHandle },
+                                 readTimeout == InfiniteTimeout ? Timeout.Infinite : readTimeout + 5000, false))
           {
             if (logger.IsDebugEnabled)
             {
