@@ -294,11 +294,11 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                 else
                 {
                     // Registered before Send so a reply that arrives quickly already finds its id.
-                    // Add throws if the same id is still open, e.g. 256 ids later with the earlier
-                    // reply still outstanding.
+                    // An entry still open under the same id, e.g. 256 ids later with the earlier
+                    // reply still outstanding, is replaced.
                     lock (openRequests)
                     {
-                        openRequests.Add(request.TransactionId, request);
+                        openRequests[request.TransactionId] = request;
                     }
                 }
 
@@ -378,6 +378,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
         private void ParseADU()
         {
             bool parse = true;
+            bool timedOut = false;
             // Reset on each call so a closed stream seen on an earlier call does not end this
             // parse at once.
             this.streamClosed = false;
@@ -487,7 +488,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
 
                                     case CallStateEnum.CorruptedDataReceived:
 
-                                        request.Reject(CallStateEnum.CorruptedDataReceived);
+                                        request.RejectAndConfirm(CallStateEnum.CorruptedDataReceived);
                                         lock (openRequests)
                                         {
                                             openRequests.Remove(request.TransactionId); 
@@ -509,6 +510,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                     // A read that times out mid-frame abandons the frame. No seek back happens,
                     // and the Flush below discards what was read.
                     parse = false;
+                    timedOut = true;
                     if (logger.IsDebugEnabled)
                     {
                         StringBuilder dbgMessage = new StringBuilder();
@@ -545,9 +547,16 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Tcp
                 if (logger.IsDebugEnabled) logger.Debug("ParseADU: stream closed.");
             }
 
-            // Each call handles at most one frame. Flush drops every byte still buffered in the
-            // stream, including any data after that frame.
-            network.Flush();
+            // Each call handles at most one frame. After a timeout or a closed stream, Flush drops
+            // every byte still buffered in the stream; otherwise the next call parses what follows.
+            if (timedOut || this.streamClosed)
+            {
+                network.Flush();
+            }
+            else
+            {
+                dataAvailable.Set();
+            }
             readPosition = 0;
         }
 
