@@ -144,12 +144,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Util {
                 Object max = this.range[1];
 
                 switch (this.parameter.PropertyTypeCode) {
-                    // Only range[0] is used, and the value is valid when it differs from it. With
-                    // range {true, x}, false passes and true fails.
+                    // Booleans are ordered with false before true, so range {false, true} accepts
+                    // both values.
                     case TypeCode.Boolean:
                         Boolean bMin = Convert.ToBoolean(min);
+                        Boolean bMax = Convert.ToBoolean(max);
                         Boolean bVal = Convert.ToBoolean(val);
-                        return bVal != bMin;
+                        return (bVal.CompareTo(bMin) >= 0 && bVal.CompareTo(bMax) <= 0);
                     case TypeCode.Byte:
                         // The bounds are unboxed by a direct cast, so they must be boxed as the
                         // declared type, while the value may be any convertible type. SetRange(0,
@@ -244,9 +245,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Util {
             switch (Type.GetTypeCode(t)) {
                 case TypeCode.Int16:
                 case TypeCode.Int32:
-                    Int32 test = (Int32)paramIntf.Value;
-                    Int32 min = (Int32)this.range[0];
-                    Int32 max = (Int32)this.range[1];
+                    Int32 test = Convert.ToInt32(paramIntf.Value);
+                    Int32 min = Convert.ToInt32(this.range[0]);
+                    Int32 max = Convert.ToInt32(this.range[1]);
                     isInRange = ((test >= min) && (test <= max));
                     break;
                 case TypeCode.Int64:
