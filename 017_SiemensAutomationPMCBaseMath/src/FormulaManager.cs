@@ -180,6 +180,7 @@ namespace Siemens.Automation.PMC.Base.Math {
                 logger.Info("Loading assembly into new AppDomain successful.");
             } catch(Exception ex)
             {
+                this.calculator = null;
                 logger.Error("Loading assembly into new AppDomain FAILED.");
                 logger.Debug(ex);
             }    
