@@ -266,11 +266,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.Common
                     newWidth = 2 * newHeight;
                 }
                 Rectangle rect = new Rectangle(0, 0, newWidth, newHeight);
-                Bitmap src = new Bitmap(companyLogo);
-                Bitmap target = src.Clone(rect, src.PixelFormat);
-                MemoryStream str = new MemoryStream();
-                target.Save(str, ImageFormat.Bmp);
-                return str.ToArray();
+                using (Bitmap src = new Bitmap(companyLogo))
+                using (Bitmap target = src.Clone(rect, src.PixelFormat))
+                using (MemoryStream str = new MemoryStream())
+                {
+                    target.Save(str, ImageFormat.Bmp);
+                    return str.ToArray();
+                }
             }
         }
 
