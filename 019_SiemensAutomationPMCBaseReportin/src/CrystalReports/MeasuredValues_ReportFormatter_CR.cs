@@ -144,8 +144,8 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
                         break;
                     case RANGE_ANUALLY:
                         int[] monthDays = new int[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
-                        // Month lengths follow the year of when, not of start.
-                        if (System.DateTime.IsLeapYear(when.Year))
+                        // Month lengths follow the year of start, not of when.
+                        if (System.DateTime.IsLeapYear(start.Year))
                             monthDays[1]++;
 
                         // w/o partial month
