@@ -169,9 +169,9 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
                 }
 
                 // In relative mode each value is divided by the third curve at the same index, so
-                // every reduced curve must be no longer than measRel; a zero reference value
+                // points beyond the length of measRel are not drawn; a zero reference value
                 // yields infinity or NaN.
-                for (int j = 0; j <= meases.Length - 1; j++)
+                for (int j = 0; j <= meases.Length - 1 && (scalingYAbsolute || j < measRel.Length); j++)
                 {
                     Measurement m = meases[j];
 
