@@ -124,9 +124,8 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
 
                double mainChartValue = measurement.Value;
 
-               // Every main curve takes its timestamps from reduced curve 0, so all main curves
-               // must reduce to at least as many points as their own length in curve 0.
-               reportingDataSet.ChartValues.AddChartValuesRow(0, curveNumber, mainChartMeasuredValuesPreprocessed[0][measurementNumber].Timestamp.ToLocalTime(), 0, "", mainChartValue);
+               // Every main curve takes its timestamps from its own reduced measurements.
+               reportingDataSet.ChartValues.AddChartValuesRow(0, curveNumber, measurement.Timestamp.ToLocalTime(), 0, "", mainChartValue);
             }
          }
 
