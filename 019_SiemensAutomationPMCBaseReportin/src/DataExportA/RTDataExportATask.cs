@@ -74,7 +74,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
             {
                 path = path.Substring(0, path.Length - 2);
                 path = path.Trim();
-                para = parameter;
+                para = "\"" + parameter + "\"";
             }
 
             bool success = true;
@@ -84,6 +84,10 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportA
                 if (process == null)
                 {
                     success = false;
+                }
+                else
+                {
+                    process.Dispose();
                 }
             }
             catch (Exception)
