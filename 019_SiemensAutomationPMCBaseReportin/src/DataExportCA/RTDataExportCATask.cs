@@ -54,11 +54,10 @@ namespace Siemens.Automation.PMC.Base.Reporting.DataExportCA
                 OutputXML();
 
             }
-            // The follow-up program receives the configured output path expression, not the
-            // resolved file name stored in fileOutput.
+            // The follow-up program receives the resolved file name stored in fileOutput.
             if (config.ExecPath != null && config.ExecPath.Length > 0)
             {
-                RTDataExportATask.StartProcessWithParameter(config.ExecPath, config.OutputFilePath); //Start additional process
+                RTDataExportATask.StartProcessWithParameter(config.ExecPath, fileOutput); //Start additional process
             }
 
         }
