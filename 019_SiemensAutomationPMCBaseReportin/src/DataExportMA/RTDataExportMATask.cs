@@ -79,8 +79,8 @@ public class RTDataExportMATask : RuntimeTask
 			File.Delete(fileOutput);
 		}
 
-		// Values are joined without quoting, so a semicolon inside a source name or text shifts
-		// the columns.
+		// Source names and texts are quoted when they contain the delimiter, a quote or a line
+		// break, so the columns stay aligned.
 		string delimiter = @";";
 
 		// StreamWriter is buffered so it is faster than File.AppendText each time
@@ -93,7 +93,7 @@ public class RTDataExportMATask : RuntimeTask
 				// Timestamps are written in UTC.
 				lBuffer.Append(value.Timestamp.ToUniversalTime().ToString(ci)
 					+ delimiter
-					+ value.SourceAsString
+					+ CsvField(value.SourceAsString, delimiter)
 					+ delimiter
 					+ RTDataExportATask.QualityString(value.Quality)
 					+ delimiter
@@ -103,13 +103,26 @@ public class RTDataExportMATask : RuntimeTask
 					+ delimiter
 					+ value.State
 					+ delimiter
-					+ value.Text);
+					+ CsvField(value.Text, delimiter));
 				sw.WriteLine(lBuffer.ToString());
 			}
 			sw.Flush();
 		}
 	}
 	
+	private static string CsvField(string value, string delimiter)
+	{
+		if (value == null)
+		{
+			return "";
+		}
+		if (value.IndexOf(delimiter) < 0 && value.IndexOfAny(new char[] { '"', '\r', '\n' }) < 0)
+		{
+			return value;
+		}
+		return "\"" + value.Replace("\"", "\"\"") + "\"";
+	}
+
   private void OutputXML()
   {
 		// use this culture only for this task!
