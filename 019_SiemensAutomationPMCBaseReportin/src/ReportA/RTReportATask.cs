@@ -340,19 +340,19 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
             string explicitSourceString = "";
             double medRasterDivider = 0.25d;
             
-            // Takes the first point in dictionary enumeration order; the loop breaks after one
-            // pass. The 0.25 raster divider is used only if the loop never runs.
+            // Takes the first point in dictionary enumeration order that has data; the loop breaks
+            // there. The 0.25 raster divider is used only if the loop never runs.
             foreach (int key in mps.Keys)
             {
                 mp = mps[key];
                 explicitSourceString = mp.Name;
                 medRasterDivider = mp.Medium.RasterDivider;
-                break;
+                if (data.ContainsKey(key)) break;
             }
 
-            // Throws KeyNotFoundException if the chosen point has no data in the time frame, and
-            // mp is null if both lists are empty.
-            MedianMeasurement[] allMMs = data[mp.ID];
+            // An empty array is used if no point has data in the time frame, and mp is null if
+            // both lists are empty.
+            MedianMeasurement[] allMMs = (mp != null && data.ContainsKey(mp.ID)) ? data[mp.ID] : new MedianMeasurement[0];
             // SplitOverlay changes the timestamps of allMMs in place, so this array no longer
             // holds real times after the call.
             IDictionary<DateTime, MedianMeasurement[]> overlaidMMs = SplitOverlay(uStart, allMMs, config.Overlay);
@@ -369,7 +369,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportA
                 dailyMinMaxPlots.Add(new CurveWithStats(explicitSourceString + " (" + daysMMs.Key.ToLocalTime().ToString("dd.MM.yy") + ")", daysMMs.Value, mp.Unit.MeasurementsUnit, mp.ID, startOfOverlay, endOfOverlay, Siemens.Automation.PMC.Base.Math.Statistics.BaseStatistics.CalcStatistics(daysMMs.Value, medRasterDivider)));
             }
 
-            string unitString = mp.Unit.Designation;
+            string unitString = mp == null ? "" : mp.Unit.Designation;
             List<string> refineryKeys = new List<string>();
 
             refineryKeys.Add(DOMDictionary.GetDictionary().Words[DOMDictionaryEnum.Source]);
