@@ -86,10 +86,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
         {
             logger.Info("ConvertToUnit - this=" + this + ", destUnit=" + destUnit);
 
-            // With the same unit, nothing is changed, so SumConsumption keeps any child totals
-            // already added.
+            // With the same unit, only SumConsumption is reset to the own value, so the caller
+            // can re-add the child totals.
             if (destUnit.PMCEquals(this.Unit))
+            {
+                this.SumConsumption = this.Consumption;
                 return;
+            }
 
             this.Consumption = destUnit.Convert(this.Unit, this.Consumption);
             this.SumConsumption = this.Consumption;
