@@ -192,9 +192,9 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
 
                 // Start and end come from the first and last slot in the dictionary's enumeration
                 // order.
-                curves.Add(new CurveWithStats(mp.Name + " [" + mp.Unit.Designation + "]",
+                curves.Add(new CurveWithStats(mp.Name + " [" + GetActualMpUnitString(mp) + "]",
                     meas,
-                    mp.Unit.MeasurementsUnit,
+                    GetActualMpUnit(mp),
                     mp.ID,
                     meas[0].Timestamp,
                     meas[meas.Length - 1].Timestamp,
@@ -370,17 +370,17 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
 
                         if (kvpMeasurements[tmpArrIdx].Timestamp.Ticks > tick)
                             break;
+                    }
 
-                        //Was new dataset added ?
-                        if (!foundOne)
-                        {
-                            notFoundItemsCnt++;
+                    //Was new dataset added ?
+                    if (!foundOne)
+                    {
+                        notFoundItemsCnt++;
 
-                            newItem.Add(new Measurement(kvpMeasurements[0].SourceID,
-                                new DateTime(tick),
-                                kvpMeasurements[0].Quality,
-                                0));
-                        }
+                        newItem.Add(new Measurement(kvp.Key,
+                            new DateTime(tick),
+                            kvpMeasurements.Length > 0 ? kvpMeasurements[0].Quality : Siemens.Automation.PMC.Base.Datatypes.Enums.QualityEnum.Invalid,
+                            0));
                     }
                 }
             }
