@@ -78,9 +78,28 @@ namespace Siemens.Automation.PMC.Base.Serialisation.Actions
         /// <returns></returns>
         protected virtual bool IsPropagationNeededImpl(string versionFrom, string versionTo)
         {
-            // Ordinal-culture string comparison, not numeric: "10.0" sorts before "9.0", so
-            // Compare("10.0","9.0") < 0 and this returns false.
-            return string.Compare(versionFrom, versionTo) >= 0;
+            // Dot-separated parts are compared numerically where both parse as numbers, so
+            // "10.0" sorts after "9.0".
+            return CompareVersions(versionFrom, versionTo) >= 0;
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            if (a == null || b == null)
+                return string.Compare(a, b);
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                string sa = i < pa.Length ? pa[i] : "0";
+                string sb = i < pb.Length ? pb[i] : "0";
+                long na, nb;
+                int c = (long.TryParse(sa, out na) && long.TryParse(sb, out nb))
+                    ? na.CompareTo(nb) : string.Compare(sa, sb);
+                if (c != 0)
+                    return c;
+            }
+            return 0;
         }
 
         /// <summary>
