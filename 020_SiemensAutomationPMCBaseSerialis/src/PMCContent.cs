@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Base.Serialisation
         public IPMCHeader  Header
         {
             get { return m_Header; }
-            set { m_Header = value as PMCHeader; }
+            set { m_Header = value; }
         }
        
         /// <summary>
