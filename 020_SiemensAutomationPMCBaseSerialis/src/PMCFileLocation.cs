@@ -54,12 +54,20 @@ namespace Siemens.Automation.PMC.Base.Serialisation
             path = System.IO.Path.Combine(path, content.Location);
             // FileMode.Open throws if the file does not exist.
             FileStream fstream = new FileStream(path, FileMode.Open);
-            // The cast to int limits files to about 2 GB.
-            int len = (int)fstream.Length;
-            byte[] m_rBufread = new byte[len];
-            // A single Read call is used and its return value is not checked.
-            fstream.Read(m_rBufread, 0, len);
-            fstream.Close();
+            int len;
+            byte[] m_rBufread;
+            try
+            {
+                // The cast to int limits files to about 2 GB.
+                len = (int)fstream.Length;
+                m_rBufread = new byte[len];
+                // A single Read call is used and its return value is not checked.
+                fstream.Read(m_rBufread, 0, len);
+            }
+            finally
+            {
+                fstream.Close();
+            }
             MemoryStream sourceStream = new MemoryStream();
             sourceStream.Write(m_rBufread, 0, len);
             // The position is reset to 0 so consumers read from the start rather than from the end
@@ -81,14 +89,20 @@ namespace Siemens.Automation.PMC.Base.Serialisation
 
             // FileMode.Create truncates an existing file or creates a new one.
             FileStream fstream = new FileStream(path, FileMode.Create);
-            // The as-cast gives null if DestinationData is not a MemoryStream, and the Write below
-            // then throws.
-            MemoryStream destinationStream = content.DestinationData as MemoryStream;
-            // GetBuffer can be longer than the data, so only Length bytes are written; for
-            // example, capacity 256 with Length 100 writes 100 bytes.
-            fstream.Write(destinationStream.GetBuffer(), 0, (int)destinationStream.Length);
-            fstream.Flush();
-            fstream.Close();
+            try
+            {
+                // The as-cast gives null if DestinationData is not a MemoryStream, and the Write below
+                // then throws.
+                MemoryStream destinationStream = content.DestinationData as MemoryStream;
+                // GetBuffer can be longer than the data, so only Length bytes are written; for
+                // example, capacity 256 with Length 100 writes 100 bytes.
+                fstream.Write(destinationStream.GetBuffer(), 0, (int)destinationStream.Length);
+                fstream.Flush();
+            }
+            finally
+            {
+                fstream.Close();
+            }
         }
 
         #endregion
