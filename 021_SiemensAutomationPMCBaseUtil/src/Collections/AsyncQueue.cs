@@ -34,6 +34,11 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
         /// </summary>
         private int monitorTimeout = -1;
         private object monitorSync = new object();
+        /// <summary>
+        /// Number of stop markers still in the queue, and whether a Stop is waiting for its marker.
+        /// </summary>
+        private int queuedStopMarkers = 0;
+        private volatile bool stopping = false;
 
         public AsyncQueue(ProcessItem callback, string inName, System.Threading.ThreadPriority prio, int inMaxNumberOfTasks)
         {
@@ -77,6 +82,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                 logger.Info("Stopping thread for: " + execThread.Name + "...");
                 // A default value is the stop marker for the worker, which is why Enqueue rejects
                 // nulls.
+                stopping = true;
+                Interlocked.Increment(ref queuedStopMarkers);
                 q.Enqueue(default(T));
 
                 bool killed = execThread.Join(msToWait);
@@ -114,6 +121,7 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                     logger.Info("Joining the monitor: " + monitorThread.Name + " successful.");
                 }
 
+                stopping = false;
                 execThread = null;
                 monitorThread = null;
             }
@@ -163,6 +171,9 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
                     // recognised for reference types.
                     if (null == t)
                     {
+                        // A marker left behind by an earlier forced stop is skipped.
+                        if (0 < Interlocked.Decrement(ref queuedStopMarkers) || !stopping)
+                            continue;
                         logger.Info("QueueWorkerMethod: Got null in thread. Ending gracefully.");
                         break;
                     }
@@ -237,8 +248,10 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
 
         public void Clear()
         {
-            // Not done under the sync lock, so it can run concurrently with Enqueue.
+            // Not done under the sync lock, so it can run concurrently with Enqueue. Stop markers
+            // go with the items.
             q.Clear();
+            Interlocked.Exchange(ref queuedStopMarkers, 0);
         }
 
         private class ThreadAbortReason
