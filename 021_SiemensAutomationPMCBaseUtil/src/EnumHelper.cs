@@ -51,7 +51,7 @@ namespace Siemens.Automation.PMC.Base.Util
         public static string GetValueName(string enumNameWithNameSpace, object value)
         {
             Assembly thisAssembly = Assembly.GetExecutingAssembly();
-            Assembly ass = Assembly.Load("");
+            Assembly ass = thisAssembly;
             Type theType = Type.GetType(enumNameWithNameSpace);
             // Only Type.GetType is used here, so enums from other assemblies fail unless the name
             // is assembly-qualified.
