@@ -50,8 +50,8 @@ namespace Siemens.Automation.PMC.Base.Util.ExtensionMethods
 
         public static byte GetStopBitsAsByte(this string en)
         {
-            // "8N2" and every unknown format give 0, the same as the one-stop-bit formats. Only
-            // "8E2" gives 2.
+            // Every unknown format gives 0, the same as the one-stop-bit formats. Only
+            // "8N2" and "8E2" give 2.
             byte number = 0;
             switch (en)
             {
@@ -60,6 +60,7 @@ namespace Siemens.Automation.PMC.Base.Util.ExtensionMethods
                 case "8O1":
                     number = 0;
                     break;
+                case "8N2":
                 case "8E2":
                     number = 2;
                     break;
