@@ -25,12 +25,12 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
         /// a map containing indexes for each header (which is found in the first row)
         ///  colIndex[header]+1 is the column index in the data
         /// </summary>
-        private Dictionary<string, int> colIndex; 
+        private Dictionary<string, int> colIndex = new Dictionary<string, int>(); 
 
         public ExcelReader(string path)
         {
-            // A missing file leaves colIndex null, so GetResList and
-            // LocalizationManager.fillCultureCodes then throw NullReferenceException.
+            // A missing file leaves colIndex empty, so GetResList
+            // returns an empty result.
             if (File.Exists(path))
             {
                 readContents(path);
@@ -76,6 +76,8 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
 
 
 
+            try
+            {
             //open the file
             string temp = fileName;
             // Opens read-only with links ignored, so the workbook is never changed or saved.
@@ -99,15 +101,19 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
             columnCount = data.GetLength(1);
             rowCount    = data.GetLength(0);
 
+            }
+            finally
+            {
             //clear
             range = null;
             sheet = null;
-            // Close(false) discards changes and Quit ends Excel. If an exception is thrown
-            // earlier, these calls never run and the Excel process stays alive.
+            // Close(false) discards changes and Quit ends Excel, also when an exception
+            // is thrown earlier.
             if (book != null) book.Close(false, null, null);
             book = null;
             if (app != null) app.Quit();
             app = null;
+            }
         }
 
         /// <summary>
