@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
         private void fillLocalizedStrings(string module, ExcelReader er)
         {
             // This test checks the plain module name against composite keys, so it only filters an
-            // empty module. Loading the same module twice hits duplicate keys in Add and throws.
+            // empty module. Loading the same module again overwrites the texts already stored.
             if (module.Length > 0 && !localizedStrings.ContainsKey(module))
             {
                 // Every culture code seen so far is tried. Codes taken from an earlier sheet give
@@ -100,8 +100,8 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
         private void addLocalizedString(string module, string lang, string key, string literal)
         {
             string mapKey = buildGlobalKey(module, lang, key);
-            // Dictionary.Add throws on a duplicate composite key.
-            localizedStrings.Add(mapKey, literal); 
+            // A duplicate composite key replaces the stored text.
+            localizedStrings[mapKey] = literal; 
         }
 
         /// <summary>
