@@ -37,33 +37,39 @@ namespace Siemens.Automation.PMC.Base.Util
 
         public static DialogResult Show(string message, string detail)
         {
-            PmcMessageBox msgBox = new PmcMessageBox();
-            msgBox.textBoxMessage.Text = message;
-            msgBox.textBoxDetail.Text = detail;
-            // A null detail hides the Detail button, while an empty string still shows it with an
-            // empty box.
-            msgBox.buttonDetail.Visible = (detail != null);
-            return msgBox.ShowDialog();
+            using (PmcMessageBox msgBox = new PmcMessageBox())
+            {
+                msgBox.textBoxMessage.Text = message;
+                msgBox.textBoxDetail.Text = detail;
+                // A null detail hides the Detail button, while an empty string still shows it with an
+                // empty box.
+                msgBox.buttonDetail.Visible = (detail != null);
+                return msgBox.ShowDialog();
+            }
         }
 
         public static DialogResult Show(string message, string detail, PmcMessageBoxButton buttons)
         {
             // The detail argument overrides the Detail flag in the button mask: non-null detail
             // shows the button even without the flag.
-            PmcMessageBox msgBox = new PmcMessageBox(buttons);
-            msgBox.textBoxMessage.Text = message;
-            msgBox.textBoxDetail.Text = detail;
-            msgBox.buttonDetail.Visible = (detail != null);
-            return msgBox.ShowDialog();
+            using (PmcMessageBox msgBox = new PmcMessageBox(buttons))
+            {
+                msgBox.textBoxMessage.Text = message;
+                msgBox.textBoxDetail.Text = detail;
+                msgBox.buttonDetail.Visible = (detail != null);
+                return msgBox.ShowDialog();
+            }
         }
 
         public static DialogResult Show(string message)
         {
-            PmcMessageBox msgBox = new PmcMessageBox();
-            msgBox.textBoxMessage.Text = message;
-            msgBox.textBoxDetail.Text = "";
-            msgBox.buttonDetail.Visible = false;
-            return msgBox.ShowDialog();
+            using (PmcMessageBox msgBox = new PmcMessageBox())
+            {
+                msgBox.textBoxMessage.Text = message;
+                msgBox.textBoxDetail.Text = "";
+                msgBox.buttonDetail.Visible = false;
+                return msgBox.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -109,8 +115,10 @@ namespace Siemens.Automation.PMC.Base.Util
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            // No DialogResult is set here, so OK returns DialogResult.None from ShowDialog, while
-            // Cancel returns Cancel from its designer setting.
+            // OK returns DialogResult.OK from ShowDialog, while Cancel (which shares this handler)
+            // returns Cancel from its designer setting.
+            if (sender == buttonOK)
+                DialogResult = DialogResult.OK;
             Close();
         }
 
