@@ -71,11 +71,10 @@ namespace Siemens.Automation.PMC.Base.Util
 
             foreach (Process p in Process.GetProcesses())
             {
-                string processName = p.ProcessName;
-                // This is a substring match, so any process whose name contains the search text is
-                // counted. For example, a search for "Omi" also counts "Omi.vshost" and
-                // "MyOmiTool".
-                if (processName.Contains(processNameToSearchFor))
+                string processName = p.ProcessName.Replace(".vshost", "");
+                // This is an exact name match after stripping ".vshost". For example, a search for
+                // "Omi" also counts "Omi.vshost" but not "MyOmiTool".
+                if (processName == processNameToSearchFor)
                     ++count;
             }
             return count;
