@@ -109,6 +109,7 @@ namespace Siemens.Automation.PMC.Base.Util.Resources
         public static ImageList GetImageList_24x24()
         {
             ImageList tmp = new ImageList();
+            tmp.ImageSize = new Size(24, 24);
             tmp.TransparentColor = Color.Magenta;
 
             tmp.Images.Add(Icons.Energy_Distribution);
