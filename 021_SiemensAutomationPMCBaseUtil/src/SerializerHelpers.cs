@@ -173,7 +173,8 @@ namespace  Siemens.Automation.PMC.Base.Util
             if (compareSucceeded == true)
             {
                 byte[] newArray = Encoding.Default.GetBytes(GetExecutingAssemblyVersion());
-                Array.Copy(newArray, 0, byteArray, index, newArray.Length);
+                if (newArray.Length == oldArray.Length)
+                    Array.Copy(newArray, 0, byteArray, index, newArray.Length);
             }
             return byteArray;
         }
@@ -222,7 +223,9 @@ namespace  Siemens.Automation.PMC.Base.Util
                 data.Read(result, 0, result.Length);
                 data.Close();
                 string tmpStr = ByteArrayToString(result, 0);
-                tmpStr = tmpStr.Replace("1.0.0.0", GetExecutingAssemblyVersion());
+                string currentVersion = GetExecutingAssemblyVersion();
+                if (currentVersion.Length == "1.0.0.0".Length)
+                    tmpStr = tmpStr.Replace("Version=1.0.0.0,", "Version=" + currentVersion + ",");
                 StringToByteArray(out result, tmpStr);
                 MemoryStream stream = new MemoryStream();
                 stream.Write(result, 0, result.Length);
