@@ -396,11 +396,10 @@ namespace Siemens.Automation.PMC.Client.Base
                 return;
             }
 
-            // A module seen for the first time goes through SetMenuCommands. That call comes back
-            // into this method and adds the list once, and then the rest of this call adds the
-            // same list a second time.
+            // A module seen for the first time starts with an empty menu list, and the rest of
+            // this call adds the list to it.
             if (!this.menuDict.ContainsKey(modul))
-                SetMenuCommands(modul, menuList, resetCommands);
+                this.menuDict[modul] = new List<MenuEntry>();
 
             if (!this.menuUICommandDictCache.ContainsKey(modul))
                 this.menuUICommandDictCache[modul] = new Dictionary<string, UICommand>();
@@ -424,7 +423,8 @@ namespace Siemens.Automation.PMC.Client.Base
 
             foreach (MenuEntry menuEntry in newMenuList)
             {
-                if (!this.menuUICommandDictCache[modul].ContainsKey(menuEntry.Key)
+                if (menuEntry.Key == null
+                    || !this.menuUICommandDictCache[modul].ContainsKey(menuEntry.Key)
                     || resetCommands )
                 {
                     if (menuEntry.CommandType == CommandType.SeparatorWithBackGround)
@@ -533,10 +533,10 @@ namespace Siemens.Automation.PMC.Client.Base
             if (toolbarList == null)
                 return;
 
-            // A module seen for the first time goes through SetToolbarCommands, which comes back
-            // into this method. The same list is then added again by the rest of this call.
+            // A module seen for the first time starts with an empty toolbar list, and the rest of
+            // this call adds the list to it.
             if (!this.toolbarDict.ContainsKey(modul))
-                SetToolbarCommands(modul, toolbarList, resetCommands);
+                this.toolbarDict[modul] = new List<ToolbarEntry>();
 
             if (!this.toolbarUICommandDictCache.ContainsKey(modul))
                 this.toolbarUICommandDictCache[modul] = new Dictionary<string, UICommand>();
@@ -553,7 +553,8 @@ namespace Siemens.Automation.PMC.Client.Base
 
             foreach (ToolbarEntry toolbarEntry in newToolbarList)
             {
-                if (!this.toolbarUICommandDictCache[modul].ContainsKey(toolbarEntry.Key)
+                if (toolbarEntry.Key == null
+                    || !this.toolbarUICommandDictCache[modul].ContainsKey(toolbarEntry.Key)
                     || resetCommands)
                 {
                     if (toolbarEntry.CommandType == CommandType.SeparatorWithBackGround)
