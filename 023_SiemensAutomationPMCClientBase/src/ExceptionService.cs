@@ -170,8 +170,10 @@ namespace Siemens.Automation.PMC.Client.Base
         {
             logger.Error(userMessage);
 
+            frm.ShowDetails = false;
+
             frm.ErrorMsg = userMessage;
-            // Details are cleared, but ShowDetails keeps whatever the previous call set.
+            // Details are cleared, and the details pane starts collapsed.
             frm.DetailedErrorMsg = "";
 
             return frm.ShowDialog();
