@@ -51,9 +51,16 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 					}
 
 					//Creates ArrayList from the values in the mruDictionary
-					//The values in the mruDictionary are the file names in opening order
+					//The values under File1..File5 in the mruDictionary are the file names in opening order
 					//This ArrayList will be used for sorting operation
-					ArrayList mruValues = new ArrayList (mruDictionary.Values);
+					ArrayList mruValues = new ArrayList ();
+					for (int i = 1; i <= mruLength; i++)
+					{
+						if (mruDictionary["File"+i] != null)
+						{
+							mruValues.Add (mruDictionary["File"+i]);
+						}
+					}
 					// Removing and then inserting at position 0 moves a file that was opened again
 					// to the front. For example, [a,b,c,d,e] opening c gives [c,a,b,d,e].
 					if (mruValues.Contains (fileName))
@@ -114,8 +121,13 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 					if (mruDictionary != null)
 					{
 						int count = 0;
-						foreach (string  key in mruDictionary.Keys)
+						for (int i = 1; i <= mruLength; i++)
 						{
+							string key = "File" + i;
+							if (mruDictionary[key] == null)
+							{
+								continue;
+							}
 							someItems.Add(key,mruDictionary[key].ToString());
 							count++;
 							// At most mruLength entries are returned, even if the file holds more.
@@ -264,10 +276,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 
 				try
 				{
-					// The "//" prefix makes this XPath search the whole document, not only
-					// appSection. XPathLiteral quotes the key so that quotes in it cannot break
-					// the expression.
-					XmlElement elem = (XmlElement)appSection.SelectSingleNode(string.Format("//add[@key={0}]", XPathLiteral(key)));
+					// This XPath searches only the children of appSection. XPathLiteral quotes the
+					// key so that quotes in it cannot break the expression.
+					XmlElement elem = (XmlElement)appSection.SelectSingleNode(string.Format("add[@key={0}]", XPathLiteral(key)));
                             
 					if (elem != null)
 					{
@@ -310,7 +321,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
                     
 				// If the key is absent, SelectSingleNode returns null and RemoveChild throws. The
 				// catch below then logs the missing key, and the file is not saved.
-				appSection.RemoveChild(appSection.SelectSingleNode(string.Format("//add[@key={0}]", XPathLiteral(key))));
+				appSection.RemoveChild(appSection.SelectSingleNode(string.Format("add[@key={0}]", XPathLiteral(key))));
 				xmlFile.Save(getConfigFilePath());
 			}
 			catch(Exception)
@@ -452,6 +463,16 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 
 					// return just the empty XmlDocument so values can still be set afterwards !
 					return CreateAndLoadDefaultConfigDocument();
+			}
+			catch (IOException e)
+			{
+					logger.Error(string.Format("Cannot read user xml config file {0}.", e.Message.ToString()));
+					return null;
+			}
+			catch (UnauthorizedAccessException e)
+			{
+					logger.Error(string.Format("Cannot read user xml config file {0}.", e.Message.ToString()));
+					return null;
 			}
 		}
 
