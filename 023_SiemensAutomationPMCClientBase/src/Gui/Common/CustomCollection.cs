@@ -105,7 +105,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
 
         public object Current
         {
-            get { return (items[index]); }
+            get { return (((CustomCollectionKeyValuePair)items[index]).ToDictionaryEntry()); }
         }
 
         //Properties
@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
         {
             // A new DictionaryEntry is built on every access, so changes to it do not reach the
             // stored pair.
-            get { return (((CustomCollectionKeyValuePair)this.Current).ToDictionaryEntry()); }
+            get { return (((CustomCollectionKeyValuePair)items[index]).ToDictionaryEntry()); }
         }
 
         public object Key
