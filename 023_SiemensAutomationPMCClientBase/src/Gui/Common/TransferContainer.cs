@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
@@ -635,6 +636,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
             {
                 Cursor.Current = Cursors.WaitCursor;
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new InterProcessDataBinder();
                 MemoryStream memoryStream = new MemoryStream(StreamOfDeserializedObjects);
                 memoryStream.Position = 0;
                 result = (ArrayList)binaryFormatter.Deserialize(memoryStream);
@@ -658,6 +660,55 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Common
                 Cursor.Current = previousCursor;
             }
             return this;
+        }
+
+        private sealed class InterProcessDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowedType(type))
+                {
+                    throw new SerializationException("Type not allowed: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowedType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowedType(type.GetElementType());
+                }
+                if (typeof(Delegate).IsAssignableFrom(type))
+                {
+                    return false;
+                }
+                if (type.IsGenericType)
+                {
+                    foreach (Type argument in type.GetGenericArguments())
+                    {
+                        if (!IsAllowedType(argument))
+                        {
+                            return false;
+                        }
+                    }
+                }
+                string ns = type.Namespace ?? string.Empty;
+                if (ns.StartsWith("Siemens.Automation.PMC", StringComparison.Ordinal) || type.IsEnum || type.IsPrimitive || type == typeof(System.Drawing.Color))
+                {
+                    return true;
+                }
+                if (type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Uri).Assembly)
+                {
+                    return false;
+                }
+                return type == typeof(object) || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime)
+                    || type == typeof(TimeSpan) || type == typeof(decimal) || type == typeof(Version) || type == typeof(Type)
+                    || type.FullName == "System.UnitySerializationHolder" || ns == "System.Globalization"
+                    || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+                    || ns == "System.Collections" || ns == "System.Collections.Generic";
+            }
         }
 
         protected List<BaseNode> GetAllBaseNodes (BaseNode startBaseNode)
