@@ -83,8 +83,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 
         /// <summary>
         /// Creates a row but does not add it to the table; the caller does that. Only properties
-        /// that have a matching column are copied, and each one is set to the spec's default value
-        /// rather than the live value.
+        /// that have a matching column are copied, and each one is set to the spec's DefaultValue,
+        /// which getPropertySpec fills with the node's current value.
         /// </summary>
         private System.Data.DataRow AddRow(Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode gridExNode)
         {
@@ -138,8 +138,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
             {
                 TreeModel model = (TreeModel) sender;
                 DataRow row = null;
-                // This dereferences selectedNode, so it throws if no node has been selected yet.
-                Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode tag = (Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode) this.selectedNode.Tag;
+                // selectedNode may be null when no node has been selected yet.
+                Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode tag = (this.selectedNode == null) ? null : (Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode) this.selectedNode.Tag;
                 if (this.gridExTable.Columns.Contains(e.propertyChangedEventArgs.propertyName))
                 {
                     try
@@ -157,7 +157,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                     {
                         row[e.propertyChangedEventArgs.propertyName] = e.propertyChangedEventArgs.NewValue;
                     }
-                    else
+                    else if (tag != null)
                     {
                         if (this.gridExView.IsMessageGridView)
                         {
