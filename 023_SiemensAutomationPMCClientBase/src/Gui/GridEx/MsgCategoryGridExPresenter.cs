@@ -105,9 +105,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                 if (prop != null)
                 {
                     
-                    // Each state object gets its PropertyChanged handler here. Every time a row is
-                    // rebuilt for the same state, another handler is added, and it fires again for
-                    // each later change.
+                    // Each state object gets its PropertyChanged handler here. Any handler from an
+                    // earlier build is removed first, so each state holds it only once.
                     if (prop.Key == "StateWentOut")
                     {
                         // The "as" cast has no null check, so a spec whose DefaultValue is not a
@@ -115,6 +114,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                         MessageState messageState = prop.DefaultValue as MessageState;
                         dataRow["WentOut.ColorForeground"] = messageState.ColorForeground;
                         dataRow["WentOut.ColorBackground"] = messageState.ColorBackground;
+                        messageState.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                         messageState.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                     }
                     else if (prop.Key == "StateAcknowledgment")
@@ -122,6 +122,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                         MessageState messageState = prop.DefaultValue as MessageState;
                         dataRow["Acknowledged.ColorForeground"] = messageState.ColorForeground;
                         dataRow["Acknowledged.ColorBackground"] = messageState.ColorBackground;
+                        messageState.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                         messageState.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                     }
                     else if (prop.Key == "StateCameIn")
@@ -129,6 +130,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                         MessageState messageState = prop.DefaultValue as MessageState;
                         dataRow["CameIn.ColorForeground"] = messageState.ColorForeground;
                         dataRow["CameIn.ColorBackground"] = messageState.ColorBackground;
+                        messageState.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                         messageState.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                     }
                     else if (GridExTable.Columns.Contains(prop.Key))
