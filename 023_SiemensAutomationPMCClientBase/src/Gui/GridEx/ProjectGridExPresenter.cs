@@ -87,11 +87,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
         {
             projectGridExView = new ProjectGridEXView();
             GridExView = projectGridExView;
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
-        /// Finalizer: runs on the garbage collector thread, so it stops live updates and
-        /// disconnects the server even if the project was never closed.
+        /// Finalizer: suppressed in the constructor, because it would run on the garbage collector
+        /// thread; live updates are stopped and the server disconnected on project close.
         /// </summary>
         ~ProjectGridExPresenter()
         {
@@ -285,21 +286,25 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                             dataRow["LimitSet.UpperAlarm.LimitValue"] = (propertySpec.DefaultValue as LimitSet).UpperAlarm.LimitValue;
                             dataRow["LimitSet.UpperAlarm.Active"] = (propertySpec.DefaultValue as LimitSet).UpperAlarm.Active;
                             ConfigurableElement limit = (propertySpec.DefaultValue as LimitSet).UpperAlarm;
+                            limit.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                             limit.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
 
                             dataRow["LimitSet.UpperWarning.LimitValue"] = (propertySpec.DefaultValue as LimitSet).UpperWarning.LimitValue;
                             dataRow["LimitSet.UpperWarning.Active"] = (propertySpec.DefaultValue as LimitSet).UpperWarning.Active;
                             limit = (propertySpec.DefaultValue as LimitSet).UpperWarning;
+                            limit.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                             limit.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
 
                             dataRow["LimitSet.LowerWarning.LimitValue"] = (propertySpec.DefaultValue as LimitSet).LowerWarning.LimitValue;
                             dataRow["LimitSet.LowerWarning.Active"] = (propertySpec.DefaultValue as LimitSet).LowerWarning.Active;
                             limit = (propertySpec.DefaultValue as LimitSet).LowerWarning;
+                            limit.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                             limit.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
 
                             dataRow["LimitSet.LowerAlarm.LimitValue"] = (propertySpec.DefaultValue as LimitSet).LowerAlarm.LimitValue;
                             dataRow["LimitSet.LowerAlarm.Active"] = (propertySpec.DefaultValue as LimitSet).LowerAlarm.Active;
                             limit = (propertySpec.DefaultValue as LimitSet).LowerAlarm;
+                            limit.PropertyChanged -= new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                             limit.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(element_PropertyChanged);
                         }
                     }
