@@ -357,6 +357,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                   ExceptionService.Show(exceptionString);
                   isUpdated = false;
                }
+               else
+               {
+                  ExceptionService.Show(ie.InnerException ?? ie);
+               }
             }
          }
          return isUpdated;
