@@ -350,7 +350,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             case AdminPanelPresenter.MenuCmdEmptyArchiveDatabase:              
                // Emptying is refused while there are unsaved archive changes, because the reload
                // afterwards would discard them.
-               if (this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager.Dirty)
+               if (this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager != null
+                  && this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager.Dirty)
                {
                   MessageBox.Show(Resources.msgArchiveManagement_SaveChangesBefore, Resources.msgArchiveManagement_Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                   break;
@@ -373,19 +374,20 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                break;
 
             case AdminPanelPresenter.MenuCmdImportArchive:
-               // ArchiveConfigManager is dereferenced without a null check, so this command relies
-               // on the archive tree having been loaded. CheckMenuCommands only enables it on the
-               // archives button.
-               if (this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager.Dirty)
+               // Without a loaded archive configuration there are no unsaved changes and no
+               // archive path. CheckMenuCommands only enables it on the archives button.
+               if (this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager != null
+                  && this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager.Dirty)
                {
                   MessageBox.Show(Resources.msgArchiveManagement_SaveChangesBeforeImportArchive, Resources.msgArchiveManagement_Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);  
                }
                else
                {
                   string path = "";
-                  // The archive path is only read while a tree presenter is active. Otherwise the
-                  // dialog opens with an empty path.
-                  if (this.currentTreePresenter != null)
+                  // The archive path is only read while a tree presenter is active and an archive
+                  // configuration is loaded. Otherwise the dialog opens with an empty path.
+                  if (this.currentTreePresenter != null
+                     && this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager != null)
                   {
                      path = this.activeProjectContainer.ServerConnectorMng.ArchiveConfigManager.ArchiveConfig.ArchivePath;
                   }
