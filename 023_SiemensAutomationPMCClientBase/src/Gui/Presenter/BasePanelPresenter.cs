@@ -379,6 +379,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         public virtual void Release()
         {
             this.UnregisterAll();
+
+            TransferContainer.ContainerOfClipboardChanged -= new TransferContainer.ContainerOfClipboardChangedEventHandler(TransferContainer_ContainerOfClipboardChanged);
+
+            if (currentTreePadView != null)
+                currentTreePadView.TreeView.AfterSelect -= new TreeViewEventHandler(treeView_AfterSelect);
         }
 
 
