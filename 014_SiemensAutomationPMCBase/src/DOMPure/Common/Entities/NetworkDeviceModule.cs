@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         {
             get
             {
-                return deviceModuleProxy.ModuleConfig;
+                return deviceModuleProxy == null ? null : deviceModuleProxy.ModuleConfig;
             }
 
             // Events are moved off the old proxy before it is replaced and onto the new one
@@ -106,6 +106,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 }
                 // The proxy is dropped before the driver changes, so if no driver is found or
                 // creation fails, the module is left with no configuration.
+                UnsubscribeEvents();
                 deviceModuleProxy = null;
                 base.DriverInfo = value;
                 if (DeviceDriver == null)
@@ -115,9 +116,6 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 }
                 try
                 {
-                    // Unsubscribing runs after the proxy was cleared above, so it must tolerate a
-                    // missing proxy.
-                    UnsubscribeEvents();
                     IDeviceModuleConfig deviceModuleConfig = DeviceDriver.GetNewDeviceModuleConfig(base.DriverInfo);
                     deviceModuleProxy = new DriverSerializationProxy(base.DriverInfo, deviceModuleConfig);
                     SubscribeEvents();
@@ -154,13 +152,14 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         #endregion
         /// <summary>
         /// Events and rule tracking are not serialized, so they are attached again after loading;
-        /// this expects a proxy with a configuration to exist.
+        /// a module without a configuration gets no member rules.
         /// </summary>
         public override void OnLoad(ProjectBase prj)
         {
             base.OnLoad(prj);
             SubscribeEvents();
-            BrokenRules.AddMemberBrokenRules(deviceModuleProxy.ModuleConfig.GetBusinessObject());
+            if (DeviceModuleConfig != null)
+                BrokenRules.AddMemberBrokenRules(DeviceModuleConfig.GetBusinessObject());
         }
     }
 }
