@@ -129,9 +129,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
         {
             EntityPropertyEnum returnId = default(EntityPropertyEnum);
             System.Type type = target.GetType();
-            // A missing property name leaves info null and throws; several attributes would let
-            // the last one win, though AllowMultiple is false.
+            // A missing property name leaves info null and returns the default; several attributes
+            // would let the last one win, though AllowMultiple is false.
             PropertyInfo info = type.GetProperty(propertyName);
+            if (info == null)
+                return returnId;
             foreach (Attribute attr in info.GetCustomAttributes(typeof(EntityProperty), true))
             {
                 returnId = ((EntityProperty)attr).ID;
