@@ -26,7 +26,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             // The whole file is read into memory, so the library keeps its own copy of the bytes
             // and no longer depends on the file once the add returns.
             byte[] bytesToAdd;
-            using (FileStream inStream = new FileStream(fileName, FileMode.Open))
+            using (FileStream inStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 long fileLen = inStream.Length;
                 bytesToAdd = new byte[fileLen];
