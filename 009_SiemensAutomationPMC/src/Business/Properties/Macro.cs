@@ -44,7 +44,7 @@ namespace Siemens.Automation.PMC.Business.Properties
     public static string Expand(String text)
     {
       // A two-state scanner that does not support nesting. A "{" inside a macro becomes part of
-      // the macro name, and text after an unclosed "{" is dropped from the result.
+      // the macro name, and text after an unclosed "{" is kept as it was.
       StringBuilder result = new StringBuilder(150);
       StringBuilder macro = new StringBuilder(10);
       int state = 0;
@@ -77,6 +77,10 @@ namespace Siemens.Automation.PMC.Business.Properties
             }
             break;
         }
+      }
+      if (state == 1)
+      {
+        result.Append('{').Append(macro.ToString());
       }
       return result.ToString();
     }
