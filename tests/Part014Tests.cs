@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers;
@@ -12,6 +13,7 @@ using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
 using Siemens.Automation.PMC.Base.Properties;
+using Siemens.Automation.PMC.Base.Util;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -116,6 +118,77 @@ namespace PowerConfig.Tests
             Assert.Equal(20000, openedMeter.DeviceConfig.ParameterProvider.GetParameter("ParamPTPrimary").Value);
             factory.CloseProject(opened);
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void MeterAsksItsListenersOnceWhenItsConfigRenamesIt()
+        {
+            ProjectFactory factory = ProjectFactory.Instance(CultureInfo.InvariantCulture);
+            DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(di => di.DriverGuid == PAC4200Driver.DeviceDriverGuidPAC4200);
+            PACMeasuringDevice meter = new PACMeasuringDevice("E1", "incoming feeder", info);
+            int asked = 0;
+            meter.NameChanging += (s, e) => { asked++; e.Cancel = true; };
+
+            meter.DeviceConfig.ParameterProvider.SetParameter("Name", (object)"E2");
+
+            Assert.Equal(1, asked);
+        }
+
+        [Fact]
+        public void FolderConfigReportsChangesAfterItsConfigurationIsReplacedOrReadBack()
+        {
+            FolderConfig assigned = new FolderConfig();
+            assigned.Configuration = new FolderConfig().Configuration;
+            FolderConfig readBack = (FolderConfig)SerializerHelpers.DeserializeObjectFromDataContract(typeof(FolderConfig), SerializerHelpers.SerializeObjectToDataContract(new FolderConfig()));
+
+            foreach (FolderConfig config in new[] { assigned, readBack })
+            {
+                int changes = 0;
+                config.PropertyChanged += (s, e) => changes++;
+                config.ParameterProvider.SetParameter("Name", (object)"Hall 2");
+                Assert.Equal(1, changes);
+            }
+        }
+
+        [Fact]
+        public void ClonedLocalizedFolderKeepsItsName()
+        {
+            ProjectFactory.Instance(CultureInfo.InvariantCulture);
+            LocalizedFolder folder = new LocalizedFolder("FolderTypeName", "meters");
+
+            Assert.Equal(folder.Name, folder.PMCClone().Name);
+        }
+
+        [Fact]
+        public void UndoStackPopsTheTopItemWhenAnEqualItemLiesBelow()
+        {
+            StackWithCapacity<string> stack = new StackWithCapacity<string>(10);
+            stack.Push("a");
+            stack.Push("b");
+            stack.Push("a");
+
+            Assert.Equal("a", stack.Pop());
+            Assert.Equal("b", stack.Pop());
+            Assert.Equal("a", stack.Pop());
+        }
+
+        [Fact]
+        public void MacroExpansionKeepsTextAfterAnUnclosedBrace()
+        {
+            Assert.Equal("x{abc", Macro.Expand("x{abc"));
+        }
+
+        [Fact]
+        public void RevisionNumberReportsBadPartsAsAnErrorInsteadOfThrowing()
+        {
+            RevisionNumber revision = new RevisionNumber();
+            string errMsg;
+
+            foreach (string text in new[] { "V1.x.3", "V1.2.300", ".2.3" })
+            {
+                Assert.Null(revision.ConvertFromString(text, out errMsg));
+                Assert.NotNull(errMsg);
+            }
         }
     }
 }
