@@ -57,10 +57,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 
         protected override void UnExecute()
         {
-            // The configuration is restored before reassigning, and the messages after it, so the
-            // reassignment does not see the old messages.
+            // The point's configuration is restored before reassigning, and the device's
+            // configuration and the messages after it, so the reassignment neither overwrites the
+            // device's nor sees the old messages.
             mpToBeUnAssigned.Configuration = mpConfiguration;
             device.AssignMeasuringPoint( mpToBeUnAssigned );
+            device.Configuration = deviceConfiguration;
             mpToBeUnAssigned.DeviceDependentMessages = this.deviceDependentMessages;
         }
 
