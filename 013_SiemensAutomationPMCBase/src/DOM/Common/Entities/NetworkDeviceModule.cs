@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             get
             {
-                return deviceModuleProxy.ModuleConfig;
+                return deviceModuleProxy == null ? null : deviceModuleProxy.ModuleConfig;
             }
 
             // Events are moved off the old proxy before it is replaced and onto the new one
@@ -154,13 +154,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         #endregion
         /// <summary>
         /// Events and rule tracking are not serialized, so they are attached again after loading;
-        /// this expects a proxy with a configuration to exist.
+        /// a module without a configuration gets no member rules.
         /// </summary>
         public override void OnLoad(ProjectBase prj)
         {
             base.OnLoad(prj);
             SubscribeEvents();
-            BrokenRules.AddMemberBrokenRules(deviceModuleProxy.ModuleConfig.GetBusinessObject());
+            if (DeviceModuleConfig != null)
+                BrokenRules.AddMemberBrokenRules(DeviceModuleConfig.GetBusinessObject());
         }
     }
 }
