@@ -128,8 +128,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
             configFileMap.ExeConfigFilename = location + assemblyName + ".config";
 
             Configuration config;
-            // Cached per assembly name in a static dictionary without locking. A failed open is
+            Configuration retConfig;
+            // Cached per assembly name in a static dictionary under a lock. A failed open is
             // not cached, so it is retried on the next call.
+            lock (configurationList)
+            {
             if (!configurationList.ContainsKey(assemblyName))
             {
                 try
@@ -145,7 +148,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                 }
             }
 
-            Configuration retConfig = configurationList[assemblyName];
+            retConfig = configurationList[assemblyName];
+            }
             if (retConfig == null)
             {
                 throw new Exception("Configuration for assembly '" + assemblyName + " ' doesn't exist in configuration list");
