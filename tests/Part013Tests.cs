@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
+using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
 using Siemens.Automation.PMC.Base.Runtime.Messages;
@@ -109,6 +113,51 @@ namespace PowerConfig.Tests
             Assert.True(got.WaitOne(5000));
             Assert.Equal(alarm.IDFromConsumer, seen.MessageID);
             ProjectFactory.Instance().CloseProject(project);
+        }
+
+        [Fact]
+        public void MessageTextFillsTwoDigitPlaceholdersAndKeepsBraces()
+        {
+            Dictionary<string, string> entries = new Dictionary<string, string> { { "%1", "a" }, { "%10", "b" } };
+            Assert.Equal("a b", PlaceHolder.AssembleMessageText("%1 %10", entries));
+            Assert.Equal("{a}", PlaceHolder.AssembleMessageText("{%1}", entries));
+        }
+
+        [Fact]
+        public void MessageCategoryWithOneEditedStateIsDirty()
+        {
+            Project project = ProjectFactory.Instance(new CultureInfo("en")).CreateProject(ProductTypeEnum.SPControl, "P7", "", NewDir());
+            MessageCategory alarm = project.MessageCategories.GetMessageCategory(MessageCategoryTypeEnum.Alarm);
+            alarm.Dirty = false;
+            alarm.StateCameIn.ColorBackground = alarm.StateCameIn.ColorForeground;
+            Assert.True(alarm.Dirty);
+            ProjectFactory.Instance().CloseProject(project);
+        }
+
+        [Fact]
+        public void RenamedUserReportsNewNameAndUnknownRoleIsDenied()
+        {
+            User user = new User("old");
+            user.Name = "new";
+            Assert.Equal("new", user.Identity.Name);
+            Assert.False(user.IsInRole("NoSuchRight"));
+        }
+
+        [Fact]
+        public void LastAdministratorCannotLeaveTheAdministratorsGroup()
+        {
+            User first = new User("first");
+            first.ID = 2;
+            User second = new User("second");
+            second.ID = 3;
+            UserManagementConfiguration config = new UserManagementConfiguration();
+            config.Init(new List<UserGroup> { new UserGroup(1) }, new List<User> { first, second }, new List<UserRight>(),
+                new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(2, 1), new KeyValuePair<int, int>(3, 1) },
+                new List<KeyValuePair<int, int>>());
+
+            config.RemoveUserFromGroup(3, 1);
+            Assert.Throws<UserCouldNotBeRemovedException>(() => config.RemoveUserFromGroup(2, 1));
+            Assert.True(first.IsMemberOf(1));
         }
     }
 }
