@@ -8,6 +8,7 @@ using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
+using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
@@ -158,6 +159,20 @@ namespace PowerConfig.Tests
             config.RemoveUserFromGroup(3, 1);
             Assert.Throws<UserCouldNotBeRemovedException>(() => config.RemoveUserFromGroup(2, 1));
             Assert.True(first.IsMemberOf(1));
+        }
+
+        [Fact]
+        public void LastBaseUnitOfItsTypeCannotBeRemoved()
+        {
+            Medium medium = new Medium("M", "");
+            CapacityUnit capacity = new CapacityUnit("C1", "");
+            medium.AddBaseUnit(capacity);
+            medium.AddBaseUnit(new WorkUnit("W1", ""));
+            ConfigurableElement objection;
+
+            Assert.False(capacity.CanBeRemoved(out objection));
+            medium.AddBaseUnit(new CapacityUnit("C2", ""));
+            Assert.True(capacity.CanBeRemoved(out objection));
         }
     }
 }
