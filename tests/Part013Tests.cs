@@ -174,5 +174,15 @@ namespace PowerConfig.Tests
             medium.AddBaseUnit(new CapacityUnit("C2", ""));
             Assert.True(capacity.CanBeRemoved(out objection));
         }
+
+        [Fact]
+        public void AssemblySettingsFileIsReleasedAfterReading()
+        {
+            string file = Path.Combine(NewDir(), "a.dll.config");
+            File.WriteAllText(file, "<configuration><assemblySettings><add key=\"k\" value=\"v\" /></assemblySettings></configuration>");
+
+            Assert.Equal("v", AssemblySettings.GetConfig(file)["k"]);
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
     }
 }
