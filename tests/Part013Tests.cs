@@ -176,6 +176,17 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void CapacityUnitIsDetachedFromItsWorkUnit()
+        {
+            WorkUnit work = new WorkUnit("W1", "");
+            CapacityUnit capacity = new CapacityUnit("C1", "");
+            capacity.WorkBaseUnit = work;
+
+            capacity.WorkBaseUnit = null;
+            Assert.Null(work.CapacityUnitProp);
+        }
+
+        [Fact]
         public void AssemblySettingsFileIsReleasedAfterReading()
         {
             string file = Path.Combine(NewDir(), "a.dll.config");
