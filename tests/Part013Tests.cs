@@ -10,12 +10,14 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
+using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
 using Siemens.Automation.PMC.Base.Runtime.Messages;
+using Siemens.Automation.PMC.Driver.PAC3200;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -114,6 +116,30 @@ namespace PowerConfig.Tests
             Assert.True(got.WaitOne(5000));
             Assert.Equal(alarm.IDFromConsumer, seen.MessageID);
             ProjectFactory.Instance().CloseProject(project);
+        }
+
+        [Fact]
+        public void MeasuringPointKeepsOnlyAFreeSlotWhenAssignedToADevice()
+        {
+            Part026Pac3200Tests.WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P8", "", NewDir());
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                MeasuringPoint mp = new MeasuringPoint("MP1", "feeder");
+                mp.Slot = MeasuringPointSlotEnum.V1;
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, mp, null));
+
+                MeasuringPoint other = new MeasuringPoint("MP2", "feeder");
+                other.Slot = MeasuringPointSlotEnum.V1;
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, other, null));
+
+                project.CommandManager.ExecuteCommand(new CmdAssignMPToDevice(project.MeasuringDeviceList.Values.Single(), mp, null));
+                project.CommandManager.ExecuteCommand(new CmdAssignMPToDevice(project.MeasuringDeviceList.Values.Single(), other, null));
+                Assert.Equal(MeasuringPointSlotEnum.V1, mp.Slot);
+                Assert.Equal(MeasuringPointSlotEnum.None, other.Slot);
+                factory.CloseProject(project);
+            });
         }
 
         [Fact]
