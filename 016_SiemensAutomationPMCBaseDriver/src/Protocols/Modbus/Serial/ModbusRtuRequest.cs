@@ -197,8 +197,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
 
             // Abort does not take the lock on operationResult, unlike the other writers.
             this.operationResult = new ModbusResponse(CallStateEnum.Timeout, null);
-            this.waitHandle.Set();
             this.completed = true;
+            this.waitHandle.Set();
         }
 
         #region IAsyncResult Members
@@ -279,6 +279,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                             break;
                         default:
                             logger.Warn("ParseADU: CallState is " + System.Enum.GetName(typeof(CallStateEnum), callState));
+                            this.Confirm();
                             break;
                     }
 
@@ -289,13 +290,21 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                         Array.Copy(this.operationResult.ResponsePdu, 0, this.readBuffer, 1, this.operationResult.ResponsePdu.Length);
                         this.readPosition += this.operationResult.ResponsePdu.Length;
 
-                        // If the CRC fails, the call is never confirmed, and the waiter only sees
-                        // its own wait expire.
+                        // If the CRC fails, the call ends as CorruptedDataReceived (NetworkBroken when
+                        // the stream closed).
                         if (this.CheckCrc())
                         {
                             this.Confirm();
                         }
+                        else
+                        {
+                            this.Reject(this.streamClosed ? CallStateEnum.NetworkBroken : CallStateEnum.CorruptedDataReceived);
+                        }
                     }
+                }
+                else
+                {
+                    this.Reject(this.streamClosed ? CallStateEnum.NetworkBroken : CallStateEnum.CorruptedDataReceived);
                 }
             }
             catch (TimeoutException)
@@ -306,6 +315,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
                     sb.Append(" ParseADU: timed out: ");
                     logger.Debug(sb.ToString());
                 }
+                this.Reject(CallStateEnum.Timeout);
             }
 
             if (this.streamClosed)
@@ -448,6 +458,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Serial
             {
                 this.operationResult = new ModbusResponse(callState, null);
             }
+            this.Confirm();
         }
 
 
