@@ -200,8 +200,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
 
             // Abort always reports Timeout, whatever state the request was in.
             operationResult = new ModbusResponse( CallStateEnum.Timeout );
-            waitHandle.Set();
             completed = true;
+            waitHandle.Set();
         }
 
         #region IAsyncResult
@@ -302,7 +302,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Seabus.Serial
                                 break;
                             case CallStateEnum.CorruptedDataReceived:
 
-                                Reject( CallStateEnum.CorruptedDataReceived );
+                                RejectAndConfirm( CallStateEnum.CorruptedDataReceived );
                                 finished = false;
                                 break;
                             case CallStateEnum.Initiated:
