@@ -80,6 +80,10 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
                 try
                 {
                     disposed = true;
+                    if (disposing)
+                    {
+                        waitOnRead.Close();
+                    }
                 }
                 finally
                 {
@@ -305,7 +309,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
         }
 
         /// <summary>
-        /// Keeps the newest bufferedSize - count bytes at the start of a new buffer, so after the
+        /// Keeps the newest bufferedSize - count bytes at the start of the same buffer, so after the
         /// append it holds exactly bufferedSize bytes. Example: bufferedSize 1024, end 2000, count
         /// 100: copying starts at 1076, 924 bytes are kept, and the end becomes 1024 after the
         /// append. readPosition moves back by the same 1076, so unread bytes before that point are
@@ -315,7 +319,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
         {
             byte[] newBuffer = new byte[this.bufferedSize * 2];
 
-            int shiftIndexBegin = (virtualFrameEnd - this.bufferedSize) + count;
+            int shiftIndexBegin = Math.Min(virtualFrameEnd, (virtualFrameEnd - this.bufferedSize) + count);
 
             int copyLength = virtualFrameEnd - shiftIndexBegin;
             Array.Copy(readBuffer, shiftIndexBegin, newBuffer, 0, copyLength);
@@ -323,9 +327,9 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus
             virtualFrameBegin = 0;
             virtualFrameEnd = copyLength;
 
-            readPosition -= shiftIndexBegin;
+            readPosition = Math.Max(0, readPosition - shiftIndexBegin);
 
-            readBuffer = newBuffer;
+            Array.Copy(newBuffer, readBuffer, readBuffer.Length);
 
             if (logger.IsDebugEnabled)
             {
