@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Driver.Protocols.Modbus;
@@ -67,9 +70,12 @@ namespace PowerConfig.Tests
         private class RtuLine : WriteThroughStream
         {
             public byte[] LastFrame;
+            public bool BadCrc;
             private readonly ModbusDevice m_Device;
 
-            public RtuLine(ModbusDevice device) : base("rtu", 1024) { m_Device = device; }
+            public RtuLine(ModbusDevice device, int size = 1024) : base("rtu", size) { m_Device = device; }
+
+            public void Fill(byte[] data) { FillBuffer(data, 0, data.Length); }
 
             public override void Write(byte[] buffer, int offset, int count)
             {
@@ -82,6 +88,7 @@ namespace PowerConfig.Tests
                 frame[0] = buffer[offset];
                 Array.Copy(answer, 0, frame, 1, answer.Length);
                 Array.Copy(CRC16.CalculateCrc(frame, 0, frame.Length - 2), 0, frame, frame.Length - 2, 2);
+                if (BadCrc) frame[frame.Length - 1] ^= 0xFF;
                 FillBuffer(frame, 0, frame.Length);
             }
 
@@ -91,23 +98,91 @@ namespace PowerConfig.Tests
             public override event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChangedEvent { add { } remove { } }
         }
 
+        private static ModbusSerialMaster SerialMaster(RtuLine line)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            object dispatcher = Activator.CreateInstance(typeof(ModbusSerialTransportDispatcher), flags, null, new object[] { line }, null);
+            ModbusSerialTransport transport = (ModbusSerialTransport)Activator.CreateInstance(typeof(ModbusSerialTransport), flags, null, new[] { dispatcher }, null);
+            ((IModbusTransportDispatcher)dispatcher).AddTransport(transport);
+            return ModbusFactory.CreateSerialMaster(1, transport);
+        }
+
         [Fact]
         public void SerialMasterFramesRtuWithCrc()
         {
             m_Device.HoldingRegisters[100] = 0x000A;
             m_Device.HoldingRegisters[101] = 0x000B;
             RtuLine line = new RtuLine(m_Device);
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            object dispatcher = Activator.CreateInstance(typeof(ModbusSerialTransportDispatcher), flags, null, new object[] { line }, null);
-            ModbusSerialTransport transport = (ModbusSerialTransport)Activator.CreateInstance(typeof(ModbusSerialTransport), flags, null, new[] { dispatcher }, null);
-            ((IModbusTransportDispatcher)dispatcher).AddTransport(transport);
-            using (ModbusSerialMaster master = ModbusFactory.CreateSerialMaster(1, transport))
+            using (ModbusSerialMaster master = SerialMaster(line))
             {
                 IModbusResponseWithData<ushort[]> read = master.ReadHoldingRegisters(100, 2);
                 Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x64, 0x00, 0x02, 0x85, 0xD4 }, line.LastFrame);
                 Assert.Equal(CallStateEnum.Finished, read.CallState);
                 Assert.Equal(new ushort[] { 0x000A, 0x000B }, read.Result);
             }
+        }
+
+        [Fact]
+        public void SerialMasterReportsBadCrcAsCorruptedWithoutWaitingOut()
+        {
+            RtuLine line = new RtuLine(m_Device) { BadCrc = true };
+            using (ModbusSerialMaster master = SerialMaster(line))
+            {
+                master.ResponseTimeout = 3000;
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                Assert.Equal(CallStateEnum.CorruptedDataReceived, master.ReadHoldingRegisters(100, 2).CallState);
+                Assert.True(watch.ElapsedMilliseconds < 2000);
+            }
+        }
+
+        [Fact]
+        public void TcpMasterReportsReplyWithMoreRegistersThanAskedAsCorrupted()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task device = Task.Run(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    byte[] request = new byte[12];
+                    for (int got = 0; got < request.Length; ) got += stream.Read(request, got, request.Length - got);
+                    // one register asked, two answered
+                    byte[] reply = { request[0], request[1], 0, 0, 0, 7, request[6], 0x03, 0x04, 0x00, 0x01, 0x00, 0x02 };
+                    stream.Write(reply, 0, reply.Length);
+                    System.Threading.Thread.Sleep(3000);
+                }
+            });
+            try
+            {
+                using (ModbusTcpMaster master = new ModbusTcpMaster(1, ModbusFactory.CreateModbusTcpTransport(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port)))
+                {
+                    master.ResponseTimeout = 1000;
+                    Task<IModbusResponseWithData<ushort[]>> read = Task.Run(() => master.ReadHoldingRegisters(100, 1));
+                    Assert.True(read.Wait(5000));
+                    Assert.Equal(CallStateEnum.CorruptedDataReceived, read.Result.CallState);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void StreamKeepsNewDataWhenAFillOverrunsItsBuffer()
+        {
+            // 8 buffered bytes: a 16-byte array
+            RtuLine line = new RtuLine(m_Device, 8);
+            byte[] read = new byte[16];
+            line.Fill(new byte[] { 1, 2, 3, 4 });
+            Assert.Equal(4, line.Read(read, 0, 4));
+            line.Fill(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 });
+            Assert.Equal(2, line.Read(read, 0, 2));
+            // 11 bytes are still unread when 8 more come
+            line.Fill(new byte[] { 21, 22, 23, 24, 25, 26, 27, 28 });
+            Assert.Equal(8, line.Read(read, 0, 16));
+            Assert.Equal(new byte[] { 21, 22, 23, 24, 25, 26, 27, 28 }, read.Take(8).ToArray());
         }
     }
 }
