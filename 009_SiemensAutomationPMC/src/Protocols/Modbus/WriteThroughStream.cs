@@ -321,7 +321,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
         {
             byte[] newBuffer = new byte[this.bufferedSize * 2];
 
-            int shiftIndexBegin = (virtualFrameEnd - this.bufferedSize) + count;
+            int shiftIndexBegin = Math.Min(virtualFrameEnd, (virtualFrameEnd - this.bufferedSize) + count);
 
             int copyLength = virtualFrameEnd - shiftIndexBegin;
             Array.Copy(readBuffer, shiftIndexBegin, newBuffer, 0, copyLength);
@@ -329,7 +329,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus
             virtualFrameBegin = 0;
             virtualFrameEnd = copyLength;
 
-            readPosition -= shiftIndexBegin;
+            readPosition = Math.Max(0, readPosition - shiftIndexBegin);
 
             readBuffer = newBuffer;
 
