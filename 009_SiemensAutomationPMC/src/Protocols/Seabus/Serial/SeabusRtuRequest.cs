@@ -189,8 +189,8 @@ namespace Siemens.Automation.PMC.Protocols.Seabus.Serial
                 }
             }
             this.operationResult = new ModbusResponse(CallStateEnum.Timeout);
-            this.waitHandle.Set();
             this.completed = true;
+            this.waitHandle.Set();
         }
 
         public IModbusResponse OperationResult
