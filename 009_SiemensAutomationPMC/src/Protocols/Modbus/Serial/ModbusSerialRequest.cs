@@ -252,8 +252,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
             }
             
             operationResult = new ModbusResponse(CallStateEnum.Timeout);
-            waitHandle.Set();
             completed = true;
+            waitHandle.Set();
         }
 
 
