@@ -86,10 +86,11 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 			set
 			{
 				this.readTimeout = value;
-				// A socket that is created later does not pick up this value.
-				if (m_Socket != null)
+				// A socket that is created later picks up this value when it is created.
+				Socket socket = m_Socket;
+				if (socket != null)
 				{
-					try { m_Socket.ReceiveTimeout = value; }
+					try { socket.ReceiveTimeout = value; }
 					catch (ObjectDisposedException) { }
 				}
 			}
@@ -101,9 +102,10 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 			set
 			{
 				this.writeTimeout = value;
-				if (m_Socket != null)
+				Socket socket = m_Socket;
+				if (socket != null)
 				{
-					try { m_Socket.SendTimeout = value; }
+					try { socket.SendTimeout = value; }
 					catch (ObjectDisposedException) { }
 				}
 			}
@@ -260,6 +262,8 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 					if (m_Socket == null)
 					{
 						m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+						m_Socket.ReceiveTimeout = this.readTimeout;
+						m_Socket.SendTimeout = this.writeTimeout;
 						if (logger.IsDebugEnabled)
 						{
 							logger.Debug("Network: ReadProcessing: new socket created.");
