@@ -76,8 +76,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Functions
                     if (functionCode == expectedFunctionCode)
                     {
                         // A reply shorter than two bytes per requested register is rejected and
-                        // rewound; a longer one is accepted and all of it read.
-                        if (byteCount < NumberOfRegisters * 2)
+                        // rewound; a longer one is accepted and all of it read, as far as it fits
+                        // the buffer.
+                        if (byteCount < NumberOfRegisters * 2 || byteCount > buffer.Length - 2)
                         {
                             result = new ModbusResponse(CallStateEnum.CorruptedDataReceived, null);
                             return result;
