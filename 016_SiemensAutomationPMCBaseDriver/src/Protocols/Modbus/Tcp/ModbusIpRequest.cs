@@ -45,8 +45,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Tcp
 		public readonly ushort TransactionId;
 		
 		/// <summary>
-		/// Starts as Initiated; every state change swaps in a new instance while holding a lock on
-		/// the current one.
+		/// Starts as Initiated; every state change swaps in a new instance while holding a lock.
 		/// </summary>
 		private IModbusResponse operationResult = new ModbusResponse(CallStateEnum.Initiated, null);
 
