@@ -36,10 +36,13 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
        
         public void Clear()
         {
-            head = 0;
-            tail = 0;
-            count = 0;
-            Array.Clear(storage, 0, capacity);
+            lock (syncRoot)
+            {
+                head = 0;
+                tail = 0;
+                count = 0;
+                Array.Clear(storage, 0, capacity);
+            }
         }
 
         public void Enqueue(T obj)
