@@ -186,9 +186,8 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportB
                 break;
             }
 
-            // This throws KeyNotFoundException if no measurements were returned for this point's
-            // ID.
-            MedianMeasurement[] mm = medians[mp.ID];
+            // An empty array is used if the point has no measurements in the time frame.
+            MedianMeasurement[] mm = medians.ContainsKey(mp.ID) ? medians[mp.ID] : new MedianMeasurement[0];
 
             List<CurveWithStats> unSortedCurves = CalcDeviations(mm, rasterValue, mp.Unit.MeasurementsUnit, mp.ID);
             string unitString = RTReportATask.GetUnitString(config.MPList);
