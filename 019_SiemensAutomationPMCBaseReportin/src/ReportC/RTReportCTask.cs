@@ -149,7 +149,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportC
 				raster = mp.Medium.RasterDivider;
 				break;
 			}
-			MedianMeasurement[] mpAllValues = measurements[mp.ID];
+			MedianMeasurement[] mpAllValues = measurements.ContainsKey(mp.ID) ? measurements[mp.ID] : new MedianMeasurement[0];
 
 			// calculate the coordinates to plot using default 50 steps from min to max
 			int calcSteps = 50;
