@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Siemens.Automation.PMC.Base.Util;
 using Siemens.Automation.PMC.Base.Util.Collections;
+using Siemens.Automation.PMC.Base.Util.ExtensionMethods;
 using Siemens.Automation.PMC.Base.Util.TFTP;
 using Xunit;
 
@@ -110,6 +111,38 @@ namespace PowerConfig.Tests
             async.Start();
             async.Stop(5000);
             Assert.Equal(new[] { "x", "y" }, done);
+        }
+
+        [Fact]
+        public void AsyncQueueGoesOnProcessingAfterAForcedStopAndRestart()
+        {
+            List<string> done = new List<string>();
+            AsyncQueue<string> async = new AsyncQueue<string>(s => { if (s == "slow") Thread.Sleep(2000); lock (done) done.Add(s); }, "test", ThreadPriority.Normal, -1);
+            async.Start();
+            async.Enqueue("slow");
+            Thread.Sleep(200);
+            // The callback outlasts the wait, so the worker is aborted and its stop marker stays queued.
+            async.Stop(50);
+            async.Start();
+            async.Enqueue("next");
+            for (int i = 0; i < 100 && !done.Contains("next"); i++)
+                Thread.Sleep(50);
+            async.Stop(5000);
+            Assert.Equal(new[] { "next" }, done);
+        }
+
+        [Fact]
+        public void EnumValueNameIsFoundByTypeName()
+        {
+            Assert.Equal("Monday", EnumHelper.GetValueName("System.DayOfWeek", 1));
+        }
+
+        [Fact]
+        public void TwoStopBitFormatsGiveTwoStopBits()
+        {
+            Assert.Equal(2, "8N2".GetStopBitsAsByte());
+            Assert.Equal(2, "8E2".GetStopBitsAsByte());
+            Assert.Equal(0, "8N1".GetStopBitsAsByte());
         }
     }
 }
