@@ -158,5 +158,53 @@ namespace PowerConfig.Tests
             using (var logo = new Bitmap(new MemoryStream(data.CompanyLogo)))
                 Assert.Equal(new Size(300, 150), logo.Size);
         }
+
+        private static string RunPointReport(MPPrintableDataProcessTask task, string template, string[] points, Func<DueTask, IMeasurementsArchive, RuntimeTask> create)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.CreateDirectory("Templates");
+            File.WriteAllText(Path.Combine("Templates", template), "");
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "MP", "", dir);
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, task, null));
+            var archive = new MemoryArchive();
+            foreach (string name in points)
+            {
+                var mp = new MeasuringPoint(name, "");
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, mp, null));
+                task.AddMeasuringPoint(mp);
+                // Only "Pump" has values in the time frame.
+                if (name == "Pump")
+                    archive.InsertMedianMeasurement(new MedianMeasurement(mp.ID, From.AddHours(1).ToUniversalTime(), QualityEnum.Valid,
+                        20, 0, 0, MeasurementTypeEnum.MedianRaster));
+            }
+            task.OutputFilePath = Path.Combine(dir, "report.pdf");
+            task.TimeFrame.TimeFrameEnum = TimeFrameEnum.UserDefined;
+            task.TimeFrame.TimeFrameStart = From;
+            task.TimeFrame.TimeFrameEnd = From.AddDays(1);
+            create(DueTask.CreateManualDueTask(task, From.AddDays(1)), archive).Execute();
+            factory.CloseProject(project);
+            return File.ReadAllText(task.OutputFilePath);
+        }
+
+        [Fact]
+        public void SinglePointReportsAreProducedWhenTheirPointHasNoValues()
+        {
+            // The overlaid report takes the first point that has values.
+            var a = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportA.ReportATask("a", "");
+            a.Plot = Siemens.Automation.PMC.Base.DOM.Tasks.ReportA.PlotEnum.Overlaid;
+            a.Overlay = Siemens.Automation.PMC.Base.DOM.Tasks.ReportA.OverlayEnum.Daily;
+            Assert.Contains("Pump (", RunPointReport(a, "ReportA.rpt", new[] { "Feed", "Pump" },
+                (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportA.RTReportATask(a, due, archive, null)));
+
+            var b = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportB.ReportBTask("b", "");
+            Assert.Contains("Feed [", RunPointReport(b, "ReportB.rpt", new[] { "Feed" },
+                (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportB.RTReportBTask(b, due, archive, null)));
+
+            var c = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportC.ReportCTask("c", "");
+            Assert.Contains("Report: ReportC.rpt", RunPointReport(c, "ReportC.rpt", new[] { "Feed" },
+                (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportC.RTReportCTask(c, due, archive, null)));
+        }
     }
 }
