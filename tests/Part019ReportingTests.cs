@@ -7,6 +7,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Tasks;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
@@ -18,6 +19,7 @@ using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA;
 using Siemens.Automation.PMC.Base.Reporting.Common;
 using Siemens.Automation.PMC.Base.Reporting.DataExportA;
 using Siemens.Automation.PMC.Base.Reporting.DataExportCA;
+using Siemens.Automation.PMC.Base.Reporting.DataExportMA;
 using Siemens.Automation.PMC.Base.Reporting.PconfReportA;
 using Siemens.Automation.PMC.Base.Reporting.ReportCA;
 using Siemens.Automation.PMC.Base.Runtime.Archiving;
@@ -205,6 +207,33 @@ namespace PowerConfig.Tests
             var c = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportC.ReportCTask("c", "");
             Assert.Contains("Report: ReportC.rpt", RunPointReport(c, "ReportC.rpt", new[] { "Feed" },
                 (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportC.RTReportCTask(c, due, archive, null)));
+        }
+
+        private class MessageArchive : IMessagesArchive
+        {
+            public MessageRuntime[] GetMessageRuntimesBySourceId(IList<int> sourcesIds, IDictionary<int, string> sourceNames, TimeRange tr, CultureInfo ci)
+            {
+                return new[] { new MessageRuntime(1, From.AddHours(1).ToUniversalTime(), QualityEnum.Valid, 7, "Feed; hall 2", "Overload \"L1\"", 0, MessageStateTypeEnum.CameIn, false) };
+            }
+            public MessageEvent[] GetLastMessageEventsBySourceId(IList<int> sourcesIds) { return new MessageEvent[0]; }
+        }
+
+        [Fact]
+        public void MessageExportQuotesTextsHoldingTheDelimiterOrQuotes()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var task = new Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA.DataExportMATask("messages", "");
+            task.OutputFormat = Siemens.Automation.PMC.Base.DOM.Tasks.DataExportMA.OutputFormatEnum.CSV;
+            task.OutputFilePath = Path.Combine(dir, "messages");
+            task.TimeFrame.TimeFrameEnum = TimeFrameEnum.UserDefined;
+            task.TimeFrame.TimeFrameStart = From;
+            task.TimeFrame.TimeFrameEnd = From.AddDays(1);
+            new RTDataExportMATask(task, DueTask.CreateManualDueTask(task, From.AddDays(1)), new MessageArchive()).Execute();
+
+            string[] csv = File.ReadAllLines(Path.Combine(dir, "messages.csv"));
+            Assert.Equal(2, csv.Length);
+            Assert.EndsWith(";\"Feed; hall 2\";good;7;1;CameIn;\"Overload \"\"L1\"\"\"", csv[1]);
         }
     }
 }
