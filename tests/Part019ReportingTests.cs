@@ -235,5 +235,34 @@ namespace PowerConfig.Tests
             Assert.Equal(2, csv.Length);
             Assert.EndsWith(";\"Feed; hall 2\";good;7;1;CameIn;\"Overload \"\"L1\"\"\"", csv[1]);
         }
+
+        [Fact]
+        public void FollowUpProgramGetsTheWrittenExportFileAsOneArgument()
+        {
+            string parent = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(parent, "cost export");
+            Directory.CreateDirectory(dir);
+            string script = Path.Combine(parent, "follow.sh");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.txt\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "CC", "", dir);
+            var cc = new Costcenter("Hall", "");
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, cc, null));
+            var task = new Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA.DataExportCATask("ca", "");
+            task.OutputFormat = Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA.OutputFormatEnum.CSV;
+            task.OutputFilePath = Path.Combine(dir, "costs");
+            task.ExecPath = script + " %1";
+            task.TimeFrame.TimeFrameEnum = TimeFrameEnum.UserDefined;
+            task.TimeFrame.TimeFrameStart = From;
+            task.TimeFrame.TimeFrameEnd = From.AddDays(10);
+            task.AddCostcenter(cc);
+            new RTDataExportCATask(task, DueTask.CreateManualDueTask(task, From.AddDays(11)), null).Execute();
+            factory.CloseProject(project);
+
+            for (int i = 0; i < 100 && !File.Exists(script + ".txt"); i++)
+                System.Threading.Thread.Sleep(50);
+            Assert.Equal(Path.Combine(dir, "costs.csv"), File.ReadAllText(script + ".txt").Trim());
+        }
     }
 }
