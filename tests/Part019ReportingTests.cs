@@ -209,6 +209,16 @@ namespace PowerConfig.Tests
                 (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportC.RTReportCTask(c, due, archive, null)));
         }
 
+        [Fact]
+        public void DemandReportCountsEachMissingSlotOnce()
+        {
+            var e = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportE.ReportETask("e", "");
+            string report = RunPointReport(e, "ReportE.rpt", new[] { "Pump" },
+                (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportE.RTReportETask(e, due, archive, null));
+            // One value in a day of 15-minute slots: the 96 other slots each get one zero.
+            Assert.Contains("Report is incomplete: 96 samples is missing", report);
+        }
+
         private class MessageArchive : IMessagesArchive
         {
             public MessageRuntime[] GetMessageRuntimesBySourceId(IList<int> sourcesIds, IDictionary<int, string> sourceNames, TimeRange tr, CultureInfo ci)
