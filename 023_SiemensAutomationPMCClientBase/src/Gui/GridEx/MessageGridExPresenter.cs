@@ -85,8 +85,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 
             //Register on Value Changed Events
             ConfigurableElement curMessage = MessageList[key];
-            // Each populated row adds one handler; SelectionChanged removes one per row, so every
-            // handler added here has to be matched by a row in GridExTable.
+            // Any handler from an earlier build is removed first, so each message holds it only
+            // once; SelectionChanged removes it for the rows in GridExTable.
+            curMessage.PropertyChanged -= new EventHandler<Siemens.Automation.PMC.Base.Datatypes.Events.PropertyChangedEventArgs>(element_PropertyChanged);
             curMessage.PropertyChanged += new EventHandler<Siemens.Automation.PMC.Base.Datatypes.Events.PropertyChangedEventArgs>(element_PropertyChanged);
             
             
