@@ -49,8 +49,8 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             get
             {
                 // Valid only after MoveNext has returned true. Otherwise the ArrayList indexer
-                // throws.
-                return items[index];
+                // throws. As IDictionaryEnumerator requires, it is a DictionaryEntry.
+                return Entry;
             }
         }
         #endregion
@@ -62,7 +62,7 @@ namespace Siemens.Automation.PMC.Base.Util.Collections
             {
                     // Every item must be a CustomCollectionKeyValuePair, or this cast throws
                     // InvalidCastException.
-                    return ((CustomCollectionKeyValuePair)Current).ToDictionaryEntry();
+                    return ((CustomCollectionKeyValuePair)items[index]).ToDictionaryEntry();
             }
         }
         public object Key
