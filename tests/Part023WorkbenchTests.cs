@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +14,8 @@ using Siemens.Automation.PMC.Driver.PAC3200;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using System.Windows.Forms;
 using Siemens.Automation.PMC.Client.Base;
+using Siemens.Automation.PMC.Client.Base.Gui.Common;
+using Siemens.Automation.PMC.Client.Base.Gui.Presenter;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench;
 using Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews;
 using Siemens.Automation.PMC.Powerconfig.Base;
@@ -947,6 +951,66 @@ namespace PowerConfig.Tests
                 Assert.Equal("Warn", string.Join(" ", trace.GridEx.GetRows().Select(x => x.Cells["Type"].Value)));
                 Assert.Equal("Warn Error", click("cmdTraceCustom"));
                 Assert.False(editor.Visible);
+            });
+        }
+
+        [Fact]
+        public void MenuAndToolbarEntriesAddedForAModuleWithoutEntriesYetAreTaken()
+        {
+            WindowThread.Run(() =>
+            {
+                CommandController commands = Start().CommandController;
+                MenuEntry menuEntry = new MenuEntry(null);
+                menuEntry.Key = "testWorkspaceMenuEntry";
+                ToolbarEntry toolbarEntry = new ToolbarEntry(null);
+                toolbarEntry.Key = "testWorkspaceToolbarEntry";
+                // a module no panel has given entries yet
+                Assert.Null(Record.Exception(() => commands.AddMenuCommands(BasePanelPresenter.NavigationPanels.Workspace, new List<MenuEntry> { menuEntry }, false)));
+                Assert.Null(Record.Exception(() => commands.AddToolbarCommands(BasePanelPresenter.NavigationPanels.Workspace, new List<ToolbarEntry> { toolbarEntry }, false)));
+                commands.RemoveMenuCommands(BasePanelPresenter.NavigationPanels.Workspace, new List<string> { menuEntry.Key });
+                commands.RemoveToolbarCommands(BasePanelPresenter.NavigationPanels.Workspace, new List<string> { toolbarEntry.Key });
+            });
+        }
+
+        [Fact]
+        public void RecentProjectsAreListedMostRecentFirstInTheirOwnSection()
+        {
+            WorkbenchSingleton.ClientMode = WorkbenchSingleton.ClientModeEnum.Powerconfig;
+            string config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SENTRON powerconfig", "spl.config");
+            if (File.Exists(config))
+                File.Delete(config);
+            // a setting under the same key as the first recent project
+            ConfigSettings.WriteSetting("File1", "kept");
+            foreach (string name in new[] { "a", "b", "c", "d", "e", "f", "c" })
+                ConfigSettings.SaveMruEntry(name + ".spl");
+            NameValueCollection recent = ConfigSettings.LoadMruEntries();
+            Assert.Equal(new[] { "c.spl", "f.spl", "e.spl", "d.spl", "b.spl" }, recent.AllKeys.Select(x => recent[x]));
+            Assert.Equal("kept", ConfigSettings.ReadSetting("File1"));
+        }
+
+        [Fact]
+        public void SelectedRowsEnumerateAsDictionaryEntries()
+        {
+            CustomCollection rows = new CustomCollection();
+            rows.Add(7, "PAC3200");
+            Assert.Equal(new[] { new DictionaryEntry(7, "PAC3200") }, ((IDictionary)rows).Cast<DictionaryEntry>());
+        }
+
+        [Fact]
+        public void Pac3200NodeCopiedForAnotherClientIsReadBackThere()
+        {
+            OnShownWorkbench(view =>
+            {
+                TreeNode node = SelectedPac3200(view);
+                // streamed as the copying client puts it on the clipboard, read with the binder of the client that pastes it
+                ArrayList copied = new ArrayList { new ArrayList { node.Tag } };
+                var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                MemoryStream stream = new MemoryStream();
+                formatter.Serialize(stream, copied);
+                stream.Position = 0;
+                formatter.Binder = (System.Runtime.Serialization.SerializationBinder)Activator.CreateInstance(typeof(ConfigSettings).Assembly.GetType("Siemens.Automation.PMC.Client.Base.Gui.Common.TransferContainer+InterProcessDataBinder"), true);
+                ArrayList pasted = (ArrayList)formatter.Deserialize(stream);
+                Assert.Equal(node.Text, ((Siemens.Automation.PMC.Base.DOM.Framework.Tree.BaseNode)((ArrayList)pasted[0])[0]).Data.Name);
             });
         }
     }
