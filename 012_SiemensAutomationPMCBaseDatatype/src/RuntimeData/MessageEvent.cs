@@ -152,9 +152,9 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
 		{
 			if (obj == null)
 				return false;
-			// Any other type throws instead of returning false.
+			// Any other type is not equal.
 			if (!(obj is MessageEvent))
-				throw new System.ArgumentException("Object is of wrong type.");
+				return false;
 			MessageEvent rv = (MessageEvent)obj;
 			// Two events are equal only when they share the same MessageEventInfo instance.
 			if (!object.ReferenceEquals(this.messageEventInfo, rv.messageEventInfo))
