@@ -64,15 +64,14 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
 
 		/// <summary>
 		/// Compares only source ID, timestamp and quality, so derived values whose own fields
-		/// differ still compare equal. A non-null object of another type throws ArgumentException
-		/// instead of returning false.
+		/// differ still compare equal. An object of another type is not equal.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
 			if (obj == null)
 				return false;
 			if (!(obj is RuntimeValue))
-				throw new ArgumentException("Object is of wrong type.");
+				return false;
 
 			RuntimeValue rv = (RuntimeValue)obj;
 			if (timestamp != rv.timestamp)
