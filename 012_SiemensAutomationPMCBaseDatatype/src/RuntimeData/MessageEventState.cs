@@ -135,10 +135,10 @@ namespace Siemens.Automation.PMC.Base.Datatypes.RuntimeData
             if (obj == null)
                 return false;
 
-            // If parameter cannot be cast to MessageEventState throw.
+            // If parameter cannot be cast to MessageEventState it is not equal.
             MessageEventState p = obj as MessageEventState;
             if ((object)p == null)
-                throw new ArgumentException("Object is of wrong type.");
+                return false;
 
             // Return true if the fields match:
             if (this.state != p.state)
