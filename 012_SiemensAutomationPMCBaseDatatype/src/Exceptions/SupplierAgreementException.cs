@@ -10,6 +10,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
 	/// these supplier agreements at Beta-Brennstellen.
 	/// This exception is thrown by the Online Engeneering and the Operational and Alarm views.
 	/// </summary>
+	[Serializable]
 	public class SupplierAgreementException : PMCException
 	{
 		/// <summary>
