@@ -6,6 +6,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
     /// <summary>
     /// Only base data is serialized. The serialization pair adds no fields of its own.
     /// </summary>
+    [Serializable]
     public class SupplierAgreementDoesNotExistException : PMCException
     {
         public SupplierAgreementDoesNotExistException()
