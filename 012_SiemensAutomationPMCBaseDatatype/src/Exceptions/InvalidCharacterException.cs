@@ -8,6 +8,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
 	/// An exception that is thrown when a set of a String failes as the String contains
 	/// invalid characters.
 	/// </summary>
+	[Serializable]
 	public class InvalidCharacterException : PropertyCannotBeChangedException
 	{
 		#region Konstruktoren
