@@ -5,6 +5,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Exceptions
     /// <summary>
     /// Represents exceptions indicating a medium does not exist.
     /// </summary>
+    [Serializable]
     public class MediumNotExistException : PMCException
     {
         /// <summary>
