@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using Siemens.Automation.PMC.Base.DomRepository;
 using Siemens.Automation.PMC.Base.Serialisation;
 using Xunit;
@@ -9,6 +10,11 @@ namespace PowerConfig.Tests
 {
     public class Part015Tests
     {
+        // not marked serializable
+        private class Feeder
+        {
+        }
+
         [Fact]
         public void ProjectIsSavedAndLoadedBack()
         {
@@ -24,6 +30,30 @@ namespace PowerConfig.Tests
             Assert.NotEqual(Guid.Empty, loaded.Header.ProjectId);
             Assert.Equal(saved.Header.ProjectId, loaded.Header.ProjectId);
             Assert.Equal(project, (List<string>)loaded.DestinationData);
+        }
+
+        [Fact]
+        public void ProjectNamedWithoutExtensionIsSavedAsSip()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+
+            PMCDomFactory.SaveProject(new List<string> { "feeder" }, dir, "project");
+
+            Assert.Equal(new List<string> { "feeder" }, (List<string>)PMCDomFactory.LoadProject(dir, "project.sip").DestinationData);
+        }
+
+        [Fact]
+        public void FailedSaveOrLoadThrowsInsteadOfLeavingABrokenProject()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+
+            Assert.Throws<SerializationException>(() => PMCDomFactory.SaveProject(new List<Feeder> { new Feeder() }, dir, "project.sip"));
+            Assert.False(File.Exists(Path.Combine(dir, "project.sip")));
+
+            File.WriteAllText(Path.Combine(dir, "corrupt.sip"), "not a project");
+            Assert.Throws<SerializationException>(() => PMCDomFactory.LoadProject(dir, "corrupt.sip"));
         }
     }
 }
