@@ -102,6 +102,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 		public MPPrintableDataProcessTask(MPPrintableDataProcessTask from) : base(from)
 		{
 			this.CopyFrom(from);
+			this.printablePageSettings.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(this.OnPrintablePageSettingsPropertyChanged);
 		}
 		public override void UpdateFrom(ConfigurableElement updateFrom)
 		{
@@ -122,8 +123,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 		{
 			this.title = from.title;
 			this.usePrinter = from.usePrinter;
-			// The copy constructor clones the settings and subscribes no handler, so edits to the
-			// clone do not raise events until OnLoad runs.
+			// The settings are cloned; the copy constructor subscribes the handler to the clone.
 			this.printablePageSettings = (from.printablePageSettings.PMCClone() as PrintablePageSettings);
 			this.useDefaultPrintablePageSettings = from.useDefaultPrintablePageSettings;
 		}
@@ -131,8 +131,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 		{
 			base.OnLoad(prj);
 			this.printablePageSettings.OnLoad(prj);
-			// OnLoad attaches the handler again; objects deserialized or cloned get no handler
-			// from their constructors.
+			// OnLoad attaches the handler again; deserialized objects get no handler from their
+			// constructors.
 			this.printablePageSettings.PropertyChanged += new EventHandler<PropertyChangedEventArgs>(this.OnPrintablePageSettingsPropertyChanged);
 		}
 		public override bool PMCEquals(ConfigurableElement obj)
