@@ -218,7 +218,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Tasks
                 String tempFooterTextRight = footerTextRight;
                 this.footerTextRight = value;  
                 Modified = true;
-                FirePropertyChangeEvent("PrintablePageSettings.footerTextRight", tempFooterTextRight, footerTextRight);
+                FirePropertyChangeEvent("PrintablePageSettings.FooterTextRight", tempFooterTextRight, footerTextRight);
             }
         }
 
