@@ -7,8 +7,10 @@ using Siemens.Automation.PMC.Base.Datatypes.Common;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Events;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
+using Siemens.Automation.PMC.Base.DOM.CostCenters;
 using Siemens.Automation.PMC.Base.DOM.Runtime;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
+using Siemens.Automation.PMC.Base.DOM.Tasks.DataExportCA;
 using Siemens.Automation.PMC.Base.Util.Collections;
 using Xunit;
 
@@ -87,6 +89,17 @@ namespace PowerConfig.Tests
                 Assert.Equal(count, read.Items.Count);
                 Assert.Equal("tail", read.After);
             }
+        }
+
+        [Fact]
+        public void CostCenterListAssignedFromItsOwnGetterIsKept()
+        {
+            DataExportCATask task = new DataExportCATask("T1", "");
+            task.AddCostcenter(new Costcenter("CC1", ""));
+
+            task.CCList = task.CCList;
+
+            Assert.Equal("CC1", Assert.Single(task.CCList).Name);
         }
 
         [Fact]
