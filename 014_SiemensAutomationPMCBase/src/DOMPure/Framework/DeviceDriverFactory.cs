@@ -34,10 +34,11 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 					{
 						if (null == _instance)
 						{
-							_instance = new DeviceDriverFactory();
+							DeviceDriverFactory instance = new DeviceDriverFactory();
 							// Init runs inside the lock, so the first caller sees a fully loaded
 							// driver list.
-							_instance.Init();
+							instance.Init();
+							_instance = instance;
 						}
 					}
 				}
