@@ -326,8 +326,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 		{
 			downloaded = false;
 			versionHasBeenModified = false;
-			// Unlike the Downloaded setter, this also clears the dirty flag.
-			Dirty = false;
+			// Like the Downloaded setter, this marks the element dirty so the change is stored.
+			Dirty = true;
 		}
 
 		/// <summary>
