@@ -279,10 +279,10 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework.Tree
                 this.containedBaseNodes.Add(n.Data.ID, n);
 
                 this.RegisterForNodeEvents(n);
-                // This fires once per node in e.nodes, and each time it passes the whole e.
+                // This fires once per node in e.nodes, and each time it passes only that node.
                 // Listeners receive the parent's notification before the recursive calls report
                 // its descendants.
-                this.FireTreeStructureChanged(this, e);
+                this.FireTreeStructureChanged(this, new TreeStructureChangedEventArgs(new BaseNode[] { n }, e.changeType));
 
                 if (n.Children.Count > 0)
                 {
