@@ -237,10 +237,8 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 			// The cast with "as" yields null if the section is missing or has another type, and
 			// the next line then throws NullReferenceException.
 			var localizationSection = SPCPreferences.Instance.GetSection(LocalizationSectionHandler.SECTIONNAME) as LocalizationSectionHandler;
-			// The default text is cached into this object the first time it is needed; after that,
-			// Count differs from an untouched copy, which affects Equals.
 			if (!texts.ContainsKey(localizationSection.DefaultCultureInfo.LCID))
-				texts.Add(localizationSection.DefaultCultureInfo.LCID, localizationSection.DefaultText);
+				return localizationSection.DefaultText;
 			return texts[localizationSection.DefaultCultureInfo.LCID];
 		}
 		#endregion
