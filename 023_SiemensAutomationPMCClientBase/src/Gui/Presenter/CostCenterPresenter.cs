@@ -51,7 +51,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             BaseNode baseNode = GetBaseNodeOfTreeNode(treeNode);
             if ((baseNode.Data is SupplyAgreementLink) || (baseNode.Data is MeasuringPointBaseLink))
             {
-                treeNode.NodeFont = new Font(treeViewControl.Font, FontStyle.Italic);
+                if (treeNode.NodeFont == null || !treeNode.NodeFont.Italic)
+                    treeNode.NodeFont = new Font(treeViewControl.Font, FontStyle.Italic);
                 treeNode.ForeColor = SystemColors.GrayText;
             }
         }
