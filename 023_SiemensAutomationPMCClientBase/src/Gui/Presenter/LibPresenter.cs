@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter {
             BaseNode sourceBaseNode = GetBaseNodeOfTreeNode(e.Item as TreeNode);
             // Nodes missing from possibleNodes are treated as unusable, so dragging starts only
             // for entries checked and found usable.
-            if (possibleNodes.ContainsKey(sourceBaseNode.Data.ID) && possibleNodes[sourceBaseNode.Data.ID]) {
+            if (sourceBaseNode != null && possibleNodes.ContainsKey(sourceBaseNode.Data.ID) && possibleNodes[sourceBaseNode.Data.ID]) {
                 base.treeView_ItemDrag(sender, e);
             }
         }
