@@ -45,7 +45,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
             // Rules already broken when the presenter is built are listed at once, since
             // BrokenRulesChanged only reports later additions and removals.
-            showBrokenRules(activeProjectContainer.Project.BrokenRulesCollector.GetBrokenRules());                  
+            if (activeProjectContainer != null
+                && activeProjectContainer.Project.BrokenRulesCollector != null)
+            {
+                showBrokenRules(activeProjectContainer.Project.BrokenRulesCollector.GetBrokenRules());
+            }
         }
 
         /// <summary>
@@ -107,11 +111,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
             RegisterAll();
 
+            traceView.TableToShow.Clear();
+
             if (projectContainer != null
                 && projectContainer.Project.BrokenRulesCollector != null)
             {
-                // The rules of the new project are added without clearing the table first, so rows
-                // from an earlier project stay unless ProjectClosed has already cleared them.
+                // The table is cleared first, so only the rules of the new project are listed.
                 showBrokenRules(projectContainer.Project.BrokenRulesCollector.GetBrokenRules());
             }
         }
