@@ -1438,7 +1438,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
                         // The root is expanded after the restore, even if it was stored as
                         // collapsed.
-                        GetRootTreeNode().Expand();
+                        Expand(GetRootTreeNode());
                     }
                     else if (hideRoot == false)
                     {
