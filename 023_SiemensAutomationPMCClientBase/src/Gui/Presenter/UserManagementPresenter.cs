@@ -250,6 +250,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                                         break;
                                     }
                                 }
+                                else
+                                {
+                                    ret = false;
+                                    break;
+                                }
                             }
                             else
                             {
