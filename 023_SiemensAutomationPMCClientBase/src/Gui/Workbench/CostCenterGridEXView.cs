@@ -262,7 +262,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 dir.Create();
             }
             // The file name constant starts with a subfolder, so this path points one level below
-            // the layout directory, and only the layout directory itself is created above.
+            // the layout directory; the layout directory is created above and the subfolder below.
             String fullFileName = dir.FullName + cGridLayoutFileName;
             FileInfo detailsFile = new FileInfo(fullFileName);
 
@@ -270,6 +270,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 // FileMode.Create truncates any existing layout file, so a failed save can leave a
                 // partly written file; failures are only logged.
+                detailsFile.Directory.Create();
                 using (FileStream fs = new FileStream(fullFileName, FileMode.Create))
                 {
                     GridEX.SaveLayoutFile(fs);
