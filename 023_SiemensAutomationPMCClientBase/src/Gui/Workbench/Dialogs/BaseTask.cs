@@ -26,6 +26,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 
 		public BaseTask()
         {
+            InitializeComponent();
             // The main window is captured once here. If none exists yet, this dialog never
             // receives the main window's style, even if one appears before loading.
             mainForm = WorkbenchSingleton.Instance.WorkbenchView;           
