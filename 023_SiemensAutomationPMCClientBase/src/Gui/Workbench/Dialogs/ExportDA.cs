@@ -226,6 +226,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                 this.export.RemoveFormulaMeasuringPoint(fmp);
 
             }
+            formulaEditorForm.Dispose();
         }
 
         /// <summary>
@@ -259,6 +260,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                             selectedRow.Cells["Name"].Value = fmp.Name;
                         }
                     }
+                    formulaEditorForm.Dispose();
                 }
             }
             catch (Exception)
@@ -454,14 +456,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
         private void edt_Enter(object sender, EventArgs e)
         {
             // Per the wiring in InitializeComponent, these handlers belong to edtOutputFile, so
-            // the delete command is enabled only while that field has focus.
-            this.cmdDeleteMP.Enabled = Janus.Windows.UI.InheritableBoolean.True;
+            // the delete command is disabled only while that field has focus.
+            this.cmdDeleteMP.Enabled = Janus.Windows.UI.InheritableBoolean.False;
         }
 
         private void edt_Leave(object sender, EventArgs e)
         {
 
-            this.cmdDeleteMP.Enabled = Janus.Windows.UI.InheritableBoolean.False;
+            this.cmdDeleteMP.Enabled = Janus.Windows.UI.InheritableBoolean.True;
         }
 
         protected override void Dispose(bool disposing)
