@@ -180,10 +180,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 
         private bool IsPermitted(object obj)
         {
-            // The cast assumes the dragged node carries a ConfigurableElement; any other data type
-            // throws here instead of being refused. Only elements with at least one message may be
-            // added.
-            if ((obj as ConfigurableElement).Messages.Count > 0)           
+            // Data that is not a ConfigurableElement is refused. Only elements with at least one
+            // message may be added.
+            ConfigurableElement element = obj as ConfigurableElement;
+            if (element != null && element.Messages.Count > 0)           
                 return true;
             return false;
         }
