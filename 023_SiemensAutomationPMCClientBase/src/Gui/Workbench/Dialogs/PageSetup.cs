@@ -194,12 +194,15 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
             {
                 try
                 {
-                    FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read);
-                    LogoPreview.Image = Image.FromStream(fs);
+                    using (FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read))
+                    using (Image img = Image.FromStream(fs))
+                    {
+                    LogoPreview.Image = new Bitmap(img);
                     // The path is recorded only after the image loads, so a failed load keeps the
                     // previous logo path.
                     this.imageFile = ofd.FileName;
                     fs.Close();
+                    }
                 }
                 catch (Exception ex)
                 {
