@@ -237,6 +237,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			{
 				report.RemoveFormulaMeasuringPoint(myFMP);
 			}
+			feForm.Dispose();
 		}
 
 		private void editFMP()
@@ -266,6 +267,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 							row.Cells["Name"].Value = fmp.Name;
 						}
 					}
+					feForm.Dispose();
 				}
 			}
 			catch (Exception ex)
