@@ -226,6 +226,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 			{
 				this.report.RemoveFormulaMeasuringPoint(fmrNew);
 			}
+			formulaEditor.Dispose();
 		}
 
 		private void editFMP()
@@ -256,6 +257,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 							row.Cells["Name"].Value = msgFormula.Name;
 						}
 					}
+					formulaEditor.Dispose();
 				}
 			}
 			catch (Exception)
