@@ -396,8 +396,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                 uiPanelTreeContainer.Controls.Add(presenter1.TreePadView);
 
 
-                // The second tree is created only in this mode. The toolbar handler relies on
-                // presenter2 existing whenever TaskMode is ProjectAndHW.
+                // The second tree is created only in this mode. The toolbar handler switches
+                // trees only when both presenters exist.
                 if (taskMode == TaskModeEnum.ProjectAndHW)
                 {
                     presenter2 = new TreePresenter(projectContainer, tModel2);
@@ -525,6 +525,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
         {
             if (TaskMode == TaskModeEnum.ProjectAndHW)
             {
+                if (presenter1 == null || presenter2 == null)
+                {
+                    return;
+                }
                 // The two buttons act as a radio pair: showing one tree hides the other and
                 // unchecks the other button.
                 switch (e.Command.Key)
