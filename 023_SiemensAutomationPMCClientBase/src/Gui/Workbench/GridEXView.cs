@@ -73,6 +73,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
         private bool formatingGrid = false;
         private System.Collections.Generic.Dictionary<int, bool> CollapseStates;
+        private Janus.Windows.GridEX.GridEXRow toggledRow;
 		
 		protected override void Dispose( bool disposing )
 		{
@@ -1362,7 +1363,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                     // Rows are keyed by the "GUID" cell value; a row without that cell or with a
                     // non-int value throws, and the empty catch then leaves the state unrecorded
                     // rather than failing the expand or collapse.
-                    int guid = (int)GridEX.CurrentRow.Cells["GUID"].Value;
+                    int guid = (int)toggledRow.Cells["GUID"].Value;
 
                     if (CollapseStates.ContainsKey(guid))
                     {
@@ -1380,11 +1381,13 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         }
         private void GridEX_ExpandingRow(object sender, Janus.Windows.GridEX.RowActionCancelEventArgs e)
         {
+            toggledRow = e.Row;
             setCollapseState(false);
         }
 
         private void GridEX_CollapsingRow(object sender, Janus.Windows.GridEX.RowActionCancelEventArgs e)
         {
+            toggledRow = e.Row;
             setCollapseState(true);
         }
 
@@ -1430,10 +1433,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             }
             finally
             {
-                // Runs in finally so the flag is cleared even if a row throws; otherwise later
-                // user expands and collapses would be ignored for good.
+                // Runs in finally so the flag is reset even if a row throws; it stays set only
+                // while the group-by box is visible, otherwise later user expands and collapses
+                // would be ignored for good.
                 GridEX.ResumeLayout();
-                formatingGrid = false;
+                formatingGrid = GridEX.GroupByBoxVisible;
             }
         }
 
