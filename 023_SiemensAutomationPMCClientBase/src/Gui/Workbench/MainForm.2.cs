@@ -554,8 +554,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
                 if (dirname == null || dirname.Equals(""))
                 {
-                    // Falls back to the executable path when no directory has been remembered.
-                    dirname = System.Windows.Forms.Application.ExecutablePath;
+                    // Falls back to the executable's folder when no directory has been remembered.
+                    dirname = System.Windows.Forms.Application.StartupPath;
                 }
                 saveFileDialog.InitialDirectory = dirname;
                 saveFileDialog.Filter = this.projectFilter;
@@ -721,8 +721,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 try
                 {
-                    // The stream is closed only on success; if LoadLayoutFile throws, the
-                    // exception is logged and the stream is left open.
+                    // If LoadLayoutFile throws, the exception is logged and the stream is closed
+                    // in the handler.
                     myFileStream = new FileStream(filename, FileMode.Open);
                     this.uiPanelManager.LoadLayoutFile(myFileStream);
                     myFileStream.Close();
@@ -730,6 +730,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 catch (Exception ex)
                 {
                     logger.Warn(ex.Message.ToString());
+                    if (myFileStream != null)
+                    {
+                        myFileStream.Close();
+                    }
                 }
                 myFileStream = null;
             }
@@ -750,6 +754,17 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             catch (Exception ex)
             {
                 logger.Warn(ex.Message.ToString());
+                if (myFileStream != null)
+                {
+                    try
+                    {
+                        myFileStream.Close();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        logger.Warn(closeEx.Message.ToString());
+                    }
+                }
             }
             myFileStream = null;
         }
@@ -919,6 +934,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 }
                 catch (Exception)
                 {
+                    this.createProjectPRM = true;
                     MessageBox.Show(
                             Siemens.Automation.PMC.Properties.Resources.msgFileNotFound,
                             Siemens.Automation.PMC.Properties.Resources.msgFileNotFoundCaption,
