@@ -482,6 +482,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             }
             else
             {
+                if (e.Error != null)
+                {
+                    StatusBar_ShowText(Siemens.Automation.PMC.Properties.Resources.msgUploadFailed);
+                    MessageBox.Show(Siemens.Automation.PMC.Properties.Resources.msgUploadFailed, Siemens.Automation.PMC.Properties.Resources.msgUploadProject_Caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
                 // Failure path: pmc is cleared so the online-value restart below is skipped.
                 pmc = null;
                 // Throws if no project is open, although UploadToServer always ensures one before
