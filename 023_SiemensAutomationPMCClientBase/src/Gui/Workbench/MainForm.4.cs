@@ -87,6 +87,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 		    cmdDisconnect.Enabled = InheritableBoolean.True;
 			cmdConnect.Enabled = InheritableBoolean.True;
 			DownloadIsRunning = false;
+			if (e.Error != null)
+			{
+				StatusBar_ShowText(Resources.msgDownloadFailed);
+				MessageBox.Show(Resources.msgDownloadFailed, Resources.msgDownloadProject_Caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
 
 			// Only a project the server accepted is saved and its measuring point count recorded;
 			// after a failed download the project stays marked as modified.
@@ -290,9 +295,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
 			if (mainPresenter != null)
 			{
-				// Calls the handler once directly to sync the view before subscribing. This add
-				// has no matching remove, so every rebinding adds another subscription.
+				// Calls the handler once directly to sync the view before subscribing. The handler
+				// is removed before being added, so rebinding keeps one subscription.
 				this.navigationManager_ViewChangedEvent(this, EventArgs.Empty);
+				this.navigationManager.ViewChangedEvent -= new NavigationManager.ViewChangedEventHandler(navigationManager_ViewChangedEvent);
 				this.navigationManager.ViewChangedEvent += new NavigationManager.ViewChangedEventHandler(navigationManager_ViewChangedEvent);
 			}
 
