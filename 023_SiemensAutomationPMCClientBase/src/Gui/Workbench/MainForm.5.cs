@@ -172,7 +172,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
                 case BasePanelPresenter.NavigationPanels.Pconf:
                     {
-                        pconfPanelPresenter.SelectButton(pconfPanelPresenter.SelectedButton());
+                        if (pconfPanelPresenter != null)
+                            pconfPanelPresenter.SelectButton(pconfPanelPresenter.SelectedButton());
                         break;
                     }
 
@@ -442,7 +443,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 if (projectVersionWasModified)
                 logger.Warn("projectVersionWasModified = true");
-                if (!mainPresenter.ActiveProjectContainer.Project.Downloaded)
+                if (mainPresenter != null && mainPresenter.ActiveProjectContainer != null && mainPresenter.ActiveProjectContainer.Project != null
+                    && !mainPresenter.ActiveProjectContainer.Project.Downloaded)
                 logger.Warn("Downloaded = false");
                 if (!rightProjectInServer)
                 logger.Warn("RightProjectInServer = false");
@@ -586,7 +588,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                     cmdConnect.Enabled = InheritableBoolean.True;
 
                 ////Download
-                if (mainPresenter == null || mainPresenter.ActiveProjectContainer.Project == null)
+                if (mainPresenter == null || mainPresenter.ActiveProjectContainer == null || mainPresenter.ActiveProjectContainer.Project == null)
                 {
                     cmdConnect.Enabled = InheritableBoolean.False;
                     cmdDownload.Enabled = InheritableBoolean.False;
