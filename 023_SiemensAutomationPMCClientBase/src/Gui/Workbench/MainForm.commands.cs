@@ -825,8 +825,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             string directoryname = ConfigSettings.ReadSetting("OpenDirectory");
             if (directoryname == null || directoryname.Equals(""))
             {
-                // Unlike NewProject, the fallback here is the executable path.
-                directoryname = Application.ExecutablePath;
+                // Unlike NewProject, the fallback here is the executable's folder.
+                directoryname = Application.StartupPath;
             }
             // change initial directory to open file dialog and save the new directoryname, to prevent DialogError as win2k SP4
             saveFileDialog.InitialDirectory = directoryname;
