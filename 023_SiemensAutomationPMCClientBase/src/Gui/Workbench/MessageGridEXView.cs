@@ -120,25 +120,29 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
             // The layout file name starts with a backslash, so it is appended directly to the
             // directory path; a layoutDir ending in a backslash yields a doubled separator. The
-            // subdirectory in the name is not created here, so saving fails with a logged warning
-            // if it does not exist.
+            // subdirectory in the name is created before the file is opened.
             String path = dir.FullName + cGridLayoutFileName;
             var file = new FileInfo(path);
 
             FileStream f = null;
             try
             {
+                file.Directory.Create();
                 f = new FileStream(path, FileMode.Create);
                 GridEX.SaveLayoutFile(f);
-                f.Close();
             }
             catch (Exception ex)
             {
                 logger.Warn(ex.Message.ToString());
             }
-            // Only the success path closes the stream; if SaveLayoutFile throws, the warning is
-            // logged and the stream is left to the finalizer, so the file can stay locked until
-            // then.
+            finally
+            {
+                if (f != null)
+                {
+                    f.Close();
+                }
+            }
+            // The stream is closed on every path; if SaveLayoutFile throws, the warning is logged.
             f = null;
         }
 
@@ -157,11 +161,17 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 {
                     f = new FileStream(path, FileMode.Open);
                     GridEX.LoadLayoutFile(f);
-                    f.Close();
                 }
                 catch (Exception ex)
                 {
                     logger.Warn(ex.Message.ToString());
+                }
+                finally
+                {
+                    if (f != null)
+                    {
+                        f.Close();
+                    }
                 }
                 // A missing file leaves the designer layout in place; a corrupt or unreadable one
                 // is only logged, and the grid keeps whatever layout it had.
