@@ -123,12 +123,15 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             try
             {
                 // FileMode.Create overwrites any layout saved earlier.
+                layoutFile.Directory.Create();
                 fs = new FileStream(fileName, FileMode.Create);
                 this.GridEX.SaveLayoutFile(fs);
                 fs.Close();
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 logger.Warn(e.Message.ToString());
             }
             fs = null;
@@ -152,6 +155,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 }
                 catch (Exception e)
                 {
+                    if (layoutProvider != null)
+                        layoutProvider.Close();
                     logger.Warn(e.Message.ToString());
                 }
                 layoutProvider = null;
