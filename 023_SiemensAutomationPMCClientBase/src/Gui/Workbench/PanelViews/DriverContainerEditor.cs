@@ -49,7 +49,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
             driverContainerForm.PropertyData = configurationControlList[0].Control;
             driverContainerForm.Text = driverContainerForm.Text + " " + device.Name;
-            if (service.ShowDialog(driverContainerForm) == DialogResult.OK)
+            DialogResult dialogResult = service.ShowDialog(driverContainerForm);
+            driverContainerForm.Dispose();
+            if (dialogResult == DialogResult.OK)
             {
               // On OK an empty string is returned as the new value; on cancel the base result is
               // used.
