@@ -349,7 +349,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
         private void SetCaretToMousePointer(DragEventArgs e)
         {
-            edtformula.PointToClient(new Point(e.X, e.Y));
+            Point clientPoint = edtformula.PointToClient(new Point(e.X, e.Y));
+            edtformula.SelectionStart = edtformula.GetCharIndexFromPosition(clientPoint);
+            edtformula.SelectionLength = 0;
         }
 
         private bool CheckIfAllNecessaryFieldsFilled()
@@ -674,6 +676,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 // A null Tag makes CheckIfAllNecessaryFieldsFilled fail for formula points.
                 cobUnit.Tag = null;
             }
+            btnOK.Enabled = (CheckFormula() && CheckIfAllNecessaryFieldsFilled());
         }
 
         #endregion
