@@ -61,9 +61,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
                     editorService.DropDownControl(listBox);
 
-                    // If the drop-down closes with nothing selected, null is returned instead of
-                    // the old value.
+                    // If the drop-down closes with nothing selected, the old value is kept.
                     MediumWrapper wrap = (MediumWrapper)listBox.SelectedItem;
+                    listBox.SelectedValueChanged -= cbo_SelectedValueChanged;
+                    listBox.Dispose();
                     if (wrap != null)
                         ret = wrap.medium;
                 }
@@ -71,7 +72,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
             if (ret != null)
                 return ret.ID;
-            return null;
+            return value;
 		}
 
 		private void cbo_SelectedValueChanged(object sender, System.EventArgs e)
