@@ -51,6 +51,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     {
                         value = fooForm.EncryptedPassword;
                     }
+                    fooForm.Dispose();
                 }
             }
 			// The base editor returns the value it receives, so this yields either the encrypted
