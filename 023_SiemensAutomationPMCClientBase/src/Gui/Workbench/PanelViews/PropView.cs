@@ -25,7 +25,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
     {
         #region Felder
         private object[] elements;
-        private static ArrayList elementList;
+        private ArrayList elementList;
+        private List<ConfigurableElement> createdTableEntities = new List<ConfigurableElement>();
         private bool readOnly;
         private bool showThemes;
         private bool multiSelection;
@@ -60,8 +61,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
         public PropView()
         {
             InitializeComponent();
-            // elementList is static, so every PropView shares it. Creating a new view empties the
-            // list for all existing views as well.
+            // elementList belongs to this view only, so creating a new view leaves the lists of
+            // other views untouched.
             elementList = new ArrayList();
             this.uiCommandManager_CommandClick(null, null);
         }
@@ -492,6 +493,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 return null;
 
             org.PropertyChanged += this.cElement_PropertyChanged;
+            createdTableEntities.Add(org);
             
             pt.Entity = org;
             propInfoList = PropertyAccessor.GetAllProperties(org);
@@ -574,6 +576,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     {
                         CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture.Parent;
                         str = ((LocalizedText)(Object)e.NewValue).GetText(culture);
+                        pT[e.propertyName + ".DE"] = ((LocalizedText)(Object)e.NewValue).GetText(new CultureInfo("DE"));
+                        pT[e.propertyName + ".EN"] = ((LocalizedText)(Object)e.NewValue).GetText(new CultureInfo("EN"));
                     }
                     else if (e.NewValue != null)
                     {
@@ -755,6 +759,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                foreach (ConfigurableElement created in createdTableEntities)
+                    created.PropertyChanged -= this.cElement_PropertyChanged;
+                createdTableEntities.Clear();
             }
             base.Dispose(disposing);
         }
