@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            object lRet = null;
+            object lRet = value;
 
             if ((context != null) && (provider != null))
             {
@@ -58,17 +58,16 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                         entity = ((PropertyTable)context.Instance).Entity;
                     }
 
-                    // For any entity that is not a Message, no dialog is shown and null is
-                    // returned.
+                    // For any entity that is not a Message, no dialog is shown and the original
+                    // value is returned.
                     Message msg = entity as Message;
 
                     if (msg != null)
                     {
-                        SuppressedMsg dlg = new SuppressedMsg(msg);
+                        using (SuppressedMsg dlg = new SuppressedMsg(msg))
                         if (editorService.ShowDialog(dlg) == System.Windows.Forms.DialogResult.OK)
                         {
-                            // Null is returned when the dialog is cancelled, not the original
-                            // value.
+                            // The original value is returned when the dialog is cancelled.
                             lRet = dlg.SuppressedMsgList;
                         }
                     }
@@ -180,6 +179,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
                             {
                                 MessageCategoryWrapper wrapper = (MessageCategoryWrapper)cbo.SelectedItem;
+                                cbo.Dispose();
                                 if (wrapper != null)
                                 {
                                     lRet = wrapper.MessageCategory;
@@ -189,13 +189,13 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     }
                 }
 
-                // Null is returned when nothing was selected, instead of the incoming value.
+                // The incoming value is returned when nothing was selected.
                 if (lRet != null)
                 {
                     return ((ConfigurableElement)lRet).ID;
                 }
 
-                return null;         
+                return value;         
         }
 
         private void cbo_SelectedValueChanged(Object sender, EventArgs e) 
@@ -250,7 +250,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
             System.Globalization.CultureInfo culture, object value, Type destinationType)
         {
             // Kept as the result when the entity is a Message without a category.
-            object result = "bla";
+            object result = string.Empty;
 
             ConfigurableElement entity = null;
             // context is dereferenced without a null check, so a context must be supplied.
