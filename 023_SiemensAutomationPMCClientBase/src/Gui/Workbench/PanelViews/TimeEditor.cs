@@ -56,6 +56,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     editorService.DropDownControl(calendarCombo);
 
                     value = calendarCombo.Value;
+                    calendarCombo.Dispose();
                 }
             }
             return value;
