@@ -580,8 +580,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 			}
 			set
 			{
-				// Only the grid's source changes here. The getter still returns gridDataTable, so
-				// after a set the getter and the displayed data can be different tables.
+				// The stored table and the grid's source change together, so the getter returns
+				// the displayed table.
+				this.gridDataTable = value;
 				GridEX.DataSource = value;
 			}
 		}
