@@ -35,8 +35,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
         }
 
         /// <summary>
-        /// Returns null when nothing was picked, when no medium can be found, or when no editor
-        /// service is available, so the property is then set to null rather than left unchanged.
+        /// Returns the old value when nothing was picked, when no medium can be found, or when no
+        /// editor service is available, so the property is then left unchanged.
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
@@ -163,6 +163,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                         editorService.DropDownControl(lb);
                         //UI users select from the dropdown
                         UnitWrapper LBUnit=(UnitWrapper)lb.SelectedItem;
+                        lb.Dispose();
                         // Null when the drop-down was dismissed without a choice.
                         if (LBUnit != null)
                         {
@@ -179,7 +180,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 //return the ID of the selected unit
                 return selectedUnit.ID;
             }
-            return null;
+            return value;
         }
         private void cbo_SelectedValueChanged(object sender, EventArgs e)
         {
