@@ -372,6 +372,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 			String layoutFile = di.FullName + cGridLayoutFileName;
 
 			FileInfo fi = new FileInfo(layoutFile);
+			fi.Directory.Create();
 			FileStream fs = null;
 			try
 			{
@@ -384,6 +385,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 			{
 				// A failed save is only logged and the view carries on.
 				logger.Warn(e.Message.ToString());
+				if (fs != null) fs.Close();
 			}
 			fs = null;
 		}
@@ -412,6 +414,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 				catch (Exception exc)
 				{
 					logger.Warn(exc.Message.ToString());
+					if (fs != null) fs.Close();
 				}
 				fs = null;
 			}
