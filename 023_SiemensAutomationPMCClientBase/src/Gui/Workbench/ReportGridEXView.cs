@@ -150,8 +150,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         }
 
         /// <summary>
-        /// The layout directory is created if missing, but the "Simatic Powercontrol" subfolder is
-        /// not; if it does not exist the FileStream throws and only a warning is logged.
+        /// The layout directory and its "Simatic Powercontrol" subfolder are created if missing;
+        /// if writing fails only a warning is logged.
         /// </summary>
         public override void SaveSettings(string layoutDir)
         {
@@ -164,11 +164,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             FileInfo info2 = new FileInfo(filename);
             try
             {
-                // FileMode.Create overwrites an existing layout file. If SaveLayoutFile throws,
-                // the stream is left unclosed until finalization.
-                FileStream stream = new FileStream(filename, FileMode.Create);
-                this.GridEX.SaveLayoutFile(stream);
-                stream.Close();
+                info2.Directory.Create();
+                // FileMode.Create overwrites an existing layout file. The stream is closed even
+                // if SaveLayoutFile throws.
+                using (FileStream stream = new FileStream(filename, FileMode.Create))
+                {
+                    this.GridEX.SaveLayoutFile(stream);
+                    stream.Close();
+                }
             }
             catch (Exception exception)
             {
@@ -188,9 +191,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 try
                 {
-                    FileStream stream = new FileStream(filename, FileMode.Open);
-                    this.GridEX.LoadLayoutFile(stream);
-                    stream.Close();
+                    using (FileStream stream = new FileStream(filename, FileMode.Open))
+                    {
+                        this.GridEX.LoadLayoutFile(stream);
+                        stream.Close();
+                    }
                 }
                 catch (Exception exception)
                 {
