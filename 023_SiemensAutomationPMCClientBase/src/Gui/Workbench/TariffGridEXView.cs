@@ -227,10 +227,12 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             FileInfo fileInfo = new FileInfo(filename);
             try
             {
+                fileInfo.Directory.Create();
                 // FileMode.Create overwrites any existing layout file completely.
-                FileStream grxFile = new FileStream(filename, FileMode.Create);
-                this.GridEX.SaveLayoutFile(grxFile);
-                grxFile.Close();
+                using (FileStream grxFile = new FileStream(filename, FileMode.Create))
+                {
+                    this.GridEX.SaveLayoutFile(grxFile);
+                }
             }
             catch (Exception e)
             {
@@ -254,9 +256,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             {
                 try
                 {
-                    FileStream grxFile = new FileStream(grxFileName, FileMode.Open);
-                    this.GridEX.LoadLayoutFile(grxFile);
-                    grxFile.Close();
+                    using (FileStream grxFile = new FileStream(grxFileName, FileMode.Open))
+                    {
+                        this.GridEX.LoadLayoutFile(grxFile);
+                    }
                 }
                 catch (Exception e)
                 {
