@@ -167,16 +167,17 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             // in a subfolder of the layout directory.
             string fileName = dirInfo.FullName + cGridLayoutFileName;
             System.IO.FileInfo alarmGridLayoutFile = new System.IO.FileInfo(fileName);
+            alarmGridLayoutFile.Directory.Create();
 
-            System.IO.FileStream layoutFileStream;
+            System.IO.FileStream layoutFileStream = null;
 
             try
             {
                 // FileMode.Create overwrites an existing layout file.
                 layoutFileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
 
-                // If saving throws, the exception is only logged and the stream is not closed
-                // here.
+                // If saving throws, the exception is only logged and the stream is closed in the
+                // finally block.
                 GridEX.SaveLayoutFile(layoutFileStream);
 
                 layoutFileStream.Close();
@@ -184,6 +185,13 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
             catch (Exception e)
             {
                 logger.Warn(e.Message.ToString());
+            }
+            finally
+            {
+                if (layoutFileStream != null)
+                {
+                    layoutFileStream.Close();
+                }
             }
 
             layoutFileStream = null;
@@ -200,7 +208,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
             System.IO.FileInfo alarmGridLayoutFile = new System.IO.FileInfo(fileName);
 
-            System.IO.FileStream layoutFileStream;
+            System.IO.FileStream layoutFileStream = null;
 
             // When no layout file is saved yet, the grid keeps its designer layout.
             if (alarmGridLayoutFile.Exists)
@@ -217,6 +225,13 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
                 catch (Exception e)
                 {
                     logger.Warn(e.Message.ToString());
+                }
+                finally
+                {
+                    if (layoutFileStream != null)
+                    {
+                        layoutFileStream.Close();
+                    }
                 }
 
                 layoutFileStream = null;
