@@ -43,15 +43,17 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.WebCrawler
                 objRequest.Credentials = CredentialCache.DefaultCredentials;
 
                 //get answer from server
-                HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse();
-                Stream dataStream = objResponse.GetResponseStream();
-                StreamReader reader = new StreamReader(dataStream);
-                responseFromServer = reader.ReadToEnd();
+                using (HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse())
+                using (Stream dataStream = objResponse.GetResponseStream())
+                using (StreamReader reader = new StreamReader(dataStream))
+                {
+                    responseFromServer = reader.ReadToEnd();
 
-                //close readers
-                reader.Close();
-                dataStream.Close();
-                objResponse.Close();
+                    //close readers
+                    reader.Close();
+                    dataStream.Close();
+                    objResponse.Close();
+                }
 
                 //extract entries from answer
                 GetEntriesAmount();
@@ -71,9 +73,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.WebCrawler
             // is missing or fewer than ten characters follow.
             string Amount = responseFromServer.Substring(responseFromServer.IndexOf(AmountBegins) + AmountBegins.Length, 10);
             Amount = Amount.Remove( Amount.IndexOf(AmountEnds));
-            // The count is always set to 0 whatever was parsed. This stops later failures from
-            // producing the offline entry.
-            mEntriesAmount = 0;
+            // The parsed count is stored, or 0 when it is not a number. A non-negative count
+            // stops later failures from producing the offline entry.
+            int.TryParse(Amount, out mEntriesAmount);
         }
         private void GetEntries()
         {
