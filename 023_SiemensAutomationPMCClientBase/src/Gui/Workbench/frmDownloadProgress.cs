@@ -272,7 +272,6 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
         ~frmDownloadProgress()
         {
             IsDeadHappened = false;
-            StopOnlineCheckTimer();
         }
 
         public void StartOnlineCheckTimer()
