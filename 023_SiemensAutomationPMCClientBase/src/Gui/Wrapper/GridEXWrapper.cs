@@ -527,7 +527,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Wrapper {
         /// <param name="selfRef">A hierarchical structure builder.</param>
         /// <param name="groups">The columns to be grouped by</param>
         private void fillFromListOfRows(IList rows, Dictionary<string, ColumnInfo> columnsInfo, SelfRefSettings selfRef, string[] groups) {
-            if (rows == null) {
+            if (rows == null || grid == null) {
                 return;
             }
             // An empty or null list leaves the grid as it was, since no column types can be taken
@@ -664,7 +664,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Wrapper {
         /// <param name="selfRef">A hierarchical structure builder.</param>
         /// <param name="groups">The columns to be grouped by</param>
         private void fillFromTypedList<T>(IList<T> obj, Dictionary<string, ColumnInfo> columnsInfo, SelfRefSettings selfRef, string[] groups) {
-            if (obj == null) {
+            if (obj == null || grid == null) {
                 return;
             }
             if (obj.Count < 1) {
