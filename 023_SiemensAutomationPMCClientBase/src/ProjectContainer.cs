@@ -255,18 +255,18 @@ namespace Siemens.Automation.PMC.Client.Base
     }
 
     /// <summary>
-    /// Name and Path are set before the old project is closed, but CloseProject sets them to null.
-    /// After reopening, both are therefore null.
+    /// Name and Path are set after the old project is closed, because CloseProject sets them to null.
+    /// After reopening, both hold the values passed in.
     /// </summary>
     public void OpenProject(string name, string path)
     {
-      this.Name = name;
-      this.Path = path;
-
       if (this.project != null)
       {
         this.CloseProject();
       }
+
+      this.Name = name;
+      this.Path = path;
 
       this.project = Factory.OpenProject(name, path);
 
@@ -296,6 +296,11 @@ namespace Siemens.Automation.PMC.Client.Base
     public void OpenProjectEnd(object sender, RunWorkerCompletedEventArgs e)
     {
       mainForm.ProgressBar_Close();
+      if (e.Error != null)
+      {
+        logger.Error("Opening the project failed", e.Error);
+        MessageBox.Show(e.Error.Message);
+      }
     }
 
     /// <summary>
