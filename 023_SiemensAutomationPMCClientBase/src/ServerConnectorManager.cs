@@ -696,6 +696,7 @@ namespace Siemens.Automation.PMC.Client.Base
                 }
                 UserRightsDlg dlg = new UserRightsDlg(helpRightList);
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
         }
 
@@ -796,16 +797,18 @@ namespace Siemens.Automation.PMC.Client.Base
         {
             try
             {
-                System.IO.Stream sr = ServerConnector.Session.ProjectAccess.GetLogFile(FileNameNoPath);
-                System.IO.FileStream sw = new System.IO.FileStream(TmpFileName, System.IO.FileMode.Create);
-                if (sr.Length > 0)
+                using (System.IO.Stream sr = ServerConnector.Session.ProjectAccess.GetLogFile(FileNameNoPath))
+                using (System.IO.FileStream sw = new System.IO.FileStream(TmpFileName, System.IO.FileMode.Create))
                 {
-                    byte[] buf = new byte[sr.Length];
-                    sr.Read(buf, 0, (int)sr.Length);
-                    sw.Write(buf, 0, buf.Length);
-                    sw.Close();
-                    sr.Close();
-                    return true;
+                    if (sr.Length > 0)
+                    {
+                        byte[] buf = new byte[sr.Length];
+                        sr.Read(buf, 0, (int)sr.Length);
+                        sw.Write(buf, 0, buf.Length);
+                        sw.Close();
+                        sr.Close();
+                        return true;
+                    }
                 }
             }
             catch
@@ -837,15 +840,28 @@ namespace Siemens.Automation.PMC.Client.Base
         {
             if (Session != null && Session.ProjectAccess != null)
             {
+                bool locked = false;
                 try
                 {
                     Session.ProjectAccess.Lock();
+                    locked = true;
                     Session.ProjectAccess.Reset();
                     Session.ProjectAccess.Unlock();
                     return true;
                 }
                 catch (Exception e)
                 {
+                    if (locked)
+                    {
+                        try
+                        {
+                            Session.ProjectAccess.Unlock();
+                        }
+                        catch
+                        {
+                            logger.Error("Unlock Crashed");
+                        }
+                    }
                     ExceptionService.Show(e);
                     return false;
                 }
@@ -1352,6 +1368,7 @@ namespace Siemens.Automation.PMC.Client.Base
                                         catch
                                         {
                                             logger.Error("Exception: Session.ProjectAccess.Reset()");
+                                            throw;
                                         }
                                     }
                                     else
@@ -1739,6 +1756,10 @@ namespace Siemens.Automation.PMC.Client.Base
                         }
                         mainForm.StatusBar_ShowText(Resources.msgUploadIsRunning);
                         mainForm.DownloadIsRunning = false;
+                        if (newOnline)
+                        {
+                            this.Disconnect();  // we don't need the connection any more
+                        }
                         return false;
                     }
 
@@ -1771,6 +1792,17 @@ namespace Siemens.Automation.PMC.Client.Base
                     catch
                     {
                         mainForm.StatusBar_ShowText(Resources.msgUploadFailed + " : " + Resources.msgUserNotAllowed);
+                        if (mainForm.FrmDownloadRunning != null)
+                        {
+                            mainForm.FrmDownloadRunning.Messages = Resources.msgUploadFailed + " : " + Resources.msgUserNotAllowed;
+                            mainForm.FrmDownloadRunning.EnableCloseButton = true;
+                        }
+                        if (newOnline)
+                        {
+                            this.Disconnect();  // we don't need the connection any more
+                        }
+                        mainForm.DownloadIsRunning = false;
+                        return false;
                     }
                     mainForm.DownloadIsRunning = true;
                     mainForm.DownloadDialogOpen = true;
