@@ -16,7 +16,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         {
             // A new upload starts only when no earlier one is still counting down, so calling this
             // again while replies are pending returns without sending any request.
-            if (UploadCountdown != 0) { return; }
+            if (UploadCountdown > 0) { return; }
             UploadCountdown = 0;
             // IRQ 80 values
             UploadCountdown += 80;
@@ -188,9 +188,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             ddi.Regs[244].GetRequest = true;
             ddi.Regs[245].CallBack += new DDICallback(UploadCB);
             ddi.Regs[245].GetRequest = true;
-            // This trims the total built up above: 90 from the listed groups, minus 7, leaves 83
+            // This trims the total built up above: 90 from the listed groups, minus 2, leaves 88
             // before the optional registers are considered.
-            UploadCountdown -= 7;
+            UploadCountdown -= 2;
 
             // Registers 255 and 256 are requested only when register 154 already holds a value
             // whose first element is 1. Otherwise the total is lowered by 2, so the countdown does
@@ -204,7 +204,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             }
             else
             {
-                // Worked number: with register 154 unset or not 1, the total goes from 83 to 81
+                // Worked number: with register 154 unset or not 1, the total goes from 88 to 86
                 // here.
                 UploadCountdown -= 2;
             }
@@ -218,7 +218,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             }
             else
             {
-                // Continuing the example, 81 becomes 80.
+                // Continuing the example, 86 becomes 85.
                 UploadCountdown -= 1;
             }
 
@@ -246,7 +246,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             ddi.Regs[281].GetRequest = true;
 
             // Register 282 follows the same register 154 rule. When it is skipped, the total drops
-            // by one more, ending at 79 in the example where 154 is unset or not 1.
+            // by one more, ending at 84 in the example where 154 is unset or not 1.
             if (ddi.Regs[154].ValueSet && ddi.Regs[154].Value[0] == 1)
             {
                 ddi.Regs[282].CallBack += new DDICallback(UploadCB);
