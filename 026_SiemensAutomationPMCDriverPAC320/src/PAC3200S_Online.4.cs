@@ -349,8 +349,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // these parameters must exist on the module. Each value must also unbox as UInt32, or
             // the cast throws.
             this.ddi.Regs[270].OutValueSetUIntSwapped(0, (System.UInt32)rs485ModuleConfig.ParameterProvider.GetParameter(RS485ModuleParameterEnum.Protocol.ToString()).Value);
-            // Unlike the PROFIBUS path, WriteStatus is not reset to WriteNotSet here before
+            // As in the PROFIBUS path, WriteStatus is reset to Write_NotSetYet here before
             // SetRequest is raised.
+            this.ddi.Regs[270].WriteStatus = WriteStatuses.Write_NotSetYet;
+            this.ddi.Regs[271].WriteStatus = WriteStatuses.Write_NotSetYet;
+            this.ddi.Regs[272].WriteStatus = WriteStatuses.Write_NotSetYet;
+            this.ddi.Regs[273].WriteStatus = WriteStatuses.Write_NotSetYet;
+            this.ddi.Regs[274].WriteStatus = WriteStatuses.Write_NotSetYet;
             this.ddi.Regs[270].SetRequest = true;
             this.ddi.Regs[271].OutValueSetUIntSwapped(0, (System.UInt32)rs485ModuleConfig.ParameterProvider.GetParameter(RS485ModuleParameterEnum.Address.ToString()).Value);
             this.ddi.Regs[271].SetRequest = true;
