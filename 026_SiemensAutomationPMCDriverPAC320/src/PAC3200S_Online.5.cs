@@ -121,13 +121,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                             // identity and version registers.
                             while (System.DateTime.Now < Timeout
                                 && (ddi.Regs[284].ValueValid() == false //wait for PMD
-                                    || ddi.Regs[253].ValueValid() == false))
+                                    || ddi.Regs[253].ValueValid() == false
+                                    || ddi.Regs[261].ValueValid() == false))
                             {
                                 System.Threading.Thread.Sleep(100);
                             }
-                            // Register 261 is checked here but not waited for in the loop above,
-                            // so if it is not yet valid when 284 and 253 are, the connect fails
-                            // with strCommandFailed even though the meter answered.
+                            // Register 261 is waited for in the loop above together with 284 and
+                            // 253, so all three are checked here after the same wait.
                             if (ddi.Regs[284].ValueValid() == true
                                 && ddi.Regs[253].ValueValid() == true
                                 && ddi.Regs[261].ValueValid() == true)
@@ -160,6 +160,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                             else
                             {
                                 deviceAction.Parameters["FeedbackInfoFail"].Value = Resources.strCommandFailed;
+                                StopAutoDisconnectTimer();
+                                ddi.P.Disconnect();
+                                StateChangedInDDI(this, EventArgs.Empty);
                                 return false;
                             }
                         }
