@@ -13,6 +13,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using System.Net;
+using System.Net.Sockets;
 using Siemens.Automation.PMC.Driver.PAC3200.Enums;
 using System.Threading;
 
@@ -289,9 +290,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 tea.VARhImp2 = ddi.Regs[126].dValue();
                 tea.VARhExp2 = ddi.Regs[128].dValue();
                 tea.VAhEng2 = ddi.Regs[130].dValue();
-                // The event is raised with a null sender. If no handler is attached the delegate
-                // is null and this call throws.
-                j(null, tea);
+                // The event is raised with a null sender. If no handler is attached nothing is
+                // raised.
+                TariffCallback handler = j;
+                if (handler != null)
+                    handler(null, tea);
             }
         }
 
@@ -459,6 +462,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                             // first non-loopback address seen is kept as a fallback, so the result
                             // can be on another segment; it is null only if every IPv4-capable
                             // interface has just 127.x addresses or none.
+                            if (ua.Address.AddressFamily != AddressFamily.InterNetwork)
+                                continue;
                             if (this.SameSegment(ua.Address, destAddress, mask))
                                 return ua.Address;
                             else if (_srcIP == null && ua.Address.GetAddressBytes()[0] != 127)
