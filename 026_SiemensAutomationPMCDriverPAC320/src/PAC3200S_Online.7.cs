@@ -351,6 +351,11 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 					return false;
 				}
 			}
+			else
+			{
+				deviceAction.Parameters["FeedbackInfoFail"].Value = Siemens.Automation.PMC.Properties.Resources.strActionTimedout;
+				return false;
+			}
 
 			return true;
 		}
@@ -796,8 +801,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 			}
 
 			byte[] fwData = System.IO.File.ReadAllBytes(strPath);
-			// One block per started 64 bytes: 130 bytes gives 2.03 + 0.5, rounded to 3 blocks.
-			blocks = (int)(System.Math.Round((fwData.Length / 64.0) + 0.5, MidpointRounding.AwayFromZero));
+			// One block per started 64 bytes: 130 bytes gives 3 blocks, 128 bytes gives 2.
+			blocks = (fwData.Length + 63) / 64;
 			
 			// The total block count goes into bytes 2..3 of register 258 before the first data
 			// block.
