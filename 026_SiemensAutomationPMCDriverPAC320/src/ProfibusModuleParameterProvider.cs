@@ -315,7 +315,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
            OnlineHelpInfo help = new OnlineHelpInfo();
            
            // select target language
-            if (this.cultureInfo.LCID == 0x0007) // German
+            if (this.cultureInfo.TwoLetterISOLanguageName == "de") // German
                 help.Url = "SENTRON-powerconfig-PAC3200-DE.chm";
             else
                 help.Url = "SENTRON-powerconfig-PAC3200-EN.chm";
