@@ -93,6 +93,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             dp.StateProvider.SetRange((uint)0, (uint)255);
 
             /* Category Device Information */
+            category = RS485ModuleParameterCategoryEnum.CatDeviceInformation.ToString();
 
             id = RS485ModuleParameterEnum.Im1AKZ.ToString();
             CreateDeviceParameter(id, Properties.Resources.strIM1AKZ,
@@ -299,10 +300,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
         public override OnlineHelpInfo OnlineHelp(string category)
         {
             OnlineHelpInfo info = new OnlineHelpInfo();
-            // LCID 7 is the neutral German culture, so only exactly that culture gets the German
-            // help file; a specific German culture such as de-DE has a different LCID and falls
-            // back to English.
-            if (cultureInfo.LCID == 7) //german
+            // Any German culture, neutral or specific such as de-DE, gets the German help file.
+            if (cultureInfo.TwoLetterISOLanguageName == "de") //german
             {
                 info.Url = @"SENTRON-powerconfig-PAC3200-DE.chm";
             }
