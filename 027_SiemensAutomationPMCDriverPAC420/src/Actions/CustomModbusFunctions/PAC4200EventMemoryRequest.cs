@@ -247,6 +247,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                     return false;
                 }
 
+                if (objectLength == 0)
+                {
+                    logger.Error("GetValues: the currently read object length is zero.");
+                    values = null;
+                    return false;
+                }
+
                 readingBytes = objectLength - 1; // minus the length byte
                 int currentObjectLength = readingBytes;
 
