@@ -103,10 +103,10 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
             }
             catch (Exception)
             {
+                mReq.RequestState = RequestStateEnum.CommunicationFailed;
             }
 
-            // Exceptions from the loop are swallowed; the request keeps whatever state was last
-            // set, and this log still runs.
+            // Exceptions from the loop mark the request as CommunicationFailed, and this log still runs.
             if (logger.IsInfoEnabled)
             {
                 StringBuilder sb = new StringBuilder("ProcessSingleRequest: ");
