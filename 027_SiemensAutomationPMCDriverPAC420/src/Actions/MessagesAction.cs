@@ -648,9 +648,10 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 return;
             }
             // Passing false overwrites an existing file instead of appending to it.
-            StreamWriter sw = new StreamWriter(filePath, false);
-            sw.Write(resultString.ToString());
-            sw.Close();
+            using (StreamWriter sw = new StreamWriter(filePath, false))
+            {
+                sw.Write(resultString.ToString());
+            }
         }
     }
 }
