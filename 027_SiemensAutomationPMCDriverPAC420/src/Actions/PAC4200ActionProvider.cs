@@ -119,7 +119,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 DeviceActionTypeEnum.Separator);
             ds.Parameters["PasswordRequired"].Value = false;
             deviceActions.Add(ds.Name, ds);
-            ds.Parameters["PasswordRequired"].Value = true;
+            ds.Parameters["PasswordRequired"].Value = false;
 
             // Messages
             ds = new PAC4200.Actions.MessagesAction(
