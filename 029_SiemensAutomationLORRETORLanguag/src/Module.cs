@@ -61,12 +61,12 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
         }
 
         /// <summary>
-        /// Always inserts the separator, so unlike ContainsName it never finds entries stored
-        /// without a namespace. Returns null when not found.
+        /// An empty namespace means the key is the bare resource name, matching how Add builds it.
+        /// Returns null when not found.
         /// </summary>
         internal string Get(string namespaceName, string resourceName)
         {
-            var fullResourceName = namespaceName + LanguageExtractor.Extractor.NsSeparator + resourceName;
+            var fullResourceName = (namespaceName.IsNotNullOrEmpty() ? namespaceName + LanguageExtractor.Extractor.NsSeparator : "") + resourceName;
             string value = null;
 
             foreach (var x in m_Dictionary.Values)
