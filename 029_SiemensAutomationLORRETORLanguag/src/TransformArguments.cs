@@ -20,9 +20,14 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
         internal TransformArguments Parse(string[] args)
         {
             // Starts at 1 since args[0] is the command. Unknown switches are skipped, and a switch
-            // given as the last argument leaves no value to read.
+            // given as the last argument leaves no value to read, so it is rejected.
             for (int i = 1; i < args.Length; i++)
             {
+                if (i + 1 >= args.Length && (args[i] == "-language" || args[i] == "-languageXml" || args[i] == "-output"))
+                {
+                    throw new System.ArgumentException("Missing value for " + args[i] + ".");
+                }
+
                 switch (args[i])
                 {
                     case "-language":
