@@ -386,7 +386,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 
 				EnableBarItem("Edit", "barButtonItemCopy", m_Handle.TypeId != TypeId.Project);
 				EnableBarItem("Edit", "barButtonItemPaste", !m_IsStep7Project && !m_ReadOnlyMode);
-				EnableBarItem("Edit", "barButtonItemDelete", m_Handle.TypeId != TypeId.Project && !m_ReadOnlyMode);
+				EnableBarItem("Edit", "barButtonItemDelete", !m_IsStep7Project && m_Handle.TypeId != TypeId.Project && !m_ReadOnlyMode);
 				EnableBarItem("Edit", "barButtonItemExportDevice", true);
 				EnableBarItem("Edit", "barButtonItemRename", !m_IsStep7Project && !m_ReadOnlyMode);
 				EnableBarItem("Edit", "barButtonItemImportDevice", !m_IsStep7Project && !m_ReadOnlyMode);
@@ -394,10 +394,10 @@ namespace Siemens.Automation.PMC.PowerConfig
 
 			m_ViewsMenu.Update(m_Handle);
 			m_DeviceMenu.Update(m_Handle);
-			// Puts the real Device entry back in the popup whenever it exists, undoing the
-			// placeholder swap above.
+			// Puts the real Device entry back in the popup whenever it exists and an item is
+			// selected, undoing an earlier placeholder swap.
 			var barSubItemDevice = m_PopupMenuProject.ItemLinks.FindItemLinkByName("barSubItemDevice");
-			if (barSubItemDevice != null)
+			if (barSubItemDevice != null && m_Handle != null)
 			{
 				barSubItemDevice.Visible = true;
 				m_PopupMenuProject.ItemLinks.FindItemLinkByName("barSubItemDeviceToken").Visible = false;
