@@ -432,11 +432,11 @@ namespace Siemens.Automation.PMC.PowerConfig
             {
                // negative offset is a generic hack.
                var offset = 0;
-               var tooltip = resources.GetObject("dockPanelGatewayTopology.CustomHeaderButtons" + buttonIndex + offset) as string;
+               var tooltip = resources.GetObject("dockPanelGatewayTopology.CustomHeaderButtons" + (buttonIndex + offset)) as string;
                if (tooltip == null)
                {
                   offset--;
-                  tooltip = resources.GetObject("dockPanelGatewayTopology.CustomHeaderButtons" + buttonIndex + offset) as string;
+                  tooltip = resources.GetObject("dockPanelGatewayTopology.CustomHeaderButtons" + (buttonIndex + offset)) as string;
                }
                if (tooltip != null)
                {
