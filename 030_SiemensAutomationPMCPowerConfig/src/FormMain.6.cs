@@ -165,21 +165,18 @@ namespace Siemens.Automation.PMC.PowerConfig
         private Bitmap GetSmallWarningIcon()
         {
             // The exclamation icon is scaled down to the system small-icon size with bicubic
-            // interpolation. Converting the result to an icon and back gives a bitmap of that
-            // size.
+            // interpolation; the bitmap itself is returned, so no icon handle is left behind.
             Size size = SystemInformation.SmallIconSize;
             var bitmap = new Bitmap(size.Width, size.Height);
 
             using (Graphics g = Graphics.FromImage(bitmap))
+            using (Bitmap exclamation = SystemIcons.Exclamation.ToBitmap())
             {
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                g.DrawImage(SystemIcons.Exclamation.ToBitmap(), new Rectangle(Point.Empty, size));
+                g.DrawImage(exclamation, new Rectangle(Point.Empty, size));
             }
 
-            Icon icon = Icon.FromHandle(bitmap.GetHicon());
-            Bitmap smallIcon = icon.ToBitmap();
-
-            return smallIcon;
+            return bitmap;
         }
 
         private void NewConsistencyCheckerMessageAdded(Object sender, EventArgs args)
