@@ -277,8 +277,8 @@ namespace Siemens.Automation.PMC.PowerConfig
                 // Paste into item of active tree list view
                 if (ActiveEditableTreeListController != null)
                 {
-                    // FocusedPopupMenuNode is the paste target. If no node is focused, this
-                    // dereference would throw.
+                    // FocusedPopupMenuNode is the paste target. If no node is focused, GetItem gives
+                    // null and the controller pastes at the project root.
                     ActiveEditableTreeListController.PasteItemFromClipboard(ActiveEditableTreeListController.FocusedPopupMenuNode.GetItem<IProjectItemHandle>());
                 }
             }
@@ -529,9 +529,9 @@ namespace Siemens.Automation.PMC.PowerConfig
                         CheckStyle = BarCheckStyles.Radio
                     };
                     // Every new item gets the same GroupIndex, so its radio style keeps at most
-                    // one interface checked. While the submenu has no persisted links, the first
-                    // interface is checked, plus any one that matches the saved setting.
-                    if (barSubItemDcpInterface.LinksPersistInfo.Count == 0 || tuple.Item2 == Settings.Default.DcpInterface)
+                    // one interface checked. The first interface is checked, plus any one that
+                    // matches the saved setting.
+                    if (tuple.Equals(dcpInterfaceInfoTuples[0]) || tuple.Item2 == Settings.Default.DcpInterface)
                     {
                         barItem.Checked = true;
                     }
