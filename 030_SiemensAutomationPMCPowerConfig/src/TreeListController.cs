@@ -20,6 +20,8 @@ namespace Siemens.Automation.PMC.PowerConfig
     public abstract class TreeListController : IDisposable
     {
         private readonly TreeList m_TreeList;
+        private Font m_BoldFont;
+        private Font m_RegularFont;
 
         internal TreeList TreeList
         {
@@ -103,11 +105,11 @@ namespace Siemens.Automation.PMC.PowerConfig
             // The font is set both ways because appearance objects can be reused between nodes.
             if (handle.IsModified)
             {
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+                e.Appearance.Font = GetStyledFont(e.Appearance.Font, FontStyle.Bold, ref m_BoldFont);
             }
             else // View item text was not Altered
             {
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Regular);
+                e.Appearance.Font = GetStyledFont(e.Appearance.Font, FontStyle.Regular, ref m_RegularFont);
             }
 
             // The marked colour is skipped on the focused node so the focus highlight stays
@@ -116,6 +118,16 @@ namespace Siemens.Automation.PMC.PowerConfig
             {
                 e.Appearance.BackColor = Color.FromArgb(203, 219, 239);
             }
+        }
+
+        private static Font GetStyledFont(Font baseFont, FontStyle style, ref Font cache)
+        {
+            if (cache == null || cache.Name != baseFont.Name || cache.Size != baseFont.Size
+                || cache.Unit != baseFont.Unit || cache.GdiCharSet != baseFont.GdiCharSet)
+            {
+                cache = new Font(baseFont, style);
+            }
+            return cache;
         }
 
         /// <summary>
