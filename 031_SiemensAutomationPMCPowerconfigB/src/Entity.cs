@@ -297,7 +297,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
         public void Refresh()
         {
-            LoadProperties(provider);
+            if (provider != null)
+            {
+                LoadProperties(provider);
+            }
             CreatePropertyTable();
         }
 
@@ -601,6 +604,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                                 else if (param.PropertyType == typeof(IPAddress))
                                 {
                                     loadedValue = newValue.ToString();
+                                }
+                                else if (param.PropertyType == typeof(bool))
+                                {
+                                    loadedValue = ValuesContainer.LocalizedStringsValuesDictionary[param.Name][newValue];
                                 }
                                 else
                                 {
