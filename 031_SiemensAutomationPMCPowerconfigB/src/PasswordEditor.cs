@@ -49,6 +49,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             if (escapePressed == false)
                 value = textBox.Text;
 
+            textBox.Dispose();
             return value;
         }
 
