@@ -47,9 +47,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     password = lastExecutedStrategy.ProvidedDevicePassword; // save password after successful login or reset password dialog
                 }
 
-                // A failed action (Status false) ends the session, a successful one starts or
-                // keeps it.
-                sessionActive = e.Status; // create session depending on the finished status of the action
+                // A failed action (Status false) or a factory reset ends the session, any other
+                // successful one starts or keeps it.
+                sessionActive = e.Status && lastExecutedStrategy.Action.Name != "ResetToFactoryDefaults"; // create session depending on the finished status of the action
 
             }
             else // the action doesn't need a password
