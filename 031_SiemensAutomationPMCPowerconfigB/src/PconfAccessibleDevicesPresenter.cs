@@ -263,7 +263,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         {
                             // The device goes into the project before the address is written to
                             // it, so it stays in the project even when the write fails.
+                            bool isRefused = ipaf.IPAddress == null || IsIPAddressInProject(ipaf.IPAddress);
                             this.ipAddressForm_buttonOkClick(ipaf.IPAddress);
+                            if (isRefused)
+                                return;
                             bool isSuccessful = false;
                             IDeviceIPConnection deviceOnline = _choosenScanResult.DeviceScanner as IDeviceIPConnection;
                             if (deviceOnline != null)
@@ -299,6 +302,14 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // Removes the trailing dot left by the loop.
             retVal = retVal.Remove(retVal.Length - 1);
             return retVal;
+        }
+
+        private bool IsIPAddressInProject(IPAddress ipAddress)
+        {
+            DeviceList deviceList = new DeviceList();
+            if (WorkbenchSingleton.Instance.ActiveProjectContainer.Project != null)
+                deviceList.DataSource = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.DeviceList;
+            return deviceList.Count > 0 && deviceList.ContainIPAddress(ipAddress);
         }
 
         /// <summary>
