@@ -1145,9 +1145,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// <returns></returns>
         private int GetDeviceIdFromRow(DataRow row)
         {
-            // A null row yields -1, the sentinel every caller checks for "no device"; a non-null
-            // row must carry an int in the DeviceId column or the cast throws.
-            int i = (row != null) ? (int)row[this.dpm.DeviceIdParameterColHeader] : -1;
+            // A null row or a row without a DeviceId column yields -1, the sentinel every caller
+            // checks for "no device"; otherwise the DeviceId column must carry an int or the cast throws.
+            int i = (row != null && row.Table.Columns.Contains(this.dpm.DeviceIdParameterColHeader)) ? (int)row[this.dpm.DeviceIdParameterColHeader] : -1;
             return i;
         }
 
