@@ -81,13 +81,13 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             bool isCorrectType = false;
             bool inRange = false;
             string message = string.Empty;
+            object oldValue = param.Value;
 
             try
             {
                 // The state provider checks the parameter's current Value, so the candidate is
                 // written in only for the checks and the old value is put back before anything
                 // else happens.
-                object oldValue = param.Value;
                 param.Value = value;
 
                 isCorrectType = param.StateProvider.IsTypeValid();
@@ -144,9 +144,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     errorHandler.Notify(message);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                //do nothing
+                param.Value = oldValue;
+                logger.Error("Exception thrown in CheckRange()", ex);
             }
 
             // This stays false whenever an exception is caught, so the value is then not applied.
@@ -220,6 +221,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             if (null != activeProjectContainer)
             {
                 activeProjectContainer.ProjectClosed -= new PMC.Client.Base.ProjectCloseHandler(ProjectContainer_ProjectClosed);
+                pconfController.TreeViewSelectionChanged -= new System.Windows.Forms.TreeViewEventHandler(pconfController_TreeViewSelectionChanged);
+                errorHandler.DeviceParameterProviderErrorEvent -= new DeviceParameterProviderError(errorHandler_DeviceParameterProviderErrorEvent);
+                pconfController.PconfTreePresenter.TreeModel.TreeStructureChanged -= new EventHandler<Siemens.Automation.PMC.Base.DOM.Framework.Tree.TreeStructureChangedEventArgs>(TreeModel_TreeStructureChanged);
             }
         }
 
@@ -344,8 +348,11 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             //reset the current displayed deviceConfig or deviceModuleConfig
             DeviceConfig = null;
             DeviceModuleConfig = null;
-            // Every tree node's Tag is expected to hold a BaseNode.
-            BaseNode node = e.Node.Tag as BaseNode;
+            // Every tree node's Tag is expected to hold a BaseNode; with no node selected nothing
+            // is shown.
+            BaseNode node = e.Node == null ? null : e.Node.Tag as BaseNode;
+            if (node == null)
+                return;
             Device device = node.Data as Device;
             NetworkDeviceModule deviceModule = node.Data as NetworkDeviceModule;
             if (null != device)
