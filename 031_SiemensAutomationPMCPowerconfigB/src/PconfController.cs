@@ -178,6 +178,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			pconfDeviceMenuPresenter = (PconfDeviceMenuPresenter)PconfPresenterFactory.Instance().GetPresenter(PconfPresenterType.DeviceMenu);
 
 			//Take care about device drop
+			pconfTreePresenter.DeviceBeingRemoved -= new PconfTreePresenter.DeviceBeingRemovedEventDelegate(pconfTreePresenter_DeviceRemoved);
 			pconfTreePresenter.DeviceBeingRemoved += new PconfTreePresenter.DeviceBeingRemovedEventDelegate(pconfTreePresenter_DeviceRemoved);
         }
 
