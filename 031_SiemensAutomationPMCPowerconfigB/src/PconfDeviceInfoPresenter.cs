@@ -76,8 +76,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             base.AddDeviceParametersColumns(deviceParameters, null, null);
             base.AddDeviceParametersData(deviceParameters, null);
 
-            // Added on every ShowView; view_Closed removes one subscription each time the view
-            // closes.
+            // Added on every ShowView after removing any earlier one, so at most one subscription
+            // exists; view_Closed removes it when the view closes.
+            _view.Close -= new System.EventHandler(view_Closed);
             _view.Close += new System.EventHandler(view_Closed);
 
             Bind();
