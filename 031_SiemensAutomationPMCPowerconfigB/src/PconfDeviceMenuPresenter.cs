@@ -47,6 +47,11 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         PconfController pconfController;
 
         /// <summary>
+        /// Removes the broken rules handler from the project it was attached to, or null when not attached
+        /// </summary>
+        private Action detachBrokenRulesHandler;
+
+        /// <summary>
         /// Saves the new positions for the device status menu item
         /// </summary>
         private Dictionary<string, string> menuEntriesPositions;
@@ -63,9 +68,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             pconfController.ActiveProjectContainer.ProjectClosed += new ProjectCloseHandler(this.ActiveProjectContainer_ProjectClosed);
             pconfController.PconfTreePresenter.ConnectionStateChanged += new PconfTreePresenter_ConnectionStateChangedEventDelegate(PconfTreePresenter_ConnectionStateChanged);
             pconfController.GridEXSelectionChanged += new SelectionChangedHandler(pconfController_GridEXSelectionChanged);
-            // The handler is attached to the project open at construction time. Nothing in this
-            // class moves it when the project is closed.
-            pconfController.ActiveProjectContainer.Project.BrokenRulesCollector.BrokenRulesChanged += new EventHandler<BrokenRulesChangedEventArgs>(BrokenRulesCollector_BrokenRulesChanged);
+            // The handler is attached to the project open at construction time. It is removed when
+            // the project is closed and attached to the next project on the next selection.
+            AttachBrokenRulesHandler();
 
             // Positions for the fixed device menu entries, keyed by action or separator name. The
             // separators at 2, 4 and 7 split the menu into connect/disconnect, online services,
@@ -282,6 +287,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// <param name="e">The TreeViewEventArgs</param>
         private void pconfController_TreeViewSelectionChanged(object sender, TreeViewEventArgs e)
         {
+            AttachBrokenRulesHandler();
             // Assumes every tree node's Tag is a BaseNode; a node with any other Tag throws
             // NullReferenceException. Non-device nodes give a null Data cast and clear the
             // selection.
@@ -322,6 +328,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// <param name="args">The SelectionChangedEventArgs</param>
         private void pconfController_GridEXSelectionChanged(object sender, SelectionChangedEventArgs args)
         {
+            AttachBrokenRulesHandler();
             // An empty DeviceName clears only the selected ID and leaves the current menu as it
             // is.
             if (args.DeviceName != string.Empty)
@@ -375,11 +382,29 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         {
             // A null command list is passed to remove the device menu entries when the project
             // closes.
+            if (this.detachBrokenRulesHandler != null)
+            {
+                this.detachBrokenRulesHandler();
+                this.detachBrokenRulesHandler = null;
+            }
             this.pconfController.CommandController.SetMenuCommands(BasePanelPresenter.NavigationPanels.PTView, null, false);
             this.pconfController.CommandController.SetVisible(BasePanelPresenter.NavigationPanels.PTView, "pconfToolbarConnect", false);
             this.pconfController.CommandController.SetVisible(BasePanelPresenter.NavigationPanels.PTView, "pconfToolbarDisconnect", false);
             this.pconfController.CommandController.SetVisible(BasePanelPresenter.NavigationPanels.PTView, "pconfToolbarUploadConfiguration", false);
             this.pconfController.CommandController.SetVisible(BasePanelPresenter.NavigationPanels.PTView, "pconfToolbarDownloadConfiguration", false);
+        }
+
+        /// <summary>
+        /// Attaches the broken rules handler to the active project if it is not attached yet
+        /// </summary>
+        private void AttachBrokenRulesHandler()
+        {
+            if (this.detachBrokenRulesHandler != null || pconfController.ActiveProjectContainer.Project == null)
+                return;
+            var collector = pconfController.ActiveProjectContainer.Project.BrokenRulesCollector;
+            EventHandler<BrokenRulesChangedEventArgs> handler = new EventHandler<BrokenRulesChangedEventArgs>(BrokenRulesCollector_BrokenRulesChanged);
+            collector.BrokenRulesChanged += handler;
+            this.detachBrokenRulesHandler = delegate { collector.BrokenRulesChanged -= handler; };
         }
 
         /// <summary>
