@@ -386,8 +386,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			System.IO.DirectoryInfo mDir = new System.IO.DirectoryInfo(layoutDir);
 			if(!mDir.Exists)
 			{
-				// Only layoutDir itself is created; the subfolder in the file name constant must
-				// already exist, or opening the stream fails and only a warning is logged.
+				// Only layoutDir itself is created here; the subfolder in the file name constant
+				// is created before the stream is opened.
 				mDir.Create();
 			}
 
@@ -399,6 +399,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 		  System.IO.FileStream myLayoutFs = null;
 			try
 			{
+				myFileInfoTemp.Directory.Create();
 				// FileMode.Create overwrites an existing layout file, so each save fully replaces
 				// the previous layout.
 				myLayoutFs = new System.IO.FileStream(strSettingsFile,System.IO.FileMode.Create);
@@ -442,6 +443,13 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 					// A failed or unreadable layout file only logs a warning; the grid keeps
 					// whatever layout it had before the load.
 					logger.Warn(ex.Message.ToString());
+				}
+				finally
+				{
+					if(myLayoutFs != null)
+					{
+						myLayoutFs.Close();
+					}
 				}
 			
 				myLayoutFs = null;
