@@ -145,10 +145,22 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 else
                 {
                     // Take next node ( submodule ) 
-                    treeNode = treeNode.NextVisibleNode;
+                    treeNode = GetNextNode(treeNode);
                 }
             }
             return treeNode;
+        }
+
+        /// <summary>
+        /// Returns the next node in tree order, whether expanded or not.
+        /// </summary>
+        private static TreeNode GetNextNode(TreeNode node)
+        {
+            while (node != null && node.NextNode == null)
+            {
+                node = node.Parent;
+            }
+            return node == null ? null : node.NextNode;
         }
 
         /// <summary>
@@ -219,7 +231,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// <param name="e">The <see cref="System.Windows.Forms.TreeViewEventArgs"/> instance containing the event data.</param>
         override protected void pconfController_TreeViewSelectionChanged(object sender, TreeViewEventArgs e)
         {
-            logger.Info(String.Format("PconfGridExPresenter::pconfController_TreeViewSelectionChanged - selected node {0}" , e.Node.Text));
+            logger.Info(String.Format("PconfGridExPresenter::pconfController_TreeViewSelectionChanged - selected node {0}" , e.Node == null ? null : e.Node.Text));
             
             base.pconfController_TreeViewSelectionChanged(sender, e);
 
@@ -235,7 +247,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             view.SelectionChanged += view_SelectionChanged;
 
             int parentId = 0;
-            FindSubNodeParameterProvider(e.Node, -1, ref parentId);
+            if (e.Node != null)
+            {
+                FindSubNodeParameterProvider(e.Node, -1, ref parentId);
+            }
 
             SubscribeConfChangeEvent(true);
 
@@ -546,9 +561,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 // The preview config has no printer name, and the owner form in args is not used
                 // here.
                 PconfReportAConfig config = new PconfReportAConfig(DeviceConfig.Name);
-                PrintPreview preview = new PrintPreview(config, DeviceConfig);
-
-                preview.ShowDialog();
+                using (PrintPreview preview = new PrintPreview(config, DeviceConfig))
+                {
+                    preview.ShowDialog();
+                }
             }
             catch (Exception e)
             {
