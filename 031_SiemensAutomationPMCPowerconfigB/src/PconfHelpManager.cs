@@ -49,9 +49,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 		private void ShowHelpDefault()
 		{
 			OnlineHelpInfo onlineHelpInfo = new OnlineHelpInfo();
-			// LCID 7 is neutral German; a specific culture such as de-DE has another LCID and gets
-			// the English file.
-			if (cultureInfo.LCID == 7) //For German
+			// Any German culture, neutral or specific such as de-DE, gets the German file.
+			if (cultureInfo.TwoLetterISOLanguageName == "de") //For German
 			{
 				onlineHelpInfo.Url = "SENTRON-powerconfig-PAC3200-DE.chm";
 			}
