@@ -373,6 +373,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         public void RemoveView(Control control)
         {
             this.Controls.Remove(control);
+            if (this.uiPager.ChildControl == control)
+            {
+                this.uiPager.ChildControl = null;
+            }
 
             TreePadView treePadView = control as TreePadView;
             if (treePadView != null)
