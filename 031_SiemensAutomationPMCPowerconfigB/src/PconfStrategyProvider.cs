@@ -72,6 +72,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
             foreach (Type strategyType in loadStrategyTypes())
             {
+                commandNames = null;
                 foreach (System.Attribute attr in strategyType.GetCustomAttributes(true))
                 {
                     attribute = attr as CommandNamesAttribute;
@@ -82,7 +83,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                         commandNames = attribute.CommandNames;
                     }
                 }
-                foreach (String name in commandNames)
+                foreach (String name in commandNames ?? new String[0])
                 {
                     // Hashtable.Add throws on a repeated key, so each command name may map to one
                     // strategy type only.
