@@ -107,6 +107,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     {
                         // Register State_Change event of every device
                         IOnlineDevice onlineDevice = d.DeviceConfig.OnlineDevice;
+                        if (onlineDevice == null) continue;
                         // Add throws if two nodes share the same online device, because the
                         // dictionary allows one node per device.
                         currentDevices.Add(onlineDevice, node);
