@@ -40,7 +40,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			// Kept in a field so the selection handler can close the drop-down.
 			editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 			editorService.DropDownControl(listBox);
-			value = listBox.SelectedItem;
+			if(listBox.SelectedItem != null) {
+				value = listBox.SelectedItem;
+			}
+			listBox.Dispose();
 			return value;
 		}
 
