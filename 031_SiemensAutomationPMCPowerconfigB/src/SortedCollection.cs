@@ -230,7 +230,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             string returnString = string.Empty;
             if (_dlgToString == null)
             {
-                returnString = values.ToString();
+                returnString = Convert.ToString(values);
             }
             else
             {
@@ -291,9 +291,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                 {
                     if (_sortType == SortTypeEnum.ByValue)
                     {
-                        // Casts the value to IComparable; for example, with int values 3 and 7
-                        // this returns a negative number and 3 sorts first.
-                        result = ((IComparable)Value).CompareTo(((IComparable)((CollectionItem)obj).Value));
+                        // Compares through Comparer.Default, which puts null first; for example,
+                        // with int values 3 and 7 this returns a negative number and 3 sorts first.
+                        result = Comparer.Default.Compare(Value, ((CollectionItem)obj).Value);
                     }
                     else
                     {
