@@ -43,8 +43,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 DisplayStatusBarText();
             }
 
-            // Completion is raised on both paths, with wasSuccessful as the result.
-            FinishedEventArgs faea = new FinishedEventArgs(Action, wasSuccessful);
+            // Completion is raised on both paths; an aborted run is reported as not successful.
+            FinishedEventArgs faea = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(faea);
         }
 
