@@ -39,8 +39,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			if (Action.Name == "BootloaderUpdate")
 			{   // Give corresponding warning message if action is bootloader update
 				BootloaderWarningDialog dialog = new BootloaderWarningDialog();
-				dialog.ShowDialog();
-				if (dialog.DialogResult == DialogResult.Cancel)
+				DialogResult warning = dialog.ShowDialog();
+				dialog.Dispose();
+				if (warning == DialogResult.Cancel)
 				{
 					return false;
 				}
@@ -199,7 +200,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			using (Stream reader = File.Open(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 			{
 				reader.Seek((long)offset[0], System.IO.SeekOrigin.Begin);
-				reader.Read(version, 0, ((offset[1] - offset[0]) + 1));
+				if (reader.Read(version, 0, ((offset[1] - offset[0]) + 1)) < ((offset[1] - offset[0]) + 1))
+				{
+					return null;
+				}
 				reader.Close();
 			}
 			return version;
