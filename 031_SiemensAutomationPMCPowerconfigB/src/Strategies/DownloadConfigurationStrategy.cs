@@ -268,10 +268,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             }
             else
             {
-                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful);
+            FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(args);
 
         }
