@@ -43,11 +43,11 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 MessageBox.Show(Resources.PconfCountersResetMessage,
                                 Resources.PconfResetCountersActionName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
-                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             // MessageBox.Show is modal, so listeners hear of completion only after the user closes
             // the box.
-            FinishedEventArgs faea = new FinishedEventArgs(Action, wasSuccessful);
+            FinishedEventArgs faea = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(faea);
         }
     }//class
