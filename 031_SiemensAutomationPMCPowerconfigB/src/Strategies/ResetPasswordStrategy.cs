@@ -46,8 +46,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 setParameter("NewPassword", pwDialog.NewPassword);                
                 // The new password, not the old one, is kept as the provided device password.
                 ProvidedDevicePassword = pwDialog.NewPassword;
+                pwDialog.Dispose();
                 return true;
             }
+            pwDialog.Dispose();
             return false;
         }
 
@@ -70,9 +72,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                 MessageBox.Show(GetFailedInfo(), Action.LocalizedName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
 
-            // Always raised, carrying only wasSuccessful, so listeners cannot tell an abort from a
-            // failure.
-            FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful);
+            // Always raised; an aborted action is reported as not successful.
+            FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(args);
         }
         #endregion
