@@ -142,6 +142,8 @@ namespace Siemens.Automation.PMC.S7DosApi
                     avaliableDevices.Add(lpszLogNameName.ToString());
                     iValue++;
                 }
+                else if (result != PGSP_ERR_NO_MORE_ITEMS)
+                    throw new S7DosException((uint)result, 0, 0, 0, new Exception("LogNameGetEnum"));
             }
             return avaliableDevices;
         }
@@ -230,7 +232,10 @@ namespace Siemens.Automation.PMC.S7DosApi
                 registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Siemens\\Shared Tools\\S7DOS");
                 configFilePath = (Path.Combine(Environment.SystemDirectory, "s7epatsx.exe"));
             }
-            return File.Exists(configFilePath) && registryKey != null;
+            bool keyExists = registryKey != null;
+            if (registryKey != null)
+                registryKey.Close();
+            return File.Exists(configFilePath) && keyExists;
         }
 
 
@@ -279,6 +284,10 @@ namespace Siemens.Automation.PMC.S7DosApi
                     }
                     //If the user decided not to enter the admin credentials we do not need to handle this exception
                 }
+                finally
+                {
+                    process.Dispose();
+                }
             }
             else
             {
@@ -311,6 +320,7 @@ namespace Siemens.Automation.PMC.S7DosApi
                 // The process is started without waiting, so this method returns while the dialog
                 // is still open.
                 process.Start();
+                process.Dispose();
             }
         }
 
@@ -336,6 +346,8 @@ namespace Siemens.Automation.PMC.S7DosApi
                     avaliableInterfaces.Add(logDeviceName.ToString());
                     i++;
                 }
+                else if (result != PGSP_ERR_NO_MORE_ITEMS)
+                    throw new S7DosException((uint)result, 0, 0, 0, new Exception("LogDeviceGetEnum"));
             }
 
             return avaliableInterfaces;
