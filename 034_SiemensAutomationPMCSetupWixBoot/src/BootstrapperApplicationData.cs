@@ -88,7 +88,14 @@ namespace Siemens.Automation.PMC.SetupWixBootstrapperApplication
         internal void CopyPasswordSafe()
         {
             string target = Path.Combine(s_UserProfilePath, "3.10.0.0", "PasswordSafe.xml");
-            File.Copy(GetPasswordSafe(), target, true);
+            string source = GetPasswordSafe();
+            if (string.IsNullOrEmpty(source))
+            {
+                return;
+            }
+
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(source, target, true);
         }
 
         /// <summary>
