@@ -40,8 +40,8 @@ namespace Siemens.Automation.PMC.SetupWixBootstrapperApplication
                 string location = new Uri(this.GetType().Assembly.CodeBase).LocalPath;
                 string directory = Path.GetDirectoryName(location) ?? "";
                 // Burn extracts BootstrapperApplicationData.xml beside the application assembly;
-                // if it is missing, Load throws and the catch below only writes it to the engine
-                // log.
+                // if it is missing, Load throws and the catch below writes it to the engine log
+                // and ends the setup.
                 XDocument config = XDocument.Load(Path.Combine(directory, "BootstrapperApplicationData.xml"));
                 this.Engine.Log(LogLevel.Standard, string.Format("BootstrapperApplicationData.xml contents:{0}{1}", Environment.NewLine, config));
 
@@ -85,6 +85,7 @@ namespace Siemens.Automation.PMC.SetupWixBootstrapperApplication
             catch (Exception ex)
             {
                 this.Engine.Log(LogLevel.Error, "Caught Run exception: " + ex);
+                this.Engine.Quit(System.Runtime.InteropServices.Marshal.GetHRForException(ex));
             }
         }
 
