@@ -141,19 +141,22 @@ namespace Siemens.Automation.PMC.SetupWixBootstrapperApplication
            // The registry view follows the OS bitness so the 64-bit hive is opened even from a
            // 32-bit process.
            RegistryView registryView = Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
-           // OpenSubKey without a writable flag opens the key read-only, so DeleteSubKey may
-           // throw; any failure is only logged and shutdown carries on.
-           RegistryKey regKey = RegistryKey.OpenBaseKey(registryHive, registryView).OpenSubKey(softwareSiemensPlugins);
-           if (regKey != null)
+           // The key is opened writable so DeleteSubKey can remove the subkey; any failure is
+           // only logged and shutdown carries on.
+           try
            {
-               try
+               using (RegistryKey baseKey = RegistryKey.OpenBaseKey(registryHive, registryView))
+               using (RegistryKey regKey = baseKey.OpenSubKey(softwareSiemensPlugins, true))
                {
-                   regKey.DeleteSubKey("PcfgAlmSubPlugin.ALMPlugIn");
+                   if (regKey != null)
+                   {
+                       regKey.DeleteSubKey("PcfgAlmSubPlugin.ALMPlugIn");
+                   }
                }
-               catch (Exception ex)
-               {
-                   s_Logger.Info("Exception is thrown while deleting the registry key PcfgAlmSubPlugin.ALMPlugIn", ex);
-               }
+           }
+           catch (Exception ex)
+           {
+               s_Logger.Info("Exception is thrown while deleting the registry key PcfgAlmSubPlugin.ALMPlugIn", ex);
            }
            s_Logger.InfoFormat("OnShutdown");
         }
