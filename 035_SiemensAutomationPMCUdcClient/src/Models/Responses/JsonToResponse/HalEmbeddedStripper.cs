@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
@@ -5,13 +6,21 @@ namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
     internal static class HalEmbeddedStripper
     {
         /// <summary>
-        /// JObject.Parse throws on null, malformed JSON or a top-level array, so callers see that
-        /// exception instead of false.
+        /// JObject.Parse throws on null, so callers see that exception instead of false; malformed
+        /// JSON or a top-level array yields false.
         /// </summary>
         internal static bool TryGetEmbeddedContent(string content, out string embeddedContent)
         {
             embeddedContent = null;
-            var jObject = JObject.Parse(content);
+            JObject jObject;
+            try
+            {
+                jObject = JObject.Parse(content);
+            }
+            catch (JsonReaderException)
+            {
+                return false;
+            }
             // Yields the embedded object's JSON text so it can be deserialized again as the DTO
             // root.
             if (jObject.TryGetValue("_embedded", out var embedded)) embeddedContent = embedded.ToString();
