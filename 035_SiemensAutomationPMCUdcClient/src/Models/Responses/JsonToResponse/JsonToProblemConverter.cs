@@ -27,7 +27,7 @@ namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
             {
                 deserialized = JsonConvert.DeserializeObject<ProblemDto>(jsonContent);
             }
-            catch (JsonSerializationException)
+            catch (JsonException)
             {
                 return false;
             }
