@@ -65,8 +65,9 @@ namespace Siemens.Automation.PMC.UdcClient.Queries
                 // the extension's null check.
                 if (ResponseData.Content.Headers.ContentType.IsProblemJson())
                 {
-                    // The problem body is not parsed and Status stays Started, so callers cannot
-                    // tell this apart from success by the return value.
+                    // The problem body is recorded in Status, which callers check because the
+                    // return value is null either way.
+                    Status.SetProblem(_context.JsonConverter.GetDtoFromResponse<Models.Responses.Errors.ProblemDto>(await ResponseData.Content.ReadAsStringAsync().ConfigureAwait(false)));
                     return null;
                 }
                 throw new NotExpectedMediaTypeException(PossibleMediaHeaderValues.ProblemJson, ResponseData.Content.Headers.ContentType?.MediaType);
