@@ -57,9 +57,6 @@ namespace Siemens.Automation.PMC.UdcClient.Queries
             }
             catch (Exception e)
             {
-                // Parses the exception text as ProblemDto JSON; if that conversion throws,
-                // SetException and the rethrow below are skipped.
-                Status.SetProblem(_context.JsonConverter.GetDtoFromResponse<ProblemDto>(e.ToString()));
                 Status.SetException(e);
                 throw;
             }
