@@ -113,7 +113,7 @@ namespace Siemens.Automation.PMC.VersionConverterFromVersion2_0
             childElement4.SetAttribute("Value", measuringDevice.Description);
             childElement3.SetAttribute("Value", measuringDevice.DriverInfo.Name);
 
-            // May be null when reading parameters fails, and AppendChild(null) then throws, so one
+            // Throws when reading parameters fails, with the original cause, so one
             // bad device stops the whole conversion.
             XmlElement deviceParameterListElement = CreateDeviceParameterListElement(measuringDevice, xmlDoc);
             XmlElement driverInfoElement = CreateDriverInfoElement(xmlDoc, measuringDevice.DriverInfo);
@@ -129,8 +129,8 @@ namespace Siemens.Automation.PMC.VersionConverterFromVersion2_0
         }
 
         /// <summary>
-        /// Any exception while reading parameters discards the partial list and returns null
-        /// instead of a half-filled element.
+        /// Any exception while reading parameters discards the partial list and is passed on to
+        /// the caller instead of returning a half-filled element.
         /// </summary>
         private static XmlElement CreateDeviceParameterListElement(MeasuringDevice measuringDevice, XmlDocument xmlDoc)
         {
@@ -162,7 +162,7 @@ namespace Siemens.Automation.PMC.VersionConverterFromVersion2_0
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
             return deviceParameterListElement;
         }
