@@ -80,8 +80,8 @@ namespace Siemens.Common.Trace{
         /// ctor
         /// </summary>
         public EpaApiEvtHandler(){
-            // Remains false until EvtThreadProc has got both native handles. FinishTread relies on
-            // this to tell whether there is anything to shut down.
+            // Remains false until EvtThreadProc has got both native handles. FinishTread uses
+            // this and whether the thread is alive to tell whether there is anything to shut down.
             this.bisOkay = false;
             AutoResetShutDownEvt = new AutoResetEvent(false);
 
@@ -105,7 +105,7 @@ namespace Siemens.Common.Trace{
         public void FinishTread(){
 
             // sofern wir initialisert sind - können wir wieder herunterfahren sofern Thread noch läuft
-            if (EpaApiEvent.epaApiEvtHandler != null && EpaApiEvent.epaApiEvtHandler.bIsOk) { 
+            if (EpaApiEvent.epaApiEvtHandler != null && (EpaApiEvent.epaApiEvtHandler.bIsOk || this.evtThread.IsAlive)) { 
                 // stop the thread
                 this.AutoResetShutDownEvt.Set();
                 // The flag is a fallback for the timeout branch in case the auto-reset shutdown
@@ -175,6 +175,8 @@ namespace Siemens.Common.Trace{
                 Siemens.Common.Trace.LoggerImpl.LOG3Fx(
                     LoggerImpl.I.I5, LoggerImpl.C.Comset, LoggerImpl.L.DE,
                     "*S7EpaApi,EvtThreadProc: could not get all event handles");
+                if (hS7EpaApiLogDevEvt != IntPtr.Zero) new SafeWaitHandle(hS7EpaApiLogDevEvt, true).Dispose();
+                if (hS7EpaApiLogNameEvt != IntPtr.Zero) new SafeWaitHandle(hS7EpaApiLogNameEvt, true).Dispose();
             }
             else { 
                 Siemens.Common.Trace.LoggerImpl.LOG3Fx(
