@@ -122,9 +122,9 @@ namespace Siemens.Common.Trace{
         /// <param name="param"></param>
         /// <returns></returns>
         public string BuildUniqueKeyFromFctNameAndParams(string fctName, params string[] param){
-            // Example: fctName "F" with params "a", null, "b" gives "F#a#b". Null entries are
-            // skipped, so ("a", null) and (null, "a") give the same key. A null params array
-            // throws.
+            // Example: fctName "F" with params "a", null, "b" gives "F#1:a#-#1:b". Each entry
+            // carries its length and null entries are marked, so ("a", null) and (null, "a")
+            // give different keys. A null params array throws.
             StringBuilder strBuilder = new StringBuilder(fctName);
             int n_parms;
             int curPos;
@@ -132,9 +132,14 @@ namespace Siemens.Common.Trace{
             lock (theLock){   
                 n_parms = param.Length;
                 for (curPos = 0; curPos < n_parms; curPos++){
+                    strBuilder.Append("#");
                     if (param[curPos]!= null){
-                        strBuilder.Append("#");
+                        strBuilder.Append(param[curPos].Length);
+                        strBuilder.Append(":");
                         strBuilder.Append(param[curPos]);
+                    }
+                    else {
+                        strBuilder.Append("-");
                     }
                 }
             }
