@@ -290,6 +290,7 @@ namespace Siemens.Common.Trace
             }
             set
             {
+                lock (_logSync)
                 if (_logFile != value)
                 {
                     _logFile = value;
@@ -308,7 +309,7 @@ namespace Siemens.Common.Trace
                     try
                     {
                         string dir = Path.GetDirectoryName(_logFile);
-                        if (!Directory.Exists(dir))
+                        if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                             Directory.CreateDirectory(dir);
 
                         if (File.Exists(_logFile)) {
@@ -346,6 +347,8 @@ namespace Siemens.Common.Trace
                     string f = _logFile;
                     LogFile = null;
                     LogFile = f;
+                    if (_streamWriter == null)
+                        return;
                 }
                 if ((args != null) && (args.Length > 0))
                     text = String.Format(text, args);
