@@ -57,7 +57,10 @@ namespace Siemens.Common.UI.Controls
 
         protected override System.Collections.Generic.List<AutomationPeer> GetChildrenCore()
         {
-            var baseResult = new System.Collections.Generic.List<AutomationPeer>(base.GetChildrenCore());
+            var baseChildren = base.GetChildrenCore();
+            var baseResult = baseChildren != null
+                ? new System.Collections.Generic.List<AutomationPeer>(baseChildren)
+                : new System.Collections.Generic.List<AutomationPeer>();
             // An item without a realized container gets only the base children.
             var selectorItemContainer = _gridAutomationPeer._grid.ItemContainerGenerator.ContainerFromItem(_owner) as DGridItem;
             if (selectorItemContainer == null)
