@@ -27,14 +27,15 @@ namespace Siemens.Common.UI.Controls
         /// </summary>
         void OnExpanded(object sender, RoutedEventArgs args)
         {
-            // A nested expander that is not an Expander's own source would be collapsed along with
-            // the others, including ancestors of the one expanded.
+            // All other expanders are collapsed, except ancestors of the one expanded,
+            // which stay open so that it remains visible.
             var expanderSender = args.OriginalSource as Expander;
             foreach (Expander expander in FindVisualChildren<Expander>(this))
             {
 
                 if (!ReferenceEquals(expander, expanderSender)
-                    && expander != null)
+                    && expander != null
+                    && (expanderSender == null || !expander.IsAncestorOf(expanderSender)))
                 {
                     expander.IsExpanded = false;
                 }
