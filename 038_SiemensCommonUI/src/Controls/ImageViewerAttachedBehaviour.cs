@@ -564,10 +564,6 @@ namespace Siemens.Common.UI.Controls
                 // without a pressed button does nothing.
                 if (Mouse.LeftButton == MouseButtonState.Pressed)
                 {
-                    // Capture keeps move events coming after the pointer leaves the image during a
-                    // drag.
-                    image.CaptureMouse();
-
                     // On these modes we need to calculate some mouse movement stuff
                     // so get these stuff and do the calculation if it goes on
                     Point mouseDownPosition = GetMouseDownPosition(image);
@@ -578,6 +574,10 @@ namespace Siemens.Common.UI.Controls
                     // Indeed, we are on some specific mode so calculate mouse movements
                     if (!Double.IsNaN(mouseDownPosition.X) && !Double.IsNaN(mouseDownPosition.Y))
                     {
+                        // Capture keeps move events coming after the pointer leaves the image during a
+                        // drag.
+                        image.CaptureMouse();
+
                         if (ImageViewerAttachedBehaviour.GetImageHandlingMode(image) == ImageHandlingMode.Interactive)
                         {
                             // The offsets are down minus current, so subtracting them from the
@@ -685,6 +685,7 @@ namespace Siemens.Common.UI.Controls
             if (image != null)
             {
                 image.SetValue(ImageViewerAttachedBehaviour.ArrowIconVisibilityProperty, Visibility.Visible);
+                ImageViewerAttachedBehaviour.SetMouseDownPosition(image, new Point(Double.NaN, Double.NaN));
                 // Pairs with the CaptureMouse in OnMouseMove.
                 image.ReleaseMouseCapture();
             }
