@@ -443,7 +443,7 @@ namespace Siemens.Common.UI.Controls
         {
             // Clamped to the bound. With Value 8, Increment 5 and MaxValue 10, the result is 10,
             // not 13.
-            this.Value = Math.Min(this.Value + Increment, MaxValue);
+            this.Value = (int)Math.Min((long)this.Value + Increment, MaxValue);
         }
 
         private void DecreaseBinding_Execute(object sender, ExecutedRoutedEventArgs e)
@@ -501,8 +501,9 @@ namespace Siemens.Common.UI.Controls
                     c._textBox.CaretIndex = index;
                 }
                 catch {}
-                c.Text = e.NewValue.ToString();
             }
+            if (c != null)
+                c.Text = e.NewValue.ToString();
         }
 
         /// <summary>
