@@ -67,9 +67,9 @@ namespace Siemens.Common.UI.Controls
             }
             if (IsHexadecimal)
             {
-                // In hex mode only the maximum is shown in hex; with MaxValue 255 the message gets
+                // In hex mode both bounds are shown in hex; with MaxValue 255 the message gets
                 // "FF".
-                errorText = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_HEXVALUEINVALID"), MinValue, MaxValue.ToString("X"));
+                errorText = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_HEXVALUEINVALID"), MinValue.ToString("X"), MaxValue.ToString("X"));
             }
             else
             {
