@@ -132,9 +132,9 @@ namespace Siemens.Common.UI.Controls
             string s = cb.Text;
 
             int i;
-            // Accepts only integers from 64 through 960 inclusive, the same numbers shown in the
-            // message. "63", "961", empty text and non-numbers are invalid.
-            if(int.TryParse(s, out i) && i >= 64 && i <= 960)
+            // Accepts only integers from MinValue through MaxValue inclusive, the same numbers shown in the
+            // message. Values outside that range, empty text and non-numbers are invalid.
+            if(int.TryParse(s, out i) && i >= MinValue && i <= MaxValue)
             {
                 IsTextValid = true;
                 // Clearing Content stops the focus handlers from reopening the tip.
@@ -152,7 +152,7 @@ namespace Siemens.Common.UI.Controls
                     Background = Brushes.White
                 };
 
-                var text = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_VALUEINVALID"),64,960);
+                var text = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_VALUEINVALID"),MinValue,MaxValue);
                 border.Child = new TextBlock()
                 {
                     Margin = new Thickness(3),
