@@ -46,6 +46,7 @@ namespace Siemens.Common.UI.Controls
         static ValidatedTextBox()
         {
             IsEnabledProperty.OverrideMetadata(typeof(ValidatedTextBox), new FrameworkPropertyMetadata(new PropertyChangedCallback(OnIsEnabledChanged)));
+            IsReadOnlyProperty.OverrideMetadata(typeof(ValidatedTextBox), new FrameworkPropertyMetadata(new PropertyChangedCallback(OnReadOnlyChanged)));
             VisibilityProperty.OverrideMetadata(typeof(ValidatedTextBox), 
                 new FrameworkPropertyMetadata(new PropertyChangedCallback(OnVisibilityChanged)));
             
@@ -167,6 +168,11 @@ namespace Siemens.Common.UI.Controls
         }
 
         private static void OnIsEnabledChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            (sender as ValidatedTextBox).ValidateData();
+        }
+
+        private static void OnReadOnlyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             (sender as ValidatedTextBox).ValidateData();
         }
