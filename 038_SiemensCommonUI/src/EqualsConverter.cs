@@ -33,12 +33,12 @@ namespace Siemens.Common.UI
 
         /// <summary>
         /// True when the bound value parses as an Int32 equal to Value; Invert flips the result.
-        /// Unparsable input gives Invert. A null value throws at ToString.
+        /// Unparsable input gives Invert. A null value also gives Invert.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             int iValue = 0;
-            if (!Int32.TryParse(value.ToString(), out iValue))
+            if (value == null || !Int32.TryParse(value.ToString(), out iValue))
             {
                 return Invert;
             }
