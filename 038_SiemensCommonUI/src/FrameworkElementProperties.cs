@@ -183,6 +183,11 @@ namespace Siemens.Common.UI
             obj.SetValue(DisableListViewAutoScrollProperty, value);
         }
 
+        public static void SetDisableListViewAutoScroll(DependencyObject obj, bool value)
+        {
+            obj.SetValue(DisableListViewAutoScrollProperty, value);
+        }
+
         private static void OnDisableListViewAutoScroll(DependencyObject depObject,
                                                         DependencyPropertyChangedEventArgs eventArgs)
         {
