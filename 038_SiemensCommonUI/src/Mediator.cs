@@ -67,7 +67,7 @@ namespace Siemens.Common.UI
         /// </summary>
         public static void Publish(IMediatorMessage message)
         {
-            if (subscriberList.ContainsKey(message.GetType()))
+            if (ContainsMessageType(message.GetType()))
             {
                 List<WeakReference> tmp = null;
             
@@ -81,15 +81,24 @@ namespace Siemens.Common.UI
                 
                 foreach (WeakReference reference in tmp)
                 {
-                    if (reference.IsAlive)
+                    ISubscriber target = reference.Target as ISubscriber;
+                    if (target != null)
                     {
-                        (reference.Target as ISubscriber).ReceiveMessage(message);
+                        target.ReceiveMessage(message);
                     }
                 }
 
 
             }
         }
+        private static bool ContainsMessageType(Type messageType)
+        {
+            lock (mediatorLocker)
+            {
+                return subscriberList.ContainsKey(messageType);
+            }
+        }
+
         #region AvoidStuck
 
         /// <summary>
