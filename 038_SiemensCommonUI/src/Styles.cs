@@ -22,7 +22,7 @@ namespace Siemens.Common.UI
 
         static private bool IsFontInstalled(string fontName)
         {
-            InstalledFontCollection installedFonts = new InstalledFontCollection();
+            using (InstalledFontCollection installedFonts = new InstalledFontCollection())
 
             foreach (System.Drawing.FontFamily fontFamily in installedFonts.Families)
             {
