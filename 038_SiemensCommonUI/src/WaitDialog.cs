@@ -138,6 +138,8 @@ namespace Siemens.Common.UI
                             Mediator.avoidStuckBalanceEnableWndCounter = 0;
                         }
                     }
+                    else
+                        Mediator.bDoAdjustOfAvoidStuckBalanceEnableWndCounter = false;
                     // Cleared before Close so the next check does not close again.
                     bDoCloseNow = false;
                     CanClose = true;
