@@ -69,6 +69,12 @@ namespace Janus.Windows.GridEX
 
 	public class RowActionCancelEventArgs : CancelEventArgs
 	{
+		public GridEXRow Row { get; }
+
+		public RowActionCancelEventArgs(GridEXRow row)
+		{
+			Row = row;
+		}
 	}
 
 	public class RowDragEventArgs : EventArgs

@@ -305,7 +305,7 @@ namespace Janus.Windows.GridEX
 		private void ToggleGroup(int position)
 		{
 			bool expanding = !IsExpanded(position);
-			RowActionCancelEventArgs e = new RowActionCancelEventArgs();
+			RowActionCancelEventArgs e = new RowActionCancelEventArgs(GetRow(position));
 			(expanding ? ExpandingRow : CollapsingRow)?.Invoke(this, e);
 			if (!e.Cancel)
 			{
