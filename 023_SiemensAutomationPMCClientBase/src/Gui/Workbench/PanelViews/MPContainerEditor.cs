@@ -74,6 +74,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                         cgeForm.Text += " " + mpContainer.Name;
 
                         // show the window
+                        using (cgeForm)
                         if (edSvc.ShowDialog(cgeForm) == System.Windows.Forms.DialogResult.OK)
                         {                            
                             // When the dialog closes with OK an empty string is returned as the
