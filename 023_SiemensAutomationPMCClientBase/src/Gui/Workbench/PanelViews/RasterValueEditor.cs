@@ -47,6 +47,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
           {
             value = listBox.SelectedItem;
           }
+          listBox.Dispose();
         }
       }
       return value;
