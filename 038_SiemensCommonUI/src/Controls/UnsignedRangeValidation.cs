@@ -44,8 +44,8 @@ namespace Siemens.Common.UI.Controls
             }
             if (IsHexadecimal)
             {
-                // In hex mode only the maximum is shown in hex.
-                errorText = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_HEXVALUEINVALID"), MinValue, MaxValue.ToString("X"));
+                // In hex mode both bounds are shown in hex.
+                errorText = string.Format(LocalizationManager.GetString("MSG_RANGECONTROL_HEXVALUEINVALID"), MinValue.ToString("X"), MaxValue.ToString("X"));
             }
             else
             {
