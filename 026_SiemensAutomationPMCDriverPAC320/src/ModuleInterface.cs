@@ -22,6 +22,10 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 		/// Kommunikations-Einstellungen
 		/// </summary>
 		CatCommunication,
+		/// <summary>
+		/// Device information
+		/// </summary>
+		CatDeviceInformation,
 	}
 
 	[Serializable]
