@@ -238,8 +238,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                     return false;
                 }
 
-                // A length byte of 1 gives an empty payload. A length byte of 0 gives toRead = -1,
-                // skips the loop, and makes the array size below negative.
+                // A length byte of 1 gives an empty payload. A length byte of 0 is refused.
+                if (objectsLength == 0)
+                {
+                    logger.Error("GetValues: the currently read object length is zero.");
+                    values = null;
+                    return false;
+                }
+
                 toRead = objectsLength - 1;
 
                 try
