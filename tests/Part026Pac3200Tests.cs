@@ -326,6 +326,44 @@ namespace PowerConfig.Tests
             });
         }
 
+        // a meter that answers but gives no identity: the connect fails and leaves the device offline, not linked
+        [Fact]
+        public void ConnectToAMeterWithoutIdentityFailsAndLeavesItOffline()
+        {
+            using (ModbusDevice device = Part003SeaTests.Pac3200())
+            {
+                device.DeviceIdentification.Clear();
+                PAC3200Config config;
+                OnlineDevice online = Online(device.Port, out config);
+                Assert.False(Run(online, "Connect"));
+                Assert.Equal(DeviceOnlineStateEnum.Offline, online.State);
+            }
+        }
+
+        // a module's help as the workbench asks for it in the user's language, which is a specific culture such as de-DE
+        [Fact]
+        public void ModulesGiveTheGermanHelpFileForASpecificGermanCulture()
+        {
+            CultureInfo german = new CultureInfo("de-DE");
+            Assert.Equal("SENTRON-powerconfig-PAC3200-DE.chm", new ProfibusModuleParameterProvider { CultureInfo = german }.OnlineHelp(null).Url);
+            Assert.Equal("SENTRON-powerconfig-PAC3200-DE.chm", new RS485ModuleParameterProvider { CultureInfo = german }.OnlineHelp(null).Url);
+        }
+
+        // the workbench's rows of the RS-485 module's communication category: its settings, not its identification
+        [Fact]
+        public void Rs485ModulesCommunicationCategoryHoldsNoIdentification()
+        {
+            RS485ModuleParameterProvider module = new RS485ModuleParameterProvider { CultureInfo = new CultureInfo("en") };
+            System.Collections.Generic.IEnumerator<IDeviceParameter> rows = module.GetParametersByCategory(module.GetParameter("Address").Category);
+            int count = 0;
+            while (rows.MoveNext())
+            {
+                Assert.False(rows.Current.Name.StartsWith("Im"), rows.Current.Name);
+                count++;
+            }
+            Assert.Equal(5, count);
+        }
+
         /// <summary>026's texts (the workbench's parameter names, categories, list values, device information and state rows) are
         /// words, not their keys spelt out: none is its key split into words ("Disp Contrast" for strDispContrast).</summary>
         [Fact]
