@@ -45,6 +45,37 @@ namespace PowerConfig.Tests
             Assert.Equal(new byte[] { 0x0C }, response.Result[1]);
         }
 
+        // a device whose first event record has the length 0: that read fails, and the next read on the link is answered
+        [Fact]
+        public void EventRecordOfLengthZeroFailsThatReadOnlyAndTheNextIsAnswered()
+        {
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new System.Threading.Thread(() =>
+            {
+                using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+                {
+                    System.Net.Sockets.NetworkStream stream = client.GetStream();
+                    byte[] request = new byte[260];
+                    for (byte data = 0; stream.Read(request, 0, request.Length) > 0; data = 1)
+                    {
+                        // the request's transaction id and unit, then function 0x64 with its byte count, data log, data id,
+                        // object id, one record: its length byte (counting itself: 0 first, then 2) and its data byte
+                        byte[] reply = { request[0], request[1], 0, 0, 0, (byte)(11 + data), request[6], 0x64, (byte)(8 + data), 1, 0, 0, 0, 0, 1, 1, (byte)(2 * data), 0x0A };
+                        stream.Write(reply, 0, reply.Length - 1 + data);
+                    }
+                }
+            }) { IsBackground = true }.Start();
+            PAC4200ModbusSerialMaster master = new PAC4200ModbusSerialMaster(3, ModbusFactory.CreateModbusPac4200GatewayTransport(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port));
+            master.ResponseTimeout = 500;
+
+            Assert.NotEqual(CallStateEnum.Finished, master.ReadEventMemory(1, 1).CallState);
+            IModbusResponseWithData<IList<byte[]>> next = master.ReadEventMemory(1, 1);
+            listener.Stop();
+            Assert.Equal(CallStateEnum.Finished, next.CallState);
+            Assert.Equal(new byte[] { 0x0A }, Assert.Single(next.Result));
+        }
+
         [Fact]
         public void ReadEventMemoryExceptionResponseKeepsItsCodeAndNoData()
         {
