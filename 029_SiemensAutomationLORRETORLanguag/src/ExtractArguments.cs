@@ -26,6 +26,11 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
         {
             for (int i = 1; i < args.Length; i++)
             {
+                if (i + 1 >= args.Length && (args[i] == "-language" || args[i] == "-assembly" || args[i] == "-parameterSet" || args[i] == "-setupWix" || args[i] == "-output" || args[i] == "-outputCopa"))
+                {
+                    throw new System.ArgumentException("Missing value for " + args[i] + ".");
+                }
+
                 switch (args[i])
                 {
                     case "-language":
