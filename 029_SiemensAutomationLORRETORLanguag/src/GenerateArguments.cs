@@ -13,6 +13,11 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
         {
             for (int i = 1; i < args.Length; i++)
             {
+                if (i + 1 >= args.Length && (args[i] == "-languageXml" || args[i] == "-languageXmlCopa" || args[i] == "-outputPath"))
+                {
+                    throw new System.ArgumentException("Missing value for " + args[i] + ".");
+                }
+
                 switch (args[i])
                 {
                     case "-languageXml":
