@@ -23,7 +23,7 @@ namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
             {
                 deserialized = JsonConvert.DeserializeObject<ItemDto>(jsonContent);
             }
-            catch (JsonSerializationException)
+            catch (JsonException)
             {
                 return false;
             }
