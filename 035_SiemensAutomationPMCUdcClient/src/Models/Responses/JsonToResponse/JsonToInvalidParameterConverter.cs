@@ -24,7 +24,7 @@ namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
             {
                 deserialized = JsonConvert.DeserializeObject<InvalidParameterDto>(jsonContent);
             }
-            catch (JsonSerializationException)
+            catch (JsonException)
             {
                 return false;
             }
