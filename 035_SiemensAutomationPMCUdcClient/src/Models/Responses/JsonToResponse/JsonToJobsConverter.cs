@@ -12,8 +12,8 @@ namespace Siemens.Automation.PMC.UdcClient.Models.Responses.JsonToResponse
         public bool IsApplicable<TDto>() => typeof(TDto) == dtoType;
 
         /// <summary>
-        /// Returns false when "_embedded" is missing or deserialization throws a serialization
-        /// error; reader errors propagate.
+        /// Returns false when the body is not a JSON object, "_embedded" is missing or
+        /// deserialization throws a serialization error.
         /// </summary>
         public bool TryGetDto(string jsonContent, out JobItemsDto dto)
         {
