@@ -110,5 +110,32 @@ namespace PowerConfig.Tests
             await Assert.ThrowsAsync<NotExpectedMediaTypeException>(() => query.ExecuteAsync());
             Assert.Equal(State.Exception, query.Status.State);
         }
+
+        [Fact]
+        public async Task UnreachableDeviceLeavesTheNetworkErrorInTheMessagesStatus()
+        {
+            var client = new Client { HostAddress = "http://127.0.0.1:1" };
+            client.Init();
+            var context = new Context(client, new UriProvider(), m_Context.JsonConverter) { UdcId = Guid.Parse(UdcId) };
+            var query = new MessagesQuery(context, new MessagesQueryUriData { ItemId = context.UdcId });
+            await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => query.ExecuteAsync());
+            Assert.Equal(State.Exception, query.Status.State);
+        }
+
+        [Fact]
+        public void ErrorPageThatIsNotJsonCannotBeConverted()
+        {
+            const string page = "<html><body>502 Bad Gateway</body></html>";
+            Assert.Throws<CannotConvertJsonException>(() => m_Context.JsonConverter.GetDtoFromResponse<Siemens.Automation.PMC.UdcClient.Models.Responses.Errors.ProblemDto>(page));
+            Assert.Throws<CannotConvertJsonException>(() => m_Context.JsonConverter.GetDtoFromResponse<ItemsDto>(page));
+        }
+
+        [Fact]
+        public async Task ReadingAnUnknownJobEndsWithItsProblem()
+        {
+            var query = new JobsProcessQuery(m_Context, new JobsQueryData(), "no_such_job");
+            Assert.Null(await query.ExecuteAsync());
+            Assert.Equal(State.Problem, query.Status.State);
+        }
     }
 }
