@@ -63,5 +63,21 @@ namespace PowerConfig.Tests
             Logger.Log("access point {0} opened", "S7ONLINE");
             Assert.Contains("    access point S7ONLINE opened", File.ReadAllText(TraceConcept.TraceFile));
         }
+
+        [Fact]
+        public void TraceLogFileGivenWithoutAFolderIsOpened()
+        {
+            string name = "p037_" + System.Guid.NewGuid().ToString("N") + ".log";
+            LoggerImpl.LogFile = name;
+            try
+            {
+                Assert.True(File.Exists(name));
+            }
+            finally
+            {
+                LoggerImpl.LogFile = string.Empty;
+                File.Delete(name);
+            }
+        }
     }
 }
