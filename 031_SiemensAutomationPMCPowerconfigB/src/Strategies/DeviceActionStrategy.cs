@@ -70,10 +70,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
                         // Only a password typed in the dialog is kept here; the session path
                         // leaves ProvidedDevicePassword unchanged.
                         ProvidedDevicePassword = passwordDialog.Password;
+                        passwordDialog.Dispose();
                         return true;
                     }
                     else
                     {
+                        passwordDialog.Dispose();
                         return false;
                     }
                 }
@@ -169,11 +171,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             }
             else
             {
-                MessageBox.Show((string)getParameter<string>("FeedbackInfoFail"), "Action", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show((string)getParameter<string>("FeedbackInfoFail"), "Action", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // The event args carry wasSuccessful alone, so listeners can see true for an aborted
-            // action.
-            FinishedEventArgs myArgs = new FinishedEventArgs(Action, wasSuccessful);
+            // An aborted action is reported as not successful.
+            FinishedEventArgs myArgs = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             if (actionFinishedHandler != null)
             {
                 actionFinishedHandler(this, myArgs);
