@@ -64,7 +64,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			}
 
 			// Fired in every case, and only after the modal message boxes are closed.
-			FinishedEventArgs eventDargs = new FinishedEventArgs(Action, wasSuccessful);
+			FinishedEventArgs eventDargs = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
 			Fire_ActionFinishedEvent(eventDargs);
 		}		
 		#endregion
