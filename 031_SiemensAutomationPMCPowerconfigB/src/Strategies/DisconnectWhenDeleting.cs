@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             }
 
             // The finished event is raised in every case, after any error box has been closed.
-            FinishedEventArgs finishedEventArgs = new FinishedEventArgs(Action, wasSuccessful);
+            FinishedEventArgs finishedEventArgs = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
 
             Fire_ActionFinishedEvent(finishedEventArgs);
         }
