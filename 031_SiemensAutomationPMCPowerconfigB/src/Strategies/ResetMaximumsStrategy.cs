@@ -47,12 +47,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             else
             {
                 // Both an abort and an unsuccessful run land here and show the failure details.
-                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            // The finished event fires on every path, and it carries wasSuccessful alone, without
-            // the Aborted flag.
-            FinishedEventArgs FinArgs = new FinishedEventArgs(this.Action, this.wasSuccessful);
+            // The finished event fires on every path; an aborted action is reported as not
+            // successful.
+            FinishedEventArgs FinArgs = new FinishedEventArgs(this.Action, this.wasSuccessful && !Aborted);
             this.Fire_ActionFinishedEvent(FinArgs);
         }
 
