@@ -48,9 +48,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             {
                 MessageBox.Show(GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // The event is raised only after the message box is closed. It carries wasSuccessful
-            // alone; Aborted is not passed on.
-            FinishedEventArgs finishedEventArgs = new FinishedEventArgs(Action, wasSuccessful);
+            // The event is raised only after the message box is closed; an aborted action is
+            // reported as not successful.
+            FinishedEventArgs finishedEventArgs = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(finishedEventArgs);
         }      
 
