@@ -36,8 +36,8 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			return false;
 		}
 
-		// An abort counts as failure even when wasSuccessful is set. The finished event is raised
-		// in both cases and carries wasSuccessful alone.
+		// An abort counts as failure even when wasSuccessful is set, for the message and for the
+		// finished event, which is raised in both cases.
 		protected override void FinalizeAction(bool Aborted)
 		{
 			DisplayStatusBarText(Resources.PconfResetToDefaultsMessage, Aborted);
@@ -54,9 +54,9 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 				MessageBox.Show(
 					GetFailedInfo(),
 					Action.LocalizedName,
-					MessageBoxButtons.OK, MessageBoxIcon.Information);
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-			FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful);
+			FinishedEventArgs args = new FinishedEventArgs(Action, wasSuccessful && !Aborted);
 			Fire_ActionFinishedEvent(args);
 		}
 		#endregion
