@@ -241,10 +241,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             }
             else
             {
-                MessageBox.Show(this.GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this.GetFailedInfo(), Action.LocalizedName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 			// The finished event is fired on every path that reaches finalization.
-			FinishedEventArgs args = new FinishedEventArgs(Action, this.wasSuccessful);
+			FinishedEventArgs args = new FinishedEventArgs(Action, this.wasSuccessful && !Aborted);
             Fire_ActionFinishedEvent(args);
         }
     } // ends class UploadConfigurationStrategy
