@@ -48,8 +48,10 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			// after the user has chosen or dismissed the list.
 			editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 			editorService.DropDownControl(listBox);			// Display the DropDown list
-			// If nothing was selected, null is returned in place of the old value.
-			value = listBox.SelectedItem;           // get the selected value
+			// If nothing was selected, the old value is kept.
+			if (listBox.SelectedItem != null)
+				value = listBox.SelectedItem;           // get the selected value
+			listBox.Dispose();
 
 			return value;
 		}
