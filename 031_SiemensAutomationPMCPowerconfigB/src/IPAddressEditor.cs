@@ -54,6 +54,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // not as an IPAddress.
             if (!escapePressed)
                 value = textBox.Text;
+            textBox.Dispose();
             return value;
         }
 
