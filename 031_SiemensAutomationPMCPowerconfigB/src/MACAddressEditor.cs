@@ -52,6 +52,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // string.
             if (!escapePressed)
                 value = textBox.Text;
+            textBox.Dispose();
             return value;
         }
 
