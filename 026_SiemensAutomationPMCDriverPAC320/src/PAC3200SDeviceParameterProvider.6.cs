@@ -271,10 +271,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             // Builds the help target for a settings category: the help file is chosen by the UI
             // language and the page by the category.
             OnlineHelpInfo olhp = new OnlineHelpInfo();
-            // Compares the LCID against the neutral German culture identifier 0x7. A specific
-            // culture such as de-DE has a different LCID, so it does not match and falls through
-            // to the English file.
-            if (cultureInfo.LCID == 0x7)
+            // Any German culture, neutral or specific such as de-DE, gets the German file.
+            if (cultureInfo.TwoLetterISOLanguageName == "de")
             {
                 olhp.Url = "SENTRON_powerconfig_PAC3200_de.chm";
             }
