@@ -285,6 +285,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                             row.Cells["Name"].Value = fmp.Name;
                         }
                     }
+                    formEditor.Dispose();
                 }
             }
             catch (Exception) { }
@@ -315,6 +316,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
             {
                 this.report.RemoveFormulaMeasuringPoint(fmp);
             }
+            formEditor.Dispose();
         }
 
         private void gridEXMPList_MouseClick(object sender, MouseEventArgs e)
