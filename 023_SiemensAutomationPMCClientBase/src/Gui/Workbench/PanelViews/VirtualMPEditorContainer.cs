@@ -32,13 +32,15 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
         IElementWithFormula element = pt.Entity as IElementWithFormula;
         if ((service != null) && (element != null))
         {
-          FormulaEditorForm feForm = new FormulaEditorForm();
+          using (FormulaEditorForm feForm = new FormulaEditorForm())
+          {
           feForm.ConfigurableElement = pt.Entity;
           feForm.Formula = element.FormulaString;
           feForm.ProjectContainer = pt.ActiveProjectContainer;
           if (service.ShowDialog(feForm) == DialogResult.OK)
           {
             return feForm.Formula;
+          }
           }
         }
       }
