@@ -955,6 +955,47 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void TraceListsOnlyTheRulesOfAProjectCreatedInPlaceOfAnOpenOne()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+                DriverInfo info = DeviceDriverFactory.Instance.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                // two new PAC3200 of the same IP address, which the trace warns of
+                for (int i = 0; i < 2; i++)
+                    project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, DeviceDriverFactory.Instance[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                System.Data.DataTable rows = Descendants(view).OfType<TraceView>().Single().TableToShow;
+                Assert.NotEmpty(rows.Rows);
+                // an empty project created while that one is open replaces it
+                WorkbenchSingleton.Instance.ActiveProjectContainer.CreateProject("Other", NewDirectory());
+                Assert.Empty(rows.Rows);
+            });
+        }
+
+        [Fact]
+        public void ExportsDeleteCommandIsOnAgainOnceItsOutputFileBoxIsLeftForTheGrid()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                Project project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+                var task = new Siemens.Automation.PMC.Base.DOM.Tasks.DataExportA.DataExportATask("export", "");
+                project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, task, null));
+                using (var dialog = new Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs.ExportDA(task))
+                {
+                    dialog.Show();
+                    UICommand delete = (UICommand)dialog.GetType().GetField("cmdDeleteMP", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                    // the user types in the output file box, then goes to the measuring point grid to delete a row
+                    dialog.ActiveControl = Descendants(dialog).Single(x => x.Name == "edtOutputFile");
+                    dialog.ActiveControl = Descendants(dialog).Single(x => x.Name == "gridEXMPList");
+                    Application.DoEvents();
+                    Assert.Equal(Janus.Windows.UI.InheritableBoolean.True, delete.Enabled);
+                }
+            });
+        }
+
+        [Fact]
         public void MenuAndToolbarEntriesAddedForAModuleWithoutEntriesYetAreTaken()
         {
             WindowThread.Run(() =>
