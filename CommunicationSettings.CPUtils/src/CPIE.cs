@@ -80,8 +80,7 @@ namespace CommunicationSettings.CPUtils
         /// </summary>
         public Boolean GetKeepAliveOn(out int error)
         {
-            Boolean result = Convert.ToBoolean(OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP1613, "OPC_CP1613_KeepAliveOn", GetOpcInterfaceParameter("KeepAliveOn"), out error, true));
-            return result;
+            return Convert.ToBoolean(OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP1613, "OPC_CP1613_KeepAliveOn", GetOpcInterfaceParameter("KeepAliveOn"), out error, true));
         }
 
         public void SetKeepAliveOn(Boolean value, out int error)

@@ -311,8 +311,7 @@ namespace CommunicationSettings.CPUtils
         {
             // No error code is available here; the result is returned exactly as the wrapper gives
             // it.
-            ModemInfo modemInfo = S7EpaApiWrapper.Instance.GetModemInfo(this.Name);         
-            return modemInfo;        
+            return S7EpaApiWrapper.Instance.GetModemInfo(this.Name);
         }
 
         /// <summary>

@@ -21,8 +21,7 @@ namespace CommunicationSettings.CPUtils
 		/// </summary>
 		public string GetLogDevice(out int error)
 		{
-			string logDevice = EpaApiManager.GetLogNameLogDevice(m_Name, out error);
-			return logDevice;
+			return EpaApiManager.GetLogNameLogDevice(m_Name, out error);
 		}
 
 		/// <summary>
@@ -38,8 +37,7 @@ namespace CommunicationSettings.CPUtils
 		/// </summary>
 		public string GetCPType(out int error)
 		{
-			string cpType = EpaApiManager.GetLogNameValue(m_Name, "CP_TYPE", out error);
-			return cpType;
+			return EpaApiManager.GetLogNameValue(m_Name, "CP_TYPE", out error);
 		}
 
 		/// <summary>
