@@ -839,8 +839,7 @@ namespace dnsservices
             ulong crc = CrcUtilities.CalculateCrc(bytes);
 
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
-            string result = string.Format(CultureInfo.CurrentCulture, "{0:x4}", crc);
-            return result;
+            return string.Format(CultureInfo.CurrentCulture, "{0:x4}", crc);
         }
         #endregion
     }
