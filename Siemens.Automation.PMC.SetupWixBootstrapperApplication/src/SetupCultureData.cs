@@ -16,8 +16,7 @@ namespace Siemens.Automation.PMC.SetupWixBootstrapperApplication
         {
             get
             {
-                string fileName = Path.Combine(m_TempLogDirectory, s_FileName);
-                return fileName;
+                return Path.Combine(m_TempLogDirectory, s_FileName);
             }
         }
 
