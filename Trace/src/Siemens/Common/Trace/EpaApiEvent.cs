@@ -933,14 +933,12 @@ namespace Siemens.Common.Trace
 
         public static bool FileTransferFromServer(string remoteSourcePath, out byte[] remoteFileBytes)
         {
-            bool bResult = FileTransferFromServer(remoteSourcePath, out remoteFileBytes, false);
-            return bResult;
+            return FileTransferFromServer(remoteSourcePath, out remoteFileBytes, false);
         }
 
         public static bool FileTransferFromServer(string remoteSourcePath, out byte[] remoteFileBytes, bool bDoDeleteAfterRead)
         {
-            bool bResult = FileTransferFromServer(remoteSourcePath, out remoteFileBytes, bDoDeleteAfterRead, false, 0, 0);
-            return bResult;
+            return FileTransferFromServer(remoteSourcePath, out remoteFileBytes, bDoDeleteAfterRead, false, 0, 0);
         }
 
         public static bool FileTransferFromServer(string remoteSourcePath, out byte[] remoteFileBytes, bool bDoDeleteAfterRead = false, bool bUseMaxScpRetry = false,
