@@ -446,7 +446,7 @@ namespace Siemens.Common.UI.Controls
         public bool Sortable
         {
             get { return (bool)GetValue(SortableProperty); }
-            set { this.SetValue(SortableProperty, (object)value); }
+            set { this.SetValue(SortableProperty, value); }
         }
 
 

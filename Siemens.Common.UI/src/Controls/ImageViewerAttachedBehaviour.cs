@@ -621,7 +621,7 @@ namespace Siemens.Common.UI.Controls
                                 // The image width is split into one strip per frame, so dragging
                                 // across its full width steps through every frame once. With a
                                 // width of 200 and 10 frames, each 20 units of drag is one frame.
-                                var frameSize = (double)image.ActualWidth / frameCount;
+                                var frameSize = image.ActualWidth / frameCount;
 
                                 // The int cast truncates toward zero, and C# % keeps the sign of
                                 // the dividend, so the result can be negative.
