@@ -82,14 +82,14 @@ namespace Siemens.Common.UI
             // ticks.
             timeoutForWindowTimerTicks = _timeoutForWindowTimerMS/40;
 
-            this.Activated += WaitDialog2_Activated;
+            this.Activated += WaitDialog_Activated;
         }
 
         /// <summary>
         /// Runs Process on every activation, not just the first, so it can run again when the
         /// dialog regains focus.
         /// </summary>
-        void WaitDialog2_Activated(object sender, EventArgs e)
+        void WaitDialog_Activated(object sender, EventArgs e)
         {
             // Copied to a local so a concurrent reset of the property cannot turn into a null call
             // between the check and the invoke.
