@@ -711,22 +711,22 @@ namespace CommunicationSettings.CPUtils
 
         if (returnvalue == 0)
         {
-          int tmp = 0;
+          int slotOffset = 0;
           for (int j = 0; j < 5; j++)
           {
             // Each slot is parsed in its own try, so one malformed slot leaves the others filled.
             try
             {
-              ushort[] utmp = ((IEnumerable<ushort>)output).Skip(tmp).Take(260).ToArray();
+              ushort[] slotChars = ((IEnumerable<ushort>)output).Skip(slotOffset).Take(260).ToArray();
 
               StringBuilder sb = new StringBuilder();
 
               int i;
               // The slot must contain a zero terminator within its 260 units. Otherwise indexing
               // throws and only this slot is lost.
-              for (i = 0; utmp[i] != 0; i++)
+              for (i = 0; slotChars[i] != 0; i++)
               {
-                sb.Append(Convert.ToChar(utmp[i]));
+                sb.Append(Convert.ToChar(slotChars[i]));
               }
 
               string stmp = sb.ToString();
@@ -758,7 +758,7 @@ namespace CommunicationSettings.CPUtils
             {
               Common.Trace.Logger.LOG3(Common.Trace.Logger.I.I_EpaApiPlugIn, Common.Trace.Logger.C.c_e_Error, Common.Trace.Logger.L.L_Logsystem, "*GetS7DosVersion-> excp = {0}", ex.Message);
             }
-            tmp += 260;
+            slotOffset += 260;
           }
         }
       }
