@@ -161,18 +161,18 @@ namespace Siemens.Common.Localization
             DependencyProperty prop = item.TargetProperty as DependencyProperty;
             // The text is looked up before the target type is known, so every branch writes the
             // same value.
-            var a = LocalizationManager.GetString(item.Key);
+            var text = LocalizationManager.GetString(item.Key);
 
             if (prop != null)
             {                
                 if (target != null) 
-                    target.SetValue(prop, a);
+                    target.SetValue(prop, text);
                 return;
             }
     
             PropertyInfo info = item.TargetProperty as PropertyInfo;
             if (target != null && info != null)
-                info.SetValue(target, a, null);
+                info.SetValue(target, text, null);
         }
 
         /// <summary>
