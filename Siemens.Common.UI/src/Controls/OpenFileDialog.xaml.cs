@@ -201,8 +201,8 @@ namespace Siemens.Common.UI.Controls
                     // The paths are joined with Environment.NewLine and the trailing separator is
                     // cut off. For example, "a.txt" and "b.txt" give "a.txt\r\nb.txt"; one file
                     // gives just its path.
-                    var d = openFileDialog.FileNames.Aggregate(string.Empty, (current, filePath) => current + (filePath + System.Environment.NewLine));
-                    this.SelectedFiles = d.Substring(0, d.Length - System.Environment.NewLine.Length);
+                    var joinedPaths = openFileDialog.FileNames.Aggregate(string.Empty, (current, filePath) => current + (filePath + System.Environment.NewLine));
+                    this.SelectedFiles = joinedPaths.Substring(0, joinedPaths.Length - System.Environment.NewLine.Length);
                 }
                 else if (File.Exists(openFileDialog.FileName))
                     this.SelectedFiles = openFileDialog.FileName;
