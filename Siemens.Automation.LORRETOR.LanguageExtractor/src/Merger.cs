@@ -47,8 +47,8 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
                     {
 
 
-                        var m_ParameterSetName = modName.GetAttributeValue("name", "");
-                        var currentParameterSetFile = ParameterSet.OpenFromName(m_ParameterSetName);
+                        var parameterSetName = modName.GetAttributeValue("name", "");
+                        var currentParameterSetFile = ParameterSet.OpenFromName(parameterSetName);
 
                         // Maps each mnemonic to the internal name. Add throws on a duplicate key,
                         // which aborts the rest of the merge through the catch below.
@@ -73,8 +73,8 @@ namespace Siemens.Automation.LORRETOR.LanguageExtractor
                         dict = dict.OrderBy(x => x.Key)
                                .ToDictionary(x => x.Key, x => x.Value);
 
-                        string parametersNamespace = Languages.GetResourceNamespace(m_ParameterSetName) + Extractor.NsSeparator;
-                        XElement texts = pcfg.XPathSelectElement(string.Format("//ns:ParameterSet[@name='{0}']", m_ParameterSetName), xmlNamespaceManager);
+                        string parametersNamespace = Languages.GetResourceNamespace(parameterSetName) + Extractor.NsSeparator;
+                        XElement texts = pcfg.XPathSelectElement(string.Format("//ns:ParameterSet[@name='{0}']", parameterSetName), xmlNamespaceManager);
 
 
                         foreach (XElement texttrans in modName.Descendants(Extractor.NsDefault + "Text"))
