@@ -61,7 +61,7 @@ namespace CommunicationSettings.CPUtils
                 case "*SIEA205": deviceType = DeviceType.USB; break;
                 case "*SIEA080": deviceType =DeviceType.PcInternal; break;
             }
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceType: DevType = {0}, DevId = {1}", deviceType, deviceId);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceType: DevType = {0}, DevId = {1}", deviceType, deviceId);
             return deviceType;
         }
 
@@ -100,7 +100,7 @@ namespace CommunicationSettings.CPUtils
                     break;
             }
 
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsProfibus: DevType = {0}, result = {1}", deviceType, result);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsProfibus: DevType = {0}, result = {1}", deviceType, result);
             return result;
         }
 
@@ -110,7 +110,7 @@ namespace CommunicationSettings.CPUtils
         /// </summary>
         public static bool IsCPSupported(string deviceId, Mode mode)
         {
-            LoggerImpl.LOG3Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: deviceId = {0}, mode = {1}", deviceId, mode);
+            LoggerImpl.LOG3Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: deviceId = {0}, mode = {1}", deviceId, mode);
             bool result = false;
             DeviceType currentType = GetDeviceType(deviceId);
             // The device's registry flag must be exactly "YES" to hide it. It then counts as
@@ -118,7 +118,7 @@ namespace CommunicationSettings.CPUtils
             object disableAccessPoint = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Siemens\\SINEC\\DefDevices\\DeviceID\\" +deviceId, "PT2ApcDeactivate", null);
             if (disableAccessPoint != null && disableAccessPoint.ToString() =="YES")
             {
-                LoggerImpl.LOG3((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: not supported in registry");
+                LoggerImpl.LOG3(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: not supported in registry");
                 result = false;
             }
             else
@@ -140,7 +140,7 @@ namespace CommunicationSettings.CPUtils
                                         break;
                 }
             }
-            LoggerImpl.LOG3Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: result = {0}", result);
+            LoggerImpl.LOG3Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsCPSupported: result = {0}", result);
             return result;
         }
         
@@ -165,7 +165,7 @@ namespace CommunicationSettings.CPUtils
 
         public static void UnloadCPList() 
         {
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "UnloadCPList");
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "UnloadCPList");
             m_cpList = null;
             
             try
@@ -207,7 +207,7 @@ namespace CommunicationSettings.CPUtils
             if (acquired && result)
                 S7EPAMutex.ReleaseMutex();
             S7EPAMutex.Dispose();
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "CheckPGPCPanelRunning: result = {0}", result);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "CheckPGPCPanelRunning: result = {0}", result);
             return result;
         }
         /// <summary>
@@ -257,29 +257,29 @@ namespace CommunicationSettings.CPUtils
             {
                 unitName = adapterList[deviceType];
             }
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetUnitName: deviceType = {0}, unit name = {1}", deviceType, unitName);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetUnitName: deviceType = {0}, unit name = {1}", deviceType, unitName);
             return unitName;
         }
 
         public static string ReadDevice(string deviceId)
         {
-            LoggerImpl.LOG3Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: deviceId = {0}", deviceId);
+            LoggerImpl.LOG3Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: deviceId = {0}", deviceId);
             string device = "";
 
             // 1st priority: Alias
-            LoggerImpl.LOG3((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: read from Alias");
+            LoggerImpl.LOG3(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: read from Alias");
             // Alias takes priority over CP_TYPE. If neither value exists, the result is an empty
             // string.
             object aliasValue = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\SIEMENS\\SINEC\\DefDevices\\DeviceID\\" + deviceId, "Alias", null);
             if (null == aliasValue)
             {
                 // 2nd priority: CP_TYPE
-                LoggerImpl.LOG3((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: read from Alias not successfully, now read from CP_TYPE");
+                LoggerImpl.LOG3(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: read from Alias not successfully, now read from CP_TYPE");
                 aliasValue = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\SIEMENS\\SINEC\\DefDevices\\DeviceID\\" + deviceId, "CP_TYPE", null);
             }
             if (aliasValue != null)
                 device = aliasValue.ToString();
-            LoggerImpl.LOG3Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: device = {0}", device);
+            LoggerImpl.LOG3Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "ReadDevice: device = {0}", device);
             return device;
         }
 
@@ -290,11 +290,11 @@ namespace CommunicationSettings.CPUtils
         /// </summary>
         private static List<CP> GetCPList(Mode mode = Mode.GENERAL)
         {
-            LoggerImpl.LOG3Fb((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: mode = {0}", mode);
+            LoggerImpl.LOG3Fb(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: mode = {0}", mode);
             List<CP> cpList = new List<CP>();
             List<string> logDevList = new List<string>();
             List<string> adapterList = new List<string>();
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: read logDevice list from EpaApi...");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: read logDevice list from EpaApi...");
             try
             {
                 // A failure here is only traced, and the method goes on with an empty list.
@@ -302,14 +302,14 @@ namespace CommunicationSettings.CPUtils
             }
             catch (Exception e)
             {
-                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "*catched excp from EpaApiManager.GetLogDevices: {0}", e);
+                LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "*catched excp from EpaApiManager.GetLogDevices: {0}", e);
             }
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: read logDevice list from EpaApi...Done");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: read logDevice list from EpaApi...Done");
             int nIndexEthernet = 1;
 
             List<string> LogDevLstSorted = new List<string>();
             List<string> copyDevLstSorted = new List<string>();
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: sort logDevice list from EpaApi (copy devices at the end)...");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: sort logDevice list from EpaApi (copy devices at the end)...");
             // Deletable (copy) logical devices go after all others. The first logical device seen
             // for an adapter creates the CP, so a copy device never becomes the CP's primary one.
             foreach (string logDevice in logDevList)
@@ -321,12 +321,12 @@ namespace CommunicationSettings.CPUtils
             }
             // The order inside each group stays as the interface returned it.
             LogDevLstSorted.AddRange(copyDevLstSorted);
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: sort logDevice list from EpaApi...Done");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: sort logDevice list from EpaApi...Done");
 
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle each LogDevice in sorted LogDevList...");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle each LogDevice in sorted LogDevList...");
             foreach (string logDevice in LogDevLstSorted)
             {
-                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle LogDevice: {0}", logDevice);
+                LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle LogDevice: {0}", logDevice);
                 int error = 0;
                 string deviceId = EpaApiManager.GetLogDeviceValue(logDevice, "DeviceId", out error);
                 DeviceType deviceType = GetDeviceType(deviceId);
@@ -334,24 +334,24 @@ namespace CommunicationSettings.CPUtils
                 // a CP or take an Ethernet index.
                 if (!IsCPSupported(deviceId, mode))
                 {
-                     LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  LogDevice: {0} is not supported, skip it", logDevice);
+                     LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  LogDevice: {0} is not supported, skip it", logDevice);
                     continue;
                 }
                 string adapter = EpaApiManager.GetLogDeviceValue(logDevice, "Unit", out error);
-                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  LogDevice: adapter = {0}", adapter);
+                LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  LogDevice: adapter = {0}", adapter);
 
-                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  check related CP of adapter {0} is already created...", adapter);
+                LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  check related CP of adapter {0} is already created...", adapter);
                 // The adapter (the "Unit" value) is the key that groups logical devices under one
                 // CP. Every later logical device with the same unit attaches to the CP created by
                 // the first one.
                 if (adapterList.Contains(adapter))
                 {
-                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  Adapter list contains adapter, check each CP in CP list...");
+                    LoggerImpl.LOG(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  Adapter list contains adapter, check each CP in CP list...");
                     foreach (CP cp in cpList)
                     {
                         if (cp.Adapter == adapter)
                         {
-                            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  CP ({0} has adapter, calculate index now, depending on matching LogDevType)", cp);
+                            LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  CP ({0} has adapter, calculate index now, depending on matching LogDevType)", cp);
                             // determine LogDevice index
                             int nIndex = 1;
                             LogDeviceType logDevType = GetLogDeviceType(deviceType, logDevice);
@@ -360,12 +360,12 @@ namespace CommunicationSettings.CPUtils
                                 if (currLogDevice.Type == logDevType)
                                 {
                                     nIndex++;
-                                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  CP ({0} has adapter, increment index to {0})", nIndex);
+                                    LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  CP ({0} has adapter, increment index to {0})", nIndex);
                                 }
                             }
                             if (IsProfibus(deviceType))
                             {
-                                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a PROFIBUS deviceType ({0}), create a new PB LogDevice ({1})", deviceType, logDevice);
+                                LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a PROFIBUS deviceType ({0}), create a new PB LogDevice ({1})", deviceType, logDevice);
                                 LogDevicePB newPBLogDevice = new LogDevicePB(logDevice, cp, nIndex);
                                 cp.LogDevices.Add(newPBLogDevice);
                                 if (newPBLogDevice.Type == LogDeviceType.Profibus)
@@ -374,14 +374,14 @@ namespace CommunicationSettings.CPUtils
                                     // but never becomes its Profibus logical device.
                                     if (!newPBLogDevice.IsCopyLogDevice)
                                     {
-                                        LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a PROFIBUS logDevice and no copy device");
+                                        LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a PROFIBUS logDevice and no copy device");
                                         ((CPPB)cp).ProfibusLogDevice = (LogDevicePB)newPBLogDevice;
                                     }
                                 }
                             }
                             else
                             {
-                                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a Ethernet deviceType ({0}), create a new IE LogDevice ({1})", deviceType, logDevice);
+                                LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a Ethernet deviceType ({0}), create a new IE LogDevice ({1})", deviceType, logDevice);
                                 LogDeviceIE newIELogDevice = new LogDeviceIE(logDevice, cp, nIndex);
                                 cp.LogDevices.Add(newIELogDevice);
                                 // Both TcpIp and Rfc1006 go into the TCP slot, so whichever of the
@@ -389,12 +389,12 @@ namespace CommunicationSettings.CPUtils
                                 if (newIELogDevice.Type == LogDeviceType.TcpIp
                                     || newIELogDevice.Type == LogDeviceType.Rfc1006)
                                 {
-                                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a TCP or RFC device type ({0})", deviceType);
+                                    LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a TCP or RFC device type ({0})", deviceType);
                                     ((CPIE)cp).TcpLogDevice = (LogDeviceIE)newIELogDevice;
                                 }
                                 if (newIELogDevice.Type == LogDeviceType.Iso)
                                 {
-                                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a ISO device type ({0})", deviceType);
+                                    LoggerImpl.LOG(LoggerImpl.I.FctVerbose, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  its a ISO device type ({0})", deviceType);
                                     ((CPIE)cp).IsoLogDevice = (LogDeviceIE)newIELogDevice;
                                 }
                             }
@@ -403,9 +403,9 @@ namespace CommunicationSettings.CPUtils
                             break;
                         }
                     }
-                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  Adapter list contains adapter, check each CP in CP list...Done");
+                    LoggerImpl.LOG(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  Adapter list contains adapter, check each CP in CP list...Done");
                 } else {    // neue CP-Karte anlegen
-                    LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  check related CP of adapter {0} is already created...Done", adapter);    // content list does not contain adapter
+                    LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  check related CP of adapter {0} is already created...Done", adapter);    // content list does not contain adapter
                     adapterList.Add(adapter);
                     string currUnitName = GetUnitName(deviceType);
  
@@ -448,7 +448,7 @@ namespace CommunicationSettings.CPUtils
                         // The device type is recomputed from the rewritten id, so the Profibus or
                         // Ethernet decision below uses the re-typed card.
                         deviceType = GetDeviceType(deviceId);
-                        LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  new deviceId (from MSTCP or SNTIE) = {0}", deviceId);
+                        LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  new deviceId (from MSTCP or SNTIE) = {0}", deviceId);
                     }
 
                     string unitName = GetUnitName(deviceType);
@@ -465,12 +465,12 @@ namespace CommunicationSettings.CPUtils
                         cpList.Add(cppb);
                         LogDevicePB newLogDevice = new LogDevicePB(logDevice, cpList[cpList.Count - 1], 1);
                         cpList[cpList.Count - 1].LogDevices.Add(newLogDevice);
-                        LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  create new CPPB and new LogDev): unitName = {0}", unitName);
+                        LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  create new CPPB and new LogDev): unitName = {0}", unitName);
                         if (newLogDevice.Type == LogDeviceType.Profibus)
                         {
                             if (!newLogDevice.IsCopyLogDevice)
                             {
-                                LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev to new CPPB");
+                                LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev to new CPPB");
                                 cppb.ProfibusLogDevice = (LogDevicePB) newLogDevice;
                             }
                         }
@@ -494,22 +494,22 @@ namespace CommunicationSettings.CPUtils
                         cpList.Add(cpie);
                         LogDeviceIE newLogDevice = new LogDeviceIE(logDevice, cpList[cpList.Count - 1], 1);
                         cpList[cpList.Count - 1].LogDevices.Add(newLogDevice);
-                        LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  create new CPIE and new LogDev): unitName = {0}", unitName);
+                        LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  create new CPIE and new LogDev): unitName = {0}", unitName);
                         if (newLogDevice.Type == LogDeviceType.TcpIp
                             || newLogDevice.Type == LogDeviceType.Rfc1006)
                         {
-                            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev (Tcp) to new CPPB");
+                            LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev (Tcp) to new CPPB");
                             cpie.TcpLogDevice = (LogDeviceIE) newLogDevice;
                         }
                         if (newLogDevice.Type == LogDeviceType.Iso)
                         {
-                            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev (Iso) to new CPPB");
+                            LoggerImpl.LOG(LoggerImpl.I.FctParameter, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList:  append new LogDev (Iso) to new CPPB");
                             cpie.IsoLogDevice = (LogDeviceIE) newLogDevice;
                         }
                     }
                 }
             }
-            LoggerImpl.LOG((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle each LogDevice si sorted list...Done");
+            LoggerImpl.LOG(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList: handle each LogDevice si sorted list...Done");
 
             // Walks the adapters in sorted order and takes the first CP for each, so cpListSorted
             // holds exactly one CP per adapter.
@@ -528,7 +528,7 @@ namespace CommunicationSettings.CPUtils
                     }
                 }
             }
-            LoggerImpl.LOG3Fe((LoggerImpl.I)LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList (adapter list has been sorted)");
+            LoggerImpl.LOG3Fe(LoggerImpl.I.PgApiTrace, LoggerImpl.C.context, LoggerImpl.L.debug, "GetCPList (adapter list has been sorted)");
             return cpListSorted;
         }
 
@@ -549,18 +549,18 @@ namespace CommunicationSettings.CPUtils
                     if (File.Exists(SimaticOAMDataPath))
                     {
                         FileVersionInfo info = FileVersionInfo.GetVersionInfo(SimaticOAMDataPath);
-                        LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetS7DllVersion: version info = {0}", info.FileVersion);
+                        LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetS7DllVersion: version info = {0}", info.FileVersion);
                         return info.FileVersion;
                     }
                 }
                 catch
                 {
-                    LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "**GetS7DllVersion: catched uncritical path-combine problem");
+                    LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "**GetS7DllVersion: catched uncritical path-combine problem");
                 }
             }
             // -1 together with null means the DLL was found in no PATH folder.
             error = -1;
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "*GetS7DllVersion: version info could not be read");
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalErrorDebug, "*GetS7DllVersion: version info could not be read");
             return null;
         }
 
@@ -579,14 +579,14 @@ namespace CommunicationSettings.CPUtils
                 }
             }
             
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsLogDeviceDeletable: logdeviceName = {0}, result = {1}", logdeviceName, bRet);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsLogDeviceDeletable: logdeviceName = {0}, result = {1}", logdeviceName, bRet);
             return bRet;
         }
 
         private static void CollectLogDevicesAndCPs(List<string> logDeviceList, List<CP> cpList, List<string> adapterList, List<string> skippedLogDevicesList, ref int ethernetDeviceIndex, Mode mode)
         {
             skippedLogDevicesList.Clear();
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "CollectLogDevicesAndCPs");
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "CollectLogDevicesAndCPs");
         }
         /// <summary>
         /// Returns the board number taken from a logical device name, defaulting to 1.
@@ -613,7 +613,7 @@ namespace CommunicationSettings.CPUtils
                     result = 1;
                 }
             }
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetBoardNumberFromLogDeviceName (logDevice = {0}, board = {1}", logDevice, result);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetBoardNumberFromLogDeviceName (logDevice = {0}, board = {1}", logDevice, result);
             return result;
         }  
       
@@ -638,7 +638,7 @@ namespace CommunicationSettings.CPUtils
             };
             bool bRet = acceptedDeviceTypesGeneral.Contains(deviceType);
             
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsRestartable DeviceType = {0}, bRet = {1}", deviceType, bRet);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "IsRestartable DeviceType = {0}, bRet = {1}", deviceType, bRet);
             return bRet;
         }
 
@@ -649,7 +649,7 @@ namespace CommunicationSettings.CPUtils
         /// </summary>
         public static LogDeviceType GetLogDeviceType(DeviceType deviceType, string logDeviceName)
         {
-            LoggerImpl.LOG3Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetLogDeviceType (deviceTye = {0}, logDeviceName = {1})", deviceType, logDeviceName);
+            LoggerImpl.LOG3Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetLogDeviceType (deviceTye = {0}, logDeviceName = {1})", deviceType, logDeviceName);
             LogDeviceType logDevType = LogDeviceType.Unknown;
             int status = 0;
             string defLogDev = EpaApiManager.GetLogDeviceNdiValue(logDeviceName, "DefLogDevice", out status);
@@ -769,7 +769,7 @@ namespace CommunicationSettings.CPUtils
                 }
 			}
 
-            LoggerImpl.LOG3Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetLogDeviceType (logDevType = {0})", logDevType);
+            LoggerImpl.LOG3Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetLogDeviceType (logDevType = {0})", logDevType);
             return logDevType;
         }
         public static bool isInBlackListedHWIds(string HwId)
@@ -795,7 +795,7 @@ namespace CommunicationSettings.CPUtils
                 }
             }
             
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "isInBlackListedHWIds (HwId = {0}, result = {1}", HwId, isIn);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "isInBlackListedHWIds (HwId = {0}, result = {1}", HwId, isIn);
             return isIn;
         }
         public static bool isInWhiteListedHWIds(string HwId)
@@ -818,7 +818,7 @@ namespace CommunicationSettings.CPUtils
                 }
             }
 
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "isInWhiteListedHWIds (HwId = {0}, result = {1}", HwId, isIn);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "isInWhiteListedHWIds (HwId = {0}, result = {1}", HwId, isIn);
             return isIn;
         }
 
@@ -839,7 +839,7 @@ namespace CommunicationSettings.CPUtils
                     hwids.Add((service.Properties["HardwareID"].Value as string[])[0]);
                 }
             }
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceHardwareIDfromDescriptions");
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceHardwareIDfromDescriptions");
             return hwids;
         }
 
@@ -864,7 +864,7 @@ namespace CommunicationSettings.CPUtils
                     break;
                 }
             }
-            LoggerImpl.LOG3Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceDescriptionsFromHardwareID, string = {0}", ret);
+            LoggerImpl.LOG3Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.debug, "GetDeviceDescriptionsFromHardwareID, string = {0}", ret);
             return ret;
         }
 
@@ -942,7 +942,7 @@ namespace CommunicationSettings.CPUtils
 
 		public static List<string> GetBlackListDevices()
 		{
-            LoggerImpl.LOG2Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices");
+            LoggerImpl.LOG2Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices");
 			List<string> lstNotSupported = new List<string>();
 			if (Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE") == "AMD64")
 			{
@@ -951,11 +951,11 @@ namespace CommunicationSettings.CPUtils
                 var retValDevList = EpaApiManager.PGSP_BoardGetValueCollection("NotSupported", "MSTCP", out lstNotSupported);
                 if (retValDevList == 0)
                 {
-                    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices (64 Bit) ok, found: {0}", lstNotSupported.Count);
+                    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices (64 Bit) ok, found: {0}", lstNotSupported.Count);
                 }
                 else
                 {
-                    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "**GetBlackListDevices failed");
+                    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "**GetBlackListDevices failed");
                 }
 			}
 			else
@@ -965,14 +965,14 @@ namespace CommunicationSettings.CPUtils
 			    RegistryKey reg = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Siemens\SINEC\DefDevices\DeviceID\MSTCP\NotSupported");
 			    string[] notSupported = reg.GetValueNames();
 			    lstNotSupported = new List<string>(notSupported);
-			    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices (32 Bit) ok, found: {0}", lstNotSupported.Count);
+			    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetBlackListDevices (32 Bit) ok, found: {0}", lstNotSupported.Count);
 			}
 			return lstNotSupported;
 		}
 
 		public static List<string> GetWhiteListDevices()
 		{
-            LoggerImpl.LOG2Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices");
+            LoggerImpl.LOG2Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices");
 			List<string> lstSupported = new List<string>();
 			if (Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE") == "AMD64")
 			{
@@ -980,11 +980,11 @@ namespace CommunicationSettings.CPUtils
                 var retValDevList = EpaApiManager.PGSP_BoardGetValueCollection("BaseSupported", "MSTCP", out lstSupported);
                 if (retValDevList == 0)
 				{
-                    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices (64 Bit) ok, found: {0}", lstSupported.Count);
+                    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices (64 Bit) ok, found: {0}", lstSupported.Count);
 				}
                 else
                 {
-                    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "**GetWhiteListDevices failed");
+                    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "**GetWhiteListDevices failed");
                 }
 			}
 			else
@@ -1000,14 +1000,14 @@ namespace CommunicationSettings.CPUtils
 						lstSupported.Add(key);
 					}
 				}
-                LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices (32 Bit) ok, found: {0}", lstSupported.Count);
+                LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetWhiteListDevices (32 Bit) ok, found: {0}", lstSupported.Count);
 			}
 			return lstSupported;
 		}
 
 		public static string GetPnpDeviceId(string guid)
 		{
-            LoggerImpl.LOG2Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId: guid={0}", guid);
+            LoggerImpl.LOG2Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId: guid={0}", guid);
 
 			ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_NetworkAdapter");
 
@@ -1019,17 +1019,17 @@ namespace CommunicationSettings.CPUtils
 		        if (objGuid != null && objGuid.ToString() == guid && nic.Properties["PNPDeviceID"].Value != null)
 		        { 
                     string pnpDeviceID=nic.Properties["PNPDeviceID"].Value.ToString();
-                    LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId found: {0}", pnpDeviceID);
+                    LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId found: {0}", pnpDeviceID);
                     return pnpDeviceID;
 		        }
 	        }
-            LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId nothing found");
+            LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetPnpDeviceId nothing found");
 			return null;
 		}
 
 		public static List<string> GetDeviceHardwareIDs(string guid)
 		{
-            LoggerImpl.LOG2Fb((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetDeviceHardwareIDs: guid={0}", guid);
+            LoggerImpl.LOG2Fb(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetDeviceHardwareIDs: guid={0}", guid);
 			ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_NetworkAdapter");
 			string pnpDeviceId = null;
 			foreach (ManagementObject nic in searcher.Get())
@@ -1044,7 +1044,7 @@ namespace CommunicationSettings.CPUtils
 			// Null means no network adapter had this GUID together with a PnP device id.
 			if (pnpDeviceId == null)
 			{
-                LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalError, "*GetDeviceHardwareIDs not found: guid={0}", guid);
+                LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalError, "*GetDeviceHardwareIDs not found: guid={0}", guid);
 				return null;
 			}
 			ManagementObjectSearcher searcher2 = new ManagementObjectSearcher("select * from Win32_PnPEntity");
@@ -1061,16 +1061,16 @@ namespace CommunicationSettings.CPUtils
 							// All hardware IDs are returned in WMI order, most specific first.
 							foreach (string id in (hwId as Array))
 							{
-                                LoggerImpl.LOG2((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "found: {0}", id);
+                                LoggerImpl.LOG2(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "found: {0}", id);
 								result.Add(id);
 							}
-                            LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetDeviceHardwareIDs");
+                            LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "GetDeviceHardwareIDs");
 							return result;
 						}
 						break;
 					}
 				}
-                LoggerImpl.LOG2Fe((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalError, "*GetDeviceHardwareIDs: Device with guid " + guid + " and pnpDeviceId " + pnpDeviceId + " did not yield a PNP device");
+                LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalError, "*GetDeviceHardwareIDs: Device with guid " + guid + " and pnpDeviceId " + pnpDeviceId + " did not yield a PNP device");
 				return null;
 		}
 
@@ -1092,7 +1092,7 @@ namespace CommunicationSettings.CPUtils
             {
                 path = Environment.GetEnvironmentVariable("Simatic_OAM");
             }
-            LoggerImpl.LOG2Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "path of Simatic_OAM {0}", path);
+            LoggerImpl.LOG2Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "path of Simatic_OAM {0}", path);
             return path;
         }
 
@@ -1113,7 +1113,7 @@ namespace CommunicationSettings.CPUtils
             {
                 path = Environment.GetEnvironmentVariable("Simatic_OAM_DATA");
             }
-            LoggerImpl.LOG2Fx((LoggerImpl.I)LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "path of Simatic_OAM_DATA {0}", path);
+            LoggerImpl.LOG2Fx(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.important, "path of Simatic_OAM_DATA {0}", path);
             return path;
         }
     }
