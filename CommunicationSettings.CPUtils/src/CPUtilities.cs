@@ -852,13 +852,13 @@ namespace CommunicationSettings.CPUtils
             foreach (ManagementObject service in searcher.Get())
             {
                 string[] wmiHWIDs = service.Properties["HardwareID"].Value as string[];
-                string hwids1 = "";
+                string firstHardwareId = "";
                 // Devices without hardware IDs compare as "", which only matches an empty query.
                 if (wmiHWIDs != null)
-                    hwids1 = wmiHWIDs[0];
+                    firstHardwareId = wmiHWIDs[0];
                 // The first PnP entity whose first hardware ID starts with the given ID, ignoring
                 // case, supplies the caption. An empty string means there was no match.
-                if (hwids1 != null && hwids1.ToString().ToLowerInvariant().StartsWith(hardwareID.ToLowerInvariant()))
+                if (firstHardwareId != null && firstHardwareId.ToString().ToLowerInvariant().StartsWith(hardwareID.ToLowerInvariant()))
                 {
                     ret = service.Properties["Caption"].Value as string;
                     break;
@@ -1047,14 +1047,14 @@ namespace CommunicationSettings.CPUtils
                 LoggerImpl.LOG2Fe(LoggerImpl.I.FctEnterExit, LoggerImpl.C.context, LoggerImpl.L.criticalError, "*GetDeviceHardwareIDs not found: guid={0}", guid);
 				return null;
 			}
-			ManagementObjectSearcher searcher2 = new ManagementObjectSearcher("select * from Win32_PnPEntity");
-			foreach (ManagementObject nic2 in searcher2.Get())
+			ManagementObjectSearcher entitySearcher = new ManagementObjectSearcher("select * from Win32_PnPEntity");
+			foreach (ManagementObject pnpEntity in entitySearcher.Get())
 			{
 				// The first PnP entity with the same device id decides. If it has no HardwareID,
 				// the loop stops and null is returned.
-				if (nic2.Properties["PNPDeviceID"].Value.ToString() == pnpDeviceId)
+				if (pnpEntity.Properties["PNPDeviceID"].Value.ToString() == pnpDeviceId)
 				{
-						object hwId = nic2["HardwareID"];
+						object hwId = pnpEntity["HardwareID"];
 						if (hwId != null)
 						{
 							List<string> result = new List<string>();

@@ -40,14 +40,14 @@ namespace CommunicationSettings.CPUtils
                 if (!EpaApiEvent.S7DOSTunnelActive())
                 {
                     // on 64 bit OS tcp_adapter.xml must be copied
-                    string path1 = CPUtilities.GetSimaticOAMPath() + "\\meta\\TCP_Adapter.xml";
-                    string path2 = CPUtilities.GetSimaticOAMDataPath() + "\\data\\TCP_Adapter.xml";
+                    string metaAdapterFile = CPUtilities.GetSimaticOAMPath() + "\\meta\\TCP_Adapter.xml";
+                    string dataAdapterFile = CPUtilities.GetSimaticOAMDataPath() + "\\data\\TCP_Adapter.xml";
                     // An existing TCP_Adapter.xml is never overwritten. If it is missing,
                     // File.Copy throws when the source is missing too, and nothing here catches
                     // it.
-                    if (!System.IO.File.Exists(path2))
+                    if (!System.IO.File.Exists(dataAdapterFile))
                     {
-                        System.IO.File.Copy(path1, path2);
+                        System.IO.File.Copy(metaAdapterFile, dataAdapterFile);
                     }
                 }
                 else

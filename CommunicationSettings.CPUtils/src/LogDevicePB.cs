@@ -171,7 +171,7 @@ namespace CommunicationSettings.CPUtils
             //32bit system: "YES" or "NO" when DP_MODE or NUMBER_OF_MEMBERS_USED has been succesfully read.
             //64bit system: "true" or "false"
             //In any other case the CP is regarded not being in DP MODE
-            bool retVal2;
+            bool parsedValue;
             // The value format depends on the process architecture, not the operating system. A
             // 32-bit process on a 64-bit Windows reports x86 here and takes the YES/NO branch. On
             // AMD64, Boolean.Parse throws FormatException for anything but true/false, in any
@@ -179,13 +179,13 @@ namespace CommunicationSettings.CPUtils
             // not checked before parsing.
             if (System.Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE") == "AMD64")
             {
-                retVal2 = Boolean.Parse(valueStr.ToString().ToLowerInvariant());
+                parsedValue = Boolean.Parse(valueStr.ToString().ToLowerInvariant());
             }
             else
             {
                 // Any value other than "yes", in any letter case, counts as false, including an
                 // empty reply from a failed read.
-                retVal2 = (valueStr.ToString().ToLowerInvariant() == "yes");
+                parsedValue = (valueStr.ToString().ToLowerInvariant() == "yes");
             }
             
             
@@ -197,11 +197,11 @@ namespace CommunicationSettings.CPUtils
                 LoggerImpl.LOG3(LoggerImpl.I.Error, LoggerImpl.C.Client, LoggerImpl.L.LibFlw7, "GetIsInDPMode: CP is CP5611 or CP5621 or CP5512");
                 // Inverts the result for the DP_MODE cards. For example, DP_MODE = "NO" on a
                 // 32-bit process gives true.
-                retVal = !retVal2;
+                retVal = !parsedValue;
             }
             else
             {
-                retVal = retVal2;
+                retVal = parsedValue;
             }
 
             LoggerImpl.LOG3Fe(LoggerImpl.I.Error, LoggerImpl.C.Client, LoggerImpl.L.LibFlw7, "GetIsInDPMode, retVal = {0}", retVal);
@@ -1204,24 +1204,24 @@ namespace CommunicationSettings.CPUtils
         {
             LoggerImpl.LOG3Fb(LoggerImpl.I.Error, LoggerImpl.C.Client, LoggerImpl.L.LibFlw7, "GetBusStat");
             String stat = null;
-            Object value2 = null;
+            Object busStatValue = null;
             if (CP.DeviceType == DeviceType.CP5711)
             {
                 // This read passes an extra false argument that the other diagnostics reads do not
                 // pass.
-                value2 = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5711, "OPC_CP5711_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);  
+                busStatValue = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5711, "OPC_CP5711_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);  
             }
             else if (CP.DeviceType == DeviceType.CP5612 || CP.DeviceType == DeviceType.CP5622)
             {
-                value2 = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5612, "OPC_CP5612_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);
+                busStatValue = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5612, "OPC_CP5612_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);
             }
             else
             {
-                value2 = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5613, "OPC_CP5613_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);
+                busStatValue = OpcInterfaceManager.ReadFromDll(OpcInterfaceDlls.EP5613, "OPC_CP5613_Busstat", GetOPCInterfaceParameter("Diagnosis.BusStat"), out error, false);
             }
             // Convert.ToString turns a null result into an empty string.
-            stat = String.Copy(Convert.ToString(value2));
-            value2 = null;
+            stat = String.Copy(Convert.ToString(busStatValue));
+            busStatValue = null;
             LoggerImpl.LOG3Fe(LoggerImpl.I.Error, LoggerImpl.C.Client, LoggerImpl.L.LibFlw7, "GetBusStat, error = {0}, bus stat = {1}", error, stat);
             return stat;
         }
