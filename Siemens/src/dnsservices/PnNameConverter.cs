@@ -219,15 +219,15 @@ namespace dnsservices
             // interface name
             bool interfaceNameCrcNeeded = false;
             string interfaceNameEsc = null;
-            string slotName = null;
+            string interfaceNameLower = null;
 
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
             if (interfaceName != null)
             {
                 // The interface name is optional; when it is null, no label and no dot are
                 // appended for it.
-                slotName = interfaceName.ToLower(CultureInfo.InvariantCulture);
-                status = EscapeDnsName(slotName, out interfaceNameEsc, out interfaceNameCrcNeeded, false);
+                interfaceNameLower = interfaceName.ToLower(CultureInfo.InvariantCulture);
+                status = EscapeDnsName(interfaceNameLower, out interfaceNameEsc, out interfaceNameCrcNeeded, false);
 
                 if (status != DnsNameConvertStatus.NoError)
                 {
@@ -239,13 +239,13 @@ namespace dnsservices
             // io system name
             bool ioSystemNameCrcNeeded = false;
             string ioSystemNameEsc = null;
-            string ioSystemName2 = null;
+            string ioSystemNameLower = null;
 
             // Invariant Culture can be used, since Profinet Station Naming is not culture dependent
             if (ioSystemName != null)
             {
-                ioSystemName2 = ioSystemName.ToLower(CultureInfo.InvariantCulture);
-                status = EscapeDnsName(ioSystemName2, out ioSystemNameEsc, out ioSystemNameCrcNeeded, false);
+                ioSystemNameLower = ioSystemName.ToLower(CultureInfo.InvariantCulture);
+                status = EscapeDnsName(ioSystemNameLower, out ioSystemNameEsc, out ioSystemNameCrcNeeded, false);
 
                 if (status != DnsNameConvertStatus.NoError)
                 {
@@ -256,7 +256,7 @@ namespace dnsservices
 
             // calculate the CRC
             string cpuEsc;
-            string interfaceNameEseTmp;
+            string interfaceNameEscTmp;
             string ioSystemNameEscTmp;
             // If any part needed escaping, all parts use their escaped form and the CRC goes on
             // the CPU part. Otherwise the plain lowercased names are used and no CRC is appended,
@@ -266,7 +266,7 @@ namespace dnsservices
                 // CRC of the escaped CPU text as 4 lowercase hex digits, for example "abc" +
                 // "1b2f" gives "abc1b2f". The decoder recomputes it over the same escaped text.
                 cpuEsc = strCpuEsc + CalculateCrc(strCpuEsc);
-                interfaceNameEseTmp = interfaceNameEsc;
+                interfaceNameEscTmp = interfaceNameEsc;
 
                 ioSystemNameEscTmp = ioSystemNameEsc;
                 if (!string.IsNullOrEmpty(ioSystemNameEsc))
@@ -278,8 +278,8 @@ namespace dnsservices
             else
             {
                 cpuEsc = strCpu;
-                interfaceNameEseTmp = slotName;
-                ioSystemNameEscTmp = ioSystemName2;
+                interfaceNameEscTmp = interfaceNameLower;
+                ioSystemNameEscTmp = ioSystemNameLower;
             }
 
             // check that the lengths are ok
@@ -324,12 +324,12 @@ namespace dnsservices
 
                 outputTmp.Append(cpuEscFinal);
 
-                if (interfaceNameEseTmp != null)
+                if (interfaceNameEscTmp != null)
                 {
                     string interfaceNameEscFinal;
                     try
                     {
-                        interfaceNameEscFinal = idnMapping.GetAscii(interfaceNameEseTmp);
+                        interfaceNameEscFinal = idnMapping.GetAscii(interfaceNameEscTmp);
                     }
                     catch (ArgumentException)
                     {
