@@ -616,15 +616,15 @@ namespace Siemens.Common.Trace
                         {
                             // second look inside the result if SimaticNET was running, IS RUN in ELSE branch tunnel 
                             // processing is blocked
-                            COMSETTEST cset2 = scpResponse.ScpData as COMSETTEST;
-                            if (cset2 != null)
+                            COMSETTEST csetResponse = scpResponse.ScpData as COMSETTEST;
+                            if (csetResponse != null)
                             {
                                 LoggerImpl.LOGFx(LoggerImpl.I.D, LoggerImpl.C.Comset, LoggerImpl.L.M, "S7DOSTunnelActiveAndSimNetOnSvrSide -> tunnel active, SIMATIC NET on server side(1)");
 
-                                if (cset2.r_ServerInfos != null)
+                                if (csetResponse.r_ServerInfos != null)
                                 {
                                     // S7DOSVersion.s7dosprocess
-                                    List<string> lstServerInfos = cset2.r_ServerInfos as List<string>;
+                                    List<string> lstServerInfos = csetResponse.r_ServerInfos as List<string>;
                                     if (lstServerInfos != null)
                                     {
                                         foreach (string aServerPluginAndItsVersion in lstServerInfos)
@@ -679,14 +679,14 @@ namespace Siemens.Common.Trace
                                     }
                                 }
 
-                                strNameOfRemoteServer = cset2.strServer;
+                                strNameOfRemoteServer = csetResponse.strServer;
                                 if (string.IsNullOrEmpty(strNameOfRemoteServer))
                                 {
                                     strNameOfRemoteServer = string.Empty;
                                 }
                                 // Bit 0x02 is taken from the server's reply, not from the value
                                 // sent above.
-                                if ((cset2.reserved & 0x02) != 0)
+                                if ((csetResponse.reserved & 0x02) != 0)
                                 {
                                     // unwanted situation: a second ComSet instance on server side is running
                                     LoggerImpl.LOG(LoggerImpl.I.D, LoggerImpl.C.Comset, LoggerImpl.L.ME, "*S7DOSTunnelActiveAndSimNetOnSvrSide, ComSet instance running on server side");
@@ -1414,7 +1414,7 @@ namespace Siemens.Common.Trace
         public static event EventHandler DvdTunnelComDown;
 
         // sender passed with DvdTunnelComDown
-        private static object dummy2 = null;
+        private static object dvdTunnelSender = null;
 
         /// <summary>
         /// OnDvdTunnelDown
@@ -1425,7 +1425,7 @@ namespace Siemens.Common.Trace
             // check and the call does not cause a null invoke.
             EventHandler cb = DvdTunnelComDown;
             if (cb != null)
-                cb(dummy2, e);
+                cb(dvdTunnelSender, e);
         }
         #endregion
 
