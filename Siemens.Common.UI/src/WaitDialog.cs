@@ -70,17 +70,17 @@ namespace Siemens.Common.UI
 
             // A value of zero means no override and gives 120 seconds; any other value is taken in
             // seconds.
-            int _timeoutForWindowTimerMS = (Mediator.useAlternativeTimeoutWaitDialogSeconds == 0)
+            int timeoutForWindowTimerMS = (Mediator.useAlternativeTimeoutWaitDialogSeconds == 0)
                                                ? Mediator.timeoutWaitDialogSeconds*1000
                                                : Mediator.useAlternativeTimeoutWaitDialogSeconds*1000;
 
             // The timeout is never below 120 seconds: 30 seconds is raised to 120, while 300
             // seconds stays 300.
-            if (_timeoutForWindowTimerMS < Mediator.timeoutWaitDialogSeconds*1000)
-                _timeoutForWindowTimerMS = Mediator.timeoutWaitDialogSeconds*1000;
+            if (timeoutForWindowTimerMS < Mediator.timeoutWaitDialogSeconds*1000)
+                timeoutForWindowTimerMS = Mediator.timeoutWaitDialogSeconds*1000;
             // Converts milliseconds to ticks: 120000 / 40 = 3000 ticks, and 300000 / 40 = 7500
             // ticks.
-            timeoutForWindowTimerTicks = _timeoutForWindowTimerMS/40;
+            timeoutForWindowTimerTicks = timeoutForWindowTimerMS/40;
 
             this.Activated += WaitDialog_Activated;
         }
