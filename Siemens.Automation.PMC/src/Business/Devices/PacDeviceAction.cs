@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         #region Protected/internal fields
 
         /// <summary>
-        /// Used for CB firmware update (BUG ZBD #112)
+        /// Used for CB firmware update
         /// This flag may be set to true if the new firmware version is found inside device project file (part of operator interface).
         /// This is required since device version with minor update is not stored inside project file.
         /// </summary>

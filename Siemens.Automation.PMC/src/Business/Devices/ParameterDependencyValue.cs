@@ -190,7 +190,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                 {
                     IProperty valueofProp = device.GetParameterSetItem(ValueOf) as IProperty;
 
-                    //#88335 : Measurement unit was empty - there was a dropdown list for unit n time
+                    //Measurement unit was empty - there was a dropdown list for unit n time
                     //case 1 (of bug): only valueofProp has dropdown and destination prop does not
                     //   fix: -check if both props are dropdown
                     //case 2: destination prop has dropdowns but nothing selected and valueofprop has dr. but nothing selected

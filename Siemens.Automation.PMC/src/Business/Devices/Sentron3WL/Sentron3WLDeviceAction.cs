@@ -378,7 +378,7 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL {
 			// COM value 3 is the COM35 path, which uses data set 161 and accepts user mode raw
 			// values 0 and 2.
 			if (comDeviceValue == 3) {
-				// Addition for COM35 AL001410 - BUG#0065363
+				// Addition for COM35 AL001410
 				IRuntimeInfo channel = this.Device.ParameterSetChannels.Get<IRuntimeInfo>("DS161/ControlInOutComBox_COM35");
 				var value = channel.GetChannelValue();
 				channel.UpdateData(value);

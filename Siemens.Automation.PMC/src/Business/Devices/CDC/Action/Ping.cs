@@ -40,7 +40,7 @@ namespace Siemens.Automation.PMC.Business.Devices.CDC.Action
         #region DeviceAction.Execute
         public override void Execute()
         {
-            // if the execution fails, it's normal Ok, see issue #844 : 
+            // if the execution fails, it's normal Ok: 
             // If the device is NOT detected it is deleted from project Explorer, 
             // but ERROR is still generated and shown as box. 
             // The option to delete zero devices = 'No devices responding' is present 
