@@ -427,11 +427,11 @@ namespace Siemens.Automation.PMC.Business.Devices
                 return false;
             }
             comCompound.TransportValue = transportValues;
-            IParameterSetItemValue value2 = comElement.Value;
+            IParameterSetItemValue deviceValue = comElement.Value;
             // On a mismatch the grid keeps the user's value. Devices from function 2 with revision
             // or service pack above 0 check the diagnostics flag, and older devices get the
             // warning for their version.
-            if (value.Value.ToString() != value2.Value.ToString())
+            if (value.Value.ToString() != deviceValue.Value.ToString())
             {
                 comElement.Value = value;
                 if (slotInfo.Im0Data.SoftwareRevision.Function > 2 || (slotInfo.Im0Data.SoftwareRevision.Function == 2 && (slotInfo.Im0Data.SoftwareRevision.Revision > 0 || slotInfo.Im0Data.SoftwareRevision.ServicePack > 0)))

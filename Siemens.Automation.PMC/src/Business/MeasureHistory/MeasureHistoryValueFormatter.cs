@@ -158,16 +158,16 @@ namespace Siemens.Automation.PMC.Business.MeasureHistory
                     var result = UtcToLocal("", dateTime) + "  -  ";
                     // An unknown value falls back to the item for "0"; if that item is also
                     // missing, a not-supported text is returned.
-                    var item2 = (oriValue >= -0.5 && oriValue < 65535.5) ? actCompoundElement.DropDownCollection.FindItemByValueMember(Convert.ToUInt16(oriValue).ToString(CultureInfo.InvariantCulture)) : null;
-                    if (item2 == null)
+                    var dropDownItem = (oriValue >= -0.5 && oriValue < 65535.5) ? actCompoundElement.DropDownCollection.FindItemByValueMember(Convert.ToUInt16(oriValue).ToString(CultureInfo.InvariantCulture)) : null;
+                    if (dropDownItem == null)
                     {
-                        item2 = actCompoundElement.DropDownCollection.FindItemByValueMember("0");
+                        dropDownItem = actCompoundElement.DropDownCollection.FindItemByValueMember("0");
                     }
-                    if (item2 == null)
+                    if (dropDownItem == null)
                     {
                         return result + String.Format("DropDownList value {0} not supported for DropDownList {1}!", oriValue, actCompoundElement.DropDownCollection.Text);
                     }
-                    return result + item2.DisplayMember;
+                    return result + dropDownItem.DisplayMember;
 
                 case DisplayFormatType.Timestamp:
                     var diagDREC_TIME = UtcToLocal("", dateTime);

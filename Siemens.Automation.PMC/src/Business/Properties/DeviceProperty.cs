@@ -1044,15 +1044,15 @@ namespace Siemens.Automation.PMC.Business.Properties
                 // of day from the same value.
                 case PropertyFormat.Date:
                     {
-                        DateTime value2 = TransportValueConverter.TransportValueToDateTime(value);
-                        deviceProperty.Value.SetValue(value2, deviceProperty.Scale);
+                        DateTime dateTime = TransportValueConverter.TransportValueToDateTime(value);
+                        deviceProperty.Value.SetValue(dateTime, deviceProperty.Scale);
                         string timePropName = deviceProperty.Name.Replace("Date", "Time");
                         // The sibling is looked up in ParameterSetInstances here, while the write
                         // path uses the device's ParameterSetProperties.
                         IProperty timeProperty = deviceProperty.ParameterSetInstances.Get<IProperty>(timePropName);
                         if (timeProperty != null)
                         {
-                            timeProperty.Value.SetValue(value2, timeProperty.GetScale());
+                            timeProperty.Value.SetValue(dateTime, timeProperty.GetScale());
                         }
                     }
                     break;
@@ -1077,8 +1077,8 @@ namespace Siemens.Automation.PMC.Business.Properties
                 // dropped. There is no write case.
                 case PropertyFormat.EpochDateTime:
                     {
-                        DateTime value2 = TransportValueConverter.EpochToDatetime(value);
-                        deviceProperty.Value.SetValue(value2.Date, deviceProperty.Scale);
+                        DateTime dateTime = TransportValueConverter.EpochToDatetime(value);
+                        deviceProperty.Value.SetValue(dateTime.Date, deviceProperty.Scale);
                     }
                     break;
 

@@ -82,18 +82,18 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
                     var id = item.Attribute("id").Value;
 
                     var propertyPartUri = new Uri(string.Format("/ProjectItems/{0}/Properties.xml", id), UriKind.Relative);
-                    using (var oStream1 = package.GetPart(propertyPartUri).GetStream())
+                    using (var propertyStream = package.GetPart(propertyPartUri).GetStream())
                     {
-                        var propertiesXml = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(oStream1);
+                        var propertiesXml = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(propertyStream);
 
                         action(id, propertiesXml);
 
                         if (mode == Mode.Write)
                         {
                             // rewrite the content to stream.
-                            oStream1.SetLength(0);
-                            oStream1.Position = 0;
-                            propertiesXml.Save(oStream1);
+                            propertyStream.SetLength(0);
+                            propertyStream.Position = 0;
+                            propertiesXml.Save(propertyStream);
                         }
                     }
                 }
@@ -103,17 +103,17 @@ namespace Siemens.Automation.PMC.Business.Conversion.ProjectConversionHelper
         public static void OnCommunicationParameterXml(Package package, Mode mode, string id, Action<XDocument> action)
         {
             var communicationParameterUri = new Uri(string.Format("/ProjectItems/{0}/CommunicationParameter.xml", id), UriKind.Relative);
-            using (var stream2 = package.GetPart(communicationParameterUri).GetStream())
+            using (var partStream = package.GetPart(communicationParameterUri).GetStream())
             {
-                var communicationParameterXml = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(stream2);
+                var communicationParameterXml = Siemens.Automation.PMC.Utils.XML.LoadValidXmlFromStream(partStream);
 
                 action(communicationParameterXml);
                 if (mode == Mode.Write)
                 {
                     // rewrite the content to stream.
-                    stream2.SetLength(0);
-                    stream2.Position = 0;
-                    communicationParameterXml.Save(stream2);
+                    partStream.SetLength(0);
+                    partStream.Position = 0;
+                    communicationParameterXml.Save(partStream);
                 }
             }
         }

@@ -342,7 +342,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     {
                         if (isComing)
                         {
-                            string value10 = GetInstanceLimit(resultArray);
+                            string limitName = GetInstanceLimit(resultArray);
                             ushort soType = TransportValueConverter.CrumbsToUShort(new[] { resultArray[16], resultArray[17] });
                             float triggerValue = TransportValueConverter.CrumbsToFloat(new[] { resultArray[18], resultArray[19], resultArray[20], resultArray[21] });
                             // Bytes 16-17 give the source ID of the monitored channel; an unknown
@@ -350,7 +350,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                             IChannel signal = Device.ParameterSetChannels.GetBySourceId<IChannel>(Convert.ToInt32(soType));
                             string soName = signal != null ? signal.Text : Siemens.Automation.PMC.Properties.Resource.Unknown;
                             string soUnit = signal != null ? signal.Unit : "";
-                            eventLogMessagePearls = FormatBoilerPlates("LimitOverrun_UpMsg", soName, triggerValue, soUnit, value10);
+                            eventLogMessagePearls = FormatBoilerPlates("LimitOverrun_UpMsg", soName, triggerValue, soUnit, limitName);
                         }
                         else
                         {
