@@ -22,8 +22,7 @@ namespace Siemens.Automation.PMC.Business.Commands
     {
       // Runs the inner command directly and returns its result as this command's result.
       ICommand commandImportMassParameterize = new CommandImportMassParameterizationDevices(m_FileName, m_InsertUnderDevice, m_Project, true);
-      var result = commandImportMassParameterize.Do();
-      return result;
+      return commandImportMassParameterize.Do();
     }
   }
 }

@@ -453,56 +453,49 @@ namespace Siemens.Automation.PMC.Business.Devices
             // parameter item. The first data word selects the action and the second word is its
             // argument.
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateResetTrip3WL10(Device device)
         {
             var data = new ushort[] { 0x0001, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateResetSignal3WL10(Device device)
         {
             var data = new ushort[] { 0x0002, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateResetCounter3WL10(Device device)
         {
             var data = new ushort[] { 0x000F, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateSwitchBlinkingModus3WL10(Device device)
         {
             var data = new ushort[] { 0x000A, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateResetEventLog3WL10(Device device)
         {
             var data = new ushort[] { 0x801E, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateTripTest3WL10(Device device)
         {
             var data = new ushort[] { 0x8000, 0x0000 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand, ActionCommand> CreateResetMinMax3WL10(Device device)
@@ -512,8 +505,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             var dataA = new ushort[] { 0x001B, 0x0000 };
             var dataB = new ushort[] { 0x001B, 0x0001 };
             var address = (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand, ActionCommand>(address, new ActionCommand(dataA.ToArray()), new ActionCommand(dataB.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand, ActionCommand>(address, new ActionCommand(dataA.ToArray()), new ActionCommand(dataB.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateActivateIPConfiguration(Device device)
@@ -670,8 +662,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             {
                 address.ModbusAddress = device.Handle.Communication.ExternalIdentifier;
             }
-            var r = new Tuple<IAddress, ActionCommand>(address, data);
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, data);
         }
 
         private static Tuple<IAddress, ActionCommand> CreateCommandTuple(UInt16 slaveID, Device device, string deviceCommandName, ActionCommand data)
@@ -686,8 +677,7 @@ namespace Siemens.Automation.PMC.Business.Devices
         private static Tuple<IAddress, ActionCommand> CreateCommandTuple(UInt16 slaveID, TypeId typeId, string deviceCommandName, ActionCommand data)
         {
             var address = new Address((DeviceCommand)typeId.GetParameterSet().DictionaryDeviceCommands[deviceCommandName]) { ModbusAddress = slaveID };
-            var r = new Tuple<IAddress, ActionCommand>(address, data);
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, data);
         }
 
         internal static Tuple<IAddress, ActionCommand> CreateResetstatusMaintenanceWarning(Device device)
@@ -696,8 +686,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             var data = new ushort[] { 0x8031, 0x0001 };
             var address =
                 (IAddress)device.ParameterSetDeviceCommands.Get<ParameterSetItemInstanceDeviceCommand>("COMMAND");
-            var r = new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
-            return r;
+            return new Tuple<IAddress, ActionCommand>(address, new ActionCommand(data.ToArray()));
         }
 
         internal static Tuple<IAddress, ActionCommand> SetInstallationDate(DeviceAction deviceAction)

@@ -12,8 +12,7 @@ namespace Siemens.Automation.PMC.Business.Properties
     /// </summary>
     protected override IEnumerable<Entry> GetEntries(ParameterSetItem parameterSetItem)
     {
-      var entries = parameterSetItem.ParameterSet.SupportedFirmwareRevisions.Select(x => new Entry(x, x));
-      return entries;
+      return parameterSetItem.ParameterSet.SupportedFirmwareRevisions.Select(x => new Entry(x, x));
     }
 
     protected override object ReportSelectedValues(CheckedListBox checkedListBox1, List<Entry> entries)

@@ -39,8 +39,7 @@ namespace Siemens.Automation.PMC.Business.Devices.MCBEM
 		{
 			// The modbusAddress parameter is ignored; the address always comes from the device's
 			// communication settings.
-			ICommunicationMaster communicationMaster = new CDCModbusTcpMaster((byte)Device.Handle.Communication.ModbusAddress, transport, Device);
-			return communicationMaster;
+			return new CDCModbusTcpMaster((byte)Device.Handle.Communication.ModbusAddress, transport, Device);
 		}
 
 		/// <summary>

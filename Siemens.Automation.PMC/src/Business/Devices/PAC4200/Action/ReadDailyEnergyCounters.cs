@@ -408,8 +408,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         {
             BigEndianByteArray from = new BigEndianByteArray(channelTarif);
             object from1 = this.converter.ConvertFrom((object)from);
-            float num = (float)this.converter.ConvertTo(from1, typeof(float));
-            return num;
+            return (float)this.converter.ConvertTo(from1, typeof(float));
         }
         /// <summary>
         /// Numbers and dates the records one after another from tarifStartID, moving the key

@@ -32,8 +32,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 
         [UsedImplicitly]
         public static Control CreateParameterControl(TypeId typeId) {
-            var form = new UpdateDeviceFirmwareControl(TypeId.PAC4200, new UpdateDeviceFirmware(null, null) { IsQuiet = true }, new UpdateLanguagePack(null, null) { IsQuiet = true });
-            return form;
+            return new UpdateDeviceFirmwareControl(TypeId.PAC4200, new UpdateDeviceFirmware(null, null) { IsQuiet = true }, new UpdateLanguagePack(null, null) { IsQuiet = true });
         }
 
         /// <summary>

@@ -102,8 +102,7 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC.Action
         {
             // Any name containing "Internal" targets the internal interface; every other name
             // targets the external one.
-            var intPayload = new InterfacePayload { Interface = property.Name.Contains( "Internal" ) ? new[] { "internal" } : new[]{ "external" } };
-            return intPayload;
+            return new InterfacePayload { Interface = property.Name.Contains( "Internal" ) ? new[] { "internal" } : new[]{ "external" } };
         }
     }
 }
