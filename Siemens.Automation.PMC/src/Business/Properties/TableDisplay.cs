@@ -382,8 +382,8 @@ namespace Siemens.Automation.PMC.Business.Properties
         tableCell.InternalName = string.Format("{0}.{1}", (object) (index / columnCount), (object) (index % columnCount));
         tableDisplay.Items.Add((object) tableCell);
       }
-      TableCell tableCell1 = TableCell.NewItem();
-      tableDisplay.Items.Add((object) tableCell1);
+      TableCell headerCell = TableCell.NewItem();
+      tableDisplay.Items.Add((object) headerCell);
       return tableDisplay;
     }
 
@@ -396,20 +396,20 @@ namespace Siemens.Automation.PMC.Business.Properties
       // Cells are row-major, so a row at index 2 with 3 columns starts at cell 6 and takes cells 6
       // to 8.
       pos = index * this.ColumnCount;
-      int index1 = pos;
-      for (int index2 = 0; index2 < this.ColumnCount; ++index2)
+      int cellIndex = pos;
+      for (int column = 0; column < this.ColumnCount; ++column)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new row)", (object) (index2 + 1), (object) (index % this.RowCount + 1), (object) this.Name));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new row)", (object) (column + 1), (object) (index % this.RowCount + 1), (object) this.Name));
         tableCell.Name = uniqueName;
-        this.Items.Insert(index1, (object) tableCell);
+        this.Items.Insert(cellIndex, (object) tableCell);
         System.Windows.Forms.TreeNode treeNode = new System.Windows.Forms.TreeNode(tableCell.Name);
         treeNode.Tag = (object) tableCell;
         treeNode.SelectedImageIndex = tableCell.ImageIndex;
         treeNode.ImageIndex = tableCell.ImageIndex;
         tableCell.TreeNode = treeNode;
-        this.Cells.TreeNode.Nodes.Insert(index1, treeNode);
-        ++index1;
+        this.Cells.TreeNode.Nodes.Insert(cellIndex, treeNode);
+        ++cellIndex;
       }
       // Incrementing through the property would run AddRemoveRows and append another row, so the
       // backing field is raised instead; the count is raised last on purpose.
@@ -422,23 +422,23 @@ namespace Siemens.Automation.PMC.Business.Properties
       this.ColumnProperties.Insert(index, (Item) tableColumn);
       // pos reports the column count before the insert.
       pos = this.ColumnCount;
-      int index1 = index;
-      for (int index2 = 0; index2 < this.RowCount; ++index2)
+      int cellIndex = index;
+      for (int row = 0; row < this.RowCount; ++row)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new column)", (object) (index2 + 1), (object) (index % this.ColumnCount + 1), (object) this.Name));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new column)", (object) (row + 1), (object) (index % this.ColumnCount + 1), (object) this.Name));
         tableCell.Name = uniqueName;
-        this.Items.Insert(index1, (object) tableCell);
+        this.Items.Insert(cellIndex, (object) tableCell);
         System.Windows.Forms.TreeNode treeNode = new System.Windows.Forms.TreeNode(tableCell.Name);
         treeNode.Tag = (object) tableCell;
         treeNode.SelectedImageIndex = tableCell.ImageIndex;
         treeNode.ImageIndex = tableCell.ImageIndex;
         tableCell.TreeNode = treeNode;
-        this.Cells.TreeNode.Nodes.Insert(index1, treeNode);
+        this.Cells.TreeNode.Nodes.Insert(cellIndex, treeNode);
         // Steps one full row plus one, since each earlier row has already grown by one cell: with
         // 3 columns, inserting at column 1 fills cells 1, 5, 9.
-        index1 += this.ColumnCount;
-        ++index1;
+        cellIndex += this.ColumnCount;
+        ++cellIndex;
       }
       ++this.m_ColumnCount;
     }
@@ -469,9 +469,9 @@ namespace Siemens.Automation.PMC.Business.Properties
         tableCell.Name = uniqueName;
         this.Items.Add((object) tableCell);
       }
-      TableCell tableCell1 = TableCell.NewItem();
-      tableCell1.Name = this.ParameterSet.GetUniqueName("Header");
-      this.Items.Add((object) tableCell1);
+      TableCell headerCell = TableCell.NewItem();
+      headerCell.Name = this.ParameterSet.GetUniqueName("Header");
+      this.Items.Add((object) headerCell);
     }
   }
 }
