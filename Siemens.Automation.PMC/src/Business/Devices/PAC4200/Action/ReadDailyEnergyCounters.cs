@@ -407,7 +407,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         protected float ConvertToFloat(byte[] channelTarif)
         {
             BigEndianByteArray from = new BigEndianByteArray(channelTarif);
-            object from1 = this.converter.ConvertFrom((object)from);
+            object from1 = this.converter.ConvertFrom(from);
             return (float)this.converter.ConvertTo(from1, typeof(float));
         }
         /// <summary>
