@@ -180,11 +180,11 @@ namespace Siemens.Automation.PMC.Business.Properties
         {
           this.m_Rows = EditItem.NewItem() as EditItem;
           this.m_Rows.Name = "Rows";
-          this.m_Rows.Parent = (Item) this;
+          this.m_Rows.Parent = this;
           for (int index = 0; index < this.RowCount; ++index)
           {
             (this.RowProperties[index] as TableRow).TableDisplay = this;
-            this.m_Rows.Items.Add((object) this.RowProperties[index]);
+            this.m_Rows.Items.Add(this.RowProperties[index]);
           }
         }
         return this.m_Rows;
@@ -204,11 +204,11 @@ namespace Siemens.Automation.PMC.Business.Properties
         {
           this.m_Columns = EditItem.NewItem() as EditItem;
           this.m_Columns.Name = "Columns";
-          this.m_Columns.Parent = (Item) this;
+          this.m_Columns.Parent = this;
           for (int index = 0; index < this.ColumnCount; ++index)
           {
             (this.ColumnProperties[index] as TableColumn).TableDisplay = this;
-            this.m_Columns.Items.Add((object) this.ColumnProperties[index]);
+            this.m_Columns.Items.Add(this.ColumnProperties[index]);
           }
         }
         return this.m_Columns;
@@ -247,7 +247,7 @@ namespace Siemens.Automation.PMC.Business.Properties
       tableDisplay.ParameterSet = ParameterSet.GetFactory();
       if (tableDisplay.ParameterSet != null)
         tableDisplay.ParameterSet.AddResource(tableDisplay.m_Name + "_Text", string.Empty);
-      return (Item) tableDisplay;
+      return tableDisplay;
     }
 
     public override void CompleteDefaultItem()
@@ -262,14 +262,14 @@ namespace Siemens.Automation.PMC.Business.Properties
       {
         TableRow tableRow = TableRow.NewItem();
         tableRow.Weight = 100;
-        this.RowProperties.Add((Item) tableRow);
+        this.RowProperties.Add(tableRow);
       }
       this.ColumnProperties = new List<Item>();
       for (int index = 0; index < 2; ++index)
       {
         TableColumn tableColumn = TableColumn.NewItem();
         tableColumn.Weight = 100;
-        this.ColumnProperties.Add((Item) tableColumn);
+        this.ColumnProperties.Add(tableColumn);
       }
       // Cells are created after the counts are set because CreateCells reads RowCount and
       // ColumnCount for the names.
@@ -289,8 +289,8 @@ namespace Siemens.Automation.PMC.Business.Properties
         {
           TableRow tableRow = TableRow.NewItem();
           tableRow.Weight = 100;
-          this.RowProperties.Add((Item) tableRow);
-          this.Rows.Items.Add((object) tableRow);
+          this.RowProperties.Add(tableRow);
+          this.Rows.Items.Add(tableRow);
         }
       }
       else
@@ -304,8 +304,8 @@ namespace Siemens.Automation.PMC.Business.Properties
           TableRow tableRow = this.Rows.Items[index] as TableRow;
           if (tableRow != null)
           {
-            this.Rows.Items.Remove((object) tableRow);
-            this.RowProperties.Remove((Item) tableRow);
+            this.Rows.Items.Remove(tableRow);
+            this.RowProperties.Remove(tableRow);
           }
         }
         this.m_RowCount = rowCount;
@@ -322,8 +322,8 @@ namespace Siemens.Automation.PMC.Business.Properties
         {
           TableColumn tableColumn = TableColumn.NewItem();
           tableColumn.Weight = 100;
-          this.ColumnProperties.Add((Item) tableColumn);
-          this.Columns.Items.Add((object) tableColumn);
+          this.ColumnProperties.Add(tableColumn);
+          this.Columns.Items.Add(tableColumn);
         }
       }
       else
@@ -335,8 +335,8 @@ namespace Siemens.Automation.PMC.Business.Properties
           TableColumn tableColumn = this.Columns.Items[index] as TableColumn;
           if (tableColumn != null)
           {
-            this.Columns.Items.Remove((object) tableColumn);
-            this.ColumnProperties.Remove((Item) tableColumn);
+            this.Columns.Items.Remove(tableColumn);
+            this.ColumnProperties.Remove(tableColumn);
           }
         }
         this.m_ColumnCount = columnCount;
@@ -365,25 +365,25 @@ namespace Siemens.Automation.PMC.Business.Properties
       {
         TableRow tableRow = TableRow.NewItem();
         tableRow.Weight = 100;
-        tableDisplay.RowProperties.Add((Item) tableRow);
+        tableDisplay.RowProperties.Add(tableRow);
       }
       tableDisplay.ColumnProperties = new List<Item>();
       for (int index = 0; index < columnWeights.Count; ++index)
       {
         TableColumn tableColumn = TableColumn.NewItem();
         tableColumn.Weight = columnWeights[index];
-        tableDisplay.ColumnProperties.Add((Item) tableColumn);
+        tableDisplay.ColumnProperties.Add(tableColumn);
       }
       // Makes rowCount*columnCount cells plus one trailing cell; the trailing cell is the header,
       // as in CreateCells. Names are "row.column" style internal names from the index.
       for (int index = 0; index < rowCount * columnCount; ++index)
       {
         TableCell tableCell = TableCell.NewItem();
-        tableCell.InternalName = string.Format("{0}.{1}", (object) (index / columnCount), (object) (index % columnCount));
-        tableDisplay.Items.Add((object) tableCell);
+        tableCell.InternalName = string.Format("{0}.{1}", index / columnCount, index % columnCount);
+        tableDisplay.Items.Add(tableCell);
       }
       TableCell headerCell = TableCell.NewItem();
-      tableDisplay.Items.Add((object) headerCell);
+      tableDisplay.Items.Add(headerCell);
       return tableDisplay;
     }
 
@@ -391,8 +391,8 @@ namespace Siemens.Automation.PMC.Business.Properties
     {
       // The row must already be in Rows.Items; its position there decides where it goes in
       // RowProperties and where its cells are inserted.
-      index = this.Rows.Items.IndexOf((object) tableRow);
-      this.RowProperties.Insert(index, (Item) tableRow);
+      index = this.Rows.Items.IndexOf(tableRow);
+      this.RowProperties.Insert(index, tableRow);
       // Cells are row-major, so a row at index 2 with 3 columns starts at cell 6 and takes cells 6
       // to 8.
       pos = index * this.ColumnCount;
@@ -400,11 +400,11 @@ namespace Siemens.Automation.PMC.Business.Properties
       for (int column = 0; column < this.ColumnCount; ++column)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new row)", (object) (column + 1), (object) (index % this.RowCount + 1), (object) this.Name));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new row)", column + 1, index % this.RowCount + 1, this.Name));
         tableCell.Name = uniqueName;
-        this.Items.Insert(cellIndex, (object) tableCell);
+        this.Items.Insert(cellIndex, tableCell);
         System.Windows.Forms.TreeNode treeNode = new System.Windows.Forms.TreeNode(tableCell.Name);
-        treeNode.Tag = (object) tableCell;
+        treeNode.Tag = tableCell;
         treeNode.SelectedImageIndex = tableCell.ImageIndex;
         treeNode.ImageIndex = tableCell.ImageIndex;
         tableCell.TreeNode = treeNode;
@@ -418,19 +418,19 @@ namespace Siemens.Automation.PMC.Business.Properties
 
     public void AddTableColumn(TableColumn tableColumn, out int index, out int pos)
     {
-      index = this.Columns.Items.IndexOf((object) tableColumn);
-      this.ColumnProperties.Insert(index, (Item) tableColumn);
+      index = this.Columns.Items.IndexOf(tableColumn);
+      this.ColumnProperties.Insert(index, tableColumn);
       // pos reports the column count before the insert.
       pos = this.ColumnCount;
       int cellIndex = index;
       for (int row = 0; row < this.RowCount; ++row)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new column)", (object) (row + 1), (object) (index % this.ColumnCount + 1), (object) this.Name));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("{2}-Cell ( {0} | {1} ) (new column)", row + 1, index % this.ColumnCount + 1, this.Name));
         tableCell.Name = uniqueName;
-        this.Items.Insert(cellIndex, (object) tableCell);
+        this.Items.Insert(cellIndex, tableCell);
         System.Windows.Forms.TreeNode treeNode = new System.Windows.Forms.TreeNode(tableCell.Name);
-        treeNode.Tag = (object) tableCell;
+        treeNode.Tag = tableCell;
         treeNode.SelectedImageIndex = tableCell.ImageIndex;
         treeNode.ImageIndex = tableCell.ImageIndex;
         tableCell.TreeNode = treeNode;
@@ -446,14 +446,14 @@ namespace Siemens.Automation.PMC.Business.Properties
     public void RemoveTableRow(Item tableRow)
     {
       // Cells of the removed row are not removed here; callers must handle them.
-      this.Rows.Items.Remove((object) tableRow);
+      this.Rows.Items.Remove(tableRow);
       this.RowProperties.Remove(tableRow);
       --this.m_RowCount;
     }
 
     public void RemoveTableColumn(Item tableColumn)
     {
-      this.Columns.Items.Remove((object) tableColumn);
+      this.Columns.Items.Remove(tableColumn);
       this.ColumnProperties.Remove(tableColumn);
       --this.m_ColumnCount;
     }
@@ -465,13 +465,13 @@ namespace Siemens.Automation.PMC.Business.Properties
       for (int index = 0; index < rowCount * columnCount; ++index)
       {
         TableCell tableCell = TableCell.NewItem();
-        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("Cell ( {0} | {1} )", (object) (index / this.ColumnCount + 1), (object) (index % this.ColumnCount + 1)));
+        string uniqueName = this.ParameterSet.GetUniqueName(string.Format("Cell ( {0} | {1} )", index / this.ColumnCount + 1, index % this.ColumnCount + 1));
         tableCell.Name = uniqueName;
-        this.Items.Add((object) tableCell);
+        this.Items.Add(tableCell);
       }
       TableCell headerCell = TableCell.NewItem();
       headerCell.Name = this.ParameterSet.GetUniqueName("Header");
-      this.Items.Add((object) headerCell);
+      this.Items.Add(headerCell);
     }
   }
 }
