@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 int workingDays = diff.Days;
                 // Progress per day out of 100, e.g. a 4-day range gives 25 per day. A zero or
                 // negative day count gives an infinite or negative step.
-                double num = (double)Convert.ToDouble(100) / Convert.ToDouble((object)workingDays);
+                double num = Convert.ToDouble(100) / Convert.ToDouble(workingDays);
                 string str = this.checkedRadioButtonName;
                 // Dispatch on the radio button name reported by the picker; any other name returns
                 // without reading or writing a file.
@@ -134,7 +134,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         {
             // For example, with the defaults 10 and 60 and 20 days, each day advances the bar by
             // (60 - 10 - 10) / 20 = 2.
-            double step = (double)Convert.ToDouble((object)(progressEnd - progressStart - 10)) / Convert.ToDouble((object)days);
+            double step = Convert.ToDouble(progressEnd - progressStart - 10) / Convert.ToDouble(days);
             IPAC4200CustomMaster master = (IPAC4200CustomMaster)this.Master;
             this.workCountEntries = new List<WorkCountEntry>();
             this.endDate = DateTime.Now.Date;
@@ -158,7 +158,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         /// </summary>
         protected void GetMonthlyEnergyCounters(int months, int progressStart = 60, int progressEnd = 100)
         {
-            double step = (double)Convert.ToDouble((object)(progressEnd - progressStart)) / Convert.ToDouble((object)months);
+            double step = Convert.ToDouble(progressEnd - progressStart) / Convert.ToDouble(months);
             IPAC4200CustomMaster master = (IPAC4200CustomMaster)this.Master;
             DateTime time1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             DateTime time2 = time1.AddMonths(1);
@@ -249,7 +249,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             }
             catch (IOException)
             {
-                FeedbackHandler.Show(string.Format(Resource.ErrorMsgNotEnoughDiskSpace_CAT_MESSAGE, (object)(this.filePath)), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
+                FeedbackHandler.Show(string.Format(Resource.ErrorMsgNotEnoughDiskSpace_CAT_MESSAGE, this.filePath), "", PmcFeedbackBoxButton.OK, PmcFeedbackBoxIcon.Warning, PmcFeedbackBoxAcceptButton.OK, default(DialogId), null);
             }
         }
         private void WriteEntryTheHeader(StreamWriter sw)
@@ -260,18 +260,18 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // IndexOutOfRangeException.
             IChannel[] channelArray = Enumerable.ToArray<IChannel>(Enumerable.Where<IChannel>(this.Device.ParameterSetChannels.GetAll<IChannel>(), (Func<IChannel, bool>)(item => item.MeasurementType == MeasurementType.Counter || item.MeasurementType == MeasurementType.CounterInHours || item.MeasurementType == MeasurementType.EnergyCounter)));
             object[] objArray = new object[12]{
-            (object)"Date",
-            (object)"Record Number",
-            (object)(channelArray[0].Text + " " + channelArray[0].Unit),
-            (object)(channelArray[1].Text + " " + channelArray[1].Unit),
-            (object)(channelArray[2].Text + " " + channelArray[2].Unit),
-            (object)(channelArray[3].Text + " " + channelArray[3].Unit),
-            (object)(channelArray[4].Text + " " + channelArray[4].Unit),
-            (object)(channelArray[5].Text + " " + channelArray[5].Unit),
-            (object)(channelArray[6].Text + " " + channelArray[6].Unit),
-            (object)(channelArray[7].Text + " " + channelArray[7].Unit),
-            (object)(channelArray[8].Text + " " + channelArray[8].Unit),
-            (object)(channelArray[9].Text + " " + channelArray[9].Unit)
+            "Date",
+            "Record Number",
+            channelArray[0].Text + " " + channelArray[0].Unit,
+            channelArray[1].Text + " " + channelArray[1].Unit,
+            channelArray[2].Text + " " + channelArray[2].Unit,
+            channelArray[3].Text + " " + channelArray[3].Unit,
+            channelArray[4].Text + " " + channelArray[4].Unit,
+            channelArray[5].Text + " " + channelArray[5].Unit,
+            channelArray[6].Text + " " + channelArray[6].Unit,
+            channelArray[7].Text + " " + channelArray[7].Unit,
+            channelArray[8].Text + " " + channelArray[8].Unit,
+            channelArray[9].Text + " " + channelArray[9].Unit
             };
             stringBuilder.AppendFormat(format, objArray);
             sw.WriteLine(stringBuilder.ToString());
@@ -281,7 +281,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             StringBuilder stringBuilder = new StringBuilder();
             // This header has a trailing separator, so every row ends with an empty fourth column.
             string format = "{0};{1};{2};";
-            object[] objArray = new object[3] { (object)"Channels", (object)"Value", (object)"Date" };
+            object[] objArray = new object[3] { "Channels", "Value", "Date" };
             stringBuilder.AppendFormat(format, objArray);
             sw.WriteLine(stringBuilder.ToString());
         }
@@ -398,7 +398,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             buffer[6] = (byte)valueToConvert.Month;
             buffer[5] = (byte)valueToConvert.Day;
             BigEndianByteArray bigEndianByteArray = new BigEndianByteArray(buffer);
-            object from = this.converter.ConvertFrom((object)bigEndianByteArray);
+            object from = this.converter.ConvertFrom(bigEndianByteArray);
             return (ulong)this.converter.ConvertTo(from, typeof(ulong));
         }
         /// <summary>
