@@ -551,7 +551,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             m_DeviceAction.Master.WriteSingleCoilNoResponse(coin, new ActionCommand(true));
             Thread.Sleep(3000);
             bool isBitSet = true;
-            int num = 20;
+            int retriesLeft = 20;
             ICompound comDiag = Device.ParameterSetChannels.Get<ICompound>("Local_Device_Status/DiagnosticsAndStatus");
             do
             {
@@ -584,7 +584,7 @@ namespace Siemens.Automation.PMC.Business.Devices
                     break;
                 }
             }
-            while (num-- > 0);
+            while (retriesLeft-- > 0);
         }
 
         private void WaitForProfibusModulAfterDownload(double waitSeconds)

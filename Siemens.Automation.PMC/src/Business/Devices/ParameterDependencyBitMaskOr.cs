@@ -39,10 +39,10 @@ namespace Siemens.Automation.PMC.Business.Devices
 			if (If.Evaluate(device))
 			{
 				IProperty property = (IProperty)device.GetParameterSetItem(m_Item.Name);
-				uint num = property.Value.ToUInt();
+				uint currentValue = property.Value.ToUInt();
 				// Stored with the property's own scale, so it ends up in the same form as other
 				// values of that property.
-				property.Value.SetValue(num | Value, property.GetScale());
+				property.Value.SetValue(currentValue | Value, property.GetScale());
 			}
 		}
 

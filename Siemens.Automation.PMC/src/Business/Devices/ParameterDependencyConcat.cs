@@ -42,12 +42,12 @@ namespace Siemens.Automation.PMC.Business.Devices
 
 		internal string EvaluateReturn(IDeviceParameterDependenciesFacade device)
 		{
-			int num = Convert.ToInt32(From, CultureInfo.InvariantCulture);
+			int first = Convert.ToInt32(From, CultureInfo.InvariantCulture);
 			int value = ((IProperty)device.GetParameterSetItem(ToValueOf)).Value.ToInt();
 			List<string> list = new List<string>();
 			// Loops over the half-open range [From, value); when value is not greater than From,
 			// no entries are produced and an empty list is joined.
-			for (int i = num; i < value; i++)
+			for (int i = first; i < value; i++)
 			{
 				// The loop index is pushed as context so the drop-down can resolve names against
 				// the current index; the finally block pops it again even if evaluation throws.

@@ -65,8 +65,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC1020 {
                 // Dropdown entries come from the device's own language count; a count of 3 yields
                 // LanguageId_0 to LanguageId_2. int.Parse throws if the count text is not an
                 // integer.
-                int  num       = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>("Language_NumberOfLanguages").ToString());
-                for (int index = 0; index < num; ++index) {
+                int  numberOfLanguages       = int.Parse(ParameterSetProperties.GetByCompareId<IProperty>("Language_NumberOfLanguages").ToString());
+                for (int index = 0; index < numberOfLanguages; ++index) {
                     stringList.Add(ParameterSetProperties.GetByCompareId<IProperty>($"Language_LanguageId_{index}").Value.ToString());
                 }
                 return DropDownListInstance.Create(property, stringList);

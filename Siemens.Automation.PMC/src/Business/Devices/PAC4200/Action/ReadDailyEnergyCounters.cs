@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 int workingDays = diff.Days;
                 // Progress per day out of 100, e.g. a 4-day range gives 25 per day. A zero or
                 // negative day count gives an infinite or negative step.
-                double num = Convert.ToDouble(100) / Convert.ToDouble(workingDays);
+                double stepPerDay = Convert.ToDouble(100) / Convert.ToDouble(workingDays);
                 string str = this.checkedRadioButtonName;
                 // Dispatch on the radio button name reported by the picker; any other name returns
                 // without reading or writing a file.
@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 {
                     if (!(str == "dayEntriesRadioButton"))
                         return;
-                    this.DayEntriesAllChannels(workingDays, master, num);
+                    this.DayEntriesAllChannels(workingDays, master, stepPerDay);
                     this.WriteEntriesToFile();
                 }
                 else
@@ -393,8 +393,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         {
             byte[] buffer = new byte[8];
             // Uses only the two-digit year, so 2024 is stored as 24 and the century is lost.
-            int int32 = Convert.ToInt32(valueToConvert.ToString("yy"));
-            buffer[7] = (byte)int32;
+            int twoDigitYear = Convert.ToInt32(valueToConvert.ToString("yy"));
+            buffer[7] = (byte)twoDigitYear;
             buffer[6] = (byte)valueToConvert.Month;
             buffer[5] = (byte)valueToConvert.Day;
             BigEndianByteArray bigEndianByteArray = new BigEndianByteArray(buffer);
@@ -511,7 +511,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 this.dataIdentifier = pdataIdentifier;
                 int sourceIndex = 0;
-                int num = 0;
+                int valueLength = 0;
                 // Any identifier other than 16 leaves every channel array at zeros and the record
                 // number at 0.
                 if (this.dataIdentifier != 16)
@@ -519,18 +519,18 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 // Layout: 1 byte of record number, then ten 4-byte values at offsets 1, 5, 9 and
                 // so on up to 37, so the buffer must hold at least 41 bytes.
                 this.recordNumber = (int)buffer[0];
-                num += 4;
+                valueLength += 4;
                 ++sourceIndex;
-                Array.Copy((Array)buffer, sourceIndex, (Array)this.channel1Tarif1, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel1Tarif2, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel2Tarif1, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel2Tarif2, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel3Tarif1, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel3Tarif2, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel4Tarif1, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel4Tarif2, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel5Tarif1, 0, 4);
-                Array.Copy((Array)buffer, sourceIndex += num, (Array)this.channel5Tarif2, 0, 4);
+                Array.Copy(buffer, sourceIndex, this.channel1Tarif1, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel1Tarif2, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel2Tarif1, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel2Tarif2, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel3Tarif1, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel3Tarif2, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel4Tarif1, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel4Tarif2, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel5Tarif1, 0, 4);
+                Array.Copy(buffer, sourceIndex += valueLength, this.channel5Tarif2, 0, 4);
             }
 
             public byte DataIdentifier

@@ -44,12 +44,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
 			ICommandExecutor commandExecutor = base.Master.GetExecutor(Protocols.Parameter.RequestTypeEnum.Read, this, GetDevicePropertiesToBeRead());
 			// Each executor step adds an equal share of 100 %. One extra step after the loop
 			// covers the final call, and the bar is then pinned to 100.
-			double num = Convert.ToDouble(100) / Convert.ToDouble(commandExecutor.NumberOfSteps);
+			double stepSize = Convert.ToDouble(100) / Convert.ToDouble(commandExecutor.NumberOfSteps);
 			while (commandExecutor.Step())
 			{
-				ProgressBarDialog.PerformStep(num);
+				ProgressBarDialog.PerformStep(stepSize);
 			}
-			ProgressBarDialog.PerformStep(num);
+			ProgressBarDialog.PerformStep(stepSize);
 			ProgressBarDialog.SetCurrentProgress(100.0, "");
 			// TCP parameters are set from the device even when the read reported an error.
 			m_DeviceActionStrategyFactory.CreateTcpCommunicationParametersSetter(base.Device).Set(base.Device);

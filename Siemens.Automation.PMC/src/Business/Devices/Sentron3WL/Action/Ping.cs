@@ -16,20 +16,20 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WL.Action
         {
             IDeviceProperty property = this.Device.ParameterSetProperties.Get<IDeviceProperty>("Type");
             ProgressBarDialog.PerformStep(1);
-            ushort[] objArray;
+            ushort[] transportValues;
             // A failed read is reported as a broken connection, and the type value is then left as
             // it was.
-            if (!ReceiveFromDevice(property, out objArray))
+            if (!ReceiveFromDevice(property, out transportValues))
             {
                 Status.SetError<NetworkBrokenError>();
             }
             else
             {
-                property.TransportValue = objArray;
-                string str = property.Value.ToString();
+                property.TransportValue = transportValues;
+                string typeName = property.Value.ToString();
                 // Only these two trimmed type names count as the same device; any other name,
                 // including an empty one, is reported as a changed device.
-                if ((str.Trim() != "SENTRON WL") && (str.Trim() != "SENTRON WT"))
+                if ((typeName.Trim() != "SENTRON WL") && (typeName.Trim() != "SENTRON WT"))
                 {
                     Status.SetError<DeviceChangedError>();
                 }
