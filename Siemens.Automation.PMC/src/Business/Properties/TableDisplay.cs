@@ -161,7 +161,7 @@ namespace Siemens.Automation.PMC.Business.Properties
         // property does not refresh the cache. A non-matching item type throws on the cast.
         if (this.m_PollingProgressBar == null && !string.IsNullOrWhiteSpace(this.PollingProgressBarName))
         {
-          Business.Properties.Cockpits.TableCellProgressBar progressBar = (Business.Properties.Cockpits.TableCellProgressBar) System.Linq.Enumerable.FirstOrDefault<Item>(this.Cockpit.GetAllItems(), (Func<Item, bool>) (i => i.Name == this.PollingProgressBarName));
+          Business.Properties.Cockpits.TableCellProgressBar progressBar = (Business.Properties.Cockpits.TableCellProgressBar) System.Linq.Enumerable.FirstOrDefault<Item>(this.Cockpit.GetAllItems(), (i => i.Name == this.PollingProgressBarName));
           this.m_PollingProgressBar = progressBar;
         }
         return this.m_PollingProgressBar;

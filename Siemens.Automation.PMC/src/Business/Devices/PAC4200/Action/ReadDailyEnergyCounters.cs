@@ -100,12 +100,12 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 // Progress per day out of 100, e.g. a 4-day range gives 25 per day. A zero or
                 // negative day count gives an infinite or negative step.
                 double stepPerDay = Convert.ToDouble(100) / Convert.ToDouble(workingDays);
-                string str = this.checkedRadioButtonName;
+                string radioButtonName = this.checkedRadioButtonName;
                 // Dispatch on the radio button name reported by the picker; any other name returns
                 // without reading or writing a file.
-                if (!(str == "sumRadioButton"))
+                if (!(radioButtonName == "sumRadioButton"))
                 {
-                    if (!(str == "dayEntriesRadioButton"))
+                    if (!(radioButtonName == "dayEntriesRadioButton"))
                         return;
                     this.DayEntriesAllChannels(workingDays, master, stepPerDay);
                     this.WriteEntriesToFile();
@@ -258,7 +258,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             string format = "{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11}";
             // The header needs at least ten counter-type channels on the device; fewer throws
             // IndexOutOfRangeException.
-            IChannel[] channelArray = Enumerable.ToArray<IChannel>(Enumerable.Where<IChannel>(this.Device.ParameterSetChannels.GetAll<IChannel>(), (Func<IChannel, bool>)(item => item.MeasurementType == MeasurementType.Counter || item.MeasurementType == MeasurementType.CounterInHours || item.MeasurementType == MeasurementType.EnergyCounter)));
+            IChannel[] channelArray = Enumerable.ToArray<IChannel>(Enumerable.Where<IChannel>(this.Device.ParameterSetChannels.GetAll<IChannel>(), (item => item.MeasurementType == MeasurementType.Counter || item.MeasurementType == MeasurementType.CounterInHours || item.MeasurementType == MeasurementType.EnergyCounter)));
             object[] objArray = new object[12]{
             "Date",
             "Record Number",
@@ -289,7 +289,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         {
             // Channel names are matched to the values by position. This needs the same channel
             // filter and order as the header, and at least ten channels.
-            List<IChannel> list = Enumerable.ToList<IChannel>(Enumerable.Where<IChannel>(this.Device.ParameterSetChannels.GetAll<IChannel>(), (Func<IChannel, bool>)(item => item.MeasurementType == MeasurementType.Counter || item.MeasurementType == MeasurementType.CounterInHours || item.MeasurementType == MeasurementType.EnergyCounter)));
+            List<IChannel> list = Enumerable.ToList<IChannel>(Enumerable.Where<IChannel>(this.Device.ParameterSetChannels.GetAll<IChannel>(), (item => item.MeasurementType == MeasurementType.Counter || item.MeasurementType == MeasurementType.CounterInHours || item.MeasurementType == MeasurementType.EnergyCounter)));
             foreach (WorkCountEntry workCountEntry in this.workCountEntries)
             {
                 // Entries with identifier 0 are written as the ten-row sum block, and all others
