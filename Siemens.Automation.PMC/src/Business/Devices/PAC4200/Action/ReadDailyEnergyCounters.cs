@@ -138,7 +138,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             IPAC4200CustomMaster master = (IPAC4200CustomMaster)this.Master;
             this.workCountEntries = new List<WorkCountEntry>();
             this.endDate = DateTime.Now.Date;
-            this.startDate = this.endDate.AddDays((double)(-days + 1));
+            this.startDate = this.endDate.AddDays(-days + 1);
             this.tarifStartID = this.ConvertToULong(this.startDate);
             this.DayEntriesAllChannels(days, master, step);
             // The remaining 10 units are spread over the entries. With an empty list this divides
@@ -148,7 +148,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             {
                 // Walks backwards from the last entry so that the newest entry gets endDate. This
                 // overwrites the dates set while reading.
-                this.workCountEntries[this.workCountEntries.Count - 1 - index].DateTime = this.endDate.AddDays((double)(-index));
+                this.workCountEntries[this.workCountEntries.Count - 1 - index].DateTime = this.endDate.AddDays(-index);
                 this.ProgressBarDialog.PerformStep(step);
             }
         }
@@ -295,7 +295,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 // Entries with identifier 0 are written as the ten-row sum block, and all others
                 // as one daily row. Sum rows are labelled with the range fields, not the entry's
                 // own date.
-                if (0 == (int)workCountEntry.DataIdentifier)
+                if (0 == workCountEntry.DataIdentifier)
                 {
                     // Channels 0 to 4 are paired with the tariff 1 sums and channels 5 to 9 with
                     // the tariff 2 sums.
@@ -386,8 +386,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
         private DateTime ConvertToDateTime(ulong valueToConvert)
         {
             byte[] bytes = BitConverter.GetBytes(valueToConvert);
-            Array.Reverse((Array)bytes);
-            return new DateTime((int)bytes[7], (int)bytes[6], (int)bytes[5]);
+            Array.Reverse(bytes);
+            return new DateTime(bytes[7], bytes[6], bytes[5]);
         }
         private ulong ConvertToULong(DateTime valueToConvert)
         {
@@ -438,16 +438,16 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             // The constructor only parses the buffer when the identifier is 16; otherwise the
             // per-day channel arrays stay zero.
             WorkCountEntry workCountEntry = new WorkCountEntry(results[0], dataID);
-            Array.Copy((Array)results[0], 0, (Array)workCountEntry.SumChannel1Tarif1, 0, 4);
-            Array.Copy((Array)results[1], 0, (Array)workCountEntry.SumChannel1Tarif2, 0, 4);
-            Array.Copy((Array)results[2], 0, (Array)workCountEntry.SumChannel2Tarif1, 0, 4);
-            Array.Copy((Array)results[3], 0, (Array)workCountEntry.SumChannel2Tarif2, 0, 4);
-            Array.Copy((Array)results[4], 0, (Array)workCountEntry.SumChannel3Tarif1, 0, 4);
-            Array.Copy((Array)results[5], 0, (Array)workCountEntry.SumChannel3Tarif2, 0, 4);
-            Array.Copy((Array)results[6], 0, (Array)workCountEntry.SumChannel4Tarif1, 0, 4);
-            Array.Copy((Array)results[7], 0, (Array)workCountEntry.SumChannel4Tarif2, 0, 4);
-            Array.Copy((Array)results[8], 0, (Array)workCountEntry.SumChannel5Tarif1, 0, 4);
-            Array.Copy((Array)results[9], 0, (Array)workCountEntry.SumChannel5Tarif2, 0, 4);
+            Array.Copy(results[0], 0, workCountEntry.SumChannel1Tarif1, 0, 4);
+            Array.Copy(results[1], 0, workCountEntry.SumChannel1Tarif2, 0, 4);
+            Array.Copy(results[2], 0, workCountEntry.SumChannel2Tarif1, 0, 4);
+            Array.Copy(results[3], 0, workCountEntry.SumChannel2Tarif2, 0, 4);
+            Array.Copy(results[4], 0, workCountEntry.SumChannel3Tarif1, 0, 4);
+            Array.Copy(results[5], 0, workCountEntry.SumChannel3Tarif2, 0, 4);
+            Array.Copy(results[6], 0, workCountEntry.SumChannel4Tarif1, 0, 4);
+            Array.Copy(results[7], 0, workCountEntry.SumChannel4Tarif2, 0, 4);
+            Array.Copy(results[8], 0, workCountEntry.SumChannel5Tarif1, 0, 4);
+            Array.Copy(results[9], 0, workCountEntry.SumChannel5Tarif2, 0, 4);
             workCountEntry.RecordNumber = this.recordNumber;
             DateTime dateTime = this.ConvertToDateTime(this.tarifStartID);
             workCountEntry.DateTime = dateTime;
@@ -518,7 +518,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                     return;
                 // Layout: 1 byte of record number, then ten 4-byte values at offsets 1, 5, 9 and
                 // so on up to 37, so the buffer must hold at least 41 bytes.
-                this.recordNumber = (int)buffer[0];
+                this.recordNumber = buffer[0];
                 valueLength += 4;
                 ++sourceIndex;
                 Array.Copy(buffer, sourceIndex, this.channel1Tarif1, 0, 4);
