@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
         public PAC4200DailyWorkCounters(byte slaveId, int responseTimeout, UInt64 dataID, UInt64 tarifStartID, int numberOfEntries)
             : base(slaveId, responseTimeout)
         {
-            byte[] cmd = new byte[(int)8] {
+            byte[] cmd = new byte[8] {
                 functionCode, 
                 dataLogIdentifier, //data log identifier
                 0x10, //data identifier
@@ -55,7 +55,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Modbus
         public PAC4200DailyWorkCounters(byte slaveId, int responseTimeout, UInt64 dataID, UInt64 tarifStartID, UInt64 tarifEndID)
             : base(slaveId, responseTimeout)
         {
-            byte[] cmd = new byte[(int)10] {
+            byte[] cmd = new byte[10] {
                 functionCode, 
                 dataLogIdentifier, //data log identifier
                 dataIdentifier, //data identifier
