@@ -108,9 +108,9 @@ namespace Siemens.Automation.PMC.Business
             this.m_Subscriptions.Dispose();
             // A task that was never started must not be waited on, because Wait would block until
             // it is started.
-            bool b = (this.m_Task.Status == TaskStatus.Created);
+            bool neverStarted = (this.m_Task.Status == TaskStatus.Created);
             this.m_Cancel.Cancel();
-            if (!b)
+            if (!neverStarted)
             {
                 try
                 {

@@ -189,8 +189,8 @@ namespace Siemens.Automation.PMC.Business
         {
             string returnName = "";
             name.ForEach((x) => {
-                           int b = x;
-                           if ( ( (b >= 65 && b <= 90) || (b >= 97 && b <= 122) || (char.IsDigit(x)) )  ) {
+                           int charCode = x;
+                           if ( ( (charCode >= 65 && charCode <= 90) || (charCode >= 97 && charCode <= 122) || (char.IsDigit(x)) )  ) {
                                returnName += x;
                            } else {
                                returnName += "_";
