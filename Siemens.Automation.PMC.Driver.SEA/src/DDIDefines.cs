@@ -1,7 +1,7 @@
 namespace Siemens.Automation.PMC.Driver.SEA
 {
     /// <summary>
-    /// Type codes of the SB/SBEC register table (DDISBECsource) that DDISBEC's Sprintf formats.
+    /// Type codes of the SB/SBEC register table (DDISBEC.StaticRegInfo.cs) that DDISBEC's Sprintf formats.
     /// </summary>
     public enum DDIDefines : ushort
     {
