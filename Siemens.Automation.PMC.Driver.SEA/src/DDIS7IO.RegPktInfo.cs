@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				// reports index 666 as the first empty slot.
 				RegPktInfos = new RegPktInfoList(NumRegs);
 
-				//============ task 2501109: SWTEM-SEA interface ================== ( Also Referring to New Items: 332,333,334,336,351,357,411,430,473,633,634 )
+				//============ SWTEM-SEA interface ================== ( Also Referring to New Items: 332,333,334,336,351,357,411,430,473,633,634 )
                 // *** NOTE: SEA drivers use the DME descriptions rather than the LLI descriptions.
                 //         This means the HMI bit addressses for the SEAs will be 9300+ rather than
                 //         what is listed in the CD for SEA.
@@ -457,11 +457,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Inside the group for 134, some indices carry the task-tagged appendD remark and
                 // some carry none. This remark does not change the values, which are the same on
                 // all eight indices.
-                RegPktInfos[332] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD - task 2830150
-                RegPktInfos[333] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD - task 2830150
-                RegPktInfos[334] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD - task 2830150
+                RegPktInfos[332] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD
+                RegPktInfos[333] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD
+                RegPktInfos[334] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD
                 RegPktInfos[335] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134);
-                RegPktInfos[336] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD - task 2830150
+                RegPktInfos[336] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134); // appendD
                 RegPktInfos[337] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 134);
 
                 RegPktInfos[338] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 135);
@@ -478,7 +478,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[348] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136);
                 RegPktInfos[349] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136);
                 RegPktInfos[350] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136);
-                RegPktInfos[351] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136); // appendD - task 2830150
+                RegPktInfos[351] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136); // appendD
                 RegPktInfos[352] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136);
                 RegPktInfos[353] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 136); // appendD
 
@@ -550,7 +550,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 // The task-tagged remark is on the first index of the group for 150, not the last
                 // as in most groups.
-                RegPktInfos[411] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 150); // appendD - task 2830150
+                RegPktInfos[411] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 150); // appendD
                 RegPktInfos[412] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 150);
                 RegPktInfos[413] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 150);
                 RegPktInfos[414] = new RegPktInfo((short) -1, (short)   0, (short)   0, (short) 150);
