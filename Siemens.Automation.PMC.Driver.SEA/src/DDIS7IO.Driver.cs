@@ -15,7 +15,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// Device type 15 ties this driver to the SEA_DeviceTypes row and DTRegisters rows written
         /// by DBRegAdd.
         /// </summary>
-        public DDIS7IO(Port Por, int A, string N, int DevID, bool UseDB) : base(Por, A, N, (DeviceTypes) 15, DevID, UseDB)
+        public DDIS7IO(Port Por, int A, string N, int DevID, bool UseDB) : base(Por, A, N, DeviceTypes.S7IO, DevID, UseDB)
         {
             this.TypeName = "S7 - I/O";
             this.S = new SBIProtocol(Por);
@@ -141,12 +141,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     return "Error opening database";
                 }
-                int num3 = 15;
+                int devTypeId = (int) DeviceTypes.S7IO;
                 InitStaticRegInfo();
                 aEM_DB_Static.Open();
                 try
                 {
-                    int num2;
+                    int reg;
                     SqlCommand command = new SqlCommand();
                     command.Connection = aEM_DB_Static;
                     try
@@ -231,16 +231,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                     // Existing rows are deleted first, so rerunning gives exactly 666 rows. A
                     // failure part way leaves the catalogue partly filled.
-                    command.CommandText = "DELETE FROM SEA_DTRegisters WHERE DevTypeID = " + num3.ToString() + ";";
+                    command.CommandText = "DELETE FROM SEA_DTRegisters WHERE DevTypeID = " + devTypeId.ToString() + ";";
                     command.ExecuteNonQuery();
-                    for (num2 = 0; num2 < 0x29a; num2++)
+                    for (reg = 0; reg < 0x29a; reg++)
                     {
                         // DataTypeID is fixed at 8 here and in DBRegCheck; both must change
                         // together.
-                        command.CommandText = "INSERT INTO SEA_DTRegisters (DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID) VALUES (" + num3.ToString() + ", " + num2.ToString() + ", @Name, " + DevMgr.RegCat2AEMCat((int) RegInfos[num2].Category).ToString() + ", @DDEName, 8, " + ((int) RegInfos[num2].RegType).ToString() + ");";
+                        command.CommandText = "INSERT INTO SEA_DTRegisters (DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID) VALUES (" + devTypeId.ToString() + ", " + reg.ToString() + ", @Name, " + DevMgr.RegCat2AEMCat((int) RegInfos[reg].Category).ToString() + ", @DDEName, 8, " + ((int) RegInfos[reg].RegType).ToString() + ");";
                         command.Parameters.Clear();
-                        command.Parameters.AddWithValue("@Name", RegInfos[num2].Name ?? string.Empty);
-                        command.Parameters.AddWithValue("@DDEName", RegInfos[num2].DDEName ?? string.Empty);
+                        command.Parameters.AddWithValue("@Name", RegInfos[reg].Name ?? string.Empty);
+                        command.Parameters.AddWithValue("@DDEName", RegInfos[reg].DDEName ?? string.Empty);
                         command.ExecuteNonQuery();
                     }
                     aEM_DB_Static.Close();
@@ -266,39 +266,39 @@ namespace Siemens.Automation.PMC.Driver.SEA
         {
             try
             {
-                int num3;
+                int reg;
                 SqlConnection aEM_DB_Static = GetAEM_DB_Static();
                 if (aEM_DB_Static == null)
                 {
                     return "Error opening database";
                 }
-                int num2 = 15;
+                int devTypeId = (int) DeviceTypes.S7IO;
                 InitStaticRegInfo();
                 aEM_DB_Static.Open();
                 try
                 {
                     SqlCommand command = new SqlCommand();
                     command.Connection = aEM_DB_Static;
-                    command.CommandText = "SELECT DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID FROM SEA_DTRegisters WHERE DevTypeID = " + num2.ToString() + " ORDER BY RegisterID";
+                    command.CommandText = "SELECT DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID FROM SEA_DTRegisters WHERE DevTypeID = " + devTypeId.ToString() + " ORDER BY RegisterID";
                     SqlDataReader reader = command.ExecuteReader();
-                    for (num3 = 0; num3 < 0x29a; num3++)
+                    for (reg = 0; reg < 0x29a; reg++)
                     {
                         if (!reader.Read())
                         {
                             aEM_DB_Static.Close();
-                            return ("Ran out of database registry entries at RegID = " + num3.ToString());
+                            return ("Ran out of database registry entries at RegID = " + reg.ToString());
                         }
-                        int int32 = reader.GetInt32(0);
-                        int num5 = reader.GetInt32(1);
-                        string str = reader.GetString(2);
-                        int num6 = reader.GetInt32(3);
-                        string str2 = reader.GetString(4);
-                        int num7 = reader.GetInt32(5);
-                        int num8 = reader.GetInt32(6);
-                        if (((((int32 != num2) || (num5 != num3)) || ((num8 != (int) RegInfos[num3].RegType) || (str != RegInfos[num3].Name))) || (((num6 != DevMgr.RegCat2AEMCat((int) RegInfos[num3].Category)) || (str2 != RegInfos[num3].DDEName)) || (num7 != 8))))
+                        int dbDevType = reader.GetInt32(0);
+                        int dbRegId = reader.GetInt32(1);
+                        string dbName = reader.GetString(2);
+                        int dbCategory = reader.GetInt32(3);
+                        string dbDDEName = reader.GetString(4);
+                        int dbDataType = reader.GetInt32(5);
+                        int dbRegType = reader.GetInt32(6);
+                        if (((((dbDevType != devTypeId) || (dbRegId != reg)) || ((dbRegType != (int) RegInfos[reg].RegType) || (dbName != RegInfos[reg].Name))) || (((dbCategory != DevMgr.RegCat2AEMCat((int) RegInfos[reg].Category)) || (dbDDEName != RegInfos[reg].DDEName)) || (dbDataType != 8))))
                         {
                             aEM_DB_Static.Close();
-                            return ("Register mismatch at RegID = " + num3.ToString());
+                            return ("Register mismatch at RegID = " + reg.ToString());
                         }
                     }
                 }
@@ -412,7 +412,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 data.DevT = 0xf3;
                 data.Addr = (byte) this.Address;
                 data.Name = this.Name;
-                data.DeviceType = (DeviceTypes) 15;
+                data.DeviceType = DeviceTypes.S7IO;
                 DateTime time = DateTime.Now;
                 // The clock is resent at most hourly. LastTimeSetTick is 0 at start, which makes
                 // the first poll always due.
@@ -427,7 +427,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         data.MsgT = PktInfos[j].MsgT;
                         data.Len = PktInfos[j].Len;
                         data.Response = PktInfos[j].Response;
-                        bool flag = true;
+                        bool sendAfterSwitch = true;
                         switch (j)
                         {
                             // Index 1 (set output config) first sends a read-config request. The
@@ -457,7 +457,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             // Frames were sent inside the loop, so the common send
                                             // after the switch is skipped. If no register is
                                             // flagged, the frame is not sent either.
-                                            flag = false;
+                                            sendAfterSwitch = false;
                                         }
                                     }
                                 }
@@ -505,7 +505,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                         }
                                         this.S.SendPacket(data, this.LCB, this, data, this.TypeName);
                                         this.Regs[m].SetRequest = false;
-                                        flag = false;
+                                        sendAfterSwitch = false;
                                     }
                                 }
                                 for (int n = 0x23d; n <= 0x27c; n++)
@@ -541,7 +541,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                         }
                                         this.S.SendPacket(data, this.LCB, this, data, this.TypeName);
                                         this.Regs[n].SetRequest = false;
-                                        flag = false;
+                                        sendAfterSwitch = false;
                                     }
                                 }
                                 break;
@@ -550,15 +550,15 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 // Registers 0x27d..0x28c are analog outputs. Each frame carries
                                 // channel offset 2·i and two value bytes. For example, the fourth
                                 // channel uses offset 6.
-                                for (int num5 = 0x27d; num5 <= 0x28c; num5++)
+                                for (int reg = 0x27d; reg <= 0x28c; reg++)
                                 {
-                                    if (this.Regs[num5].SetRequest)
+                                    if (this.Regs[reg].SetRequest)
                                     {
-                                        data.Data[0] = (byte) ((num5 - 0x27d) * 2);
-                                        data.Data[1] = this.Regs[num5].OutValue[0];
-                                        data.Data[2] = this.Regs[num5].OutValue[1];
+                                        data.Data[0] = (byte) ((reg - 0x27d) * 2);
+                                        data.Data[1] = this.Regs[reg].OutValue[0];
+                                        data.Data[2] = this.Regs[reg].OutValue[1];
                                         this.S.SendPacket(data, this.LCB, this, data, this.TypeName);
-                                        flag = false;
+                                        sendAfterSwitch = false;
                                     }
                                 }
                                 break;
@@ -584,16 +584,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             default:
                                 // Generic packets are filled by copying each register's OutValue
                                 // at its SetOffset for this packet.
-                                for (int num6 = 0; num6 < this.NumRegs; num6++)
+                                for (int reg = 0; reg < this.NumRegs; reg++)
                                 {
-                                    if (RegPktInfos[num6].SetPkt == j)
+                                    if (RegPktInfos[reg].SetPkt == j)
                                     {
-                                        DDI.memcpy(ref data.Data, (int) RegPktInfos[num6].SetOffset, this.Regs[num6].OutValue, (int) RegInfos[num6].Size);
+                                        DDI.memcpy(ref data.Data, (int) RegPktInfos[reg].SetOffset, this.Regs[reg].OutValue, (int) RegInfos[reg].Size);
                                     }
                                 }
                                 break;
                         }
-                        if (flag)
+                        if (sendAfterSwitch)
                         {
                             this.S.SendPacket(data, this.LCB, this, data, this.TypeName);
                         }
@@ -613,19 +613,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
             base.Receive(Pkt, Err, P1, P2, Frm);
             if (!this.Failed)
             {
-                bool flag = false;
+                bool found = false;
                 int msgT = 0;
                 // This is a linear search over the nine packet types. It stops at the first match,
                 // so if two entries shared a MsgT, the lower index would win.
-                while (!flag && (msgT < this.NumPkts))
+                while (!found && (msgT < this.NumPkts))
                 {
                     if (PktInfos[msgT].MsgT == Pkt.MsgT)
                     {
-                        flag = true;
+                        found = true;
                     }
                     msgT++;
                 }
-                if (flag)
+                if (found)
                 {
                     // The loop increments past the match before testing the flag, so step back one
                     // to get the matching index.
@@ -731,33 +731,33 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // buffered history records to replay.
                     case 0:
                     {
-                        // If the device reports 12 and the stored value is 9, num4 = 3. It is
+                        // If the device reports 12 and the stored value is 9, newRecords = 3. It is
                         // forced to 0 when the stored value was never valid, so the first poll
                         // replays nothing.
-                        int num4 = DDI.Short(Pkt.Data, 1) - DDI.Short(this.Regs[0].Value);
+                        int newRecords = DDI.Short(Pkt.Data, 1) - DDI.Short(this.Regs[0].Value);
                         if (!this.Regs[0].ValueValid())
                         {
-                            num4 = 0;
+                            newRecords = 0;
                         }
                         // At most five records are replayed. A larger jump, or a counter wrap that
                         // makes the difference huge, is clamped to five.
-                        if (num4 > 5)
+                        if (newRecords > 5)
                         {
-                            num4 = 5;
+                            newRecords = 5;
                         }
-                        // Only records 2..num4 are replayed, oldest first, because record 1
+                        // Only records 2..newRecords are replayed, oldest first, because record 1
                         // (offset 0) is the current image unpacked just below. Each record is 14
                         // bytes.
-                        for (int num5 = num4; num5 > 1; num5--)
+                        for (int record = newRecords; record > 1; record--)
                         {
                             // Register 110 receives the 6-byte record timestamp at offset 0x53 +
-                            // 14·(k−1) before the per-bit registers of that record fire their
+                            // 14·(record−1) before the per-bit registers of that record fire their
                             // callbacks.
-                            this.Regs[110].Valuememcpy(Pkt.Data, 0x53 + ((num5 - 1) * 14), 6);
+                            this.Regs[110].Valuememcpy(Pkt.Data, 0x53 + ((record - 1) * 14), 6);
                             this.Regs[110].DoCallBacks();
                             for (int n = 0x6f; n <= 0xae; n++)
                             {
-                                this.Regs[n].Valuememcpy(Pkt.Data, (int) (RegPktInfos[n].GetOffset + ((num5 - 1) * 14)), 1);
+                                this.Regs[n].Valuememcpy(Pkt.Data, (int) (RegPktInfos[n].GetOffset + ((record - 1) * 14)), 1);
                                 // Each bit register in 0x6f..0xae picks its own bit of the copied
                                 // byte; bit = (n − 0x6f) % 8.
                                 if ((this.Regs[n].Value[0] & (((int) 1) << ((n - 0x6f) % 8))) != 0)
@@ -771,21 +771,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 this.Regs[n].DoCallBacks();
                             }
                         }
-                        for (int num20 = 0; num20 < 8; num20++)
+                        for (int input = 0; input < 8; input++)
                         {
-                            prevInputs[num20] = this.Regs[0x6f + num20].Value[0];
-                            prevInputsSet[num20] = this.Regs[0x6f + num20].ValueSet;
+                            prevInputs[input] = this.Regs[0x6f + input].Value[0];
+                            prevInputsSet[input] = this.Regs[0x6f + input].ValueSet;
                         }
-                        for (int num6 = 0; num6 < this.NumRegs; num6++)
+                        for (int reg = 0; reg < this.NumRegs; reg++)
                         {
-                            if ((RegPktInfos[num6].GetPkt == msgT) && (RegPktInfos[num6].GetOffset != -1L))
+                            if ((RegPktInfos[reg].GetPkt == msgT) && (RegPktInfos[reg].GetOffset != -1L))
                             {
-                                this.Regs[num6].Valuememcpy(Pkt.Data, (int) RegPktInfos[num6].GetOffset, (int) this.Regs[num6].Info.Size);
-                                this.Regs[num6].ValueSet = true;
+                                this.Regs[reg].Valuememcpy(Pkt.Data, (int) RegPktInfos[reg].GetOffset, (int) this.Regs[reg].Info.Size);
+                                this.Regs[reg].ValueSet = true;
                             }
-                            if (RegPktInfos[num6].SetPkt == msgT)
+                            if (RegPktInfos[reg].SetPkt == msgT)
                             {
-                                this.Regs[num6].SetRequest = false;
+                                this.Regs[reg].SetRequest = false;
                             }
                         }
                         break;
@@ -795,16 +795,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                     default:
                     {
-                        for (int num7 = 0; num7 < this.NumRegs; num7++)
+                        for (int reg = 0; reg < this.NumRegs; reg++)
                         {
-                            if ((RegPktInfos[num7].GetPkt == msgT) && (RegPktInfos[num7].GetOffset != -1L))
+                            if ((RegPktInfos[reg].GetPkt == msgT) && (RegPktInfos[reg].GetOffset != -1L))
                             {
-                                this.Regs[num7].Valuememcpy(Pkt.Data, (int) RegPktInfos[num7].GetOffset, (int) this.Regs[num7].Info.Size);
-                                this.Regs[num7].ValueSet = true;
+                                this.Regs[reg].Valuememcpy(Pkt.Data, (int) RegPktInfos[reg].GetOffset, (int) this.Regs[reg].Info.Size);
+                                this.Regs[reg].ValueSet = true;
                             }
-                            if (RegPktInfos[num7].SetPkt == msgT)
+                            if (RegPktInfos[reg].SetPkt == msgT)
                             {
-                                this.Regs[num7].SetRequest = false;
+                                this.Regs[reg].SetRequest = false;
                             }
                         }
                         break;
@@ -818,104 +818,104 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         // Registers 30..39 are bits counted from 30. For example, register 33
                         // tests bit 3.
-                        for (int num8 = 30; num8 <= 0x27; num8++)
+                        for (int reg = 30; reg <= 0x27; reg++)
                         {
-                            if ((this.Regs[num8].Value[0] & (((int) 1) << ((num8 - 30) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 30) % 8))) != 0)
                             {
-                                this.Regs[num8].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num8].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num9 = 40; num9 <= 0x5d; num9++)
+                        for (int reg = 40; reg <= 0x5d; reg++)
                         {
-                            if ((this.Regs[num9].Value[0] & (((int) 1) << ((num9 - 40) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 40) % 8))) != 0)
                             {
-                                this.Regs[num9].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num9].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
                         DateTime now = DateTime.Now;
                         // For 0x6f..0x76, a change timestamp is written to register 0x290 + (n −
                         // 0x6f). For example, 0x71 goes to 0x292.
-                        for (int num10 = 0x6f; num10 <= 0xae; num10++)
+                        for (int reg = 0x6f; reg <= 0xae; reg++)
                         {
                             // The new raw byte is tested before it is collapsed to 0/1 and is
                             // compared with the 0/1 value saved before the copy.
-                            if (num10 <= 0x76)
+                            if (reg <= 0x76)
                             {
-                                if ((this.Regs[num10].Value[0] & (((int) 1) << ((num10 - 0x6f) % 8))) != 0)
+                                if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x6f) % 8))) != 0)
                                 {
                                     // A timestamp is also written when the register was never set,
                                     // so the first reading always gets a time.
-                                    if ((prevInputs[num10 - 0x6f] != 1) || !prevInputsSet[num10 - 0x6f])
+                                    if ((prevInputs[reg - 0x6f] != 1) || !prevInputsSet[reg - 0x6f])
                                     {
-                                        this.Regs[((num10 - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
+                                        this.Regs[((reg - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
                                     }
                                 }
-                                else if ((prevInputs[num10 - 0x6f] != 0) || !prevInputsSet[num10 - 0x6f])
+                                else if ((prevInputs[reg - 0x6f] != 0) || !prevInputsSet[reg - 0x6f])
                                 {
-                                    this.Regs[((num10 - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
+                                    this.Regs[((reg - 0x6f) + 0x290)].ValueSetUInt(DDI.DateTimeToUInt(now));
                                 }
                             }
                             // The collapse to 0/1 has to follow the timestamp test, which reads
                             // the raw byte.
-                            if ((this.Regs[num10].Value[0] & (((int) 1) << ((num10 - 0x6f) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x6f) % 8))) != 0)
                             {
-                                this.Regs[num10].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num10].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num11 = 0xb0; num11 <= 0xef; num11++)
+                        for (int reg = 0xb0; reg <= 0xef; reg++)
                         {
-                            if ((this.Regs[num11].Value[0] & (((int) 1) << ((num11 - 0xb0) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0xb0) % 8))) != 0)
                             {
-                                this.Regs[num11].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num11].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num12 = 0xf1; num12 <= 0x130; num12++)
+                        for (int reg = 0xf1; reg <= 0x130; reg++)
                         {
-                            if ((this.Regs[num12].Value[0] & (((int) 1) << ((num12 - 0xf1) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0xf1) % 8))) != 0)
                             {
-                                this.Regs[num12].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num12].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num13 = 0x132; num13 <= 0x171; num13++)
+                        for (int reg = 0x132; reg <= 0x171; reg++)
                         {
-                            if ((this.Regs[num13].Value[0] & (((int) 1) << ((num13 - 0x132) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x132) % 8))) != 0)
                             {
-                                this.Regs[num13].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num13].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num14 = 0x173; num14 <= 0x1b2; num14++)
+                        for (int reg = 0x173; reg <= 0x1b2; reg++)
                         {
-                            if ((this.Regs[num14].Value[0] & (((int) 1) << ((num14 - 0x173) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x173) % 8))) != 0)
                             {
-                                this.Regs[num14].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num14].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
                         PortConfig pConfig = this.P.PConfig;
@@ -928,26 +928,26 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                     case 2:
                     {
-                        for (int num17 = 0x1b4; num17 <= 0x1bd; num17++)
+                        for (int reg = 0x1b4; reg <= 0x1bd; reg++)
                         {
-                            if ((this.Regs[num17].Value[0] & (((int) 1) << ((num17 - 0x1b4) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x1b4) % 8))) != 0)
                             {
-                                this.Regs[num17].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num17].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
-                        for (int num18 = 0x1be; num18 <= 0x1f3; num18++)
+                        for (int reg = 0x1be; reg <= 0x1f3; reg++)
                         {
-                            if ((this.Regs[num18].Value[0] & (((int) 1) << ((num18 - 0x1be) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x1be) % 8))) != 0)
                             {
-                                this.Regs[num18].Value[0] = 1;
+                                this.Regs[reg].Value[0] = 1;
                             }
                             else
                             {
-                                this.Regs[num18].Value[0] = 0;
+                                this.Regs[reg].Value[0] = 0;
                             }
                         }
                         break;
@@ -956,14 +956,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Clear the send flag only after a matched reply. Unanswered packets are sent
                 // again on the next poll.
                 this.Pkts[msgT].Send = false;
-                for (int num19 = 0; num19 < this.NumRegs; num19++)
+                for (int reg = 0; reg < this.NumRegs; reg++)
                 {
                     // Complete the reads that were waiting on this packet and notify listeners.
-                    if ((RegPktInfos[num19].GetPkt == msgT) && this.Regs[num19].GetRequest)
+                    if ((RegPktInfos[reg].GetPkt == msgT) && this.Regs[reg].GetRequest)
                     {
-                        this.Regs[num19].ValueSet = true;
-                        this.Regs[num19].GetRequest = false;
-                        this.Regs[num19].DoCallBacks();
+                        this.Regs[reg].ValueSet = true;
+                        this.Regs[reg].GetRequest = false;
+                        this.Regs[reg].DoCallBacks();
                     }
                 }
             }
