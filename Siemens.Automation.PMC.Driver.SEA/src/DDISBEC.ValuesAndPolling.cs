@@ -247,17 +247,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
             try
             {
                 int i;
-                int num2;
-                bool flag;
-                int num3;
-                bool flag2;
-                bool flag3;
+                int pkt;
+                bool eventEntrySelected;
+                int reg;
+                bool tripEntrySelected;
+                bool waveSelected;
                 DateTime now = DateTime.Now;
-                DateTime time2 = new DateTime(this.LastTimeSetTick);
+                DateTime lastTimeSet = new DateTime(this.LastTimeSetTick);
                 // Requests a clock set once more than an hour has passed since the last one.
                 // LastTimeSetTick starts at 0 (year 1), which makes the very first poll send it as
                 // well.
-                if (time2.AddHours(1.0) < now)
+                if (lastTimeSet.AddHours(1.0) < now)
                 {
                     this.Pkts[0x10].Send = true;
                 }
@@ -284,17 +284,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     this.Pkts[0x10].Send = false;
                     this.Pkts[0x5c].Send = false;
                 }
-                for (num2 = 0; num2 < this.NumPkts; num2++)
+                for (pkt = 0; pkt < this.NumPkts; pkt++)
                 {
-                    if (this.Pkts[num2].Send)
+                    if (this.Pkts[pkt].Send)
                     {
                         SBPPacket packet = new SBPPacket();
                         // The buffer is sized at 1000 bytes to cover every packet layout. The
                         // actual length sent is taken from PktInfos.
                         packet.Data = new byte[0x3e8];
                         packet.DevT = 242;
-                        packet.MsgT = PktInfos[num2].MsgT;
-                        packet.Len = PktInfos[num2].Len;
+                        packet.MsgT = PktInfos[pkt].MsgT;
+                        packet.Len = PktInfos[pkt].Len;
                         packet.Addr = (byte) this.Address;
                         packet.Response = true;
                         packet.Name = this.Name;
@@ -303,20 +303,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // Pending packets keep Send set until Receive clears it.
                         if (!packet.Response)
                         {
-                            this.Pkts[num2].Send = false;
+                            this.Pkts[pkt].Send = false;
                         }
-                        for (num3 = 0; num3 < this.NumRegs; num3++)
+                        for (reg = 0; reg < this.NumRegs; reg++)
                         {
                             // Copies every register that is written through this packet into its
                             // own offset and drops its pending set request. The packet-specific
                             // code below can then overwrite bytes 0 to 5.
-                            if (RegPktInfos[num3].SetPkt == num2)
+                            if (RegPktInfos[reg].SetPkt == pkt)
                             {
-                                memcpy(ref packet.Data, (int) RegPktInfos[num3].SetOffset, this.Regs[num3].OutValue, (int) RegInfos[num3].Size);
-                                this.Regs[num3].SetRequest = false;
+                                memcpy(ref packet.Data, (int) RegPktInfos[reg].SetOffset, this.Regs[reg].OutValue, (int) RegInfos[reg].Size);
+                                this.Regs[reg].SetRequest = false;
                             }
                         }
-                        switch (num2)
+                        switch (pkt)
                         {
                             case 0x10:
                                 // The clock is sent as six bytes: two-digit year, month, day,
@@ -339,142 +339,142 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // found, the previously selected entry is sent first. The last
                             // selected entry is sent by the common SendPacket after the switch.
                             case 90:
-                                flag = false;
-                                for (num3 = 0x120; num3 < 0x132; num3++)
+                                eventEntrySelected = false;
+                                for (reg = 0x120; reg < 0x132; reg++)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
                                         packet.Data[0] = 0;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
                                 }
-                                num3 = 0x132;
-                                while (num3 < 0x13b)
+                                reg = 0x132;
+                                while (reg < 0x13b)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 1;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 0x13b;
-                                while (num3 < 324)
+                                reg = 0x13b;
+                                while (reg < 324)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 2;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 324;
-                                while (num3 < 333)
+                                reg = 324;
+                                while (reg < 333)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 3;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 333;
-                                while (num3 < 342)
+                                reg = 333;
+                                while (reg < 342)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 4;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 342;
-                                while (num3 < 351)
+                                reg = 342;
+                                while (reg < 351)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 5;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 351;
-                                while (num3 < 360)
+                                reg = 351;
+                                while (reg < 360)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 6;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 360;
-                                while (num3 < 369)
+                                reg = 360;
+                                while (reg < 369)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 7;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 369;
-                                while (num3 < 378)
+                                reg = 369;
+                                while (reg < 378)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 8;
-                                        flag = true;
+                                        eventEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 378;
+                                reg = 378;
                                 // The final range includes 386, so entry 9 covers registers 378 to
                                 // 386. This matches the 9 registers per entry that Receive
                                 // expects.
-                                while (num3 <= 386)
+                                while (reg <= 386)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag)
+                                        if (eventEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 9;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
                                 break;
 
@@ -482,69 +482,69 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // Registers 0x183 to 0x197 belong to entry 0, and each of entries 1 to
                             // 4 covers 13 registers.
                             case 0x5b:
-                                flag2 = false;
-                                for (num3 = 0x183; num3 < 0x198; num3++)
+                                tripEntrySelected = false;
+                                for (reg = 0x183; reg < 0x198; reg++)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
                                         packet.Data[0] = 0;
-                                        flag2 = true;
+                                        tripEntrySelected = true;
                                     }
                                 }
-                                num3 = 0x198;
-                                while (num3 < 0x1a5)
+                                reg = 0x198;
+                                while (reg < 0x1a5)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag2)
+                                        if (tripEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 1;
-                                        flag2 = true;
+                                        tripEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 0x1a5;
-                                while (num3 < 0x1b2)
+                                reg = 0x1a5;
+                                while (reg < 0x1b2)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag2)
+                                        if (tripEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 2;
-                                        flag2 = true;
+                                        tripEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 0x1b2;
-                                while (num3 < 0x1bf)
+                                reg = 0x1b2;
+                                while (reg < 0x1bf)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag2)
+                                        if (tripEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 3;
-                                        flag2 = true;
+                                        tripEntrySelected = true;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
-                                num3 = 0x1bf;
-                                while (num3 < 0x1cc)
+                                reg = 0x1bf;
+                                while (reg < 0x1cc)
                                 {
-                                    if (this.Regs[num3].GetRequest)
+                                    if (this.Regs[reg].GetRequest)
                                     {
-                                        if (flag2)
+                                        if (tripEntrySelected)
                                         {
                                             ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                         }
                                         packet.Data[0] = 4;
                                     }
-                                    num3++;
+                                    reg++;
                                 }
                                 break;
 
@@ -552,60 +552,60 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // byte 0 set to the wave index 0 to 6. Receive maps the index back to
                             // register 0x1d3 plus the index.
                             case 0x5d:
-                                flag3 = false;
+                                waveSelected = false;
                                 if (this.Regs[0x1d3].GetRequest)
                                 {
                                     packet.Data[0] = 0;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d4].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
                                     packet.Data[0] = 1;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d5].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
                                     packet.Data[0] = 2;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d6].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
                                     packet.Data[0] = 3;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d7].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
                                     packet.Data[0] = 4;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d8].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
                                     packet.Data[0] = 5;
-                                    flag3 = true;
+                                    waveSelected = true;
                                 }
                                 if (this.Regs[0x1d9].GetRequest)
                                 {
-                                    if (flag3)
+                                    if (waveSelected)
                                     {
                                         ((SBPProtocol) this.S).SendPacket(packet, this.LCB, this, packet, this.TypeName);
                                     }
@@ -618,13 +618,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             case 6:
                                 packet.Data[0] = 11;
                                 packet.Data[1] = (byte) this.Address;
-                                this.Pkts[num2].Send = false;
+                                this.Pkts[pkt].Send = false;
                                 break;
 
                             case 7:
                                 packet.Data[0] = 12;
                                 packet.Data[1] = (byte) this.Address;
-                                this.Pkts[num2].Send = false;
+                                this.Pkts[pkt].Send = false;
                                 break;
 
                             case 0x5c:
@@ -648,132 +648,132 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public override void Receive(RawPacket Pkt, uint Err, object P1, object P2, byte[] Frm)
         {
-            string str;
-            int num;
-            int num2;
-            int num3;
-            int num4;
-            bool flag;
-            int num5;
-            int num6;
-            int num7;
-            int num8;
-            int num9;
-            int num10;
-            int num11;
-            int num12;
-            int num13;
-            int num14;
-            int num15;
+            string action;
+            int openStatus;
+            int reg;
+            int setStatus;
+            int pkt;
+            bool found;
+            int eventEntry;
+            int firstReg;
+            int endReg;
+            int eventCallbackReg;
+            int tripEntry;
+            int eventReg;
+            int tripCallbackReg;
+            int eventLogReg;
+            int tripReg;
+            int waveReg;
+            int pktReg;
             this.LogWriteEntry(LogLevel.DEBUG, "DDISBEC: Receive called.  Err = " + Err + " Pkt.Len = " + Pkt.Len, EventLogEntryType.Information);
             base.Receive(Pkt, Err, P1, P2, Frm);
             if (!this.Failed)
             {
-                flag = false;
-                // The loop increments num4 once more after the match, so it is decremented below.
+                found = false;
+                // The loop increments pkt once more after the match, so it is decremented below.
                 // If there is no match, the device is marked failed.
-                for (num4 = 0; !flag && (num4 < this.NumPkts); num4++)
+                for (pkt = 0; !found && (pkt < this.NumPkts); pkt++)
                 {
-                    if (PktInfos[num4].MsgT == Pkt.MsgT)
+                    if (PktInfos[pkt].MsgT == Pkt.MsgT)
                     {
-                        flag = true;
+                        found = true;
                     }
                 }
-                if (flag)
+                if (found)
                 {
-                    num4--;
+                    pkt--;
                 }
                 else
                 {
                     this.Failed = true;
                     return;
                 }
-                switch (num4)
+                switch (pkt)
                 {
                     case 90:
-                        this.Pkts[num4].Send = false;
+                        this.Pkts[pkt].Send = false;
                         // For event-log replies, byte 3 is the entry index. Registers run from
                         // 0x129 plus 9 times the index, for 9 registers. For example, index 2
                         // gives 0x13b up to 0x144. Index 0 is widened to start at 0x120, so it
                         // covers 18 registers.
-                        num5 = Pkt.Data[3];
-                        num6 = 0x129 + (num5 * 9);
-                        num7 = num6 + 9;
-                        if (num5 == 0)
+                        eventEntry = Pkt.Data[3];
+                        firstReg = 0x129 + (eventEntry * 9);
+                        endReg = firstReg + 9;
+                        if (eventEntry == 0)
                         {
-                            num6 = 0x120;
+                            firstReg = 0x120;
                         }
                         // An index is a byte and can never be negative. Any index above 9 is
                         // rejected before registers are touched.
-                        if ((num5 < 0) || (num5 > 9))
+                        if ((eventEntry < 0) || (eventEntry > 9))
                         {
                             this.LogWriteEntry(LogLevel.ALWAYS, "Invalid event entry received from SB EC", EventLogEntryType.Information);
                             return;
                         }
                         // All values are stored before any callback runs, so each callback sees
                         // the whole entry filled in.
-                        for (num10 = num6; num10 < num7; num10++)
+                        for (eventReg = firstReg; eventReg < endReg; eventReg++)
                         {
-                            this.Regs[num10].Valuememcpy(Pkt.Data, (int) RegPktInfos[num10].GetOffset, (int) this.Regs[num10].Info.Size);
-                            this.Regs[num10].ValueSet = true;
-                            this.Regs[num10].GetRequest = false;
+                            this.Regs[eventReg].Valuememcpy(Pkt.Data, (int) RegPktInfos[eventReg].GetOffset, (int) this.Regs[eventReg].Info.Size);
+                            this.Regs[eventReg].ValueSet = true;
+                            this.Regs[eventReg].GetRequest = false;
                         }
-                        for (num8 = num6; num8 < num7; num8++)
+                        for (eventCallbackReg = firstReg; eventCallbackReg < endReg; eventCallbackReg++)
                         {
-                            this.Regs[num8].DoCallBacks();
+                            this.Regs[eventCallbackReg].DoCallBacks();
                         }
                         // Returns early, which skips the common Send clear, the callbacks and the
                         // error-code logging below.
                         return;
 
                     case 0x5b:
-                        this.Pkts[num4].Send = false;
-                        num9 = Pkt.Data[1];
+                        this.Pkts[pkt].Send = false;
+                        tripEntry = Pkt.Data[1];
                         // For trip-log replies, byte 1 is the entry index. The registers are 0x18b
                         // plus 13 times the index, for 13 registers. For example, index 1 gives
                         // 0x198 up to 0x1a5. Index 0 starts at 0x183.
-                        num6 = 0x18b + (num9 * 13);
-                        num7 = num6 + 13;
-                        if (num9 == 0)
+                        firstReg = 0x18b + (tripEntry * 13);
+                        endReg = firstReg + 13;
+                        if (tripEntry == 0)
                         {
-                            num6 = 0x183;
+                            firstReg = 0x183;
                         }
-                        if ((num9 < 0) || (num9 > 4))
+                        if ((tripEntry < 0) || (tripEntry > 4))
                         {
                             this.LogWriteEntry(LogLevel.ALWAYS, "Invalid trip entry received from SB EC", EventLogEntryType.Information);
                             return;
                         }
-                        for (num13 = num6; num13 < num7; num13++)
+                        for (tripReg = firstReg; tripReg < endReg; tripReg++)
                         {
-                            this.Regs[num13].Valuememcpy(Pkt.Data, (int) RegPktInfos[num13].GetOffset, (int) this.Regs[num13].Info.Size);
-                            this.Regs[num13].ValueSet = true;
-                            this.Regs[num13].GetRequest = false;
+                            this.Regs[tripReg].Valuememcpy(Pkt.Data, (int) RegPktInfos[tripReg].GetOffset, (int) this.Regs[tripReg].Info.Size);
+                            this.Regs[tripReg].ValueSet = true;
+                            this.Regs[tripReg].GetRequest = false;
                         }
-                        for (num11 = num6; num11 < num7; num11++)
+                        for (tripCallbackReg = firstReg; tripCallbackReg < endReg; tripCallbackReg++)
                         {
-                            this.Regs[num11].DoCallBacks();
+                            this.Regs[tripCallbackReg].DoCallBacks();
                         }
                         return;
 
                     case 0x5d:
-                        this.Pkts[num4].Send = false;
+                        this.Pkts[pkt].Send = false;
                         // The wave index in byte 1 selects one register, 0x1d3 plus the index.
                         // Indexes above 6 are rejected.
-                        num14 = Pkt.Data[1] + 0x1d3;
+                        waveReg = Pkt.Data[1] + 0x1d3;
                         if (Pkt.Data[1] > 6)
                         {
                             this.LogWriteEntry(LogLevel.ALWAYS, "Invalid wave ID from SB EC", EventLogEntryType.Information);
                             return;
                         }
-                        if (RegPktInfos[num14].GetPkt == num4)
+                        if (RegPktInfos[waveReg].GetPkt == pkt)
                         {
-                            if (RegPktInfos[num14].GetOffset != -1)
+                            if (RegPktInfos[waveReg].GetOffset != -1)
                             {
-                                this.Regs[num14].Valuememcpy(Pkt.Data, (int) RegPktInfos[num14].GetOffset, (int) this.Regs[num14].Info.Size);
-                                this.Regs[num14].ValueSet = true;
+                                this.Regs[waveReg].Valuememcpy(Pkt.Data, (int) RegPktInfos[waveReg].GetOffset, (int) this.Regs[waveReg].Info.Size);
+                                this.Regs[waveReg].ValueSet = true;
                             }
-                            this.Regs[num14].GetRequest = false;
-                            this.Regs[num14].DoCallBacks();
+                            this.Regs[waveReg].GetRequest = false;
+                            this.Regs[waveReg].DoCallBacks();
                         }
                         return;
 
@@ -791,213 +791,213 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             else
                             {
                                 this.Regs[0x120].ValueSet = true;
-                                for (num12 = 0; num12 < this.NumRegs; num12++)
+                                for (eventLogReg = 0; eventLogReg < this.NumRegs; eventLogReg++)
                                 {
-                                    if (RegPktInfos[num12].GetPkt == 90)
+                                    if (RegPktInfos[eventLogReg].GetPkt == 90)
                                     {
-                                        this.Regs[num12].DoCallBacks();
+                                        this.Regs[eventLogReg].DoCallBacks();
                                     }
                                 }
                             }
                         }
                         // The registers for this packet are stored only after the comparison
                         // above. The comparison must therefore see the old value of 0x11f.
-                        for (num2 = 0; num2 < this.NumRegs; num2++)
+                        for (reg = 0; reg < this.NumRegs; reg++)
                         {
-                            if (RegPktInfos[num2].GetPkt == num4)
+                            if (RegPktInfos[reg].GetPkt == pkt)
                             {
                                 // A GetOffset of -1 means the register belongs to the packet but
                                 // carries no data in the reply. Its request is still cleared.
-                                if (RegPktInfos[num2].GetOffset != -1)
+                                if (RegPktInfos[reg].GetOffset != -1)
                                 {
-                                    this.Regs[num2].Valuememcpy(Pkt.Data, (int) RegPktInfos[num2].GetOffset, (int) this.Regs[num2].Info.Size);
-                                    this.Regs[num2].ValueSet = true;
+                                    this.Regs[reg].Valuememcpy(Pkt.Data, (int) RegPktInfos[reg].GetOffset, (int) this.Regs[reg].Info.Size);
+                                    this.Regs[reg].ValueSet = true;
                                 }
-                                this.Regs[num2].GetRequest = false;
+                                this.Regs[reg].GetRequest = false;
                             }
                         }
                         break;
 
                     default:
-                        for (num15 = 0; num15 < this.NumRegs; num15++)
+                        for (pktReg = 0; pktReg < this.NumRegs; pktReg++)
                         {
-                            if (RegPktInfos[num15].GetPkt == num4)
+                            if (RegPktInfos[pktReg].GetPkt == pkt)
                             {
-                                if (RegPktInfos[num15].GetOffset != -1)
+                                if (RegPktInfos[pktReg].GetOffset != -1)
                                 {
-                                    this.Regs[num15].Valuememcpy(Pkt.Data, (int) RegPktInfos[num15].GetOffset, (int) this.Regs[num15].Info.Size);
-                                    this.Regs[num15].ValueSet = true;
+                                    this.Regs[pktReg].Valuememcpy(Pkt.Data, (int) RegPktInfos[pktReg].GetOffset, (int) this.Regs[pktReg].Info.Size);
+                                    this.Regs[pktReg].ValueSet = true;
                                 }
-                                this.Regs[num15].GetRequest = false;
+                                this.Regs[pktReg].GetRequest = false;
                             }
                         }
                         break;
                 }
-                this.Pkts[num4].Send = false;
-                for (num15 = 0; num15 < this.NumRegs; num15++)
+                this.Pkts[pkt].Send = false;
+                for (pktReg = 0; pktReg < this.NumRegs; pktReg++)
                 {
-                    if (RegPktInfos[num15].GetPkt == num4)
+                    if (RegPktInfos[pktReg].GetPkt == pkt)
                     {
-                        this.Regs[num15].DoCallBacks();
+                        this.Regs[pktReg].DoCallBacks();
                     }
                 }
                 // This label is only used as a prefix for the error-code log lines below.
-                str = "WinPM: SB EC";
-                switch (num4)
+                action = "WinPM: SB EC";
+                switch (pkt)
                 {
                     case 0x42:
-                        str = "SB EC Setting RS-485 baud rate";
+                        action = "SB EC Setting RS-485 baud rate";
                         break;
 
                     case 9:
-                        str = "SB EC Setting address";
+                        action = "SB EC Setting address";
                         break;
 
                     case 3:
-                        str = "SB EC Setting device type";
+                        action = "SB EC Setting device type";
                         break;
 
                     case 4:
-                        str = "SB EC Setting catalog number";
+                        action = "SB EC Setting catalog number";
                         break;
 
                     case 14:
-                        str = "SB EC Setting physical configuration";
+                        action = "SB EC Setting physical configuration";
                         break;
 
                     case 15:
-                        str = "SB EC Setting demand configuration";
+                        action = "SB EC Setting demand configuration";
                         break;
 
                     case 0x10:
-                        str = "SB EC Setting clock";
+                        action = "SB EC Setting clock";
                         break;
 
                     case 0x11:
-                        str = "SB EC Setting password";
+                        action = "SB EC Setting password";
                         break;
 
                     case 0x12:
-                        str = "SB EC Setting RS-232 baud rate";
+                        action = "SB EC Setting RS-232 baud rate";
                         break;
 
                     case 10:
-                        str = "SB EC Setting LSI setpoints";
+                        action = "SB EC Setting LSI setpoints";
                         break;
 
                     case 12:
-                        str = "SB EC Setting GF setpoint";
+                        action = "SB EC Setting GF setpoint";
                         break;
 
                     case 0x19:
-                        str = "SB EC Setting over cur. alarm";
+                        action = "SB EC Setting over cur. alarm";
                         break;
 
                     case 0x1a:
-                        str = "SB EC Setting over gnd alarm";
+                        action = "SB EC Setting over gnd alarm";
                         break;
 
                     case 0x1b:
-                        str = "SB EC Setting amp dmd alarm";
+                        action = "SB EC Setting amp dmd alarm";
                         break;
 
                     case 0x1c:
-                        str = "SB EC Setting kW  alarm";
+                        action = "SB EC Setting kW  alarm";
                         break;
 
                     case 0x1d:
-                        str = "SB EC Setting kWD alarm";
+                        action = "SB EC Setting kWD alarm";
                         break;
 
                     case 30:
-                        str = "SB EC Setting kVA alarm";
+                        action = "SB EC Setting kVA alarm";
                         break;
 
                     case 0x1f:
-                        str = "SB EC Setting kVAR alarm";
+                        action = "SB EC Setting kVAR alarm";
                         break;
 
                     case 0x20:
-                        str = "SB EC Setting PF Ld alarm";
+                        action = "SB EC Setting PF Ld alarm";
                         break;
 
                     case 0x21:
-                        str = "SB EC Setting PF Lg alarm";
+                        action = "SB EC Setting PF Lg alarm";
                         break;
 
                     case 0x22:
-                        str = "SB EC Setting THD alarm";
+                        action = "SB EC Setting THD alarm";
                         break;
 
                     case 0x2d:
-                        str = "SB EC Setting neutral over cur. prot relay";
+                        action = "SB EC Setting neutral over cur. prot relay";
                         break;
 
                     case 0x2e:
-                        str = "SB EC Setting cur. unbal. prot relay";
+                        action = "SB EC Setting cur. unbal. prot relay";
                         break;
 
                     case 0x2f:
-                        str = "SB EC Setting under volt prot relay";
+                        action = "SB EC Setting under volt prot relay";
                         break;
 
                     case 0x30:
-                        str = "SB EC Setting volt unbal. prot relay";
+                        action = "SB EC Setting volt unbal. prot relay";
                         break;
 
                     case 0x31:
-                        str = "SB EC Setting over volt prot relay";
+                        action = "SB EC Setting over volt prot relay";
                         break;
 
                     case 50:
-                        str = "SB EC Setting over rev. power prot relay";
+                        action = "SB EC Setting over rev. power prot relay";
                         break;
 
                     case 0x33:
-                        str = "SB EC Setting over freq. prot relay";
+                        action = "SB EC Setting over freq. prot relay";
                         break;
 
                     case 0x34:
-                        str = "SB EC Setting under freq. prot relay";
+                        action = "SB EC Setting under freq. prot relay";
                         break;
 
                     case 0x3d:
-                        str = "SB EC Clearing event log";
+                        action = "SB EC Clearing event log";
                         break;
 
                     case 0x3e:
-                        str = "SB EC Clearing min/max log";
+                        action = "SB EC Clearing min/max log";
                         break;
 
                     case 0x3f:
-                        str = "SB EC Clearing trip log";
+                        action = "SB EC Clearing trip log";
                         break;
 
                     case 0x40:
-                        str = "SB EC Clearing energy";
+                        action = "SB EC Clearing energy";
                         break;
 
                     case 0x41:
-                        str = "SB EC Clearing demand";
+                        action = "SB EC Clearing demand";
                         break;
 
                     case 0x5f:
-                        str = "SB EC Setting serial number";
+                        action = "SB EC Setting serial number";
                         break;
 
                     case 0x62:
-                        str = "SB EC Clearing maint. counters";
+                        action = "SB EC Clearing maint. counters";
                         break;
 
                     case 6:
-                        str = "SB EC Opening breaker";
+                        action = "SB EC Opening breaker";
                         break;
 
                     case 7:
-                        str = "SB EC Closing breaker";
+                        action = "SB EC Closing breaker";
                         break;
                 }
-                switch (num4)
+                switch (pkt)
                 {
                     case 3:
                     case 4:
@@ -1036,23 +1036,23 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     case 0x62:
                         // For set and clear replies, byte 1 is a status code. The codes 0, 0xad,
                         // 0xee and 0xff are logged, and any other value is treated as success.
-                        num3 = Pkt.Data[1];
-                        switch (num3)
+                        setStatus = Pkt.Data[1];
+                        switch (setStatus)
                         {
                             case 0:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Invalid data", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Invalid data", EventLogEntryType.Information);
                                 return;
 
                             case 0xad:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Local operator has priority", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Local operator has priority", EventLogEntryType.Information);
                                 return;
 
                             case 0xee:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": EEPROM write error", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": EEPROM write error", EventLogEntryType.Information);
                                 return;
 
                             case 0xff:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Not available in Standard model", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Not available in Standard model", EventLogEntryType.Information);
                                 return;
                         }
                         return;
@@ -1060,19 +1060,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     case 6:
                         // For breaker open and close replies, 0xee and 0xce mean different things
                         // depending on the command, so each has its own table.
-                        num = Pkt.Data[1];
-                        switch (num)
+                        openStatus = Pkt.Data[1];
+                        switch (openStatus)
                         {
                             case 0xad:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Local operator has priority", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Local operator has priority", EventLogEntryType.Information);
                                 return;
 
                             case 0xee:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Error occurred on open", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Error occurred on open", EventLogEntryType.Information);
                                 return;
 
                             case 0xff:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Remote operation disabled", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Remote operation disabled", EventLogEntryType.Information);
                                 return;
                         }
                         return;
@@ -1081,15 +1081,15 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         switch (Pkt.Data[1])
                         {
                             case 0xad:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Local operator has priority", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Local operator has priority", EventLogEntryType.Information);
                                 return;
 
                             case 0xce:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": No remote close capability", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": No remote close capability", EventLogEntryType.Information);
                                 return;
 
                             case 0xff:
-                                this.LogWriteEntry(LogLevel.ALWAYS, str + ": Remote operation disabled", EventLogEntryType.Information);
+                                this.LogWriteEntry(LogLevel.ALWAYS, action + ": Remote operation disabled", EventLogEntryType.Information);
                                 return;
                         }
                         break;
