@@ -142,13 +142,13 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				case 15:
 					// The mantissa comes from the first two bytes. hex[2] carries a 5-bit exponent
 					// in its low bits and three flag bits above them.
-					short num = Short(hex);
-					sbyte b = (sbyte)(hex[2] & 0x1F);
+					short mantissa15 = Short(hex);
+					sbyte exponent15 = (sbyte)(hex[2] & 0x1F);
 					// When bit 0x10 is set, subtracting 32 sign-extends the 5-bit exponent so it
 					// becomes negative.
 					if ((hex[2] & 0x10) != 0)
 					{
-						b = (sbyte)(b - 32);
+						exponent15 = (sbyte)(exponent15 - 32);
 					}
 					// When bit 0x40 is clear, the reading is returned as the marker 99999 instead
 					// of a value.
@@ -162,20 +162,20 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					{
 						// Offset is added before Scale multiplies. For example, mantissa 25,
 						// exponent 2, offset 0 and scale 1 give 2500.
-						return (float)((Math.Pow(10.0, b) * (double)num + (double)R.Offset) * (double)R.Scale);
+						return (float)((Math.Pow(10.0, exponent15) * (double)mantissa15 + (double)R.Offset) * (double)R.Scale);
 					}
 					if ((hex[2] & 0x80) != 0)
 					{
-						return (float)(((double)num * Math.Pow(2.0, b) + (double)R.Offset) * (double)R.Scale);
+						return (float)(((double)mantissa15 * Math.Pow(2.0, exponent15) + (double)R.Offset) * (double)R.Scale);
 					}
-					return (float)(((double)(ushort)num * Math.Pow(2.0, b) + (double)R.Offset) * (double)R.Scale);
+					return (float)(((double)(ushort)mantissa15 * Math.Pow(2.0, exponent15) + (double)R.Offset) * (double)R.Scale);
 
 				case 16:
-					short value = Short(hex);
-					sbyte b2 = (sbyte)(hex[2] & 0x1F);
+					short mantissa16 = Short(hex);
+					sbyte exponent16 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b2 = (sbyte)(b2 - 32);
+						exponent16 = (sbyte)(exponent16 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -183,20 +183,20 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					}
 					if ((hex[2] & 0x20) != 0)
 					{
-						return (float)((Math.Pow(10.0, b2) * (double)value + (double)R.Offset) * (double)R.Scale);
+						return (float)((Math.Pow(10.0, exponent16) * (double)mantissa16 + (double)R.Offset) * (double)R.Scale);
 					}
 					if ((hex[2] & 0x80) != 0)
 					{
-						return (float)(((double)value * Math.Pow(2.0, b2) + (double)R.Offset) * (double)R.Scale);
+						return (float)(((double)mantissa16 * Math.Pow(2.0, exponent16) + (double)R.Offset) * (double)R.Scale);
 					}
-					return (float)(((double)(ushort)value * Math.Pow(2.0, b2) + (double)R.Offset) * (double)R.Scale);
+					return (float)(((double)(ushort)mantissa16 * Math.Pow(2.0, exponent16) + (double)R.Offset) * (double)R.Scale);
 
 				case 17:
-					short value2 = Short(hex);
-					sbyte b3 = (sbyte)(hex[2] & 0x1F);
+					short mantissa17 = Short(hex);
+					sbyte exponent17 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b3 = (sbyte)(b3 - 32);
+						exponent17 = (sbyte)(exponent17 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -204,20 +204,20 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					}
 					if ((hex[2] & 0x20) != 0)
 					{
-						return (float)((Math.Pow(10.0, b3) * (double)value2 + (double)R.Offset) * (double)R.Scale);
+						return (float)((Math.Pow(10.0, exponent17) * (double)mantissa17 + (double)R.Offset) * (double)R.Scale);
 					}
 					if ((hex[2] & 0x80) != 0)
 					{
-						return (float)(((double)value2 * Math.Pow(2.0, b3) + (double)R.Offset) * (double)R.Scale);
+						return (float)(((double)mantissa17 * Math.Pow(2.0, exponent17) + (double)R.Offset) * (double)R.Scale);
 					}
-					return (float)(((double)(ushort)value2 * Math.Pow(2.0, b3) + (double)R.Offset) * (double)R.Scale);
+					return (float)(((double)(ushort)mantissa17 * Math.Pow(2.0, exponent17) + (double)R.Offset) * (double)R.Scale);
 
 				case 48:
-					short value3 = Short(hex);
-					sbyte b4 = (sbyte)(hex[2] & 0x1F);
+					short mantissa48 = Short(hex);
+					sbyte exponent48 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b4 = (sbyte)(b4 - 32);
+						exponent48 = (sbyte)(exponent48 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -227,20 +227,20 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					{
 						// This type has the same layout as type 15 but is divided by 1000. Type 49
 						// below is multiplied by 10 instead.
-						return (float)((Math.Pow(10.0, b4) * (double)value3 / 1000.0 + (double)R.Offset) * (double)R.Scale);
+						return (float)((Math.Pow(10.0, exponent48) * (double)mantissa48 / 1000.0 + (double)R.Offset) * (double)R.Scale);
 					}
 					if ((hex[2] & 0x80) != 0)
 					{
-						return (float)(((double)value3 * Math.Pow(2.0, b4) / 1000.0 + (double)R.Offset) * (double)R.Scale);
+						return (float)(((double)mantissa48 * Math.Pow(2.0, exponent48) / 1000.0 + (double)R.Offset) * (double)R.Scale);
 					}
-					return (float)(((double)(ushort)value3 * Math.Pow(2.0, b4) / 1000.0 + (double)R.Offset) * (double)R.Scale);
+					return (float)(((double)(ushort)mantissa48 * Math.Pow(2.0, exponent48) / 1000.0 + (double)R.Offset) * (double)R.Scale);
 
 				case 49:
-					short value4 = Short(hex);
-					sbyte b5 = (sbyte)(hex[2] & 0x1F);
+					short mantissa49 = Short(hex);
+					sbyte exponent49 = (sbyte)(hex[2] & 0x1F);
 					if ((hex[2] & 0x10) != 0)
 					{
-						b5 = (sbyte)(b5 - 32);
+						exponent49 = (sbyte)(exponent49 - 32);
 					}
 					if ((hex[2] & 0x40) == 0)
 					{
@@ -248,18 +248,18 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 					}
 					if ((hex[2] & 0x20) != 0)
 					{
-						return (float)((Math.Pow(10.0, b5) * (double)value4 * 10.0 + (double)R.Offset) * (double)R.Scale);
+						return (float)((Math.Pow(10.0, exponent49) * (double)mantissa49 * 10.0 + (double)R.Offset) * (double)R.Scale);
 					}
 					if ((hex[2] & 0x80) != 0)
 					{
-						return (float)(((double)value4 * Math.Pow(2.0, b5) * 10.0 + (double)R.Offset) * (double)R.Scale);
+						return (float)(((double)mantissa49 * Math.Pow(2.0, exponent49) * 10.0 + (double)R.Offset) * (double)R.Scale);
 					}
-					return (float)(((double)(ushort)value4 * Math.Pow(2.0, b5) * 10.0 + (double)R.Offset) * (double)R.Scale);
+					return (float)(((double)(ushort)mantissa49 * Math.Pow(2.0, exponent49) * 10.0 + (double)R.Offset) * (double)R.Scale);
 
 				case 18:
 					// The first three bytes are read little-endian as a 24-bit count.
-					uint num2 = (uint)(hex[0] + 256u * hex[1] + 65536u * hex[2]);
-					return (uint)(((float)num2 + R.Offset) * R.Scale);
+					uint count = (uint)(hex[0] + 256u * hex[1] + 65536u * hex[2]);
+					return (uint)(((float)count + R.Offset) * R.Scale);
 
 				case 19:
 					return (uint)(((float)UInt(hex) + R.Offset) * R.Scale);
