@@ -19,7 +19,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public static string DBRegAdd()
         {
-            int num = 0;
+            int reg = 0;
             try
             {
                 // A null connection means no database is available. The method then returns a
@@ -164,20 +164,20 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // indexes 0 to 26145. Each index writes two rows, one per device type, which
                     // is 52292 inserts in all. An exception part way through leaves the rows
                     // written so far in place.
-                    for (num = 0; num < 26146; num++)
+                    for (reg = 0; reg < 26146; reg++)
                     {
                         // AddWithValue appends a new parameter, so the previous register's
                         // parameters must be removed first. Both inserts below share this one set.
                         command.Parameters.Clear();
-                        command.Parameters.AddWithValue("@RegisterID", num);
+                        command.Parameters.AddWithValue("@RegisterID", reg);
                         // A null Name or DDEName is stored as an empty string, because a null
                         // value here would give the parameter no value.
-                        command.Parameters.AddWithValue("@Name", RegInfos[num].Name ?? string.Empty);
+                        command.Parameters.AddWithValue("@Name", RegInfos[reg].Name ?? string.Empty);
                         // The stored category is the mapped value from DevMgr.RegCat2AEMCat, not
                         // the raw Category. DBRegCheck applies the same mapping when it compares.
-                        command.Parameters.AddWithValue("@CategoryID", DevMgr.RegCat2AEMCat((int) RegInfos[num].Category));
-                        command.Parameters.AddWithValue("@DDEName", RegInfos[num].DDEName ?? string.Empty);
-                        command.Parameters.AddWithValue("@RegTypeID", (int) RegInfos[num].RegType);
+                        command.Parameters.AddWithValue("@CategoryID", DevMgr.RegCat2AEMCat((int) RegInfos[reg].Category));
+                        command.Parameters.AddWithValue("@DDEName", RegInfos[reg].DDEName ?? string.Empty);
+                        command.Parameters.AddWithValue("@RegTypeID", (int) RegInfos[reg].RegType);
                         // DataTypeID is the literal 8 for every register, and DBRegCheck rejects
                         // any row where it is not 8.
                         command.CommandText = "INSERT INTO SEA_DTRegisters (DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID) VALUES (17, @RegisterID, @Name, @CategoryID, @DDEName, 8, @RegTypeID);";
@@ -429,9 +429,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
             }
             catch (Exception exception)
             {
-                if (num > 0)
+                if (reg > 0)
                 {
-                    string name = RegInfos[num - 1].Name;
+                    string name = RegInfos[reg - 1].Name;
                 }
                 // Only failures from getting or opening the connection reach this catch.
                 // Everything after Open is handled by the inner catch.
@@ -476,19 +476,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // GetInt32 and GetString throw on a database NULL or a different column
                         // type. Such an exception is caught below, and its message is
                         // then returned.
-                        int num2 = reader.GetInt32(0);
-                        int num3 = reader.GetInt32(1);
-                        string str = reader.GetString(2);
-                        int num4 = reader.GetInt32(3);
-                        string str2 = reader.GetString(4);
-                        int num5 = reader.GetInt32(5);
-                        int num6 = reader.GetInt32(6);
+                        int dbDevType = reader.GetInt32(0);
+                        int dbRegId = reader.GetInt32(1);
+                        string dbName = reader.GetString(2);
+                        int dbCategory = reader.GetInt32(3);
+                        string dbDDEName = reader.GetString(4);
+                        int dbDataType = reader.GetInt32(5);
+                        int dbRegType = reader.GetInt32(6);
                         // DevTypeID may be 17 or 54 (0x11 and 0x36), but the query only selects
                         // 17, so rows for 54 are never checked. Every other column must equal what
                         // DBRegAdd wrote for index i: same RegisterID, RegType, Name, mapped
                         // category and DDEName, and DataTypeID 8. The first difference ends the
                         // check and reports that index.
-                        if (((num2 != 0x11) && (num2 != 0x36)) || (((num3 != i) || (num6 != (int) RegInfos[i].RegType)) || (((str != (RegInfos[i].Name ?? string.Empty)) || (num4 != DevMgr.RegCat2AEMCat((int) RegInfos[i].Category))) || ((str2 != (RegInfos[i].DDEName ?? string.Empty)) || (num5 != 8)))))
+                        if (((dbDevType != 0x11) && (dbDevType != 0x36)) || (((dbRegId != i) || (dbRegType != (int) RegInfos[i].RegType)) || (((dbName != (RegInfos[i].Name ?? string.Empty)) || (dbCategory != DevMgr.RegCat2AEMCat((int) RegInfos[i].Category))) || ((dbDDEName != (RegInfos[i].DDEName ?? string.Empty)) || (dbDataType != 8)))))
                         {
                             connection.Close();
                             return "Register mismatch at RegID = " + i.ToString();
