@@ -858,7 +858,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					Buf = String.Format ("{0}", (float) V);
 					break;
 				case RegTypes.DOUBLE:
-					Buf = String.Format ("{0}", (double) V);
+					Buf = String.Format ("{0}", V);
 					break;
 				case RegTypes.BF:
 					Buf = "";

@@ -390,7 +390,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			{
                 case (UInt16)DataTypes.Double:
                     // The "F1" format shows the value with one decimal place.
-                    Buf = String.Format("{0:F1}", (double)V);
+                    Buf = String.Format("{0:F1}", V);
 					return;
 
 				default:

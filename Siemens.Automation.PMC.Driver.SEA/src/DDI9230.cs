@@ -244,7 +244,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     SqlDataReader dr=DALRegs.GetNameableRegisterList(objClientSecPerms, DevID);
                     try {
                     while (dr.Read()) {
-                        int mRegID=(int)dr.GetInt32(0);
+                        int mRegID=dr.GetInt32(0);
                         // This flag is set on the shared RegisterInfo, so it affects every
                         // instance of this type, not just this device.
                         RegInfos[mRegID].Nameable=true;

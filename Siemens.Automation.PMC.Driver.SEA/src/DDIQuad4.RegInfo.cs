@@ -43,7 +43,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 					while (rdr.Read())
 					{
-						int reg = (int)rdr.GetInt32(0);
+						int reg = rdr.GetInt32(0);
 						// Marks the shared default entry rather than this device's register, so it
 						// must run before the InitReg loop copies the defaults into Regs.
 						RegInfos[reg].Nameable = true;
@@ -73,7 +73,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						int reg;
 						string name;
 						float scale, offset;
-						reg = (int)rdr.GetInt32(0);
+						reg = rdr.GetInt32(0);
 						name = rdr.GetString(1);
 						scale = (float)rdr.GetFloat(2);
 						offset = (float)rdr.GetFloat(3);

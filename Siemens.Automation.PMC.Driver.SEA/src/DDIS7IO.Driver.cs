@@ -694,24 +694,24 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     {
                                         // OR in the bit; the other bits in the byte come from the
                                         // device reply above.
-                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] | ((byte) (((int) 1) << ((m - 0x1b4) % 8))));
+                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] | ((byte) (1 << ((m - 0x1b4) % 8))));
                                     }
                                     else
                                     {
                                         // 0xff minus the bit gives a mask with only that bit
                                         // clear. For bit 2 that is 0xfb.
-                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] & ((byte) (0xff - (((int) 1) << ((m - 0x1b4) % 8)))));
+                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] & ((byte) (0xff - (1 << ((m - 0x1b4) % 8)))));
                                     }
                                 }
                                 else if ((m >= 0x1be) && (m <= 0x1f3))
                                 {
                                     if (this.Regs[m].OutValue[0] != 0)
                                     {
-                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] | ((byte) (((int) 1) << ((m - 190) % 8))));
+                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] | ((byte) (1 << ((m - 190) % 8))));
                                     }
                                     else
                                     {
-                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] & ((byte) (0xff - (((int) 1) << ((m - 190) % 8)))));
+                                        data.Data[(int) RegPktInfos[m].SetOffset] = (byte) (data.Data[(int) RegPktInfos[m].SetOffset] & ((byte) (0xff - (1 << ((m - 190) % 8)))));
                                     }
                                 }
                                 else
@@ -760,7 +760,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 this.Regs[n].Valuememcpy(Pkt.Data, (int) (RegPktInfos[n].GetOffset + ((record - 1) * 14)), 1);
                                 // Each bit register in 0x6f..0xae picks its own bit of the copied
                                 // byte; bit = (n − 0x6f) % 8.
-                                if ((this.Regs[n].Value[0] & (((int) 1) << ((n - 0x6f) % 8))) != 0)
+                                if ((this.Regs[n].Value[0] & (1 << ((n - 0x6f) % 8))) != 0)
                                 {
                                     this.Regs[n].Value[0] = 1;
                                 }
@@ -820,7 +820,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // tests bit 3.
                         for (int reg = 30; reg <= 0x27; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 30) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 30) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -831,7 +831,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 40; reg <= 0x5d; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 40) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 40) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -849,7 +849,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // compared with the 0/1 value saved before the copy.
                             if (reg <= 0x76)
                             {
-                                if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x6f) % 8))) != 0)
+                                if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x6f) % 8))) != 0)
                                 {
                                     // A timestamp is also written when the register was never set,
                                     // so the first reading always gets a time.
@@ -865,7 +865,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             }
                             // The collapse to 0/1 has to follow the timestamp test, which reads
                             // the raw byte.
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x6f) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x6f) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -876,7 +876,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 0xb0; reg <= 0xef; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0xb0) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0xb0) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -887,7 +887,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 0xf1; reg <= 0x130; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0xf1) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0xf1) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -898,7 +898,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 0x132; reg <= 0x171; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x132) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x132) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -909,7 +909,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 0x173; reg <= 0x1b2; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x173) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x173) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -930,7 +930,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         for (int reg = 0x1b4; reg <= 0x1bd; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x1b4) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x1b4) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }
@@ -941,7 +941,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                         for (int reg = 0x1be; reg <= 0x1f3; reg++)
                         {
-                            if ((this.Regs[reg].Value[0] & (((int) 1) << ((reg - 0x1be) % 8))) != 0)
+                            if ((this.Regs[reg].Value[0] & (1 << ((reg - 0x1be) % 8))) != 0)
                             {
                                 this.Regs[reg].Value[0] = 1;
                             }

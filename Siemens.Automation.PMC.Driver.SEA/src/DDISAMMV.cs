@@ -503,7 +503,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                     while (objSqlDataReader.Read())
                     {
-                        int RegisterID = (int)objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
+                        int RegisterID = objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
                         RegInfos[RegisterID].Nameable = true;
                     }
                     }
@@ -527,7 +527,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					{
 					while (objSqlDataReader.Read())
 					{
-						int RegisterID = (int)objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
+						int RegisterID = objSqlDataReader.GetInt32((int)DDI.CustomField.CustReg_RegisterID);
 						string Name = objSqlDataReader.GetString((int)DDI.CustomField.CustReg_Name);
                         float Scale = objSqlDataReader.GetFloat((int)DDI.CustomField.CustReg_Scale);
                         float Offset = objSqlDataReader.GetFloat((int)DDI.CustomField.CustReg_Offset);
