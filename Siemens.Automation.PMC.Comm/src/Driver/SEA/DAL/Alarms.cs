@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].Value = DBNull.Value;
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1000;
-				rgParams[3].Value = (bool) true;
+				rgParams[3].Value = true;
 
 				m_DAO.RunSP("sp_Change_Alarmstatus",rgParams);
 			}
@@ -169,7 +169,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].Value = i_nDevID;
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1001;
-				rgParams[3].Value = (bool) true;
+				rgParams[3].Value = true;
 
 				m_DAO.RunSP("sp_Change_Alarmstatus",rgParams);
 			}
@@ -209,7 +209,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].SourceColumn = "AlarmID";
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1002;
-				rgParams[3].Value = (bool) true;
+				rgParams[3].Value = true;
 				m_DAO.RunSP(ds, "sp_Change_Alarmstatus", rgParams,3,null);
 			}
 			catch(Exception ex)
@@ -232,7 +232,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].Value = DBNull.Value;
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1000;
-				rgParams[3].Value = (bool) false;
+				rgParams[3].Value = false;
 
 				m_DAO.RunSP("sp_Change_Alarmstatus",rgParams);
 			}
@@ -256,7 +256,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].Value = i_nDevID;
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1001;
-				rgParams[3].Value = (bool) false;
+				rgParams[3].Value = false;
 
 				m_DAO.RunSP("sp_Change_Alarmstatus",rgParams);
 			}
@@ -296,7 +296,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.DAL
 				rgParams[0].SourceColumn = "AlarmID";
 				rgParams[1].Value = (int) i_nStatus;
 				rgParams[2].Value = 1002;
-				rgParams[3].Value = (bool) false;
+				rgParams[3].Value = false;
 				m_DAO.RunSP(ds, "sp_Change_Alarmstatus", rgParams,3,null);
 			}
 			catch(Exception ex)
