@@ -61,8 +61,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					{
 						int regID = drCust.GetInt32(0);					
 						string name = drCust.GetString(1);
-						float scale = (float)drCust.GetFloat(2);
-						float offset = (float)drCust.GetFloat(3);
+						float scale = drCust.GetFloat(2);
+						float offset = drCust.GetFloat(3);
 
 						// The shared static entry is copied so a custom name changes only this
 						// device's register.

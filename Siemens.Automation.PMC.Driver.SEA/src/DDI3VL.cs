@@ -167,8 +167,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						// This is really a set custom naming through the database...
 						int R0 = DR0.GetInt32(0);
 						string R1 = DR0.GetString(1);
-						float R2 = (float)DR0.GetFloat(2);
-						float R3 = (float)DR0.GetFloat(3);
+						float R2 = DR0.GetFloat(2);
+						float R3 = DR0.GetFloat(3);
 
 						// Copies the shared RegisterInfo so that renaming one device does not
 						// rename the register on every other 3VL instance.

@@ -280,8 +280,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                         int iRegID = oRdr.GetInt32(0);
                         string strName = oRdr.GetString(1);
-                        float Scale = (float)oRdr.GetFloat(2);
-                        float Offset = (float)oRdr.GetFloat(3);
+                        float Scale = oRdr.GetFloat(2);
+                        float Offset = oRdr.GetFloat(3);
 
                         // Builds a per-device RegisterInfo from the static one. The custom Name is
                         // set on the new object and leaves the RegInfos entry unchanged for other

@@ -225,8 +225,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			        {
 				        int RegID  = rdr.GetInt32(0);
 				        string Name = rdr.GetString(1);
-				        float  Scale = (float)rdr.GetFloat(2);
-				        float  Offset = (float)rdr.GetFloat(3);											
+				        float  Scale = rdr.GetFloat(2);
+				        float  Offset = rdr.GetFloat(3);											
 
 				        // A copy is made so the custom name applies only to this device's register
 				        // and leaves the shared static info unchanged.

@@ -421,7 +421,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                 // becomes 123.4567, shown as "123.4567".
                 case DataTypes.TWh_9230:
                     try {
-                        Tmp=(double)Convert.ToDouble(System.Text.Encoding.ASCII.GetString(R.Value, 0, 10))/100;
+                        Tmp=Convert.ToDouble(System.Text.Encoding.ASCII.GetString(R.Value, 0, 10))/100;
                     } catch {
                         Tmp=0;
                     }
@@ -661,7 +661,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     // The result is in hundred-thousandths. For example, "0001234567" gives
                     // 12.34567 before Scale and Offset. A non-numeric field throws here; it does
                     // not default to 0.
-                    double Tmp=(double)Convert.ToDouble(System.Text.Encoding.ASCII.GetString(R.Value, 0, 10))/100000;
+                    double Tmp=Convert.ToDouble(System.Text.Encoding.ASCII.GetString(R.Value, 0, 10))/100000;
                     return R.Scale*(R.Offset+Tmp);
                 case DataTypes.TShort_9230:
                     return (double)R.Scale * ((Int16)(R.Value[0] * 256 + R.Value[1]) + R.Offset);

@@ -492,8 +492,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					{
 						int RId = reader2.GetInt32(0);
 						string strName = reader2.GetString(1);
-						float CScale = (float)reader2.GetFloat(2);
-						float COffset = (float)reader2.GetFloat(3);
+						float CScale = reader2.GetFloat(2);
+						float COffset = reader2.GetFloat(3);
 
 						// Copies the static info before renaming, so that other devices of this
 						// type keep the default name.

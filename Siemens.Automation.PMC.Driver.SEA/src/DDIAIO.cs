@@ -336,9 +336,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     while (R.Read())
                     {
                         int RegID=R.GetInt32(0);
-                        string Name=(string) R.GetString(1);
-                        float Scale=(float) R.GetFloat(2);
-                        float Offset=(float) R.GetFloat(3);
+                        string Name=R.GetString(1);
+                        float Scale=R.GetFloat(2);
+                        float Offset=R.GetFloat(3);
                         
                         // The info is copied before renaming, so the custom name applies only to
                         // this device and not to the shared static entry.
@@ -1050,9 +1050,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         {
                             int DTID=SqlR.GetInt32(0);
                             int RID=SqlR.GetInt32(1);
-                            string Name=(string) SqlR.GetString(2);
+                            string Name=SqlR.GetString(2);
                             int CatID=SqlR.GetInt32(3);
-                            string DDEName=(string) SqlR.GetString(4);
+                            string DDEName=SqlR.GetString(4);
                             int DataTypeID=SqlR.GetInt32(5);
                             int RegTypeID=SqlR.GetInt32(6);
 

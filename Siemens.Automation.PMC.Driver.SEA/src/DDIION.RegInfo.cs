@@ -48,8 +48,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					{
 						int iRADDR = reader.GetInt32(0);
 						String strRNAME = reader.GetString(1);
-						float fRSCALE = (float)reader.GetFloat(2);
-						float fROFFSET = (float)reader.GetFloat(3);
+						float fRSCALE = reader.GetFloat(2);
+						float fROFFSET = reader.GetFloat(3);
 
 						// Copies the shared register description so renaming one device's register
 						// leaves the original entry intact.

@@ -75,8 +75,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						float scale, offset;
 						reg = rdr.GetInt32(0);
 						name = rdr.GetString(1);
-						scale = (float)rdr.GetFloat(2);
-						offset = (float)rdr.GetFloat(3);
+						scale = rdr.GetFloat(2);
+						offset = rdr.GetFloat(3);
 
 						// Copy the shared default entry so the custom name reaches only this
 						// device's register and leaves RegInfos unchanged.

@@ -111,8 +111,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                         int regID = customRegReader.GetInt32(0);
                         string name = customRegReader.GetString(1);
-                        float customScaling = (float)customRegReader.GetFloat(2);
-                        float customOffset = (float)customRegReader.GetFloat(3);
+                        float customScaling = customRegReader.GetFloat(2);
+                        float customOffset = customRegReader.GetFloat(3);
                         // A copy of the shared RegInfos entry is renamed, so the static list used
                         // by other instances keeps its default name.
                         RegisterInfo reg = new RegisterInfo(RegInfos[regID]);

@@ -724,8 +724,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     {
                         int iRegID = objSqlDataReader.GetInt32(0);
                         string strName = objSqlDataReader.GetString(1);
-                        float fltScale = (float)objSqlDataReader.GetFloat(2);
-                        float fltOffset = (float)objSqlDataReader.GetFloat(3);
+                        float fltScale = objSqlDataReader.GetFloat(2);
+                        float fltOffset = objSqlDataReader.GetFloat(3);
                         // A copy is renamed so that other devices sharing RegInfos keep the
                         // default name. Register IDs from the database are used as indexes without
                         // a range check, and an out-of-range ID throws into the catch below.

@@ -539,8 +539,8 @@ namespace Siemens.Automation.PMC.Driver.SEA {
                     while (sqlreader.Read()) {
                         int RegID = sqlreader.GetInt32(0);
                         String RegName = sqlreader.GetString(1);
-                        float RegScale = (float)sqlreader.GetFloat(2);
-                        float RegOffset = (float)sqlreader.GetFloat(3);
+                        float RegScale = sqlreader.GetFloat(2);
+                        float RegOffset = sqlreader.GetFloat(3);
 
                         // Renaming works on a copy, so the shared description keeps the default
                         // name for other devices.
