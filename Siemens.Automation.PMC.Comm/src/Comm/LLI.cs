@@ -551,7 +551,7 @@ namespace Siemens.Automation.PMC.Comm
 					// stays "SysX".
 					SqlDataReader reader = cSql.ExecuteReader();
 					reader.Read();
-					strCurrentProject = (string)reader.GetString(0);
+					strCurrentProject = reader.GetString(0);
 				}
 				catch(System.Exception e)
 				{
