@@ -385,8 +385,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					nScale	= R.ushortValue(2);
 					// The second register is a power-of-ten exponent. For example, value 12 with
 					// scale 3 gives 12000.
-					float fRtnCurTent = (float)(nValue * System.Math.Pow(10, (double)nScale));
-					return fRtnCurTent;
+					return (float)(nValue * System.Math.Pow(10, (double)nScale));
 				}
 
 				case 5370:
