@@ -562,7 +562,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			P.Len = 4;
 
 			// The device type 402 matches DEV_TYPE in DBRegAdd.
-			P.DeviceType = (DeviceTypes)402;
+			P.DeviceType = DeviceTypes.SEA9250;
 
 			return P;
 		}

@@ -1233,7 +1233,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		// Name is passed as argument Nam, up to 31 characters, to be displayed.
 		// 
         public DDIShark(Port Por, int A, string N, int DevID, bool UseDB)
-            : base(Por, A, N, (DeviceTypes)404, DevID, UseDB)
+            : base(Por, A, N, DeviceTypes.SHARK100, DevID, UseDB)
         {
             // The order matters. Regs must exist before InitRegInfo fills it, and InitMBRegInfo
             // must run before AEMSetup's requests can be polled.
@@ -1665,7 +1665,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             MBPkt.Addr = Address;
             MBPkt.MsgT = (byte)(TModbusFunctions.eReadHoldingRegisters);
             MBPkt.Len = 4;
-            MBPkt.DeviceType = (DeviceTypes)404;
+            MBPkt.DeviceType = DeviceTypes.SHARK100;
             return MBPkt;
         }
 
