@@ -195,7 +195,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		{
 			try
 			{
-				int DevTypeID = 12;
+				int DevTypeID = (int)Comm.DeviceTypes.T9XX;
 
 				SqlConnection cn = GetAEM_DB_Static();
 				if (cn == null)
@@ -280,7 +280,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		{
 			try
 			{
-				int DevTypeID = 12;
+				int DevTypeID = (int)Comm.DeviceTypes.T9XX;
 
 				SqlConnection cn = GetAEM_DB_Static();
 				if (cn == null)

@@ -92,7 +92,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				SqlConnection dbconn = GetAEM_DB_Static();
 				if (dbconn == null) return "Error opening database";
 				// Only rows for this device type ID are read and compared.
-				int devType = 402;
+				int devType = (int)Comm.DeviceTypes.SEA9250;
 				// Must run before the loop, because RegInfos is indexed for every register up to
 				// NumRegs.
 				InitStaticRegInfo();

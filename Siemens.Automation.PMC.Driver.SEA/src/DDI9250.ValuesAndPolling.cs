@@ -966,7 +966,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if(Conn == null)
 					return "Error opening database";
 
-				int DEV_TYPE = 402;
+				int DEV_TYPE = (int)DeviceTypes.SEA9250;
 
 				// RegInfos must be filled before the register rows are built from it.
 				InitStaticRegInfo();

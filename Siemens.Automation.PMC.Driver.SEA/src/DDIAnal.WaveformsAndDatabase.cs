@@ -824,7 +824,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if(Link==null)
 					return "Error opening database";
 				//***
-				int DevTypeNum = 800;
+				int DevTypeNum = (int)Siemens.Automation.PMC.Comm.DeviceTypes.AnalyzerPort;
 					InitStaticRegInfo();
 					Link.Open();
 					try
@@ -982,7 +982,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if(Link==null)
 					return "Error opening database";
 				//***
-				int DevTypeNum = 800;
+				int DevTypeNum = (int)Siemens.Automation.PMC.Comm.DeviceTypes.AnalyzerPort;
 					InitStaticRegInfo();
 					Link.Open();
 					try

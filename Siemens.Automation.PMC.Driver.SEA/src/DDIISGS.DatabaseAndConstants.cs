@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 				// This device type ID must match the one used in DBRegCheck, or the check will
 				// read another device's rows.
-				const int devtypeid = 11;
+				const int devtypeid = (int)Comm.DeviceTypes.ISGS;
 
 				// RegInfos must be filled before the insert loop indexes into it.
 				InitStaticRegInfo();
@@ -290,7 +290,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					return "Error opening database";
 				}
 
-				const int devtypeid = 11;
+				const int devtypeid = (int)Comm.DeviceTypes.ISGS;
 
 				InitStaticRegInfo();
 

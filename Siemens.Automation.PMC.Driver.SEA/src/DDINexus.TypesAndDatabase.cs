@@ -171,7 +171,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
                 // This value must equal the DevTypeID in the SEA_DeviceTypes insert and in the
                 // SEA_DevConnections rows, since it is the key used for the register rows.
-                int DevTypeID = 405;
+                int DevTypeID = (int)Comm.DeviceTypes.NEXUS125X;
                 // RegInfos is filled here before any database work, because the insert loop reads
                 // from it.
                 InitStaticRegInfo();
@@ -407,7 +407,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     return ("Error opening database");
                 }
-                int DevTypeID = 405;
+                int DevTypeID = (int)Comm.DeviceTypes.NEXUS125X;
                 InitStaticRegInfo();
                 myConnection.Open();
                 SqlCommand myCommand;

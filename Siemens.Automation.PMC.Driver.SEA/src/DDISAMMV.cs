@@ -2186,7 +2186,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
                 // 13 is the device type key used for every row this method writes and for the
                 // DELETE below. It must match the value in DBRegCheck.
-                int DevTypeID = 13;  //The Device ID for this type
+                int DevTypeID = (int)Comm.DeviceTypes.DevModel_SAMMS_MV;  //The Device ID for this type
                 // RegInfos must be filled because this static method can run with no device
                 // instance.
                 InitStaticRegInfo();
@@ -2333,7 +2333,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     return "Error opening database";
                 }
-                int DevTypeID = 13;  //The Device ID for this type
+                int DevTypeID = (int)Comm.DeviceTypes.DevModel_SAMMS_MV;  //The Device ID for this type
 
                 InitStaticRegInfo();
 

@@ -243,7 +243,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		public static string DBRegAdd()
 		{
 			try {
-				const int DevType = 16;
+				const int DevType = (int)Comm.DeviceTypes.SEASBEC;
 				int i;
 				SqlConnection DBConn = DDI.GetAEM_DB_Static();
 				if (DBConn == null) {return "Error opening database";}
@@ -358,7 +358,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		public static string DBRegCheck()
 		{
 			try {
-				const int DevType = 16;
+				const int DevType = (int)Comm.DeviceTypes.SEASBEC;
 				int i;
 				SqlConnection DBConn = DDI.GetAEM_DB_Static();
 				if (DBConn == null) {return "Error opening database";}

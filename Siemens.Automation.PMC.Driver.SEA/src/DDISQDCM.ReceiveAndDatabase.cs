@@ -516,7 +516,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				}
 				else
 				{
-					int DevTypeID = 600;
+					int DevTypeID = (int)DeviceTypes.SQDCM;
 					DDISQDCM.InitStaticRegInfo();
 					SqlCon.Open();
 					try
@@ -664,7 +664,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				}
 				else
 				{
-					int DevTypeID = 600;
+					int DevTypeID = (int)DeviceTypes.SQDCM;
 					DDISQDCM.InitStaticRegInfo();
 					SqlCon.Open();
 					try

@@ -751,7 +751,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 // Device type key shared by the catalogue rows, the device connections and
                 // DBRegCheck.
-                int DevTypeID = 401;
+                int DevTypeID = (int)DeviceTypes.Simpro;
 
                 InitStaticRegInfo();
 
@@ -896,7 +896,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     return "Error opening database";
                 }
 
-                int DevTypeID = 401;
+                int DevTypeID = (int)DeviceTypes.Simpro;
 
                 InitStaticRegInfo();
 
