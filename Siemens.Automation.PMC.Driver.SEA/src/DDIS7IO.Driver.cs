@@ -136,19 +136,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
         {
             try
             {
-                SqlConnection aEM_DB_Static = GetAEM_DB_Static();
-                if (aEM_DB_Static == null)
+                SqlConnection connection = GetAEM_DB_Static();
+                if (connection == null)
                 {
                     return "Error opening database";
                 }
                 int devTypeId = (int) DeviceTypes.S7IO;
                 InitStaticRegInfo();
-                aEM_DB_Static.Open();
+                connection.Open();
                 try
                 {
                     int reg;
                     SqlCommand command = new SqlCommand();
-                    command.Connection = aEM_DB_Static;
+                    command.Connection = connection;
                     try
                     {
                         command.CommandText = "INSERT INTO SEA_EProtocols (ID, Label) VALUES (1, 'SEAbus');";
@@ -243,12 +243,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         command.Parameters.AddWithValue("@DDEName", RegInfos[reg].DDEName ?? string.Empty);
                         command.ExecuteNonQuery();
                     }
-                    aEM_DB_Static.Close();
+                    connection.Close();
                     return (0x29a.ToString() + " registers OK");
                 }
                 catch (Exception exception)
                 {
-                    aEM_DB_Static.Close();
+                    connection.Close();
                     return exception.Message;
                 }
             }
@@ -267,25 +267,25 @@ namespace Siemens.Automation.PMC.Driver.SEA
             try
             {
                 int reg;
-                SqlConnection aEM_DB_Static = GetAEM_DB_Static();
-                if (aEM_DB_Static == null)
+                SqlConnection connection = GetAEM_DB_Static();
+                if (connection == null)
                 {
                     return "Error opening database";
                 }
                 int devTypeId = (int) DeviceTypes.S7IO;
                 InitStaticRegInfo();
-                aEM_DB_Static.Open();
+                connection.Open();
                 try
                 {
                     SqlCommand command = new SqlCommand();
-                    command.Connection = aEM_DB_Static;
+                    command.Connection = connection;
                     command.CommandText = "SELECT DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID FROM SEA_DTRegisters WHERE DevTypeID = " + devTypeId.ToString() + " ORDER BY RegisterID";
                     SqlDataReader reader = command.ExecuteReader();
                     for (reg = 0; reg < 0x29a; reg++)
                     {
                         if (!reader.Read())
                         {
-                            aEM_DB_Static.Close();
+                            connection.Close();
                             return ("Ran out of database registry entries at RegID = " + reg.ToString());
                         }
                         int dbDevType = reader.GetInt32(0);
@@ -297,17 +297,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         int dbRegType = reader.GetInt32(6);
                         if (((((dbDevType != devTypeId) || (dbRegId != reg)) || ((dbRegType != (int) RegInfos[reg].RegType) || (dbName != RegInfos[reg].Name))) || (((dbCategory != DevMgr.RegCat2AEMCat((int) RegInfos[reg].Category)) || (dbDDEName != RegInfos[reg].DDEName)) || (dbDataType != 8))))
                         {
-                            aEM_DB_Static.Close();
+                            connection.Close();
                             return ("Register mismatch at RegID = " + reg.ToString());
                         }
                     }
                 }
                 catch (Exception exception2)
                 {
-                    aEM_DB_Static.Close();
+                    connection.Close();
                     return exception2.Message;
                 }
-                aEM_DB_Static.Close();
+                connection.Close();
                 return (0x29a.ToString() + " registers OK");
             }
             catch (Exception exception)
