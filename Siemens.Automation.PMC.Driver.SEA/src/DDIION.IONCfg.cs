@@ -349,17 +349,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             class1 = rdr.GetInt32(7);
                             class2 = rdr.GetInt32(8);
                             class3 = rdr.GetInt32(9);
-                            // Columns 10 to 16 are read through the IONTYPE_ constants, so this
-                            // mapping only holds while IONTYPE_Numeric through IONTYPE_NumOrBool
-                            // equal 10 through 16 in that order; changing those constants shifts
-                            // which class column lands in which variable.
-                            class4 = rdr.GetInt32(IONTYPE_Numeric);
-                            class5 = rdr.GetInt32(IONTYPE_Pulse);
-                            class6 = rdr.GetInt32(IONTYPE_Schema);
-                            class7 = rdr.GetInt32(IONTYPE_String);
-                            class8 = rdr.GetInt32(IONTYPE_Any);
-                            class9 = rdr.GetInt32(IONTYPE_AnyButPulse);
-                            class10 = rdr.GetInt32(IONTYPE_NumOrBool);
+                            class4 = rdr.GetInt32(10);
+                            class5 = rdr.GetInt32(11);
+                            class6 = rdr.GetInt32(12);
+                            class7 = rdr.GetInt32(13);
+                            class8 = rdr.GetInt32(14);
+                            class9 = rdr.GetInt32(15);
+                            class10 = rdr.GetInt32(16);
                             // Rows for a module handle not present in HModule are dropped without
                             // any error.
                             for (j = 0; j < HModule.Length; j++)
@@ -372,12 +368,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     HIRegMin[j][t] = min_cnt;
                                     HIRegMax[j][t] = max_cnt;
                                     HIRegEFlag[j][t] = eflag;
-                                    // The class list length starts at IONTYPE_Numeric and drops by
+                                    // The class list length starts at 10 and drops by
                                     // one for each trailing zero class, scanning down from class10
-                                    // and stopping at the first non-zero one. With IONTYPE_Numeric
-                                    // as 10, classes 5,7,0,...,0 give a length of 2; class1 is
+                                    // and stopping at the first non-zero one. For example,
+                                    // classes 5,7,0,...,0 give a length of 2; class1 is
                                     // always kept, so the length never falls below 1.
-                                    int count1 = IONTYPE_Numeric;
+                                    int count1 = 10;
                                     if (class10 == 0)
                                     {
                                         count1--;
@@ -582,12 +578,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             onlabel1 = rdr.GetString(7);
                             offname1 = rdr.GetString(8);
                             offlabel1 = rdr.GetString(9);
-                            // Min, max and enum count come from columns 10, 11 and 12 through the
-                            // IONTYPE_ constants, so these reads depend on those constants keeping
-                            // the values used for the input class columns.
-                            min = rdr.GetDouble(IONTYPE_Numeric);
-                            max = rdr.GetDouble(IONTYPE_Pulse);
-                            enumCnt = rdr.GetInt32(IONTYPE_Schema);
+                            min = rdr.GetDouble(10);
+                            max = rdr.GetDouble(11);
+                            enumCnt = rdr.GetInt32(12);
                             for (j = 0; j < gathered_modules; j++)
                                 if (HModule[j] == module_num)
                                 {

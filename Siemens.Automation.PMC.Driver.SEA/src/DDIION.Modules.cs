@@ -464,7 +464,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				MgrsSoFar = IONInfo.MgrCnt;
 				ModsSoFar = IONInfo.ModCnt;
 				RegsSoFar = RegsTotal;
-				return MAX_MGRS;
+				return 100;
 			}
 
 			int Progress = 0;
@@ -548,12 +548,12 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 				}
 				if (IONInfo.ModCnt > 0)
 				{
-					Progress = 2 + (IONTYPE_AnyButPulse*LastMod) / IONInfo.ModCnt;	// 15
+					Progress = 2 + (15*LastMod) / IONInfo.ModCnt;	// 15
 					if (LastMod+1 == IONInfo.ModCnt)
 					{
 						// Only the last module reaches the register stage. For example, 50 of 200
 						// registers gives 17 + 83*50/200 = 37.
-						Progress = IONTYPE_Profile + (83*tregsso)/RegsTotal; // 17 + 83
+						Progress = 17 + (83*tregsso)/RegsTotal; // 17 + 83
 					}
 				}
 			}
@@ -562,7 +562,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
 			if ((IONInfo.MgrCnt == MgrsSoFar) && (IONInfo.ModCnt == ModsSoFar) &&
 				(RegsTotal == RegsSoFar))
 			{
-				return MAX_MGRS;
+				return 100;
 			}
 
 			if (Progress >= 99)

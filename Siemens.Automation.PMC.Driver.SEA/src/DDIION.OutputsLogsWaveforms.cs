@@ -1055,7 +1055,7 @@ public partial class DDIION : DDI
 		else
 		{
 			// Used as a placeholder count until register 25998 has been read.
-			return (int) IONTYPE_Numeric;
+			return (int) 10;
 		}
 	}
 
@@ -1157,8 +1157,8 @@ public partial class DDIION : DDI
 			// allocate array to return
 			thisData = new double[cnt];
 
-			scalingOffset = Regs[25997 + ionPhase*7].floatValueSwap(IONTYPE_NumOrBool);
-			scalingMultiplier = Regs[25997 + ionPhase*7].floatValueSwap(MaxTimers);
+			scalingOffset = Regs[25997 + ionPhase*7].floatValueSwap(16);
+			scalingMultiplier = Regs[25997 + ionPhase*7].floatValueSwap(20);
 			// When the first byte of register 2765 is 'D', the buffer is left unscaled.
 			if (Regs[2765].Value[0] == (byte)'D')
 				scalingMultiplier = 1f;
@@ -1200,12 +1200,12 @@ public partial class DDIION : DDI
 			i = LastPhaseRead;
 			// The seconds field counts 2-second units, and its low bit is carried as the high bit
 			// of the fraction word. Example: 100 with the bit set gives 201 seconds.
-			oldestseconds = Regs[25997 + i*7].uintValue(IONTYPE_Schema) * 2;
+			oldestseconds = Regs[25997 + i*7].uintValue(12) * 2;
 			// High bit indicates odd number of seconds, hence + 1
-			if ( (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) & 0x80000000) != 0)
+			if ( (Regs[25997 + i*7].uintValue(16) & 0x80000000) != 0)
 				oldestseconds++;
 
-			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) %
+			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(16) %
 									2147483647 / 2147.483648);
 
 			oldest = UIntToDateTime(oldestseconds);
@@ -1221,7 +1221,7 @@ public partial class DDIION : DDI
 			LogMsg("DDIION: WaveStartTime exception\r\n" +
 				"LastPhaseRead = " + LastPhaseRead +
 				"\r\n" +
-				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(IONTYPE_Schema) +
+				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(12) +
 				"\r\n" +
 				"Exception: " + e.Message + " - " +
 				e.StackTrace, LogType.Waveforms);
@@ -1245,12 +1245,12 @@ public partial class DDIION : DDI
 		try
 		{
 			i = LastPhaseRead;
-			oldestseconds = Regs[25997 + i*7].uintValue(IONTYPE_Schema) * 2;
+			oldestseconds = Regs[25997 + i*7].uintValue(12) * 2;
 			// High bit indicates odd number of seconds, hence + 1
-			if ( (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) & 0x80000000) != 0)
+			if ( (Regs[25997 + i*7].uintValue(16) & 0x80000000) != 0)
 				oldestseconds++;
 
-			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) %
+			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(16) %
 				2147483647 / 2147.483648);
 
 			// Get a look at the sample rate and count
@@ -1270,7 +1270,7 @@ public partial class DDIION : DDI
 			LogMsg("DDIION: WaveEndTime exception\r\n" +
 				"LastPhaseRead = " + LastPhaseRead +
 				"\r\n" +
-				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(IONTYPE_Schema) +
+				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(12) +
 				"\r\n" +
 				"Exception: " + e.Message + " - " +
 				e.StackTrace, LogType.Waveforms);
@@ -1290,12 +1290,12 @@ public partial class DDIION : DDI
 		try
 		{
 			i = LastPhaseRead;
-			oldestseconds = Regs[25997 + i*7].uintValue(IONTYPE_Schema) * 2;
+			oldestseconds = Regs[25997 + i*7].uintValue(12) * 2;
 			// High bit indicates odd number of seconds, hence + 1
-			if ( (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) & 0x80000000) != 0)
+			if ( (Regs[25997 + i*7].uintValue(16) & 0x80000000) != 0)
 				oldestseconds++;
 
-			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(IONTYPE_NumOrBool) %
+			oldestnsecs = (int) (Regs[25997 + i*7].uintValue(16) %
 				2147483647 / 2147.483648);
 
 			oldest = UIntToDateTime(oldestseconds);
@@ -1310,7 +1310,7 @@ public partial class DDIION : DDI
 			LogMsg("DDIION: WaveTriggerTime exception\r\n" +
 				"LastPhaseRead = " + LastPhaseRead +
 				"\r\n" +
-				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(IONTYPE_Schema) +
+				"uintValue [0x0C] = " + Regs[25997 + LastPhaseRead*7].uintValue(12) +
 				"\r\n" +
 				"Exception: " + e.Message + " - " +
 				e.StackTrace, LogType.Waveforms);

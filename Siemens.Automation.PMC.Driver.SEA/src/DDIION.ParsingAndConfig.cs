@@ -23,7 +23,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             
             if (TypeLenNibble == 15)
             {
-                ValType = IONTYPE_Numeric;
+                ValType = 10;
                 LenUsed = 0;
                 return;
             }
@@ -38,11 +38,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
             switch (ValType)
             {
-                case IONTYPE_AnyButPulse:
-                case IONTYPE_NumOrBool:
-                case IONTYPE_Profile:
-                case IONTYPE_StringArray:
-                case IONTYPE_CorrectionData:
+                case 15:
+                case 16:
+                case 17:
+                case 18:
+                case 19:
                 case 20:
                 case 21:
                     if (Len < MAXFRAMEPKT - Offset) memcpy(ref Value, ValueOffset, Data, Offset, Len);
@@ -206,12 +206,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             Dbl2Int[5] = Data[Offset + 2];
                             Dbl2Int[6] = Data[Offset + 1];
                             Dbl2Int[7] = Data[Offset + 0];
-                            Dbl2Int2[0] = Data[Offset + IONTYPE_AnyButPulse];
-                            Dbl2Int2[1] = Data[Offset + IONTYPE_Any];
-                            Dbl2Int2[2] = Data[Offset + IONTYPE_String];
-                            Dbl2Int2[3] = Data[Offset + IONTYPE_Schema];
-                            Dbl2Int2[4] = Data[Offset + IONTYPE_Pulse];
-                            Dbl2Int2[5] = Data[Offset + IONTYPE_Numeric];
+                            Dbl2Int2[0] = Data[Offset + 15];
+                            Dbl2Int2[1] = Data[Offset + 14];
+                            Dbl2Int2[2] = Data[Offset + 13];
+                            Dbl2Int2[3] = Data[Offset + 12];
+                            Dbl2Int2[4] = Data[Offset + 11];
+                            Dbl2Int2[5] = Data[Offset + 10];
                             Dbl2Int2[6] = Data[Offset + 9];
                             Dbl2Int2[7] = Data[Offset + 8];
                             if (ValLen >= 8)
@@ -222,9 +222,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             }
                         }
                     }
-                    else if (Len == MaxTimers)
+                    else if (Len == 20)
                     {
-                        if (Offset + MaxTimers < MAXFRAMEPKT)
+                        if (Offset + 20 < MAXFRAMEPKT)
                         {
                             Dbl2Int[0] = Data[Offset + 9];
                             Dbl2Int[1] = Data[Offset + 8];
@@ -236,16 +236,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             Dbl2Int[7] = Data[Offset + 2];
                             Dbl2Int[8] = Data[Offset + 1];
                             Dbl2Int[9] = Data[Offset + 0];
-                            Dbl2Int2[0] = Data[Offset + IONTYPE_CorrectionData];
-                            Dbl2Int2[1] = Data[Offset + IONTYPE_StringArray];
-                            Dbl2Int2[2] = Data[Offset + IONTYPE_Profile];
-                            Dbl2Int2[3] = Data[Offset + IONTYPE_NumOrBool];
-                            Dbl2Int2[4] = Data[Offset + IONTYPE_AnyButPulse];
-                            Dbl2Int2[5] = Data[Offset + IONTYPE_Any];
-                            Dbl2Int2[6] = Data[Offset + IONTYPE_String];
-                            Dbl2Int2[7] = Data[Offset + IONTYPE_Schema];
-                            Dbl2Int2[8] = Data[Offset + IONTYPE_Pulse];
-                            Dbl2Int2[9] = Data[Offset + IONTYPE_Numeric];
+                            Dbl2Int2[0] = Data[Offset + 19];
+                            Dbl2Int2[1] = Data[Offset + 18];
+                            Dbl2Int2[2] = Data[Offset + 17];
+                            Dbl2Int2[3] = Data[Offset + 16];
+                            Dbl2Int2[4] = Data[Offset + 15];
+                            Dbl2Int2[5] = Data[Offset + 14];
+                            Dbl2Int2[6] = Data[Offset + 13];
+                            Dbl2Int2[7] = Data[Offset + 12];
+                            Dbl2Int2[8] = Data[Offset + 11];
+                            Dbl2Int2[9] = Data[Offset + 10];
                             if (ValLen >= 8)
                             {
                                 DDI.SetFloat(ref Value, ValueOffset, (float)DDI.Double(Dbl2Int));
@@ -316,7 +316,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         Value[ValLen - 1] = (byte)LastValType;
                         ParseStateA(Data, ref Offset, ref Value, ValueOffset + LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
                         LenUsed += LastLenUsed;
-                    } while (LastValType != IONTYPE_Numeric);
+                    } while (LastValType != 10);
                     return;
                 case 3: ValType = 34; break;
                 case 4: ValType = 36; break;
@@ -325,14 +325,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 case 7:
                     int i;
                     LenUsed = 0;
-                    int maxLen = MAX_MGRS;
-                    byte[] Exception = new byte[MAX_MGRS];
+                    int maxLen = 100;
+                    byte[] Exception = new byte[100];
 
                     do
                     {
                         ParseStateA(Data, ref Offset, ref Exception, LenUsed, maxLen - LenUsed, out ValType, out LastLenUsed, false);
                         LenUsed += LastLenUsed;
-                    } while (ValType != IONTYPE_Numeric);
+                    } while (ValType != 10);
 
                     string exceptionVal;
                     switch (DDI.UInt(Exception))
@@ -370,7 +370,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         LogWriteEntry(LogLevel.DEBUG, s.ToString(), System.Diagnostics.EventLogEntryType.Error);
                     }
 
-                    ValType = IONTYPE_Pulse;
+                    ValType = 11;
                     LenUsed = 0;
                     found = false;
                     for (i = 0; (i < (int)DevReg.ION_IONInfoDownloaded); i++)
@@ -420,7 +420,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             {
                 ParseStateA(Data, ref Offset, ref Value, ValueOffset + LenUsed, ValLen - LenUsed, out LastValType, out LastLenUsed, false);
                 LenUsed += LastLenUsed;
-            } while (LastValType != IONTYPE_Numeric);
+            } while (LastValType != 10);
         }
         #endregion
 

@@ -21,7 +21,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// packet; whenever it grows past a threshold (mostly 200 bytes) it is closed, sent, and
         /// replaced by a fresh packet from GetPacket. Closing always means adding 4 correction
         /// bytes, then writing the record length (Len - 25 - plen) big-endian into the two header
-        /// bytes at IONTYPE_CorrectionData + plen and MaxTimers + plen. Example: Len 40 after the 4
+        /// bytes at 19 + plen and 20 + plen. Example: Len 40 after the 4
         /// bytes with plen 0 gives 15, so 0x00 then 0x0F.
         /// </summary>
         public override void Poll()
@@ -65,19 +65,19 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // 2 bytes further, which i carries.
                         i = 2;
                         packet.Data[2] |= 0x02;
-						DDI.SetUShort(ref packet.Data, IONTYPE_Pulse, (ushort)PW);
+						DDI.SetUShort(ref packet.Data, 11, (ushort)PW);
                     }
 
-                    packet.Data[IONTYPE_Schema + i] = IONTYPE_Profile; //Profile ID
+                    packet.Data[12 + i] = 17; //Profile ID
                     DateTime DT = DateTime.Now;
                     uint utc = DateTimeToUInt(DT);
 
                     // The time is sent big-endian across four bytes. Example: utc 0x12345678 goes
                     // out as 0x12, 0x34, 0x56, 0x78.
-                    packet.Data[IONTYPE_String + i] = (byte)(utc / 0x1000000); //MSB
-                    packet.Data[IONTYPE_Any + i] = (byte)(utc / 0x10000 % 0x100);
-                    packet.Data[IONTYPE_AnyButPulse + i] = (byte)(utc / 0x100 % 0x100);
-                    packet.Data[IONTYPE_NumOrBool + i] = (byte)(utc % 0x100); //LSB
+                    packet.Data[13 + i] = (byte)(utc / 0x1000000); //MSB
+                    packet.Data[14 + i] = (byte)(utc / 0x10000 % 0x100);
+                    packet.Data[15 + i] = (byte)(utc / 0x100 % 0x100);
+                    packet.Data[16 + i] = (byte)(utc % 0x100); //LSB
 					// Fixed total length of the clock packet: 21 bytes, plus 2 when a password is
 					// present.
 					packet.Len = (short)(21 + i);
@@ -91,7 +91,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     //Double check that we have a clock installed
                     bool missingconfigs = false;
                     // Only modules whose name contains "Clock" count. missingconfigs is set when
-                    // such a module has fewer setup handles than MaxTimers, which triggers the
+                    // such a module has fewer setup handles than 20, which triggers the
                     // daylight-saving write below.
                     bool ClockExists = false;
                     for (i = 0; i < IONInfo.ModCnt; i++)
@@ -99,7 +99,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         if (IONInfo.ModNames[i].IndexOf("Clock") > -1)
                         {
                             ClockExists = true;
-                            if (IONInfo.HSetup[i].Length < MaxTimers)
+                            if (IONInfo.HSetup[i].Length < 20)
                                 missingconfigs = true;
                         }
                     }
@@ -139,8 +139,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         // The block is closed and sent by itself, so it never shares a packet with
                         // the daylight-saving or queued writes.
                         packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                        packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                        packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100); 
+                        packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                        packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100); 
 
                         ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                         packet = GetPacket(Address, Name, PWEn, PW);
@@ -163,7 +163,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[4725]).Handle / 256); //Reg Handle
                         packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[4725]).Handle % 256); //Reg Handle
                         packet.Data[packet.Len++] = 0x96; //IONTYPE_Enum NOTE: Different than most other packets
-                        packet.Data[packet.Len++] = MAX_MGRS; //Starting time
+                        packet.Data[packet.Len++] = 100; //Starting time
 
                         // Both dates go out big-endian in four bytes, in the same layout as the
                         // clock value above.
@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[4726]).Handle / 256); //Reg Handle
                         packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[4726]).Handle % 256); //Reg Handle
                         packet.Data[packet.Len++] = 0x96; //IONTYPE_Enum NOTE: Different than most other packets
-                        packet.Data[packet.Len++] = MAX_MGRS; //Ending time
+                        packet.Data[packet.Len++] = 100; //Ending time
 
                         uint utcend = DateTimeToUInt(dlsav.End);
 
@@ -194,8 +194,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         packet.Data[packet.Len++] = 0xF2; //Offset
 
                         packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                        packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                        packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                        packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                        packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                         ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                         packet = GetPacket(Address, Name, PWEn, PW);
@@ -292,10 +292,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             // descriptor.
                             int next = entry.strParm.Length + 1;
                             // Length descriptor is the prefix 0xFA, then two bytes that split next
-                            // into a quotient and remainder of IONTYPE_NumOrBool, then the length
+                            // into a quotient and remainder of 16, then the length
                             // byte itself.
-                            packet.Data[packet.Len++] = (byte)(0xE0 + next / IONTYPE_NumOrBool); //See SEAProtocol.xls for details
-                            packet.Data[packet.Len++] = (byte)(IONTYPE_String + IONTYPE_NumOrBool * (next % IONTYPE_NumOrBool));
+                            packet.Data[packet.Len++] = (byte)(0xE0 + next / 16); //See SEAProtocol.xls for details
+                            packet.Data[packet.Len++] = (byte)(13 + 16 * (next % 16));
                             packet.Data[packet.Len++] = (byte)next;
                             for (int i = 0; i < next - 1; i++)
                                 packet.Data[packet.Len++] = (byte)entry.strParm[i];
@@ -305,8 +305,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         {
                             packet.Data[packet.Len++] = 0xFA; //Len next three are always hardcoded
                             int next = entry.strParm.Length + 1;
-                            packet.Data[packet.Len++] = (byte)(0xE0 + next / IONTYPE_NumOrBool); //See SEAProtocol.xls for details
-                            packet.Data[packet.Len++] = (byte)(IONTYPE_String + IONTYPE_NumOrBool * (next % IONTYPE_NumOrBool));
+                            packet.Data[packet.Len++] = (byte)(0xE0 + next / 16); //See SEAProtocol.xls for details
+                            packet.Data[packet.Len++] = (byte)(13 + 16 * (next % 16));
                             packet.Data[packet.Len++] = (byte)next;
                             for (int i = 0; i < next - 1; i++)
                                 packet.Data[packet.Len++] = (byte)entry.strParm[i];
@@ -326,8 +326,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         {
                             writepacket = true;
                             packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                            packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                            packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                            packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                            packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                             ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                             packet = GetPacket(Address, Name, PWEn, PW);
@@ -373,8 +373,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             packet.Data[packet.Len++] = (byte)(entry.Method % 0x100);
                                             packet.Data[packet.Len++] = 0xFA; //Len next three are always hardcoded
                                             int next = entry.strParm.Length + 1;
-                                            packet.Data[packet.Len++] = (byte)(0xE0 + next / IONTYPE_NumOrBool);
-                                            packet.Data[packet.Len++] = (byte)(IONTYPE_String + IONTYPE_NumOrBool * (next % IONTYPE_NumOrBool));
+                                            packet.Data[packet.Len++] = (byte)(0xE0 + next / 16);
+                                            packet.Data[packet.Len++] = (byte)(13 + 16 * (next % 16));
                                             packet.Data[packet.Len++] = (byte)next;
                                             for (int i = 0; i < next - 1; i++)
                                                 packet.Data[packet.Len++] = (byte)entry.strParm[i];
@@ -389,8 +389,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             // byte is not sent. Example: 7 bytes gives numbytes 3
                                             // and 6 bytes copied.
                                             int numbytes = (int)(entry.Parm.Length / 2);
-                                            packet.Data[packet.Len++] = (byte)(0xE0 + numbytes / IONTYPE_NumOrBool); //See SEAProtocol.xls for details
-                                            packet.Data[packet.Len++] = (byte)(numbytes % IONTYPE_NumOrBool * IONTYPE_NumOrBool + IONTYPE_String);
+                                            packet.Data[packet.Len++] = (byte)(0xE0 + numbytes / 16); //See SEAProtocol.xls for details
+                                            packet.Data[packet.Len++] = (byte)(numbytes % 16 * 16 + 13);
                                             packet.Data[packet.Len++] = (byte)(numbytes * 2);
                                             DDI.memcpy(ref packet.Data, packet.Len, entry.Parm, numbytes*2);
                                             // Adds numbytes * 2 cast to a byte, so it wraps when
@@ -414,8 +414,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             {
                                 writepacket = true;
                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -457,8 +457,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     // strLabel, not a parameter string, is what gets written for
                                     // register entries.
                                     int next = entry.strLabel.Length + 1;
-                                    packet.Data[packet.Len++] = (byte)(0xE0 + next / IONTYPE_NumOrBool);
-                                    packet.Data[packet.Len++] = (byte)(IONTYPE_String + IONTYPE_NumOrBool * (next % IONTYPE_NumOrBool));
+                                    packet.Data[packet.Len++] = (byte)(0xE0 + next / 16);
+                                    packet.Data[packet.Len++] = (byte)(13 + 16 * (next % 16));
                                     packet.Data[packet.Len++] = (byte)next;
                                     for (int i = 0; i < next - 1; i++)
                                         packet.Data[packet.Len++] = (byte)entry.strLabel[i];
@@ -470,8 +470,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             {
                                 writepacket = true;
                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -500,8 +500,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                         packet.Data[packet.Len++] = 0xEC; //But the registry should've been updated when comes back,
                         packet.Len = (short)(packet.Len + 4);
-                        packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                        packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                        packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                        packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 						((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
 
 						packet = GetPacket(Address, Name, PWEn, PW);
@@ -514,10 +514,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         {
                             packet.Data[packet.Len++] = 0x00; //Current Module handle relative to something we already have
                             packet.Data[packet.Len++] = 0x02; //'Manager' Info Command ID / Number of Commands
-                            packet.Data[packet.Len++] = MAX_MGRS;
+                            packet.Data[packet.Len++] = 100;
                             packet.Len = (short)(packet.Len + 4);
-                            packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                            packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                            packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                            packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 							((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
 
 							packet = GetPacket(Address, Name, PWEn, PW);
@@ -541,7 +541,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             packet.Data[packet.Len++] = 0x03; //Read Features command
                             packet.Data[packet.Len++] = (byte)(IONInfo.HManager[i] / 0x100); //Module address (a 2nd time)
                             packet.Data[packet.Len++] = (byte)(IONInfo.HManager[i] % 0x100);
-                            packet.Data[packet.Len++] = MAX_MGRS;
+                            packet.Data[packet.Len++] = 100;
                             packet.Data[packet.Len++] = (byte)(IONInfo.HManager[i] / 0x100); //'Module' set at manager since address is relatively set
                             packet.Data[packet.Len++] = (byte)(IONInfo.HManager[i] % 0x100);
                             packet.Data[packet.Len++] = 0xFF; //Change command
@@ -569,8 +569,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             {
                                 writepacket = true;
                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -644,8 +644,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             {
                                 writepacket = true;
                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -680,14 +680,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 packet.Data[packet.Len++] = 0xFF; //general change command thing
                                 packet.Data[packet.Len++] = 0x03;
                                 packet.Data[packet.Len++] = 0xEA; //general change command
-                                // This section flushes when the packet passes MaxSSLogs rather
+                                // This section flushes when the packet passes 50 bytes rather
                                 // than 200 bytes.
-                                if (packet.Len > MaxSSLogs)
+                                if (packet.Len > 50)
                                 {
                                     writepacket = true;
                                     packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
                                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                     packet = GetPacket(Address, Name, PWEn, PW);
                                 }
@@ -725,12 +725,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             packet.Data[packet.Len++] = (byte)(IONInfo.HOutput[i][j] % 0x100);
 
                                             packet.Data[packet.Len++] = 0x03; //Change value command
-                                            if (packet.Len > MaxSSLogs)
+                                            if (packet.Len > 50)
                                             {
                                                 writepacket = true;
                                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -771,12 +771,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                                             // The size check runs even when nothing was appended
                                             // for this register.
-                                            if (packet.Len > MaxSSLogs)
+                                            if (packet.Len > 50)
                                             {
                                                 writepacket = true;
                                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -815,12 +815,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             packet.Data[packet.Len++] = (byte)(IONInfo.HSetup[i][j] % 0x100);
 
                                             packet.Data[packet.Len++] = 0x03; //Change value command
-                                            if (packet.Len > MaxSSLogs)
+                                            if (packet.Len > 50)
                                             {
                                                 writepacket = true;
                                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -880,8 +880,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                             {
                                                 writepacket = true;
                                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -952,12 +952,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 {
                                     //Data
                                     uint dataindex = (uint)SSRecNs[i][count];
-                                    // Log status handle: 0xF80 + i for the first MaxTimers logs,
-                                    // then 0xFA2 + (i - MaxTimers) onward.
+                                    // Log status handle: 0xF80 + i for the first 20 logs,
+                                    // then 0xFA2 + (i - 20) onward.
                                     ushort statusindex = (ushort)(0xF80 + i);
-                                    if (i >= MaxTimers)
+                                    if (i >= 20)
                                     {
-                                        statusindex = (ushort)(0xFA2 + i - MaxTimers);
+                                        statusindex = (ushort)(0xFA2 + i - 20);
                                     }
 
                                     packet.Data[packet.Len++] = (byte)(statusindex / 0x100); //Log Registry handle
@@ -967,13 +967,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                                     // The record index is written twice in the same big-endian
                                     // layout, so the read covers exactly that one record.
-                                    packet.Data[packet.Len++] = MAX_MGRS; //Record Index
+                                    packet.Data[packet.Len++] = 100; //Record Index
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x1000000 % 0x100);
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x10000 % 0x100);
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x100 % 0x100);
                                     packet.Data[packet.Len++] = (byte)(dataindex % 0x100);
 
-                                    packet.Data[packet.Len++] = MAX_MGRS; //Record Index
+                                    packet.Data[packet.Len++] = 100; //Record Index
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x1000000 % 0x100);
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x10000 % 0x100);
                                     packet.Data[packet.Len++] = (byte)(dataindex / 0x100 % 0x100);
@@ -994,8 +994,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     {
                                         #region Update packet length
                                         packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                        packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                        packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                        packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                        packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
                                         #endregion
 
                                         this.LogWriteEntry(DDI.LogLevel.DEBUG, "SSI Sending out request packet for last several read req\tuests.  Log=" + i, EventLogEntryType.Information);
@@ -1021,8 +1021,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             args1[4] = "  Method=40";
                             this.LogWriteEntry((DDI.LogLevel)a, String.Concat(args1), System.Diagnostics.EventLogEntryType.Information);
                             ushort offset = (ushort)(0xF80 + i);
-                            if (i >= MaxTimers)
-                                offset = (ushort)(0xFA2 + i - MaxTimers);
+                            if (i >= 20)
+                                offset = (ushort)(0xFA2 + i - 20);
 
                             packet.Data[packet.Len++] = (byte)(offset / 0x100);
                             packet.Data[packet.Len++] = (byte)(offset % 0x100);
@@ -1082,8 +1082,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     // Update the packet for every line written. This is needed for things like the homescreen editor
                                     // that send a lot of writes.
                                     packet.Len++;
-                                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                     packet = GetPacket(Address, Name, PWEn, PW);
@@ -1111,16 +1111,16 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     packet.Data[packet.Len++] = 0xAE;
                                     packet.Data[packet.Len++] = 0x00;
                                     packet.Data[packet.Len++] = 0x00;
-                                    packet.Data[packet.Len++] = IONTYPE_Pulse;
+                                    packet.Data[packet.Len++] = 11;
                                     packet.Data[packet.Len++] = 0x68;
                                     // Copies a fixed 2920 bytes of the value into the packet.
-                                    Array.Copy(Regs[i].OutValue, IONTYPE_Schema, packet.Data, packet.Len, 2920);
+                                    Array.Copy(Regs[i].OutValue, 12, packet.Data, packet.Len, 2920);
                                     packet.Len = (short)(packet.Len + 2920);
                                     packet.Data[packet.Len++] = 0xF3;
 
                                     packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                     packet = GetPacket(Address, Name, PWEn, PW);
@@ -1136,8 +1136,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     strLen++;
 
                                     packet.Data[packet.Len++] = 0xFA; //Len next three are always hardcoded
-                                    packet.Data[packet.Len++] = (byte)(0xE0 + strLen / IONTYPE_NumOrBool);
-                                    packet.Data[packet.Len++] = (byte)(strLen % IONTYPE_NumOrBool * IONTYPE_NumOrBool + IONTYPE_String);
+                                    packet.Data[packet.Len++] = (byte)(0xE0 + strLen / 16);
+                                    packet.Data[packet.Len++] = (byte)(strLen % 16 * 16 + 13);
                                     packet.Data[packet.Len++] = (byte)strLen;
                                     for (int j = 0; j < Regs[i].OutValue.Length && Regs[i].OutValue[j] != 0; j++)
                                         packet.Data[packet.Len + j] = Regs[i].OutValue[j];
@@ -1190,14 +1190,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                         int len = s.Length + 1;
                                         // Short strings fit their length into one descriptor byte;
                                         // longer ones use the three-byte form.
-                                        if (len <= IONTYPE_String)
+                                        if (len <= 13)
                                         {
-                                          packet.Data[packet.Len++] = (byte)(len * IONTYPE_NumOrBool + len);
+                                          packet.Data[packet.Len++] = (byte)(len * 16 + len);
                                         }
                                         else
                                         {
-                                            packet.Data[packet.Len++] = (byte)(0xE0 + len / IONTYPE_NumOrBool);
-                                            packet.Data[packet.Len++] = (byte)(len % IONTYPE_NumOrBool * IONTYPE_NumOrBool + IONTYPE_String);
+                                            packet.Data[packet.Len++] = (byte)(0xE0 + len / 16);
+                                            packet.Data[packet.Len++] = (byte)(len % 16 * 16 + 13);
                                             packet.Data[packet.Len++] = (byte)len;
                                         }
 
@@ -1253,12 +1253,12 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     // three bytes, the last being the byte length maxindex * 4.
                                     if (maxindex <= 3)
                                     {
-                                      packet.Data[packet.Len++] = (byte) (maxindex * IONTYPE_NumOrBool + maxindex*4);
+                                      packet.Data[packet.Len++] = (byte) (maxindex * 16 + maxindex*4);
                                     }
                                     else
                                     {
-                                      packet.Data[packet.Len++] = (byte) (0xE0 + maxindex / IONTYPE_NumOrBool);
-                                      packet.Data[packet.Len++] = (byte) (maxindex * IONTYPE_NumOrBool + IONTYPE_String);
+                                      packet.Data[packet.Len++] = (byte) (0xE0 + maxindex / 16);
+                                      packet.Data[packet.Len++] = (byte) (maxindex * 16 + 13);
                                       packet.Data[packet.Len++] = (byte) (maxindex*4);
                                     }
 
@@ -1269,10 +1269,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 default:
                                     // Default types send the 4-byte value reversed from storage
                                     // order, after a type descriptor chosen by the register type.
-                                    if (Regs[i].Info.Type == IONTYPE_Numeric || Regs[i].Info.Type == MaxTimers)
+                                    if (Regs[i].Info.Type == 10 || Regs[i].Info.Type == 20)
                                         packet.Data[packet.Len++] = 0x34; //4 byte signed integer writing
                                     else if (Regs[i].Info.Type == 5)
-                                        packet.Data[packet.Len++] = MAX_MGRS;
+                                        packet.Data[packet.Len++] = 100;
                                     else
                                         packet.Data[packet.Len++] = 0x44; //1 byte signed integer writing
 
@@ -1293,8 +1293,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                             if (packet.Len > 200)
                             {
                                 packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                 ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                 packet = GetPacket(Address, Name, PWEn, PW);
@@ -1314,14 +1314,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[i]).Handle / 0x100); //Reg Handle
                                 packet.Data[packet.Len++] = (byte)(((IONRegPktInfo)RegPktInfos[i]).Handle % 0x100); //Reg Handle
                                 // Default read method 0x15. Registers 25970 to 25977 use 0x28
-                                // instead, and 2249 to 2603 use MaxTimers as the method byte.
+                                // instead, and 2249 to 2603 use 20 as the method byte.
                                 packet.Data[packet.Len++] = 0x15;
 
                                 if (i >= 25970 && i <= 25977)
                                     packet.Data[packet.Len - 1] = 0x28;
 
                                 if (i >= 2249 && i <= 2603)
-                                    packet.Data[packet.Len - 1] = MaxTimers;
+                                    packet.Data[packet.Len - 1] = 20;
 
                                 // Registers 6381 to 6391 are always sent in a packet of their own.
                                 // If anything is already queued it is sent first and the read is
@@ -1331,8 +1331,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     if (packet.Len > 22 + plen)
                                     {
                                         packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                        packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                        packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                        packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                        packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                         ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                         packet = GetPacket(Address, Name, PWEn, PW);
@@ -1349,8 +1349,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                     packet.Data[packet.Len++] = 0x59;
 
                                     packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                     packet = GetPacket(Address, Name, PWEn, PW);
@@ -1382,8 +1382,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                                 if (packet.Len > 200)
                                 {
                                     packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                                     packet = GetPacket(Address, Name, PWEn, PW);
@@ -1419,8 +1419,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (packet.Len >= 25)
                 {
                     packet.Len = (short)(packet.Len + 4); //The 4 correction bytes at the end.
-                    packet.Data[IONTYPE_CorrectionData + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
-                    packet.Data[MaxTimers + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
+                    packet.Data[19 + plen] = (byte)((packet.Len - 25 - plen) / 0x100); //Record Length
+                    packet.Data[20 + plen] = (byte)((packet.Len - 25 - plen) % 0x100);
 
                     ((IONProtocol)S).SendPacket(packet, LCB, this, packet, TypeName);
                 }

@@ -28,17 +28,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				if (Pkt.Data.Length >= 25)
 				if (Pkt.Data[4] == 0x40)
 				{
-					int IONTYPE_Pulse_offset = 0;
+					int fieldShift = 0;
 					// When bit 1 of this byte is clear, the fields checked below sit two bytes
 					// earlier.
-					if ((Pkt.Data[IONTYPE_Numeric] & 2) != 2)
-						IONTYPE_Pulse_offset = 2;
+					if ((Pkt.Data[10] & 2) != 2)
+						fieldShift = 2;
 	
 					// This reply pattern means the meter rejected its program. The reply is
 					// counted and the rest of the packet is not parsed.
-					if (Pkt.Data.Length > 25 - IONTYPE_Pulse_offset && Pkt.Data[21 - IONTYPE_Pulse_offset] == 0x01)
-					if (Pkt.Data[22 - IONTYPE_Pulse_offset] == 0x00)
-					if (Pkt.Data[25 - IONTYPE_Pulse_offset] == 0x01)
+					if (Pkt.Data.Length > 25 - fieldShift && Pkt.Data[21 - fieldShift] == 0x01)
+					if (Pkt.Data[22 - fieldShift] == 0x00)
+					if (Pkt.Data[25 - fieldShift] == 0x01)
 					{
 						SEAbusStatus sst = P.Status;
 						sst.OtherErrorCount++;
@@ -97,7 +97,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				}
 	
 				// Replies to profile-schema requests are not decoded here.
-				if (IONRequest.Data[IONTYPE_Schema + offset] == IONTYPE_Profile)
+				if (IONRequest.Data[12 + offset] == 17)
 				{
 					LogMsg("DDIION: Receive returning due to erroneous time message response.", DDI.LogType.PacketIO);
 					return;
@@ -166,7 +166,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -317,7 +317,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						#pragma warning restore 0168
 					}
 	
-					else if (Method == MaxTimers)
+					else if (Method == 20)
 					{
 						for (int i = 2249; i <= 2603; i++)
 						if (((IONRegPktInfo)RegPktInfos[i]).Handle == Handle)
@@ -347,7 +347,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						for (int i = 0; i < 26137; i++)
 						{
 							// These index ranges are skipped here. Registers 2249..2603 are
-							// answered by the MaxTimers branch, and 6381..6424 by the 601..607
+							// answered by the method 20 branch, and 6381..6424 by the 601..607
 							// branches. Jumping i past a range means a handle inside it is never
 							// matched by Method 21.
 							if (i >= 2249 && i <= 2603)
@@ -384,9 +384,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										if (Regs[i].Info.Type == 5)
 											Regs[i].ValueSetUInt((UInt32)Float(Regs[i].Value));
 									}
-									if (ValType == 3 && Regs[i].Info.Type == IONTYPE_Numeric)
+									if (ValType == 3 && Regs[i].Info.Type == 10)
 										Regs[i].ValueSetFloat((float)Int(Regs[i].Value));
-									if (ValType == 5 && Regs[i].Info.Type == IONTYPE_Numeric)
+									if (ValType == 5 && Regs[i].Info.Type == 10)
 										Regs[i].ValueSetFloat((float)UInt(Regs[i].Value));
 								}
 	
@@ -396,7 +396,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	
 								// A pulse-type reply is the meter's exception answer for this
 								// handle.
-								if (ValType != IONTYPE_Pulse)
+								if (ValType != 11)
 								{
 									if (Handle == ((IONRegPktInfo)RegPktInfos[25997]).Handle 
 										|| Handle == ((IONRegPktInfo)RegPktInfos[26004]).Handle 
@@ -469,10 +469,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
 											// it fits. The last 4 bytes of the register hold the
 											// payload length, and 8 more bytes are reserved for
 											// the record header.
-											if (PValLen - IONTYPE_Schema <= Regs[i].Info.Size - 8 - IONTYPE_Schema)
+											if (PValLen - 12 <= Regs[i].Info.Size - 8 - 12)
 											{
-												Regs[i].ValueSetUInt(Regs[i].Info.Size - 4, (UInt32)(PValLen - IONTYPE_Schema));
-												Regs[i].Valuememcpy(IONTYPE_Schema, ParsedResponseData, IONTYPE_Schema, PValLen - IONTYPE_Schema);
+												Regs[i].ValueSetUInt(Regs[i].Info.Size - 4, (UInt32)(PValLen - 12));
+												Regs[i].Valuememcpy(12, ParsedResponseData, 12, PValLen - 12);
 											}								
 	
 											LogMsg("SS received " + Regs[i].Info.Name + " data record " + RecWanted + " and doing callback for it now", DDI.LogType.Snapshots);
@@ -605,7 +605,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								break;
 							}
 	
-						if (ValType == IONTYPE_Pulse)
+						if (ValType == 11)
 						{
 							IONReadingDone();
 							if (Method == 22)
@@ -758,8 +758,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								
 								if (bDoneAfterParse == false)
 								{
-									// This parse is capped at MAX_MGRS bytes, not the full buffer.
-									ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, MAX_MGRS, out ValType, out PValLen, false);
+									// This parse is capped at 100 bytes, not the full buffer.
+									ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 100, out ValType, out PValLen, false);
 								}
 								UInt32 Res = UInt(ParsedResponseData);
 	
@@ -825,7 +825,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										// bytes 0 and 4.
 										Regs[i].OutValueSetUInt(8, Res);
 
-										if (ValType != IONTYPE_Pulse)
+										if (ValType != 11)
 										{
 											while (start >= endp)
 											{
@@ -836,7 +836,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 												Req.Data[Req.Len++] = (Byte)(((IONRegPktInfo)RegPktInfos[i]).Handle % 256);
 												Req.Data[Req.Len++] = 0x95;
 												Req.Data[Req.Len++] = 0x74;
-												Req.Data[Req.Len++] = (byte)MAX_MGRS;
+												Req.Data[Req.Len++] = (byte)100;
 												// The record index is written big-endian twice, as
 												// range start and range end, so each request fetches
 												// exactly one record. For example, 96 is written as
@@ -845,7 +845,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x00010000 % 0x0100);
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x00000100 % 0x0100);
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x00000001 % 0x0100);
-												Req.Data[Req.Len++] = (byte)MAX_MGRS;
+												Req.Data[Req.Len++] = (byte)100;
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x01000000 % 0x0100);
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x00010000 % 0x0100);
 												Req.Data[Req.Len++] = (byte)(((Res-1) - start) / 0x00000100 % 0x0100);
@@ -859,8 +859,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 												// any address extension. It is stored big-endian at
 												// the positions given by these constants plus the
 												// same offset.
-												Req.Data[IONTYPE_CorrectionData + offset] = (byte)((Req.Len - 25 - offset) / 0x100);
-												Req.Data[MaxTimers + offset] = (byte)((Req.Len - 25 - offset) % 0x100);
+												Req.Data[19 + offset] = (byte)((Req.Len - 25 - offset) / 0x100);
+												Req.Data[20 + offset] = (byte)((Req.Len - 25 - offset) % 0x100);
 									
 												((IONProtocol)S).SendPacket(Req, LCB, this, Req, TypeName);
 												start--;
@@ -929,7 +929,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -946,7 +946,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						catch(Exception e){LogMsg(e.ToString(), DDI.LogType.PacketIO);}
 						#pragma warning restore 0168
 					}
-					else if (Method == MAX_MGRS)
+					else if (Method == 100)
 					{
 						try
 						{
@@ -955,7 +955,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 	
 						// Handle 2 carries the meter-wide setup counter, which is also published
 						// through register 26143.
-						if (ValType != IONTYPE_Pulse && Handle == 2)
+						if (ValType != 11 && Handle == 2)
 						{
 							IONInfo.AggSetupCtr = DDI.Int(ParsedResponseData);
 							if (PValLen <= Regs[26143].Info.Size)
@@ -991,7 +991,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
 	
-						if (ValType == IONTYPE_Pulse)
+						if (ValType == 11)
 						{
 							IONReadingDone();
 						}
@@ -1007,7 +1007,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							for (int i = 0; i < IONInfo.HModule.Length; i++)
 							for (int j = 0; j < IONInfo.HSetup[i].Length; j++)
@@ -1058,7 +1058,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							for (int i = 0; i < IONInfo.HModule.Length; i++)
 							for (int j = 0; j < IONInfo.HSetup[i].Length; j++)
@@ -1117,7 +1117,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								break;
 							}
 						}
-						if (ValType == IONTYPE_Pulse)
+						if (ValType == 11)
 						{
 							IONReadingDone();
 							LogWriteEntry(LogLevel.DEBUG, "Meter exception error: Can't write register.", EventLogEntryType.Error);
@@ -1178,7 +1178,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 							if (IONInfo.HModule[i] == Handle)
 							{
-								if (ValType == IONTYPE_Pulse)
+								if (ValType == 11)
 								{
 									// Empty arrays on an exception reply mark the module as read,
 									// so completeness checks do not wait on it.
@@ -1218,7 +1218,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -1226,7 +1226,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								if (IONInfo.HModule[i] == Handle)
 								{
 									int pos = 0;
-									int[] Classes = new int[IONTYPE_Numeric];
+									int[] Classes = new int[10];
 									for (int j = 0; j < IONInfo.HInput[i].Length; j++)
 									{
 										// Each input entry is big-endian 16-bit words: min, max,
@@ -1241,9 +1241,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
 										Classes[ClassCnt++] = 256 * ParsedResponseData[pos] + ParsedResponseData[pos + 1];
 										pos += 2;
 										// Class codes for one input continue while the 16-bit word
-										// is at least MaxTimers. Classes holds at most
-										// IONTYPE_Numeric entries.
-										for (; 256 * ParsedResponseData[pos] + ParsedResponseData[pos + 1] >= MaxTimers && pos < PValLen; pos += 2)
+										// is at least 20. Classes holds at most
+										// 10 entries.
+										for (; 256 * ParsedResponseData[pos] + ParsedResponseData[pos + 1] >= 20 && pos < PValLen; pos += 2)
 											Classes[ClassCnt++] = 256 * ParsedResponseData[pos] + ParsedResponseData[pos + 1];
 										IONInfo.HIRegClass[i][j] = new int[ClassCnt];
 										for (int c = 0; c < ClassCnt; c++)
@@ -1279,7 +1279,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -1372,7 +1372,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								PrevCnt = IONInfo.HMgrOwn[gMgr].Length;
 							UInt16[] PrevMgrOwn = IONInfo.HMgrOwn[gMgr];
 	
-							if (ValType == IONTYPE_Pulse)
+							if (ValType == 11)
 								IONInfo.HMgrOwn[gMgr] = new UInt16[0];
 							else
 							{
@@ -1985,7 +1985,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 							if (IONInfo.HModule[j] == Handle)
 							{				
-								if (ValType != IONTYPE_Pulse)
+								if (ValType != 11)
 								{
 									try 
 									{
@@ -2067,7 +2067,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
 						
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -2128,7 +2128,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HModule.Length && !bDone; i++)
@@ -2153,7 +2153,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;		
-						if (ValType == IONTYPE_Pulse)
+						if (ValType == 11)
 							IONReadingDone();						
 						}
 						#pragma warning disable 0168
@@ -2167,7 +2167,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HManager.Length && !bDone; i++)
@@ -2191,7 +2191,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						{
 						ParseStateA(PktFrame, ref ResponsePtr, ref ParsedResponseData, 10000, out ValType, out PValLen, false);
 						bDoneAfterParse = true;
-						if (ValType != IONTYPE_Pulse)
+						if (ValType != 11)
 						{
 							bool bDone = false;
 							for (int i = 0; i < IONInfo.HManager.Length && !bDone; i++)
@@ -2274,7 +2274,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						default:
 							// String-typed values are logged as text. Other unlisted types fall
 							// back to a hex dump.
-							if (ValType == IONTYPE_AnyButPulse)
+							if (ValType == 15)
 							{
 								RecvStr.AppendFormat("{0}", BytesToString(ParsedResponseData, 0));
 								bHexDump = false;

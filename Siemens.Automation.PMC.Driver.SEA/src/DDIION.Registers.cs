@@ -33,7 +33,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			Get = 1,
 			GetInIONInfoMgr = 2,
 			GetInIONInfoOut = 3,
-			GetInIONInfoMapInfo = MaxTimers,
+			GetInIONInfoMapInfo = 20,
 			Set = 22
 		}
 
@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			InitStaticReg("Model", "Model", 2757, 32, (ushort)DataTypes.TDString_ION, RegCategories.REG_CONFIG);
 			InitStaticReg("Serial Number", "Serial", 2765, 32, (ushort)DataTypes.TDString_ION, RegCategories.REG_CONFIG);
 			for (int r = 2772; r <= 2777; r++)
-				InitStaticReg("Device Info " + (r - 2771), "Info" + r, r, 4, IONTYPE_Numeric, RegCategories.REG_CONFIG);
+				InitStaticReg("Device Info " + (r - 2771), "Info" + r, r, 4, 10, RegCategories.REG_CONFIG);
 			for (int r = 2779; r <= 2787; r++)
 				InitStaticReg("Device Text " + (r - 2778), "Text" + r, r, 32, (ushort)DataTypes.TDString_ION, RegCategories.REG_CONFIG);
 			InitStaticReg("Log Directory", "LogDir", 2860, 8, (ushort)DataTypes.TMgr_ION, RegCategories.REG_CONFIG);
@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			InitStaticReg("Last Error", "LastErr", (int)DevReg.MD_LastErr, 256, (ushort)DataTypes.TDString_ION, RegCategories.REG_NA);
 			InitStaticReg("Device Name", "DevName", 26145, 32, (ushort)DataTypes.TDString_ION, RegCategories.REG_NA);
 			for (int r = 0; r < RegInfos.Length; r++)
-				InitStaticReg("Not available", "R" + r, r, 4, IONTYPE_Numeric, RegCategories.REG_UNDEF);
+				InitStaticReg("Not available", "R" + r, r, 4, 10, RegCategories.REG_UNDEF);
 		}
 
 		private void InitRegPktInfo()

@@ -124,7 +124,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 			switch (R.Info.Type)
 			{
-				case IONTYPE_Numeric:
+				case 10:
 					// The number of decimals shrinks as the magnitude grows, e.g. 12345.6 becomes
 					// "12346", 123.456 becomes "123.46" and 5.0 becomes "5.0000". Negative values
 					// always fall through to four decimals.
@@ -161,7 +161,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Buf += string.Format(" {0:D0}", StringNum);
 					}
 					break;
-				case IONTYPE_CorrectionData:
+				case 19:
 					Buf = string.Format("Used {0}:", R.uintValue(4));
 					for (k = 0; (k < R.uintValue(4)) && (k < 10); k++)
 					{
@@ -170,17 +170,17 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						Buf += string.Format(" {0:D0}", InfoRegNum);
 					}
 					break;
-				case IONTYPE_NumOrBool:  // byte array
+				case 16:  // byte array
 					Buf = "";
 					for (k = 0; k < R.Info.Size; k++)
 					{
 						Buf = Buf + string.Format(" {0:X2}", R.Value[k]);
 					}
 					break;
-				case IONTYPE_Profile:	// Time Profile ION Data
+				case 17:	// Time Profile ION Data
 					Buf = UIntToDateTime(R.uintValue()).ToString("ddd MMM dd HH:mm:ss yyyy");
 					break;
-				case IONTYPE_StringArray:  // balance
+				case 18:  // balance
 					// Positive values are shown as Lead and negative as Lag; exactly +100 or -100
 					// both show "100.0" with no label, and 0 shows "Lag 0.0".
 					if (R.floatValue() > 0.0)
@@ -454,7 +454,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 			switch (R.Info.Type)
 			{
-				case IONTYPE_Numeric:
+				case 10:
 					if (V > 9999.0)
 					{
 						Buf = string.Format("{0:F0}", V);
@@ -479,7 +479,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 20:
 					Buf = string.Format("{0:F0}", V);
 					break;
-				case IONTYPE_StringArray:	// balance
+				case 18:	// balance
 					if (V > 0)
 					{
 						if (V == 100.0)
@@ -503,7 +503,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						}
 					}
 					break;
-				case IONTYPE_Profile:	// Time Profile ION Data
+				case 17:	// Time Profile ION Data
 					utime = (uint)V;
 					Buf = UIntToDateTime(utime).ToString("ddd MMM dd HH:mm:ss yyyy");
 					break;
@@ -542,11 +542,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 		{
 			switch (R.Info.Type)
 			{
-				case IONTYPE_Numeric:
-				case IONTYPE_StringArray:
+				case 10:
+				case 18:
 				case 20:
 					return R.floatValue();
-				case IONTYPE_Profile:	// Time for profiles
+				case 17:	// Time for profiles
 					return R.uintValue();
 				case 25:
 					return R.Value[0];
@@ -585,7 +585,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				case 40:
 					Clear(0x601);	// INT_UPGRADE_RESET
 					break;
-				case IONTYPE_Numeric:
+				case 10:
 				case 20:
 					DDI.SetFloat(ref buf, (float)V);
 					R.Set(buf);
@@ -828,7 +828,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 						break;
 					}
 					// Structure elements are parsed recursively into Value at offset i until the
-					// end marker (F3, which maps to IONTYPE_Numeric) or the end of the frame.
+					// end marker (F3, which maps to type 10) or the end of the frame.
 					i = 0; v = -1;
 					do
 					{
@@ -847,14 +847,14 @@ namespace Siemens.Automation.PMC.Driver.SEA
 								u = UInt(Value, ValueOffset + i);
 								DDI.SetFloat(ref Value, ValueOffset + i, u);
 							}
-							if (v == IONTYPE_Pulse)
+							if (v == 11)
 							{
 								DDI.SetFloat(ref Value, ValueOffset + i, -1);
 								LenUsed = 4;
 							}
 						}
 						i += LenUsed;
-					} while ((v != IONTYPE_Numeric) && (Offset < MAXFRAMEPKT) && (Offset < Data.Length));
+					} while ((v != 10) && (Offset < MAXFRAMEPKT) && (Offset < Data.Length));
 					LenUsed = i;
 					// A structure array must close with 0xF9; if that byte is missing, the error
 					// is only logged and Offset is not advanced.
@@ -888,36 +888,36 @@ namespace Siemens.Automation.PMC.Driver.SEA
 							}
 							return;
 						case 3:
-							ValType = IONTYPE_Numeric;
+							ValType = 10;
 							LenUsed = 0;
 							return;
 						case 4:
-							ValType = IONTYPE_Pulse;
+							ValType = 11;
 							break;
 						case 6:
-							ValType = IONTYPE_Schema;
+							ValType = 12;
 							break;
 						case 8:
-							ValType = IONTYPE_String;
+							ValType = 13;
 							LenUsed = 0;
 							return;
 						case 9:
-							ValType = IONTYPE_Any;
+							ValType = 14;
 							break;
 						case 0xA:
-							ValType = IONTYPE_AnyButPulse;
+							ValType = 15;
 							break;
 						case 0xB:
-							ValType = IONTYPE_NumOrBool;
+							ValType = 16;
 							break;
 						case 0xC:
-							ValType = IONTYPE_Profile;
+							ValType = 17;
 							break;
 						case 0xD:
-							ValType = IONTYPE_StringArray;
+							ValType = 18;
 							break;
 						case 0xE:
-							ValType = IONTYPE_CorrectionData;
+							ValType = 19;
 							break;
 						case 0xF:
 							GetNibble(Data, ref Offset, ref Nibble);
@@ -949,11 +949,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
 			switch (ValType)
 			{
-				case IONTYPE_AnyButPulse:
-				case IONTYPE_NumOrBool:
-				case IONTYPE_Profile:
-				case IONTYPE_StringArray:
-				case IONTYPE_CorrectionData:
+				case 15:
+				case 16:
+				case 17:
+				case 18:
+				case 19:
 				case 20:
 				case 21:
 					// These types carry a 4-byte count before their data; a count of zero consumes
