@@ -91,11 +91,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[59] = new CHRegPktInfo(-1,0,0,1);
 				RegPktInfos[60] = new CHRegPktInfo(-1,0,0,2);
 				RegPktInfos[61] = new CHRegPktInfo(-1,0,0,4);
-				// This slot is chosen by CONFIGMESSAGECOUNT and not by a literal, so its position
-				// follows that constant. If the constant does not land on the index between 61 and
-				// 63, that index stays null and the check below logs it. The constant's slot then
-				// also overwrites whatever entry an earlier line put there.
-				RegPktInfos[CONFIGMESSAGECOUNT] = new CHRegPktInfo(-1,0,0,4);
+				RegPktInfos[62] = new CHRegPktInfo(-1,0,0,4);
 				RegPktInfos[63] = new CHRegPktInfo(-1,0,0,5);
 				RegPktInfos[64] = new CHRegPktInfo(-1,0,0,4);
 				// 89 lists offset 0 after 87 and 88 in the same group, so entries are not sorted
@@ -179,8 +175,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[133] = new CHRegPktInfo(30,56,24,56);
 				RegPktInfos[134] = new CHRegPktInfo(30,58,24,58);
 				RegPktInfos[135] = new CHRegPktInfo(30,60,24,60);
-				RegPktInfos[136] = new CHRegPktInfo(-1,CONFIGMESSAGECOUNT,24,CONFIGMESSAGECOUNT);
-				RegPktInfos[137] = new CHRegPktInfo(30,CONFIGMESSAGECOUNT,24,CONFIGMESSAGECOUNT);
+				RegPktInfos[136] = new CHRegPktInfo(-1,62,24,62);
+				RegPktInfos[137] = new CHRegPktInfo(30,62,24,62);
 				RegPktInfos[138] = new CHRegPktInfo(30,64,24,64);
 				RegPktInfos[139] = new CHRegPktInfo(30,66,24,66);
 				RegPktInfos[140] = new CHRegPktInfo(30,68,24,68);
@@ -401,7 +397,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[336] = new CHRegPktInfo(-1,0,26,100,0,0,1);
 				// Five blocks of 27 entries, one for each sixth argument from 2 to 6, start at
 				// 361, 388, 415, 442 and 469, which is 361 + 27 × (sixth − 2). Within a block the
-				// fourth argument steps by 4 from 2 to 102, uses CONFIGMESSAGECOUNT in one slot,
+				// fourth argument steps by 4 from 2 to 102, uses 62 in one slot,
 				// and ends at 104. Changing one block's layout means changing all five to keep the
 				// stride at 27.
 				RegPktInfos[337] = new CHRegPktInfo(-1,0,26,104,0,0,1);
@@ -419,9 +415,6 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[349] = new CHRegPktInfo(-1,0,26,26,1,1,1);
 				RegPktInfos[350] = new CHRegPktInfo(-1,0,26,30,1,1,1);
 				RegPktInfos[351] = new CHRegPktInfo(-1,0,26,34,1,1,1);
-				// The fourth argument here is the CONFIGMESSAGECOUNT constant and not a literal,
-				// so this position moves if that constant changes. The same holds in the matching
-				// slots 403, 430, 457 and 484.
 				RegPktInfos[352] = new CHRegPktInfo(-1,0,26,54,1,1,1);
 				RegPktInfos[353] = new CHRegPktInfo(-1,0,26,68,1,1,1);
 				RegPktInfos[354] = new CHRegPktInfo(-1,0,26,72,1,1,1);
@@ -446,7 +439,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[373] = new CHRegPktInfo(-1,0,26,50,5,2,1);
 				RegPktInfos[374] = new CHRegPktInfo(-1,0,26,54,5,2,1);
 				RegPktInfos[375] = new CHRegPktInfo(-1,0,26,58,5,2,1);
-				RegPktInfos[376] = new CHRegPktInfo(-1,0,26,CONFIGMESSAGECOUNT,5,2,1);
+				RegPktInfos[376] = new CHRegPktInfo(-1,0,26,62,5,2,1);
 				RegPktInfos[377] = new CHRegPktInfo(-1,0,26,66,5,2,1);
 				RegPktInfos[378] = new CHRegPktInfo(-1,0,26,70,5,2,1);
 				RegPktInfos[379] = new CHRegPktInfo(-1,0,26,74,5,2,1);
@@ -473,7 +466,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[400] = new CHRegPktInfo(-1,0,26,50,5,3,1);
 				RegPktInfos[401] = new CHRegPktInfo(-1,0,26,54,5,3,1);
 				RegPktInfos[402] = new CHRegPktInfo(-1,0,26,58,5,3,1);
-				RegPktInfos[403] = new CHRegPktInfo(-1,0,26,CONFIGMESSAGECOUNT,5,3,1);
+				RegPktInfos[403] = new CHRegPktInfo(-1,0,26,62,5,3,1);
 				RegPktInfos[404] = new CHRegPktInfo(-1,0,26,66,5,3,1);
 				RegPktInfos[405] = new CHRegPktInfo(-1,0,26,70,5,3,1);
 				RegPktInfos[406] = new CHRegPktInfo(-1,0,26,74,5,3,1);
@@ -500,7 +493,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[427] = new CHRegPktInfo(-1,0,26,50,5,4,1);
 				RegPktInfos[428] = new CHRegPktInfo(-1,0,26,54,5,4,1);
 				RegPktInfos[429] = new CHRegPktInfo(-1,0,26,58,5,4,1);
-				RegPktInfos[430] = new CHRegPktInfo(-1,0,26,CONFIGMESSAGECOUNT,5,4,1);
+				RegPktInfos[430] = new CHRegPktInfo(-1,0,26,62,5,4,1);
 				RegPktInfos[431] = new CHRegPktInfo(-1,0,26,66,5,4,1);
 				RegPktInfos[432] = new CHRegPktInfo(-1,0,26,70,5,4,1);
 				RegPktInfos[433] = new CHRegPktInfo(-1,0,26,74,5,4,1);
@@ -527,7 +520,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[454] = new CHRegPktInfo(-1,0,26,50,5,5,1);
 				RegPktInfos[455] = new CHRegPktInfo(-1,0,26,54,5,5,1);
 				RegPktInfos[456] = new CHRegPktInfo(-1,0,26,58,5,5,1);
-				RegPktInfos[457] = new CHRegPktInfo(-1,0,26,CONFIGMESSAGECOUNT,5,5,1);
+				RegPktInfos[457] = new CHRegPktInfo(-1,0,26,62,5,5,1);
 				RegPktInfos[458] = new CHRegPktInfo(-1,0,26,66,5,5,1);
 				RegPktInfos[459] = new CHRegPktInfo(-1,0,26,70,5,5,1);
 				RegPktInfos[460] = new CHRegPktInfo(-1,0,26,74,5,5,1);
@@ -554,7 +547,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[481] = new CHRegPktInfo(-1,0,26,50,5,6,1);
 				RegPktInfos[482] = new CHRegPktInfo(-1,0,26,54,5,6,1);
 				RegPktInfos[483] = new CHRegPktInfo(-1,0,26,58,5,6,1);
-				RegPktInfos[484] = new CHRegPktInfo(-1,0,26,CONFIGMESSAGECOUNT,5,6,1);
+				RegPktInfos[484] = new CHRegPktInfo(-1,0,26,62,5,6,1);
 				RegPktInfos[485] = new CHRegPktInfo(-1,0,26,66,5,6,1);
 				RegPktInfos[486] = new CHRegPktInfo(-1,0,26,70,5,6,1);
 				RegPktInfos[487] = new CHRegPktInfo(-1,0,26,74,5,6,1);
@@ -668,8 +661,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[581] = new CHRegPktInfo(-1,0,-1,0);
 				// The scan reports only the first empty slot and then stops. The table stays
 				// assigned with that slot still null, so lookups of that register, or of any later
-				// gap, still see null. Any index skipped above, or any index that
-				// CONFIGMESSAGECOUNT fails to cover, turns up here rather than at compile time.
+				// gap, still see null. Any index skipped above turns up here rather than at
+				// compile time.
 				for (int i=0; i < NumRegs; i++)
 					if (RegPktInfos[i] == null) {
 						// Written at LogLevel.ALWAYS with an Error entry type, so the first
