@@ -60,11 +60,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[17] = new RegPktInfo(65, 21, 0);
                 RegPktInfos[18] = new RegPktInfo(65, 22, 0);
                 RegPktInfos[19] = new RegPktInfo(65, 23, 0);
-                // This slot is indexed by MAX_SSREG_4720 rather than a literal, and the same
-                // constant is its subpage. It lands between indices 19 and 21 only if the constant
-                // holds that value. Otherwise a different slot is overwritten and the gap is
-                // reported by the null check.
-                RegPktInfos[MAX_SSREG_4720] = new RegPktInfo(65, MAX_SSREG_4720, 0);
+                RegPktInfos[20] = new RegPktInfo(65, 20, 0);
                 RegPktInfos[21] = new RegPktInfo(65, 25, 0);
                 RegPktInfos[22] = new RegPktInfo(65, 26, 0);
                 RegPktInfos[23] = new RegPktInfo(65, 27, 0);
@@ -88,9 +84,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[39] = new RegPktInfo(66, 18, 0);
                 RegPktInfos[40] = new RegPktInfo(66, 19, 0);
                 RegPktInfos[41] = new RegPktInfo(66, 16, 0);
-                // MAX_SSREG_4720 also serves as a subpage code here and in the later page blocks.
-                // Changing the constant moves all these entries at once.
-                RegPktInfos[42] = new RegPktInfo(66, MAX_SSREG_4720, 0);
+                RegPktInfos[42] = new RegPktInfo(66, 20, 0);
                 RegPktInfos[43] = new RegPktInfo(66, 24, 0);
 
                 // Page 67
@@ -102,7 +96,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[49] = new RegPktInfo(67, 18, 0);
                 RegPktInfos[50] = new RegPktInfo(67, 19, 0);
                 RegPktInfos[51] = new RegPktInfo(67, 16, 0);
-                RegPktInfos[52] = new RegPktInfo(67, MAX_SSREG_4720, 0);
+                RegPktInfos[52] = new RegPktInfo(67, 20, 0);
                 RegPktInfos[53] = new RegPktInfo(67, 24, 0);
 
                 // Page 99
@@ -114,21 +108,21 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[59] = new RegPktInfo(99, 18, 0);
                 RegPktInfos[60] = new RegPktInfo(99, 19, 0);
                 RegPktInfos[61] = new RegPktInfo(99, 16, 0);
-                RegPktInfos[62] = new RegPktInfo(99, MAX_SSREG_4720, 0);
+                RegPktInfos[62] = new RegPktInfo(99, 20, 0);
                 RegPktInfos[63] = new RegPktInfo(99, 24, 0);
 
                 // Pages 76 - 79
                 RegPktInfos[64] = new RegPktInfo(76, 16, 0);
-                RegPktInfos[65] = new RegPktInfo(76, MAX_SSREG_4720, 0);
+                RegPktInfos[65] = new RegPktInfo(76, 20, 0);
                 RegPktInfos[66] = new RegPktInfo(76, 24, 0);
                 RegPktInfos[67] = new RegPktInfo(77, 16, 0);
-                RegPktInfos[68] = new RegPktInfo(77, MAX_SSREG_4720, 0);
+                RegPktInfos[68] = new RegPktInfo(77, 20, 0);
                 RegPktInfos[69] = new RegPktInfo(77, 24, 0);
                 RegPktInfos[70] = new RegPktInfo(78, 16, 0);
-                RegPktInfos[71] = new RegPktInfo(78, MAX_SSREG_4720, 0);
+                RegPktInfos[71] = new RegPktInfo(78, 20, 0);
                 RegPktInfos[72] = new RegPktInfo(78, 24, 0);
                 RegPktInfos[73] = new RegPktInfo(79, 16, 0);
-                RegPktInfos[74] = new RegPktInfo(79, MAX_SSREG_4720, 0);
+                RegPktInfos[74] = new RegPktInfo(79, 20, 0);
                 RegPktInfos[75] = new RegPktInfo(79, 24, 0);
 
                 // Page 65, subpages 112 - 255
@@ -337,8 +331,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[274] = new RegPktInfo(73, 19, 1);
                 RegPktInfos[275] = new RegPktInfo(73, 24, 0);
                 RegPktInfos[276] = new RegPktInfo(73, 24, 1);
-                RegPktInfos[277] = new RegPktInfo(73, MAX_SSREG_4720, 0);
-                RegPktInfos[278] = new RegPktInfo(73, MAX_SSREG_4720, 1);
+                RegPktInfos[277] = new RegPktInfo(73, 20, 0);
+                RegPktInfos[278] = new RegPktInfo(73, 20, 1);
                 RegPktInfos[279] = new RegPktInfo(73, 21, 0);
                 RegPktInfos[280] = new RegPktInfo(73, 21, 1);
                 RegPktInfos[281] = new RegPktInfo(73, 22, 0);
@@ -369,11 +363,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Pages 74 - 75
                 RegPktInfos[303] = new RegPktInfo(74, 8, 0);
                 RegPktInfos[304] = new RegPktInfo(74, 16, 0);
-                RegPktInfos[305] = new RegPktInfo(74, MAX_SSREG_4720, 0);
+                RegPktInfos[305] = new RegPktInfo(74, 20, 0);
                 RegPktInfos[306] = new RegPktInfo(74, 24, 0);
                 RegPktInfos[307] = new RegPktInfo(75, 8, 0);
                 RegPktInfos[308] = new RegPktInfo(75, 16, 0);
-                RegPktInfos[309] = new RegPktInfo(75, MAX_SSREG_4720, 0);
+                RegPktInfos[309] = new RegPktInfo(75, 20, 0);
                 RegPktInfos[310] = new RegPktInfo(75, 24, 0);
 
                 // Page 69, locations 0 and 1
@@ -414,8 +408,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[342] = new RegPktInfo(69, 19, 1);
                 RegPktInfos[343] = new RegPktInfo(69, 24, 0);
                 RegPktInfos[344] = new RegPktInfo(69, 24, 1);
-                RegPktInfos[345] = new RegPktInfo(69, MAX_SSREG_4720, 0);
-                RegPktInfos[346] = new RegPktInfo(69, MAX_SSREG_4720, 1);
+                RegPktInfos[345] = new RegPktInfo(69, 20, 0);
+                RegPktInfos[346] = new RegPktInfo(69, 20, 1);
                 RegPktInfos[347] = new RegPktInfo(69, 21, 0);
                 RegPktInfos[348] = new RegPktInfo(69, 21, 1);
                 RegPktInfos[349] = new RegPktInfo(69, 22, 0);
@@ -444,11 +438,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // Pages 70 - 71
                 RegPktInfos[371] = new RegPktInfo(70, 8, 0);
                 RegPktInfos[372] = new RegPktInfo(70, 16, 0);
-                RegPktInfos[373] = new RegPktInfo(70, MAX_SSREG_4720, 0);
+                RegPktInfos[373] = new RegPktInfo(70, 20, 0);
                 RegPktInfos[374] = new RegPktInfo(70, 24, 0);
                 RegPktInfos[375] = new RegPktInfo(71, 8, 0);
                 RegPktInfos[376] = new RegPktInfo(71, 16, 0);
-                RegPktInfos[377] = new RegPktInfo(71, MAX_SSREG_4720, 0);
+                RegPktInfos[377] = new RegPktInfo(71, 20, 0);
                 RegPktInfos[378] = new RegPktInfo(71, 24, 0);
 
                 // Page 65, subpages 104 - 111
@@ -476,7 +470,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[398] = new RegPktInfo(32, 16, 0);
                 RegPktInfos[399] = new RegPktInfo(32, 17, 0);
                 RegPktInfos[400] = new RegPktInfo(32, 18, 0);
-                RegPktInfos[401] = new RegPktInfo(32, MAX_SSREG_4720, 0);
+                RegPktInfos[401] = new RegPktInfo(32, 20, 0);
                 RegPktInfos[402] = new RegPktInfo(32, 22, 0);
                 RegPktInfos[403] = new RegPktInfo(32, 24, 0);
                 RegPktInfos[404] = new RegPktInfo(32, 32, 0);
@@ -535,7 +529,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[455] = new RegPktInfo(2, 17, 0);
                 RegPktInfos[456] = new RegPktInfo(2, 18, 0);
                 RegPktInfos[457] = new RegPktInfo(2, 19, 0);
-                RegPktInfos[458] = new RegPktInfo(2, MAX_SSREG_4720, 0);
+                RegPktInfos[458] = new RegPktInfo(2, 20, 0);
                 RegPktInfos[459] = new RegPktInfo(2, 21, 0);
                 RegPktInfos[460] = new RegPktInfo(2, 22, 0);
                 RegPktInfos[461] = new RegPktInfo(2, 23, 0);
@@ -559,13 +553,10 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[477] = new RegPktInfo(4, 0, 0);
                 RegPktInfos[478] = new RegPktInfo(4, 1, 0);
                 RegPktInfos[479] = new RegPktInfo(4, 3, 0);
-                // In these four entries MAX_SSREG_4720 is the page code, not the subpage. It
-                // stands between pages 4 and 24 in the block, but its value is taken from the
-                // constant.
-                RegPktInfos[480] = new RegPktInfo(MAX_SSREG_4720, 0, 0);
-                RegPktInfos[481] = new RegPktInfo(MAX_SSREG_4720, 1, 0);
-                RegPktInfos[482] = new RegPktInfo(MAX_SSREG_4720, 2, 0);
-                RegPktInfos[483] = new RegPktInfo(MAX_SSREG_4720, 3, 0);
+                RegPktInfos[480] = new RegPktInfo(20, 0, 0);
+                RegPktInfos[481] = new RegPktInfo(20, 1, 0);
+                RegPktInfos[482] = new RegPktInfo(20, 2, 0);
+                RegPktInfos[483] = new RegPktInfo(20, 3, 0);
                 RegPktInfos[484] = new RegPktInfo(24, 0, 0);
                 RegPktInfos[485] = new RegPktInfo(24, 1, 0);
                 RegPktInfos[486] = new RegPktInfo(24, 2, 0);
@@ -992,13 +983,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegPktInfos[868] = new RegPktInfo(164, 0, 5);
                 RegPktInfos[869] = new RegPktInfo(164, 0, 5);
                 RegPktInfos[870] = new RegPktInfo(164, 0, 5);
-                // Subpages 16 to 23, with MAX_SSREG_4720 in the fifth slot, run consecutively here
+                // Subpages 16 to 23 run consecutively here
                 // at location 5.
                 RegPktInfos[871] = new RegPktInfo(165, 16, 5);
                 RegPktInfos[872] = new RegPktInfo(165, 17, 5);
                 RegPktInfos[873] = new RegPktInfo(165, 18, 5);
                 RegPktInfos[874] = new RegPktInfo(165, 19, 5);
-                RegPktInfos[875] = new RegPktInfo(165, MAX_SSREG_4720, 5);
+                RegPktInfos[875] = new RegPktInfo(165, 20, 5);
                 RegPktInfos[876] = new RegPktInfo(165, 21, 5);
                 RegPktInfos[877] = new RegPktInfo(165, 22, 5);
                 RegPktInfos[878] = new RegPktInfo(165, 23, 5);

@@ -8,8 +8,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
     {
         /// <summary>
         /// Marks the registers to be read by setting GetRequest. This only raises flags and reads
-        /// nothing, so the order of the lines does not change the result. Every index here,
-        /// including MAX_SSREG_4720, must be below NumRegs.
+        /// nothing, so the order of the lines does not change the result. Every index here
+        /// must be below NumRegs.
         /// </summary>
         private void AEMSetup()
         {
@@ -59,7 +59,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             Regs[11].GetRequest = true;
             Regs[16].GetRequest = true;
             Regs[24].GetRequest = true;
-            Regs[MAX_SSREG_4720].GetRequest = true;
+            Regs[20].GetRequest = true;
             Regs[27].GetRequest = true;
             Regs[31].GetRequest = true;
             Regs[73].GetRequest = true;
