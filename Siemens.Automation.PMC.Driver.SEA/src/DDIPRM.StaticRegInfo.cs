@@ -475,7 +475,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 InitStaticReg("Snapshot 199 Time", "Snap199T", 406, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 199", "Snap199", 407, 4, 18, RegCategories.REG_REALTIME);
                 // Snapshot 200 sits at 408 and 409. The block follows slot = 8 + 2n without
-                // exception up to the entry whose index comes from DDI.MAXSS.
+                // exception.
                 InitStaticReg("Snapshot 200 Time", "Snap200T", 408, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 200", "Snap200", 409, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 201 Time", "Snap201T", 410, 4, 16, RegCategories.REG_REALTIME);
@@ -883,7 +883,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 InitStaticReg("Snapshot 399 Time", "Snap399T", 806, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 399", "Snap399", 807, 4, 18, RegCategories.REG_REALTIME);
                 // Snapshot 400 sits at 8 + 2 × 400 = 808 and 809. By the same rule snapshot 428's
-                // time belongs at 864, the slot filled from DDI.MAXSS.
+                // time belongs at 864.
                 InitStaticReg("Snapshot 400 Time", "Snap400T", 808, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 400", "Snap400", 809, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 401 Time", "Snap401T", 810, 4, 16, RegCategories.REG_REALTIME);
@@ -940,11 +940,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 InitStaticReg("Snapshot 426", "Snap426", 861, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 427 Time", "Snap427T", 862, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 427", "Snap427", 863, 4, 18, RegCategories.REG_REALTIME);
-                // The slot for this entry comes from DDI.MAXSS rather than a literal, unlike every
-                // other entry here. Whatever that constant holds decides which index this snapshot
-                // time fills. The neighbours on either side are written to 863 and 865, so the
-                // check after the try block reports an empty slot if the two ever differ.
-                InitStaticReg("Snapshot 428 Time", "Snap428T", DDI.MAXSS, 4, 16, RegCategories.REG_REALTIME);
+                InitStaticReg("Snapshot 428 Time", "Snap428T", 864, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 428", "Snap428", 865, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 429 Time", "Snap429T", 866, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 429", "Snap429", 867, 4, 18, RegCategories.REG_REALTIME);
@@ -988,8 +984,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 InitStaticReg("Snapshot 448", "Snap448", 905, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 449 Time", "Snap449T", 906, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 449", "Snap449", 907, 4, 18, RegCategories.REG_REALTIME);
-                // Snapshot 450 sits at 908 and 909. The pattern resumes with plain literals after
-                // the DDI.MAXSS entry.
+                // Snapshot 450 sits at 908 and 909.
                 InitStaticReg("Snapshot 450 Time", "Snap450T", 908, 4, 16, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 450", "Snap450", 909, 4, 18, RegCategories.REG_REALTIME);
                 InitStaticReg("Snapshot 451 Time", "Snap451T", 910, 4, 16, RegCategories.REG_REALTIME);
