@@ -928,7 +928,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 			{
 				if (RegPktInfos != null)
 					return;
-				int iZZZZ;
+				int i;
 				RegPktInfos = new RegPktInfoList((int)RegEnum.NumRegs);
 				// Offsets into the realtime reply. Two-byte readings are packed from offset 2
 				// onward. Pickup, Target, Brkr and ComStat all start at 14, BrkrStat and Watchdog
@@ -1205,11 +1205,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				RegPktInfos[(int)RegEnum.CommF_3CP] = new RegPktInfo(-1,0,-1,0);
 				// Reports only the first unmapped register. Poll and Receive would dereference
 				// that null entry.
-				for(iZZZZ = 0; iZZZZ < NumRegs; iZZZZ++)
+				for(i = 0; i < NumRegs; i++)
 				{
-					if (RegPktInfos[iZZZZ]==null)
+					if (RegPktInfos[i]==null)
 					{
-						LogWriteEntry(DDI.LogLevel.ALWAYS,"InitRegPktInfo: Not all RegPktInfo classes initialized: "+iZZZZ.ToString(),System.Diagnostics.EventLogEntryType.Error);
+						LogWriteEntry(DDI.LogLevel.ALWAYS,"InitRegPktInfo: Not all RegPktInfo classes initialized: "+i.ToString(),System.Diagnostics.EventLogEntryType.Error);
 						return;
 					}
 				}
