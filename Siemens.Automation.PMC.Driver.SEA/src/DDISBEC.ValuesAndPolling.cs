@@ -1170,31 +1170,31 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public override double[] WaveData(int Wave, int Phase)
         {
-            double[] numArray = new double[0x40];
-            int num = 1;
+            double[] samples = new double[0x40];
+            int waveOffset = 1;
             switch (Phase)
             {
                 case 0:
                 {
                     for (int j = 0; j < 0x40; j++)
                     {
-                        numArray[j] = j;
+                        samples[j] = j;
                     }
-                    return numArray;
+                    return samples;
                 }
                 case 1:
                 {
-                    num = 0;
+                    waveOffset = 0;
                     break;
                 }
                 case 2:
                 {
-                    num = 1;
+                    waveOffset = 1;
                     break;
                 }
                 case 3:
                 {
-                    num = 2;
+                    waveOffset = 2;
                     break;
                 }
                 case 4:
@@ -1203,52 +1203,52 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
                 case 5:
                 {
-                    num = 3;
+                    waveOffset = 3;
                     break;
                 }
                 case 6:
                 {
-                    num = 4;
+                    waveOffset = 4;
                     break;
                 }
                 case 7:
                 {
-                    num = 5;
+                    waveOffset = 5;
                     break;
                 }
                 case 8:
                 {
-                    num = 6;
+                    waveOffset = 6;
                     break;
                 }
             }
             for (int i = 0; i < 0x40; i++)
             {
                 // Each sample is a signed 16-bit value at byte offset i*2 in the wave register.
-                numArray[i] = this.Regs[num + 0x1d3].shortValue(i * 2);
+                samples[i] = this.Regs[waveOffset + 0x1d3].shortValue(i * 2);
             }
             // This applies only to the current waves, offsets 3 to 6. If the highest sample is
             // below 3% of register 0x52, the wave is zeroed. For example, with 0x52 equal to 800,
             // a peak below 24 is cleared. Only positive peaks are compared.
-            if (this.Regs[0x52].ValueValid() && (((num == 3) || (num == 4)) || ((num == 5) || (num == 6))))
+            if (this.Regs[0x52].ValueValid() && (((waveOffset == 3) || (waveOffset == 4)) || ((waveOffset == 5) || (waveOffset == 6))))
             {
-                double num3 = 0.0;
+                double peak = 0.0;
                 for (int m = 0; m < 0x40; m++)
                 {
-                    if (numArray[m] > num3)
+                    if (samples[m] > peak)
                     {
-                        num3 = numArray[m];
+                        peak = samples[m];
                     }
                 }
-                if (num3 < (this.Regs[0x52].dValue()*0.03))
+                if (peak < (this.Regs[0x52].dValue()*0.03))
                 {
                     for (int k = 0; k < 0x40; k++)
                     {
-                        numArray[k] = 0.0;
+                        samples[k] = 0.0;
                     }
                 }
             }
-            return numArray;
+            return samples;
         }
 
         public override double WaveStartTime(int Buffer)
@@ -1289,22 +1289,22 @@ namespace Siemens.Automation.PMC.Driver.SEA
         /// </summary>
         public override int WaveGetRegNum(int Phase, int Type, int Buffer)
         {
-            int num = 0;
+            int regNum = 0;
             switch (Phase)
             {
                 case 1:
                 {
-                    num = 0x1d3;
+                    regNum = 0x1d3;
                     break;
                 }
                 case 2:
                 {
-                    num = 0x1d4;
+                    regNum = 0x1d4;
                     break;
                 }
                 case 3:
                 {
-                    num = 0x1d5;
+                    regNum = 0x1d5;
                     break;
                 }
                 case 4:
@@ -1313,26 +1313,26 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 }
                 case 5:
                 {
-                    num = 0x1d6;
+                    regNum = 0x1d6;
                     break;
                 }
                 case 6:
                 {
-                    num = 0x1d7;
+                    regNum = 0x1d7;
                     break;
                 }
                 case 7:
                 {
-                    num = 0x1d8;
+                    regNum = 0x1d8;
                     break;
                 }
                 case 8:
                 {
-                    num = 0x1d9;
+                    regNum = 0x1d9;
                     break;
                 }
             }
-            return num;
+            return regNum;
         }
     }
 }
