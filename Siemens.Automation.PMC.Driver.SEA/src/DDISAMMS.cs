@@ -146,11 +146,11 @@ namespace Siemens.Automation.PMC.Driver.SEA
         {
             // The RegInfos table has one slot per RegEnum entry. The literal index comment on each
             // call below must match its RegEnum position.
-            int num = (int)RegEnum.NumRegs;
+            int regCount = (int)RegEnum.NumRegs;
             try
             {
                 if (RegInfos == null)
-                    RegInfos = new RegInfoList(num);
+                    RegInfos = new RegInfoList(regCount);
                 // Size is the byte count copied from the reply at GetOffset. Phase and ground
                 // currents are two bytes, MSB first, and are decoded in Sprintf and dValue.
                 InitStaticReg("Amps Phase A", "APhA", (int)RegEnum.APhA_SAMMS, 2, (ushort)DataTypes.TPhase_SAMMS,
@@ -421,7 +421,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 MyLog.WriteEntry("Error in InitStaticRegInfo. " + e.Message, EventLogEntryType.Error);
                 MyLog.Dispose();
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < regCount; i++)
             {
                 // Only the first missing entry is logged, and the method returns without filling
                 // it.
