@@ -19,8 +19,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
         {
             this.TypeName = "S7 - I/O";
             this.S = new SBIProtocol(Por);
-            // 0x29a = 666 registers; this has to match the count used by DBRegAdd and DBRegCheck.
-            this.NumRegs = 0x29a;
+            // 666 registers, the count DBRegAdd and DBRegCheck use as well.
+            this.NumRegs = (int)RegEnum.NumRegs;
             this.NumPkts = 9;
             this.Regs = new RegisterList(this.NumRegs);
             // The order matters: register and packet tables must exist before AEMSetup and Poll
@@ -233,7 +233,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     // failure part way leaves the catalogue partly filled.
                     command.CommandText = "DELETE FROM SEA_DTRegisters WHERE DevTypeID = " + devTypeId.ToString() + ";";
                     command.ExecuteNonQuery();
-                    for (reg = 0; reg < 0x29a; reg++)
+                    for (reg = 0; reg < (int)RegEnum.NumRegs; reg++)
                     {
                         // DataTypeID is fixed at 8 here and in DBRegCheck; both must change
                         // together.
@@ -244,7 +244,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         command.ExecuteNonQuery();
                     }
                     connection.Close();
-                    return (0x29a.ToString() + " registers OK");
+                    return (((int)RegEnum.NumRegs).ToString() + " registers OK");
                 }
                 catch (Exception exception)
                 {
@@ -281,7 +281,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     command.Connection = connection;
                     command.CommandText = "SELECT DevTypeID, RegisterID, Name, CategoryID, DDEName, DataTypeID, RegTypeID FROM SEA_DTRegisters WHERE DevTypeID = " + devTypeId.ToString() + " ORDER BY RegisterID";
                     SqlDataReader reader = command.ExecuteReader();
-                    for (reg = 0; reg < 0x29a; reg++)
+                    for (reg = 0; reg < (int)RegEnum.NumRegs; reg++)
                     {
                         if (!reader.Read())
                         {
@@ -308,7 +308,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     return exception2.Message;
                 }
                 connection.Close();
-                return (0x29a.ToString() + " registers OK");
+                return (((int)RegEnum.NumRegs).ToString() + " registers OK");
             }
             catch (Exception exception)
             {
