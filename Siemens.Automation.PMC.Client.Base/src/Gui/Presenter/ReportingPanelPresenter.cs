@@ -47,10 +47,10 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         {
             if (base.HasPanelFocus())
             {
-                bool flag = false;
-                bool flag2 = false;
-                bool flag3 = false;
-                bool flag4 = false;
+                bool canConfigReport = false;
+                bool canConfigExport = false;
+                bool canExecuteReport = false;
+                bool canExecuteExport = false;
                 BaseNode baseNodeOfTreeNode = null;
                 // With online values displayed, all four flags stay false, which hides every
                 // report and export command.
@@ -63,35 +63,35 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                         // exports, so exactly one of the two command pairs can become visible.
                         if (baseNodeOfTreeNode.Data is IPrintableTask)
                         {
-                            flag = true;
+                            canConfigReport = true;
                             // Execution needs both a connected online server and write access.
                             // Without them the command is still shown because its configure flag
                             // is true, but it stays disabled.
                             if (base.activeProjectContainer.ServerConnectorMng.IsOnlineServerConnected && base.activeProjectContainer.ServerConnectorMng.LoginUserHasTheRight(UserRightEnum.WriteAccess))
                             {
-                                flag3 = true;
+                                canExecuteReport = true;
                             }
                         }
                         else
                         {
-                            flag2 = true;
+                            canConfigExport = true;
                             if (base.activeProjectContainer.ServerConnectorMng.IsOnlineServerConnected && base.activeProjectContainer.ServerConnectorMng.LoginUserHasTheRight(UserRightEnum.WriteAccess))
                             {
-                                flag4 = true;
+                                canExecuteExport = true;
                             }
                         }
                     }
                 }
-                this.ViewShowUICommands("cmdConfigReport", flag);
-                this.ViewEnableUICommands("cmdConfigReport", flag);
-                // Example: a printable task while offline gives flag=true and flag3=false, so
+                this.ViewShowUICommands("cmdConfigReport", canConfigReport);
+                this.ViewEnableUICommands("cmdConfigReport", canConfigReport);
+                // Example: a printable task while offline gives canConfigReport=true and canExecuteReport=false, so
                 // execute report is visible but greyed out.
-                this.ViewShowUICommands("cmdExecuteReport", flag || flag3);
-                this.ViewEnableUICommands("cmdExecuteReport", flag3);
-                this.ViewShowUICommands("cmdConfigExport", flag2);
-                this.ViewEnableUICommands("cmdConfigExport", flag2);
-                this.ViewShowUICommands("cmdExecuteExport", flag2 || flag4);
-                this.ViewEnableUICommands("cmdExecuteExport", flag4);
+                this.ViewShowUICommands("cmdExecuteReport", canConfigReport || canExecuteReport);
+                this.ViewEnableUICommands("cmdExecuteReport", canExecuteReport);
+                this.ViewShowUICommands("cmdConfigExport", canConfigExport);
+                this.ViewEnableUICommands("cmdConfigExport", canConfigExport);
+                this.ViewShowUICommands("cmdExecuteExport", canConfigExport || canExecuteExport);
+                this.ViewEnableUICommands("cmdExecuteExport", canExecuteExport);
                 base.CheckMenuCommands();
             }
         }
@@ -102,21 +102,21 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
         /// </summary>
         public override bool setUIPosition(ConfigurableElement entity)
         {
-            bool flag = false;
+            bool isInProjectTree = false;
             Siemens.Automation.PMC.Base.DOM.Common.Entities.Project project = base.activeProjectContainer.Project;
             if (project.TaskTree.HasEntity(entity))
             {
-                flag = true;
+                isInProjectTree = true;
             }
             else if (project.TariffTree.HasEntity(entity))
             {
-                flag = true;
+                isInProjectTree = true;
             }
-            if (flag)
+            if (isInProjectTree)
             {
                 this.TreePresenter.setUIPosition(entity);
             }
-            return flag;
+            return isInProjectTree;
         }
 
         protected override void ViewEnableUICommands(string key, bool enable)
