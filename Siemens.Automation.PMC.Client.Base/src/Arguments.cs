@@ -109,11 +109,11 @@ namespace Siemens.Automation.PMC.Client.Base
         /// False after a token that starts with "=", so the next split value goes to the pending
         /// key instead of starting a new key.
         /// </summary>
-        private bool flag;
+        private bool nextPartIsKey;
 
         public Arguments(string[] Args)
         {
-            this.flag = true;
+            this.nextPartIsKey = true;
             this.Parameters = new StringDictionary();
             this.views = new StringDictionary();
             this.views.Add("em", "cmdEDView");
@@ -133,94 +133,94 @@ namespace Siemens.Automation.PMC.Client.Base
             Regex regex = new Regex("^-{1,2}|^/|=", RegexOptions.Compiled | RegexOptions.IgnoreCase);
             // Strips one optional quote at each end, so "'C:\Proj'" becomes C:\Proj.
             Regex regex2 = new Regex("^['\"]?(.*?)['\"]?$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-            string str = null;
-            foreach (string str2 in Args)
+            string pendingKey = null;
+            foreach (string token in Args)
             {
                 // A lone "=" between key and value is skipped, so "-port = 8080" still pairs port
                 // with 8080.
-                if (!(str2 == "="))
+                if (!(token == "="))
                 {
-                    if (str2.StartsWith("="))
+                    if (token.StartsWith("="))
                     {
-                        this.flag = false;
+                        this.nextPartIsKey = false;
                     }
-                    string[] strArray = regex.Split(str2, 3);
+                    string[] strArray = regex.Split(token, 3);
                     switch (strArray.Length)
                     {
                         // A bare value is kept only while a key is pending and is dropped
                         // otherwise. A later value replaces an earlier one for the same key.
                         case 1:
-                            if (str != null)
+                            if (pendingKey != null)
                             {
                                 strArray[0] = regex2.Replace(strArray[0], "$1");
-                                if (!this.Parameters.ContainsKey(str))
+                                if (!this.Parameters.ContainsKey(pendingKey))
                                 {
-                                    this.Parameters.Add(str, strArray[0].Trim());
+                                    this.Parameters.Add(pendingKey, strArray[0].Trim());
                                 }
                                 else
                                 {
-                                    this.Parameters.Remove(str);
-                                    this.Parameters.Add(str, strArray[0].Trim());
+                                    this.Parameters.Remove(pendingKey);
+                                    this.Parameters.Add(pendingKey, strArray[0].Trim());
                                 }
-                                str = null;
+                                pendingKey = null;
                             }
                             break;
 
                         case 2:
                             // "=8080" splits into "", "8080", and the second part is the value,
                             // not a new key.
-                            if (!this.flag)
+                            if (!this.nextPartIsKey)
                             {
-                                if (str != null)
+                                if (pendingKey != null)
                                 {
                                     strArray[1] = regex2.Replace(strArray[1], "$1");
-                                    if (!this.Parameters.ContainsKey(str))
+                                    if (!this.Parameters.ContainsKey(pendingKey))
                                     {
-                                        this.Parameters.Add(str, strArray[1].Trim());
+                                        this.Parameters.Add(pendingKey, strArray[1].Trim());
                                     }
                                     else
                                     {
-                                        this.Parameters.Remove(str);
-                                        this.Parameters.Add(str, strArray[1].Trim());
+                                        this.Parameters.Remove(pendingKey);
+                                        this.Parameters.Add(pendingKey, strArray[1].Trim());
                                     }
                                 }
-                                str = null;
-                                this.flag = true;
+                                pendingKey = null;
+                                this.nextPartIsKey = true;
                             }
                             else
                             {
                                 // A new key arrives while the previous one has no value, so the
                                 // previous one becomes "true" unless it already holds a value.
-                                if ((str != null) && !this.Parameters.ContainsKey(str))
+                                if ((pendingKey != null) && !this.Parameters.ContainsKey(pendingKey))
                                 {
-                                    this.Parameters.Add(str, "true");
+                                    this.Parameters.Add(pendingKey, "true");
                                 }
-                                str = strArray[1];
+                                pendingKey = strArray[1];
                             }
                             break;
 
                         case 3:
                         {
-                            if ((str != null) && !this.Parameters.ContainsKey(str))
+                            if ((pendingKey != null) && !this.Parameters.ContainsKey(pendingKey))
                             {
-                                this.Parameters.Add(str, "true");
+                                this.Parameters.Add(pendingKey, "true");
                             }
-                            str = strArray[1];
+                            pendingKey = strArray[1];
                             strArray[2] = regex2.Replace(strArray[2], "$1");
                             // "-port=" or "-port=''" leaves the key pending, so the next token
                             // becomes its value.
                             if (!(strArray[2] == ""))
                             {
-                                if (!this.Parameters.ContainsKey(str))
+                                if (!this.Parameters.ContainsKey(pendingKey))
                                 {
-                                    this.Parameters.Add(str, strArray[2].Trim());
+                                    this.Parameters.Add(pendingKey, strArray[2].Trim());
                                 }
                                 else
                                 {
-                                    this.Parameters.Remove(str);
-                                    this.Parameters.Add(str, strArray[2].Trim());
+                                    this.Parameters.Remove(pendingKey);
+                                    this.Parameters.Add(pendingKey, strArray[2].Trim());
                                 }
-                                str = null;
+                                pendingKey = null;
                             }
                             break;
                         }
@@ -228,9 +228,9 @@ namespace Siemens.Automation.PMC.Client.Base
                 }
             }
             // A key still pending after the last token is a flag.
-            if ((str != null) && !this.Parameters.ContainsKey(str))
+            if ((pendingKey != null) && !this.Parameters.ContainsKey(pendingKey))
             {
-                this.Parameters.Add(str, "true");
+                this.Parameters.Add(pendingKey, "true");
             }
             this.setParameters();
         }
