@@ -65,13 +65,13 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
                         logger.Debug("BaudRate: " + baudRate);
                     }
 
-                    bool flag = SetModbusAddressViaBroadCast(comPort, 
+                    bool addressSet = SetModbusAddressViaBroadCast(comPort, 
                                                              baudRate, 
                                                              parity, 
                                                              8, 
                                                              stopBits);
 
-                    if (flag)
+                    if (addressSet)
                     {
                         RS485Interface.Parity = parity;
                         RS485Interface.DataBits = 8;
