@@ -1147,8 +1147,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         {
             // A null row or a row without a DeviceId column yields -1, the sentinel every caller
             // checks for "no device"; otherwise the DeviceId column must carry an int or the cast throws.
-            int i = (row != null && row.Table.Columns.Contains(this.dpm.DeviceIdParameterColHeader)) ? (int)row[this.dpm.DeviceIdParameterColHeader] : -1;
-            return i;
+            return (row != null && row.Table.Columns.Contains(this.dpm.DeviceIdParameterColHeader)) ? (int)row[this.dpm.DeviceIdParameterColHeader] : -1;
         }
 
         /// <summary>

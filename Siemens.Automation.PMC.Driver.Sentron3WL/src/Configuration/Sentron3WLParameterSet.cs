@@ -36,8 +36,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Configuration
         static public ParameterSet Open(string filename)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(Sentron3WLParameterSet));
-            ParameterSet parameterSet = ParameterSet.Open(filename, serializer);
-            return parameterSet;
+            return ParameterSet.Open(filename, serializer);
         }
         #endregion
 
