@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using B = System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
