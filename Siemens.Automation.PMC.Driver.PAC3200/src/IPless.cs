@@ -109,7 +109,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     {
                         // This read is only a probe. On a socket that has been closed, for example
                         // by DiscoverDevices, it throws, and the socket is then rebuilt below.
-                        int a = ipLessSocket.SendBufferSize;
+                        int bufferSize = ipLessSocket.SendBufferSize;
                     }
                     catch (Exception ex)
                     {
