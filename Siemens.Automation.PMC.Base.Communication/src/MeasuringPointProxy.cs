@@ -203,9 +203,9 @@ namespace Siemens.Automation.PMC.Base.Communication
                     // Every measurement type's cached value is cleared along with the
                     // configuration, so all of them are re-read from the server on next access.
                     this.mpConfiguration = null;
-                    for (int rowing = 0; rowing <= (int)MeasurementTypeEnum.MedianDay; rowing++)
+                    for (int index = 0; index <= (int)MeasurementTypeEnum.MedianDay; index++)
                     {
-                        this.notificationInfo[rowing].LastMeasurement = null;
+                        this.notificationInfo[index].LastMeasurement = null;
                     }
                     break;
             }
