@@ -308,8 +308,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
             if (this.config.MPList.Count > 0)
             {
                 //All MPs in list shares the same raster value (since same aggregation).
-                MeasuringPointBase tmp = this.config.MPList[0];
-                rasterTicks = tmp.Medium.RasterValue;
+                rasterTicks = this.config.MPList[0].Medium.RasterValue;
             }
 
             // One expected slot per raster step from timeFrom up to timeTo, e.g. a 15-minute

@@ -921,7 +921,6 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench
 
             if (args.isProjectSet())
             {
-                String tmp = args.Project;
                 try
                 {
                     String proj = Path.GetFullPath(args.Project);
