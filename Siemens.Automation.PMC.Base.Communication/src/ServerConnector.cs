@@ -59,7 +59,7 @@ namespace Siemens.Automation.PMC.Base.Communication
 			{
 				// A failure here leaves ediMain set while session stays as it was before, so a
 				// later Disconnect(true) passes that session value to DisposeSession.
-				session = (ISession) ediMain.GetNewSession();
+				session = ediMain.GetNewSession();
 				if (session == null)
 				{
 					if (logger.IsErrorEnabled)
