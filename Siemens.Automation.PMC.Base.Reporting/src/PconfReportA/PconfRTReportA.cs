@@ -88,7 +88,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.PconfReportA
 
            // The device config must also implement IDeviceModuleConfigProvider, otherwise the cast
            // throws.
-           IDictionary<uint, IDeviceModuleConfig> modules=((IDeviceModuleConfigProvider)devConfig).DeviceModules;
+           IDictionary<uint, IDeviceModuleConfig> modules=devConfig.DeviceModules;
            foreach (IDeviceModuleConfig module in modules.Values)
            {
                AddParameters(module.Name, module.ParameterProvider, ref parameters);

@@ -196,7 +196,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
                 return;
             }
 
-            TimeRange tr = ((TimeRange)ownr.TimeRange).CalcOverlap(inTr);
+            TimeRange tr = ownr.TimeRange.CalcOverlap(inTr);
            
             logger.Info("CalcWork - MP:" + mpID + ", unit:" + mBase.Unit + 
                 ", tr:" + tr);
@@ -205,7 +205,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
             foreach (CostsWithValidity cwv in cwvs)
             {
                 logger.Info("CalcWork - cost:" + cwv + ", destUnit:" + destUnit);
-                TimeRange tr2 = ((TimeRange)cwv.TimeRange).CalcOverlap(tr);
+                TimeRange tr2 = cwv.TimeRange.CalcOverlap(tr);
                 logger.Info("CalcWork - tr2:" + tr2);
                 double work = mBase.GetWork(tr2);
                 logger.Info("CalcWork - work before conversion:" + work);
@@ -213,7 +213,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportCA
                 /*do any unit conversion (assume that only one assignment
                  * was found per medium, so the measuring units of the supplier 
                  * arrangement can be used.*/
-                work = destUnit.Convert((Unit)mBase.Unit.MeasurementsUnit, work);
+                work = destUnit.Convert(mBase.Unit.MeasurementsUnit, work);
                 logger.Info("CalcWork - work after conversion:" + work);
 				
                 /*apply the quota of the measuring point*/
