@@ -108,7 +108,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 			// The base call has already replaced the model and set structureChanged, so this call
 			// rebuilds the table for the selected node.
 			PopulateTablesUpdate(e.Node.Tag as BaseNode);
-			this.costCenterGridEXView.MediumList = ((ProjectBase)this.gridExProjectContainer.Project).MediumList;
+			this.costCenterGridEXView.MediumList = this.gridExProjectContainer.Project.MediumList;
 		}
 
 		protected override void ProjectContainer_ProjectClosed(object sender, EventArgs e) {

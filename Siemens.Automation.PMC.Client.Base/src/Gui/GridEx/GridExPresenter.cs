@@ -359,7 +359,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 			CommandBase cmd = CommandFactory.getUpdateCommand( this.gridExProjectContainer.Project, (ConfigurableElement) entity, propKey, newValue, previousValue );
 			if ( cmd != null ) {
 				try {
-					((ProjectBase) gridExProjectContainer.Project).CommandManager.ExecuteCommand( cmd );
+					gridExProjectContainer.Project.CommandManager.ExecuteCommand( cmd );
 				} catch ( TargetInvocationException ex ) {    // since we invoked this command it is wrapped in a TargetInvocationException
 					// A duplicate name is logged as well as shown, then the edit is refused.
 					if ( ex.InnerException is EntityNameException ) {
@@ -517,7 +517,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx {
 					// checks below use the whole list.
 					BaseNode baseNodeOfSouce = tc.GetBaseNodes()[0];
 					if ( baseNodeOfSouce.Data.Project != null && targetNode.Data.Project != null ) {
-						TreeModelCommandEnum preferred = ((ProjectBase) gridExProjectContainer.Project).CommandManager.GetDefaultDragDrop( tc.TreeModelType, baseNodeOfSouce, baseNodeOfSouce.Data.Project.Guid, this.TreeModel, targetNode ); 
+						TreeModelCommandEnum preferred = gridExProjectContainer.Project.CommandManager.GetDefaultDragDrop( tc.TreeModelType, baseNodeOfSouce, baseNodeOfSouce.Data.Project.Guid, this.TreeModel, targetNode ); 
 						switch ( preferred )
 						{
 							case TreeModelCommandEnum.Clone:

@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
                     // The hard cast demands that every event whose property name matches a column
                     // is an ObjectListChangedEventArgs; any other args type throws an
                     // InvalidCastException here.
-                    curRow[e.propertyName] = ((Siemens.Automation.PMC.Base.Datatypes.Events.ObjectListChangedEventArgs)e).NewValue;
+                    curRow[e.propertyName] = e.NewValue;
                     // The view is told to refresh because editing the DataRow alone does not
                     // redraw the grid cell.
                     GridExView.View.UpdateData();

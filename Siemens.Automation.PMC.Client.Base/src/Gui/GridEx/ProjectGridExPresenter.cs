@@ -83,7 +83,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
         #endregion
 
         public ProjectGridExPresenter(ProjectContainer activeProjectContainer)
-            : base(activeProjectContainer, ((ProjectBase)activeProjectContainer.Project).EDTTree)
+            : base(activeProjectContainer, activeProjectContainer.Project.EDTTree)
         {
             projectGridExView = new ProjectGridEXView();
             GridExView = projectGridExView;
@@ -441,7 +441,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
             }
             // The medium list is passed to the view after each refill so its cells can offer the
             // project's media.
-            ProjectGridView.MediumList = ((ProjectBase)gridExProjectContainer.Project).MediumList;
+            ProjectGridView.MediumList = gridExProjectContainer.Project.MediumList;
         }
 
         #region UpdateCell
@@ -517,7 +517,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
             {
                 try
                 {
-                    ((ProjectBase)gridExProjectContainer.Project).CommandManager.ExecuteCommand(command);
+                    gridExProjectContainer.Project.CommandManager.ExecuteCommand(command);
                 }
                 catch (System.Reflection.TargetInvocationException e)
                 {

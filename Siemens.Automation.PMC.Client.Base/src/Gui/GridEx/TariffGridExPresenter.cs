@@ -144,7 +144,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.GridEx
 			// The base handler runs first, then the grid is refilled from the newly selected node
 			// and the view is given the project's medium list.
 			PopulateTablesUpdate(e.Node.Tag as BaseNode);
-			TariffGridEXView.MediumList = ((ProjectBase)gridExProjectContainer.Project).MediumList;
+			TariffGridEXView.MediumList = gridExProjectContainer.Project.MediumList;
 		}
 
 		protected override void ProjectContainer_ProjectClosed(object sender, System.EventArgs e) {

@@ -10,7 +10,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
     protected const int IndexOfArchiveRestore = 48;
 
     public ArchiveManagementPresenter(ProjectContainer activeProjectContainer, bool suspendTreePresenter)
-          : base(activeProjectContainer, (TreeModel)null, suspendTreePresenter) {
+          : base(activeProjectContainer, null, suspendTreePresenter) {
       treeViewControl.AllowDrop = true;
       treeViewControl.Name = "Archive";
       treePadView.Name += string.Format("({0})", treeViewControl.Name);

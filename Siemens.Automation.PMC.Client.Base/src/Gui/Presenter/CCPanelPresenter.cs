@@ -446,14 +446,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 {
                     if (this.SelectionChangedObjects != null)
                     {
-                        this.SelectionChangedObjects((object)this, e);
+                        this.SelectionChangedObjects(this, e);
                     }
                 }
                 else if (this.SelectedSelector() == CCPanelPresenter.ButtonDiagramView)
                 {
                     if (this.SelectionChangedMessages != null)
                     {
-                        this.SelectionChangedMessages((object)this, e);
+                        this.SelectionChangedMessages(this, e);
                     }
                 }
             }

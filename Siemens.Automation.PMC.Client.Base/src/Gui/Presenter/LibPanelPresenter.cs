@@ -381,7 +381,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 			{
 				// A null model is passed when there is no navigation tree, so each library
 				// presenter is still checked.
-				libPresenter.CheckPossibleNodes((TreeModel)null);
+				libPresenter.CheckPossibleNodes(null);
 			}
 		}
 

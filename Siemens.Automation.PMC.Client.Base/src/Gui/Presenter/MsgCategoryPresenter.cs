@@ -6,7 +6,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 	public class MsgCategoryPresenter : TreePresenter
 	{
 		public MsgCategoryPresenter(ProjectContainer activeProjectContainer, bool suspendTreePresenter)
-			: base(activeProjectContainer, ((ProjectBase)activeProjectContainer.Project).MessageSystemTree, suspendTreePresenter)
+			: base(activeProjectContainer, activeProjectContainer.Project.MessageSystemTree, suspendTreePresenter)
 		{
 			this.treeViewControl.AllowDrop = true;
 			this.treeViewControl.Name = "MsgCategory";

@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             this.reportingPresenter = new StandardLibraryPresenter(activeProjectContainer, library.TaskTree, true);
             this.pconfPresenter = new StandardLibraryPresenter(activeProjectContainer, library.HWTree, true);
             // The standard library holds no archive tree; like ArchiveManagementPresenter this one has none.
-            this.archivePresenter = new StandardLibraryPresenter(activeProjectContainer, (TreeModel)null, true);
+            this.archivePresenter = new StandardLibraryPresenter(activeProjectContainer, null, true);
         }
 
         public StandardLibraryPresenter ProjectPresenter { get { return this.projectPresenter; } }

@@ -183,7 +183,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
 
             treePadView = new TreePadView();
 
-            treeViewControl = (TreeView)treePadView.TreeView;
+            treeViewControl = treePadView.TreeView;
 
 
             // Each presenter works on its own copy, because GetImageListIndex appends images to
@@ -874,7 +874,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                     menuEnabledCollapsAll = bCollaps;
 
                     if (MenuChangedEvent != null)
-                        MenuChangedEvent((object)this, new EventArgs());
+                        MenuChangedEvent(this, new EventArgs());
                 }
             }
 
@@ -1645,7 +1645,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                 switch (doCommand)
                 {
                     case TreeModelCommandEnum.Clone:
-                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
+                        retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
                         break;
 
                     case TreeModelCommandEnum.Move:
@@ -1653,7 +1653,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                         // but still allows Copy.
                         if (isInterProcessCommunication == true)
                             return false;
-                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
+                        retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
                         break;
 
                     case TreeModelCommandEnum.Delete:
@@ -1661,7 +1661,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                             return false;
                         // Delete uses the source node as its destination as well.
                         destinationParameters = new DestinationParameters(treeModelOfDestination, baseNodeOfSource);
-                        retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, inParameters);
+                        retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, inParameters);
                         break;
                 }
             }
@@ -1676,14 +1676,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                         {
 
                             case TreeModelCommandEnum.Move:
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
+                                retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Move, sourceParameters, destinationParameters, inParameters);
                                 // The destination is expanded so the result is visible. Expand
                                 // ignores a destination that is not displayed.
                                 Expand(FindTreeNode(baseNodeOfDestination));
                                 break;
 
                             case TreeModelCommandEnum.Clone:
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
+                                retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Clone, sourceParameters, destinationParameters, inParameters);
                                 Expand(FindTreeNode(baseNodeOfDestination));
                                 break;
 
@@ -1774,7 +1774,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                                 // First pass with outParameters. If it reports a referencing
                                 // element, the user is told and nothing further runs. Only
                                 // otherwise is the delete issued again with inParameters.
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, outParameters);
+                                retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, outParameters);
 
                                 if (retVal && outParameters.UsedByElement != null)
                                 {
@@ -1795,7 +1795,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                                     break;
                                 }
 
-                                retVal = ((ProjectBase)treeProjectContainer.Project).CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, inParameters);
+                                retVal = treeProjectContainer.Project.CommandManager.DoTreeModelCommand(TreeModelCommandEnum.Delete, sourceParameters, destinationParameters, inParameters);
                                 break;
                         }
                     }
@@ -2530,7 +2530,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
                     // The default is asked for only when both elements still belong to a project.
                     if ((baseNodeSource.Data.Project!=null) && (baseNodeDestination.Data.Project!=null))
                     {
-                        TreeModelCommandEnum defaultDragDrop = ((ProjectBase)treeProjectContainer.Project).CommandManager.GetDefaultDragDrop(transContainer.TreeModelType, baseNodeSource, baseNodeSource.Data.Project.Guid, TreeModel, baseNodeDestination);
+                        TreeModelCommandEnum defaultDragDrop = treeProjectContainer.Project.CommandManager.GetDefaultDragDrop(transContainer.TreeModelType, baseNodeSource, baseNodeSource.Data.Project.Guid, TreeModel, baseNodeDestination);
                         switch (defaultDragDrop)
                         {
                             case TreeModelCommandEnum.Clone:

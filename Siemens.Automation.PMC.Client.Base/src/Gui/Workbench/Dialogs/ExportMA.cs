@@ -163,8 +163,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
             {
                 ReportObjectsForm treeForm = new ReportObjectsForm();
                 treeForm.ParentFormular = this;
-                treeForm.TreeModelType1 = ((ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project).EDTTree;
-                treeForm.TreeModelType2 = ((ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project).HWTree;
+                treeForm.TreeModelType1 = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.EDTTree;
+                treeForm.TreeModelType2 = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.HWTree;
                 treeForm.TaskMode = ReportObjectsForm.TaskModeEnum.ProjectAndHW;
                 // The dialog moves left by half the window width, and the window is placed against
                 // its right edge at the same top.

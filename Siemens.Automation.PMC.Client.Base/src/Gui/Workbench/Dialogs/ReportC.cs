@@ -60,8 +60,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                 // Reads only the first entry, because this report works on a single measuring
                 // point. If the list is empty, the exception is swallowed and the field stays
                 // blank with a null Tag.
-                edtMeasurement.Text = ((MPDataProcessTask) report).CombinedMPList[0].Name;
-                edtMeasurement.Tag = ((MPDataProcessTask) report).CombinedMPList[0];
+                edtMeasurement.Text = report.CombinedMPList[0].Name;
+                edtMeasurement.Tag = report.CombinedMPList[0];
             }
             catch (Exception)
             {
@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
                 var list = new List<ConfigurableElement>();
                 list.Add(edtMeasurement.Tag as ConfigurableElement);
                 var readOnlyList = new ReadOnlyCollection<ConfigurableElement>(list);
-                ((MPDataProcessTask) report).CombinedMPList = readOnlyList;
+                report.CombinedMPList = readOnlyList;
             }
 
             // Written before base.StoreAllFieldsIntoObj, which runs after this report's own fields

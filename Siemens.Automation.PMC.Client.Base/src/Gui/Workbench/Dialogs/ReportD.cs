@@ -329,7 +329,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
 				ReportObjectsForm frmSelMP = new ReportObjectsForm();
 				frmSelMP.ParentFormular = this;
 				frmSelMP.TaskMode = ReportObjectsForm.TaskModeEnum.Project;
-				frmSelMP.TreeModelType1 = ((ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project).EDTTree;
+				frmSelMP.TreeModelType1 = WorkbenchSingleton.Instance.ActiveProjectContainer.Project.EDTTree;
 
 				this.StartPosition = FormStartPosition.Manual;
 

@@ -53,7 +53,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     if (edSvc != null )
                     {
                         // create the window
-                        MPContainerForm cgeForm = (MPContainerForm) new MPContainerForm();
+                        MPContainerForm cgeForm = new MPContainerForm();
 
                         // get the table (the accessor)
                         PropertyTable table = (PropertyTable)context.Instance;

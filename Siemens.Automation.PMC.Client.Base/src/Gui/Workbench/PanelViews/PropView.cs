@@ -575,9 +575,9 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                     if(e.NewValue!=null && e.NewValue.GetType().Equals(typeof(LocalizedText)))
                     {
                         CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture.Parent;
-                        str = ((LocalizedText)(Object)e.NewValue).GetText(culture);
-                        pT[e.propertyName + ".DE"] = ((LocalizedText)(Object)e.NewValue).GetText(new CultureInfo("DE"));
-                        pT[e.propertyName + ".EN"] = ((LocalizedText)(Object)e.NewValue).GetText(new CultureInfo("EN"));
+                        str = ((LocalizedText)e.NewValue).GetText(culture);
+                        pT[e.propertyName + ".DE"] = ((LocalizedText)e.NewValue).GetText(new CultureInfo("DE"));
+                        pT[e.propertyName + ".EN"] = ((LocalizedText)e.NewValue).GetText(new CultureInfo("EN"));
                     }
                     else if (e.NewValue != null)
                     {

@@ -795,7 +795,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                 {
                     // A null BaseType, that is on System.Object, throws here. The catch swallows
                     // the exception and leaves ps null.
-                    String domObjectTypeName = ((Object)domObject).GetType().BaseType.Name;
+                    String domObjectTypeName = domObject.GetType().BaseType.Name;
                     if (domObjectTypeName != null )
                     {
                         ps = getPropertySpec(domObjectTypeName, propertyInfo.Name);

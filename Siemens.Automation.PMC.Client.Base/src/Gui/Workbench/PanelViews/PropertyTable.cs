@@ -178,7 +178,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
                             // Search the medium tree for the node with the selected ID
                             // and take the medium from its Data field
                             BaseNode resultNode =
-                                ((TreeModel)this.entity.Project.MediumTree)
+                                this.entity.Project.MediumTree
                                 .GetNodeWithDataID((int)(e.Value));
                             // The cast to int requires e.Value to be a boxed int here; another
                             // type throws and is reported by the catch below.
@@ -230,7 +230,7 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 			{
 				try
 				{
-					((ProjectBase)activeProjectContainer.Project).CommandManager.ExecuteCommand(cmd);
+					activeProjectContainer.Project.CommandManager.ExecuteCommand(cmd);
                     // Only a changed medium resets the unit, and only while the element is not
                     // downloaded and not referenced by a link.
                     if ((e.Property.EditorTypeName != null) &&

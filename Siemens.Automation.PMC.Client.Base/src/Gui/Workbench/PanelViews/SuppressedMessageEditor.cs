@@ -224,11 +224,11 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.PanelViews
 
                 if (((ConfigurableElement)MessageCategory).Name == null)
                 {
-                    result = ((ConfigurableElement)MessageCategory).ID.ToString();
+                    result = MessageCategory.ID.ToString();
                 }
                 else
                 {
-                    result = ((ConfigurableElement)MessageCategory).Name;
+                    result = MessageCategory.Name;
                 }
 
                 return result;
