@@ -383,36 +383,36 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         // This is big-endian. Bytes A5 A5 A5 A5 become 0xA5A5A5A5, and bytes 00 00
                         // 01 00 become 256.
                         bootInfo.BootloaderStatus = (uint)(((receivedBuffer[8] * 0x100 + receivedBuffer[9]) * 0x100 + receivedBuffer[10]) * 0x100 + receivedBuffer[11]);
-                        bootInfo.BootloaderErrorStatus = (byte)receivedBuffer[12];
-                        bootInfo.Crc32Failure = (byte)receivedBuffer[13];
+                        bootInfo.BootloaderErrorStatus = receivedBuffer[12];
+                        bootInfo.Crc32Failure = receivedBuffer[13];
                         byte[] RecEthernetAddress = new byte[6];
                         for (int i = 0; i < 6; i++)
                         {
-                            RecEthernetAddress[i] = (byte)receivedBuffer[14 + i];
+                            RecEthernetAddress[i] = receivedBuffer[14 + i];
                         }
                         bootInfo.EthernetAddress = RecEthernetAddress;
                         byte[] ipAddress = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            ipAddress[i] = (byte)receivedBuffer[20 + i];
+                            ipAddress[i] = receivedBuffer[20 + i];
                         }
                         bootInfo.IpAddress = ipAddress;
                         byte[] netmask = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            netmask[i] = (byte)receivedBuffer[24 + i];
+                            netmask[i] = receivedBuffer[24 + i];
                         }
                         bootInfo.Netmask = netmask;
                         byte[] gateway = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            gateway[i] = (byte)receivedBuffer[28 + i];
+                            gateway[i] = receivedBuffer[28 + i];
                         }
                         bootInfo.Gateway = gateway;
                         byte[] tftpServer = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            tftpServer[i] = (byte)receivedBuffer[32 + i];
+                            tftpServer[i] = receivedBuffer[32 + i];
                         }
                         bootInfo.TftpServer = tftpServer;
                         char[] update_filename = new char[32];
@@ -438,28 +438,28 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         // The watchdog counter is big-endian too: bytes 01 02 become 0x0102, which
                         // is 258.
                         bootInfo.WatchdogCounter = (UInt16)(receivedBuffer[128] * 0x100 + receivedBuffer[129]);
-                        bootInfo.WatchdogTaskID = (byte)receivedBuffer[130];
-                        bootInfo.InvertedEthernetAddressLowByte = (byte)receivedBuffer[131];
+                        bootInfo.WatchdogTaskID = receivedBuffer[130];
+                        bootInfo.InvertedEthernetAddressLowByte = receivedBuffer[131];
                         byte[] bootConfigVersion = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            bootConfigVersion[i] = (byte)receivedBuffer[132 + i];
+                            bootConfigVersion[i] = receivedBuffer[132 + i];
                         }
                         bootInfo.BootconfigDataBlockVersion = bootConfigVersion;
                         byte[] bootloaderVersion = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            bootloaderVersion[i] = (byte)receivedBuffer[136 + i];
+                            bootloaderVersion[i] = receivedBuffer[136 + i];
                         }
                         bootInfo.BootloaderVersion = bootloaderVersion;
                         byte[] firmwareVersion = new byte[4];
                         for (int i = 0; i < 4; i++)
                         {
-                            firmwareVersion[i] = (byte)receivedBuffer[140 + i];
+                            firmwareVersion[i] = receivedBuffer[140 + i];
                         }
                         bootInfo.FirmwareVersion = firmwareVersion;
-                        bootInfo.BootheaderVersion = (byte)receivedBuffer[144];
-                        bootInfo.FirmheaderVersion = (byte)receivedBuffer[145];
+                        bootInfo.BootheaderVersion = receivedBuffer[144];
+                        bootInfo.FirmheaderVersion = receivedBuffer[145];
                         
                         // The loop stops at the first matching reply, so any later duplicates stay
                         // queued on the socket.

@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 ((SEAConnection)config.Connection).UnitAddress = found.UnitAddress;
             }
             if (forResult.DevCommInfo != null && forResult.DevCommInfo.IpAddress != null)
-                config.ParameterProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), (object)new IPAddress(forResult.DevCommInfo.IpAddress));
+                config.ParameterProvider.SetParameter(PAC3200SParameterEnum.ParamIpAddress.ToString(), new IPAddress(forResult.DevCommInfo.IpAddress));
             return config;
         }
 

@@ -55,7 +55,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Polarity dev config'
                 this.parameters[PAC3200SParameterEnum.ParamPolarity.ToString()].Value = (devConfigData.Polarity > 0) ? true : false;
                 // 'ZPSuppress dev config'
-                this.parameters[PAC3200SParameterEnum.ParamZPSuppress.ToString()].Value = (float)devConfigData.ZPSuppress;
+                this.parameters[PAC3200SParameterEnum.ParamZPSuppress.ToString()].Value = devConfigData.ZPSuppress;
                 // 'LPPeriodLength dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLPPeriodLength.ToString()].Value = devConfigData.LPPeriodLength;
                 // 'SyncViaBusPrev dev config'
@@ -107,7 +107,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit0_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit0_OnOff.ToString()].Value = devConfigData.Limit0_OnOff;
                 // 'Limit0_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit0_Hyst.ToString()].Value = (float)devConfigData.Limit0_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit0_Hyst.ToString()].Value = devConfigData.Limit0_Hyst;
                 // 'Limit0_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit0_PickupDelay.ToString()].Value = devConfigData.Limit0_PickupDelay;
                 // 'Limit0_OpIdx dev config'
@@ -115,13 +115,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit0_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit0_DataListIdx.ToString()].Value = devConfigData.Limit0_DataListIdx;
                 // 'Limit0_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit0_Limit.ToString()].Value = (float)devConfigData.Limit0_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit0_Limit.ToString()].Value = devConfigData.Limit0_Limit;
                 // 'Limit0_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit0_Type.ToString()].Value = devConfigData.Limit0_Type;
                 // 'Limit1_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit1_OnOff.ToString()].Value = devConfigData.Limit1_OnOff;
                 // 'Limit1_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit1_Hyst.ToString()].Value = (float)devConfigData.Limit1_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit1_Hyst.ToString()].Value = devConfigData.Limit1_Hyst;
                 // 'Limit1_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit1_PickupDelay.ToString()].Value = devConfigData.Limit1_PickupDelay;
                 // 'Limit1_OpIdx dev config'
@@ -129,13 +129,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit1_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit1_DataListIdx.ToString()].Value = devConfigData.Limit1_DataListIdx;
                 // 'Limit1_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit1_Limit.ToString()].Value = (float)devConfigData.Limit1_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit1_Limit.ToString()].Value = devConfigData.Limit1_Limit;
                 // 'Limit1_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit1_Type.ToString()].Value = devConfigData.Limit1_Type;
                 // 'Limit2_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit2_OnOff.ToString()].Value = devConfigData.Limit2_OnOff;
                 // 'Limit2_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit2_Hyst.ToString()].Value = (float)devConfigData.Limit2_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit2_Hyst.ToString()].Value = devConfigData.Limit2_Hyst;
                 // 'Limit2_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit2_PickupDelay.ToString()].Value = devConfigData.Limit2_PickupDelay;
                 // 'Limit2_OpIdx dev config'
@@ -143,13 +143,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit2_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit2_DataListIdx.ToString()].Value = devConfigData.Limit2_DataListIdx;
                 // 'Limit2_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit2_Limit.ToString()].Value = (float)devConfigData.Limit2_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit2_Limit.ToString()].Value = devConfigData.Limit2_Limit;
                 // 'Limit2_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit2_Type.ToString()].Value = devConfigData.Limit2_Type;
                 // 'Limit3_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit3_OnOff.ToString()].Value = devConfigData.Limit3_OnOff;
                 // 'Limit3_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit3_Hyst.ToString()].Value = (float)devConfigData.Limit3_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit3_Hyst.ToString()].Value = devConfigData.Limit3_Hyst;
                 // 'Limit3_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit3_PickupDelay.ToString()].Value = devConfigData.Limit3_PickupDelay;
                 // 'Limit3_OpIdx dev config'
@@ -157,13 +157,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit3_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit3_DataListIdx.ToString()].Value = devConfigData.Limit3_DataListIdx;
                 // 'Limit3_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit3_Limit.ToString()].Value = (float)devConfigData.Limit3_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit3_Limit.ToString()].Value = devConfigData.Limit3_Limit;
                 // 'Limit3_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit3_Type.ToString()].Value = devConfigData.Limit3_Type;
                 // 'Limit4_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit4_OnOff.ToString()].Value = devConfigData.Limit4_OnOff;
                 // 'Limit4_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit4_Hyst.ToString()].Value = (float)devConfigData.Limit4_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit4_Hyst.ToString()].Value = devConfigData.Limit4_Hyst;
                 // 'Limit4_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit4_PickupDelay.ToString()].Value = devConfigData.Limit4_PickupDelay;
                 // 'Limit4_OpIdx dev config'
@@ -171,13 +171,13 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit4_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit4_DataListIdx.ToString()].Value = devConfigData.Limit4_DataListIdx;
                 // 'Limit4_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit4_Limit.ToString()].Value = (float)devConfigData.Limit4_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit4_Limit.ToString()].Value = devConfigData.Limit4_Limit;
                 // 'Limit4_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit4_Type.ToString()].Value = devConfigData.Limit4_Type;
                 // 'Limit5_OnOff dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit5_OnOff.ToString()].Value = devConfigData.Limit5_OnOff;
                 // 'Limit5_Hyst dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit5_Hyst.ToString()].Value = (float)devConfigData.Limit5_Hyst;
+                this.parameters[PAC3200SParameterEnum.ParamLimit5_Hyst.ToString()].Value = devConfigData.Limit5_Hyst;
                 // 'Limit5_PickupDelay dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit5_PickupDelay.ToString()].Value = devConfigData.Limit5_PickupDelay;
                 // 'Limit5_OpIdx dev config'
@@ -185,7 +185,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                 // 'Limit5_DataListIdx dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit5_DataListIdx.ToString()].Value = devConfigData.Limit5_DataListIdx;
                 // 'Limit5_Limit dev config'
-                this.parameters[PAC3200SParameterEnum.ParamLimit5_Limit.ToString()].Value = (float)devConfigData.Limit5_Limit;
+                this.parameters[PAC3200SParameterEnum.ParamLimit5_Limit.ToString()].Value = devConfigData.Limit5_Limit;
                 // 'Limit5_Type dev config'
                 this.parameters[PAC3200SParameterEnum.ParamLimit5_Type.ToString()].Value = devConfigData.Limit5_Type;
 

@@ -150,8 +150,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     // capped at 690 and at the primary. Example: primary 400 and secondary 100
                     // give a primary range of 100..999999 and a secondary range of 1..400; with
                     // primary 1000 the secondary cap is 690.
-                    GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.SetRange((UInt64)(secVal), (UInt64)999999);
-                    GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.SetRange((UInt64)1, (UInt64)Math.Min(690, primVal));
+                    GetParameter(PAC3200SParameterEnum.ParamPTPrimary.ToString()).StateProvider.SetRange(secVal, (UInt64)999999);
+                    GetParameter(PAC3200SParameterEnum.ParamPTSecondary.ToString()).StateProvider.SetRange((UInt64)1, Math.Min(690, primVal));
                 }
                 else
                 {
@@ -199,8 +199,8 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     UInt64 secVal = Convert.ToUInt64(GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).Value);
                     // The same coupling as for voltage: primary runs from secondary to 99999, and
                     // secondary runs from 1 to the smaller of 5 and primary.
-                    GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.SetRange((UInt64)(secVal), (UInt64)99999);
-                    GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.SetRange((UInt64)1, (UInt64)Math.Min(5, primVal));
+                    GetParameter(PAC3200SParameterEnum.ParamCTPrimary.ToString()).StateProvider.SetRange(secVal, (UInt64)99999);
+                    GetParameter(PAC3200SParameterEnum.ParamCTSecondary.ToString()).StateProvider.SetRange((UInt64)1, Math.Min(5, primVal));
                 }
                 else
                 {
@@ -238,10 +238,10 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         // Minimum 24 with no upper bound. A smaller stored value is raised to 24
                         // rather than rejected.
                         limitValue.StateProvider.RangeType = RangeType.Range;
-                        limitValue.StateProvider.SetRange((float)(24f), (float)float.MaxValue);
+                        limitValue.StateProvider.SetRange(24f, float.MaxValue);
                         if (Convert.ToSingle(limitValue.Value) < (float)24f)
                         {
-                            limitValue.Value = (float)24f;
+                            limitValue.Value = 24f;
                         }
                         break;
                     case 6:
@@ -250,7 +250,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         limitValue.StateProvider.RangeType = RangeType.Range;
                         // Minimum 0.01, so the threshold can never be zero. Smaller values are
                         // raised to 0.01.
-                        limitValue.StateProvider.SetRange((float)0.01, (float)float.MaxValue);
+                        limitValue.StateProvider.SetRange((float)0.01, float.MaxValue);
                         if (Convert.ToSingle(limitValue.Value) < (float)0.01)
                         {
                             limitValue.Value = (float)0.01;
@@ -282,10 +282,10 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         limitValue.StateProvider.RangeType = RangeType.Range;
                         // The threshold must lie in 0..1. Values outside this range are reset to
                         // 0, not clamped to the nearest bound.
-                        limitValue.StateProvider.SetRange((float)0f, (float)1f);
+                        limitValue.StateProvider.SetRange(0f, 1f);
                         if ((Convert.ToSingle(limitValue.Value) < (float)0f) || (Convert.ToSingle(limitValue.Value) > (float)1f))
                         {
-                            limitValue.Value = (float)0f;
+                            limitValue.Value = 0f;
                         }
                         break;
                     case 21:
@@ -297,7 +297,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         limitValue.StateProvider.RangeType = RangeType.Range;
                         // A 0..100 range. A value outside it is reset to 0.
                         limitValue.StateProvider.SetRange((float)0, (float)100);
-                        if ((Convert.ToSingle(limitValue.Value) < (float)0) || (Convert.ToSingle(limitValue.Value) > (float)100))
+                        if ((Convert.ToSingle(limitValue.Value) < 0) || (Convert.ToSingle(limitValue.Value) > 100))
                         {
                             limitValue.Value = (float)0;
                         }
@@ -307,7 +307,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                         // A 45..65 range. A value outside it is reset to the lower bound, 45, so
                         // 70 becomes 45.
                         limitValue.StateProvider.SetRange((float)45, (float)65);
-                        if ((Convert.ToSingle(limitValue.Value) < (float)45) || (Convert.ToSingle(limitValue.Value) > (float)65))
+                        if ((Convert.ToSingle(limitValue.Value) < 45) || (Convert.ToSingle(limitValue.Value) > 65))
                         {
                             limitValue.Value = (float)45;
                         }
@@ -316,7 +316,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
                     case 36:
                         limitValue.StateProvider.RangeType = RangeType.Range;
                         limitValue.StateProvider.SetRange((float)0, (float)100);
-                        if ((Convert.ToSingle(limitValue.Value) < (float)0) || (Convert.ToSingle(limitValue.Value) > (float)100))
+                        if ((Convert.ToSingle(limitValue.Value) < 0) || (Convert.ToSingle(limitValue.Value) > 100))
                         {
                             limitValue.Value = (float)0;
                         }

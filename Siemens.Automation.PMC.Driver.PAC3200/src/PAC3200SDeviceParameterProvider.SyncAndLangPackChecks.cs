@@ -21,14 +21,14 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 		*/
         private void CheckSyncViaDigitalInputs()
         {
-            bool valSyncViaBusPrev    = ((bool)(object)(GetParameter(PAC3200SParameterEnum.ParamSyncViaBusPrev.ToString()).Value));
-            bool valSyncViaBus        = ((bool)(object)(GetParameter(PAC3200SParameterEnum.ParamSyncViaBus.ToString()).Value));
+            bool valSyncViaBusPrev    = ((bool)(GetParameter(PAC3200SParameterEnum.ParamSyncViaBusPrev.ToString()).Value));
+            bool valSyncViaBus        = ((bool)(GetParameter(PAC3200SParameterEnum.ParamSyncViaBus.ToString()).Value));
 
-            bool valSyncViaDIPrev     = ((bool)(object)(GetParameter(PAC3200SParameterEnum.ParamSyncViaDIPrev.ToString()).Value));
-            bool valSyncViaDI         = ((bool)(object)(GetParameter(PAC3200SParameterEnum.ParamSyncViaDI.ToString()).Value));
+            bool valSyncViaDIPrev     = ((bool)(GetParameter(PAC3200SParameterEnum.ParamSyncViaDIPrev.ToString()).Value));
+            bool valSyncViaDI         = ((bool)(GetParameter(PAC3200SParameterEnum.ParamSyncViaDI.ToString()).Value));
 
-            ulong valDIActionPrev     = ((ulong)(object)(GetParameter(PAC3200SParameterEnum.ParamDIActionPrev.ToString()).Value));
-            ulong valDIAction         = ((ulong)(object)(GetParameter(PAC3200SParameterEnum.ParamDIAction.ToString()).Value));
+            ulong valDIActionPrev     = ((ulong)(GetParameter(PAC3200SParameterEnum.ParamDIActionPrev.ToString()).Value));
+            ulong valDIAction         = ((ulong)(GetParameter(PAC3200SParameterEnum.ParamDIAction.ToString()).Value));
 
             // Each Prev parameter holds the value stored at the end of the last run; if none of
             // the three differ, nothing was edited and the Prev copies stay as they are.
@@ -65,20 +65,20 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             {   // switched from DI Sync to Bus Sync
                 // Turning DI sync off also drops the DI action back to 0, so action 3 never stays
                 // set without DI sync.
-                GetParameter(PAC3200SParameterEnum.ParamDIAction.ToString()).Value = (ulong)0ul;
+                GetParameter(PAC3200SParameterEnum.ParamDIAction.ToString()).Value = 0ul;
             }
 
                 //
             // check if Action changed
             //
-            else if((valDIActionPrev == (ulong) 3) && (valDIAction != (ulong) 3))
+            else if((valDIActionPrev == 3) && (valDIAction != 3))
             {   // swtiched from SyncViaDI, so disable SyncViaDI
                 // Reached only when neither sync flag was switched on or DI sync off in this run,
                 // so a manual change of the action away from 3 is what clears DI sync.
                 GetParameter(PAC3200SParameterEnum.ParamSyncViaDI.ToString()).Value = false;
 
             }
-            else if(valDIActionPrev != (ulong)3)
+            else if(valDIActionPrev != 3)
             {// Nothing to do  switched to  High / Low / Neg hysteresis action.
             }
 

@@ -400,7 +400,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
 			Register regFirmwareStatus = this.ddi.Regs[142];
 
 			// start Module firmware update
-			regControlUpdate.OutValueSetUShortSwapped(0, (ushort)41);
+			regControlUpdate.OutValueSetUShortSwapped(0, 41);
 			regControlUpdate.SetRequest = true;
 
 			if (logger.IsDebugEnabled)

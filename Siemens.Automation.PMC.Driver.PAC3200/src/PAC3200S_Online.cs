@@ -707,7 +707,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             moduleType = mod;
 
             List<IDeviceModuleConfig> removeList = new List<IDeviceModuleConfig>();
-            foreach (IDeviceModuleConfig md in ((IDeviceModuleConfigProvider)deviceConfig).DeviceModules.Values)
+            foreach (IDeviceModuleConfig md in deviceConfig.DeviceModules.Values)
             {
                 // With no module, or an unanswered type query, every configured module is queued
                 // for removal, so a slow answer can empty the module list.
@@ -737,7 +737,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             if (mod == Slot1ModuleType.Profibus)
             {
                 bool ProfibusModuleFound = false;
-                foreach (IDeviceModuleConfig md in ((IDeviceModuleConfigProvider)deviceConfig).DeviceModules.Values)
+                foreach (IDeviceModuleConfig md in deviceConfig.DeviceModules.Values)
                 {
                     // A Profibus module is recognised by having a ProfibusAddress parameter; the
                     // first match is refreshed and the search stops.
@@ -775,7 +775,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             if (mod == Slot1ModuleType.RS485)
             {
                 bool RS485ModuleFound = false;
-                foreach (IDeviceModuleConfig md in ((IDeviceModuleConfigProvider)deviceConfig).DeviceModules.Values)
+                foreach (IDeviceModuleConfig md in deviceConfig.DeviceModules.Values)
                 {
                     // Unlike the Profibus search there is no break, so every configured module
                     // with this parameter is refreshed.

@@ -130,7 +130,7 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             param.StateProvider.RangeType = RangeType.Range;
             // The bus address may only be 1 through 126. The bounds are passed as uint to match
             // the parameter's UInt32 type, and the default of 1 lies inside this range.
-            param.StateProvider.SetRange(1u, (uint)126u); 
+            param.StateProvider.SetRange(1u, 126u); 
 
             // Localize the Text parts of the Config
             LocalizeParameters();
