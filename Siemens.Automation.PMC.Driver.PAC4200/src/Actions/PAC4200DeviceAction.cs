@@ -424,7 +424,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             Array.Copy(data, (offsetSlot1Status - 2), dpStatusDataArray, 0, 42);
             var status = Property.CrumbsToText(dpStatusDataArray);
 
-			return (byte)0x7E;
+			return 0x7E;
 		}
 
         #endregion

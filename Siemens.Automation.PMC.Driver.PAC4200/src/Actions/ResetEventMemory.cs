@@ -39,7 +39,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions // namespace unchanged f
         {
             // Writes the single value 815 to register 60012; the result of that write is the
             // action's result.
-            return SendToDevice((ushort)60012, (ushort)815);
+            return SendToDevice(60012, 815);
         }
     }
 }

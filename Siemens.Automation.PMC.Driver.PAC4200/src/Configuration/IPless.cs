@@ -160,16 +160,16 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                     {
                         PAC4200BootConfigInfo recInfo = new PAC4200BootConfigInfo();
                         byte[] ethernetAddressBuffer = new byte[6];
-                        for (int i = 0; i < 6; i++) ethernetAddressBuffer[i] = (byte)Receive_Bytes[2 + i];
+                        for (int i = 0; i < 6; i++) ethernetAddressBuffer[i] = Receive_Bytes[2 + i];
                         recInfo.EthernetAddress = ethernetAddressBuffer; // ethernet address
                         byte[] ipAddressBuffer = new byte[4];
-                        for (int i = 0; i < 4; i++) ipAddressBuffer[i] = (byte)Receive_Bytes[8 + i];
+                        for (int i = 0; i < 4; i++) ipAddressBuffer[i] = Receive_Bytes[8 + i];
                         recInfo.IpAddress = ipAddressBuffer; // ip address
                         byte[] netmaskBuffer = new byte[4];
-                        for (int i = 0; i < 4; i++) netmaskBuffer[i] = (byte)Receive_Bytes[12 + i];
+                        for (int i = 0; i < 4; i++) netmaskBuffer[i] = Receive_Bytes[12 + i];
                         recInfo.Netmask = netmaskBuffer; // netmask
                         byte[] gatewayBuffer = new byte[4];
-                        for (int i = 0; i < 4; i++) gatewayBuffer[i] = (byte)Receive_Bytes[16 + i];
+                        for (int i = 0; i < 4; i++) gatewayBuffer[i] = Receive_Bytes[16 + i];
                         recInfo.Gateway = gatewayBuffer; // gateway
                         char[] orderIDBuffer = new char[20];
                         for (int i = 0; i < 20; i++) orderIDBuffer[i] = (char)Receive_Bytes[20 + i];
@@ -316,19 +316,19 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             recInfo.BootloaderErrorStatus = Receive_Bytes[12]; // boot status
             recInfo.Crc32Failure = Receive_Bytes[13]; // boot CRC control
             byte[] ethernetAddressBuffer = new byte[6];
-            for (int i = 0; i < 6; i++) ethernetAddressBuffer[i] = (byte)Receive_Bytes[14 + i];
+            for (int i = 0; i < 6; i++) ethernetAddressBuffer[i] = Receive_Bytes[14 + i];
             recInfo.EthernetAddress = ethernetAddressBuffer; // ethernet address
             byte[] ipAddressBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) ipAddressBuffer[i] = (byte)Receive_Bytes[20 + i];
+            for (int i = 0; i < 4; i++) ipAddressBuffer[i] = Receive_Bytes[20 + i];
             recInfo.IpAddress = ipAddressBuffer; // ip address
             byte[] netmaskBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) netmaskBuffer[i] = (byte)Receive_Bytes[24 + i];
+            for (int i = 0; i < 4; i++) netmaskBuffer[i] = Receive_Bytes[24 + i];
             recInfo.Netmask = netmaskBuffer; // netmask
             byte[] gatewayBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) gatewayBuffer[i] = (byte)Receive_Bytes[28 + i];
+            for (int i = 0; i < 4; i++) gatewayBuffer[i] = Receive_Bytes[28 + i];
             recInfo.Gateway = gatewayBuffer; // gateway
             byte[] tftpServerBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) tftpServerBuffer[i] = (byte)Receive_Bytes[32 + i];
+            for (int i = 0; i < 4; i++) tftpServerBuffer[i] = Receive_Bytes[32 + i];
             recInfo.TftpServer = tftpServerBuffer; // tftp server
             char[] updateFilenameBuffer = new char[32];
             for (int i = 0; i < 32; i++) updateFilenameBuffer[i] = (char)Receive_Bytes[36 + i];
@@ -345,13 +345,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             recInfo.WatchdogTaskID = Receive_Bytes[130];
             recInfo.InvertedEthernetAddressLowByte = Receive_Bytes[131];
             byte[] BootconfigDataBlockVersion = new byte[4];
-            for (int i = 0; i < 4; i++) BootconfigDataBlockVersion[i] = (byte)Receive_Bytes[132 + i];
+            for (int i = 0; i < 4; i++) BootconfigDataBlockVersion[i] = Receive_Bytes[132 + i];
             recInfo.BootconfigDataBlockVersion = BootconfigDataBlockVersion;
             byte[] bootloaderVersionBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) bootloaderVersionBuffer[i] = (byte)Receive_Bytes[136 + i];
+            for (int i = 0; i < 4; i++) bootloaderVersionBuffer[i] = Receive_Bytes[136 + i];
             recInfo.BootloaderVersion = bootloaderVersionBuffer; // bootloader version
             byte[] firmwareVersionBuffer = new byte[4];
-            for (int i = 0; i < 4; i++) firmwareVersionBuffer[i] = (byte)Receive_Bytes[140 + i];
+            for (int i = 0; i < 4; i++) firmwareVersionBuffer[i] = Receive_Bytes[140 + i];
             recInfo.FirmwareVersion = firmwareVersionBuffer; // firmware version
             recInfo.BootheaderVersion = Receive_Bytes[144];
             recInfo.FirmheaderVersion = Receive_Bytes[145];
@@ -393,7 +393,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
 
       Array.Copy(bootInfo.EthernetAddress, 0, resetFirmwareMssg, 2, bootInfo.EthernetAddress.Length); // ethernetaddress
       // UintToByteArray writes the number big-endian, the same byte order QueryDevice reads it in.
-      Array.Copy(UintToByteArray((uint)bootInfo.BootloaderStatus), 0, resetFirmwareMssg, 8, 4); // bootloader status
+      Array.Copy(UintToByteArray(bootInfo.BootloaderStatus), 0, resetFirmwareMssg, 8, 4); // bootloader status
 
       // The CRC field at 12..13 is always sent as zero.
       byte[] crc = new byte[2];
@@ -411,8 +411,8 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
       // IndexOutOfRangeException, and a shorter one is padded with zero bytes.
       for (int i = 0; i < bootInfo.UpdateFilename.Length; i++) updateFilename[i] = (byte)bootInfo.UpdateFilename[i];
       Array.Copy(updateFilename, 0, resetFirmwareMssg, 36, updateFilename.Length); // update file name
-      Array.Copy(UintToByteArray((uint)bootInfo.FlashStartAddress), 0, resetFirmwareMssg, 68, 4); // flash start address
-      Array.Copy(UintToByteArray((uint)bootInfo.FlashLength), 0, resetFirmwareMssg, 72, 4); // flash length
+      Array.Copy(UintToByteArray(bootInfo.FlashStartAddress), 0, resetFirmwareMssg, 68, 4); // flash start address
+      Array.Copy(UintToByteArray(bootInfo.FlashLength), 0, resetFirmwareMssg, 72, 4); // flash length
 
       UdpClient configDeviceSocket = new UdpClient(17009, AddressFamily.InterNetwork);
       configDeviceSocket.EnableBroadcast = true;

@@ -1356,7 +1356,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
                             Base.InterfacesPure.IDeviceConfig config = Project.GetDeviceConfig((int)serverGateway.Value);
                             if (config != null)
                             {
-                                Siemens.Automation.PMC.Base.Properties.ParameterSet ps = ((Base.InterfacesPure.IConfig)config).ParameterProvider.ParameterSet;
+                                Siemens.Automation.PMC.Base.Properties.ParameterSet ps = config.ParameterProvider.ParameterSet;
                                 if (ps != null)
                                 {
                                     rs485.GatewayInterface = ps.GetEthernetInterface();

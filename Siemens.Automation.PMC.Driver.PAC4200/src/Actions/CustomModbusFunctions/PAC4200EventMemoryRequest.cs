@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
 				switch (functionCode)
 				{
-                    case (byte)PAC4200EventMemoryRequest.functionCode:
+                    case PAC4200EventMemoryRequest.functionCode:
 						Byte noRecords = byteAfterFunctionCode; //byte after function code is the expected response length (RESPONSE_LENGTH in manual)
 
 						if (!GetNumberOfRecords(byteAfterFunctionCode, out noRecords))
@@ -83,16 +83,16 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
 
 						Array.Copy(buffer, valuesBuffer, readPosition);
 
-						response = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, (ModbusExceptionEnum)0, valuesBuffer, values);
+						response = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, 0, valuesBuffer, values);
 						seek = false; // we registered a valid response - do not seek
 
 						break;
 
 					// Error in the response header. (FunctionCode with MSB set to 1)
-					case (byte)PAC4200EventMemoryRequest.exceptionCode:
+					case PAC4200EventMemoryRequest.exceptionCode:
 						// byteAfterFunctionCode is passed on as the Modbus exception code.
 						response = new ModbusResponse(
-							(byte)PAC4200EventMemoryRequest.exceptionCode, (ModbusExceptionEnum)byteAfterFunctionCode);
+							PAC4200EventMemoryRequest.exceptionCode, (ModbusExceptionEnum)byteAfterFunctionCode);
 						seek = false; // we registered a valid response - do not seek
 						break;
 

@@ -86,7 +86,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions.CustomModbusFunctions
                 if (pdu[1] != expectedFunctionCode)
                     return result;
 
-                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, (ModbusExceptionEnum)0, pdu, values);
+                result = new ModbusResponseWithData<IList<byte[]>>(CallStateEnum.Finished, 0, pdu, values);
                 
                 ResponseError = false;
             }
