@@ -61,7 +61,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
 
                     if (logger.IsDebugEnabled)
                     {
-                        logger.Debug("StopBits & Parity: " + ((Enum)parity).EvaluateEnumMemberValueString());
+                        logger.Debug("StopBits & Parity: " + parity.EvaluateEnumMemberValueString());
                         logger.Debug("BaudRate: " + baudRate);
                     }
 
@@ -114,7 +114,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
             ModbusSerialTransport transport = ModbusFactory.CreateModbusRtuTransport(portName, baudRate, parity, databits, stopBits);
             // This slave id serves only the broadcast write. It is replaced by 126 before the
             // diagnostics query.
-            Master = ModbusFactory.CreateSerialMaster((byte)241, transport);
+            Master = ModbusFactory.CreateSerialMaster(241, transport);
 
             // Master is disposed when this block ends, on success and on failure. The next attempt
             // creates a new one.
@@ -145,7 +145,7 @@ namespace Siemens.Automation.PMC.Driver.Sentron3WL.Actions
                 }
 
                 // assume the device's modbus address has been changed to 126 through broadcasting
-                ((ModbusSerialMaster)Master).SlaveId = (byte)126;
+                ((ModbusSerialMaster)Master).SlaveId = 126;
 
 
                 if(logger.IsDebugEnabled) logger.Debug("SetModbusAddressViaBroadCast: Diagnostics start.");
