@@ -247,7 +247,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             // is seen. Later refreshes keep the first list registered for that name.
             if(!ValuesContainer.ProposedValuesDictionary.ContainsKey(param.Name))
             {
-                ValuesContainer.ProposedValuesDictionary.Add(param.Name, (List<object>)param.FormatProvider.ProposedValues);
+                ValuesContainer.ProposedValuesDictionary.Add(param.Name, param.FormatProvider.ProposedValues);
             }
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, string.Empty, string.Empty, typeof(ProposedValuesEditor), typeof(ProposedValuesConverter));
             if(param.StateProvider.State == ParameterState.ReadOnly)
@@ -261,7 +261,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         {
             if(!ValuesContainer.LocalizedStringsValuesDictionary.ContainsKey(param.Name))
             {
-                ValuesContainer.LocalizedStringsValuesDictionary.Add(param.Name, (Dictionary<object, string>)param.FormatProvider.LocalizedStrings);
+                ValuesContainer.LocalizedStringsValuesDictionary.Add(param.Name, param.FormatProvider.LocalizedStrings);
             }
 
             PropertySpec propertySpec = new PropertySpec(param.Name, param.LocalizedName, param.PropertyType, param.LocalizedCategory, param.LocalizedDescription, string.Empty, string.Empty, typeof(LocalizedStringsEditor), typeof(LocalizedStringsConverter));
@@ -578,7 +578,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                                 // The indexer throws if newValue is not a key of this parameter's
                                 // map. GetNewParameterValue only returns keys found in the shared
                                 // map for the same name.
-                                loadedValue = ((Dictionary<object, string>)param.FormatProvider.LocalizedStrings)[newValue];
+                                loadedValue = param.FormatProvider.LocalizedStrings[newValue];
                                 break;
                             }
 

@@ -511,7 +511,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 
                         if (colInfo == null && curParameter.FormatProvider != null && (curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.ListIndexed || curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.LocalizedStrings))
                         {
-                            colInfo = new ColumnInfo(ColumnEditType.Combo, (Dictionary<object, string>)curParameter.FormatProvider.LocalizedStrings, _showInSelChooser);
+                            colInfo = new ColumnInfo(ColumnEditType.Combo, curParameter.FormatProvider.LocalizedStrings, _showInSelChooser);
                         }
 
                         if (colInfo == null && curParameter.FormatProvider != null && curParameter.FormatProvider.ParameterFormatType == ParameterFormatType.Password)

@@ -54,7 +54,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             }
             set
             {
-                base.BasePanelPresenter = (BasePanelPresenter)value; 
+                base.BasePanelPresenter = value; 
             }
         }    
         public PconfTreePresenter PconfTreePresenter
@@ -155,7 +155,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			if (pconfTreePresenter == null)
 				pconfTreePresenter = new PconfTreePresenter(activeProjectContainer, true);
 			else
-				pconfTreePresenter.Refresh(activeProjectContainer, ((ProjectBase)activeProjectContainer.Project).HWTree);
+				pconfTreePresenter.Refresh(activeProjectContainer, activeProjectContainer.Project.HWTree);
 
 			if (this.PconfPanelPresenter == null)
 				this.PconfPanelPresenter = new PconfPanelPresenter(activeProjectContainer);
@@ -446,12 +446,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         public void pconfDeviceInfoPresenter_ClosedView(object sender, EventArgs e)
         {
             // Closing the device info view makes the grid the current content view again.
-            base.CommandController.CurrentContentView = (ContentViewControl)pconfGridExPresenter.View;
+            base.CommandController.CurrentContentView = pconfGridExPresenter.View;
         }
 
         public void pconfDeviceInfoPresenter_ShownView(object sender, EventArgs e)
         {
-            base.CommandController.CurrentContentView = (ContentViewControl)pconfDeviceInfoPresenter.View;
+            base.CommandController.CurrentContentView = pconfDeviceInfoPresenter.View;
         }
 
         private void pconfPanelPresenter_SelectionChanged(object sender, System.Windows.Forms.TreeViewEventArgs e)

@@ -510,7 +510,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
                     // setDeviceParameter method sets the DOM values and sets the parameter also
                     // into the client board. For this operation we have to set the mouse cursor
                     // to WAIT and after/before the operation to default again.
-                    ((Control)View).BeginInvoke(new SetDeviceParameterDelegate(SetDeviceParameterImpl), parameters);
+                    View.BeginInvoke(new SetDeviceParameterDelegate(SetDeviceParameterImpl), parameters);
                 }                
             }
             catch (Exception)
@@ -536,12 +536,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
             try
             {
                 // The report is sent to the printer set for the "cmdHWView" content view.
-                ContentViewControl viewControl = (ContentViewControl)WorkbenchSingleton.PconfController.GetCurrentContentViewControl("cmdHWView");
+                ContentViewControl viewControl = WorkbenchSingleton.PconfController.GetCurrentContentViewControl("cmdHWView");
 
                 PconfReportAConfig config = new PconfReportAConfig(DeviceConfig.Name, viewControl.GridPrintDocument.PrinterSettings.PrinterName);
                 PconfRTReportC report = new PconfRTReportC(config, DeviceConfig);
 
-                ((PconfRTReportB)report).Execute();
+                report.Execute();
             }
             catch (Exception e)
             {

@@ -45,7 +45,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
 			// before any button or menu logic runs.
 			this.view	   = pconfView;
 				
-				((Control)pconfView).Dock = DockStyle.Fill;
+				pconfView.Dock = DockStyle.Fill;
 			  
 			  
 				//register all PconfTreePresenter specific views and presenters

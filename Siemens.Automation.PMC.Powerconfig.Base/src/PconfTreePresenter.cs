@@ -60,13 +60,13 @@ namespace Siemens.Automation.PMC.Powerconfig.Base
         /// </summary>
         /// <param name="activeProjectContainer">Active ProjectContainer</param>
         public PconfTreePresenter(ProjectContainer activeProjectContainer, bool suspendTreePresenter)
-            : base(activeProjectContainer, ((ProjectBase)activeProjectContainer.Project).HWTree, suspendTreePresenter)
+            : base(activeProjectContainer, activeProjectContainer.Project.HWTree, suspendTreePresenter)
         {
             // The Name set here is also appended to the pad view's Name just below, so it must be
             // assigned first.
             treeViewControl.AllowDrop = true;
             treeViewControl.Name = "Pconf";
-            ((Control)(treePadView)).Name = ((Control)(treePadView)).Name + "(" + treeViewControl.Name + ")";
+            treePadView.Name = treePadView.Name + "(" + treeViewControl.Name + ")";
             treeModel.TreeStructureChanged += new EventHandler<TreeStructureChangedEventArgs>(treeModel_TreeStructureChanged);
 
             activeProjectContainer.ProjectCreated += new ProjectCreatedHandler(activeProjectContainer_ProjectCreated);

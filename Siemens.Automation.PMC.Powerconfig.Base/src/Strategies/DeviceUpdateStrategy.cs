@@ -199,7 +199,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 
 			using (Stream reader = File.Open(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 			{
-				reader.Seek((long)offset[0], System.IO.SeekOrigin.Begin);
+				reader.Seek(offset[0], System.IO.SeekOrigin.Begin);
 				if (reader.Read(version, 0, ((offset[1] - offset[0]) + 1)) < ((offset[1] - offset[0]) + 1))
 				{
 					return null;
@@ -247,7 +247,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
 			IDeviceConfig clonedConfig = (IDeviceConfig)getParameter<IDeviceConfig>("CurrentDeviceConfig");
 			// The clone is named after the device with a "_backup" suffix.
 			clonedConfig.Name = Device.Name + "_backup";
-			ProjectBase project = (ProjectBase)WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
+			ProjectBase project = WorkbenchSingleton.Instance.ActiveProjectContainer.Project;
             CmdCloneDeviceAndUpdateConfig cmd = new CmdCloneDeviceAndUpdateConfig(
 				project,
 				Device,

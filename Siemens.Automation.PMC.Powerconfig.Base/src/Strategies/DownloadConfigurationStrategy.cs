@@ -73,7 +73,7 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             if (device != null)
             {
                 Slot1ModuleType slot1ModuleType = device.GetSlot1ModuleType();
-                IDeviceModuleConfigProvider moduleConfigProvider = (IDeviceModuleConfigProvider)connectedDevice.DeviceConfig;
+                IDeviceModuleConfigProvider moduleConfigProvider = connectedDevice.DeviceConfig;
                 // An unknown slot-1 module, or no configured modules, is accepted; otherwise at
                 // least one configured module must match. With no online device the result stays
                 // false.
