@@ -357,7 +357,7 @@ namespace Siemens.Automation.PMC.Base.DOM.MeasuringPoints
                 // This value might be reverted below in the case of a failed attempt to set the medium or the unit.
                 this.entityFormula.FormulaString = value;
 
-                // Always register DIs at Mms -> used in AlarmSignalDataSource Update. (SIS CR#017)
+                // Always register DIs at Mms -> used in AlarmSignalDataSource Update.
                 this.RegisterAtMPsOfFormula();
 
                 // Determine the correct medium and unit to use.

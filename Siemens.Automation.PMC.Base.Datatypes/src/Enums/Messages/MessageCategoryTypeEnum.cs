@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Base.Datatypes.Enums.Messages
 		None,
 		Custom,
 		/// <summary>
-		/// CameIn - no Acknowledge - WentOut (#5537)
+		/// CameIn - no Acknowledge - WentOut
 		/// Task: Status change of measuring point/switching device
 		/// </summary>
 		Info,

@@ -553,11 +553,11 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             }
 
             // verify if assignment is possible and get a new fresh id, from device config:
-            // bug 292916: Manage a good process if the assignmwent is not possible.
+            // Manage a good process if the assignmwent is not possible.
             // we need to know what id the device driver uses, so we can't provide directly an uint.
             uint idFromProvider = 0;
             // temporary string for using ResourceText, don't move it into block
-            // bug 292916: Manage a good process if the assignmwent is not possible.
+            // Manage a good process if the assignmwent is not possible.
             ResourceText rt;
             if (!DeviceConfig.isNewDeviceModuleAssignable(dm.DeviceModuleConfig, out idFromProvider))
             {

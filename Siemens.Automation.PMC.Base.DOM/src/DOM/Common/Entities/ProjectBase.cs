@@ -1209,7 +1209,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		{
 			get
 			{
-				// fix #31881 (SameID in HW and EDT)
+				// fix for the same ID in HW and EDT
 				// The IDGenerator has to be null after loading. Because of the projectupgrade.
 				if (idGenerator == null)
 				{

@@ -229,7 +229,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             manualMeasurment = GetLastEnteredManualMeasurement();
             if (manualMeasurment != null)
             {
-                //Bug5364: If the factor was changed, because of sensor exchange
+                //If the factor was changed, because of sensor exchange
                 (manualMeasurment as Measurement).Value = (manualMeasurment as Measurement).Value * manualMeasuringPoint.Factor;
             }
             // This can be null when no counter change exists. The rollover path in
@@ -304,7 +304,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             archive.InsertCounterChange(cc);
             counterChange = cc;
             UpdateNeeded = true;
-            //Bug5364: If the factor was changed, because of sensor exchange
+            //If the factor was changed, because of sensor exchange
             ManualMeasurement mangual_m = new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation = ((cc.RawValueInstallation) * manualMeasuringPoint.Factor), cc.Comment);
             manualMeasurment = mangual_m;
 
@@ -330,7 +330,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             {
                 //Each time a system Counter Change will be inserted in order to process the calculation for the replaced Counter
                 archive.InsertCounterChange(CC);
-                //Bug 6572: If the factor was changed, because of sensor exchange
+                //If the factor was changed, because of sensor exchange
                 ManualMeasurement man_m = new ManualMeasurement(CC.SourceID, CC.UserID, CC.UserName, false, CC.InstallTimeStamp, CC.Quality, CC.RawValueInstallation, CC.Comment);
                 manualMeasurment = man_m;
             }
@@ -340,7 +340,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 archive.InsertManualMeasurement(mm);
                 manualMeasurment = mm;
             }
-            //Bug5364: If the factor was changed, because of sensor exchange
+            //If the factor was changed, because of sensor exchange
             (manualMeasurment as Measurement).Value = (manualMeasurment as Measurement).Value * manualMeasuringPoint.Factor;
             UpdateNeeded = true;
 
@@ -352,7 +352,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         {
             if (manualMeasurment == null)
                 return null;
-            //Bug5654: If the factor was not changed, zu hoch hitting
+            //If the factor was not changed, zu hoch hitting
             double raw_val = (manualMeasurment.Value / manualMeasuringPoint.Factor);
 
             // A raw reading lower than the previous one is treated as a rollover. A system counter
@@ -1174,7 +1174,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 // give 0.1 per second before the unit conversion and the Factor scaling. Equal
                 // timestamps divide by zero and give Infinity or NaN.
                 rasterMedian = this.Unit.BaseUnitSafe.CapacityUnitProp.Convert(this.Unit, work / dataValid.ToEndExclusiveKind().Timespan.TotalSeconds);
-                //Bug5907:The value in Watt must be multiplied by the factor 
+                //The value in Watt must be multiplied by the factor 
                 rasterMedian = rasterMedian * this.manualMeasuringPoint.Factor;
                 minValue = rasterMedian;
                 maxValue = rasterMedian;                 
