@@ -38,14 +38,14 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
             try {
                 byte[] buffer = new byte[fileStream.Length];
                 sourceFileStream.Read(buffer, 0, buffer.Length);
-                byte b = Convert.ToByte('=');
-                int num = 0;
-                int num2 = Array.IndexOf(buffer, b, num);
-                while (num2 > 0) {
-                    num2++;
-                    buffer = SerializerHelpers.ChangeOldVersionName(buffer, num2, oldFileVersion);
-                    num = num2;
-                    num2 = Array.IndexOf(buffer, b, num);
+                byte equalsSign = Convert.ToByte('=');
+                int searchStart = 0;
+                int equalsIndex = Array.IndexOf(buffer, equalsSign, searchStart);
+                while (equalsIndex > 0) {
+                    equalsIndex++;
+                    buffer = SerializerHelpers.ChangeOldVersionName(buffer, equalsIndex, oldFileVersion);
+                    searchStart = equalsIndex;
+                    equalsIndex = Array.IndexOf(buffer, equalsSign, searchStart);
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 memoryStream.Write(buffer, 0, buffer.Length);
@@ -78,10 +78,10 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
             } catch (FileLoadException ex3) {
                 fileStream.Position = 0L;
                 string oldvalue = "=";
-                var num = ex3.FileName.IndexOf(oldvalue);
-                num += oldvalue.Length;
-                var num2 = ex3.FileName.IndexOf(",", num);
-                var oldFileVersion = ex3.FileName.Substring(num, num2 - num);
+                var versionStart = ex3.FileName.IndexOf(oldvalue);
+                versionStart += oldvalue.Length;
+                var versionEnd = ex3.FileName.IndexOf(",", versionStart);
+                var oldFileVersion = ex3.FileName.Substring(versionStart, versionEnd - versionStart);
                 ProjectBase projectBase = binaryFormatter.Deserialize(GetStreamFromOldVersionedFile(fileStream, oldFileVersion)) as ProjectBase;
                 PostOpenProjectBase(projectBase);
                 return projectBase;
