@@ -31,10 +31,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 			}
 			set
 			{
-				bool flag = this.usePrinter;
+				bool oldValue = this.usePrinter;
 				this.usePrinter = value;
 				base.Modified = true;
-				FirePropertyChangeEvent(EntityPropertyEnum.UsePrinter.ToString(), flag, this.usePrinter);
+				FirePropertyChangeEvent(EntityPropertyEnum.UsePrinter.ToString(), oldValue, this.usePrinter);
 			}
 		}
 		public string Title
@@ -45,10 +45,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 			}
 			set
 			{
-				string text = this.title;
+				string oldValue = this.title;
 				this.title = value;
 				base.Modified = true;
-				FirePropertyChangeEvent(EntityPropertyEnum.PrintTitle.ToString(), text, this.title);
+				FirePropertyChangeEvent(EntityPropertyEnum.PrintTitle.ToString(), oldValue, this.title);
 			}
 		}
 		public bool UseDefaultPrintablePageSettings
@@ -59,10 +59,10 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 			}
 			set
 			{
-				bool flag = this.useDefaultPrintablePageSettings;
+				bool oldValue = this.useDefaultPrintablePageSettings;
 				this.useDefaultPrintablePageSettings = value;
 				base.Modified = true;
-				FirePropertyChangeEvent("UseDefaultPrintablePageSettings", flag, value);
+				FirePropertyChangeEvent("UseDefaultPrintablePageSettings", oldValue, value);
 			}
 		}
 		public PrintablePageSettings PrintablePageSettings
