@@ -130,19 +130,19 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                     if (dm != null)
                     {
                         //Do not add if drivers with same guid have already been added. ensure toi search all entries
-                        bool flag = false;
+                        bool alreadyAdded = false;
                         foreach (DeviceModule device in this.deviceModules)
                         {
                             // This is a linear search over the modules already added; it is fine
                             // for the small number of drivers involved.
                             if (dm.DriverInfo.DriverInfoGuid == device.DriverInfo.DriverInfoGuid)
                             {
-                                flag = true;
+                                alreadyAdded = true;
                                 break;
                             }
                         }
 
-                        if (!flag)
+                        if (!alreadyAdded)
                         {
                             //Add pac modules as device modules in standard library
                             this.stdLib.AddEntity(dm);
