@@ -54,13 +54,13 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 			get
 			{
 				List<ConfigurableElement> list = new List<ConfigurableElement>();
-				foreach (MeasuringPointBase current in this.mpList)
+				foreach (MeasuringPointBase mp in this.mpList)
 				{
-					list.Add(current);
+					list.Add(mp);
 				}
-				foreach (ConfigurableElement current2 in this.fmpList)
+				foreach (ConfigurableElement fmp in this.fmpList)
 				{
-					list.Add(current2);
+					list.Add(fmp);
 				}
 				return list.AsReadOnly();
 			}
@@ -82,14 +82,14 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 				// Plain points are only referenced, so they just gain or lose this task as a user;
 				// formula points are also added to or removed from the project as entities.
 				this.RemoveAllMPs();
-				foreach (MeasuringPointBase current in mps)
+				foreach (MeasuringPointBase mp in mps)
 				{
-					this.AddMP(current);
+					this.AddMP(mp);
 				}
 				this.RemoveAllFMPs();
-				foreach (FormulaMeasuringPoint current2 in fmps)
+				foreach (FormulaMeasuringPoint fmp in fmps)
 				{
-					this.AddFMP(current2);
+					this.AddFMP(fmp);
 				}
 				base.Modified = true;
 				FirePropertyChangeEvent("MPDataProcessTask.CombinedMPList", 0, 0);
@@ -140,12 +140,12 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 		{
 			// The used-by link is only dropped when there is a project; without one the list is
 			// simply cleared.
-			foreach (FormulaMeasuringPoint current in this.fmpList)
+			foreach (FormulaMeasuringPoint fmp in this.fmpList)
 			{
 				if (base.Project != null)
 				{
-					current.RemoveUsedByElement(this);
-					base.Project.RemoveEntity(current);
+					fmp.RemoveUsedByElement(this);
+					base.Project.RemoveEntity(fmp);
 				}
 			}
 			this.fmpList.Clear();
@@ -162,9 +162,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 		}
 		private void RemoveAllMPs()
 		{
-			foreach (MeasuringPointBase current in this.mpList)
+			foreach (MeasuringPointBase mp in this.mpList)
 			{
-				current.RemoveUsedByElement(this);
+				mp.RemoveUsedByElement(this);
 			}
 			this.mpList.Clear();
 		}
@@ -187,9 +187,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 					throw new PMCException("No more MPs allowed.");
 				}
 				this.RemoveAllMPs();
-				foreach (MeasuringPointBase current in value)
+				foreach (MeasuringPointBase mp in value)
 				{
-					this.AddMP(current);
+					this.AddMP(mp);
 				}
 				base.Modified = true;
 				FirePropertyChangeEvent(EntityPropertyEnum.MeasuringPointList.ToString(), 0, 0);
@@ -264,16 +264,16 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 				this.medium.AddUsedByElement(this);
 			}
 			this.RemoveAllMPs();
-			foreach (MeasuringPointBase current in from.mpList)
+			foreach (MeasuringPointBase mp in from.mpList)
 			{
-				this.AddMP(current);
+				this.AddMP(mp);
 			}
 			this.RemoveAllFMPs();
-			foreach (FormulaMeasuringPoint current2 in from.fmpList)
+			foreach (FormulaMeasuringPoint fmp in from.fmpList)
 			{
 				// Formula points are copied, because this task owns its formula points while plain
 				// points stay shared.
-				this.AddFMP(new FormulaMeasuringPoint(current2));
+				this.AddFMP(new FormulaMeasuringPoint(fmp));
 			}
 		}
 		public override void UpdateFrom(ConfigurableElement updateFrom)
@@ -291,18 +291,18 @@ namespace Siemens.Automation.PMC.Base.DOM.Tasks
 			// Formula points are registered as project entities only once the task itself belongs
 			// to a project.
 			base.OnAddedInProjectBase(project);
-			foreach (FormulaMeasuringPoint current in this.fmpList)
+			foreach (FormulaMeasuringPoint fmp in this.fmpList)
 			{
-				project.AddEntity(current);
+				project.AddEntity(fmp);
 			}
 			this.medium.AddUsedByElement(this);
 		}
 		internal override void OnRemovedFromProjectBase(ProjectBase project)
 		{
 			base.OnRemovedFromProjectBase(project);
-			foreach (FormulaMeasuringPoint current in this.fmpList)
+			foreach (FormulaMeasuringPoint fmp in this.fmpList)
 			{
-				project.RemoveEntity(current);
+				project.RemoveEntity(fmp);
 			}
 			this.medium.RemoveUsedByElement(this);
 		}
