@@ -202,7 +202,7 @@ namespace Siemens.Automation.PMC.Base.Properties
             }
             // Requires the ParameterSet to contain a "DateFormat" entry; it is read only on the
             // failure path.
-            string dateFormat = (string)ParameterSet["DateFormat"].ConvertToString();
+            string dateFormat = ParameterSet["DateFormat"].ConvertToString();
             string errorMsg = ParameterSet.GetErrorMessage(this, "WrongDateFormat");
             errMsg = string.Format(errorMsg, dateFormat);
             return Value;

@@ -68,7 +68,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                 Object[] attrs = prop.GetCustomAttributes(typeof(EntityCollectionProperty), true);
                 foreach (EntityCollectionProperty collectionProp in attrs)
                 {
-                    string name = (string)prop.Name;
+                    string name = prop.Name;
 
                     if (collectionProp.EntityType == valueType)
                     {

@@ -153,7 +153,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities {
             #endregion
 
             // With the folder above, "siemens.x.dll" maps to "C:/App/siemens.x.dll.config".
-            configurationMap.ExeConfigFilename = ((string)(path+assemblyName+".config"));
+            configurationMap.ExeConfigFilename = path+assemblyName+".config";
 
             // The cache key is only the assembly name, so once a name is cached, later calls use
             // that configuration even if the path would differ.

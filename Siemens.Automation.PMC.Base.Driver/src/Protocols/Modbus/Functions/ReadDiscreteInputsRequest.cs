@@ -177,7 +177,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
             {
                 //for inputs with address > 0 we need a shift
                 int shiftRest = (j % 8);
-                int shiftByte = (int)(j / 8);
+                int shiftByte = (j / 8);
                 // Bits are packed least significant first: input 10 is bit 2 of the second data
                 // byte.
                 byte mask = (byte)(1 << shiftRest);
