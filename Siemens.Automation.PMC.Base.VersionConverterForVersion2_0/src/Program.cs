@@ -221,7 +221,7 @@ namespace Base.VersionConverterForNewVersion
             try
             {
                 Property property = null;
-                object obje = null;
+                object firmwareRevision = null;
                 ProfibusModuleParameters profibusParameters = SerializerHelpers.DeserializeObjectFromXML(typeof(ProfibusModuleParameters), configuration) as ProfibusModuleParameters;
                 // Selects the plugged module type for slot 1 (2 for PROFIBUS here, 1 for RS485
                 // below). It is set before the slot's other parameters.
@@ -235,9 +235,9 @@ namespace Base.VersionConverterForNewVersion
                 // Otherwise it is skipped silently.
                 property = device.DeviceConfig.ParameterProvider.GetParameter("Slot1_PacProfibusDB_FirmwareRevision");
                 if (property != null)
-                    obje = property.ConvertFromString(profibusParameters.Im0SoftwareRevision);
-                if (obje != null)
-                    device.DeviceConfig.ParameterProvider.SetParameter("Slot1_PacProfibusDB_FirmwareRevision", obje);
+                    firmwareRevision = property.ConvertFromString(profibusParameters.Im0SoftwareRevision);
+                if (firmwareRevision != null)
+                    device.DeviceConfig.ParameterProvider.SetParameter("Slot1_PacProfibusDB_FirmwareRevision", firmwareRevision);
                 // Empty I&M fields leave the new parameters at their defaults. Non-numeric text in
                 // the numeric ones throws, and the remaining fields are then skipped too.
                 if (profibusParameters.Im0ProfileId != "")
