@@ -103,25 +103,25 @@ namespace Siemens.Automation.PMC.VersionConverterFromVersion2_0
 
             // Element names follow Type after Description in the output even though Type is
             // created third; AppendChild order below decides the document order.
-            XmlElement childElement1 = xmlDoc.CreateElement("Name");
-            XmlElement childElement2 = xmlDoc.CreateElement("ID");
-            XmlElement childElement3 = xmlDoc.CreateElement("Type");
-            XmlElement childElement4 = xmlDoc.CreateElement("Description");
-            childElement1.SetAttribute("Value", measuringDevice.Name);
+            XmlElement nameElement = xmlDoc.CreateElement("Name");
+            XmlElement idElement = xmlDoc.CreateElement("ID");
+            XmlElement typeElement = xmlDoc.CreateElement("Type");
+            XmlElement descriptionElement = xmlDoc.CreateElement("Description");
+            nameElement.SetAttribute("Value", measuringDevice.Name);
             // Invariant culture keeps the ID text independent of the machine's regional settings.
-            childElement2.SetAttribute("Value", measuringDevice.ID.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            childElement4.SetAttribute("Value", measuringDevice.Description);
-            childElement3.SetAttribute("Value", measuringDevice.DriverInfo.Name);
+            idElement.SetAttribute("Value", measuringDevice.ID.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            descriptionElement.SetAttribute("Value", measuringDevice.Description);
+            typeElement.SetAttribute("Value", measuringDevice.DriverInfo.Name);
 
             // Throws when reading parameters fails, with the original cause, so one
             // bad device stops the whole conversion.
             XmlElement deviceParameterListElement = CreateDeviceParameterListElement(measuringDevice, xmlDoc);
             XmlElement driverInfoElement = CreateDriverInfoElement(xmlDoc, measuringDevice.DriverInfo);
 
-            measuringDeviceElement.AppendChild(childElement1);
-            measuringDeviceElement.AppendChild(childElement2);
-            measuringDeviceElement.AppendChild(childElement4);
-            measuringDeviceElement.AppendChild(childElement3);
+            measuringDeviceElement.AppendChild(nameElement);
+            measuringDeviceElement.AppendChild(idElement);
+            measuringDeviceElement.AppendChild(descriptionElement);
+            measuringDeviceElement.AppendChild(typeElement);
             measuringDeviceElement.AppendChild(deviceParameterListElement);
             measuringDeviceElement.AppendChild(driverInfoElement);
 
