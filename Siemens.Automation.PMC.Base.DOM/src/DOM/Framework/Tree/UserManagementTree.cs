@@ -47,15 +47,15 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         {
             this.type = TreeTypeEnum.UserManagement;
 
-            LocalizedFolder f = new LocalizedFolder("UserManagementUserFolder", "");
+            LocalizedFolder userFolder = new LocalizedFolder("UserManagementUserFolder", "");
             // Both folders take LastID from the configuration, so they end up with the same id
             // unless reading LastID advances it.
-            f.ID = userManagementConfig.LastID;
-            this.userFolderNode = this.Root.Add(f);
+            userFolder.ID = userManagementConfig.LastID;
+            this.userFolderNode = this.Root.Add(userFolder);
 
-            LocalizedFolder f2 = new LocalizedFolder("UserManagementUserGroupFolder", "");
-            f2.ID = userManagementConfig.LastID;
-            this.userGroupFolderNode = this.Root.Add(f2);
+            LocalizedFolder userGroupFolder = new LocalizedFolder("UserManagementUserGroupFolder", "");
+            userGroupFolder.ID = userManagementConfig.LastID;
+            this.userGroupFolderNode = this.Root.Add(userGroupFolder);
 
             // Must run after both folder nodes are created; it requires them to exist and to be
             // empty.
@@ -71,25 +71,25 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         {
             lock (this)
             {
-                LocalizedFolder f = new LocalizedFolder("UserManagementConfigurationTypeName", "");
+                LocalizedFolder rootFolder = new LocalizedFolder("UserManagementConfigurationTypeName", "");
                 // Ids come from the static generator, unlike the other constructors, and the
                 // instance idGenerator field is not used.
-                f.ID = IDGenerator.NextId;
-                BaseNode baseNode = new BaseNode(f);
+                rootFolder.ID = IDGenerator.NextId;
+                BaseNode baseNode = new BaseNode(rootFolder);
 
                 // level 1
                 this.Root = baseNode;
                 this.type = TreeTypeEnum.UserManagement;
 
                 // level 2
-                LocalizedFolder f2 = new LocalizedFolder("UserManagementUserFolder", "");
-                f2.ID = IDGenerator.NextId;
-                this.userFolderNode = this.Root.Add(f2);
+                LocalizedFolder userFolder = new LocalizedFolder("UserManagementUserFolder", "");
+                userFolder.ID = IDGenerator.NextId;
+                this.userFolderNode = this.Root.Add(userFolder);
 
                 // level 2
-                LocalizedFolder f3 = new LocalizedFolder("UserManagementUserGroupFolder", "");
-                f3.ID = IDGenerator.NextId;
-                this.userGroupFolderNode = this.Root.Add(f3);
+                LocalizedFolder userGroupFolder = new LocalizedFolder("UserManagementUserGroupFolder", "");
+                userGroupFolder.ID = IDGenerator.NextId;
+                this.userGroupFolderNode = this.Root.Add(userGroupFolder);
 
                 // With a null user only the empty folder structure is built.
                 if (userConfig != null)
@@ -114,15 +114,15 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
             base(rootData)
         {
             this.type = TreeTypeEnum.UserManagement;
-            LocalizedFolder f = new LocalizedFolder("UserManagementUserFolder", "");
+            LocalizedFolder userFolder = new LocalizedFolder("UserManagementUserFolder", "");
             // The project reference is null when rootData is not a ProjectBase; no ids are
             // assigned here.
-            f.UpdateProjectRef(rootData as ProjectBase);
-            userFolderNode = this.Root.Add(f);
+            userFolder.UpdateProjectRef(rootData as ProjectBase);
+            userFolderNode = this.Root.Add(userFolder);
 
-            LocalizedFolder f2 = new LocalizedFolder("UserManagementUserGroupFolder", "");
-            f2.UpdateProjectRef(rootData as ProjectBase);
-            userGroupFolderNode = this.Root.Add(f2);
+            LocalizedFolder userGroupFolder = new LocalizedFolder("UserManagementUserGroupFolder", "");
+            userGroupFolder.UpdateProjectRef(rootData as ProjectBase);
+            userGroupFolderNode = this.Root.Add(userGroupFolder);
         }
         #endregion
 
