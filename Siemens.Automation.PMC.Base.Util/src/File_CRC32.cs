@@ -28,7 +28,7 @@ namespace Siemens.Automation.PMC.Base.Util
         {
             UInt32 crc32 = 0;
             Byte DataByte;
-            Byte temp1;
+            Byte topBit;
             Byte bit;
 
             for (int i = 0; i < byteArray.Length; i++)
@@ -50,14 +50,14 @@ namespace Siemens.Automation.PMC.Base.Util
                     }
 
                     dsrByte >>= 1;
-                    temp1 = 0;
+                    topBit = 0;
                     if ((crc32 & 0x80000000) != 0)
-                        temp1 = 1; // left most CRC bit
+                        topBit = 1; // left most CRC bit
 
                     // Shifting a set CRC top bit against a clear data bit (or the reverse) applies
                     // the polynomial. Comparing the two bits this way is the same as XORing the
                     // data bit into the top bit before the shift.
-                    if (temp1 != bit)
+                    if (topBit != bit)
                     {
                         crc32 = ((crc32 << 1) ^ CRC32POLY);
                     }
@@ -81,7 +81,7 @@ namespace Siemens.Automation.PMC.Base.Util
         {
             UInt32 crc32 = 0;
             Byte DataByte;
-            Byte temp1;
+            Byte topBit;
             Byte bit;
 
             // The first four bytes are skipped here and fed last. Inputs shorter than four bytes
@@ -103,11 +103,11 @@ namespace Siemens.Automation.PMC.Base.Util
                     }
 
                     dsrByte >>= 1;
-                    temp1 = 0;
+                    topBit = 0;
                     if ((crc32 & 0x80000000) != 0)
-                        temp1 = 1; // left most CRC bit
+                        topBit = 1; // left most CRC bit
 
-                    if (temp1 != bit)
+                    if (topBit != bit)
                     {
                         crc32 = ((crc32 << 1) ^ CRC32POLY);
                     }
@@ -136,11 +136,11 @@ namespace Siemens.Automation.PMC.Base.Util
                     }
 
                     dsrByte >>= 1;
-                    temp1 = 0;
+                    topBit = 0;
                     if ((crc32 & 0x80000000) != 0)
-                        temp1 = 1; // left most CRC bit
+                        topBit = 1; // left most CRC bit
 
-                    if (temp1 != bit)
+                    if (topBit != bit)
                     {
                         crc32 = ((crc32 << 1) ^ CRC32POLY);
                     }
