@@ -51,8 +51,8 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
             {
                 buffer = new byte[253];
 
-                byte functionCode, exceptionCode;
-                if (!GetHeader(out functionCode, out exceptionCode))
+                byte functionCode, byteAfterFunctionCode;
+                if (!GetHeader(out functionCode, out byteAfterFunctionCode))
                 {
                     return result;
                 }
@@ -63,7 +63,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
                         break; //just run past
 
                     case ReadDeviceIdentificationRequest.exceptionCode:
-                        result = new ModbusResponse(ReadDeviceIdentificationRequest.exceptionCode, (ModbusExceptionEnum)exceptionCode);
+                        result = new ModbusResponse(ReadDeviceIdentificationRequest.exceptionCode, (ModbusExceptionEnum)byteAfterFunctionCode);
                         abortRead = false;
                         return result;
                     default:
@@ -77,7 +77,7 @@ namespace Siemens.Automation.PMC.Base.Driver.Protocols.Modbus.Functions
                 byte[] moreFollows;
                 // The byte passed on is the one GetHeader returned as the exception code; on this
                 // success path it is not used.
-                if (!GetNumberOfRecords(exceptionCode, out numberOfRecords, out moreFollows)) return result;
+                if (!GetNumberOfRecords(byteAfterFunctionCode, out numberOfRecords, out moreFollows)) return result;
 
                 IList<byte[]> recordValues;
                 if (!GetValues(numberOfRecords, out recordValues, moreFollows)) return result;
