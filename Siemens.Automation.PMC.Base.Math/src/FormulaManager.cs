@@ -252,12 +252,12 @@ namespace Siemens.Automation.PMC.Base.Math {
                     ps = new PermissionSet(PermissionState.Unrestricted);
                     break;
                 case "Intranet":
-                    Evidence evidence = new Evidence(new object[] { new Zone(SecurityZone.Intranet) }, new object[0]);
-                    ps = SecurityManager.ResolvePolicy(evidence);
+                    Evidence intranetEvidence = new Evidence(new object[] { new Zone(SecurityZone.Intranet) }, new object[0]);
+                    ps = SecurityManager.ResolvePolicy(intranetEvidence);
                     break;
                 case "Internet":
-                    Evidence evidence2 = new Evidence(new object[] { new Zone(SecurityZone.Internet) }, new object[0]);
-                    ps = SecurityManager.ResolvePolicy(evidence2);
+                    Evidence internetEvidence = new Evidence(new object[] { new Zone(SecurityZone.Internet) }, new object[0]);
+                    ps = SecurityManager.ResolvePolicy(internetEvidence);
                     break;
                 case "Custom":
                     ps = GetCustomPermissionSet();
