@@ -173,7 +173,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         private static bool CheckIPAddress(object entity) {            
             Project prj = entity as Project;
 
-            List<object> val = new List<object>();
+            List<object> seenAddresses = new List<object>();
             Property oldAddr;
             foreach(MeasuringDevice tmp in prj.MeasuringDeviceList.Values)
             {
@@ -184,10 +184,10 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                     {                           
                         // List.Contains compares the boxed values with Equals, so only values that
                         // are equal as stored count as duplicates.
-                        if (val.Contains(oldAddr.Value))
+                        if (seenAddresses.Contains(oldAddr.Value))
                             return false;
                         else
-                            val.Add(oldAddr.Value);                                    
+                            seenAddresses.Add(oldAddr.Value);                                    
                     }                    
                 }
             }              
@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
         private static bool CheckProfibusAddress(object entity)  { 
             Project prj = entity as Project;
 
-            List<object> val = new List<object>();
+            List<object> seenAddresses = new List<object>();
             string moduleName = "";
             Property oldAddr;
             foreach(MeasuringDevice tmp in prj.MeasuringDeviceList.Values)
@@ -223,10 +223,10 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                     {  //PROFIBUS
                         if (tmp.DeviceConfig.ParameterProvider.TryGetParameter(moduleName, out oldAddr))
                         {
-                            if (val.Contains(oldAddr.Value))
+                            if (seenAddresses.Contains(oldAddr.Value))
                                 return false;
                             else
-                                val.Add(oldAddr.Value);
+                                seenAddresses.Add(oldAddr.Value);
                         }
                     }
                 }
@@ -243,7 +243,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
            
             Project prj = entity as Project;
 
-            List<object> val = new List<object>();
+            List<object> seenAddresses = new List<object>();
             string moduleName = "";
             Property oldAddr;
             bool chkAddress;
@@ -302,10 +302,10 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
                             // OverSerialGateway_gateway_address. For example, interface "X" with
                             // address "3" gives "X_3".
                             Addressvalue = Addressvalue + "_" + oldAddr.ValueString;
-                            if (val.Contains(Addressvalue))
+                            if (seenAddresses.Contains(Addressvalue))
                                 return false;
                             else
-                                val.Add(Addressvalue);
+                                seenAddresses.Add(Addressvalue);
                         }
                     }
                 }
