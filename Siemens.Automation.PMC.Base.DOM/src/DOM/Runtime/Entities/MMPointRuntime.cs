@@ -305,8 +305,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             counterChange = cc;
             UpdateNeeded = true;
             //If the factor was changed, because of sensor exchange
-            ManualMeasurement mangual_m = new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation = ((cc.RawValueInstallation) * manualMeasuringPoint.Factor), cc.Comment);
-            manualMeasurment = mangual_m;
+            manualMeasurment = new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation = ((cc.RawValueInstallation) * manualMeasuringPoint.Factor), cc.Comment);
 
             if (MeasurementChanged != null)
                 MeasurementChanged(this, new MeasurementChangedEventArgs(manualMeasurment));
@@ -331,8 +330,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
                 //Each time a system Counter Change will be inserted in order to process the calculation for the replaced Counter
                 archive.InsertCounterChange(CC);
                 //If the factor was changed, because of sensor exchange
-                ManualMeasurement man_m = new ManualMeasurement(CC.SourceID, CC.UserID, CC.UserName, false, CC.InstallTimeStamp, CC.Quality, CC.RawValueInstallation, CC.Comment);
-                manualMeasurment = man_m;
+                manualMeasurment = new ManualMeasurement(CC.SourceID, CC.UserID, CC.UserName, false, CC.InstallTimeStamp, CC.Quality, CC.RawValueInstallation, CC.Comment);
             }
             else
             {
@@ -1268,8 +1266,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
 
         private ManualMeasurement ConvertCounterChangeToManualMeasurement(CounterChange cc)
         {
-            ManualMeasurement mangual_m = new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation,  cc.Comment);
-            return mangual_m;            
+            return new ManualMeasurement(cc.SourceID, cc.UserID, cc.UserName, false, cc.InstallTimeStamp, cc.Quality, cc.RawValueInstallation,  cc.Comment);
         }
 
         #endregion
