@@ -97,8 +97,7 @@ public class AssemblySettings
     public static Uri GetConfigFile()
     {
         // CodeBase is a URI, so the result is a file URI rather than a plain path.
-        Uri f = new Uri(System.Reflection.Assembly.GetCallingAssembly().CodeBase + ".config");
-        return f;
+        return new Uri(System.Reflection.Assembly.GetCallingAssembly().CodeBase + ".config");
     }
 
     /// <summary>

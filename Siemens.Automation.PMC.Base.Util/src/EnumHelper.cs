@@ -55,8 +55,7 @@ namespace Siemens.Automation.PMC.Base.Util
             Type theType = Type.GetType(enumNameWithNameSpace);
             // Only Type.GetType is used here, so enums from other assemblies fail unless the name
             // is assembly-qualified.
-            string name = Enum.GetName(theType, value);
-            return name;
+            return Enum.GetName(theType, value);
         }
 
     }

@@ -190,8 +190,7 @@ namespace  Siemens.Automation.PMC.Base.Util
         public static Byte[] StringToUTF8ByteArray(String xmlString)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            Byte[] byteArray = encoding.GetBytes(xmlString);
-            return byteArray;
+            return encoding.GetBytes(xmlString);
         }
 
         public static string ByteArrayToString(byte[] b, int start)

@@ -820,8 +820,7 @@ namespace Siemens.Automation.PMC.Base.Util
 		{
 			// The conversion goes through UTC, so each zone's daylight rule is applied separately.
 			DateTime utcTime = ConvertTimeZoneToUtc(time, zoneSource);
-			DateTime targtetLocalTime = ConvertUtcToTimeZone(utcTime, zoneDestination);
-			return targtetLocalTime;
+			return ConvertUtcToTimeZone(utcTime, zoneDestination);
 		}
 		#endregion
  

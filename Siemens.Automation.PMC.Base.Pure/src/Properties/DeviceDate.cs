@@ -123,8 +123,7 @@ namespace Siemens.Automation.PMC.Base.Properties
             union.B3 = bytes[0];
             UInt32 sec = union.UInt;
             // Whole seconds only, so a round trip through crumbs drops sub-second ticks.
-            DateTime date = new DateTime(1970, 1, 1).AddSeconds(sec);
-            return date;
+            return new DateTime(1970, 1, 1).AddSeconds(sec);
         }
 
         protected override void Init()

@@ -38,8 +38,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			get
 			{
-				Type type = this.Property.PropertyType;
-				return type;
+				return this.Property.PropertyType;
 			}
 		}		
 
@@ -100,8 +99,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		{
 			get
 			{
-				Type type = this.Property.PropertyType;
-				return type;
+				return this.Property.PropertyType;
 			}
 		}
 

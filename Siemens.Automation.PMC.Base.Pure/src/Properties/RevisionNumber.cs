@@ -87,8 +87,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		}
 		public override string ConvertToString(object value)
 		{
-			string retVal = ConvertToVersionString(Convert.ToInt32(value));
-			return retVal;
+			return ConvertToVersionString(Convert.ToInt32(value));
 		}
 
 		public override object ConvertFromString(string text)

@@ -113,8 +113,7 @@ namespace Siemens.Automation.PMC.Base.Util.Localization
         /// <returns>the mapkey</returns>
         private string buildGlobalKey(string module, string lang, string key)
         {
-            string mapKey = module + sepChar + sepChar + lang + sepChar + key;
-            return mapKey;
+            return module + sepChar + sepChar + lang + sepChar + key;
         }
 
         public void loadResources(string excelPath, string module)

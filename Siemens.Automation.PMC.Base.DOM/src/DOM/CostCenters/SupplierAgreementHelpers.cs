@@ -15,8 +15,7 @@ namespace Siemens.Automation.PMC.Base.DOM.CostCenters
         /// </summary>
         public static List<SupplierAgreementHolder> FindAllValid(ISupplyAgreementLinksOwner sao, Medium medium, Unit unit, TimeRange inTr)
         {
-            List<SupplierAgreementHolder> result= FindAllValid(sao, medium, unit, inTr, 0);
-            return result;
+            return FindAllValid(sao, medium, unit, inTr, 0);
         }
 
         private static List<SupplierAgreementHolder> FindAllValid(ISupplyAgreementLinksOwner sao, Medium medium, Unit unit, TimeRange inTr, int prio)

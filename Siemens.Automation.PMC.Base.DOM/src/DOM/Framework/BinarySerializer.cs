@@ -257,8 +257,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
             {
                 fileStream = File.Open(Path.Combine(storagePath, storageName), FileMode.Open, FileAccess.Read, FileShare.None);
                 BinaryFormatter bf = new BinaryFormatter();
-                BaseNode ret = bf.Deserialize(fileStream) as BaseNode;
-                return ret;
+                return bf.Deserialize(fileStream) as BaseNode;
             }
             catch (SerializationException se)
             {

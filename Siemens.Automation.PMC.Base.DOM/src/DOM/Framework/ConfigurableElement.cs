@@ -653,8 +653,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                 IComparable myComparable = (IComparable)myValue;
                 IComparable otherComparable = (IComparable)otherValue;
 
-                int i = myComparable.CompareTo(otherComparable);
-                return i;
+                return myComparable.CompareTo(otherComparable);
             }
             catch (Exception ex)
             {

@@ -66,8 +66,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework
                     // The MemoryStream stays open because an Image made by Image.FromStream needs
                     // its stream for as long as the Image lives.
                     MemoryStream mstr = new MemoryStream(images[imageID]);
-                    Image img = Image.FromStream(mstr, true, true);
-                    return img;
+                    return Image.FromStream(mstr, true, true);
                 }
                 return null;
             }

@@ -706,8 +706,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Framework
 				object objValue = objPropInfo.GetValue(obj, index);
 				IComparable comValue = (IComparable) value;
 				IComparable comObjValue = (IComparable) objValue;
-				int i = comValue.CompareTo(comObjValue);
-				return i;
+				return comValue.CompareTo(comObjValue);
 			}
 			catch (Exception ex)
 			{

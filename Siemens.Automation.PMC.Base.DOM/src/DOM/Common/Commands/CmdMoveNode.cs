@@ -193,8 +193,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
             // Fallback for every case not matched above: a different project, a node type without
             // a specialised command, or a cross-tree move that is neither Hardware nor EDT. The
             // plain command only moves nodes and updates no model links.
-            CmdMoveNode cmdMoveNode = new CmdMoveNode(dstTreeModel, srcNode.Parent, dstParentNode, srcNode, executeCommandForSubNodes, isMasterCommand, navigationObject);
-            return cmdMoveNode;
+            return new CmdMoveNode(dstTreeModel, srcNode.Parent, dstParentNode, srcNode, executeCommandForSubNodes, isMasterCommand, navigationObject);
         }
 
         /// <summary>

@@ -92,8 +92,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         {
             // The copy constructor passes through the base copy, so the clone gets its own device
             // data rather than sharing this instance's.
-            MeasuringDevice clone = new MeasuringDevice(this);
-            return clone;
+            return new MeasuringDevice(this);
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// </summary>
         public override ConfigurableElement PMCClone()
         {
-            PLC copy = new PLC(this);          
-            return copy;
+            return new PLC(this);
         }
 
       

@@ -229,8 +229,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		/// </summary>
 		public override ConfigurableElement PMCClone()
 		{
-			SwitchingDevice clone = new SwitchingDevice (this);
-			return clone;
+			return new SwitchingDevice (this);
 		}
 
 		/// <summary>

@@ -80,8 +80,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
 		/// <returns>The new entity.</returns>
 		public override ConfigurableElement PMCClone()
 		{
-			WorkUnit clone = new WorkUnit(this);
-			return clone;
+			return new WorkUnit(this);
 		}
 
 		/// <summary>

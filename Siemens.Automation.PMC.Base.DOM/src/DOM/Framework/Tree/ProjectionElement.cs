@@ -96,8 +96,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Framework.Tree
         /// </summary>
         public override ConfigurableElement PMCClone()
         {
-            ProjectionElement copy = new ProjectionElement(this);
-            return copy;
+            return new ProjectionElement(this);
         }
         /// <summary>
         /// Updates the this instance with the given object.

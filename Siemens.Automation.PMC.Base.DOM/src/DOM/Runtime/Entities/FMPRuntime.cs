@@ -412,8 +412,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             // front and back intervals.
             MedianMeasurement[] measurements = GetMeasurements(MeasurementTypeEnum.MEAN, range, true);
             // which routine to call depends on calculation method, at the moment only:
-            double work = GetWorkFlat(measurements, range, Medium.RasterValue);
-            return work;
+            return GetWorkFlat(measurements, range, Medium.RasterValue);
         }
         #endregion // calculating work in a time range
         #endregion // implementation of interface IMeasuringPointRTData

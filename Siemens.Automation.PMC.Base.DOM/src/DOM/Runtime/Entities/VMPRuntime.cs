@@ -982,8 +982,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             // Work is computed from raster medians queried exclusively, scaled by the medium's
             // raster value.
             MedianMeasurement[] values = this.archive.GetMeasurements(this.ID, MeasurementTypeEnum.MedianRaster, range, true);
-            double work = FMPRuntime.GetWorkFlat(values, range, this.Medium.RasterValue);
-            return work;
+            return FMPRuntime.GetWorkFlat(values, range, this.Medium.RasterValue);
         }
 
         public Medium Medium

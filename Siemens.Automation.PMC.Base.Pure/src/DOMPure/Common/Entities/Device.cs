@@ -693,8 +693,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities
 
         public override ConfigurableElement PMCClone()
         {
-            MeasuringDevice md = new MeasuringDevice(this);
-            return md;
+            return new MeasuringDevice(this);
         }
 
         public override void UpdateFrom(ConfigurableElement updateFrom)

@@ -26,8 +26,7 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Drivers
         /// </summary>
         public override ConfigurableElement PMCClone()
         {
-            PACMeasuringDevice clone = new PACMeasuringDevice(this);
-            return clone;
+            return new PACMeasuringDevice(this);
         }
 
         /// <summary>
