@@ -1055,7 +1055,7 @@ public partial class DDIION : DDI
 		else
 		{
 			// Used as a placeholder count until register 25998 has been read.
-			return (int) 10;
+			return 10;
 		}
 	}
 
