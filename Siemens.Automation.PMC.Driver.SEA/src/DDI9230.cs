@@ -394,7 +394,7 @@ namespace Siemens.Automation.PMC.Driver.SEA {
         /// packet info.
         /// </summary>
         public DDI9230(Port Por, int A, string N, int DevID, bool UseDB)
-        : base(Por, A, N, (DeviceTypes)DeviceTypes.SEA_EI9240_1, DevID, UseDB) {
+        : base(Por, A, N, DeviceTypes.SEA_EI9240_1, DevID, UseDB) {
             TypeName="9230";
             S=new SBIProtocol(Por);
             NumRegs=(int)RegEnum.NumRegs;

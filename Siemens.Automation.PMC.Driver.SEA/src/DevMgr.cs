@@ -240,86 +240,86 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         {
                             case 1:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeSEAbus;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeSEAbus;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 2:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeSEAbus;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeSEAbus;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             case 3:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeModbus;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeModbus;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 4:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeModbus;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeModbus;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             case 5:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeIncomAscii;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeIncomAscii;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 6:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeIncomAscii;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeIncomAscii;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             case 7:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeWireless;
-                                    cType = (ConnectionTypes)ConnectionTypes.WirelessConnection;
+                                    pType = PortTypes.PortTypeWireless;
+                                    cType = ConnectionTypes.WirelessConnection;
                                     break;
                                 }
                             case 8:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeSYMAX;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeSYMAX;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 9:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeSYMAX;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeSYMAX;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             case 10:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeIEC;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeIEC;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 11:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeIEC;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeIEC;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             case 12:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeMath;
-                                    cType = (ConnectionTypes)ConnectionTypes.FilesDirectory;
+                                    pType = PortTypes.PortTypeMath;
+                                    cType = ConnectionTypes.FilesDirectory;
                                     break;
                                 }
                             case 13:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeModbusTCP;
-                                    cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                                    pType = PortTypes.PortTypeModbusTCP;
+                                    cType = ConnectionTypes.SerialConnection;
                                     break;
                                 }
                             case 14:
                                 {
-                                    pType = (PortTypes)PortTypes.PortTypeModbusTCP;
-                                    cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                                    pType = PortTypes.PortTypeModbusTCP;
+                                    cType = ConnectionTypes.TCPConnection;
                                     break;
                                 }
                             default:
@@ -693,7 +693,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     if (!PortFound)
                     {
 
-                        CreatePort((PortTypes)PortTypes.PortTypeWireless, (ConnectionTypes)ConnectionTypes.WirelessConnection, out P);
+                        CreatePort(PortTypes.PortTypeWireless, ConnectionTypes.WirelessConnection, out P);
                         P.Name = "WirelessPort" + WirelessCount;
                         P.SetPortConfig(path + "\\WirelessStorage" + WirelessCount, "HostName", "Username", "Password");
 
@@ -962,7 +962,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 if (p.PortType == pType && p.ConnectionType == cType)
                 {
                     PortConfig a = p.PConfig;
-                    if (cType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+                    if (cType == ConnectionTypes.SerialConnection)
                     {
                         if (a.Port == port)
                         {
@@ -971,7 +971,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
                     else
                     {
-                        if ((cType == (ConnectionTypes)ConnectionTypes.TCPConnection) && Equals(a.IPAddr, ip) && (a.IPPort == port))
+                        if ((cType == ConnectionTypes.TCPConnection) && Equals(a.IPAddr, ip) && (a.IPPort == port))
                         {
                             return p;
                         }
@@ -983,7 +983,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
             this.CreatePort(pType, cType, out P);
             P.RetryDisabled = true;
             P.Name = name;
-            if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+            if (P.ConnectionType == ConnectionTypes.SerialConnection)
             {
                 try
                 {
@@ -995,7 +995,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                 }
             }
-            else if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.TCPConnection)
+            else if (P.ConnectionType == ConnectionTypes.TCPConnection)
             {
                 try
                 {
@@ -1161,86 +1161,86 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 {
                     case 1:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeSEAbus;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeSEAbus;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 2:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeSEAbus;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeSEAbus;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     case 3:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeModbus;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeModbus;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 4:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeModbus;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeModbus;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     case 5:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeIncomAscii;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeIncomAscii;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 6:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeIncomAscii;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeIncomAscii;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     case 7:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeWireless;
-                            cType = (ConnectionTypes)ConnectionTypes.WirelessConnection;
+                            pType = PortTypes.PortTypeWireless;
+                            cType = ConnectionTypes.WirelessConnection;
                             break;
                         }
                     case 8:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeSYMAX;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeSYMAX;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 9:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeSYMAX;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeSYMAX;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     case 10:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeIEC;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeIEC;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 11:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeIEC;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeIEC;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     case 12:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeMath;
-                            cType = (ConnectionTypes)ConnectionTypes.FilesDirectory;
+                            pType = PortTypes.PortTypeMath;
+                            cType = ConnectionTypes.FilesDirectory;
                             break;
                         }
                     case 13:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeModbusTCP;
-                            cType = (ConnectionTypes)ConnectionTypes.SerialConnection;
+                            pType = PortTypes.PortTypeModbusTCP;
+                            cType = ConnectionTypes.SerialConnection;
                             break;
                         }
                     case 14:
                         {
-                            pType = (PortTypes)PortTypes.PortTypeModbusTCP;
-                            cType = (ConnectionTypes)ConnectionTypes.TCPConnection;
+                            pType = PortTypes.PortTypeModbusTCP;
+                            cType = ConnectionTypes.TCPConnection;
                             break;
                         }
                     default:
@@ -1258,7 +1258,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 CheckMgrs();
 
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+                if (P.ConnectionType == ConnectionTypes.SerialConnection)
                 {
                     UInt32 baud = 9600;
                     try
@@ -1284,7 +1284,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     }
 
                 }
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.TCPConnection)
+                if (P.ConnectionType == ConnectionTypes.TCPConnection)
                 {
                     IPHostEntry ip = new IPHostEntry();
                     try
@@ -1301,7 +1301,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         error = E.Message;
                     }
                 }
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.WirelessConnection)
+                if (P.ConnectionType == ConnectionTypes.WirelessConnection)
                 {
                     P.SetPortConfig(FilePortRow["Path"].ToString(), FilePortRow["HostName"].ToString(), FilePortRow["Username"].ToString(), FilePortRow["Password"].ToString());
                 }
@@ -1312,7 +1312,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 P.PortID = newConnID;
 
                 // Update modem info
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+                if (P.ConnectionType == ConnectionTypes.SerialConnection)
                 {
                     try
                     {
@@ -1391,7 +1391,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 bool configError = false;
                 string error = "";
 
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+                if (P.ConnectionType == ConnectionTypes.SerialConnection)
                 {
                     UInt32 baud = 9600;
                     try
@@ -1416,7 +1416,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         error = E.Message;
                     }
                 }
-                if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.TCPConnection)
+                if (P.ConnectionType == ConnectionTypes.TCPConnection)
                 {
                     IPHostEntry ip = Dns.GetHostEntry(EtherRow["IPAddress"].ToString());
                     if (ip.AddressList.GetLength(0) > 0)
@@ -1424,7 +1424,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     else
                         P.SetPortConfig(IPAddress.Parse((string)EtherRow["IPAddress"].ToString()), System.Convert.ToUInt16(EtherRow["PortNumber"].ToString()));
                 }
-                else if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.WirelessConnection)
+                else if (P.ConnectionType == ConnectionTypes.WirelessConnection)
                 {
                     P.SetPortConfig(FilePortRow["Path"].ToString(), FilePortRow["HostName"].ToString(), FilePortRow["Username"].ToString(), FilePortRow["Password"].ToString());
                 }
@@ -1528,9 +1528,9 @@ namespace Siemens.Automation.PMC.Driver.SEA
                     bool subNetwork = System.Convert.ToBoolean(row["SubNet"]);
                     if (DeviceAddress >= 50 && DeviceAddress < 100)
                         DeviceAddress = (int)DeviceTypes.iION;
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeSEAbus && DeviceAddress == 403)
+                    if (P.PortType == PortTypes.PortTypeSEAbus && DeviceAddress == 403)
                         DeviceAddress = 1;
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeModbus && DeviceAddress == 1)
+                    if (P.PortType == PortTypes.PortTypeModbus && DeviceAddress == 1)
                         DeviceAddress = 403;
                     int newDevID = 0;
                     if (UseAEM_DB)
@@ -1836,39 +1836,39 @@ namespace Siemens.Automation.PMC.Driver.SEA
 
                 if (!((int)DeviceType >= 2000 && (int)DeviceType <= 2000))
                 {
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeSEAbus)
+                    if (P.PortType == PortTypes.PortTypeSEAbus)
                     {
                         if (!((int)DeviceType >= 0 && (int)DeviceType <= 19)
                           && !((int)DeviceType >= 9000 && (int)DeviceType <= 9999))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeModbus)
+                    if (P.PortType == PortTypes.PortTypeModbus)
                     {
                         if (!((int)DeviceType >= 400 && (int)DeviceType <= 599))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeIEC)
+                    if (P.PortType == PortTypes.PortTypeIEC)
                     {
                         if (!((int)DeviceType >= 20 && (int)DeviceType <= 39))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeMath)
+                    if (P.PortType == PortTypes.PortTypeMath)
                     {
                         if (!((int)DeviceType >= 200 && (int)DeviceType <= 299))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeIncomAscii)
+                    if (P.PortType == PortTypes.PortTypeIncomAscii)
                     {
                         if (!((int)DeviceType >= 800 && (int)DeviceType <= 899))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeSYMAX)
+                    if (P.PortType == PortTypes.PortTypeSYMAX)
                     {
                         if (!((int)DeviceType >= 600 && (int)DeviceType <= 699))
                             throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
                     }
 
-                    if (P.PortType == (PortTypes)PortTypes.PortTypeWireless &&
+                    if (P.PortType == PortTypes.PortTypeWireless &&
                         !((int)DeviceType >= 1000 && (int)DeviceType <= 1099))
                         throw (new Exception("Invalid protocol (" + P.PortType + ") selected for " + DeviceType));
 
@@ -2406,7 +2406,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 // for modems - only talk to log
                 try
                 {
-                    if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.SerialConnection)
+                    if (P.ConnectionType == ConnectionTypes.SerialConnection)
                         P.M.LogWriteEntry(MODEM.LogLevel.Data, "BufferEmptyCallback called for MODEM connection", EventLogEntryType.Information, 222);
                 }
                 catch (Exception)
@@ -2437,7 +2437,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                         }
                     }
                     // Check for modem device disconnects
-                    if (P.ConnectionType == (ConnectionTypes)ConnectionTypes.TCPConnection)
+                    if (P.ConnectionType == ConnectionTypes.TCPConnection)
                     {
                         PortConfig pc = P.PConfig;
                         if (!pc.Sock.Connected)
