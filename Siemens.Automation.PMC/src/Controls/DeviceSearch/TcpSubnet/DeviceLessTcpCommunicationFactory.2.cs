@@ -1,6 +1,0 @@
-using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Business;
-
-namespace Siemens.Automation.PMC.Controls.DeviceSearch.TcpSubnet
-{
-}
