@@ -19,13 +19,10 @@ using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls;
 
-// Token: 0x02000076 RID: 118
 public partial class ItemGrid : UserControl, IPaintable
 {
-	// Token: 0x02000077 RID: 119
 	private partial class ItemGridAccessibleObject : UserControl.ControlAccessibleObject
 	{
-		// Token: 0x06000552 RID: 1362 RVA: 0x00055730 File Offset: 0x00053930
 		internal static Rectangle GetColumnBounds(ItemGrid itemGrid, int lineIndex, int column)
 		{
 			// Width runs from this splitter to the next one; the last column has no next splitter,
@@ -42,22 +39,16 @@ public partial class ItemGrid : UserControl, IPaintable
 		}
 	}
 
-	// Token: 0x02000078 RID: 120
 	public class ItemGridCommandAccessibleObject : AccessibleObject
 	{
-		// Token: 0x0400030C RID: 780
 		private static readonly ILog s_Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-		// Token: 0x04000310 RID: 784
 		internal static readonly string DumpFileName = Path.Combine(Path.GetTempPath(), string.Format("Dump_ItemGrid_{0}.xml", Process.GetCurrentProcess().Id));
 
-		// Token: 0x04000311 RID: 785
 		internal static readonly string InputFileName = Path.Combine(Path.GetTempPath(), string.Format("Input_ItemGrid_{0}.xml", Process.GetCurrentProcess().Id));
 
-		// Token: 0x04000313 RID: 787
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x1700011F RID: 287
 		// (get) Token: 0x0600055D RID: 1373 RVA: 0x00055979 File Offset: 0x00053B79
 		// (set) Token: 0x0600055E RID: 1374 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -71,7 +62,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000120 RID: 288
 		// (get) Token: 0x0600055F RID: 1375 RVA: 0x0005597B File Offset: 0x00053B7B
 		public override string DefaultAction
 		{
@@ -83,7 +73,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000121 RID: 289
 		// (get) Token: 0x06000560 RID: 1376 RVA: 0x0005599C File Offset: 0x00053B9C
 		private static bool IsReadDump
 		{
@@ -95,18 +84,15 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000561 RID: 1377 RVA: 0x0005597F File Offset: 0x00053B7F
 		public ItemGridCommandAccessibleObject()
 		{
 		}
 
-		// Token: 0x06000562 RID: 1378 RVA: 0x0005598B File Offset: 0x00053B8B
 		public ItemGridCommandAccessibleObject(ItemGrid itemGrid)
 		{
 			m_ItemGrid = itemGrid;
 		}
 
-		// Token: 0x06000563 RID: 1379 RVA: 0x00055B84 File Offset: 0x00053D84
 		public override void DoDefaultAction()
 		{
 			// Both branches work on the potentially visible lines rather than only the ones
@@ -144,7 +130,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000564 RID: 1380 RVA: 0x00055D24 File Offset: 0x00053F24
 		private static void DeleteFile(string fileName)
 		{
 			// Makes up to 10 attempts 500 ms apart, about 5 seconds in total, while another
@@ -172,7 +157,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000565 RID: 1381 RVA: 0x00055D88 File Offset: 0x00053F88
 		private string GetContent(ItemNodeLine line)
 		{
 			// Joins the macro-expanded content of the nodes until the line indexer returns null.
@@ -192,7 +176,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			return text;
 		}
 
-		// Token: 0x06000566 RID: 1382 RVA: 0x00055DF0 File Offset: 0x00053FF0
 		private string GetPath(ItemNodeLine line)
 		{
 			// Walks up the parent chain and prepends each text, giving a path such as
@@ -206,20 +189,16 @@ public partial class ItemGrid : UserControl, IPaintable
 			return text;
 		}
 
-		// Token: 0x06000567 RID: 1383 RVA: 0x00055E47 File Offset: 0x00054047
 		protected virtual IEnumerable<ItemNodeLine> GetPotentialVisibleLines()
 		{
 			return m_ItemGrid.ItemNodeContainer.GetPotentialVisibleLines();
 		}
 	}
 
-	// Token: 0x02000079 RID: 121
 	private class ItemGridHeaderAccessibleObject : UserControl.ControlAccessibleObject
 	{
-		// Token: 0x0400031B RID: 795
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x17000124 RID: 292
 		// (get) Token: 0x0600056B RID: 1387 RVA: 0x00055E77 File Offset: 0x00054077
 		public override Rectangle Bounds
 		{
@@ -233,7 +212,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000125 RID: 293
 		// (get) Token: 0x0600056C RID: 1388 RVA: 0x00002E59 File Offset: 0x00001059
 		// (set) Token: 0x0600056D RID: 1389 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -247,7 +225,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000126 RID: 294
 		// (get) Token: 0x0600056E RID: 1390 RVA: 0x00055E95 File Offset: 0x00054095
 		public override AccessibleRole Role
 		{
@@ -257,7 +234,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000127 RID: 295
 		// (get) Token: 0x0600056F RID: 1391 RVA: 0x00055E98 File Offset: 0x00054098
 		public override AccessibleStates State
 		{
@@ -272,14 +248,12 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000570 RID: 1392 RVA: 0x00055EC0 File Offset: 0x000540C0
 		public ItemGridHeaderAccessibleObject(ItemGrid owner)
 			: base(owner)
 		{
 			m_ItemGrid = owner;
 		}
 
-		// Token: 0x06000571 RID: 1393 RVA: 0x00055ECF File Offset: 0x000540CF
 		public override int GetChildCount()
 		{
 			if (!m_ItemGrid.ShowHeader)
@@ -291,7 +265,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			return m_ItemGrid.m_ItemNodeContainer.ColumnNumber * 2;
 		}
 
-		// Token: 0x06000572 RID: 1394 RVA: 0x00055EF0 File Offset: 0x000540F0
 		public override AccessibleObject GetChild(int index)
 		{
 			int columnIndex = index / 2;
@@ -320,13 +293,10 @@ public partial class ItemGrid : UserControl, IPaintable
 		}
 	}
 
-	// Token: 0x0200007A RID: 122
 	private class ItemGridItemsAccessibleObject : UserControl.ControlAccessibleObject
 	{
-		// Token: 0x0400031E RID: 798
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x1700012B RID: 299
 		// (get) Token: 0x06000576 RID: 1398 RVA: 0x00002E59 File Offset: 0x00001059
 		// (set) Token: 0x06000577 RID: 1399 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -340,7 +310,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700012C RID: 300
 		// (get) Token: 0x06000578 RID: 1400 RVA: 0x00055FF6 File Offset: 0x000541F6
 		public override AccessibleRole Role
 		{
@@ -350,42 +319,33 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000579 RID: 1401 RVA: 0x00055FF9 File Offset: 0x000541F9
 		public ItemGridItemsAccessibleObject(ItemGrid itemGrid)
 			: base(itemGrid)
 		{
 			m_ItemGrid = itemGrid;
 		}
 
-		// Token: 0x0600057A RID: 1402 RVA: 0x00043881 File Offset: 0x00041A81
 		public override int GetChildCount()
 		{
 			return m_ItemGrid.m_ItemNodeContainer.GetPotentialVisibleLineCount();
 		}
 
-		// Token: 0x0600057B RID: 1403 RVA: 0x0005600F File Offset: 0x0005420F
 		public override AccessibleObject GetChild(int index)
 		{
 			return new ItemGridLineAccessibleObject(m_ItemGrid, index);
 		}
 	}
 
-	// Token: 0x0200007B RID: 123
 	private class ItemGridLineAccessibleObject : AccessibleObject
 	{
-		// Token: 0x04000320 RID: 800
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x04000321 RID: 801
 		private readonly ItemNodeLine m_GridLine;
 
-		// Token: 0x04000322 RID: 802
 		private readonly int m_LineIndex;
 
-		// Token: 0x04000323 RID: 803
 		private string m_AccessibleName;
 
-		// Token: 0x1700012E RID: 302
 		// (get) Token: 0x0600057E RID: 1406 RVA: 0x00056024 File Offset: 0x00054224
 		public override Rectangle Bounds
 		{
@@ -397,7 +357,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700012F RID: 303
 		// (get) Token: 0x0600057F RID: 1407 RVA: 0x0005604C File Offset: 0x0005424C
 		public override string DefaultAction
 		{
@@ -415,7 +374,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000130 RID: 304
 		// (get) Token: 0x06000580 RID: 1408 RVA: 0x000560D6 File Offset: 0x000542D6
 		public override string Description
 		{
@@ -425,7 +383,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000131 RID: 305
 		// (get) Token: 0x06000581 RID: 1409 RVA: 0x000560E3 File Offset: 0x000542E3
 		// (set) Token: 0x06000582 RID: 1410 RVA: 0x000060D9 File Offset: 0x000042D9
 		public override string Name
@@ -445,7 +402,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000132 RID: 306
 		// (get) Token: 0x06000583 RID: 1411 RVA: 0x000016E0 File Offset: 0x0000F8E0
 		public override AccessibleRole Role
 		{
@@ -455,7 +411,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000133 RID: 307
 		// (get) Token: 0x06000584 RID: 1412 RVA: 0x000560F0 File Offset: 0x000542F0
 		public override AccessibleStates State
 		{
@@ -478,7 +433,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000134 RID: 308
 		// (get) Token: 0x06000585 RID: 1413 RVA: 0x00056237 File Offset: 0x00054437
 		internal ItemNodeLine GridLine
 		{
@@ -488,7 +442,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000135 RID: 309
 		// (get) Token: 0x06000586 RID: 1414 RVA: 0x0005623F File Offset: 0x0005443F
 		internal bool IsGroup
 		{
@@ -498,7 +451,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000136 RID: 310
 		// (get) Token: 0x06000587 RID: 1415 RVA: 0x0005624F File Offset: 0x0005444F
 		internal int LineIndex
 		{
@@ -508,7 +460,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000588 RID: 1416 RVA: 0x00056258 File Offset: 0x00054458
 		public ItemGridLineAccessibleObject(ItemGrid owner, int lineIndex)
 		{
 			m_ItemGrid = owner;
@@ -529,7 +480,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000589 RID: 1417 RVA: 0x000562C7 File Offset: 0x000544C7
 		public override void DoDefaultAction()
 		{
 			if (DefaultAction == "Expand" || DefaultAction == "Collapse")
@@ -538,7 +488,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x0600058A RID: 1418 RVA: 0x000562F4 File Offset: 0x000544F4
 		public override int GetChildCount()
 		{
 			int num = 0;
@@ -555,7 +504,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			return num;
 		}
 
-		// Token: 0x0600058B RID: 1419 RVA: 0x00056329 File Offset: 0x00054529
 		public override AccessibleObject GetChild(int index)
 		{
 			// For a group line, every index other than 0 still produces a cell.
@@ -566,20 +514,16 @@ public partial class ItemGrid : UserControl, IPaintable
 			return new ItemGridCellAccessibleObject(this, index);
 		}
 
-		// Token: 0x0600058C RID: 1420 RVA: 0x00056347 File Offset: 0x00054547
 		public override void Select(AccessibleSelection flags)
 		{
 			m_ItemGrid.SelectedLine = m_GridLine;
 		}
 	}
 
-	// Token: 0x0200007C RID: 124
 	private class ItemGridExpanderAccessibleObject : AccessibleObject
 	{
-		// Token: 0x04000329 RID: 809
 		private readonly ItemNodeLine m_GridLine;
 
-		// Token: 0x1700013A RID: 314
 		// (get) Token: 0x0600058F RID: 1423 RVA: 0x0005636C File Offset: 0x0005456C
 		public override Rectangle Bounds
 		{
@@ -598,7 +542,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700013B RID: 315
 		// (get) Token: 0x06000590 RID: 1424 RVA: 0x00056408 File Offset: 0x00054608
 		public override string DefaultAction
 		{
@@ -616,7 +559,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700013C RID: 316
 		// (get) Token: 0x06000591 RID: 1425 RVA: 0x00002E59 File Offset: 0x00001059
 		// (set) Token: 0x06000592 RID: 1426 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -630,7 +572,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700013D RID: 317
 		// (get) Token: 0x06000593 RID: 1427 RVA: 0x0001DCB0 File Offset: 0x0001BEB0
 		public override AccessibleRole Role
 		{
@@ -640,7 +581,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700013E RID: 318
 		// (get) Token: 0x06000594 RID: 1428 RVA: 0x00056444 File Offset: 0x00054644
 		public override AccessibleStates State
 		{
@@ -655,7 +595,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700013F RID: 319
 		// (get) Token: 0x06000595 RID: 1429 RVA: 0x0005623F File Offset: 0x0005443F
 		private bool IsGroup
 		{
@@ -665,29 +604,23 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x06000596 RID: 1430 RVA: 0x0005647C File Offset: 0x0005467C
 		public ItemGridExpanderAccessibleObject(ItemNodeLine gridLine)
 		{
 			m_GridLine = gridLine;
 		}
 
-		// Token: 0x06000597 RID: 1431 RVA: 0x0005648B File Offset: 0x0005468B
 		public override void DoDefaultAction()
 		{
 			m_GridLine.ItemGrid.ExpandNoExpand(m_GridLine, !m_GridLine.Expanded);
 		}
 	}
 
-	// Token: 0x0200007D RID: 125
 	private class ItemGridCheckboxAccessibleObject : AccessibleObject
 	{
-		// Token: 0x0400032B RID: 811
 		private readonly ItemNodeLine m_GridLine;
 
-		// Token: 0x0400032C RID: 812
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x17000140 RID: 320
 		// (get) Token: 0x06000598 RID: 1432 RVA: 0x0005649E File Offset: 0x0005469E
 		public override Rectangle Bounds
 		{
@@ -698,7 +631,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000141 RID: 321
 		// (get) Token: 0x06000599 RID: 1433 RVA: 0x000564AB File Offset: 0x000546AB
 		public override string DefaultAction
 		{
@@ -712,7 +644,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000142 RID: 322
 		// (get) Token: 0x0600059A RID: 1434 RVA: 0x00002E59 File Offset: 0x00001059
 		// (set) Token: 0x0600059B RID: 1435 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -726,7 +657,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000143 RID: 323
 		// (get) Token: 0x0600059C RID: 1436 RVA: 0x000564C1 File Offset: 0x000546C1
 		public override AccessibleRole Role
 		{
@@ -736,7 +666,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000144 RID: 324
 		// (get) Token: 0x0600059D RID: 1437 RVA: 0x000564C4 File Offset: 0x000546C4
 		public override AccessibleStates State
 		{
@@ -755,7 +684,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000145 RID: 325
 		// (get) Token: 0x0600059E RID: 1438 RVA: 0x000564F4 File Offset: 0x000546F4
 		private bool IsDisabled
 		{
@@ -765,7 +693,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000146 RID: 326
 		// (get) Token: 0x0600059F RID: 1439 RVA: 0x00056502 File Offset: 0x00054702
 		private bool IsChecked
 		{
@@ -775,33 +702,26 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005A0 RID: 1440 RVA: 0x0005650F File Offset: 0x0005470F
 		public ItemGridCheckboxAccessibleObject(ItemGrid itemGrid, ItemNodeLine gridLine)
 		{
 			m_GridLine = gridLine;
 			m_ItemGrid = itemGrid;
 		}
 
-		// Token: 0x060005A1 RID: 1441 RVA: 0x0005651F File Offset: 0x0005471F
 		public override void DoDefaultAction()
 		{
 			m_GridLine.ItemGrid.CheckCheckbox(m_GridLine);
 		}
 	}
 
-	// Token: 0x0200007E RID: 126
 	private class ItemGridCellAccessibleObject : AccessibleObject
 	{
-		// Token: 0x0400032D RID: 813
 		private readonly ItemGridLineAccessibleObject m_GridLine;
 
-		// Token: 0x0400032E RID: 814
 		private readonly int m_Column;
 
-		// Token: 0x0400032F RID: 815
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x17000147 RID: 327
 		// (get) Token: 0x060005A2 RID: 1442 RVA: 0x00056534 File Offset: 0x00054734
 		public override Rectangle Bounds
 		{
@@ -818,7 +738,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000148 RID: 328
 		// (get) Token: 0x060005A3 RID: 1443 RVA: 0x00056572 File Offset: 0x00054772
 		public override string Name
 		{
@@ -828,7 +747,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x17000149 RID: 329
 		// (get) Token: 0x060005A4 RID: 1444 RVA: 0x00056590 File Offset: 0x00054790
 		public override AccessibleRole Role
 		{
@@ -842,7 +760,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700014A RID: 330
 		// (get) Token: 0x060005A5 RID: 1445 RVA: 0x000565D4 File Offset: 0x000547D4
 		public override AccessibleStates State
 		{
@@ -860,7 +777,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700014B RID: 331
 		// (get) Token: 0x060005A6 RID: 1446 RVA: 0x0005663F File Offset: 0x0005483F
 		// (set) Token: 0x060005A7 RID: 1447 RVA: 0x00056664 File Offset: 0x00054864
 		public override string Value
@@ -886,7 +802,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005A8 RID: 1448 RVA: 0x000566EC File Offset: 0x000548EC
 		public ItemGridCellAccessibleObject(ItemGridLineAccessibleObject gridLine, int column)
 		{
 			m_GridLine = gridLine;
@@ -894,7 +809,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			m_ItemGrid = m_GridLine.GridLine.ItemGrid;
 		}
 
-		// Token: 0x060005A9 RID: 1449 RVA: 0x0005670C File Offset: 0x0005490C
 		public override int GetChildCount()
 		{
 			IProperty comboBox = m_GridLine.GridLine[m_Column].ParameterSetItem as IProperty;
@@ -911,7 +825,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			return 0;
 		}
 
-		// Token: 0x060005AA RID: 1450 RVA: 0x0005674C File Offset: 0x0005494C
 		public override AccessibleObject GetChild(int index)
 		{
 			IProperty comboBox = m_GridLine.GridLine[m_Column].ParameterSetItem as IProperty;
@@ -944,32 +857,26 @@ public partial class ItemGrid : UserControl, IPaintable
 			return null;
 		}
 
-		// Token: 0x060005AB RID: 1451 RVA: 0x00056857 File Offset: 0x00054A57
 		public override void Select(AccessibleSelection flags)
 		{
 			m_GridLine.Select(flags);
 		}
 
-		// Token: 0x060005AC RID: 1452 RVA: 0x00056865 File Offset: 0x00054A65
 		private bool IsComboBox(IProperty property)
 		{
 			return property != null && !string.IsNullOrEmpty(property.DropDownListName);
 		}
 
-		// Token: 0x060005AD RID: 1453 RVA: 0x0005687A File Offset: 0x00054A7A
 		private bool IsNumeric(IProperty property)
 		{
 			return property != null && (property.Format == PropertyFormat.Integer || property.Format == PropertyFormat.Unsigned || property.Format == PropertyFormat.Unsigned100 || property.Format == PropertyFormat.Float);
 		}
 	}
 
-	// Token: 0x0200007F RID: 127
 	private class ItemGridDescriptionAccessibleObject : UserControl.ControlAccessibleObject
 	{
-		// Token: 0x04000330 RID: 816
 		private readonly ItemGrid m_ItemGrid;
 
-		// Token: 0x1700014C RID: 332
 		// (get) Token: 0x060005AF RID: 1455 RVA: 0x0005689D File Offset: 0x00054A9D
 		public override Rectangle Bounds
 		{
@@ -979,7 +886,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700014D RID: 333
 		// (get) Token: 0x060005B0 RID: 1456 RVA: 0x00002E59 File Offset: 0x00001059
 		// (set) Token: 0x060005B1 RID: 1457 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -993,7 +899,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x1700014E RID: 334
 		// (get) Token: 0x060005B2 RID: 1458 RVA: 0x000568B0 File Offset: 0x00054AB0
 		public override AccessibleStates State
 		{
@@ -1008,14 +913,12 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005B3 RID: 1459 RVA: 0x000568CF File Offset: 0x00054ACF
 		public ItemGridDescriptionAccessibleObject(ItemGrid itemGrid)
 			: base(itemGrid)
 		{
 			m_ItemGrid = itemGrid;
 		}
 
-		// Token: 0x060005B4 RID: 1460 RVA: 0x000568E0 File Offset: 0x00054AE0
 		public override AccessibleObject GetChild(int index)
 		{
 			// Index 0 is the header and 1 is the text; any other index returns null.
@@ -1030,7 +933,6 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005B5 RID: 1461 RVA: 0x000022DE File Offset: 0x000004DE
 		public override int GetChildCount()
 		{
 			if (m_ItemGrid.ShowDescriptionField)
@@ -1041,13 +943,10 @@ public partial class ItemGrid : UserControl, IPaintable
 		}
 	}
 
-	// Token: 0x02000080 RID: 128
 	private class ItemGridDevicesAccessibleObject : AccessibleObject
 	{
-		// Token: 0x04000333 RID: 819
 		private ItemGrid m_ItemGrid;
 
-		// Token: 0x1700014F RID: 335
 		// (get) Token: 0x060005B6 RID: 1462 RVA: 0x00056955 File Offset: 0x00054B55
 		// (set) Token: 0x060005B7 RID: 1463 RVA: 0x00002E59 File Offset: 0x00001059
 		public override string Name
@@ -1061,19 +960,16 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005B8 RID: 1464 RVA: 0x00056968 File Offset: 0x00054B68
 		public ItemGridDevicesAccessibleObject(ItemGrid itemGrid)
 		{
 			m_ItemGrid = itemGrid;
 		}
 
-		// Token: 0x060005B9 RID: 1465 RVA: 0x00056977 File Offset: 0x00054B77
 		public override int GetChildCount()
 		{
 			return m_ItemGrid.m_ItemNodeContainer.ColumnNumber;
 		}
 
-		// Token: 0x060005BA RID: 1466 RVA: 0x00056990 File Offset: 0x00054B90
 		public override AccessibleObject GetChild(int index)
 		{
 			// Reports each device's runtime type name with "Device" removed, so a type named
@@ -1082,13 +978,10 @@ public partial class ItemGrid : UserControl, IPaintable
 		}
 	}
 
-	// Token: 0x02000081 RID: 129
 	private class ItemGridDeviceAccessibleObject : AccessibleObject
 	{
-		// Token: 0x04000334 RID: 820
 		private string m_Name;
 
-		// Token: 0x17000150 RID: 336
 		// (get) Token: 0x060005BB RID: 1467 RVA: 0x000569C3 File Offset: 0x00054BC3
 		// (set) Token: 0x060005BC RID: 1468 RVA: 0x000569C6 File Offset: 0x00054BC6
 		public override string Value
@@ -1103,42 +996,28 @@ public partial class ItemGrid : UserControl, IPaintable
 			}
 		}
 
-		// Token: 0x060005BD RID: 1469 RVA: 0x000569CF File Offset: 0x00054BCF
 		public ItemGridDeviceAccessibleObject(string deviceType)
 		{
 			m_Name = deviceType;
 		}
 	}
 
-	// Token: 0x02000082 RID: 130
 	private enum MouseAction
 	{
-		// Token: 0x04000336 RID: 822
 		None = 0,
-		// Token: 0x04000337 RID: 823
 		Splitter = 1,
-		// Token: 0x04000338 RID: 824
 		Description = 2,
-		// Token: 0x04000339 RID: 825
 		MlfbLink = 3,
-		// Token: 0x0400033A RID: 826
 		Email = 4,
-		// Token: 0x0400033B RID: 827
 		GotoCockpit = 5
 	}
 
-	// Token: 0x02000083 RID: 131
 	private enum ButtonStyle
 	{
-		// Token: 0x0400033D RID: 829
 		None = 0,
-		// Token: 0x0400033E RID: 830
 		CategoryOpen = 1,
-		// Token: 0x0400033F RID: 831
 		CategoryClosed = 2,
-		// Token: 0x04000340 RID: 832
 		FolderOpen = 3,
-		// Token: 0x04000341 RID: 833
 		FolderClosed = 4
 	}
 }

@@ -4,19 +4,15 @@ using Siemens.Automation.PMC.Utils;
 
 namespace Siemens.Automation.PMC.Controls;
 
-// Token: 0x02000087 RID: 135
 [DebuggerDisplay("Name = {ParameterSetItem.Name} Content = {Content}")]
 public class ItemNode
 {
-	// Token: 0x04000349 RID: 841
 	private string m_Content;
 
-	// Token: 0x1700015A RID: 346
 	// (get) Token: 0x060005CB RID: 1483 RVA: 0x00056BB7 File Offset: 0x00054DB7
 	// (set) Token: 0x060005CC RID: 1484 RVA: 0x00056BBF File Offset: 0x00054DBF
 	public bool Valid { get; set; }
 
-	// Token: 0x1700015B RID: 347
 	// (get) Token: 0x060005CD RID: 1485 RVA: 0x00056BC8 File Offset: 0x00054DC8
 	// (set) Token: 0x060005CE RID: 1486 RVA: 0x00056BD0 File Offset: 0x00054DD0
 	public string Content
@@ -47,7 +43,6 @@ public class ItemNode
 		}
 	}
 
-	// Token: 0x1700015C RID: 348
 	// (set) Token: 0x060005CF RID: 1487 RVA: 0x00056C18 File Offset: 0x00054E18
 	public string SilentContent
 	{
@@ -62,7 +57,6 @@ public class ItemNode
 		}
 	}
 
-	// Token: 0x1700015D RID: 349
 	// (set) Token: 0x060005D0 RID: 1488 RVA: 0x00056BD0 File Offset: 0x00054DD0
 	public string InitContent
 	{
@@ -73,22 +67,18 @@ public class ItemNode
 		}
 	}
 
-	// Token: 0x1700015E RID: 350
 	// (get) Token: 0x060005D1 RID: 1489 RVA: 0x00056C31 File Offset: 0x00054E31
 	// (set) Token: 0x060005D2 RID: 1490 RVA: 0x00056C39 File Offset: 0x00054E39
 	public IParameterSetItem ParameterSetItem { get; set; }
 
-	// Token: 0x1700015F RID: 351
 	// (get) Token: 0x060005D3 RID: 1491 RVA: 0x00056C42 File Offset: 0x00054E42
 	// (set) Token: 0x060005D4 RID: 1492 RVA: 0x00056C4A File Offset: 0x00054E4A
 	public ItemGrid ItemGrid { get; set; }
 
-	// Token: 0x17000160 RID: 352
 	// (get) Token: 0x060005D5 RID: 1493 RVA: 0x00056C53 File Offset: 0x00054E53
 	// (set) Token: 0x060005D6 RID: 1494 RVA: 0x00056C5B File Offset: 0x00054E5B
 	public bool NotSupported { get; set; }
 
-	// Token: 0x060005D7 RID: 1495 RVA: 0x00056C64 File Offset: 0x00054E64
 	public ItemNode()
 	{
 		Valid = true;
