@@ -291,7 +291,7 @@ namespace Siemens.Automation.PMC.PowerConfig
             // handling.
             try
             {
-               // workaround for bug 61513
+               // workaround for a feedback box that is not top-level
                if (PmcFeedbackBox.Actual != null)
                {
                   s_Logger.InfoFormat("FormMain - FeedbackBox: (toplevel:{0}) (x,y:{1},{2})", PmcFeedbackBox.Actual.TopLevel, PmcFeedbackBox.Actual.Location.X, PmcFeedbackBox.Actual.Location.Y);
