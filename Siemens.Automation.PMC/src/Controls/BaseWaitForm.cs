@@ -246,8 +246,8 @@ namespace Siemens.Automation.PMC.Controls
 			{
 				if (m.Msg == 274)
 				{
-					int num = m.WParam.ToInt32();
-					if (num == 61728 || num == 61488 || num == 61472)
+					int sysCommand = m.WParam.ToInt32();
+					if (sysCommand == 61728 || sysCommand == 61488 || sysCommand == 61472)
 					{
 						return;
 					}

@@ -162,12 +162,12 @@ public partial class ItemGrid : UserControl, IPaintable
 			// Joins the macro-expanded content of the nodes until the line indexer returns null.
 			// Three nodes "a", "b" and "c" give "a\b\c".
 			string text = "";
-			int num = 0;
-			ItemNode node = line[num];
+			int nodeIndex = 0;
+			ItemNode node = line[nodeIndex];
 			while (node != null)
 			{
-				text += Macro.Expand(line[num].Content);
-				node = line[++num];
+				text += Macro.Expand(line[nodeIndex].Content);
+				node = line[++nodeIndex];
 				if (node != null)
 				{
 					text += "\\";
@@ -490,18 +490,18 @@ public partial class ItemGrid : UserControl, IPaintable
 
 		public override int GetChildCount()
 		{
-			int num = 0;
+			int childCount = 0;
 			// A group line exposes only its expander; any other line exposes one cell per device
 			// column.
 			if (IsGroup)
 			{
-				num++;
+				childCount++;
 			}
 			else
 			{
-				num += m_ItemGrid.m_ItemNodeContainer.ColumnNumber;
+				childCount += m_ItemGrid.m_ItemNodeContainer.ColumnNumber;
 			}
-			return num;
+			return childCount;
 		}
 
 		public override AccessibleObject GetChild(int index)
@@ -533,12 +533,12 @@ public partial class ItemGrid : UserControl, IPaintable
 				Point point = itemGrid.PointToScreen(Point.Empty);
 				// Index is corrected for the header row and then for the scroll position.
 				int index = m_GridLine.Index;
-				int num = (itemGrid.ShowHeader ? (index + 1) : index);
-				num -= itemGrid.m_FirstVisibleItem;
+				int visibleRow = (itemGrid.ShowHeader ? (index + 1) : index);
+				visibleRow -= itemGrid.m_FirstVisibleItem;
 				// Centres a 9×9 box within the indent width and the row height. With an indent of
 				// 19 and a row height of 21, the box is offset by 5 horizontally and 6 + 1
 				// vertically.
-				return new Rectangle(point.X + (itemGrid.m_IndentWidth - 9) / 2, point.Y + num * itemGrid.m_GridItemHeight + (itemGrid.m_GridItemHeight - 9) / 2 + 1, 9, 9);
+				return new Rectangle(point.X + (itemGrid.m_IndentWidth - 9) / 2, point.Y + visibleRow * itemGrid.m_GridItemHeight + (itemGrid.m_GridItemHeight - 9) / 2 + 1, 9, 9);
 			}
 		}
 
@@ -793,11 +793,11 @@ public partial class ItemGrid : UserControl, IPaintable
 					IProperty property = (IProperty)m_GridLine.GridLine[m_Column].ParameterSetItem;
 					// The value is parsed using this column's property format and scale, in the
 					// current UI culture. A parse failure throws before the selection changes.
-					object value2 = property.Value.FromString(value, property.GetScale(), Thread.CurrentThread.CurrentUICulture);
+					object parsedValue = property.Value.FromString(value, property.GetScale(), Thread.CurrentThread.CurrentUICulture);
 					// The line is selected before the command runs.
 					m_ItemGrid.SelectedLine = m_GridLine.GridLine;
 					// Goes through CommandProcessor rather than assigning the value directly.
-					CommandProcessor.Instance.Do(new CommandSetItemValue((IProperty)m_GridLine.GridLine[m_Column].ParameterSetItem, value2));
+					CommandProcessor.Instance.Do(new CommandSetItemValue((IProperty)m_GridLine.GridLine[m_Column].ParameterSetItem, parsedValue));
 				}
 			}
 		}

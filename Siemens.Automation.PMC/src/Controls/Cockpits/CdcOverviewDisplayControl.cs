@@ -554,11 +554,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
 				if(breaker.IsMapped)
 				{
-					var b = Workbench.Project.Index.Items.Get(ObjectId.FromGuid(breaker.DeviceId));
+					var breakerItem = Workbench.Project.Index.Items.Get(ObjectId.FromGuid(breaker.DeviceId));
 
 					// The address is shown bold when the live bus address differs from the address
 					// stored in the project item.
-					if(b.IsNotNull() && b.Communication.ModbusAddress != breaker.ModbusAddress)
+					if(breakerItem.IsNotNull() && breakerItem.Communication.ModbusAddress != breaker.ModbusAddress)
 					{
 						e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
 					}
@@ -721,11 +721,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 
 					if(cdcOverviewDevice.IsMapped)
 					{
-						var b = Workbench.Project.Index.Items.Get(ObjectId.FromGuid(cdcOverviewDevice.DeviceId));
+						var breakerItem = Workbench.Project.Index.Items.Get(ObjectId.FromGuid(cdcOverviewDevice.DeviceId));
 
-						if(b.IsNotNull() && b.Communication.ModbusAddress != cdcOverviewDevice.ModbusAddress)
+						if(breakerItem.IsNotNull() && breakerItem.Communication.ModbusAddress != cdcOverviewDevice.ModbusAddress)
 						{
-							var toolTipControlInfo = new ToolTipControlInfo("", string.Format(Resource.BdsOverviewDisplayControlDifferentBreakerAddressDetails_CAT_MESSAGEDETAILS, cdcOverviewDevice.ModbusAddress, b.Communication.ModbusAddress), Resource.BdsOverviewDisplayControlDifferentBreakerAddressTitle);
+							var toolTipControlInfo = new ToolTipControlInfo("", string.Format(Resource.BdsOverviewDisplayControlDifferentBreakerAddressDetails_CAT_MESSAGEDETAILS, cdcOverviewDevice.ModbusAddress, breakerItem.Communication.ModbusAddress), Resource.BdsOverviewDisplayControlDifferentBreakerAddressTitle);
 							e.Info = toolTipControlInfo;
 						}
 					}

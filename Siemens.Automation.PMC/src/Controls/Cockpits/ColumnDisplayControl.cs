@@ -459,9 +459,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
           ValueColumn valueColumn = member as ValueColumn;
           if (valueColumn != null && !IsFilteredColumn(valueColumn))
           {
-            foreach (Item item2 in valueColumn.Items)
+            foreach (Item spikeItem in valueColumn.Items)
             {
-              ((Business.Properties.ValueSpike)item2).Prepare(m_Device);
+              ((Business.Properties.ValueSpike)spikeItem).Prepare(m_Device);
             }
           }
         }

@@ -156,28 +156,28 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                         }
                         if (cellDefinition.CellInfoType == CellInfoType.ChannelDropDownLed)
                         {
-                            string str2;
-                            // str2 receives the active, inactive or offline tooltip wording chosen
+                            string toolTipText;
+                            // toolTipText receives the active, inactive or offline tooltip wording chosen
                             // together with the colour.
-                            this.BulbColor = this.MapDropDownValueToBackColor(text, cellDefinition, out str2);
+                            this.BulbColor = this.MapDropDownValueToBackColor(text, cellDefinition, out toolTipText);
                             this.m_ToolTip.RemoveToolTip(this);
                             this.m_ToolTip.SetSiemensToolTipLocation(this, ToolTipLocationEnum.Control);
-                            this.m_ToolTip.SetSiemensToolTipContent(this, str2);
+                            this.m_ToolTip.SetSiemensToolTipContent(this, toolTipText);
                             text = "";
                             showLed = true;
                         }
                         if (cellDefinition.CellInfoType == CellInfoType.Channel3x20Led)
                         {
-                            string str3;
+                            string toolTipText;
                             IProperty property = this.CockpitValueInfo as IProperty;
                             if ((property != null) && property.Device.IsPolling)
                             {
                                 if ((property != null) || (!string.IsNullOrEmpty(this.OfflineValue) && (property.Value.ToString() != this.OfflineValue)))
                                 {
-                                    this.BulbColor = this.MapCockpitLEDColor(text, out str3);
+                                    this.BulbColor = this.MapCockpitLEDColor(text, out toolTipText);
                                     this.m_ToolTip.RemoveToolTip(this);
                                     this.m_ToolTip.SetSiemensToolTipLocation(this, ToolTipLocationEnum.Control);
-                                    this.m_ToolTip.SetSiemensToolTipContent(this, str3.Trim());
+                                    this.m_ToolTip.SetSiemensToolTipContent(this, toolTipText.Trim());
                                     text = "";
                                     showLed = true;
                                 }
@@ -186,7 +186,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
                             {
                                 text = "";
                                 // Without polling, the LED is forced to the grey offline state.
-                                this.BulbColor = this.MapCockpitLEDColor("Color [ff9f9f9f]", out str3);
+                                this.BulbColor = this.MapCockpitLEDColor("Color [ff9f9f9f]", out toolTipText);
                                 showLed = true;
                             }
                         }
@@ -371,9 +371,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Value
         private Rectangle CalculateRectangleSize()
         {
             Rectangle clientRectangle = base.ClientRectangle;
-            int num = Math.Max(10, Math.Min(clientRectangle.Width - 8, clientRectangle.Height - 8));
-            int num2 = (clientRectangle.Height / 2) - (num / 2);
-            return new Rectangle((clientRectangle.Width / 2) - (num / 2), num2, num, num);
+            int side = Math.Max(10, Math.Min(clientRectangle.Width - 8, clientRectangle.Height - 8));
+            int top = (clientRectangle.Height / 2) - (side / 2);
+            return new Rectangle((clientRectangle.Width / 2) - (side / 2), top, side, side);
         }
 
         /// <summary>
