@@ -32,8 +32,7 @@ namespace Siemens.Automation.PMC.Ipc
 
 		public IProcess[] GetProcesses(string machineName)
 		{
-			ProcessImpl[] processes = Process.GetProcesses(machineName).Select(x => new ProcessImpl(x)).ToArray();
-			return processes;
+			return Process.GetProcesses(machineName).Select(x => new ProcessImpl(x)).ToArray();
 		}
 	}
 }

@@ -66,8 +66,7 @@ namespace Siemens.Automation.PMC.Utils
                     if (bracket < 0)
                     {
                         // end reached
-                        var result = Evaluate(subValue.Substring(elsePos, pos - elsePos));
-                        return result;
+                        return Evaluate(subValue.Substring(elsePos, pos - elsePos));
                     }
                 }
 

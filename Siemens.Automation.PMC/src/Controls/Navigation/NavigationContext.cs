@@ -97,8 +97,7 @@ namespace Siemens.Automation.PMC.Controls.Navigation
                 return false;
             }
             // Handles compare by reference and topics by value. Focus flags are ignored.
-            var equals = ReferenceEquals(Handle, context.Handle) && Equals(Topic, context.Topic);
-            return equals;
+            return ReferenceEquals(Handle, context.Handle) && Equals(Topic, context.Topic);
         }
 
         public override int GetHashCode()
