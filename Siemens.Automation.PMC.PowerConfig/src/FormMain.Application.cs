@@ -111,7 +111,7 @@ namespace Siemens.Automation.PMC.PowerConfig
             }
          }
 
-         // Pcappy must be initialized very early !!!
+         // PcapDotNet must be initialized very early !!!
          PcapDotNet.Instance.Init();
 
          // components is replaced before InitializeComponent so the designer code adds into this
