@@ -31,7 +31,7 @@ namespace Siemens.Automation.PMC.Controls
             {
                 // Parent rows start one level width further left, matching the wider indent that
                 // CalcRowIndentInfo gives parent rows.
-                dataLocation.X -= this.RC.LevelWidth; // fixes the GRUN-12400 issue
+                dataLocation.X -= this.RC.LevelWidth;
             }
             return dataLocation;
         }
@@ -54,7 +54,6 @@ namespace Siemens.Automation.PMC.Controls
                 (ri.Node.HasChildren ? ri.Level * RC.LevelWidth : GetViewLevel(ri.Level) * RC.LevelWidth),
                 ri.Bounds.Height);
 
-            // fixes the GRUN-10419 issue
             int xCoord = ri.IndentInfo.Bounds.Right;
             // Check box and select image share this height: the full row when expand buttons are
             // centred, else one level width.

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             }
             else if (pcInterface == InterfaceKind.Ethernet && handle.GetGatewayParent() != null)
             {
-                // PM-155393 - When a PAC4200 is used behind a gateway and a transfer is tried, the interface needs to be 
+                // When a PAC4200 is used behind a gateway and a transfer is tried, the interface needs to be 
                 // configured as serial. (UDC and LDC Modbus gateway LDC SEABUS gateway)
                 // It doesn't matter whether it is a Modbus or a Seabus gateway, both can handle TCP requests. Since
                 // it is a serial connection, the check for a seabus gateway will be skipped.
