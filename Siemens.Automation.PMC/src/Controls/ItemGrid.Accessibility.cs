@@ -103,10 +103,10 @@ public partial class ItemGrid : UserControl, IPaintable
 				// Items are matched to lines by their Text attribute. An item with no matching
 				// line is ignored, and duplicate texts match each line that shares the text. A
 				// missing Text or Value attribute throws.
-				var enumerable2 = from node in XDocument.Load(InputFileName).Descendants("Item")
+				var dumpedValues = from node in XDocument.Load(InputFileName).Descendants("Item")
 					join line in enumerable on node.Attribute("Text").Value equals line.Text
 					select new { Line = line, Value = node.Attribute("Value").Value };
-				foreach (var item in enumerable2)
+				foreach (var item in dumpedValues)
 				{
 					// Only the first node of a line is written back, even though the dump joins
 					// the values of every node.

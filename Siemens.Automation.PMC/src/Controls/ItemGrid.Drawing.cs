@@ -608,13 +608,13 @@ namespace Siemens.Automation.PMC.Controls
             // The row offset counts the header as one extra row. The vertical correction is 1
             // without a header and 0 with one, minus the border width when a border is shown.
             int plusOne = ShowHeader ? 1 : 0;
-            int const2 = 1;
+            int verticalCorrection = 1;
             if (ShowHeader)
             {
-                const2 = 0;
+                verticalCorrection = 0;
             }
 
-            const2 = const2 - (ShowBorder ? BorderWidth : 0);
+            verticalCorrection = verticalCorrection - (ShowBorder ? BorderWidth : 0);
 
             // For an index above the first visible item, rect stays empty. It can still trigger
             // the scroll check below.
@@ -622,7 +622,7 @@ namespace Siemens.Automation.PMC.Controls
             {
                 rect = new Rectangle(
                     m_ContentArea1.Left,
-                    (((index - m_FirstVisibleItem) + plusOne) * m_GridItemHeight) - const2,
+                    (((index - m_FirstVisibleItem) + plusOne) * m_GridItemHeight) - verticalCorrection,
                     m_ContentArea1.Width,
                     m_GridItemHeight);
             }

@@ -493,15 +493,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 				for (int i = 0; i < orderedChildren.Count / 2; i++)
 				{
 					Control control = orderedChildren[i];
-					Control control2 = orderedChildren[orderedChildren.Count - 1 - i];
+					Control mirrorControl = orderedChildren[orderedChildren.Count - 1 - i];
 					int childIndex = ctrlParent.Controls.GetChildIndex(control);
-					int childIndex2 = ctrlParent.Controls.GetChildIndex(control2);
-					ctrlParent.Controls.SetChildIndex(control, childIndex2);
-					ctrlParent.Controls.SetChildIndex(control2, childIndex);
+					int mirrorChildIndex = ctrlParent.Controls.GetChildIndex(mirrorControl);
+					ctrlParent.Controls.SetChildIndex(control, mirrorChildIndex);
+					ctrlParent.Controls.SetChildIndex(mirrorControl, childIndex);
 				}
-				foreach (Control control3 in ctrlParent.Controls)
+				foreach (Control child in ctrlParent.Controls)
 				{
-					ATCOverviewDisplayControl.InvertZOrderOfControls(control3);
+					ATCOverviewDisplayControl.InvertZOrderOfControls(child);
 				}
 			}
 		}
@@ -516,15 +516,15 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             {
                 return null;
             }
-			Control control = children[0];
-			foreach (Control control2 in children)
+			Control frontmost = children[0];
+			foreach (Control child in children)
 			{
-				if (ctrlParent.Controls.GetChildIndex(control2) < ctrlParent.Controls.GetChildIndex(control))
+				if (ctrlParent.Controls.GetChildIndex(child) < ctrlParent.Controls.GetChildIndex(frontmost))
 				{
-					control = control2;
+					frontmost = child;
 				}
 			}
-			return control;
+			return frontmost;
 		}
 		
 		private void RefreshDigitalDisplaysCaption()

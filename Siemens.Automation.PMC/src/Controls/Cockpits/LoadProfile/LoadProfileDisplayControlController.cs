@@ -437,12 +437,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 
 		private void UpdatePanes()
 		{
-			bool visible1 = false;
-			bool visible2 = false;
-			bool visible3 = false;
-			bool visible4 = false;
-			bool visible5 = false;
-			bool visible6 = false;
+			bool activePowerVisible = false;
+			bool reactivePowerVisible = false;
+			bool apparentPowerVisible = false;
+			bool powerFactorVisible = false;
+			bool energyVisible = false;
+			bool tariffEnergyVisible = false;
 			// A pane stays visible while any one of its channels is checked, so each flag is OR-ed
 			// over the legend items. Channels that are not listed never affect a pane.
 			foreach (LegendItem item in this.m_Legend.Items)
@@ -453,33 +453,33 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 					case LoadProfileChannel.AverageActivePower:
 					case LoadProfileChannel.MinValueActivePower:
 					case LoadProfileChannel.MaxValueActivePower:
-						visible1 |= item.Checked;
+						activePowerVisible |= item.Checked;
 						break;
 					case LoadProfileChannel.CumulatedReactivePower:
 					case LoadProfileChannel.AverageReactivePower:
 					case LoadProfileChannel.MinValueReactivePower:
 					case LoadProfileChannel.MaxValueReactivePower:
-						visible2 |= item.Checked;
+						reactivePowerVisible |= item.Checked;
 						break;
 					case LoadProfileChannel.CumulatedApparentPower:
 					case LoadProfileChannel.AverageApparentPower:
 					case LoadProfileChannel.MinValueApparentPower:
 					case LoadProfileChannel.MaxValueApparentPower:
-						visible3 |= item.Checked;
+						apparentPowerVisible |= item.Checked;
 						break;
 					case LoadProfileChannel.PowerFactorImport:
 					case LoadProfileChannel.PowerFactorExport:
-						visible4 |= item.Checked;
+						powerFactorVisible |= item.Checked;
 						break;
 					case LoadProfileChannel.ActiveEnergyImport:
 					case LoadProfileChannel.ActiveEnergyExport:
-						visible5 |= item.Checked;
+						energyVisible |= item.Checked;
 						break;
 					case LoadProfileChannel.ActiveEnImportT1:
 					case LoadProfileChannel.ActiveEnExportT1:
 					case LoadProfileChannel.ActiveEnImportT2:
 					case LoadProfileChannel.ActiveEnExportT2:
-						visible6 |= item.Checked;
+						tariffEnergyVisible |= item.Checked;
 						break;
 				}
 			}
@@ -494,29 +494,29 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 			// reactive, Panes[1] apparent, Panes[2] power factor, Panes[3] energy, Panes[4] tariff
 			// energy, each paired with SecondaryAxesY at the same index. Fewer than five panes or
 			// secondary axes makes the indexing throw.
-			diagram.DefaultPane.Visible = visible1;
-			diagram.AxisY.Visibility = visible1 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.AxisY.GridLines.Visible = visible1;
+			diagram.DefaultPane.Visible = activePowerVisible;
+			diagram.AxisY.Visibility = activePowerVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.AxisY.GridLines.Visible = activePowerVisible;
 
-			diagram.Panes[0].Visible = visible2;
-			diagram.SecondaryAxesY[0].Visibility = visible2 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.SecondaryAxesY[0].GridLines.Visible = visible2;
+			diagram.Panes[0].Visible = reactivePowerVisible;
+			diagram.SecondaryAxesY[0].Visibility = reactivePowerVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.SecondaryAxesY[0].GridLines.Visible = reactivePowerVisible;
 
-			diagram.Panes[1].Visible = visible3;
-			diagram.SecondaryAxesY[1].Visibility = visible3 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.SecondaryAxesY[1].GridLines.Visible = visible3;
+			diagram.Panes[1].Visible = apparentPowerVisible;
+			diagram.SecondaryAxesY[1].Visibility = apparentPowerVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.SecondaryAxesY[1].GridLines.Visible = apparentPowerVisible;
 
-			diagram.Panes[2].Visible = visible4;
-			diagram.SecondaryAxesY[2].Visibility = visible4 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.SecondaryAxesY[2].GridLines.Visible = visible4;
+			diagram.Panes[2].Visible = powerFactorVisible;
+			diagram.SecondaryAxesY[2].Visibility = powerFactorVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.SecondaryAxesY[2].GridLines.Visible = powerFactorVisible;
 
-			diagram.Panes[3].Visible = visible5;
-			diagram.SecondaryAxesY[3].Visibility = visible5 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.SecondaryAxesY[3].GridLines.Visible = visible5;
+			diagram.Panes[3].Visible = energyVisible;
+			diagram.SecondaryAxesY[3].Visibility = energyVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.SecondaryAxesY[3].GridLines.Visible = energyVisible;
 
-			diagram.Panes[4].Visible = visible6;
-			diagram.SecondaryAxesY[4].Visibility = visible6 ? DefaultBoolean.True : DefaultBoolean.False;
-			diagram.SecondaryAxesY[4].GridLines.Visible = visible6;
+			diagram.Panes[4].Visible = tariffEnergyVisible;
+			diagram.SecondaryAxesY[4].Visibility = tariffEnergyVisible ? DefaultBoolean.True : DefaultBoolean.False;
+			diagram.SecondaryAxesY[4].GridLines.Visible = tariffEnergyVisible;
 
 			if (diagram.AxisX.GetVisibilityInPane(diagram.DefaultPane))
 			{
@@ -552,29 +552,29 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
 			// first and then one pane is switched back on. Panes[4] and Panes[3] get it
 			// independently of the others, while Panes[2] down to the default pane form a fallback
 			// chain where the first visible pane wins.
-			if (visible6)
+			if (tariffEnergyVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.Panes[4]);
 			}
 
-			if (visible5)
+			if (energyVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.Panes[3]);
 			}
 
-			if (visible4)
+			if (powerFactorVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.Panes[2]);
 			}
-			else if (visible3)
+			else if (apparentPowerVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.Panes[1]);
 			}
-			else if (visible2)
+			else if (reactivePowerVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.Panes[0]);
 			}
-			else if (visible1)
+			else if (activePowerVisible)
 			{
 				diagram.AxisX.SetVisibilityInPane(true, diagram.DefaultPane);
 			}

@@ -73,12 +73,12 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
                     Array.Copy(readBuffer, readPosition, asciiBufferedResponse, 0, bufferedResponse);
                     readPosition += bufferedResponse;
 
-                    int count2 = 0;
+                    int decodedCount = 0;
                     // Convert read bytes to decimal (which are hexadecimal values) 
                     for (int i = 0; i < bufferedResponse; i += 2)
                     {
-                        buffer[count2 + offset] = ConvertTwoCharsToByte(asciiBufferedResponse[i], asciiBufferedResponse[i+1]);
-                        count2++;
+                        buffer[decodedCount + offset] = ConvertTwoCharsToByte(asciiBufferedResponse[i], asciiBufferedResponse[i+1]);
+                        decodedCount++;
                     }
                 }
                 catch (Exception)
