@@ -660,7 +660,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 
         #region Events via tree list
 
-        private void barSubItemAdd_ItemClick(object sender, ItemClickEventArgs e2)
+        private void barSubItemAdd_ItemClick(object sender, ItemClickEventArgs e)
         {
             if (ActiveEditableTreeListController != null)
             {
@@ -668,7 +668,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 // tag must be a LibraryItemTypeId, or the cast throws.
                 IProjectItemHandle parent = ActiveEditableTreeListController.FocusedPopupMenuNode.GetItem<IProjectItemHandle>();
 
-                ActiveEditableTreeListController.CreateProjectItem(((LibraryItemTypeId)e2.Item.Tag).TypeId, parent);
+                ActiveEditableTreeListController.CreateProjectItem(((LibraryItemTypeId)e.Item.Tag).TypeId, parent);
             }
         }
 
