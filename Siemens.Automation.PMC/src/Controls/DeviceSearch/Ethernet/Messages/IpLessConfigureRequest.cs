@@ -7,7 +7,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
     {
         private readonly byte[] m_Binary;
 
-        public IpLessConfigureRequest(IIpLessMessage queryResponse, IpLessDevice.ChangeAddressData changeAddressData) : base(new byte[] { 66, 1 }.Concat(changeAddressData.OldAddress.MacAddress).ToArray())
+        public IpLessConfigureRequest(IIpLessMessage queryResponse, IpLessDevice.ChangeAddressData changeAddressData) : base(new byte[] { OpCodes.ConfigureRequest, 1 }.Concat(changeAddressData.OldAddress.MacAddress).ToArray())
         {
             // Starts from at most 132 bytes of the query response and pads to 32, so every fixed
             // offset written below fits inside the array.

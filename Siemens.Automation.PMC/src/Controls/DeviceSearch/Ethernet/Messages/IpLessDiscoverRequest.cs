@@ -18,7 +18,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
         /// </summary>
         public IpLessDiscoverRequest() : base(new byte[]
         {
-            49,
+            OpCodes.DiscoverRequest,
             1
         }.Concat(BroadCastMacAddress).ToArray())
         {

@@ -11,7 +11,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
         /// </summary>
         public IpLessIdentifyRequest(IEnumerable<byte> macAddress) : base(new byte[]
         {
-            73,
+            OpCodes.IdentifyRequest,
             1
         }.Concat(macAddress).ToArray())
         {

@@ -14,7 +14,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
         /// </summary>
         internal IpLessRebootRequest(IEnumerable<byte> macAddress)
             :
-            base(new byte[] { 0x44, 0x01 }.Concat(macAddress).ToArray())
+            base(new byte[] { OpCodes.RebootRequest, 0x01 }.Concat(macAddress).ToArray())
         {
         }
     }
