@@ -1,2 +1,0 @@
-using Siemens.Automation.PMC.Business.Devices;
-using Siemens.Automation.PMC.Common;
