@@ -1,5 +1,0 @@
-using Siemens.Automation.PMC.Controls.DeviceSearch.Interfaces;
-
-namespace Siemens.Automation.PMC.Controls.DeviceSearch.Profibus
-{
-}
