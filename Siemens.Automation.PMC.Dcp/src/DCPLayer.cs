@@ -92,7 +92,7 @@ namespace Siemens.Automation.PMC.Protocols.Dcp {
             buffer.Write(ref buildOffset, dcpDataLength, Endianity.Big);
             if (dcpDataLength > 0) {
                 foreach (var block in Block) {
-                    buffer.Write(ref buildOffset, (IEnumerable<byte>) block.GetBinary());
+                    buffer.Write(ref buildOffset, block.GetBinary());
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace Siemens.Automation.PMC.Protocols.Dcp {
         }
 
         public byte SuboptionValue {
-            get { return (byte) m_Bytes[0x01]; }
+            get { return m_Bytes[0x01]; }
         }
 
         public ushort DCPBlockLength {

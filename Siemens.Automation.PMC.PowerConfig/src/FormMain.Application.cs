@@ -165,7 +165,7 @@ namespace Siemens.Automation.PMC.PowerConfig
          treeListGatewayHierarchy.SelectImageList = StaticImageList.Instance.GlobalImageList;
 
          // notifcations must be thread syncrhonized for messageboxes
-         ((NotificationHandler)NotificationHandler.Instance).SetContext(SynchronizationContext.Current);
+         NotificationHandler.Instance.SetContext(SynchronizationContext.Current);
          CommandProcessor.Instance.MainContext = SynchronizationContext.Current;
 
          // m_IsIgnoreFocusChanged is a counter, not a flag, so nested keep-focus commands stack;

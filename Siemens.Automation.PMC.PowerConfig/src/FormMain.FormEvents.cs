@@ -69,7 +69,7 @@ namespace Siemens.Automation.PMC.PowerConfig
           // create new tab page
           var ws = new WorkspaceControl()
           {
-            SelectedItem = (ProjectItem)handle.GetBody<Device>()
+            SelectedItem = handle.GetBody<Device>()
           };
           documentManager.View.AddDocument(ws);
         }

@@ -56,7 +56,7 @@ namespace Siemens.Automation.PMC.PowerConfig
                 // check state is changed.
                 if ((string)itemLink.Item.Tag == language.CultureInfoUi.Name)
                 {
-                    ((BarCheckItem)itemLink.Item).Checked = true;
+                    itemLink.Item.Checked = true;
                     return;
                 }
             }

@@ -571,7 +571,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 
         private bool SyncProject(Tpf tpf)
         {
-            IApplication app = (IApplication)this;
+            IApplication app = this;
             TpfSynchronizer synchronizer = new TpfSynchronizer { ProjectName = tpf.PlcName };
             // The synchronizer compares the devices from the file against a snapshot of all items
             // currently in the project index.

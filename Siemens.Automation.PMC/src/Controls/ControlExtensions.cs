@@ -78,7 +78,7 @@ namespace Siemens.Automation.PMC.Controls
                 T context = child as T;
                 if (context != null)
                 {
-                    yield return (T)context;
+                    yield return context;
                 }
                 foreach (T grandchild in child.GetChildren<T>())
                 {

@@ -704,7 +704,7 @@ namespace Siemens.Automation.PMC.Controls
             {
                 if (SelectedLine[0].ParameterSetItem.Device is Sentron3WLDevice)
                 {
-                    if (((IProperty)property).Name == "ParatsdA" || ((IProperty)property).Name == "ParatsdB")
+                    if (property.Name == "ParatsdA" || property.Name == "ParatsdB")
                     {
                         return description;
                     }

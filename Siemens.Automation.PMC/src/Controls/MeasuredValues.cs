@@ -117,7 +117,7 @@ namespace Siemens.Automation.PMC.Controls
             }
 
             // if (sub-)child is a channel, show it
-            if (((IParameterSetItem)item).GetChildren().Where(
+            if (item.GetChildren().Where(
                 x => x.IsOfType<Category>() || x.IsOfType<ChannelGroup>() || x.IsOfType<CompoundStatus>()).Any(IsVisible))
             {
                 return true;

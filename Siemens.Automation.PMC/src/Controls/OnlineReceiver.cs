@@ -174,7 +174,7 @@ namespace Siemens.Automation.PMC.Controls
         private bool SwitchToOnline()
         {
             // Begin switch online.
-            var handleNode = (IProjectItemHandle)this.m_Container.ParameterSetItemTrees[0][0].Device.Handle;
+            var handleNode = this.m_Container.ParameterSetItemTrees[0][0].Device.Handle;
             // The device is copied into a scratch in-memory project so the upload writes into the
             // copy, not into the stored device.
             var project = new Business.Project(new StorageInMemory());

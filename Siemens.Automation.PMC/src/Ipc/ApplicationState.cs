@@ -72,7 +72,7 @@ namespace Siemens.Automation.PMC.Ipc
 
         public virtual void SetCulture(string culture)
         {
-            CommandProcessor.Instance.Do(new CommandSetCulture((IApplicationCulture)m_FormMain, Languages.Instance.GetLanguage(culture)));
+            CommandProcessor.Instance.Do(new CommandSetCulture(m_FormMain, Languages.Instance.GetLanguage(culture)));
         }
 
         public virtual void SyncProject(Tpf tpf)

@@ -646,9 +646,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
         }
 
         // add the remaining pixels to the columns
-        Int32 extra = (Int32)(textWidth % emptySpace);
+        Int32 extra = textWidth % emptySpace;
 
-        Int32 left = (Int32)(ColumnArea.Left);
+        Int32 left = ColumnArea.Left;
 
         // set minimum height for legend
         if (legendOffset < ColumnArea.Bottom - 20)
@@ -678,10 +678,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             if ((ColumnArea.Height + ContentY - offsettemp) > 15)
               offsettemp = ColumnArea.Height + ContentY - 15;
 
-            Rectangle rc = new Rectangle(left, (Int32)(ColumnArea.Top), width2 + plus, ColumnArea.Height);
+            Rectangle rc = new Rectangle(left, ColumnArea.Top, width2 + plus, ColumnArea.Height);
 
-            valueColumn.SetDimension(rc, (Int32)offsettemp);
-            Int32 lineHeight = (Int32)(rc.Bottom - offsettemp - 3);
+            valueColumn.SetDimension(rc, offsettemp);
+            Int32 lineHeight = rc.Bottom - offsettemp - 3;
             if (lineHeight <= 0)
             {
               lineHeight = 1;
@@ -706,7 +706,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             }
 
             // calculate the column position
-            left += (Int32)(width2 + plus + columnSpace);
+            left += width2 + plus + columnSpace;
           }
         }
       }

@@ -425,7 +425,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
             seriesView.LineStyle.Thickness = 2;
 
             // We create the XYPaneContent to store the serie
-            ((SwiftPlotSeriesView)seriesView).Pane.Tag = new PaneSeries(serie);
+            seriesView.Pane.Tag = new PaneSeries(serie);
         }
 
         private XYDiagramPane GetPaneFromSeries(Series series)

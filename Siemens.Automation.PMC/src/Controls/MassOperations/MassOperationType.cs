@@ -123,7 +123,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
         {
             // Upload runs in a plain loop on the caller's thread; all other commands go through
             // the progress-bar task runner.
-            if ((object)command is MassOperationCommandActionUpload)
+            if (command is MassOperationCommandActionUpload)
             {
                 RunUploadCommandWithProgressbar(devices, parameter, control, progress);
             }

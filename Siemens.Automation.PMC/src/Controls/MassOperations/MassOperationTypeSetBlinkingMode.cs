@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 var commandProvider = GetProvider(deviceLine.Handle);
                 try
                 {
-                var internalDeviceLine = (MassOperationDeviceLine)deviceLine;
+                var internalDeviceLine = deviceLine;
                 // A null provider (connection failed) is treated like a refused start: the line
                 // becomes Failed.
                 if (commandProvider != null && commandProvider.StartBlinking())
@@ -111,7 +111,7 @@ namespace Siemens.Automation.PMC.Controls.MassOperations
                 var commandProvider = GetProvider(deviceLine.Handle);
                 try
                 {
-                    var internalDeviceLine = (MassOperationDeviceLine)deviceLine;
+                    var internalDeviceLine = deviceLine;
                     if (commandProvider != null && commandProvider.StopBlinking())
                     {
                         ControlExtensions.Invoke(m_Control, () =>

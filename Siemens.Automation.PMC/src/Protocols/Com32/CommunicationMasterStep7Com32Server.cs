@@ -296,7 +296,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
             // A direct cast, so a master that does not implement ICommunicationMaster throws
             // InvalidCastException rather than reaching the null check; the check only catches an
             // uninitialised master.
-            ICommunicationMaster profibusMaster = (ICommunicationMaster)m_ProfibusMaster;
+            ICommunicationMaster profibusMaster = m_ProfibusMaster;
             if (profibusMaster == null)
                 throw new NotImplementedException();
             return new ResponseCom32(profibusMaster.ReadDataLog(id, startOid, endOid, slot, ReadDataLogCallback));

@@ -47,7 +47,7 @@ namespace Siemens.Automation.PMC.Protocols.FlexibleAccess
             {
                 // Bytes 40 to 43 of the record go to output bytes 3 to 6, so IM0Data needs at
                 // least 22 registers.
-                retdata[i + 3] = (byte)rawData[i + 40];
+                retdata[i + 3] = rawData[i + 40];
             }
             // Output holds 27 bytes, so at most 7 bootloader registers fit (bytes 13 to 26); an
             // eighth throws.

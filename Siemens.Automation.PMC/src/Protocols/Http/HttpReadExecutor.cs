@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Protocols.Http
             }
 
             // All properties in a record share one URL, so the first one decides the request.
-            IDeviceProperty firstDeviceProperty = ((HttpAddressReadRecord)m_HttpAddressToBeRead[m_CurrentHttpAddressNr]).Properties[0] as IDeviceProperty;
+            IDeviceProperty firstDeviceProperty = m_HttpAddressToBeRead[m_CurrentHttpAddressNr].Properties[0] as IDeviceProperty;
             // we have to read the data set with the URL of the first deviceProperty, which is the same for all other devcieProperty in the dataset
             HttpResponse<ushort[]> miraWebResponse = (HttpResponse<ushort[]>)m_DeviceAction.Master.ReadHoldingRegisters(firstDeviceProperty);
 
@@ -90,7 +90,7 @@ namespace Siemens.Automation.PMC.Protocols.Http
                 return false;
             }
 
-            foreach (IDeviceProperty tmpDeviceProperty in ((HttpAddressReadRecord)m_HttpAddressToBeRead[m_CurrentHttpAddressNr]).Properties)
+            foreach (IDeviceProperty tmpDeviceProperty in m_HttpAddressToBeRead[m_CurrentHttpAddressNr].Properties)
             {
                 // A missing path makes XPathSelectElement return null and so throws here; that
                 // property is logged and skipped and reading goes on with the next one.

@@ -193,8 +193,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     && m_SelectedHandle.GetGatewayParent().ToNotNull().TypeId != TypeId.TD400;
                 foreach (BaseEdit editor in GetEditors())
                 {
-                    ((Control)editor).Enabled = isEnabled;
-                    ((Control)editor).Enabled = isEnabled;
+                    editor.Enabled = isEnabled;
+                    editor.Enabled = isEnabled;
                 }
 
                 foreach (PropertyGridProperty property in source)

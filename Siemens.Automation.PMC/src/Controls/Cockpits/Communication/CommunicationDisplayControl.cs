@@ -341,7 +341,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     // Only CommunicationSupervisionTime gets the extra repResponse_Spin handler.
                     // The other spinner formats in this group use the default spin behaviour.
                     if(prop.EditorFormat == "CommunicationSupervisionTime")
-                       ((RepositoryItemSpinEdit) r4).Spin += repResponse_Spin;
+                       r4.Spin += repResponse_Spin;
                     r4.MinValue = (int)prop.MinValue;
                     r4.MaxValue = (int)prop.MaxValue;
                     r4.Mask.MaskType = MaskType.RegEx;

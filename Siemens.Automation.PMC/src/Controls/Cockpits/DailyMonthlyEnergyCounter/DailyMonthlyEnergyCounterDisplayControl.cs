@@ -259,8 +259,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.DailyMonthlyEnergyCounter
                 bindingSourceChart.DataSource =  null;
                 bindingSourceChart2.DataSource = null;
 
-                ((ChartTitle)chartControl.Titles[0]).Text = Resource.dmChartTitle1;
-                ((ChartTitle)chartControl2.Titles[0]).Text = Resource.dmChartTitle2;
+                chartControl.Titles[0].Text = Resource.dmChartTitle1;
+                chartControl2.Titles[0].Text = Resource.dmChartTitle2;
 
                 // Zoom and scroll are reset so an emptied chart does not keep a range from the old
                 // data.

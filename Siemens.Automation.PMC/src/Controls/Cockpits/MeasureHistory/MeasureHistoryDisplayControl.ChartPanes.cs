@@ -169,7 +169,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
             // This also sets the control's own Font, not only the axis title font.
             diagram.SecondaryAxesY[secondaryAxisIndex].Title.Font = Font = new Font("Tahoma", 7F, FontStyle.Regular);
             diagram.SecondaryAxesY[secondaryAxisIndex].Title.Visibility = DevExpress.Utils.DefaultBoolean.True;
-            seriesView.AxisY = (SwiftPlotDiagramAxisYBase)diagram.SecondaryAxesY[secondaryAxisIndex];
+            seriesView.AxisY = diagram.SecondaryAxesY[secondaryAxisIndex];
             seriesView.Pane = newpane;
             // The pane is set to 240 px here, matching the height and hit-test arithmetic.
             seriesView.Pane.SizeInPixels = 240;
@@ -295,16 +295,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                 // many series are left in it.
                 if (seriesPane == null)
                 {
-                    diagram.SecondaryAxesY.Remove(((SwiftPlotSeriesView)additionalSeries).AxisY);
-                    ((SwiftPlotSeriesView)additionalSeries).AxisY = ((SwiftPlotSeriesView)currentBoardSeries).AxisY;
+                    diagram.SecondaryAxesY.Remove(additionalSeries.AxisY);
+                    additionalSeries.AxisY = currentBoardSeries.AxisY;
                 }
                 else
                 {
                     ((PaneSeries)seriesPane.Tag).AdditionalSeries.Remove(sourceSeries);
                     var count = ((PaneSeries)seriesPane.Tag).AdditionalSeries.Count;
                     if (count == 0)
-                        diagram.SecondaryAxesY.Remove(((SwiftPlotSeriesView)additionalSeries).AxisY);
-                    ((SwiftPlotSeriesView)additionalSeries).AxisY = ((SwiftPlotSeriesView)currentBoardSeries).AxisY;
+                        diagram.SecondaryAxesY.Remove(additionalSeries.AxisY);
+                    additionalSeries.AxisY = currentBoardSeries.AxisY;
                     switch (count)
                     {
                         // The series' old pane is now empty, so it is removed.
@@ -317,7 +317,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                             break;
                     }
                 }
-                ((SwiftPlotSeriesView)currentBoardSeries).AxisY.Title.Text = "";
+                currentBoardSeries.AxisY.Title.Text = "";
             }
             else
             {

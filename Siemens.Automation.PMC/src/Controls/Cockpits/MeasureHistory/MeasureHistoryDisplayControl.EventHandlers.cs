@@ -180,7 +180,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                     // The timestamp text must use the same format and culture as in the EditRow
                     // call below. EditRow matches rows by this string, so any difference leaves
                     // cells empty.
-                    row[0] = ((DateTime)point.DateTimeArgument).ToString(System.Globalization.CultureInfo.CurrentCulture);
+                    row[0] = point.DateTimeArgument.ToString(System.Globalization.CultureInfo.CurrentCulture);
 
                     if (lastTime != row[0])
                     {
@@ -201,7 +201,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MeasureHistory
                         // Each value is placed into the row whose column 0 equals the point's
                         // timestamp. The value written is the point Tag, meaning the raw content,
                         // not the charted number.
-                        exporter.EditRow(0, ((DateTime)point.DateTimeArgument).ToString(System.Globalization.CultureInfo.CurrentCulture),
+                        exporter.EditRow(0, point.DateTimeArgument.ToString(System.Globalization.CultureInfo.CurrentCulture),
                             index, Convert.ToString(point.Tag));
                     }
                 }

@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests
           return;
         deviceLookups.Add(dataRecordByNode);
       }));
-      return (IEnumerable<IDeviceLookup>) deviceLookups;
+      return deviceLookups;
     }
 
     /// <summary>

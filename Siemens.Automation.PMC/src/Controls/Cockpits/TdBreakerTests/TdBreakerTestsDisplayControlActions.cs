@@ -324,7 +324,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TdBreakerTests
                 foreach (var group in selectedNodes.GroupBy(x => ((IMCCBCreator) x).DeviceLookup))
                 {
                     // The highest OID in each group is taken as the newest result for that device.
-                    resultsToCreate.Add((IMCCBCreator) group.First(y => y.OID == group.Max(x => x.OID)));
+                    resultsToCreate.Add(group.First(y => y.OID == group.Max(x => x.OID)));
                 }
             }
         }

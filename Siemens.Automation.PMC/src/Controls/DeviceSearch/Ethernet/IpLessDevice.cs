@@ -257,7 +257,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet
                 get
                 {
                     // Converts the MAC bytes of the old address into display form.
-                    return (string)TransportValueConverter.TransportValueToMACAddress(this.OldAddress.MacAddress);
+                    return TransportValueConverter.TransportValueToMACAddress(this.OldAddress.MacAddress);
                 }
             }
 

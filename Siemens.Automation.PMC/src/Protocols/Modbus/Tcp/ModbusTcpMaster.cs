@@ -654,7 +654,7 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
             {
                 if (disposing && mTransport != null)
                 {
-                    ((IDisposable) mTransport).Dispose();
+                    mTransport.Dispose();
                 }
 
                 // Once the transport is cleared, any later request on this instance throws a

@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
           Parent = root,
           Device = anonymousDevice
         };
-        testDataDevice.AcceptVisitor((ITestDataVisitor) this, (object) element1);
+        testDataDevice.AcceptVisitor(this, element1);
         root.TestDataDevices.Add(testDataDevice);
       }
     }
@@ -50,7 +50,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
         {
           ParentDevice = device
         };
-        testDataReport.AcceptVisitor((ITestDataVisitor) this, (object) element);
+        testDataReport.AcceptVisitor(this, element);
         device.TestDataReports.Add(testDataReport);
       }
       // A missing or unparsable DeviceGuid yields Guid.Empty, since TryParse failing leaves the
@@ -71,7 +71,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       report.Name = XElementExtensions.GetValue(XElementExtensions.GetElement(parameter, (XName) "Name"));
       report.Parameters = new TestDataReportParameters();
       // The parameters are read from the report element itself, which holds a "Parameters" child.
-      report.Parameters.AcceptVisitor((ITestDataVisitor) this, (object) parameter);
+      report.Parameters.AcceptVisitor(this, parameter);
       foreach (XElement element in parameter.Elements((XName) "Result"))
       {
         // The parent is set through the initializer, so the constructor argument is null.
@@ -79,7 +79,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
         {
           ParentReport = report
         };
-        testDataResult.AcceptVisitor((ITestDataVisitor) this, (object) element);
+        testDataResult.AcceptVisitor(this, element);
         report.TestDataResults.Add(testDataResult);
       }
     }

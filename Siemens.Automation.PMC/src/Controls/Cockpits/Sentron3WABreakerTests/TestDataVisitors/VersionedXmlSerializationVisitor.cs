@@ -19,14 +19,14 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
         return;
       XElement parameter = (XElement) parameters[0];
       XElement element1 = new XElement((XName) "Root");
-      parameter.Add((object) element1);
+      parameter.Add(element1);
       // MaxOid is written as an empty element.
       XElement element2 = new XElement((XName) "MaxOid");
-      element1.Add((object) element2);
+      element1.Add(element2);
       // Items marked deleted are left out here and at the report and result levels, so they are
       // dropped on save.
       foreach (TestDataDevice testDataDevice in root.TestDataDevices.Where<TestDataDevice>((Func<TestDataDevice, bool>) (x => !x.IsDeleted)))
-        testDataDevice.AcceptVisitor((ITestDataVisitor) this, (object) element1);
+        testDataDevice.AcceptVisitor(this, element1);
     }
 
     void ITestDataVisitor.VisitTestDataDevice(TestDataDevice device, params object[] parameters)
@@ -35,10 +35,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
         return;
       XElement parameter = (XElement) parameters[0];
       XElement element = new XElement((XName) "device");
-      parameter.Add((object) element);
+      parameter.Add(element);
       DeviceSerializationHelper.ToXml(device.MasterData, element);
       foreach (TestDataReport testDataReport in device.TestDataReports.Where<TestDataReport>((Func<TestDataReport, bool>) (x => !x.IsDeleted)))
-        testDataReport.AcceptVisitor((ITestDataVisitor) this, (object) element);
+        testDataReport.AcceptVisitor(this, element);
     }
 
     void ITestDataVisitor.VisitTestDataReport(TestDataReport report, params object[] parameters)
@@ -50,13 +50,13 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       // An empty name writes no Name element; on load it then reads back through GetValue of a
       // missing element.
       if (!string.IsNullOrEmpty(report.Name))
-        content.Add((object) new XElement((XName) "Name", (object) new XCData(report.Name)));
+        content.Add(new XElement((XName) "Name", new XCData(report.Name)));
       // The report element is added before the parameters and results, so Parameters precedes
       // every Result.
-      parameter.Add((object) content);
-      report.Parameters.AcceptVisitor((ITestDataVisitor) this, (object) content);
+      parameter.Add(content);
+      report.Parameters.AcceptVisitor(this, content);
       foreach (TestDataResult testDataResult in report.TestDataResults.Where<TestDataResult>((Func<TestDataResult, bool>) (x => !x.IsDeleted)))
-        testDataResult.AcceptVisitor((ITestDataVisitor) this, (object) content);
+        testDataResult.AcceptVisitor(this, content);
     }
 
     void ITestDataVisitor.VisitTestDataReportParameters(
@@ -65,7 +65,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
     {
       if (parameters == null)
         return;
-      ((XElement) parameters[0]).Add((object) VersionedXmlSerializationVisitor.ParametersToXml(reportParameter.Parameters, reportParameter.ShownParameters));
+      ((XElement) parameters[0]).Add(VersionedXmlSerializationVisitor.ParametersToXml(reportParameter.Parameters, reportParameter.ShownParameters));
     }
 
     void ITestDataVisitor.VisitTestDataResult(TestDataResult result, params object[] parameters)
@@ -75,9 +75,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       XElement parameter = (XElement) parameters[0];
       // Enum values are written by name and read back by the deserializer's GetAttributeValue
       // calls.
-      XElement content = new XElement((XName) "Result", (object) new XAttribute((XName) "type", (object) result.Type), (object) new XAttribute((XName) "result", (object) result.Result), (object) new XAttribute((XName) "dateTime", (object) result.Time), (object) new XAttribute((XName) "oid", (object) result.OID));
+      XElement content = new XElement((XName) "Result", new XAttribute((XName) "type", result.Type), new XAttribute((XName) "result", result.Result), new XAttribute((XName) "dateTime", result.Time), new XAttribute((XName) "oid", result.OID));
       DeviceSerializationHelper.ToXml(result.TestLogDevice, content);
-      parameter.Add((object) content);
+      parameter.Add(content);
     }
 
     private static XElement ParametersToXml(
@@ -88,9 +88,9 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       foreach (KeyValuePair<ushort, TestDataReportParameter> parameter in parameters)
       {
         // v records membership in shownParameters so the shown subset can be rebuilt on load.
-        XElement element = new XElement((XName) "P", (object) new XAttribute((XName) "sId", (object) parameter.Value.DataPointId), (object) new XAttribute((XName) "v", (object) shownParameters.ContainsKey(parameter.Value.DataPointId)));
-        element.SetValue((object) Convert.ToBase64String(parameter.Value.ModbusDataByteArray));
-        content.Add((object) element);
+        XElement element = new XElement((XName) "P", new XAttribute((XName) "sId", parameter.Value.DataPointId), new XAttribute((XName) "v", shownParameters.ContainsKey(parameter.Value.DataPointId)));
+        element.SetValue(Convert.ToBase64String(parameter.Value.ModbusDataByteArray));
+        content.Add(element);
       }
       return content;
     }

@@ -15,7 +15,7 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
 
         public string MacAddressString {
             get {
-                return (string)TransportValueConverter.TransportValueToMACAddress(MacAddress);
+                return TransportValueConverter.TransportValueToMACAddress(MacAddress);
             }
         }
 
