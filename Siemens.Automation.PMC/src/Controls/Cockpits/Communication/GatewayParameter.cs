@@ -1215,7 +1215,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     m_GatewaySettings.Handle.Communication.Tcp.GatewayPort = Convert.ToInt32(spinEdit.EditValue);
                 });
 
-            //HACK: HACK08-0004: COM800 -> Port -> have to be set to GatewayPort too!
+            //HACK: COM800 -> Port -> have to be set to GatewayPort too!
             if (m_GatewaySettings.Handle.TypeId == TypeId.UMG || m_GatewaySettings.Handle.TypeId == TypeId.COM800)
             {
                 m_GatewaySettings.Handle.Communication.Tcp.Port = Convert.ToUInt16(spinEdit.EditValue);
