@@ -416,12 +416,12 @@ namespace Siemens.Automation.PMC.PowerConfig
             }
             else // DragTarget unset, fallback behaviour
             {
-                int num = TreeList.ViewInfo.RowsInfo.Rows.Count;
+                int rowCount = TreeList.ViewInfo.RowsInfo.Rows.Count;
                 TreeListNode node = null;
 
-                if (num > 0)
+                if (rowCount > 0)
                 {
-                    node = TreeList.ViewInfo.RowsInfo.Rows[num - 1].Node;
+                    node = TreeList.ViewInfo.RowsInfo.Rows[rowCount - 1].Node;
                 }
 
                 if (node != null)
