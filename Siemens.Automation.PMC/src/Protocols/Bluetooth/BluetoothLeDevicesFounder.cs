@@ -113,13 +113,13 @@ namespace Siemens.Automation.PMC.Protocols.Bluetooth
         /// </summary>
         private bool GetBoolOutOfDeviceProperty(DeviceInformation info, string propertyId)
         {
-            object obj;
-            if (!info.Properties.TryGetValue(propertyId, out obj))
+            object propertyValue;
+            if (!info.Properties.TryGetValue(propertyId, out propertyValue))
             {
                 IsBleConnectedError = true;
                 return false;
             }
-            bool? boolObj = obj as bool?;
+            bool? boolObj = propertyValue as bool?;
             if (boolObj == null)
             {
                 IsBleConnectedError = true;

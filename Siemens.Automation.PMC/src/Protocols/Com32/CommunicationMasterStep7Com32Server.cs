@@ -307,15 +307,15 @@ namespace Siemens.Automation.PMC.Protocols.Com32
         /// gets called back on Read
         /// </summary>
         /// <param name="data">data return</param>
-        /// <param name="num">postition [0,1] indicating progress</param>
+        /// <param name="progress">postition [0,1] indicating progress</param>
         /// <returns>true to stop</returns>
-        private bool ReadDataLogCallback(byte[] data, double num)
+        private bool ReadDataLogCallback(byte[] data, double progress)
         {
             // Only valid while a WCF call is in progress, because OperationContext.Current is null
             // outside a service operation; the service is Reentrant so this callback to the client
             // can run during ReadDataLog without deadlocking. The client's return value is passed
             // back as the stop flag.
-            return OperationContext.Current.GetCallbackChannel<ICommunicationMasterStep7Com32CallBack>().DataLogProcessRecord(data, num);
+            return OperationContext.Current.GetCallbackChannel<ICommunicationMasterStep7Com32CallBack>().DataLogProcessRecord(data, progress);
         }
 
 

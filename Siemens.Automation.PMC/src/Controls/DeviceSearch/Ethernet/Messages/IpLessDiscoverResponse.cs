@@ -31,18 +31,18 @@ namespace Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages
         public IpLessDiscoverResponse(byte[] bytes) : base(bytes)
         {
             m_Bytes = bytes;
-            int num = 8;
-            IpAddress = ReadAddress(bytes, num);
-            num += 4;
-            Netmask = ReadAddress(bytes, num);
-            num += 4;
-            Gateway = ReadAddress(bytes, num);
-            num += 4;
+            int offset = 8;
+            IpAddress = ReadAddress(bytes, offset);
+            offset += 4;
+            Netmask = ReadAddress(bytes, offset);
+            offset += 4;
+            Gateway = ReadAddress(bytes, offset);
+            offset += 4;
             // Short messages do not throw. The address fields are zero-filled and the strings come
             // out shorter or empty. Padding bytes stay in the strings.
-            OrderNumber = Encoding.ASCII.GetString(bytes.Skip(num).Take(20).ToArray());
-            num += 20;
-            PlantIdentifier = Encoding.ASCII.GetString(bytes.Skip(num).Take(32).ToArray());
+            OrderNumber = Encoding.ASCII.GetString(bytes.Skip(offset).Take(20).ToArray());
+            offset += 20;
+            PlantIdentifier = Encoding.ASCII.GetString(bytes.Skip(offset).Take(32).ToArray());
         }
 
         public override string ToString()
