@@ -25,7 +25,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       element1.Add(element2);
       // Items marked deleted are left out here and at the report and result levels, so they are
       // dropped on save.
-      foreach (TestDataDevice testDataDevice in root.TestDataDevices.Where<TestDataDevice>((Func<TestDataDevice, bool>) (x => !x.IsDeleted)))
+      foreach (TestDataDevice testDataDevice in root.TestDataDevices.Where<TestDataDevice>(x => !x.IsDeleted))
         testDataDevice.AcceptVisitor(this, element1);
     }
 
@@ -37,7 +37,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       XElement element = new XElement((XName) "device");
       parameter.Add(element);
       DeviceSerializationHelper.ToXml(device.MasterData, element);
-      foreach (TestDataReport testDataReport in device.TestDataReports.Where<TestDataReport>((Func<TestDataReport, bool>) (x => !x.IsDeleted)))
+      foreach (TestDataReport testDataReport in device.TestDataReports.Where<TestDataReport>(x => !x.IsDeleted))
         testDataReport.AcceptVisitor(this, element);
     }
 
@@ -55,7 +55,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Sentron3WABreakerTests.TestDa
       // every Result.
       parameter.Add(content);
       report.Parameters.AcceptVisitor(this, content);
-      foreach (TestDataResult testDataResult in report.TestDataResults.Where<TestDataResult>((Func<TestDataResult, bool>) (x => !x.IsDeleted)))
+      foreach (TestDataResult testDataResult in report.TestDataResults.Where<TestDataResult>(x => !x.IsDeleted))
         testDataResult.AcceptVisitor(this, content);
     }
 
