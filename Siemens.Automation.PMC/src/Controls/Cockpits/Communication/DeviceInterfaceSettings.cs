@@ -331,7 +331,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                             ResetSlot2();
                         }
 
-                        Handle.Communication.Slot1 = (int)ModuleType.Rs485;
+                        Handle.Communication.Slot1 = ModuleType.Rs485;
                         Handle.Communication.DeviceInterface = (int)InterfaceKind.SerialUndefined;
                     }
                     break;
@@ -343,7 +343,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                             ResetSlot1();
                         }
 
-                        Handle.Communication.Slot2 = (int)ModuleType.Rs485;
+                        Handle.Communication.Slot2 = ModuleType.Rs485;
                         Handle.Communication.DeviceInterface = (int)InterfaceKind.SerialUndefined;
                     }
                     break;
@@ -354,7 +354,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                         //Slot2 gets cleared
 
                         ResetSlot2();
-                        Handle.Communication.Slot1 = (int)ModuleType.Profinet;
+                        Handle.Communication.Slot1 = ModuleType.Profinet;
                         Handle.Communication.DeviceInterface = DeviceInterfaceEnum.ETHERNET_PROFINET;
                     }
                     break;
@@ -364,7 +364,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                         //Slot1 gets cleared
 
                         ResetSlot1();
-                        Handle.Communication.Slot2 = (int)ModuleType.Profinet;
+                        Handle.Communication.Slot2 = ModuleType.Profinet;
                         Handle.Communication.DeviceInterface = DeviceInterfaceEnum.ETHERNET_PROFINET;
                     }
                     break;
@@ -377,7 +377,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                         //Slot2 gets cleared
 
                         ResetSlot2();
-                        Handle.Communication.Slot1 = (int)ModuleType.Profibus;
+                        Handle.Communication.Slot1 = ModuleType.Profibus;
                         Handle.Communication.DeviceInterface = (int)InterfaceKind.Profibus;
                     }
                     break;
@@ -387,7 +387,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                         //Slot1 gets cleared
 
                         ResetSlot1();
-                        Handle.Communication.Slot2 = (int)ModuleType.Profibus;
+                        Handle.Communication.Slot2 = ModuleType.Profibus;
                         Handle.Communication.DeviceInterface = (int)InterfaceKind.Profibus;
                     }
                     break;

@@ -37,16 +37,16 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             // Module properties are listed for slot 1 only, and only for a module that is present.
             switch (Handle.Communication.Slot1)
             {
-                case (int)ModuleType.Rs485: //RS485
+                case ModuleType.Rs485: //RS485
                     AddProperty("BDS_SERIAL_PORT1_UNITID");
                     AddProperty("BDS_SERIAL_PORT1_PARAMETER/BDS_SERIAL_PARAMETER_TRANSFER_RATE");
                     AddProperty("BDS_SERIAL_PORT1_PARAMETER/BDS_SERIAL_PARAMETER_CONFIGURATION");
                     AddProperty("BDS_SERIAL_PORT1_PARAMETER/BDS_SERIAL_PARAMETER_RESPONSETIME");
                     break;
-                case (int)ModuleType.Profibus: //Profibus
+                case ModuleType.Profibus: //Profibus
                     AddProperty("SCRATCHPAD_MODULE_0_PROFIBUS_PowerConfig_SCRATCHPAD_PROFIBUS_PROFIBUS_ADDRESS");
                     break;
-                case (int)ModuleType.Profinet: //Profinet
+                case ModuleType.Profinet: //Profinet
                     AddProperty("SCRATCHPAD_MODULE_0_PROFINET_PowerConfig_SCRATCHPAD_PROFINET_MAC_ADDRESS_1_MAC_ADDR", true);
                     AddProperty("SCRATCHPAD_MODULE_0_PROFINET_PowerConfig_SCRATCHPAD_PROFINET_MAC_ADDRESS_2_MAC_ADDR", true);
                     AddProperty("SCRATCHPAD_MODULE_0_PROFINET_PowerConfig_SCRATCHPAD_PROFINET_MAC_ADDRESS_3_MAC_ADDR", true);
