@@ -247,22 +247,22 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 case (int)InterfaceKind.SerialUndefined:
                     // Slot codes: 1 is RS485, 2 is Profibus and 4 is Profinet, the same values
                     // SetDeviceInterface writes through ModuleType.
-                    if (Handle.Communication.Slot1 == 1)
+                    if (Handle.Communication.Slot1 == ModuleType.Rs485)
                     {
                         return "RS485Slot1";
                     }
-                    if (Handle.Communication.Slot2 == 1)
+                    if (Handle.Communication.Slot2 == ModuleType.Rs485)
                     {
                         return "RS485Slot2";
                     }
                     return "RS485";
 
                 case DeviceInterfaceEnum.ETHERNET_PROFINET:
-                    if (Handle.Communication.Slot1 == 4)
+                    if (Handle.Communication.Slot1 == ModuleType.Profinet)
                     {
                         return "ProfinetSlot1";
                     }
-                    if (Handle.Communication.Slot2 == 4)
+                    if (Handle.Communication.Slot2 == ModuleType.Profinet)
                     {
                         return "ProfinetSlot2";
                     }
@@ -271,11 +271,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                     return "";
 
                 case (int)InterfaceKind.Profibus:
-                    if (Handle.Communication.Slot1 == 2)
+                    if (Handle.Communication.Slot1 == ModuleType.Profibus)
                     {
                         return "ProfibusSlot1";
                     }
-                    if (Handle.Communication.Slot2 == 2)
+                    if (Handle.Communication.Slot2 == ModuleType.Profibus)
                     {
                         return "ProfibusSlot2";
                     }
