@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-using Siemens.Automation.PMC.Protocols.Bluetooth.EventArgumentss;
+using Siemens.Automation.PMC.Protocols.Bluetooth.EventArguments;
 using Siemens.Automation.PMC.Protocols.Modbus;
 
 namespace Siemens.Automation.PMC.Protocols.Bluetooth

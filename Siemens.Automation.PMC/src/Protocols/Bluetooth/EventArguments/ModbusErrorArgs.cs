@@ -1,6 +1,6 @@
 using System;
 
-namespace Siemens.Automation.PMC.Protocols.Bluetooth.EventArgumentss
+namespace Siemens.Automation.PMC.Protocols.Bluetooth.EventArguments
 {
     public class ModbusErrorArgs : EventArgs
     {
