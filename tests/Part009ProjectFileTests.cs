@@ -123,6 +123,8 @@ namespace PowerConfig.Tests
             {
                 Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(Project.ObjectHandler, new[] { moved })).IsSuccess());
                 Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, store)).IsSuccess());
+                // given up again: with an owner, the workbench's clipboard poll on this thread asks it, and another thread reading X events may take the answer
+                Clipboard.Clear();
             });
             moved = store.GetChildren().Single();
             string tree = Tree(Project);

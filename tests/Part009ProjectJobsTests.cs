@@ -110,6 +110,8 @@ namespace PowerConfig.Tests
 
                 Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
                 Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, folder)).IsSuccess());
+                // given up again: with an owner, the workbench's clipboard poll on this thread asks it, and another thread reading X events may take the answer
+                Clipboard.Clear();
             });
             Assert.Equal(2, meters());
             Assert.Equal(1, folder.GetChildren().Count(x => x.Name == "Meter1"));

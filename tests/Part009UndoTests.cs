@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -83,6 +84,8 @@ namespace PowerConfig.Tests
             {
                 Assert.True(CommandProcessor.Instance.Do(new CommandCutProjectItemToClipboard(Project.ObjectHandler, new[] { meter })).IsSuccess());
                 Assert.True(CommandProcessor.Instance.Do(new CommandPasteItemFromClipboard(Project.ObjectHandler, InsertPosition.AsChild, yard)).IsSuccess());
+                // given up again: with an owner, the workbench's clipboard poll on this thread asks it, and another thread reading X events may take the answer
+                Clipboard.Clear();
             });
             Assert.Equal("Meter1", yard.GetChildren().Single().Name);
 

@@ -356,6 +356,8 @@ namespace PowerConfig.Tests
                 Application.DoEvents();
                 RightClick(tree, center(tree.Nodes[0]), navigator, "ContextMenuCustView", "cmdPaste");
                 Application.DoEvents();
+                // given up again: with an owner, the workbench's clipboard poll on this thread asks it, and another thread reading X events may take the answer
+                Clipboard.Clear();
                 Assert.Equal(new[] { "PAC3200", "PAC3200 (0)" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text).Where(x => x.StartsWith("PAC")));
                 // the project's rule and its severity, in words
                 Assert.Contains("Warning: Two devices have the same IP address.", Descendants(view).OfType<TraceView>().Single().TableToShow.Rows.Cast<System.Data.DataRow>().Select(x => x["Type"] + ": " + x["Message"]));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
 using Siemens.Automation.PMC.Business.Commands;
@@ -36,6 +37,8 @@ namespace PowerConfig.Tests
                 project = app.ProjectHandler.Project;
                 var meter = project.Index.Items.Single(x => x.TypeId == TypeId.PAC3220);
                 Assert.True(CommandProcessor.Instance.Do(new CommandCopyProjectItemsToClipboard(project.ObjectHandler, new[] { meter })).IsSuccess());
+                // given up again: with an owner, the workbench's clipboard poll on the window thread asks it, and another thread reading X events may take the answer
+                Clipboard.Clear();
             }
             finally
             {
@@ -88,6 +91,7 @@ namespace PowerConfig.Tests
                     Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
                     copies[i] = ((ICreatorCommand)command).Handles.Single();
                 }
+                Clipboard.Clear();
             }));
             try
             {
@@ -154,6 +158,7 @@ namespace PowerConfig.Tests
                 var command = new CommandPasteItemFromClipboardAndSetGateway(project.ObjectHandler, InsertPosition.AsLastChild, gateway);
                 Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
                 pasted = project.Index.Items.Single(x => x.TypeId == TypeId.PAC1020);
+                Clipboard.Clear();
             }));
             try
             {
