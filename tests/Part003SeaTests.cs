@@ -310,5 +310,30 @@ namespace PowerConfig.Tests
                 silent.Stop();
             }
         }
+
+        [Fact]
+        public void Meter9250PulseOutputParameterShowsEachSourceByItsOwnValue()
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            int id = Interlocked.Increment(ref s_DevID);
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Port port = mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, IPAddress.Loopback, (ushort)((IPEndPoint)silent.LocalEndpoint).Port, 0, 0, "9250 " + id, true);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.i9250, port, 1, "9250", id, out d, false);
+            try
+            {
+                // Output Parm ID (337): raw 5 is kvarh export, raw 7 kVAh total
+                d.Regs[337].Valuememcpy(new byte[] { 5, 0 }, 2);
+                Assert.Equal("kvarh export", Text(d, 337));
+                d.Regs[337].Valuememcpy(new byte[] { 7, 0 }, 2);
+                Assert.Equal("kVAh total", Text(d, 337));
+            }
+            finally
+            {
+                mgr.DeleteDevice(d);
+                silent.Stop();
+            }
+        }
     }
 }

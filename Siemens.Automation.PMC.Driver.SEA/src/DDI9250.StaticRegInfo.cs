@@ -869,8 +869,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 InitStaticReg("Setpoint 16 Operate Limit", "S16OpLim", 335, 4, 31, RegCategories.REG_CONFIG);
                 InitStaticReg("Setpoint 16 Release Limit", "S16RelLim", 336, 4, 31, RegCategories.REG_CONFIG);
 
-                // The labels are not in raw-value order, and raw 3 has no label. The display text
-                // depends on StrValues, not on position.
+                // Raw 3 has no label. The display text depends on StrValues, not on position.
                 InitStaticReg("Output Parm ID", "OutParmID", 337, 2, 8, RegCategories.REG_REALTIME);
                 RegInfos[337].NumStrings = 7;
                 RegInfos[337].Strings = new String[7];
@@ -881,7 +880,7 @@ namespace Siemens.Automation.PMC.Driver.SEA
                 RegInfos[337].Strings[3] = "kvarh import"; RegInfos[337].StrValues[3] = 4;
                 RegInfos[337].Strings[4] = "kvarh export"; RegInfos[337].StrValues[4] = 5;
                 RegInfos[337].Strings[5] = "kvarh total (abs)"; RegInfos[337].StrValues[5] = 6;
-                RegInfos[337].Strings[6] = "kVAh total"; RegInfos[337].StrValues[6] = 5;
+                RegInfos[337].Strings[6] = "kVAh total"; RegInfos[337].StrValues[6] = 7;
                 InitStaticReg("Unit-Hours / Pulse", "UHpPls", 338, 2, 15, RegCategories.REG_REALTIME);
 
                 // Relay Control Command Status
