@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Business;
@@ -206,6 +207,26 @@ namespace PowerConfig.Tests
             m_StandIn.HoldingRegisters[10] = 0;
             Assert.True(Run(device, "OpenCB"), m_Action.Status.ToString());
             Assert.Equal((ushort)4, m_StandIn.HoldingRegisters[5140]);
+        }
+
+        /// <summary>Rules of the given XML loaded for the 3WL's parameter set, as its own dependency file would be.</summary>
+        private static ParameterDependencies Rules(Device device, string items)
+        {
+            return ParameterDependencies.Load(XDocument.Parse("<ParameterDependencies xmlns=\"http://www.siemens.com/powerconfig/2015/ParameterDependencies\">" + items + "</ParameterDependencies>"), device.GetParameterSet());
+        }
+
+        /// <summary>A channel ref named by a pattern filled with COM's value shows the item so named (COM 2: DaylightSaving2_StartTime).</summary>
+        [Fact]
+        public void ChannelRefVisibleShowsTheItemNamedByTheValue()
+        {
+            var device = NewBreaker();
+            var rules = Rules(device, "<ItemWithChannelRef name=\"COM\"><ChannelRef name=\"DaylightSaving{0}_StartTime\"><Visible /></ChannelRef></ItemWithChannelRef>");
+            var item = device.ParameterSetProperties.Get("DaylightSaving2_StartTime");
+            item.Visible = false;
+
+            rules.SetValue(device, device.ParameterSetProperties.Get<IProperty>("COM"), 2);
+
+            Assert.True(item.Visible);
         }
     }
 }

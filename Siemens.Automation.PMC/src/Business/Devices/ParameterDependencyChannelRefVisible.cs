@@ -4,6 +4,7 @@ namespace Siemens.Automation.PMC.Business.Devices
     using System.Collections.Generic;
     using System.Linq;
     using System.Xml.Linq;
+    using Utils;
 
     /// <summary>
     /// Shows or hides a referenced channel according to its If expression.
@@ -34,7 +35,9 @@ namespace Siemens.Automation.PMC.Business.Devices
 
         internal override bool Evaluate(IDeviceParameterDependenciesFacade device)
         {
-            IParameterSetItem parameterSetItem = device.GetParameterSetItem(m_ChannelRef.Name);
+            // The name is a pattern filled with the owning property's value, as in the channel ref.
+            IProperty property = device.GetParameterSetItem(Item.Name) as IProperty;
+            IParameterSetItem parameterSetItem = device.GetParameterSetItem(property != null ? m_ChannelRef.Name.FormatString(property.Value.ToString()) : m_ChannelRef.Name);
 
             // Returns true only when visibility actually changes, so callers can tell whether
             // anything was updated.
