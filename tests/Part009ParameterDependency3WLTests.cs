@@ -228,5 +228,17 @@ namespace PowerConfig.Tests
 
             Assert.True(item.Visible);
         }
+
+        /// <summary>A value rule with a calculated value sets Ue to In times 2 when In changes.</summary>
+        [Fact]
+        public void ValueRuleAppliesItsCalculatedValue()
+        {
+            var device = NewBreaker();
+            var rules = Rules(device, "<Item name=\"Ue\"><Value><CalculatedValue operandA=\"In\" operandB=\"2\" operator=\"MUL\" /></Value></Item>");
+
+            rules.SetValue(device, device.ParameterSetProperties.Get<IProperty>("In"), 630);
+
+            Assert.Equal(1260, device.ParameterSetProperties.Get<IProperty>("Ue").Value.ToInt());
+        }
     }
 }

@@ -72,6 +72,7 @@ namespace Siemens.Automation.PMC.Business.Devices
             SetDefault = element.Attributes("setDefault").Any();
             Concat = ParameterDependencyConcat.Create(item, element.GetElement(ParameterDependencies.Namespace + "Concat"));
             If = ParameterDependencyIfExpression.Create(item, element).First();
+            CalculatedValue = ParameterDependencyCalculatedValue.Create(item, element.GetElements(ParameterDependencies.Namespace + "CalculatedValue")).FirstOrDefault();
         }
 
         internal static IEnumerable<ParameterDependencyValue> Create(IParameterDependencyItem item, IEnumerable<XElement> elements)
@@ -312,6 +313,14 @@ namespace Siemens.Automation.PMC.Business.Devices
             if (Concat != null)
             {
                 foreach (var name in Concat.GetReferencedNames())
+                {
+                    yield return name;
+                }
+            }
+
+            if (CalculatedValue != null)
+            {
+                foreach (var name in CalculatedValue.GetReferencedNames())
                 {
                     yield return name;
                 }
