@@ -1,11 +1,20 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using ModbusDeviceStandIn;
+using Siemens.Automation.PMC.Base.Datatypes.Enums;
+using Siemens.Automation.PMC.Base.Datatypes.Events;
+using Siemens.Automation.PMC.Base.DOM.Common.Commands;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities;
+using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Comm;
 using Siemens.Automation.PMC.Driver.SEA;
+using Siemens.Automation.PMC.Driver.SEA.Datatypes;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -333,6 +342,47 @@ namespace PowerConfig.Tests
             {
                 mgr.DeleteDevice(d);
                 silent.Stop();
+            }
+        }
+
+        [Fact]
+        public void RemovingTheLastCurrentMeasurementSubscriberUnhooksTheRegisterCallback()
+        {
+            // a point on a PAC3200's voltage register as the SEA driver builds it: its device in a project, with the DDI's ID
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "SEA", "", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName);
+            MeasuringDevice meter = new MeasuringDevice("PAC", "", factory.DeviceDriverFactory.DeviceDrivers.Keys.First(di => di.DeviceType == DeviceEntityTypeEnum.MeasuringDevice));
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, meter, null));
+            MeasuringPoint point = new MeasuringPoint("V1", "");
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, point, null));
+            point.Device = meter;
+            int reg = (int)DDI3200M.RegEnum.VPhA_PAC3200M;
+            using (ModbusDevice device = Pac3200())
+            {
+                DevMgr mgr = DevMgr.GetInstance();
+                DDI d;
+                mgr.CreateDevice(DeviceTypes.i3200M, mgr.GetConnection(PortTypes.ModbusTCP, ConnectionTypes.Socket, IPAddress.Loopback, (ushort)device.Port, 0, 0, "PAC3200 " + device.Port, true), 1, "pac", meter.ID, out d, false);
+                try
+                {
+                    SEAMeasuringPointRuntime runtime = new SEAMeasuringPointRuntime(new SEAMeasuringPoint(point, new SEAMeasuringPointParams { RegIndex = (uint)reg }), null);
+                    FieldInfo callBacks = typeof(Register).GetField("callBacks", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Func<Delegate[]> hooked = () => ((Delegate)callBacks.GetValue(d.Regs[reg]))?.GetInvocationList() ?? new Delegate[0];
+                    EventHandler<MeasurementChangedEventArgs> first = (s, e) => { }, second = (s, e) => { };
+                    runtime.MeasurementChanged += first;
+                    runtime.MeasurementChanged += second;
+                    SEAMeasuringPointDDIDelegate dc = runtime.dc;
+                    // a subscriber left keeps the register callback; the last one leaving unhooks it
+                    runtime.MeasurementChanged -= first;
+                    Assert.Contains(hooked(), c => c.Target == dc);
+                    runtime.MeasurementChanged -= second;
+                    Assert.Null(runtime.dc);
+                    Assert.DoesNotContain(hooked(), c => c.Target == dc);
+                }
+                finally
+                {
+                    mgr.DeleteDevice(d);
+                    factory.CloseProject(project);
+                }
             }
         }
     }

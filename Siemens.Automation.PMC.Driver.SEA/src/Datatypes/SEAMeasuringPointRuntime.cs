@@ -391,6 +391,7 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
             }
             remove
             {
+				SEAMeasuringPointDDIDelegate released = null;
 				lock(this)
 				{
 					measurementChanged -= value;
@@ -401,23 +402,27 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 						if (dc != null)
 						{
 							dc.Dispose();
+							released = dc;
 							dc = null;
 						}
 					}
 				}
+				// While another subscriber is left the register callback stays hooked.
+				if (released == null)
+					return;
 				
 				DevMgr devmgr = DevMgr.GetInstance();
 
 				//remove DDI delegate call back
 				DDI ddi = devmgr.GetDevByID(this.Configuration.Device.ID);
 				
-				DDICallback cb = new DDICallback(dc.Callback);
+				DDICallback cb = new DDICallback(released.Callback);
 				SEAMeasuringPoint mp = (SEAMeasuringPoint) this.measPoint;
 				int index = (int)mp.SEAParams.RegIndex;
 
 				// Detaches this point's callback from its device register, found by RegIndex.
-				// Unlike the other remove accessors, this runs outside the lock and after dc may
-				// have been cleared just above.
+				// Unlike the other remove accessors, this runs outside the lock, with the delegate
+				// released just above.
 				ddi.Regs[index].CallBack -= cb;
             }
         }
