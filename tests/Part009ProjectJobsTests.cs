@@ -424,5 +424,21 @@ namespace PowerConfig.Tests
             Assert.Equal(CommandResult.SuccessNoChange, CommandProcessor.Instance.Do(new CommandImportMassParameterizationDevices(file, folder, Project)));
         }
 
+        /// <summary>The mass parameters of a PAC4200 imported again with gateway assignment: the command's handles are the device it imported.</summary>
+        [Fact]
+        public void MassParameterImportWithGatewayGivesItsDevices()
+        {
+            var folder = Add(TypeId.Folder, Project.MasterData.Handle, "Hall");
+            Add(TypeId.PAC4200, folder, "Meter1");
+            string file = Path.Combine(m_Dir, "mass.csv");
+            m_Feedback.FileNames.Enqueue(file);
+            m_Feedback.Selection = 3;
+            Assert.True(CommandProcessor.Instance.Do(new CommandExportProjectItems(Project, folder.GetChildren().Concat(new[] { folder }))).IsSuccess());
+
+            var import = new CommandImportMassParameterizationDevicesAndSetGateway(file, folder, Project);
+            Assert.True(CommandProcessor.Instance.Do(import).IsSuccess());
+            Assert.Equal("Meter1", ((ICreatorCommand)import).Handles.Single().Name);
+        }
+
     }
 }

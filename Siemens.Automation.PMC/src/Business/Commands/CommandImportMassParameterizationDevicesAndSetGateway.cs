@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 namespace Siemens.Automation.PMC.Business.Commands
 {
   /// <summary>
@@ -20,9 +21,12 @@ namespace Siemens.Automation.PMC.Business.Commands
 
     protected override CommandResult Do()
     {
-      // Runs the inner command directly and returns its result as this command's result.
+      // Runs the inner command directly, takes over its handles and returns its result as this
+      // command's result.
       ICommand commandImportMassParameterize = new CommandImportMassParameterizationDevices(m_FileName, m_InsertUnderDevice, m_Project, true);
-      return commandImportMassParameterize.Do();
+      var result = commandImportMassParameterize.Do();
+      Handles = ((ICreatorCommand)commandImportMassParameterize).Handles?.ToArray();
+      return result;
     }
   }
 }
