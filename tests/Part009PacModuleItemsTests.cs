@@ -315,6 +315,31 @@ namespace PowerConfig.Tests
             Assert.Equal(new ushort[] { (ushort)(type == "PAC3200" ? 0 : 1), 1, 3 << 8 | 7, 8 << 8 | 9 }, Enumerable.Range(61201, 4).Select(x => m_Device.HoldingRegisters[(ushort)x]));
         }
 
+        /// <summary>A PAC3220 and a PAC3200 with a PROFINET module V1.1 in slot 1: Update PROFINET module firmware takes a module file (its type PNIO
+        /// 16 bytes, its layout 2 12 bytes and its version V1.3.0 8 bytes before its end), whose sender writes its one block (0 of 1, 16 bytes)
+        /// to 61202, and the update ends with success after its post-check has read the device's I&amp;M 0 again.</summary>
+        [Theory]
+        [InlineData("PAC3220", "7KM3220-0BA01-1DA0")]
+        [InlineData("PAC3200", "7KM2112-0BA00-3AA0")]
+        public void ProfinetModuleV11FirmwareIsSent(string type, string orderId)
+        {
+            StartDevice(type, orderId, Enumerable.Range(61202, 122).Concat(Enumerable.Range(64609, 27)), "unit any\ninput 65009 0\ninput 65010 0\n");
+            PutIm0(64550, "7KM9300-0AE01-0AA0");
+            Device device = CreateDevice(type == "PAC3200" ? TypeId.PAC3200 : TypeId.PAC3220);
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
+            device.Handle.Communication.Tcp.Port = (ushort)m_Device.Port;
+            string file = Path.Combine(Path.GetTempPath(), "pnio" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(file, Encoding.ASCII.GetBytes("PNIO").Concat(new byte[] { 2, 0, 0, 0, (byte)'V', 1, 3, 0, 0, 0, 0, 0 }).ToArray());
+            m_Feedback.FileNames.Enqueue(file);
+
+            DeviceAction update = Run(device, "UpdateModulePACProfinetFirmware");
+            File.Delete(file);
+
+            Assert.Equal(new ushort[] { 0, 1, 16 << 8 | 'P' }, Enumerable.Range(61201, 3).Select(x => m_Device.HoldingRegisters[(ushort)x]));
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
+        }
+
         /// <summary>
         /// A PAC3200 with a PROFIBUS module (firmware V3.1.0) in slot 1 and a module image of one 16384-byte cycle (the PROFIBUS trailer
         /// 0x01 12 bytes and the version V4.1.0 8 bytes before its end): Update PROFIBUS module firmware sends the slot 1 update command

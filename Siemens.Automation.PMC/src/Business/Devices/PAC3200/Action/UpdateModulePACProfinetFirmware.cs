@@ -113,6 +113,9 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3200.Action
                         profinetFirmwareSender.ProgressBarDialog = ProgressBarDialog;
                         profinetFirmwareSender.ProcessAction();
                         Status.SetFromOtherStatusObject(profinetFirmwareSender.Status);
+                        // The post-check reads the device through the device's interface opened
+                        // again.
+                        EstablishCommunication();
                     }
                 }
                 else if (mlfbVersion.ToString().Trim() == MLFB_PROFINETMODULE_V1_2)

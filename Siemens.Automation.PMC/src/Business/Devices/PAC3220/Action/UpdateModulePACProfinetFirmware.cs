@@ -125,10 +125,31 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
             }
             // The update only runs when the sender command is registered for this device;
             // otherwise Execute ends without setting an error.
-            if (Device.GetDeviceActionByCommandName("UpdateModulePACProfinetlFirmwareSender") != null)
+            Type senderType = Device.GetDeviceActionByCommandName("UpdateModulePACProfinetlFirmwareSender");
+            if (senderType != null)
             {
-                ProcessFirmwareUpdateAction();
-                
+                // A V1.1 module takes the module file through the sender; the package's firmware
+                // is sent to any other module.
+                if (mlfbVersion.ToString().Trim() == MLFB_PROFINETMODULE_V1_1)
+                {
+                    var profinetFirmwareSender = Activator.CreateInstance(senderType, Device, Text) as ProfinetFirmwareSender;
+                    if (profinetFirmwareSender != null)
+                    {
+                        CloseCommunication();
+                        profinetFirmwareSender.FirmwareFile = mModuleFirmwareFile;
+                        profinetFirmwareSender.DisableProgressBar = DisableProgressBar;
+                        profinetFirmwareSender.ProgressBarDialog = ProgressBarDialog;
+                        profinetFirmwareSender.ProcessAction();
+                        Status.SetFromOtherStatusObject(profinetFirmwareSender.Status);
+                        // The post-check reads the device through the device's interface opened
+                        // again.
+                        EstablishCommunication();
+                    }
+                }
+                else
+                {
+                    ProcessFirmwareUpdateAction();
+                }
             }
         }
 
