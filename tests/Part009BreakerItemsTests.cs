@@ -109,19 +109,22 @@ namespace PowerConfig.Tests
 
         /// <summary>
         /// A 3WA's Set parameter set reads which set is active (bit 13 of its ETU state, set registers 831-832) and switches to the
-        /// other one at 0xF618: B active (parameter sets changeable over COM A, the interface in use) writes 0, A active writes 1.
+        /// other one at 0xF618: B active (parameter sets changeable over COM A, the interface in use) writes 0, A active writes 1;
+        /// B active but changeable over COM B alone writes 1, and its question offers what is written, A to B.
         /// </summary>
         [Theory]
-        [InlineData(0x2000, 0)]
-        [InlineData(0, 1)]
-        public void Sentron3WASetParameterSetSwitchesToTheOther(int etuStateLow, int written)
+        [InlineData(0x2000, 1, 0, "B", "A")]
+        [InlineData(0x2000, 2, 1, "A", "B")]
+        [InlineData(0, 1, 1, "A", "B")]
+        public void Sentron3WASetParameterSetSwitchesToTheOther(int etuStateLow, int parameterSetInterfaces, int written, string active, string target)
         {
             foreach (int register in Enumerable.Range(0, 1100).Concat(Enumerable.Range(41990, 2300)))
                 m_StandIn.HoldingRegisters[(ushort)register] = 0;
-            var device = NewDevice(TypeId.Sentron3WA, $"unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 831 {etuStateLow}\nholding 846 1\nholding 62999 9\n");
+            var device = NewDevice(TypeId.Sentron3WA, $"unit any\ndevid Vendor\ndevid 3WA\ndevid V1.0\nholding 831 {etuStateLow}\nholding 846 {parameterSetInterfaces}\nholding 62999 9\n");
 
             Assert.True(Run(device, "SetParameterSet"), Diag());
             Assert.Equal(written, m_StandIn.HoldingRegisters[62999]);
+            Assert.Contains(string.Format(Siemens.Automation.PMC.Properties.Resource.ChangeParameterConfirmation_CAT_MESSAGE, active, target), m_Feedback.Messages);
         }
 
         /// <summary>

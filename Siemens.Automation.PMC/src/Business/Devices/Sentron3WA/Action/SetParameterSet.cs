@@ -48,12 +48,12 @@ namespace Siemens.Automation.PMC.Business.Devices.Sentron3WA.Action
             {
                 if (paraSetStatePcfgValue >= 0)
                 {
-                    activeParamterSet = "B";
-                    targetParameterSet = "A";
                     // This is the same condition under which Execute writes 0, so the dialog text
                     // matches the value actually sent.
                     if (paraSetStatePcfgValue == currentCommunicationInterface)
                     {
+                        activeParamterSet = "B";
+                        targetParameterSet = "A";
                         DoInMainThread(() =>
                         {
                             dlgResult = FeedbackHandler.Show(
