@@ -5,7 +5,13 @@ using Siemens.Automation.PMC.Business.CsvExportImport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvExport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
 using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
+using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.PasswordHandling;
+using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Modbus;
+using Siemens.Automation.PMC.Protocols.Modbus.Functions;
+using Siemens.Automation.PMC.Protocols.Modbus.Tcp;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -22,6 +28,39 @@ namespace PowerConfig.Tests
             Assert.Equal("Secret1", PasswordCryptography.Decrypt(stored));
             Assert.Equal("", PasswordCryptography.Encrypt(""));
             Assert.Equal("", PasswordCryptography.Decrypt(null));
+        }
+
+        /// <summary>
+        /// A wrong-password penalty above 5 s (65537 ms at the count-down registers) whose count-down read then fails at
+        /// once: the wait ends as cancelled, its dialog closed by the worker.
+        /// </summary>
+        [Fact]
+        public void PenaltyWaitWhoseCountDownReadFailsIsCancelled()
+        {
+            var action = new PenaltyAction { Master = new ModbusTcpMaster(1, null) };
+            typeof(DeviceAction).GetField("m_FunctionCaller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(action, new CountDownReadFails());
+
+            WindowThread.Run(() => Assert.Equal(PasswordPenaltyHandler.PasswordDowncountResult.Cancelled, new PasswordPenaltyHandler(65289, action).WaitForPasswordDowncountReady(0, 0)));
+        }
+
+        private class PenaltyAction : DeviceAction
+        {
+            public PenaltyAction() : base("Penalty") { }
+
+            public override void Execute() { }
+        }
+
+        /// <summary>Answers the first read with 1, 1 and every later one as a broken network.</summary>
+        private class CountDownReadFails : ModbusFunctionCaller
+        {
+            private bool m_Answered;
+
+            protected override IModbusResponseWithData<T> ExecuteRead<T>(ICommunicationMaster master, IAddress address, ModbusFunctionCodes defaultCode)
+            {
+                var state = m_Answered ? CallStateEnum.NetworkBroken : CallStateEnum.Finished;
+                m_Answered = true;
+                return (IModbusResponseWithData<T>)(object)new ModbusResponseWithData<ushort[]>(new ModbusResponse(state), new ushort[] { 1, 1 });
+            }
         }
 
         /// <summary>A device list CSV is read into rows after its header; a file that is not there gives no importer.</summary>

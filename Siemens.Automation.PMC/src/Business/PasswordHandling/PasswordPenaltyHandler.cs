@@ -76,18 +76,19 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
                     m_ActionText = string.Format(Resource.PasswordPenaltyCount, count, sum);
                 }
 
-                // The worker starts before the dialog is built and reads m_WaitforPasswordDialog,
-                // which is assigned only after Start.
-                new Thread(WaitForPasswordWithProgressbar)
+                // The worker starts once the dialog is shown, as it reads and closes
+                // m_WaitforPasswordDialog.
+                var worker = new Thread(WaitForPasswordWithProgressbar)
                 {
                     Name = "Wrong password penalty time...",
                     IsBackground = true
-                }.Start();
+                };
                 m_WaitforPasswordDialog = new PercentageProgressBar(Resource.PasswortPenltyTime,
                                                                     ProgressBarUpdateMode.Manual, 0, 100, this)
                 {
                     TopMost = true
                 };
+                m_WaitforPasswordDialog.Shown += (sender, e) => worker.Start();
                 // The worker closes with OK only when the count reaches zero; cancel or a read
                 // error yields Cancelled.
                 if (m_WaitforPasswordDialog.ShowDialog() != DialogResult.OK)
