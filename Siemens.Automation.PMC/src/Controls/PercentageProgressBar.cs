@@ -32,7 +32,7 @@ namespace Siemens.Automation.PMC.Controls
             ClientSize = new Size(400, 90);
 
             m_ProgressBarControl = new ProgressBarControl { Location = new Point(12, 12), Size = new Size(376, 20) };
-            m_CurrentActionLabel = new Label { Location = new Point(12, 40), Size = new Size(376, 40) };
+            m_CurrentActionLabel = new Label { Location = new Point(12, 40), Size = new Size(295, 40) };
             m_StopButton = new SimpleButton { Text = PMC.Properties.Resource.Stop, Location = new Point(313, 55), Size = new Size(75, 23) };
             m_StopButton.Visible = stoppable != null && stoppable.IsStoppable;
             m_StopButton.Click += OnStopButtonClick;
