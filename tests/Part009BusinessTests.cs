@@ -1,6 +1,10 @@
+using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Business.CsvExportImport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvExport;
 using Siemens.Automation.PMC.Business.CsvExportImport.CsvImport;
@@ -8,6 +12,7 @@ using Siemens.Automation.PMC.Business.DailyMonthlyEnergyCounter;
 using Siemens.Automation.PMC.Business.Devices;
 using Siemens.Automation.PMC.Business.PasswordHandling;
 using Siemens.Automation.PMC.Business.Properties;
+using Siemens.Automation.PMC.Controls;
 using Siemens.Automation.PMC.Protocols;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
@@ -41,6 +46,46 @@ namespace PowerConfig.Tests
             typeof(DeviceAction).GetField("m_FunctionCaller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(action, new CountDownReadFails());
 
             WindowThread.Run(() => Assert.Equal(PasswordPenaltyHandler.PasswordDowncountResult.Cancelled, new PasswordPenaltyHandler(65289, action).WaitForPasswordDowncountReady(0, 0)));
+        }
+
+        /// <summary>
+        /// A penalty that does not count down (65537 ms at set registers 65289-65290 of the Modbus stand-in), stopped as its
+        /// dialog's Stop button does: the wait ends as cancelled, and its worker reads no more once the action lets its master go.
+        /// </summary>
+        [Fact]
+        public void PenaltyWaitStoppedIsCancelledAndReadsNoMore()
+        {
+            int timeout = Siemens.Automation.PMC.KernelSettings.Default.TimeoutForModbusTcp;
+            Siemens.Automation.PMC.KernelSettings.Default.TimeoutForModbusTcp = 10000;
+            using (var device = new ModbusDevice(0))
+            {
+                device.Load(new StringReader("unit any\nholding 65288 1\nholding 65289 1\n"));
+                device.Start();
+                var action = new PenaltyAction { Master = new ModbusTcpMaster(1, Siemens.Automation.PMC.Protocols.Modbus.ModbusFactory.CreateModbusTcpTransport(IPAddress.Loopback, device.Port, 10000)) };
+                var handler = new PasswordPenaltyHandler(65289, action);
+
+                WindowThread.Run(() =>
+                {
+                    using (var user = new Timer { Interval = 700 })
+                    {
+                        user.Tick += (s, e) =>
+                        {
+                            if (Application.OpenForms.OfType<PercentageProgressBar>().Any()) { user.Stop(); handler.Stop(); }
+                        };
+                        user.Start();
+                        Assert.Equal(PasswordPenaltyHandler.PasswordDowncountResult.Cancelled, handler.WaitForPasswordDowncountReady(0, 0));
+                    }
+                });
+                Exception thrown = null;
+                UnhandledExceptionEventHandler record = (s, e) => thrown = (Exception)e.ExceptionObject;
+                AppDomain.CurrentDomain.UnhandledException += record;
+                action.Master.Dispose();
+                action.Master = null;
+                System.Threading.Thread.Sleep(1000);
+                AppDomain.CurrentDomain.UnhandledException -= record;
+                Assert.Null(thrown);
+            }
+            Siemens.Automation.PMC.KernelSettings.Default.TimeoutForModbusTcp = timeout;
         }
 
         private class PenaltyAction : DeviceAction

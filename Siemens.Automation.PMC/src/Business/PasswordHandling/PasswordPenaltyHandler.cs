@@ -42,8 +42,8 @@ namespace Siemens.Automation.PMC.Business.PasswordHandling
 
         public void Stop()
         {
-            // Only valid once the dialog exists, that is after a wait above 5000 ms has started.
-            m_WaitforPasswordDialog.Close(DialogResult.Cancel);
+            // The worker closes the dialog at its next poll, so the action goes on only once it
+            // reads no more.
             IsStopped = true;
         }
 
