@@ -284,7 +284,8 @@ namespace PowerConfig.Tests
             Func<string, string, string, object, XElement> breaker = (name, mlfb, nominal, settings) => new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", name), new XAttribute("mrpdfull", mlfb), new XAttribute("nominalcurrent", nominal), settings);
             Func<string, string, string, XElement> tripUnit = (unit, setting, value) => new XElement(ns + "circuitbreaker", new XElement(ns + unit, new XElement(ns + setting, new XAttribute("value", value))));
             var xml = new XElement(ns + "TransferFile", new XAttribute("ProjectName", "Plant A"), new XAttribute("User", "Planner1"),
-                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"), breaker("Q1", "3WL12254EB311AA2", "1000", tripUnit("TripUnitS", "T", "0.2")), breaker("Q4", "3WL10062AE120AA0", "400", null), breaker("Q5", "3WL10102AE320AA0", "1000", null),
+                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"), breaker("Q1", "3WL12254EB311AA2", "1000", tripUnit("TripUnitS", "T", "0.2")), breaker("Q4", "3WL10062AE120AA0", "400", null), breaker("Q5", "3WL10102AE320AA0", "1000", new XElement(ns + "circuitbreaker", new XElement(ns + "TripUnitL", new XElement(ns + "Characteristic", new XAttribute("characteristic", "I2T"))),
+                    new XElement(ns + "TripUnitS", new XElement(ns + "state", new XAttribute("state", "OFF"))), new XElement(ns + "TripUnitG", new XElement(ns + "state", new XAttribute("state", "ON")), new XElement(ns + "Characteristic", new XAttribute("characteristic", "STANDARD")), new XElement(ns + "I", new XAttribute("value", "600"))))),
                     new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Feeder 1"), new XAttribute("ratedcurrent", "630"),
                         breaker("Q2", "3VL47311UH360AA0", "630", tripUnit("TripUnitL", "I", "504")), breaker("Q3", "3VA21105KQ310AA0", "100", null))));
             string xsd = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"" + ns.NamespaceName + "\"><xs:element name=\"TransferFile\" /></xs:schema>";
@@ -313,6 +314,8 @@ namespace PowerConfig.Tests
                 Siemens.Automation.PMC.Business.Devices.Sentron3VL.Sentron3VLDevice.ParameterSet.GetDropDownCollection("CONFIG ETU").FindItemByValueMember(value("Q2", "ETU")).Name });
             Assert.Equal(new[] { "3VA2110-5KQ3", "9", "3WL1006-2AE1", "400", "1000" }, new[] { value("Q3", "MLFB"), value("Q3", "EtuType"), value("Q4", "MLFB"), value("Q4", "In"), value("Q5", "In") });
             Assert.Equal(new[] { "200", "504" }, new[] { value("Q1", "ParatsdA"), value("Q2", "ParaIrA") });
+            // the 3WL10's ground fault unit takes its own state and characteristic, not those of its S and L units
+            Assert.Equal(new[] { "1", "0", "600" }, new[] { value("Q5", "G_CONFIGURATION_A/G_CONFIGURATION_BITFIELD_G_CONFIGURATION_PROTECTION_ENABLED"), value("Q5", "GF_I2t_ON_OFF_A"), value("Q5", "GF_ISD_ABS_A_Fixed") });
 
             Assert.Equal(CommandResult.Canceled, CommandProcessor.Instance.Do(new CommandImportSimarisDevices(Project.ObjectHandler, InsertPosition.AsChild, Project.MasterData.Handle, broken)));
             Assert.Contains(Siemens.Automation.PMC.Properties.Resource.SimarisOpenXmlError_DataMissingFromFile_CAT_MESSAGE, m_Feedback.Messages);

@@ -69,13 +69,13 @@ namespace Siemens.Automation.PMC.Business.SimarisImport.SimarisDevices
         /// <param name="item">The project item.</param>
         private void SetGroundFaultProtection(ProjectItem item)
         {
-            if (Parameters.TryGet(SimarisParameterNames.ShortCircuitProtectionEnabled, out bool enabled))
+            if (Parameters.TryGet(SimarisParameterNames.GroundFaultProtectionEnabled, out bool enabled))
             {
                 item.ParameterSetProperties.Get<IProperty>("G_CONFIGURATION_A/G_CONFIGURATION_BITFIELD_G_CONFIGURATION_PROTECTION_ENABLED").SetValue(enabled);
             }
             // The return value is ignored. A missing parameter leaves curveType null, which
             // selects the fixed branch.
-            Parameters.TryGet(SimarisParameterNames.CurveTypeOverloadProtection, out string curveType);
+            Parameters.TryGet(SimarisParameterNames.CurveTypeGroundFaultProtection, out string curveType);
 
             var i2t_onofs = item.ParameterSetProperties.Get<IProperty>("GF_I2t_ON_OFF_A");
             IProperty tr, ir;
