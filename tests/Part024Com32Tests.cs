@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using Siemens.Automation.PMC.Protocols;
+using Siemens.Automation.PMC.Protocols.Com32;
+using Siemens.Automation.PMC.Protocols.Modbus;
 using Xunit;
 
 namespace PowerConfig.Tests
@@ -23,6 +27,28 @@ namespace PowerConfig.Tests
                 Assert.True(host.WaitForExit(20000));
                 Assert.Equal(0, host.ExitCode);
             }
+        }
+
+        /// <summary>An executor in the host that writes a value gives it back with its address.</summary>
+        private class WriteExecutor : ICommandExecutorWithReturnValues
+        {
+            public int NumberOfSteps { get { return 1; } }
+            public CallStateEnum? Result { get { return CallStateEnum.Finished; } }
+            public bool Step() { return false; }
+
+            public List<Tuple<IAddress, ushort[]>> GetReturnValues()
+            {
+                return new List<Tuple<IAddress, ushort[]>> { Tuple.Create((IAddress)new AddressWithTransportValue(100, 2, 0, 0, 0) { TransportValue = new ushort[] { 1, 2 } }, new ushort[] { 1, 2 }) };
+            }
+        }
+
+        /// <summary>The return values that the host's executor hands over to the pipe keep the values their addresses carry.</summary>
+        [Fact]
+        public void ReturnedAddressesKeepTheirTransportValues()
+        {
+            var returned = new CommandExecutorCom32Server(new WriteExecutor()).GetReturnValues();
+
+            Assert.Equal(new ushort[] { 1, 2 }, Assert.Single(returned).Item1.TransportValue);
         }
     }
 }

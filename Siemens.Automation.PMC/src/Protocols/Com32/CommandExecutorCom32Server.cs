@@ -51,7 +51,7 @@ namespace Siemens.Automation.PMC.Protocols.Com32
             {
                 return
                     returnValuesExecutor.GetReturnValues().Select(
-                        x => Tuple.Create(new AddressCom32(x.Item1), x.Item2)).ToList();
+                        x => Tuple.Create(x.Item1 is IAddressWithTransportValue ? new AddressCom32((IAddressWithTransportValue)x.Item1) : new AddressCom32(x.Item1), x.Item2)).ToList();
             }
 
             // Null when the executor has no return values; the client side then fails when it
