@@ -163,6 +163,23 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { 8.5 }, counters.MonthlyEnergyCounters.Select(x => x.WorkPortionTariff1).ToArray());
         }
 
+        /// <summary>A temporary file's disposer given a further extension deletes the file of that extension beside it, and no other file of the folder.</summary>
+        [Fact]
+        public void FileDisposerDeletesOnlyItsOwnFiles()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "h1_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "other.bak"), "kept");
+            var disposer = Siemens.Automation.PMC.Utils.FileDisposer.FromTemporaryFileName(dir, "export", "tmp").AddExtension("bak");
+            File.WriteAllText(disposer.FileName, "data");
+            File.WriteAllText(Path.ChangeExtension(disposer.FileName, "bak"), "backup");
+
+            disposer.Dispose();
+
+            Assert.Equal(new[] { "other.bak" }, Directory.GetFiles(dir).Select(Path.GetFileName).ToArray());
+            Directory.Delete(dir, true);
+        }
+
         private class Values : Siemens.Automation.PMC.Utils.IExpressionValueProvider
         {
             public double GetValue(string name) { return name == "Ir" ? 100 : name == "Ir_Factor" ? 2 : 0; }

@@ -111,11 +111,10 @@ namespace Siemens.Automation.PMC.Utils
 
                     foreach (var extension in m_Extensions)
                     {
-                        // Each extension is used as a search pattern in the file's directory, so a
-                        // wildcard such as "*.bak" removes every match there, not only files
-                        // related to this name.
+                        // Each extension replaces the one of this name in the search pattern, so
+                        // only files of this name are removed ("*" matches all its extensions).
                         string[] files =
-                            Directory.GetFiles(Path.GetDirectoryName(m_FileName), extension);
+                            Directory.GetFiles(Path.GetDirectoryName(m_FileName), Path.ChangeExtension(Path.GetFileName(m_FileName), extension));
                         foreach (string file in files)
                         {
                             File.Delete(file);
