@@ -328,6 +328,34 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>
+        /// A 3WL on Ethernet with its COM35 module: Close of the old breakers' command executor, the take-over of the device's
+        /// configuration answered Yes and the question answered OK, writes the close command (2048 at set register 41242).
+        /// </summary>
+        [Fact]
+        public void OldBreakerCommandExecutorClosesTheBreaker()
+        {
+            WindowThread.Run(() =>
+            {
+                // what the device check reads (trip unit 4, COM35 module with firmware 4.1.0.0, write protection off), the
+                // configuration it takes over and the command register
+                foreach (int register in Enumerable.Range(0, 504).Append(41241))
+                    m_StandIn.HoldingRegisters[(ushort)register] = 0;
+                var device = NewDevice(TypeId.Sentron3WL, "unit any\nholding 1 4\nholding 12 1\nholding 13 1\nholding 14 13361\nholding 15 12336\n");
+                m_Feedback.Answer = DialogResult.Yes;
+                var user = new Timer { Interval = 200 };
+                user.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && x.AcceptButton != null);
+                    if (box != null) box.AcceptButton.PerformClick();
+                };
+                user.Start();
+                new OldBreakerCommandExecutor(device).Close();
+                user.Dispose();
+                Assert.Equal(2048, m_StandIn.HoldingRegisters[41241]);
+            });
+        }
+
         /// <summary>The 3WA's overview watches its breaker health and remaining lifetime: the runtime polls those channels for the condition monitoring display.</summary>
         [Fact]
         public void Sentron3WAConditionMonitoringWatchesTheHealthChannels()

@@ -18,12 +18,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.BreakerStatus
 
         public void Close()
         {
-            this.RunAction(m_SwitchOffActionName);
+            this.RunAction(m_SwitchOnActionName);
         }
 
         public void Open()
         {
-            this.RunAction(m_SwitchOnActionName);
+            this.RunAction(m_SwitchOffActionName);
         }
 
         public void Acknoweldge()
