@@ -24,6 +24,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
         internal DeviceInterfaceSettingsPAC1600(IProjectItemHandle handle, InterfaceKind pcInterface)
             : base(handle)
         {
+            // An Ethernet PC interface can reach this serial-only device only through a gateway.
+            if (pcInterface == InterfaceKind.Ethernet)
+            {
+                IsGatewayRequired = true;
+            }
+
             this.InterfaceKind = InterfaceKind.Serial;
 
             // The variant text selects which COM port is shown. An unlisted variant gets no port
