@@ -464,6 +464,18 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>
+        /// A message of a breaker's log (event 24796, arc flash protection changed) whose old mode (escort value 1) has the arc flash
+        /// mode bit (bit 0) set and whose new mode (escort value 0) has it clear reads as the change from active to inactive.
+        /// </summary>
+        [Fact]
+        public void ArcFlashProtectionChangeReadsTheModeBit()
+        {
+            var content = new byte[20].Concat(new byte[] { 0x60, 0xDC, 0, 2, 0x00, 0x01 }).ToArray();
+            var entry = MessageLogEntryFactory.CreateMessageLogEntry(content, false);
+            Assert.Equal("Arc flash protection changed from Active to Inactive", entry.Text);
+        }
+
         /// <summary>A DSP800's Set blinking mode writes the ping command (at the boot address 255) and, once the blinking box closes, the stop.</summary>
         [Fact]
         public void Dsp800BlinkingModeWritesItsRegister()

@@ -30,10 +30,10 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
         public string GetText(MessageLogEntry entry)
         {
-            // Only the top bit (0x80) decides active; the old mode sits in escort value 1 and the
-            // new one in 0. For example 0x81 is active, 0x01 is inactive.
-            bool oldModeActive = (entry.EscortValues[1].Value[0] & 0x80) == 0x80;
-            bool newModeActive = (entry.EscortValues[0].Value[0] & 0x80) == 0x80;
+            // Only the arc flash mode bit (0x01) decides active; the old mode sits in escort value 1
+            // and the new one in 0. For example 0x03 is active, 0x02 is inactive.
+            bool oldModeActive = (entry.EscortValues[1].Value[0] & 0x01) == 0x01;
+            bool newModeActive = (entry.EscortValues[0].Value[0] & 0x01) == 0x01;
 
             // When the mode did not change, a "remains" text is shown rather than old and new
             // modes.
