@@ -476,6 +476,15 @@ namespace PowerConfig.Tests
             Assert.Equal("Arc flash protection changed from Active to Inactive", entry.Text);
         }
 
+        /// <summary>A trip log view made by its parameterless constructor (as the designer makes it, with no workbench) is disposed.</summary>
+        [Fact]
+        public void TripLogViewWithoutWorkbenchIsDisposed()
+        {
+            var view = new TripLogDisplayControl();
+            view.Dispose();
+            Assert.True(view.IsDisposed);
+        }
+
         /// <summary>A DSP800's Set blinking mode writes the ping command (at the boot address 255) and, once the blinking box closes, the stop.</summary>
         [Fact]
         public void Dsp800BlinkingModeWritesItsRegister()

@@ -207,8 +207,8 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.MessageLog
 
                     m_Device.DisposeBoilerPlates();
 
+                    Workbench.RemoveFromRightToolbar(barRight);
                 }
-                Workbench.RemoveFromRightToolbar(barRight);
                 Disposer.Dispose(components);
             }
             base.Dispose(disposing);
