@@ -484,6 +484,56 @@ namespace PowerConfig.Tests
             Assert.Equal(3000, l.GetCurrent(l.GetTime(3000)), 6);
         }
 
+        /// <summary>A 3VA with a motor protection trip unit whose tripping class is picked (class 20 of 10, 20 and 30): its trip curve names that class.</summary>
+        [Fact]
+        public void TripCurveOfAMotorProtectionNamesItsTrippingClass()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var app = new TestApplication();
+                m_Handler = app.ProjectHandler = new ProjectHandler(app);
+                m_Handler.CreateProject(new NewProject("", "", "Plant"));
+                var device = NewDevice(TypeId.Sentron3VA, "unit any\n");
+                device.ParameterSetProperties.Get<IProperty>("ParatrA").SetValue(20);
+                var strategy = new MotorTcStrategy((Siemens.Automation.PMC.Business.Devices.MCCB.MCCBDevice)device);
+                typeof(TripCurveStrategy).GetField("m_Device", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(strategy, device);
+                var parameters = new TripCurveParameters("");
+
+                parameters.Init(strategy, TripCurveParameterSet.A);
+
+                Assert.Equal("20", parameters.GetTrippingClassName());
+            });
+        }
+
+        /// <summary>A 3VA's rules for a motor protection trip unit with its tripping class picked; the class and tp are read from tr's property.</summary>
+        private class MotorTcStrategy : TripCurveStrategy3VA
+        {
+            public MotorTcStrategy(Siemens.Automation.PMC.Business.Devices.MCCB.MCCBDevice device) : base(device) { }
+            public override bool IsMotorProtectionEtu => true;
+            public override bool IsMotorProtectionTcSelected => true;
+            public override TripCurveProperty GetProperty(string compareId) => compareId.StartsWith("MP_") ? new TrippingClasses(base.GetProperty("ParatrA")) : base.GetProperty(compareId);
+
+            /// <summary>tr's property offering the tripping classes 10, 20 and 30.</summary>
+            private class TrippingClasses : TripCurveProperty
+            {
+                private readonly TripCurveProperty m_Tr;
+                public TrippingClasses(TripCurveProperty tr) { m_Tr = tr; }
+                public override double Min => m_Tr.Min;
+                public override double Max => m_Tr.Max;
+                public override double Step => m_Tr.Step;
+                public override MotorProtectionTrippingClasses MotorProtectionTrippingClasses => Siemens.Automation.PMC.MotorProtectionTrippingClasses.CreateFromArray(new[] { 10, 20, 30 });
+                public override double[] RotarySwitchValues => m_Tr.RotarySwitchValues;
+                public override string[] RotarySwitchValuesDisplay => m_Tr.RotarySwitchValuesDisplay;
+                public override bool IsVisible => m_Tr.IsVisible;
+                public override string Text => m_Tr.Text;
+                public override string Unit => m_Tr.Unit;
+                public override IParameterSetItemValue Value => m_Tr.Value;
+                public override IProperty ToProperty() => m_Tr.ToProperty();
+                public override IDeviceProperty ToDeviceProperty() => m_Tr.ToDeviceProperty();
+            }
+        }
+
         /// <summary>
         /// A 3WL on Modbus TCP: its trip curve view's Load to device (after the device validation) writes the parameters as shown into
         /// the breaker (set registers 131-137: Ir, tr, I4t switch, Isd, tsd, I2t switch, Ii).

@@ -461,11 +461,12 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.TripCurve
                 TripCurveProperty tpPara = tripCurveStrategy.GetProperty("MP_Tp");
 
                 LParam.TcValues = tcPara.MotorProtectionTrippingClasses;
-                // In Tc mode, only the tripping class is set and Tr is left unset. Ranges and
+                // In Tc mode, the tripping class is set and Tr is its time. Ranges and
                 // selector positions still come from MP_Tp.
                 if (tripCurveStrategy.IsMotorProtectionTcSelected)
                 {
                     LParam.Tc = tcPara.Value.ToInt();
+                    LParam.Tr = LParam.TcValues.GetValue(LParam.Tc);
                 }
                 else
                 {
