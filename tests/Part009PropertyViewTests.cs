@@ -72,6 +72,44 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>A PAC4200's name line in its open Properties view given a new content: the repaint it asks for shows that content on screen, as a later one does.</summary>
+        [Fact]
+        public void PropertiesViewRepaintsTheNewContentOfALine()
+        {
+            WindowThread.Run(() =>
+            {
+                var command = new CommandNewProjectItem(m_Handler.Project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, m_Handler.Project.MasterData.Handle, "Meter1");
+                Assert.True(CommandProcessor.Instance.Do(command).IsSuccess());
+                Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+                using (var form = new Form { Width = 900, Height = 600 })
+                {
+                    var workspace = new WorkspaceControl { Dock = DockStyle.Fill, ProjectHandler = m_Handler };
+                    form.Controls.Add(workspace);
+                    form.Show();
+                    ((INavigationContext)workspace).SetContext(new NavigationContext { Handle = device.Handle, Topic = "Properties" });
+                    ItemGrid grid = Descendants(workspace).OfType<ItemGrid>().Single();
+                    Application.DoEvents();
+                    Func<byte[]> screen = () =>
+                    {
+                        using (var bitmap = new System.Drawing.Bitmap(grid.Width, grid.Height))
+                        using (var stream = new MemoryStream())
+                        {
+                            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                                g.CopyFromScreen(grid.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, grid.Size);
+                            bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                            return stream.ToArray();
+                        }
+                    };
+
+                    grid.ItemNodeContainer.GetItemNode(device.ParameterSetProperties.Get<IProperty>("Name")).Content = "Meter2";
+                    var shown = screen();
+                    grid.Refresh();
+
+                    Assert.Equal(screen(), shown);
+                }
+            });
+        }
+
         /// <summary>Only differences turned on in a PAC4200's Properties view, with no second device to compare, still shows all its lines.</summary>
         [Fact]
         public void PropertiesViewOfOneDeviceShowsItsLinesWithOnlyDifferences()

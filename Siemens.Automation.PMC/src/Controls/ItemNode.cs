@@ -28,17 +28,17 @@ public class ItemNode
 			if (value != m_Content)
 			{
 				Valid = true;
+				m_Content = value;
 				if (ItemGrid != null)
 				{
 					// Repaints through ControlExtensions.Invoke, since Content may be set from a
-					// thread other than the UI thread. The repaint is requested before m_Content
-					// is updated.
+					// thread other than the UI thread. The repaint is requested after m_Content
+					// is updated, so it shows the new content.
 					ControlExtensions.Invoke(ItemGrid, delegate
 					{
 						ItemGrid.Refresh();
 					});
 				}
-				m_Content = value;
 			}
 		}
 	}
