@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using EdiServerStandIn;
@@ -50,6 +51,29 @@ namespace PowerConfig.Tests
                         client.Disconnect(true, true, true);
                     EDIProxy.Instance.ServerLibrary.AliveCheckRunning = false;
                 }
+            }
+        }
+
+        [Fact]
+        public void DisconnectSignalsServerOfflineOnce()
+        {
+            using (EdiServer server = new EdiServer(0))
+            {
+                server.Load(new StringReader("user op secret\n"));
+                server.Start();
+                EDIServer client = EDIProxy.Instance.ConnectToServer("127.0.0.1", server.Port, "op", "secret", false);
+                List<ProjectStatus> statuses = new List<ProjectStatus>();
+                // Reacts as the client's connection manager does: an offline server is disconnected once more.
+                client.SessionDataDistributor.ProjectStatusChanged += (s, e) =>
+                {
+                    statuses.Add(e.ProjectStatus);
+                    if (e.ProjectStatus == ProjectStatus.ServerOffline)
+                        client.Disconnect(true, false, true);
+                };
+                client.Disconnect(true, true, true);
+                EDIProxy.Instance.ServerLibrary.AliveCheckRunning = false;
+
+                Assert.Equal(ProjectStatus.ServerOffline, Assert.Single(statuses));
             }
         }
     }

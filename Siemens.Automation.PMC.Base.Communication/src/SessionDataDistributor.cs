@@ -108,6 +108,9 @@ namespace Siemens.Automation.PMC.Base.Communication
             }
             set
             {
+                // Only a session that is removed is signalled as offline, so a second null, e.g.
+                // from a listener that disconnects once more, raises nothing.
+                bool sessionRemoved = (session != null);
                 if (session != null)
                 {
                     session = null;
@@ -189,9 +192,9 @@ namespace Siemens.Automation.PMC.Base.Communication
                 }
                 else
                 {
-                    if (this.ProjectStatusChanged != null)
+                    if (sessionRemoved && (this.ProjectStatusChanged != null))
                     {
-                        this.ProjectStatusChanged(this, new ProjectStatusChangedEvent(ProjectStatus.ServerOnline));
+                        this.ProjectStatusChanged(this, new ProjectStatusChangedEvent(ProjectStatus.ServerOffline));
                     }
                 }
             }
