@@ -13,6 +13,7 @@ using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
@@ -220,6 +221,24 @@ namespace PowerConfig.Tests
 
             Assert.Equal("v", AssemblySettings.GetConfig(file)["k"]);
             using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+
+        [Fact]
+        public void DeviceDroppedFromTheHardwareTreeIntoTheEdtTreeMovesItsEdtNode()
+        {
+            Part026Pac3200Tests.WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P9", "", NewDir());
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                MeasuringDevice device = project.MeasuringDeviceList.Values.Single();
+
+                project.CommandManager.ExecuteCommand(CmdMoveNode.Create(TreeTypeEnum.HW, project.HWTree.GetNodeWithDataID(device.ID), project.Guid, project.EDTTree, project.EDTTree.Root, true, true, null));
+
+                Assert.Same(project.HWTree.Root, project.HWTree.GetNodeWithDataID(device.ID).Parent);
+                Assert.Same(project.EDTTree.Root, project.EDTTree.GetNodeWithDataID(device.ID).Parent);
+                factory.CloseProject(project);
+            });
         }
     }
 }

@@ -146,7 +146,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
             else if (srcProjectGuid == dstProject.Guid)
             {
                 //Move between EDT and HardwareTree or viceversa
-                if ((srcTreeModelType == TreeTypeEnum.HW && dstTreeModel is HardwareTree) || (srcTreeModelType == TreeTypeEnum.EDT && dstTreeModel is EDTTree))
+                if ((srcTreeModelType == TreeTypeEnum.HW && dstTreeModel is EDTTree) || (srcTreeModelType == TreeTypeEnum.EDT && dstTreeModel is HardwareTree))
                 {
                     BaseNode dstNode = null;
                     CmdMoveNode moveNode = null;
