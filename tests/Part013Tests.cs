@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Threading;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
@@ -239,6 +241,20 @@ namespace PowerConfig.Tests
                 Assert.Same(project.EDTTree.Root, project.EDTTree.GetNodeWithDataID(device.ID).Parent);
                 factory.CloseProject(project);
             });
+        }
+
+        [Fact]
+        public void UnitSectionReadsTheUnitGivenAsText()
+        {
+            string file = Path.Combine(NewDir(), "units.config");
+            File.WriteAllText(file, "<configuration><configSections><section name=\"Unit\" type=\"Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.UnitSectionHandler, Siemens.Automation.PMC.Base.DOM\" /></configSections>"
+                + "<Unit><Unit Name=\"Energy\" EnumClassName=\"StandardUnitEnum\" EnumValueName=\"Wh\" Factor=\"1000\" UnitAsString=\"kWh\" /></Unit></configuration>");
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = file;
+            ConfigurationSection section = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection("Unit");
+            UnitCollection units = (UnitCollection)section.GetType().GetProperty("UnitCollection").GetValue(section, null);
+
+            Assert.Equal("kWh", units["Energy"].UnitAsString);
         }
     }
 }

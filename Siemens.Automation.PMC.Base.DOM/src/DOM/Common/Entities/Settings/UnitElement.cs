@@ -51,9 +51,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings
         }
 
         [ConfigurationProperty(UNITASSTRINGPROPERTY, IsRequired = true)]
-        public double UnitAsString
+        public string UnitAsString
         {
-            get { return (double)(base[UNITASSTRINGPROPERTY]); }
+            get { return ((string)(base[UNITASSTRINGPROPERTY])); }
             set { base[UNITASSTRINGPROPERTY] = value; }
         }
     }
