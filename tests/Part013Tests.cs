@@ -256,5 +256,15 @@ namespace PowerConfig.Tests
 
             Assert.Equal("kWh", units["Energy"].UnitAsString);
         }
+
+        [Fact]
+        public void KiloUnitValueIsConvertedToItsBaseUnitAndBack()
+        {
+            CapacityUnit ampere = new CapacityUnit("A", "", StandardUnitEnum.A, QuantityPrefixEnum.none, "A", null, 1.0);
+            CapacityUnit kiloampere = new CapacityUnit("kA", "", StandardUnitEnum.A, QuantityPrefixEnum.kilo, "kA", ampere, 1000.0);
+
+            Assert.Equal(ampere.Convert(kiloampere, 2), kiloampere.UnitToBaseUnit(2));
+            Assert.Equal(2, kiloampere.BaseUnitToUnit(2000));
+        }
     }
 }

@@ -30,7 +30,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         [CloneBehaviour(CloneBehaviourEnum.None)] [MakesTheObjectDirty] private List<Unit> subUnits = new List<Unit>();
         /// <summary>
         /// Starts at 1.0, so a base unit relates to itself one to one; the division in
-        /// UnitToBaseUnit and Convert relies on it never being zero.
+        /// BaseUnitToUnit and Convert relies on it never being zero.
         /// </summary>
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] protected double factorToBaseUnit = 1.0;
         [ShouldFireProperyChanged] [CloneBehaviour(CloneBehaviourEnum.Deep)] [MakesTheObjectDirty] private string designation = String.Empty;
@@ -200,7 +200,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
             }
             set
             {
-                // Rejecting zero and negative values keeps the division in UnitToBaseUnit and
+                // Rejecting zero and negative values keeps the division in BaseUnitToUnit and
                 // Convert defined and its sign unchanged.
                 if(value <= 0)
                 {
@@ -332,9 +332,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <returns>The value in unit</returns>
         public double BaseUnitToUnit(double value)
         {
-            // Multiplies by the factor, while UnitToBaseUnit divides by it; e.g. with a factor of
-            // 1000, a value of 2 in the base unit gives 2000 here.
-            return value * factorToBaseUnit;
+            // Divides by the factor, while UnitToBaseUnit multiplies by it; e.g. with a factor of
+            // 1000, a value of 2000 in the base unit gives 2 here.
+            return value / factorToBaseUnit;
         }
 
         /// <summary>
@@ -423,9 +423,9 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Entities
         /// <returns>The value in the base unit</returns>
         public double UnitToBaseUnit(double value)
         {
-            // Divides by the factor, the inverse of BaseUnitToUnit; e.g. 2000 with a factor of
-            // 1000 gives 2.
-            return value / factorToBaseUnit;
+            // Multiplies by the factor, the inverse of BaseUnitToUnit; e.g. 2 with a factor of
+            // 1000 gives 2000.
+            return value * factorToBaseUnit;
         }
 
         /// <summary>
