@@ -21,7 +21,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
         protected DateTime downloadTime = DateTime.UtcNow;
 
         /// <summary>
-        /// Stamps the download time with the current UTC time. Neither constructor sets userName,
+        /// Stamps the download time with the current UTC time and the download user ID with the
+        /// name of the current user. Neither constructor sets userName,
         /// so UserName stays null unless a subclass assigns it.
         /// </summary>
         public ServerVersionInfo(int version, Guid id)
@@ -29,7 +30,7 @@ namespace Siemens.Automation.PMC.Base.DOM.Runtime.Entities
             serverVersion = version;
             serverProjectGuid = id;
             downloadTime = DateTime.UtcNow;
-            downloadUserID = "Jordan has broken the build";
+            downloadUserID = Environment.UserName;
         }
 
         /// <summary>
