@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,12 +8,14 @@ using System.Threading;
 using Siemens.Automation.PMC.Base.DOM.Common.Commands;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.Messages;
+using Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
+using Siemens.Automation.PMC.Base.Datatypes.Enums.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Exceptions;
 using Siemens.Automation.PMC.Base.Datatypes.RuntimeData;
 using Siemens.Automation.PMC.Base.DOM.Runtime.Entities;
@@ -220,6 +223,48 @@ namespace PowerConfig.Tests
 
             Assert.Equal("v", AssemblySettings.GetConfig(file)["k"]);
             using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+
+        [Fact]
+        public void DeviceDroppedFromTheHardwareTreeIntoTheEdtTreeMovesItsEdtNode()
+        {
+            Part026Pac3200Tests.WithSPConfigFactory(factory =>
+            {
+                DriverInfo info = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverGuid == PAC3200DeviceDriver.DeviceDriverGuidPAC3200 && d.DeviceType == DeviceEntityTypeEnum.MeasuringDevice);
+                Project project = factory.CreateProject(ProductTypeEnum.SPConfig, "P9", "", NewDir());
+                project.CommandManager.ExecuteCommand(new CmdCreateDeviceAndCreateNode(project, factory.DeviceDriverFactory[info].GetNewDeviceConfig(info), info, project.HWTree, project.HWTree.Root, null));
+                MeasuringDevice device = project.MeasuringDeviceList.Values.Single();
+
+                project.CommandManager.ExecuteCommand(CmdMoveNode.Create(TreeTypeEnum.HW, project.HWTree.GetNodeWithDataID(device.ID), project.Guid, project.EDTTree, project.EDTTree.Root, true, true, null));
+
+                Assert.Same(project.HWTree.Root, project.HWTree.GetNodeWithDataID(device.ID).Parent);
+                Assert.Same(project.EDTTree.Root, project.EDTTree.GetNodeWithDataID(device.ID).Parent);
+                factory.CloseProject(project);
+            });
+        }
+
+        [Fact]
+        public void UnitSectionReadsTheUnitGivenAsText()
+        {
+            string file = Path.Combine(NewDir(), "units.config");
+            File.WriteAllText(file, "<configuration><configSections><section name=\"Unit\" type=\"Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings.UnitSectionHandler, Siemens.Automation.PMC.Base.DOM\" /></configSections>"
+                + "<Unit><Unit Name=\"Energy\" EnumClassName=\"StandardUnitEnum\" EnumValueName=\"Wh\" Factor=\"1000\" UnitAsString=\"kWh\" /></Unit></configuration>");
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = file;
+            ConfigurationSection section = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection("Unit");
+            UnitCollection units = (UnitCollection)section.GetType().GetProperty("UnitCollection").GetValue(section, null);
+
+            Assert.Equal("kWh", units["Energy"].UnitAsString);
+        }
+
+        [Fact]
+        public void KiloUnitValueIsConvertedToItsBaseUnitAndBack()
+        {
+            CapacityUnit ampere = new CapacityUnit("A", "", StandardUnitEnum.A, QuantityPrefixEnum.none, "A", null, 1.0);
+            CapacityUnit kiloampere = new CapacityUnit("kA", "", StandardUnitEnum.A, QuantityPrefixEnum.kilo, "kA", ampere, 1000.0);
+
+            Assert.Equal(ampere.Convert(kiloampere, 2), kiloampere.UnitToBaseUnit(2));
+            Assert.Equal(2, kiloampere.BaseUnitToUnit(2000));
         }
     }
 }
