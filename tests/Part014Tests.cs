@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,7 @@ using Siemens.Automation.PMC.Driver.PAC4200.Model;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.Properties;
 using Siemens.Automation.PMC.Base.Util;
 using Xunit;
@@ -188,6 +190,27 @@ namespace PowerConfig.Tests
             {
                 Assert.Null(revision.ConvertFromString(text, out errMsg));
                 Assert.NotNull(errMsg);
+            }
+        }
+
+        [Fact]
+        public void UnitEntryWithUnitTextLoads()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"
+                + "<section name=\"Unit\" type=\"Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings.UnitSectionHandler, Siemens.Automation.PMC.Base.Pure\" />"
+                + "</configSections><Unit><Unit Name=\"Power\" EnumClassName=\"UnitEnum\" EnumValueName=\"kW\" Factor=\"1000\" UnitAsString=\"kW\" /></Unit></configuration>");
+            try
+            {
+                ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = file };
+                ConfigurationSection section = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection("Unit");
+                UnitCollection units = (UnitCollection)section.GetType().GetProperty("UnitCollection").GetValue(section, null);
+
+                Assert.Equal("kW", units["Power"].UnitAsString);
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
     }

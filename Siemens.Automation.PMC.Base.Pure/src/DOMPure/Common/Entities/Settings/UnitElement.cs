@@ -51,9 +51,9 @@ namespace Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings
 		}
 		
 		[ConfigurationProperty( UNITASSTRINGPROPERTY, IsRequired = true )]
-		public double UnitAsString
+		public string UnitAsString
 		{
-			get { return (double)this[UNITASSTRINGPROPERTY]; }
+			get { return (String)this[UNITASSTRINGPROPERTY]; }
 			set { this[UNITASSTRINGPROPERTY] = value; }
 		}
 	}
