@@ -4,6 +4,8 @@ using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
@@ -193,6 +195,15 @@ namespace PowerConfig.Tests
             }
         }
 
+        // A property grid's drop-down service; the user closes the list without choosing.
+        private class ClosedDropDown : IServiceProvider, IWindowsFormsEditorService
+        {
+            public object GetService(Type serviceType) { return this; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
+        }
+
         [Fact]
         public void UnitEntryWithUnitTextLoads()
         {
@@ -212,6 +223,18 @@ namespace PowerConfig.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void DropDownClosedWithoutChoiceKeepsTheValue()
+        {
+            DropDownList mode = new DropDownList { Name = "Mode", Type = "Mode", ParameterSet = new ParameterSet(), Value = 3 };
+            DropDownCollection items = new DropDownCollection();
+            items.Items.Add(new DropDownListItem { DisplayMember = "On", ValueMember = 1 });
+            items.Items.Add(new DropDownListItem { DisplayMember = "Off", ValueMember = 2 });
+            mode.ParameterSet.DictionaryDropDown.Add("Mode", items);
+
+            Assert.Equal(3, new DropDownListTypeEditor().EditValue(ContextOf(mode), new ClosedDropDown(), mode.GetValue()));
         }
     }
 }

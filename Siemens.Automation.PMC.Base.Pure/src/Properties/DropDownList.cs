@@ -89,8 +89,8 @@ namespace Siemens.Automation.PMC.Base.Properties
         }
 
         /// <summary>
-        /// Returns null, not the unchanged value, when the descriptor holds no DropDownList or when
-        /// nothing is selected.
+        /// Returns the unchanged value when the descriptor holds no DropDownList or when nothing is
+        /// selected.
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
@@ -142,7 +142,7 @@ namespace Siemens.Automation.PMC.Base.Properties
                     return chosenItem.ValueMember;
                 }
             }
-            return null;
+            return value;
         }
 
         private void SelectedValueChanged(object sender, EventArgs e)
