@@ -236,5 +236,16 @@ namespace PowerConfig.Tests
 
             Assert.Equal(3, new DropDownListTypeEditor().EditValue(ContextOf(mode), new ClosedDropDown(), mode.GetValue()));
         }
+
+        [Fact]
+        public void TimeSetThroughItsConverterIsShownAsText()
+        {
+            Time start = new Time { Name = "Start" };
+            GridContext context = ContextOf(start);
+            object value = new TimeTypeConverter().ConvertFrom(context, CultureInfo.InvariantCulture, "08:30");
+            context.PropertyDescriptor.SetValue(null, value);
+
+            Assert.Equal(value.ToString(), start.ConvertToString());
+        }
     }
 }

@@ -84,8 +84,9 @@ namespace Siemens.Automation.PMC.Base.Properties
 
         public override string ConvertToString ()
         {
-            // Convert.ToInt32 throws OverflowException if Value is a uint above int.MaxValue.
-            return Convert.ToInt32 ( this.Value ).ToString ( );
+            // Convert.ToInt64 also takes a uint above int.MaxValue and the DateTime binary value
+            // that TimeTypeConverter stores.
+            return Convert.ToInt64 ( this.Value ).ToString ( );
         }
 
         public override object ConvertFromString ( string text, out string errMsg )
