@@ -1,8 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using Siemens.Automation.PMC.Base.DOMPure.Framework;
 using Siemens.Automation.PMC.Base.DOMPure.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
@@ -12,6 +15,7 @@ using Siemens.Automation.PMC.Driver.PAC4200.Model;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Commands;
 using Siemens.Automation.PMC.Base.DOMPure.Common.Entities;
+using Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.Properties;
 using Siemens.Automation.PMC.Base.Util;
 using Xunit;
@@ -189,6 +193,59 @@ namespace PowerConfig.Tests
                 Assert.Null(revision.ConvertFromString(text, out errMsg));
                 Assert.NotNull(errMsg);
             }
+        }
+
+        // A property grid's drop-down service; the user closes the list without choosing.
+        private class ClosedDropDown : IServiceProvider, IWindowsFormsEditorService
+        {
+            public object GetService(Type serviceType) { return this; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
+        }
+
+        [Fact]
+        public void UnitEntryWithUnitTextLoads()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"
+                + "<section name=\"Unit\" type=\"Siemens.Automation.PMC.Base.DOMPure.Common.Entities.Settings.UnitSectionHandler, Siemens.Automation.PMC.Base.Pure\" />"
+                + "</configSections><Unit><Unit Name=\"Power\" EnumClassName=\"UnitEnum\" EnumValueName=\"kW\" Factor=\"1000\" UnitAsString=\"kW\" /></Unit></configuration>");
+            try
+            {
+                ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = file };
+                ConfigurationSection section = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection("Unit");
+                UnitCollection units = (UnitCollection)section.GetType().GetProperty("UnitCollection").GetValue(section, null);
+
+                Assert.Equal("kW", units["Power"].UnitAsString);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void DropDownClosedWithoutChoiceKeepsTheValue()
+        {
+            DropDownList mode = new DropDownList { Name = "Mode", Type = "Mode", ParameterSet = new ParameterSet(), Value = 3 };
+            DropDownCollection items = new DropDownCollection();
+            items.Items.Add(new DropDownListItem { DisplayMember = "On", ValueMember = 1 });
+            items.Items.Add(new DropDownListItem { DisplayMember = "Off", ValueMember = 2 });
+            mode.ParameterSet.DictionaryDropDown.Add("Mode", items);
+
+            Assert.Equal(3, new DropDownListTypeEditor().EditValue(ContextOf(mode), new ClosedDropDown(), mode.GetValue()));
+        }
+
+        [Fact]
+        public void TimeSetThroughItsConverterIsShownAsText()
+        {
+            Time start = new Time { Name = "Start" };
+            GridContext context = ContextOf(start);
+            object value = new TimeTypeConverter().ConvertFrom(context, CultureInfo.InvariantCulture, "08:30");
+            context.PropertyDescriptor.SetValue(null, value);
+
+            Assert.Equal(value.ToString(), start.ConvertToString());
         }
     }
 }
