@@ -1325,6 +1325,28 @@ namespace PowerConfig.Tests
             });
         }
 
+        /// <summary>An ATC6300's overview made from its set's display and given the workspace, as the cockpit page makes it, then closed (one) or disposed (the other) before a device was shown in it: each ends disposed, without an error.</summary>
+        [Fact]
+        public void AtcOverviewClosedBeforeShowingEndsDisposed()
+        {
+            // on the tests' window thread, as the main window's views run on its thread
+            WindowThread.Run(() =>
+            {
+                var device = NewDevice(TypeId.ATC6300, "unit any\n");
+                var display = device.GetParameterSet().GetCockpits()["Overview"].Items.OfType<Display>().Single();
+                var workspace = new WorkspaceControl();
+                var closed = display.CreateControl(false);
+                var disposed = display.CreateControl(false);
+                closed.Workbench = disposed.Workbench = workspace;
+
+                closed.Close();
+                disposed.Dispose();
+
+                Assert.True(closed.IsDisposed && disposed.IsDisposed);
+                workspace.Dispose();
+            });
+        }
+
         /// <summary>An ATC6300's and an ATC6500's overview: each alarm lamp (A01..., UA01...) lies inside the alarm tile, under no other tile.</summary>
         [Theory]
         [InlineData("ATC6300", 22)]

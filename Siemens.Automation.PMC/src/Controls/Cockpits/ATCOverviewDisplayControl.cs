@@ -298,21 +298,27 @@ namespace Siemens.Automation.PMC.Controls.Cockpits
 		
 		public override void Close()
 		{
-			this.m_AtcDevice.OnlineStatus.IsOnlineChanged -= new System.EventHandler(this.OnOnlineStatusIsOnlineChanged);
+			if (this.m_AtcDevice != null)
+			{
+				this.m_AtcDevice.OnlineStatus.IsOnlineChanged -= new System.EventHandler(this.OnOnlineStatusIsOnlineChanged);
+			}
 			base.Dispose();
 			base.Close();
 		}
 		
 		/// <summary>
-		/// The device and the workbench are set only by ShowItem, so cleanup of channels, toolbar
-		/// and boiler plates needs the workbench.
+		/// The device is set only by ShowItem (the workbench is given before it), so cleanup of
+		/// channels, toolbar and boiler plates runs only once a device was shown.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			this.m_AtcDevice.OnlineStatus.IsOnlineChanged -= new System.EventHandler(this.OnOnlineStatusIsOnlineChanged);
+			if (this.m_AtcDevice != null)
+			{
+				this.m_AtcDevice.OnlineStatus.IsOnlineChanged -= new System.EventHandler(this.OnOnlineStatusIsOnlineChanged);
+			}
 			if (disposing)
 			{
-				if (this.Workbench != null)
+				if (this.m_AtcDevice != null)
 				{
 					this.RemoveChannels();
 					this.m_Device.DisposeBoilerPlates();
