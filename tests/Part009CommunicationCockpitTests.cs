@@ -197,6 +197,39 @@ namespace PowerConfig.Tests
             public string[] GetPortNames() => new[] { "/dev/ttyS7" };
         }
 
+        /// <summary>A PC with a Bluetooth serial port (as the port search names it).</summary>
+        class BluetoothPort : IPortAccess
+        {
+            public List<PCInterfacePortData> GetPorts() => new List<PCInterfacePortData> { new PCInterfacePortData("COM7", "Bluetooth Device (RFCOMM Protocol TDI)") };
+            public string[] GetPortNames() => new[] { "COM7" };
+        }
+
+        /// <summary>A TD400 whose project keeps the Bluetooth device it is reached at, with the Bluetooth PC interface picked in its cockpit: the refresh
+        /// of the cockpit's Bluetooth device list, which lacks that device (none is in reach), keeps the device kept; with none kept, the list's first
+        /// entry ("---") is taken.</summary>
+        [Fact]
+        public void Td400KeepsItsBluetoothDeviceTheListLacks()
+        {
+            const string kept = "BluetoothLE#BluetoothLE00:1a:7d:da:71:13-e8:eb:11:0a:3c:52";
+            PCIPort.Instance.SwapPortAccess(new BluetoothPort());
+            try
+            {
+                foreach (var stored in new[] { kept, "" })
+                    WindowThread.Run(() => ShowCockpit(TypeId.TD400, device => device.Handle.Communication.BluetoothLeDeviceId = stored, (device, control) =>
+                    {
+                        var pcInterface = Descendants(control).OfType<ImageComboBoxEdit>().Single(x => x.Name == "imageComboBoxEditPcInterface");
+                        pcInterface.EditValue = pcInterface.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(x => x.Value).OfType<PcInterface>().Single(x => x.InterfaceKind == InterfaceKind.Bluetooth);
+                        Descendants(control).OfType<SimpleButton>().Single(x => x.Name == "simpleButtonRefresh").PerformClick();
+
+                        Assert.Equal(stored == "" ? "---" : kept, device.Handle.Communication.BluetoothLeDeviceId);
+                    }));
+            }
+            finally
+            {
+                PCIPort.Instance.SwapPortAccess(new PortAccessWmi());
+            }
+        }
+
         /// <summary>An ATC5300's PC interface picked in its cockpit: a serial port the list offers under its bare name. The cockpit shown
         /// again for the device selects that port's entry.</summary>
         [Fact]

@@ -361,16 +361,18 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
             }
             // For a device behind a gateway, the stored BLE ID comes from the gateway parent, not
             // from the device itself.
+            // The first item is the fallback only when no ID is stored. A stored ID that the scan
+            // does not list selects nothing, so the selection handler does not overwrite it.
             var gateWayDevice = m_SelectedHandle.GetGatewayParent().IsNotNull() ? (Device)m_SelectedHandle.GetGatewayParent().GetBody() : null;
             if (m_SelectedHandle.GetGatewayParent().IsNotNull())
             {
                 imageComboBoxEditFindBleDevices.SelectedItem = imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault(x => gateWayDevice != null && x.Value.ToString().Contains(gateWayDevice.Handle.Communication.BluetoothLeDeviceId))
-                                                               ?? imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault();
+                                                               ?? (string.IsNullOrEmpty(gateWayDevice.Handle.Communication.BluetoothLeDeviceId) ? imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault() : null);
             }
             else
             {
                 imageComboBoxEditFindBleDevices.SelectedItem = imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault(x => x.Value.ToString().Contains(m_SelectedHandle.Communication.BluetoothLeDeviceId))
-                                                               ?? imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault();
+                                                               ?? (string.IsNullOrEmpty(m_SelectedHandle.Communication.BluetoothLeDeviceId) ? imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault() : null);
             }
             // This runs after the ID-based selection, so a stored DeviceAddress that matches an
             // item wins over the ID match.
@@ -391,11 +393,11 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.Communication
                 var reverseStringArray = bleDeviceAddress.Value.ToString().Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries).Reverse();
                 var reversedString = string.Join(":", reverseStringArray).ToLower();
                 // An item matches on either the reversed form or the same-order form ("aa:bb:cc").
-                // If neither matches, the first item is selected.
+                // If neither matches, the selection made by the caller stays.
                 imageComboBoxEditFindBleDevices.SelectedItem =
                     imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault(
                         x => x.Value.ToString().Contains(reversedString) || x.Value.ToString().Contains(bleDeviceAddress.Value.ToString().Replace('-', ':').ToLower()))
-                    ?? imageComboBoxEditFindBleDevices.Properties.Items.FirstOrDefault();
+                    ?? imageComboBoxEditFindBleDevices.SelectedItem;
             }
         }
 
