@@ -200,6 +200,33 @@ namespace PowerConfig.Tests
             Assert.NotEmpty(BarColumns(chart, chart.Series.Single(x => (string)x.Tag == "CumulatedMaxValueActivePowerExport").View.Color));
         }
 
+        /// <summary>A PAC4200 record of apparent power 2000 VA, between 1500 VA and 2600 VA: with the crosshair over each segment of its apparent power bar
+        /// (min, value and max, the segment's point as the chart hands it to the view), the label shows the height of the segment's top: 1500, 2000 and 2600 VA.</summary>
+        [Fact]
+        public void Pac4200LoadProfileCrosshairShowsTheApparentPowerBarTops()
+        {
+            DateTime day = DateTime.Today.ToUniversalTime().AddHours(12);
+            var record = new float[] { 1000, 0, 0, 0, 2000, 1000, 0, 0, 0, 2000, 1200, 800, 0, 0, 2600, 1500, 0.5f, 0 };
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", "holding 414 0\nholding 415 0\n" + LoadProfileRecord(day, 0, record));
+            var view = OpenView<LoadProfileDisplayControl>(NewDevice(TypeId.PAC4200), "CockpitLoadProfile");
+            ((BarButtonItem)typeof(LoadProfileDisplayControl).GetField("barButtonItemLoadToPc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            var chart = Descendants(view).OfType<DevExpress.XtraCharts.ChartControl>().Single();
+            WaitFor(() => XLabels(chart).Length == 1);
+
+            var bar = ((BindingSource)chart.DataSource).Cast<object>().Single();
+            var draw = (DevExpress.XtraCharts.CustomDrawCrosshairEventHandler)typeof(DevExpress.XtraCharts.ChartControl).GetField("CustomDrawCrosshair", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            Func<string, string> label = segment =>
+            {
+                var series = chart.Series.Single(x => (string)x.Tag == segment);
+                var args = new DevExpress.XtraCharts.CustomDrawCrosshairEventArgs();
+                args.CrosshairElements.Add(new DevExpress.XtraCharts.CrosshairElement { Series = series, SeriesPoint = new DevExpress.XtraCharts.SeriesPoint(day, Convert.ToDouble(bar.GetType().GetProperty(segment).GetValue(bar))) { Tag = bar } });
+                draw(chart, args);
+                return args.CrosshairElements.Single().LabelElement.Text.Substring(series.Name.Length + 2).Split(' ')[0];
+            };
+
+            Assert.Equal(new[] { 1500.0, 2000.0, 2600.0 }.Select(x => x.ToString("F2")), new[] { "CumulatedMinValueApparentPower", "CumulatedApparentPower", "CumulatedMaxValueApparentPower" }.Select(label));
+        }
+
         /// <summary>193 load profile records of 10 kWh each, shown with the default limit of 96 bars: at most 96 bars, three records to a bar, each bar
         /// showing 10 kWh (the mean of its records), not the first record's energy shared out over the bar.</summary>
         [Fact]

@@ -778,7 +778,7 @@ namespace Siemens.Automation.PMC.Controls.Cockpits.LoadProfile
                             element.LabelElement.Visible = legendItem.Checked;
                             break;
                         case LoadProfileChannel.CumulatedMaxValueApparentPower:
-                            value += displayDataEntry.CumulatedMinValueApparentPower + displayDataEntry.CumulatedMinValueApparentPower;
+                            value += displayDataEntry.CumulatedApparentPower + displayDataEntry.CumulatedMinValueApparentPower;
                             element.LabelElement.Visible = legendItem.Checked;
                             break;
                         case LoadProfileChannel.AverageApparentPower:
