@@ -174,8 +174,40 @@ namespace PowerConfig.Tests
             Assert.Equal("True True True False", runner.CtrlSAfterPcInterfacePick());
         }
 
+        /// <summary>Two nested update pairs of the main window (each frozen the project tree while it ran), then a new device: the project tree
+        /// shows it.</summary>
+        [Fact]
+        public void ProjectTreeShowsANewDeviceAfterNestedUpdates()
+        {
+            var domain = AppDomain.CreateDomain("Part030Updates" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Meter1", runner.NewDeviceAfterNestedUpdates());
+        }
+
         public class Runner : MarshalByRefObject
         {
+            public string NewDeviceAfterNestedUpdates()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain { Size = new System.Drawing.Size(1016, 741) })
+                    {
+                        var project = Part030DeviceMenuTests.Runner.ShowWithNewProject(form);
+                        Action<string> call = name => typeof(FormMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                        call("BeginUpdate");
+                        call("BeginUpdate");
+                        call("EndUpdate");
+                        call("EndUpdate");
+                        CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Meter1"));
+                        Application.DoEvents();
+                        var tree = (DevExpress.XtraTreeList.TreeList)Field(form, "treeListProject");
+                        result = string.Join(",", tree.GetAllNodes().Select(x => x.GetItem<IProjectItemHandle>()?.Name).Where(x => x == "Meter1"));
+                    }
+                });
+                return result;
+            }
+
             public string CtrlSAfterPcInterfacePick()
             {
                 string result = null;

@@ -483,12 +483,9 @@ namespace Siemens.Automation.PMC.PowerConfig
             // To get a stable environment the item handle project index have
             // to be frozen, too.
             var projectIndexHandles = bindingSourceProjectItemHandle.DataSource as IIndexHandles;
-            if (projectIndexHandles != null)
-            {
-                // Only the project index returns a disposer; it is kept in a single field, so a
-                // nested BeginUpdate overwrites the first disposer before it is disposed.
-                m_HandlesUpdateDisposer = projectIndexHandles.BeginUpdate();
-            }
+            // Only the project index returns a disposer; every call stacks its own (null without a
+            // project index), so each EndUpdate disposes the one of its matching BeginUpdate.
+            m_HandlesUpdateDisposers.Push(projectIndexHandles?.BeginUpdate());
             treeListProject.BeginUpdate();
 
             var gatewayIndexHandles = bindingSourceProjectItemHandleGatewayHierarchy.DataSource as ProjectItemHandlesView;
@@ -507,11 +504,7 @@ namespace Siemens.Automation.PMC.PowerConfig
         private void EndUpdate()
         {
             treeListProject.EndUpdate();
-            if (m_HandlesUpdateDisposer != null)
-            {
-                m_HandlesUpdateDisposer.Dispose();
-                m_HandlesUpdateDisposer = null;
-            }
+            m_HandlesUpdateDisposers.Pop()?.Dispose();
 
             var gatewayIndexHandles = bindingSourceProjectItemHandleGatewayHierarchy.DataSource as ProjectItemHandlesView;
             if (gatewayIndexHandles != null)

@@ -91,7 +91,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 		private DockPanel m_PreviousActiveDockPanel;
 		private bool m_IsDocumentFloating;
 		private TreeListNode m_HoveredLibraryNode;
-		private IDisposable m_HandlesUpdateDisposer;
+		private readonly Stack<IDisposable> m_HandlesUpdateDisposers = new Stack<IDisposable>();
 		/// <summary>
 		/// Only the latest value is held here. If a new one is assigned without disposing the old
 		/// one, the old one is no longer referenced by this form.
