@@ -100,11 +100,11 @@ namespace Siemens.Automation.LORRETOR.SetupS7Dos
                 process.StartInfo.UseShellExecute = false;
                 process.Start();
                 s_Logger.InfoFormat("Starting S7Dos setup...");
-                // Output is read only after exit; a setup that fills the redirected stdout pipe
-                // would block before exiting and this wait would never return.
+                // Output is read to its end before the wait, so a setup that writes more than the
+                // redirected stdout pipe holds is not blocked before it exits.
+                var cmdOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
 
-                var cmdOutput = process.StandardOutput.ReadToEnd();
                 s_Logger.InfoFormat("S7Dos setup exit code is '{0}'", process.ExitCode);
                 s_Logger.InfoFormat("S7Dos setup output: {0}:", cmdOutput);
                 if (process.ExitCode != 0)

@@ -125,10 +125,10 @@ namespace Siemens.Automation.LORRETOR.SetupS7Dos
                 process.StartInfo.UseShellExecute = false;
                 process.Start();
                 s_Logger.InfoFormat("Starting s7epaImp64x.exe {0}...", process.StartInfo.Arguments);
-                // Same read-after-exit order as RunSetup, with the same risk on large output.
+                // As in RunSetup, the output is read to its end before the wait.
+                var cmdOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
 
-                var cmdOutput = process.StandardOutput.ReadToEnd();
                 s_Logger.InfoFormat("s7epaImp64x.exe exit code is '{0}'", process.ExitCode);
                 s_Logger.InfoFormat("s7epaImp64x.exe output: {0}", cmdOutput);
                 if (process.ExitCode != 0)

@@ -80,9 +80,9 @@ namespace Siemens.Automation.LORRETOR.SetupS7Dos
                 process.StartInfo.UseShellExecute = false;
                 process.Start();
                 s_Logger.InfoFormat("Starting s7epatsx.exe {0}...", process.StartInfo.Arguments);
+                var cmdOutput = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
 
-                var cmdOutput = process.StandardOutput.ReadToEnd();
                 s_Logger.InfoFormat("s7epatsx.exe exit code is '{0}'", process.ExitCode);
                 s_Logger.InfoFormat("s7epatsx.exe output: {0}", cmdOutput);
                 if (process.ExitCode != 0)
