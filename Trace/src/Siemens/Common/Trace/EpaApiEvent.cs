@@ -771,9 +771,9 @@ namespace Siemens.Common.Trace
             ulong numOfFails = 0;
             for (ulong actCycle = 0; actCycle < numOfCycles; actCycle++)
             {
-                // Note that the loop starts at minNumOfBytes, not at the adjusted numOfBytes, so a
-                // minimum of 0 still sends an empty buffer first.
-                for (ulong actNumOfBytes = minNumOfBytes; actNumOfBytes <= maxNumOfBytes; actNumOfBytes++)
+                // Every cycle starts at the minimum raised to 1 like numOfBytes above, so a minimum
+                // of 0 sends one byte first and no empty buffer is sent.
+                for (ulong actNumOfBytes = Math.Max(minNumOfBytes, 1); actNumOfBytes <= maxNumOfBytes; actNumOfBytes++)
                 {
                     LoggerImpl.LOG(LoggerImpl.I.D, LoggerImpl.C.Comset, LoggerImpl.L.M, "BigDataTest (current cycle = {0} of {1}, current numOfBytes = {2})", actCycle+1, numOfCycles, actNumOfBytes);
                     numOfBytes = actNumOfBytes;
