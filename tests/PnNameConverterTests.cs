@@ -18,6 +18,18 @@ namespace PowerConfig.Tests
             Assert.Equal("plc_1", decoded);
         }
 
+        [Theory]
+        [InlineData("PLC_1", "PN-IO", "IO_SYSTEM", "plc_1.pn-io.io_system")]
+        [InlineData("PLC_1", null, "IO system.1", "plc_1.io system.1")]
+        [InlineData("PLC_1", "PN-IO", null, "plc_1.pn-io")]
+        public void StationNameWithInterfaceAndIoSystemIsDecodedBack(string cpu, string interfaceName, string ioSystem, string expected)
+        {
+            StringBuilder encoded = new StringBuilder();
+            Assert.Equal(PnNameConverter.DnsNameConvertStatus.NoError, PnNameConverter.EncodePnNameOfStation(cpu, interfaceName, ioSystem, encoded));
+            Assert.Equal(PnNameConverter.DnsNameConvertStatus.NoError, PnNameConverter.DecodePnNameOfStation(encoded.ToString(), out string decoded));
+            Assert.Equal(expected, decoded);
+        }
+
         [Fact]
         public void StationNameEncodingDoesNotDependOnTheCultureAndAZeroPaddedNameDecodes()
         {

@@ -426,6 +426,7 @@ namespace dnsservices
 
             // find the station name with CRC
             bool crcFound = false;
+            int cpuLastLabel = 0;
             StringBuilder tempString = new StringBuilder();
 
             for (int i = 0; i < subStrings.Length; i++)
@@ -447,11 +448,11 @@ namespace dnsservices
                         c_DnsNameCrcLength);
 
                     // The first prefix whose trailing 4 characters match wins. Any later dotted
-                    // labels are the interface and IO-system parts; a CRC on the IO-system part is
-                    // not removed.
+                    // labels are the interface and IO-system parts.
                     if (CalculateCrc(strCpu) == strCpuRequestedCrc)
                     {
                         crcFound = true;
+                        cpuLastLabel = i;
 
                         // cut the CRC
                         subStrings[i] = subStrings[i].Substring(
@@ -469,6 +470,20 @@ namespace dnsservices
             {
                 output = unicodeString;
                 return DnsNameConvertStatus.InvalidCrc;
+            }
+
+            // The IO-system part carries its own CRC at the end of the last label: the shortest
+            // run of labels after the CPU part that ends in the CRC of the rest of it is that part,
+            // and its CRC is cut too.
+            string lastLabel = subStrings[subStrings.Length - 1];
+            for (int k = subStrings.Length - 1; k > cpuLastLabel && lastLabel.Length >= c_DnsNameCrcLength; k--)
+            {
+                string strIoSystemCrc = string.Join(c_Dot, subStrings, k, subStrings.Length - k);
+                if (CalculateCrc(strIoSystemCrc.Substring(0, strIoSystemCrc.Length - c_DnsNameCrcLength)) == strIoSystemCrc.Substring(strIoSystemCrc.Length - c_DnsNameCrcLength))
+                {
+                    subStrings[subStrings.Length - 1] = lastLabel.Substring(0, lastLabel.Length - c_DnsNameCrcLength);
+                    break;
+                }
             }
 
             // concatenate unicode string
