@@ -12,6 +12,8 @@ using Siemens.Automation.PMC.Base.DOM.Common.Entities.Settings;
 using Siemens.Automation.PMC.Base.DOM.Common.Entities.UserManagement;
 using Siemens.Automation.PMC.Base.DOM.Framework;
 using Siemens.Automation.PMC.Base.DOM.MeasuringPoints;
+using Siemens.Automation.PMC.Base.DOM.CostCenters;
+using Siemens.Automation.PMC.Base.DOM.Framework.Tree;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
 using Siemens.Automation.PMC.Base.Datatypes.Enums;
 using Siemens.Automation.PMC.Base.Datatypes.Enums.Messages;
@@ -265,6 +267,40 @@ namespace PowerConfig.Tests
 
             Assert.Equal(ampere.Convert(kiloampere, 2), kiloampere.UnitToBaseUnit(2));
             Assert.Equal(2, kiloampere.BaseUnitToUnit(2000));
+        }
+
+        [Fact]
+        public void UndoOfALinkCopiedIntoACostCentreEmptiesTheMediumLinkNodeItMadeBeforeRemovingIt()
+        {
+            Project project = ProjectFactory.Instance(new CultureInfo("en")).CreateProject(ProductTypeEnum.SPControl, "P10", "", NewDir());
+            Costcenter cc = new Costcenter("CC1", "");
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, cc, null));
+            project.CommandManager.ExecuteCommand(new CmdCreateNode(project.CostcenterTree, project.CostcenterTree.Root, cc, true, null));
+            BaseNode ccNode = project.CostcenterTree.GetNodeWithDataID(cc.ID);
+            ManualMeasuringPoint mp = new ManualMeasuringPoint("MP1", "feeder");
+            mp.Medium = project.MediumList.Values.First();
+            CostCenterFormulaMeasuringPoint formula = new CostCenterFormulaMeasuringPoint("F1", "");
+            formula.Medium = mp.Medium;
+
+            // The cost centre has no medium link of the copy's medium, so each copy makes one; undo takes the
+            // copy's node out of it before the medium link node itself leaves the tree.
+            foreach (ConfigurableElement copied in new ConfigurableElement[] { new MeasuringPointBaseLink(mp), formula })
+            {
+                project.CommandManager.ExecuteCommand(CmdCloneElementAndCreateNode.Create(project, project.CostcenterTree, ccNode, copied, true, null));
+                BaseNode mediumLinkNode = Assert.Single(ccNode.Children);
+                Assert.Single(mediumLinkNode.Children);
+                List<int> childrenWhenRemoved = new List<int>();
+                EventHandler<TreeStructureChangedEventArgs> removed = (s, e) => { if (e.nodes.Contains(mediumLinkNode)) childrenWhenRemoved.Add(mediumLinkNode.Children.Count); };
+                project.CostcenterTree.TreeStructureChanged += removed;
+
+                project.CommandManager.Undo();
+
+                project.CostcenterTree.TreeStructureChanged -= removed;
+                Assert.Empty(ccNode.Children);
+                Assert.Empty(cc.MediumLinks);
+                Assert.Equal(new[] { 0 }, childrenWhenRemoved);
+            }
+            ProjectFactory.Instance().CloseProject(project);
         }
     }
 }

@@ -372,13 +372,15 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 
 			protected override void UnExecute()
 			{
-				// The attachment to the medium link is undone first, before the created medium
-				// link and the base steps.
+				// The reverse of Execute: the attachment to the medium link is undone first, then
+				// the base steps, and the created medium link last.
 				if (this.cmdAddMPBaseLinkToMediumLink != null)
 				{
 					this.cmdAddMPBaseLinkToMediumLink.UnExecuteCommand();
 					base.AddNewUnExecutedCommandForRollback(this.cmdAddMPBaseLinkToMediumLink);
 				}
+
+				base.UnExecute();
 
 				if (this.cmdCreateMediumLinkAndCreateNode != null)
 				{
@@ -387,7 +389,6 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 				}
 
 
-				base.UnExecute();
 			}
 
 			public override string ToString()
@@ -498,6 +499,8 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 					base.AddNewUnExecutedCommandForRollback(this.cmdAddCCFormulaMPToMediumLink);
 				}
 
+				base.UnExecute();
+
 				if (this.cmdCreateMediumLinkAndCreateNode != null)
 				{
 					this.cmdCreateMediumLinkAndCreateNode.UnExecuteCommand();
@@ -505,7 +508,6 @@ namespace Siemens.Automation.PMC.Base.DOM.Common.Commands
 				}
 
 
-				base.UnExecute();
 			}
 
 			public override string ToString()
