@@ -238,6 +238,27 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void IM0DataFormattedAsAnObjectGivesItsListing()
+        {
+            // the ten IM0 parameters, four bytes each, over the 27 registers read from a module
+            string[] names = { "ManufacturerID", "OrderNumber", "SerialNumber", "HardwareRevision", "FirmwareRevision", "RevisionCounter",
+                "ProfileIdentifier", "ProfileSpecificType", "IMVersion", "IMSupportedData" };
+            Property root = new Property();
+            for (int i = 0; i < names.Length; i++)
+                root.Properties.Add(new Property { Name = names[i], Text = names[i], CrumbPos = 4 * i });
+            ParameterSet set = new ParameterSet();
+            set.DictionaryProperties.Add("", new PropertyRoot(root));
+            ushort[] registers = new ushort[27];
+            registers[5] = 7;
+            IM0Data data = new IM0Data(registers, set);
+
+            string text = string.Format("{0}", data);
+
+            Assert.StartsWith("\tManufacturerID ", text);
+            Assert.Contains("\tSerialNumber ........: 7\r\n", text);
+        }
+
+        [Fact]
         public void TimeSetThroughItsConverterIsShownAsText()
         {
             Time start = new Time { Name = "Start" };

@@ -213,7 +213,7 @@ namespace Siemens.Automation.PMC.Base.Properties
 		#endregion
 
 		#region overriden methods
-		public string ToString()
+		public override string ToString()
 		{
 			string[] ID = {
 				"ManufacturerID", "OrderNumber", "SerialNumber", "HardwareRevision", "FirmwareRevision", "RevisionCounter",
