@@ -268,6 +268,40 @@ namespace PowerConfig.Tests
             });
         }
 
+        // a project's PAC3200 with a PROFIBUS module: while the device reports a fitted module whose type letter the
+        // driver does not know, an upload keeps the module; only a device reporting no module has it removed
+        [Fact]
+        public void UploadRemovesTheConfiguredModuleOnlyWhenTheDeviceReportsNone()
+        {
+            using (ModbusDevice device = Pac3200())
+            WithSPConfigFactory(factory =>
+            {
+                DriverInfo moduleInfo = factory.DeviceDriverFactory.DeviceDrivers.Keys.Single(d => d.DriverInfoGuid == PAC3200DeviceDriver.DeviceModuleInfoGuidProfibus);
+                PAC3200Config config;
+                OnlineDevice online = Online(device.Port, out config);
+                IDeviceModuleConfig module = factory.DeviceDriverFactory[moduleInfo].GetNewDeviceModuleConfig(moduleInfo);
+                config.AssignNewDeviceModule(1, module);
+                // "slot 1 module communicates": discrete input 117 (address 116) and bit 0 of the second 0x68 status
+                // byte; the module letter is byte 12 of the slot's identification block (register 64124, high byte)
+                device.DiscreteInputs[116] = true;
+                device.StatusBytes[1] = 0x01;
+                device.HoldingRegisters[64123] = 'X' << 8;
+                Assert.True(Run(online, "Connect"));
+
+                IDeviceAction upload = ProvidedAction(config, "UploadConfiguration");
+                Assert.True(upload.Prepare() && upload.Execute(), (string)upload.Parameters["FeedbackInfoFail"].Value);
+                Assert.Null(upload.Parameters["RemovedModules"].Value);
+                Assert.Null(upload.Parameters["AddedModules"].Value);
+
+                device.DiscreteInputs[116] = false;
+                device.StatusBytes[1] = 0;
+                upload = ProvidedAction(config, "UploadConfiguration");
+                Assert.True(upload.Prepare() && upload.Execute(), (string)upload.Parameters["FeedbackInfoFail"].Value);
+                Assert.Same(module, Assert.Single((System.Collections.Generic.List<IDeviceModuleConfig>)upload.Parameters["RemovedModules"].Value));
+                Assert.True(Run(online, "Disconnect"));
+            });
+        }
+
         [Fact]
         public void ProtectedPac3200ResetsAndTakesANewPasswordWithItsPasswordOnlyAndAnAbsentOneFailsToConnect()
         {

@@ -709,9 +709,9 @@ namespace Siemens.Automation.PMC.Driver.PAC3200
             List<IDeviceModuleConfig> removeList = new List<IDeviceModuleConfig>();
             foreach (IDeviceModuleConfig md in deviceConfig.DeviceModules.Values)
             {
-                // With no module, or an unanswered type query, every configured module is queued
-                // for removal, so a slow answer can empty the module list.
-                if (mod == Slot1ModuleType.Unknown || mod == Slot1ModuleType.NotPresent)
+                // With no module every configured module is queued for removal; an unanswered or
+                // unrecognised type (Unknown) matches neither test below and removes nothing.
+                if (mod == Slot1ModuleType.NotPresent)
                 {
                     removeList.Add(md); // Remove module from configuration
                 }
