@@ -253,6 +253,21 @@ namespace PowerConfig.Tests
             Assert.Equal(230, m_Device.HoldingRegisters[51]);
         }
 
+        // the device's product code (identification object 1) must be the seven bytes PAC4200: a shorter or a longer
+        // code is another device, which the action refuses
+        [Theory]
+        [InlineData("PAC42")]
+        [InlineData("")]
+        [InlineData("PAC4200X")]
+        public void DeviceWithAnotherProductCodeIsRefused(string productCode)
+        {
+            m_Device.DeviceIdentification[1] = productCode;
+            DeviceAction upload = (DeviceAction)Action("UploadConfiguration", null);
+
+            Assert.False(upload.Prepare());
+            Assert.Equal(CallStateEnum.WrongDeviceIdentification, upload.CommunicationState);
+        }
+
         [Fact]
         public void ResetMaximumsAndMinimumsWriteTheirCommandRegisters()
         {

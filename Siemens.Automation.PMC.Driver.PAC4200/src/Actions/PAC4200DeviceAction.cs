@@ -143,10 +143,13 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
 			var prodCodeValue = false;
 			var testing = new byte[] { 80, 65, 67, 52, 50, 48, 48 };
 
-            // The loop is bounded by the response length, not the expected code length. A response
-            // longer than seven bytes runs past the reference array, and a shorter one only
-            // compares its own prefix.
-            for (int i = 0; i < response.Result[1].Length; i++)
+            // A code of another length than the seven bytes is another device; one of seven bytes
+            // is compared byte by byte.
+            if (response.Result[1].Length != testing.Length)
+            {
+                prodCodeValue = true;
+            }
+            for (int i = 0; !prodCodeValue && i < testing.Length; i++)
 			{
 				if (testing[i] != (response.Result[1])[i])
 				{
