@@ -261,8 +261,8 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Configuration
             // Kalkulation der CT-Faktoren im Hintergrund
             if (GetParameter(PAC4200ParameterEnum.ParamCTTransformer.ToString()).StateProvider.State == ParameterState.Active)
             {
-                // This is gated on activatedNotReadonly, while CheckPT tests activated. If the CT
-                // switch is in any other state, every current entry is hidden.
+                // Gated on the switch being active, as in CheckPT. If the CT switch is in any
+                // other state, every current entry is hidden.
                 if ((bool)GetParameter(PAC4200ParameterEnum.ParamCTTransformer.ToString()).Value)
                 {
                     GetParameter(PAC4200ParameterEnum.ParamMeasuredCurrent.ToString()).StateProvider.State = ParameterState.Inactive;
