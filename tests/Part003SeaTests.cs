@@ -345,6 +345,42 @@ namespace PowerConfig.Tests
             }
         }
 
+        // a point that holds its last value: after a good raster median, NaN medians in a row all keep that value,
+        // marked as held, as the point's current values do
+        [Fact]
+        public void RasterMedianHoldsTheLastGoodValueOverNaNsInARow()
+        {
+            ProjectFactory factory = ProjectFactory.Instance(new CultureInfo("en"));
+            Project project = factory.CreateProject(ProductTypeEnum.SPControl, "SEA", "", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName);
+            MeasuringDevice meter = new MeasuringDevice("PAC", "", factory.DeviceDriverFactory.DeviceDrivers.Keys.First(di => di.DeviceType == DeviceEntityTypeEnum.MeasuringDevice));
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, meter, null));
+            MeasuringPoint point = new MeasuringPoint("V1", "", AcquisitionPriorityEnum.low, SubstituteValueTypeEnum.LastValidValue, -1.0);
+            project.CommandManager.ExecuteCommand(new CmdAddElementToProjectBase(project, point, null));
+            point.Device = meter;
+            point.ID = Interlocked.Increment(ref s_DevID); // message providers are kept by ID for the process
+            SEAMeasuringPointRuntime runtime = new SEAMeasuringPointRuntime(new SEAMeasuringPoint(point, new SEAMeasuringPointParams { RegIndex = (uint)DDI3200M.RegEnum.VPhA_PAC3200M }), null);
+            try
+            {
+                Func<double, Siemens.Automation.PMC.Base.Datatypes.RuntimeData.MedianMeasurement> raster = v =>
+                {
+                    runtime.OnNewMeasurements(new Siemens.Automation.PMC.Base.Datatypes.RuntimeData.Measurement[] {
+                        new Siemens.Automation.PMC.Base.Datatypes.RuntimeData.MedianMeasurement(runtime.ID, DateTime.UtcNow, QualityEnum.Valid, v, v, v, MeasurementTypeEnum.MedianRaster) });
+                    return runtime.GetCurrentMedianMeasurement(MeasurementTypeEnum.MedianRaster);
+                };
+                Assert.Equal(230.5, raster(230.5).Value);
+                for (int i = 0; i < 3; i++)
+                {
+                    var held = raster(double.NaN);
+                    Assert.Equal(new object[] { QualityEnum.LastValidValue, 230.5 }, new object[] { held.Quality, held.Value });
+                }
+            }
+            finally
+            {
+                runtime.Dispose();
+                factory.CloseProject(project);
+            }
+        }
+
         [Fact]
         public void RemovingTheLastCurrentMeasurementSubscriberUnhooksTheRegisterCallback()
         {

@@ -990,13 +990,12 @@ namespace Siemens.Automation.PMC.Driver.SEA.Datatypes
 					case SubstituteValueTypeEnum.LastValidValue:
 						if ((previous.Quality == QualityEnum.Valid) || (previous.Quality == QualityEnum.LastValidValue))
 						{
-							// Unlike the runtime case, a held raster value is still marked
-							// BAD_NO_VALUE. After one hold, the next NaN therefore falls through
-							// to the fixed value.
+							// As in the runtime case, a held raster value is marked
+							// GOOD_UNCERTAIN, so the next NaN can still hold it.
 							result = new MedianMeasurement(
 								measurement.SourceID,
 								measurement.Timestamp,
-								QualityEnum.Invalid,
+								QualityEnum.LastValidValue,
 								previous.Value,
 								previous.MinimumValue,
 								previous.MaximumValue,
