@@ -240,5 +240,18 @@ namespace PowerConfig.Tests
 
             Assert.Equal(1260, device.ParameterSetProperties.Get<IProperty>("Ue").Value.ToInt());
         }
+
+        /// <summary>A tag group whose condition is an And over COM and In tags the device once In is set above 500 and COM to 2.</summary>
+        [Fact]
+        public void TagGroupWithCompoundConditionFollowsItsParameters()
+        {
+            var device = NewBreaker();
+            var rules = Rules(device, "<Item name=\"Ue\"><TagGroup><And><If name=\"COM\" value=\"2\" /><If name=\"In\" valueGt=\"500\" compareType=\"numeric\" /></And><Tag name=\"HighIn\" /></TagGroup></Item>");
+
+            rules.SetValue(device, device.ParameterSetProperties.Get<IProperty>("In"), 630);
+            rules.SetValue(device, device.ParameterSetProperties.Get<IProperty>("COM"), 2);
+
+            Assert.Contains("HighIn", device.Tags);
+        }
     }
 }

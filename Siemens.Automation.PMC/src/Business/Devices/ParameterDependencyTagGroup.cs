@@ -52,12 +52,9 @@ namespace Siemens.Automation.PMC.Business.Devices
                 yield return item;
             }
 
-            // Only a plain condition contributes its name here; other condition kinds add no names
-            // of their own.
-            var ifItem = If as ParameterDependencyIf;
-            if (ifItem != null)
+            foreach (var item in If.GetReferencedNames())
             {
-                yield return ifItem.Name;
+                yield return item;
             }
         }
 
