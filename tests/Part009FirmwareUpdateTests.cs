@@ -61,10 +61,10 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>A .fwp package at the path: Content.xml naming the product and its version, one module of a 48-byte header (stream, device id, size, version), the payload and its CRC.</summary>
-        internal static string MakePackage(string file, string product, string version, byte deviceId, byte[] payload)
+        internal static string MakePackage(string file, string product, string version, byte deviceId, byte[] payload, byte streamId = 9)
         {
             var module = new byte[48 + payload.Length];
-            module[2] = 9; // the application stream
+            module[2] = streamId; // 9: the application stream
             module[3] = deviceId;
             BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
             Encoding.ASCII.GetBytes((version + "-0.0.1.0").PadRight(40)).CopyTo(module, 8);
@@ -102,6 +102,49 @@ namespace PowerConfig.Tests
                 x.DisableProgressBar = !shown;
                 x.CheckConfiguration = false;
                 x.DisableCommunicationError = true;
+                action = x;
+            });
+            return action;
+        }
+
+        /// <summary>An I&amp;M 0 block (27 registers) with the order number and firmware V3.1.0 from the set register given.</summary>
+        private void PutIm0(int register, string orderId)
+        {
+            var im0 = new ushort[27];
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(register - 1 + i)] = im0[i];
+        }
+
+        /// <summary>
+        /// Device &gt; Update &gt; Update PROFINET module firmware of a meter of the type whose slot 1 holds a PROFINET module V1.2 (its
+        /// I&amp;M 0 at set register 64550), on Ethernet at the port given, with the package chosen.
+        /// </summary>
+        private DeviceAction UpdateProfinetModule(TypeId type, int port, string file, TestFeedback feedback)
+        {
+            PutIm0(64550, "7KM9300-0AE02-0AA0");
+            m_Device.InputRegisters[65009] = m_Device.InputRegisters[65010] = 0;
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, type, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)port;
+            device.Handle.Communication.ModbusAddress = 255;
+
+            feedback.FileNames.Enqueue(file);
+            feedback.Answer = DialogResult.Yes;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            DeviceAction action = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UpdateModulePACProfinetFirmware"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.DisableCommunicationError = true;
+                x.IsQuiet = true;
                 action = x;
             });
             return action;
@@ -201,6 +244,19 @@ namespace PowerConfig.Tests
 
             Assert.False(update.Status.IsProblematic, update.Status.ToString());
             Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+        }
+
+        /// <summary>A PAC3220's PROFINET module offered a PROFINET package without the module's application stream: it is refused as a wrong package, nothing is sent.</summary>
+        [Fact]
+        public void ProfinetModulePackageWithoutApplicationIsRefused()
+        {
+            m_Device.DeviceIdentification[1] = "PAC3220";
+            PutIm0(64522, "7KM3220-0BA01-1DA0");
+
+            DeviceAction update = UpdateProfinetModule(TypeId.PAC3220, m_Device.Port, MakePackage(Path.Combine(m_Dir, "pnio.fwp"), "E024-PNIO", "V1.3.0", 21, new byte[3], 8), new TestFeedback());
+
+            Assert.True(update.Status.Error.Is<WrongUpdatePackageError>(), update.Status.ToString());
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[61202]);
         }
 
         /// <summary>A 3WA module whose package part hands out its bytes in pieces (a compressed part may) is read whole, not refused.</summary>

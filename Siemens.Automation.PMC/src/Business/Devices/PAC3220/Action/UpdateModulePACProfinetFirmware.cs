@@ -428,9 +428,14 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
                 return false;
             }
 
-            // This is null when the package has no PROFINET application stream, and both the
-            // version lookup and the later checks dereference it.
+            // This is null when the package has no PROFINET application stream; such a package is
+            // refused.
             m_TargetFirmware = GetDeviceFirmwareFile();
+            if (m_TargetFirmware == null)
+            {
+                Status.SetError<WrongUpdatePackageError>();
+                return false;
+            }
             NEW_VERSION = GetSalesVersion(m_TargetFirmware);
 
             return true;
