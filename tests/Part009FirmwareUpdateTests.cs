@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -29,6 +30,7 @@ namespace PowerConfig.Tests
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "Part009Firmware" + Guid.NewGuid().ToString("N"));
         private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
+        private readonly TcpListener m_Restarting = new TcpListener(IPAddress.Loopback, 0);
 
         public Part009FirmwareUpdateTests()
         {
@@ -55,6 +57,7 @@ namespace PowerConfig.Tests
         public void Dispose()
         {
             m_Device.Dispose();
+            m_Restarting.Stop();
             KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
@@ -148,6 +151,50 @@ namespace PowerConfig.Tests
                 action = x;
             });
             return action;
+        }
+
+        /// <summary>
+        /// Serves Modbus TCP on 127.0.0.1 from the stand-in's map (any unit id), but answers the first identification request to the
+        /// PROFINET module (unit 247) with exception 06 (busy), as a module still restarting does; returns its port.
+        /// </summary>
+        private int ServeRestartingModule()
+        {
+            int identifications = 0;
+            m_Restarting.Start();
+            new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = m_Restarting.AcceptTcpClient();
+                        new System.Threading.Thread(() =>
+                        {
+                            using (client)
+                            using (var reader = new BinaryReader(client.GetStream()))
+                            {
+                                try
+                                {
+                                    byte[] header;
+                                    while ((header = reader.ReadBytes(7)).Length == 7)
+                                    {
+                                        byte[] pdu = reader.ReadBytes((header[4] << 8 | header[5]) - 1);
+                                        byte[] answer = header[6] == 247 && pdu[0] == 0x2B && identifications++ == 0 ? new byte[] { 0xAB, 0x06 } : m_Device.Answer(pdu);
+                                        if (answer == null) continue;
+                                        header[4] = (byte)((answer.Length + 1) >> 8);
+                                        header[5] = (byte)(answer.Length + 1);
+                                        byte[] adu = header.Concat(answer).ToArray();
+                                        client.GetStream().Write(adu, 0, adu.Length);
+                                    }
+                                }
+                                catch (Exception) { } // the connection closed
+                            }
+                        }) { IsBackground = true }.Start();
+                    }
+                }
+                catch (SocketException) { }
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)m_Restarting.LocalEndpoint).Port;
         }
 
         /// <summary>The package's application (500 bytes: three blocks of 239) is written block by block, then the update command; the device comes back with the new firmware.</summary>
@@ -257,6 +304,16 @@ namespace PowerConfig.Tests
 
             Assert.True(update.Status.Error.Is<WrongUpdatePackageError>(), update.Status.ToString());
             Assert.Equal((ushort)0, m_Device.HoldingRegisters[61202]);
+        }
+
+        /// <summary>A PAC4200's PROFINET module still restarting after its package was written fails the first identification request: it is sent again and the update ends without error.</summary>
+        [Fact]
+        public void ProfinetModuleAnswersTheIdentificationAfterItsRestart()
+        {
+            DeviceAction update = UpdateProfinetModule(TypeId.PAC4200, ServeRestartingModule(), MakePackage(Path.Combine(m_Dir, "pnio.fwp"), "E024-PNIO", "V1.3.0", 21, new byte[3]), new TestFeedback());
+
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[61202]);
         }
 
         /// <summary>A 3WA module whose package part hands out its bytes in pieces (a compressed part may) is read whole, not refused.</summary>

@@ -220,13 +220,13 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
             RestartModule();
 
             ProgressBarDialog.SetCurrentProgress(98, PDA.ActUpdDev_RebootDev);
-            // sends an initial request prior to network inititalization. this requester is cached and for each new 
-            // request ends, we retrieve the actual response. 
+            // sends an initial request prior to network inititalization; until it is answered, the request is
+            // sent again.
             var deviceId = Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest(247, 4000, 0, 0), null);
 
             var result = Master.Transport.EndRequest(deviceId);
-            // Polling is allowed up to 20 times with 5 s sleeps, so the module gets about 100 s to
-            // answer after restart before the network error is shown.
+            // The request is sent again up to 20 times with 5 s sleeps, so the module gets about 100 s
+            // to answer after restart before the network error is shown.
             var loopCount = 20;
             while (loopCount > 0)
             {
@@ -236,6 +236,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC3220.Action
                 }
                 loopCount--;
                 System.Threading.Thread.Sleep(5000);
+                deviceId = Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest(247, 4000, 0, 0), null);
                 result = Master.Transport.EndRequest(deviceId);
             }
             if (result.CallState != CallStateEnum.Finished)

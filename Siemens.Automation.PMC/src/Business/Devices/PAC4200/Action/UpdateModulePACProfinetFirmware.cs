@@ -375,8 +375,8 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
             ProgressBarDialog.SetCurrentProgress(97, Siemens.Automation.PMC.Properties.Resource.ActUpdDev_RebootDev);
             RestartModule();
             ProgressBarDialog.SetCurrentProgress(98, Siemens.Automation.PMC.Properties.Resource.ActUpdDev_RebootDev);
-            // After the restart, a device identification request is sent to unit 247. The loop
-            // then polls the same response for up to 20 tries, 5 seconds apart, about 100 seconds
+            // After the restart, a device identification request is sent to unit 247. Until it is
+            // answered, the loop sends it again up to 20 times, 5 seconds apart, about 100 seconds
             // in total.
             IAsyncResult result = this.Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest((byte)247, (ushort)4000, 0,0), null);
             IModbusResponse response = this.Master.Transport.EndRequest(result);
@@ -389,6 +389,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 }
                 --retryCount;
                 Thread.Sleep((int)5000);
+                result = this.Master.Transport.BeginRequest(new ReadDeviceIdentificationRequest((byte)247, (ushort)4000, 0,0), null);
                 response = this.Master.Transport.EndRequest(result);
             }
             if (response.CallState != CallStateEnum.Finished)
