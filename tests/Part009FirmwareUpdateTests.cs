@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -29,6 +30,7 @@ namespace PowerConfig.Tests
         private readonly ModbusDevice m_Device = new ModbusDevice(0);
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "Part009Firmware" + Guid.NewGuid().ToString("N"));
         private readonly int m_Timeout = KernelSettings.Default.TimeoutForModbusTcp;
+        private readonly TcpListener m_Restarting = new TcpListener(IPAddress.Loopback, 0);
 
         public Part009FirmwareUpdateTests()
         {
@@ -55,16 +57,17 @@ namespace PowerConfig.Tests
         public void Dispose()
         {
             m_Device.Dispose();
+            m_Restarting.Stop();
             KernelSettings.Default.TimeoutForModbusTcp = m_Timeout;
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new FeedbackHandler());
             AppDomain.CurrentDomain.SetData("FeedbackHandler", null);
         }
 
         /// <summary>A .fwp package at the path: Content.xml naming the product and its version, one module of a 48-byte header (stream, device id, size, version), the payload and its CRC.</summary>
-        internal static string MakePackage(string file, string product, string version, byte deviceId, byte[] payload)
+        internal static string MakePackage(string file, string product, string version, byte deviceId, byte[] payload, byte streamId = 9)
         {
             var module = new byte[48 + payload.Length];
-            module[2] = 9; // the application stream
+            module[2] = streamId; // 9: the application stream
             module[3] = deviceId;
             BitConverter.GetBytes((uint)module.Length).CopyTo(module, 4);
             Encoding.ASCII.GetBytes((version + "-0.0.1.0").PadRight(40)).CopyTo(module, 8);
@@ -105,6 +108,93 @@ namespace PowerConfig.Tests
                 action = x;
             });
             return action;
+        }
+
+        /// <summary>An I&amp;M 0 block (27 registers) with the order number and firmware V3.1.0 from the set register given.</summary>
+        private void PutIm0(int register, string orderId)
+        {
+            var im0 = new ushort[27];
+            byte[] order = Encoding.ASCII.GetBytes(orderId.PadRight(20));
+            for (int i = 0; i < 10; i++) im0[1 + i] = (ushort)(order[2 * i] << 8 | order[2 * i + 1]);
+            im0[20] = 'V' << 8 | 3;
+            im0[21] = 1 << 8;
+            for (int i = 0; i < 27; i++) m_Device.HoldingRegisters[(ushort)(register - 1 + i)] = im0[i];
+        }
+
+        /// <summary>
+        /// Device &gt; Update &gt; Update PROFINET module firmware of a meter of the type whose slot 1 holds a PROFINET module V1.2 (its
+        /// I&amp;M 0 at set register 64550), on Ethernet at the port given, with the package chosen.
+        /// </summary>
+        private DeviceAction UpdateProfinetModule(TypeId type, int port, string file, TestFeedback feedback)
+        {
+            PutIm0(64550, "7KM9300-0AE02-0AA0");
+            m_Device.InputRegisters[65009] = m_Device.InputRegisters[65010] = 0;
+            Project project = Project.NewProject();
+            var command = new CommandNewProjectItem(project.ObjectHandler, type, InsertPosition.AsChild, project.MasterData.Handle, "Meter", false);
+            ((Siemens.Automation.PMC.Business.Commands.ICommand)command).Do();
+            Device device = ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
+            device.ParameterSetProperties.Get<IProperty>("Slot1_PluggedModule").SetValue(4);
+            device.ParameterSetProperties.Get<IProperty>("DeviceInterface").SetValue(2);
+            device.Handle.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+            device.Handle.Communication.Tcp.Port = (ushort)port;
+            device.Handle.Communication.ModbusAddress = 255;
+
+            feedback.FileNames.Enqueue(file);
+            feedback.Answer = DialogResult.Yes;
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", feedback);
+            DeviceAction action = null;
+            device.CmdDeviceAction((Command)device.GetParameterSet().DictionaryCommands["UpdateModulePACProfinetFirmware"], x =>
+            {
+                x.DisableProgressBar = true;
+                x.DisableCommunicationError = true;
+                x.IsQuiet = true;
+                action = x;
+            });
+            return action;
+        }
+
+        /// <summary>
+        /// Serves Modbus TCP on 127.0.0.1 from the stand-in's map (any unit id), but answers the first identification request to the
+        /// PROFINET module (unit 247) with exception 06 (busy), as a module still restarting does; returns its port.
+        /// </summary>
+        private int ServeRestartingModule()
+        {
+            int identifications = 0;
+            m_Restarting.Start();
+            new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = m_Restarting.AcceptTcpClient();
+                        new System.Threading.Thread(() =>
+                        {
+                            using (client)
+                            using (var reader = new BinaryReader(client.GetStream()))
+                            {
+                                try
+                                {
+                                    byte[] header;
+                                    while ((header = reader.ReadBytes(7)).Length == 7)
+                                    {
+                                        byte[] pdu = reader.ReadBytes((header[4] << 8 | header[5]) - 1);
+                                        byte[] answer = header[6] == 247 && pdu[0] == 0x2B && identifications++ == 0 ? new byte[] { 0xAB, 0x06 } : m_Device.Answer(pdu);
+                                        if (answer == null) continue;
+                                        header[4] = (byte)((answer.Length + 1) >> 8);
+                                        header[5] = (byte)(answer.Length + 1);
+                                        byte[] adu = header.Concat(answer).ToArray();
+                                        client.GetStream().Write(adu, 0, adu.Length);
+                                    }
+                                }
+                                catch (Exception) { } // the connection closed
+                            }
+                        }) { IsBackground = true }.Start();
+                    }
+                }
+                catch (SocketException) { }
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)m_Restarting.LocalEndpoint).Port;
         }
 
         /// <summary>The package's application (500 bytes: three blocks of 239) is written block by block, then the update command; the device comes back with the new firmware.</summary>
@@ -201,6 +291,29 @@ namespace PowerConfig.Tests
 
             Assert.False(update.Status.IsProblematic, update.Status.ToString());
             Assert.Equal((ushort)42422, m_Device.HoldingRegisters[65305]);
+        }
+
+        /// <summary>A PAC3220's PROFINET module offered a PROFINET package without the module's application stream: it is refused as a wrong package, nothing is sent.</summary>
+        [Fact]
+        public void ProfinetModulePackageWithoutApplicationIsRefused()
+        {
+            m_Device.DeviceIdentification[1] = "PAC3220";
+            PutIm0(64522, "7KM3220-0BA01-1DA0");
+
+            DeviceAction update = UpdateProfinetModule(TypeId.PAC3220, m_Device.Port, MakePackage(Path.Combine(m_Dir, "pnio.fwp"), "E024-PNIO", "V1.3.0", 21, new byte[3], 8), new TestFeedback());
+
+            Assert.True(update.Status.Error.Is<WrongUpdatePackageError>(), update.Status.ToString());
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[61202]);
+        }
+
+        /// <summary>A PAC4200's PROFINET module still restarting after its package was written fails the first identification request: it is sent again and the update ends without error.</summary>
+        [Fact]
+        public void ProfinetModuleAnswersTheIdentificationAfterItsRestart()
+        {
+            DeviceAction update = UpdateProfinetModule(TypeId.PAC4200, ServeRestartingModule(), MakePackage(Path.Combine(m_Dir, "pnio.fwp"), "E024-PNIO", "V1.3.0", 21, new byte[3]), new TestFeedback());
+
+            Assert.False(update.Status.IsProblematic || update.Status.IsCancelled, update.Status.ToString());
+            Assert.Equal((ushort)1, m_Device.HoldingRegisters[61202]);
         }
 
         /// <summary>A 3WA module whose package part hands out its bytes in pieces (a compressed part may) is read whole, not refused.</summary>
