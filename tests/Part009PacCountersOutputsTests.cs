@@ -85,8 +85,8 @@ namespace PowerConfig.Tests
             return ((ICreatorCommand)command).Handles.Single().GetBody<Device>();
         }
 
-        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/> and the action's message boxes by OK or Yes.</summary>
-        private static DeviceAction Run<T>(Device device, string commandName, Action<T> user) where T : Form
+        /// <summary>Runs the command as the Device menu does (its dialogs shown), without the progress bar; the user answers each dialog of type T by <paramref name="user"/> and the action's message boxes by OK or Yes; <paramref name="init"/> is given the action before it runs.</summary>
+        private static DeviceAction Run<T>(Device device, string commandName, Action<T> user, Action<DeviceAction> init = null) where T : Form
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
@@ -113,6 +113,7 @@ namespace PowerConfig.Tests
                     x.CheckConfiguration = false;
                     x.DisableCommunicationError = true;
                     action = x;
+                    init?.Invoke(x);
                 });
             }
             finally
@@ -517,6 +518,33 @@ namespace PowerConfig.Tests
             Assert.Equal(new[] { "Process active energy", "Process reactive energy", "Process apparent energy", "Saved process active energy", "Saved process reactive energy", "Saved process apparent energy" }, listed);
             Assert.Equal((ushort)2, m_Device.HoldingRegisters[65324]);
             Assert.Equal((ushort)3, m_Device.HoldingRegisters[65323]);
+        }
+
+        /// <summary>
+        /// PAC4200 process energy: the communication with the device closed while the ticked counter is reset or copied
+        /// (the action's master gone, so the send throws): neither command reaches the device and each action ends with an error.
+        /// </summary>
+        [Fact]
+        public void Pac4200ProcessEnergyResetAndSaveFailWhenTheCommunicationIsClosed()
+        {
+            StartDevice("PAC4200", "7KM4212-0BA00-3AA0", string.Concat(Enumerable.Range(840, 24).Select(x => "holding " + x + " 0\n")) + "holding 65323 0\nholding 65324 0\n");
+            Device device = CreateDevice(TypeId.PAC4200, false);
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback { Answer = DialogResult.Yes });
+            DeviceAction running = null;
+            Action<Form> tick = dialog =>
+            {
+                Descendants(dialog).OfType<CheckedListBox>().Single().SetItemChecked(1, true);
+                running.Master.Dispose();
+                dialog.AcceptButton.PerformClick();
+            };
+
+            DeviceAction reset = Run<ResetCounterForm>(device, "ProcessEnergyReset", tick, x => running = x);
+            DeviceAction save = Run<CopyCountersForm>(device, "ProcessEnergySaveReset", tick, x => running = x);
+
+            Assert.False(reset.Status.Error.IsNull, reset.Status.ToString());
+            Assert.False(save.Status.Error.IsNull, save.Status.ToString());
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[65324]);
+            Assert.Equal((ushort)0, m_Device.HoldingRegisters[65323]);
         }
 
         /// <summary>

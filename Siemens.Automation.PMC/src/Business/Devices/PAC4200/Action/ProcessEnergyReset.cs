@@ -74,6 +74,7 @@ namespace Siemens.Automation.PMC.Business.Devices.PAC4200.Action
                 catch (Exception ex)
                 {
                     logger.Error(ex.Message);
+                    Status.SetError<DeviceActionError.ModbusExceptionError>();
                 }
                 this.ProgressBarDialog.PerformStep(progressPart);
             }
