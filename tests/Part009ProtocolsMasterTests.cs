@@ -21,8 +21,8 @@ namespace PowerConfig.Tests
         {
             m_Device.Load(new StringReader("unit 1\nholding 100 0\nholding 101 0\n"));
             m_Device.Start();
-            // a reply comes at once; the first call of a test host just started may take seconds to connect, and a wait that ends
-            // first returns the call unfinished (Initiated)
+            // a reply comes at once; the first call of a test host just started may take seconds to connect, which the 10 s
+            // connect timeout below covers (the wait for a call ends with the call, whatever TimeoutForModbusTcp says)
             KernelSettings.Default.TimeoutForModbusTcp = 10000;
             m_Master = new ModbusTcpMaster(1, ModbusFactory.CreateModbusTcpTransport(IPAddress.Loopback, m_Device.Port, 10000));
         }

@@ -1,8 +1,11 @@
+using Siemens.Automation.PMC;
 using Siemens.Automation.PMC.Protocols.Modbus;
 using Siemens.Automation.PMC.Protocols.Modbus.Functions;
 using Siemens.Automation.PMC.Protocols.Modbus.Serial;
+using Siemens.Automation.PMC.Protocols.Modbus.Util;
 using Siemens.Automation.PMC.Protocols.Step7;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 
@@ -19,6 +22,23 @@ namespace PowerConfig.Tests
             }
 
             public override void Write(byte[] buffer, int offset, int count) { }
+
+            public override int InfiniteTimeout { get { return -1; } }
+        }
+
+        /// <summary>Serial line whose slave answers a read of one holding register 600 ms after it is sent, with the register's address as its value.</summary>
+        private class SlowSlaveStream : WriteThroughStream
+        {
+            public SlowSlaveStream() : base("slow", 256) { }
+
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+                var reply = new byte[] { buffer[offset], 0x03, 0x02, buffer[offset + 2], buffer[offset + 3], 0, 0 };
+                CRC16.CalculateCrc(reply, 0, 5).CopyTo(reply, 5);
+                new Thread(() => { Thread.Sleep(600); FillBuffer(reply, 0, reply.Length); }).Start();
+            }
+
+            public override int ReadTimeout { get { return readTimeout; } set { readTimeout = value; } }
 
             public override int InfiniteTimeout { get { return -1; } }
         }
@@ -78,6 +98,29 @@ namespace PowerConfig.Tests
             var frame = new WriteMultipleRegistersRequest(1, 1000, 0, new byte[] { 1, 2, 3 }).PduFrame;
 
             Assert.Equal(new byte[] { 0x10, 0x00, 0x00, 0x00, 0x02, 0x04, 1, 2, 3, 0 }, frame);
+        }
+
+        [Fact]
+        public void SerialRequestQueuedBehindOthersEndsWithItsReply()
+        {
+            int timeout = KernelSettings.Default.TimeoutForModbusRtu;
+            KernelSettings.Default.TimeoutForModbusRtu = 1000;
+            var dispatcher = new ModbusSerialTransportDispatcher(new SlowSlaveStream());
+            try
+            {
+                var transport = new ModbusSerialTransport(dispatcher);
+                // the third request is sent about 1.3 s after it was queued and answered 0.6 s later
+                var requests = new ushort[] { 1, 2, 3 }.Select(a => transport.BeginRequest(new ReadHoldingRegistersRequest(1, 5000, a, 1), null)).ToList();
+
+                var response = transport.EndRequest(requests[2]);
+                Assert.Equal(CallStateEnum.Finished, response.CallState);
+                Assert.Equal(new ushort[] { 3 }, ((IModbusResponseWithData<ushort[]>)response).Result);
+            }
+            finally
+            {
+                dispatcher.Dispose();
+                KernelSettings.Default.TimeoutForModbusRtu = timeout;
+            }
         }
 
         [Fact]

@@ -31,9 +31,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Serial
             // Once disposed, the wait is skipped and the result is read immediately.
             if (!disposed)
             {
-                // WaitAll's boolean result is ignored, so after the timeout the current
-                // OperationResult is returned even if the reply has not arrived.
-                System.Threading.WaitHandle.WaitAll(new System.Threading.WaitHandle[] { asyncResult.AsyncWaitHandle }, KernelSettings.Default.TimeoutForModbusRtu);
+                // Waits until the request ends. Its own timeout counts from when the dispatcher
+                // sends it, so a request still queued behind others is not returned unfinished.
+                System.Threading.WaitHandle.WaitAll(new System.Threading.WaitHandle[] { asyncResult.AsyncWaitHandle });
             }
 
             return response.OperationResult;

@@ -25,9 +25,9 @@ namespace Siemens.Automation.PMC.Protocols.Modbus.Tcp
 			{
 				if (!disposed)
 				{
-					// The result is returned whether or not the handle was signalled within the
-					// timeout, so it may be unfinished.
-					WaitHandle.WaitAll(new WaitHandle[1] { asyncResult.AsyncWaitHandle }, KernelSettings.Default.TimeoutForModbusTcp * 2);
+					// Waits until the request ends. Its own timer starts when the dispatcher sends it,
+					// so a request still queued behind others is not returned unfinished.
+					WaitHandle.WaitAll(new WaitHandle[1] { asyncResult.AsyncWaitHandle });
 				}
 			}
 			return asyncMessage.OperationResult;
