@@ -55,5 +55,31 @@ namespace PowerConfig.Tests
             File.WriteAllText(Path.Combine(dir, "corrupt.sip"), "not a project");
             Assert.Throws<SerializationException>(() => PMCDomFactory.LoadProject(dir, "corrupt.sip"));
         }
+
+        [Fact]
+        public void DotNetBinaryProjectKeepsItsDataObjectsOfKnownVersions()
+        {
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new MemoryStream();
+            IPMCContent written = PMCSerialisationFactory.GetContent();
+            written.Header.ContentVersion = new Version("2.0.0.0");
+            formatter.Serialize(stream, written.Header);
+            formatter.Serialize(stream, "project");
+            formatter.Serialize(stream, 2);
+            formatter.Serialize(stream, DataObjectType.MP);
+            formatter.Serialize(stream, "meter");
+            // no version of a PLC is known
+            formatter.Serialize(stream, DataObjectType.PLC);
+            formatter.Serialize(stream, "plc");
+            stream.Position = 0;
+            IPMCContent content = PMCSerialisationFactory.GetContent();
+            content.SetSourceData(stream);
+
+            var serialiser = (IPMCSerialiser)Activator.CreateInstance(
+                typeof(PMCDomFactory).Assembly.GetType("Siemens.Automation.PMC.Base.DomRepository.PMCDotNetBinarySerialiser"), content);
+            serialiser.ExecDeserialise();
+
+            Assert.Equal(new object[] { "project", "meter" }, (object[])content.DestinationData);
+        }
     }
 }

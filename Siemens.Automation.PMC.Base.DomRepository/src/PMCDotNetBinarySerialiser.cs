@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -48,6 +49,10 @@ namespace Siemens.Automation.PMC.Base.DomRepository
                 Version version = content.Header.ContentVersion;
                 content.SetDestinationData(formater.Deserialize(serializedProject));
                 int numberOfObjects = (int)formater.Deserialize(serializedProject);
+                // The destination data becomes the project followed by the data objects of known
+                // versions; objects of unknown versions are read past.
+                List<object> dataObjects = new List<object>();
+                dataObjects.Add(content.DestinationData);
                 for (int i = 0; i < numberOfObjects; i++)
                 {
 
@@ -55,13 +60,14 @@ namespace Siemens.Automation.PMC.Base.DomRepository
                     if (PMCDomFactory.IsVersionKnown(type, version))
                     {
 
-                        formater.Deserialize(serializedProject);
+                        dataObjects.Add(formater.Deserialize(serializedProject));
                     }
                     else
                     {
                         formater.Deserialize(serializedProject);
                     }
                 }
+                content.SetDestinationData(dataObjects.ToArray());
             }
             catch (SerializationException e)
             {
