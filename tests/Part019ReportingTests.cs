@@ -219,6 +219,17 @@ namespace PowerConfig.Tests
             Assert.Contains("Report is incomplete: 96 samples is missing", report);
         }
 
+        [Fact]
+        public void DemandReportShowsTheStretchAboveTheMeanWhenOnePointHasNoValues()
+        {
+            var e = new Siemens.Automation.PMC.Base.DOM.Tasks.ReportE.ReportETask("e", "");
+            e.MeanCapacity = 10;
+            string report = RunPointReport(e, "ReportE.rpt", new[] { "Feed", "Pump" },
+                (due, archive) => new Siemens.Automation.PMC.Base.Reporting.ReportE.RTReportETask(e, due, archive, null));
+            // "Pump" is at 20 in the 01:00 slot; "Feed" has no values at all.
+            Assert.Contains(e.SubChartTitle + " #1", report);
+        }
+
         private class MessageArchive : IMessagesArchive
         {
             public MessageRuntime[] GetMessageRuntimesBySourceId(IList<int> sourcesIds, IDictionary<int, string> sourceNames, TimeRange tr, CultureInfo ci)

@@ -325,7 +325,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
             // each array being sorted by time, so every slot scans forward only from the last
             // match.
             Dictionary<int, int> mpIdxsNext = new Dictionary<int, int>();
-            foreach (KeyValuePair<int, Measurement[]> mp in convertedMeasurements)
+            foreach (KeyValuePair<int, MeasuringPointBase> mp in pts)
                 mpIdxsNext.Add(mp.Key, 0);
 
             int notFoundItemsCnt = 0;
@@ -345,9 +345,12 @@ namespace Siemens.Automation.PMC.Base.Reporting.ReportE
 
                 measByTime.Add(new DateTime(tick), newItem);
 
-                foreach (KeyValuePair<int, Measurement[]> kvp in convertedMeasurements)
+                // Every configured point gets an entry per slot, in the order of pts; a point
+                // without archived data gets a zero in every slot.
+                foreach (KeyValuePair<int, MeasuringPointBase> kvp in pts)
                 {
-                    kvpMeasurements = kvp.Value;
+                    if (!convertedMeasurements.TryGetValue(kvp.Key, out kvpMeasurements))
+                        kvpMeasurements = new Measurement[0];
 
                     foundOne = false;
 
