@@ -146,6 +146,21 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void PrintOnlyReportWritesNoPdf()
+        {
+            Directory.CreateDirectory("Templates");
+            File.WriteAllText(Path.Combine("Templates", "ReportPconfA.rpt"), "");
+            var data = new PconfReportAData("Device: PAC", "t", "c", new Bitmap(20, 10), "", "", false, false, DateTime.Now,
+                new List<string> { "Category", "Name", "Value" }, "PAC", new List<PconfReportAData.ParamValue>());
+            IReportFormatter formatter = FormatterFactory.CreatePconfReportAFormatter(data);
+            formatter.DoFormat();
+            string[] before = Directory.GetFiles(".", "*.pdf");
+            formatter.Export(ReportExportOptions.CreatePrintOutputOptions("P"));
+            formatter.DisposeReport();
+            Assert.Equal(before, Directory.GetFiles(".", "*.pdf"));
+        }
+
+        [Fact]
         public void CostReportRowsOfAMediumAreNormalRowsAndCostCentersGroupRows()
         {
             Assert.Equal(0, new ReportCADataRow(RowTypeEnum.Medium, "  Power [kWh]", "1", "1", "2", "2").RowType);

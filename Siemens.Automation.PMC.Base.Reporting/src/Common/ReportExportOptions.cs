@@ -64,8 +64,8 @@ namespace Siemens.Automation.PMC.Base.Reporting.Common
         }
 
         /// <summary>
-        /// Throws if the file name is null. CreatePrintOutputOptions passes a placeholder name, so
-        /// it counts as file output.
+        /// Throws if the file name is null. CreatePrintOutputOptions passes an empty name, so it
+        /// does not count as file output.
         /// </summary>
         public bool ShouldOutputToFile
         {
@@ -173,7 +173,7 @@ namespace Siemens.Automation.PMC.Base.Reporting.Common
 
         public static ReportExportOptions CreatePrintOutputOptions(string printerName)
         {
-            return new ReportExportOptions("no filename", printerName, true);
+            return new ReportExportOptions("", printerName, true);
         }
 
 

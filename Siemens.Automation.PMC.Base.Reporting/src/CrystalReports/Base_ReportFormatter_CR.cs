@@ -257,11 +257,13 @@ namespace Siemens.Automation.PMC.Base.Reporting.CrystalReports
 
 			try
 			{
-                // Printing does not replace the PDF export; the PDF is always written as well.
+                // Printing does not replace the PDF export; the PDF is written as well unless
+                // the options print and name no file.
                 if (options.ShouldPrint)
                     DoPrint(options);
 
-                DoExportPDF(options);
+                if (!options.ShouldPrint || options.ShouldOutputToFile)
+                    DoExportPDF(options);
 			}
 			catch (Exception ec)
 			{
