@@ -976,6 +976,25 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void LogMessageOfADownloadIsShownInTheTracePanel()
+        {
+            OnShownWorkbench(view =>
+            {
+                Answer(() => MenuItem(view, "cmdNew").PerformClick(), Path.Combine(NewDirectory(), "Plant"));
+                TracePresenter presenter = (TracePresenter)WorkbenchSingleton.Instance.ActiveProjectContainer.PresenterFactory.getPresenter(PresenterFactory.PresenterType.TracePresenter);
+                // the download listener passes the server's messages on from a worker thread
+                var worker = new System.Threading.Thread(() => presenter.AddLogMessage(new Siemens.Automation.PMC.Base.Datatypes.RuntimeData.LogMessage(
+                    "Download started", "server", Siemens.Automation.PMC.Base.Datatypes.Enums.Messages.MessageCategoryTypeEnum.Info)));
+                worker.Start();
+                for (int i = 0; i < 500 && !worker.Join(10); i++)
+                    Application.DoEvents();
+                ListView log = Descendants(Descendants(view).OfType<TraceView>().Single()).OfType<ListView>().Single();
+                Assert.True(log.Visible);
+                Assert.Equal("Download started", log.Items.Cast<ListViewItem>().Single().SubItems[2].Text);
+            });
+        }
+
+        [Fact]
         public void ExportsDeleteCommandIsOnAgainOnceItsOutputFileBoxIsLeftForTheGrid()
         {
             OnShownWorkbench(view =>

@@ -40,6 +40,14 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Presenter
             // dock the view
             traceView.Dock = DockStyle.Fill;
 
+            // the log tab: the list of log messages is shown below the grid of the view
+            brokenRulesListView.View = View.Details;
+            brokenRulesListView.Columns.Add("Timestamp");
+            brokenRulesListView.Columns.Add("Type");
+            brokenRulesListView.Columns.Add("Message");
+            brokenRulesListView.Dock = DockStyle.Bottom;
+            traceView.Controls.Add(brokenRulesListView);
+
             // register all signals
             RegisterAll();
 
