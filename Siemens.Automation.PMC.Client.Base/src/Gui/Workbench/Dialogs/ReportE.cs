@@ -555,8 +555,8 @@ namespace Siemens.Automation.PMC.Client.Base.Gui.Workbench.Dialogs
         {
             //fill unit combobox with available measuring point units
             int index = -1; //set index to -1 => if Medium is null no entry will be selected
-            // Units are reloaded only when the task already has a medium. For a task without one,
-            // picking a medium leaves the unit list empty.
+            // Units are reloaded only when the task has a medium; a task's medium starts as the
+            // null medium, so a task without one stored yet gets the units too.
             if (this.report.Medium != null)
             {
                 index = cobMedium.SelectedIndex;
