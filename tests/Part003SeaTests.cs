@@ -345,6 +345,32 @@ namespace PowerConfig.Tests
             }
         }
 
+        [Fact]
+        public void SquareDCircuitMonitorOperatingModeShowsTheHighByteFlagsByTheirOwnBits()
+        {
+            DevMgr mgr = DevMgr.GetInstance();
+            int id = Interlocked.Increment(ref s_DevID);
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Port port = mgr.GetConnection(PortTypes.PortTypeSYMAX, ConnectionTypes.Socket, IPAddress.Loopback, (ushort)((IPEndPoint)silent.LocalEndpoint).Port, 0, 0, "Circuit Monitor " + id, true);
+            DDI d;
+            mgr.CreateDevice(DeviceTypes.iSQDCM, port, 1, "cm", id, out d, false);
+            try
+            {
+                // Operating Mode (393), high byte first: only "responses disabled" (bit 8) is set
+                Register mode = d.Regs[393];
+                mode.Valuememcpy(new byte[] { 0x01, 0x00 }, 2);
+                string s;
+                d.SprintfdValue(mode, d.dValue(mode), out s);
+                Assert.Equal("abs, fund, CM1, ThDmd, In 1, stat, CEA off, resp dis, fcomm en, fpset en, file en", s);
+            }
+            finally
+            {
+                mgr.DeleteDevice(d);
+                silent.Stop();
+            }
+        }
+
         // a point that holds its last value: after a good raster median, NaN medians in a row all keep that value,
         // marked as held, as the point's current values do
         [Fact]

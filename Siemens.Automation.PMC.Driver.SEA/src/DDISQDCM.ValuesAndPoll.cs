@@ -156,13 +156,13 @@ namespace Siemens.Automation.PMC.Driver.SEA
 					else							Buf += ", stat";
 					if (((ushort)V & 0x0040) != 0)	Buf += ", CEA on";
 					else							Buf += ", CEA off";
-					if (((ushort)V & 0x0001) != 0)	Buf += ", resp dis";
+					if (((ushort)V & 0x0100) != 0)	Buf += ", resp dis";
 					else							Buf += ", resp en";
-					if (((ushort)V & 0x0002) != 0)	Buf += ", fcomm dis";
+					if (((ushort)V & 0x0200) != 0)	Buf += ", fcomm dis";
 					else							Buf += ", fcomm en";
-					if (((ushort)V & 0x0004) != 0)	Buf += ", fpset dis";
+					if (((ushort)V & 0x0400) != 0)	Buf += ", fpset dis";
 					else							Buf += ", fpset en";
-					if (((ushort)V & 0x0008) != 0)	Buf += ", file dis";
+					if (((ushort)V & 0x0800) != 0)	Buf += ", file dis";
 					else							Buf += ", file en";
 					break;
 				case 37:	
