@@ -371,6 +371,15 @@ namespace PowerConfig.Tests
             }
         }
 
+        [Fact]
+        public void ThreeCpRegistersAreEachReachedByTheirOwnDdeName()
+        {
+            DDI3CP.InitStaticRegInfo();
+            string[] shared = Enumerable.Range(0, (int)DDI3CP.RegEnum.NumRegs).Select(r => DDI3CP.RegInfos[r]).Where(i => i != null && i.DDEName != null)
+                .GroupBy(i => i.DDEName).Where(g => g.Count() > 1).Select(g => g.Key).ToArray();
+            Assert.Empty(shared);
+        }
+
         // a point that holds its last value: after a good raster median, NaN medians in a row all keep that value,
         // marked as held, as the point's current values do
         [Fact]

@@ -628,10 +628,8 @@ namespace Siemens.Automation.PMC.Driver.SEA
 				InitStaticReg("Over kVA enable","SPOverkVAEnable",(int)RegEnum.SP_OverKVaEnable_3CP,1,(ushort)DataTypes.UChar,RegCategories.REG_CONFIG);
 				InitStaticReg("Power factor setpoint 1","SPPF1",(int)RegEnum.SP_PF1_3CP,2,(ushort)DataTypes.TPF_3CP,RegCategories.REG_CONFIG);
 				InitStaticReg("Power factor setpoint 2","SPPF2",(int)RegEnum.SP_PF2_3CP,2,(ushort)DataTypes.TPF_3CP,RegCategories.REG_CONFIG);
-				// These two entries reuse the DDE names of the kvar time and enable entries.
-				// Anything keyed by DDEName cannot tell them apart.
-				InitStaticReg("Power factor 2 time","SPOverkvarTime",(int)RegEnum.SP_PFTime_3CP,1,(ushort)DataTypes.UChar,RegCategories.REG_CONFIG);
-				InitStaticReg("Power factor 2 enable","SPOverkvarEnable",(int)RegEnum.SP_PFEnable_3CP,1,(ushort)DataTypes.UChar,RegCategories.REG_CONFIG);
+				InitStaticReg("Power factor 2 time","SPPFTime",(int)RegEnum.SP_PFTime_3CP,1,(ushort)DataTypes.UChar,RegCategories.REG_CONFIG);
+				InitStaticReg("Power factor 2 enable","SPPFEnable",(int)RegEnum.SP_PFEnable_3CP,1,(ushort)DataTypes.UChar,RegCategories.REG_CONFIG);
 				// Command registers have size 0. Writing one carries no data and only marks its
 				// packet to be sent.
 				InitStaticReg("Trip breaker","Trip",(int)RegEnum.CmdTrip_3CP,0,(ushort)DataTypes.Other,RegCategories.REG_COMMAND);
