@@ -58,6 +58,14 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void DownloadSpeedOfAFileShorterThanOneReportIsKeptInRange()
+        {
+            // 1000 bytes in one report of 50 ms: 20 bytes per ms, raised to the 100 KB/s minimum
+            EpaApiEvent.SetDownloadSpeedKBPerSec(50, 1000);
+            Assert.Equal(EpaApiEvent.theDownloadSpeedKBPerSecMin, EpaApiEvent.theDownloadSpeedKBPerSec);
+        }
+
+        [Fact]
         public void TraceLoggerWritesAnEntry()
         {
             Logger.Log("access point {0} opened", "S7ONLINE");

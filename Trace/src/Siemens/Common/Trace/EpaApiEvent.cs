@@ -1010,13 +1010,13 @@ namespace Siemens.Common.Trace
 
         public static void SetDownloadSpeedKBPerSec(ulong diffMsPerCycle, ulong totalLengthOfFile)
         {
-            // Integer division: a file shorter than 65001 bytes gives lenPerReport 0, so the
-            // product below is 0 and the following division throws DivideByZeroException. Example:
-            // 13,000,200 bytes gives 200 reports; at 50 ms per cycle that is 10,000 ms.
-            ulong lenPerReport = totalLengthOfFile / 65001;
+            // Integer division, raised to one report: a file shorter than 65001 bytes still takes
+            // one report, and a cycle under 1 ms counts as 1 ms, so the product below is never 0.
+            // Example: 13,000,200 bytes gives 200 reports; at 50 ms per cycle that is 10,000 ms.
+            ulong lenPerReport = Math.Max(totalLengthOfFile / 65001, 1);
 
             // timing of file transfer to client
-            ulong diffMsPerZipFileTransfer = lenPerReport * diffMsPerCycle;
+            ulong diffMsPerZipFileTransfer = lenPerReport * Math.Max(diffMsPerCycle, 1);
 
             // compute speed in KB per seconds
             theDownloadSpeedKBPerSec = totalLengthOfFile / diffMsPerZipFileTransfer;
