@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using ModbusDeviceStandIn;
 using Siemens.Automation.PMC.Base.Datatypes.Drivers;
@@ -183,6 +184,38 @@ namespace PowerConfig.Tests
             line.Fill(new byte[] { 21, 22, 23, 24, 25, 26, 27, 28 });
             Assert.Equal(8, line.Read(read, 0, 16));
             Assert.Equal(new byte[] { 21, 22, 23, 24, 25, 26, 27, 28 }, read.Take(8).ToArray());
+        }
+    }
+
+    public class Part016TimeSpanNotifierTests
+    {
+        // the last handler leaves while another thread subscribes: the new subscriber still gets ticks
+        [Fact]
+        public void SubscriberArrivingWhileTheLastHandlerLeavesStillGetsTicks()
+        {
+            object sync = typeof(Siemens.Automation.PMC.Base.Driver.Util.TimeSpanNotifier).GetField("syncObject", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            EventHandler<EventArgs> first = (s, e) => { };
+            ManualResetEvent ticked = new ManualResetEvent(false);
+            EventHandler<EventArgs> second = (s, e) => ticked.Set();
+            Siemens.Automation.PMC.Base.Driver.Util.TimeSpanNotifier.TimeSpanElapsed += first;
+            Thread subscriber;
+            // a tick running its handlers holds the lock; the subscriber arrives meanwhile and waits
+            lock (sync)
+            {
+                subscriber = new Thread(() => Siemens.Automation.PMC.Base.Driver.Util.TimeSpanNotifier.TimeSpanElapsed += second);
+                subscriber.Start();
+                for (int i = 0; i < 200 && subscriber.ThreadState != ThreadState.WaitSleepJoin; i++) Thread.Sleep(10);
+                Siemens.Automation.PMC.Base.Driver.Util.TimeSpanNotifier.TimeSpanElapsed -= first;
+            }
+            subscriber.Join();
+            try
+            {
+                Assert.True(ticked.WaitOne(5000));
+            }
+            finally
+            {
+                Siemens.Automation.PMC.Base.Driver.Util.TimeSpanNotifier.TimeSpanElapsed -= second;
+            }
         }
     }
 }

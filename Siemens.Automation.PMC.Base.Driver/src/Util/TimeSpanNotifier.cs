@@ -26,15 +26,15 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
         {
             add
             {
-                if (timer == null)
-                {
-                    // Due time 0 makes the first tick fire right away, then every 10 seconds.
-                    timer = new Timer(new TimerCallback(TimerElapsed), null, new TimeSpan(0), new TimeSpan(0, 0, 10));
-                }
-                // The timer is created outside the lock, so two first subscribers racing can each
-                // create one.
+                // The timer is created and the handler attached under one lock, so a last
+                // unsubscribe on another thread cannot dispose the timer in between.
                 lock (syncObject)
                 {
+                    if (timer == null)
+                    {
+                        // Due time 0 makes the first tick fire right away, then every 10 seconds.
+                        timer = new Timer(new TimerCallback(TimerElapsed), null, new TimeSpan(0), new TimeSpan(0, 0, 10));
+                    }
                     timeSpanElapsed += value;
                 }
             }
@@ -45,13 +45,13 @@ namespace Siemens.Automation.PMC.Base.Driver.Util
                     lock (syncObject)
                     {
                         timeSpanElapsed -= value;
-                    }
-                    if (timeSpanElapsed == null)
-                    {
-                        // The last unsubscribe disposes the timer; a later subscribe creates a new
-                        // one.
-                        timer.Dispose();
-                        timer = null;
+                        if (timeSpanElapsed == null)
+                        {
+                            // The last unsubscribe disposes the timer; a later subscribe creates a new
+                            // one.
+                            timer.Dispose();
+                            timer = null;
+                        }
                     }
                 }
             }
