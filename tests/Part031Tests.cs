@@ -105,6 +105,36 @@ namespace PowerConfig.Tests
             });
         }
 
+        // a device action whose link breaks while it runs
+        private sealed class BrokenLinkAction : Siemens.Automation.PMC.Base.Interfaces.IDeviceAction
+        {
+            public string Name => "Upload";
+            public string LocalizedName => "Upload";
+            public bool Prepare() => true;
+            public bool Execute() { throw new IOException("The connection was closed."); }
+            public IDictionary<string, DeviceActionParameter> Parameters { get; } = new Dictionary<string, DeviceActionParameter>();
+            public Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionTypeEnum Type => default(Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionTypeEnum);
+            public Siemens.Automation.PMC.Base.Datatypes.Enums.DeviceActions.DeviceActionStateEnum State { get; set; }
+            public TimeSpan Timeout => TimeSpan.FromSeconds(5);
+            public TimeSpan AbortTimeout => TimeSpan.FromSeconds(1);
+        }
+
+        private sealed class Strategy : Siemens.Automation.PMC.Powerconfig.Base.Strategies.DeviceActionStrategy
+        {
+            public Strategy(Siemens.Automation.PMC.Base.Interfaces.IDeviceAction action) : base(action, null) { }
+
+            // the action's run as the strategy's worker thread starts it
+            public void Run() { DoAction(); }
+        }
+
+        [Fact]
+        public void DeviceActionThatThrowsWhileRunningEndsAsAFailedAction()
+        {
+            Strategy strategy = new Strategy(new BrokenLinkAction());
+            Assert.Null(Record.Exception(() => strategy.Run()));
+            Assert.False(strategy.WasSuccessful);
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));

@@ -328,6 +328,12 @@ namespace Siemens.Automation.PMC.Powerconfig.Base.Strategies
             {
                 logger.Error(te.Message);
             }
+            catch (Exception e)
+            {
+                // An action that throws (a communication error, say) is a failed action, not an
+                // unhandled exception of this worker thread.
+                logger.Error(e.Message);
+            }
         }
 
         protected string GetFailedInfo()
