@@ -192,7 +192,8 @@ namespace PowerConfig.Tests
         public Part027Pac4200ActionProviderTests()
         {
             m_Device.Load(new StringReader("unit 247\ndevid Siemens\ndevid PAC4200\nholding 63009 0\nholding 63010 0\n"
-                + "holding 50 0\nholding 51 0\nholding 60002 1\nholding 60003 1\n"));
+                + "holding 50 0\nholding 51 0\nholding 60002 1\nholding 60003 1\n"
+                + "holding 100 0\nholding 101 0\nholding 110 0\nholding 111 0\nholding 120 0\nholding 121 0\nholding 130 0\nholding 131 0\n"));
             m_Device.Start();
         }
 
@@ -215,8 +216,7 @@ namespace PowerConfig.Tests
             DeviceAction deviceAction = (DeviceAction)(subName == null ? action : action.SubActions[subName]);
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "<PAC4200ParameterSet><Properties><PluggedModule Name=\"Slot1_PluggedModule\" /><PluggedModule Name=\"Slot2_PluggedModule\" />"
-                + "<CompoundProperty Name=\"Slot1_ProfibusData1\" IsActive=\"false\" /><CompoundProperty Name=\"Slot1_ProfibusData2\" IsActive=\"false\" />"
-                + "<CompoundProperty Name=\"Slot2_ProfibusData1\" IsActive=\"false\" /><CompoundProperty Name=\"Slot2_ProfibusData2\" IsActive=\"false\" />"
+                + Compound("Slot1_ProfibusData1", 101) + Compound("Slot1_ProfibusData2", 111) + Compound("Slot2_ProfibusData1", 121) + Compound("Slot2_ProfibusData2", 131)
                 + "<Property Name=\"PrimaryVoltage\" ParameterAddress=\"51\" RegisterCount=\"2\" CanReadModbus=\"true\" CanWriteModbus=\"true\" />"
                 + "</Properties></PAC4200ParameterSet>");
             deviceAction.ParameterSet = PAC4200ParameterSet.Open(file);
@@ -228,6 +228,13 @@ namespace PowerConfig.Tests
             deviceAction.EthernetInterface.IPAddress = System.Net.IPAddress.Loopback;
             deviceAction.EthernetInterface.Port = m_Device.Port;
             return deviceAction;
+        }
+
+        // a PROFIBUS data compound of two registers at the address, not yet read (inactive)
+        private static string Compound(string name, int address)
+        {
+            return "<CompoundProperty Name=\"" + name + "\" IsActive=\"false\" ParameterAddress=\"" + address
+                + "\" RegisterCount=\"2\" CompoundSize=\"4\" CanReadModbus=\"true\" CanWriteModbus=\"true\" />";
         }
 
         [Fact]
@@ -251,6 +258,20 @@ namespace PowerConfig.Tests
             Assert.True(download.Prepare());
             Assert.True(download.Execute());
             Assert.Equal(230, m_Device.HoldingRegisters[51]);
+        }
+
+        // the PROFIBUS data not yet read is read from the device first, so the download writes back what the device holds
+        [Fact]
+        public void DownloadWritesBackTheProfibusDataItReadFromTheDevice()
+        {
+            m_Device.HoldingRegisters[100] = 0x1234;
+            m_Device.HoldingRegisters[101] = 0x5678;
+            IDeviceAction download = Action("DownloadConfiguration", null);
+
+            Assert.True(download.Prepare());
+            Assert.True(download.Execute());
+            Assert.Equal(0x1234, m_Device.HoldingRegisters[100]);
+            Assert.Equal(0x5678, m_Device.HoldingRegisters[101]);
         }
 
         // the device's product code (identification object 1) must be the seven bytes PAC4200: a shorter or a longer

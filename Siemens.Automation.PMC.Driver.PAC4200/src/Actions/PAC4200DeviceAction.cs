@@ -762,12 +762,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #region Slot1 - DPS data 1 ...
 
             var slot1DPS1 = ParameterSet["Slot1_ProfibusData1"] as CompoundProperty;
-            // Only properties already marked active are re-read from the device. Either way each
+            // Only properties not yet marked active are read from the device. Either way each
             // one is then marked active, so the write loop below treats its crumbs as set.
-            if (slot1DPS1.IsActive) // do not read data if is already has been read
+            if (!slot1DPS1.IsActive) // do not read data if is already has been read
             {
+                slot1DPS1.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot1DPS1))
                 {
+                    slot1DPS1.IsActive = false;
                     return false;
                 }
             }
@@ -776,10 +778,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot1 - DPS data 2 ...
             var slot1DPS2 = ParameterSet["Slot1_ProfibusData2"] as CompoundProperty;
-            if (slot1DPS2.IsActive) // do not read data if is already has been read
+            if (!slot1DPS2.IsActive) // do not read data if is already has been read
             {
+                slot1DPS2.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot1DPS2))
                 {
+                    slot1DPS2.IsActive = false;
                     return false;
                 }
             }
@@ -787,10 +791,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot2 - DPS data 1 ...
             var slot2DPS1 = ParameterSet["Slot2_ProfibusData1"] as CompoundProperty;
-            if (slot2DPS1.IsActive) // do not read data if is already has been read
+            if (!slot2DPS1.IsActive) // do not read data if is already has been read
             {
+                slot2DPS1.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot2DPS1))
                 {
+                    slot2DPS1.IsActive = false;
                     return false;
                 }
             }
@@ -798,10 +804,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot2 - DPS data 2 ...
             var slot2DPS2 = ParameterSet["Slot2_ProfibusData2"] as CompoundProperty;
-            if (slot2DPS2.IsActive) // do not read data if is already has been read
+            if (!slot2DPS2.IsActive) // do not read data if is already has been read
             {
+                slot2DPS2.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot2DPS2))
                 {
+                    slot2DPS2.IsActive = false;
                     return false;
                 }
             }
