@@ -274,6 +274,19 @@ namespace PowerConfig.Tests
             Assert.Equal(0x5678, m_Device.HoldingRegisters[101]);
         }
 
+        // a password that is no number from 0 to 65535 is rejected, as the device would reject a wrong one
+        [Theory]
+        [InlineData("abc")]
+        [InlineData("70000")]
+        public void PasswordThatIsNoRegisterValueIsRejected(string password)
+        {
+            DeviceAction download = (DeviceAction)Action("DownloadConfiguration", null);
+
+            Assert.True(download.Prepare());
+            Assert.False(download.PasswordValidation(password));
+            Assert.Equal(CallStateEnum.PasswordRejected, download.CommunicationState);
+        }
+
         // the device's product code (identification object 1) must be the seven bytes PAC4200: a shorter or a longer
         // code is another device, which the action refuses
         [Theory]

@@ -330,9 +330,15 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
         {
 		    if (enteredPassword == null || enteredPassword == string.Empty) return false;
 
-            // Convert.ToUInt16 throws on non-numeric input or values above 65535, so only numeric
-            // passwords in 0..65535 reach the device.
-            ushort[] value = { 0, Convert.ToUInt16(enteredPassword) };
+            // Only numeric passwords in 0..65535 reach the device; any other is rejected as the
+            // device rejects a wrong one.
+            ushort password;
+            if (!ushort.TryParse(enteredPassword, out password))
+            {
+                CommunicationState = CallStateEnum.PasswordRejected;
+                return false;
+            }
+            ushort[] value = { 0, password };
         	var amount = value[1];
 
             var response = ((IPAC4200CustomMaster)Master).WriteMultipleRegistersWithPassword(65294, value, amount);
@@ -347,7 +353,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 return false;
             }
 
-            ModbusRequestProcessor.CurrentPassword = Convert.ToUInt16(enteredPassword);
+            ModbusRequestProcessor.CurrentPassword = password;
             return true;
         }
                 
