@@ -56,6 +56,14 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void DeviceRenamedInTheProjectTreeToATakenNameIsRefusedWithTheError()
+        {
+            var domain = AppDomain.CreateDomain("Part030RenameTaken" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal(string.Format(Siemens.Automation.PMC.Properties.Resource.ErrorMsgDeviceNotUnique_CAT_MESSAGE, "Meter1") + " | Meter1,Meter2", runner.RenameToTakenName());
+        }
+
+        [Fact]
         public void LibraryDeviceDroppedOntoAFolderOfTheProjectTreeLandsInIt()
         {
             var domain = AppDomain.CreateDomain("Part030LibraryDrop" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
@@ -413,6 +421,47 @@ namespace PowerConfig.Tests
                         var tree = ProjectTree(form);
                         var effect = DropOnto(tree, pac, "F1");
                         result = tree.Controls[0].AllowDrop + " " + effect + " " + project.Index.Items.Single(x => x.TypeId == TypeId.PAC2200).GetParent()?.Name;
+                    }
+                });
+                return result;
+            }
+
+            /// <summary>Meter2 renamed in the project tree to Meter1, a name Meter1 has: the box the tree shows, then the devices'
+            /// names.</summary>
+            public string RenameToTakenName()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        var tree = ProjectTree(form);
+                        var view = (TreeView)tree.Controls[0];
+                        var meter2 = AllViewNodes(view.Nodes).Single(x => (x.Tag as DevExpress.XtraTreeList.Nodes.TreeListNode)?.GetItem<IProjectItemHandle>()?.Name == "Meter2");
+                        view.Focus();
+                        tree.FocusedNode = (DevExpress.XtraTreeList.Nodes.TreeListNode)meter2.Tag;
+                        Application.DoEvents();
+                        // the box shown is read and closed by OK
+                        var user = new System.Windows.Forms.Timer { Interval = 200 };
+                        user.Tick += (s, e) =>
+                        {
+                            var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "MessageBoxForm");
+                            if (box == null) return;
+                            result = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                            Controls(box).OfType<Button>().First().PerformClick();
+                        };
+                        user.Start();
+                        // Edit > Rename edits Meter2's row in place: the name typed, then the edit ended
+                        Item(form, "barButtonItemRename").PerformClick();
+                        ((TextBox)typeof(TreeView).GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).Text = "Meter1";
+                        meter2.EndEdit(false);
+                        for (var end = DateTime.Now.AddSeconds(1); DateTime.Now < end; System.Threading.Thread.Sleep(20)) Application.DoEvents();
+                        user.Dispose();
+                        result += " | " + string.Join(",", project.MasterData.Handle.GetChildren().Select(x => x.Name));
                     }
                 });
                 return result;

@@ -501,8 +501,12 @@ namespace Siemens.Automation.PMC.PowerConfig
 
                 if (handle != null)
                 {
-                    CommandProcessor.Instance.Do(new CommandSetProjectItemName(((Project)m_Application.Project).Index, handle, (string)e.Value));
-                    e.Valid = true;
+                    // The rename command takes any name, so a name another item has is refused here.
+                    e.Valid = handle.Name == (string)e.Value || ((Project)m_Application.Project).Index.IsUniqueItemName((string)e.Value);
+                    if (e.Valid)
+                    {
+                        CommandProcessor.Instance.Do(new CommandSetProjectItemName(((Project)m_Application.Project).Index, handle, (string)e.Value));
+                    }
                 }
 
                 if (!e.Valid)
