@@ -147,24 +147,37 @@ namespace Siemens.Common.UI
                 }
                 dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 m_Dialogs.Push(dialog);
-                // A wait dialog would stay on top of the new modal dialog, so it is asked to close
-                // first; this happens only when a stack entry exists.
-                Mediator.Publish(new CloseWaitDialog2Message());
-                rValue = dialog.ShowDialog();
-                // The pop comes only after ShowDialog returns; if it throws, the dialog stays on
-                // the stack and the flag stays set.
-                m_Dialogs.Pop();
+                try
+                {
+                    // A wait dialog would stay on top of the new modal dialog, so it is asked to close
+                    // first; this happens only when a stack entry exists.
+                    Mediator.Publish(new CloseWaitDialog2Message());
+                    rValue = dialog.ShowDialog();
+                }
+                finally
+                {
+                    // Undone also when ShowDialog throws, so the dialog leaves the stack and the
+                    // gray and the flag are cleared.
+                    m_Dialogs.Pop();
+                    MakeNormal();
+                    AnyModalDialogActive = false;
+                }
             }
             else
             {
                 m_Dialogs.Push(dialog);
-                dialog.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-                rValue = dialog.ShowDialog();
-                m_Dialogs.Pop();
+                try
+                {
+                    dialog.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    rValue = dialog.ShowDialog();
+                }
+                finally
+                {
+                    m_Dialogs.Pop();
+                    MakeNormal();
+                    AnyModalDialogActive = false;
+                }
             }
-            MakeNormal();
-
-            AnyModalDialogActive = false;
             return rValue;
         }
 
