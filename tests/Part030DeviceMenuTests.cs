@@ -56,6 +56,14 @@ namespace PowerConfig.Tests
         }
 
         [Fact]
+        public void SearchedDeviceDraggedOverTheTopOfAGatewayTopologyRowIsMarkedAboveIt()
+        {
+            var domain = AppDomain.CreateDomain("Part030SearchMarker" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+            Assert.Equal("Copy True False", runner.DragSearchedDeviceOverTopOfTopologyRow());
+        }
+
+        [Fact]
         public void DeviceRenamedInTheProjectTreeToATakenNameIsRefusedWithTheError()
         {
             var domain = AppDomain.CreateDomain("Part030RenameTaken" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
@@ -421,6 +429,61 @@ namespace PowerConfig.Tests
                         var tree = ProjectTree(form);
                         var effect = DropOnto(tree, pac, "F1");
                         result = tree.Controls[0].AllowDrop + " " + effect + " " + project.Index.Items.Single(x => x.TypeId == TypeId.PAC2200).GetParent()?.Name;
+                    }
+                });
+                return result;
+            }
+
+            // a device the Ethernet search found, not yet in the project
+            private sealed class FoundDevice : Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.Messages.IIpLessDeviceInfo
+            {
+                public byte[] MacAddress => new byte[] { 0, 0x1B, 0x1B, 1, 2, 3 };
+                public string MacAddressString => "00-1B-1B-01-02-03";
+                public System.Net.IPAddress IpAddress => System.Net.IPAddress.Parse("192.168.1.10");
+                public System.Net.IPAddress Netmask => System.Net.IPAddress.Parse("255.255.255.0");
+                public System.Net.IPAddress Gateway => System.Net.IPAddress.Any;
+                public string OrderNumber => "7KM2200-2EA30-1JA1";
+                public string PlantIdentifier => "";
+                public bool SubnetSameAsPC { get; set; }
+                public int Role => 0;
+            }
+
+            /// <summary>A searched device dragged over the top quarter of Meter2's row in the gateway topology (it would go in above
+            /// Meter2): the effect, then whether the tree paints its marker line at the bottom of Meter1's row (above Meter2) and at the
+            /// bottom of Meter2's row (below it).</summary>
+            public string DragSearchedDeviceOverTopOfTopologyRow()
+            {
+                string result = null;
+                WindowThread.Run(() =>
+                {
+                    using (var form = new FormMain())
+                    {
+                        var project = ShowWithNewProject(form);
+                        foreach (var name in new[] { "Meter1", "Meter2" })
+                            CommandProcessor.Instance.Do(new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC2200, InsertPosition.AsChild, project.MasterData.Handle, name));
+                        Application.DoEvents();
+                        var tree = (DevExpress.XtraTreeList.TreeList)Field(form, "treeListGatewayHierarchy");
+                        var view = (TreeView)tree.Controls[0];
+                        Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => tree.GetAllNodes().Single(x => x.GetItem<IProjectItemHandle>()?.Name == name);
+                        var row = view.Nodes.Cast<TreeNode>().Single(x => x.Tag == node("Meter2")).Bounds;
+                        var point = view.PointToScreen(new System.Drawing.Point(row.Left + 5, row.Top + 1));
+                        var data = new DataObject(new[] { new Siemens.Automation.PMC.Controls.DeviceSearch.Ethernet.IpLessDevice(new FoundDevice()) });
+                        var over = new DragEventArgs(data, 1, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
+                        Raise(view, "OnDragEnter", new DragEventArgs(data, 1, point.X, point.Y, DragDropEffects.All, DragDropEffects.None));
+                        Raise(view, "OnDragOver", over);
+                        using (var bitmap = new System.Drawing.Bitmap(tree.Width, tree.Height))
+                        {
+                            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                                Raise(tree, "OnPaint", new PaintEventArgs(graphics, new System.Drawing.Rectangle(0, 0, tree.Width, tree.Height)));
+                            // the marker line fills the two pixel rows above a row's bottom (in the tree's coordinates)
+                            Func<string, bool> lineAtBottom = name =>
+                            {
+                                int bottom = tree.ViewInfo.RowsInfo[node(name)].Bounds.Bottom;
+                                return Enumerable.Range(2, tree.Width - 4).Any(x => bitmap.GetPixel(x, bottom - 2).A != 0 || bitmap.GetPixel(x, bottom - 1).A != 0);
+                            };
+                            result = over.Effect + " " + lineAtBottom("Meter1") + " " + lineAtBottom("Meter2");
+                        }
+                        Raise(view, "OnDragLeave", EventArgs.Empty);
                     }
                 });
                 return result;

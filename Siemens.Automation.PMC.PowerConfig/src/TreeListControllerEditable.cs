@@ -363,7 +363,7 @@ namespace Siemens.Automation.PMC.PowerConfig
 
                 // If the target cannot take children, an On position is drawn as Below so the
                 // marker matches where the drop lands.
-                if (!IsDropAsChildValid(m_IsDragDropFromSearch))
+                if (newInsertPosition == InsertPosition.On && !IsDropAsChildValid(m_IsDragDropFromSearch))
                 {
                     newInsertPosition = InsertPosition.Below;
                 }
