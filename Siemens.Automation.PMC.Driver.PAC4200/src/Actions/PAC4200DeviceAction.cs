@@ -330,9 +330,15 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
         {
 		    if (enteredPassword == null || enteredPassword == string.Empty) return false;
 
-            // Convert.ToUInt16 throws on non-numeric input or values above 65535, so only numeric
-            // passwords in 0..65535 reach the device.
-            ushort[] value = { 0, Convert.ToUInt16(enteredPassword) };
+            // Only numeric passwords in 0..65535 reach the device; any other is rejected as the
+            // device rejects a wrong one.
+            ushort password;
+            if (!ushort.TryParse(enteredPassword, out password))
+            {
+                CommunicationState = CallStateEnum.PasswordRejected;
+                return false;
+            }
+            ushort[] value = { 0, password };
         	var amount = value[1];
 
             var response = ((IPAC4200CustomMaster)Master).WriteMultipleRegistersWithPassword(65294, value, amount);
@@ -347,7 +353,7 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
                 return false;
             }
 
-            ModbusRequestProcessor.CurrentPassword = Convert.ToUInt16(enteredPassword);
+            ModbusRequestProcessor.CurrentPassword = password;
             return true;
         }
                 
@@ -762,12 +768,14 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #region Slot1 - DPS data 1 ...
 
             var slot1DPS1 = ParameterSet["Slot1_ProfibusData1"] as CompoundProperty;
-            // Only properties already marked active are re-read from the device. Either way each
+            // Only properties not yet marked active are read from the device. Either way each
             // one is then marked active, so the write loop below treats its crumbs as set.
-            if (slot1DPS1.IsActive) // do not read data if is already has been read
+            if (!slot1DPS1.IsActive) // do not read data if is already has been read
             {
+                slot1DPS1.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot1DPS1))
                 {
+                    slot1DPS1.IsActive = false;
                     return false;
                 }
             }
@@ -776,10 +784,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot1 - DPS data 2 ...
             var slot1DPS2 = ParameterSet["Slot1_ProfibusData2"] as CompoundProperty;
-            if (slot1DPS2.IsActive) // do not read data if is already has been read
+            if (!slot1DPS2.IsActive) // do not read data if is already has been read
             {
+                slot1DPS2.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot1DPS2))
                 {
+                    slot1DPS2.IsActive = false;
                     return false;
                 }
             }
@@ -787,10 +797,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot2 - DPS data 1 ...
             var slot2DPS1 = ParameterSet["Slot2_ProfibusData1"] as CompoundProperty;
-            if (slot2DPS1.IsActive) // do not read data if is already has been read
+            if (!slot2DPS1.IsActive) // do not read data if is already has been read
             {
+                slot2DPS1.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot2DPS1))
                 {
+                    slot2DPS1.IsActive = false;
                     return false;
                 }
             }
@@ -798,10 +810,12 @@ namespace Siemens.Automation.PMC.Driver.PAC4200.Actions
             #endregion
             #region Slot2 - DPS data 2 ...
             var slot2DPS2 = ParameterSet["Slot2_ProfibusData2"] as CompoundProperty;
-            if (slot2DPS2.IsActive) // do not read data if is already has been read
+            if (!slot2DPS2.IsActive) // do not read data if is already has been read
             {
+                slot2DPS2.IsActive = true;     // an inactive property has no device connector to read it
                 if (!ReadProperty(slot2DPS2))
                 {
+                    slot2DPS2.IsActive = false;
                     return false;
                 }
             }
