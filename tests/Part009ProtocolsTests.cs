@@ -74,6 +74,64 @@ namespace PowerConfig.Tests
             Assert.Equal("0A0B", write.Elements().Single(x => x.Name.LocalName == "CommunicationData").Attribute("byteArray").Value);
         }
 
+        /// <summary>FDT communication server that answers each transaction 600 ms after it is sent: a write with success, a read with 0A0B.</summary>
+        private class SlowFdtServer : Interop.Fdt100.IFdtCommunication
+        {
+            private Interop.Fdt100.IFdtCommunicationEvents m_Callback;
+
+            public bool ConnectRequest(Interop.Fdt100.IFdtCommunicationEvents callback, string invokeId, string protocolId, string deviceParameter)
+            {
+                m_Callback = callback;
+                callback.OnConnectResponse(invokeId, "<ConnectResponse errorCode=\"00\" communicationReference=\"ref\" />");
+                return true;
+            }
+
+            public bool DisconnectRequest(string invokeId, string xmlData)
+            {
+                m_Callback.OnDisconnectResponse(invokeId, "<DisconnectResponse errorCode=\"00\" />");
+                return true;
+            }
+
+            public bool TransactionRequest(string invokeId, string xmlData)
+            {
+                string reply = xmlData.Contains("WriteRequest") ? "<WriteResponse errorCode=\"00\" />" : "<ReadResponse errorCode=\"00\"><CommunicationData byteArray=\"0A0B\" /></ReadResponse>";
+                new Thread(() => { Thread.Sleep(600); m_Callback.OnTransactionResponse(invokeId, reply); }).Start();
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// A PROFIBUS write-read through the Step 7 dispatcher (timeout 1 s) whose write and read are each answered in 600 ms, 400 ms
+        /// apart: it takes longer than one timeout in all, and the caller still gets its read data.
+        /// </summary>
+        [Fact]
+        public void Step7WriteReadLongerThanTheTimeoutEndsWithItsData()
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            // no communication server is registered here: the server is put in as its ProgID would create it, and the worker started
+            var dispatcher = (Step7RequestDispatcher)System.Activator.CreateInstance(typeof(Step7RequestDispatcher), flags, null, new object[] { "dev", "No.Such.Server", 1000 }, null);
+            typeof(Step7RequestDispatcher).GetField("m_FdtCommunication", flags).SetValue(dispatcher, new SlowFdtServer());
+            var worker = new Thread((ThreadStart)System.Delegate.CreateDelegate(typeof(ThreadStart), dispatcher, typeof(Step7RequestDispatcher).GetMethod("ProcessRequest", flags))) { IsBackground = true };
+            typeof(Step7RequestDispatcher).GetField("m_WorkerThread", flags).SetValue(dispatcher, worker);
+            worker.Start();
+            try
+            {
+                Assert.Equal("ref", dispatcher.Open());
+                var request = new Siemens.Automation.PMC.Protocols.Profibus.ProfibusFlexibleAccessRequest("ref", "2", "1", "1", "5", "0102");
+
+                dispatcher.BeginRequest(request);
+                dispatcher.EndRequest(request);
+
+                Assert.True(request.Success, request.LastError.ErrorType.ToString());
+                Assert.Equal("0A0B", request.ResponseData);
+            }
+            finally
+            {
+                dispatcher.Dispose();
+                worker.Join(3000);
+            }
+        }
+
         [Fact]
         public void ExceptionReplyEndsAsModbusException()
         {

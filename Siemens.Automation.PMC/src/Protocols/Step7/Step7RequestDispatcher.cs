@@ -107,9 +107,9 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                 return;
             }
 
-            // wait for the process thread... but take care of the event queue while waiting
-            var maxLoops = m_Timeout >= 1000 ? m_Timeout / 1000 : 1;
-            while (maxLoops-- > 0)
+            // wait for the process thread until the request ends (its own timeouts count from when
+            // the worker takes it)... but take care of the event queue while waiting
+            while (m_WorkerThread.IsAlive)
             {
                 if (request.AsyncWaitHandle.WaitOne(1000))
                 {
@@ -118,7 +118,8 @@ namespace Siemens.Automation.PMC.Protocols.Step7
                 Application.DoEvents();
             }
 
-            if (request is ProfibusRequest profibusRequest)
+            // A worker that has stopped leaves a request it never took unprocessed.
+            if (request is ProfibusRequest profibusRequest && !request.IsCompleted)
             {
                 profibusRequest.LastError.ErrorType = ProfibusErrorType.ApiFailed;
                 profibusRequest.LastError.ErrorCode = "";
