@@ -122,6 +122,39 @@ namespace PowerConfig.Tests
             Assert.Equal(State.Exception, query.Status.State);
         }
 
+        /// <summary>A gateway in front of the device answers the read of its messages with an error page of its own (502, text/html): the read fails on that media type and its status holds the exception.</summary>
+        [Fact]
+        public async Task MessagesAnsweredByAnErrorPageEndWithTheException()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            int number = ((IPEndPoint)port.LocalEndpoint).Port;
+            port.Stop();
+            using (var gateway = new HttpListener())
+            {
+                gateway.Prefixes.Add($"http://127.0.0.1:{number}/");
+                gateway.Start();
+                var answer = Task.Run(() =>
+                {
+                    var call = gateway.GetContext();
+                    byte[] page = System.Text.Encoding.UTF8.GetBytes("<html><body>502 Bad Gateway</body></html>");
+                    call.Response.StatusCode = 502;
+                    call.Response.ContentType = "text/html";
+                    call.Response.OutputStream.Write(page, 0, page.Length);
+                    call.Response.Close();
+                });
+                var client = new Client { HostAddress = $"http://127.0.0.1:{number}" };
+                client.Init();
+                var context = new Context(client, new UriProvider(), m_Context.JsonConverter) { UdcId = Guid.Parse(UdcId) };
+                var query = new MessagesQuery(context, new MessagesQueryUriData { ItemId = context.UdcId });
+
+                await Assert.ThrowsAsync<NotExpectedMediaTypeException>(() => query.ExecuteAsync());
+                Assert.Equal(State.Exception, query.Status.State);
+                await answer;
+                client.Dispose();
+            }
+        }
+
         [Fact]
         public void ErrorPageThatIsNotJsonCannotBeConverted()
         {

@@ -1,4 +1,5 @@
 using Siemens.Automation.PMC.UdcClient.Contexts;
+using Siemens.Automation.PMC.UdcClient.Exceptions;
 using Siemens.Automation.PMC.UdcClient.MediaHeaderValues;
 using Siemens.Automation.PMC.UdcClient.Models.Responses;
 using Siemens.Automation.PMC.UdcClient.Models.Responses.Errors;
@@ -11,8 +12,8 @@ using System.Threading.Tasks;
 namespace Siemens.Automation.PMC.UdcClient.Queries
 {
     /// <summary>
-    /// Reads messages; unlike the other queries, an unexpected reply type returns null without any
-    /// error.
+    /// Reads messages; like the other queries, an unexpected reply type throws and sets the
+    /// exception on Status.
     /// </summary>
     internal class MessagesQuery : IQuery<MessagesDto>
     {
@@ -52,8 +53,7 @@ namespace Siemens.Automation.PMC.UdcClient.Queries
                     return null;
 
                 }
-                // A non-OK reply that is not problem+json leaves Status at Started.
-                return null;
+                throw new NotExpectedMediaTypeException(PossibleMediaHeaderValues.ProblemJson, response.Content.Headers.ContentType?.MediaType);
             }
             catch (Exception e)
             {

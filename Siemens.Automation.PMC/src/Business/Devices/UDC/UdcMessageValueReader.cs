@@ -27,8 +27,8 @@ namespace Siemens.Automation.PMC.Business.Devices.UDC
         }
 
         /// <summary>
-        /// Returns null when no device ID is known or the query fails. The progress argument is not
-        /// used here.
+        /// Returns null when no device ID is known or the device answers with a problem; a request
+        /// that fails otherwise throws. The progress argument is not used here.
         /// </summary>
         public IDictionary<string, MessageDto> Read(int progressPercentageForAllTheSteps= 80)
         {
