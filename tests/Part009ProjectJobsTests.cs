@@ -322,6 +322,29 @@ namespace PowerConfig.Tests
             Assert.DoesNotContain(Siemens.Automation.PMC.Properties.Resource.SimarisParseError_UnknownError_CAT_MESSAGE, m_Feedback.Messages);
         }
 
+        /// <summary>
+        /// A transfer file whose distribution board carries both its device name and its distribution name opens as a project with
+        /// the board as a folder under its device name and its breaker in it (the import no longer fails with an unknown error).
+        /// </summary>
+        [Fact]
+        public void TransferFileBoardWithDeviceAndDistributionNameIsImported()
+        {
+            XNamespace ns = "http://www.vendor.example/simaris/TransferFile";
+            var xml = new XElement(ns + "TransferFile", new XAttribute("ProjectName", "Plant B"),
+                new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Main board"), new XAttribute("DistributionName", "Board A"),
+                    new XElement(ns + "AbstractDevice", new XAttribute("DeviceName", "Q1"), new XAttribute("mrpdfull", "3VA21105KQ310AA0"), new XAttribute("nominalcurrent", "100"))));
+            string file = Path.Combine(m_Dir, "board.sx");
+            using (var zip = new System.IO.Compression.ZipArchive(File.Create(file), System.IO.Compression.ZipArchiveMode.Create))
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry("TransferFile.xml").Open())) writer.Write(xml.ToString());
+                using (var writer = new StreamWriter(zip.CreateEntry("TransferFile.xsd").Open())) writer.Write("<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"" + ns.NamespaceName + "\"><xs:element name=\"TransferFile\" /></xs:schema>");
+            }
+
+            Assert.True(CommandProcessor.Instance.Do(new CommandOpenProject(m_Handler, file)).IsSuccess(), string.Join("|", m_Feedback.Messages));
+            Assert.Equal(new[] { "Main board" }, Project.Index.Items.Where(x => x.TypeId == TypeId.Folder).Select(x => x.Name));
+            Assert.Equal("Main board", Project.Index.Items.Single(x => x.Name == "Q1").GetParent().Name);
+        }
+
         /// <summary>A transfer file's order number cell holding only "3V" is refused as an order number, not failing the import.</summary>
         [Fact]
         public void ShortOrderNumberIsRefused()

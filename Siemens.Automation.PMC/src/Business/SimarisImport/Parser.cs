@@ -203,7 +203,10 @@ namespace Siemens.Automation.PMC.Business.SimarisImport
                         break;
 
                     case ParseParameterResult.Ok:
-                        simarisParameters.Add(valueDefinition.Parameter, value);
+                        if (!simarisParameters.Contains(valueDefinition.Parameter))
+                        {
+                            simarisParameters.Add(valueDefinition.Parameter, value);
+                        }
                         break;
                 }
             }
@@ -240,8 +243,8 @@ namespace Siemens.Automation.PMC.Business.SimarisImport
         };
 
         /// <summary>
-        /// DeviceName appears twice. When both attributes exist, the second Add throws on the
-        /// duplicate dictionary key. The leading space in the second path is kept as written.
+        /// DeviceName appears twice. When both attributes exist, the first (DeviceName) is kept.
+        /// The leading space in the second path is kept as written.
         /// </summary>
         private static readonly List<ValueDefinition> s_GenericValueDefinitions = new List<ValueDefinition>
         {
