@@ -108,6 +108,27 @@ namespace PowerConfig.Tests
             }
         }
 
+        /// <summary>
+        /// A UDC's channel pick list (its channels dictionary) with a new item added, its value still the placeholder: the list is
+        /// filtered, the new item (which names no channel) left out and the UDC's channels kept.
+        /// </summary>
+        [Fact]
+        public void NewItemInTheChannelsDictionaryIsFilteredOut()
+        {
+            var project = Siemens.Automation.PMC.Business.Project.NewProject();
+            Siemens.Automation.PMC.Business.Commands.ICreatorCommand command = new Siemens.Automation.PMC.Business.Commands.CommandNewProjectItem(project.ObjectHandler, Siemens.Automation.PMC.Business.TypeId.UDC, Siemens.Automation.PMC.Business.InsertPosition.AsChild, null, "UDC", false);
+            command.Do();
+            var device = command.Handles.Single().GetBody<Device>();
+            var property = device.ParameterSetProperties.GetAll<IProperty>().First();
+            var item = DropDownListItem.NewItem();
+            var list = device.GetParameterSet().GetDropDownCollection("ChannelsDictionary").Items.Cast<DropDownListItem>().Concat(new[] { item });
+
+            var shown = list.Where(x => !x.IsFiltered(property, "ChannelsDictionary")).ToList();
+
+            Assert.DoesNotContain(item, shown);
+            Assert.NotEmpty(shown);
+        }
+
         /// <summary>A device list CSV is read into rows after its header; a file that is not there gives no importer.</summary>
         [Fact]
         public void CsvDeviceListIsImported()

@@ -145,7 +145,9 @@ namespace Siemens.Automation.PMC.Business.Properties
 
             if (collectionName == TagCollectionID.ChannelsDictionary.ToString())
             {
-                IChannel channel = device.ParameterSetChannels.GetBySourceId<IChannel>(Convert.ToInt32(ValueMember));
+                int sourceId;
+                // A value that is not a number, as a new item's placeholder, names no channel.
+                IChannel channel = int.TryParse(ValueMember, out sourceId) ? device.ParameterSetChannels.GetBySourceId<IChannel>(sourceId) : null;
                 if (channel == null)
                     return true;
                 isFiltered = channel.FilteredBySupportedConnectionType();
