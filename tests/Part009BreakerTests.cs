@@ -348,6 +348,40 @@ namespace PowerConfig.Tests
             Assert.Equal((ushort)Siemens.Automation.PMC.Business.Devices.ATC6300.OpenClose.OpenBreaker1, m_StandIn.HoldingRegisters[301]);
         }
 
+        /// <summary>
+        /// A TD500 on the RS485 bus behind a PAC4200's Modbus gateway (the gateway at the stand-in), its trip unit ready (bit 1 of its
+        /// state, set registers 101-102), whose Deactivate ETU command (set register 302) the device refuses: the action fails, though
+        /// the state it then reads comes in well.
+        /// </summary>
+        [Fact]
+        public void TdDeactivateEtuFailsWhenTheSendFails()
+        {
+            AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
+            var standIn = new ModbusDevice(0);
+            standIn.Load(new StringReader("unit any\nholding 100 2\nholding 101 2\n"));
+            standIn.Start();
+            using (standIn)
+            {
+                Project project = Project.NewProject();
+                ICreatorCommand gatewayCommand = new CommandNewProjectItem(project.ObjectHandler, TypeId.PAC4200, InsertPosition.AsChild, project.MasterData.Handle, "Gateway", false);
+                gatewayCommand.Do();
+                IProjectItemHandle gateway = gatewayCommand.Handles.Single();
+                gateway.Communication.Tcp.HostAddress = HostAddress.FromIpAddress(IPAddress.Loopback);
+                gateway.Communication.Slot1 = (int)ModuleSlotType.SlotRS485;
+                gateway.Communication.Rs485.Protocol = SerialProtocolType.GatewayModbus;
+                gateway.Communication.Tcp.GatewayPort = (ushort)standIn.Port;
+                ICreatorCommand command = new CommandNewProjectItem(project.ObjectHandler, TypeId.TD500, InsertPosition.AsChild, project.MasterData.Handle, "TD", false);
+                command.Do();
+                IProjectItemHandle handle = command.Handles.Single();
+                // the PC interface the user picks in the communication settings (an internal setter) and the gateway it goes over
+                typeof(CommunicationParameters).GetProperty("PCInterface", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(handle.Communication, "OverGateway");
+                handle.GatewayParentId = gateway.ObjectId;
+
+                // (its identification, which the device check reads, left out of the map)
+                Assert.False(Run(handle.GetBody<Device>(), "DeactivateETU", x => x.ValidateDevice = false));
+            }
+        }
+
         /// <summary>A COM800 on a stand-in of its own at 127.0.0.1: its identification (device identification, I&amp;M 0 with order number and firmware V3.1), not in update mode.</summary>
         private static ModbusDevice StartCom800(string map = "")
         {

@@ -1,3 +1,4 @@
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.TD.Action;
 using Siemens.Automation.PMC.Runtime;
 using Siemens.Automation.PMC.Protocols;
@@ -19,8 +20,9 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
 			// progress to 100.
 			if (!isEtuReady) { ProgressBarDialog.SetCurrentProgress(100); return; }
 			var command = DeviceCommandFactory.CreateDeactivateEtu(Device);
-			// The send result is ignored; the command flag is awaited for up to 5000 ms anyway.
-			SendToDevice(command.Item1, command.Item2);
+			// A send that fails is an error and nothing is awaited; after a send the command flag is
+			// awaited for up to 5000 ms.
+			if (!SendToDevice(command.Item1, command.Item2)) { Status.SetError<ModbusExceptionError>(); ProgressBarDialog.SetCurrentProgress(100); return; }
 			ProgressBarDialog.PerformStep(progressStep);
 			WaitUntilExecuted(progressStep, "TD_STATE_AND_RESULT/TD_DEVICE_STATUS_ETU_CMD_IN_PROGRESS", 5000);
 			ProgressBarDialog.SetCurrentProgress(100);
