@@ -349,16 +349,19 @@ namespace PowerConfig.Tests
         }
 
         /// <summary>
-        /// A TD500 on the RS485 bus behind a PAC4200's Modbus gateway (the gateway at the stand-in), its trip unit ready (bit 1 of its
-        /// state, set registers 101-102), whose Deactivate ETU command (set register 302) the device refuses: the action fails, though
-        /// the state it then reads comes in well.
+        /// A TD500 on the RS485 bus behind a PAC4200's Modbus gateway (the gateway at the stand-in), its trip unit ready or not (bit 1 of
+        /// its state, set registers 101-102), whose Deactivate ETU, Reset test log or Activate ETU command (no register of the map) the
+        /// device refuses: the action fails, though the state it then reads comes in well.
         /// </summary>
-        [Fact]
-        public void TdDeactivateEtuFailsWhenTheSendFails()
+        [Theory]
+        [InlineData("DeactivateETU", 2)]
+        [InlineData("ResetTestLog", 2)]
+        [InlineData("ActivateETU", 0)]
+        public void TdEtuAndTestLogCommandsFailWhenTheSendFails(string action, int state)
         {
             AppDomain.CurrentDomain.SetData("FeedbackHandler", new TestFeedback());
             var standIn = new ModbusDevice(0);
-            standIn.Load(new StringReader("unit any\nholding 100 2\nholding 101 2\n"));
+            standIn.Load(new StringReader("unit any\nholding 100 " + state + "\nholding 101 " + state + "\n"));
             standIn.Start();
             using (standIn)
             {
@@ -378,7 +381,7 @@ namespace PowerConfig.Tests
                 handle.GatewayParentId = gateway.ObjectId;
 
                 // (its identification, which the device check reads, left out of the map)
-                Assert.False(Run(handle.GetBody<Device>(), "DeactivateETU", x => x.ValidateDevice = false));
+                Assert.False(Run(handle.GetBody<Device>(), action, x => x.ValidateDevice = false));
             }
         }
 

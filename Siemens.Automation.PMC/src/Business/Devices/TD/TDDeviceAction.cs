@@ -148,7 +148,8 @@ namespace Siemens.Automation.PMC.Business.Devices.TD
             }
 
             var commands = DeviceCommandFactory.CreateActivateEtu( Device );
-            SendToDevice( commands.Item1, commands.Item2 );
+            // A send that fails is an error and nothing is awaited.
+            if (!SendToDevice( commands.Item1, commands.Item2 )) { Status.SetError<ModbusExceptionError>(); return; }
             ProgressBarDialog.PerformStep(step);
             WaitUntilExecuted( step, "TD_STATE_AND_RESULT/TD_DEVICE_STATUS_ETU_CMD_IN_PROGRESS" );
         }

@@ -1,3 +1,4 @@
+using Siemens.Automation.PMC.Business.Devices.DeviceActionError;
 using Siemens.Automation.PMC.Business.Devices.TD.Action;
 
 namespace Siemens.Automation.PMC.Business.Devices.TD.Action
@@ -12,8 +13,8 @@ namespace Siemens.Automation.PMC.Business.Devices.TD.Action
 			double stepSize = 100.0 / 3;
 			ProgressBarDialog.PerformStep(stepSize);
 			var command = DeviceCommandFactory.CreateResetTestLog(Device);
-			// The send result is ignored; the wait for the erase flag follows either way.
-			SendToDevice(command.Item1, command.Item2);
+			// A send that fails is an error and nothing is awaited; after a send the erase flag is awaited.
+			if (!SendToDevice(command.Item1, command.Item2)) { Status.SetError<ModbusExceptionError>(); ProgressBarDialog.SetCurrentProgress(100); return; }
 			ProgressBarDialog.PerformStep(stepSize);
 			// Erasing may take up to 60000 ms.
 			WaitUntilExecuted(stepSize, "TD_STATE_AND_RESULT/TD_DEVICE_STATUS_ERASE_IN_PROGRESS", 60000);
